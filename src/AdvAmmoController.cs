@@ -1,0 +1,149 @@
+using System;
+using System.Linq;
+using SeltaVel.Blocks;
+using SeltaVel.Blocks.ToolTips.Multiblock;
+using SeltaVel.Core.Diagnostics;
+using SeltaVel.Core.Logger;
+using SeltaVel.Core.Threading;
+using SeltaVel.Core.Timing;
+using SeltaVel.Core.Types;
+using SeltaVel.Core.Types.SetManagers.Refreshing;
+using SeltaVel.Ftd.AdvancedCannons;
+using SeltaVel.Ftd.Constructs.Modules.Main.ConnectedComponents;
+using SeltaVel.Ftd.Planets.Environments;
+using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Ui.Displayer.Types;
+using SeltaVel.Ui.Tips;
+using UnityEngine;
+using SeltaVel.Modding;
+using SeltaVel.Ftd.Constructs.Modules.Main.Health;
+using SeltaVel.Core.ID;
+using SeltaVel.Core.IO.UserDataContainers;
+using SeltaVel.Ftd.Constructs.Modules.Main.Factions;
+using SeltaVel.Ftd.DamageLogging;
+using SeltaVel.Ftd.Planets.All.Data.GridPosition;
+using SeltaVel.Ftd.VersionCentral.Deserialisers;
+using UnityEngine.UI;
+
+/// <summary>
+/// Marker type that ties the ammo node set, feelers and components together; it adds no members.
+/// </summary>
+public class AdvAmmoConnectedTypeInfo : ConnectedTypeInfo
+{
+    
+}
+
+
+// Per tile nodes are there to keep track of inter-tile connections. If more than one components are found in the same tile,
+// one becomes the governing component, and the other connect to it for the inter - tile connections.
+public class AdvAmmoNode : GovernedNode<AdvAmmoController>
+{
+    public static ILocFile _locFile = SeltaVel.Localisation.Loc.GetFile("APS_AmmoNode");
+
+    public AmmoCustomisationModel CustomShellModel = new AmmoCustomisationModel();
+
+    /// <summary>
+    /// Passes the fixed value 20 to the governed node base.
+    /// </summary>
+    public AdvAmmoNode(AllConstruct C, AdvAmmoController B) : base(C, 20, B)
+    {
+    }
+    protected override void OnNodeDestroy()
+    {
+    }
+
+    // actual logic happens here
+    public override void PriorToSendingOutFeelers()
+    {
+        // empty out the modules so they can be rebuilt
+        CustomShellModel.ClearCustomisers();
+    }
+
+    public override void AfterSendingOutFeelers()
+    {
+        // The governing block is updated before the guns reload, so the guns read the rebuilt
+        // shell.
+        GoverningBlock.AfterSendingOutFeelers();
+
+        // find all the guns and let them know they should reload
+        foreach (WorldWarCannonCustomShells b in C.Main.iBlockTypeStorage.SimpleWeaponsWithApsShellsStore.Blocks)
+            b.LoadAmmoControllers();
+    }
+
+    // tip construction
+    public void AppendTip(ProTip tip)
+    {
+        int ord = 500;
+
+        // With no customisers, only this line is shown and the module listing is skipped.
+        if (CustomShellModel.Customisers.Count == 0)
+        {
+            tip.Add(Position.BeforeAppStart, ord, _locFile.Get("Tip_NoCustomisers", "No ammo customizers are connected to this controller"));
+        }
+        else
+        {
+            // sum of modules available
+            int modules = CustomShellModel.Customisers.Sum((AdvAmmoCustomiser I) => I.ModuleCapacity);
+
+            tip.Add(Position.BeforeAppStart, ord, _locFile.Format("Tip_ModuleCount", "Modules available/max <<{0}>>/<<{1}>>", modules, AdvCannonConstants.ShellModuleCountCap));
+
+            var modelData = GoverningBlock.ShellModelPartsAndmesh;
+
+            // if there's modules available
+            if (modelData != null && modelData.ShellPartsNoseFirst != null && modelData.ShellPartsNoseFirst.Count > 0)
+            {
+                tip.Add(Position.BeforeAppStart, ord, _locFile.Format("Tip_CasingCount", "Casing modules <<{0}>>", modelData.ShellCasingPartsCount));
+                tip.Add(Position.BeforeAppStart, ord, _locFile.Get("Tip_ModuleSelection", "<<Modules:>>"));
+
+                // list them
+                foreach (ShellModule c in modelData.ShellPartsNoseFirst)
+                {
+                    tip.Add(Position.BeforeAppStart, ord, "- " + c.Name);
+                }
+
+                if (!modelData.ShellValid)
+                    tip.Add(Position.BeforeAppStart, ord, _locFile.Get("Tip_ShellInvalid", "<!Shell currently invalid!>"));
+            }
+            else
+            {
+                tip.Add(Position.BeforeAppStart, ord, _locFile.Get("Tip_NoModules", "<!No shell modules selected!>"));
+            }
+        }
+    }
+}
+
+// connects that node to others in the same tile
+public class AdvAmmoNodeSet : GovernedSetManager<AdvAmmoNode, AdvAmmoFeeler, AdvAmmoConnectedTypeInfo, AdvAmmoController>
+{
+    //crucial: you have to hook up a refreshing function to a change listener. Otherwise the tips that are make in the node class,
+    //that don't come from the governing block class, will not update
+    public AdvAmmoNodeSet(MainConstruct C) : base(C)
+    {
+        // Refreshes the node tips through a change listener with the fixed id and the 0.1 value.
+        HookUpRefreshFunctionToAChangeListener(new Guid("b5370d3a-03cc-42c8-99a8-894ca06d118b"), 0.1f);
+    }
+
+    //never forget except 2 functions. This just returns the Node you made.
+    public override AdvAmmoNode MakeNode(AllConstruct C, AdvAmmoController B)
+    {
+        return new AdvAmmoNode(C, B);
+    }
+
+    // the feelers are how the node sends and shares information
+    public override AdvAmmoFeeler MakeFeeler(AdvAmmoNode node)
+    {
+        return new AdvAmmoFeeler(node);
+    }
+}
+
+// when connected to a guns these components actually pass info along to those
+public abstract class AdvAmmoComponent: BlockComponent<AdvAmmoNode, AdvAmmoFeeler, AdvAmmoConnectedTypeInfo>
+{
+    public override void Secondary(Transform T)
+    {
+        // Without a link there is no governing block to pass the action to, so the call is
+        // ignored.
+        if (LinkedUp)
+            base.Node.GoverningBlock.Secondary(T);
+    }
+}

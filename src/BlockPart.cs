@@ -1,0 +1,6 @@
+/// <summary>
+/// Has no members yet.
+/// </summary>
+public class BlockPart
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Holds no state here.
+/// </summary>
+public class Campaign
+{
+	public void DisplayAlertsAndStatusOnGUI()
+	{
+	}
+}

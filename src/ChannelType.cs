@@ -1,0 +1,6 @@
+public enum ChannelType
+{
+	Youtube,
+	Video,
+	Camera
+}

@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public enum CompassPoint
+{
+	North,
+	East,
+	South,
+	West,
+	Origin
+}

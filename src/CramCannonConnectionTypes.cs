@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public enum CramCannonConnectionTypes
+{
+	Ammo,
+	Loader,
+	Other,
+	Barrel,
+	Connectors
+}

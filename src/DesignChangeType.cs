@@ -1,0 +1,10 @@
+/// <summary>
+/// The kinds of design change reported to listeners.
+/// </summary>
+public enum DesignChangeType
+{
+	BlockAddRemove,
+	SubConstructChange,
+	Refit,
+	DroneChanged
+}

@@ -1,0 +1,5 @@
+public enum DestroyReason
+{
+	Wiped,
+	OutOfPlay
+}

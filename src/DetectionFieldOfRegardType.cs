@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public enum DetectionFieldOfRegardType
+{
+	SquareProjection,
+	CircularProjection,
+	Spherical,
+	Donut,
+	None
+}

@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public enum DrillConnectionTypes
+{
+	PowerInputs,
+	TorqueAmplifiers,
+	Extensions,
+	LargeBits,
+	SmallBits
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base for electric engine parts; adds nothing to BlockComponent.
+/// </summary>
+public abstract class ElectricEngineComponent : BlockComponent<ElectricEngineNode, ElectricEngineFeeler, ElectricEngineConnectedTypeInfo>
+{
+}

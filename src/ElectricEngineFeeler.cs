@@ -1,0 +1,11 @@
+using SeltaVel.Blocks.Engines.ElectricEngine;
+
+/// <summary>
+/// Feeler for electric engine networks; it carries no extra data.
+/// </summary>
+public class ElectricEngineFeeler : GenericFeeler<ElectricEngineNode>
+{
+	public ElectricEngineFeeler(ElectricEngineNode node) : base(node)
+	{
+	}
+}

@@ -1,0 +1,6 @@
+public enum EmissionType
+{
+	smoke,
+	flame,
+	stopped
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public enum FallOffMode
+{
+	Linear,
+	ExponentialAToB
+}

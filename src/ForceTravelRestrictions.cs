@@ -1,0 +1,7 @@
+public enum ForceTravelRestrictions
+{
+	Air,
+	Water,
+	Land,
+	AllTerrain
+}

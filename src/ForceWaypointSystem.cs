@@ -1,0 +1,7 @@
+public enum ForceWaypointSystem
+{
+	None,
+	FleetMove,
+	Patrol,
+	FleetMoveAndPatrol
+}

@@ -1,0 +1,11 @@
+public enum FortressCommands
+{
+	Forward,
+	Backward,
+	Right,
+	Left,
+	YawLeft,
+	YawRight,
+	Up,
+	Down
+}

@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public enum GlobalDetectionType
+{
+	Other,
+	Visual,
+	IR,
+	Radar,
+	Sonar
+}

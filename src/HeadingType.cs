@@ -1,0 +1,6 @@
+public enum HeadingType
+{
+	Abbreviated,
+	Full,
+	LeaderboardOnly
+}

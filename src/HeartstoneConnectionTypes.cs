@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public enum HeartstoneConnectionTypes
+{
+	Extensions
+}

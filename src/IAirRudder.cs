@@ -1,0 +1,6 @@
+public interface IAirRudder
+{
+	void YawLeft(float f);
+
+	void YawRight(float f);
+}

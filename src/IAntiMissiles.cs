@@ -1,0 +1,4 @@
+public interface IAntiMissiles
+{
+	bool IsAA { get; }
+}

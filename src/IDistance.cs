@@ -1,0 +1,7 @@
+/// <summary>
+/// Creation time of a distance record.
+/// </summary>
+public interface IDistance
+{
+    float TimeCreated { get; }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Exposes the effect on/off toggle.
+/// </summary>
+public interface IHasEffects
+{
+    EffectToggle EffectToggle { get; }
+}

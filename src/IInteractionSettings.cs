@@ -1,0 +1,8 @@
+/// <summary>
+/// Read-only interaction flags.
+/// </summary>
+public interface IInteractionSettings
+{
+    bool DisplayMass { get; }
+    bool IsBuildMode { get; }
+}

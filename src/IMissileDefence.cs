@@ -1,0 +1,9 @@
+using SeltaVel.Core.Widgets;
+
+/// <summary>
+/// A latch holding missile warnings.
+/// </summary>
+public interface IMissileDefence
+{
+	GenericLatch<MissileWarning> MissileLatch { get; }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Priority used to order blocks within a node.
+/// </summary>
+public interface IOrderedBlock
+{
+	int Priority { get; }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Pulls a sail in or lets it out.
+/// </summary>
+public interface ISailWinch
+{
+	void WinchIn();
+
+	void WinchOut();
+}

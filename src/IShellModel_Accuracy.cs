@@ -1,0 +1,7 @@
+/// <summary>
+/// Inaccuracy multiplier for the shell.
+/// </summary>
+public interface IShellModel_Accuracy
+{
+	float GetInaccuracyModifier();
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Costs of the shell in ammo and in material.
+/// </summary>
+public interface IShellModel_AmmoCost
+{
+	float GetAmmoCost();
+
+	float GetMaterialCost();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A deferred steam operation.
+/// </summary>
+public interface ISteamAction
+{
+	void Do();
+}

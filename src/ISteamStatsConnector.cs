@@ -1,0 +1,7 @@
+/// <summary>
+/// Connects a part to shared steam stats.
+/// </summary>
+public interface ISteamStatsConnector
+{
+	void AttachStats(SteamStats stats);
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Connection categories for laser system parts.
+/// </summary>
+public enum LaserConnectionTypes
+{
+	Connector,
+	Coupler,
+	Cavity,
+	CouplerModification,
+	CavityModification,
+	LaserUser
+}

@@ -1,0 +1,56 @@
+using SeltaVel.Blocks.ClickHandlers;
+using SeltaVel.Blocks.DeltaBehaviourSet;
+using SeltaVel.Blocks.TypeDisplayStyles;
+using SeltaVel.Core;
+using SeltaVel.Core.Help;
+using SeltaVel.Core.Networking;
+using SeltaVel.Core.Networking.MP_Messages;
+using SeltaVel.Core.Networking.Processing;
+using SeltaVel.Core.Serialisation.AsDouble;
+using SeltaVel.Core.Serialisation.Serialisers.GeneralNameSpace;
+using SeltaVel.Core.Threading;
+using SeltaVel.Ftd.Avatar;
+using SeltaVel.Ftd.Construction.SelectionBoxes;
+using SeltaVel.Localisation;
+using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Statistics.Blocks.Interfaces;
+using SeltaVel.Ui.Displayer;
+using SeltaVel.Ui.Displayer.Types.Texters;
+using SeltaVel.Ui.Displayer.Types.Texters.Parsers;
+using SeltaVel.Ui.Tips;
+using SeltaVel.Ui.Tips.UsefulComponents.SBItems;
+using Ftd;
+using UnityEngine;
+
+/// <summary>
+/// Cavity add-on counted by the feeler; each one adds to the feeler's destabiliser count.
+/// </summary>
+public class LaserDestabiliser : LaserCavitylinePiece
+{
+	public static ILocFile _locFile;
+
+	protected override int ConnectionType => 2;
+
+	static LaserDestabiliser()
+	{
+		_locFile = Loc.GetFile("Laser_Destabiliser");
+	}
+
+	public override void FeelerFlowDown(LaserFeeler feeler)
+	{
+		// The base flow runs before counting so the feeler still travels through this piece.
+		base.FeelerFlowDown(feeler);
+		feeler.destabilisers++;
+	}
+
+	protected override void AppendToolTip(ProTip tip)
+	{
+		base.AppendToolTip(tip);
+		tip.SetSpecial_Name(_locFile.Get("SpecialName", "Laser Destabiliser"), _locFile.Get("SpecialDescription", "Discharges energy from cavities quicker resulting in the same damage over a smaller window of time.  Connect to cavities or other connected cavity components." + GetConnectionText()));
+	}
+
+	public override string GetConnectionInstructions()
+	{
+		return _locFile.Get("Return_Connect", "Connect to laser couplers, laser cavities, frequency doublers or destabilisers.");
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Connection type info specific to missile components.
+/// </summary>
+public class MissileConnectedTypeInfo : ConnectedTypeInfo
+{   
+}

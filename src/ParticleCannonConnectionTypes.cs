@@ -1,0 +1,7 @@
+/// <summary>
+/// Particle cannon parts connect only through pipes.
+/// </summary>
+public enum ParticleCannonConnectionTypes
+{
+	Pipes
+}

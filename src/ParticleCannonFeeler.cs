@@ -1,0 +1,10 @@
+/// <summary>
+/// Feeler that walks particle cannon pipe arms from a node.
+/// </summary>
+public class ParticleCannonFeeler : GenericFeeler<ParticleCannonNode>
+{
+	public ParticleCannonFeeler(ParticleCannonNode node)
+		: base(node)
+	{
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Damage kind of a particle cannon shot.
+/// </summary>
+public enum ParticleType
+{
+	Piercing,
+	Impact,
+	Emp,
+	Explosive
+}

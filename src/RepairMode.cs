@@ -1,0 +1,8 @@
+/// <summary>
+/// Repair state of a repair block.
+/// </summary>
+public enum RepairMode
+{
+	Off,
+	Repairing
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Connection categories between sail parts.
+/// </summary>
+public enum SailConnectionTypes
+{
+	SailAttachment,
+	Winches
+}

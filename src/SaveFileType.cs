@@ -1,0 +1,8 @@
+/// <summary>
+/// Which game mode a save belongs to.
+/// </summary>
+public enum SaveFileType
+{
+	Campaign,
+	Adventure
+}

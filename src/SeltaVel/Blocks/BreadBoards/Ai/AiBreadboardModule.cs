@@ -1,0 +1,28 @@
+using SeltaVel.Common.Circuits;
+
+namespace SeltaVel.Blocks.BreadBoards.Ai
+{
+	public abstract class AiBreadboardModule : BreadboardModule
+	{
+		/// <summary>
+		/// Always stores the construct and AI. OnAiSet runs only for a non-null AI, so overrides
+		/// may dereference _ai.Master without checking.
+		/// </summary>
+		public virtual void SetAiAndConstruct(AiNode ai, MainConstruct construct)
+		{
+			bool flag = ai != null;
+			base.SetConstruct(construct);
+			this._ai = ai;
+			if (flag)
+			{
+				this.OnAiSet();
+			}
+		}
+
+		protected virtual void OnAiSet()
+		{
+		}
+
+		public AiNode _ai;
+	}
+}

@@ -1,0 +1,206 @@
+using SeltaVel.Common.Colliders;
+using SeltaVel.Common.Forces;
+using SeltaVel.Ftd.Constructs.Modules.All.Collisions;
+using SeltaVel.Ftd.Constructs.Modules.Main.PlatformPhysics;
+using SeltaVel.Ftd.DamageModels;
+using SeltaVel.Core.Help;
+using SeltaVel.Core.Timing;
+using SeltaVel.Localisation;
+using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Ui.Tips;
+using SeltaVel.Core.Widgets;
+
+using UnityEngine;
+
+namespace SeltaVel.Blocks.Drills
+{
+	/// <summary>
+	/// Drill tip. It deals damage on collision and in a 1.5 radius sphere check, counts unspent
+	/// damage as absorbed, and pulls the hit vehicle toward itself.
+	/// </summary>
+	public class DrillBit : DrillMoving
+	{
+		public static ILocFile _locFile = Loc.GetFile("Drills_Bit");
+
+		private float damageOut;
+
+		private MainConstruct _c;
+
+		protected override int ConnectionType
+		{
+			get
+			{
+				return 3;
+			}
+		}
+		public override void StateChanged(IBlockStateChange change)
+		{
+			base.StateChanged(change);
+			if (change.IsAvailableToConstruct)
+			{
+				// The damage check and the pull are registered together and unregistered together,
+				// so neither can outlive the other.
+				this.MainConstruct.SchedulerRestricted.RegisterFor5PerSecond(this.CheckAgainForDamage);
+				this.MainConstruct.SchedulerRestricted.RegisterForFixedUpdate(this.PullVehicle);
+			}
+			else if (change.IsLostToConstructOrConstructLost)
+			{
+				this.MainConstruct.SchedulerRestricted.UnregisterFor5PerSecond(this.CheckAgainForDamage);
+				this.MainConstruct.SchedulerRestricted.UnregisterForFixedUpdate(this.PullVehicle);
+			}
+		}
+		/// <summary>
+		/// Plain collision damage is turned off. Damage comes only through the extra collision path
+		/// while linked up.
+		/// </summary>
+		public override bool ShallIApplyCollisionDamage()
+		{
+			return false;
+		}
+
+		public override bool IsThereExtraCollisionDamage()
+		{
+			return this.LinkedUp;
+		}
+
+		public override Vector2 ExtraCollisionDamage(Vector3 vel)
+		{
+			// Stamping the hit time opens the 5 second window that drives both CheckAgainForDamage
+			// and PullVehicle.
+			this._lastDamageTime.Now();
+			Vector2 damageAndAp = base.Node.GetDamageAndAp(this.DrillSize);
+			this.damageOut = damageAndAp.x;
+			return damageAndAp;
+		}
+
+		public override void ReturnExtraCollisionDamage(float f)
+		{
+			// Whatever the collision did not use counts as absorbed. For example, 100 sent with 30
+			// returned gives 70.
+			float num = this.damageOut - f;
+			base.Node.DamageAbsorbed(num);
+		}
+
+		protected override void AppendToolTip(ProTip tip)
+		{
+			base.AppendToolTip(tip);
+			if (this.LinkedUp)
+			{
+				Vector2 damageAndAp = base.Node.GetDamageAndAp(this.DrillSize);
+				tip.Add(Position.Lower, new ProTipSegment_TextAdjustable(500, DrillBit._locFile.Format("Tip_ArmourPierce", "Damage {0}, armour pierce {1}.", new object[]
+				{
+				Rounding.R0(damageAndAp.x),
+				Rounding.R0(damageAndAp.y)
+				})));
+			}
+		}
+
+		private void PullVehicle(ITimeStep obj)
+		{
+			// Pulling lasts for 5 seconds after the last hit. After that the target is dropped, so
+			// a stale vehicle is not pulled later.
+			bool flag = this._lastDamageTime.Since < 5f;
+			if (flag)
+			{
+				bool flag2 = this._c == null || this._c.Destroyed;
+				if (!flag2)
+				{
+					Block closestBlockToGlobalPoint = this._c.AllBasics.GetClosestBlockToGlobalPoint(this.GameWorldPosition, false, 100f);
+					bool flag3 = closestBlockToGlobalPoint != null;
+					if (flag3)
+					{
+						Vector3 gameWorldPosition = closestBlockToGlobalPoint.GameWorldPosition;
+						Vector3 gameWorldPosition2 = this.GameWorldPosition;
+						Vector3 vector = gameWorldPosition - gameWorldPosition2;
+						// The pull is always 1000 along the line between the two points, whatever
+						// the distance. Each side gets the opposite force at its own point.
+						vector = vector.normalized * 1000f;
+						ForceAtGlobalPoint item = ForcePools.Global.Acquire().Initialise(-vector, gameWorldPosition, enumForceType.Push);
+						ForceAtGlobalPoint item2 = ForcePools.Global.Acquire().Initialise(vector, gameWorldPosition2, enumForceType.Push);
+						this._c.PlatformPhysics.RequestForce(item);
+						this.MainConstruct.PlatformPhysicsRestricted.RequestForce(item2);
+					}
+				}
+			}
+			else
+			{
+				this._c = null;
+			}
+		}
+
+		private void CheckAgainForDamage(ITimeStep dt)
+		{
+			// This rescan only runs within 5 seconds of a hit, so the drill keeps working on a
+			// vehicle it is already in contact with.
+			bool flag = this._lastDamageTime.Since < 5f;
+			if (flag)
+			{
+				bool flag2 = !this.LinkedUp;
+				if (!flag2)
+				{
+					bool flag3 = !this.IsAlive;
+					if (!flag3)
+					{
+						Vector3 gameWorldPosition = this.GameWorldPosition;
+						Collider[] array = Physics.OverlapSphere(gameWorldPosition, this.DrillCheckAgainRadius);
+						bool flag4 = false;
+						Vector2 damageAndAp = base.Node.GetDamageAndAp(this.DrillSize);
+						KineticDamageDescription damageDescription = new KineticDamageDescription(this.MainConstruct.GunnerReward, damageAndAp.x, damageAndAp.y, false);
+						Collider[] array2 = array;
+						for (int i = 0; i < array2.Length; i++)
+						{
+							Collider collider = array2[i];
+							// Stops once less than 1 damage potential is left, which skips the
+							// remaining colliders.
+							bool flag5 = damageDescription.DamagePotential < 1f;
+							if (flag5)
+							{
+								break;
+							}
+							// Skips our own colliders so the drill never damages its own vehicle.
+							bool flag6 = this.MainConstruct.IsTransformPartOfUs(collider.transform);
+							if (!flag6)
+							{
+								BigCollider component = collider.transform.GetComponent<BigCollider>();
+								bool flag7 = component != null;
+								if (flag7)
+								{
+									bool isAlive = this.IsAlive;
+									if (isAlive)
+									{
+										object allConstructClass = component.ColliderClass?.GetAllConstructClass();
+										if (allConstructClass != null)
+										{
+											AllConstruct allConstruct = allConstructClass as AllConstruct;
+											if (allConstruct != null)
+											{
+												this._c = allConstruct.Main;
+												allConstruct.Collisions.ApplyDamageBigCollider(damageDescription, gameWorldPosition, component);
+											}
+										}
+									}
+									// Any foreign big collider counts as a hit and renews the
+									// window, even if no damage could be applied to it.
+									flag4 = true;
+								}
+							}
+						}
+						// Runs even when nothing was hit. In that case the damage potential is
+						// unspent and the full damage counts as absorbed.
+						base.Node.DamageAbsorbed(damageAndAp.x - damageDescription.DamagePotential);
+						if (flag4)
+						{
+							this._lastDamageTime.Now();
+						}
+					}
+				}
+			}
+		}
+
+		protected int DrillSize = 0;
+
+		protected float DrillCheckAgainRadius = 1.5f;
+
+		public GameTime _lastDamageTime = new GameTime();
+	}
+}

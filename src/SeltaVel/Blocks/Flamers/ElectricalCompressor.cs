@@ -1,0 +1,6 @@
+namespace SeltaVel.Blocks.Flamers
+{
+    public class ElectricalCompressor : Compressor
+    {
+    }
+}

@@ -1,0 +1,38 @@
+using SeltaVel.Blocks.AbsorbablesAndConsumables;
+using SeltaVel.Blocks.BaseComponents;
+using SeltaVel.Blocks.DamageModels.BlockTargeters;
+using SeltaVel.Blocks.DamageModels.BlockTargeters.Enum;
+using SeltaVel.Blocks.DamageModels.DamageResistance;
+using SeltaVel.Blocks.DamageModels.Exposure;
+using SeltaVel.Blocks.DamageModels.Shields;
+using SeltaVel.Blocks.DamageModels.ShieldStrength;
+using SeltaVel.Blocks.EnergyManagers.APowerNodeTemplates;
+using SeltaVel.Blocks.EnergyManagers.Sources;
+using SeltaVel.Blocks.Heartstones.Power;
+using SeltaVel.Blocks.IndividualisedBehaviours.CustomBlockEditPopUp;
+using SeltaVel.Blocks.IndividualisedBehaviours.Variables;
+using SeltaVel.Blocks.Propulsion.Rudders;
+using SeltaVel.Blocks.Propulsion.Steering;
+using SeltaVel.Core;
+using SeltaVel.Core.Collections;
+using SeltaVel.Core.Logger;
+using SeltaVel.Ftd.Avatars.Capabilities.Avatars;
+using SeltaVel.Ftd.Avatars.Interfaces;
+using SeltaVel.Ftd.Avatars.Interfaces.Vessels;
+using SeltaVel.Ftd.DamageModels.Parts;
+using SeltaVel.Ftd.Planets.Build;
+using SeltaVel.Ftd.StrategicAi;
+using SeltaVel.Ftd.Structural.Damage;
+using SeltaVel.Modding;
+using UnityEngine;
+
+namespace SeltaVel.Blocks.Heartstones
+{
+    /// <summary>
+    /// Shared base for heart stone blocks, tying together the node, feeler and connected type info
+    /// used by this block family.
+    /// </summary>
+    public abstract class HeartStoneComponent : BlockComponent<HeartStoneNode, HeartStoneFeeler, HeartStoneConnectedTypeInfo>
+    {
+    }
+}

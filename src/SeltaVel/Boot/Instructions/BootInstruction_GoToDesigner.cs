@@ -1,0 +1,19 @@
+using SeltaVel.Common.Modes;
+
+namespace SeltaVel.Boot.Instructions
+{
+	public class BootInstruction_GoToDesigner : IBootInstruction
+	{
+		public InstructionState Run()
+		{
+			ModeChanger.Instance.InitiateChangeSequence(new DesignerLoadRequest
+			{
+				SpawnVanilla = false
+			}, new BasicOptions
+			{
+				ImmediateChange = true
+			});
+			return InstructionState.Done;
+		}
+	}
+}

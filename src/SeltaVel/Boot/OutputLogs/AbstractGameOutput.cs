@@ -1,0 +1,6 @@
+namespace SeltaVel.Boot.OutputLogs
+{
+	public abstract class AbstractGameOutput : IGameOutput
+	{
+	}
+}

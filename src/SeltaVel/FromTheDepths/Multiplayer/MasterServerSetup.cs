@@ -1,0 +1,36 @@
+using System.Net;
+
+namespace SeltaVel.FromTheDepths.Multiplayer
+{
+    /// <summary>
+    /// Points Unity networking at the game's own servers once per instance.
+    /// </summary>
+    public class MasterServerSetup
+    {
+        public void Setup()
+        {
+            if (!_serverConfigured)
+            {
+                // Unity's defaults are captured before they are overwritten; no proxy is given,
+                // shown as an empty address and port -1.
+                _unityDefaultServer = new ServerSettings(UnityEngine.MasterServer.ipAddress, UnityEngine.MasterServer.port, UnityEngine.Network.natFacilitatorIP, UnityEngine.Network.natFacilitatorPort, UnityEngine.Network.connectionTesterIP, UnityEngine.Network.connectionTesterPort, "", -1);
+                // DNS lookups block and throw on failure; only the first address of each lookup is
+                // used.
+                IPHostEntry hostEntry = Dns.GetHostEntry("multiplayer-server.game.example");
+                string text = hostEntry.AddressList[0].ToString();
+                IPHostEntry hostEntry2 = Dns.GetHostEntry("multiplayer-proxy-test.game.example");
+                string text2 = hostEntry2.AddressList[0].ToString();
+                _ourServer = new ServerSettings(text, 23466, text, 50005, text, 10737, text2, 10746);
+                _ourServer.Apply();
+                // Set only after Apply succeeds, so a failed lookup lets a later call try again.
+                _serverConfigured = true;
+            }
+        }
+
+        private ServerSettings _unityDefaultServer;
+
+        private ServerSettings _ourServer;
+
+        private bool _serverConfigured;
+    }
+}

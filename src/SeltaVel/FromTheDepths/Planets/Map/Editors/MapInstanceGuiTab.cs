@@ -1,0 +1,21 @@
+using SeltaVel.Core.Help;
+using SeltaVel.Core.Localisation;
+
+namespace SeltaVel.FromTheDepths.Planets.Map.Editors
+{
+	/// <summary>
+	/// Tabs of the map instance editor.
+	/// </summary>
+	public enum MapInstanceGuiTab
+	{
+		Selection,
+		FactionTerritory,
+		Resource,
+		Fleets,
+		Relationships,
+		FactionSetup,
+		Markers,
+		VictoryConditions,
+		Events
+	}
+}

@@ -1,0 +1,10 @@
+namespace SeltaVel.Ftd.Avatar
+{
+	/// <summary>
+	/// Input switch for repairs.
+	/// </summary>
+	public interface I_cInput_cRepair
+	{
+		void Toggle();
+	}
+}

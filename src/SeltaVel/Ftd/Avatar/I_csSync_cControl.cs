@@ -1,0 +1,10 @@
+namespace SeltaVel.Ftd.Avatar
+{
+	/// <summary>
+	/// Key presses for sync.
+	/// </summary>
+	public interface I_csSync_cControl
+	{
+		int[] GetKeyPresses();
+	}
+}

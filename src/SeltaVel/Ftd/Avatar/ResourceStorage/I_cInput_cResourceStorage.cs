@@ -1,0 +1,10 @@
+namespace SeltaVel.Ftd.Avatar.ResourceStorage
+{
+	/// <summary>
+	/// Input that cycles the give mode.
+	/// </summary>
+	public interface I_cInput_cResourceStorage
+	{
+		void CycleGive();
+	}
+}

@@ -1,0 +1,14 @@
+using SeltaVel.Core.Returns;
+
+namespace SeltaVel.Ftd.Avatar.Respawning
+{
+	/// <summary>
+	/// Named point whose position comes from a universe position return.
+	/// </summary>
+	public interface IPoint
+	{
+		string Name { get; }
+
+		IUniversePositionReturn PointReturn { get; }
+	}
+}

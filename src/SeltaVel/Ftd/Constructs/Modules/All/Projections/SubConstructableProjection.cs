@@ -1,0 +1,334 @@
+using SeltaVel.Common.Modules;
+using SeltaVel.Common.Modules.Auth;
+using SeltaVel.Core.Help;
+using SeltaVel.Core.Logger;
+using SeltaVel.Core.Serialisation.Parameters.Prototypes.Ai.Awareness.Reflections;
+using SeltaVel.Core.Types;
+using SeltaVel.Core.UniverseRepresentation;
+using SeltaVel.Ftd.Constructs.Modules.Main.ConstructBounds;
+using SeltaVel.Modding;
+using SeltaVel.Ui.Displayer2.Types;
+using Steamworks;
+using UnityEngine;
+using Vectrosity;
+
+namespace SeltaVel.Ftd.Constructs.Modules.All.Projections
+{
+	/// <summary>
+	/// Projects a sub-structure's blocks into the main vessel's grid, recording every main-grid
+	/// cell each block may overlap.
+	/// </summary>
+	public class SubConstructableProjection : AllConstructModule, ISubConstructableProjection, ISubConstructableProjectionRestricted, IRestrictedModuleInterface, IFullModuleInterface
+	{
+		public SubConstructableProjection(SubConstruct C) : base(C)
+		{
+			this.m_SubConstruct = C;
+		}
+
+		public Vector3i MinBoundingBoxInMainArray
+		{
+			get
+			{
+				return this.m_MinBoundingBoxInMainArray;
+			}
+		}
+
+		public Vector3i MaxBoundingBoxInMainArray
+		{
+			get
+			{
+				return this.m_MaxBoundingBoxInMainArray;
+			}
+		}
+
+		public IMultiBlocksStorage TheMultiBlocksArray
+		{
+			get
+			{
+				return this.m_MultiBlocksArray;
+			}
+		}
+
+		public override void LinkUpExternallyAfterBlocksInitialising()
+		{
+			base.LinkUpExternallyAfterBlocksInitialising();
+			this.m_Size = this.m_SubConstruct.AllBasicsRestricted;
+		}
+
+		protected override void CleanUp(CleanUpPhase phase)
+		{
+			if (phase == CleanUpPhase.LateOnSceneChange)
+			{
+				this.m_SubConstruct = null;
+				this.AllCorners = null;
+				this.AllProjectedCorners = null;
+				this.m_Size = null;
+			}
+		}
+
+		public override void BlockAdded(Block B, Added addType)
+		{
+			base.BlockAdded(B, addType);
+			// Any block change forces the next CheckIfToProject to report that a projection is
+			// needed.
+			this.m_IsModified = true;
+		}
+
+		public override void BlockRemoved(Block B, Removed removeType)
+		{
+			base.BlockRemoved(B, removeType);
+			this.m_IsModified = true;
+		}
+
+		private void ComputeFrameMoving()
+		{
+			Quaternion quaternion = this.m_SubConstruct.SafeLocalRotation;
+			this.LocalToMainLocalPosition = this.m_SubConstruct.SafeLocalPosition;
+			// Walks up through nested sub-structures, composing each parent's local rotation and
+			// position, so the result is relative to the main vessel.
+			SubConstruct subConstruct = this.m_SubConstruct.Parent as SubConstruct;
+			while (subConstruct != null)
+			{
+				quaternion = subConstruct.GameObject.SafeLocalRotation * quaternion;
+				this.LocalToMainLocalPosition = subConstruct.GameObject.SafeLocalRotation * this.LocalToMainLocalPosition + subConstruct.GameObject.SafeLocalPosition;
+				subConstruct = (subConstruct.Parent as SubConstruct);
+			}
+			this.fDirLocal = quaternion * Vector3.forward;
+			this.rDirLocal = quaternion * Vector3.right;
+			this.uDirLocal = quaternion * Vector3.up;
+			// Components are cached as plain floats for the per-block arithmetic in AddBlock.
+			this.fDirLocalX = this.fDirLocal.x;
+			this.fDirLocalY = this.fDirLocal.y;
+			this.fDirLocalZ = this.fDirLocal.z;
+			this.rDirLocalX = this.rDirLocal.x;
+			this.rDirLocalY = this.rDirLocal.y;
+			this.rDirLocalZ = this.rDirLocal.z;
+			this.uDirLocalX = this.uDirLocal.x;
+			this.uDirLocalY = this.uDirLocal.y;
+			this.uDirLocalZ = this.uDirLocal.z;
+			this.LocalToMainLocalPositionX = this.LocalToMainLocalPosition.x;
+			this.LocalToMainLocalPositionY = this.LocalToMainLocalPosition.y;
+			this.LocalToMainLocalPositionZ = this.LocalToMainLocalPosition.z;
+		}
+
+		public bool CheckIfToProject()
+		{
+			this.ComputeFrameMoving();
+			// The eight corners of the sub-structure's block bounds, each combination of min and
+			// max on the three axes.
+			this.AllCorners[0].x = this.m_Size.minx_;
+			this.AllCorners[0].y = this.m_Size.miny_;
+			this.AllCorners[0].z = this.m_Size.minz_;
+			this.AllCorners[1].x = this.m_Size.minx_;
+			this.AllCorners[1].y = this.m_Size.miny_;
+			this.AllCorners[1].z = this.m_Size.maxz_;
+			this.AllCorners[2].x = this.m_Size.minx_;
+			this.AllCorners[2].y = this.m_Size.maxy_;
+			this.AllCorners[2].z = this.m_Size.minz_;
+			this.AllCorners[3].x = this.m_Size.minx_;
+			this.AllCorners[3].y = this.m_Size.maxy_;
+			this.AllCorners[3].z = this.m_Size.maxz_;
+			this.AllCorners[4].x = this.m_Size.maxx_;
+			this.AllCorners[4].y = this.m_Size.miny_;
+			this.AllCorners[4].z = this.m_Size.minz_;
+			this.AllCorners[5].x = this.m_Size.maxx_;
+			this.AllCorners[5].y = this.m_Size.miny_;
+			this.AllCorners[5].z = this.m_Size.maxz_;
+			this.AllCorners[6].x = this.m_Size.maxx_;
+			this.AllCorners[6].y = this.m_Size.maxy_;
+			this.AllCorners[6].z = this.m_Size.minz_;
+			this.AllCorners[7].x = this.m_Size.maxx_;
+			this.AllCorners[7].y = this.m_Size.maxy_;
+			this.AllCorners[7].z = this.m_Size.maxz_;
+			// Seeded with extreme values so the first projected corner sets both min and max.
+			this.m_MinBoundingBoxInMainArray.x = int.MaxValue;
+			this.m_MinBoundingBoxInMainArray.y = int.MaxValue;
+			this.m_MinBoundingBoxInMainArray.z = int.MaxValue;
+			this.m_MaxBoundingBoxInMainArray.x = int.MinValue;
+			this.m_MaxBoundingBoxInMainArray.y = int.MinValue;
+			this.m_MaxBoundingBoxInMainArray.z = int.MinValue;
+			bool flag = false;
+			for (int num = 0; num < this.AllCorners.Length; num++)
+			{
+				Vector3 vector = this.AllCorners[num];
+				Vector3i vector3i = this.LocalToMainLocalPosition + vector.y * this.uDirLocal + vector.z * this.fDirLocal + vector.x * this.rDirLocal;
+				// A moved corner means the projection is stale, and the storage is grown so that
+				// cell can be recorded.
+				if (this.AllProjectedCorners[num] != vector3i)
+				{
+					flag = true;
+					this.AllProjectedCorners[num] = vector3i;
+					this.m_MultiBlocksArray.EnsureThatBlockCanBeRecordedInArray(vector3i);
+				}
+				if (this.m_MinBoundingBoxInMainArray.x > vector3i.x)
+				{
+					this.m_MinBoundingBoxInMainArray.x = vector3i.x;
+				}
+				if (this.m_MinBoundingBoxInMainArray.y > vector3i.y)
+				{
+					this.m_MinBoundingBoxInMainArray.y = vector3i.y;
+				}
+				if (this.m_MinBoundingBoxInMainArray.z > vector3i.z)
+				{
+					this.m_MinBoundingBoxInMainArray.z = vector3i.z;
+				}
+				if (this.m_MaxBoundingBoxInMainArray.x < vector3i.x)
+				{
+					this.m_MaxBoundingBoxInMainArray.x = vector3i.x;
+				}
+				if (this.m_MaxBoundingBoxInMainArray.y < vector3i.y)
+				{
+					this.m_MaxBoundingBoxInMainArray.y = vector3i.y;
+				}
+				if (this.m_MaxBoundingBoxInMainArray.z < vector3i.z)
+				{
+					this.m_MaxBoundingBoxInMainArray.z = vector3i.z;
+				}
+			}
+			// True when any corner moved or blocks changed since the last projection.
+			return flag || this.m_IsModified;
+		}
+
+		public void ProjectToMainArray()
+		{
+			int count = this.m_SubConstruct.AllBasicsRestricted.AliveAndDead.Count;
+			// Capacity hint is the bounding box volume; for min (0,0,0) and max (4,2,3) that is 24
+			// cells.
+			this.m_MultiBlocksArray.Clear(Mathf.Abs((this.MaxBoundingBoxInMainArray.x - this.MinBoundingBoxInMainArray.x) * (this.MaxBoundingBoxInMainArray.y - this.MinBoundingBoxInMainArray.y) * (this.MaxBoundingBoxInMainArray.z - this.MinBoundingBoxInMainArray.z)));
+			this.m_MultiBlocksArray.EnsureThatAllBlocksCanBeRecordedInArray(this.AllProjectedCorners);
+			for (int i = 0; i < count; i++)
+			{
+				Block block = this.m_SubConstruct.AllBasicsRestricted.AliveAndDead[i];
+				// Only living blocks are projected; each cell of a multi-cell block is added
+				// separately.
+				if (block.IsAlive)
+				{
+					int num = block.item.SizeInfo.ArrayPositionsUsed;
+					if (1 == num)
+					{
+						this.AddBlock(block.LocalPosition, block);
+					}
+					else
+					{
+						for (int j = 0; j < num; j++)
+						{
+							this.AddBlock(block.LocalPositions[j], block);
+						}
+					}
+				}
+			}
+			// Cleared last so that a change during projection is not lost before this point.
+			this.m_IsModified = false;
+		}
+
+		private void AddBlock(Vector3i LP, Block CurrentBlock)
+		{
+			float num = (float)LP.x;
+			float num2 = (float)LP.y;
+			float num3 = (float)LP.z;
+			Vector3 ul;
+			ul.x = this.LocalToMainLocalPositionX + num2 * this.uDirLocalX + num3 * this.fDirLocalX + num * this.rDirLocalX;
+			ul.y = this.LocalToMainLocalPositionY + num2 * this.uDirLocalY + num3 * this.fDirLocalY + num * this.rDirLocalY;
+			ul.z = this.LocalToMainLocalPositionZ + num2 * this.uDirLocalZ + num3 * this.fDirLocalZ + num * this.rDirLocalZ;
+			int num4 = Mathf.RoundToInt(ul.x);
+			int num5 = Mathf.RoundToInt(ul.y);
+			int num6 = Mathf.RoundToInt(ul.z);
+			// A block whose projected centre is more than 0.3 off the rounded cell on an axis is
+			// also added to the neighbour cell on that side; 2.4 rounds to 2 and adds cell 3,
+			// while 2.2 adds only cell 2.
+			int num7 = (ul.x - (float)num4 > SubConstructableProjection.MARGIN) ? 1 : ((ul.x - (float)num4 < -0.3f) ? -1 : 0);
+			int num8 = (ul.y - (float)num5 > SubConstructableProjection.MARGIN) ? 1 : ((ul.y - (float)num5 < -0.3f) ? -1 : 0);
+			int num9 = (ul.z - (float)num6 > SubConstructableProjection.MARGIN) ? 1 : ((ul.z - (float)num6 < -0.3f) ? -1 : 0);
+			// The block is always recorded in its nearest cell, then in the combinations of the
+			// offset neighbours found above.
+			this.m_MultiBlocksArray.AddBlock(num4, num5, num6, CurrentBlock, ul);
+			if (num7 != 0)
+			{
+				this.m_MultiBlocksArray.AddBlock(num4 + num7, num5, num6, CurrentBlock, ul);
+				if (num8 != 0)
+				{
+					this.m_MultiBlocksArray.AddBlock(num4, num5 + num8, num6, CurrentBlock, ul);
+					this.m_MultiBlocksArray.AddBlock(num4 + num7, num5 + num8, num6, CurrentBlock, ul);
+					if (num9 != 0)
+					{
+						this.m_MultiBlocksArray.AddBlock(num4, num5, num6 + num9, CurrentBlock, ul);
+						this.m_MultiBlocksArray.AddBlock(num4, num5 + num8, num6 + num9, CurrentBlock, ul);
+						this.m_MultiBlocksArray.AddBlock(num4 + num7, num5, num6 + num9, CurrentBlock, ul);
+						this.m_MultiBlocksArray.AddBlock(num4 + num7, num5 + num8, num6 + num9, CurrentBlock, ul);
+						return;
+					}
+				}
+				else if (num9 != 0)
+				{
+					this.m_MultiBlocksArray.AddBlock(num4, num5, num6 + num9, CurrentBlock, ul);
+					this.m_MultiBlocksArray.AddBlock(num4 + num7, num5, num6 + num9, CurrentBlock, ul);
+					return;
+				}
+			}
+			else if (num8 != 0)
+			{
+				this.m_MultiBlocksArray.AddBlock(num4, num5 + num8, num6, CurrentBlock, ul);
+				if (num9 != 0)
+				{
+					this.m_MultiBlocksArray.AddBlock(num4, num5, num6 + num9, CurrentBlock, ul);
+					this.m_MultiBlocksArray.AddBlock(num4, num5 + num8, num6 + num9, CurrentBlock, ul);
+					return;
+				}
+			}
+			else if (num9 != 0)
+			{
+				this.m_MultiBlocksArray.AddBlock(num4, num5, num6 + num9, CurrentBlock, ul);
+			}
+		}
+
+		private const float MARGIN = 0.3f;
+
+		private Vector3i m_MinBoundingBoxInMainArray = Vector3i.zero;
+
+		private Vector3i m_MaxBoundingBoxInMainArray = Vector3i.zero;
+
+		private IMultiBlocksStorage m_MultiBlocksArray = new MultiBlocksThreeDDictionary();
+
+		private Vector3[] AllCorners = new Vector3[8];
+
+		private Vector3i[] AllProjectedCorners = new Vector3i[8];
+
+		private SubConstruct m_SubConstruct = null;
+
+		private IAllBasicsRestricted m_Size = null;
+
+		private bool m_IsModified = true;
+
+		private Vector3 fDirLocal;
+
+		private Vector3 rDirLocal;
+
+		private Vector3 uDirLocal;
+
+		private float fDirLocalX;
+
+		private float fDirLocalY;
+
+		private float fDirLocalZ;
+
+		private float rDirLocalX;
+
+		private float rDirLocalY;
+
+		private float rDirLocalZ;
+
+		private float uDirLocalX;
+
+		private float uDirLocalY;
+
+		private float uDirLocalZ;
+
+		private Vector3 LocalToMainLocalPosition;
+
+		private float LocalToMainLocalPositionX;
+
+		private float LocalToMainLocalPositionY;
+
+		private float LocalToMainLocalPositionZ;
+	}
+}

@@ -1,0 +1,122 @@
+using SeltaVel.Core.Logger;
+using UnityEngine;
+
+namespace SeltaVel.Ftd.Constructs.Modules.Main.Storage
+{
+	/// <summary>
+	/// Pairs a material packet with a draw limit. Amounts passed in are in the caller's units and
+	/// are converted to materials with _valueInMaterials.
+	/// </summary>
+	public class StorageSystem : IStorageSystem
+	{
+		public IStorageAccessCap Cap { get; }
+
+		public StorageSystem(IResourcePacket materials, float valueInMaterials, float capacityPerUnit, float freeUnits, string name)
+		{
+			this._materials = materials;
+			this._valueInMaterials = valueInMaterials;
+			this.Cap = new StorageCap(capacityPerUnit, freeUnits, name);
+		}
+
+		/// <summary>
+		/// The material check runs before the limit check, so NotEnoughMaterial wins when both fall
+		/// short. With doTheTake false nothing changes, which makes it a dry run.
+		/// </summary>
+		public StoresAvailability TakeIfPossible(float amount, bool doTheTake = true)
+		{
+			if (float.IsNaN(amount))
+			{
+				AdvLogger.LogError("NaN found in amount requested to take", LogOptions.LogToFile);
+				return StoresAvailability.Yes;
+			}
+			float num = amount * this._valueInMaterials;
+			if (this._materials.Quantity < num)
+			{
+				return StoresAvailability.NotEnoughMaterial;
+			}
+			if (this.Cap.TakeIfPossible(num, doTheTake))
+			{
+				if (doTheTake)
+				{
+					this._materials.Take(num);
+				}
+				return StoresAvailability.Yes;
+			}
+			return StoresAvailability.NotEnoughAccess;
+		}
+
+		public float TakeAsMuchAsWeCanAndReturnWhatWeTook(float amount, out float stillNeeded, out StoresAvailability limitingFactor)
+		{
+			if (float.IsNaN(amount))
+			{
+				AdvLogger.LogError("NaN found in amount desired", LogOptions.LogToFile);
+				stillNeeded = 0f;
+				limitingFactor = StoresAvailability.Yes;
+				return 0f;
+			}
+			limitingFactor = StoresAvailability.Yes;
+			float num = amount * this._valueInMaterials;
+			float stillNeededForAccess;
+			num = this.Cap.TakeAsMuchAsWeCanAndReturnWhatWeTook(num, out stillNeededForAccess);
+			// Converts back to caller units. Example: value 2 and 6 materials short gives 3.
+			stillNeededForAccess /= this._valueInMaterials;
+			if (stillNeededForAccess > 0f)
+			{
+				limitingFactor = StoresAvailability.NotEnoughAccess;
+			}
+			// The materials shortfall is reported over the access shortfall, because it is set
+			// last.
+			stillNeeded = this._materials.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(num) / this._valueInMaterials;
+			if (stillNeeded > 0f)
+			{
+				limitingFactor = StoresAvailability.NotEnoughMaterial;
+			}
+			stillNeeded += stillNeededForAccess;
+			// Returned in caller units: the request minus both shortfalls.
+			return amount - stillNeeded;
+		}
+
+		public void GiveBack(float cost)
+		{
+			if (float.IsNaN(cost))
+			{
+				AdvLogger.LogError("NaN found in cost", LogOptions.LogToFile);
+				return;
+			}
+			// Both the limit and the packet get the amount back, but the limit is clamped at
+			// MaxCapacity.
+			float num = cost * this._valueInMaterials;
+			this.Cap.GiveBack(num);
+			this._materials.Give(num);
+		}
+
+		public StoresAvailability IsThereAccessibleStorageAtAll()
+		{
+			return (this._materials.Maximum > 0f) ? StoresAvailability.Yes : StoresAvailability.NotEnoughAccess;
+		}
+
+		/// <summary>
+		/// Materials usable right now: the lower of the stock and the remaining draw limit.
+		/// </summary>
+		public float CheckQuantity()
+		{
+			float num = this._materials.fQuantity * this._valueInMaterials;
+			num = Mathf.Min(this.Cap.Capacity, num);
+			return num;
+		}
+
+		public float TheMaterialLevel()
+		{
+			return this._materials.fQuantity;
+		}
+
+		public float TheMaterialCapacity()
+		{
+			return this._materials.Maximum;
+		}
+
+		private readonly IResourcePacket _materials;
+
+		private readonly float _valueInMaterials;
+	}
+}

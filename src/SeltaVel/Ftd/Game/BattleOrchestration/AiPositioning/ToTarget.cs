@@ -1,0 +1,14 @@
+using SeltaVel.Core.Tick;
+
+namespace SeltaVel.Ftd.Game.BattleOrchestration.AiPositioning
+{
+    /// <summary>
+    /// An enemy unit that friendlies aim at during placement.
+    /// </summary>
+    public class ToTarget : BaseObject
+    {
+        public ToTarget(int id) : base(id)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using SeltaVel.Core;
+using UnityEngine;
+
+namespace SeltaVel.Ftd.Game.Pools
+{
+    /// <summary>
+    /// The minimum needed to follow a projectile: activity, position and info.
+    /// </summary>
+    public interface IProjectileFollow
+    {
+        bool IsActive { get; }
+
+        Vector3 Position { get; }
+
+        IToolTip GetInfo();
+    }
+}

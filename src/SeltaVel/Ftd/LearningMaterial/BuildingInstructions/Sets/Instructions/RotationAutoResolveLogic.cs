@@ -1,0 +1,306 @@
+using System;
+using System.Collections.Generic;
+using SeltaVel.Core.Maths;
+using SeltaVel.Core.Types;
+using SeltaVel.Modding.Types;
+
+namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
+{
+	/// <summary>
+	/// Decides how strictly a placed block's rotation is checked against the build instructions,
+	/// from its size, structural flag and connection directions.
+	/// </summary>
+	public static class RotationAutoResolveLogic
+	{
+		public static RotationCheckType CalculateRotation(ItemDefinition item)
+		{
+			bool flag = item == null;
+			RotationCheckType result;
+			if (flag)
+			{
+				result = RotationCheckType.Off;
+			}
+			else
+			{
+				RotationCheckType rotationCheckType = RotationCheckType.Off;
+				bool structuralComponent = item.ExtraSettings.StructuralComponent;
+				if (structuralComponent)
+				{
+					// Structural blocks whose volume or buoyancy factors differ from 1 are not
+					// uniform in every direction, so rotation matters for them.
+					bool flag2 = item.SizeInfo.VolumeFactor != 1f || item.SizeInfo.VolumeBuoyancyExtraFactor != 1f;
+					if (flag2)
+					{
+						// A single-cell block of that kind only needs a mesh comparison; a larger
+						// one needs both forward and up to match.
+						rotationCheckType = ((item.SizeInfo.ArrayPositionsUsed != 1L) ? RotationCheckType.ForwardAndUp : RotationCheckType.Mesh);
+					}
+					else
+					{
+						// A uniform structural block spanning more than one cell still needs its
+						// extent checked, so it gets Volume; a single uniform cell stays Off.
+						bool flag3 = item.SizeInfo.ArrayPositionsUsed > 1L;
+						if (flag3)
+						{
+							rotationCheckType = RotationCheckType.Volume;
+						}
+					}
+				}
+				else
+				{
+					// Blocks in a connection group are judged by their send and receive
+					// directions; other blocks use their attach directions for both.
+					bool isValidReference = item.Code.GroupConnectionInfo.BlockGroupReference.IsValidReference;
+					if (isValidReference)
+					{
+						rotationCheckType = RotationAutoResolveLogic.CaresAboutRotation(item.Code.GroupConnectionInfo.SendDirections, item.Code.GroupConnectionInfo.ReceiveDirections);
+					}
+					else
+					{
+						rotationCheckType = RotationAutoResolveLogic.CaresAboutRotation(item.AttachDirections, item.AttachDirections);
+					}
+				}
+				result = rotationCheckType;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Merges the results for the two direction sets; each set can only raise the flag, never
+		/// lower it.
+		/// </summary>
+		private static RotationCheckType CaresAboutRotation(DirectionalChoices sendDirections, DirectionalChoices receiveDirections)
+		{
+			RotationCheckType flag = RotationCheckType.Off;
+			flag = RotationAutoResolveLogic.CheckRotationType(flag, sendDirections);
+			flag = RotationAutoResolveLogic.CheckRotationType(flag, receiveDirections);
+			return flag;
+		}
+
+		/// <summary>
+		/// Rotates the direction points by 90, 180 and 270 degrees about the up axis, then about
+		/// the forward axis. If any turn moves the set, that axis matters. For example, Forward
+		/// alone is moved by a 90 degree turn about up, while all four horizontal directions are
+		/// not.
+		/// </summary>
+		private static RotationCheckType CheckRotationType(RotationCheckType flag, DirectionalChoices dirs)
+		{
+			List<Vector3d> pointsOfInterest = RotationAutoResolveLogic.GetPointsOfInterest(dirs);
+			// This list is overwritten on each turn, but it is always rebuilt from the untouched
+			// original points, so the turns never accumulate.
+			List<Vector3d> list = new List<Vector3d>(pointsOfInterest);
+			for (int i = 1; i <= 3; i++)
+			{
+				for (int j = 0; j < list.Count; j++)
+				{
+					list[j] = EoMaths.LocalPointToGlobalPoint(pointsOfInterest[j], Quaterniond.Euler(0.0, (double)(90 * i), 0.0), Vector3d.Zero);
+				}
+				// One turn that changes the set is enough, so the loop stops at the first one.
+				bool flag2 = !RotationAutoResolveLogic.ComparePoints(pointsOfInterest, list);
+				if (flag2)
+				{
+					flag = RotationAutoResolveLogic.ChangeFlag(flag, RotationCheckType.Forward);
+					break;
+				}
+			}
+			for (int k = 1; k <= 3; k++)
+			{
+				for (int l = 0; l < list.Count; l++)
+				{
+					list[l] = EoMaths.LocalPointToGlobalPoint(pointsOfInterest[l], Quaterniond.Euler(0.0, 0.0, (double)(90 * k)), Vector3d.Zero);
+				}
+				bool flag3 = !RotationAutoResolveLogic.ComparePoints(pointsOfInterest, list);
+				if (flag3)
+				{
+					flag = RotationAutoResolveLogic.ChangeFlag(flag, RotationCheckType.Up);
+					break;
+				}
+			}
+			return flag;
+		}
+
+		/// <summary>
+		/// Turns each enabled direction into a unit vector. With no directions enabled the list is
+		/// empty, and an empty set is never seen as changed.
+		/// </summary>
+		private static List<Vector3d> GetPointsOfInterest(DirectionalChoices dirs)
+		{
+			List<Vector3d> list = new List<Vector3d>();
+			bool forwards = dirs.Forwards;
+			if (forwards)
+			{
+				list.Add(Vector3d.Forward);
+			}
+			bool back = dirs.Back;
+			if (back)
+			{
+				list.Add(Vector3d.Backward);
+			}
+			bool left = dirs.Left;
+			if (left)
+			{
+				list.Add(Vector3d.Left);
+			}
+			bool right = dirs.Right;
+			if (right)
+			{
+				list.Add(Vector3d.Right);
+			}
+			bool up = dirs.Up;
+			if (up)
+			{
+				list.Add(Vector3d.Up);
+			}
+			bool down = dirs.Down;
+			if (down)
+			{
+				list.Add(Vector3d.Down);
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// Two-way containment, so the two lists hold the same points regardless of order. The
+		/// second loop counts over newPoints, so both lists must be the same length.
+		/// </summary>
+		private static bool ComparePoints(List<Vector3d> originalPoints, List<Vector3d> newPoints)
+		{
+			for (int i = 0; i < newPoints.Count; i++)
+			{
+				bool flag = !RotationAutoResolveLogic.SeeIfInList(originalPoints, newPoints[i]);
+				if (flag)
+				{
+					return false;
+				}
+			}
+			for (int j = 0; j < newPoints.Count; j++)
+			{
+				bool flag2 = !RotationAutoResolveLogic.SeeIfInList(newPoints, originalPoints[j]);
+				if (flag2)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		private static bool SeeIfInList(List<Vector3d> list, Vector3d point)
+		{
+			for (int i = 0; i < list.Count; i++)
+			{
+				// A squared distance under 0.1 is treated as the same point. This absorbs
+				// floating-point error from the rotations, since distinct unit directions are at
+				// least 2 apart in squared distance.
+				bool flag = (double)(list[i] - point).sqrMagnitude < 0.1f;
+				if (flag)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Combines two requirements: Forward plus Up gives ForwardAndUp, and Off takes on whatever
+		/// is required. If current is anything other than Off, Forward, Up or ForwardAndUp, this
+		/// throws.
+		/// </summary>
+		public static RotationCheckType ChangeFlag(RotationCheckType current, RotationCheckType required)
+		{
+			bool flag = current == RotationCheckType.ForwardAndUp || required == RotationCheckType.ForwardAndUp;
+			RotationCheckType result;
+			if (flag)
+			{
+				result = RotationCheckType.ForwardAndUp;
+			}
+			else
+			{
+				bool flag2 = current == RotationCheckType.Forward;
+				if (flag2)
+				{
+					bool flag3 = required == RotationCheckType.Up;
+					if (flag3)
+					{
+						result = RotationCheckType.ForwardAndUp;
+						return result;
+					}
+				}
+				else
+				{
+					bool flag4 = current == RotationCheckType.Up;
+					if (flag4)
+					{
+						bool flag5 = required == RotationCheckType.Forward;
+						if (flag5)
+						{
+							result = RotationCheckType.ForwardAndUp;
+							return result;
+						}
+					}
+					else
+					{
+						bool flag6 = current == RotationCheckType.Off;
+						if (flag6)
+						{
+							result = required;
+							return result;
+						}
+						throw new NotImplementedException("No handling for this case");
+					}
+				}
+				// Asking again for what is already held, or for Off, leaves current unchanged.
+				result = current;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// True when the current rotation sends every relevant direction to the same set of points
+		/// as the ideal rotation.
+		/// </summary>
+		public static bool IsOkay(ItemDefinition item, Quaterniond curentRotation, Quaterniond idealRotation)
+		{
+			bool isValidReference = item.Code.GroupConnectionInfo.BlockGroupReference.IsValidReference;
+			bool result;
+			if (isValidReference)
+			{
+				result = RotationAutoResolveLogic.CheckBoth(item.Code.GroupConnectionInfo.SendDirections, item.Code.GroupConnectionInfo.ReceiveDirections, curentRotation, idealRotation);
+			}
+			else
+			{
+				result = RotationAutoResolveLogic.CheckBoth(item.AttachDirections, item.AttachDirections, curentRotation, idealRotation);
+			}
+			return result;
+		}
+
+		private static bool CheckBoth(DirectionalChoices sendDirections, DirectionalChoices receiveDirections, Quaterniond curentRotation, Quaterniond idealRotation)
+		{
+			return RotationAutoResolveLogic.CheckOne(sendDirections, curentRotation, idealRotation) && RotationAutoResolveLogic.CheckOne(receiveDirections, curentRotation, idealRotation);
+		}
+
+		/// <summary>
+		/// This passes as soon as the rotated direction sets match, even if individual directions
+		/// land in different places.
+		/// </summary>
+		private static bool CheckOne(DirectionalChoices dirs, Quaterniond currentRotation, Quaterniond idealRotation)
+		{
+			List<Vector3d> pointsOfInterest = RotationAutoResolveLogic.GetPointsOfInterest(dirs);
+			List<Vector3d> list = new List<Vector3d>(pointsOfInterest);
+			List<Vector3d> list2 = new List<Vector3d>(pointsOfInterest);
+			for (int i = 0; i < list.Count; i++)
+			{
+				list[i] = currentRotation * pointsOfInterest[i];
+				list2[i] = idealRotation * pointsOfInterest[i];
+			}
+			for (int j = 0; j < list.Count; j++)
+			{
+				bool flag = !RotationAutoResolveLogic.ComparePoints(list, list2);
+				if (flag)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+	}
+}

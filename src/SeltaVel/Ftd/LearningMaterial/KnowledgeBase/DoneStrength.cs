@@ -1,0 +1,12 @@
+namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
+{
+    /// <summary>
+    /// NotDone is the default.
+    /// </summary>
+    public enum DoneStrength
+    {
+        NotDone,
+        Done,
+        Tired
+    }
+}

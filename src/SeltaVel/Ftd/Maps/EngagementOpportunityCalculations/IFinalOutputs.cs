@@ -1,0 +1,13 @@
+using SeltaVel.Core.Types;
+namespace SeltaVel.Ftd.Maps.EngagementOpportunityCalculations
+{
+	/// <summary>
+	/// Answers whether a universal position can be attacked from water or from land.
+	/// </summary>
+	public interface IFinalOutputs
+	{
+		bool IsUniversalPositionEngageableFromWater(Vector3d universalPosition);
+
+		bool IsUniversalPositionEngageableFromLand(Vector3d universalPosition);
+	}
+}

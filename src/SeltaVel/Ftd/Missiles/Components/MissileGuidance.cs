@@ -1,0 +1,31 @@
+using SeltaVel.Core.Help;
+using SeltaVel.Core.CSharp;
+using SeltaVel.Ftd.Missiles.Ui;
+using UnityEngine;
+
+namespace SeltaVel.Ftd.Missiles.Components
+{
+    public abstract class MissileGuidance : MissileComponent
+    {
+        public abstract Vector3 ControlFins();
+
+        protected MissileGuidance(MissileSize size, UIParameterBag bag):base(size, bag)
+        {
+        }
+
+        public virtual void Run()
+        {
+        }
+        /// <summary>
+        /// Each axis gets a magnitude of 0.3 to 1 with a random sign, so after normalising no axis
+        /// is near zero.
+        /// </summary>
+        public static Vector3 GetErrorSeed()
+        {
+            float num = Aux.Rnd.NextFloat(0.3f, 1f) * ((Aux.Rnd.NextFloat(0f, 1f) < 0.5f) ? -1 : 1);
+            float num2 = Aux.Rnd.NextFloat(0.3f, 1f) * ((Aux.Rnd.NextFloat(0f, 1f) < 0.5f) ? -1 : 1);
+            float num3 = Aux.Rnd.NextFloat(0.3f, 1f) * ((Aux.Rnd.NextFloat(0f, 1f) < 0.5f) ? -1 : 1);
+            return new Vector3(num, num2, num3).normalized;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace SeltaVel.Ftd.Missiles.Components
+{
+    /// <summary>
+    /// Missile component categories.
+    /// </summary>
+    public enum enumMissileComponentCategory
+    {
+        FuelAndControl,
+        Warhead,
+        Utility,
+        Thruster,
+        Nose,
+        SecondaryThruster
+    }
+}

@@ -1,0 +1,119 @@
+using SeltaVel.Common.Forces;
+using SeltaVel.Core.Threading;
+using SeltaVel.Core.Timing;
+using SeltaVel.Effects.R_Particles;
+using SeltaVel.Localisation;
+using SeltaVel.Ui.Tips;
+using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using UnityEngine;
+
+namespace SeltaVel.Ftd.Overworld.Objects.Types {
+  /// <summary>
+  /// Block that draws power every tick and pushes along its local up axis against roll or pitch,
+  /// depending on which way it faces.
+  /// </summary>
+  public class JetStabiliser : Block {
+    public static ILocFile _locFile = Loc.GetFile("Air_JetStabiliser");
+
+    private StabiliserEffect Effects;
+
+    private float thrustPerAngle  = 1f;
+
+    public float powerToThurstRatio = 0.02f;
+
+    public PowerUserData PriorityData {get; set;} = new PowerUserData(34852);
+    private IPowerRequestRecurring _powerUse;
+    private enumBlockOrientations blockOrientation;
+
+    public enumPropulsionDriveModes propulsionDriveMode = enumPropulsionDriveModes.thruster;
+
+    public override void BlockStart() {
+      base.BlockStart();
+      Effects = StabiliserEffect.InstantiateACopy(GameWorldPosition, GameWorldRotation, Vector3.zero, Quaternion.identity);
+      CarryThisWithUs(Effects.gameObject, LevelOfDetail.Pluto);
+
+      // Orientation is fixed once at start; left and right react to roll (z), forwards and
+      // backwards react to pitch (x).
+      this.blockOrientation = OrientationCalcs.DetermineBlockOrientation((Vector3) this.LocalForward);
+
+      _powerUse = new PowerRequestRecurring(this, PowerRequestType.JetStabiliser, PriorityData.Get, PriorityData.Set) {
+        fnCalculateIdealPowerUse = this.IdealUse,
+        fnUseAllocatedPower = this.Use
+      };
+    }
+
+    /// <summary>
+    /// Ideal power is proportional to the size of the force: at 30 degrees of tilt the force is 30
+    /// and the power is 30 × 0.02 = 0.6.
+    /// </summary>
+    private void IdealUse(IPowerRequestRecurring request) {
+      request.IdealCalculationValue = this.CalculateForceToApply();
+      request.IdealPower = Mathf.Abs(request.IdealCalculationValue) * this.powerToThurstRatio;
+    }
+
+    private void Use(IPowerRequestRecurring request) {
+      // When power is short the force is scaled down by the fraction actually provided, so half
+      // power gives half the push.
+      float num = request.IdealCalculationValue * request.FractionOfPowerRequestedThatWasProvided;
+      this.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.MainHullLocal.Acquire().Initialise(this.GetUpFromOrientation(this.blockOrientation) * num, this.LocalPositionInMainConstruct, enumForceType.ConstantForce));
+    }
+
+    /// <summary>
+    /// Runs on the main thread through the FixedUpdate registration in StateChanged, not inside
+    /// Use.
+    /// </summary>
+    [MainThread("Needs to be in main thread- moved out of 'Use' and in here")]
+    private void DoEffects(ITimeStep obj)
+    {
+      float fire = _powerUse.IdealCalculationValue * _powerUse.FractionOfPowerRequestedThatWasProvided;
+
+      Effects.Effects(fire, Ftd.Planets.Planet.i.World.Physics.WaterLevel);
+    }
+
+    public float CalculateForceToApply() {
+      float num1 = 0f;
+      float num2 = 0f;
+      if (blockOrientation == enumBlockOrientations.left) {
+        num1 = this.MainConstruct.SafeEulerAngles.z;
+        num2 = -1f;
+      }
+      else if (blockOrientation == enumBlockOrientations.right) {
+        num1 = this.MainConstruct.SafeEulerAngles.z;
+        num2 = 1f;
+      }
+      else if (blockOrientation == enumBlockOrientations.backwards) {
+        num1 = this.MainConstruct.SafeEulerAngles.x;
+        num2 = 1f;
+      }
+      else if (blockOrientation == enumBlockOrientations.forwards) {
+        num1 = this.MainConstruct.SafeEulerAngles.x;
+        num2 = -1f;
+      }
+      else
+        num1 = 0.0f;
+      // Euler angles arrive in 0..360; values from 180 up to 360 are folded to negatives, so 350
+      // becomes -10.
+      if ( (double) num1 >= 180.0 && (  double) num1 <= 360.0)
+        num1 -= 360f;
+      // Tilt is capped at ±30 degrees, which also caps force and power at their 30-degree values.
+      float num3 = Mathf.Clamp(num1, -30f, 30f);
+      return num3 * num2 * this.thrustPerAngle;
+    }
+
+    public override void StateChanged(IBlockStateChange change) {
+      base.StateChanged(change);
+      // The effects registration follows the block's availability, so effects stop updating while
+      // the block is off the construct.
+      MainConstruct.SchedulerRestricted.FixedUpdate(DoEffects).Toggle(change);
+
+      // Add the recurring power request to the construct
+      if (change.IsAvailableToConstruct) {
+        this.MainConstruct.PowerUsageCreationAndFuelRestricted.AddRecurringPowerUser(this._powerUse);
+      } else if (change.IsLostToConstructOrConstructLost) {
+        this.MainConstruct.PowerUsageCreationAndFuelRestricted.RemoveRecurringPowerUser(this._powerUse);
+      }
+    }
+
+    public override BlockTechInfo GetTechInfo() => new BlockTechInfo().AddSpec(_locFile.Get("TechInfo_ForcePerAngle", "Force per angle [degrees]"), thrustPerAngle).AddSpec(_locFile.Get("TechInfo_PowerUsePerThrust", "Power use per thrust"), powerToThurstRatio).AddStatement(_locFile.Get("TechInfo_RunAutomatically", "Jet stabiliser run automatically")).AddStatement(_locFile.Get("TechInfo_WorksAnywhere", "Works underwater, overwater and in space"));
+  }
+}

@@ -1,0 +1,11 @@
+namespace SeltaVel.Ftd.Planets.Instances.Headers
+{
+	/// <summary>
+	/// Whether build mode is allowed.
+	/// </summary>
+	public enum BuildModeRules
+	{
+		Enabled,
+		Disabled
+	}
+}

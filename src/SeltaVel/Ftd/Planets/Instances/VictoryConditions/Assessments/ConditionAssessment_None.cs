@@ -1,0 +1,49 @@
+using SeltaVel.Core.Localisation;
+using SeltaVel.Localisation;
+using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Ftd.Factions;
+using SeltaVel.Ftd.Modding.SteamWorkshop;
+using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
+using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces.Storage.ObstacleSpawn;
+using SeltaVel.Ftd.Planets.Instances.Missions.Centres;
+using SeltaVel.Ftd.Planets.Instances.Missions.Contracts;
+using SeltaVel.Ftd.Planets.Instances.Missions.MarkerManager;
+using SeltaVel.Ftd.Planets.Instances.Modding;
+using SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments.Helpers;
+using SeltaVel.Ftd.Planets.Landscapes;
+
+
+namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
+{
+    /// <summary>
+    /// Placeholder assessment for the none condition type. It never passes, so an objective left
+    /// unset can't end a scenario.
+    /// </summary>
+    public class ConditionAssessment_None : ConditionAssessment
+    {
+        public static ILocFile _locFile;
+
+        static ConditionAssessment_None()
+        {
+            _locFile = Loc.GetFile("VictoryConditions_Assessments_None");
+        }
+
+        public ConditionAssessment_None(ConditionSettings condition, InstanceSpecification instance, AssessmentType type)
+            : base(condition, instance, type)
+        {
+        }
+
+        public override string GetDescription()
+        {
+            return _locFile.Get("Return_NoConditionSet", "No condition set", true);
+        }
+
+        protected override AssessmentReturn GetCurrentStatus()
+        {
+            return new AssessmentReturn(nowPassed: false)
+            {
+                DescriptionOfState = _locFile.Get("Return_NoConditionSet2", "No condition set.", true)
+            };
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using SeltaVel.Profiling;
+using SeltaVel.Profiling.ProfileTypes;
+using SeltaVel.Profiling.Statistics;
+
+namespace SeltaVel.Hash
+{
+    public class BlueprintSyncProfile : AbstractModule<BlueprintSyncProfile>
+    {
+        public IProfile Run{get;private set;}
+
+        public override void OnAdd(IProfileCollection collection)
+        {
+            var group = new Grouping(collection, "Blueprint sync");
+            Run = new BasicProfileInDefault(collection, group, "Run");
+        }
+    }
+}

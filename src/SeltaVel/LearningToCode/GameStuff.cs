@@ -1,0 +1,13 @@
+namespace SeltaVel.LearningToCode
+{
+    /// <summary>
+    /// Has an empty constructor and holds no state.
+    /// </summary>
+    public class GameStuff
+    {
+        public GameStuff()
+        {
+            
+        }
+    }
+}

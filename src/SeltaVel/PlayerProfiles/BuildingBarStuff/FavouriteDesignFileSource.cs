@@ -1,0 +1,11 @@
+namespace SeltaVel.PlayerProfiles.BuildingBarStuff
+{
+	/// <summary>
+	/// Where a favourite design came from.
+	/// </summary>
+	public enum FavouriteDesignFileSource
+	{
+		Player,
+		BuiltIn
+	}
+}

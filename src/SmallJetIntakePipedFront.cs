@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses the base piped behaviour unchanged.
+/// </summary>
+public class SmallJetIntakePipedFront : JetIntakePiped
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Smelter parts connect only through stacks.
+/// </summary>
+public enum SmelterConnectionTypes
+{
+	SmelterStacks
+}

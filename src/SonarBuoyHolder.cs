@@ -1,0 +1,124 @@
+using SeltaVel.Localisation;
+using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Ui.Tips;
+using UnityEngine;
+
+/// <summary>
+/// Holder for one missile-launched sonar buoy; detection runs from the buoy while it is active.
+/// </summary>
+public class SonarBuoyHolder : BuoyHolder
+{
+	public static ILocFile _locFile;
+	
+	static SonarBuoyHolder()
+	{
+		_locFile = Loc.GetFile("Detection_BuoyHolder_Sonar");
+	}
+	
+	protected override GameObject GetTheBuoyGameObject()
+	{
+		return R_Missiles.missileSonarBuoy.InstantiateACopy(GameWorldPosition, GameWorldRotation).gameObject;
+	}
+	
+	
+	/// <summary>
+	/// Sonar buoy figures: 1 degree bearing error, 1.5 percent range error, a detection every 0.2
+	/// seconds.
+	/// </summary>
+	public override void ItemSet()
+	{
+		base.ItemSet();
+		
+		ParametersAndMaths.DetectionType = DetectionType.Active_Sonar;
+		ParametersAndMaths.BasicBearingError = 1f;
+		ParametersAndMaths.RangeErrorFraction = 0.015f;
+		ParametersAndMaths.BasicDetectionPeriod = 0.2f;
+		ParametersAndMaths.ProcessingRequired = 3f;
+		ParametersAndMaths.InstrumentProbabilityFactor = 0.75f;
+	}
+	
+	public override DetectionFieldOfRegard GetFieldOfRegardInfo()
+	{
+		return new DetectionFieldOfRegard( GameWorldPosition, GameWorldRotation, ParametersAndMaths.DetectionType, DetectionFieldOfRegardType.None );
+	}
+	
+	/// <summary>
+	/// Detection needs the switch on, the holder running, an active buoy and no jamming.
+	/// </summary>
+	public override void PerformDetection()
+	{
+		if ( ParametersAndMaths.OnOff )
+		{
+			if ( IsRunning )
+			{
+				if ( Buoy.IsActive() && !IsJammed() )
+				{
+					RunEachEnemyThroughTheDetectionCode( DetectionCheckRequirements.None );
+				}
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Uses only the range and direction to the enemy centre of mass; the block-level values are
+	/// ignored.
+	/// </summary>
+	protected override void RequirementsChecking( DetectionCheckRequirements requirements, IMainConstructBlock C, UnityEngine.Vector3 ourP, UnityEngine.Vector3 enemyCom, UnityEngine.Vector3 directionToEnemyCom, float rangeToEnemyCom, UnityEngine.Vector3 directionToEnemyBlock, float rangeToEnemyBlock )
+	{
+		Pdet pdet = C.AssessActiveSonar( directionToEnemyCom, rangeToEnemyCom, ParametersAndMaths.InstrumentProbabilityFactor );
+		
+		if ( pdet.WorthAdding )
+		{
+			RegisterTargetAsDetectable( C, pdet );
+		}
+	}
+	
+	/// <summary>
+	/// Keeps the construct's list of sonar buoy holders in step with whether this part belongs to
+	/// it.
+	/// </summary>
+	public override void StateChanged(IBlockStateChange change)
+	{
+		base.StateChanged(change);
+		
+			if(change.IsAvailableToConstruct)
+			{
+				MainConstruct.iBlockTypeStorage.SonarBuoyHolders.Add(this);
+			}
+			else if(change.IsLostToConstructOrConstructLost)
+			{
+				MainConstruct.iBlockTypeStorage.SonarBuoyHolders.Remove(this);
+			}
+	}
+	
+	
+	/// <summary>
+	/// A base error takes priority; otherwise a running buoy more than 0.5 above the water line
+	/// reports itself disabled.
+	/// </summary>
+	public override string ErrorStringFlowdown
+	{
+		get
+		{
+			var v = base.ErrorStringFlowdown;
+			
+			if ( v == "" )
+			{
+				if ( IsRunning && PositionOfSensor.y > 0.5f )
+				{
+					return _locFile.Get("Error_BuoyAboveWater", "Buoy above water and disabled");
+				}
+				else
+					return "";
+			}
+			else
+				return v;
+		}
+	}
+	
+	protected override void AppendToolTip( ProTip tip )
+	{
+		base.AppendToolTip( tip );
+		tip.SetSpecial( UniqueTipType.Instructional, new ProTipSegment_TitleSubTitle( _locFile.Get("SpecialName", "Missile Sonar Buoy Holder"), _locFile.Get("SpecialDescription", "Holds one sonar buoy for attaching to a missile. Each of these components you have allows you to fire one sonar buoy.") ) );
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The boiler has a single connection category.
+/// </summary>
+public enum SteamBoilerConnectionTypes
+{
+	Boiler
+}

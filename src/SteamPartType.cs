@@ -1,0 +1,24 @@
+/// <summary>
+/// Kinds of steam system part.
+/// </summary>
+public enum SteamPartType
+{
+	BoilerController,
+	Boiler,
+	Pipe,
+	Tank,
+	Shaft,
+	Crank,
+	Piston,
+	Propeller,
+	Gearbox,
+	Transmission,
+	CrankGenerator,
+	Turbine,
+	TurbineGenerator,
+	Valve,
+	Vent,
+	Exhaust,
+	Jet,
+	Motor
+}

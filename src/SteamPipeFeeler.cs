@@ -1,0 +1,11 @@
+using SeltaVel.Blocks.Engines.Steam;
+
+/// <summary>
+/// Feeler for steam pipe networks; it carries no extra data.
+/// </summary>
+public class SteamPipeFeeler : GenericFeeler<SteamPipeNode>
+{
+	public SteamPipeFeeler(SteamPipeNode node) : base(node)
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using SeltaVel.Blocks.Engines.Steam;
+
+/// <summary>
+/// Feeler for steam tank networks; it carries no extra data.
+/// </summary>
+public class SteamTankFeeler : GenericFeeler<SteamTankNode>
+{
+	public SteamTankFeeler(SteamTankNode node) : base(node)
+	{
+	}
+}

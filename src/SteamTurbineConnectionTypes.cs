@@ -1,0 +1,7 @@
+/// <summary>
+/// Steam turbines have a single connection category.
+/// </summary>
+public enum SteamTurbineConnectionTypes
+{
+	Turbine
+}

@@ -1,0 +1,33 @@
+using SeltaVel.Blocks.SteamEngines.Nodes.ConnectionTypes;
+using SeltaVel.Core.Logger;
+using SeltaVel.Ftd.Constructs.Modules.Main.BlockStores;
+using SeltaVel.Ftd.Constructs.Modules.Main.Blocks;
+
+using SeltaVel.Blocks.SteamEngines;
+using SeltaVel.Blocks.SteamEngines.Nodes;
+using SeltaVel.Core.Engine;
+using SeltaVel.Blocks.SteamEngines.NodeSets;
+using SeltaVel.Ftd.Constructs.Types.Main;
+using SeltaVel.Ui.Displayer.Types;
+
+/// <summary>
+/// Manager for turbine networks. It supplies the feeler and node types that the generic
+/// governed-set base needs, with the generator as the governing block.
+/// </summary>
+public class SteamTurbineNodeSet : GovernedSetManager<SteamTurbineNode, SteamTurbineFeeler, SteamTurbineConnectedTypeInfo, SteamTurbineGenerator>
+{
+    public SteamTurbineNodeSet(MainConstruct construct)
+      : base(construct)
+    {
+    }
+
+    public override SteamTurbineFeeler MakeFeeler(SteamTurbineNode node)
+    {
+        return new SteamTurbineFeeler(node);
+    }
+
+    public override SteamTurbineNode MakeNode(AllConstruct construct, SteamTurbineGenerator generator)
+    {
+        return new SteamTurbineNode(construct, generator);
+    }
+}

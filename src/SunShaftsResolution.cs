@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Sun shaft render quality.
+/// </summary>
+public enum SunShaftsResolution
+{
+	Low,
+	Normal,
+	High
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How trackers are shared among targets.
+/// </summary>
+public enum TrackerAssignmentMode
+{
+	PrimaryTarget,
+	TwoPerTarget
+}

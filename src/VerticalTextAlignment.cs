@@ -1,0 +1,9 @@
+/// <summary>
+/// Vertical alignment of text.
+/// </summary>
+public enum VerticalTextAlignment
+{
+	Top,
+	Center,
+	Bottom
+}

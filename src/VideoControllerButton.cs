@@ -1,0 +1,8 @@
+using SeltaVel.Blocks.In_Built.Ui.Blocks;
+
+/// <summary>
+/// Button type for the video controller; all of its behaviour comes from ButtonsControllerButton.
+/// </summary>
+public class VideoControllerButton : ButtonsControllerButton<VideoControllerButton>
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Win condition of a war.
+/// </summary>
+public enum WarTypes
+{
+	Expansion,
+	TotalVictory
+}

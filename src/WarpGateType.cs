@@ -1,0 +1,9 @@
+/// <summary>
+/// Warp gate variants.
+/// </summary>
+public enum WarpGateType
+{
+	Easier,
+	Harder,
+	Alone
+}

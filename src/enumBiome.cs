@@ -1,0 +1,11 @@
+/// <summary>
+/// Terrain biome types.
+/// </summary>
+public enum enumBiome
+{
+	water,
+	grassland,
+	sand,
+	snow,
+	lava
+}

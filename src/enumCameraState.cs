@@ -1,0 +1,11 @@
+/// <summary>
+/// Camera modes.
+/// </summary>
+public enum enumCameraState
+{
+	firstPerson,
+	detached,
+	fixedOutside,
+	positionOrbit,
+	unparented
+}

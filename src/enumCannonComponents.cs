@@ -1,0 +1,13 @@
+/// <summary>
+/// Cannon part kinds; blank means no part.
+/// </summary>
+public enum enumCannonComponents
+{
+	blank,
+	firingPiece,
+	barrel,
+	ammoBox,
+	predictor,
+	suppressor,
+	recoilReducer
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// What a commander is doing; off is the default.
+/// </summary>
+public enum enumCommanderActivity
+{
+	off,
+	on,
+	combat,
+	follow,
+	patrol,
+	fleetmove
+}

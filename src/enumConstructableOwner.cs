@@ -1,0 +1,9 @@
+/// <summary>
+/// Who owns a construct.
+/// </summary>
+public enum enumConstructableOwner
+{
+	player,
+	aispawn,
+	multiplayerplayer
+}

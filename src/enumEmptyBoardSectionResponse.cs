@@ -1,0 +1,9 @@
+/// <summary>
+/// Ordered from no deployment to full deployment.
+/// </summary>
+public enum enumEmptyBoardSectionResponse
+{
+	noDeployment,
+	partialDeployment,
+	fullDeployment
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// unknown is the zero default.
+/// </summary>
+public enum enumFleetType
+{
+	unknown,
+	stationary,
+	moving
+}

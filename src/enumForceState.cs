@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Serializable, so member order fixes stored values.
+/// </summary>
+[Serializable]
+public enum enumForceState{
+	OutOfPlay,
+	InPlay,
+	Blueprint
+}

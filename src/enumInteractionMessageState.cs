@@ -1,0 +1,9 @@
+/// <summary>
+/// Advances notYet, displaying, displayed.
+/// </summary>
+public enum enumInteractionMessageState
+{
+	notYet,
+	displaying,
+	displayed
+}

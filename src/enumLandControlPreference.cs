@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// Serializable, so order of members must hold.
+/// </summary>
+[Serializable]
+public enum enumLandControlPreference
+{
+	withWater,
+	withAir,
+	withAirAndWater,
+	withNothing
+}

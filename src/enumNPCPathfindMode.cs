@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Serializable, so order of members must hold.
+/// </summary>
+[Serializable]
+public enum enumNPCPathfindMode
+{
+	terrain,
+	constructable
+}

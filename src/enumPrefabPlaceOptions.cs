@@ -1,0 +1,10 @@
+/// <summary>
+/// Internal to the construction code.
+/// </summary>
+internal enum enumPrefabPlaceOptions
+{
+	placeInEmpty,
+	placeOverwrite,
+	placeOverwriteClearSpace,
+	remove
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Tabs in display order.
+/// </summary>
+public enum enumQualGUITab
+{
+	VehicleSelect,
+	TestSetup,
+	Monitor
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// None is zero by default.
+/// </summary>
+[Serializable]
+public enum enumQualTestType
+{
+	None,
+	DamageAndAccuracyUnderFire
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// client is zero by default.
+/// </summary>
+public enum enumSkillUsage
+{
+	client,
+	server
+}

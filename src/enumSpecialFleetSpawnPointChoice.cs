@@ -1,0 +1,7 @@
+/// <summary>
+/// Only one choice exists, so every value is standard.
+/// </summary>
+public enum enumSpecialFleetSpawnPointChoice
+{
+	standard
+}

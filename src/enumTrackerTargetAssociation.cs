@@ -1,0 +1,7 @@
+using System;
+
+/// <summary>
+/// simple is zero by default.
+/// </summary>
+[Serializable]
+public enum enumTrackerTargetAssociation { simple, full }

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// forwards is zero by default.
+/// </summary>
+[Serializable]
+public enum enumTravelMode
+{
+	forwards,
+	reverse
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// prescribed is zero by default.
+/// </summary>
+public enum enumUseOption
+{
+	prescribed,
+	none,
+	own
+}

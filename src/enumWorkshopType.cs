@@ -1,0 +1,9 @@
+/// <summary>
+/// PLANET is zero by default.
+/// </summary>
+public enum enumWorkshopType
+{
+	PLANET,
+	MOD,
+	BLUEPRINT
+}
