@@ -32,6 +32,7 @@ using SeltaVel.Ui.Layouts.TogglesFtD;
 using SeltaVel.Ftd.SteamEngines.Legacy.SteamBoilers;
 using SeltaVel.Ftd.SteamEngines.Legacy.Implementations.Shafts.Gearboxes;
 using SeltaVel.Ftd.SteamEngines.Legacy.Implementations.Shafts.Nodes;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 
 
 /// <summary>

@@ -14,6 +14,7 @@ using SeltaVel.Ftd.Blocks.Ai;
 using SeltaVel.Localisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Widgets;
+using SeltaVel.Ftd.Weapons;
 
 /// <summary>
 /// Failsafe settings. Range is cast length, Radius is the sideways offset of the extra rays, and

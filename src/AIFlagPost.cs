@@ -2,7 +2,6 @@ using System;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.Timing.GameEvents;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Localisation;
 using SeltaVel.Common.Factions.Relations;

@@ -14,6 +14,7 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Constructs.Modules.Main.Events;
 using UnityEngine;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 
 /// <summary>
 /// Keeps each node's detected targets, culls stale ones, scores them, picks the primary target and

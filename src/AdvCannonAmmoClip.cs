@@ -7,7 +7,6 @@ using SeltaVel.Core;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Net;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;

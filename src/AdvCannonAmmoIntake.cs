@@ -5,7 +5,7 @@ using SeltaVel.Core.DataManagement.Splinters.Versioning;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Id.Smart;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Net;
+using SeltaVel.Core;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;

@@ -20,7 +20,7 @@ using SeltaVel.Core.Constants;
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Net;
+using SeltaVel.Core;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Emission.ExtraInfo;
@@ -45,6 +45,7 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Tips.Uis;
+using SeltaVel.Ftd.Weapons;
 
 /// <summary>
 /// The Controller of the cannon, asking the nodes to communicate to each other.

@@ -3,6 +3,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Detection.Datas;
 
 /// <summary>
 /// Base for sensors that only look straight out of the front face. Detection needs a clear ray

@@ -5,6 +5,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Detection.Datas;
 
 /// <summary>
 /// Base for sensors that need clear rays in five directions: forwards, backwards, right, left and

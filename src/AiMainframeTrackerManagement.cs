@@ -5,6 +5,7 @@ using System.Linq;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes.Abstracts;
 using SeltaVel.Localisation.Widgets;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 
 #endregion
 

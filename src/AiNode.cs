@@ -19,6 +19,7 @@ using SeltaVel.Pathfinding.Agents;
 using SeltaVel.Ui.Tips;
 using JetBrains.Annotations;
 using UnityEngine;
+using SeltaVel.Ftd.Detection.Datas;
 
 #endregion
 

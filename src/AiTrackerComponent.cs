@@ -2,6 +2,8 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
+using SeltaVel.Ftd.Detection.Datas;
 
 
 /// <summary>

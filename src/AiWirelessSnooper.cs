@@ -2,6 +2,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Detection.Datas;
 
 
 /// <summary>

@@ -1,6 +1,7 @@
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ftd.BasicResources.Resources;
 
 /// <summary>
 /// Antenna governs an AntennaNode; dishes reached by the node's feeler add themselves to

@@ -10,7 +10,6 @@ using SeltaVel.Core.Maths;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Threading.Callbacks;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.Timing.GameEvents;
 using SeltaVel.Core.Unity;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Effects.Creators;

@@ -76,7 +76,6 @@ using SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Blocks.BlockBaseClass;
 using SeltaVel.Ftd.AddOnBlocks.Multiplayer;
-using Assets.Scripts.SPAWN_ME;
 using SeltaVel.Blocks.Other;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer.Types.Extensions;

@@ -6,6 +6,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Core.Timing;
 
 public abstract class BlockWithControl : Block {
 

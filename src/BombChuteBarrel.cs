@@ -1,4 +1,3 @@
-using Structures;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ftd.Game.Pools;

@@ -7,6 +7,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Detection.Datas;
 
 
 /// <summary>

@@ -11,7 +11,6 @@ using SeltaVel.Core.Input;
 using SeltaVel.Core.JsonPlus;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.Net;
 using SeltaVel.Core.Platforms;
 using SeltaVel.Core.Profiling;
 using SeltaVel.Core.Serialisation.AsDouble;

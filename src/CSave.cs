@@ -6,7 +6,6 @@ using Assets.Scripts.Persistence;
 using SeltaVel.Core;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.JsonPlus;
-using SeltaVel.Core.Net;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Constructs.Modules.All;

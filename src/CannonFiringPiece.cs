@@ -90,6 +90,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Profiling;
 using SeltaVel.Blocks.Weapons.Uis.Cram;
+using SeltaVel.Ftd.Weapons;
 
 public class CannonFiringPiece : ConstructableWeapon, IGoverningBlock<CramNode>, IGoverningBlock, IBlock, IAlive, SeltaVel.Common.StatusChecking.IFlagState, IBlockWithNode<CramNode>
 {

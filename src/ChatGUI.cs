@@ -15,7 +15,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Maps.Editors;
-using SeltaVel.FromTheDepths.Game.LazyLoader;
+using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Core.Help;
 

@@ -53,9 +53,14 @@ using SeltaVel.ResourceGatherer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips.Helps.Hover;
 using SeltaVel.WarpDrive;
-using Computers;
 using System;
 using UnityEngine;
+using SeltaVel.Blocks.StatesAndTriggers;
+using SeltaVel.Blocks.SubvehicleSpawning;
+using SeltaVel.Ftd.Blocks_AI;
+using SeltaVel.Ftd.Detection.Datas;
+using SeltaVel.Ftd.Factories;
+using SeltaVel.Ftd.Missiles;
 
 /// <summary>
 /// Used to store Block Types

@@ -2,7 +2,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.ObjectPooling.Concurrency.ReallySimple;
 using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.Timing.GameEvents;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Constructs.Modules.All.Paths;
 using SeltaVel.Pathfinding.Internal;

@@ -1,7 +1,6 @@
 using SeltaVel.Core.CSharp;
 using SeltaVel.Core.Help;
 using SeltaVel.Waypoints;
-using Csv;
 using UnityEngine;
 
 public enum SpawnDelgate

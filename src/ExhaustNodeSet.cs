@@ -8,6 +8,7 @@ using SeltaVel.Effects.Regulation.Particles;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Profiling;
 using UnityEngine;
+using SeltaVel.Core.ChangeControl;
 
 public class ExhaustNodeSet : HeadlessSetManager<ExhaustNode, ExhaustFeeler, ExhaustConnectedTypeInfo>
 {

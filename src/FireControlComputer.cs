@@ -3,6 +3,7 @@ using System.Linq;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ftd.Weapons;
 
 /// <summary>
 /// Block with no firing of its own; it reports which slots the control script is driving and counts

@@ -1,4 +1,5 @@
 using SeltaVel.Core.Logger;
+using SeltaVel.Ftd.Weapons;
 
 /// <summary>
 /// Result of one firing attempt: whether a shot went out and which projectile came first. Setup

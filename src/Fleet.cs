@@ -71,12 +71,6 @@ using SeltaVel.Ui.Measurements.Stylerss;
 using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
-using Ftd.Awol.Interfaces;
-using Ftd.Factions.Interfaces;
-using Ftd.Planets.Instances.Interfaces;
-using Ftd.Players.Live;
-using Ftd.Players.Unity;
-using FtdExpanded.Avatar.AdditionalSensorsForFleet;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -25,8 +25,6 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Terrain;
 using SeltaVel.Ftd.Networking.Comms.MessageDefinitions;
-using ModApi.Factions;
-using Ftd.Utility.Sharing;
 using SeltaVel.LookAndFeel;
 using FleetOrder = SeltaVel.Core.UniverseRepresentation.Orders.Order<SeltaVel.Core.Returns.IUniversalTransformReturn, SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points.UniversalTransform, AuxPacket>;
 

@@ -1,6 +1,6 @@
 using SeltaVel.Core.GuiUtilities;
 using SeltaVel.Core.Help;
-using SeltaVel.FromTheDepths.Game.LazyLoader;
+using SeltaVel.FromTheDepths.Game;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.Ui.Layouts;
 using UnityEngine;

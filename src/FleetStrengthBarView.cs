@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.FromTheDepths.Game.LazyLoader;
+using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.Ftd.Planets.Instances;

@@ -69,6 +69,7 @@ using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Tips.Types;
 using Newtonsoft.Json;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 [Serializable]
 public class Force : IResourceBarUiInstructions, IBattleForce, ICommonForce, IHasAFactionDesign, IAvoidable, IMemberOfSupplyGroup, SeltaVel.Core.Help.Clusterer.IClusterable<IMemberOfSupplyGroup>, IOffscreenBattleForce

@@ -8,7 +8,7 @@ using SeltaVel.Core.Intersections;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.UniverseRepresentation.PlanetList;
+using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Movement;
 using SeltaVel.Ftd.FleetAndForceSaveAndSynch;

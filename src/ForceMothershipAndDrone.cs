@@ -6,6 +6,7 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Widgets;
 using UnityEngine;
+using SeltaVel.Blocks.SubvehicleSpawning;
 
 /// <summary>
 /// Links a force to its mothership through MothershipLatch, and to its drones through DronePorts. A

@@ -1,6 +1,6 @@
 using System;
 using Assets.Scripts;
-using SeltaVel.Core.Constants.Get;
+using SeltaVel.Core.Constants;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Returns;

@@ -10,7 +10,6 @@ using SeltaVel.Core.Debugging;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.JsonPlus;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Net;
 using SeltaVel.Core.Responder.Sound;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.Parameters.Domains;
@@ -57,8 +56,6 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Scheduling.Muting;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Special.InfoStore;
-using Components.Ui.Messages.Completely_Separate;
-using Rendering_and_Scenes.GUI.Information.Informants;
 using UnityEngine;
 
 /// <summary>

@@ -79,6 +79,7 @@ using SeltaVel.Modding.Tree.Things;
 using SeltaVel.Modding.VoxelsAndNoise;
 using SeltaVel.Ui.Consoles.Console;
 using SeltaVel.Ui.Consoles.DevConsole;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 public static class Persistence_Extend_PlayerProfiles
 {

@@ -5,7 +5,6 @@ using SeltaVel.Boot.Settings;
 using SeltaVel.Common.ChunkCreators.Scheduling;
 using SeltaVel.Common.Colliders;
 using SeltaVel.Common.Forces;
-using SeltaVel.Common.Forces.ForcePools;
 using SeltaVel.Common.Modes;
 using SeltaVel.Core;
 using SeltaVel.Core.AnalyticLogging;

@@ -3,6 +3,7 @@ using SeltaVel.Ai.Interfaces;
 using SeltaVel.Ai.Targetting;
 using SeltaVel.Core.Timing;
 using UnityEngine;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 
 /// <summary>
 /// Tracks detected targets for one AI and answers position, priority and primary-target queries.

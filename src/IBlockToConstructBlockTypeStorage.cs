@@ -83,6 +83,14 @@ using SeltaVel.Heathen.Ai.LeftClicking.Blocks;
 using SeltaVel.ResourceGatherer;
 using SeltaVel.Blocks.IO.Videoscreens;
 using SeltaVel.Signals.Components;
+using SeltaVel.Blocks;
+using SeltaVel.Blocks.StatesAndTriggers;
+using SeltaVel.Blocks.SubvehicleSpawning;
+using SeltaVel.Ftd.Blocks_AI;
+using SeltaVel.Ftd.Detection.Datas;
+using SeltaVel.Ftd.Factories;
+using SeltaVel.Ftd.Missiles;
+using SeltaVel.Common.Controls;
 
 /// <summary>
 /// Per-construct registry of typed block stores, exposed to mods through the restricted module

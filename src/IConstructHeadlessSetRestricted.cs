@@ -3,6 +3,8 @@ using SeltaVel.Blocks.MissileComponents;
 using SeltaVel.Blocks.RingShields;
 using SeltaVel.Core.Collections;
 using SeltaVel.Modding;
+using SeltaVel.Blocks.SteamEngines;
+using SeltaVel.Ftd.BasicResources.Resources;
 
 /// <summary>
 /// Node sets of a construct grouped by system, plus a dictionary of every set keyed by type.

@@ -1,4 +1,5 @@
 using SeltaVel.Modding;
+using SeltaVel.Ftd.Weapons;
 
 /// <summary>
 /// Weapons are added and removed as pairs.

@@ -1,4 +1,5 @@
 using SeltaVel.Common.Controls.AdvStimulii;
+using SeltaVel.Core.Timing;
 
 /// <summary>
 /// Passes a control change to a spinner with a direction and a magnitude.

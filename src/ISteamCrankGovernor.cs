@@ -1,3 +1,5 @@
+using SeltaVel.Blocks.SteamEngines;
+
 /// <summary>
 /// A block governing a steam crank node, limited by an rpm ceiling and a size.
 /// </summary>

@@ -2,11 +2,6 @@ using SeltaVel.Core.Localisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
-using Ftd.AiLegacy.ConTypes.Gov;
-using Ftd.Audio;
-using Ftd.Constructs.Modules.All;
-using Ftd.Constructs.Modules.Main.Power;
-using Ftd.Constructs.Modules.Main.Storage;
 using UnityEngine;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Timing;
@@ -18,8 +13,6 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Widgets;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
-using Ftd.AiLegacy.ConTypes.Gov.Polar;
-using Ftd.AiLegacy.ConTypes.Sets.Gov;
 
 /// <summary>
 /// Connector block that only carries the jet network from combustors to exhausts; it adds no thrust

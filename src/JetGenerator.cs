@@ -7,10 +7,6 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Serialisation;
 using SeltaVel.Ui.Tips;
-using Ftd.AiLegacy.ConTypes.Gov;
-using Ftd.Audio;
-using Ftd.Constructs.Modules.All;
-using Ftd.Constructs.Modules.Main.Power;
 using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
 using UnityEngine;
 using SeltaVel.Core.Help;
@@ -25,9 +21,6 @@ using SeltaVel.Localisation.Widgets;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
-using Ftd.AiLegacy.ConTypes.Gov.Polar;
-using Ftd.AiLegacy.ConTypes.Sets.Gov;
-using Ftd.Constructs.Modules.Main.Resources.Stores;
 
 public class JetGenerator : JetComponent
 {

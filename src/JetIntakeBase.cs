@@ -1,5 +1,3 @@
-using Ftd.Audio;
-using Ftd.Constructs.Modules.All;
 using UnityEngine;
 
 /// <summary>

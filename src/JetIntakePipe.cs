@@ -3,7 +3,6 @@ using SeltaVel.Core.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Tips;
-using Ftd.Constructs.Modules.All;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatars.Online.Features.Propulsion;

@@ -4,9 +4,6 @@ using SeltaVel.Core.Localisation;
 using SeltaVel.Ftd.Constructs.Modules;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
-using Ftd.AiLegacy.ConTypes.Gov;
-using Ftd.Audio;
-using Ftd.Constructs.Modules.All;
 using UnityEngine;
 
 using SeltaVel.Core.Help;

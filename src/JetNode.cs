@@ -3,8 +3,6 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatars.Online.Features.Propulsion;
 using SeltaVel.Ftd.Constructs.Modules;
-using Ftd.AiLegacy.ConTypes.Gov;
-using Ftd.Constructs.Modules.All;
 using UnityEngine;
 
 public class JetNode : GovernedNode<JetController>

@@ -1,14 +1,9 @@
 using System;
-using Ftd.AiLegacy.ConTypes.Sets;
-using Ftd.AiLegacy.ConTypes.Sets.Gov;
-using Ftd.Constructs.Modules.All;
 
 using SeltaVel.Core;
 using SeltaVel.Ftd.Avatars.Online.Features.Propulsion;
 using SeltaVel.Ftd.Constructs.Modules.Main.Connectivity;
 using SeltaVel.Ftd.Constructs.Modules.Main.LifeSupport;
-using Ftd.AiLegacy.ConTypes.Gov;
-using Ftd.AiLegacy.ConTypes.Gov.Polar;
 
 /// <summary>
 /// Builds and rescans jet networks, with one node per jet controller.

@@ -3,6 +3,7 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ftd.Factories;
 
 /// <summary>
 /// A cavity line piece keeps the coupler and beam that the last feeler pass reached it with. It

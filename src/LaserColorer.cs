@@ -13,6 +13,7 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Special.PopUps.Internal;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ftd.Factories;
 
 /// <summary>
 /// Beam color and width for one laser system; the combiner draws with these values in place of its

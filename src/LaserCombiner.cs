@@ -10,6 +10,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Factories;
 
 public class LaserCombiner : ConventionalLaser, IGoverningBlock<LaserCombinerNode>, IGoverningBlock
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SeltaVel.Common.Controls;
-using SeltaVel.Core.Net;
+using SeltaVel.Core;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;

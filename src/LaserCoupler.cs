@@ -12,6 +12,8 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Factories;
+using SeltaVel.Core.Types;
 
 
 /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using SeltaVel.Ftd.Factories;
 
 public class LaserFeeler : GenericFeeler<LaserNode> {
     public LaserCoupler CurrentCoupler = null;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Bplus.Logic.Hud;
 using UnityEngine;
 using SeltaVel.Blocks.MissileComponents;
 using SeltaVel.Blocks.Weapons;

@@ -28,6 +28,7 @@ using SeltaVel.Common.ChangeEvents;
 using SeltaVel.Common.ChangeEvents.Listeners;
 using SeltaVel.Common.StatusChecking;
 using UnityEngine;
+using SeltaVel.Core.ChangeControl;
 
 public class LaserTransceiver : LaserComponent
 {

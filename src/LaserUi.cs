@@ -10,6 +10,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
+using SeltaVel.Ftd.Factories;
 
 /// <summary>
 /// Provides console UI functionality.

@@ -33,6 +33,7 @@ using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Core.Math;
+using SeltaVel.Core.ChangeControl;
 
 
 

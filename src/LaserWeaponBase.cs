@@ -11,6 +11,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
 using SeltaVel.Constructs.Blocks.Parts;
 using SeltaVel.Blocks.Lasers.Weaponry.Multipurposes;
+using SeltaVel.Ftd.Weapons;
 
 /// <summary>
 /// Base for weapons that draw power from a laser node they find next to them.

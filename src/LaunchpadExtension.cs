@@ -4,6 +4,7 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Missiles.Ui;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Missiles;
 
 public abstract class LaunchpadExtension : MissileBlockComponent
 {

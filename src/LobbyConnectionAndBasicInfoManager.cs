@@ -22,6 +22,8 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.StrategicAi;
 using UnityEngine;
+using Ftd.Multiplayer;
+using Ftd.Planets.Factions.Players;
 
 /// <summary>
 /// Coordinates lobby membership, match rules, team assignment and map or save sync between host and

@@ -8,6 +8,7 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Blocks.Ai;
 using SeltaVel.Modding;
 using SeltaVel.Profiling;
+using SeltaVel.Ftd.Weapons;
 
 [ConstructModule(typeof(ILwcProcessing), typeof(ILwcProcessingRestricted))]
 public class LwCsProcessing : MainConstructModule, ILwcProcessing, IThreadTask

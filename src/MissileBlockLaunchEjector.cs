@@ -3,6 +3,7 @@ using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Help;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Ftd.Missiles;
 
 /// <summary>
 /// Missile launch ejector component.

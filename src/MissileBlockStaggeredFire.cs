@@ -15,6 +15,7 @@ using SeltaVel.Localisation.Widgets;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
 
 public class StaggerData : PrototypeSystem
 {

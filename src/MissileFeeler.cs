@@ -7,6 +7,7 @@ using UnityEngine;
 using SeltaVel.Core.Logger;
 using SeltaVel.Modding;
 using SeltaVel.Blocks.MissileComponents;
+using SeltaVel.Ftd.Missiles;
 
 /// <summary>
 /// Collects launch pad, hatch, gantries and tube rotation while it spreads. missileTubeRotation

@@ -11,6 +11,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Physics;
 
 /// <summary>
 /// Winch on a missile launchpad. It tracks at most one harpoon at a time and each fixed step either

@@ -2,6 +2,7 @@ using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Blocks.Ai;
 using SeltaVel.Profiling;
+using SeltaVel.Ftd.Detection.Datas;
 
 /// <summary>
 /// Pooled job that runs DetectMunitions for each detection component in the given phase.

@@ -1,6 +1,6 @@
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.UniverseRepresentation.PlanetList;
+using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Pathfinding.Agents;
 using SeltaVel.Pathfinding.Grids;
 using UnityEngine;

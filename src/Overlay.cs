@@ -1,9 +1,8 @@
 using System.Linq;
-using SeltaVel.Common.Forces.ForcePools;
+using SeltaVel.Common.Forces;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.Timing.GameEvents;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Effects.Regulation;
 using SeltaVel.Environments;

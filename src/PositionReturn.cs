@@ -16,7 +16,7 @@ public class PositionReturnConstruct : PositionReturnAbstract
     protected AllConstruct _c;
     protected PositionReturnConstructReferenceSelection _pointSelection;
     
-    public PositionReturnConstruct(AllConstruct C, PositionReturnConstructReferenceSelection pointSelection)
+    public PositionReturnConstruct(AllConstruct C, PositionReturnConstructReferenceSelection pointSelection = PositionReturnConstructReferenceSelection.SafePosition)
     {
         _c = C;
         _pointSelection = pointSelection;

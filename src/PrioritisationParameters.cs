@@ -6,6 +6,7 @@ using SeltaVel.Localisation.Widgets;
 using SeltaVel.Ui.Displayer.Handlers.Types.UiElements;
 using SeltaVel.Ui.Displayer.Handlers.Types.UiElements.Groups;
 using UnityEngine;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 
 /// <summary>
 /// Tunable weights used to rank enemy vehicles as targets. Each slider's first argument is its

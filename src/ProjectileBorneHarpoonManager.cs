@@ -13,6 +13,7 @@ using SeltaVel.Modding;
 using SeltaVel.Positioning;
 using SeltaVel.PreFabs;
 using UnityEngine;
+using SeltaVel.Physics;
 
 /// <summary>
 /// Lazily created singleton; the instance is dropped on teardown so the next access builds a fresh

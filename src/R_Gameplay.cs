@@ -7,6 +7,7 @@ using SeltaVel.Ftd.Planets.Instances.Resources;
 using SeltaVel.Effects.Loot;
 using SeltaVel.Effects.Pools.Distortions;
 using SeltaVel.Effects.Shields;
+using SeltaVel.Ftd.Obscuration_System;
 
 
 /// <summary>

@@ -15,7 +15,7 @@ using SeltaVel.Core.Timing;
 using SeltaVel.Core.Unity.KeyPressEvents;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.Unity;
-using SeltaVel.FromTheDepths.Game.LazyLoader;
+using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Factions.Designs.Pools;

@@ -6,6 +6,7 @@ using SeltaVel.Common.ChangeEvents.Listeners;
 using SeltaVel.Core.Types;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
+using SeltaVel.Core.ChangeControl;
 
 public abstract class SetManagerBase<TNode, TFeeler, TConnectedTypeInfo> : IDestroySet, ISetManager
 	where TNode : INode

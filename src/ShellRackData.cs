@@ -1,3 +1,7 @@
+using SeltaVel.Core.Serialisation.Parameters.Prototypes;
+using SeltaVel.Core.Widgets;
+using SeltaVel.Core.Serialisation.AsDouble;
+
 using global::SeltaVel.Core.Serialisation;
 using global::SeltaVel.Core.Serialisation.AsDouble;
 using global::SeltaVel.Core.Serialisation.Parameters.Prototypes;

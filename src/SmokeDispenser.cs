@@ -13,6 +13,7 @@ using SeltaVel.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Obscuration_System;
 
 /// <summary>
 /// While active, this block charges vehicle material once per second to keep a single smoke cloud

@@ -2,7 +2,7 @@ using SeltaVel.Core;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Drawing;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.FromTheDepths.Game.LazyLoader;
+using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Planets.Map;
 using SeltaVel.Ftd;
 using SeltaVel.ScriptableObjects;

@@ -9,6 +9,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Blocks.SteamEngines;
 
 /// <summary>
 /// Shaft part that deals contact damage paid for from the shaft's kinetic energy.

@@ -3,6 +3,7 @@ using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Widgets;
 using UnityEngine;
+using SeltaVel.Blocks.SteamEngines;
 
 public class SteamCrankEnergyData : PrototypeSystem
 {

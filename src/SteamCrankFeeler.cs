@@ -1,4 +1,5 @@
 using SeltaVel.Blocks.Engines.Steam;
+using SeltaVel.Blocks.SteamEngines;
 
 /// <summary>
 /// Feeler for steam cranks; it records the last crank block it reached.

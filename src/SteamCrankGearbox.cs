@@ -16,6 +16,7 @@ using SeltaVel.Ui.Tips;
 using JetBrains.Annotations;
 using UnityEngine;
 using PowerUsageCreationAndFuelRestricted = SeltaVel.Core.Templates.Constructs.PowerUsageCreationAndFuelRestricted;
+using SeltaVel.Blocks.SteamEngines;
 
 public class SteamCrankGearbox : Block, ISteamCrankGovernor {
     public static ILocFile _locFile = Loc.GetFile("Steam_Crank_Gearbox");

@@ -1,4 +1,5 @@
 using UnityEngine;
+using SeltaVel.Blocks.SteamEngines;
 
 /// <summary>
 /// Runs one crank line per governor: shared attachments, the governor itself, then rotation.

@@ -15,6 +15,8 @@ using SeltaVel.Effects.Sounds.Sources;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Blocks.SteamEngines;
+using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 
 public class SteamCrankMotor : BlockWithControlAndGovernedVariable, ISteamCrankGovernor, IHasRotationDelegate {
     protected ICarriedObjectReference _rotor;

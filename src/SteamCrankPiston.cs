@@ -12,6 +12,8 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Blocks.SteamEngines;
+using SeltaVel.Blocks.SteamEngines.Valves;
 
 /// <summary>
 /// Base for crank pistons: each has an input and an output steam store, turns the pressure

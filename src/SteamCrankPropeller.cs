@@ -34,6 +34,7 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Blocks.SteamEngines;
 
 /// <summary>
 /// A propeller that gains thrust from the crank node.

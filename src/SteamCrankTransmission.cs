@@ -16,10 +16,9 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
-using Common.Block.Cores;
-using Common.Validators;
 using JetBrains.Annotations;
 using UnityEngine;
+using SeltaVel.Blocks.SteamEngines;
 
 public class SteamCrankTransmission : BlockWithControlAndGovernedVariable, ISteamCrankGovernor, IHasRotationDelegate {
     public static ILocFile _locFile = Loc.GetFile("Steam_Crank_Transmission");

@@ -20,6 +20,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Blocks.SteamEngines;
 
 /// <summary>
 /// Thruster block fed by its pipe node's steam; it holds up to 5000 units and turns its fill level

@@ -1,7 +1,6 @@
 using SeltaVel.Blocks.SteamEngines.Ui;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
-using Common.Validators;
 using UnityEngine;
 
 public class SteamTank : SteamStorageNodeComponent<SteamTankNode, SteamTankFeeler, SteamTankConnectedTypeInfo> {

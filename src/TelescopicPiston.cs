@@ -9,7 +9,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Widgets;
 using SeltaVel.Localisation.Widgets.LocalisationAttributes;
-using SeltaVel.Core.Timing.GameEvents.CallBackSource;
 using SeltaVel.Localisation.Runtime.LocalisationCore;
 using SeltaVel.Modding;
 using SeltaVel.Core.Logger;

@@ -3,6 +3,7 @@ using SeltaVel.Common.Controls.ConstructModules;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Tips;
 using SeltaVel.PlayerProfiles;
+using SeltaVel.Localisation.Runtime.FileManagers.Files;
 
 /// <summary>
 /// A vehicle controller in thruster mode that rebalances the relevant thruster set before each

@@ -8,7 +8,7 @@ using SeltaVel.Core.Language;
 using SeltaVel.Core.Textual;
 using SeltaVel.DisplayState.DisplayStateDisplayers.Enums;
 using SeltaVel.Engines.Displayer.Types;
-using SeltaVel.FromTheDepths.Game.LazyLoader;
+using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Ftd;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Gui.Settings.Menus.Types;

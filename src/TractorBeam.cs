@@ -16,6 +16,7 @@ using UnityEngine;
 using Assets.Scripts;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Core.Id;
+using SeltaVel.Localisation.Runtime.FileManagers.Files;
 
 /// <summary>
 /// Pulls a same-team vehicle into a hold position in front of this block and turns it toward a held

@@ -4,6 +4,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation.Widgets;
 using UnityEngine;
+using SeltaVel.Blocks.SubvehicleSpawning;
 
 public class TractorBeamData : PrototypeSystem
 {

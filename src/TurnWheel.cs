@@ -7,6 +7,7 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Tips;
 using System;
+using SeltaVel.Localisation.Runtime.FileManagers.Files;
 
 /// <summary>
 /// A drive wheel that can also steer; its steer angle is driven by TurnResponse and written to the

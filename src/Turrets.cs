@@ -23,6 +23,7 @@ using SeltaVel.Modding.Flagging;
 using SeltaVel.Modding.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
 
 /// <summary>
 /// The base turret. It passes targeting, fuse and fire orders on to the weapons on its own

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Blueprints;
 using Assets.Scripts.Persistence;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;

@@ -1,4 +1,3 @@
-using Assets.Scripts.Blueprints;
 using Assets.Scripts.Persistence;
 using UnityEngine;
 
@@ -13,7 +12,7 @@ public class VUTSpec
         set;
     }
 
-    public Assets.Scripts.Blueprints.Blueprint Blueprint
+    public Blueprint Blueprint
     {
         get;
         set;

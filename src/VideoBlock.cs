@@ -21,6 +21,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Types;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Blocks.SubvehicleSpawning;
 
 /// <summary>
 /// Screen block that renders one of eight channels onto a shared render texture; play, pause and

@@ -8,6 +8,7 @@ using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
 using SeltaVel.Core.Collections;
+using SeltaVel.Ftd.Weapons;
 
 /// <summary>
 /// Per-frame aiming pass: Prepare stores targets and weapons, then GiveAimOrders walks each weapon

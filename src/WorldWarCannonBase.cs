@@ -30,6 +30,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using InputCatagory = SeltaVel.Core.DevOptions.InputCatagory;
+using SeltaVel.Ftd.Weapons;
 
 public abstract class WorldWarCannonBase : ConstructableWeapon
 {

@@ -1,5 +1,6 @@
 using SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 public static class ZenlelixAmmender
 {

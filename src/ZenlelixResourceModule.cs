@@ -1,4 +1,5 @@
 using SeltaVel.Core.Help;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 /// <summary>
 /// Exposes a resource level held in two slots of a block's special info, one for the quantity and

@@ -1,5 +1,6 @@
 using SeltaVel.Common.Circuits;
 using SeltaVel.Common.Circuits.ComponentTypes.Inputs;
+using SeltaVel.Ftd.Constructs;
 namespace SeltaVel.Blocks
 {
 	/// <summary>

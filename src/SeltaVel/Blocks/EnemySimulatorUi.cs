@@ -1,5 +1,4 @@
 using SeltaVel.Core;
-using SeltaVel.Core.Id.ObjectId;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

@@ -12,6 +12,7 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Blocks.StatesAndTriggers;
 
 namespace SeltaVel.Blocks
 {

@@ -8,7 +8,6 @@ using SeltaVel.Core.ChangeControl;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Factions.Designs;
-using SeltaVel.Ftd.Planets.Generator;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Localisation;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Gifs.Reader;
-using SeltaVel.FromTheDepths.Game.LazyLoader;
+using static SeltaVel.FromTheDepths.Game.LazyLoader;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;

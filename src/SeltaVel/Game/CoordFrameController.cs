@@ -4,7 +4,6 @@ using SeltaVel.Core.Networking;
 using SeltaVel.Core.Networking.Responses;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.UniverseRepresentation.PlanetList;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Planets.Instances;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Special.PopUps;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.PlayerProfiles;
 

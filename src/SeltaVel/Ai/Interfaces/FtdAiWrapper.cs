@@ -25,6 +25,7 @@ using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Terrain;
 using SeltaVel.Core.Units;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Ai.Interfaces
 {

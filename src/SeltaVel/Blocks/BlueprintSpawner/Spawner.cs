@@ -33,6 +33,7 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.BlueprintSpawner
 {

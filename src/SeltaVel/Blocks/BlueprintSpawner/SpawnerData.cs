@@ -3,6 +3,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation.Widgets;
 using SeltaVel.Core.Widgets;
+using SeltaVel.Blocks.SubvehicleSpawning;
 
 namespace SeltaVel.Blocks.BlueprintSpawner
 {

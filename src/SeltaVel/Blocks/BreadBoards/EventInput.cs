@@ -18,6 +18,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.Quick;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Layouts.DropDowns;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.BreadBoards
 {

@@ -83,6 +83,8 @@ using SeltaVel.Core.Engine;
 using SeltaVel.Constructs.Machines;
 using SeltaVel.Input.FloatingOrigin;
 using SeltaVel.Core.Help;
+using SeltaVel.Ftd.Constructs;
+using SeltaVel.Localisation.Widgets;
 
 namespace SeltaVel.Blocks.Decorative
 {

@@ -75,6 +75,7 @@ using SeltaVel.Interactions;
 using M = SeltaVel.Ui.Consoles.Getters.M;
 using SeltaVel.Ftd.Constructs.Blocks.Voxel;
 using Averager = System.Double;
+using SeltaVel.Localisation.Widgets;
 
 namespace SeltaVel.Blocks.Decorative
 {

@@ -11,6 +11,7 @@ using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Widgets;
 
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Drills
 {

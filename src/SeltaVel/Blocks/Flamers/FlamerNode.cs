@@ -1,4 +1,5 @@
 using SeltaVel.Core.Constants.Flags;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Flamers
 {

@@ -1,4 +1,5 @@
 using SeltaVel.Ui.Displayer;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Flamers
 {

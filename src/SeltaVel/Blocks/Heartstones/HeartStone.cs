@@ -11,7 +11,6 @@ using SeltaVel.Localisation;
 using SeltaVel.Core.Types;
 using SeltaVel.Ui.Displayer.Types.Controls;
 using SeltaVel.Effects.Types;
-using SeltaVel.Ai.Resources.Pools;
 using SeltaVel.Blocks.Deprecator;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.FromTheDepths.Blocks;
@@ -41,6 +40,7 @@ using SeltaVel.Ftd.Avatar;
 using SeltaVel.Core.Widgets.Highlighter.Types;
 using SeltaVel.Blocks;
 using SeltaVel.Ui.Special.InfoStore;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Heartstones
 {
@@ -76,7 +76,7 @@ namespace SeltaVel.Blocks.Heartstones
             set;
         }
 
-        public SeltaVel.Ai.Resources.Pools.INode NodeInterface
+        public INode NodeInterface
         {
             get
             {

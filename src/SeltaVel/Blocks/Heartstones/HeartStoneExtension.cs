@@ -8,7 +8,6 @@ using SeltaVel.Localisation;
 using SeltaVel.Core.Types;
 using SeltaVel.Ui.Displayer.Types.Controls;
 using SeltaVel.Effects.Types;
-using SeltaVel.Ai.Resources.Pools;
 using SeltaVel.Blocks.Deprecator;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.FromTheDepths.Blocks;

@@ -4,6 +4,7 @@ using UnityEngine;
 using SeltaVel.Core.Collections;
 using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.DamageModels.Parts;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Heartstones
 {

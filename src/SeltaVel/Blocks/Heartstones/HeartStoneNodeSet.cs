@@ -5,6 +5,7 @@ using SeltaVel.Core.Types.Braincase.Readings;
 using SeltaVel.Ftd.DamageModels.Parts;
 using SeltaVel.Ftd.GridAccelerator;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Heartstones
 {

@@ -4,6 +4,8 @@ using SeltaVel.Core.Collections;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
+using SeltaVel.Ftd.Missiles;
 
 namespace SeltaVel.Blocks.MissileComponents
 {
@@ -23,7 +25,7 @@ namespace SeltaVel.Blocks.MissileComponents
     public System.Collections.Generic.List<MissileBlockLaser> lasers = new System.Collections.Generic.List<MissileBlockLaser>();
     public System.Collections.Generic.List<MissileBlockStaggeredFire> staggeredFire = new System.Collections.Generic.List<MissileBlockStaggeredFire>();
     public System.Collections.Generic.List<MissileBlockIFF> IFF = new System.Collections.Generic.List<MissileBlockIFF>();
-    public System.Collections.Generic.List<SeltaVel.Blocks.MissileComponents.LaunchpadAbstract> firingOrder = new System.Collections.Generic.List<SeltaVel.Blocks.MissileComponents.LaunchpadAbstract>();
+    public System.Collections.Generic.List<LaunchpadAbstract> firingOrder = new System.Collections.Generic.List<LaunchpadAbstract>();
     public float GPPUsed = 0f;
     public float GPPFraction = 1f;
     public MissileNode(AllConstruct C, MissileControl B) : base(C, 1600, B)
@@ -58,14 +60,14 @@ namespace SeltaVel.Blocks.MissileComponents
         int i = 0;
         while (i < this.launchPads.Count)
         {
-          SeltaVel.Blocks.MissileComponents.LaunchpadAbstract launchPad = this.launchPads[i];
+          LaunchpadAbstract launchPad = this.launchPads[i];
           this.firingOrder.Add(launchPad);
           i++;
         }
 
         // Pads sorted by oldest LastFireTime.Last first, so the pad that fired longest ago is
         // first in line. OrderBy is stable, so ties keep connection order.
-        this.firingOrder = this.firingOrder.OrderBy((SeltaVel.Blocks.MissileComponents.LaunchpadAbstract I) => I.LastFireTime.Last).ToList();
+        this.firingOrder = this.firingOrder.OrderBy((LaunchpadAbstract I) => I.LastFireTime.Last).ToList();
       }
       int j = 0;
       while (j < this.launchPads.Count)

@@ -1,3 +1,4 @@
+using SeltaVel.Ftd.Constructs;
 namespace SeltaVel.Blocks.MissileComponents
 {
     /// <summary>

@@ -7,6 +7,7 @@ using SeltaVel.Core.Types;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.RingShields
 {

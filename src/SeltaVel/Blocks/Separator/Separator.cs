@@ -14,6 +14,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Separator
 {

@@ -21,6 +21,7 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Common.Controls.Presets;
 using SeltaVel.Core.Timing;
+using SeltaVel.Core.Types;
 
 namespace SeltaVel.Blocks.StatesAndTriggers
 {

@@ -5,6 +5,7 @@ using SeltaVel.Blocks.SteamEngines.Stats;
 using SeltaVel.Blocks.SteamEngines.Stats.Parts;
 using SeltaVel.Core.Types;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.SteamEngines
 {

@@ -1,4 +1,5 @@
 using SeltaVel.Blocks.SteamEngines.Components;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.SteamEngines
 {

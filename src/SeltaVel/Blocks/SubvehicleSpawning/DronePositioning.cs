@@ -35,6 +35,7 @@ using SeltaVel.Ui.Tips;
 using Newtonsoft.Json;
 using UnityEngine;
 using Object = System.Object;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.SubvehicleSpawning
 {

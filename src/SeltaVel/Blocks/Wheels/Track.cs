@@ -7,6 +7,7 @@ using SeltaVel.Modding.Types;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Wheels
 {

@@ -9,6 +9,7 @@ using SeltaVel.Modding;
 using Profile = SeltaVel.Profiling.P;
 using ResourceProfile = SeltaVel.Profiling.AbstractModule<SeltaVel.Common.Scheduling.SchedulerProfile>;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Wheels
 {

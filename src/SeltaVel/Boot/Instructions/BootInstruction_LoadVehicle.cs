@@ -7,6 +7,7 @@ using SeltaVel.Ftd.Modes.Game;
 using SeltaVel.Ftd.Persistence.Inits;
 using SeltaVel.Ftd.Terrain;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Boot.Instructions
 {

@@ -5,6 +5,7 @@ using SeltaVel.Core.StaticPhysics;
 using SeltaVel.Core.Threading.Callbacks;
 using SeltaVel.Core.UniverseRepresentation;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Common.Overlaps
 {

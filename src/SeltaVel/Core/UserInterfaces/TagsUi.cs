@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SeltaVel.Constructs.Templates.Implementations.Materialisable;
-using SeltaVel.Core.Constants.Get.Generic;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.UserInterfaces;

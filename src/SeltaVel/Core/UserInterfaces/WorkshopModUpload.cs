@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Boot;
 using SeltaVel.Constructs.Templates.Implementations.Materialisable;
-using SeltaVel.Core.Constants.Get;
 using SeltaVel.Core.FilesAndFolders;
 
 namespace SeltaVel.Core.UserInterfaces

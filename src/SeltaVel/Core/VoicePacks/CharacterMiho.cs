@@ -1,5 +1,3 @@
-using SeltaVel.Core.Constants.Get;
-using SeltaVel.Core.Constants.Get.Generic;
 using SeltaVel.Core.ImageFinder;
 using SeltaVel.Core.ImageFinder.CharacterClipPacks;
 using SeltaVel.Core.ImageFinder.Enums;

@@ -1,6 +1,4 @@
 using System;
-using SeltaVel.Core.Constants.Get;
-using SeltaVel.Core.Constants.Get.Generic;
 using SeltaVel.Core.ImageFinder;
 using SeltaVel.Core.ImageFinder.CharacterClipPacks;
 using SeltaVel.Core.ImageFinder.HashChanging;

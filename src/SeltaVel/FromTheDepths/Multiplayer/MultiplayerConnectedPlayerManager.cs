@@ -6,6 +6,7 @@ using SeltaVel.Core.Networking;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Multiplayer.Transfers;
 using SeltaVel.Ftd.Planets.Instances.Headers;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.FromTheDepths.Multiplayer
 {

@@ -7,7 +7,6 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.AchievementsAndStats.Ui;
 using SeltaVel.Ftd.Avatar.HUD.HudDamageDisplay;
 using SeltaVel.Ftd.Constructs.Modules.Main.Settings;
-using SeltaVel.Ftd.Damage.DamageTypes;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;

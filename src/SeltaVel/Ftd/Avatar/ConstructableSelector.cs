@@ -1,11 +1,8 @@
 using UnityEngine;
-using SeltaVel.Ftd.Constructs.All;
 using SeltaVel.Ftd.Blocks;
 using SeltaVel.Ftd.Avatar.Movement;
-using SeltaVel.Ftd.Constructs.LightBlocks;
 using SeltaVel.Core.Logger;
 using SeltaVel.GridCasts;
-using SeltaVel.Ftd.Constructs.Modules.Movement.AdvancedWheel;
 namespace SeltaVel.Ftd.Avatar
 {
 	/// <summary>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Avatar
 {

@@ -1,17 +1,12 @@
 using SeltaVel.Common.Prototyping;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
-using SeltaVel.Ftd.Avatar.Builder.Building;
-using SeltaVel.Ftd.Avatar.Builder.Inventory;
-using SeltaVel.Ftd.Avatar.Builder.UI;
 using SeltaVel.Ftd.Avatar.Control;
 using SeltaVel.Ftd.Avatar.Health;
 using SeltaVel.Ftd.Avatar.HUD;
-using SeltaVel.Ftd.Avatar.InteractablesAndEmplacements;
 using SeltaVel.Ftd.Avatar.Items;
 using SeltaVel.Ftd.Avatar.Movement;
 using SeltaVel.Ftd.Avatar.Repair;
 using SeltaVel.Ftd.DamageLogging;
-using SeltaVel.Ftd.Game.Input;
 
 namespace SeltaVel.Ftd.Avatar
 {

@@ -1,6 +1,5 @@
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Avatar.Efficiencies;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Avatar

@@ -1,3 +1,5 @@
+using SeltaVel.Ftd.Weapons;
+
 namespace SeltaVel.Ftd.Avatar
 {
 	/// <summary>

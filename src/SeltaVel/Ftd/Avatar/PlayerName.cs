@@ -1,6 +1,7 @@
 using UnityEngine;
 using SeltaVel.Core.CSharp;
 using SeltaVel.Core.Help;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.Ftd.Avatar
 {

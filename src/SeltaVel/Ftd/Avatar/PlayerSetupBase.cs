@@ -4,8 +4,6 @@ using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
 using SeltaVel.Effects.AvatarCollider;
 using SeltaVel.Ftd.Avatar.Build;
-using SeltaVel.Ftd.Avatar.Constructs.ConstructableChangingEvent;
-using SeltaVel.Ftd.Avatar.ClientToServerSerialisation;
 using SeltaVel.Ftd.Avatar.Control;
 using SeltaVel.Ftd.Avatar.Energy;
 using SeltaVel.Ftd.Avatar.Health;

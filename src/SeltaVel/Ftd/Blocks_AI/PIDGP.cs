@@ -15,7 +15,6 @@ using SeltaVel.Core.Serialisation.Helpers;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;
-using SeltaVel.Ftd.Constructs.Modules.All.All_Basic;
 using SeltaVel.Ftd.Constructs.Modules.Main;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

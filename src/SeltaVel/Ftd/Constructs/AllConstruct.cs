@@ -4,8 +4,6 @@ using SeltaVel.Core.Geometry;
 using SeltaVel.Core.Help;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.Game.Pools;
-using SeltaVel.Ftd.Game.Preferences;
-using SeltaVel.Ftd.Weather.Air;
 using SeltaVel.Core.Id;
 using System.Collections.Generic;
 using System;
@@ -40,9 +38,7 @@ using SeltaVel.Core.UniverseRepresentation.Coordinates.PlayerFocuser;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
 using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Ftd.Avatar.Build;
-using SeltaVel.Ftd.Constructs.BasicMmi.RadarSystems;
 using SeltaVel.Ftd.Constructs.Modules.All;
-using SeltaVel.Ftd.Constructs.Modules.All.BlockItemUpdates;
 using SeltaVel.Ftd.Constructs.Modules.All.BlocksWithText;
 using SeltaVel.Ftd.Constructs.Modules.All.Buoyancy;
 using SeltaVel.Ftd.Constructs.Modules.All.Calculations;
@@ -60,9 +56,6 @@ using SeltaVel.Ftd.Constructs.Modules.All.Weapons;
 using SeltaVel.Ftd.Constructs.Modules.All.Wings;
 using SeltaVel.Ftd.Constructs.Modules.Main.CounterMeasures;
 using SeltaVel.Ftd.Constructs.Modules.Main.PlatformPhysics;
-using SeltaVel.Ftd.Constructs.Types;
-using SeltaVel.Ftd.Constructs.Types.Block.FtdBlockTypes;
-using SeltaVel.Ftd.Constructs.Types.Block.FtdBlockTypes.Other.LowLodColliders;
 using SeltaVel.GridCasts.Interfaces;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Components;
@@ -82,11 +75,6 @@ using SeltaVel.Common.Modules;
 using SeltaVel.Common.Vibrations;
 using SeltaVel.Constructs.Modules.Main.ChunkControls.Rules;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Ftd.Avatar.Build.BlockInfo.ExtraInfo;
-using SeltaVel.Ftd.Constructs.Modules.All.Colours;
-using SeltaVel.Ftd.Constructs.Modules.All.GraphicalEvents.FailureEvent.Afflictions;
-using SeltaVel.Ftd.Constructs.Modules.Main.DemoBlocks;
-using SeltaVel.Ftd.Vibrations;
 using SeltaVel.Modding.Types.ActionTypes.Message;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes.Implementations;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes.Implementations.WorldPositionControllers;
@@ -94,14 +82,12 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes.Interfaces;
 using SeltaVel.Core.Tags;
 using SeltaVel.Effects.SoundSystem.MasterAudio;
 using SeltaVel.Ftd.Planets.Factions;
-using SeltaVel.Ftd.Constructs.Modules.Main.Resources;
 using SeltaVel.Common.Networking;
 using SeltaVel.Constructs.Modules.Main;
-using SeltaVel.Ftd.Nuts;
-using SeltaVel.Ftd.Avatar.Parts.Networking;
 
-namespace SeltaVel.Ftd.Constructs
-{
+using SeltaVel.Ftd;
+using SeltaVel.Ftd.Constructs;
+
 	public abstract class AllConstruct : IAllConstruct, IAllConstructBlock, ICastableParent, ICastableEntity, IOverlapObject, IConstructForReturns, IRequiredToRender, IVibrationRequirements, IConstructForColliders
 	{
 		public CreatorDetails CreatorDetails { get; set; } = new CreatorDetails();
@@ -1637,4 +1623,3 @@ namespace SeltaVel.Ftd.Constructs
 		/// </summary>
 		public static bool DemoMode = false;
 	}
-}

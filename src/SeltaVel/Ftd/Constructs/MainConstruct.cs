@@ -52,11 +52,8 @@ using SeltaVel.Environments.Waves;
 using SeltaVel.Ftd;
 using SeltaVel.Ftd.AchievementsAndStats;
 using SeltaVel.Ftd.Avatar.Build.UndoRedo;
-using SeltaVel.Ftd.BlocksProcessing;
-using SeltaVel.Ftd.BlocksProcessing.BlocksToConstructBlocks;
 using SeltaVel.Ftd.Constructs.Connections;
 using SeltaVel.Ftd.Constructs.Modules.All.Collisions;
-using SeltaVel.Ftd.Constructs.Modules.All.ConstructThreading;
 using SeltaVel.Ftd.Constructs.Modules.All.PartPhysics;
 using SeltaVel.Ftd.Constructs.Modules.All.Paths;
 using SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion;
@@ -70,7 +67,6 @@ using SeltaVel.Ftd.Constructs.Modules.Main.Detection;
 using SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking;
 using SeltaVel.Ftd.Constructs.Modules.Main.Docking;
 using SeltaVel.Ftd.Constructs.Modules.Main.Events;
-using SeltaVel.Ftd.Constructs.Modules.Main.MultiPlayer;
 using SeltaVel.Ftd.Constructs.Modules.Main.Origins;
 using SeltaVel.Ftd.Constructs.Modules.Main.PlatformPhysics;
 using SeltaVel.Ftd.Constructs.Modules.Main.Power;
@@ -82,22 +78,13 @@ using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
 using SeltaVel.Ftd.Constructs.Modules.Main.Weapons;
 using SeltaVel.Ftd.Constructs.UI;
 using SeltaVel.Ftd.DamageLogging;
-using SeltaVel.Ftd.FtdGui.HoverIcons;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
-using SeltaVel.Ftd.Local;
-using SeltaVel.Ftd.Local.AIManagement;
-using SeltaVel.Ftd.Local.Command;
 using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Resources;
-using SeltaVel.Ftd.Planets.Main;
 using SeltaVel.Ftd.Planets.World.Layouts;
 using SeltaVel.Ftd.Planets.World;
-using SeltaVel.Ftd.PlayPulls;
-using SeltaVel.Ftd.PlayPulls.Locs;
 using SeltaVel.Ftd.Terrain;
-using SeltaVel.Ftd.Towns;
 using SeltaVel.Graphics.Home;
 using SeltaVel.GridCasts.Collections;
 using SeltaVel.GridCasts.Interfaces;
@@ -114,8 +101,11 @@ using SeltaVel.Ui.Tips;
 using UnityEngine;
 using UnityEngine.Networking;
 
-namespace SeltaVel.Ftd.Constructs
-{
+using SeltaVel.Ftd.Constructs;
+using Ftd.Constructs.Modules.Main.Rigidity;
+using SeltaVel.Ftd.Factories;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
+
     public abstract class MainConstruct : AllConstruct, IMainConstructBlock, IAllConstructBlock, ICastableParent, ICastableEntity, IOverlapObject, ITrackable, IMainConstruct, IAllConstruct, I_Targetable, IMovingAabb, IChunkControlled
     {
         private IEvents _events;
@@ -2871,4 +2861,3 @@ namespace SeltaVel.Ftd.Constructs
             }
         }
     }
-}

@@ -6,16 +6,15 @@ using SeltaVel.Core.Serialisation.Parameters.Distributors;
 using SeltaVel.Core.Units;
 using SeltaVel.Ftd.Constructs.Modules.All.
 PartPhysics;
-using SeltaVel.Ftd.Constructs.Modules.Main.Heat;
 using SeltaVel.Ftd.Constructs.Modules.Main.Power;
-using SeltaVel.Ftd.Constructs.Modules.Main.Power.Generators;
 using SeltaVel.Ftd.Constructs.Modules.Main.Weapons;
-using SeltaVel.Ftd.Drones.Logic;
 using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Rz.Blueprints;
 using SeltaVel.ResourceGatherer;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
+using SeltaVel.Blocks.SteamEngines;
 
 namespace SeltaVel.Ftd.Constructs
 {

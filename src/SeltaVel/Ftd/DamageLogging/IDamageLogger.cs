@@ -9,6 +9,9 @@ namespace SeltaVel.Ftd.DamageLogging
     /// </summary>
     public delegate void OnMaterialDestroy(float materialsDestroyed);
 
+    /// <summary>
+    /// Used for both ammo and energy amounts.
+    /// </summary>
     public delegate void OnResourceUsed(float used);
 
     /// <summary>

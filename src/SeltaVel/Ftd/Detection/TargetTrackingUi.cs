@@ -6,6 +6,7 @@ using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.PopUps;
 using UnityEngine;
+using SeltaVel.Ftd.Detection.Datas;
 
 namespace SeltaVel.Ftd.Detection
 { 

@@ -5,15 +5,12 @@ using SeltaVel.Arimathea.Projectiles.TestManagers;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Net;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Effects.Creators;
 using SeltaVel.Effects.Creators.Lasers;
-using SeltaVel.Ftd.Constructs.Modules.Kineticism;
 using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
-using SeltaVel.Ftd.Damage.Damageables;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.Overworld.Objects;
 using SeltaVel.Modding;
@@ -23,6 +20,10 @@ using SeltaVel.Localisation;
 using SeltaVel.Ui.Displayer.Toasts;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
+using SeltaVel.Core.Widgets;
+using SeltaVel.Core;
+using SeltaVel.Ui.Displayer;
 
 namespace SeltaVel.Ftd.Factories {
   /// <summary>

@@ -8,7 +8,6 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Effects.MusicManagers;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Factions;
-using SeltaVel.Ftd.Planets.WorldPages;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;

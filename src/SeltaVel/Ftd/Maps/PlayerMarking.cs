@@ -11,6 +11,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.Ui.Layouts;
 using UnityEngine;
+using Ftd.Planets.Factions.Players;
 namespace SeltaVel.Ftd.Maps
 {
 	public static class PlayerMarking

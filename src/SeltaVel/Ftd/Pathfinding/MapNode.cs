@@ -1,5 +1,5 @@
 using SeltaVel.Core.Types;
-using SeltaVel.Core.UniverseRepresentation.PlanetList;
+using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Terrain;
 using SeltaVel.Pathfinding.Nodes;

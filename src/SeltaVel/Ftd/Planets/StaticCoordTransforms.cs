@@ -21,7 +21,6 @@ using SeltaVel.Core.UserInterface;
 using SeltaVel.Core.HelpfulStructures;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ftd.Planets.World;
-using SeltaVel.Ftd.Planets.World.Biome;
 using SeltaVel.Ftd.Planets.World.Layouts;
 using UnityEngine;
 

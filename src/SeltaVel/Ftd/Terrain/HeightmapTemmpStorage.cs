@@ -1,6 +1,5 @@
 using SeltaVel.Core.Threading;
 using SeltaVel.Ftd.Planets.World;
-using SeltaVel.Ftd.Planets.World.Cubemap;
 using SeltaVel.Ftd.Planets.World.Layouts;
 using Frankfort.Threading;
 using UnityEngine;

@@ -1,6 +1,7 @@
 using SeltaVel.Core.Random;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.World.Layouts;
+using SeltaVel.Ftd.Planets.World;
 
 namespace SeltaVel.Ftd.Terrain
 {

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Physics.Buoyancy.Deciders.HydrodynamicModelling;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.World.Layouts;
 

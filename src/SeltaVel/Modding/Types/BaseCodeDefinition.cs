@@ -1,4 +1,3 @@
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Tips;

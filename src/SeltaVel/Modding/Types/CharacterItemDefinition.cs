@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Avatar.Items;
@@ -12,7 +11,7 @@ using SeltaVel.Modding;
 using SeltaVel.Ui.Elements;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Tips;
-using ModdingDropDownsFtd;
+using static ModdingDropDownsFtd;
 using Newtonsoft.Json;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Localisation;

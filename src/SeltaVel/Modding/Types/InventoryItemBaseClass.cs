@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Common.Serialisation;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
@@ -23,7 +22,7 @@ using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Tips.GuiControls;
 using Newtonsoft.Json;
-using ModdingDropDownsFtd;
+using static ModdingDropDownsFtd;
 using UnityEngine;
 using Object = System.Object;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Common.Serialisation;
-using ModdingDropDownsFtd;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Id;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Localisation;

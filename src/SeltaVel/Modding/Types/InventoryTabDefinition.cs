@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
@@ -13,7 +12,7 @@ using SeltaVel.Modding.Types;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Tips;
-using ModdingDropDownsFtd;
+using static ModdingDropDownsFtd;
 using UnityEngine;
 
 namespace SeltaVel.Modding.Types

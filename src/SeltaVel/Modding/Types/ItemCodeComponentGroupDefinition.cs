@@ -4,7 +4,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;

@@ -7,7 +7,6 @@ using SeltaVel.Core.AssetReadWrite.Obj;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.ResourceAccess;
@@ -35,6 +34,7 @@ using SeltaVel.Ui.Tips;
 using SeltaVel.PlayerProfiles;
 using Newtonsoft.Json;
 using UnityEngine;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Modding.Types
 {

@@ -1,6 +1,5 @@
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Localisation;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Layouts;

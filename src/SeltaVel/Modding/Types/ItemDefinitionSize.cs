@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SeltaVel.Core.Geometry;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Types;
 using SeltaVel.Localisation;
 using SeltaVel.Modding;

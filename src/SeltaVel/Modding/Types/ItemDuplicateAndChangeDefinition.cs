@@ -14,7 +14,6 @@ using SeltaVel.Ui.Tips;
 using Newtonsoft.Json;
 using UnityEngine;
 using SeltaVel.FromTheDepths.Game;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Types;
 
 namespace SeltaVel.Modding.Types

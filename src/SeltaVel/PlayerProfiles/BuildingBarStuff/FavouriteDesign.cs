@@ -4,7 +4,7 @@ using Assets.Scripts.Gui;
 using Assets.Scripts.Persistence;
 using SeltaVel.Core;
 using SeltaVel.Core.Id;
-using SeltaVel.FromTheDepths.Game.LazyLoader;
+using static SeltaVel.FromTheDepths.Game.LazyLoader;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Localisation;

@@ -18,6 +18,8 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Tips.Types;
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 
 namespace SeltaVel.Blocks.Ai.WeaponControl
 {

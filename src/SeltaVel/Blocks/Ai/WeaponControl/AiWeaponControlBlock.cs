@@ -10,6 +10,7 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Blocks.Ai.WeaponControl
 {

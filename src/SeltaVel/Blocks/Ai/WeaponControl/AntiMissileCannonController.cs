@@ -18,6 +18,7 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Tips.Types;
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Blocks.Ai.WeaponControl
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 
 namespace SeltaVel.Blocks.Ai.WeaponControl
 {

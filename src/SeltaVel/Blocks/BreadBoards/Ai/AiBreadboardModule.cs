@@ -1,4 +1,5 @@
 using SeltaVel.Common.Circuits;
+using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.BreadBoards.Ai
 {

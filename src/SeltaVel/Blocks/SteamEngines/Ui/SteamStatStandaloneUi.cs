@@ -1,3 +1,4 @@
+using SeltaVel.Ui.Consoles;
 namespace SeltaVel.Blocks.SteamEngines.Ui
 {
     using Localisation;

@@ -9,7 +9,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
-using Ftd.Blocks.TorqueBlocks.SteamCranks.Data;
 
 namespace SeltaVel.Blocks.SteamEngines.Ui
 {

@@ -5,7 +5,7 @@ using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
-using Ftd.Blocks.TorqueBlocks.SteamValves;
+using SeltaVel.Blocks.SteamEngines.Valves;
 
 namespace SeltaVel.Blocks.SteamEngines.Ui
 {

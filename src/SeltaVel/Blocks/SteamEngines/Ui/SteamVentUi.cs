@@ -1,7 +1,6 @@
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
-using Ftd.Blocks.TorqueBlocks.SteamValves;
 
 namespace SeltaVel.Blocks.SteamEngines.Ui
 {

@@ -20,6 +20,7 @@ using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Tips;
 using System;
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Blocks.Weapons.Uis {
 	/// <summary>

@@ -14,6 +14,7 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Blocks.Weapons.Uis
 {

@@ -4,6 +4,7 @@ using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.LearningMaterial.Guides;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Blocks.Weapons.Uis
 {

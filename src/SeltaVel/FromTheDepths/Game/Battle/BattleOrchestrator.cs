@@ -5,7 +5,7 @@ using SeltaVel.Core.CSharp;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.Timing.GameEvents;
+using static SeltaVel.Core.Timing.GameEvents;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Effects.MusicManagers;
 using SeltaVel.Ftd.Game.BattleOrchestration.AiPositioning;

@@ -1,3 +1,4 @@
+using SeltaVel.Core.ConstructSpecialInfo;
 namespace SeltaVel.FromTheDepths.Game.Battle
 {
 	/// <summary>

@@ -17,6 +17,8 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Ftd.Constructs;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 {

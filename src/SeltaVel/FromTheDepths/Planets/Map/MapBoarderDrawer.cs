@@ -1,6 +1,6 @@
 using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.UniverseRepresentation.PlanetList;
+using static SeltaVel.Core.UniverseRepresentation.PlanetList;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Planets.World.Layouts;

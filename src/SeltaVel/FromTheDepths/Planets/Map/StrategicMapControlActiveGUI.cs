@@ -16,7 +16,7 @@ using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.Ftd.Avatars.Channels;
 using SeltaVel.Ftd.FleetSelection.Displaying;
-using SeltaVel.Ftd.FtdUiDefs;
+using static SeltaVel.Ftd.FtdUiDefs;
 using SeltaVel.Ftd.Game.FactionInfoUi;
 using SeltaVel.Ftd.Maps;
 using SeltaVel.Ftd.Planets.Factions;

@@ -3,7 +3,7 @@ using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Core.UniverseRepresentation.PlanetList;
+using static SeltaVel.Core.UniverseRepresentation.PlanetList;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Avatar.HUD;
 using SeltaVel.Ftd.Game.FactionBattleStarting;

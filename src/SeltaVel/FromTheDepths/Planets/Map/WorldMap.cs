@@ -47,6 +47,7 @@ using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Ui.Special.PopUps;
 using Common;
 using UnityEngine;
+using SeltaVel.Core.Id;
 
 namespace SeltaVel.FromTheDepths.Planets.Map
 {

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.AchievementsAndStats.Ui.StatLogging;
 
 namespace SeltaVel.Ftd.AchievementsAndStats.Ui
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Collections.Arrays;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Avatar.Player;
 
 namespace SeltaVel.Ftd.Avatar.Build
 {

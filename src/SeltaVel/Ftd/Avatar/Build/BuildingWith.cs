@@ -1,4 +1,7 @@
 using SeltaVel.Core.AnalyticLogging;
+using SeltaVel.Core.Help;
+using SeltaVel.Core.Serialisation;
+using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ftd.AchievementsAndStats;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Types;
@@ -6,13 +9,34 @@ using JetBrains.Annotations;
 
 namespace SeltaVel.Ftd.Avatar.Build
 {
+    /// <summary>
+    /// What is the construct being placed. It might be a standard block, a sub-construct, a prefab or
+    /// it may be in free-paint mode.
+    /// 
+    /// Where is it being placed and what is the colour? The first two come as a result of this class.
+    /// We set these in come of the outer layers.
+    /// </summary>
     public class BuildingWith
     {
+        /// <summary>
+        /// Only the mode, item and sub-object are saved. The prefab and the pending blueprint are
+        /// left out.
+        /// </summary>
         public BuildingWithMode Mode { get; set; } = BuildingWithMode.Item;
 
+        /// <summary>
+        /// A subconstructable that is loaded by the user ready for placement
+        /// </summary>
         public SavedSubObject SubconstructableToLoad { get; set; } = null;
 
         /// <summary>
+        /// What subconstructable is being worked on. Either placed or in the paste process.
+        /// </summary>
+        public Blueprint SubobjectToPlaceBp { get; set; } = null;
+
+        /// <summary>
+        /// What prefab is being worked on. Either the one to be placed or where its a capture for later saving,
+        /// there will be no Blueprint in this prefab yet.
         /// Never null: the setter ignores null assignments, so Prefab keeps its previous value,
         /// starting from an empty SavedSubObject.
         /// </summary>
@@ -35,11 +59,12 @@ namespace SeltaVel.Ftd.Avatar.Build
         public ItemDefinition Item { get; set; } = null;
 
         /// <summary>
-        /// Logs an analytics event only when the prefab has a non-empty analytics name; nothing is
-        /// logged otherwise.
+        /// Takes the prefab's blueprint as the one being placed. Logs an analytics event only when
+        /// the prefab has a non-empty analytics name; nothing is logged otherwise.
         /// </summary>
         public void PlacingPrefabNow()
         {
+            SubobjectToPlaceBp = Prefab.Blueprint;
             if (Prefab != null)
             {
                 if (!string.IsNullOrEmpty(Prefab.AnalyticsName))
@@ -50,18 +75,43 @@ namespace SeltaVel.Ftd.Avatar.Build
         }
 
         /// <summary>
-        /// Logs placement of the pending sub-object under its analytics name, skipping a null
-        /// sub-object or an empty name.
+        /// Takes the pending sub-object's blueprint as the one being placed, and logs placement of
+        /// the pending sub-object under its analytics name, skipping a null sub-object or an empty name.
         /// </summary>
         public void PlacingSubObjectNow()
         {
             if (SubconstructableToLoad != null)
             {
+                SubobjectToPlaceBp = this.SubconstructableToLoad.Blueprint;
                 if (!string.IsNullOrEmpty(SubconstructableToLoad.AnalyticsName))
                 {
 		           A.LogCustomEventWithData(EventName.PlacedSubobject, new object[]{"Name" , SubconstructableToLoad.AnalyticsName});
                 }
             }
+        }
+
+        public void Save(Packet state)
+        {
+            state.Set<BuildingWithMode>("BWM", this.Mode);
+            state.Set<ItemDefinition>("BWI", this.Item);
+            state.Set<SavedSubObject>("BWS", this.SubconstructableToLoad);
+        }
+
+        public void Load(Packet state)
+        {
+            this.Mode = state.Get<BuildingWithMode>("BWM", BuildingWithMode.Item);
+            // If a saved item cannot be read, the wood block is used instead of null, so the
+            // builder has an item after loading.
+            this.Item = state.Get<ItemDefinition>("BWI", delegate(string cause)
+            {
+                AdvLogger.LogFileSystemError("Save file read of BWI was not correct|(" + cause + ")");
+                return Configured.i.Get<ModificationComponentContainerItem>().Find(ItemIdentifiers.woodBlock);
+            });
+            this.SubconstructableToLoad = state.Get<SavedSubObject>("BWS", delegate(string cause)
+            {
+                AdvLogger.LogFileSystemError("Save file read of BWI was not correct|(" + cause + ")");
+                return new SavedSubObject(null);
+            });
         }
     }
 }

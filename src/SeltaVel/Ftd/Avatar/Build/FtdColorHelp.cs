@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using SeltaVel.Ui.Special.PopUps.Internal;
-using SeltaVel.Ftd.Planets.Factory;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;

@@ -3,7 +3,6 @@ using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Ftd.AllHw;
 using SeltaVel.Ftd.LearningMaterial;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.Localisation;

@@ -10,8 +10,6 @@ using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.UI;
 using SeltaVel.Ftd.Avatar.Build.Search;
 using SeltaVel.Ftd.LearningMaterial.Guides;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
-using SeltaVel.Ftd.Models.Behaviours;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
@@ -30,6 +28,7 @@ using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.ObjViewer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.Avatar.Build
 {

@@ -8,7 +8,6 @@ using SeltaVel.Core.Networking;
 using SeltaVel.Core.Networking.Interfaces;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.DamageLogging;
-using SeltaVel.Ftd.Planets.Resources;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;

@@ -4,7 +4,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Networking;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
-using SeltaVel.Core.Networking.Coms;
 using SeltaVel.Core.Types;
 using SeltaVel.Core;
 using UnityEngine;

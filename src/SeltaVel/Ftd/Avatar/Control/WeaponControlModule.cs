@@ -7,15 +7,13 @@ using SeltaVel.Core.Collections;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Ftd.Avatar.InputDetection;
-using SeltaVel.Ftd.Avatar.Neutral;
-using SeltaVel.Ftd.Avatar.Orders;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Ftd.Missiles;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ui.Special.InfoStore;
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Avatar.Control
 {

@@ -1,10 +1,10 @@
 using System;
 using SeltaVel.Core.Id;
-using SeltaVel.Ftd.Avatar.AvInterfaces.ControlInterfaces;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Localisation.Language.Allocation;
 using SeltaVel.Profiling;
 using SeltaVel.Ui.Special.InfoStore;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Avatar.Control
 {

@@ -2,15 +2,13 @@ using System;
 using Architecture_Tester;
 using SeltaVel.Core.Logger;
 using SeltaVel.Common.Controls;
-using SeltaVel.Ftd.Avatar.InputDetection;
-using SeltaVel.Ftd.Avatar.Neutral;
-using SeltaVel.Ftd.Avatar.Orders;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Modding;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using SeltaVel.Core.Id;
 using SeltaVel.Ui.Displayer.Types.Debug;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Avatar.Control
 {

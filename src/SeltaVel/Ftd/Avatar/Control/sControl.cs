@@ -5,15 +5,13 @@ using Architecture_Tester;
 using Ftd.RectTransforms.CanvasREVISED.Skinning;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
-using SeltaVel.Ftd.Avatar.Neutral;
-using SeltaVel.Ftd.Avatar.InputDetection;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Modding;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
-using SeltaVel.Ftd.Avatar.Orders;
 using SeltaVel.Ui.Displayer.Types.Debug;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Ftd.Missiles;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Avatar.Control
 {

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Avatar.AvInterfaces.EnergyInterfaces;
 using SeltaVel.Ui.Special.InfoStore;
 
 namespace SeltaVel.Ftd.Avatar.Energy

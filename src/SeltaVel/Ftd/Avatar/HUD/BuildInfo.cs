@@ -5,8 +5,6 @@ using SeltaVel.Core.Engines;
 using SeltaVel.Core.FilePaths;
 using SeltaVel.Editor.Blueprints.Templates.Xml;
 using SeltaVel.Editor.Displayer;
-using SeltaVel.Ftd.Blocks.VariableBlocks;
-using SeltaVel.Ftd.Cores.Boots;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Game;
 using SeltaVel.GUIs.Autocompletion.Labels;

@@ -2,8 +2,6 @@ using System;
 using SeltaVel.Common.Controls.Uis;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Force.Stats;
-using SeltaVel.Ftd.StimLib.FtdRemake.StimSet;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;

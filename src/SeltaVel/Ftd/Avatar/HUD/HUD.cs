@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Ftd.Planets.Factions.Players;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Avatar.HUD
 {

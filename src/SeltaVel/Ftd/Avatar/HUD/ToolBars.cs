@@ -7,6 +7,7 @@ using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Elements;
 using SeltaVel.Ui.Elements.FrontEnd;
 using UnityEngine;
+using SeltaVel.Ui.Displayer;
 namespace SeltaVel.Ftd.Avatar.HUD
 {
     /// <summary>

@@ -2,6 +2,7 @@ using System.Runtime.CompilerServices;
 using SeltaVel.Core;
 using SeltaVel.Ui.HudSystem;
 using UnityEngine;
+using SeltaVel.Ui.Tips;
 
 namespace SeltaVel.Ftd.Avatar.HUD
 {

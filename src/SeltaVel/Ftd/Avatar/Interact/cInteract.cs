@@ -13,20 +13,18 @@ using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using System.Linq;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ftd.Tutorials;
 using SeltaVel.FromTheDepths.LearningMaterial.Guides;
 using SeltaVel.Core.UserInput.Echo;
 using SeltaVel.GridCasts;
 using SeltaVel.GridCasts.Interfaces;
 using SeltaVel.Ftd.LearningMaterial;
 using SeltaVel.Ftd.LearningMaterial.Guides;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Common.ChunkCreators;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.PlayerProfiles.Settings;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay;
-using SeltaVel.Ftd.Achievements.Loadable;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.Avatar.Interact
 {

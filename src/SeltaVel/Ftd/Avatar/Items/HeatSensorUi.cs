@@ -5,7 +5,6 @@ using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Ftd.Avatar.Items;
 using SeltaVel.Ftd.Constructs.Modules.Main.Detection;
 using SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking;
-using SeltaVel.Ftd.Modules.Damage;
 using SeltaVel.GridCasts;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
@@ -14,6 +13,7 @@ using SeltaVel.ScriptableObjects;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Layouts;
 using UnityEngine;
+using SeltaVel.Ftd.Detection.Datas;
 
 namespace SeltaVel.Ftd.Avatar.Items
 {

@@ -6,7 +6,6 @@ using SeltaVel.Core.Multiplayer.Interface.Ini;
 using SeltaVel.Core.Networking;
 using SeltaVel.Effects.Explosions;
 using SeltaVel.Effects.SoundSystem;
-using SeltaVel.Ftd.Constructs.Go.MovableObjects;
 using SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion;
 using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.Game.Pools;

@@ -4,7 +4,6 @@ using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Constants.Applications;
 using SeltaVel.Core.Constants.AssetLocations;
-using SeltaVel.Ftd.Avatar.AvatarObjects.Interface;
 using SeltaVel.GridCasts;
 using SeltaVel.Core.Unity.LayerMasks;
 using SeltaVel.Common.Colliders;

@@ -11,7 +11,6 @@ using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Environments;
 using SeltaVel.GridCasts;
 using SeltaVel.GridCasts.Interfaces;
-using SeltaVel.GridCasts.ObjectCasting;
 using JetBrains.Annotations;
 using UnityEngine;
 

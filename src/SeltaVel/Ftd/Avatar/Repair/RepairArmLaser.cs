@@ -2,7 +2,6 @@ using SeltaVel.Core.Types;
 using SeltaVel.Core.CSharp;
 using SeltaVel.Effects.Creators.Lasers;
 using UnityEngine;
-using SeltaVel.Ftd.Constructs.Modules.All.Starterbox.Matrix;
 
 namespace SeltaVel.Ftd.Avatar.Repair
 {

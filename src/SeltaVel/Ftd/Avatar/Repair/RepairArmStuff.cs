@@ -1,5 +1,4 @@
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Modules.All.Starterbox.Matrix;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Avatar.Repair

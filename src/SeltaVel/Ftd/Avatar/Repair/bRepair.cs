@@ -1,6 +1,5 @@
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Modules.All.Starterbox.Matrix;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Core.CSharp;
 using UnityEngine;

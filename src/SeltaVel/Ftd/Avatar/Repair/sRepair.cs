@@ -7,7 +7,6 @@ using UnityEngine;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core;
-using SeltaVel.Ftd.Player.Resources;
 
 namespace SeltaVel.Ftd.Avatar.Repair
 {

@@ -1,9 +1,6 @@
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
 using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
-using SeltaVel.Ftd.Missiles.Damage;
-using SeltaVel.Ftd.Physics.Stress;
-using SeltaVel.Ftd.Physics.Stress.Implementations;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;

@@ -1,8 +1,6 @@
 using SeltaVel.Core.BlockComponents;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Modules.All.All_Industrial;
-using SeltaVel.Ftd.Resources.Implementations;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.BasicResources.Resources

@@ -5,9 +5,6 @@ using SeltaVel.Core.Prototypes;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
-using SeltaVel.Ftd.Constructs.Modules.All.All_Basic;
-using SeltaVel.Ftd.Constructs.Modules.All.All_Industrial;
-using SeltaVel.Ftd.Resources.Implementations;
 
 namespace SeltaVel.Ftd.BasicResources.Resources
 {

@@ -2,14 +2,13 @@ using System.Linq;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Constructs.Connections;
-using SeltaVel.Ftd.Constructs.Modules.All.Hot;
-using SeltaVel.Ftd.Constructs.Modules.All.Parents.Types;
-using SeltaVel.Ftd.Constructs.Serialised;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
 using SeltaVel.Ftd.Rz.Blueprints;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
+using SeltaVel.Ftd.Planets.Instances.Headers;
 
 namespace SeltaVel.Ftd.Constructs.UI
 {

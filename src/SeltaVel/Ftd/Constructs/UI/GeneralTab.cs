@@ -16,7 +16,6 @@ using SeltaVel.Ftd.Constructs.Modules.Main.Settings;
 using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
 using SeltaVel.Ftd.Constructs.Modules.Main.Weapons;
 using SeltaVel.Ftd.Constructs.Modules.All.PartPhysics;
-using SeltaVel.Ftd.Constructs.Modules.Main.Performance;
 using SeltaVel.Ftd.Constructs.Modules.All.Wings;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
@@ -41,6 +40,7 @@ using SeltaVel.Ui.Elements;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Constructs.UI
 {

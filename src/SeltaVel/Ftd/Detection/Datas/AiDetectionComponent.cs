@@ -13,10 +13,6 @@ using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Timing;
 using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Ftd.Constructs.Modules.Main.Settings;
-using SeltaVel.Ftd.Constructs.Modules.Main.Types;
-using SeltaVel.Ftd.Constructs.Modules.Special.Cameras;
-using SeltaVel.Ftd.Constructs.Modules.Special.Signals;
-using SeltaVel.Ftd.Damage;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Ftd.Missiles;
 using SeltaVel.GridCasts;
@@ -26,6 +22,7 @@ using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ui.Displayer;
 
 namespace SeltaVel.Ftd.Detection.Datas
 {

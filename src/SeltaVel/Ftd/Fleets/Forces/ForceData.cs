@@ -1,5 +1,6 @@
 using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Planets.Factions.Designs;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 namespace SeltaVel.Ftd.Fleets.Forces
 {

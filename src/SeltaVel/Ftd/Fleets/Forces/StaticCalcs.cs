@@ -2,6 +2,7 @@ using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Fleets.Forces.Management.Extrapolation;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 namespace SeltaVel.Ftd.Fleets.Forces
 {

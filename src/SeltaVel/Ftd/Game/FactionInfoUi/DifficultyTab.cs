@@ -1,7 +1,6 @@
 using SeltaVel.Core.Help;
 using SeltaVel.Core.IoC;
 using SeltaVel.Core.IoC.CrossLanguageUsage;
-using SeltaVel.Ftd.Planets.Buckets;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.PlayerStrengthAssessment;
 using SeltaVel.Localisation;

@@ -1,5 +1,4 @@
 using SeltaVel.Core.Help;
-using SeltaVel.Ftd.Game.Ui.Consoles;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.FromTheDepths.Planets;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Game.ConInt;
 using SeltaVel.FromTheDepths.Planets;
 using SeltaVel.FromTheDepths.Sounds;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

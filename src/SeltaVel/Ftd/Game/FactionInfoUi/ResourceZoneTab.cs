@@ -1,5 +1,3 @@
-using SeltaVel.Ftd.Game.ConInt;
-using SeltaVel.Ftd.Game.Ui.Consoles;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Resources;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

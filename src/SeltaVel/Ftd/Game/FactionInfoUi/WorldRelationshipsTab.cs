@@ -1,5 +1,4 @@
 using System.Linq;
-using SeltaVel.Ftd.Game.Ui.Consoles;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.FromTheDepths.Planets;

@@ -2,6 +2,7 @@ using System;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.PlayerProfiles;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 namespace SeltaVel.Ftd.Game.OutOfPlayRepairs
 {

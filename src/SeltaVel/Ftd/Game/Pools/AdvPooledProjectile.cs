@@ -24,6 +24,7 @@ using SeltaVel.Ui.Tips;
 using System;
 using System.Linq;
 using UnityEngine;
+using SeltaVel.Common.Planets;
 
 namespace SeltaVel.Ftd.Game.Pools
 {

@@ -6,7 +6,6 @@ using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Unity;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Ftd.Pools;
 using UnityEngine;
 using SeltaVel.Constructs.Blocks.Parts;
 using SeltaVel.Modding.Types;

@@ -1,5 +1,4 @@
 using SeltaVel.Core.Pooling;
-using SeltaVel.Ftd.Pools;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Game.Pools

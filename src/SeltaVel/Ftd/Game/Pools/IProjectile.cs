@@ -1,6 +1,5 @@
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Ftd.Avatar.Blocks;
 using SeltaVel.GridCasts;
 using UnityEngine;
 

@@ -1,5 +1,6 @@
 using SeltaVel.Core;
 using UnityEngine;
+using SeltaVel.Ui.Tips;
 
 namespace SeltaVel.Ftd.Game.Pools
 {

@@ -15,7 +15,6 @@ using SeltaVel.Effects.Pools.Impacts;
 using SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.DamageModels;
-using SeltaVel.Ftd.DamageModels.StructuralDamage.DamageTypes;
 using SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects;
 using SeltaVel.GridCasts;
 using SeltaVel.Localisation;
@@ -23,6 +22,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Common.Planets;
 
 namespace SeltaVel.Ftd.Game.Pools
 {

@@ -12,8 +12,6 @@ using SeltaVel.Core.UniverseRepresentation.Positioning;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.DamageModels;
-using SeltaVel.Ftd.DamageModels.StructuralDamage.DamageTypes;
-using SeltaVel.Ftd.Game.Constructs.Party.DetectorList;
 using SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects;
 using SeltaVel.GridCasts;
 using UnityEngine;

@@ -15,17 +15,16 @@ using SeltaVel.Core.Units;
 using SeltaVel.Effects.Pools.Impacts;
 using SeltaVel.Effects.Trails;
 using SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion;
-using SeltaVel.Ftd.Constructs.Modules.All.Weapons.Guns.Interfaces;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
-using SeltaVel.Ftd.Weapons.Projectiles;
 using SeltaVel.GridCasts;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Common.Planets;
 
 namespace SeltaVel.Ftd.Game.Pools
 {

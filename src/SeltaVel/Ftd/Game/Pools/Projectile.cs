@@ -13,7 +13,6 @@ using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Effects.Regulation.Trails;
-using SeltaVel.Ftd.Constructs.Modules.All.Weapons.Guns.Interfaces;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.Missiles.Blueprints;

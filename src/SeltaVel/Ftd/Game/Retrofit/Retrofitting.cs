@@ -10,8 +10,6 @@ using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Game.OutOfPlayRepairs;
-using SeltaVel.Ftd.MultiMainframes;
-using SeltaVel.Ftd.MultiMainframes.SoloCommands;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
@@ -21,6 +19,8 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.TreeSelection;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
+using SeltaVel.Core.Id;
 
 namespace SeltaVel.Ftd.Game.Retrofit
 {

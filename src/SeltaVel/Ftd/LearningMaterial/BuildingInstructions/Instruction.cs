@@ -9,7 +9,6 @@ using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
@@ -17,6 +16,7 @@ using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
 using SeltaVel.Ui.Special.InfoStore;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using Environment = System.Environment;
 
 namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions

@@ -10,6 +10,7 @@ using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Modding.Types;
 using UnityEngine;
+using SeltaVel.Core.Types;
 
 namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 {

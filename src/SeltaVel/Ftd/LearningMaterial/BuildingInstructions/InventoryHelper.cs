@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using SeltaVel.Core.Id;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 {

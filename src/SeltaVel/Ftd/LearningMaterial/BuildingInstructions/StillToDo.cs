@@ -6,9 +6,6 @@ using SeltaVel.Core.LearningFrameworks;
 using SeltaVel.Core.Simples;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar.Build;
-using SeltaVel.Ftd.Avatar.Build.Inventory.Items;
-using SeltaVel.Ftd.Avatar.Build.Inventory.Storage;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ftd.Avatar.Build.Marker;
@@ -16,6 +13,7 @@ using SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Helpers;
 using SeltaVel.Modding.Types;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 {

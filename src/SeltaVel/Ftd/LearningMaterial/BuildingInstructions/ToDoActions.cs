@@ -4,10 +4,10 @@ using SeltaVel.Core.Interp;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Ftd.Avatar.Build;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Ui.Displayer;
 using UnityEngine;
 using SeltaVel.PlayerProfiles._Modules._KeyMapping;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 #endregion
 

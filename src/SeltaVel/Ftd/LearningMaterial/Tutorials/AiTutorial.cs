@@ -5,9 +5,9 @@ using SeltaVel.Ai.Modules;
 using SeltaVel.Core.Logging;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar.Build;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 {

@@ -6,9 +6,7 @@ using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.ResourceStorage;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
-using SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Bricks;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Ftd.LearningMaterial.Tutorials.BoatBuilding;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
@@ -16,6 +14,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Special.InfoStore;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 {

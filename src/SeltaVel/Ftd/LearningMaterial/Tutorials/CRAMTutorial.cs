@@ -1,9 +1,8 @@
 using System;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
-using Avatar = SeltaVel.Ftd.Avatar.Avatar;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using InventoryGUI = SeltaVel.Ftd.Avatar.Build.InventoryGUI;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials

@@ -9,8 +9,6 @@ using SeltaVel.Core.UiSounds;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.HUD;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp.Obsolete;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
@@ -21,6 +19,7 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.InfoStore;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 {

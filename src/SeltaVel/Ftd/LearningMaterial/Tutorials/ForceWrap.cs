@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Constructs.Types.All.Various;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 {

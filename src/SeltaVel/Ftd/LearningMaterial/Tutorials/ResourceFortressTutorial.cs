@@ -1,8 +1,8 @@
 using System;
 using SeltaVel.Core.LearningFrameworks;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials;
 

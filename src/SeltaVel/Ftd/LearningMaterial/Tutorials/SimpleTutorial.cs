@@ -10,9 +10,9 @@ using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 
 

@@ -7,11 +7,7 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Ftd.Avatar.Cameras;
 using SeltaVel.Ftd.Constructs;
-using SeltaVel.Ftd.ConstructsFtd.Blocktypes;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
-using SeltaVel.Ftd.Planets.Buildings;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
@@ -23,6 +19,8 @@ using SeltaVel.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Displayer2;
 using SeltaVel.Core.Sound;
 using UnityEngine;
+using SeltaVel.Blocks.SteamEngines;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 {

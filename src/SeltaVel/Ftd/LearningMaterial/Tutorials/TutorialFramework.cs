@@ -23,14 +23,9 @@ using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Constructs.Modules.Main;
-using SeltaVel.Ftd.Constructs.Modules.Main.Resources;
 using SeltaVel.Ftd.Constructs.Modules.Main.Scrapping;
-using SeltaVel.Ftd.Constructs.Types.All.Various;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Ftd.Persistence.Inits;
-using SeltaVel.Ftd.Persistence.Saving;
 using SeltaVel.Ftd.Planets.Instances.Resources;
-using SeltaVel.Ftd.Planets.Manager.Auto;
 using SeltaVel.FromTheDepths.Game.Global.InControl;
 using SeltaVel.Localisation;
 using SeltaVel.Modding;
@@ -39,6 +34,8 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Elements;
 using UnityEngine;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using Object = UnityEngine.Object;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials

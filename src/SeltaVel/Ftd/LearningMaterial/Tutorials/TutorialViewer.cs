@@ -7,7 +7,6 @@ using SeltaVel.Core.LearningFrameworks;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Ftd.Constructs.Types.All.Various;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Global.InControl;
 using SeltaVel.ScriptableObjects;
@@ -15,6 +14,7 @@ using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.Permanent;
 using UnityEngine;
+using SeltaVel.Ui.Displayer.Types;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 {

@@ -1,3 +1,5 @@
+using SeltaVel.Core.CSharp;
+
 namespace SeltaVel.Ftd.LearningMaterial.Wiki
 {
     using System.Collections.Generic;

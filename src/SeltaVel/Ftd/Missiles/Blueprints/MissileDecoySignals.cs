@@ -2,7 +2,6 @@ using SeltaVel.Core.Constants;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Returns.Positions;
-using SeltaVel.Ftd.Targeting;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Matrices;
 using SeltaVel.Core.Returns;
-using SeltaVel.Ftd.Avatars.Weapongoals;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Localisation;

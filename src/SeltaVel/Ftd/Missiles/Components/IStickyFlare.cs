@@ -1,5 +1,4 @@
 using SeltaVel.Core.Id;
-using SeltaVel.Ftd.Missiles.Components.Snaru;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Missiles.Components

@@ -5,6 +5,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
 using SeltaVel.Ftd.Missiles.Blueprints;
+using SeltaVel.Physics;
 
 namespace SeltaVel.Ftd.Missiles.Components
 {

@@ -1,7 +1,6 @@
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
-using SeltaVel.Ftd.GridCasts.Structs;
 using SeltaVel.Ftd.Missiles.Blueprints;
 using SeltaVel.Ftd.Missiles.Ui;
 using SeltaVel.Localisation;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SeltaVel.Ftd.GridCasts.Structs;
 using SeltaVel.Ftd.Missiles.Blueprints;
 using SeltaVel.Ftd.Missiles.Ui;
 using SeltaVel.Localisation;

@@ -2,19 +2,12 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Constructs.Modules.Main.Water;
 using SeltaVel.Ftd.Missiles.Blueprints;
-using SeltaVel.Ftd.Missiles.Events;
-using SeltaVel.Ftd.Missiles.Simulation;
 using SeltaVel.Ftd.Missiles.Ui;
 using SeltaVel.Ftd.Planets.Factions;
-using SeltaVel.Ftd.Targeting;
-using SeltaVel.Ftd.Targeting.Components;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Ftd.Missiles.Events.Detonation;
-using SeltaVel.Ftd.Targeting.Management;
-using SeltaVel.Ftd.Types.Templated;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Missiles.Components

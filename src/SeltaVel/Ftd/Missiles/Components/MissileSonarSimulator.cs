@@ -1,6 +1,5 @@
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ftd.Simulators.Implementations;
 using SeltaVel.Ftd.Missiles.Ui;
 
 namespace SeltaVel.Ftd.Missiles.Components

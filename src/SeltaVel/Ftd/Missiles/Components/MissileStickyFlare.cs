@@ -4,7 +4,6 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Unity;
 using SeltaVel.Ftd.Constructs.Modules.Main.Water;
 using SeltaVel.Ftd.Missiles.Blueprints;
-using SeltaVel.Ftd.Missiles.Parameters;
 using SeltaVel.Ftd.Missiles.Ui;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Localisation;

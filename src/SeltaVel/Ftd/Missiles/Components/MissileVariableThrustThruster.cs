@@ -1,7 +1,5 @@
 using SeltaVel.Core.Data;
-using SeltaVel.Ftd.Missiles.Blind;
 using SeltaVel.Ftd.Missiles.Blueprints;
-using SeltaVel.Ftd.Missiles.Logic;
 using SeltaVel.Ftd.Missiles.Ui;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using SeltaVel.Core.Help;
-using SeltaVel.Ftd.Avatar.Components.CameraVision;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Ftd.Missiles.Blueprints;
 using SeltaVel.Ftd.Missiles.Components;

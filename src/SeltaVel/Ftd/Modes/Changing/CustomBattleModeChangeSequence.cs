@@ -1,7 +1,5 @@
 using SeltaVel.Common.Modes;
 using SeltaVel.Core.Timing;
-using SeltaVel.Ftd.FortPlacer.Forts;
-using SeltaVel.Ftd.Modes.AiPersonalityProfiles;
 using SeltaVel.Ftd.Modes.CustomBattleMode;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Instances;

@@ -10,7 +10,7 @@ using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Fow;
 using SeltaVel.Ftd.Planets.LoadingAndSaving;
-using SeltaVel.Ftd.Planets.Progression;
+using UnityEngine;
 
 namespace SeltaVel.Ftd.Modes.Changing
 {

@@ -1,5 +1,4 @@
 using SeltaVel.Core;
-using SeltaVel.Ftd.Modes.MainMenu.Core;
 using SeltaVel.Ftd.Modes.MainMenu.Ui;
 using SeltaVel.Ftd.Multiplayer.Lobby;
 using SeltaVel.Ui.Displayer;

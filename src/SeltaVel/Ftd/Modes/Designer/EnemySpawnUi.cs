@@ -15,6 +15,7 @@ using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Layouts;
 using UnityEngine;
+using SeltaVel.Ui.Displayer.Types;
 
 namespace SeltaVel.Ftd.Modes.Designer
 {

@@ -4,7 +4,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes.Id;
 using SeltaVel.Core.Unity;
-using SeltaVel.Ftd.Drones.CrossPlatform.SideBars;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.FromTheDepths.Multiplayer.MissedPlayers;

@@ -30,6 +30,7 @@ using SeltaVel.Game;
 using SeltaVel.Hash;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.InfoStore;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
 {

@@ -1,3 +1,5 @@
+using Ftd.Planets.Factions.Players;
+
 namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
 {
     using SeltaVel.FromTheDepths.Multiplayer;

@@ -9,6 +9,7 @@ using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.Ftd.Planets.Instances.VictoryConditions;
 using UnityEngine;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
 {

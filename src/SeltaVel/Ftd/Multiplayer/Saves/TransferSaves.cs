@@ -1,6 +1,5 @@
 using SeltaVel.Core.Serialisation.BinaryFormatting;
 using SeltaVel.Ftd.FleetAndForceSaveAndSynch;
-using SeltaVel.Ftd.Planets.Factions.Anchors.Fleets;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
 

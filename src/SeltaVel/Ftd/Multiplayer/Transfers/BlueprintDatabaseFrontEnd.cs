@@ -1,6 +1,6 @@
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
-using SeltaVel.FromTheDepths.Game.LazyLoader;
+using static SeltaVel.FromTheDepths.Game.LazyLoader;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Ftd.Multiplayer.Transfers.Incoming;
 using SeltaVel.Ftd.Multiplayer.Transfers.Outgoing;

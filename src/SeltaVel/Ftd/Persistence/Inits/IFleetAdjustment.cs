@@ -2,6 +2,9 @@ using SeltaVel.FromTheDepths.Game.Battle;
 
 namespace SeltaVel.Ftd.Persistence.Inits
 {
+    /// <summary>
+    /// Adjusts a force after it is spawned, using the positioning that was applied to it.
+    /// </summary>
     public interface IFleetAdjustment
     {
 

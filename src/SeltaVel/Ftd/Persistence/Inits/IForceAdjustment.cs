@@ -1,5 +1,8 @@
 namespace SeltaVel.Ftd.Persistence.Inits
 {
+    /// <summary>
+    /// Creates or finds the force for a team; ForceIsNew tells whether it was just made.
+    /// </summary>
     public interface IForceAdjustment
     {
         /// <param name="team">The team is from the save itself. And it's a potentially dangerous value. Avoid giving 0 or enums types to avoid adding things to friendly.</param>

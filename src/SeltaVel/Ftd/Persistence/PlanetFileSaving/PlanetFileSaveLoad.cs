@@ -15,6 +15,7 @@ using SeltaVel.Ftd.Planets.LoadingAndSaving;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.StrategicAi;
 using Newtonsoft.Json;
+using Ftd.Files.In_Game_Methods;
 
 namespace SeltaVel.Ftd.Persistence.PlanetFileSaving
 {

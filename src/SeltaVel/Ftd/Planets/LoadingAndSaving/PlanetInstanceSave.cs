@@ -9,10 +9,10 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
 using SeltaVel.Ftd.Planets.Instances.Fow;
-using SeltaVel.Ftd.StrategicAi.Caching;
 using SeltaVel.Game.Aiming;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.Ftd.Planets.LoadingAndSaving
 {

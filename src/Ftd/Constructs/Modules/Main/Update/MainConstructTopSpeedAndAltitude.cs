@@ -4,7 +4,6 @@ using SeltaVel.Common.Modules;
 using SeltaVel.Core;
 using SeltaVel.Core.Collections;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Net;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
@@ -13,6 +12,7 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Constructs.Modules.Main.Power;
 using SeltaVel.Modding;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 namespace Ftd.Constructs.Modules.Main.Update
 {

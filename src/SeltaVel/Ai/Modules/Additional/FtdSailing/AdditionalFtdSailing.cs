@@ -5,7 +5,7 @@ namespace SeltaVel.Ai.Modules.Additional.FtdSailing
     using SeltaVel.Core.Serialisation.Parameters.Prototypes;
     using SeltaVel.Core.Threading.Callbacks;
     using SeltaVel.Core.Timing;
-    using SeltaVel.Core.Timing.GameEvents;
+    using static SeltaVel.Core.Timing.GameEvents;
     using SeltaVel.Ftd.Planets.World;
     using SeltaVel.Localisation;
     using SeltaVel.Localisation.Runtime.FileManagers.Files;

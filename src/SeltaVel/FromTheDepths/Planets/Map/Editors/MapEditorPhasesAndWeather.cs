@@ -1,5 +1,4 @@
 using SeltaVel.Core.Drawing;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Effects.MusicManagers;
 using SeltaVel.Environments;
 using SeltaVel.Localisation;

@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Library;
 using SeltaVel.Core.Maps.MapEditorM;
 using SeltaVel.Core.Types;

@@ -1,5 +1,4 @@
 using SeltaVel.Core.Id;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Ftd.Maps.Editors;

@@ -1,12 +1,11 @@
 namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 {
 	using SeltaVel.Core.Enumerations;
-	using SeltaVel.Core.Help.Strings;
 	using SeltaVel.Core.Id;
 	using SeltaVel.Core.Modding;
 	using SeltaVel.Core.Themes;
 	using SeltaVel.FromTheDepths.Game;
-	using SeltaVel.FromTheDepths.Game.LazyLoader;
+	using static SeltaVel.FromTheDepths.Game.LazyLoader;
 	using SeltaVel.Ftd.Maps.Editors;
 	using SeltaVel.Ftd.Planets.Factions;
 	using SeltaVel.Ftd.Planets.Instances;

@@ -1,4 +1,3 @@
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Text;
 using SeltaVel.Ftd.Maps.Editors;

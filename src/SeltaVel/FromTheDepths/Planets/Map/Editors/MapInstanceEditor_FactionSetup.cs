@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Faults.ContentChecking;
 using SeltaVel.Core.Frames;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Maps.Editors;

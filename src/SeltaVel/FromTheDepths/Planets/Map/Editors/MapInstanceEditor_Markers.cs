@@ -1,6 +1,5 @@
 using System;
 using SeltaVel.Core.Drawing;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;

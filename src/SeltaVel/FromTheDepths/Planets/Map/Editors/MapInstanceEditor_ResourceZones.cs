@@ -19,7 +19,6 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.FromTheDepths.Game;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Ui.Resources;
 using SeltaVel.Ftd.Maps.Editors;
 

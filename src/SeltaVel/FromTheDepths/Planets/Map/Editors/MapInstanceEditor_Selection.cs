@@ -1,5 +1,4 @@
 using SeltaVel.Core.Faults.ContentChecking;
-using SeltaVel.Core.Help.Strings;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Text;
 using SeltaVel.Effects.MusicManagers;

@@ -22,8 +22,8 @@ namespace SeltaVel.Ftd.Avatar.Build.Checklist
     using UnityEngine;
     using SeltaVel.Ai;
     using SeltaVel.Ui.Displayer.Types.Helpers;
-    using SeltaVel.Core.UiSounds.GUISoundManager;
-    using SeltaVel.FromTheDepths.Game.LazyLoader;
+    using SeltaVel.Core.UiSounds;
+    using static SeltaVel.FromTheDepths.Game.LazyLoader;
     using SeltaVel.Localisation;
     using SeltaVel.Ai.Ships;
 

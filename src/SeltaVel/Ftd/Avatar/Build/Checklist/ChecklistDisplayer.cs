@@ -22,7 +22,7 @@ namespace SeltaVel.Ftd.Avatar.Build.Checklist
     using UnityEngine;
     using SeltaVel.Ai;
     using SeltaVel.Ui.Displayer.Types.Helpers;
-    using SeltaVel.FromTheDepths.Game.LazyLoader;
+    using SeltaVel.FromTheDepths.Game;
     using SeltaVel.Localisation;
     using SeltaVel.Ai.Ships;
     using SeltaVel.FromTheDepths.Game.MachineBuilding.UI.Services;

@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using SeltaVel.Core.Net;
+using static SeltaVel.Core.Net;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Aeg.Output;
-using SeltaVel.Ftd.Avatar.Build.Prefabs;
 using SeltaVel.Ftd.Constructs.Modules.All;
-using SeltaVel.Ftd.Constructs.Modules.All.Blocks;
-using SeltaVel.Ftd.Constructs.Modules.Blocks.BlueprintHandling;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Core.Widgets;

@@ -7,7 +7,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Ftd.Avatar.Build.Marker;
-using SeltaVel.Ftd.Avatar.ThreadBarriers;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;

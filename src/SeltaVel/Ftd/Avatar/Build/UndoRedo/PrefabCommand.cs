@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Ftd.Aeg.Output;
-using SeltaVel.Ftd.Avatar.Build.Prefabs;
 using SeltaVel.Ftd.Multiplayer.Transfers;
 using SeltaVel.Ftd.Multiplayer.Transfers.Incoming;
 using SeltaVel.Localisation;

@@ -4,14 +4,12 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Ftd.Aeg.Output;
-using SeltaVel.Ftd.Constructs.Modules.All.Blocks;
-using SeltaVel.Ftd.Constructs.Modules.Blocks.Ships;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding.Types;
 using UnityEngine;
+using SeltaVel.Ftd.Planets.Instances;
 
 #pragma warning disable 618
 

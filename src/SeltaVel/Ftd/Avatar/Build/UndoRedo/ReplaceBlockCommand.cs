@@ -5,7 +5,6 @@ using SeltaVel.Core.Geometry;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Ftd.Avatar.ThreadBarriers;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;

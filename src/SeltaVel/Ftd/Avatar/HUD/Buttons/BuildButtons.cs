@@ -21,6 +21,7 @@ using SeltaVel.Ui.Elements;
 using SeltaVel.Ui.Tips;
 using JetBrains.Annotations;
 using UnityEngine;
+using SeltaVel.Blocks.Ai;
 
 namespace SeltaVel.Ftd.Avatar.HUD.Buttons
 {

@@ -1,19 +1,14 @@
 using SeltaVel.Common.LearningMaterial;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.HUD.HudDamageDisplay;
-using SeltaVel.Ftd.Avatar.ResourcesCasts.HighLevel;
-using SeltaVel.Ftd.Avatar.ResourcesCasts.LowLevel;
 using SeltaVel.Ftd.Game.FactionInfoUi;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
-using SeltaVel.Ftd.Missions;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
-using SeltaVel.Ftd.SubMods;
-using SeltaVel.Ftd.Weapons.FireMissionSystem;
 using SeltaVel.Modding.Types;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Elements;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.Avatar.HUD.Buttons
 {

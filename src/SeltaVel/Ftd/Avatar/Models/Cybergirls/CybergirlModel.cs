@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SeltaVel.Core.Constants.Get;
+using static SeltaVel.Core.Constants.Get;
 using SeltaVel.Core.Unity;
 using SeltaVel.Dlcs;
 using UnityEngine;

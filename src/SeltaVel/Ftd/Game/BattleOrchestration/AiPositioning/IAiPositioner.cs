@@ -3,7 +3,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.ObjectReferencing;
 using SeltaVel.Core.Types;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.Ftd.Maps.MapCase.MapPickers;
 
 namespace SeltaVel.Ftd.Game.BattleOrchestration.AiPositioning
 {

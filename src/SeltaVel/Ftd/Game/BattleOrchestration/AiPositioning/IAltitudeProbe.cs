@@ -1,7 +1,6 @@
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.Ftd.Planets.Master.Saving;
 
 namespace SeltaVel.Ftd.Game.BattleOrchestration.AiPositioning
 {

@@ -1,6 +1,5 @@
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Game.Battle;
 
 namespace SeltaVel.Ftd.Game.BattleOrchestration.AiPositioning
 {

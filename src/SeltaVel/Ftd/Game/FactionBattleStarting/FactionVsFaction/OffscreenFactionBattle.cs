@@ -5,7 +5,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Game.BattleOrchestration.Battle.Helpers;
 using SeltaVel.Ftd.Game.FactionBattleStarting.FactionVsFaction.DamageSimulations;
 using SeltaVel.Ftd.Game.FactionBattleStarting.FactionVsFaction.TargetManagers;
 using SeltaVel.FromTheDepths.Planets.Map;

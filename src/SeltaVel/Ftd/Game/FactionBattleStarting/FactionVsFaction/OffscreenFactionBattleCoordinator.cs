@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel.Ftd.Game.BattleOrchestration.Battle.Helpers;
 using SeltaVel.FromTheDepths.Game.Battle;
 
 namespace SeltaVel.Ftd.Game.FactionBattleStarting.FactionVsFaction

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Constructs.Modules.All.Management;
 using SeltaVel.Ftd.DamageLogging;
 using UnityEngine;
 

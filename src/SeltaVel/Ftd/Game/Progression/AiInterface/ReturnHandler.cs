@@ -5,6 +5,7 @@ using SeltaVel.Ftd.Rz.Transfer;
 using SeltaVel.StrategicAi;
 using SeltaVel.StrategicAi.Orders;
 using UnityEngine;
+using SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
 
 namespace SeltaVel.Ftd.Game.Progression.AiInterface
 {

@@ -1,9 +1,6 @@
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Terrain;
-using SeltaVel.Ftd.MachineBase.Classes;
 using SeltaVel.Ftd.Planets;
-using SeltaVel.Ftd.Planets.ConstructablePlans;
-using SeltaVel.Ftd.Planets.World.Blocks;
 using SeltaVel.Ftd.Planets.World.Layouts;
 using SeltaVel.StrategicAi;
 using SeltaVel.StrategicAi.AIWorld;

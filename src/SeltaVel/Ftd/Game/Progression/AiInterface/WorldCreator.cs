@@ -1,12 +1,11 @@
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Pathfinding.MapTerrainHeightDatabase;
+using static SeltaVel.Ftd.Pathfinding.MapTerrainHeightDatabase;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Ftd.Planets.Instances.Resources;
 using SeltaVel.Ftd.Planets.World;
-using SeltaVel.Ftd.Planets.World.Gps;
 using SeltaVel.Ftd.Planets.World.Layouts;
 using SeltaVel.Ftd.Terrain;
 using SeltaVel.StrategicAi;

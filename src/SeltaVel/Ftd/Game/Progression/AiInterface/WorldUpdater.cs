@@ -4,9 +4,7 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Fleets.Forces;
-using SeltaVel.Ftd.Game.Battle.BattleSimulation.Representation.BattleEntities.Internal;
 using SeltaVel.Ftd.Planets;
-using SeltaVel.Ftd.Planets.ConstructablePlans;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.MaterialReplenishment;
@@ -20,7 +18,6 @@ using SeltaVel.StrategicAi.Teams;
 using SeltaVel.StrategicAi.Tiles;
 using SeltaVel.StrategicAi.WorkerObjectsAndInterfaces;
 using System.Linq;
-using SeltaVel.Ftd.Game.Progression.AiInterface.Builders;
 using SeltaVel.Ftd.Planets.World;
 
 namespace SeltaVel.Ftd.Game.Progression.AiInterface

@@ -6,7 +6,6 @@ using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.HUD;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
@@ -15,6 +14,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Special.InfoStore;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Ai
 {

@@ -14,9 +14,7 @@ using SeltaVel.Core.Serialisation.Parameters.PrototypesAtTheDepths.ParameterBoxe
 using SeltaVel.Effects.Cameras;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.HUD;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Ftd.Planets.Factions;
-using SeltaVel.Ftd.Planets.Factions.Diplomacy.Treaties;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
@@ -31,6 +29,8 @@ using SeltaVel.Ui.Consoles.Fields.Other;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using UnityEngine;
+using SeltaVel.Blocks.Ai;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.AiDeepDive
 {

@@ -2,10 +2,10 @@ using SeltaVel.Core.LearningFrameworks;
 using SeltaVel.Core.OurUiDisplays;
 using SeltaVel.Ftd.Avatar.ResourceStorage;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Displayer.Types;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Crams
 {

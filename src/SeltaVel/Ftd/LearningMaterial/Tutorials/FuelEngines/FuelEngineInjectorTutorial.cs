@@ -4,7 +4,6 @@ using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.ResourceStorage;
 using SeltaVel.Ftd.Constructs.Modules.All;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
@@ -16,6 +15,7 @@ using SeltaVel.Ui.Displayer2.Types.Numerics.Generic;
 using SeltaVel.Ui.Displayer2.Types.Text;
 using ftd;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.FuelEngines
 {
     public class FuelEngineInjectorTutorial : TutorialFramework

@@ -1,13 +1,13 @@
 using SeltaVel.Core.LearningFrameworks;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.GridCasts.BlockOccupation;
 using SeltaVel.Libraries.Tubes.Demo;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Maths;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Missiles
 {

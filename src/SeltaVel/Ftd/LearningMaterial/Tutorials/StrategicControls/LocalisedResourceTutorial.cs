@@ -13,8 +13,6 @@ using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.FromTheDepths.Planets.Map;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Movement;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
-using SeltaVel.Ftd.LearningMaterial.Tutorials.Combat;
 using SeltaVel.Ftd.Pathfinding;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Resources;
@@ -30,6 +28,7 @@ using SeltaVel.Ui.Special.Abstract;
 using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Ui.Tool;
 using UnityEngine;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.StrategicControls
 {

@@ -1,10 +1,10 @@
 using SeltaVel.Core.LearningFrameworks;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.FromTheDepths.Planets.Map;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Special.InfoStore;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.StrategicControls
 {

@@ -6,8 +6,6 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.LearningFrameworks;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Ftd.Game.UiDefs.Construction.Batchables;
-using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
@@ -18,7 +16,8 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files.Keyed;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.InfoStore;
 using UnityEngine;
-using TutorialViewer = SeltaVel.Ftd.LearningMaterial.LearningHelp.TutorialViewer;
+using SeltaVel.Ftd.LearningMaterial.LearningHelp;
+using TutorialViewer = SeltaVel.Ftd.LearningMaterial.Tutorials.TutorialViewer;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.TacticalControl
 {

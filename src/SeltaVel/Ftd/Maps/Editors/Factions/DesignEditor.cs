@@ -19,6 +19,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.PopUps;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 namespace SeltaVel.Ftd.Maps.Editors.Factions
 {

@@ -1,3 +1,5 @@
+using SeltaVel.Core.ConstructSpecialInfo;
+
 namespace SeltaVel.Ftd.Maps.Editors.Factions
 {
 	using System;

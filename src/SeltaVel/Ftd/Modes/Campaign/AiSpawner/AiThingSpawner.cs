@@ -9,15 +9,11 @@ using SeltaVel.Ftd.FleetAndForceSaveAndSynch;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Multiplayer.Saves;
 using SeltaVel.Ftd.Planets.Factions.Designs;
-using SeltaVel.Ftd.Planets.Instances.Factions.Units;
-using SeltaVel.Ftd.Planets.World.Resources;
-using SeltaVel.Ftd.WorldObjects;
 using SeltaVel.GridCasts.Raycast;
 using SeltaVel.Modding;
 using Assets.Scripts;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
-using SeltaVel.Ftd.Planets.Instances.Factions.Missiles;
 using Modding;
 using UnityEngine;
 

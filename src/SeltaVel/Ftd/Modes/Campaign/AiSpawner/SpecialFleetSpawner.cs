@@ -3,11 +3,7 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Types.GameStates;
 using SeltaVel.Ftd.Planets.Factions.SpecialFleets;
-using SeltaVel.Ftd.Planets.Instances.Factions.Missiles;
-using SeltaVel.Ftd.Planets.Instances.Factions.Units;
 using SeltaVel.Ftd.Planets.World;
-using SeltaVel.Ftd.Planets.World.Population;
-using SeltaVel.Ftd.Planets.World.Resources;
 using SeltaVel.GridCasts.Raycast;
 using SeltaVel.Modding;
 

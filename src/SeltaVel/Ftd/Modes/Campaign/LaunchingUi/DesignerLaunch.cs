@@ -1,3 +1,5 @@
+using SeltaVel.Ftd.Modes.Changing;
+
 namespace SeltaVel.Ftd.Modes.Campaign.LaunchingUi
 {
     using Assets.Scripts.Persistence;

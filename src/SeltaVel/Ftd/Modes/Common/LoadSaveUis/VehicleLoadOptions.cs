@@ -6,7 +6,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.ResourceAccess;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Planets.Factions;
-using SeltaVel.Ftd.Ui.Displays.Bespoke.ObjViewer;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.ObjViewer;
 using SeltaVel.Ui.TreeSelection;

@@ -16,6 +16,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using Ftd.Multiplayer;
 
 namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 {

@@ -60,6 +60,7 @@ using SeltaVel.Ui.Examples.Credits;
 using SeltaVel.Ui.Examples.LogFileEmailing;
 using SeltaVel.Ui.Examples.PatchNotes;
 using UnityEngine;
+using SeltaVel.Ftd.Steam.UIs.Vehicles.Consume;
 
 namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 {

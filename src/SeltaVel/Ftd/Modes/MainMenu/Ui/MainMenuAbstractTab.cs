@@ -1,5 +1,3 @@
-using SeltaVel.Ftd.Ui;
-using SeltaVel.Ftd.Ui.Consoles.Styles;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters;
@@ -22,9 +20,9 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 	/// ButtonHorizontal calls share one horizontal segment; switching between the two kinds closes
 	/// the open segment first.
 	/// </summary>
-	public abstract class MainMenuAbstractTab : SuperScreen<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>
+	public abstract class MainMenuAbstractTab : SuperScreen<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>
 	{
-		protected MainMenuAbstractTab(ConsoleWindow window, global::SeltaVel.Ftd.Modes.MainMenu.MainMenu focus) : base(window, focus)
+		protected MainMenuAbstractTab(ConsoleWindow window, global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu focus) : base(window, focus)
 		{
 		}
 
@@ -135,31 +133,31 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 		/// Shorthand overloads for building a button bound to the main menu. The IVS overloads take
 		/// a label that is re-evaluated, for text that changes at runtime.
 		/// </summary>
-		public SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> B(string name, string tip, Action<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> action)
+		public SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> B(string name, string tip, Action<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> action)
 		{
-			return SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>.Quick(this._focus, name, new ToolTip(tip, 200f), action);
+			return SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>.Quick(this._focus, name, new ToolTip(tip, 200f), action);
 		}
 
-		public SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> B(IVS<string, global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> display, string tip, Action<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> action)
+		public SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> B(IVS<string, global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> display, string tip, Action<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> action)
 		{
-			return new SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(this._focus, display, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new ToolTip(tip, 200f)), null, action, new string[0]);
+			return new SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, display, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(tip, 200f)), null, action, new string[0]);
 		}
 
-		public SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> B(string name, string tip, Texture2D texture, Action<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> action)
+		public SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> B(string name, string tip, Texture2D texture, Action<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> action)
 		{
 			// Icon buttons are square: height is 5% of the height, and width is set to the same
 			// pixel count. On a 1080-pixel-high screen both are 54 pixels.
 			FractionalSizing fractionalSizing = new FractionalSizing(0.05f, Dimension.Height);
-			SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> subjectiveButtonWithSeparateIcon = SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>.Quick(this._focus, name, texture, new ToolTip(tip, 200f), action);
+			SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButtonWithSeparateIcon = SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>.Quick(this._focus, name, texture, new ToolTip(tip, 200f), action);
 			subjectiveButtonWithSeparateIcon.PrescribedHeight = fractionalSizing;
 			subjectiveButtonWithSeparateIcon.PrescribedWidth = new PixelSizing(fractionalSizing.Pixels, Dimension.Width);
 			return subjectiveButtonWithSeparateIcon;
 		}
 
-		public SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> B(IVS<string, global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> name, string tip, Texture2D texture, Action<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> action)
+		public SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> B(IVS<string, global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> name, string tip, Texture2D texture, Action<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> action)
 		{
 			FractionalSizing fractionalSizing = new FractionalSizing(0.05f, Dimension.Height);
-			SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> subjectiveButtonWithSeparateIcon = new SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(this._focus, name, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new ToolTip(tip, 200f)), null, action, texture, new string[0]);
+			SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButtonWithSeparateIcon = new SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, name, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(tip, 200f)), null, action, texture, new string[0]);
 			subjectiveButtonWithSeparateIcon.PrescribedHeight = fractionalSizing;
 			subjectiveButtonWithSeparateIcon.PrescribedWidth = new PixelSizing(fractionalSizing.Pixels, Dimension.Width);
 			return subjectiveButtonWithSeparateIcon;

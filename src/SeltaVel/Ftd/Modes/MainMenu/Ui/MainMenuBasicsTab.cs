@@ -1,8 +1,6 @@
 using SeltaVel.Common.Genealogy;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
-using SeltaVel.Ftd.Avatars.Implementations.Players.Humans;
-using SeltaVel.Ftd.Environments.WeatherAssets.Regimes;
 using SeltaVel.Gui;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
@@ -42,7 +40,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			MainMenuBasicsTab._locFile = Loc.GetFile("Menu_MainMenu_Basics");
 		}
 
-		public MainMenuBasicsTab(ConsoleWindow window, global::SeltaVel.Ftd.Modes.MainMenu.MainMenu focus) : base(window, focus)
+		public MainMenuBasicsTab(ConsoleWindow window, global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu focus) : base(window, focus)
 		{
 			this.Name = new Content(MainMenuBasicsTab._locFile.Get("WindowTitle", "Create & Learn", true), new ToolTip(MainMenuBasicsTab._locFile.Get("WindowTitle_Tip", "Learn to play and experiment", true), 200f));
 		}
@@ -55,61 +53,61 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			screenSegmentStandardHorizontal.SqueezeSides = true;
 			screenSegmentStandardHorizontal.SpaceAbove = 20f;
 			screenSegmentStandardHorizontal.SetConditionalDisplay(() => ProfileManager.Instance.GetModule<MGameplay_Ftd>().AllowBuiltInModification);
-			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_English", "English", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_English", "English", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				// The tab is rebuilt after the language changes so every label is fetched again in
 				// the new language.
 				I.SetLanguage(Language.EN);
                 base.TriggerRebuild();
-			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new UiDef("eng", new Guid("b678c60d-4c60-4d1e-b643-2a8f6c7ea409"))), new string[0]));
-			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_Japanese", "Japanese", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new UiDef("eng", new Guid("b678c60d-4c60-4d1e-b643-2a8f6c7ea409"))), new string[0]));
+			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_Japanese", "Japanese", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.SetLanguage(Language.JP);
                 base.TriggerRebuild();
-			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new UiDef("jp", new Guid("1d37b32e-b717-4565-b3c8-68589ac58dfb"))), new string[0]));
-			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_German", "German", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new UiDef("jp", new Guid("1d37b32e-b717-4565-b3c8-68589ac58dfb"))), new string[0]));
+			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_German", "German", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.SetLanguage(Language.DE);
                 base.TriggerRebuild();
-			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new UiDef("de", new Guid("b1e50b42-5a66-40d7-8d4a-9a9e5095ce16"))), new string[0]));
-			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_Russian", "Russian", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new UiDef("de", new Guid("b1e50b42-5a66-40d7-8d4a-9a9e5095ce16"))), new string[0]));
+			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_Russian", "Russian", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.SetLanguage(Language.RU);
                 base.TriggerRebuild();
-			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new UiDef("ru", new Guid("e46b64ba-61bf-4b05-978c-60f57a2f9500"))), new string[0]));
-			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_Chinese", "Chinese", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new UiDef("ru", new Guid("e46b64ba-61bf-4b05-978c-60f57a2f9500"))), new string[0]));
+			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_Chinese", "Chinese", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.SetLanguage(Language.ZH);
                 base.TriggerRebuild();
-			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new UiDef("zh", new Guid("7f681300-d63b-4823-97c0-253e426ec2be"))), new string[0]));
-			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_Spanish", "Spanish", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new UiDef("zh", new Guid("7f681300-d63b-4823-97c0-253e426ec2be"))), new string[0]));
+			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_Spanish", "Spanish", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.SetLanguage(Language.ES);
                 base.TriggerRebuild();
-			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new UiDef("es", new Guid("bb14eb36-fb99-489e-a9ff-274610d1d0d5"))), new string[0]));
-			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_Korean", "Korean", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new UiDef("es", new Guid("bb14eb36-fb99-489e-a9ff-274610d1d0d5"))), new string[0]));
+			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_Korean", "Korean", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.SetLanguage(Language.KO);
                 // The UiDef key here is "kr", while the other buttons' keys match their language
                 // codes; keys and Guids identify the UI definition, so keep them as they are.
                 base.TriggerRebuild();
-			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new UiDef("kr", new Guid("2fd8fd00-f423-4ee6-b7a1-fb7635984530"))), new string[0]));
-			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_French", "French", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			}, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new UiDef("kr", new Guid("2fd8fd00-f423-4ee6-b7a1-fb7635984530"))), new string[0]));
+			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonSpecialUiDefinition<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(MainMenuBasicsTab._locFile.Get("Tip_French", "French", true), 200f)), null, delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.SetLanguage(Language.FR);
                 base.TriggerRebuild();
-            }, M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new UiDef("fr", new Guid("3667c4d4-1ac9-4e68-bca1-11cda59650d4"))), new string[0]));
+            }, M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new UiDef("fr", new Guid("3667c4d4-1ac9-4e68-bca1-11cda59650d4"))), new string[0]));
 			// These icon buttons share one vertical segment through Button.
-			this.Button<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_LearnToPlay", "Learn to play", true), MainMenuBasicsTab._locFile.Get("Button_LearnToPlay_Tip", "Learn how to play", true), R_Icons.MenuLearnToPlay.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			this.Button<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_LearnToPlay", "Learn to play", true), MainMenuBasicsTab._locFile.Get("Button_LearnToPlay_Tip", "Learn how to play", true), R_Icons.MenuLearnToPlay.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.LearnToPlay();
 			}));
-			SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> subjectiveButtonWithSeparateIcon1 = this.Button<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_Create", "Designer Mode", true), MainMenuBasicsTab._locFile.Get("Button_Create_Tip", "Build freely. Left click will launch you into the \"vanilla\" designer. <color=cyan>Right click will allow you to select a particular map.</color>", true), R_Icons.MenuStartDesigner.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButtonWithSeparateIcon1 = this.Button<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_Create", "Designer Mode", true), MainMenuBasicsTab._locFile.Get("Button_Create_Tip", "Build freely. Left click will launch you into the \"vanilla\" designer. <color=cyan>Right click will allow you to select a particular map.</color>", true), R_Icons.MenuStartDesigner.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.OpenDesigner();
 			}));
 			// A right click opens the map selection; a left click opens the default designer.
-			subjectiveButtonWithSeparateIcon1.fnEffectRightClick = delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			subjectiveButtonWithSeparateIcon1.fnEffectRightClick = delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.OpenDesignerSelection();
 			};
@@ -118,11 +116,11 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			{
 				// The label is a function, so the count of worrying logs and the OpenLog key
 				// binding stay current each time it is drawn.
-				SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu> subjectiveButton1 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(M.m<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new Func<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu, string>((global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I) => MainMenuBasicsTab._locFile.Format("Buttton_LogFile", "{0} worrying issues have been logged (press {1} to view the log). Click here to email the devs if you've noticed game breaking issues in this play session", new object[]
+				SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton1 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new Func<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu, string>((global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I) => MainMenuBasicsTab._locFile.Format("Buttton_LogFile", "{0} worrying issues have been logged (press {1} to view the log). Click here to email the devs if you've noticed game breaking issues in this play session", new object[]
 				{
 					AdvLogger.WorryingLogs,
 					ProfileManager.Instance.GetModule<FtdKeyMap>().DescribeKeyInputSimple(KeyInputsFtd.OpenLog)
-				}))), MainMenuBasicsTab._locFile.Get("Button_LogFile_Tip", "Send an email to the development team with the log file attached if you have experienced gameplay issues", true), delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+				}))), MainMenuBasicsTab._locFile.Get("Button_LogFile_Tip", "Send an email to the development team with the log file attached if you have experienced gameplay issues", true), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 				{
 					I.OpenLogFileEmailer();
 				}));
@@ -132,17 +130,17 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 				subjectiveButton1.WrapText = new bool?(true);
 				subjectiveButton1.Justify = new TextAnchor?(TextAnchor.UpperCenter);
 			}
-			this.Button<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_Launcher", "Return to launcher", true), MainMenuBasicsTab._locFile.Get("Button_Launcher_Tip", "Return to the launcher again to see news, view social links, read about bugs, view popular workshop items or (when available) change language", true), R_Icons.MenuLauncher.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			this.Button<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_Launcher", "Return to launcher", true), MainMenuBasicsTab._locFile.Get("Button_Launcher_Tip", "Return to the launcher again to see news, view social links, read about bugs, view popular workshop items or (when available) change language", true), R_Icons.MenuLauncher.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.ReturnToLauncher();
 			}));
 			// Quit and Change profile sit side by side in one horizontal row, which closes the
 			// vertical run above.
-			base.ButtonHorizontal<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_Quit", "Quit", true), MainMenuBasicsTab._locFile.Get("Button_Quit_Tip", "Quit game", true), R_Icons.MenuReturnToMainMenu.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			base.ButtonHorizontal<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_Quit", "Quit", true), MainMenuBasicsTab._locFile.Get("Button_Quit_Tip", "Quit game", true), R_Icons.MenuReturnToMainMenu.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.ExitGame();
 			}));
-			base.ButtonHorizontal<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_ChangeProfile", "Change profile", true), MainMenuBasicsTab._locFile.Get("Button_ChangeProfile_Tip", "Change player profile", true), R_Icons.MenuChangeProfile.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			base.ButtonHorizontal<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_ChangeProfile", "Change profile", true), MainMenuBasicsTab._locFile.Get("Button_ChangeProfile_Tip", "Change player profile", true), R_Icons.MenuChangeProfile.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.ChangeProfile();
 			}));

@@ -39,7 +39,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			MainMenuSettingsTab._locFile = Loc.GetFile("Menu_MainMenu_Settings");
 		}
 
-		public MainMenuSettingsTab(ConsoleWindow window, SeltaVel.Ftd.Modes.MainMenu.MainMenu focus) : base(window, focus)
+		public MainMenuSettingsTab(ConsoleWindow window, SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu focus) : base(window, focus)
 		{
 			// Starts the analytics status check when the tab is constructed. The label below shows
 			// a "checking" text until UsingAnalytics becomes Yes or No.
@@ -49,17 +49,17 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 
 		public override void Build()
 		{
-			this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(MainMenuSettingsTab._locFile.Get("Button_Options", "Options", true), MainMenuSettingsTab._locFile.Get("Button_Options_Tip", "Edit options", true), R_Icons.MenuOptions.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuSettingsTab._locFile.Get("Button_Options", "Options", true), MainMenuSettingsTab._locFile.Get("Button_Options_Tip", "Edit options", true), R_Icons.MenuOptions.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.OpenOptions();
 			}));
-			this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(MainMenuSettingsTab._locFile.Get("Button_Release", "Release notes", true), MainMenuSettingsTab._locFile.Get("Button_Release_Tip", "View the latest release notes", true), R_Icons.MenuReleaseNotes.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuSettingsTab._locFile.Get("Button_Release", "Release notes", true), MainMenuSettingsTab._locFile.Get("Button_Release_Tip", "View the latest release notes", true), R_Icons.MenuReleaseNotes.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.OpenReleaseNotes();
 			}));
 			// The label is re-evaluated so it follows the analytics state. Yes offers opting out,
 			// No offers opting in, and any other value shows the checking text.
-			SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu> subjectiveButton = this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(M.m<SeltaVel.Ftd.Modes.MainMenu.MainMenu>(new Func<SeltaVel.Ftd.Modes.MainMenu.MainMenu, string>(delegate(SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton = this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new Func<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu, string>(delegate(SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				if (AnalyticsInterface.UsingAnalytics == YesNo.Yes)
 				{
@@ -70,23 +70,23 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 					return MainMenuSettingsTab._locFile.Get("Button_Analytics_In", "Opt into using Unity analytics", true);
 				}
 				return MainMenuSettingsTab._locFile.Get("Button_Analytics_Checking", "Opt in/out of Unity analytics (checking status now)", true);
-			})), MainMenuSettingsTab._locFile.Get("Button_Analytics_Tip", "Opt in or out of the Unity analytics program. We use analytics to see which game modes are being used and how long players are playing for.", true), R_Icons.Analytics.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			})), MainMenuSettingsTab._locFile.Get("Button_Analytics_Tip", "Opt in or out of the Unity analytics program. We use analytics to see which game modes are being used and how long players are playing for.", true), R_Icons.Analytics.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.OpenAnalytics();
 			}));
 			// The button is hidden once analytics is No, so the opt-in label above is never
 			// visible while this condition holds.
 			subjectiveButton.SetConditionalDisplayFunction(() => AnalyticsInterface.UsingAnalytics != YesNo.No);
-			this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(MainMenuSettingsTab._locFile.Get("Button_Credits", "Credits", true), MainMenuSettingsTab._locFile.Get("Button_Credits_Tip", "View credits", true), R_Icons.MenuCredits.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuSettingsTab._locFile.Get("Button_Credits", "Credits", true), MainMenuSettingsTab._locFile.Get("Button_Credits_Tip", "View credits", true), R_Icons.MenuCredits.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.OpenCredits();
 			}));
 			// The tooltip builds the path of ZippedLogs.zip inside the copied-logs profile folder,
 			// so players can find the file to attach.
-			this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(this.B(MainMenuSettingsTab._locFile.Get("Button_BugReport", "Report bug", true), MainMenuSettingsTab._locFile.Format("Button_BugReport_Tip", "View the bug tracker (don't forget to attach the logs which have been zipeed here: '{0}')", new object[]
+			this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuSettingsTab._locFile.Get("Button_BugReport", "Report bug", true), MainMenuSettingsTab._locFile.Format("Button_BugReport_Tip", "View the bug tracker (don't forget to attach the logs which have been zipeed here: '{0}')", new object[]
 			{
 				global::SeltaVel.Core.Constants.Get.ProfilePaths.CopiedLogsDir().Append("ZippedLogs.zip").ToString()
-			}), R_Icons.MenuBugs.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.MainMenu I)
+			}), R_Icons.MenuBugs.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.OpenBugTracker();
 			}));

@@ -17,7 +17,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
     {
         public static ILocFile _locFile = Loc.GetFile("Menu_MainMenu_SinglePlayer");
 
-        public MainMenuSinglePlayerTab(ConsoleWindow window, SeltaVel.Ftd.Modes.MainMenu.MainMenu focus) : base(window, focus)
+        public MainMenuSinglePlayerTab(ConsoleWindow window, SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu focus) : base(window, focus)
         {
             // The tooltip names the planet loaded when the tab is constructed, so it does not
             // follow a later planet switch unless the tab is rebuilt.
@@ -30,23 +30,23 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
             ScreenSegmentStandard segment = base.CreateStandardSegment(InsertPosition.CurrentPosition);
             // The description comes from the focus on each draw, so it follows the currently
             // loaded planet.
-            segment.AddInterpretter<SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.MainMenu>.Quick(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.MainMenu>(I => I.StoryMissionDescription())));
+            segment.AddInterpretter<SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>.Quick(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.StoryMissionDescription())));
             // Conditions are checked on each display rather than at build time, so switching
             // planet hides or shows sections without rebuilding the tab.
             segment.SetConditionalDisplay(() => Planet.i.File.Header.AllowStories);
             segment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
             ScreenSegmentStandard standard2 = base.CreateStandardSegment(InsertPosition.CurrentPosition);
-            standard2.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(B(_locFile.Get("Button_Story", "Story missions", true), _locFile.Get("Button_Story_Tip", "Play story missions", true), R_Icons.MenuMissionSetup.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.MainMenu>(I => I.StoryMissions())));
+            standard2.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_Story", "Story missions", true), _locFile.Get("Button_Story_Tip", "Play story missions", true), R_Icons.MenuMissionSetup.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.StoryMissions())));
             // Story description and button share one condition so that neither shows without the
             // other.
             standard2.SetConditionalDisplay(() => Planet.i.File.Header.AllowStories);
             base.CreateSpace(0);
             ScreenSegmentStandard standard3 = base.CreateStandardSegment(InsertPosition.CurrentPosition);
-            standard3.AddInterpretter<SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.MainMenu>.Quick(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.MainMenu>(I => I.CampaignDescription())));
+            standard3.AddInterpretter<SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>.Quick(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.CampaignDescription())));
             standard3.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
             ScreenSegmentStandardHorizontal horizontal = base.CreateStandardHorizontalSegment();
-            horizontal.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(B(_locFile.Get("Button_NewCampaign", "New Campaign", true), _locFile.Get("Button_NewCampaign_Tip", "Start a new campaign", true), R_Icons.MenuNewCampaign.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.MainMenu>(I => I.NewCampaign())));
-            horizontal.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(B(_locFile.Get("Button_LoadCampaign", "Load Campaign", true), _locFile.Get("Button_LoadCampaign_Tip", "Load an existing campaign", true), R_Icons.MenuLoadCampaign.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.MainMenu>(I => I.LoadCampaign())));
+            horizontal.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_NewCampaign", "New Campaign", true), _locFile.Get("Button_NewCampaign_Tip", "Start a new campaign", true), R_Icons.MenuNewCampaign.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.NewCampaign())));
+            horizontal.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_LoadCampaign", "Load Campaign", true), _locFile.Get("Button_LoadCampaign_Tip", "Load an existing campaign", true), R_Icons.MenuLoadCampaign.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.LoadCampaign())));
             // Both conditions are set after the buttons are added; order does not matter, since
             // they are evaluated only when drawn. A planet with no campaigns hides the whole
             // campaign block.
@@ -57,8 +57,8 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
             standard4.AddInterpretter<StringDisplay>(StringDisplay.Quick(_locFile.Get("Adventure_Desc", "Fight the ships of Neter in an endless adventure.", true)));
             standard4.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
             ScreenSegmentStandardHorizontal horizontal2 = base.CreateStandardHorizontalSegment();
-            horizontal2.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(B(_locFile.Get("Button_NewAdventure", "New Adventure", true), _locFile.Get("Button_NewAdventure_Tip", "Start a new adventure", true), R_Icons.MenuNewAdventure.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.MainMenu>(I => I.NewAdventure())));
-            horizontal2.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(B(_locFile.Get("Button_LoadAdventure", "Load Adventure", true), _locFile.Get("Button_LoadAdventure_Tip", "Load an existing adventure", true), R_Icons.MenuLoadAdventure.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.MainMenu>(I => I.LoadAdventure())));
+            horizontal2.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_NewAdventure", "New Adventure", true), _locFile.Get("Button_NewAdventure_Tip", "Start a new adventure", true), R_Icons.MenuNewAdventure.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.NewAdventure())));
+            horizontal2.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_LoadAdventure", "Load Adventure", true), _locFile.Get("Button_LoadAdventure_Tip", "Load an existing adventure", true), R_Icons.MenuLoadAdventure.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.LoadAdventure())));
             // Adventure text and buttons are hidden together when the planet header forbids
             // adventures.
             standard4.SetConditionalDisplay(() => Planet.i.File.Header.AllowAdventures);
@@ -66,13 +66,13 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
             base.CreateSpace(0);
             ScreenSegmentStandard standard5 = base.CreateStandardSegment(InsertPosition.CurrentPosition);
             // Custom battle has no condition and is offered on every planet.
-            standard5.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(B(_locFile.Get("Button_CustomBattle", "Custom battle", true), _locFile.Get("Button_CustomBattle_Tip", "Configure and simulate a battle", true), R_Icons.MenuCustomBattle.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.MainMenu>(I => I.CustomBattleMode())));
+            standard5.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_CustomBattle", "Custom battle", true), _locFile.Get("Button_CustomBattle_Tip", "Configure and simulate a battle", true), R_Icons.MenuCustomBattle.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.CustomBattleMode())));
             // Leaderboards and stats come from Steam, so the row is skipped entirely without it;
             // both buttons reuse the leaderboard icon.
             if (SteamWrapper.Initialized)
             {
-                base.ButtonHorizontal<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(B(_locFile.Get("Button_Leaderboards", "Leaderboards", true), _locFile.Get("Button_Leaderboards_Tip", "View the leaderboards", true), R_Icons.MenuLeaderboards.Get(), i => i.OpenLeaderboards()));
-                base.ButtonHorizontal<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.MainMenu>>(B(_locFile.Get("Button_Stats", "Stats and achievements", true), _locFile.Get("Button_Stats_Tip", "View the stats and achievements", true), R_Icons.MenuLeaderboards.Get(), i => i.OpenStatsAndAchievements()));
+                base.ButtonHorizontal<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_Leaderboards", "Leaderboards", true), _locFile.Get("Button_Leaderboards_Tip", "View the leaderboards", true), R_Icons.MenuLeaderboards.Get(), i => i.OpenLeaderboards()));
+                base.ButtonHorizontal<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_Stats", "Stats and achievements", true), _locFile.Get("Button_Stats_Tip", "View the stats and achievements", true), R_Icons.MenuLeaderboards.Get(), i => i.OpenStatsAndAchievements()));
             }
             base.CreateSpace(0);
             this.Done(true);

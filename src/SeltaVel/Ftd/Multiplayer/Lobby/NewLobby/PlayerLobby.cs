@@ -7,6 +7,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using Ftd.Multiplayer;
 
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 {

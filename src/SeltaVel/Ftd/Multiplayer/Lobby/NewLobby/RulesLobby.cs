@@ -10,6 +10,7 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ftd.Game;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 {

@@ -10,22 +10,17 @@ using SeltaVel.Core.Serialisation.Rich.Saves.Parameters;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Ftd.Avatar.TimeCapsules.GameStages.Engine;
 using SeltaVel.Ftd.Maps;
 using SeltaVel.Ftd.Multiplayer;
 using SeltaVel.Ftd.Multiplayer.Lobby.NewLobby;
 using SeltaVel.Ftd.Multiplayer.Transfers;
-using SeltaVel.Ftd.Multiplayer.Transfers.Transfers;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
-using SeltaVel.Ftd.Planets.Instances.InstanceFleetDetails;
 using SeltaVel.Ftd.Planets.Instances.SpawnPoints;
 using SeltaVel.Ftd.Planets.Instances.SpawnPositionConstraints;
-using SeltaVel.Ftd.Planets.Mentors;
-using SeltaVel.Ftd.Planets.WorldStates;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.FromTheDepths.Planets.Map;
 using SeltaVel.FromTheDepths.Planets.Map.Interface;
@@ -42,6 +37,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Malleability;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.ObjectQuantifier;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 {

@@ -16,6 +16,7 @@ using SeltaVel.Ui.Displayer;
 
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using UnityEngine;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 {

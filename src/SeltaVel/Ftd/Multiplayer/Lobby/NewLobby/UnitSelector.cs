@@ -2,6 +2,7 @@ using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Ftd.Multiplayer.Lobby.Strategy;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
+using Ftd.Planets.Factions.Players;
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 {
     /// <summary>

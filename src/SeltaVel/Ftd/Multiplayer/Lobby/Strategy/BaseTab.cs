@@ -10,6 +10,8 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
 using UnityEngine;
+using SeltaVel.Ftd.Multiplayer.Lobby.NewLobby;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 namespace SeltaVel.Ftd.Multiplayer.Lobby.Strategy
 {

@@ -14,6 +14,7 @@ using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Multiplayer.Transfers.Outgoing;
 using SeltaVel.ModIO.Internal;
 using UnityEngine;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.Ftd.Multiplayer.Transfers.Incoming
 {

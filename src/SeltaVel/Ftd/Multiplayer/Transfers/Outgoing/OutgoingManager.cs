@@ -10,6 +10,7 @@ using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Multiplayer.Transfers.Internal;
 using SeltaVel.ModIO.Internal;
 using UnityEngine;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.Ftd.Multiplayer.Transfers.Outgoing
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using SeltaVel.Core.Threading.Callbacks;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.Timing.GameEvents;
 using SeltaVel.Ftd.Planets.World;
 using Newtonsoft.Json;
 using UnityEngine;

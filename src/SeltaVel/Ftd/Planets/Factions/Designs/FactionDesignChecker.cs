@@ -3,6 +3,7 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Special.PopUps;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 namespace SeltaVel.Ftd.Planets.Factions.Designs
 {

@@ -7,6 +7,7 @@ using SeltaVel.Ui.Special.PopUps;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 namespace SeltaVel.Ftd.Planets.Factions.Designs
 {

@@ -8,7 +8,6 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation.Widgets;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
-using SeltaVel.Ftd.StrategicAi.Defence;
 using SeltaVel.Fleets;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using Newtonsoft.Json;

@@ -8,7 +8,6 @@ namespace SeltaVel.Ftd.Planets.Factions.SpecialFleets
     using SeltaVel.Localisation.Widgets;
     using SeltaVel.Ftd.Planets.Instances;
     using SeltaVel.Ftd.Planets.Instances.Headers;
-    using SeltaVel.Ftd.StrategicAi.Defence;
     using SeltaVel.Fleets;
     using SeltaVel.Ftd.Planets.Factions.Designs;
     using Newtonsoft.Json;

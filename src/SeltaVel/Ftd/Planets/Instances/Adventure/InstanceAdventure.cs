@@ -3,7 +3,6 @@ using SeltaVel.Core.Collections;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
 using UnityEngine;
-using SeltaVel.Ftd.Planets.Planets.Resources;
 using Newtonsoft.Json;
 
 namespace SeltaVel.Ftd.Planets.Instances.Adventure

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using SeltaVel.Core;
-using SeltaVel.Core.Constants.Get;
+using static SeltaVel.Core.Constants.Get;
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;

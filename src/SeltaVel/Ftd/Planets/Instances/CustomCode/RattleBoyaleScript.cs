@@ -1,6 +1,6 @@
 using System;
 using SeltaVel.Core;
-using SeltaVel.Core.Constants.Get;
+using static SeltaVel.Core.Constants.Get;
 using SeltaVel.Core.Constants.Set.Transient;
 using SeltaVel.Core.CSharp;
 using SeltaVel.Core.Defaults;

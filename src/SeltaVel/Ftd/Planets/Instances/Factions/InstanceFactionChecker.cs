@@ -7,6 +7,7 @@ using SeltaVel.Ftd.Planets.Instances.SpawnPoints;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Core.Faults;
+using SeltaVel.Ftd.Avatar;
 
 namespace SeltaVel.Ftd.Planets.Instances.Factions
 {

@@ -2,7 +2,6 @@ using System;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
 using SeltaVel.Ffstd.PixelForts.WorldResources;
-using SeltaVel.Ftd.Planets.Instances.InstanceDatas;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Id;

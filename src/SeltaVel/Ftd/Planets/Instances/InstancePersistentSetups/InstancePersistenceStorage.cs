@@ -1,5 +1,4 @@
 using SeltaVel.Core.Id;
-using SeltaVel.Ftd.Avatar.Persistence.OwnersAndFactions;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.FromTheDepths.Game.Support.Ai.Difficulty;
 using Newtonsoft.Json;

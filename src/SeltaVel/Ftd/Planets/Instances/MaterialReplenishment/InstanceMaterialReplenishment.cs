@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using SeltaVel.Core.Persistence;
 using System;
-using SeltaVel.Ftd.Avatar.Persistence.OwnersAndFactions;
 using SeltaVel.Ftd.Planets.Instances.Resources;
 using SeltaVel.FromTheDepths.Planets;
 

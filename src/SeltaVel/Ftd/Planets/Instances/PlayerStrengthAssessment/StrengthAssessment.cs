@@ -1,5 +1,4 @@
 using SeltaVel.Core.Logger;
-using SeltaVel.Ftd.Args.Damage;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using Newtonsoft.Json;
 using System;

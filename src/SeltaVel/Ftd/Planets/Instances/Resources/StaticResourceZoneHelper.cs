@@ -1,11 +1,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SeltaVel.Ftd.Avatar.Persistence.OwnersAndFactions;
 using SeltaVel.Core.FileSystems;
-using SeltaVel.Ftd.Effects;
 using SeltaVel.Core.RenderOptimisation;
-using SeltaVel.Ftd.Planets.Instances.Factions.Players;
 using SeltaVel.Core.Threading;
 
 namespace SeltaVel.Ftd.Planets.Instances.Resources

@@ -1,10 +1,7 @@
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Timing;
-using SeltaVel.Ftd.Construction.Validation;
 using SeltaVel.Ftd.Planets.Instances.Factions;
-using SeltaVel.Ftd.Planets.Instances.Overseers;
 using SeltaVel.Ftd.Planets.World;
-using SeltaVel.Ftd.ThreatDirectors;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using Newtonsoft.Json;

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Planets.Bases.Components.Directional.Land.MapSizes;
 using SeltaVel.Localisation.Helper;
 using UnityEngine;
 

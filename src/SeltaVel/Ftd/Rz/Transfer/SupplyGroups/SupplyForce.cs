@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
-using SeltaVel.Ftd.Rz.Transfer.EnumUsings;
 
 namespace SeltaVel.Ftd.Rz.Transfer.SupplyGroups
 {

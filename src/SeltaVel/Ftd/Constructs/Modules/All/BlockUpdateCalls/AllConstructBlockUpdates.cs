@@ -3,6 +3,7 @@ using SeltaVel.Common.Modules;
 using SeltaVel.Modding;
 using SeltaVel.Ftd;
 using SeltaVel.Ftd.Constructs;
+using SeltaVel.Core.ChangeControl;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.BlockUpdateCalls
 {

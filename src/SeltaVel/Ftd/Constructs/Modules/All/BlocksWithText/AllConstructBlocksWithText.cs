@@ -5,7 +5,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes.Ai.Awareness.Reflections;
 using SeltaVel.Core.Steps;
 using SeltaVel.Ftd.Constructs.Modules.All.Text;
-using SeltaVel.Ftd.Constructs.Modules.Main.SubConstructs;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;

@@ -7,7 +7,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Returns.Colors;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Ftd.Constructs.Modules.All.Structural.Colours;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;

@@ -1,6 +1,5 @@
 using SeltaVel.Constructs.Blocks.Parts;
 using SeltaVel.Core.Returns.Colors;
-using SeltaVel.Ftd.Constructs.Modules.All.Structural.Colours;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations

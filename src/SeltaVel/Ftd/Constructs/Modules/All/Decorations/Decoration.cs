@@ -11,13 +11,13 @@ using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.Unity.MeshMaking;
 using SeltaVel.Ftd.Avatar.Build;
-using SeltaVel.Ftd.Blocks.Other.Decorative;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
 using SeltaVel.Localisation.Widgets;
 using SeltaVel.Modding.Types.Definitions.Components.Enums;
 using UnityEngine;
+using SeltaVel.Core.ChangeControl;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 {

@@ -3,8 +3,6 @@ using SeltaVel.Core.Engines;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Serialisation.Parameters.UnitySystem;
-using SeltaVel.Ftd.Blocks.Types.Engines;
-using SeltaVel.Ftd.Constructs.Entities.Blocks;
 using SeltaVel.Ftd.Game;
 using SeltaVel.Pathfinding;
 using SeltaVel.Pathfinding.Agents.Types;

@@ -1,5 +1,4 @@
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Modules.Main.Projections;
 using SeltaVel.Modding;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.Projections

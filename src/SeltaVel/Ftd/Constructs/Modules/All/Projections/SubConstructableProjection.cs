@@ -5,7 +5,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes.Ai.Awareness.Reflections;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Ftd.Constructs.Modules.Main.ConstructBounds;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer2.Types;
 using Steamworks;

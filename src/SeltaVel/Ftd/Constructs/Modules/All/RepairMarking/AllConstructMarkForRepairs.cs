@@ -7,8 +7,6 @@ using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Units;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Ftd.Constructs.Types.AllTypes;
-using SeltaVel.Ftd.Planets.Factions.Advisor.Fleets;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer2.Types;
 

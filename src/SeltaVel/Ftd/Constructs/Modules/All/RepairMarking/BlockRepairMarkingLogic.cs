@@ -8,13 +8,6 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes.Ai.Awareness.Reflections
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Modules.Main.CoreMachines;
-using SeltaVel.Ftd.Constructs.Modules.Main.Hovering.HoverHeight.Logic;
-using SeltaVel.Ftd.Constructs.Modules.Main.Hovering.HoverHeight.Logic.UpDown;
-using SeltaVel.Ftd.Constructs.Modules.Main.Movements;
-using SeltaVel.Ftd.Constructs.Modules.Main.SubConstructs.Extensions.Repair;
-using SeltaVel.Ftd.Constructs.Types.AllTypes;
-using SeltaVel.Ftd.Constructs.Types.MainConstructTypes;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Types.EarlyToLateControlTypes;
 using SeltaVel.Ui.Displayer2.Types;

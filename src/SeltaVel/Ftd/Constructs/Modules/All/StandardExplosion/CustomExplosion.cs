@@ -5,10 +5,8 @@ using SeltaVel.Ai.Types;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Interfaces;
 using SeltaVel.Ftd.Constructs.Modules.All.Projections;
 using SeltaVel.Ftd.DamageModels;
-using SeltaVel.Ftd.Modding;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion

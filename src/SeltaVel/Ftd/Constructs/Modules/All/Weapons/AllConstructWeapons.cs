@@ -4,6 +4,7 @@ using SeltaVel.Modding;
 using SeltaVel.Core.Logger;
 using SeltaVel.Common.Modules;
 using UnityEngine;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.Weapons
 {

@@ -1,5 +1,6 @@
 using SeltaVel.Modding;
 using System.Collections.Generic;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.Weapons
 {

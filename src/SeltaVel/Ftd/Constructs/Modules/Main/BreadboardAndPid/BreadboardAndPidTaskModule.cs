@@ -1,11 +1,14 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using SeltaVel.Blocks.BreadBoard;
-using SeltaVel.Blocks.BreadBoards.AiBreadboard;
+using SeltaVel.Blocks;
+using static SeltaVel.Blocks.BreadBoard;
+using SeltaVel.Blocks.BreadBoards;
+using static SeltaVel.Blocks.BreadBoards.AiBreadboard;
 using SeltaVel.Common.Modules;
 using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;
 using SeltaVel.Modding;
+using SeltaVel.Ftd.Blocks_AI;
 
 namespace SeltaVel.Ftd.Constructs.Modules.Main.BreadboardAndPid
 {

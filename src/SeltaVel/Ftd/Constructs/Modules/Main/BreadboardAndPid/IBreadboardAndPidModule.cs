@@ -1,6 +1,7 @@
 using SeltaVel.Blocks;
 using SeltaVel.Blocks.BreadBoards;
 using SeltaVel.Modding;
+using SeltaVel.Ftd.Blocks_AI;
 
 namespace SeltaVel.Ftd.Constructs.Modules.Main.BreadboardAndPid
 {

@@ -1,7 +1,6 @@
 using SeltaVel.Common.Modules;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Unity;
-using SeltaVel.Ftd.Constructables.Blocks;
 using SeltaVel.Modding;
 
 namespace SeltaVel.Ftd.Constructs.Modules.Main.Docking

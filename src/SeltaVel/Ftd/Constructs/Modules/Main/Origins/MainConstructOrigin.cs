@@ -1,6 +1,4 @@
 using SeltaVel.Common.Modules;
-using SeltaVel.Ftd.Constructs.Types.Mains;
-using SeltaVel.Ftd.Constructs.Types.Parts;
 using SeltaVel.Modding;
 using System.Collections.Generic;
 

@@ -1,7 +1,5 @@
 using SeltaVel.Core.EventSystem;
 
-using SeltaVel.Ftd.Planets.Conditions.Data;
-using SeltaVel.Ftd.Planets.Conditions.Instance;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 
 namespace SeltaVel.Ftd.Constructs.Modules.Main.Personality

@@ -7,8 +7,6 @@ using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Constructs.Modules.All.PartPhysics;
 using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
-using SeltaVel.Ftd.Constructs.Types.Mains;
-using SeltaVel.Ftd.Constructs.Types.Parts;
 using SeltaVel.Modding;
 using System.Collections.Generic;
 using System.Linq;

@@ -42,7 +42,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Power
 
         Core.Collections.SortedList<IPowerCreator> Creators { get; }
 
-        Core.Collections.SortedList<SeltaVel.Ftd.FuelPowerCreator> FuelCreators { get; }
+        Core.Collections.SortedList<FuelPowerCreator> FuelCreators { get; }
 
         float RtgVolume { get; set; }
     }

@@ -4,12 +4,12 @@ using SeltaVel.Common.Modules;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Enums;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Net;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Modding;
+using SeltaVel.Core;
 
 namespace SeltaVel.Ftd.Constructs.Modules.Main.Scuttling
 {

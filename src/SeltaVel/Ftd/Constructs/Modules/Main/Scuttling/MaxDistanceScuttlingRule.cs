@@ -1,5 +1,4 @@
 using System.Text;
-using SeltaVel.Ftd.Constructs.Modules.Main.Targeted;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

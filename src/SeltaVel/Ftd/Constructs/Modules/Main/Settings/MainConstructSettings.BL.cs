@@ -1,7 +1,6 @@
 using SeltaVel.Common.Modules;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Effects.MusicManagers;
-using SeltaVel.Ftd.Constructs.Types.Mains;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Modding;
 using SeltaVel.PlayerProfiles;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using SeltaVel.Modding;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Constructs.Modules.Main.Weapons
 {    

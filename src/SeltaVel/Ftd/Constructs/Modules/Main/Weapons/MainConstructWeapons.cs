@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 using SeltaVel.Core.Timing;
 using SeltaVel.Modding;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Constructs.Modules.Main.Weapons
 {

@@ -10,6 +10,7 @@ using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Modding;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 namespace SeltaVel.Ftd.Fleets.Forces.Management.Extrapolation
 {

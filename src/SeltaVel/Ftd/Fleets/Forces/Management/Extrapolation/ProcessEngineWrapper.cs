@@ -1,14 +1,11 @@
+using SeltaVel.Core.ConstructSpecialInfo;
+
 namespace SeltaVel.Ftd.Fleets.Forces.Management.Extrapolation
 {
 	using System.Collections.Generic;
 	using SeltaVel.Core.Help;
 	using SeltaVel.Core.Id;
 	using SeltaVel.Ftd.AchievementsAndStats;
-	using SeltaVel.Ftd.General;
-	using SeltaVel.Ftd.General.Constructables.ReadTag;
-	using SeltaVel.Ftd.General.Game;
-	using SeltaVel.Ftd.General.Networking;
-	using SeltaVel.Ftd.General.Networking.Messages;
 	using SeltaVel.Ftd.Planets.Instances;
 	using SeltaVel.Ftd.Planets.Instances.Factions;
 	using SeltaVel.Ftd.Planets.Instances.Resources;

@@ -9,6 +9,7 @@ using SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.TreeSelection;
+using SeltaVel.Ftd.Modes.Changing;
 using Debug = UnityEngine.Debug;
 
 namespace SeltaVel.Ftd.Modes.Missions.UI.Launcher

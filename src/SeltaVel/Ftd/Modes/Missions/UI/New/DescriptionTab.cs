@@ -1,10 +1,7 @@
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Text;
-using SeltaVel.Ftd.Missions.Utility;
 using SeltaVel.Ftd.Planets.Instances.Headers;
-using SeltaVel.Ftd.Planets.Instances.Planets.Markers;
 using SeltaVel.Ftd.Planets.Instances.VictoryConditions;
-using SeltaVel.Ftd.Planets.World.Markers;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;

@@ -4,7 +4,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups;
-using SeltaVel.Ftd.Planets.Instances.Types;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

@@ -16,6 +16,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
+using Ftd.Planets.Factions.Players;
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby.Strategy
 {
     /// <summary>

@@ -1,5 +1,4 @@
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
-using SeltaVel.Ftd.Planets.Instances.Factions.VictoryConditions;
 using JetBrains.Annotations;
 
 namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments

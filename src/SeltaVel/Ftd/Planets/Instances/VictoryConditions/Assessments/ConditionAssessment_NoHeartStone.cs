@@ -3,16 +3,7 @@ using SeltaVel.Core.Blocks;
 using SeltaVel.Core.Constants;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ftd.Factions;
-using SeltaVel.Ftd.Modding.SteamWorkshop;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
-using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces.Storage.ObstacleSpawn;
-using SeltaVel.Ftd.Planets.Instances.Missions.Centres;
-using SeltaVel.Ftd.Planets.Instances.Missions.Contracts;
-using SeltaVel.Ftd.Planets.Instances.Missions.MarkerManager;
-using SeltaVel.Ftd.Planets.Instances.Modding;
-using SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments.Helpers;
-using SeltaVel.Ftd.Planets.Landscapes;
 
 
 namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments

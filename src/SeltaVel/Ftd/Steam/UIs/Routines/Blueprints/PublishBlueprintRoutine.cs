@@ -5,6 +5,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using Steamworks;
 using UnityEngine;
+using SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific;
 
 namespace SeltaVel.Ftd.Steam.UIs.Routines.Blueprints
 {

@@ -1,14 +1,11 @@
 using System;
 using Steamworks;
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ftd.SteamFiles.UIs.RequestRouteinesModPlanets;
 using SeltaVel.Ui.Consoles.PromptUis;
 using SeltaVel.Ui.Consoles.Getters;
-using SeltaVel.Ftd.UIs.Vehicles.Consume;
 using SeltaVel.Locales;
 using SeltaVel.ModLoaderMod.SteamWorkshop.Core.UI;
 using SeltaVel.Core;
-using SeltaVel.Ftd.SteamOverlay;
 
 namespace SeltaVel.Ftd.Steam.UIs.Routines.PlanetsAndMods
 {

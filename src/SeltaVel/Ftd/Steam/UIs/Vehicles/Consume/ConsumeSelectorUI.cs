@@ -1,9 +1,7 @@
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.List;
 using SeltaVel.Ui.Consoles.Prompts;
 using SeltaVel.Ui.Consoles.PromptUis;
 using SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Selection;
-using SeltaVel.Ftd.Consumption;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 

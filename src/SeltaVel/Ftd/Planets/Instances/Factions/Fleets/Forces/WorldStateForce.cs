@@ -12,6 +12,8 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using SeltaVel.Core.ConstructSpecialInfo;
+using SeltaVel.Blocks.SubvehicleSpawning;
 
 namespace SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces
 {

@@ -3,7 +3,6 @@ using Assets.Scripts.Persistence;
 using SeltaVel.Common.Modes;
 using SeltaVel.Core.Localisation;
 using SeltaVel.Core.Help;
-using SeltaVel.Ftd.Designer;
 using SeltaVel.Ftd.Steam.UIs.Routines.Blueprints;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
@@ -23,6 +22,7 @@ using SeltaVel.Ui.TreeSelection;
 using UnityEngine;
 
 using UnityEngine.UI;
+using SeltaVel.Ftd.Modes.Changing;
 
 namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Inspect
 {

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Modding.UIs.Vehicles.Generic.Selectors.Lists;
 using SeltaVel.Ui.Displayer;
 using Steamworks;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Modding.UIs.Vehicles.Generic.Selectors.Lists;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Steam.UIs.Routines.RetrieveItemOffWorkshop;
 using Steamworks;
 using SeltaVel.Ftd.Steam.UIs.Routines;
 

@@ -12,9 +12,7 @@ using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.ModLoaderMod.SteamWorkshop.Core.UI;
 using SeltaVel.ModLoaderMod.SteamWorkshop.Core;
-using SeltaVel.Ftd.SteamFiles.UIs.RequestRouteinesModPlanets;
-using SeltaVel.Ftd.SteamUIs.Routines;
-using SeltaVel.Ftd.UIs.Vehicles.Consume;
+using SeltaVel.Localisation;
 
 namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Selection
 {

@@ -8,6 +8,7 @@ using SeltaVel.Ui.Special.PopUps;
 using Assets.Scripts.Persistence;
 using SeltaVel.Ftd.Steam.UIs.ModsAndPlanets;
 using SeltaVel.Ui.Displayer;
+using SeltaVel.Ftd.Modes.Changing;
 
 namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific;
 

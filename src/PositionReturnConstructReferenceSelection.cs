@@ -1,0 +1,9 @@
+/// <summary>
+/// Which point of a construct a PositionReturnConstruct follows.
+/// </summary>
+public enum PositionReturnConstructReferenceSelection
+{
+	SafePosition,
+	Gcom,
+	MainConstruct
+}

@@ -1,0 +1,10 @@
+namespace SeltaVel.PlayerProfiles
+{
+	/// <summary>
+	/// Multiplies the buoyancy of blocks.
+	/// </summary>
+	public class BuoyancyFactorAttribute : GameConfigAttribute
+	{
+		public override float DefaultValue => 1f;
+	}
+}

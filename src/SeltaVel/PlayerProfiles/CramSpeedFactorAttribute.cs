@@ -1,0 +1,10 @@
+namespace SeltaVel.PlayerProfiles
+{
+	/// <summary>
+	/// Multiplies the muzzle speed of CRAM shells.
+	/// </summary>
+	public class CramSpeedFactorAttribute : GameConfigAttribute
+	{
+		public override float DefaultValue => 1f;
+	}
+}

@@ -1,0 +1,10 @@
+namespace SeltaVel.PlayerProfiles
+{
+	/// <summary>
+	/// Multiplies the mass of blocks.
+	/// </summary>
+	public class MassFactorAttribute : GameConfigAttribute
+	{
+		public override float DefaultValue => 1f;
+	}
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace SeltaVel.PlayerProfiles
+{
+	/// <summary>
+	/// Holds the current player profile: its name, its folder and the modules read from that folder.
+	/// A module is read from disk the first time it is asked for, and is kept until the player
+	/// changes.
+	/// </summary>
+	public class ProfileManager
+	{
+		private static ProfileManager _instance;
+
+		private readonly Dictionary<Type, IProfileModule> _modules = new Dictionary<Type, IProfileModule>();
+
+		private readonly object _lock = new object();
+
+		private string _profileName = string.Empty;
+
+		private bool _newPlayer;
+
+		public static ProfileManager Instance
+		{
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new ProfileManager();
+				}
+				return _instance;
+			}
+		}
+
+		/// <summary>
+		/// True once a profile has been chosen, so there is something to save.
+		/// </summary>
+		public static bool IsActive => _instance != null && _instance.ProfileValid();
+
+		/// <summary>
+		/// The folder under which every profile has a folder of its own.
+		/// </summary>
+		public static string ProfilesRootFolder => Path.Combine(AppContext.BaseDirectory, "Player Profiles");
+
+		public string ProfileFolder => Path.Combine(ProfilesRootFolder, _profileName);
+
+		public bool ProfileValid()
+		{
+			return !string.IsNullOrEmpty(_profileName);
+		}
+
+		public string GetProfileName()
+		{
+			return _profileName;
+		}
+
+		/// <summary>
+		/// The name shown to other players. Without an online account this is the profile name.
+		/// </summary>
+		public string GetDisplayName()
+		{
+			return _profileName;
+		}
+
+		/// <summary>
+		/// Saves everything of the current player, then switches to the named profile. Its modules
+		/// are read afresh when next asked for; a profile without a folder yet is a new player.
+		/// </summary>
+		public void ChangePlayer(string profileName)
+		{
+			lock (_lock)
+			{
+				if (ProfileValid())
+				{
+					SaveAll();
+				}
+				_modules.Clear();
+				_profileName = profileName ?? string.Empty;
+				_newPlayer = ProfileValid() && !Directory.Exists(ProfileFolder);
+				if (ProfileValid())
+				{
+					Directory.CreateDirectory(ProfileFolder);
+				}
+			}
+		}
+
+		public T GetModule<T>() where T : class, IProfileModule, new()
+		{
+			lock (_lock)
+			{
+				IProfileModule module;
+				if (_modules.TryGetValue(typeof(T), out module))
+				{
+					return (T)module;
+				}
+				T created = new T();
+				_modules[typeof(T)] = created;
+				if (ProfileValid())
+				{
+					created.Load(ProfileFolder, _newPlayer);
+				}
+				return created;
+			}
+		}
+
+		/// <summary>
+		/// Writes out every loaded module that the filter accepts.
+		/// </summary>
+		public void Save(Func<IProfileModule, bool> filter)
+		{
+			if (!ProfileValid())
+			{
+				return;
+			}
+			List<IProfileModule> toSave = new List<IProfileModule>();
+			lock (_lock)
+			{
+				foreach (IProfileModule module in _modules.Values)
+				{
+					if (filter == null || filter(module))
+					{
+						toSave.Add(module);
+					}
+				}
+			}
+			foreach (IProfileModule module in toSave)
+			{
+				module.Save(ProfileFolder);
+			}
+		}
+
+		public void SaveAll()
+		{
+			Save(null);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace SeltaVel.PlayerProfiles
+{
+	/// <summary>
+	/// Multiplies the force of propulsion blocks.
+	/// </summary>
+	public class PropulsionForceFactorAttribute : GameConfigAttribute
+	{
+		public override float DefaultValue => 1f;
+	}
+}

@@ -1,0 +1,62 @@
+// Replacement for the framework's enumStimulus, written from its callers.
+using System;
+using System.Collections.Generic;
+
+namespace SeltaVel.Common.Controls.AdvStimulii
+{
+	public enum enumStimulus
+	{
+		U,
+		J,
+		I,
+		K,
+		O,
+		L,
+		ScopeSignal1,
+		ScopeSignal2,
+		ScopeSignal3,
+		ScopeSignal4,
+		ScopeSignal5,
+		ScopeSignal6,
+		ScopeSignal7,
+		ScopeSignal8,
+		ScopeSignal9,
+		ScopeSignal10,
+		ScopeSignal13,
+		ScopeSignal14,
+		ScopeSignal11,
+		ScopeSignal12,
+		YawLeft,
+		YawRight,
+		RollLeft,
+		RollRight,
+		PitchUp,
+		PitchDown,
+		MoveForwards,
+		MoveBackwards,
+		none,
+		T,
+		G,
+		Y,
+		H,
+		Up,
+		Down,
+		Left,
+		Right,
+		Forward,
+		W,
+		S,
+		A,
+		D,
+		Q,
+		E,
+		Shift,
+		Space,
+		M,
+		N,
+		V,
+		MovePrimary,
+		MoveSecondary,
+		MoveTertiary
+	}
+}

@@ -1,0 +1,20 @@
+// Replacement for the framework's PropulsionBlockType, written from its callers.
+using System;
+using System.Collections.Generic;
+
+namespace SeltaVel.Common.Controls.Thrusters
+{
+	public enum PropulsionBlockType
+	{
+		Air,
+		Water,
+		Jet,
+		Wheel,
+		Propeller,
+		Ground,
+		Rudders,
+		RcsIon,
+		Mechanical,
+		Steam
+	}
+}

@@ -1,0 +1,10 @@
+// Replacement for the framework's IMovingParts, written from its callers.
+using System;
+using System.Collections.Generic;
+
+namespace SeltaVel.Common.MovingParts
+{
+	public interface IMovingParts
+	{
+	}
+}

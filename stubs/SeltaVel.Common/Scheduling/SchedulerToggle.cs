@@ -1,0 +1,32 @@
+// Replacement for the framework's handle on one scheduled function, written from the callers of ISchedulerRestricted.FixedUpdate.
+using System;
+
+namespace SeltaVel.Common.Scheduling
+{
+	/// <summary>
+	/// A function and the calls that put it on or take it off a schedule.
+	/// </summary>
+	public class SchedulerToggle
+	{
+		private readonly Action _register;
+		private readonly Action _unregister;
+
+		public SchedulerToggle(Action register, Action unregister)
+		{
+			_register = register;
+			_unregister = unregister;
+		}
+
+		public void Toggle(bool on)
+		{
+			if (on)
+			{
+				_register();
+			}
+			else
+			{
+				_unregister();
+			}
+		}
+	}
+}

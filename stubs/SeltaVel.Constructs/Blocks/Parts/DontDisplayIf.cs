@@ -1,0 +1,22 @@
+// Replacement for the framework's DontDisplayIf, written from its callers.
+using System;
+using System.Collections.Generic;
+
+namespace SeltaVel.Constructs.Blocks.Parts
+{
+	public enum DontDisplayIf
+	{
+		None,
+		OnlyDoChunksOfAliveBlocks,
+		OnlyRenderChunksInTheMainRenderPassAndNoOther,
+		Damaged,
+		Void,
+		Player,
+		Never,
+		NotBrightestInTheScene,
+		allBlocksMarked,
+		mimicBlocks,
+		Nothing,
+		CLEAR
+	}
+}

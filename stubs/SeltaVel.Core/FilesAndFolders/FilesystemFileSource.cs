@@ -1,0 +1,94 @@
+// Replacement for the framework's FilesystemFileSource (a file on disk holding JSON), written from its callers.
+using System;
+using System.IO;
+using Newtonsoft.Json;
+
+namespace SeltaVel.Core.FilesAndFolders
+{
+	public class FilesystemFileSource : IFileSource
+	{
+		FileInfo _file;
+		readonly bool _readOnly;
+
+		public FilesystemFileSource(string path, bool readOnly = false)
+		{
+			_file = new FileInfo(path);
+			_readOnly = readOnly;
+		}
+
+		public bool Exists => _file.Exists;
+
+		public string FileName => _file.Name;
+
+		public string FilePath => _file.FullName;
+
+		public DateTime ModifiedTime => _file.Exists ? _file.LastWriteTime : DateTime.MinValue;
+
+		public bool Fake => false;
+
+		public bool IsReadOnly => _readOnly;
+
+		public int GetAlternativeSourceId()
+		{
+			return -1;
+		}
+
+		public bool Delete()
+		{
+			if (_readOnly || !_file.Exists)
+			{
+				return false;
+			}
+			_file.Delete();
+			Refresh();
+			return true;
+		}
+
+		public void Refresh()
+		{
+			_file = new FileInfo(_file.FullName);
+		}
+
+		public T LoadData<T>(PreserveReferencesHandling referencesHandling = PreserveReferencesHandling.None) where T : class
+		{
+			if (!_file.Exists)
+			{
+				return null;
+			}
+			JsonSerializerSettings settings = new JsonSerializerSettings
+			{
+				PreserveReferencesHandling = referencesHandling,
+				TypeNameHandling = TypeNameHandling.Auto
+			};
+			return JsonConvert.DeserializeObject<T>(File.ReadAllText(_file.FullName), settings);
+		}
+
+		public bool SaveData<T>(T model, Formatting eFormatting = Formatting.None, PreserveReferencesHandling referencesHandling = PreserveReferencesHandling.None)
+		{
+			if (_readOnly)
+			{
+				return false;
+			}
+			JsonSerializerSettings settings = new JsonSerializerSettings
+			{
+				PreserveReferencesHandling = referencesHandling,
+				TypeNameHandling = TypeNameHandling.Auto
+			};
+			EnsureExists();
+			File.WriteAllText(_file.FullName, JsonConvert.SerializeObject(model, eFormatting, settings));
+			Refresh();
+			return true;
+		}
+
+		/// <summary>Makes the file's folder, so that the file can be written.</summary>
+		public bool EnsureExists()
+		{
+			if (_readOnly)
+			{
+				return _file.Directory != null && _file.Directory.Exists;
+			}
+			_file.Directory?.Create();
+			return true;
+		}
+	}
+}

@@ -1,0 +1,116 @@
+// Replacement for the framework's Strings (text helpers), written from its callers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+namespace SeltaVel.Core.Help
+{
+	public static class Strings
+	{
+		/// <summary>Wraps text in a rich-text colour tag.</summary>
+		public static string ColorThisString(string text, Color color)
+		{
+			return "<color=#" + ColorUtility.ToHtmlStringRGBA(color) + ">" + text + "</color>";
+		}
+
+		/// <summary>Cuts text to at most the given length, ending it with the given tail when it was cut.</summary>
+		public static string ShortenString(string text, int maxLength, string tail)
+		{
+			if (text == null || text.Length <= maxLength)
+			{
+				return text;
+			}
+			tail = tail ?? "";
+			int keep = Math.Max(0, maxLength - tail.Length);
+			return text.Substring(0, keep) + tail;
+		}
+
+		/// <summary>Finds the text between the first start marker and the end marker after it.</summary>
+		public static bool GetBetween(string text, string start, string end, out string between)
+		{
+			between = "";
+			if (text == null)
+			{
+				return false;
+			}
+			int s = text.IndexOf(start, StringComparison.Ordinal);
+			if (s < 0)
+			{
+				return false;
+			}
+			s += start.Length;
+			int e = text.IndexOf(end, s, StringComparison.Ordinal);
+			if (e < 0)
+			{
+				return false;
+			}
+			between = text.Substring(s, e - s);
+			return true;
+		}
+
+		public static string CommaSeparate<T>(IEnumerable<T> items, Func<T, string> toText, bool withSpace = true)
+		{
+			return string.Join(withSpace ? ", " : ",", items.Select(toText));
+		}
+
+		/// <summary>Text made safe as a file name: characters a file name cannot hold, and full stops, are taken out.</summary>
+		public static string CleanStringFilenameNoFullStop(string text)
+		{
+			if (text == null)
+			{
+				return "";
+			}
+			char[] invalid = Path.GetInvalidFileNameChars();
+			StringBuilder sb = new StringBuilder();
+			foreach (char c in text)
+			{
+				if (c != '.' && c != '/' && c != '\\' && c != ':' && Array.IndexOf(invalid, c) < 0)
+				{
+					sb.Append(c);
+				}
+			}
+			return sb.ToString();
+		}
+
+		/// <summary>Reads the value of a tag written as TAG=value; (or up to the end of the line) in a text.</summary>
+		public static bool ExtractData(string text, out string value, string tag)
+		{
+			value = "";
+			if (text == null)
+			{
+				return false;
+			}
+			int s = text.IndexOf(tag, StringComparison.Ordinal);
+			if (s < 0)
+			{
+				return false;
+			}
+			s += tag.Length;
+			if (s < text.Length && (text[s] == '=' || text[s] == ':'))
+			{
+				s++;
+			}
+			int e = text.IndexOfAny(new[] { ';', '\n', '\r' }, s);
+			value = (e < 0 ? text.Substring(s) : text.Substring(s, e - s)).Trim();
+			return true;
+		}
+
+		public static StringToNumConversion StringToULong(string text)
+		{
+			return new StringToNumConversion(text);
+		}
+
+		public static bool ContentsOfTriangleBrackets(string text, out string contents)
+		{
+			return GetBetween(text, "<", ">", out contents);
+		}
+
+		public static bool ContentsOfSquareBrackets(string text, out string contents)
+		{
+			return GetBetween(text, "[", "]", out contents);
+		}
+	}
+}

@@ -1,0 +1,34 @@
+// Replacement for the framework's ReferenceToComponentId (a saved link from one moddable component to another), written from its callers.
+using System;
+using Newtonsoft.Json;
+
+namespace SeltaVel.Core.Id
+{
+	[JsonObject(MemberSerialization.OptIn)]
+	public class ReferenceToComponentId
+	{
+		[JsonProperty]
+		public ComponentId Reference { get; set; }
+
+		public ReferenceToComponentId()
+		{
+		}
+
+		public ReferenceToComponentId(ComponentId reference)
+		{
+			Reference = reference;
+		}
+
+		public bool IsValidReference => Reference != null && Reference.Guid != Guid.Empty;
+
+		public void ClearReference()
+		{
+			Reference = null;
+		}
+
+		public ReferenceToComponentId Copy()
+		{
+			return new ReferenceToComponentId(Reference);
+		}
+	}
+}

@@ -1,0 +1,41 @@
+// Replacement for the framework's ComponentLoader (a prefab loaded by its resource path once, used through one of its components), written from its callers.
+using UnityEngine;
+
+namespace SeltaVel.Core.ResourceAccess
+{
+	public class ComponentLoader<T> where T : Component
+	{
+		readonly GameObjectLoader _prefab;
+
+		public ComponentLoader(string path)
+		{
+			_prefab = new GameObjectLoader(path);
+		}
+
+		/// <summary>The component on the loaded prefab itself.</summary>
+		public T Get()
+		{
+			GameObject prefab = _prefab.Get();
+			return prefab != null ? prefab.GetComponent<T>() : null;
+		}
+
+		public T InstantiateACopy(Vector3 position, Quaternion rotation)
+		{
+			GameObject copy = Object.Instantiate(_prefab.Get(), position, rotation);
+			return copy != null ? copy.GetComponent<T>() : null;
+		}
+
+		public T InstantiateACopy(Transform parent)
+		{
+			GameObject copy = Object.Instantiate(_prefab.Get(), parent);
+			return copy != null ? copy.GetComponent<T>() : null;
+		}
+
+		/// <summary>A copy under a user interface parent, keeping its own layout rather than the parent's world position.</summary>
+		public T InstantiateACopyUi(Transform parent)
+		{
+			GameObject copy = Object.Instantiate(_prefab.Get(), parent, false);
+			return copy != null ? copy.GetComponent<T>() : null;
+		}
+	}
+}

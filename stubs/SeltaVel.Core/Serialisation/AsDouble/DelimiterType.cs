@@ -1,0 +1,40 @@
+// Replacement for the framework's DelimiterType (the kinds of marker that split saved block data into sections), written from its callers.
+namespace SeltaVel.Core.Serialisation.AsDouble
+{
+	public enum DelimiterType
+	{
+		THE_ONE,
+		Block,
+		Square,
+		Longitude,
+		Int2,
+		ListSeporator,
+		ExtraInfoEntry,
+		I_am_alone_as_a_sole_variable,
+		Bracket,
+		Component,
+		Group1,
+		FirstNonExtraSimulationParameter,
+		FirstExtraSimulationParameter,
+		Second,
+		AcbCondition,
+		AllSimpleWeaponStats,
+		Versioning,
+		AcbAction,
+		Dash,
+		Custom,
+		DelimiterEmpty,
+		Prototype,
+		PleaseReadAStringNext,
+		PleaseReadAnIntNext,
+		ExtraInfo,
+		ThreetyNine,
+		DelimiterStage,
+		SmokeSettings,
+		SmokeColor,
+		CarriageReturn,
+		Int3,
+		ExtraInfoComponent,
+		ExtraColorComponent
+	}
+}

@@ -1,0 +1,42 @@
+// Replacement for the framework's enumForceType (the kind of a force applied to a vehicle), written from its callers.
+namespace SeltaVel.Core.Timing
+{
+	public enum enumForceType
+	{
+		body,
+		Powered,
+		VelocityChange,
+		Sail,
+		Friction,
+		Continious,
+		Adjusting,
+		RudderType,
+		ConstantForce,
+		RelativePositionFootForce,
+		Push,
+		CjeJetBlock,
+		Impulse,
+		Optional,
+		HeliBlade,
+		cable,
+		Rudder,
+		SimpleThruster,
+		Continuous,
+		AntiGravity,
+		Acceleration,
+		WARP,
+		AboveWaterHullForceGroup,
+		BelowWaterHullForceGroup,
+		propulsion,
+		uninitialisedExternalImpulse,
+		constantThruster,
+		constantLifter,
+		animator,
+		other,
+		gravity,
+		localised,
+		Liftoff,
+		PropulsionThrust,
+		DownForce0
+	}
+}

@@ -1,0 +1,42 @@
+// Replacement for the framework's GameTime (a moment on the game clock, and the seconds since it), written from its callers.
+using SeltaVel.Core.Timing;
+
+namespace SeltaVel.Core.Widgets
+{
+	public class GameTime
+	{
+		bool _set;
+		int _frameSet = -1;
+
+		/// <summary>The game clock time when this was last set.</summary>
+		public float Last { get; private set; }
+
+		/// <summary>Seconds of game time since this was set; infinity when it never was.</summary>
+		public float Since => _set ? GameTimer.Instance.TimeCache - Last : float.PositiveInfinity;
+
+		public bool NotSetThisFrame => _frameSet != GameTimer.Instance.FrameCounter;
+
+		public void Now()
+		{
+			Last = GameTimer.Instance.TimeCache;
+			_set = true;
+			_frameSet = GameTimer.Instance.FrameCounter;
+		}
+
+		public bool HasBeenSet()
+		{
+			return _set;
+		}
+
+		public void NeverSet()
+		{
+			_set = false;
+			_frameSet = -1;
+		}
+
+		public void Unset()
+		{
+			NeverSet();
+		}
+	}
+}

@@ -1,0 +1,15 @@
+// Replacement for the framework's MetalHitPool, written from its callers: it shows nothing.
+using UnityEngine;
+
+namespace SeltaVel.Effects.Pools.Impacts
+{
+	/// <summary>
+	/// Sparks where a shot hits metal. Nothing is shown here.
+	/// </summary>
+	public class MetalHitPool
+	{
+		public void ActivateHere(Vector3 position, Quaternion rotation)
+		{
+		}
+	}
+}

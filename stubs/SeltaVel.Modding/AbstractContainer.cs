@@ -1,0 +1,231 @@
+// Replacement for the framework's AbstractContainer, written from its callers.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+using SeltaVel.Core.Collections;
+using SeltaVel.Core.Id;
+using SeltaVel.Modding.Editors.WindowContent;
+using SeltaVel.Ui.Consoles;
+
+namespace SeltaVel.Modding
+{
+	/// <summary>
+	/// Holds the definitions of one kind that a mod folder adds. They are read from the files with
+	/// FileExtension under the folder's DirName (or AltDirName) through Newtonsoft.Json, and can be
+	/// found again by guid, name, component id or run-time id.
+	/// </summary>
+	public abstract class AbstractContainer<T> : IComponentContainer where T : class, IModComponent
+	{
+		private readonly Dictionary<Guid, T> _byGuid = new Dictionary<Guid, T>();
+		private readonly Dictionary<int, T> _byRuntimeId = new Dictionary<int, T>();
+		private readonly Dictionary<string, T> _byName = new Dictionary<string, T>(StringComparer.OrdinalIgnoreCase);
+
+		protected AbstractContainer(string directoryWithTrailingSlash)
+		{
+			ModDirectoryWithSlash = directoryWithTrailingSlash;
+		}
+
+		public List<T> Components { get; } = new List<T>();
+
+		public string ModDirectoryWithSlash { get; private set; }
+
+		public Content UiContent { get; set; }
+
+		protected abstract string DirName { get; }
+
+		protected virtual string AltDirName { get; } = null;
+
+		protected abstract string FileExtension { get; }
+
+		public virtual FlushingRun FlushingRun
+		{
+			get { return FlushingRun.Primary; }
+		}
+
+		public virtual FlushParallelism CanFlushParallel
+		{
+			get { return FlushParallelism.NotParallel; }
+		}
+
+		public abstract IModComponent AddNew();
+
+		public void AddComponent(T component)
+		{
+			if (component == null)
+			{
+				return;
+			}
+			Components.Add(component);
+			Index(component);
+		}
+
+		public void Load()
+		{
+			LoadFrom(DirName);
+			if (!string.IsNullOrEmpty(AltDirName))
+			{
+				LoadFrom(AltDirName);
+			}
+		}
+
+		public virtual void Flush()
+		{
+			foreach (T component in Components)
+			{
+				component.Flush();
+			}
+			Reindex();
+		}
+
+		public virtual void RunReplacements(IDictionaryOfTypedTypes<IComponentContainer> types, ConfigurationManagerComponentLinker linker)
+		{
+		}
+
+		public void PostLoadInitiate(ConfigurationManagerComponentLinker linker)
+		{
+			foreach (T component in Components)
+			{
+				component.PostLoadInitiate(linker);
+			}
+		}
+
+		public T Find(Guid guid)
+		{
+			bool found;
+			return Find(guid, out found);
+		}
+
+		public T Find(Guid guid, out bool found)
+		{
+			T component;
+			if (!_byGuid.TryGetValue(guid, out component))
+			{
+				component = Components.Find(c => c.ComponentId != null && c.ComponentId.Guid == guid);
+			}
+			found = component != null;
+			return component;
+		}
+
+		public T Find(string name, out bool found)
+		{
+			T component = null;
+			if (name != null && !_byName.TryGetValue(name, out component))
+			{
+				component = Components.Find(c => c.ComponentId != null && string.Equals(c.ComponentId.Name, name, StringComparison.OrdinalIgnoreCase));
+			}
+			found = component != null;
+			return component;
+		}
+
+		public T Find(ComponentId id, out bool found)
+		{
+			if (id == null)
+			{
+				found = false;
+				return null;
+			}
+			return Find(id.Guid, out found);
+		}
+
+		public T Find(ReferenceToComponentId reference, out bool found)
+		{
+			return Find(reference == null ? null : reference.Reference, out found);
+		}
+
+		public bool Find<TDefinition>(Guid guid, out TDefinition definition) where TDefinition : class
+		{
+			bool found;
+			definition = Find(guid, out found) as TDefinition;
+			return definition != null;
+		}
+
+		public bool Find<TDefinition>(ComponentId id, out TDefinition definition) where TDefinition : class
+		{
+			bool found;
+			definition = Find(id, out found) as TDefinition;
+			return definition != null;
+		}
+
+		public bool Find<TDefinition>(ReferenceToComponentId reference, out TDefinition definition) where TDefinition : class
+		{
+			bool found;
+			definition = Find(reference, out found) as TDefinition;
+			return definition != null;
+		}
+
+		public T FindUsingTheRuntimeId(int runtimeId)
+		{
+			bool found;
+			return FindUsingTheRuntimeId(runtimeId, out found);
+		}
+
+		public T FindUsingTheRuntimeId(int runtimeId, out bool found)
+		{
+			T component;
+			if (!_byRuntimeId.TryGetValue(runtimeId, out component))
+			{
+				component = Components.Find(c => c.ComponentId != null && c.ComponentId.RuntimeId == runtimeId);
+			}
+			found = component != null;
+			return component;
+		}
+
+		public int FindTheRuntimeId(Guid guid, out bool found)
+		{
+			T component = Find(guid, out found);
+			return found ? component.ComponentId.RuntimeId : -1;
+		}
+
+		private void LoadFrom(string dirName)
+		{
+			if (string.IsNullOrEmpty(ModDirectoryWithSlash))
+			{
+				return;
+			}
+			string folder = Path.Combine(ModDirectoryWithSlash, dirName);
+			if (!Directory.Exists(folder))
+			{
+				return;
+			}
+			string[] files = Directory.GetFiles(folder, "*" + FileExtension, SearchOption.AllDirectories);
+			Array.Sort(files, StringComparer.Ordinal);
+			foreach (string file in files)
+			{
+				T component = JsonConvert.DeserializeObject<T>(File.ReadAllText(file));
+				if (component == null)
+				{
+					continue;
+				}
+				component.ModDirectoryWithSlash = ModDirectoryWithSlash;
+				AddComponent(component);
+			}
+		}
+
+		private void Reindex()
+		{
+			_byGuid.Clear();
+			_byRuntimeId.Clear();
+			_byName.Clear();
+			foreach (T component in Components)
+			{
+				Index(component);
+			}
+		}
+
+		private void Index(T component)
+		{
+			ComponentId id = component.ComponentId;
+			if (id == null)
+			{
+				return;
+			}
+			_byGuid[id.Guid] = component;
+			_byRuntimeId[id.RuntimeId] = component;
+			if (!string.IsNullOrEmpty(id.Name))
+			{
+				_byName[id.Name] = component;
+			}
+		}
+	}
+}

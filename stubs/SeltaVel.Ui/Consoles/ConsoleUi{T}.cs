@@ -1,0 +1,116 @@
+// Replacement for the framework's ConsoleUi, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SeltaVel.Ui.Displayer;
+using SeltaVel.Ui.Displayer.Types;
+using SeltaVel.Ui.Consoles.Getters;
+using SeltaVel.Ui.Tips;
+
+namespace SeltaVel.Ui.Consoles
+{
+	/// <summary>A console GUI about a subject: on activation it builds its windows through BuildInterface.</summary>
+	public abstract class ConsoleUi<T> : ThrowAwayObjectGui<T>, IConsoleUi
+	{
+		public readonly List<ConsoleWindow> Windows = new List<ConsoleWindow>();
+
+		protected ConsoleUi(T focus) : base(focus)
+		{
+		}
+
+		protected virtual float RefreshTime
+		{
+			get { return 0f; }
+		}
+
+		protected virtual float ScreenRefreshTime
+		{
+			get { return 0f; }
+		}
+
+		/// <summary>Makes the windows of this GUI; GUIs override it. This one makes one empty window.</summary>
+		protected virtual ConsoleWindow BuildInterface(string suggestedName = "")
+		{
+			return NewWindow(0, suggestedName, WindowSizing.GetCentralLarge());
+		}
+
+		/// <summary>A new window of this GUI, kept in Windows.</summary>
+		protected ConsoleWindow NewWindow(int id, string name, IRectangle rectangle)
+		{
+			ConsoleWindow window = new ConsoleWindow(this, id, name, rectangle);
+			Windows.Add(window);
+			return window;
+		}
+
+		protected ConsoleWindow NewWindow(Enum id, string name, IRectangle rectangle)
+		{
+			return NewWindow(Convert.ToInt32(id), name, rectangle);
+		}
+
+		public override void OnActivateGui()
+		{
+			Build();
+		}
+
+		private void Build()
+		{
+			Windows.Clear();
+			BuildInterface("");
+			foreach (ConsoleWindow window in Windows)
+			{
+				foreach (ConsoleUiScreen screen in window.AllScreens)
+				{
+					screen.RebuildScreenOnly();
+				}
+			}
+		}
+
+		/// <summary>Builds the windows again from the subject.</summary>
+		public void TriggerRebuild()
+		{
+			if (MenuActive)
+			{
+				Build();
+			}
+		}
+
+		public virtual void WindowClosed(ConsoleWindow window)
+		{
+			Windows.Remove(window);
+			if (Windows.Count == 0)
+			{
+				DeactivateGui(GuiDeactivateType.Standard);
+			}
+		}
+
+		public virtual bool OnBeforeWindowClose()
+		{
+			return true;
+		}
+
+		public virtual bool StillHasAValidSubject()
+		{
+			return _focus != null;
+		}
+
+		protected IVS<string, T> m(Func<T, string> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected IVS<IToolTip, T> m(Func<T, IToolTip> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected IVS<Color, T> m(Func<T, Color> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected VA<TValue> m<TValue>(TValue value)
+		{
+			return new VA<TValue>(value);
+		}
+	}
+}

@@ -1,0 +1,122 @@
+// Replacement for the framework's ConsoleWindow, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SeltaVel.Ui.Displayer;
+
+namespace SeltaVel.Ui.Consoles
+{
+	/// <summary>A window of a console GUI: it holds its screens (tabs) and shows one of them.</summary>
+	public class ConsoleWindow
+	{
+		public readonly IConsoleUi _governingUi;
+
+		public readonly int Id;
+
+		public string Name;
+
+		public IRectangle Rectangle;
+
+		public readonly List<ConsoleUiScreen> AllScreens = new List<ConsoleUiScreen>();
+
+		private ConsoleUiScreen _screen;
+
+		public bool DisplayTextPrompt = true;
+
+		public bool DisplayCloseButton = true;
+
+		public bool DisplayStoreForLaterButton;
+
+		public bool DisplayAnImage;
+
+		public BackgroundType BackgroundType = BackgroundType.Window;
+
+		public Color HeaderTint = Color.white;
+
+		public ISizing MinimumWindowWidth;
+
+		public ISizing MinimumWindowHeight;
+
+		public readonly List<KeyValuePair<ISizing, float>> AddedSizes = new List<KeyValuePair<ISizing, float>>();
+
+		public bool Closed { get; private set; }
+
+		public ConsoleWindow(IConsoleUi governingUi, int id, string name, IRectangle rectangle)
+		{
+			_governingUi = governingUi;
+			Id = id;
+			Name = name ?? "";
+			Rectangle = rectangle;
+			ConsoleUiScreen first = new ConsoleUiScreen(this);
+			AllScreens.Add(first);
+			_screen = first;
+		}
+
+		/// <summary>The screen shown; setting one that the window does not hold adds it.</summary>
+		public ConsoleUiScreen Screen
+		{
+			get { return _screen; }
+			set
+			{
+				if (value != null && !AllScreens.Contains(value))
+				{
+					AllScreens.Add(value);
+				}
+				_screen = value;
+			}
+		}
+
+		/// <summary>The window's screens become these tabs; the first is shown.</summary>
+		public void SetMultipleTabs(params ConsoleUiScreen[] tabs)
+		{
+			AllScreens.Clear();
+			foreach (ConsoleUiScreen tab in tabs)
+			{
+				if (tab != null)
+				{
+					AllScreens.Add(tab);
+				}
+			}
+			_screen = AllScreens.Count > 0 ? AllScreens[0] : null;
+		}
+
+		/// <summary>Shows this screen, replacing a held screen of the same type or adding it.</summary>
+		public void EnsureThisScreen(ConsoleUiScreen screen)
+		{
+			int index = AllScreens.FindIndex(s => s.GetType() == screen.GetType());
+			if (index >= 0)
+			{
+				AllScreens[index] = screen;
+			}
+			else
+			{
+				AllScreens.Add(screen);
+			}
+			_screen = screen;
+		}
+
+		public void SelectMatchingScreen(Func<ConsoleUiScreen, bool> match)
+		{
+			ConsoleUiScreen found = AllScreens.Find(s => match(s));
+			if (found != null)
+			{
+				_screen = found;
+			}
+		}
+
+		public void AddSize(ISizing size, float factor = 1f)
+		{
+			AddedSizes.Add(new KeyValuePair<ISizing, float>(size, factor));
+		}
+
+		public void SetSizeAndPosition(IRectangle rectangle, bool keepUserChanges)
+		{
+			Rectangle = rectangle;
+		}
+
+		public void CloseWindow()
+		{
+			Closed = true;
+		}
+	}
+}

@@ -1,0 +1,78 @@
+// Replacement for the framework's MultipleChoice, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SeltaVel.Ui.Consoles.Getters;
+using SeltaVel.Ui.Consoles.Interpretters.Subjective;
+using SeltaVel.Ui.Tips;
+
+namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices
+{
+	/// <summary>One of several named choices about a subject.</summary>
+	public class MultipleChoice<T, TChoice> : SubjectiveInterpretter<T>
+	{
+		public IVS<string, T> Name;
+
+		public readonly Dictionary<string, TChoice> Choices;
+
+		public Func<T, TChoice, bool> IsChosen;
+
+		public Action<T, TChoice> Choose;
+
+		public Func<T, string> Description;
+
+		public Func<T, TChoice, string> ChoiceText;
+
+		public MultipleChoice(T subject, IVS<string, T> name, IVS<IToolTip, T> toolTip, Dictionary<string, TChoice> choices, Func<T, TChoice, bool> isChosen, Action<T, TChoice> choose, Func<T, string> description, Func<T, TChoice, string> choiceText, params string[] keys) : base(subject, toolTip, keys)
+		{
+			Name = name;
+			Choices = choices ?? new Dictionary<string, TChoice>();
+			IsChosen = isChosen;
+			Choose = choose;
+			Description = description;
+			ChoiceText = choiceText;
+		}
+
+		/// <summary>Makes the named choice.</summary>
+		public bool Select(string choiceName)
+		{
+			TChoice choice;
+			if (!Choices.TryGetValue(choiceName, out choice))
+			{
+				return false;
+			}
+			if (Choose != null)
+			{
+				Choose(Subject, choice);
+			}
+			return true;
+		}
+
+		protected override bool ProcessInputOnceKeyFound(List<string> wordsInInputExcludingKey, bool apply, ref string outcome)
+		{
+			if (wordsInInputExcludingKey.Count == 0 || !Choices.ContainsKey(wordsInInputExcludingKey[0]))
+			{
+				return false;
+			}
+			if (apply)
+			{
+				Select(wordsInInputExcludingKey[0]);
+			}
+			outcome = FormDisplayString();
+			return true;
+		}
+
+		protected override string FormDisplayString()
+		{
+			string name = Name == null ? "" : Name.GetFromSubject(Subject);
+			foreach (KeyValuePair<string, TChoice> choice in Choices)
+			{
+				if (IsChosen != null && IsChosen(Subject, choice.Value))
+				{
+					return name + " " + choice.Key;
+				}
+			}
+			return name;
+		}
+	}
+}

@@ -1,0 +1,61 @@
+// Replacement for the framework's SuperScreen, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SeltaVel.Ui.Consoles.Getters;
+using SeltaVel.Ui.Tips;
+using SeltaVel.Core.Help;
+
+namespace SeltaVel.Ui.Consoles
+{
+	/// <summary>A screen that builds its own segments about a subject.</summary>
+	public abstract class SuperScreen<T> : SuperScreen
+	{
+		public T _focus;
+
+		protected SuperScreen(ConsoleWindow window, T focus) : base(window)
+		{
+			_focus = focus;
+		}
+
+		protected IVS<string, T> m(Func<T, string> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected IVS<IToolTip, T> m(Func<T, IToolTip> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected IVS<Color, T> m(Func<T, Color> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected IVS<float, T> m(Func<T, float> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected VA<TValue> m<TValue>(TValue value)
+		{
+			return new VA<TValue>(value);
+		}
+
+		protected static string R0(float value)
+		{
+			return Rounding.R0(value).ToString();
+		}
+
+		protected static string R1(float value)
+		{
+			return Rounding.R1(value).ToString();
+		}
+
+		protected static string R2(float value)
+		{
+			return Rounding.R2(value).ToString();
+		}
+	}
+}

@@ -1,0 +1,46 @@
+// Replacement for the framework's GuiDisplayBase, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SeltaVel.Ui.Displayer.Types;
+
+namespace SeltaVel.Ui.Displayer
+{
+	/// <summary>Keeps the GUIs that are active.</summary>
+	public abstract class GuiDisplayBase
+	{
+		/// <summary>Whether the mouse is over a GUI element this frame.</summary>
+		public static MouseOverGuiElementStatus MouseOverGuiElement;
+
+		/// <summary>Whether GUIs are shown at all.</summary>
+		public static bool displayGUIs = true;
+
+		protected readonly List<GuiAbstractBase> _active = new List<GuiAbstractBase>();
+
+		public IList<GuiAbstractBase> ActiveGuis
+		{
+			get { return _active; }
+		}
+
+		public void Register(GuiAbstractBase gui)
+		{
+			if (!_active.Contains(gui))
+			{
+				_active.Add(gui);
+			}
+		}
+
+		public void Unregister(GuiAbstractBase gui)
+		{
+			_active.Remove(gui);
+		}
+
+		public void CloseAllUis()
+		{
+			foreach (GuiAbstractBase gui in _active.ToArray())
+			{
+				gui.DeactivateGui(GuiDeactivateType.Standard);
+			}
+		}
+	}
+}

@@ -1,0 +1,158 @@
+// Replacement for the framework's GuiDisplayer, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SeltaVel.Ui.Displayer.Types;
+
+namespace SeltaVel.Ui.Displayer
+{
+	/// <summary>The one displayer of GUIs.</summary>
+	public class GuiDisplayer : GuiDisplayBase
+	{
+		private static GuiDisplayer _instance;
+
+		public static GuiDisplayer GetSingleton()
+		{
+			return _instance ?? (_instance = new GuiDisplayer());
+		}
+
+		private readonly List<object> _opportunistic = new List<object>();
+
+		private readonly List<object> _others = new List<object>();
+
+		public static GuiDisplayer GetInternal()
+		{
+			return GetSingleton();
+		}
+
+		/// <summary>Spreads the active GUIs across the screen; the stand-in screen has no layout to change.</summary>
+		public void EvenOutUisAcrossTheScreen()
+		{
+		}
+
+		/// <summary>Redraws every GUI; the stand-in GUI draws nothing.</summary>
+		public void RedrawAll()
+		{
+		}
+
+		public List<GuiAbstractBase> StoredUis
+		{
+			get { return _active; }
+		}
+
+		public bool NotInUi
+		{
+			get { return _active.Count == 0 && _others.Count == 0; }
+		}
+
+		/// <summary>Shows a GUI that is not one of the GuiAbstractBase kind.</summary>
+		public bool ActivateUi(object gui, GuiActivateType activateType)
+		{
+			if (_others.Contains(gui))
+			{
+				return false;
+			}
+			_others.Add(gui);
+			return true;
+		}
+
+		/// <summary>Shows a GUI that is hidden, hides one that is shown; true when it is now shown.</summary>
+		public bool ActivateUiToggle(object gui, GuiActivateType activateType, GuiActivateToggleType toggleType)
+		{
+			if (_others.Remove(gui))
+			{
+				return false;
+			}
+			_others.Add(gui);
+			return true;
+		}
+
+		public void DeactivateUi(object gui)
+		{
+			_others.Remove(gui);
+		}
+
+		public void AddOpportunisticGui(object gui)
+		{
+			if (!_opportunistic.Contains(gui))
+			{
+				_opportunistic.Add(gui);
+			}
+		}
+
+		public void RemoveOpportunisticGui(object gui)
+		{
+			_opportunistic.Remove(gui);
+		}
+
+		public bool IsAnyGUIShowing()
+		{
+			return !NotInUi;
+		}
+
+		public bool IsShowing(object gui)
+		{
+			return _active.Contains(gui as GuiAbstractBase) || _others.Contains(gui);
+		}
+
+		public bool IsShowingOrInStack(object gui)
+		{
+			return IsShowing(gui);
+		}
+
+		public bool IsTypeShowing(Type type)
+		{
+			return _active.Exists(g => type.IsInstanceOfType(g)) || _others.Exists(g => type.IsInstanceOfType(g));
+		}
+
+		public bool IsTypeShowingOrInStack(Type type)
+		{
+			return IsTypeShowing(type);
+		}
+
+		public bool IsGUIAddingBlur()
+		{
+			return _active.Exists(g => g.GuiSettings.ApplyBlur);
+		}
+
+		public bool IsChatAllowed()
+		{
+			return _active.TrueForAll(g => g.GuiSettings.AllowChat || g.GuiSettings.QGui);
+		}
+
+		public bool IsGUITryingToPauseGame()
+		{
+			return _active.Exists(g => g.GuiSettings.PausesPlay);
+		}
+
+		public bool IsGUIWantingVehicleControls()
+		{
+			return _active.Exists(g => g.GuiSettings.DisplayVehicleControls);
+		}
+
+		public bool IsGUIAvoidingNavBar()
+		{
+			return _active.Exists(g => !g.GuiSettings.DisplayNavBar && !g.GuiSettings.QGui);
+		}
+
+		public bool CanIDisplayElaborateOverlays()
+		{
+			return _active.TrueForAll(g => g.GuiSettings.QGui);
+		}
+
+		/// <summary>Closes the quick GUIs; true when there was one to close.</summary>
+		public bool CloseAllQGUIs()
+		{
+			bool any = false;
+			foreach (GuiAbstractBase gui in _active.ToArray())
+			{
+				if (gui.GuiSettings.QGui)
+				{
+					gui.DeactivateGui(GuiDeactivateType.Standard);
+					any = true;
+				}
+			}
+			return any;
+		}
+	}
+}

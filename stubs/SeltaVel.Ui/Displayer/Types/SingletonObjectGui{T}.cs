@@ -1,0 +1,13 @@
+// Replacement for the framework's SingletonObjectGui, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SeltaVel.Ui.Displayer.Types
+{
+	/// <summary>A singleton GUI that shows one subject at a time.</summary>
+	public abstract class SingletonObjectGui<T> : SingletonGui
+	{
+		public T _focus;
+	}
+}

@@ -1,0 +1,119 @@
+// Replacement for the framework's UiDef, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SeltaVel.Ui.Tips;
+
+namespace SeltaVel.Ui.Elements
+{
+	/// <summary>A HUD button: its id, look, size, selection and tip. The stand-in GUI draws nothing and presses nothing.</summary>
+	public class UiDef
+	{
+		public readonly string Id;
+
+		public readonly Guid Guid;
+
+		public IToolTip ToolTip;
+
+		public string ToolTipId;
+
+		public readonly List<UiElementDefinition> Layers = new List<UiElementDefinition>();
+
+		public readonly List<KeyValuePair<object, ButtonType>> LeftClickKeyPresses = new List<KeyValuePair<object, ButtonType>>();
+
+		public Color BackgroundTint = Color.white;
+
+		public Color ForegroundTint = Color.white;
+
+		public Color TextTint = Color.white;
+
+		public object BackgroundType;
+
+		public string ButtonText = "";
+
+		public float Width = 1f;
+
+		public float Height = 1f;
+
+		public int? WidthOverride;
+
+		public int? HeightOverride;
+
+		public bool Selected;
+
+		public Texture2D Texture;
+
+		public UiDef(string id, Guid guid, IToolTip toolTip = null)
+		{
+			Id = id;
+			Guid = guid;
+			ToolTip = toolTip;
+		}
+
+		public UiDef(string id, UiElementDefinition definition, IToolTip toolTip = null)
+		{
+			Id = id;
+			ToolTip = toolTip;
+			if (definition != null)
+			{
+				Guid = definition.Id;
+				Layers.Add(definition);
+			}
+		}
+
+		public void AddLayer(UiElementDefinition layer)
+		{
+			Layers.Add(layer);
+		}
+
+		/// <summary>A key that works as a left click on this button.</summary>
+		public void AddLeftClickKeyPress(object key, ButtonType buttonType = ButtonType.STANDARD)
+		{
+			LeftClickKeyPresses.Add(new KeyValuePair<object, ButtonType>(key, buttonType));
+		}
+
+		public void SetSelected(bool selected = true)
+		{
+			Selected = selected;
+		}
+
+		public void SetTexture(Texture2D texture)
+		{
+			Texture = texture;
+		}
+
+		public void SetToolTipId(string toolTipId)
+		{
+			ToolTipId = toolTipId;
+		}
+
+		public void ClearOverrides()
+		{
+			WidthOverride = null;
+			HeightOverride = null;
+		}
+
+		/// <summary>Shows the button and says how it was used; on the stand-in GUI it is never pressed.</summary>
+		public InputType DisplayButton()
+		{
+			return InputType.None;
+		}
+
+		public InputType DisplayButton(Rect rect)
+		{
+			return InputType.None;
+		}
+
+		public InputType DisplayButton(IToolTip toolTip)
+		{
+			ToolTip = toolTip;
+			return InputType.None;
+		}
+
+		public InputType DisplayButton(IToolTip toolTip, Rect rect)
+		{
+			ToolTip = toolTip;
+			return InputType.None;
+		}
+	}
+}

@@ -1,0 +1,17 @@
+// Replacement for the framework's UiElementDefinition, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SeltaVel.Ui.Elements
+{
+	/// <summary>A look for a HUD element: layers drawn on its button.</summary>
+	public class UiElementDefinition
+	{
+		public Guid Id;
+
+		public Texture2D Texture;
+
+		public Color Tint = Color.white;
+	}
+}

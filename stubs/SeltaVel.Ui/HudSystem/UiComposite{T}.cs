@@ -1,0 +1,66 @@
+// Replacement for the framework's UiComposite, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using SeltaVel.Ui.Consoles.Getters;
+using SeltaVel.Ui.Tips;
+using SeltaVel.Ui.Elements;
+
+namespace SeltaVel.Ui.HudSystem
+{
+	/// <summary>A HUD element: a main part and additional parts drawn about a subject, with its tip and colour.</summary>
+	public class UiComposite<T>
+	{
+		public readonly string Id;
+
+		public IToolTip ToolTip;
+
+		public IUiSinglePrimary<T> Primary;
+
+		public readonly List<IUiSingleAdditional<T>> Elements = new List<IUiSingleAdditional<T>>();
+
+		public IVS<bool, T> AllowDisplay;
+
+		public ColorChange ColorChange = ColorChange.Default;
+
+		public T Subject;
+
+		public UiComposite(string id, IToolTip toolTip, IUiSinglePrimary<T> primary, params IUiSingleAdditional<T>[] elements)
+		{
+			Id = id;
+			ToolTip = toolTip;
+			Primary = primary;
+			Elements.AddRange(elements);
+		}
+
+		public void AddElement(IUiSingleAdditional<T> element)
+		{
+			Elements.Add(element);
+		}
+
+		/// <summary>Draws the element about a subject; on the stand-in GUI it is never clicked.</summary>
+		public virtual DrawResult Draw(T subject)
+		{
+			Subject = subject;
+			if (AllowDisplay != null && !AllowDisplay.GetFromSubject(subject))
+			{
+				return DrawResult.Nothing;
+			}
+			if (Primary != null)
+			{
+				Primary.Draw(subject);
+			}
+			foreach (IUiSingleAdditional<T> element in Elements)
+			{
+				element.Draw(subject);
+			}
+			return DrawResult.Nothing;
+		}
+
+		/// <summary>Draws the element about the subject it was last drawn with.</summary>
+		public DrawResult Draw()
+		{
+			return Draw(Subject);
+		}
+	}
+}

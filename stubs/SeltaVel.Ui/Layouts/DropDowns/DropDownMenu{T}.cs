@@ -1,0 +1,60 @@
+// Replacement for the framework's DropDownMenu, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SeltaVel.Ui.Layouts.DropDowns
+{
+	/// <summary>A drop-down about a subject: it holds its items, and the chosen one is the item whose test the subject passes.</summary>
+	public class DropDownMenu<T>
+	{
+		public readonly List<DropDownMenuItem<T>> Items = new List<DropDownMenuItem<T>>();
+
+		public GUIStyle BoxStyle;
+
+		public GUIStyle ListStyle;
+
+		public bool Open;
+
+		public DropDownMenu()
+		{
+		}
+
+		public DropDownMenu(GUIStyle boxStyle, GUIStyle listStyle)
+		{
+			BoxStyle = boxStyle;
+			ListStyle = listStyle;
+		}
+
+		public void SetItems(params DropDownMenuItem<T>[] items)
+		{
+			Items.Clear();
+			if (items != null)
+			{
+				Items.AddRange(items);
+			}
+		}
+
+		/// <summary>The item the subject has chosen, or null.</summary>
+		public DropDownMenuItem<T> SelectedItem(T subject)
+		{
+			return Items.Find(i => i.IsSelectedFunction != null && i.IsSelectedFunction(subject));
+		}
+
+		/// <summary>Shows the list for the subject and returns the chosen item's name; the stand-in GUI lays out no list, so nothing is clicked here.</summary>
+		public string List(T subject, bool horizontal = false)
+		{
+			DropDownMenuItem<T> item = SelectedItem(subject);
+			return item == null ? "" : item.Name;
+		}
+
+		/// <summary>Chooses the item at an index for the subject.</summary>
+		public void Select(int index, T subject)
+		{
+			if (index >= 0 && index < Items.Count && Items[index].SelectFn != null)
+			{
+				Items[index].SelectFn(subject);
+			}
+		}
+	}
+}

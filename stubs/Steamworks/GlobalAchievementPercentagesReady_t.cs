@@ -1,0 +1,15 @@
+// Stand-in for Steamworks.NET's GlobalAchievementPercentagesReady_t, written from its callers: Steam is not running here.
+namespace Steamworks
+{
+	/// <summary>
+	/// The answer Steam would send to a call; nothing sends it here.
+	/// </summary>
+	public struct GlobalAchievementPercentagesReady_t
+	{
+		public const int k_iCallback = 1110;
+
+		public ulong m_nGameID;
+
+		public EResult m_eResult;
+	}
+}

@@ -1,0 +1,388 @@
+// Stand-in for the engine's GUI, written from its callers: lays out nothing, no button is ever pressed.
+using System;
+
+namespace UnityEngine
+{
+	public class GUI
+	{
+		public delegate void WindowFunction(int id);
+
+		private static GUISkin s_Skin;
+		private static string s_NextControlName;
+		private static string s_Focused = "";
+
+		public static GUISkin skin
+		{
+			get
+			{
+				if (s_Skin == null)
+				{
+					s_Skin = ScriptableObject.CreateInstance<GUISkin>();
+				}
+				return s_Skin;
+			}
+			set { s_Skin = value; }
+		}
+
+		public static Color color { get; set; } = Color.white;
+		public static Color backgroundColor { get; set; } = Color.white;
+		public static Color contentColor { get; set; } = Color.white;
+		public static bool enabled { get; set; } = true;
+		public static bool changed { get; set; }
+		public static int depth { get; set; }
+		public static string tooltip { get; set; } = "";
+		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+
+		public static void SetNextControlName(string name)
+		{
+			s_NextControlName = name;
+		}
+
+		public static string GetNameOfFocusedControl()
+		{
+			return s_Focused;
+		}
+
+		public static void FocusControl(string name)
+		{
+			s_Focused = name ?? "";
+		}
+
+		public static void UnfocusWindow()
+		{
+		}
+
+		public static void BeginGroup(Rect position)
+		{
+		}
+
+		public static void BeginGroup(Rect position, GUIStyle style)
+		{
+		}
+
+		public static void BeginGroup(Rect position, string text, GUIStyle style)
+		{
+		}
+
+		public static void EndGroup()
+		{
+		}
+
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
+		{
+			return clientRect;
+		}
+
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
+		{
+			return clientRect;
+		}
+
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, GUIContent content)
+		{
+			return clientRect;
+		}
+
+		public static void DragWindow()
+		{
+		}
+
+		public static void DragWindow(Rect position)
+		{
+		}
+
+		public static void BringWindowToFront(int windowID)
+		{
+		}
+
+		public static void DrawTexture(Rect position, Texture image)
+		{
+		}
+
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode)
+		{
+		}
+
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend)
+		{
+		}
+
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
+		{
+		}
+
+		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords)
+		{
+		}
+
+		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend)
+		{
+		}
+
+		public static string TextField(Rect position, string text)
+		{
+			return text;
+		}
+
+		public static string TextField(Rect position, string text, int maxLength)
+		{
+			return text;
+		}
+
+		public static string TextField(Rect position, string text, GUIStyle style)
+		{
+			return text;
+		}
+
+		public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
+		{
+			return text;
+		}
+
+		public static string TextArea(Rect position, string text)
+		{
+			return text;
+		}
+
+		public static string TextArea(Rect position, string text, GUIStyle style)
+		{
+			return text;
+		}
+
+		public static string PasswordField(Rect position, string password, char maskChar)
+		{
+			return password;
+		}
+
+		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
+		{
+			return value;
+		}
+
+		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)
+		{
+			return value;
+		}
+
+		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue)
+		{
+			return value;
+		}
+
+		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue, GUIStyle slider, GUIStyle thumb)
+		{
+			return value;
+		}
+
+		public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue)
+		{
+			return value;
+		}
+
+		public static float HorizontalScrollbar(Rect position, float value, float size, float leftValue, float rightValue, GUIStyle style)
+		{
+			return value;
+		}
+
+		public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue)
+		{
+			return value;
+		}
+
+		public static float VerticalScrollbar(Rect position, float value, float size, float topValue, float bottomValue, GUIStyle style)
+		{
+			return value;
+		}
+
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
+		{
+			return scrollPosition;
+		}
+
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
+		{
+			return scrollPosition;
+		}
+
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar)
+		{
+			return scrollPosition;
+		}
+
+		public static void EndScrollView()
+		{
+		}
+
+		public static void EndScrollView(bool handleScrollWheel)
+		{
+		}
+
+		public static int Toolbar(Rect position, int selected, string[] texts)
+		{
+			return selected;
+		}
+
+		public static int Toolbar(Rect position, int selected, GUIContent[] contents)
+		{
+			return selected;
+		}
+
+		public static int Toolbar(Rect position, int selected, string[] texts, GUIStyle style)
+		{
+			return selected;
+		}
+
+		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount)
+		{
+			return selected;
+		}
+
+		public static int SelectionGrid(Rect position, int selected, GUIContent[] content, int xCount)
+		{
+			return selected;
+		}
+
+		public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style)
+		{
+			return selected;
+		}
+
+		public static void Label(Rect position, string text)
+		{
+		}
+
+		public static void Label(Rect position, string text, GUIStyle style)
+		{
+		}
+
+		public static void Label(Rect position, GUIContent content)
+		{
+		}
+
+		public static void Label(Rect position, GUIContent content, GUIStyle style)
+		{
+		}
+
+		public static void Label(Rect position, Texture image)
+		{
+		}
+
+		public static void Label(Rect position, Texture image, GUIStyle style)
+		{
+		}
+
+		public static void Box(Rect position, string text)
+		{
+		}
+
+		public static void Box(Rect position, string text, GUIStyle style)
+		{
+		}
+
+		public static void Box(Rect position, GUIContent content)
+		{
+		}
+
+		public static void Box(Rect position, GUIContent content, GUIStyle style)
+		{
+		}
+
+		public static void Box(Rect position, Texture image)
+		{
+		}
+
+		public static void Box(Rect position, Texture image, GUIStyle style)
+		{
+		}
+
+		public static bool Button(Rect position, string text)
+		{
+			return false;
+		}
+
+		public static bool Button(Rect position, string text, GUIStyle style)
+		{
+			return false;
+		}
+
+		public static bool Button(Rect position, GUIContent content)
+		{
+			return false;
+		}
+
+		public static bool Button(Rect position, GUIContent content, GUIStyle style)
+		{
+			return false;
+		}
+
+		public static bool Button(Rect position, Texture image)
+		{
+			return false;
+		}
+
+		public static bool Button(Rect position, Texture image, GUIStyle style)
+		{
+			return false;
+		}
+
+		public static bool RepeatButton(Rect position, string text)
+		{
+			return false;
+		}
+
+		public static bool RepeatButton(Rect position, string text, GUIStyle style)
+		{
+			return false;
+		}
+
+		public static bool RepeatButton(Rect position, GUIContent content)
+		{
+			return false;
+		}
+
+		public static bool RepeatButton(Rect position, GUIContent content, GUIStyle style)
+		{
+			return false;
+		}
+
+		public static bool RepeatButton(Rect position, Texture image)
+		{
+			return false;
+		}
+
+		public static bool RepeatButton(Rect position, Texture image, GUIStyle style)
+		{
+			return false;
+		}
+
+		public static bool Toggle(Rect position, bool value, string text)
+		{
+			return value;
+		}
+
+		public static bool Toggle(Rect position, bool value, string text, GUIStyle style)
+		{
+			return value;
+		}
+
+		public static bool Toggle(Rect position, bool value, GUIContent content)
+		{
+			return value;
+		}
+
+		public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style)
+		{
+			return value;
+		}
+
+		public static bool Toggle(Rect position, bool value, Texture image)
+		{
+			return value;
+		}
+
+		public static bool Toggle(Rect position, bool value, Texture image, GUIStyle style)
+		{
+			return value;
+		}
+	}
+}
