@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Persistence;
 using SeltaVel.Core.ConstructSpecialInfo;
+using SeltaVel.Core.JsonPlus;
 using SeltaVel.Core.JsonPlus.Converters;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;

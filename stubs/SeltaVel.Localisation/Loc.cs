@@ -22,16 +22,6 @@ namespace SeltaVel.Localisation
 		/// <summary>Called with the file name, key and English text each time a text is looked up.</summary>
 		public static event Action<string, string, string> KeyUsed;
 
-		public static bool Configured
-		{
-			get { return _folder != null; }
-		}
-
-		public static Language CurrentLanguage
-		{
-			get { return _language; }
-		}
-
 		public static ILocFile GetFile(string name, string comment = "")
 		{
 			lock (_lock)

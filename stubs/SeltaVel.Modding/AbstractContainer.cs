@@ -69,6 +69,19 @@ namespace SeltaVel.Modding
 			}
 		}
 
+		public void AddComponentsFrom(IComponentContainer other)
+		{
+			AbstractContainer<T> same = other as AbstractContainer<T>;
+			if (same == null || same == this)
+			{
+				return;
+			}
+			foreach (T component in same.Components)
+			{
+				AddComponent(component);
+			}
+		}
+
 		public virtual void Flush()
 		{
 			foreach (T component in Components)
@@ -79,6 +92,13 @@ namespace SeltaVel.Modding
 		}
 
 		public virtual void RunReplacements(IDictionaryOfTypedTypes<IComponentContainer> types, ConfigurationManagerComponentLinker linker)
+		{
+		}
+
+		/// <summary>
+		/// Extra editor controls for this container in the mod editor; none by default.
+		/// </summary>
+		public virtual void OnGuiExtra(IModification selectedMod)
 		{
 		}
 

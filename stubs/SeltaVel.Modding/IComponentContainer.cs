@@ -19,6 +19,8 @@ namespace SeltaVel.Modding
 
 		void Load();
 
+		void AddComponentsFrom(IComponentContainer other);
+
 		IModComponent AddNew();
 
 		void Flush();

@@ -2,9 +2,11 @@
 namespace SeltaVel.Modding
 {
 	/// <summary>
-	/// Marks the restricted face of a construct module: the part of it that mods may use.
+	/// The restricted face of a construct module: the part of it that mods may use. Active is true
+	/// until the module has been cleaned up.
 	/// </summary>
 	public interface IRestrictedModuleInterface
 	{
+		bool Active { get; }
 	}
 }

@@ -10,10 +10,37 @@ namespace UnityEngine
 		public PhysicMaterial material { get; set; }
 		public PhysicMaterial sharedMaterial { get; set; }
 		public float contactOffset { get; set; } = 0.01f;
-		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-		public Vector3 ClosestPoint(Vector3 position) { return bounds.ClosestPoint(position); }
-		public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
+
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				return GetComponentInParent<Rigidbody>();
+			}
+		}
+
+		public virtual Bounds bounds
+		{
+			get
+			{
+				return new Bounds(transform.position, Vector3.zero);
+			}
+		}
+
+		public Vector3 ClosestPoint(Vector3 position)
+		{
+			return bounds.ClosestPoint(position);
+		}
+
+		public Vector3 ClosestPointOnBounds(Vector3 position)
+		{
+			return bounds.ClosestPoint(position);
+		}
+
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
 	}
 }

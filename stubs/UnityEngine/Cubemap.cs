@@ -5,9 +5,21 @@ namespace UnityEngine
 {
 	public class Cubemap : Texture
 	{
-		public Cubemap() { }
-		public Cubemap(int width, TextureFormat format, bool mipChain) { m_Width = width; m_Height = width; this.format = format; }
+		public Cubemap()
+		{
+		}
+
+		public Cubemap(int width, TextureFormat format, bool mipChain)
+		{
+			m_Width = width;
+			m_Height = width;
+			this.format = format;
+		}
+
 		public TextureFormat format { get; set; }
-		public void Apply() { }
+
+		public void Apply()
+		{
+		}
 	}
 }

@@ -23,10 +23,11 @@ namespace UnityEngine
 		}
 
 		private static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
-		private static readonly HashSet<MonoBehaviour> s_Registered = new HashSet<MonoBehaviour>();
+		private static readonly HashSet<MonoBehaviour> s_Registered = new HashSet<MonoBehaviour>(ReferenceEqualityComparer.Instance);
 		private static readonly List<PendingInvoke> s_Invokes = new List<PendingInvoke>();
 		private static readonly List<PendingDestroy> s_Destroys = new List<PendingDestroy>();
 		private static float s_FixedAccumulator;
+		private static bool s_Unregistered;
 
 		// True while a frame is being run; Destroy waits for the frame's end then.
 		public static bool InFrame { get; private set; }
@@ -54,6 +55,7 @@ namespace UnityEngine
 				return;
 			}
 			InFrame = true;
+			Compact();
 			try
 			{
 				float unscaled = Math.Max(0f, deltaTime);
@@ -139,9 +141,21 @@ namespace UnityEngine
 
 		internal static void Register(MonoBehaviour mb)
 		{
-			if (s_Registered.Add(mb))
+			if (!s_Registered.Contains(mb))
 			{
+				Compact();
+				s_Registered.Add(mb);
 				s_Behaviours.Add(mb);
+			}
+		}
+
+		// Drops the behaviours unregistered since the last time from the list that the phases run through.
+		private static void Compact()
+		{
+			if (s_Unregistered)
+			{
+				s_Behaviours.RemoveAll(mb => !s_Registered.Contains(mb));
+				s_Unregistered = false;
 			}
 		}
 
@@ -149,7 +163,7 @@ namespace UnityEngine
 		{
 			if (s_Registered.Remove(mb))
 			{
-				s_Behaviours.Remove(mb);
+				s_Unregistered = true;
 			}
 			s_Invokes.RemoveAll(i => i.Target == mb);
 		}
@@ -160,7 +174,7 @@ namespace UnityEngine
 			List<MonoBehaviour> result = new List<MonoBehaviour>();
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 			{
-				if (!mb.EngineIsDestroyed && mb.EngineAwoken && mb.EngineEnabled && mb.enabled && mb.gameObject != null && mb.gameObject.activeInHierarchy)
+				if (s_Registered.Contains(mb) && !mb.EngineIsDestroyed && mb.EngineAwoken && mb.EngineEnabled && mb.enabled && mb.gameObject != null && mb.gameObject.activeInHierarchy)
 				{
 					result.Add(mb);
 				}
@@ -188,7 +202,7 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 			{
-				if (mb.EngineIsDestroyed || mb.EngineCoroutines.Count == 0 || mb.gameObject == null || !mb.gameObject.activeInHierarchy)
+				if (mb.EngineIsDestroyed || !s_Registered.Contains(mb) || mb.EngineCoroutines.Count == 0 || mb.gameObject == null || !mb.gameObject.activeInHierarchy)
 				{
 					continue;
 				}

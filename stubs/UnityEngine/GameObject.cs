@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public sealed class GameObject : Object
 	{
-		private static readonly List<GameObject> s_Scene = new List<GameObject>();
+		private static readonly HashSet<GameObject> s_Scene = new HashSet<GameObject>(ReferenceEqualityComparer.Instance);
 		private readonly List<Component> m_Components = new List<Component>();
 		private Transform m_Transform;
 		private bool m_ActiveSelf = true;
@@ -26,7 +26,10 @@ namespace UnityEngine
 			this.name = name;
 			m_Transform = new Transform();
 			AttachComponent(m_Transform);
-			s_Scene.Add(this);
+			lock (s_Scene)
+			{
+				s_Scene.Add(this);
+			}
 		}
 
 		public GameObject(string name, params Type[] components)
@@ -55,7 +58,10 @@ namespace UnityEngine
 
 		internal static List<GameObject> EngineAllInScene()
 		{
-			return new List<GameObject>(s_Scene);
+			lock (s_Scene)
+			{
+				return new List<GameObject>(s_Scene);
+			}
 		}
 
 		internal List<Component> EngineComponentList
@@ -469,7 +475,7 @@ namespace UnityEngine
 			string path = name.TrimStart('/');
 			int slash = path.IndexOf('/');
 			string first = slash < 0 ? path : path.Substring(0, slash);
-			foreach (GameObject go in new List<GameObject>(s_Scene))
+			foreach (GameObject go in EngineAllInScene())
 			{
 				if (!go.activeInHierarchy)
 				{
@@ -508,7 +514,7 @@ namespace UnityEngine
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> result = new List<GameObject>();
-			foreach (GameObject go in s_Scene)
+			foreach (GameObject go in EngineAllInScene())
 			{
 				if (go.activeInHierarchy && go.m_Tag == tag)
 				{
@@ -557,7 +563,10 @@ namespace UnityEngine
 			}
 			m_Transform.EngineDetachFromParent();
 			m_Transform.EngineMarkDestroyed();
-			s_Scene.Remove(this);
+			lock (s_Scene)
+			{
+				s_Scene.Remove(this);
+			}
 			EngineMarkDestroyed();
 		}
 
@@ -623,10 +632,6 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly)
-					{
-						continue;
-					}
 					object value = f.GetValue(comp);
 					if (value == null)
 					{
@@ -666,7 +671,10 @@ namespace UnityEngine
 		private void Register()
 		{
 			m_IsAsset = false;
-			s_Scene.Add(this);
+			lock (s_Scene)
+			{
+				s_Scene.Add(this);
+			}
 			foreach (Transform child in m_Transform.EngineChildList())
 			{
 				child.gameObject.Register();

@@ -5,7 +5,13 @@ namespace UnityEngine
 {
 	public struct LOD
 	{
-		public LOD(float screenRelativeTransitionHeight, Renderer[] renderers) { this.screenRelativeTransitionHeight = screenRelativeTransitionHeight; this.renderers = renderers; fadeTransitionWidth = 0f; }
+		public LOD(float screenRelativeTransitionHeight, Renderer[] renderers)
+		{
+			this.screenRelativeTransitionHeight = screenRelativeTransitionHeight;
+			this.renderers = renderers;
+			fadeTransitionWidth = 0f;
+		}
+
 		public float screenRelativeTransitionHeight { get; set; }
 		public float fadeTransitionWidth { get; set; }
 		public Renderer[] renderers { get; set; }

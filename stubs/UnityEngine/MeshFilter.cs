@@ -7,6 +7,23 @@ namespace UnityEngine
 	{
 		private Mesh m_Mesh;
 		public Mesh sharedMesh { get; set; }
-		public Mesh mesh { get { if (m_Mesh == null) { m_Mesh = sharedMesh != null ? (Mesh)Instantiate(sharedMesh) : new Mesh(); sharedMesh = m_Mesh; } return m_Mesh; } set { m_Mesh = value; sharedMesh = value; } }
+
+		public Mesh mesh
+		{
+			get
+			{
+				if (m_Mesh == null)
+				{
+					m_Mesh = sharedMesh != null ? (Mesh)Instantiate(sharedMesh) : new Mesh();
+					sharedMesh = m_Mesh;
+				}
+				return m_Mesh;
+			}
+			set
+			{
+				m_Mesh = value;
+				sharedMesh = value;
+			}
+		}
 	}
 }

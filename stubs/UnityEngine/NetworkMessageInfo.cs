@@ -5,10 +5,20 @@ namespace UnityEngine
 {
 	public struct NetworkMessageInfo
 	{
-		internal NetworkMessageInfo(NetworkPlayer sender, double timestamp, NetworkView view) { this.sender = sender; this.timestamp = timestamp; networkView = view; }
+		internal NetworkMessageInfo(NetworkPlayer sender, double timestamp, NetworkView view)
+		{
+			this.sender = sender;
+			this.timestamp = timestamp;
+			networkView = view;
+		}
+
 		public NetworkPlayer sender { get; private set; }
 		public double timestamp { get; private set; }
 		public NetworkView networkView { get; private set; }
-		public override string ToString() { return "sender " + sender + " at " + timestamp; }
+
+		public override string ToString()
+		{
+			return "sender " + sender + " at " + timestamp;
+		}
 	}
 }

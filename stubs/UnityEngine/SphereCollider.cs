@@ -7,6 +7,14 @@ namespace UnityEngine
 	{
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
-		public override Bounds bounds { get { float r = radius * Mathf.Max(transform.lossyScale.x, transform.lossyScale.y, transform.lossyScale.z); return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * r); } }
+
+		public override Bounds bounds
+		{
+			get
+			{
+				float r = radius * Mathf.Max(transform.lossyScale.x, transform.lossyScale.y, transform.lossyScale.z);
+				return new Bounds(transform.TransformPoint(center), Vector3.one * 2f * r);
+			}
+		}
 	}
 }

@@ -10,18 +10,147 @@ namespace UnityEngine
 		private int m_AlphamapResolution = 16;
 		public Vector3 size { get; set; } = new Vector3(1000f, 600f, 1000f);
 		public SplatPrototype[] splatPrototypes { get; set; } = new SplatPrototype[0];
-		public int heightmapResolution { get { return m_Heights.GetLength(0); } set { int r = Mathf.Max(1, value); m_Heights = new float[r, r]; } }
-		public int heightmapWidth { get { return m_Heights.GetLength(1); } }
-		public int heightmapHeight { get { return m_Heights.GetLength(0); } }
-		public int alphamapResolution { get { return m_AlphamapResolution; } set { m_AlphamapResolution = Mathf.Max(1, value); m_Alphamaps = new float[m_AlphamapResolution, m_AlphamapResolution, alphamapLayers]; } }
-		public int alphamapLayers { get { return Mathf.Max(1, splatPrototypes != null ? splatPrototypes.Length : 0); } }
-		public Vector3 heightmapScale { get { int r = Mathf.Max(1, heightmapResolution - 1); return new Vector3(size.x / r, size.y, size.z / r); } }
-		public float[,] GetHeights(int xBase, int yBase, int width, int height) { float[,] result = new float[height, width]; for (int y = 0; y < height; y++) { for (int x = 0; x < width; x++) { result[y, x] = m_Heights[yBase + y, xBase + x]; } } return result; }
-		public void SetHeights(int xBase, int yBase, float[,] heights) { for (int y = 0; y < heights.GetLength(0) && yBase + y < m_Heights.GetLength(0); y++) { for (int x = 0; x < heights.GetLength(1) && xBase + x < m_Heights.GetLength(1); x++) { m_Heights[yBase + y, xBase + x] = heights[y, x]; } } }
-		public float GetHeight(int x, int y) { x = Mathf.Clamp(x, 0, m_Heights.GetLength(1) - 1); y = Mathf.Clamp(y, 0, m_Heights.GetLength(0) - 1); return m_Heights[y, x] * size.y; }
-		public float GetInterpolatedHeight(float x, float y) { float fx = Mathf.Clamp01(x) * (m_Heights.GetLength(1) - 1); float fy = Mathf.Clamp01(y) * (m_Heights.GetLength(0) - 1); int x0 = (int)fx; int y0 = (int)fy; float tx = fx - x0; float ty = fy - y0; float a = Mathf.Lerp(GetHeight(x0, y0), GetHeight(x0 + 1, y0), tx); float b = Mathf.Lerp(GetHeight(x0, y0 + 1), GetHeight(x0 + 1, y0 + 1), tx); return Mathf.Lerp(a, b, ty); }
-		public float[,,] GetAlphamaps(int x, int y, int width, int height) { int layers = m_Alphamaps.GetLength(2); float[,,] result = new float[height, width, layers]; for (int j = 0; j < height; j++) { for (int i = 0; i < width; i++) { for (int l = 0; l < layers; l++) { result[j, i, l] = m_Alphamaps[y + j, x + i, l]; } } } return result; }
-		public void SetAlphamaps(int x, int y, float[,,] map) { if (m_Alphamaps.GetLength(2) != map.GetLength(2)) { m_Alphamaps = new float[m_AlphamapResolution, m_AlphamapResolution, map.GetLength(2)]; } for (int j = 0; j < map.GetLength(0) && y + j < m_Alphamaps.GetLength(0); j++) { for (int i = 0; i < map.GetLength(1) && x + i < m_Alphamaps.GetLength(1); i++) { for (int l = 0; l < map.GetLength(2); l++) { m_Alphamaps[y + j, x + i, l] = map[j, i, l]; } } } }
-		public void RefreshPrototypes() { }
+
+		public int heightmapResolution
+		{
+			get
+			{
+				return m_Heights.GetLength(0);
+			}
+			set
+			{
+				int r = Mathf.Max(1, value);
+				m_Heights = new float[r, r];
+			}
+		}
+
+		public int heightmapWidth
+		{
+			get
+			{
+				return m_Heights.GetLength(1);
+			}
+		}
+
+		public int heightmapHeight
+		{
+			get
+			{
+				return m_Heights.GetLength(0);
+			}
+		}
+
+		public int alphamapResolution
+		{
+			get
+			{
+				return m_AlphamapResolution;
+			}
+			set
+			{
+				m_AlphamapResolution = Mathf.Max(1, value);
+				m_Alphamaps = new float[m_AlphamapResolution, m_AlphamapResolution, alphamapLayers];
+			}
+		}
+
+		public int alphamapLayers
+		{
+			get
+			{
+				return Mathf.Max(1, splatPrototypes != null ? splatPrototypes.Length : 0);
+			}
+		}
+
+		public Vector3 heightmapScale
+		{
+			get
+			{
+				int r = Mathf.Max(1, heightmapResolution - 1);
+				return new Vector3(size.x / r, size.y, size.z / r);
+			}
+		}
+
+		public float[,] GetHeights(int xBase, int yBase, int width, int height)
+		{
+			float[,] result = new float[height, width];
+			for (int y = 0; y < height; y++)
+			{
+				for (int x = 0; x < width; x++)
+				{
+					result[y, x] = m_Heights[yBase + y, xBase + x];
+				}
+			}
+			return result;
+		}
+
+		public void SetHeights(int xBase, int yBase, float[,] heights)
+		{
+			for (int y = 0; y < heights.GetLength(0) && yBase + y < m_Heights.GetLength(0); y++)
+			{
+				for (int x = 0; x < heights.GetLength(1) && xBase + x < m_Heights.GetLength(1); x++)
+				{
+					m_Heights[yBase + y, xBase + x] = heights[y, x];
+				}
+			}
+		}
+
+		public float GetHeight(int x, int y)
+		{
+			x = Mathf.Clamp(x, 0, m_Heights.GetLength(1) - 1);
+			y = Mathf.Clamp(y, 0, m_Heights.GetLength(0) - 1);
+			return m_Heights[y, x] * size.y;
+		}
+
+		public float GetInterpolatedHeight(float x, float y)
+		{
+			float fx = Mathf.Clamp01(x) * (m_Heights.GetLength(1) - 1);
+			float fy = Mathf.Clamp01(y) * (m_Heights.GetLength(0) - 1);
+			int x0 = (int)fx;
+			int y0 = (int)fy;
+			float tx = fx - x0;
+			float ty = fy - y0;
+			float a = Mathf.Lerp(GetHeight(x0, y0), GetHeight(x0 + 1, y0), tx);
+			float b = Mathf.Lerp(GetHeight(x0, y0 + 1), GetHeight(x0 + 1, y0 + 1), tx);
+			return Mathf.Lerp(a, b, ty);
+		}
+
+		public float[,,] GetAlphamaps(int x, int y, int width, int height)
+		{
+			int layers = m_Alphamaps.GetLength(2);
+			float[,,] result = new float[height, width, layers];
+			for (int j = 0; j < height; j++)
+			{
+				for (int i = 0; i < width; i++)
+				{
+					for (int l = 0; l < layers; l++)
+					{
+						result[j, i, l] = m_Alphamaps[y + j, x + i, l];
+					}
+				}
+			}
+			return result;
+		}
+
+		public void SetAlphamaps(int x, int y, float[,,] map)
+		{
+			if (m_Alphamaps.GetLength(2) != map.GetLength(2))
+			{
+				m_Alphamaps = new float[m_AlphamapResolution, m_AlphamapResolution, map.GetLength(2)];
+			}
+			for (int j = 0; j < map.GetLength(0) && y + j < m_Alphamaps.GetLength(0); j++)
+			{
+				for (int i = 0; i < map.GetLength(1) && x + i < m_Alphamaps.GetLength(1); i++)
+				{
+					for (int l = 0; l < map.GetLength(2); l++)
+					{
+						m_Alphamaps[y + j, x + i, l] = map[j, i, l];
+					}
+				}
+			}
+		}
+
+		public void RefreshPrototypes()
+		{
+		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the engine's Texture2D, written from its callers: keeps its pixels in memory and draws nothing;
-// EncodeToPNG and EncodeToJPG write real images of them.
+// EncodeToPNG and EncodeToJPG write real images of them, LoadImage reads PNGs.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -191,15 +191,31 @@ namespace UnityEngine
 		{
 		}
 
-		// The stand-in does not decode images: the texture stays as it is and the load reports failure.
+		// Reads a PNG (not interlaced) into the texture, which takes the image's size; other formats are not read, the
+		// texture stays as it is and the load reports failure.
 		public bool LoadImage(byte[] data)
 		{
-			return false;
+			int width;
+			int height;
+			Color32[] pixels = PngReader.Decode(data, out width, out height);
+			if (pixels == null)
+			{
+				return false;
+			}
+			m_Width = width;
+			m_Height = height;
+			format = TextureFormat.RGBA32;
+			m_Pixels = new Color[width * height];
+			for (int i = 0; i < pixels.Length; i++)
+			{
+				m_Pixels[i] = pixels[i];
+			}
+			return true;
 		}
 
 		public bool LoadImage(byte[] data, bool markNonReadable)
 		{
-			return false;
+			return LoadImage(data);
 		}
 
 		public byte[] EncodeToPNG()
@@ -545,6 +561,202 @@ namespace UnityEngine
 			private static int Bits(int value, int size)
 			{
 				return value < 0 ? value + (1 << size) - 1 : value;
+			}
+		}
+
+		// A PNG reader for the non-interlaced images of every colour type and bit depth; rows come out bottom first.
+		private static class PngReader
+		{
+			public static Color32[] Decode(byte[] data, out int width, out int height)
+			{
+				width = 0;
+				height = 0;
+				byte[] signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
+				if (data == null || data.Length < 8)
+				{
+					return null;
+				}
+				for (int i = 0; i < 8; i++)
+				{
+					if (data[i] != signature[i])
+					{
+						return null;
+					}
+				}
+				int bitDepth = 0;
+				int colorType = 0;
+				int interlace = 0;
+				byte[] palette = null;
+				byte[] transparency = null;
+				MemoryStream idat = new MemoryStream();
+				int pos = 8;
+				while (pos + 8 <= data.Length)
+				{
+					int length = (data[pos] << 24) | (data[pos + 1] << 16) | (data[pos + 2] << 8) | data[pos + 3];
+					string type = Encoding.ASCII.GetString(data, pos + 4, 4);
+					int start = pos + 8;
+					if (length < 0 || start + length > data.Length)
+					{
+						return null;
+					}
+					if (type == "IHDR")
+					{
+						width = (data[start] << 24) | (data[start + 1] << 16) | (data[start + 2] << 8) | data[start + 3];
+						height = (data[start + 4] << 24) | (data[start + 5] << 16) | (data[start + 6] << 8) | data[start + 7];
+						bitDepth = data[start + 8];
+						colorType = data[start + 9];
+						interlace = data[start + 12];
+					}
+					else if (type == "PLTE")
+					{
+						palette = new byte[length];
+						Array.Copy(data, start, palette, 0, length);
+					}
+					else if (type == "tRNS")
+					{
+						transparency = new byte[length];
+						Array.Copy(data, start, transparency, 0, length);
+					}
+					else if (type == "IDAT")
+					{
+						idat.Write(data, start, length);
+					}
+					else if (type == "IEND")
+					{
+						break;
+					}
+					pos = start + length + 4;
+				}
+				if (width <= 0 || height <= 0 || interlace != 0)
+				{
+					return null;
+				}
+				int channels;
+				switch (colorType)
+				{
+					case 0: channels = 1; break;
+					case 2: channels = 3; break;
+					case 3: channels = 1; break;
+					case 4: channels = 2; break;
+					case 6: channels = 4; break;
+					default: return null;
+				}
+				int bitsPerPixel = channels * bitDepth;
+				int bytesPerPixel = Math.Max(1, bitsPerPixel / 8);
+				int stride = (width * bitsPerPixel + 7) / 8;
+				byte[] raw;
+				idat.Position = 0;
+				using (ZLibStream z = new ZLibStream(idat, CompressionMode.Decompress))
+				using (MemoryStream inflated = new MemoryStream())
+				{
+					z.CopyTo(inflated);
+					raw = inflated.ToArray();
+				}
+				if (raw.Length < (stride + 1) * height)
+				{
+					return null;
+				}
+				byte[] current = new byte[stride];
+				byte[] previous = new byte[stride];
+				Color32[] pixels = new Color32[width * height];
+				for (int y = 0; y < height; y++)
+				{
+					int filter = raw[y * (stride + 1)];
+					Array.Copy(raw, y * (stride + 1) + 1, current, 0, stride);
+					Unfilter(filter, current, previous, bytesPerPixel);
+					int row = height - 1 - y;
+					for (int x = 0; x < width; x++)
+					{
+						pixels[row * width + x] = Pixel(current, x, colorType, bitDepth, channels, palette, transparency);
+					}
+					byte[] t = previous;
+					previous = current;
+					current = t;
+				}
+				return pixels;
+			}
+
+			private static void Unfilter(int filter, byte[] line, byte[] previous, int bpp)
+			{
+				for (int i = 0; i < line.Length; i++)
+				{
+					int a = i >= bpp ? line[i - bpp] : 0;
+					int b = previous[i];
+					int c = i >= bpp ? previous[i - bpp] : 0;
+					int value;
+					switch (filter)
+					{
+						case 1: value = a; break;
+						case 2: value = b; break;
+						case 3: value = (a + b) / 2; break;
+						case 4:
+							int p = a + b - c;
+							int pa = Math.Abs(p - a);
+							int pb = Math.Abs(p - b);
+							int pc = Math.Abs(p - c);
+							value = pa <= pb && pa <= pc ? a : pb <= pc ? b : c;
+							break;
+						default: value = 0; break;
+					}
+					line[i] = (byte)(line[i] + value);
+				}
+			}
+
+			private static int Sample(byte[] line, int index, int bitDepth)
+			{
+				if (bitDepth == 8)
+				{
+					return line[index];
+				}
+				if (bitDepth == 16)
+				{
+					return line[index * 2];
+				}
+				int bitPos = index * bitDepth;
+				int shift = 8 - bitDepth - (bitPos % 8);
+				int v = (line[bitPos / 8] >> shift) & ((1 << bitDepth) - 1);
+				return v;
+			}
+
+			private static byte Scale(int value, int bitDepth)
+			{
+				if (bitDepth >= 8)
+				{
+					return (byte)value;
+				}
+				return (byte)(value * 255 / ((1 << bitDepth) - 1));
+			}
+
+			private static Color32 Pixel(byte[] line, int x, int colorType, int bitDepth, int channels, byte[] palette, byte[] transparency)
+			{
+				int i = x * channels;
+				switch (colorType)
+				{
+					case 0:
+					{
+						byte g = Scale(Sample(line, i, bitDepth), bitDepth);
+						return new Color32(g, g, g, 255);
+					}
+					case 2:
+						return new Color32((byte)Sample(line, i, bitDepth), (byte)Sample(line, i + 1, bitDepth), (byte)Sample(line, i + 2, bitDepth), 255);
+					case 3:
+					{
+						int index = Sample(line, i, bitDepth);
+						if (palette == null || index * 3 + 2 >= palette.Length)
+						{
+							return new Color32(0, 0, 0, 255);
+						}
+						byte alpha = transparency != null && index < transparency.Length ? transparency[index] : (byte)255;
+						return new Color32(palette[index * 3], palette[index * 3 + 1], palette[index * 3 + 2], alpha);
+					}
+					case 4:
+					{
+						byte g = (byte)Sample(line, i, bitDepth);
+						return new Color32(g, g, g, (byte)Sample(line, i + 1, bitDepth));
+					}
+					default:
+						return new Color32((byte)Sample(line, i, bitDepth), (byte)Sample(line, i + 1, bitDepth), (byte)Sample(line, i + 2, bitDepth), (byte)Sample(line, i + 3, bitDepth));
+				}
 			}
 		}
 

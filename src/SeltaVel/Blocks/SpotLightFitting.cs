@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel_Ui_Displayer;
 using SeltaVel.Commands.New.Builders;
 using SeltaVel.Constructables;
 

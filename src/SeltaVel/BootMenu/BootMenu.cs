@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using SeltaVel.Boot.Settings;
-using SeltaVel.Boot.PlayerInterface;
 using SeltaVel.Core;
 using SeltaVel.Core.ChangeControl;
 using SeltaVel.Core.DeveloperFeed;
@@ -17,7 +16,6 @@ using SeltaVel.Ftd.Modes.MainMenu.Ui;
 using SeltaVel.Ftd.Social;
 using SeltaVel.Ftd.Steam.UIs.Routines;
 using SeltaVel.Ftd.Steam.UIs.Steam;
-using ModApi.Mods;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
@@ -31,7 +29,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Assets.Scripts.Mods.Types;
 
 namespace SeltaVel.BootMenu
 {

@@ -38,6 +38,8 @@ namespace SeltaVel.PlayerProfiles
 
 		public override ModuleType ModuleType => ModuleType.Persistence;
 
+		public override ModuleTypeSpecific ModuleTypeSpecific => ModuleTypeSpecific.PerInstance;
+
 		protected override string FilenameAndExtension => "profile.persistence";
 
 		public class InternalData

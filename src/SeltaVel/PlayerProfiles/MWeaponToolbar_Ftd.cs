@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Assets.Scripts.Persistence.ProfileManagement.FileHolders.User;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Avatar.Items;
 using SeltaVel.Ftd.Planets.Instances;

@@ -13,7 +13,7 @@ namespace SeltaVel.PlayerProfiles
 	{
 		private static ProfileManager _instance;
 
-		private readonly Dictionary<Type, IProfileModule> _modules = new Dictionary<Type, IProfileModule>();
+		private readonly Dictionary<Type, object> _modules = new Dictionary<Type, object>();
 
 		private readonly object _lock = new object();
 
@@ -85,20 +85,25 @@ namespace SeltaVel.PlayerProfiles
 			}
 		}
 
-		public T GetModule<T>() where T : class, IProfileModule, new()
+		/// <summary>
+		/// The module of the given type, read from the profile folder the first time it is asked
+		/// for. A type that is not an IProfileModule is kept for the session but not read or saved.
+		/// </summary>
+		public T GetModule<T>() where T : class, new()
 		{
 			lock (_lock)
 			{
-				IProfileModule module;
+				object module;
 				if (_modules.TryGetValue(typeof(T), out module))
 				{
 					return (T)module;
 				}
 				T created = new T();
 				_modules[typeof(T)] = created;
-				if (ProfileValid())
+				IProfileModule profileModule = created as IProfileModule;
+				if (profileModule != null && ProfileValid())
 				{
-					created.Load(ProfileFolder, _newPlayer);
+					profileModule.Load(ProfileFolder, _newPlayer);
 				}
 				return created;
 			}
@@ -116,9 +121,10 @@ namespace SeltaVel.PlayerProfiles
 			List<IProfileModule> toSave = new List<IProfileModule>();
 			lock (_lock)
 			{
-				foreach (IProfileModule module in _modules.Values)
+				foreach (object value in _modules.Values)
 				{
-					if (filter == null || filter(module))
+					IProfileModule module = value as IProfileModule;
+					if (module != null && (filter == null || filter(module)))
 					{
 						toSave.Add(module);
 					}

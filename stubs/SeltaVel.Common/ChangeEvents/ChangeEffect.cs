@@ -1,13 +1,14 @@
 // Replacement for the framework's ChangeEffect, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.ChangeEvents
 {
+	/// <summary>
+	/// What a listener did about a change it was told of.
+	/// </summary>
 	public enum ChangeEffect
 	{
 		None,
 		Ignored,
-		none
+		none = None
 	}
 }

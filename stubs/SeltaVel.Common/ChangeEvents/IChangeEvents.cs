@@ -1,10 +1,11 @@
 // Replacement for the framework's IChangeEvents, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.ChangeEvents
 {
-	public interface IChangeEvents
+	/// <summary>
+	/// A construct's change events.
+	/// </summary>
+	public interface IChangeEvents : IChangeEventsRestricted
 	{
 	}
 }

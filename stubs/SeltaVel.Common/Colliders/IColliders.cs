@@ -1,10 +1,13 @@
 // Replacement for the framework's IColliders, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.Colliders
 {
-	public interface IColliders
+	/// <summary>
+	/// A construct's colliders module.
+	/// </summary>
+	public interface IColliders : ICollidersRestricted
 	{
+		bool SetEnabled(bool enabled);
+		void ScrappingBegins();
 	}
 }

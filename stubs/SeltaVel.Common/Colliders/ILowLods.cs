@@ -1,10 +1,14 @@
 // Replacement for the framework's ILowLods, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.Colliders
 {
-	public interface ILowLods
+	/// <summary>
+	/// A construct's low-detail chunks module.
+	/// </summary>
+	public interface ILowLods : ILowLodsRestricted
 	{
+		void SetLodEnabled(bool enabled);
+		void SetSecondCamLodEnabled(bool enabled);
+		void RerunAllColliders();
 	}
 }

@@ -1,10 +1,13 @@
 // Replacement for the framework's ILowLodsRestricted, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.Colliders
 {
+	/// <summary>
+	/// Whether a construct is drawn with its low-detail chunks for each camera.
+	/// </summary>
 	public interface ILowLodsRestricted
 	{
+		bool LodEnabled { get; }
+		bool SecondCamLodEnabled { get; }
 	}
 }

@@ -1,10 +1,116 @@
 // Replacement for the framework's AdvRespondingModuleVariableGoverner, written from its callers.
 using System;
-using System.Collections.Generic;
+using SeltaVel.Core.Serialisation.Parameters.Prototypes;
+using SeltaVel.Core.Timing;
 
 namespace SeltaVel.Common.Controls
 {
-	public class AdvRespondingModuleVariableGoverner
+	/// <summary>
+	/// A responding module that governs a value: the value moves towards what is asked of it, no
+	/// faster than its rate allows, stays between its minimum and maximum, and is passed to the
+	/// block's assessment each update.
+	/// </summary>
+	public class AdvRespondingModuleVariableGoverner : AdvRespondingModule
 	{
+		private Action<ISectorTimeStep, float> _assess;
+
+		public AdvRespondingModuleVariableGoverner(uint uniqueId) : base(uniqueId)
+		{
+		}
+
+		public Var<float> _min = new Var<float>(-1f);
+
+		public Var<float> _max = new Var<float>(1f);
+
+		public float _maxChangePerSecond = 1f;
+
+		public Var<float> GovernedValue { get; } = new Var<float>(0f);
+
+		public override float Min
+		{
+			get
+			{
+				return _min.Us;
+			}
+			set
+			{
+				_min.Us = value;
+			}
+		}
+
+		public override float Max
+		{
+			get
+			{
+				return _max.Us;
+			}
+			set
+			{
+				_max.Us = value;
+			}
+		}
+
+		public float MaxTimesPowerScale
+		{
+			get
+			{
+				return _max.Us * PowerScale.Us;
+			}
+		}
+
+		public void ConfigureAdvanced(IControlUser user, Action<ISectorTimeStep, float> assess, float initial, float min, float max, float maxChangePerSecond)
+		{
+			Configure(user, null);
+			_assess = assess;
+			_min.Us = min;
+			_max.Us = max;
+			_maxChangePerSecond = maxChangePerSecond;
+			GovernedValue.Us = Clamp(initial);
+		}
+
+		private float Clamp(float value)
+		{
+			return Math.Max(_min.Us, Math.Min(_max.Us, value));
+		}
+
+		public void IncreaseGovernedValue(float deltaTime, float factor)
+		{
+			ChangeGovernedValue(deltaTime, Math.Abs(factor));
+		}
+
+		public void DecreaseGovernedValue(float deltaTime, float factor)
+		{
+			ChangeGovernedValue(deltaTime, -Math.Abs(factor));
+		}
+
+		/// <summary>
+		/// Moves the value by its rate times the time passed times the factor.
+		/// </summary>
+		public void ChangeGovernedValue(float deltaTime, float factor)
+		{
+			GovernedValue.Us = Clamp(GovernedValue.Us + _maxChangePerSecond * deltaTime * factor);
+		}
+
+		public void MoveGovernedValueTowards(float target, float deltaTime)
+		{
+			float step = _maxChangePerSecond * deltaTime;
+			float now = GovernedValue.Us;
+			float next = target > now ? Math.Min(target, now + step) : Math.Max(target, now - step);
+			GovernedValue.Us = Clamp(next);
+		}
+
+		/// <summary>
+		/// The value moves towards the drive asked of it this update and becomes the control value.
+		/// </summary>
+		public override void Respond(ISectorTimeStep dt)
+		{
+			float drive = Request.Complete() + InstantRequest.Complete();
+			MoveGovernedValueTowards(Clamp(drive), dt.DeltaTime);
+			ControlValueNow = GovernedValue.Us;
+			if (_assess != null)
+			{
+				_assess(dt, ControlValueNow);
+			}
+		}
 	}
 }

@@ -1,13 +1,14 @@
 // Replacement for the framework's PropulsionRequestType, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.Controls
 {
+	/// <summary>
+	/// Where a request for drive came from.
+	/// </summary>
 	public enum PropulsionRequestType
 	{
-		Axial,
 		Default,
+		Axial,
 		Local,
 		ControlSurface,
 		Control,

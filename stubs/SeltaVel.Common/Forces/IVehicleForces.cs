@@ -1,10 +1,12 @@
 // Replacement for the framework's IVehicleForces, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.Forces
 {
+	/// <summary>
+	/// Where the forces asked of a vehicle are collected.
+	/// </summary>
 	public interface IVehicleForces
 	{
+		void Add(IVehicleForce force);
 	}
 }

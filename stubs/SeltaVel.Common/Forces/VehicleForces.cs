@@ -1,10 +1,162 @@
 // Replacement for the framework's VehicleForces, written from its callers.
-using System;
 using System.Collections.Generic;
+using static SeltaVel.Common.Forces.ForcePools;
+using UnityEngine;
 
 namespace SeltaVel.Common.Forces
 {
-	public class VehicleForces
+	/// <summary>
+	/// The forces asked of a vehicle in a fixed update, added up into one force and one torque about
+	/// the centre of mass, with drag added, ready to apply to the rigidbody.
+	/// </summary>
+	public class VehicleForces : IVehicleForces
 	{
+		private readonly List<IVehicleForce> _requested;
+
+		public VehicleForces(int capacity)
+		{
+			_requested = new List<IVehicleForce>(capacity);
+			LastForces = new List<IVehicleForce>(capacity);
+		}
+
+		public VehicleTotalForceSet CalculatedForce { get; } = new VehicleTotalForceSet();
+
+		public VehicleTotalForceSet ServerProvidedForce { get; } = new VehicleTotalForceSet();
+
+		public VehicleTotalForceSet ClientInterpolatedForce { get; set; } = new VehicleTotalForceSet();
+
+		public Drags DragForce { get; private set; } = new Drags();
+
+		/// <summary>
+		/// The forces added up last time, kept for display.
+		/// </summary>
+		public List<IVehicleForce> LastForces { get; private set; }
+
+		public int LastForceCount
+		{
+			get
+			{
+				return LastForces.Count;
+			}
+		}
+
+		public void Add(IVehicleForce force)
+		{
+			if (force == null)
+			{
+				return;
+			}
+			lock (_requested)
+			{
+				_requested.Add(force);
+			}
+		}
+
+		/// <summary>
+		/// Adds up the forces asked for since last time: each acts at its point in the world (local
+		/// points are turned about the centre of mass by the vehicle's rotation) and adds its torque
+		/// about the centre of mass. Pooled forces go back to their pools.
+		/// </summary>
+		public void CalculateRequestedForces(Vector3 globalCentreOfMass, Vector3 localCentreOfMass, Quaternion rotation)
+		{
+			Vector3 force = Vector3.zero;
+			Vector3 torque = Vector3.zero;
+			IVehicleForce[] requested;
+			lock (_requested)
+			{
+				requested = _requested.ToArray();
+				_requested.Clear();
+			}
+			foreach (IVehicleForce last in LastForces)
+			{
+				VehicleForce old = last as VehicleForce;
+				if (old != null)
+				{
+					Release(old);
+				}
+			}
+			LastForces.Clear();
+			foreach (IVehicleForce request in requested)
+			{
+				Vector3 position = globalCentreOfMass;
+				VehicleForce pooled = request as VehicleForce;
+				if (pooled != null)
+				{
+					if (pooled.AtCentreOfMass)
+					{
+						position = globalCentreOfMass;
+					}
+					else if (pooled.IsLocal)
+					{
+						position = globalCentreOfMass + rotation * (pooled.Position - localCentreOfMass);
+					}
+					else
+					{
+						position = pooled.Position;
+					}
+					pooled.LastGlobalPosition = position;
+				}
+				force += request.Force;
+				torque += Vector3.Cross(position - globalCentreOfMass, request.Force);
+				LastForces.Add(request);
+			}
+			CalculatedForce.Force = force;
+			CalculatedForce.Torque = torque;
+		}
+
+		/// <summary>
+		/// Adds the drag to the forces added up, with the torque of the drag acting where the drag
+		/// calculation put it, and gives the total to apply.
+		/// </summary>
+		public VehicleTotalForceCopy AddDragForceToCalculation(Drags drags, Vector3 velocity, float mass, Vector3 globalCentreOfMass, Vector3 localCentreOfMass, object gameObject)
+		{
+			DragForce = drags ?? new Drags();
+			Vector3 force = CalculatedForce.Force + DragForce.GlobalDragForces;
+			Vector3 torque = CalculatedForce.Torque;
+			if (DragForce.GlobalDragForces != Vector3.zero && DragForce.GlobalPositionOfZDragApplication != Vector3.zero)
+			{
+				torque += Vector3.Cross(DragForce.GlobalPositionOfZDragApplication - globalCentreOfMass, DragForce.GlobalDragForces);
+			}
+			return new VehicleTotalForceCopy(force, torque);
+		}
+
+		/// <summary>
+		/// Pushes the total to the rigidbody when the vehicle is live here.
+		/// </summary>
+		public void ApplyRequestedForce(Rigidbody rigidbody, VehicleTotalForceCopy forces, bool apply)
+		{
+			if (rigidbody == null || forces == null || !apply)
+			{
+				return;
+			}
+			rigidbody.AddForce(forces.Force);
+			rigidbody.AddTorque(forces.Torque);
+		}
+
+		public void CleanUpOnDestroy()
+		{
+			lock (_requested)
+			{
+				_requested.Clear();
+			}
+			LastForces.Clear();
+			CalculatedForce.Clear();
+		}
+
+		private static void Release(VehicleForce force)
+		{
+			if (force.AtCentreOfMass)
+			{
+				ComForcePool.Release(force);
+			}
+			else if (force.IsLocal)
+			{
+				MainHullLocal.Release(force);
+			}
+			else
+			{
+				Global.Release(force);
+			}
+		}
 	}
 }

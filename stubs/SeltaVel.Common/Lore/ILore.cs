@@ -1,10 +1,14 @@
 // Replacement for the framework's ILore, written from its callers.
-using System;
-using System.Collections.Generic;
+using SeltaVel.Core.Types;
 
 namespace SeltaVel.Common.Lore
 {
-	public interface ILore
+	/// <summary>
+	/// A construct's lore module.
+	/// </summary>
+	public interface ILore : ILoreRestricted
 	{
+		Vector3i MinSize { get; }
+		Vector3i MaxSize { get; }
 	}
 }

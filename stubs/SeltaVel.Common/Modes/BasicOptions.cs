@@ -1,10 +1,15 @@
 // Replacement for the framework's BasicOptions, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.Modes
 {
+	/// <summary>
+	/// How a change of game mode is to be made.
+	/// </summary>
 	public class BasicOptions
 	{
+		/// <summary>
+		/// Change at once rather than at the end of the frame.
+		/// </summary>
+		public bool ImmediateChange { get; set; }
 	}
 }

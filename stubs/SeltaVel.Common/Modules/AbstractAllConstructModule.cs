@@ -7,7 +7,7 @@ namespace SeltaVel.Common.Modules
 	/// </summary>
 	public abstract class AbstractAllConstructModule<TConstruct, TBlock, TBlockPart> : ConstructModuleBase
 	{
-		protected TConstruct _construct;
+		protected internal TConstruct _construct;
 
 		protected AbstractAllConstructModule(TConstruct construct)
 		{

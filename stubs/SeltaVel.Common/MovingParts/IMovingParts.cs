@@ -1,10 +1,8 @@
 // Replacement for the framework's IMovingParts, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.MovingParts
 {
-	public interface IMovingParts
+	public interface IMovingParts : IMovingPartsRestricted
 	{
 	}
 }

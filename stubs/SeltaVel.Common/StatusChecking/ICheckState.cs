@@ -1,10 +1,12 @@
 // Replacement for the framework's ICheckState, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.StatusChecking
 {
+	/// <summary>
+	/// A block that can check its own state and report it.
+	/// </summary>
 	public interface ICheckState
 	{
+		void CheckStatus(IStatusUpdate updater);
 	}
 }

@@ -19,6 +19,7 @@ namespace SeltaVel.Core.ChangeControl
 		NewSmall = Added,
 		N = Added,
 		add = Added,
+		Add = Added,
 
 		Improved = Changed,
 		Improvement = Changed,
@@ -32,6 +33,7 @@ namespace SeltaVel.Core.ChangeControl
 		I = Changed,
 		M = Changed,
 		improv = Changed,
+		Green = Changed,
 
 		Fix = Fixed,
 		FixBugs = Fixed,
@@ -44,6 +46,7 @@ namespace SeltaVel.Core.ChangeControl
 
 		RemoveFeature = Removed,
 		RemovedContent = Removed,
-		remove = Removed
+		remove = Removed,
+		Removal = Removed
 	}
 }

@@ -9,11 +9,14 @@ namespace SeltaVel.Core.ChangeControl
 		public int Minor { get; }
 		public int Sub { get; }
 
-		public V(int major, int minor, int sub = 0)
+		public int Build { get; }
+
+		public V(int major, int minor, int sub = 0, int build = 0)
 		{
 			Major = major;
 			Minor = minor;
 			Sub = sub;
+			Build = build;
 		}
 
 		public int CompareTo(V other)
@@ -28,12 +31,17 @@ namespace SeltaVel.Core.ChangeControl
 				return c;
 			}
 			c = Minor.CompareTo(other.Minor);
-			return c != 0 ? c : Sub.CompareTo(other.Sub);
+			if (c != 0)
+			{
+				return c;
+			}
+			c = Sub.CompareTo(other.Sub);
+			return c != 0 ? c : Build.CompareTo(other.Build);
 		}
 
 		public bool Equals(V other)
 		{
-			return !ReferenceEquals(other, null) && Major == other.Major && Minor == other.Minor && Sub == other.Sub;
+			return !ReferenceEquals(other, null) && Major == other.Major && Minor == other.Minor && Sub == other.Sub && Build == other.Build;
 		}
 
 		public override bool Equals(object obj)
@@ -43,7 +51,7 @@ namespace SeltaVel.Core.ChangeControl
 
 		public override int GetHashCode()
 		{
-			return HashCode.Combine(Major, Minor, Sub);
+			return HashCode.Combine(Major, Minor, Sub, Build);
 		}
 
 		public static bool operator ==(V a, V b)
@@ -58,7 +66,7 @@ namespace SeltaVel.Core.ChangeControl
 
 		public override string ToString()
 		{
-			return Major + "." + Minor + "." + Sub;
+			return Build == 0 ? Major + "." + Minor + "." + Sub : Major + "." + Minor + "." + Sub + "." + Build;
 		}
 	}
 }

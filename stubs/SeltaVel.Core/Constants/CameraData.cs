@@ -1,4 +1,5 @@
 // Replacement for the framework's camera data held by Get.CamData (the camera in use, where it is and how it looks), written from its callers.
+using SeltaVel.Core.Cameras;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
 using UnityEngine;
 
@@ -16,17 +17,14 @@ namespace SeltaVel.Core.Constants
 
 		public Quaternion Rotation => Main != null ? Main.transform.rotation : Quaternion.identity;
 
-		public CameraTransformer CameraTransformer { get; }
-
-		public CameraData()
-		{
-			CameraTransformer = new CameraTransformer(this);
-		}
+		/// <summary>Turns game positions into screen positions for the camera in use.</summary>
+		public ICamTrans CameraTransformer { get; private set; } = new CamTrans(null);
 
 		public void UpdateData(Camera camera, IGlobalPosition globalPosition)
 		{
 			Main = camera;
 			GlobalPosition = globalPosition;
+			CameraTransformer = new CamTrans(camera);
 		}
 	}
 }

@@ -32,6 +32,7 @@ namespace SeltaVel.Core.Constants
 		public DirectoryInfo StreamingAssetBundlesDir() => Dir(_streaming, "AssetBundles");
 		public DirectoryInfo StreamingWorldsDir() => Dir(_streaming, "Worlds");
 		public DirectoryInfo StreamingImageryDir() => Dir(_streaming, "Imagery");
+		public DirectoryInfo StreamingLocalisations() => Dir(_streaming, "Localisations");
 		public DirectoryInfo StreamingSoundDir() => Dir(_streaming, "Sounds");
 
 		/// <summary>Empties the workshop temporary folder and returns it.</summary>

@@ -27,6 +27,8 @@ namespace SeltaVel.Core.Constants
 		public DirectoryInfo OldPrefabDir() => Dir(_allProfiles, PlayerName, "PrefabsOld");
 		public DirectoryInfo SubObjectDir() => Dir(_allProfiles, PlayerName, "SubObjects");
 		public DirectoryInfo OldSubConstructsDir() => Dir(_allProfiles, PlayerName, "SubConstructables");
+		public DirectoryInfo ConstructAutosavesDir() => Dir(_allProfiles, PlayerName, "Constructables", "Autosaves");
+		public DirectoryInfo CopiedLogsDir() => Dir(_allProfiles, PlayerName, "Logs");
 		public DirectoryInfo GamestateDir() => Dir(_allProfiles, PlayerName, "Gamestates");
 		public DirectoryInfo ScreenshotDir() => Dir(_allProfiles, PlayerName, "Screenshots");
 		public DirectoryInfo WorkshopTempDir() => Dir(_allProfiles, PlayerName, "Workshop Temp");

@@ -4,6 +4,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using SeltaVel.Core.Types;
 using UnityEngine;
 
 namespace SeltaVel.Core.Help
@@ -63,9 +64,9 @@ namespace SeltaVel.Core.Help
 
 		public static readonly RandomSource Rnd = new RandomSource(Environment.TickCount);
 
-		public static readonly Vector3[] SixDirections =
+		public static readonly Vector3i[] SixDirections =
 		{
-			Vector3.right, Vector3.left, Vector3.up, Vector3.down, Vector3.forward, Vector3.back
+			Vector3i.right, Vector3i.left, Vector3i.up, Vector3i.down, Vector3i.forward, Vector3i.back
 		};
 
 		/// <summary>True on the thread that first used this class (the main thread).</summary>

@@ -57,7 +57,7 @@ namespace SeltaVel.Core.Help
 		}
 
 		/// <summary>Text made safe as a file name: characters a file name cannot hold, and full stops, are taken out.</summary>
-		public static string CleanStringFilenameNoFullStop(string text)
+		public static string CleanStringFilenameNoFullStop(this string text)
 		{
 			if (text == null)
 			{
@@ -96,6 +96,79 @@ namespace SeltaVel.Core.Help
 			int e = text.IndexOfAny(new[] { ';', '\n', '\r' }, s);
 			value = (e < 0 ? text.Substring(s) : text.Substring(s, e - s)).Trim();
 			return true;
+		}
+
+		public static string ColorToHex(Color color)
+		{
+			return "#" + ColorUtility.ToHtmlStringRGBA(color);
+		}
+
+		/// <summary>Every piece of text between a pair of double quotes.</summary>
+		public static IEnumerable<string> ContentsOfQuotes(string text)
+		{
+			List<string> found = new List<string>();
+			if (text == null)
+			{
+				return found;
+			}
+			int start = text.IndexOf('"');
+			while (start >= 0)
+			{
+				int end = text.IndexOf('"', start + 1);
+				if (end < 0)
+				{
+					break;
+				}
+				found.Add(text.Substring(start + 1, end - start - 1));
+				start = text.IndexOf('"', end + 1);
+			}
+			return found;
+		}
+
+		/// <summary>Only letters, digits, spaces and simple punctuation (- _ . , ( )) are kept.</summary>
+		public static string CleanString(this string text)
+		{
+			return Keep(text, c => char.IsLetterOrDigit(c) || c == ' ' || c == '-' || c == '_' || c == '.' || c == ',' || c == '(' || c == ')');
+		}
+
+		public static string CleanStringNoSpaces(this string text)
+		{
+			return Keep(text, c => !char.IsWhiteSpace(c));
+		}
+
+		public static string CleanStringLettersNumbersOnly(this string text)
+		{
+			return Keep(text, char.IsLetterOrDigit);
+		}
+
+		/// <summary>Text made safe as a file name (full stops are kept).</summary>
+		public static string CleanStringFilename(this string text)
+		{
+			char[] invalid = Path.GetInvalidFileNameChars();
+			return Keep(text, c => c != '/' && c != '\\' && c != ':' && Array.IndexOf(invalid, c) < 0);
+		}
+
+		/// <summary>Text made safe as a file or folder name: as CleanStringFilename, without leading or trailing spaces and full stops.</summary>
+		public static string CleanStringDirectoryFileName(this string text)
+		{
+			return CleanStringFilename(text).Trim(' ', '.');
+		}
+
+		static string Keep(string text, Func<char, bool> keep)
+		{
+			if (text == null)
+			{
+				return "";
+			}
+			StringBuilder sb = new StringBuilder();
+			foreach (char c in text)
+			{
+				if (keep(c))
+				{
+					sb.Append(c);
+				}
+			}
+			return sb.ToString();
 		}
 
 		public static StringToNumConversion StringToULong(string text)

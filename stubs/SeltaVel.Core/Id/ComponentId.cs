@@ -41,6 +41,8 @@ namespace SeltaVel.Core.Id
 			Name = name;
 		}
 
+		public bool IsValid => Guid != Guid.Empty;
+
 		static int RuntimeIdFor(Guid guid)
 		{
 			lock (Sync)

@@ -34,6 +34,12 @@ namespace SeltaVel.Core.Id
 
 		public bool AppearsValid => FactionId != null && ObjectId != null && FactionId.AppearsValid && ObjectId.AppearsValid;
 
+		/// <summary>The same object id under another faction.</summary>
+		public FactionObjectId ReturnForDifferentFaction(int factionId)
+		{
+			return new FactionObjectId(new ObjectId(factionId), ObjectId?.Copy());
+		}
+
 		public FactionObjectId DeepCopy()
 		{
 			return new FactionObjectId(FactionId?.Copy(), ObjectId?.Copy());

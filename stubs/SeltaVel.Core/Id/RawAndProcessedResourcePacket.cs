@@ -9,6 +9,8 @@ namespace SeltaVel.Core.Id
 		/// <summary>Energy.</summary>
 		public float en;
 
+		public bool IsAnyPresent => m > 0f || en > 0f;
+
 		public void Add(RawAndProcessedResourcePacket other)
 		{
 			m += other.m;

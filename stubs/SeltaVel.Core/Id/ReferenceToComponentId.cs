@@ -21,6 +21,11 @@ namespace SeltaVel.Core.Id
 
 		public bool IsValidReference => Reference != null && Reference.Guid != Guid.Empty;
 
+		public void Set(ComponentId reference)
+		{
+			Reference = reference;
+		}
+
 		public void ClearReference()
 		{
 			Reference = null;

@@ -16,9 +16,13 @@ namespace SeltaVel.Core.Networking
 		/// <summary>When the request was made, on the real-time clock.</summary>
 		public float TimeRequested { get; } = Time.realtimeSinceStartup;
 
+		/// <summary>Called once the request has been sent.</summary>
+		public Action FnOnCall { get; set; }
+
 		public void Send(NetworkView view)
 		{
 			_send(view);
+			FnOnCall?.Invoke();
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Replacement for the framework's Pooler (one shared instance of each object pool, made when first asked for), written from its callers.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace SeltaVel.Core.Pooling
 {
@@ -15,7 +16,10 @@ namespace SeltaVel.Core.Pooling
 			{
 				if (!Pools.TryGetValue(typeof(T), out object pool))
 				{
-					pool = Activator.CreateInstance(typeof(T), true);
+					// Pools that are behaviours live on a game object of their own; others are plain objects.
+					pool = typeof(Component).IsAssignableFrom(typeof(T))
+						? new GameObject(typeof(T).Name).AddComponent(typeof(T))
+						: Activator.CreateInstance(typeof(T), true);
 					Pools[typeof(T)] = pool;
 				}
 				return (T)pool;

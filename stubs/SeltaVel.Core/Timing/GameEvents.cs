@@ -5,7 +5,7 @@ using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 
 namespace SeltaVel.Core.Timing
 {
-	public static class GameEvents
+	public class GameEvents
 	{
 		public delegate void FrameShift(UniversalFrame frame, UniversalTransform newCoord, UniversalTransform oldCoord, Vector3d difference);
 
@@ -57,6 +57,21 @@ namespace SeltaVel.Core.Timing
 
 		/// <summary>Work handed to the main thread from other threads.</summary>
 		public static readonly MainThreadCallbacks Callbacks = new MainThreadCallbacks();
+
+		public static readonly GameEvent InstanceChanged = new GameEvent();
+		public static readonly GameEvent GameMenuDesired = new GameEvent();
+		public static readonly GameEvent OriginMoved = new GameEvent();
+
+		public void __GameQuit() => GameQuit.Trigger();
+		public void __ClearBattleEffects() => ClearBattleEffects.Trigger();
+		public void __UnitDefeated(object unit) => UnitDefeated.Trigger(unit);
+		public void __UniverseChange() => UniverseChange.Trigger();
+		public void __OriginMoved() => OriginMoved.Trigger();
+		public void __OnEnterBuildMode() => OnEnterBuildMode.Trigger();
+		public void __OnExitBuildMode() => OnExitBuildMode.Trigger();
+		public void __LanguageChanged() => LanguageChanged.Trigger();
+		public void __InstanceChanged() => InstanceChanged.Trigger();
+		public void __GameMenuDesired() => GameMenuDesired.Trigger();
 
 		public static void TriggerFrameShift(UniversalFrame frame, UniversalTransform newCoord, UniversalTransform oldCoord, Vector3d difference)
 		{

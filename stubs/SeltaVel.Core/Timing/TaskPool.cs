@@ -1,7 +1,9 @@
 // Replacement for the framework's update task pool (phases of jobs run in order each update), written from its callers.
+using SeltaVel.Core.Threading.Pools;
+
 namespace SeltaVel.Core.Timing
 {
-	public class TaskPool
+	public class TaskPool : IThreadPooler
 	{
 		public TaskPoolPhase[] Phases { get; }
 

@@ -47,6 +47,16 @@ namespace SeltaVel.Core.Types
 			}
 		}
 
+		public double magnitudeNoY => Math.Sqrt(x * x + z * z);
+
+		public double sqrMagnitudeNoY => x * x + z * z;
+
+		public bool HasNan() => double.IsNaN(x) || double.IsNaN(y) || double.IsNaN(z);
+
+		public Vector3i ToInt() => new Vector3i((int)Math.Round(x), (int)Math.Round(y), (int)Math.Round(z));
+
+		public string ToStringInteger() => "(" + Math.Round(x) + ", " + Math.Round(y) + ", " + Math.Round(z) + ")";
+
 		public Vector3 ToVector3() => new Vector3((float)x, (float)y, (float)z);
 
 		public Vector3 ToSingle() => new Vector3((float)x, (float)y, (float)z);

@@ -72,6 +72,41 @@ namespace SeltaVel.Core.Types
 
 		public int ManhattanMagnitude => Math.Abs(x) + Math.Abs(y) + Math.Abs(z);
 
+		/// <summary>The index (0 x, 1 y, 2 z) of the component with the largest size.</summary>
+		public int axis
+		{
+			get
+			{
+				int ax = Math.Abs(x);
+				int ay = Math.Abs(y);
+				int az = Math.Abs(z);
+				return ax >= ay && ax >= az ? 0 : ay >= az ? 1 : 2;
+			}
+		}
+
+		public int totalAbsoluteValue => Math.Abs(x) + Math.Abs(y) + Math.Abs(z);
+
+		public Vector3 ToVector3() => new Vector3(x, y, z);
+
+		/// <summary>Words for a move by this vector, e.g. "2 forward" or "1 up, 3 right".</summary>
+		public string DescribeVector()
+		{
+			List<string> parts = new List<string>();
+			if (x != 0)
+			{
+				parts.Add(Math.Abs(x) + (x > 0 ? " right" : " left"));
+			}
+			if (y != 0)
+			{
+				parts.Add(Math.Abs(y) + (y > 0 ? " up" : " down"));
+			}
+			if (z != 0)
+			{
+				parts.Add(Math.Abs(z) + (z > 0 ? " forward" : " back"));
+			}
+			return parts.Count == 0 ? "nowhere" : string.Join(", ", parts);
+		}
+
 		public static bool Collinear(Vector3i a, Vector3i b)
 		{
 			return a.y * b.z - a.z * b.y == 0 && a.z * b.x - a.x * b.z == 0 && a.x * b.y - a.y * b.x == 0;
@@ -141,6 +176,8 @@ namespace SeltaVel.Core.Types
 		public static Vector3i operator *(int d, Vector3i a) => new Vector3i(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(Vector3i a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3i a) => new Vector3(a.x * d, a.y * d, a.z * d);
+		public static Vector3i operator +(Vector3i a, int d) => new Vector3i(a.x + d, a.y + d, a.z + d);
+		public static Vector3i operator -(Vector3i a, int d) => new Vector3i(a.x - d, a.y - d, a.z - d);
 		public static Vector3i operator /(Vector3i a, int d) => new Vector3i(a.x / d, a.y / d, a.z / d);
 		public static Vector3 operator +(Vector3i a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator +(Vector3 a, Vector3i b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);

@@ -18,6 +18,8 @@ namespace SeltaVel.Core.Widgets
 		/// <summary>Everything this is latched to.</summary>
 		public List<T> Them { get; } = new List<T>();
 
+		public bool IsLatched => Them.Count > 0;
+
 		/// <summary>Called with each object as it is unlatched.</summary>
 		public Action<T> CallbackWhenUnlatched { get; set; }
 

@@ -15,6 +15,8 @@ namespace SeltaVel.Core.Widgets
 		Var = 32,
 		Prototype = 64,
 		Changed = 128,
-		CloudException = 256
+		CloudException = 256,
+		NoSave = 512,
+		hiddenFromUser = 1024
 	}
 }

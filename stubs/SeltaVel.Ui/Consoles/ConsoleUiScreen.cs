@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using SeltaVel.Ui.Consoles.Interpretters;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Timing;
@@ -25,6 +26,17 @@ namespace SeltaVel.Ui.Consoles
 		public virtual Content Name { get; set; } = new Content("");
 
 		public virtual Action OnSelectTab { get; set; }
+
+		public virtual Action<OnDeselectTabSource> OnDeselectTab { get; set; }
+
+		/// <summary>Tells the screen it is being left.</summary>
+		public void DeselectTab(OnDeselectTabSource source)
+		{
+			if (OnDeselectTab != null)
+			{
+				OnDeselectTab(source);
+			}
+		}
 
 		public virtual bool Visible
 		{

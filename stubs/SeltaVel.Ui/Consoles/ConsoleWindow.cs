@@ -52,17 +52,37 @@ namespace SeltaVel.Ui.Consoles
 			_screen = first;
 		}
 
-		/// <summary>The screen shown; setting one that the window does not hold adds it.</summary>
+		/// <summary>The screen shown; setting one that the window does not hold adds it. The screen left
+		/// is told it was deselected, the screen shown that it was selected.</summary>
 		public ConsoleUiScreen Screen
 		{
-			get { return _screen; }
+			get
+			{
+				if ((_screen == null || !AllScreens.Contains(_screen)) && AllScreens.Count > 0)
+				{
+					_screen = AllScreens[0];
+				}
+				return _screen;
+			}
 			set
 			{
 				if (value != null && !AllScreens.Contains(value))
 				{
 					AllScreens.Add(value);
 				}
+				if (value == _screen)
+				{
+					return;
+				}
+				if (_screen != null)
+				{
+					_screen.DeselectTab(OnDeselectTabSource.OtherTabSelected);
+				}
 				_screen = value;
+				if (_screen != null && _screen.OnSelectTab != null)
+				{
+					_screen.OnSelectTab();
+				}
 			}
 		}
 
@@ -116,7 +136,20 @@ namespace SeltaVel.Ui.Consoles
 
 		public void CloseWindow()
 		{
+			if (_screen != null)
+			{
+				_screen.DeselectTab(OnDeselectTabSource.WindowClosed);
+			}
 			Closed = true;
+			ConsoleUiClosing();
+		}
+
+		private void ConsoleUiClosing()
+		{
+			if (_governingUi != null && _governingUi.OnBeforeWindowClose())
+			{
+				_governingUi.WindowClosed(this);
+			}
 		}
 	}
 }

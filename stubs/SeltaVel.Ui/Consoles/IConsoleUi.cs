@@ -14,5 +14,9 @@ namespace SeltaVel.Ui.Consoles
 		void DeactivateGui(GuiDeactivateType deactivateType = GuiDeactivateType.Standard);
 
 		void TriggerRebuild();
+
+		bool OnBeforeWindowClose();
+
+		void WindowClosed(ConsoleWindow window);
 	}
 }

@@ -17,7 +17,7 @@ namespace SeltaVel.Ui.Displayer
 
 		protected readonly List<GuiAbstractBase> _active = new List<GuiAbstractBase>();
 
-		public IList<GuiAbstractBase> ActiveGuis
+		public IReadOnlyList<IGui_GuiSystem> ActiveGuis
 		{
 			get { return _active; }
 		}

@@ -18,6 +18,8 @@ namespace SeltaVel.Ui.Displayer
 
 		private readonly List<object> _opportunistic = new List<object>();
 
+		public readonly GuiEventWrapper EventWrapper = new GuiEventWrapper();
+
 		private readonly List<object> _others = new List<object>();
 
 		public static GuiDisplayer GetInternal()

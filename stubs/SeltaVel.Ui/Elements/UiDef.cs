@@ -72,6 +72,12 @@ namespace SeltaVel.Ui.Elements
 			LeftClickKeyPresses.Add(new KeyValuePair<object, ButtonType>(key, buttonType));
 		}
 
+		/// <summary>The tip the button shows when it is given none.</summary>
+		public IToolTip GetDefaultTip()
+		{
+			return ToolTip ?? new ToolTip(string.IsNullOrEmpty(ToolTipId) ? Id : ToolTipId);
+		}
+
 		public void SetSelected(bool selected = true)
 		{
 			Selected = selected;

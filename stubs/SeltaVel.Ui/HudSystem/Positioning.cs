@@ -9,6 +9,7 @@ namespace SeltaVel.Ui.HudSystem
 	{
 		Left,
 		Absolute,
-		Immovable
+		Immovable,
+		UnderParent
 	}
 }

@@ -25,6 +25,8 @@ namespace SeltaVel.Ui.HudSystem
 
 		public T Subject;
 
+		public bool SpaceForImage = true;
+
 		public UiComposite(string id, IToolTip toolTip, IUiSinglePrimary<T> primary, params IUiSingleAdditional<T>[] elements)
 		{
 			Id = id;
@@ -38,11 +40,17 @@ namespace SeltaVel.Ui.HudSystem
 			Elements.Add(element);
 		}
 
+		/// <summary>Whether the element is drawn for its subject.</summary>
+		public virtual bool OkayToDraw()
+		{
+			return AllowDisplay == null || AllowDisplay.GetFromSubject(Subject);
+		}
+
 		/// <summary>Draws the element about a subject; on the stand-in GUI it is never clicked.</summary>
 		public virtual DrawResult Draw(T subject)
 		{
 			Subject = subject;
-			if (AllowDisplay != null && !AllowDisplay.GetFromSubject(subject))
+			if (!OkayToDraw())
 			{
 				return DrawResult.Nothing;
 			}

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Core.Help;
 
 namespace SeltaVel.Ui.Layouts
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace SeltaVel.Ui.ObjViewer
 {
-	/// <summary>Shows an object in a panel of the screen while a condition holds. The stand-in renders nothing; it keeps what it shows.</summary>
+	/// <summary>Shows an object in a panel of the screen while a condition holds. The stand-in renders nothing; it keeps the object it shows.</summary>
 	public class ObjViewer
 	{
 		private static ObjViewer _instance;
@@ -16,30 +16,51 @@ namespace SeltaVel.Ui.ObjViewer
 
 		public Func<bool> KeepDisplaying { get; private set; }
 
+		public float DistanceFromCamera = 5f;
+
 		public static ObjViewer GetSingleton()
 		{
 			return _instance ?? (_instance = new ObjViewer());
 		}
 
-		public void BeginDisplay(Transform toDisplay, Rect panel, Func<bool> keepDisplaying = null)
+		public bool IsEmpty
 		{
-			_displayed = toDisplay == null ? null : toDisplay.gameObject;
+			get { return GetDisplayedObject() == null; }
+		}
+
+		/// <summary>Starts showing a thing: a transform or game object is shown as it is; anything else (or nothing) gets a fresh empty object to fill.</summary>
+		public void BeginDisplay(object toDisplay, Rect panel, Func<bool> keepDisplaying = null)
+		{
+			EndDisplay();
+			Transform transform = toDisplay as Transform;
+			GameObject gameObject = toDisplay as GameObject;
+			if (transform != null)
+			{
+				_displayed = transform.gameObject;
+			}
+			else if (gameObject != null)
+			{
+				_displayed = gameObject;
+			}
+			else
+			{
+				_displayed = new GameObject(toDisplay == null ? "ObjViewer" : toDisplay.ToString());
+			}
 			Panel = panel;
 			KeepDisplaying = keepDisplaying;
 		}
 
-		public void BeginDisplay(GameObject toDisplay, Rect panel, Func<bool> keepDisplaying = null)
+		public void EndDisplay()
 		{
-			_displayed = toDisplay;
-			Panel = panel;
-			KeepDisplaying = keepDisplaying;
+			_displayed = null;
+			KeepDisplaying = null;
 		}
 
 		public GameObject GetDisplayedObject()
 		{
 			if (KeepDisplaying != null && !KeepDisplaying())
 			{
-				_displayed = null;
+				EndDisplay();
 			}
 			return _displayed;
 		}

@@ -6,9 +6,28 @@ namespace UnityEngine.Events
 	public class UnityEvent
 	{
 		private UnityAction m_Calls;
-		public void AddListener(UnityAction call) { m_Calls += call; }
-		public void RemoveListener(UnityAction call) { m_Calls -= call; }
-		public void RemoveAllListeners() { m_Calls = null; }
-		public void Invoke() { if (m_Calls != null) { m_Calls(); } }
+
+		public void AddListener(UnityAction call)
+		{
+			m_Calls += call;
+		}
+
+		public void RemoveListener(UnityAction call)
+		{
+			m_Calls -= call;
+		}
+
+		public void RemoveAllListeners()
+		{
+			m_Calls = null;
+		}
+
+		public void Invoke()
+		{
+			if (m_Calls != null)
+			{
+				m_Calls();
+			}
+		}
 	}
 }

@@ -5,12 +5,39 @@ namespace UnityEngine.SceneManagement
 {
 	public struct Scene
 	{
-		internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+		internal Scene(string name, int buildIndex)
+		{
+			this.name = name;
+			this.buildIndex = buildIndex;
+		}
+
 		public string name { get; private set; }
 		public int buildIndex { get; private set; }
-		public string path { get { return name; } }
-		public bool isLoaded { get { return true; } }
-		public bool IsValid() { return name != null; }
-		public override string ToString() { return name; }
+
+		public string path
+		{
+			get
+			{
+				return name;
+			}
+		}
+
+		public bool isLoaded
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		public bool IsValid()
+		{
+			return name != null;
+		}
+
+		public override string ToString()
+		{
+			return name;
+		}
 	}
 }

@@ -10,11 +10,37 @@ namespace UnityEngine.UI
 		public Color color { get; set; } = Color.white;
 		public Material material { get; set; }
 		public bool raycastTarget { get; set; } = true;
-		public RectTransform rectTransform { get { return GetComponent<RectTransform>(); } }
-		public virtual void SetAllDirty() { }
-		public virtual void SetVerticesDirty() { }
-		public virtual void SetLayoutDirty() { }
-		public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { color = targetColor; }
-		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { Color c = color; c.a = alpha; color = c; }
+
+		public RectTransform rectTransform
+		{
+			get
+			{
+				return GetComponent<RectTransform>();
+			}
+		}
+
+		public virtual void SetAllDirty()
+		{
+		}
+
+		public virtual void SetVerticesDirty()
+		{
+		}
+
+		public virtual void SetLayoutDirty()
+		{
+		}
+
+		public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
+		{
+			color = targetColor;
+		}
+
+		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
+		{
+			Color c = color;
+			c.a = alpha;
+			color = c;
+		}
 	}
 }

@@ -14,12 +14,50 @@ namespace UnityEngine.UI
 		public Vector2 velocity { get; set; }
 		public float scrollSensitivity { get; set; } = 1f;
 		public Vector2 normalizedPosition { get; set; }
-		public float horizontalNormalizedPosition { get { return normalizedPosition.x; } set { normalizedPosition = new Vector2(value, normalizedPosition.y); } }
-		public float verticalNormalizedPosition { get { return normalizedPosition.y; } set { normalizedPosition = new Vector2(normalizedPosition.x, value); } }
-		public void StopMovement() { velocity = Vector2.zero; }
-		public virtual void CalculateLayoutInputHorizontal() { }
-		public virtual void CalculateLayoutInputVertical() { }
-		public virtual void SetLayoutHorizontal() { }
-		public virtual void SetLayoutVertical() { }
+
+		public float horizontalNormalizedPosition
+		{
+			get
+			{
+				return normalizedPosition.x;
+			}
+			set
+			{
+				normalizedPosition = new Vector2(value, normalizedPosition.y);
+			}
+		}
+
+		public float verticalNormalizedPosition
+		{
+			get
+			{
+				return normalizedPosition.y;
+			}
+			set
+			{
+				normalizedPosition = new Vector2(normalizedPosition.x, value);
+			}
+		}
+
+		public void StopMovement()
+		{
+			velocity = Vector2.zero;
+		}
+
+		public virtual void CalculateLayoutInputHorizontal()
+		{
+		}
+
+		public virtual void CalculateLayoutInputVertical()
+		{
+		}
+
+		public virtual void SetLayoutHorizontal()
+		{
+		}
+
+		public virtual void SetLayoutVertical()
+		{
+		}
 	}
 }

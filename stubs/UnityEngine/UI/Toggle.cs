@@ -6,9 +6,27 @@ namespace UnityEngine.UI
 {
 	public class Toggle : Selectable
 	{
-		public class ToggleEvent : UnityEvent<bool> { }
+		public class ToggleEvent : UnityEvent<bool>
+		{
+		}
+
 		private bool m_IsOn;
 		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-		public bool isOn { get { return m_IsOn; } set { if (m_IsOn != value) { m_IsOn = value; onValueChanged.Invoke(value); } } }
+
+		public bool isOn
+		{
+			get
+			{
+				return m_IsOn;
+			}
+			set
+			{
+				if (m_IsOn != value)
+				{
+					m_IsOn = value;
+					onValueChanged.Invoke(value);
+				}
+			}
+		}
 	}
 }

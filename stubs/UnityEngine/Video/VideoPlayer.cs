@@ -16,16 +16,70 @@ namespace UnityEngine.Video
 		public long frame { get; set; } = -1;
 		public float playbackSpeed { get; set; } = 1f;
 		public double time { get; set; }
-		public bool isPlaying { get { return false; } }
-		public bool isPrepared { get { return false; } }
+
+		public bool isPlaying
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		public bool isPrepared
+		{
+			get
+			{
+				return false;
+			}
+		}
+
 		public bool isPaused { get; private set; }
-		public ulong frameCount { get { return 0; } }
-		public float frameRate { get { return 0f; } }
-		public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { m_AudioTargets[trackIndex] = source; }
-		public AudioSource GetTargetAudioSource(ushort trackIndex) { AudioSource s; return m_AudioTargets.TryGetValue(trackIndex, out s) ? s : null; }
-		public void Prepare() { }
-		public void Play() { isPaused = false; }
-		public void Pause() { isPaused = true; }
-		public void Stop() { isPaused = false; frame = -1; }
+
+		public ulong frameCount
+		{
+			get
+			{
+				return 0;
+			}
+		}
+
+		public float frameRate
+		{
+			get
+			{
+				return 0f;
+			}
+		}
+
+		public void SetTargetAudioSource(ushort trackIndex, AudioSource source)
+		{
+			m_AudioTargets[trackIndex] = source;
+		}
+
+		public AudioSource GetTargetAudioSource(ushort trackIndex)
+		{
+			AudioSource s;
+			return m_AudioTargets.TryGetValue(trackIndex, out s) ? s : null;
+		}
+
+		public void Prepare()
+		{
+		}
+
+		public void Play()
+		{
+			isPaused = false;
+		}
+
+		public void Pause()
+		{
+			isPaused = true;
+		}
+
+		public void Stop()
+		{
+			isPaused = false;
+			frame = -1;
+		}
 	}
 }

@@ -1,9 +1,4 @@
 using System.Collections.Generic;
-using SeltaVel.Blocks.Classifications;
-using SeltaVel.Blocks.Construction;
-using SeltaVel.Blocks.Properties;
-using SeltaVel.Blocks.Properties.Global;
-using SeltaVel.Blocks.Serialisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers;

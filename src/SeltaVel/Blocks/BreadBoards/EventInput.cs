@@ -14,7 +14,6 @@ using SeltaVel.Localisation.Widgets;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.Quick;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Layouts.DropDowns;
 using UnityEngine;

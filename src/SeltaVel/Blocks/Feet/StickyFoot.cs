@@ -1,5 +1,4 @@
 using SeltaVel.Ai.DamageInfo;
-using SeltaVel.Blocks.Damage;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Explosions.ExplosiveTypes;

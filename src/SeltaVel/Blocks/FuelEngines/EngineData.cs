@@ -4,7 +4,6 @@ using SeltaVel.Ui.Displayer.Types.Helpers;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Widgets;
-using SeltaVel.FromTheDepths.Blocks.MachinesEtc;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes.Localisation;
 using SeltaVel.Ui.Displayer.Types.Controls;

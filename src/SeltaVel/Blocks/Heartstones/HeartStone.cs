@@ -11,9 +11,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Core.Types;
 using SeltaVel.Ui.Displayer.Types.Controls;
 using SeltaVel.Effects.Types;
-using SeltaVel.Blocks.Deprecator;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.FromTheDepths.Blocks;
 using SeltaVel.Common.StatusChecking;
 
 using SeltaVel.Core.Logger;
@@ -25,15 +23,11 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Timing;
 using System.Xml.Serialization;
 using SeltaVel.Blocks.FuelEngines;
-using SeltaVel.Blocks.IO;
 using SeltaVel.Core.Widgets;
-using SeltaVel.FromTheDepths.Misc;
 using SeltaVel.Effects;
-using SeltaVel.FromTheDepths.Network.Connection;
 
 using SeltaVel.Alerts.Profiles;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Blocks.GeneralComponents;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.Ftd.Avatar;

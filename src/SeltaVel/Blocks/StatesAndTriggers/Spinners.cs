@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SeltaVel.Blocks.SubObjects;
 using UnityEngine;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Blocks.Ui;
 using SeltaVel.Effects.Creators;
 using SeltaVel.Blocks;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Blocks.SubObjects.BlockTypeLinkages;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.SubConstructs;

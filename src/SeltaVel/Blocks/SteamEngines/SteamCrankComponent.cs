@@ -1,6 +1,3 @@
-using SeltaVel.Blocks.SteamEngines.Components;
-using SeltaVel.Blocks.SteamEngines.Stats;
-using SeltaVel.Blocks.SteamEngines.Stats.Parts;
 using SeltaVel.Blocks.SteamEngines.Ui;
 using SeltaVel.Common.MovingParts.Axes;
 using SeltaVel.Common.MovingParts.Axes.Parts;

@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.SteamEngines.Stats.Parts;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Core.Serialisation.Interfaces.PrototypeTypes;
 using SeltaVel.Core.Threading.Callbacks;

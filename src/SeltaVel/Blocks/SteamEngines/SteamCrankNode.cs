@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel.Blocks.SteamEngines.Components;
-using SeltaVel.Blocks.SteamEngines.Stats;
-using SeltaVel.Blocks.SteamEngines.Stats.Parts;
 using SeltaVel.Core.Types;
 using UnityEngine;
 using SeltaVel.Ftd.Constructs;

@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.SteamEngines.Components;
 using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.SteamEngines

@@ -1,6 +1,5 @@
 using Assets.Scripts;
 using Assets.Scripts.Persistence;
-using ModApi;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Ftd.Modes.Game;

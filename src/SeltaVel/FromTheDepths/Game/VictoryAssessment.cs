@@ -33,7 +33,6 @@ using SeltaVel.Ftd.Tutorial2.TutorialConditions.Objectives.FormationFlying;
 using SeltaVel.Ftd.Tutorial2.TutorialConditions.Objectives.PartPlacement;
 using SeltaVel.GridCasts;
 using SeltaVel.Ui.Displayer.StandardTypesOfGui.InformationBox;
-using Unity;
 using UnityEngine;
 using SeltaVel.Ftd.FtdVariants;
 using SeltaVel.Ftd.Modes.MainMenu.Ui.Battle;

@@ -303,7 +303,7 @@ namespace SeltaVel.Ftd.Avatar
 					cRepair = base.gameObject.AddComponent<cRepair>();
 					cBuild = base.gameObject.AddComponent<cBuild>();
 					cHealth = base.gameObject.AddComponent<cHealth>();
-					HUD hUD = base.gameObject.AddComponent<HUD>();
+					HUD.HUD hUD = base.gameObject.AddComponent<HUD.HUD>();
 					SeltaVel.Ftd.Avatar.Input.cInput cInput = base.gameObject.AddComponent<SeltaVel.Ftd.Avatar.Input.cInput>();
 					cEnergy = base.gameObject.AddComponent<cEnergy>();
 					cResourceStorage cResourceStorage = base.gameObject.AddComponent<cResourceStorage>();

@@ -105,6 +105,7 @@ using SeltaVel.Ftd.Constructs;
 using Ftd.Constructs.Modules.Main.Rigidity;
 using SeltaVel.Ftd.Factories;
 using SeltaVel.Ftd.LearningMaterial.LearningHelp;
+using SeltaVel.Common.CarriedObjects;
 
     public abstract class MainConstruct : AllConstruct, IMainConstructBlock, IAllConstructBlock, ICastableParent, ICastableEntity, IOverlapObject, ITrackable, IMainConstruct, IAllConstruct, I_Targetable, IMovingAabb, IChunkControlled
     {

@@ -14,7 +14,8 @@ namespace SeltaVel.Ftd.DamageModels
         Emp,
         Laser,
         Crash,
-        Particle
+        Particle,
+        Nothing = None
     }
 
     /// <summary>

@@ -13,6 +13,8 @@ namespace SeltaVel.Ftd.FleetAndForceSaveAndSynch
         /// </summary>
         None = 0,
         Fresh = 1 << 0,
-        Story = 1 << 1
+        Story = 1 << 1,
+        Default = Fresh,
+        LoadingAndSaving = None
     }
 }

@@ -3,6 +3,7 @@ using SeltaVel.Ftd.Multiplayer.Lobby;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ui.Displayer.Types;
 using UnityEngine;
+using NewLobby = SeltaVel.Ftd.Multiplayer.Lobby.NewLobby;
 
 namespace SeltaVel.Ftd.Planets
 {

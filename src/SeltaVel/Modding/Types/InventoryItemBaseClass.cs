@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Common.Serialisation;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Serialisation;

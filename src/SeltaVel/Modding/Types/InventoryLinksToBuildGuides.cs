@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Common.Serialisation;
 using SeltaVel.Core.Id;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Localisation;

@@ -14,6 +14,8 @@ namespace SeltaVel.PlayerProfiles._Modules
 			set { Internal.TermsOfService = value; }
 		}
 
+		public override ModuleTypeSpecific ModuleTypeSpecific => ModuleTypeSpecific.UserInfo;
+
 		protected override string FilenameAndExtension => "profile.workshops";
 
 		public class InternalData

@@ -3,7 +3,6 @@ namespace SeltaVel.Ui.CustomBattleMode
     using System.Linq;
     using Assets.Scripts.Gui;
     using Assets.Scripts.Persistence;
-    using Assets.Scripts.Ui.Map.BasisUi;
     using SeltaVel.Core.Serialisation.Parameters.Prototypes;
     using SeltaVel.Ftd.Planets.Factions;
     using SeltaVel.Ftd.Planets.Factions.SpawningContent;

@@ -1,6 +1,4 @@
 // Replacement for the framework's AltRefType, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Ai.Modules.Adjustment
 {
@@ -10,6 +8,9 @@ namespace SeltaVel.Ai.Modules.Adjustment
 		Sea,
 		LandOverWater,
 		PhysicalWorldAboveWater,
-		Air
+		Air,
+		ConstantOffsetFromGround,
+		ConstantOffsetFromTerrain,
+		ConstantOffsetFromWater
 	}
 }

@@ -1,6 +1,4 @@
 // Replacement for the framework's ResponseType, written from its callers.
-using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Common.Controls.AdvStimulii
 {

@@ -1,10 +1,13 @@
 // Replacement for the framework's IJetBalancing, written from its callers.
-using System;
-using System.Collections.Generic;
+using UnityEngine;
 
 namespace SeltaVel.Common.Controls.Thrusters
 {
-	public interface IJetBalancing
+	/// <summary>
+	/// A construct's thruster manager.
+	/// </summary>
+	public interface IJetBalancing : IJetBalancingRestricted
 	{
+		void SoundEffects(Vector3 velocity, float fractionOfPowerProvided);
 	}
 }

@@ -1,5 +1,7 @@
 // Replacement for the framework's IGlobalPosition (something that has a position in a frame and in the universe), written from its callers.
+using System;
 using SeltaVel.Core.Types;
+using SeltaVel.Core.UniverseRepresentation.Positioning.Frames;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using UnityEngine;
 
@@ -15,7 +17,18 @@ namespace SeltaVel.Core.UniverseRepresentation.Positioning
 		/// <summary>Position and rotation in the universe.</summary>
 		UniversalTransform GetCoord();
 
+		/// <summary>Where a point given in game (scene) coordinates, with a rotation, is in the universe.</summary>
+		UniversalTransform GetCoordOfGamePoint(Vector3 gamePoint, Quaternion gameRotation);
+
 		Vector3d PositionUsingUniversalPosition { get; }
+
+		/// <summary>The frame the scene position is in.</summary>
+		UniversalFrame GetFrame();
+
+		/// <summary>Calls the action each time the frame's origin moves.</summary>
+		void RegisterForOnShiftedEvent(Action onShifted);
+
+		void UnregisterForOnShiftedEvent(Action onShifted);
 
 		void CleanUp();
 	}

@@ -8,6 +8,6 @@ namespace SeltaVel.Ui.Consoles.Getters
 	/// <summary>A value that needs no subject.</summary>
 	public interface IV<out T>
 	{
-		T GetValue();
+		T Get();
 	}
 }

@@ -34,12 +34,18 @@ namespace SeltaVel.Ui.Consoles.Getters
 			return new VS<bool, T>(fn);
 		}
 
+		public static IVS<SeltaVel.Ui.Elements.UiDef, T> m<T>(Func<T, SeltaVel.Ui.Elements.UiDef> fn)
+		{
+			return new VS<SeltaVel.Ui.Elements.UiDef, T>(fn);
+		}
+
 		public static IVS<Texture2D, T> m<T>(Func<T, Texture2D> fn)
 		{
 			return new VS<Texture2D, T>(fn);
 		}
 
-		public static IVS<TValue, T> m<T, TValue>(Func<T, TValue> fn)
+		/// <summary>A getter of any convertible value; the constraint keeps it from taking calls that the typed overloads serve.</summary>
+		public static IVS<TValue, T> m<T, TValue>(Func<T, TValue> fn) where TValue : IConvertible
 		{
 			return new VS<TValue, T>(fn);
 		}
@@ -106,9 +112,9 @@ namespace SeltaVel.Ui.Consoles.Getters
 			return new VS<SeltaVel.Ui.Elements.UiDef, T>(s => value);
 		}
 
-		public static IVS<SeltaVel.Ui.Consoles.Styles.StylePlus, T> m<T>(SeltaVel.Ui.Consoles.Styles.StylePlus value)
+		public static VConst<SeltaVel.Ui.Consoles.Styles.StylePlus, T> m<T>(SeltaVel.Ui.Consoles.Styles.StylePlus value)
 		{
-			return new VS<SeltaVel.Ui.Consoles.Styles.StylePlus, T>(s => value);
+			return new VConst<SeltaVel.Ui.Consoles.Styles.StylePlus, T>(value);
 		}
 
 		public static IVS<string, T> m<T>(string value)

@@ -26,6 +26,11 @@ namespace SeltaVel.Ui.Consoles.Getters
 			return _fn != null ? _fn() : _value;
 		}
 
+		public T Get()
+		{
+			return GetValue();
+		}
+
 		public T GetFromSubject(object subject)
 		{
 			return GetValue();

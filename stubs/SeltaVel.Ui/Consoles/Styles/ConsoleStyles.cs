@@ -28,10 +28,10 @@ namespace SeltaVel.Ui.Consoles.Styles
 			return design * HudScale;
 		}
 
-		/// <summary>The size of a HUD button.</summary>
-		public float HudButtonSize()
+		/// <summary>The height of a HUD button of the given number of rows.</summary>
+		public float HudButtonSize(int rows = 1)
 		{
-			return 48f * HudScale;
+			return 48f * HudScale * rows;
 		}
 
 		/// <summary>The styles to copy from when a GUI wants its own.</summary>

@@ -9,7 +9,7 @@ namespace SeltaVel.Ui.Displayer.Types
 {
 	/// <summary>A GUI that can be activated and deactivated; while active the displayer keeps it and
 	/// calls its per-frame members. The stand-in GUI draws nothing.</summary>
-	public abstract class GuiAbstractBase
+	public abstract class GuiAbstractBase : IGui_GuiSystem
 	{
 		private GuiSettings _guiSettings;
 
@@ -98,6 +98,20 @@ namespace SeltaVel.Ui.Displayer.Types
 		}
 
 		protected virtual void OnFallenIntoStack()
+		{
+		}
+
+		void IGui_GuiSystem.FallenIntoStack()
+		{
+			OnFallenIntoStack();
+		}
+
+		void IGui_GuiSystem.RisenOutOfStack()
+		{
+			OnRisenOutOfStack();
+		}
+
+		void IGui_GuiSystem.ClosureOfOtherSimultaneousUi()
 		{
 		}
 	}

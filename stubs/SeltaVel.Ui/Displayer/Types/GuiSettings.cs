@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using SeltaVel.Ui.Displayer;
 
 namespace SeltaVel.Ui.Displayer.Types
 {

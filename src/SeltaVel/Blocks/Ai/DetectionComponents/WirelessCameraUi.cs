@@ -13,7 +13,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Pure.Strings;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Generics;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.Quick;
 using SeltaVel.Ui.Consoles.Segments;
 
 namespace SeltaVel.Blocks.Ai.DetectionComponents

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel.Blocks.Engines.JetEngine;
-using SeltaVel.Blocks.Engines.JetEngine.Logic.Nodes;
-using SeltaVel.Blocks.Engines.JetEngine.Logic.Nodes.Generator;
 using SeltaVel.Core.ConstructRelatedCaches;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;

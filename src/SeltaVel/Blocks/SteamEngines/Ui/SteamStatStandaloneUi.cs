@@ -4,7 +4,6 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
     using Localisation;
     using Localisation.Runtime.FileManagers.Files;
     using Modding;
-    using Ui.Consoles;
 
     /// <summary>
     /// Standalone console window giving the steam system overview for one SteamStats object.

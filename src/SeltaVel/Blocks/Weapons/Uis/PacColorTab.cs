@@ -7,7 +7,6 @@ using SeltaVel.Ui.Consoles.Interpretters;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
-using Common.Utilities;
 using UnityEngine;
 
 namespace SeltaVel.Blocks.Weapons.Uis

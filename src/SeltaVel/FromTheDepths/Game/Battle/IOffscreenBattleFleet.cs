@@ -8,7 +8,6 @@ using SeltaVel.Core.UnitConversion.Speeds.Models;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.GarrisonManaging;
-using SeltaVel.FromTheDepths.Game.Simulation;
 using UnityEngine;
 
 namespace SeltaVel.FromTheDepths.Game.Battle

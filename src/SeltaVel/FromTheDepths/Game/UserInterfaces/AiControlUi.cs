@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Brilliant.Helpers;
 using SeltaVel;
 using SeltaVel.Ai;
 using SeltaVel.Ai.Modules;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Gui;
-using Assets.Scripts.FTD_Software_Systems;
 using Assets.Scripts.Persistence;
 using SeltaVel.Common.Displayer;
 using SeltaVel.Core;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using SeltaVel.FromTheDepths.Game.UserInterfaces.Partials;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Partials.Base;
 using SeltaVel.Ui.Displayer.Sections;

@@ -3,8 +3,6 @@ using SeltaVel.Core.Displayer.Huds.Types;
 using SeltaVel.Core.Helpers;
 using SeltaVel.Core.Localisation.Types;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.FromTheDepths.Game.UserInterfaces.Callers.GUIs;
-using SeltaVel.FromTheDepths.Game.UserInterfaces.Callers.Recalls;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Handling;
 using SeltaVel.Ui.Displayer.Handling.DisplayerData;

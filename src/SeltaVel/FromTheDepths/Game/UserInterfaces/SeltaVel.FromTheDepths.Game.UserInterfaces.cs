@@ -9,7 +9,6 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
     using SeltaVel.Core.Help;
     using SeltaVel.Core.Logger;
     using SeltaVel.Core.UiSounds;
-    using SeltaVel.FromTheDepths.UI;
     using System;
     using System.Collections.Generic;
     using System.Linq;

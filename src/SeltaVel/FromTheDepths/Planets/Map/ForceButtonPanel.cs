@@ -25,7 +25,6 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Elements;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
-using Got;
 using UnityEngine;
 using AiUiBuilder = SeltaVel.Ai.AiUiBuilder;
 using GuiAbstractBase = SeltaVel.Ui.Displayer.Types.GuiAbstractBase;

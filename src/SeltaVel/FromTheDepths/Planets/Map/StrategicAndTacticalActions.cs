@@ -16,7 +16,6 @@ using SeltaVel.Ftd.Pathfinding;
 using SeltaVel.Ftd.Constructs.Modules.Uct;
 using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.FromTheDepths.Ui;
 using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Avatar.Build;

@@ -6,7 +6,6 @@ using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using SeltaVel.Core.Unity;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.FromTheDepths.Planets.Map.ForceDisplayPanel;
 using SeltaVel.Ui.Displayer;
 using UnityEngine;
 

@@ -11,7 +11,6 @@ using SeltaVel.Core.UniverseRepresentation.Orders;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Editor.Installed.CameraControl;
-using SeltaVel.FromTheDepths.Editor.Modes.Tools.Models.Calculator;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.Ftd.Avatars.Channels;

@@ -4,17 +4,6 @@ using SeltaVel.Core;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.FromTheDepths.Game.JustForFun;
-using SeltaVel.FromTheDepths.Game.JustForFun.HonourCurrency;
-using SeltaVel.FromTheDepths.Game.Progression;
-using SeltaVel.FromTheDepths.Maths;
-using SeltaVel.FromTheDepths.Offline.Racing;
-using SeltaVel.FromTheDepths.Offline.TimeTrial;
-using SeltaVel.FromTheDepths.Planets.Instances;
-using SeltaVel.FromTheDepths.Planets.World.Artillery;
-using SeltaVel.FromTheDepths.Planets.World.BoardSectionInfo;
-using SeltaVel.FromTheDepths.Planets.World.Layouts;
-using SeltaVel.FromTheDepths.Planets.World.Predefined;
 using SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
 using SeltaVel.Ftd.Avatar;
 
@@ -45,7 +34,6 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Resources;
 using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Ui.Special.PopUps;
-using Common;
 using UnityEngine;
 using SeltaVel.Core.Id;
 

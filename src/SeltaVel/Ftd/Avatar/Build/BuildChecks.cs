@@ -23,7 +23,7 @@ namespace SeltaVel.Ftd.Avatar.Build
         /// Returns true when every cell the item covers is free, false as soon as any cell is
         /// occupied.
         /// </summary>
-        public static bool LongBlockInterferenceChecker(AllConstruct C, Vector3i LP, Quaternion LR, ItemDefinition item, bool checkStructuresForHeight)
+        public static bool LongBlockInterferenceChecker(AllConstruct C, Vector3i LP, Quaternion LR, ItemDefinition item, bool checkStructuresForHeight = true)
         {
             return LongBlockInterferenceChecker(C, LP, LR, item.SizeInfo, checkStructuresForHeight);
         }

@@ -74,6 +74,7 @@ using UnityEngine.UI;
 using SeltaVel.Core;
 using Ftd.Planets.Factions.Players;
 using SeltaVel.Ftd.LearningMaterial.LearningHelp;
+using SeltaVel.Common.ChunkCreators;
 
 /// <summary>
 /// Class for building reimplementation. This is where we process block selection for our own implementation and it interfaces

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Architecture_Tester;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -1,4 +1,3 @@
-using Architecture_Tester;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using UnityEngine;

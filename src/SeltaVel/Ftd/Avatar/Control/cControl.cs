@@ -5,6 +5,7 @@ using SeltaVel.Localisation.Language.Allocation;
 using SeltaVel.Profiling;
 using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Ftd.Weapons;
+using SeltaVel.Common.Controls;
 
 namespace SeltaVel.Ftd.Avatar.Control
 {

@@ -1,5 +1,4 @@
 using System;
-using Architecture_Tester;
 using SeltaVel.Core.Logger;
 using SeltaVel.Common.Controls;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;

@@ -1,8 +1,5 @@
 using System;
-using Multiplayer.NetworkCommunication;
 using UnityEngine;
-using Architecture_Tester;
-using Ftd.RectTransforms.CanvasREVISED.Skinning;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.DamageLogging;

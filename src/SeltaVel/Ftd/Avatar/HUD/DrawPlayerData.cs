@@ -228,7 +228,7 @@ namespace SeltaVel.Ftd.Avatar.HUD
 
                 // The marker line needs the profile setting, an existing build singleton, and
                 // build mode not Off. The null test comes before buildMode is read.
-                if ((ProfileManager.Instance.GetModule<MBuild_Ftd>().DisplayMarkerPosition && singleton != null) && singleton.buildMode != cBuild.Building.Off)
+                if ((ProfileManager.Instance.GetModule<MBuild_Ftd>().DisplayMarkerPosition && singleton != null) && singleton.buildMode != enumBuildMode.inactive)
                 {
                     this._markerLpBar.Draw(singleton);
                 }

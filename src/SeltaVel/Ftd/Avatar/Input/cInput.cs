@@ -23,6 +23,8 @@ using SeltaVel.Ui.Special.ScrollingMessages;
 
 namespace SeltaVel.Ftd.Avatar.Input
 {
+    using Input = UnityEngine.Input;
+
 
     /// <summary>
     /// Per-player input router: each frame it reads the key map and forwards intents to the

@@ -4,7 +4,6 @@ using SeltaVel.Core.Constants.Applications;
 using SeltaVel.Core.Constants.AssetLocations;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Binary;
-using SeltaVel.Core.Unity.LayerMasks;
 using SeltaVel.Core.UserInput;
 using SeltaVel.Ui;
 using SeltaVel.Core.Localisation.EditorText;

@@ -6,7 +6,6 @@ using SeltaVel.Core.Constants.Applications;
 using SeltaVel.Core.Constants.AssetLocations;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Binary;
-using SeltaVel.Core.Unity.LayerMasks;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 
 namespace SeltaVel.Ftd.Avatar.Interact

@@ -77,7 +77,7 @@ namespace SeltaVel.Ftd.Avatar.Items
             enterCount--;
             enterCount = Mathf.Max(enterCount, 0);
             //Deactivate gui when exiting GUI. 
-            if (enterCount == 0 && Input.GetMouseButtonDown(1))
+            if (enterCount == 0 && UnityEngine.Input.GetMouseButtonDown(1))
             {
                 DeactivateGui(GuiDeactivateType.Default);
             }

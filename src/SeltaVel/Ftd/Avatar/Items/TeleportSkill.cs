@@ -5,7 +5,6 @@ using SeltaVel.Core.Constants;
 using SeltaVel.Core.Constants.Applications;
 using SeltaVel.Core.Constants.AssetLocations;
 using SeltaVel.GridCasts;
-using SeltaVel.Core.Unity.LayerMasks;
 using SeltaVel.Common.Colliders;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

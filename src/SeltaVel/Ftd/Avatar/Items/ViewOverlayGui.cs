@@ -50,7 +50,7 @@ namespace SeltaVel.Ftd.Avatar.Items
             Force useThisForce = null;
             float distance = 10000f;
 
-            if (Input.mousePresent)
+            if (UnityEngine.Input.mousePresent)
             {
                 useThisForce = ForceManager.Instance.SelectForceUsingMouse((Force t) => t.IsInPlay, ref distance);
             }

@@ -4,11 +4,11 @@ using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Constants.Applications;
 using SeltaVel.Core.Constants.AssetLocations;
-using SeltaVel.Core.Unity.LayerMasks;
 using SeltaVel.Common.Colliders;
 using SeltaVel.Core.Types;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Core.Unity;
 
 namespace SeltaVel.Ftd.Avatar.Items
 {

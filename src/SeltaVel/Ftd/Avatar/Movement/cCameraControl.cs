@@ -656,7 +656,7 @@ namespace SeltaVel.Ftd.Avatar.Movement
             // closes 10% of the gap on each call.
             Cam.position = Vector3.Lerp(Cam.position, TD, lerpSpeed);
 
-            float val = Input.GetAxis("Mouse ScrollWheel");
+            float val = UnityEngine.Input.GetAxis("Mouse ScrollWheel");
 
             if (_zoomIn.IsKey(KeyInputEventType.Held, ModifierAllows.AllowShift) || val > 0f)
             {

@@ -20,6 +20,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.UiSounds;
+using NewLobby = SeltaVel.Ftd.Multiplayer.Lobby.NewLobby;
 
 namespace SeltaVel.Ftd.Avatar.Respawning
 {

@@ -10,6 +10,10 @@ namespace SeltaVel.Ftd.Game.Pools
         Smg,
         Autocannon,
         CustomShell,
-        CustomCannonBall
+        CustomCannonBall,
+        Bullet,
+        Shotgun,
+        Burst,
+        AdvCannonSmall
     }
 }

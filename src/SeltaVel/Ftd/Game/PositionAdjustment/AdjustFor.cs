@@ -24,7 +24,9 @@ namespace SeltaVel.Ftd.Game.PositionAdjustment
     {
         NoChange = 0,
         Failed = 1,
-        Repositioned = 2
+        Repositioned = 2,
+        WasAlreadyPlacedSuccessfully = NoChange,
+        WasSuccessfullyPlaced = Repositioned
     }
 
     /// <summary>

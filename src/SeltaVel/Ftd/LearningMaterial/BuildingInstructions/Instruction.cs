@@ -57,7 +57,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
         /// If the configuration is not loaded or the guid is unknown, the item may be null, and the
         /// other constructor then fails when it resolves the rotation.
         /// </summary>
-        public Instruction(Vector3i localPosition, Guid item, Vector3i localForward, Vector3i localUp, RotationCheckType checkType) : this(localPosition,
+        public Instruction(Vector3i localPosition, Guid item, Vector3i localForward, Vector3i localUp, RotationCheckType checkType = RotationCheckType.Uncalculated) : this(localPosition,
             Configured.i?.Get<ModificationComponentContainerItem>().Find(item), localForward, localUp, checkType)
         {
         }
@@ -71,7 +71,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
             _locFile = Loc.GetFile("Tutorial_Instruction");
         }
 
-        public Instruction(Vector3i localPosition, ItemDefinition item, Vector3i localForward, Vector3i localUp, RotationCheckType checkType)
+        public Instruction(Vector3i localPosition, ItemDefinition item, Vector3i localForward, Vector3i localUp, RotationCheckType checkType = RotationCheckType.Uncalculated)
         {
             LocalPosition = localPosition;
             Item = item;

@@ -7,6 +7,7 @@ namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
     {
         Misc,
         MainList,
-        Essential
+        Essential,
+        Optional_Main = MainList
     }
 }

@@ -2,7 +2,6 @@ using System.Linq;
 using SeltaVel.Ai.Control.Managers.Parameters;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using Ftd.LearningMaterial.Scenario;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials

@@ -68,7 +68,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
             if (!JustScript)
             {
                 voiceOverTrack = new VoiceOverTrack("R_VoiceOvers/ShipDriving/clip", "R_VoiceOvers/ShipDriving/Label Track");
-                ConstructOfInterest = SpawnFromBuiltInFolder("Guides/Our Boat Small", Vector3.zero, Quaternion.identity, GAME_STATE.MyTeam, makeInvincible: true);
+                ConstructOfInterest = SpawnFromBuiltInFolder("Guides/Our Boat Small", Vector3.zero, Quaternion.identity, GAME_STATE.MyTeam, makeMine: true);
                 // Damage is switched off twice, through the spawn flag and the restricted
                 // settings, and then the vehicle is made immortal. The boat cannot be lost during
                 // the pirate fight.

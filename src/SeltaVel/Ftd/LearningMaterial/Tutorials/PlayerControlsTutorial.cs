@@ -33,8 +33,6 @@ using SeltaVel.ToreUp.AppFramework;
 using SeltaVel.ToreUp.AppFramework.Cameras;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.InfoStore;
-using Environments.Content.Sounds.AudioManagerIndexing;
-using Ui.Skins.Skins;
 using UnityEngine;
 using SeltaVel.Ftd.Weapons;
 using SeltaVel.Ftd.LearningMaterial.LearningHelp;

@@ -334,7 +334,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
         /// Spawns a built-in blueprint ignoring damage in creative mode; the ".blueprint" extension
         /// is appended here, so pass the path without it.
         /// </summary>
-        protected MainConstruct SpawnFromBuiltInFolder(string directoryAndNameNoExtension, Vector3 p, Quaternion r, ObjectId team, bool makeMine)
+        protected MainConstruct SpawnFromBuiltInFolder(string directoryAndNameNoExtension, Vector3 p, Quaternion r, ObjectId team, bool makeMine = false)
         {
             Vector3d spawnPosition = PlanetList.MainFrame.FramePositionToUniversalPosition(p);
             BlueprintFile file = GameFolders.GetBuiltInBlueprintFolder().GetFile(directoryAndNameNoExtension + ".blueprint", false);

@@ -17,6 +17,8 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
 
         SeekerProvided,
 
-        GuidancePoint
+        GuidancePoint,
+        Zero = Nothing,
+        Direct = PriorityManoeuvre
     }
 }

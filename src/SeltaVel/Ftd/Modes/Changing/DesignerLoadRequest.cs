@@ -24,6 +24,7 @@ using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.Game;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
+using Headers = SeltaVel.Ftd.Planets.Instances.Headers;
 
 namespace SeltaVel.Ftd.Modes.Changing
 {

@@ -11,6 +11,7 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Fow;
 using SeltaVel.Ftd.Planets.LoadingAndSaving;
 using UnityEngine;
+using Headers = SeltaVel.Ftd.Planets.Instances.Headers;
 
 namespace SeltaVel.Ftd.Modes.Changing
 {

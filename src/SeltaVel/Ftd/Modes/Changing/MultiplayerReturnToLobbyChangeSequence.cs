@@ -2,6 +2,7 @@ using SeltaVel.Core;
 using SeltaVel.Ftd.Modes.MainMenu.Ui;
 using SeltaVel.Ftd.Multiplayer.Lobby;
 using SeltaVel.Ui.Displayer;
+using NewLobby = SeltaVel.Ftd.Multiplayer.Lobby.NewLobby;
 
 namespace SeltaVel.Ftd.Modes.Changing
 {

@@ -10,6 +10,7 @@ namespace SeltaVel.Ftd.Multiplayer.Transfers
 		ExternalSave,
 		SubObject,
 		Prefab,
-		Retrofit
+		Retrofit,
+		OneTeam = OurTeam
 	}
 }

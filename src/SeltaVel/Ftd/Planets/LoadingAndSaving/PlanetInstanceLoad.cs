@@ -57,8 +57,6 @@ using SeltaVel.StrategicAI.Main.Groups;
 using SeltaVel.ToolBoxes;
 using SeltaVel.Ui.Displayer2.Types;
 using SeltaVel.Ui.Tips;
-using DevicesPage;
-using Ftd.Blocks.AI.Backbones;
 using UnityEngine;
 using Ftd.Planets.Factions.Players;
 

@@ -1,5 +1,4 @@
 using System;
-using API;
 using SeltaVel.Common.Modding;
 using SeltaVel.Core.DataManagement.Bins;
 using SeltaVel.Core.Editing.Craft;

@@ -16,6 +16,9 @@ namespace SeltaVel.Core.UniverseRepresentation.Positioning.Frames
 			Coords = coords;
 		}
 
+		/// <summary>The planet the frame is on.</summary>
+		public FramePlanetInfo PlanetInfo { get; } = new FramePlanetInfo();
+
 		public Vector3d FramePositionToUniversalPosition(Vector3 framePosition)
 		{
 			return Coords.UniversalPosition + (Coords.UniversalRotation * framePosition);

@@ -26,6 +26,8 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 
 		public IV<bool> FadeOut;
 
+		public IV<SeltaVel.Ui.Consoles.Styles.StylePlus> Style;
+
 		public Button(IV<string> name, IV<IToolTip> toolTip, IV<string> description, Action action, params string[] keys) : base(keys)
 		{
 			Name = name;
@@ -46,7 +48,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 
 		public override IToolTip GetToolTip
 		{
-			get { return ToolTip == null ? null : ToolTip.GetValue(); }
+			get { return ToolTip == null ? null : ToolTip.Get(); }
 		}
 
 		/// <summary>Presses the button.</summary>
@@ -70,7 +72,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 
 		protected override string FormDisplayString()
 		{
-			return Name == null ? "" : Name.GetValue();
+			return Name == null ? "" : Name.Get();
 		}
 	}
 }

@@ -36,12 +36,12 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 
 		public override IToolTip GetToolTip
 		{
-			get { return ToolTip == null ? null : ToolTip.GetValue(); }
+			get { return ToolTip == null ? null : ToolTip.Get(); }
 		}
 
 		protected override string FormDisplayString()
 		{
-			return Text == null ? "" : Text.GetValue();
+			return Text == null ? "" : Text.Get();
 		}
 
 		public StringDisplay SetJustify(TextAnchor justify)

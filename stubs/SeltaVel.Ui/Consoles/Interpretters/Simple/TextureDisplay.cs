@@ -19,6 +19,8 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 
 		public IV<IToolTip> ToolTip;
 
+		public IV<Color> Color;
+
 		public TextureDisplay(IV<Texture2D> texture, int width, int height, IV<IToolTip> toolTip = null, params string[] keys) : base(keys)
 		{
 			Texture = texture;
@@ -29,7 +31,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 
 		public override IToolTip GetToolTip
 		{
-			get { return ToolTip == null ? null : ToolTip.GetValue(); }
+			get { return ToolTip == null ? null : ToolTip.Get(); }
 		}
 	}
 }

@@ -15,6 +15,8 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 
 		public float? Aspect;
 
+		public IV<Color> Color;
+
 		public IV<IToolTip> ToolTip;
 
 		public TextureDisplayScaled(IV<Texture2D> texture, IV<IToolTip> toolTip = null, params string[] keys) : base(keys)
@@ -35,7 +37,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 			{
 				return width / Aspect.Value;
 			}
-			Texture2D texture = Texture == null ? null : Texture.GetValue();
+			Texture2D texture = Texture == null ? null : Texture.Get();
 			if (texture == null || texture.width <= 0)
 			{
 				return 0f;
@@ -45,7 +47,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 
 		public override IToolTip GetToolTip
 		{
-			get { return ToolTip == null ? null : ToolTip.GetValue(); }
+			get { return ToolTip == null ? null : ToolTip.Get(); }
 		}
 	}
 }

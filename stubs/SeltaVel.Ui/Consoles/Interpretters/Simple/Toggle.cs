@@ -47,12 +47,12 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 
 		public override IToolTip GetToolTip
 		{
-			get { return ToolTip == null ? null : ToolTip.GetValue(); }
+			get { return ToolTip == null ? null : ToolTip.Get(); }
 		}
 
 		protected override string FormDisplayString()
 		{
-			return Name == null ? "" : Name.GetValue();
+			return Name == null ? "" : Name.Get();
 		}
 	}
 }

@@ -19,6 +19,11 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective
 			Text = text;
 		}
 
+		public SubjectiveDisplay(T subject, Func<T, string> text, Func<T, IToolTip> toolTip = null, params string[] keys)
+			: this(subject, M.m(text), toolTip == null ? null : M.m(toolTip), keys)
+		{
+		}
+
 		public static SubjectiveDisplay<T> Quick(T subject, IVS<string, T> text, string toolTip = null)
 		{
 			return new SubjectiveDisplay<T>(subject, text, string.IsNullOrEmpty(toolTip) ? null : M.m<T>(new ToolTip(toolTip)));

@@ -19,7 +19,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective
 
 		public T Subject
 		{
-			get { return SubjectGetter != null ? SubjectGetter.GetValue() : _subject; }
+			get { return SubjectGetter != null ? SubjectGetter.Get() : _subject; }
 			set { _subject = value; }
 		}
 

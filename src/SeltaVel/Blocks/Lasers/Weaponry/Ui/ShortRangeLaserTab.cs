@@ -12,7 +12,6 @@ using SeltaVel.Ui.Consoles.Closers;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.Quick;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
 using UnityEngine;

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Text;
+using Newtonsoft.Json;
+using SeltaVel.Core.Serialisation.AsDouble;
 
 namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 {
@@ -12,9 +15,25 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 	{
 		public uint UniqueId { get; }
 
+		/// <summary>
+		/// Called whenever SomethingChanged is.
+		/// </summary>
+		public event Action<ChangeResponseType> OnSomethingChanged;
+
 		public PrototypeSystem(uint uniqueId)
 		{
 			UniqueId = uniqueId;
+		}
+
+		/// <summary>
+		/// Says that something in the set has changed, and what should follow from it.
+		/// </summary>
+		public virtual void SomethingChanged(ChangeResponseType type)
+		{
+			if (OnSomethingChanged != null)
+			{
+				OnSomethingChanged(type);
+			}
 		}
 
 		/// <summary>
@@ -28,6 +47,10 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 				object value = null;
 				PropertyInfo property = member as PropertyInfo;
 				FieldInfo field = member as FieldInfo;
+				if (member.IsDefined(typeof(IgnoreVariableAttribute), true))
+				{
+					continue;
+				}
 				if (property != null && typeof(IVar).IsAssignableFrom(property.PropertyType) && property.GetIndexParameters().Length == 0)
 				{
 					value = property.GetValue(this);
@@ -78,6 +101,142 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 		public void CopyFrom(PrototypeSystem other)
 		{
 			SetValues(other.GetValues());
+		}
+
+		/// <summary>
+		/// The further sets of variables held by members marked as sub-packs, with their names.
+		/// </summary>
+		public List<KeyValuePair<string, PrototypeSystem>> GetSubPacks()
+		{
+			List<KeyValuePair<string, PrototypeSystem>> result = new List<KeyValuePair<string, PrototypeSystem>>();
+			foreach (PropertyInfo property in GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+			{
+				if (property.IsDefined(typeof(SubPackAttribute), true) && typeof(PrototypeSystem).IsAssignableFrom(property.PropertyType) && property.GetIndexParameters().Length == 0)
+				{
+					PrototypeSystem sub = (PrototypeSystem)property.GetValue(this);
+					if (sub != null)
+					{
+						result.Add(new KeyValuePair<string, PrototypeSystem>(property.Name, sub));
+					}
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Writes every variable, and every sub-pack, as an entry keyed by its member name.
+		/// </summary>
+		public virtual void Save(SuperSaverBytesWithId s, SaveCriteria criteria)
+		{
+			foreach (KeyValuePair<string, IVar> pair in GetVariables())
+			{
+				s.Write(KeyOf(pair.Key), Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(pair.Value.UsObject)));
+			}
+			foreach (KeyValuePair<string, PrototypeSystem> pair in GetSubPacks())
+			{
+				s.Write(KeyOf(pair.Key), Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(pair.Value.ToJsonValues())));
+			}
+		}
+
+		/// <summary>
+		/// Reads back what Save wrote. Entries that are missing or cannot be read leave their
+		/// variables as they are; the result says whether every entry present was read.
+		/// </summary>
+		public virtual bool Load(SuperSaverBytesWithId s, SaveCriteria criteria, Version version = null)
+		{
+			bool allRead = true;
+			foreach (KeyValuePair<string, IVar> pair in GetVariables())
+			{
+				byte[] bytes;
+				if (!s.TryRead(KeyOf(pair.Key), out bytes))
+				{
+					continue;
+				}
+				try
+				{
+					pair.Value.UsObject = JsonConvert.DeserializeObject(Encoding.UTF8.GetString(bytes), pair.Value.ValueType);
+				}
+				catch (Exception)
+				{
+					allRead = false;
+				}
+			}
+			foreach (KeyValuePair<string, PrototypeSystem> pair in GetSubPacks())
+			{
+				byte[] bytes;
+				if (!s.TryRead(KeyOf(pair.Key), out bytes))
+				{
+					continue;
+				}
+				try
+				{
+					pair.Value.FromJsonValues(JsonConvert.DeserializeObject<Dictionary<string, string>>(Encoding.UTF8.GetString(bytes)));
+				}
+				catch (Exception)
+				{
+					allRead = false;
+				}
+			}
+			return allRead;
+		}
+
+		/// <summary>
+		/// The values, each written as json, by member name.
+		/// </summary>
+		public Dictionary<string, string> ToJsonValues()
+		{
+			Dictionary<string, string> values = new Dictionary<string, string>();
+			foreach (KeyValuePair<string, IVar> pair in GetVariables())
+			{
+				values[pair.Key] = JsonConvert.SerializeObject(pair.Value.UsObject);
+			}
+			return values;
+		}
+
+		public void FromJsonValues(Dictionary<string, string> values)
+		{
+			foreach (KeyValuePair<string, IVar> pair in GetVariables())
+			{
+				string json;
+				if (values.TryGetValue(pair.Key, out json))
+				{
+					pair.Value.UsObject = JsonConvert.DeserializeObject(json, pair.Value.ValueType);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The entry key of a member: a hash of its name that stays the same from run to run.
+		/// </summary>
+		protected static uint KeyOf(string memberName)
+		{
+			uint hash = 2166136261u;
+			foreach (char c in memberName)
+			{
+				hash ^= c;
+				hash *= 16777619u;
+			}
+			return hash;
+		}
+
+		/// <summary>
+		/// Lets go of everything registered to hear of changes here, before the set is thrown away.
+		/// </summary>
+		public virtual void CleanUp()
+		{
+			OnSomethingChanged = null;
+			foreach (KeyValuePair<string, IVar> pair in GetVariables())
+			{
+				Var variable = pair.Value as Var;
+				if (variable != null)
+				{
+					variable.ClearChangeActions();
+				}
+			}
+			foreach (KeyValuePair<string, PrototypeSystem> pair in GetSubPacks())
+			{
+				pair.Value.CleanUp();
+			}
 		}
 
 		public void ResetToDefault()

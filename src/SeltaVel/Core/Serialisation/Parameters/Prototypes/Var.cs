@@ -1,152 +1,24 @@
 using System;
-using System.Collections.Generic;
 
 namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 {
 	/// <summary>
-	/// A value that tells whoever registered with SetChangeAction each time it changes, passing the
-	/// new value, the old one and why it changed.
+	/// A variable whatever its value type: its value can be read and set as an object, it can say
+	/// whether it still holds its default, and it can be put back to that default.
 	/// </summary>
-	public class Var<T> : IVar
+	public abstract class Var : IVar
 	{
-		protected T _us;
+		public abstract Type ValueType { get; }
 
-		protected string _name = string.Empty;
+		public abstract object UsObject { get; set; }
 
-		private readonly List<Action<T, T, ChangeFunctionCallType>> _changeActions = new List<Action<T, T, ChangeFunctionCallType>>();
+		public abstract bool RetainsDefaultValue();
 
-		/// <summary>
-		/// The value the variable started with, which Reset returns it to.
-		/// </summary>
-		public T Initial { get; protected set; }
+		public abstract void Reset();
 
 		/// <summary>
-		/// The data object the variable belongs to, when one was given.
+		/// Forgets everyone registered to hear of changes.
 		/// </summary>
-		public PrototypeSystem Owner { get; set; }
-
-		/// <summary>
-		/// Whether a change with nobody registered to hear it is worth reporting.
-		/// </summary>
-		public bool ErrorIfNoChangeCallback { get; set; } = true;
-
-		public Var(T initial)
-		{
-			Initial = initial;
-			_us = initial;
-		}
-
-		public Var(T initial, PrototypeSystem owner) : this(initial)
-		{
-			Owner = owner;
-		}
-
-		public virtual T Us
-		{
-			get
-			{
-				return _us;
-			}
-			set
-			{
-				Set(value, ChangeFunctionCallType.Change);
-			}
-		}
-
-		public Type ValueType => typeof(T);
-
-		public object UsObject
-		{
-			get { return Us; }
-			set { Set((T)value, ChangeFunctionCallType.Load); }
-		}
-
-		/// <summary>
-		/// Sets the value, telling the listeners why when it really changes.
-		/// </summary>
-		public void Set(T value, ChangeFunctionCallType why)
-		{
-			T old = _us;
-			_us = value;
-			if (!EqualityComparer<T>.Default.Equals(old, value))
-			{
-				CallChangeActions(value, old, why);
-			}
-		}
-
-		/// <summary>
-		/// Sets the value from outside (from a control, another player or a copy). Unless no action
-		/// is asked for, the listeners hear of it.
-		/// </summary>
-		public void ControlSyncType(T value, ChangeResponseType response = ChangeResponseType.Default)
-		{
-			if (response == ChangeResponseType.NoAction)
-			{
-				_us = value;
-				return;
-			}
-			Set(value, ChangeFunctionCallType.External);
-		}
-
-		/// <summary>
-		/// Registers a listener. With callNow it hears the current value at once; unless
-		/// addToExisting, it replaces the listeners registered before.
-		/// </summary>
-		public void SetChangeAction(Action<T, T, ChangeFunctionCallType> action, bool callNow = false, bool addToExisting = false)
-		{
-			if (!addToExisting)
-			{
-				_changeActions.Clear();
-			}
-			_changeActions.Add(action);
-			if (callNow)
-			{
-				action(_us, _us, ChangeFunctionCallType.FirstTime);
-			}
-		}
-
-		public void SetChangeAction(Action action, bool callNow = false, bool addToExisting = false)
-		{
-			SetChangeAction((T newValue, T oldValue, ChangeFunctionCallType why) => action(), callNow, addToExisting);
-		}
-
-		/// <summary>
-		/// Tells the listeners the current value again, as if it had just been set.
-		/// </summary>
-		public void ForceChangeCallback(ChangeFunctionCallType why)
-		{
-			CallChangeActions(_us, _us, why);
-		}
-
-		public virtual void Reset()
-		{
-			Us = Initial;
-		}
-
-		/// <summary>
-		/// True while the value is still the one the variable started with.
-		/// </summary>
-		public bool RetainsDefaultValue => EqualityComparer<T>.Default.Equals(_us, Initial);
-
-		protected void CallChangeActions(T newValue, T oldValue, ChangeFunctionCallType why)
-		{
-			for (int i = 0; i < _changeActions.Count; i++)
-			{
-				_changeActions[i](newValue, oldValue, why);
-			}
-		}
-
-		/// <summary>
-		/// A variable can stand wherever its value is wanted.
-		/// </summary>
-		public static implicit operator T(Var<T> variable)
-		{
-			return variable.Us;
-		}
-
-		public override string ToString()
-		{
-			return _us == null ? string.Empty : _us.ToString();
-		}
+		public abstract void ClearChangeActions();
 	}
 }

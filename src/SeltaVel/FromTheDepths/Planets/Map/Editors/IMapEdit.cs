@@ -1,7 +1,6 @@
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
-using SeltaVel.FromTheDepths.Game.Spawn;
 using SeltaVel.Ftd.Planets.World;
 using UnityEngine;
 

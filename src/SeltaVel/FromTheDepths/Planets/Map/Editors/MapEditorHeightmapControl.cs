@@ -2,7 +2,6 @@ using SeltaVel;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.FromTheDepths.Game;
-using SeltaVel.FromTheDepths.Maps.Editors;
 using SeltaVel.Ftd.Maps.Editors;
 using SeltaVel.Ftd.Maps.Generation;
 using SeltaVel.Ftd.Planets.World.Layouts;

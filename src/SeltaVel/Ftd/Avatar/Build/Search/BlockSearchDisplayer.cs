@@ -147,7 +147,7 @@ namespace SeltaVel.Ftd.Avatar.Build.Search
                 var tip = item.GetToolTip();
                 tip.Suffix(_locFile.Get("Tip_ViewInInventory", "<color=magenta>Click to view in inventory.\nDouble click to select and close inventory.</color>", true));
                 var size = tip.SizeNeeded();
-                var mouse = Input.mousePosition;
+                var mouse = UnityEngine.Input.mousePosition;
                 // Input has y going up from the bottom, GUI has it going down from the top, so y
                 // is flipped.
                 mouse.y = Screen.height - mouse.y;

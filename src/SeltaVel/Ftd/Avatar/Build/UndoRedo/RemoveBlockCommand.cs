@@ -10,6 +10,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding.Types;
 using UnityEngine;
 using SeltaVel.Ftd.Planets.Instances;
+using SeltaVel.Core.Serialisation.AsDouble;
 
 #pragma warning disable 618
 

@@ -6,6 +6,7 @@ using SeltaVel.StrategicAi;
 using SeltaVel.StrategicAi.Orders;
 using UnityEngine;
 using SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
+using SupplyGroups = SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
 
 namespace SeltaVel.Ftd.Game.Progression.AiInterface
 {

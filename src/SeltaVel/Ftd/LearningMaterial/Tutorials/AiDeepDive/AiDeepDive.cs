@@ -140,7 +140,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.AiDeepDive
 			{
 				// When JustScript is set, nothing is spawned and voiceOverTrack stays null. The
 				// snippets are still built, but they get VoiceOvers with no track.
-				base.ConstructOfInterest = base.SpawnFromBuiltInFolder("Guides/Duster for AI", Vector3.zero, Quaternion.identity, base.GAME_STATE.MyTeam, inflateOffsets: true);
+				base.ConstructOfInterest = base.SpawnFromBuiltInFolder("Guides/Duster for AI", Vector3.zero, Quaternion.identity, GAME_STATE.MyTeam, makeMine: true);
 				MakeVehicleImmortal();
 				// Damage is switched off on the construct as well as making it immortal, so enemy
 				// fire cannot derail the tuning steps.

@@ -13,7 +13,6 @@ using SeltaVel.Ui.Displayer2.Types.General;
 using SeltaVel.Ui.Displayer2.Types.Numerics;
 using SeltaVel.Ui.Displayer2.Types.Numerics.Generic;
 using SeltaVel.Ui.Displayer2.Types.Text;
-using ftd;
 using UnityEngine;
 using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.FuelEngines

@@ -14,7 +14,6 @@ using SeltaVel.Modding;
 using Assets.Scripts;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
-using Modding;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Modes.Campaign.AiSpawner

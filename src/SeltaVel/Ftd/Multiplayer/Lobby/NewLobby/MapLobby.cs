@@ -29,9 +29,6 @@ using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices.Numerical;
 using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Consoles.Writers;
-using OfficialModding.Edits;
-using Ui.Consoles.Segments;
-using Ui.Consoles.Writers.Modifiers;
 
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 {

@@ -6,6 +6,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
+using SeltaVel.Common.CarriedObjects;
 
 namespace SeltaVel.Ftd.Overworld.Objects.Types {
   /// <summary>

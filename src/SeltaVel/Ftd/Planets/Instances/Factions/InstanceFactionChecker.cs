@@ -41,7 +41,7 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions
 		/// </summary>
 		public static void CheckNoSpawnsForNonPlayerFaction(ErrorReturnHolder e, InstanceFaction f)
 		{
-			if (f.eController != enumPlayerType.HUMAN)
+			if (f.eController != FactionController.None)
 			{
 				bool flag = f.Players.SpawnPointCount > 0;
 				if (flag)

@@ -11,6 +11,8 @@ namespace SeltaVel.Ftd.Planets.Instances.Headers
 		PrecachedOnlyAlive,
 		FullDamaged,
 		FullAlive,
-		NoNewVehicles
+		NoNewVehicles,
+		NoSpawn = Off,
+		None = Off
 	}
 }

@@ -8,7 +8,6 @@ using SeltaVel.Core.Id;
 using Assets.Scripts;
 using SeltaVel.Core.JsonPlus;
 using Newtonsoft.Json;
-using Ui.BuildMenu;
 
 namespace SeltaVel.Ftd.Planets.Instances.Headers
 {

@@ -8,7 +8,6 @@ using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using Newtonsoft.Json;
-using Plugins.Modding;
 
 namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 {

@@ -10,6 +10,7 @@ namespace SeltaVel.Ftd.Rz.Transfer.SupplyGroups
 	{
 		None = 0,
 		FillingCreatorToMax = 1,
-		BeingFilledToMax = 2
+		BeingFilledToMax = 2,
+		NONE = None
 	}
 }

@@ -37,6 +37,11 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons
 		{
 		}
 
+		public SubjectiveButton(T subject, Func<T, string> name, IToolTip toolTip, Func<T, string> description, Action<T> action, params string[] keys)
+			: this(subject, M.m(name), M.m<T>(toolTip), description == null ? null : M.m(description), action, keys)
+		{
+		}
+
 		public static SubjectiveButton<T> Quick(T subject, string name, IToolTip toolTip, Action<T> action)
 		{
 			return new SubjectiveButton<T>(subject, M.m<T>(name), M.m<T>(toolTip), null, action);

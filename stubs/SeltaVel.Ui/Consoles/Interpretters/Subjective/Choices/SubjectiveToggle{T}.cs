@@ -31,6 +31,17 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices
 			Get = get;
 		}
 
+		public SubjectiveToggle(T subject, Func<T, string> name, Func<T, IToolTip> toolTip, Action<T, bool> set, Func<T, bool, string> stateText, Func<T, bool> get, params string[] keys)
+			: this(subject, M.m(name), toolTip == null ? null : M.m(toolTip), set, stateText, get, keys)
+		{
+		}
+
+		/// <summary>A copy of another toggle.</summary>
+		public SubjectiveToggle(SubjectiveToggle<T> other)
+			: this(other.Subject, other.Name, other.ToolTip, other.Set, other.StateText, other.Get, other.Keys)
+		{
+		}
+
 		public static SubjectiveToggle<T> Quick(T subject, string name, IToolTip toolTip, Action<T, bool> set, Func<T, bool> get)
 		{
 			return new SubjectiveToggle<T>(subject, M.m<T>(name), M.m<T>(toolTip), set, null, get);

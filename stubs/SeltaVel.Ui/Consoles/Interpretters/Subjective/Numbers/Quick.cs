@@ -96,7 +96,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers
 		/// <summary>A slider whose data object is read again from the getter each time.</summary>
 		public static SubjectiveFloatClampedWithBarFromMiddle<IV<TData>> SliderFromMiddleVariableSubject<TData>(IV<TData> dataGetter, Func<TData, string> nameGetter, Func<float, string> formatter = null)
 		{
-			Func<IV<TData>, Var<float>> find = g => FindVar<TData, Var<float>>(g.GetValue(), nameGetter);
+			Func<IV<TData>, Var<float>> find = g => FindVar<TData, Var<float>>(g.Get(), nameGetter);
 			return new SubjectiveFloatClampedWithBarFromMiddle<IV<TData>>(
 				M.m<IV<TData>>(g => find(g) is VarFloatClamp ? ((VarFloatClamp)find(g)).Min : -1f),
 				M.m<IV<TData>>(g => find(g) is VarFloatClamp ? ((VarFloatClamp)find(g)).Max : 1f),
@@ -104,7 +104,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers
 				M.m<IV<TData>>(0.01f),
 				M.m<IV<TData>>(g => find(g) == null ? 0f : find(g).Initial),
 				dataGetter,
-				M.m<IV<TData>>(g => nameGetter(g.GetValue()) + " {0}"),
+				M.m<IV<TData>>(g => nameGetter(g.Get()) + " {0}"),
 				(g, f) =>
 				{
 					Var<float> v = find(g);

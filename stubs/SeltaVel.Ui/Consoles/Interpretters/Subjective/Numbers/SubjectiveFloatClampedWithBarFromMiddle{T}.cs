@@ -18,6 +18,39 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers
 			_neutral = neutral;
 		}
 
+		/// <summary>A slider for a number property of the subject; a variable property gives its own range.</summary>
+		public static SubjectiveFloatClampedWithBarFromMiddle<T> Quick(T subject, System.Reflection.PropertyInfo property, Func<float, string> formatter)
+		{
+			Func<T, object> read = s => property.GetValue(s, null);
+			return new SubjectiveFloatClampedWithBarFromMiddle<T>(
+				M.m<T>(s => read(s) is SeltaVel.Core.Serialisation.Parameters.Prototypes.VarFloatClamp ? ((SeltaVel.Core.Serialisation.Parameters.Prototypes.VarFloatClamp)read(s)).Min : 0f),
+				M.m<T>(s => read(s) is SeltaVel.Core.Serialisation.Parameters.Prototypes.VarFloatClamp ? ((SeltaVel.Core.Serialisation.Parameters.Prototypes.VarFloatClamp)read(s)).Max : 1f),
+				M.m<T>(s => read(s) is SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float> ? ((SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float>)read(s)).Us : Convert.ToSingle(read(s))),
+				M.m<T>(0.01f),
+				M.m<T>(s => read(s) is SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float> ? ((SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float>)read(s)).Initial : 0f),
+				subject,
+				M.m<T>(property.Name + " {0}"),
+				(s, f) =>
+				{
+					SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float> v = read(s) as SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float>;
+					if (v != null)
+					{
+						v.Us = f;
+					}
+					else if (property.CanWrite)
+					{
+						property.SetValue(s, f, null);
+					}
+				},
+				formatter == null ? null : (Func<T, float, string>)((s, f) => formatter(f)));
+		}
+
+		/// <summary>A copy of another slider.</summary>
+		public SubjectiveFloatClampedWithBarFromMiddle(SubjectiveFloatClampedWithBarFromMiddle<T> other)
+			: this(other._min, other._max, other._value, other._step, other._neutral, other.Subject, other.DisplayString, other.Set, other.ValueToString, other.ToolTip, other.Keys)
+		{
+		}
+
 		public float Neutral
 		{
 			get { return _neutral == null ? 0f : _neutral.GetFromSubject(Subject); }

@@ -29,6 +29,15 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers
 
 		public bool DisplayTextBox = true;
 
+		/// <summary>The box a value is typed into.</summary>
+		public readonly NumberTextBox TextBox = new NumberTextBox();
+
+		/// <summary>The box a value is typed into: typed values are rounded to the step unless told not to.</summary>
+		public class NumberTextBox
+		{
+			public bool ForceRounding = true;
+		}
+
 		public SeltaVel.Ui.Consoles.Styles.StylePlus Fill;
 
 		public SubjectiveFloatClamped(IVS<float, T> min, IVS<float, T> max, IVS<float, T> value, IVS<float, T> step, T subject, IVS<string, T> displayString, Action<T, float> set, Func<T, float, string> valueToString = null, IVS<IToolTip, T> toolTip = null, params string[] keys) : base(subject, toolTip, keys)
@@ -67,7 +76,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers
 		{
 			float step = _step == null ? 0f : _step.GetFromSubject(Subject);
 			float clamped = Mathf.Clamp(value, Mathf.Min(Min, Max), Mathf.Max(Min, Max));
-			if (step > 0f)
+			if (step > 0f && TextBox.ForceRounding)
 			{
 				clamped = Min + Mathf.Round((clamped - Min) / step) * step;
 				clamped = Mathf.Clamp(clamped, Mathf.Min(Min, Max), Mathf.Max(Min, Max));

@@ -39,6 +39,11 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Texts
 			Check = check;
 		}
 
+		public TextInput(T subject, Func<T, string> text, Func<T, string> label, Func<T, IToolTip> toolTip, Action<T, string> set, Func<T, string> description = null, Func<string, string> clean = null, Func<T, string, string> check = null, params string[] keys)
+			: this(subject, M.m(text), M.m(label), toolTip == null ? null : M.m(toolTip), set, description == null ? null : M.m(description), clean, check, keys)
+		{
+		}
+
 		public TextInput(T subject, IVS<string, T> text, string label, string toolTip, Action<T, string> set)
 			: this(subject, text, M.m<T>(label), M.m<T>(new ToolTip(toolTip)), set)
 		{

@@ -14,7 +14,6 @@ using SeltaVel.Pathfinding.Requests.NodeManagers;
 using SeltaVel.Pathfinding.Statistics;
 using SeltaVel.PhysicsDistribution;
 using SeltaVel.Profiling;
-using UniversalPlayerInterface;
 namespace SeltaVel.Ftd.Constructs.Modules.All.Paths
 {
 	/// <summary>

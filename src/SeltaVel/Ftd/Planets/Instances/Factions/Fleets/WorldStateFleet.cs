@@ -1,3 +1,4 @@
+using SeltaVel.Core.Faults.ContentChecking;
 using SeltaVel.Core.Force;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
@@ -25,6 +26,11 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions.Fleets
     [Serializable]
     public class WorldStateFleet
     {
+        /// <summary>
+        /// The problems the map editor reports for this fleet, with their fixes.
+        /// </summary>
+        public ErrorReturnHolder Check() => WorldStateFleetChecker.Check(this);
+
         public static ILocFile _locFile = Loc.GetFile("Factions_Fleets_WorldStateFleet");
 
         public FactionObjectId Id { get; set; }

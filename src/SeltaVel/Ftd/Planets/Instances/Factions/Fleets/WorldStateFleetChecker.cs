@@ -6,6 +6,7 @@ using SeltaVel.Ftd.Planets.Factions.SpecialFleets;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
+using SeltaVel.Core.Id;
 
 namespace SeltaVel.Ftd.Planets.Instances.Factions.Fleets
 {

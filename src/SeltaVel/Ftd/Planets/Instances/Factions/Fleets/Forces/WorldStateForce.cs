@@ -1,3 +1,4 @@
+using SeltaVel.Core.Faults.ContentChecking;
 using SeltaVel.Core.Force;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
@@ -39,6 +40,11 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces
     [Serializable]
     public class WorldStateForce
     {
+        /// <summary>
+        /// The problems the map editor reports for this force, with their fixes.
+        /// </summary>
+        public ErrorReturnHolder Check() => WorldStateForceChecker.Check(this);
+
         public static ILocFile _locFile = Loc.GetFile("Factions_Fleets_WorldStateForce");
 
         public ForceSource ExpectedSource { get; set; } = ForceSource.Unknown;

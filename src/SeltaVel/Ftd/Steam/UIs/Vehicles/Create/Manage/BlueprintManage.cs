@@ -21,7 +21,7 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.Manage
             selectedSubscription = subscriptionInfo;
             // Stacked rather than replacing this screen, so closing the manage screen returns here
             // and triggers OnRisenOutOfStack.
-            new ManageUi(new Manage(subscriptionInfo)).ActivateGui(GuiActivateType.Stack);
+            new ManageUi(new Specific.Manage(subscriptionInfo)).ActivateGui(GuiActivateType.Stack);
         }
 
         public override void OnRisenOutOfStack()

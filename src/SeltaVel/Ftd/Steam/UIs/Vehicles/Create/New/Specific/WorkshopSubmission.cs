@@ -47,6 +47,14 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific
 		/// </summary>
 		public string PreviewFileName => FileName + "_preview.png";
 
+		/// <summary>
+		/// The tags joined by commas, for display.
+		/// </summary>
+		public string GetTags()
+		{
+			return string.Join(",", TagsList);
+		}
+
 		public byte[] GetImageAsBytes()
 		{
 			return Screenshot.GetImageAsBytes();

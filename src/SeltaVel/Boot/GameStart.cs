@@ -1,0 +1,85 @@
+// The program's start: builds what the launch scene held (the game-state root with its GameStarter) and runs the
+// engine stand-in's frame loop until the game quits.
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Threading;
+using SeltaVel.Core.Timing;
+using UnityEngine;
+
+namespace SeltaVel.Boot
+{
+	/// <summary>
+	/// Usage: Game [BootScript.json | file.blueprint | file.txt] [--root FOLDER] [--frames N]
+	/// The first argument is read by BootHelper and GameCommandLineReader as in the engine build (a relative path is
+	/// taken from the executable's folder; a .blueprint or .txt file is opened only when it is the sole argument).
+	/// --root is the folder holding the engine's Data, Data/StreamingAssets and Persistent folders (default: the
+	/// engine stand-in's folder beside the executable); --frames closes the game after that many frames.
+	/// Exit code: 0 when the game quit with its boot script done or without one, 1 when the boot script was cancelled
+	/// by a failing or throwing step, 2 when the frame limit came first with steps left.
+	/// </summary>
+	public static class GameStart
+	{
+		public static int Main(string[] args)
+		{
+			string root = Application.RootFolder;
+			int frameLimit = -1;
+			for (int i = 0; i + 1 < args.Length; i++)
+			{
+				if (args[i] == "--root")
+				{
+					root = args[++i];
+				}
+				else if (args[i] == "--frames")
+				{
+					frameLimit = int.Parse(args[++i], CultureInfo.InvariantCulture);
+				}
+			}
+			Application.SetRootFolder(root);
+
+			// The launch scene's game-state root: GameStarter.Awake launches the game (reading the boot script first)
+			// and takes this transform as GAMESTATE.T_GAMESTATE and its "TERRAIN" child as GAMESTATE.T_TERRAIN.
+			GameObject gameState = new GameObject("GAMESTATE");
+			new GameObject("TERRAIN").transform.SetParent(gameState.transform);
+			gameState.AddComponent<GameStarter>();
+			gameState.AddComponent<GAMESTATE>();
+			BootScript script = GameBootScriptManager.OurBootScript;
+
+			// Frames last the real time they take, held to the game's target frame rate as the engine does.
+			Stopwatch clock = Stopwatch.StartNew();
+			double frameStart = 0.0;
+			int frames = 0;
+			while (!Application.IsQuitting && (frameLimit < 0 || frames < frameLimit))
+			{
+				double now = clock.Elapsed.TotalSeconds;
+				FrameLoop.Step((float)(now - frameStart));
+				frameStart = now;
+				frames++;
+				if (Application.targetFrameRate > 0)
+				{
+					TimeSpan rest = TimeSpan.FromSeconds(frameStart + 1.0 / Application.targetFrameRate - clock.Elapsed.TotalSeconds);
+					if (rest > TimeSpan.Zero)
+					{
+						Thread.Sleep(rest);
+					}
+				}
+			}
+			if (!Application.IsQuitting)
+			{
+				// The frame limit closes the game as its exit button does.
+				new GameEvents().__GameQuit();
+				Application.Quit();
+			}
+
+			if (script == null)
+			{
+				return 0;
+			}
+			if (GameBootScriptManager.OurBootScript == null)
+			{
+				return 1;
+			}
+			return script.Instructions.Count == 0 ? 0 : 2;
+		}
+	}
+}

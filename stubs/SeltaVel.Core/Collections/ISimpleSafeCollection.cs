@@ -1,0 +1,29 @@
+// Replacement for the framework's ISimpleSafeCollection (a list gathered anew and then published, safe to read while the next gathering goes on), written from its callers.
+using System.Collections.Generic;
+
+namespace SeltaVel.Core.Collections
+{
+	public interface ISimpleSafeCollection<T> : IEnumerable<T>
+	{
+		/// <summary>How many items were published by the last Done.</summary>
+		int Count { get; }
+
+		T this[int index] { get; }
+
+		bool Contains(T item);
+
+		/// <summary>Adds to the gathering under way.</summary>
+		void Add(T item);
+
+		void Remove(T item);
+
+		/// <summary>Starts a new gathering.</summary>
+		void Clear();
+
+		/// <summary>Publishes what has been gathered.</summary>
+		void Done();
+
+		/// <summary>Empties both the gathering and what was published.</summary>
+		void CleanUp();
+	}
+}

@@ -1,0 +1,13 @@
+// Replacement for the framework's QuaternionExtensions (rotation helpers that are safe to call from any thread), written from its callers.
+using UnityEngine;
+
+namespace SeltaVel.Core.Maths
+{
+	public static class QuaternionExtensions
+	{
+		public static Quaternion Euler(float x, float y, float z) => Quaternion.Euler(x, y, z);
+		public static Quaternion Inverse(Quaternion q) => Quaternion.Inverse(q);
+		public static Quaternion LookRotation(Vector3 forward, Vector3 up) => Quaternion.LookRotation(forward, up);
+		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => Quaternion.Slerp(a, b, t);
+	}
+}

@@ -1,0 +1,11 @@
+// Replacement for the framework's LengthUnit (units a length can be given in), written from its callers.
+namespace SeltaVel.Core.Units
+{
+	public enum LengthUnit
+	{
+		Metre,
+		Millimetre,
+		Centimetre,
+		Kilometre
+	}
+}

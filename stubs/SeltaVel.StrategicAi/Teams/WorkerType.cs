@@ -1,0 +1,11 @@
+// Replacement for the framework's WorkerType, written from its callers.
+
+namespace SeltaVel.StrategicAi.Teams
+{
+	public enum WorkerType
+	{
+		Hq,
+		Fleet,
+		None
+	}
+}

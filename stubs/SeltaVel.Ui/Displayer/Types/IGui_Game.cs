@@ -1,0 +1,13 @@
+// Replacement for the framework's IGui_Game, written from its callers.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace SeltaVel.Ui.Displayer.Types
+{
+	/// <summary>A GUI as the game sees it.</summary>
+	public interface IGui_Game
+	{
+		bool MenuActive { get; }
+	}
+}
