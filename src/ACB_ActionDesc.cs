@@ -20,7 +20,8 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.Ui.Layouts.TogglesFtD;
+using SeltaVel.Ui.Layouts;
+using static SeltaVel.Ui.Layouts.TogglesFtD;
 using UnityEngine;
 using Color = UnityEngine.Color;
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using SeltaVel.Ftd.Steam;
+using SeltaVel.Ftd.Steam.UIs.Routines;
 using Steamworks;
 using UnityEngine;
 
@@ -22,7 +23,11 @@ namespace SeltaVel.Ftd
 
 		public string Description => SteamInfo.m_rgchDescription;
 
-		public string CreatorName { get; set; } = "";
+		/// <summary>
+		/// Filled in as the workshop's answer about the creator arrives, so it shows the name once
+		/// it is known.
+		/// </summary>
+		public SteamName CreatorName { get; set; } = new SteamName();
 
 		public Texture2D Texture { get; set; }
 

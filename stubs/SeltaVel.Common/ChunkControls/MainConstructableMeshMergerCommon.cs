@@ -21,11 +21,6 @@ namespace SeltaVel.Common.ChunkControls
 		{
 		}
 
-		/// <summary>
-		/// Tells this construct's set of instanced materials from others.
-		/// </summary>
-		public abstract ulong UniqueSetId { get; }
-
 		public SpecialBuildView SpecialView { get; set; } = SpecialBuildView.StandardView;
 
 		public bool ShrinkMeshes { get; private set; }

@@ -14,6 +14,17 @@ namespace SeltaVel.Common.Modules
 		/// </summary>
 		public bool Active { get; private set; } = true;
 
+		/// <summary>
+		/// The id under which the module's data packets are saved; 0 when it saves none.
+		/// </summary>
+		public virtual ulong UniqueSetId
+		{
+			get
+			{
+				return 0UL;
+			}
+		}
+
 		public virtual void LinkUpExternallyPriorToBlocksInitialising()
 		{
 		}

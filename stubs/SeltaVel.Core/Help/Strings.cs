@@ -13,7 +13,7 @@ namespace SeltaVel.Core.Help
 		/// <summary>Wraps text in a rich-text colour tag.</summary>
 		public static string ColorThisString(string text, Color color)
 		{
-			return "<color=#" + ColorUtility.ToHtmlStringRGBA(color) + ">" + text + "</color>";
+			return "<color=" + ColorToHex(color) + ">" + text + "</color>";
 		}
 
 		/// <summary>Cuts text to at most the given length, ending it with the given tail when it was cut.</summary>
@@ -98,9 +98,15 @@ namespace SeltaVel.Core.Help
 			return true;
 		}
 
+		/// <summary>The colour as #RRGGBBAA.</summary>
 		public static string ColorToHex(Color color)
 		{
-			return "#" + ColorUtility.ToHtmlStringRGBA(color);
+			return "#" + Byte(color.r) + Byte(color.g) + Byte(color.b) + Byte(color.a);
+		}
+
+		static string Byte(float channel)
+		{
+			return ((int)Math.Round(Mathf.Clamp01(channel) * 255f)).ToString("X2");
 		}
 
 		/// <summary>Every piece of text between a pair of double quotes.</summary>

@@ -23,10 +23,10 @@ namespace SeltaVel.Core.Id
 		{
 		}
 
-		/// <summary>With true, a fresh random id; with false, an id that links to nothing.</summary>
-		public ObjectId(bool generateNew)
+		/// <summary>With true (as the server, which hands out ids, does), a fresh random id; with false, an id that links to nothing.</summary>
+		public ObjectId(bool isServer)
 		{
-			if (generateNew)
+			if (isServer)
 			{
 				lock (GeneratorLock)
 				{

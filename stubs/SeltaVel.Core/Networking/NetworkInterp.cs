@@ -9,8 +9,14 @@ namespace SeltaVel.Core.Networking
 	{
 		const int BufferSize = 20;
 
-		/// <summary>How far in the past states are shown, so that there are two to interpolate between.</summary>
-		public double InterpolationDelay = 0.1;
+		/// <summary>How far in the past (seconds) states are shown, so that there are two to interpolate between.</summary>
+		public float Delay = 0.1f;
+
+		/// <summary>How far (0 to 1) the object's own state is moved towards an interpolated state each time.</summary>
+		public float ServerCopySlerpValue = 1f;
+
+		/// <summary>How far (0 to 1) the object's own state is moved towards an extrapolated state each time.</summary>
+		public float ServerCopySlerpValueExtrapolation = 1f;
 
 		/// <summary>The longest time past the newest state that is extrapolated.</summary>
 		public double ExtrapolationLimit = 0.5;
@@ -86,7 +92,7 @@ namespace SeltaVel.Core.Networking
 			{
 				return current;
 			}
-			double showTime = current.time - InterpolationDelay;
+			double showTime = current.time - Delay;
 			State newest = _states[0];
 			if (newest.time > showTime)
 			{
@@ -98,10 +104,10 @@ namespace SeltaVel.Core.Networking
 					{
 						double span = later.time - earlier.time;
 						float t = span > 0.0001 ? (float)((showTime - earlier.time) / span) : 0f;
-						return Lerp(earlier, later, t, showTime);
+						return Lerp(current, Lerp(earlier, later, t, showTime), ServerCopySlerpValue, showTime);
 					}
 				}
-				return _states[_states.Count - 1];
+				return Lerp(current, _states[_states.Count - 1], ServerCopySlerpValue, showTime);
 			}
 			double ahead = Math.Min(showTime - newest.time, ExtrapolationLimit);
 			Vector3[] vectors = (Vector3[])newest.v.Clone();
@@ -109,25 +115,30 @@ namespace SeltaVel.Core.Networking
 			{
 				vectors[v_extrapIndex] += vectors[v_extrapIndex + 1] * (float)ahead;
 			}
-			return new State(vectors, (Quaternion[])newest.r.Clone(), (float[])newest.f.Clone(), showTime);
+			return Lerp(current, new State(vectors, (Quaternion[])newest.r.Clone(), (float[])newest.f.Clone(), showTime), ServerCopySlerpValueExtrapolation, showTime);
 		}
 
+		/// <summary>From a towards b by t (0 to 1). Values b has and a lacks are taken from b.</summary>
 		static State Lerp(State a, State b, float t, double time)
 		{
-			Vector3[] vectors = new Vector3[Math.Min(a.v.Length, b.v.Length)];
+			if (t >= 1f)
+			{
+				return new State(b.v, b.r, b.f, time);
+			}
+			Vector3[] vectors = new Vector3[b.v.Length];
 			for (int i = 0; i < vectors.Length; i++)
 			{
-				vectors[i] = Vector3.Lerp(a.v[i], b.v[i], t);
+				vectors[i] = i < a.v.Length ? Vector3.Lerp(a.v[i], b.v[i], t) : b.v[i];
 			}
-			Quaternion[] rotations = new Quaternion[Math.Min(a.r.Length, b.r.Length)];
+			Quaternion[] rotations = new Quaternion[b.r.Length];
 			for (int i = 0; i < rotations.Length; i++)
 			{
-				rotations[i] = Quaternion.Slerp(a.r[i], b.r[i], t);
+				rotations[i] = i < a.r.Length ? Quaternion.Slerp(a.r[i], b.r[i], t) : b.r[i];
 			}
-			float[] values = new float[Math.Min(a.f.Length, b.f.Length)];
+			float[] values = new float[b.f.Length];
 			for (int i = 0; i < values.Length; i++)
 			{
-				values[i] = Mathf.Lerp(a.f[i], b.f[i], t);
+				values[i] = i < a.f.Length ? Mathf.Lerp(a.f[i], b.f[i], t) : b.f[i];
 			}
 			return new State(vectors, rotations, values, time);
 		}

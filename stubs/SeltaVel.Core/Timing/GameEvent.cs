@@ -7,18 +7,35 @@ namespace SeltaVel.Core.Timing
 	public class GameEvent
 	{
 		readonly List<Action> _handlers = new List<Action>();
+		readonly List<Action> _nonStatic = new List<Action>();
 		readonly object _sync = new object();
 
-		/// <summary>Registers a handler. With allowDuplicates false a handler already registered is not added again.</summary>
-		public void RegWithEvent(Action handler, bool allowDuplicates = true)
+		/// <summary>
+		/// Registers a handler. A static registration (the default) stays until it is unregistered; one that is not
+		/// static is also dropped by RemoveNonStatic, which is for the end of a scene.
+		/// </summary>
+		public void RegWithEvent(Action handler, bool regStatic = true)
 		{
 			lock (_sync)
 			{
-				if (!allowDuplicates && _handlers.Contains(handler))
-				{
-					return;
-				}
 				_handlers.Add(handler);
+				if (!regStatic)
+				{
+					_nonStatic.Add(handler);
+				}
+			}
+		}
+
+		/// <summary>Drops every registration that was not static.</summary>
+		public void RemoveNonStatic()
+		{
+			lock (_sync)
+			{
+				foreach (Action handler in _nonStatic)
+				{
+					_handlers.Remove(handler);
+				}
+				_nonStatic.Clear();
 			}
 		}
 
@@ -27,6 +44,7 @@ namespace SeltaVel.Core.Timing
 			lock (_sync)
 			{
 				_handlers.Remove(handler);
+				_nonStatic.Remove(handler);
 			}
 		}
 

@@ -7,24 +7,41 @@ namespace SeltaVel.Core.Timing
 	public class GameEventWithArgument<T>
 	{
 		readonly List<Action<T>> _handlers = new List<Action<T>>();
+		readonly List<Action<T>> _nonStatic = new List<Action<T>>();
 		readonly object _sync = new object();
 
-		/// <summary>Registers a handler. With allowDuplicates false a handler already registered is not added again.</summary>
-		public void RegWithEvent(Action<T> handler, bool allowDuplicates = true)
+		/// <summary>
+		/// Registers a handler. A static registration (the default) stays until it is unregistered; one that is not
+		/// static is also dropped by RemoveNonStatic, which is for the end of a scene.
+		/// </summary>
+		public void RegWithEvent(Action<T> handler, bool regStatic = true)
 		{
 			lock (_sync)
 			{
-				if (!allowDuplicates && _handlers.Contains(handler))
-				{
-					return;
-				}
 				_handlers.Add(handler);
+				if (!regStatic)
+				{
+					_nonStatic.Add(handler);
+				}
 			}
 		}
 
-		public void RegWithEvent<TArgument>(Action<TArgument> handler, bool allowDuplicates = true) where TArgument : T
+		/// <summary>Drops every registration that was not static.</summary>
+		public void RemoveNonStatic()
 		{
-			RegWithEvent(value => handler((TArgument)value), allowDuplicates);
+			lock (_sync)
+			{
+				foreach (Action<T> handler in _nonStatic)
+				{
+					_handlers.Remove(handler);
+				}
+				_nonStatic.Clear();
+			}
+		}
+
+		public void RegWithEvent<TArgument>(Action<TArgument> handler, bool regStatic = true) where TArgument : T
+		{
+			RegWithEvent(value => handler((TArgument)value), regStatic);
 		}
 
 		public void UnregWithEvent(Action<T> handler)
@@ -32,6 +49,7 @@ namespace SeltaVel.Core.Timing
 			lock (_sync)
 			{
 				_handlers.Remove(handler);
+				_nonStatic.Remove(handler);
 			}
 		}
 

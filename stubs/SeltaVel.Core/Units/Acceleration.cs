@@ -5,14 +5,14 @@ namespace SeltaVel.Core.Units
 	{
 		public Acceleration(double metresPerSecondSquared)
 		{
-			MetresPerSecondSquared = metresPerSecondSquared;
+			MetersPerSecondSquared = metresPerSecondSquared;
 		}
 
-		public double MetresPerSecondSquared { get; }
+		public double MetersPerSecondSquared { get; }
 
-		public static Acceleration operator *(float factor, Acceleration a) => new Acceleration(factor * a.MetresPerSecondSquared);
-		public static Acceleration operator *(Acceleration a, float factor) => new Acceleration(factor * a.MetresPerSecondSquared);
+		public static Acceleration operator *(float factor, Acceleration a) => new Acceleration(factor * a.MetersPerSecondSquared);
+		public static Acceleration operator *(Acceleration a, float factor) => new Acceleration(factor * a.MetersPerSecondSquared);
 
-		public override string ToString() => MetresPerSecondSquared + " m/s²";
+		public override string ToString() => MetersPerSecondSquared + " m/s²";
 	}
 }

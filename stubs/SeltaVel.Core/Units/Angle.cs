@@ -14,6 +14,13 @@ namespace SeltaVel.Core.Units
 
 		public double Radians => Degrees * Math.PI / 180.0;
 
+		public double Deg => Degrees;
+
+		public float FDeg => (float)Degrees;
+
+		/// <summary>The same angle without its sign.</summary>
+		public Angle absolute => new Angle(Math.Abs(Degrees), AngleUnit.Degrees);
+
 		public override string ToString() => Degrees + "°";
 	}
 }

@@ -2,7 +2,12 @@
 
 namespace SeltaVel.GridCasts.Interfaces
 {
+	/// <summary>
+	/// One element of a grid that casts pass through, and whether there is anything alive in it.
+	/// </summary>
 	public interface IElement
 	{
+		bool IsEmptyOrDead();
+		bool SomethingAlive();
 	}
 }

@@ -112,5 +112,55 @@ namespace SeltaVel.Ui.Consoles
 		{
 			return new VA<TValue>(value);
 		}
+
+		protected IVS<string, TS> m<TS>(Func<TS, string> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected IVS<IToolTip, TS> m<TS>(Func<TS, IToolTip> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected IVS<Color, TS> m<TS>(Func<TS, Color> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected IVS<float, TS> m<TS>(Func<TS, float> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected IVS<bool, TS> m<TS>(Func<TS, bool> fn)
+		{
+			return M.m(fn);
+		}
+
+		protected IVS<string, TS> m<TS>(string value)
+		{
+			return M.m<TS>(value);
+		}
+
+		protected IVS<IToolTip, TS> m<TS>(IToolTip value)
+		{
+			return M.m<TS>(value);
+		}
+
+		protected IVS<float, TS> m<TS>(float value)
+		{
+			return M.m<TS>(value);
+		}
+
+		protected VConst<SeltaVel.Ui.Consoles.Styles.StylePlus, TS> m<TS>(SeltaVel.Ui.Consoles.Styles.StylePlus value)
+		{
+			return M.m<TS>(value);
+		}
+
+		protected VA<TValue> m<TValue>(Func<TValue> fn)
+		{
+			return M.m(fn);
+		}
 	}
 }

@@ -7,15 +7,11 @@ using SeltaVel.Ui.Consoles.Getters;
 namespace SeltaVel.Ui.HudSystem
 {
 	/// <summary>A bar of a HUD element filled to a fraction read from the subject.</summary>
-	public class UiBar<T> : IUiSinglePrimary<T>
+	public class UiBar<T> : UiSingleBase<T>
 	{
 		public IVS<string, T> Text;
 
 		public IVS<float, T> Fraction;
-
-		public bool SpaceForImage = true;
-
-		public float? EnsureHeight;
 
 		public string LastText { get; private set; }
 
@@ -25,13 +21,18 @@ namespace SeltaVel.Ui.HudSystem
 		{
 		}
 
+		public UiBar(IVS<string, T> text)
+		{
+			Text = text;
+		}
+
 		public UiBar(IVS<string, T> text, IVS<float, T> fraction)
 		{
 			Text = text;
 			Fraction = fraction;
 		}
 
-		public void Draw(T subject)
+		public override void Draw(T subject)
 		{
 			LastText = Text == null ? "" : Text.GetFromSubject(subject);
 			LastFraction = Fraction == null ? 0f : Mathf.Clamp01(Fraction.GetFromSubject(subject));

@@ -35,6 +35,13 @@ namespace SeltaVel.Ui.HudSystem
 			Elements.AddRange(elements);
 		}
 
+		/// <summary>An element whose main part is a bar filled to the given fraction.</summary>
+		public UiComposite(string id, IToolTip toolTip, UiBar<T> bar, IVS<float, T> barFraction)
+			: this(id, toolTip, bar)
+		{
+			bar.Fraction = barFraction;
+		}
+
 		public void AddElement(IUiSingleAdditional<T> element)
 		{
 			Elements.Add(element);

@@ -7,17 +7,11 @@ using SeltaVel.Ui.Consoles.Getters;
 namespace SeltaVel.Ui.HudSystem
 {
 	/// <summary>Text of a HUD element read from the subject.</summary>
-	public class UiText<T> : IUiSinglePrimary<T>
+	public class UiText<T> : UiSingleBase<T>
 	{
 		public IVS<string, T> Text;
 
 		public readonly List<IUiSingleAdditional<T>> Extras = new List<IUiSingleAdditional<T>>();
-
-		public bool SpaceForImage = true;
-
-		public bool WordWrap;
-
-		public float? EnsureHeight;
 
 		public string LastText { get; private set; }
 
@@ -31,7 +25,7 @@ namespace SeltaVel.Ui.HudSystem
 			Extras.AddRange(extras);
 		}
 
-		public void Draw(T subject)
+		public override void Draw(T subject)
 		{
 			LastText = Text == null ? "" : Text.GetFromSubject(subject);
 			foreach (IUiSingleAdditional<T> extra in Extras)

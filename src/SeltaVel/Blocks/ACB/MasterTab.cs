@@ -19,7 +19,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
-using SubjectiveDisplay = SeltaVel.Ui.Consoles.Interpretters.Subjective.SubjectiveDisplay<SeltaVel.Blocks.ACB.ControlBlock>;
+using SubjectiveDisplay = SeltaVel.Ui.Consoles.Interpretters.Subjective.SubjectiveDisplay<global::ControlBlock>;
 
 namespace SeltaVel.Blocks.ACB
 {

@@ -10,7 +10,7 @@ using static SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.Quick;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Texts;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
-using SubjectiveDisplay = SeltaVel.Ui.Consoles.Interpretters.Subjective.SubjectiveDisplay<SeltaVel.Blocks.ACB.ControlBlock>;
+using SubjectiveDisplay = SeltaVel.Ui.Consoles.Interpretters.Subjective.SubjectiveDisplay<global::ControlBlock>;
 
 
 namespace SeltaVel.Blocks.ACB

@@ -13,6 +13,7 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using UnityEngine.UI;
+using SeltaVel.Ui.Consoles.Interpretters;
 using Debug = System.Diagnostics.Debug;
 using Object = UnityEngine.Object;
 

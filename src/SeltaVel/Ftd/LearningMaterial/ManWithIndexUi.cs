@@ -14,6 +14,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ui.Examples.OptionsMenu;
 
 namespace SeltaVel.Ftd.LearningMaterial
 {

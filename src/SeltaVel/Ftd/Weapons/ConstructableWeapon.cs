@@ -24,6 +24,7 @@ using SeltaVel.Ui.Special;
 using SeltaVel.Ui.Tips;
 using System.Text;
 using UnityEngine;
+using SeltaVel.Ui.Special.InfoStore;
 using Color = SeltaVel.Ui.Displayer.Types.Color;
 
 namespace SeltaVel.Ftd.Weapons

@@ -9,6 +9,7 @@ namespace SeltaVel.Core.JsonPlus.Converters
 		Ok,
 		A,
 		MarkedForCleanup,
-		DeadStart
+		DeadStart,
+		PermanentlyDead
 	}
 }

@@ -1,4 +1,6 @@
 // Replacement for the framework's Order (one leg of a route: from the last point to this point, with its extra data), written from its callers.
+using SeltaVel.Core.Id;
+
 namespace SeltaVel.Core.UniverseRepresentation.Orders
 {
 	public class Order<TPoint, TTransform, TAux> where TPoint : class where TAux : class, IAuxOrderPacket
@@ -8,6 +10,21 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 			Point = point;
 			AuxPacket = auxPacket;
 		}
+
+		public Order(TPoint point, TAux auxPacket, ObjectId id)
+			: this(point, auxPacket)
+		{
+			Id = id;
+		}
+
+		/// <summary>Names the order, e.g. for matching it with a waypoint.</summary>
+		public ObjectId Id { get; set; } = new ObjectId(false);
+
+		/// <summary>The fastest the mover should go while on this order.</summary>
+		public float SpeedLimit { get; set; } = float.MaxValue;
+
+		/// <summary>How many times the order's point has been reached (more than once in a loop).</summary>
+		public int TimesReachedMetric { get; set; }
 
 		/// <summary>Where the order goes to.</summary>
 		public TPoint Point { get; set; }

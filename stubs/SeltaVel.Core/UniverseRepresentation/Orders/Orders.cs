@@ -125,7 +125,7 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 			for (int i = 0; i < Route.Count; i++)
 			{
 				Order<TPoint, TTransform, TAux> order = Route[i];
-				yield return new Pack<TTransform>(TransformOf(order.Last ?? Self), TransformOf(order.Point), i) { IsLast = i == Route.Count - 1 };
+				yield return new Pack<TTransform>(TransformOf(order.Last ?? Self), TransformOf(order.Point), i) { IsFirst = i == 0, IsLast = i == Route.Count - 1 };
 			}
 		}
 
@@ -144,6 +144,7 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 		protected void MoveOn()
 		{
 			Order<TPoint, TTransform, TAux> done = Route[0];
+			done.TimesReachedMetric++;
 			Order<TPoint, TTransform, TAux> loopStart = Route[Route.Count - 1].Next;
 			Route.RemoveAt(0);
 			// Orders before the loop's start are done once; from the loop's start on every order comes round again.
@@ -163,6 +164,36 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 			}
 			_fetched = false;
 			_arrived = false;
+		}
+
+		/// <summary>Cancels the order at the given place in the route.</summary>
+		public void RemoveOrder(int index)
+		{
+			if (index < 0 || index >= Route.Count)
+			{
+				return;
+			}
+			Order<TPoint, TTransform, TAux> removed = Route[index];
+			Order<TPoint, TTransform, TAux> before = index > 0 ? Route[index - 1] : null;
+			Order<TPoint, TTransform, TAux> after = index + 1 < Route.Count ? Route[index + 1] : null;
+			Route.RemoveAt(index);
+			foreach (Order<TPoint, TTransform, TAux> order in Route)
+			{
+				if (ReferenceEquals(order.Next, removed))
+				{
+					order.Next = ReferenceEquals(removed.Next, removed) ? null : removed.Next;
+				}
+			}
+			if (after != null)
+			{
+				after.Last = before != null ? before.Point : Self;
+			}
+			removed.Delete();
+			if (index == 0)
+			{
+				_fetched = false;
+				_arrived = false;
+			}
 		}
 
 		/// <summary>Marks the current order as reached.</summary>

@@ -9,6 +9,9 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 
 		public int Index { get; }
 
+		/// <summary>True for the route's first leg.</summary>
+		public bool IsFirst { get; set; }
+
 		/// <summary>True for the route's final leg.</summary>
 		public bool IsLast { get; set; }
 

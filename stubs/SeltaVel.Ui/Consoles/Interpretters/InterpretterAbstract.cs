@@ -48,6 +48,12 @@ namespace SeltaVel.Ui.Consoles.Interpretters
 			get { return null; }
 		}
 
+		public InterpretterAbstract SetJustify(TextAnchor justify)
+		{
+			Justify = justify;
+			return this;
+		}
+
 		public InterpretterAbstract SetConditionalDisplayFunction(Func<bool> condition)
 		{
 			ConditionalDisplay = condition;

@@ -10,7 +10,7 @@ namespace SeltaVel.Ui.Consoles.Styles
 	{
 		public static ConsoleStyles Instance { get; } = new ConsoleStyles();
 
-		public SO_BuiltUi Styles = new SO_BuiltUi();
+		public ConsoleStyle Styles = new SO_BuiltUi();
 
 		public int FontSize = 14;
 
@@ -35,7 +35,7 @@ namespace SeltaVel.Ui.Consoles.Styles
 		}
 
 		/// <summary>The styles to copy from when a GUI wants its own.</summary>
-		public SO_BuiltUi Styler
+		public ConsoleStyle Styler
 		{
 			get { return Styles; }
 		}

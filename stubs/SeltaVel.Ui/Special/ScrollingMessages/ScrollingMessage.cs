@@ -6,7 +6,7 @@ using UnityEngine;
 namespace SeltaVel.Ui.Special.ScrollingMessages
 {
 	/// <summary>The messages scrolling across the screen, oldest first.</summary>
-	public class ScrollingMessage
+	public class ScrollingMessage : IScrollingMessageDisplay
 	{
 		public static ScrollingMessage Instance { get; } = new ScrollingMessage();
 

@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Game.Pools;
-using SeltaVel.Localisation.Language.Allocation;
 using SeltaVel.Profiling;
 using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Ftd.Weapons;

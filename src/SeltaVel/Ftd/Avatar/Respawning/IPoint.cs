@@ -1,4 +1,5 @@
 using SeltaVel.Core.Returns;
+using SeltaVel.Core.Returns.UniversePositions;
 
 namespace SeltaVel.Ftd.Avatar.Respawning
 {

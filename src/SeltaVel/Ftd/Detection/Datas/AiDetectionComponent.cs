@@ -174,7 +174,7 @@ namespace SeltaVel.Ftd.Detection.Datas
 			return GetFieldOfRegardInfo().IsInFieldOfView(GameWorldPosition + directionToEnemyCom);
 		}
 
-		protected virtual void RunEachEnemyThroughTheDetectionCode(DetectionCheckRequirements requirements)
+		protected virtual void RunEachEnemyThroughTheDetectionCode(DetectionCheckRequirements requirements = DetectionCheckRequirements.None)
 		{
 			for (int i = 0; i < StaticConstructablesManager.constructables.Count; i++)
 			{

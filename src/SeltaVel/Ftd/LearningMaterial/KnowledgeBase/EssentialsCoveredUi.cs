@@ -9,6 +9,7 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ui.Consoles.Interpretters;
 
 namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
 {

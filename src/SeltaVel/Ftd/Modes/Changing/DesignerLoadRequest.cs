@@ -167,7 +167,7 @@ namespace SeltaVel.Ftd.Modes.Changing
 			MainConstruct C = new BlueprintInitialisation().Run(new BlueprintPositioning(vector3d, Quaternion.identity), new Blueprint2Construct(BP, SpawnInstructions.IgnoreDamage | SpawnInstructions.Creative)
 			{
 				AssignNameToForce = true
-			}, InstanceSpecification.i.GetFirstActivePlayerFactionId(true), null);
+			}, InstanceSpecification.i.GetFirstActivePlayerFactionId(true));
 			Vector3d position = StaticTerrainAltitude.MoveUniversalPositionAtLeastXUnitsAboveTerrain(StaticCommonPositions.NominalResourceUniversalPosition(), 40f);
 			if (player != null)
 			{
@@ -204,7 +204,7 @@ namespace SeltaVel.Ftd.Modes.Changing
 			MainConstruct mainConstruct = new BlueprintInitialisation().Run(new BlueprintPositioning(StaticTerrainAltitude.MoveUniversalPositionAtLeastXUnitsAboveTerrain(position, up), Quaternion.identity), new Blueprint2Construct(file.Load(true), SpawnInstructions.IgnoreDamage | SpawnInstructions.Creative)
 			{
 				AssignNameToForce = true
-			}, GAME_STATE.MyTeam, null);
+			}, GAME_STATE.MyTeam);
 			mainConstruct.CreatorDetails = ProfileManager.Instance.GetModule<MProgression_Ftd>().GetAuthorStamp();
 		}
 
@@ -247,7 +247,7 @@ namespace SeltaVel.Ftd.Modes.Changing
 						mainConstruct = new BlueprintInitialisation().Run(new BlueprintPositioning(position, rotation), new Blueprint2Construct(bp, SpawnInstructions.IgnoreDamage | SpawnInstructions.Creative)
 						{
 							AssignNameToForce = true
-						}, InstanceSpecification.i.GetFirstActivePlayerFactionId(true), null);
+						}, InstanceSpecification.i.GetFirstActivePlayerFactionId(true));
 						// Only prescribed forces are claimed for the player's progression.
 						if (instanceForceUsageSpec.Usage == enumUseOption.prescribed)
 						{

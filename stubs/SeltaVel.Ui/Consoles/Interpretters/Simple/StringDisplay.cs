@@ -43,11 +43,5 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 		{
 			return Text == null ? "" : Text.Get();
 		}
-
-		public StringDisplay SetJustify(TextAnchor justify)
-		{
-			Justify = justify;
-			return this;
-		}
 	}
 }

@@ -61,6 +61,7 @@ using SeltaVel.Ui.Examples.LogFileEmailing;
 using SeltaVel.Ui.Examples.PatchNotes;
 using UnityEngine;
 using SeltaVel.Ftd.Steam.UIs.Vehicles.Consume;
+using SeltaVel.Ui.Examples.OptionsMenu;
 
 namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 {
@@ -404,7 +405,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 				// The planet is fully loaded before it becomes current, so PrepPlanet reads the
 				// new header. The battle ends only after the switch.
 				planet.Load(ThingsToLoad.All);
-				PlanetLoader.UseThisPlanet(planet);
+				PlanetLoader.UseThisPlanet(planet, true);
 
 				AutoBattle.EndBattle();
 				PrepPlanet();
@@ -435,7 +436,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 				PlanetFile file = GameFolders.GetBuiltInPlanetFolder().GetFile("Glao.planet", false);
 				Planet planet = file.LoadPlanetWithHeader();
 				planet.Load(ThingsToLoad.All);
-				PlanetLoader.UseThisPlanet(planet);
+				PlanetLoader.UseThisPlanet(planet, true);
 				AutoBattle.EndBattle();
 				PrepPlanet();
 			}
@@ -453,7 +454,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 				PlanetFile file = GameFolders.GetBuiltInPlanetFolder().GetFile("Ashes of the Empire.planet", false);
 				Planet planet = file.LoadPlanetWithHeader();
 				planet.Load(ThingsToLoad.All);
-				PlanetLoader.UseThisPlanet(planet);
+				PlanetLoader.UseThisPlanet(planet, true);
 				AutoBattle.EndBattle();
 				PrepPlanet();
 			}

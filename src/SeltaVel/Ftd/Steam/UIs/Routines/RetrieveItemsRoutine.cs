@@ -34,7 +34,7 @@ namespace SeltaVel.Ftd.Steam.UIs.Routines
         public SubscriptionInfo[] subscribedDetails;
         public int subscribedTotalRecords;
 
-        public void RequestSubscribedContent(int page)
+        public void RequestSubscribedContent(int page = 1)
         {
             
 

@@ -145,7 +145,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Events
         }
 
 
-        public void Happened(float magnitude)
+        public void Happened(float magnitude = 1f)
         {
             _value = magnitude;
         }
@@ -191,7 +191,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Events
         /// Adds the magnitude to every registered listener's running total. The last magnitude is
         /// also kept as the starting value for new non-destructive listeners.
         /// </summary>
-        public void Happened(float magnitude)
+        public void Happened(float magnitude = 1f)
         {
             foreach (var t in _keys)
             {

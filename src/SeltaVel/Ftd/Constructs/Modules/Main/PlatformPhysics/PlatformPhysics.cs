@@ -4,7 +4,7 @@ using System.Security;
 using SeltaVel.Common.Drag;
 using SeltaVel.Common.Explosions;
 using SeltaVel.Common.Forces;
-using SeltaVel.Common.Forces.ForcePools;
+using static SeltaVel.Common.Forces.ForcePools;
 using SeltaVel.Common.Modules;
 using SeltaVel.Common.Scheduling;
 using SeltaVel.Core;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SeltaVel.Common.Explosions;
 using SeltaVel.Common.Forces;
-using SeltaVel.Common.Forces.ForcePools;
+using static SeltaVel.Common.Forces.ForcePools;
 using SeltaVel.Common.Modules;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Planets.World;

@@ -1,0 +1,53 @@
+// Replacement for the framework's AiBaseAbstract (a routine of an AI: a behaviour, manoeuvre or additional routine), written from its callers.
+using System;
+using SeltaVel.Ai.Interfaces;
+using SeltaVel.Ai.Modules.Adjustment;
+using SeltaVel.Core.Serialisation.Parameters.Prototypes;
+using SeltaVel.Ui.Consoles;
+using SeltaVel.Ui.Displayer;
+
+namespace SeltaVel.Ai.Modules
+{
+	/// <summary>
+	/// A routine of an AI, with the platform it steers once one is assigned.
+	/// </summary>
+	public abstract class AiBaseAbstract : PrototypeSystem
+	{
+		protected AiBaseAbstract() : base(0u)
+		{
+		}
+
+		public Var<Guid> IconGuid { get; } = new Var<Guid>(Guid.Empty);
+
+		/// <summary>
+		/// The platform the routine steers.
+		/// </summary>
+		public IPlatformInterface C { get; private set; }
+
+		public void AssignPlatformInterface(IPlatformInterface platform)
+		{
+			C = platform;
+			OnPlatformInterfaceAssigned();
+		}
+
+		protected virtual void OnPlatformInterfaceAssigned()
+		{
+		}
+
+		/// <summary>
+		/// The altitude limits the routine works best with.
+		/// </summary>
+		public virtual MigratePack GetDefaultAdjustments()
+		{
+			return new MigratePack(AltRefType.Sea);
+		}
+
+		/// <summary>
+		/// Opens the routine's settings window; a routine without one opens nothing.
+		/// </summary>
+		public virtual IConsoleUi LaunchUi(GuiActivateType activationType)
+		{
+			return null;
+		}
+	}
+}

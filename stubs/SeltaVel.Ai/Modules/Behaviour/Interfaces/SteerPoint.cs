@@ -1,0 +1,28 @@
+// Replacement for the framework's SteerPoint, written from its callers.
+using UnityEngine;
+
+namespace SeltaVel.Ai.Modules.Behaviour.Interfaces
+{
+	/// <summary>
+	/// Where an AI is and where it wants to be: the goal, how far it is, and the rotation to end on.
+	/// </summary>
+	public class SteerPoint
+	{
+		public Vector3 OurPos { get; set; }
+
+		public Vector3 GamePos { get; private set; }
+
+		public float Distance { get; private set; }
+
+		public bool IsFar { get; private set; }
+
+		public Quaternion RotationToEndOn { get; set; } = Quaternion.identity;
+
+		public void SetGoal(Vector3 position, float distance, bool far)
+		{
+			GamePos = position;
+			Distance = distance;
+			IsFar = far;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+// Replacement for the framework's IManoeuvre, written from its callers.
+using SeltaVel.Ai.Modules.Behaviour.Interfaces;
+
+namespace SeltaVel.Ai.Modules.Manoeuvre
+{
+	/// <summary>
+	/// Steers a platform to a point.
+	/// </summary>
+	public interface IManoeuvre
+	{
+		void GoHere(SteerPoint point);
+	}
+}
