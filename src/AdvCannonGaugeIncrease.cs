@@ -21,7 +21,7 @@ public class AdvCannonGaugeIncrease : AdvCannonComponent
     {
     }
 
-    protected override AdvCannonConnectionType ConnectionType
+    protected override int ConnectionType
     {
         get { return AdvCannonConnectionType.SpecialLeft; }
     }

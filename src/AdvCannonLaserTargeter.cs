@@ -41,7 +41,7 @@ public class AdvCannonLaserTargeter : AdvCannonComponent
 
     public LaserTargetterModule Targetter { get; set; } = new LaserTargetterModule(3713);
 
-    protected override AdvCannonConnectionType ConnectionType { get { return AdvCannonConnectionType.ClassSpecificBlock; } }
+    protected override int ConnectionType { get { return AdvCannonConnectionType.ClassSpecificBlock; } }
 
     public override void FeelerFlowDown(AdvCannonFeeler feeler)
     {

@@ -22,7 +22,7 @@ public class AdvCannonTargetPredictor : AdvCannonComponent
 
     public bool hidden = false;
 
-    protected override AdvCannonConnectionType ConnectionType { get { return AdvCannonConnectionType.ClassSpecificBlock; } }
+    protected override int ConnectionType { get { return AdvCannonConnectionType.ClassSpecificBlock; } }
 
     public override void ComponentStart()
     {

@@ -15,7 +15,7 @@ public class AdvCannonVenting : AdvCannonComponent
         _locFile = Loc.GetFile("APS_CannonVenting");
     }
 
-    protected override AdvCannonConnectionType ConnectionType { get { return AdvCannonConnectionType.SpecialLeft; } }
+    protected override int ConnectionType { get { return AdvCannonConnectionType.SpecialLeft; } }
 
     public override void FeelerFlowDown(AdvCannonFeeler feeler)
     {

@@ -1,5 +1,6 @@
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers;
+using Files = SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ftd.BasicResources.Resources;
 

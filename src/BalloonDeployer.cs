@@ -16,6 +16,7 @@ using SeltaVel.Effects.Creators;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers;
+using Files = SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;

@@ -1,6 +1,7 @@
 using Assets.Scripts;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers;
+using Files = SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Core.Help;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Logger;

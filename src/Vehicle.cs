@@ -12,7 +12,7 @@ using SeltaVel.Core.Networking;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
-using SeltaVel.Core.UniverseRepresentation.UniMath;
+using static SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Environments;
 using SeltaVel.Ftd.Avatar;

@@ -19,6 +19,16 @@ namespace SeltaVel.Ai.Modules
 
 		public Var<Guid> IconGuid { get; } = new Var<Guid>(Guid.Empty);
 
+		public RoutineIdentity OurId { get; } = new RoutineIdentity();
+
+		public virtual AiRoutineType RoutineType
+		{
+			get
+			{
+				return AiRoutineType.Behaviour;
+			}
+		}
+
 		/// <summary>
 		/// The platform the routine steers.
 		/// </summary>

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using SeltaVel.Ui.Layouts;
 using UnityEngine;
 
 namespace SeltaVel.Core.Help

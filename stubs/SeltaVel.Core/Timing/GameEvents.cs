@@ -55,6 +55,9 @@ namespace SeltaVel.Core.Timing
 		/// <summary>Jobs run on the pool each frame update, phase by phase.</summary>
 		public static readonly TaskPool PoolUpdate = new TaskPool(4);
 
+		/// <summary>What the player's input is working on.</summary>
+		public static IUserInput UserInputInterface { get; set; }
+
 		/// <summary>Work handed to the main thread from other threads.</summary>
 		public static readonly MainThreadCallbacks Callbacks = new MainThreadCallbacks();
 

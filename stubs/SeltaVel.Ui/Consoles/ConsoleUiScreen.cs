@@ -163,11 +163,20 @@ namespace SeltaVel.Ui.Consoles
 			Segments.Clear();
 		}
 
-		/// <summary>Rebuilds the segments of this screen now.</summary>
+		/// <summary>Whether the screen makes its own segments in Build; a plain screen keeps the segments it was given.</summary>
+		protected virtual bool BuildsItself
+		{
+			get { return false; }
+		}
+
+		/// <summary>Rebuilds the segments of a screen that makes its own; a plain screen keeps its segments.</summary>
 		public virtual void RebuildScreenOnly()
 		{
-			ClearAndReset();
-			Build();
+			if (BuildsItself)
+			{
+				ClearAndReset();
+				Build();
+			}
 			NeedsRebuild = false;
 		}
 

@@ -11,5 +11,10 @@ namespace SeltaVel.Ui.Consoles
 		protected SuperScreen(ConsoleWindow window) : base(window)
 		{
 		}
+
+		protected override bool BuildsItself
+		{
+			get { return true; }
+		}
 	}
 }

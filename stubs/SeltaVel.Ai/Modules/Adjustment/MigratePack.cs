@@ -20,5 +20,13 @@ namespace SeltaVel.Ai.Modules.Adjustment
 		public float? MinimumAltitudeAboveWater { get; set; }
 
 		public float? MaximumAltitude { get; set; }
+
+		public float? TurningCircle { get; set; }
+
+		public bool? DisableReverse { get; set; }
+
+		public float? HeightOfLand { get; set; }
+
+		public float? DepthOfWater { get; set; }
 	}
 }

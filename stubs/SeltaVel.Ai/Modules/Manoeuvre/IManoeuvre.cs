@@ -1,4 +1,5 @@
 // Replacement for the framework's IManoeuvre, written from its callers.
+using System.Text;
 using SeltaVel.Ai.Modules.Behaviour.Interfaces;
 
 namespace SeltaVel.Ai.Modules.Manoeuvre
@@ -8,6 +9,8 @@ namespace SeltaVel.Ai.Modules.Manoeuvre
 	/// </summary>
 	public interface IManoeuvre
 	{
+		SteerPoint LastSteerPoint { get; }
+		StringBuilder Messenger { get; }
 		void GoHere(SteerPoint point);
 	}
 }

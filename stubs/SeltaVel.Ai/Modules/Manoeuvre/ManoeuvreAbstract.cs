@@ -1,5 +1,7 @@
 // Replacement for the framework's ManoeuvreAbstract, written from its callers.
+using System.Text;
 using SeltaVel.Ai.Modules.Behaviour.Interfaces;
+using UnityEngine;
 
 namespace SeltaVel.Ai.Modules.Manoeuvre
 {
@@ -10,6 +12,13 @@ namespace SeltaVel.Ai.Modules.Manoeuvre
 	{
 		public bool MovementDisabled { get; private set; }
 
+		public SteerPoint LastSteerPoint { get; private set; }
+
+		/// <summary>
+		/// What the manoeuvre last reported about what it is doing.
+		/// </summary>
+		public StringBuilder Messenger { get; } = new StringBuilder();
+
 		protected abstract void SteerHere(SteerPoint point);
 
 		public void GoHere(SteerPoint point)
@@ -19,6 +28,12 @@ namespace SeltaVel.Ai.Modules.Manoeuvre
 				return;
 			}
 			point.OurPos = C.CentreOfMass;
+			Vector3 toGoal = point.GamePos - point.OurPos;
+			Vector3 forward = C.Forward;
+			point.Azimuth = Vector3.SignedAngle(new Vector3(forward.x, 0f, forward.z), new Vector3(toGoal.x, 0f, toGoal.z), Vector3.up);
+			LastSteerPoint = point;
+			Messenger.Length = 0;
+			Messenger.AppendFormat("Steering for a point {0:0}m away, {1:0} degrees off the bow", toGoal.magnitude, point.Azimuth);
 			SteerHere(point);
 		}
 

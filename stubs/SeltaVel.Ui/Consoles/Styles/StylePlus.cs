@@ -3,11 +3,13 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using SeltaVel.Ui.Elements;
+using SeltaVel.Ui.Consoles.Getters;
 
 namespace SeltaVel.Ui.Consoles.Styles
 {
-	/// <summary>A GUIStyle with once-off changes (tint, alignment, wrapping) that apply to the next thing laid out with it.</summary>
-	public class StylePlus
+	/// <summary>A GUIStyle with once-off changes (tint, alignment, wrapping) that apply to the next thing laid out with it.
+	/// A style also serves as the constant getter of itself, so it can be given where a style getter is asked for.</summary>
+	public class StylePlus : IV<StylePlus>, IVS<StylePlus, object>
 	{
 		public GUIStyle Style;
 
@@ -31,6 +33,16 @@ namespace SeltaVel.Ui.Consoles.Styles
 
 		public StylePlus(StylePlus other) : this(other == null ? null : new GUIStyle(other.Style))
 		{
+		}
+
+		public StylePlus Get()
+		{
+			return this;
+		}
+
+		public StylePlus GetFromSubject(object subject)
+		{
+			return this;
 		}
 
 		/// <summary>A copy with its own GUIStyle, so changes to it leave this one alone.</summary>

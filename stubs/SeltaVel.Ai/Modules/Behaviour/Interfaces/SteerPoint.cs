@@ -18,6 +18,11 @@ namespace SeltaVel.Ai.Modules.Behaviour.Interfaces
 
 		public Quaternion RotationToEndOn { get; set; } = Quaternion.identity;
 
+		/// <summary>
+		/// The bearing of the goal from the platform's heading, in degrees, positive to the right.
+		/// </summary>
+		public float Azimuth { get; set; }
+
 		public void SetGoal(Vector3 position, float distance, bool far)
 		{
 			GamePos = position;

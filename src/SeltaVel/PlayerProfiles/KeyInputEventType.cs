@@ -1,0 +1,26 @@
+namespace SeltaVel.PlayerProfiles
+{
+	/// <summary>
+	/// Which moment of a key press a key-map query asks about. Several names say the same thing;
+	/// they are kept because different parts of the game were written with different names.
+	/// </summary>
+	public enum KeyInputEventType
+	{
+		/// <summary>The key went down this frame.</summary>
+		Pressed,
+
+		/// <summary>The key is down this frame, however long it has been.</summary>
+		Held,
+
+		/// <summary>The key came up this frame.</summary>
+		KeyUp,
+
+		Down = Pressed,
+		DownThisFrame = Pressed,
+		OnDown = Pressed,
+		OnPressed = Pressed,
+		KeyPress = Pressed,
+		IsHeld = Held,
+		Released = KeyUp
+	}
+}

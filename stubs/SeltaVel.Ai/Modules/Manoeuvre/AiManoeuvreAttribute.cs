@@ -1,0 +1,32 @@
+// Replacement for the framework's AiManoeuvreAttribute, written from its callers.
+using System;
+
+namespace SeltaVel.Ai.Modules.Manoeuvre
+{
+	/// <summary>
+	/// Marks a class as an AI manoeuvre: its localisation key, its id, its name and description, and
+	/// where it may be used.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class)]
+	public class AiManoeuvreAttribute : Attribute
+	{
+		public AiManoeuvreAttribute(string locKey, string guid, string name, string description, RoutineUsage usage)
+		{
+			LocKey = locKey;
+			Guid = new Guid(guid);
+			Name = name;
+			Description = description;
+			Usage = usage;
+		}
+
+		public string LocKey { get; private set; }
+
+		public Guid Guid { get; private set; }
+
+		public string Name { get; private set; }
+
+		public string Description { get; private set; }
+
+		public RoutineUsage Usage { get; private set; }
+	}
+}
