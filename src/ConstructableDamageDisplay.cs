@@ -1,7 +1,6 @@
 using System.Security;
 using SeltaVel.Common.Modules;
 using SeltaVel.Common.Scheduling;
-using Constants = SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.ResourceAccess;
 using SeltaVel.Core.Timing;

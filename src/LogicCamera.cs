@@ -4,7 +4,6 @@ using SeltaVel.Core.Types;
 using SeltaVel.GridCasts;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
-using Constants = SeltaVel.Core.Constants;
 
 /// <summary>
 /// Holds one render texture for a camera block and the displayers that show it, and decides whether

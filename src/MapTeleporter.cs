@@ -12,7 +12,6 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Elements;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
-using Constants = SeltaVel.Core.Constants;
 
 /// <summary>
 /// Singleton built on first use of Instance. Registers for teardown so tests get a fresh instance,

@@ -17,7 +17,6 @@ using SeltaVel.GridCasts;
 using SeltaVel.Modding;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
-using Constants = SeltaVel.Core.Constants;
 using Random = UnityEngine.Random;
 using Time = UnityEngine.Time;
 

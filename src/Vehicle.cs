@@ -5,7 +5,6 @@ using SeltaVel.Common.Forces;
 using SeltaVel.Common.Masses;
 using SeltaVel.Common.Modules;
 using SeltaVel.Common.Scheduling;
-using Constants = SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
 using Net = SeltaVel.Core.Net;
 using SeltaVel.Core.Networking;

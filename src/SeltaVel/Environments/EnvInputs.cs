@@ -2,7 +2,7 @@ using SeltaVel.Core.Constants;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Core.UniverseRepresentation.UniMath;
+using static SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Environments.Oceans.Transparency;
 using SeltaVel.Ftd.Avatar.Build;

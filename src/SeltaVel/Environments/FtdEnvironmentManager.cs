@@ -5,7 +5,7 @@ using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames;
-using SeltaVel.Core.UniverseRepresentation.UniMath;
+using static SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Environments.Oceans.Transparency;
 using SeltaVel.Environments.Specifications;
 using SeltaVel.Ftd.Planets;

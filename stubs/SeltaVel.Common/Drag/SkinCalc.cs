@@ -94,7 +94,10 @@ namespace SeltaVel.Common.Drag
 			_queued.Clear();
 			foreach (List<Vector3i> list in _lists)
 			{
-				list.Clear();
+				lock (list)
+				{
+					list.Clear();
+				}
 			}
 			ExposedFaceCount = 0;
 			for (int x = minx_; x <= maxx_; x++)
@@ -135,7 +138,10 @@ namespace SeltaVel.Common.Drag
 				{
 					if ((before & (1 << i)) != 0)
 					{
-						_lists[i].Remove(position);
+						lock (_lists[i])
+						{
+							_lists[i].Remove(position);
+						}
 					}
 				}
 			}
@@ -160,7 +166,10 @@ namespace SeltaVel.Common.Drag
 				{
 					if ((faces & (1 << i)) != 0)
 					{
-						_lists[i].Add(position);
+						lock (_lists[i])
+						{
+							_lists[i].Add(position);
+						}
 					}
 				}
 			}

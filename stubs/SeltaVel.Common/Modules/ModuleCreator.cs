@@ -7,7 +7,7 @@ using System.Reflection;
 namespace SeltaVel.Common.Modules
 {
 	/// <summary>
-	/// Creates, for a new construct, one of each module class that is marked with the ConstructModule
+	/// Creates, for a new construct (on a server or a client alike), one of each module class that is marked with the ConstructModule
 	/// attribute and built on the construct's module base, and adds it under the two interfaces the
 	/// attribute names.
 	/// </summary>
@@ -18,29 +18,24 @@ namespace SeltaVel.Common.Modules
 			public Type Type;
 			public Type FullInterface;
 			public Type RestrictedInterface;
-			public bool AlsoOnClients;
 		}
 
 		private static readonly Dictionary<Type, List<ModuleType>> _cache = new Dictionary<Type, List<ModuleType>>();
 
 		public static void AddAllModules<TConstruct, TBlock, TBlockPart>(AllConstructExtraTypes<TConstruct, TBlock, TBlockPart> dictionary, TConstruct construct, bool isServer)
 		{
-			AddModules(typeof(AbstractAllConstructModule<TConstruct, TBlock, TBlockPart>), dictionary, construct, isServer);
+			AddModules(typeof(AbstractAllConstructModule<TConstruct, TBlock, TBlockPart>), dictionary, construct);
 		}
 
 		public static void AddMainModules<TConstruct, TBlock, TBlockPart>(MainConstructExtraTypes<TConstruct, TBlock, TBlockPart> dictionary, TConstruct construct, bool isServer)
 		{
-			AddModules(typeof(AbstractMainConstructModule<TConstruct, TBlock, TBlockPart>), dictionary, construct, isServer);
+			AddModules(typeof(AbstractMainConstructModule<TConstruct, TBlock, TBlockPart>), dictionary, construct);
 		}
 
-		private static void AddModules(Type moduleBase, ConstructModuleDictionary dictionary, object construct, bool isServer)
+		private static void AddModules(Type moduleBase, ConstructModuleDictionary dictionary, object construct)
 		{
 			foreach (ModuleType moduleType in GetModuleTypes(moduleBase))
 			{
-				if (!moduleType.AlsoOnClients && !isServer)
-				{
-					continue;
-				}
 				ConstructorInfo constructor = moduleType.Type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
 					.FirstOrDefault(c => c.GetParameters().Length == 1 && c.GetParameters()[0].ParameterType.IsInstanceOfType(construct));
 				if (constructor == null)
@@ -86,8 +81,7 @@ namespace SeltaVel.Common.Modules
 					{
 						Type = type,
 						FullInterface = attribute.ConstructorArguments[0].Value as Type,
-						RestrictedInterface = attribute.ConstructorArguments[1].Value as Type,
-						AlsoOnClients = attribute.ConstructorArguments.Count < 3 || !(attribute.ConstructorArguments[2].Value is bool) || (bool)attribute.ConstructorArguments[2].Value
+						RestrictedInterface = attribute.ConstructorArguments[1].Value as Type
 					});
 				}
 				_cache[moduleBase] = list;

@@ -65,7 +65,13 @@ namespace SeltaVel.Core.Timing
 		public static readonly GameEvent GameMenuDesired = new GameEvent();
 		public static readonly GameEvent OriginMoved = new GameEvent();
 
-		public void __GameQuit() => GameQuit.Trigger();
+		/// <summary>Tells everything registered that the game is closing, then closes it.</summary>
+		public void __GameQuit()
+		{
+			GameQuit.Trigger();
+			UnityEngine.Application.Quit();
+		}
+
 		public void __ClearBattleEffects() => ClearBattleEffects.Trigger();
 		public void __UnitDefeated(object unit) => UnitDefeated.Trigger(unit);
 		public void __UniverseChange() => UniverseChange.Trigger();

@@ -28,15 +28,16 @@ namespace SeltaVel.Core.Widgets
 			return _set;
 		}
 
-		public void NeverSet()
+		/// <summary>True when this has not been set since it was made or unset.</summary>
+		public bool NeverSet()
 		{
-			_set = false;
-			_frameSet = -1;
+			return !_set;
 		}
 
 		public void Unset()
 		{
-			NeverSet();
+			_set = false;
+			_frameSet = -1;
 		}
 	}
 }

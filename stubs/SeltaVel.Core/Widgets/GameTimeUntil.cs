@@ -29,7 +29,13 @@ namespace SeltaVel.Core.Widgets
 		/// <summary>Seconds left until the moment (0 once it has come).</summary>
 		public float TimeUntil => Happened ? 0f : When - GameTimer.Instance.TimeCache;
 
-		public void NeverSet()
+		/// <summary>True when this has not been set since it was made or unset.</summary>
+		public bool NeverSet()
+		{
+			return !_set;
+		}
+
+		public void Unset()
 		{
 			_set = false;
 		}

@@ -23,14 +23,15 @@ namespace SeltaVel.Core.Widgets
 			return _set;
 		}
 
-		public void NeverSet()
+		/// <summary>True when this has not been set since it was made or unset.</summary>
+		public bool NeverSet()
 		{
-			_set = false;
+			return !_set;
 		}
 
 		public void Unset()
 		{
-			NeverSet();
+			_set = false;
 		}
 	}
 }

@@ -15,6 +15,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Core.ChangeControl;
 
 namespace SeltaVel.Blocks.RingShields
 {

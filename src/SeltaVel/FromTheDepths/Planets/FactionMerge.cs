@@ -1,7 +1,7 @@
 using System.Linq;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Resources;
-using SeltaVel.Core.UniverseRepresentation.UniMath;
+using static SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Ftd.AreaSpecifics.BattleArea;
 using SeltaVel.Ftd.Constructs.Modules.Helpers;
 using SeltaVel.Ftd.Constructs.Modules.Tech;

@@ -31,6 +31,12 @@ namespace SeltaVel.Ai.Modules.Manoeuvre
 			Vector3 toGoal = point.GamePos - point.OurPos;
 			Vector3 forward = C.Forward;
 			point.Azimuth = Vector3.SignedAngle(new Vector3(forward.x, 0f, forward.z), new Vector3(toGoal.x, 0f, toGoal.z), Vector3.up);
+			Vector3 flatToGoal = new Vector3(toGoal.x, 0f, toGoal.z);
+			point.ElevationForAltitudeComponentOnly = Mathf.Atan2(toGoal.y, Mathf.Max(flatToGoal.magnitude, 0.001f)) * Mathf.Rad2Deg;
+			point.PlatformPitchAngle = Mathf.Asin(Mathf.Clamp(forward.normalized.y, -1f, 1f)) * Mathf.Rad2Deg;
+			point.Elevation = point.ElevationForAltitudeComponentOnly - point.PlatformPitchAngle;
+			Vector3 right = C.SafeRotation * Vector3.right;
+			point.PlatformRollAngle = Mathf.Asin(Mathf.Clamp(right.y, -1f, 1f)) * Mathf.Rad2Deg;
 			LastSteerPoint = point;
 			Messenger.Length = 0;
 			Messenger.AppendFormat("Steering for a point {0:0}m away, {1:0} degrees off the bow", toGoal.magnitude, point.Azimuth);

@@ -1,6 +1,6 @@
 using SeltaVel.Core.Frames;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Core.UniverseRepresentation.UniMath;
+using static SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.Ftd.Planets.Map.FubMod;
 using SeltaVel.Maps;
@@ -69,6 +69,22 @@ namespace SeltaVel.FromTheDepths.Planets.Map
         public Vector3 GameToFrame_Direction(Vector3 unitySceneDirectionVector)
         {
             return unitySceneDirectionVector;
+        }
+
+        /// <summary>
+        /// A game-world position as a position on the map, measured from the map's own origin.
+        /// </summary>
+        public Vector3 GlobalPositionToLocalPosition(Vector3 p)
+        {
+            return MapToWorld.GameWorldToLocalOnMap(p);
+        }
+
+        /// <summary>
+        /// A size on the map back to the game-world size it stands for.
+        /// </summary>
+        public Vector3 FrameToGame_Scale(Vector3 frameSize)
+        {
+            return frameSize / GameToFrame_Scale(1f);
         }
 
         /// <summary>

@@ -7,9 +7,9 @@ namespace SeltaVel.Ftd.Avatar.Health
 	/// </summary>
 	public class oHealth : MonoBehaviour, I_sHealth_oHealth
 	{
-		public float Health { get; private set; } = sHealth.MaxHealth;
+		private float _health = sHealth.MaxHealth;
 
-		public bool Dead { get; private set; }
+		private bool _dead;
 
 		[RPC]
 		public void Client_UpdateHealth(float health)
@@ -19,7 +19,7 @@ namespace SeltaVel.Ftd.Avatar.Health
 
 		public void unnetworked_Client_UpdateHealth(float health)
 		{
-			Health = health;
+			_health = health;
 		}
 
 		[RPC]
@@ -30,8 +30,8 @@ namespace SeltaVel.Ftd.Avatar.Health
 
 		public void unnetworked_Client_Dead()
 		{
-			Health = 0f;
-			Dead = true;
+			_health = 0f;
+			_dead = true;
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using SeltaVel.Core;
 using SeltaVel.Ftd.Avatar.Energy;
 using SeltaVel.Ftd.DamageModels;
 using UnityEngine;

@@ -23,6 +23,20 @@ namespace SeltaVel.Ai.Modules.Behaviour.Interfaces
 		/// </summary>
 		public float Azimuth { get; set; }
 
+		/// <summary>
+		/// The angle of the goal above the platform's heading, in degrees.
+		/// </summary>
+		public float Elevation { get; set; }
+
+		/// <summary>
+		/// The angle of the goal above the horizontal, from its height difference alone, in degrees.
+		/// </summary>
+		public float ElevationForAltitudeComponentOnly { get; set; }
+
+		public float PlatformRollAngle { get; set; }
+
+		public float PlatformPitchAngle { get; set; }
+
 		public void SetGoal(Vector3 position, float distance, bool far)
 		{
 			GamePos = position;

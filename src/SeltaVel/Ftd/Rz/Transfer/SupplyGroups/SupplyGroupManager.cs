@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using SeltaVel.Core.Widgets;
-using SeltaVel.GridCast.CollisionDetectionBoxed;
 using JetBrains.Annotations;
 
 namespace SeltaVel.Ftd.Rz.Transfer.SupplyGroups
