@@ -7,7 +7,6 @@ using SeltaVel.Core.Serialisation.Parameters.Interfaces;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Trackers;
 using SeltaVel.Core.Unity;
-using SeltaVel.Core.Unity.KeyPressEvents;
 using SeltaVel.Effects.Regulation;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.GridCasts;

@@ -12,7 +12,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Resources;
 using SeltaVel.Core.Textual;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.Unity.KeyPressEvents;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.Unity;
 using SeltaVel.FromTheDepths.Game;

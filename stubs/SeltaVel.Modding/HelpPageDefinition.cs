@@ -1,4 +1,7 @@
 // Replacement for the framework's HelpPageDefinition, written from its callers.
+using System.Collections.Generic;
+using SeltaVel.Ui.Tips;
+
 namespace SeltaVel.Modding
 {
 	/// <summary>
@@ -6,5 +9,11 @@ namespace SeltaVel.Modding
 	/// </summary>
 	public class HelpPageDefinition : ModComponentAbstract
 	{
+		/// <summary>
+		/// The heading the page is listed under; empty for none.
+		/// </summary>
+		public string Category { get; set; } = "";
+
+		public List<HeaderAndParagraph> Contents { get; set; } = new List<HeaderAndParagraph>();
 	}
 }

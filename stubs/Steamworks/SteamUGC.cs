@@ -29,6 +29,11 @@ namespace Steamworks
 			return UGCQueryHandle_t.Invalid;
 		}
 
+		public static UGCQueryHandle_t CreateQueryUGCDetailsRequest(PublishedFileId_t[] pvecPublishedFileID, uint unNumPublishedFileIDs)
+		{
+			return UGCQueryHandle_t.Invalid;
+		}
+
 		public static bool SetMatchAnyTag(UGCQueryHandle_t handle, bool bMatchAnyTag)
 		{
 			return false;

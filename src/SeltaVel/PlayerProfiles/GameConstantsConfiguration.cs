@@ -38,6 +38,34 @@ namespace SeltaVel.PlayerProfiles
 			return created;
 		}
 
+		/// <summary>
+		/// The constant of the given kind (a GameConfigAttribute subclass), made with its default
+		/// if not yet held.
+		/// </summary>
+		public GameConfigAttribute GetAttribute(System.Type type)
+		{
+			string key = type.Name;
+			for (int i = 0; i < Attributes.Count; i++)
+			{
+				GameConfigAttribute held = Attributes[i];
+				if (held.Key != key)
+				{
+					continue;
+				}
+				if (held.GetType() != type)
+				{
+					GameConfigAttribute typed = (GameConfigAttribute)System.Activator.CreateInstance(type);
+					typed.CopyFrom(held);
+					Attributes[i] = typed;
+					return typed;
+				}
+				return held;
+			}
+			GameConfigAttribute created = (GameConfigAttribute)System.Activator.CreateInstance(type);
+			Attributes.Add(created);
+			return created;
+		}
+
 		public float GetValue<T>() where T : GameConfigAttribute, new()
 		{
 			return GetAttribute<T>().Value;

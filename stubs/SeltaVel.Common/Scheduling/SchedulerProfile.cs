@@ -15,12 +15,18 @@ namespace SeltaVel.Common.Scheduling
 
 		public IProfile NetworkSynchApplyClient { get; private set; }
 
+		public IProfile TrackUpdate { get; private set; }
+
+		public IProfile TrackMeshUpdate { get; private set; }
+
 		public override void OnAdd(IProfileCollection collection)
 		{
 			Grouping grouping = new Grouping(collection, "Scheduler");
 			VehicleUpdate = new BasicProfileInDefault(collection, grouping, "Vehicle update");
 			VehicleFixedUpdate = new BasicProfileInDefault(collection, grouping, "Vehicle fixed update");
 			NetworkSynchApplyClient = new BasicProfileInDefault(collection, grouping, "Network synch apply on client");
+			TrackUpdate = new BasicProfileInDefault(collection, grouping, "Track update");
+			TrackMeshUpdate = new BasicProfileInDefault(collection, grouping, "Track mesh update");
 		}
 	}
 }

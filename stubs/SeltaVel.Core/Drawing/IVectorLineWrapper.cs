@@ -43,6 +43,9 @@ namespace SeltaVel.Core.Drawing
 
 		void AddUiFeedbackForTheLastPlot(string name, Texture2D icon = null, Action onLeftClick = null, Action onRightClick = null, IToolTip toolTip = null, Vector3 position = default(Vector3));
 
+		/// <summary>Makes the circle respond to the mouse (its tip shown when the mouse is inside it).</summary>
+		void AddUiFeedbackForShape(Circ circle);
+
 		/// <summary>Forgets everything drawn.</summary>
 		void Reset();
 

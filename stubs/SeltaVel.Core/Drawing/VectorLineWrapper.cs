@@ -30,6 +30,7 @@ namespace SeltaVel.Core.Drawing
 			public Action OnRightClick;
 			public IToolTip ToolTip;
 			public Vector3 Position;
+			public Circ Shape;
 		}
 
 		public VectorLineWrapper()
@@ -125,6 +126,11 @@ namespace SeltaVel.Core.Drawing
 		public void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Vector3 scale)
 		{
 			Add("Mesh", position, position + scale, Color.white, 0f);
+		}
+
+		public void AddUiFeedbackForShape(Circ circle)
+		{
+			Feedbacks.Add(new Feedback { Shape = circle, Position = circle.P });
 		}
 
 		public void AddUiFeedbackForTheLastPlot(IUiInstruction instruction)

@@ -1,4 +1,5 @@
 // Replacement for the framework's Angles (angle and rotation helpers), written from its callers.
+using SeltaVel.Core.Types;
 using UnityEngine;
 
 namespace SeltaVel.Core.Help
@@ -83,6 +84,12 @@ namespace SeltaVel.Core.Help
 		public static Vector3 RotateAroundPoint(Vector3 centre, Quaternion rotation, Vector3 point)
 		{
 			return RotatePointAroundPivot(centre, point, rotation);
+		}
+
+		/// <summary>The point turned by the rotation about the centre, in double precision positions.</summary>
+		public static Vector3d RotateAroundPoint(Vector3d centre, Quaternion rotation, Vector3d point)
+		{
+			return centre + rotation * (Vector3)(point - centre);
 		}
 	}
 }

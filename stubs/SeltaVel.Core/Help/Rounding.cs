@@ -19,6 +19,8 @@ namespace SeltaVel.Core.Help
 
 		public static int FloatToInt(float value) => (int)Math.Round(value, MidpointRounding.AwayFromZero);
 
+		public static int FloatToInt(double value) => DoubleToInt(value);
+
 		public static int DoubleToInt(double value) => (int)Math.Round(value, MidpointRounding.AwayFromZero);
 
 		/// <summary>Metres to whole millimetres.</summary>

@@ -18,7 +18,7 @@ namespace SeltaVel.Core.Help
 		}
 
 		/// <summary>Cuts text to at most the given length, ending it with the given tail when it was cut.</summary>
-		public static string ShortenString(string text, int maxLength, string tail)
+		public static string ShortenString(this string text, int maxLength, string tail = "")
 		{
 			if (text == null || text.Length <= maxLength)
 			{

@@ -16,6 +16,11 @@ namespace SeltaVel.Core.Help
 			return position + rotation * local;
 		}
 
+		public static Vector3d LocalToGlobal(Vector3d local, Vector3d position, Quaternion rotation)
+		{
+			return position + rotation * (Vector3)local;
+		}
+
 		public static Vector3 GlobalToLocal(Vector3 global, Vector3 position, Quaternion rotation)
 		{
 			return Quaternion.Inverse(rotation) * (global - position);

@@ -199,6 +199,7 @@ namespace SeltaVel.Core.Logger
 		public static LogOptions operator |(LogOptions a, LogOptions b) => new LogOptions(a.Flags | b.Flags);
 		public static LogOptions operator &(LogOptions a, LogOptions b) => new LogOptions(a.Flags & b.Flags);
 		public static LogOptions operator ^(LogOptions a, LogOptions b) => new LogOptions(a.Flags ^ b.Flags);
+		public static LogOptions operator ~(LogOptions a) => new LogOptions(~a.Flags);
 		public static bool operator ==(LogOptions a, LogOptions b) => a.Flags == b.Flags;
 		public static bool operator !=(LogOptions a, LogOptions b) => a.Flags != b.Flags;
 		public static explicit operator LogOptions(int flags) => new LogOptions(flags);

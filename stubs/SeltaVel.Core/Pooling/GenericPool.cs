@@ -69,16 +69,9 @@ namespace SeltaVel.Core.Pooling
 		{
 		}
 
-		/// <summary>Takes every object in use back.</summary>
+		/// <summary>Takes every object in use back; each pool does this its own way (its objects' own deactivation), so the base has nothing to take back.</summary>
 		public virtual void Reset()
 		{
-			foreach (T pooled in PoolArray)
-			{
-				if (pooled is IBasePooled basePooled && basePooled.IsActive)
-				{
-					basePooled.Deactivate();
-				}
-			}
 		}
 	}
 }

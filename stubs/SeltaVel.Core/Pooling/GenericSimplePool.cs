@@ -24,16 +24,15 @@ namespace SeltaVel.Core.Pooling
 			Indexor.PoolSize = count;
 		}
 
+		/// <summary>Takes every object in use back; each pool does this its own way (its objects' own deactivation).</summary>
+		public virtual void Reset()
+		{
+		}
+
 		/// <summary>Takes every object back and empties the pool.</summary>
 		public virtual void TearDown()
 		{
-			foreach (T pooled in PoolArray)
-			{
-				if (pooled.IsActive)
-				{
-					pooled.Deactivate();
-				}
-			}
+			Reset();
 			PoolArray = new T[0];
 			Indexor.PoolSize = 0;
 		}

@@ -1,4 +1,4 @@
-// Replacement for the framework's IBasePooled (an object kept in a pool: its place in the pool and whether it is in use), written from its callers.
+// Replacement for the framework's IBasePooled (an object kept in a pool: its place in the pool and whether it is in use; each kind takes itself back in its own way), written from its callers.
 namespace SeltaVel.Core.Pooling
 {
 	public interface IBasePooled
@@ -6,7 +6,5 @@ namespace SeltaVel.Core.Pooling
 		int IndexInPool { get; set; }
 
 		bool IsActive { get; }
-
-		void Deactivate();
 	}
 }

@@ -19,6 +19,18 @@ namespace SeltaVel.Core.ResourceAccess
 			return prefab != null ? prefab.GetComponent<T>() : null;
 		}
 
+		/// <summary>A copy at the prefab's own place; the component is added when the prefab lacks it.</summary>
+		public T InstantiateACopy()
+		{
+			GameObject copy = Object.Instantiate(_prefab.Get());
+			if (copy == null)
+			{
+				return null;
+			}
+			T component = copy.GetComponent<T>();
+			return component != null ? component : copy.AddComponent<T>();
+		}
+
 		public T InstantiateACopy(Vector3 position, Quaternion rotation)
 		{
 			GameObject copy = Object.Instantiate(_prefab.Get(), position, rotation);

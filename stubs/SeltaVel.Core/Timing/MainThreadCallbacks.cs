@@ -1,6 +1,7 @@
 // Replacement for the framework's queue of work handed from other threads to the main thread, written from its callers.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using SeltaVel.Core.Threading.Callbacks;
 
 namespace SeltaVel.Core.Timing
@@ -23,21 +24,32 @@ namespace SeltaVel.Core.Timing
 			}
 		}
 
+		/// <summary>Seconds spent in the last RunMainThreadCallbacks.</summary>
+		public double SecondsInCallbacks { get; private set; }
+
 		/// <summary>Runs everything queued so far, in the order it was queued.</summary>
 		public void RunMainThreadCallbacks()
 		{
-			while (true)
+			Stopwatch watch = Stopwatch.StartNew();
+			try
 			{
-				Action action;
-				lock (_sync)
+				while (true)
 				{
-					if (_queue.Count == 0)
+					Action action;
+					lock (_sync)
 					{
-						return;
+						if (_queue.Count == 0)
+						{
+							return;
+						}
+						action = _queue.Dequeue();
 					}
-					action = _queue.Dequeue();
+					action();
 				}
-				action();
+			}
+			finally
+			{
+				SecondsInCallbacks = watch.Elapsed.TotalSeconds;
 			}
 		}
 	}

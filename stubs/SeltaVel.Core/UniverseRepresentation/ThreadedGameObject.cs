@@ -27,6 +27,9 @@ namespace SeltaVel.Core.UniverseRepresentation
 		/// <summary>True when the cache must be refreshed each frame (things that move).</summary>
 		public virtual bool MustUpdateCacheEachFrame => true;
 
+		/// <summary>True while the object has not been destroyed and is active in the scene.</summary>
+		public bool Exists => this != null && gameObject.activeInHierarchy;
+
 		public virtual void Awake()
 		{
 			myTransform = transform;

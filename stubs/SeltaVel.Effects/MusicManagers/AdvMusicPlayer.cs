@@ -1,20 +1,35 @@
 // Replacement for the framework's AdvMusicPlayer, written from its callers: it keeps what it is
 // asked to play and plays nothing.
+using UnityEngine;
+
 namespace SeltaVel.Effects.MusicManagers
 {
 	/// <summary>
 	/// The game's music player. It remembers the music asked for and why, and whether music is
 	/// allowed; no sound is played.
 	/// </summary>
-	public class AdvMusicPlayer
+	public class AdvMusicPlayer : MonoBehaviour
 	{
-		private static readonly AdvMusicPlayer _singleton = new AdvMusicPlayer();
+		private static AdvMusicPlayer _singleton;
 
 		public static MusicManager MusicManager { get; } = new MusicManager();
 
+		/// <summary>
+		/// The player the game start added to the game-state object, or a new one on its own object
+		/// when none was added yet.
+		/// </summary>
 		public static AdvMusicPlayer GetSingleton()
 		{
+			if (_singleton == null)
+			{
+				_singleton = new GameObject("AdvMusicPlayer").AddComponent<AdvMusicPlayer>();
+			}
 			return _singleton;
+		}
+
+		private void Awake()
+		{
+			_singleton = this;
 		}
 
 		public bool MusicAllowed { get; private set; } = true;

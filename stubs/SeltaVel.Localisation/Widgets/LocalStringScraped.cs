@@ -19,6 +19,19 @@ namespace SeltaVel.Localisation.Widgets
 
 		public string ScrapableEnglish { get; set; }
 
+		/// <summary>
+		/// Whether there is any text to gather for translation.
+		/// </summary>
+		public bool WorthScraping
+		{
+			get { return !string.IsNullOrWhiteSpace(ScrapableEnglish); }
+		}
+
+		public static implicit operator string(LocalStringScraped text)
+		{
+			return text == null ? null : text.ScrapableEnglish;
+		}
+
 		public override string ToString()
 		{
 			return ScrapableEnglish;

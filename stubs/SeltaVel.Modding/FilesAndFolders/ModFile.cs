@@ -45,6 +45,18 @@ namespace SeltaVel.Modding.FilesAndFolders
 			CopyFolder(new DirectoryInfo(from), new DirectoryInfo(destinationFolder));
 		}
 
+		/// <summary>
+		/// Copies this mod's folder over the folder of the other mod (an older copy of it).
+		/// </summary>
+		public void CopyTo(ModFile destination)
+		{
+			string to = destination.TempGetFileFolder();
+			if (to != null)
+			{
+				CopyTo(to);
+			}
+		}
+
 		private static void CopyFolder(DirectoryInfo from, DirectoryInfo to)
 		{
 			to.Create();

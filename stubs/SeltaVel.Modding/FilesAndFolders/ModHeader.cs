@@ -10,5 +10,7 @@ namespace SeltaVel.Modding.FilesAndFolders
 	public class ModHeader : ModComponentAbstract
 	{
 		public Guid Version { get; set; } = Guid.NewGuid();
+
+		public string Authors { get; set; } = "";
 	}
 }

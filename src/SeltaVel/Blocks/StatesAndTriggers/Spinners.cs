@@ -50,7 +50,7 @@ namespace SeltaVel.Blocks.StatesAndTriggers
         /// Holds a pending instant-spin input between AllModeChange and Use. Use resets it to null,
         /// so each input is applied in at most one power step.
         /// </summary>
-        public InstaData InstaData { get; set; } = new InstaData(SeltaVel.Common.Controls.AdvStimulii.StimulusDirection.None, 0f);
+        public InstaData InstaData { get; set; } = new InstaData(SeltaVel.Core.Timing.StimulusDirection.None, 0f);
         public IPowerRequestRecurring PowerUse;
         public PowerUserData PriorityData { get; set; } = new PowerUserData(34852u);
         public override Vector3i LocalPropulsionForwards { get => LocalUp; }
@@ -118,25 +118,25 @@ namespace SeltaVel.Blocks.StatesAndTriggers
 
         }
 
-        protected override void RunControl(SeltaVel.Common.Controls.AdvStimulii.StimulusDirection direction)
+        protected override void RunControl(SeltaVel.Core.Timing.StimulusDirection direction)
         {
-            if (direction == SeltaVel.Common.Controls.AdvStimulii.StimulusDirection.Negative)
+            if (direction == SeltaVel.Core.Timing.StimulusDirection.Negative)
             {
                 AllModeChange(-1, direction, 1f);
             }
-            else if (direction == SeltaVel.Common.Controls.AdvStimulii.StimulusDirection.Positive)
+            else if (direction == SeltaVel.Core.Timing.StimulusDirection.Positive)
             {
                 AllModeChange(1, direction, 1f);
             }
         }
 
-        protected override void RunControlFromDrive(SeltaVel.Common.Controls.AdvStimulii.StimulusDirection stimDirection, float driveValue)
+        protected override void RunControlFromDrive(SeltaVel.Core.Timing.StimulusDirection stimDirection, float driveValue)
         {
-            if (stimDirection != SeltaVel.Common.Controls.AdvStimulii.StimulusDirection.None)
+            if (stimDirection != SeltaVel.Core.Timing.StimulusDirection.None)
             {
                 // The sign comes from the stimulus direction and the size from the drive, so a
                 // negative drive of 0.5 gives a change of -0.5.
-                var changeFactor = driveValue * ((stimDirection == SeltaVel.Common.Controls.AdvStimulii.StimulusDirection.Positive) ? 1 : -1);
+                var changeFactor = driveValue * ((stimDirection == SeltaVel.Core.Timing.StimulusDirection.Positive) ? 1 : -1);
                 AllModeChange(changeFactor, stimDirection, driveValue);
             }
         }
@@ -337,13 +337,13 @@ namespace SeltaVel.Blocks.StatesAndTriggers
         /// Input for an axis only applies when this spinner lies on that axis, either way along it,
         /// for example Up or Down for vertical.
         /// </summary>
-        public void AllModeChange(float changeFactor, enumBlockDirections direction, SeltaVel.Common.Controls.AdvStimulii.StimulusDirection dir, float strength)
+        public void AllModeChange(float changeFactor, enumBlockDirections direction, SeltaVel.Core.Timing.StimulusDirection dir, float strength)
         {
             if (OrientationOkay(direction))
                 AllModeChange(changeFactor, dir, strength);
         }
 
-        public void AllModeChange(float changeFactor, SeltaVel.Common.Controls.AdvStimulii.StimulusDirection dir, float strength)
+        public void AllModeChange(float changeFactor, SeltaVel.Core.Timing.StimulusDirection dir, float strength)
         {
             // Changes are scaled by the cached fixed time step, not the frame time.
             float dt = GameTimer.Instance.FixedDeltaTimeCache;
@@ -359,7 +359,7 @@ namespace SeltaVel.Blocks.StatesAndTriggers
             
             // With an instant-spin factor set, a directed non-zero input is stored for Use rather
             // than moving the rate. The angle has already changed above, whatever happened here.
-            if (dir != SeltaVel.Common.Controls.AdvStimulii.StimulusDirection.None && strength != 0f && P.AdvControllerInstaSpinFactor.Us != 0f)
+            if (dir != SeltaVel.Core.Timing.StimulusDirection.None && strength != 0f && P.AdvControllerInstaSpinFactor.Us != 0f)
             {
                 InstaData = new InstaData(dir, strength);
             }
@@ -435,9 +435,9 @@ namespace SeltaVel.Blocks.StatesAndTriggers
             // then cleared, so it acts for a single step.
             if (InstaData != null)
             {
-                if (InstaData.InputReceived != SeltaVel.Common.Controls.AdvStimulii.StimulusDirection.None && P.AdvControllerInstaSpinFactor.Us != 0f)
+                if (InstaData.InputReceived != SeltaVel.Core.Timing.StimulusDirection.None && P.AdvControllerInstaSpinFactor.Us != 0f)
                 {
-                    if (InstaData.InputReceived == SeltaVel.Common.Controls.AdvStimulii.StimulusDirection.Positive)
+                    if (InstaData.InputReceived == SeltaVel.Core.Timing.StimulusDirection.Positive)
                         RateControl.InstantRequest.AddRequest(P.AdvControllerInstaSpinFactor.Us * InstaData.InputStrength, PropulsionRequestType.Stabilisation);
                     else
                         RateControl.InstantRequest.AddRequest(P.AdvControllerInstaSpinFactor.Us * -1 * InstaData.InputStrength, PropulsionRequestType.Stabilisation);

@@ -16,7 +16,7 @@ namespace SeltaVel.Ftd.Avatar
 		/// <summary>
 		/// inBuildMode lets firing act differently while building.
 		/// </summary>
-		void Fire(bool inBuildMode);
+		void Fire(bool inBuildMode = false);
 
 		ConstructableControlModule GetControlModule();
 

@@ -51,7 +51,7 @@ namespace SeltaVel.Ftd.FleetAndForceSaveAndSynch
         {
             Saving,Synch
         }
-		public static void SpawnAllFleetsThenAssignTheirWaypoints(WorldStateFleet WFS, SpawnReason spawnReason)
+		public static void SpawnAllFleetsThenAssignTheirWaypoints(this WorldStateFleet WFS, SpawnReason spawnReason)
 		{
             SpawnAllFleetsThenAssignTheirWaypoints(new System.Collections.Generic.List<WorldStateFleet>{WFS}, spawnReason);
 		}	

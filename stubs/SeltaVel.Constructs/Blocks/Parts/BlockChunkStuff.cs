@@ -20,7 +20,6 @@ namespace SeltaVel.Constructs.Blocks.Parts
 		public BlockChunkStuff(IRenderableInChunk owner)
 		{
 			_owner = owner;
-			CalculateCMTransforms(Vector3.zero);
 		}
 
 		/// <summary>

@@ -18,6 +18,11 @@ namespace SeltaVel.Modding.Types.Helpful
 
 		public bool PaintWithBlock { get; set; }
 
+		/// <summary>
+		/// Shown only where decorations are drawn (not in the plainest level of detail).
+		/// </summary>
+		public bool DecorativeOnly { get; set; }
+
 		public SubObjectReference Copy()
 		{
 			return new SubObjectReference
@@ -25,7 +30,8 @@ namespace SeltaVel.Modding.Types.Helpful
 				ObjectReference = ObjectReference == null ? new ReferenceToComponentId() : ObjectReference.Copy(),
 				LocalPosition = LocalPosition,
 				LocalRotation = LocalRotation,
-				PaintWithBlock = PaintWithBlock
+				PaintWithBlock = PaintWithBlock,
+				DecorativeOnly = DecorativeOnly
 			};
 		}
 	}

@@ -32,7 +32,7 @@ namespace SeltaVel.Blocks.CustomJet.Ui
 		/// <summary>
 		/// Uses the Trigger screen rebuild method
 		/// </summary>
-		public override Action OnSelectTab { get; }
+		public override Action OnSelectTab { get; set; }
 		
 		public StatsTab(ConsoleWindow window, JetController focus) : base(window, focus)
 		{

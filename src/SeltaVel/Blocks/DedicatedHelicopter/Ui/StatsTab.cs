@@ -19,7 +19,7 @@ namespace SeltaVel.Blocks.DedicatedHelicopter.Ui
 
 		public override Content Name => new Content(StatsTab._locFile.Get("Tab_Stats", "Stats"), new ToolTip(StatsTab._locFile.Get("Tab_Stats_Tip", "Cost, volume and other stats"), 200f), "stats");
 
-		public override System.Action OnSelectTab { get; }
+		public override System.Action OnSelectTab { get; set; }
 		
 		public StatsTab(ConsoleWindow window, HelicopterSpinner focus) : base(window, focus)
 		{

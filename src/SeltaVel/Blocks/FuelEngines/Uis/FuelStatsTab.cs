@@ -16,7 +16,7 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
         {
             _locFile = Loc.GetFile("FuelEngines_FuelStatsTab");
         }
-        public override System.Action OnSelectTab { get; }
+        public override System.Action OnSelectTab { get; set; }
 
         public FuelStatsTab(ConsoleWindow window, EngineModelBlock focus) : base(window, focus)
         {

@@ -22,7 +22,7 @@ namespace SeltaVel.Blocks.Propulsion.Ui
     public static ILocFile _locFile = Loc.GetFile("Propulsion_StatsTab");
 
     public override Content Name => new Content(_locFile.Get("Tab_Stats", "Stats"), new ToolTip(_locFile.Get("Tab_Stats_Tip", "Cost, volume and other stats")), "stats");
-    public override Action OnSelectTab { get; }
+    public override Action OnSelectTab { get; set; }
 
     /// <summary>
     /// Rebuilds every time the tab is selected, so the stats follow the block's current settings.

@@ -29,7 +29,7 @@ namespace SeltaVel.Blocks.WarpDrive.Ui
             WarpStatsTab._locFile = Loc.GetFile("WarpDrives_StatsTab");
         }
 
-        public override Action OnSelectTab { get; }
+        public override Action OnSelectTab { get; set; }
         public WarpStatsTab(ConsoleWindow window, WarpDriveController focus) : base(window, focus)
         {
             // Rebuilding on tab selection refreshes the stats, which are taken from the drive when

@@ -67,7 +67,7 @@ namespace SeltaVel.Blocks.Weapons.Uis
 
 		public override Content Name => new Content(_locFile.Get("Tab_Stats", "Stats"), new ToolTip(_locFile.Get("Tab_Stats_Tip", "Cost, volume and other stats of the weapon"), 200f), "stats");
 
-		public override Action OnSelectTab { get; }
+		public override Action OnSelectTab { get; set; }
 
 		public Action<ConsoleWindow> ExtraTableBuilder { get; }
 

@@ -54,7 +54,7 @@ namespace SeltaVel.Blocks.Weapons.Uis
       }
     }
 
-    public override Action OnSelectTab { get; }
+    public override Action OnSelectTab { get; set; }
 
     public SyncTab(ConsoleWindow window, ConstructableWeapon focus)
       : base(window, focus)

@@ -107,7 +107,7 @@ namespace SeltaVel.Ftd.Avatar.Build
         public void unnetworked_Server_PlaceConstructable(Guid itemGuid, Vector3 worldPos, Quaternion worldRot)
         {
             // Locally, the builder switches straight onto the new construct.
-            MainConstruct mainConstruct = mBuild.Instance.Server_PlaceConstructable(itemGuid, worldPos, worldRot, team);
+            MainConstruct mainConstruct = mBuild.Instance.Server_PlaceConstructable(itemGuid, worldPos, worldRot, team, UnityEngine.Network.player);
             cBuild.GetSingleton().SwapToBuildOnNewConstruct(mainConstruct);
         }
 

@@ -39,10 +39,10 @@ namespace SeltaVel.Ftd.Avatar.Respawning
 			// Spawn points
 			InstanceFaction factionInstance = InstanceSpecification.i.Factions.GetFaction(GAME_STATE.MyTeam);
 
-			// Points marked Never for reuse are skipped, and so are points whose position cannot
+			// Points for the initial spawn only are skipped, and so are points whose position cannot
 			// be resolved right now.
 			foreach (var point in factionInstance.Players.SpawnPoints
-				.Where(t => t.Reuse != InstanceSpawnPoint.enumReuseStateController.Never))
+				.Where(t => t.Reuse != SpawnReuse.InitialSpawn))
 			{
 
 				SeltaVel.Core.Types.Vector3d vector = SeltaVel.Core.Types.Vector3d.Zero;

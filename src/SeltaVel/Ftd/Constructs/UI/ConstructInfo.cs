@@ -40,7 +40,7 @@ namespace SeltaVel.Ftd.Constructs.UI
 			{
 				// Retrofitting also needs Normal build-mode rules and a force whose resources are
 				// not kept separate.
-				return this.Construct.GetTeam() == GAME_STATE.MyTeam && InstanceSpecification.i.Header.CommonSettings.BuildModeRules == BuildModeRules.Normal && !this.Construct.GetForce().ControlLimitations.HasAFlagNoGarbage(ControlLimitations.ResourceIsSeparate);
+				return this.Construct.GetTeam() == GAME_STATE.MyTeam && InstanceSpecification.i.Header.CommonSettings.BuildModeRules == BuildModeRules.Enabled && !this.Construct.GetForce().ControlLimitations.HasAFlagNoGarbage(ControlLimitations.ResourceIsSeparate);
 			}
 		}
 

@@ -33,7 +33,7 @@ namespace SeltaVel.Ftd.Fleets.Forces
             // Time to travel one meter at top speed; a top speed of 0 divides by zero.
             var oneMeterInSeconds = 1/ZENLELIX.TopSpeed;
             
-            ProcessEngineWrapper.ProcessForceMovingCostsOnly(_processEngine, _store, ZENLELIX, oneMeterInSeconds);
+            ProcessEngineWrapper.ProcessForceMovingCostsOnly(_processEngine, _store, ZENLELIX, oneMeterInSeconds, false, 1.0, ZENLELIX.TopSpeed);
             materialCost = materialQuantityAvailable - _store.iMaterial.fQuantity;
         }
 

@@ -55,6 +55,11 @@ namespace SeltaVel.Ftd.Game.Pools
 
 
 		public virtual bool IsActive { get; set; } = true;
+
+		/// <summary>
+		/// IsActive as the pools' and defences' callers read it.
+		/// </summary>
+		public bool Active => IsActive;
 		public float FlightTime => this.TimeOfFiring.Since;
 
 		public ObjectId Team => this.Gunner != null ? this.Gunner.FactionId : ObjectId.NoLinkage;

@@ -5,7 +5,9 @@ namespace SeltaVel.Ftd.Game.Pools
 	/// Callers that change damage or armour piercing for one use copy them first (the spall particle
 	/// is changed in place by its one user). The particle configurations only fix speed and spread;
 	/// their damage and armour piercing are set where they are used, except the HEAT particle's
-	/// armour piercing.
+	/// armour piercing. The numbers are PLACEHOLDERS CHOSEN HERE (nothing in the code fixes them),
+	/// picked so the hand weapons rank pistol, SMG, minigun by rate and the blunderbuss spreads
+	/// widest; the particle speeds follow ShellConstants.FragVelocity.
 	/// </summary>
 	public static class WeaponConfigurations
 	{

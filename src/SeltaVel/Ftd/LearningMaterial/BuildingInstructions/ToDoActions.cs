@@ -142,7 +142,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
             var rot = Quaternion.LookRotation(Instruction.LocalForward, Instruction.LocalUp);
             var block = Instruction.Item.SpawnBlock();
 
-            Instruction.ConstructBuildingOn.AddBlock(block, Instruction.LocalPosition, rot);
+            Instruction.ConstructBuildingOn.AddBlock(block, Instruction.LocalPosition, rot, 0);
             // Blocks placed for the player are made immortal, like the tutorial's own blocks.
             TutorialSettings.SetImmortal.MarkAsImmortal(block);
         }

@@ -224,7 +224,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Guides
             }
 
             GuideConstruct.DesignChanged(DesignChangeType.Refit);
-            GuideConstruct.ScrappingRestricted.StartScrap(enumScrapType.dontdestroy);
+            GuideConstruct.ScrappingRestricted.StartScrap(enumScrapType.dontdestroy, enumDumpType.DontDump);
         }
 
         /// <summary>

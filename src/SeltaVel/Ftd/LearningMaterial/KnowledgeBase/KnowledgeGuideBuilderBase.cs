@@ -44,7 +44,7 @@ namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
 		/// The segment ends once the game is neither in tutorial mode nor mid mode change, and
 		/// counts as completed only if the tutorial viewer reports completion.
 		/// </summary>
-		protected bool BuildMeASegmentForTutorialScene<T>(KnowledgeSegment segment, bool infResource)
+		protected bool BuildMeASegmentForTutorialScene<T>(KnowledgeSegment segment, bool infResource = true)
 			where T : TutorialFramework, new()
 		{
 			segment.FnToStart = delegate

@@ -50,7 +50,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 			{
 				// The vehicle, player, resources and force are only set up for a live run. A
 				// script-only run just collects the text steps.
-				this.ConstructOfInterest = TutorialFramework.MakeConstruct(Vector3.zero, Quaternion.identity, true, "Vehicle");
+				this.ConstructOfInterest = this.MakeConstruct(Vector3.zero, Quaternion.identity, true, "Vehicle");
 				this.ConstructOfInterest.SettingsRestricted.AllowDamage = false;
 				this.MakeVehicleImmortal();
 				PlayerSetupBase playerSetupBase = this.SpawnPlayer(new Vector3(0f, 5f, 2f));

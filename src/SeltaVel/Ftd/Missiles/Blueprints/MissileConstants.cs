@@ -4,6 +4,9 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
 	/// Base numbers that missile parts scale by their size (efficiency, area, volume and scale
 	/// modifiers) and by their settings. Masses are per standard module, speeds in metres per
 	/// second, ranges and lengths in metres, errors in degrees, times in seconds.
+	/// CiwsDamageMultiplier is the game's own figure (release notes 2.9.8: "CIWS damage multiplier
+	/// down from 2.5x to 2x"); every other number here is a PLACEHOLDER CHOSEN HERE, as nothing in
+	/// the code fixes it.
 	/// </summary>
 	public static class MissileConstants
 	{
@@ -16,7 +19,7 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
 		/// How many times as much damage missiles and CRAM shells take from anti-missile (CIWS)
 		/// fire, and how much wider such fire is cast against them.
 		/// </summary>
-		public static float CiwsDamageMultiplier = 3f;
+		public static float CiwsDamageMultiplier = 2f;
 
 		public static float CiwsDiameterMultiplier = 2f;
 

@@ -208,7 +208,7 @@ namespace SeltaVel.Ftd.Missiles.Components
                 {
                     VelocityMeasurement = new ZeroVelocityMeasurement()
                 };
-                Missile.TargetManager.SetTarget(missileTarget);
+                Missile.TargetManager.SetTarget(missileTarget, MissileTargetPriorityUse.ApplyIfHigherOrSamePriority);
             }
         }
 

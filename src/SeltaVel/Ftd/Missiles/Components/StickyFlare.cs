@@ -252,7 +252,7 @@ namespace SeltaVel.Ftd.Missiles.Components
 				Damageable component = contact.otherCollider.gameObject.GetComponent<Damageable>();
 				if (component != null && component.GetC() != null)
 				{
-					((IStickyFlare)this).LatchToThis(component.GetC().AllBasicsRestricted.GetClosestBlockToGlobalPoint(contact.point, requireAliveness: true), contact.point);
+					((IStickyFlare)this).LatchToThis(component.GetC().AllBasicsRestricted.GetClosestBlockToGlobalPoint(contact.point, allowNull: true), contact.point);
 					break;
 				}
 			}

@@ -22,13 +22,13 @@ namespace SeltaVel.Ftd.Multiplayer.Saves
             Deserialise(Serialise(InstanceSpecification.i));
         }
 
-        public static byte[] SerialiseFleet(Fleet i)
+        public static byte[] SerialiseFleet(this Fleet i)
         {
             return BinaryFormatHelper.ToBytes(FleetForceSaveSynch.ConstructWorldStateFleet(i,
                 FleetForceSaveSynch.ConstructionReason.Synch));
         }
 
-        public static WorldStateFleet DeserialiseFleet(byte[] bytes)
+        public static WorldStateFleet DeserialiseFleet(this byte[] bytes)
         {
             return BinaryFormatHelper.FromBytes<WorldStateFleet>(bytes);
         }

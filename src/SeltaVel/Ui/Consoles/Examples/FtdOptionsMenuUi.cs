@@ -30,11 +30,11 @@ namespace SeltaVel.Ui.Consoles.Examples
             var cw = base.BuildInterface(suggestedName);
             
             // FTD Key Mapping
-            global::Ui.Consoles.Examples.KeyMappingUi<KeyInputsFtd> keyMappingUi = new global::Ui.Consoles.Examples.KeyMappingUi<KeyInputsFtd>(cw, ProfileManager.Instance.GetModule<FtdKeyMap>(), 114, (i) => (KeyInputsFtd) i);
+            KeyMappingUi<KeyInputsFtd> keyMappingUi = new KeyMappingUi<KeyInputsFtd>(cw, ProfileManager.Instance.GetModule<FtdKeyMap>(), 114, (i) => (KeyInputsFtd) i);
             cw.AllScreens.Add(keyMappingUi);
 
             // Vehicle Key Mapping
-            global::Ui.Consoles.Examples.KeyMappingUi<KeyInputsForVehicles> vehicleMappingUi = new global::Ui.Consoles.Examples.KeyMappingUi<KeyInputsForVehicles>(cw, ProfileManager.Instance.GetModule<VehicleKeyMap>(), 48, (i) => (KeyInputsForVehicles) i);
+            KeyMappingUi<KeyInputsForVehicles> vehicleMappingUi = new KeyMappingUi<KeyInputsForVehicles>(cw, ProfileManager.Instance.GetModule<VehicleKeyMap>(), 48, (i) => (KeyInputsForVehicles) i);
             // Only the vehicle map gets its own title here; the main map keeps whatever name
             // KeyMappingUi sets.
             vehicleMappingUi.Name = new Content(_locFile.Get("Section_VehicleKeyMapping", "Vehicle Key mapping", true), new ToolTip(_locFile.Get("Section_VehicleKeyMapping_Tip", "Change the key mapping for the control of vehicles.", true), 200f));
@@ -42,7 +42,7 @@ namespace SeltaVel.Ui.Consoles.Examples
 
             cw.AllScreens.Add(new FtdBuildPanel(cw, SeltaVel.PlayerProfiles.ProfileManager.Instance.GetModule<SeltaVel.PlayerProfiles.MBuild_Ftd>()));
             cw.AllScreens.Add(new MiscFtdPanel(cw, new MiscFtd(SeltaVel.PlayerProfiles.ProfileManager.Instance.GetModule<SeltaVel.PlayerProfiles.MGraphicOptions_Ftd>(), SeltaVel.PlayerProfiles.ProfileManager.Instance.GetModule<SeltaVel.PlayerProfiles.MGameplay_Ftd>(), SeltaVel.PlayerProfiles.ProfileManager.Instance.GetModule<SeltaVel.PlayerProfiles.MPersistence>(), SeltaVel.PlayerProfiles.ProfileManager.Instance.GetModule<SeltaVel.PlayerProfiles.MVehicleAutosave>())));
-            cw.AllScreens.Add(new global::Ui.Displayer.Types.Examples.GameConfigPanelFtd(cw, SeltaVel.PlayerProfiles.ProfileManager.Instance.GetModule<SeltaVel.PlayerProfiles.MGameConfig>().Options, global::Ui.Displayer.Types.Examples.ChangeStage.Stage2));
+            cw.AllScreens.Add(new GameConfigPanelFtd(cw, SeltaVel.PlayerProfiles.ProfileManager.Instance.GetModule<SeltaVel.PlayerProfiles.MGameConfig>().Options, ChangeStage.Stage2));
 
             // The campaign editor is only offered when a campaign is running and this player
             // controls it, so others cannot change its difficulty.

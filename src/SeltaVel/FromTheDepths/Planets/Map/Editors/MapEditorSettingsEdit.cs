@@ -17,7 +17,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
-using Ui.Displayer.Types.Examples;
+using SeltaVel.Ui.Consoles.Examples;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Resources;

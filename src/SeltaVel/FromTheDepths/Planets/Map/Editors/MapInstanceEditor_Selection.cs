@@ -22,7 +22,7 @@ using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
 using System;
 using System.Collections.Generic;
-using Ui.Displayer.Types.Examples;
+using SeltaVel.Ui.Consoles.Examples;
 using UnityEngine;
 
 namespace SeltaVel.FromTheDepths.Planets.Map.Editors

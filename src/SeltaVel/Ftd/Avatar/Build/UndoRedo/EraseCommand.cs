@@ -31,7 +31,7 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
         public override void Undo()
         {
             if(construct.TryGet(out var C))
-                PrefabSaveAndLoad.PlacePrefab(prefab, C, Quaternion.identity, Vector3i.zero, C.GetTeam());
+                PrefabSaveAndLoad.PlacePrefab(prefab, C, Quaternion.identity, Vector3i.zero, C.GetTeam(), MirrorInfo.none);
             base.Undo();
         }
 

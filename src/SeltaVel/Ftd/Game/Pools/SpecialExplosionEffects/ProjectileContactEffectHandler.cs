@@ -18,7 +18,7 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 		{
 			if (!block || !block.IsAlive)
 			{
-				block = construct.AllBasicsRestricted.GetClosestBlockToGlobalPoint(globalExplosionPoint, onlyLive: true, maxDistance);
+				block = construct.AllBasicsRestricted.GetClosestBlockToGlobalPoint(globalExplosionPoint, allowNull: true, maxDistance);
 			}
 			return block;
 		}

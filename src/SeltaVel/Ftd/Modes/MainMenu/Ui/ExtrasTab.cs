@@ -50,12 +50,11 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 				this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Map", "[M] Map", true), _locFile.Get("Button_Map_Tip", "Open the map", true), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 				{
 					// The click is checked again here, because FadeOut only greys the button out.
-					// NotAccessible greys it, but only Enabled opens the map, so any other setting
-					// yields a grey-free button that does nothing.
+					// Disabled greys it, and only Enabled opens the map.
 					if (InstanceSpecification.i.Header.CommonSettings.AccessToMap == AccessToMap.Enabled)
                         WorldMap.Instance.ActivateGui();
                 }))
-                .FadeOut = M.m(InstanceSpecification.i.Header.CommonSettings.AccessToMap == AccessToMap.NotAccessible);
+                .FadeOut = M.m(InstanceSpecification.i.Header.CommonSettings.AccessToMap == AccessToMap.Disabled);
 
 				this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Strategic", "[E] Strategic Control", true), _locFile.Get("Button_Strategic_Tip", "Open the strategic control interface", true), (I) => FleetControlGUI.Instance.ActivateGui()));
 			}

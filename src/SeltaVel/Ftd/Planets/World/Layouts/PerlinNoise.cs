@@ -59,6 +59,19 @@ namespace SeltaVel.Ftd.Planets.World.Layouts
 		}
 
 		/// <summary>
+		/// Bytes held by the octaves' grids of random values.
+		/// </summary>
+		public long MemorySize()
+		{
+			long bytes = 0;
+			foreach (PerlinNoise2D octave in _octaves)
+			{
+				bytes += (long)octave.Frequency * octave.Frequency * sizeof(double);
+			}
+			return bytes;
+		}
+
+		/// <summary>
 		/// Fills every cell of the array with the noise stretched over the whole array.
 		/// </summary>
 		public void Run2D(float[,] heights)

@@ -51,7 +51,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 		{
 			if (CanAddNew())
 			{
-				Decoration decoration = ConstructDecorations.NewDecoration(_point, deferRegistration: false);
+				Decoration decoration = ConstructDecorations.NewDecoration(_point);
 				if (decoration != null)
 				{
 					Decorations.Add(decoration);
@@ -86,7 +86,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 			{
 				foreach (byte[] data in _allCopiedData)
 				{
-					Decoration decoration = ConstructDecorations.NewDecoration(_point, deferRegistration: false);
+					Decoration decoration = ConstructDecorations.NewDecoration(_point);
 					if (decoration != null)
 					{
 						uint uniqueId = decoration.UniqueId;
@@ -139,7 +139,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 				{
 					ConstructDecorations.RemoveDecorationsHere(vector3i);
 				}
-				Decoration decoration2 = ConstructDecorations.NewDecoration(vector3i, deferRegistration: true);
+				Decoration decoration2 = ConstructDecorations.NewDecoration(vector3i);
 				if (decoration2 != null)
 				{
 					decoration.Copy();

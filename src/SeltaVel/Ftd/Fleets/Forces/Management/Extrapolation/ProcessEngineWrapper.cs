@@ -55,7 +55,7 @@ namespace SeltaVel.Ftd.Fleets.Forces.Management.Extrapolation
 				IResourceZone rz;
 				// The out value stays null when the force is outside any resource zone, which
 				// turns harvesting off in HarvestResource.
-				StaticResourceZoneHelper.AmIInResourceZone(f.GetGamePositionOfForce(), out rz);
+				StaticResourceZoneHelper.AmIInResourceZone(f.GetGamePositionOfForce(), out rz, true);
 				ProcessForce(pe, f.FactionId, trs, zenlelix, ratio, rz, dt, f.MothershipAndDrone.IsDrone, f.GetDistanceForFuelUsage(), f.GetSpeedSettingSpeed());
 			}
 
@@ -227,7 +227,8 @@ namespace SeltaVel.Ftd.Fleets.Forces.Management.Extrapolation
 			harvest.MaximumPowerUsage = ResourceGathererAbstract.PowerUsePerFixedUpdate * zenlelix.HarvestingCapacityWithDamage * rateModifier;
 			// Harvesting is given at least 5% of its maximum power whenever it runs.
 			harvest.MinimumPower = harvest.MaximumPowerUsage * 0.05f;
-			harvest.Take = f => rz.Gather(f);
+			// The amount harvested this tick comes out of the zone's (merged) material.
+			harvest.Take = f => rz.MapResourceZone.MergedMaterial.Take(f);
 		}
 
 		public static void ProduceFuel(ProcessEngine engine, ObjectId team, ConstructableSpecialInfo zenlelix)

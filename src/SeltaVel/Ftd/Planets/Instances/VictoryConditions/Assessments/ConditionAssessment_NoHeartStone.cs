@@ -104,7 +104,7 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
                             DescriptionOfState = _locFile.Format("Return_ForceHeartstoneHas", "Force ({0}) Heartstone has been destroyed", spawnedForce.Name)
                         };
                     }
-                    return new AssessmentReturn(nowPassed: false)
+                    return new AssessmentReturn(met: false)
                     {
                         DescriptionOfState = _locFile.Format("Return_ForceStillHas", "Force ({0}) still has its Heartstone.", spawnedForce.Name)
                     };
@@ -129,13 +129,13 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
                             DescriptionOfState = _locFile.Format("Return_ForceHeartstoneHas2", "Force ({0}) Heartstone has been destroyed!", specifiedForce.Name)
                         };
                     }
-                    return new AssessmentReturn(nowPassed: false)
+                    return new AssessmentReturn(met: false)
                     {
                         DescriptionOfState = _locFile.Format("Return_ForceStillHas", "Force ({0}) still has its Heartstone.", specifiedForce.Name)
                     };
                 }
                 // A force that has not spawned yet never passes.
-                return new AssessmentReturn(nowPassed: false)
+                return new AssessmentReturn(met: false)
                 {
                     DescriptionOfState = _locFile.Format("Return_ForceNotYetSpawned", "Force ({0}) not yet spawned", specifiedForce.Name)
                 };
@@ -163,7 +163,7 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
                     DescriptionOfState = _locFile.Format("Return_ForceHeartstoneHas2", "Force ({0}) Heartstone has been destroyed!", specifiedForce.Name)
                 };
             }
-            return new AssessmentReturn(nowPassed: false)
+            return new AssessmentReturn(met: false)
             {
                 DescriptionOfState = _locFile.Format("Return_ForceStillHas", "Force ({0}) still has its Heartstone.", specifiedForce.Name)
             };

@@ -31,7 +31,7 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
 
         protected override AssessmentReturn GetCurrentStatus()
         {
-            return new AssessmentReturn(nowPassed: false)
+            return new AssessmentReturn(met: false)
             {
                 DescriptionOfState = _locFile.Get("Return_NoConditionSet2", "No condition set.", true)
             };

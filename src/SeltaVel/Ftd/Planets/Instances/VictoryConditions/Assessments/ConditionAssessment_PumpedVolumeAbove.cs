@@ -53,17 +53,17 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
                         // pumps giving 10-2 and 5-0 add up to 13, which passes a threshold of 13
                         // because the test is >=.
                         float pumpedVolume = forceAndState.Force.C.iBlockTypeStorage.AirPumpStore.Blocks.Sum((AirPump t) => t.FullVolumeProvidingBuoyancy - t.FloodedVolume);
-                        assessmentReturn = ((!(pumpedVolume >= threshold)) ? new AssessmentReturn(nowPassed: false)
+                        assessmentReturn = ((!(pumpedVolume >= threshold)) ? new AssessmentReturn(met: false)
                         {
                             DescriptionOfState = _locFile.Format("Return_ForceOnlyPumpingMetersCubed", "Force ({0}) only pumping {1} meters cubed.", forceAndState.Force.Name, pumpedVolume)
-                        } : new AssessmentReturn(nowPassed: true)
+                        } : new AssessmentReturn(met: true)
                         {
                             DescriptionOfState = _locFile.Format("Return_ForcePumpingMetersCubed", "Force ({0}) pumping {1} meters cubed.", forceAndState.Force.Name, pumpedVolume)
                         });
                     }
                     else
                     {
-                        assessmentReturn = new AssessmentReturn(nowPassed: false)
+                        assessmentReturn = new AssessmentReturn(met: false)
                         {
                             DescriptionOfState = _locFile.Format("Return_ForceNotPumping", "Force ({0}) not pumping as out of play.", forceAndState.Force.Name)
                         };
@@ -72,19 +72,19 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
                 // With no linked force the condition passes automatically. Every other case
                 // without a construct fails.
                 case ForceLifecycleState.DoesntExist:
-                    assessmentReturn = new AssessmentReturn(nowPassed: true)
+                    assessmentReturn = new AssessmentReturn(met: true)
                     {
                         DescriptionOfState = _locFile.Format("Return_PumpAirIsAutomaticallyPassed", "No linked force so requirement to pump air is automatically passed.")
                     };
                     break;
                 case ForceLifecycleState.Dead:
-                    assessmentReturn = new AssessmentReturn(nowPassed: false)
+                    assessmentReturn = new AssessmentReturn(met: false)
                     {
                         DescriptionOfState = _locFile.Format("Return_ForceNotPumping2", "Force ({0}) not pumping as it is dead.", forceAndState.Force.Name)
                     };
                     break;
                 case ForceLifecycleState.NotSpawned:
-                    assessmentReturn = new AssessmentReturn(nowPassed: false)
+                    assessmentReturn = new AssessmentReturn(met: false)
                     {
                         DescriptionOfState = _locFile.Format("Return_ForceNotSpawnedYet", "Force ({0}) not spawned yet.", forceAndState.Force.Name)
                     };
