@@ -1,11 +1,7 @@
 using System;
-using SeltaVel.Core.DataManagement.Bins;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Serialisation.Interfaces;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
-using SeltaVel.Effects.Lighting.ProjectedLights;
-using SeltaVel.Effects.Sfx.Audio;
 using SeltaVel.Ftd.Planets;
 
 namespace SeltaVel

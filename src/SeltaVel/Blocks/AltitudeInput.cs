@@ -3,7 +3,6 @@ using SeltaVel.Common.Circuits;
 using SeltaVel.Common.Circuits.ComponentTypes.Bases;
 using SeltaVel.Common.Circuits.Ui;
 using SeltaVel.Common.Circuits.Ui.Segments;
-using SeltaVel.Common.UnityAliases.DataTypes;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;

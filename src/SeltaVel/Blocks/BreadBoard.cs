@@ -4,8 +4,6 @@ using SeltaVel.Common.Circuits.ComponentTypes;
 using SeltaVel.Common.Circuits.ComponentTypes.Inputs;
 using SeltaVel.Common.Circuits.Ui;
 using SeltaVel.Core;
-using SeltaVel.Core.DataManagement.Prototypes;
-using SeltaVel.Core.Displayer;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Threading.Pools;

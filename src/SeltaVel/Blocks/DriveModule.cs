@@ -4,7 +4,6 @@ using SeltaVel.Common.Circuits.ComponentTypes.Bases;
 using SeltaVel.Common.Circuits.Ui;
 using SeltaVel.Common.Circuits.Ui.Segments;
 using SeltaVel.Common.Controls.ConstructModules;
-using SeltaVel.Common.Displayer.CutOut;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 namespace SeltaVel.Blocks

@@ -5,7 +5,6 @@ using SeltaVel.Common.Circuits.ComponentTypes.Bases;
 using SeltaVel.Common.Circuits.Ui;
 using SeltaVel.Common.Circuits.Ui.Segments;
 using SeltaVel.Common.Controls.ConstructModules;
-using SeltaVel.Common.Displayer.CutOut;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation;

@@ -1,20 +1,13 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel.Commands.New.Builders;
-using SeltaVel.Constructables;
 
 using SeltaVel.Constructs;
 
 using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ui.Displayer.Displayer2s;
-using SeltaVel.Ui.Displayer.Displayer2s.SizingForm;
-using SeltaVel.Ui.Displayer.DisScopes;
-using SeltaVel.Ui.Displayer.Enums;
 using SeltaVel.Ui.Displayer.Types;
 
 
-using SeltaVel.Ui.Displayer.Types.Sections.FreeDisplayers.Sliders;
 
 using UnityEngine;
 

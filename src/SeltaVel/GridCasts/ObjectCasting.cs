@@ -1,12 +1,9 @@
 using System;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Intersections;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Ftd.Constructs.Modules.Main.Propulsion.Balloons;
-using SeltaVel.Ftd.Constructs.Modules.Main.Shield;
 using SeltaVel.Ftd.Game.Pools;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using SeltaVel.Core.Game;
-using SeltaVel.Core.Server.Pathfinding;
 using SeltaVel.Core.Unity;
 using SeltaVel.Ftd.Terrain;
 using UnityEngine;

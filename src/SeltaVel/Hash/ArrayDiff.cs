@@ -6,7 +6,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.JsonPlus.Converters;
 using SeltaVel.Core.Serialisation.BinaryFormatting;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Avatars.Blocks;
 using SeltaVel.Ftd.Multiplayer;
 using SeltaVel.Ftd.Multiplayer.Transfers;
 using SeltaVel.Modding;

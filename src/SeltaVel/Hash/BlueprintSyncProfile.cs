@@ -1,6 +1,5 @@
 using SeltaVel.Profiling;
 using SeltaVel.Profiling.ProfileTypes;
-using SeltaVel.Profiling.Statistics;
 
 namespace SeltaVel.Hash
 {

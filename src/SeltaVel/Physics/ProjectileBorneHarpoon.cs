@@ -1,12 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using SeltaVel.Core.Returns.Positions.Misc;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Core.Unity.Interfaces.Fixed;
-using SeltaVel.Effects.Innovations.Shapes;
-using SeltaVel.Ftd.Harpoon;
-using SeltaVel.Ftd.Machines.MachineParents.Bases.TextureActiveConstructable;
-using SeltaVel.Ftd.Online.MultiBlocks.MultiBlockBase.StandardPassThrough;
 using SeltaVel.Ui.Displayer.Types;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using SeltaVel.Core.FilePermissions;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using Newtonsoft.Json;

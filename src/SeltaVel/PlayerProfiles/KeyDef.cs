@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using UnityEngine;
 
 namespace SeltaVel.PlayerProfiles
@@ -26,6 +27,7 @@ namespace SeltaVel.PlayerProfiles
 		/// <summary>
 		/// True when nothing is bound.
 		/// </summary>
+		[JsonIgnore]
 		public bool IsUnbound => Key == KeyCode.None;
 
 		/// <summary>

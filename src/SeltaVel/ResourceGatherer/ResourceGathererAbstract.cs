@@ -1,10 +1,8 @@
 using System;
 using SeltaVel.Common.StatusChecking;
-using SeltaVel.Core.Bases;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Planets.Instances.Resources;
-using SeltaVel.Ftd.Special.AssemblyBuilding.NonMachInt;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer.Types;

@@ -38,6 +38,8 @@ namespace SeltaVel.Common.CarriedObjects
 
 		public LevelOfDetail LevelOfDetail { get; set; }
 
+		public CarriedObjectReferenceRules Ruleset { get; set; }
+
 		public ICarriedObjects Carrier { get; set; }
 
 		public DCarriedObjectUpdateCallback Callback { get; set; }

@@ -16,6 +16,19 @@ namespace SeltaVel.Common.ChangeEvents
 
 		protected ChangeEventsBase(TConstruct construct) : base(construct)
 		{
+			GameEvents.UpdateEvent.RegWithEvent(RunDueListeners);
+		}
+
+		/// <summary>
+		/// Each frame, calls the listeners whose delay after a change has passed.
+		/// </summary>
+		private void RunDueListeners(ITimeStep dt)
+		{
+			float now = GameTimer.Instance.GameTime;
+			foreach (IChangeListener listener in _listeners.ToArray())
+			{
+				listener.RunIfDue(now);
+			}
 		}
 
 		/// <summary>
@@ -70,6 +83,7 @@ namespace SeltaVel.Common.ChangeEvents
 		{
 			if (phase == CleanUpPhase.FinalCleanUp)
 			{
+				GameEvents.UpdateEvent.UnregWithEvent(RunDueListeners);
 				_listeners.Clear();
 			}
 		}

@@ -29,7 +29,7 @@ namespace SeltaVel.Core.Help
 		}
 
 		/// <summary>Keeps only the yaw (heading) of a rotation.</summary>
-		public static Quaternion RemoveRollAndPitch(Quaternion rotation)
+		public static Quaternion RemoveRollAndPitch(this Quaternion rotation)
 		{
 			return Quaternion.Euler(0f, rotation.eulerAngles.y, 0f);
 		}

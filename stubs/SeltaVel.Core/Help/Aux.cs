@@ -154,7 +154,7 @@ namespace SeltaVel.Core.Help
 			}
 		}
 
-		public static GameObject CreateChildTransformIfItDoesntExist(Transform parent, string name)
+		public static GameObject CreateChildTransformIfItDoesntExist(this Transform parent, string name)
 		{
 			Transform existing = parent.Find(name);
 			if (existing != null)
@@ -164,6 +164,14 @@ namespace SeltaVel.Core.Help
 			GameObject child = new GameObject(name);
 			child.transform.SetParent(parent, false);
 			return child;
+		}
+
+		/// <summary>A new empty child of the transform, with the given name, at its origin.</summary>
+		public static Transform CreateChildTransform(this Transform parent, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.SetParent(parent, false);
+			return child.transform;
 		}
 
 		/// <summary>Parents a transform to another and sets it upright at the other's origin.</summary>

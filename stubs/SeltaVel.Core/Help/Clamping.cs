@@ -8,8 +8,11 @@ namespace SeltaVel.Core.Help
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 		public static double Clamp(double value, double min, double max) => value < min ? min : value > max ? max : value;
 		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
-		public static float Clamp01(float value) => Clamp(value, 0f, 1f);
-		public static double Clamp01(double value) => Clamp(value, 0.0, 1.0);
+		public static float Clamp01(this float value) => Clamp(value, 0f, 1f);
+		public static double Clamp01(this double value) => Clamp(value, 0.0, 1.0);
+		/// <summary>The value, or the new value when it is not a number.</summary>
+		public static float NanToNewValue(this float value, float newValue) => float.IsNaN(value) ? newValue : value;
+
 		public static float Clamp0100(float value) => Clamp(value, 0f, 100f);
 		public static int Clamp0100(int value) => Clamp(value, 0, 100);
 		public static float Max(float a, float b) => Math.Max(a, b);

@@ -1,5 +1,6 @@
 // Replacement for the framework's Strings (text helpers), written from its callers.
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -12,7 +13,7 @@ namespace SeltaVel.Core.Help
 	public static class Strings
 	{
 		/// <summary>Wraps text in a rich-text colour tag.</summary>
-		public static string ColorThisString(string text, Color color)
+		public static string ColorThisString(this string text, Color color)
 		{
 			return "<color=" + ColorToHex(color) + ">" + text + "</color>";
 		}
@@ -178,7 +179,7 @@ namespace SeltaVel.Core.Help
 			return sb.ToString();
 		}
 
-		public static StringToNumConversion StringToULong(string text)
+		public static StringToNumConversion StringToULong(this string text)
 		{
 			return new StringToNumConversion(text);
 		}
@@ -188,9 +189,21 @@ namespace SeltaVel.Core.Help
 			return GetBetween(text, "<", ">", out contents);
 		}
 
-		public static bool ContentsOfSquareBrackets(string text, out string contents)
+		public static bool ContentsOfSquareBrackets(this string text, out string contents)
 		{
 			return GetBetween(text, "[", "]", out contents);
+		}
+
+		/// <summary>The number formatted, padded on the left with spaces to the width.</summary>
+		public static string PadLeftSpace(this float value, string format, int width)
+		{
+			return value.ToString(format, CultureInfo.InvariantCulture).PadLeft(width);
+		}
+
+		/// <summary>The text cut to at most the given number of characters.</summary>
+		public static string LimitLength(this string text, int maxLength)
+		{
+			return text == null || text.Length <= maxLength ? text : text.Substring(0, maxLength);
 		}
 	}
 }

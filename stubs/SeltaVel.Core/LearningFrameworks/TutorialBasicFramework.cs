@@ -16,9 +16,9 @@ namespace SeltaVel.Core.LearningFrameworks
 		/// <summary>Stops the player from doing what the tutorial does not yet allow, and flags the user interfaces it uses.</summary>
 		public abstract void BanOperationsAndFlagCommensurateUis();
 
-		public TutorialSnippet AddInfo(string text, VoiceOver voiceOver = null)
+		public TutorialSnippet AddInfo(string text, params VoiceOver[] voiceOvers)
 		{
-			return AddStep(new TutorialSnippet { Text = text, VoiceOver = voiceOver });
+			return AddStep(new TutorialSnippet { Text = text, VoiceOvers = voiceOvers ?? new VoiceOver[0] });
 		}
 
 		public TutorialSnippet AddStep(string text, string completedText, Func<bool> fnTrueWhenCompleted, Action fnDoItForMe = null)

@@ -1,5 +1,6 @@
 // Replacement for the framework's TutorialSnippet (one step of a tutorial: its text, its condition and what happens when it starts and ends), written from its callers.
 using System;
+using System.Linq;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 
@@ -31,7 +32,15 @@ namespace SeltaVel.Core.LearningFrameworks
 
 		public string GifIdentifier { get; set; } = "";
 
-		public VoiceOver VoiceOver { get; set; }
+		/// <summary>The voice-overs read out with the step, in order.</summary>
+		public VoiceOver[] VoiceOvers { get; set; } = new VoiceOver[0];
+
+		/// <summary>The step's (first) voice-over.</summary>
+		public VoiceOver VoiceOver
+		{
+			get { return VoiceOvers.Length > 0 ? VoiceOvers[0] : null; }
+			set { VoiceOvers = value == null ? new VoiceOver[0] : new[] { value }; }
+		}
 
 		public bool IsJustInfo => FnTrueWhenCompleted == null;
 
@@ -50,7 +59,7 @@ namespace SeltaVel.Core.LearningFrameworks
 				OnStart?.Invoke();
 			}
 			bool done = IsJustInfo
-				? GameTimer.Instance.RealTimeSinceStartUpCache - _startTime >= InfoReadingSeconds && (VoiceOver == null || VoiceOver.HasPlayed())
+				? GameTimer.Instance.RealTimeSinceStartUpCache - _startTime >= InfoReadingSeconds && VoiceOvers.All(voiceOver => voiceOver == null || voiceOver.HasPlayed())
 				: FnTrueWhenCompleted();
 			if (!done)
 			{

@@ -6,15 +6,20 @@ namespace SeltaVel.Core.LearningFrameworks
 	public class VoiceOver
 	{
 		readonly VoiceOverTrack _track;
+		readonly string _label;
 		bool _played;
 
 		public VoiceOver(VoiceOverTrack track, string label = "")
 		{
 			_track = track;
-			Label = label;
+			_label = label;
 		}
 
-		public string Label { get; }
+		/// <summary>The name of the part in the track's labels.</summary>
+		public string Label()
+		{
+			return _label;
+		}
 
 		public bool HasPlayed()
 		{
@@ -31,7 +36,7 @@ namespace SeltaVel.Core.LearningFrameworks
 			_played = true;
 			if (_track != null && source != null)
 			{
-				_track.PlayLabel(Label, source);
+				_track.PlayLabel(_label, source);
 			}
 		}
 	}

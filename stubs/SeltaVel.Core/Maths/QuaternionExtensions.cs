@@ -6,8 +6,13 @@ namespace SeltaVel.Core.Maths
 	public static class QuaternionExtensions
 	{
 		public static Quaternion Euler(float x, float y, float z) => Quaternion.Euler(x, y, z);
+
+		/// <summary>The rotation that looks along the direction, with up as near the world's up as it can be.</summary>
+		public static Quaternion LookRotation(this Vector3 forward) => Quaternion.LookRotation(forward);
+
+		public static Quaternion LookRotation(this Vector3 forward, Vector3 upwards) => Quaternion.LookRotation(forward, upwards);
+
 		public static Quaternion Inverse(Quaternion q) => Quaternion.Inverse(q);
-		public static Quaternion LookRotation(Vector3 forward, Vector3 up) => Quaternion.LookRotation(forward, up);
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => Quaternion.Slerp(a, b, t);
 	}
 }

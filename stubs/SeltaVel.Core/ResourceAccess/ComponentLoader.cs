@@ -37,6 +37,20 @@ namespace SeltaVel.Core.ResourceAccess
 			return copy != null ? copy.GetComponent<T>() : null;
 		}
 
+		/// <summary>A copy under the parent, at the local position and rotation.</summary>
+		public T InstantiateACopy(Transform parent, Vector3 localPosition, Quaternion localRotation)
+		{
+			GameObject copy = Object.Instantiate(_prefab.Get(), parent);
+			if (copy == null)
+			{
+				return null;
+			}
+			copy.transform.localPosition = localPosition;
+			copy.transform.localRotation = localRotation;
+			T component = copy.GetComponent<T>();
+			return component != null ? component : copy.AddComponent<T>();
+		}
+
 		public T InstantiateACopy(Transform parent)
 		{
 			GameObject copy = Object.Instantiate(_prefab.Get(), parent);

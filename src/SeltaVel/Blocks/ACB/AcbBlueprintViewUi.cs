@@ -10,9 +10,6 @@ using SeltaVel.Ui.Consoles;
 using System.Collections.Generic;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Displayer.Types.BaseUis;
-using SeltaVel.Ui.Enums;
-using SeltaVel.Ui.VisibleWorld;
 using UnityEngine;
 
 namespace SeltaVel.Blocks.ACB

@@ -4,9 +4,6 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Displayer.Types.BaseUis;
-using SeltaVel.Ui.Enums;
-using SeltaVel.Ui.VisibleWorld;
 
 namespace SeltaVel.Blocks.ACB
 {

@@ -10,7 +10,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Styles;
-using SeltaVel.Ui.Examples.Pids;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Tips;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using System;
 using SeltaVel.Common.Controls;
-using SeltaVel.Common.Controls.Presets;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Ui.AdditionalIcons;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.Hovers;
 using UnityEngine;
 
 namespace SeltaVel.Blocks.BaseClasses

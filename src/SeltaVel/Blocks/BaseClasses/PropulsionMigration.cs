@@ -1,5 +1,4 @@
 using SeltaVel.Common.Controls;
-using SeltaVel.Common.Controls.Presets;
 using UnityEngine;
 
 namespace SeltaVel.Blocks.BaseClasses

@@ -1,8 +1,6 @@
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Localisation.Widgets;
-using SeltaVel.Ui.Displayer2.Types.Peripherals;
-using SeltaVel.Ui.Displayer2.Types.Standard.Toggles;
 using UnityEngine;
 
 namespace SeltaVel.Blocks.Decorative

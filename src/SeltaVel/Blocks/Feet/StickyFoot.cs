@@ -1,7 +1,5 @@
-using SeltaVel.Ai.DamageInfo;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Common.Controls;
-using SeltaVel.Common.Explosions.ExplosiveTypes;
 using SeltaVel.Common.Forces;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation;

@@ -6,7 +6,6 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
-using SeltaVel.Ui.Consoles.Helpers;
 using SeltaVel.Ui.Consoles.Interpretters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;

@@ -1,6 +1,5 @@
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Eco;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Tips;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Ai.DamageInfo;
 using SeltaVel.Common.Controls;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Core.Constants.Flags;
 using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Flamers

@@ -1,12 +1,9 @@
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Ui.Displayer.Types.Helpers;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Widgets;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Localisation;
-using SeltaVel.Ui.Displayer.Types.Controls;
 
 namespace SeltaVel.Blocks.FuelEngines
 {

@@ -5,19 +5,13 @@ using SeltaVel.Core;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
 using SeltaVel.Core.Types;
-using SeltaVel.Ui.Displayer.Types.Controls;
-using SeltaVel.Effects.Types;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Common.StatusChecking;
 
 using SeltaVel.Core.Logger;
-using SeltaVel.Ui.Displayer.Types.Helpers;
-using SeltaVel.Ftd.Camera;
-using SeltaVel.Core.Server;
 using SeltaVel.Core.Help;
 
 using SeltaVel.Core.Timing;
@@ -26,12 +20,10 @@ using SeltaVel.Blocks.FuelEngines;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Effects;
 
-using SeltaVel.Alerts.Profiles;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Core.Widgets.Highlighter.Types;
 using SeltaVel.Blocks;
 using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Ftd.Constructs;

@@ -2,15 +2,11 @@ using UnityEngine;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
 using SeltaVel.Core.Types;
-using SeltaVel.Ui.Displayer.Types.Controls;
-using SeltaVel.Effects.Types;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Common.StatusChecking;
-using SeltaVel.Ui.Displayer.Types.Helpers;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ftd.Planets.Instances;
 

@@ -3,7 +3,6 @@ using SeltaVel.Core.Types;
 using UnityEngine;
 using SeltaVel.Core.Collections;
 using SeltaVel.Ftd.DamageModels;
-using SeltaVel.Ftd.DamageModels.Parts;
 using SeltaVel.Ftd.Constructs;
 
 namespace SeltaVel.Blocks.Heartstones

@@ -1,9 +1,5 @@
 using System;
 using SeltaVel.Core.Collections;
-using SeltaVel.Core.Consumables;
-using SeltaVel.Core.Types.Braincase.Readings;
-using SeltaVel.Ftd.DamageModels.Parts;
-using SeltaVel.Ftd.GridAccelerator;
 using UnityEngine;
 using SeltaVel.Ftd.Constructs;
 

@@ -4,7 +4,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.UIs;
 using SeltaVel.Effects;
 using SeltaVel.Effects.Creators;
 using SeltaVel.Effects.Creators.Lasers;
@@ -19,8 +18,6 @@ using SeltaVel.Modding;
 using SeltaVel.Profiling;
 using SeltaVel.Profiling.ProfileTypes;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.Builders;
-using SeltaVel.Ui.Tips.Render;
 using UnityEngine;
 
 namespace SeltaVel.Blocks.Lasers

@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Tools;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding.UrlLoading;

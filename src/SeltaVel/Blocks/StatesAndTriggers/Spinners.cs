@@ -9,14 +9,10 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.SubConstructs;
-using SeltaVel.Common.Factories.Products;
 using SeltaVel.Core.Constants;
 using SeltaVel.Effects.SpecialSounds;
-using SeltaVel.GameModes;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Common.Controls.Presets;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 

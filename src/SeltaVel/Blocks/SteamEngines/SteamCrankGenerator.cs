@@ -1,5 +1,4 @@
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Core.Serialisation.Interfaces.PrototypeTypes;
 using SeltaVel.Core.Threading.Callbacks;
 using SeltaVel.Core.Types;
 using SeltaVel.Ui.Displayer;
@@ -147,7 +146,7 @@ namespace SeltaVel.Blocks.SteamEngines
 			Stats?.GeneratorEnergyCreated.Add(kinetic);
 		}
 
-		public override void StateChanged(Constructs.BlockCreation.IBlockStateChange change)
+		public override void StateChanged(IBlockStateChange change)
 		{
 			base.StateChanged(change);
 			// The belt material is a per-instance copy from .material, so it is destroyed with the

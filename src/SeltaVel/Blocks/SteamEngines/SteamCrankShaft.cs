@@ -3,7 +3,6 @@ using SeltaVel.Common.MovingParts.Axes.Parts;
 using SeltaVel.Core.Recursion;
 using SeltaVel.Core.Types;
 using SeltaVel.Constructs.Blocks.Parts;
-using SeltaVel.Constructs.BlockCreation;
 
 namespace SeltaVel.Blocks.SteamEngines
 {

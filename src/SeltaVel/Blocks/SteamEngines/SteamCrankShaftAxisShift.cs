@@ -2,7 +2,6 @@ using SeltaVel.Blocks.BlockBaseClass;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Core.Recursion;
 using SeltaVel.Core.Types;
-using SeltaVel.GraphicsSystems.LODsUtils;
 using UnityEngine;
 
 namespace SeltaVel.Blocks.SteamEngines

@@ -1,6 +1,5 @@
 using SeltaVel.Common.MovingParts.Axes.Parts;
 using SeltaVel.Constructs.Blocks.Parts;
-using SeltaVel.Constructs.BlockCreation;
 using SeltaVel.Core.Types;
 
 

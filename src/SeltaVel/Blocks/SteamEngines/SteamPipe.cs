@@ -1,7 +1,6 @@
 using SeltaVel.Blocks.SteamEngines.Ui;
 using SeltaVel.Core.Types;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Undo;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
 using SeltaVel.Ui.Displayer.Types;

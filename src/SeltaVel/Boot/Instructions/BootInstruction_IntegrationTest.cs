@@ -4,12 +4,6 @@ using Newtonsoft.Json;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Examples.IntegrationTests;
 using SeltaVel.Boot.OutputLogs;
-using SeltaVel.Ftd.Modes.Game.Loader;
-using SeltaVel.Ftd.Modes.Game;
-using Requirements.IntegrationTests;
-using Requirements.IntegrationTests.HelperCommands;
-using Requirements.IntegrationTests.Manager;
-using Requirements.IntegrationTests.ToBeTested;
 
 namespace SeltaVel.Boot.Instructions
 {

@@ -2,7 +2,6 @@ using Assets.Scripts;
 using Assets.Scripts.Persistence;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Ftd.Modes.Game;
 using SeltaVel.Ftd.Persistence.Inits;
 using SeltaVel.Ftd.Terrain;
 using UnityEngine;

@@ -1,7 +1,4 @@
 using System.Runtime.CompilerServices;
-using SeltaVel.ActiveReferencing;
-using SeltaVel.Ftd.Machines.CustomMachine;
-using SeltaVel.Core.StaticPhysics;
 using SeltaVel.Core.Threading.Callbacks;
 using SeltaVel.Core.UniverseRepresentation;
 using UnityEngine;

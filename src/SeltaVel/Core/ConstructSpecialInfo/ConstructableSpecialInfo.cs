@@ -1,16 +1,7 @@
 using System;
-using SeltaVel.Core.GameModes;
 using SeltaVel.Core.Help;
-using SeltaVel.Effects.Parachutes;
-using SeltaVel.Ftd.Constructs.Modules.Main.Craft;
-using SeltaVel.Ftd.Constructs.Modules.Main.Vision;
 using SeltaVel.Ftd.Fleets.Forces.Management.Extrapolation;
 using SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
-using SeltaVel.GridCasts.Managers;
-using SeltaVel.Ftd.Constructs.Modules.Main.Blocks;
-using SeltaVel.Ftd.Constructs.Modules.Main.Management;
-using SeltaVel.Ftd.Constructs.Modules.All.Armour;
-using SeltaVel.Ftd.Constructs.Stats;
 using SeltaVel.Core.JsonPlus.Converters;
 
 namespace SeltaVel.Core.ConstructSpecialInfo
@@ -18,8 +9,6 @@ namespace SeltaVel.Core.ConstructSpecialInfo
     using System.Runtime.Serialization;
     using SeltaVel.Core.Help;
     using SeltaVel.Core.Logger;
-    using SeltaVel.Core.Modding;
-    using SeltaVel.Ftd.Constructs.Modules.Main.Management;
     using SeltaVel.Ftd.Fleets.Forces.Management.Extrapolation;
     using SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
     using SeltaVel.Ftd.Constructs.Modules.Main.Power;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel.Constructs.Templates.Implementations.Materialisable;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.UserInterfaces;

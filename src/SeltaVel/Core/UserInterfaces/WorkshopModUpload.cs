@@ -1,6 +1,5 @@
 using System;
 using SeltaVel.Boot;
-using SeltaVel.Constructs.Templates.Implementations.Materialisable;
 using SeltaVel.Core.FilesAndFolders;
 
 namespace SeltaVel.Core.UserInterfaces

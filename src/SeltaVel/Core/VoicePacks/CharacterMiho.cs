@@ -1,6 +1,5 @@
 using SeltaVel.Core.ImageFinder;
 using SeltaVel.Core.ImageFinder.CharacterClipPacks;
-using SeltaVel.Core.ImageFinder.Enums;
 using SeltaVel.Core.ImageFinder.HashChanging;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

@@ -1,14 +1,7 @@
 using SeltaVel.Core.ResourceAccess;
 using SeltaVel.Core.Serialisation;
-using SeltaVel.Ftd.Modes.MapEditor.Gui.FactionState;
-using SeltaVel.Ftd.Planets.MapTileEditing.Editing;
-using SeltaVel.Core.Engine;
-using SeltaVel.Core.Modding;
-using SeltaVel.Ai.Anchors;
-using SeltaVel.Ftd.Modding;
 using UnityEngine;
 using SeltaVel.ScriptableObjects;
-using SeltaVel.Modding.GUIEditor;
 using SeltaVel.Ui.Resources;
 
 namespace SeltaVel.FromTheDepths.Game

@@ -6,8 +6,6 @@ using SeltaVel.Core.Networking;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Ftd.Modes.Changing;
-using SeltaVel.Ftd.Modes.PlayMode;
-using SeltaVel.Ftd.Modding;
 using SeltaVel.Ftd.Multiplayer.Synch;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.Ui.Displayer.Types;

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using SeltaVel.Ftd.GameDependent.Thinking.Attacking;
-using SeltaVel.Strategics.Environments.Editables.Behaviours.Fleets;
 using UnityEngine;
 
 namespace SeltaVel.FromTheDepths.Planets

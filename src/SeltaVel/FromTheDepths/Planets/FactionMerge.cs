@@ -1,18 +1,9 @@
 using System.Linq;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.Resources;
 using static SeltaVel.Core.UniverseRepresentation.UniMath;
-using SeltaVel.Ftd.AreaSpecifics.BattleArea;
-using SeltaVel.Ftd.Constructs.Modules.Helpers;
-using SeltaVel.Ftd.Constructs.Modules.Tech;
-using SeltaVel.Ftd.Constructs.Modules.Viewers;
-using SeltaVel.Ftd.Costs.Resources;
-using SeltaVel.Ftd.Economy.Resources.Refined;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Corporations;
-using SeltaVel.Ftd.Planets.Factions.DataSources;
 using SeltaVel.Ftd.Planets.Factions.Designs;
-using SeltaVel.Ftd.Planets.Factions.Designs.Igniting;
 using SeltaVel.Ftd.Planets.Factions.GenericFleets;
 using SeltaVel.Ftd.Planets.Factions.SpecialFleets;
 

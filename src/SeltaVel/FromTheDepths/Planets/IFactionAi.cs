@@ -1,6 +1,5 @@
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Its.Intermissions.Divisions;
 using SeltaVel.Ftd.Planets;
 using UnityEngine;
 

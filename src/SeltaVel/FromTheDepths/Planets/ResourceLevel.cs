@@ -1,9 +1,6 @@
 using System;
-using SeltaVel.Core.Resources;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ftd.Resources;
-using SeltaVel.Ftd.Resources.Packets;
 using Newtonsoft.Json;
 using UnityEngine;
 

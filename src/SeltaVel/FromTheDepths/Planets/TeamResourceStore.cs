@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core;
 using SeltaVel.Core.Id;
-using SeltaVel.Ftd.Resources;
 using Newtonsoft.Json;
 
 namespace SeltaVel.FromTheDepths.Planets

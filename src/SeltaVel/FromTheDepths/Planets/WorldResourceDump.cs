@@ -5,7 +5,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Ftd.Planets.Instances;
-using SeltaVel.Ftd.Resources;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using Newtonsoft.Json;

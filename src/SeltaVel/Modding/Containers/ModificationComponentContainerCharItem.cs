@@ -1,11 +1,9 @@
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Responses;
 using SeltaVel.Modding.Editors.WindowContent;
 using SeltaVel.Modding.Types;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Layouts;
-using SeltaVel.Ui.Spawner2;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using Content = SeltaVel.Ui.Consoles.Content;

@@ -3,7 +3,6 @@ using SeltaVel.Modding.Editors.WindowContent;
 using SeltaVel.Modding.Types;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Layouts;
-using SeltaVel.Ui.Spawner2;
 using SeltaVel.Ui.Tips;
 using Content = SeltaVel.Ui.Consoles.Content;
 

@@ -2,14 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
-using SeltaVel.Currencies;
 using SeltaVel.Modding.Editors.WindowContent;
 using SeltaVel.Modding.Types;
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ui.Displayer2;
 using SeltaVel.Ui.Layouts;
-using SeltaVel.Ui.Menus;
-using SeltaVel.Ui.Spawner2;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Modding.StructuralGeneration;
 using SeltaVel.Modding.Types;
 using SeltaVel.Ui.Layouts;
-using SeltaVel.Ui.Logger;
 using SeltaVel.Ui.Tips;
 using Content = SeltaVel.Ui.Consoles.Content;
 

@@ -2,8 +2,6 @@ using System.Linq;
 using SeltaVel.Modding.Editors.WindowContent;
 using SeltaVel.Modding.Types;
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ui.Displayer2;
-using SeltaVel.Ui.Spawner2;
 using SeltaVel.Ui.Tips;
 using Content = SeltaVel.Ui.Consoles.Content;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Ui.Renderers;
 using UnityEngine;
 
 namespace SeltaVel.Modding.Types

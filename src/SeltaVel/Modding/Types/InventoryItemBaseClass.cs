@@ -19,7 +19,6 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.GuiControls;
 using Newtonsoft.Json;
 using static ModdingDropDownsFtd;
 using UnityEngine;

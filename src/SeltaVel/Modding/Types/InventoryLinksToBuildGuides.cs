@@ -8,7 +8,6 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.GuiControls;
 using Newtonsoft.Json;
 using UnityEngine;
 

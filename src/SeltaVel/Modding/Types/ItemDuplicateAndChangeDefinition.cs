@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using SeltaVel.Core.Help.Editing;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Localisation;

@@ -9,8 +9,6 @@ using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ui.Displayer2.Primitives.Factory;
-using SeltaVel.Ui.Displayer2.Types;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
 using UnityEngine;

@@ -4,7 +4,6 @@ using Assets.Scripts;
 using Assets.Scripts.Persistence;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Localisation;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;

@@ -1,4 +1,3 @@
-using SeltaVel.Core.ErrorReporting;
 using UnityEngine;
 
 namespace SeltaVel.PlayerProfiles.BuildingBarStuff

@@ -1,6 +1,4 @@
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ui.Consoles.Screens.Elements;
-using SeltaVel.Ui.Consoles.Screens.Elements.Implicit;
 
 namespace SeltaVel.Ui.CustomBattleMode
 {

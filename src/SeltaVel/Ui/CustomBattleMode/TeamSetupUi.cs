@@ -5,7 +5,6 @@ namespace SeltaVel.Ui.CustomBattleMode
     using Assets.Scripts.Persistence;
     using SeltaVel.Core.Serialisation.Parameters.Prototypes;
     using SeltaVel.Ftd.Planets.Factions;
-    using SeltaVel.Ftd.Planets.Factions.SpawningContent;
     using SeltaVel.Localisation;
     using SeltaVel.Localisation.Runtime.FileManagers.Files;
     using SeltaVel.Modding;

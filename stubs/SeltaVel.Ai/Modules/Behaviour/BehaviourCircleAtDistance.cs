@@ -16,9 +16,11 @@ namespace SeltaVel.Ai.Modules.Behaviour
 		public const float LeadAngle = 30f;
 
 		/// <summary>
-		/// The altitude to keep, in metres above sea level.
+		/// The altitude to keep, measured as AltitudeType says.
 		/// </summary>
 		public Var<float> PreferredAltitude { get; } = new Var<float>(100f);
+
+		public Var<AltitudeOptions> AltitudeType { get; } = new Var<AltitudeOptions>(AltitudeOptions.AboveSeaLevel);
 
 		public Var<float> Distance { get; } = new Var<float>(500f);
 
@@ -36,7 +38,7 @@ namespace SeltaVel.Ai.Modules.Behaviour
 			}
 			Vector3 ahead = Quaternion.AngleAxis(LeadAngle, Vector3.up) * fromTarget.normalized;
 			Vector3 goal = target.Position + ahead * Distance.Us;
-			goal.y = PreferredAltitude.Us;
+			goal.y = AltitudeType.Us == AltitudeOptions.OffsetFromBestOptionForStability ? p.OurPos.y + PreferredAltitude.Us : PreferredAltitude.Us;
 			if (adjustment != null)
 			{
 				goal = adjustment.Adjust(p, null, new[] { new PointWeight(goal, 1f) });

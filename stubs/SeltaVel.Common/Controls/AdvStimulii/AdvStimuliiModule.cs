@@ -1,6 +1,7 @@
 // Replacement for the framework's AdvStimuliiModule, written from its callers.
 using System;
 using System.Collections.Generic;
+using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 
@@ -90,6 +91,25 @@ namespace SeltaVel.Common.Controls.AdvStimulii
 			if (_changeAction != null)
 			{
 				_changeAction();
+			}
+		}
+
+		/// <summary>
+		/// Reads the stimuli saved in the older format: a section of its own holding pairs of
+		/// stimulus and direction numbers. A package without that section changes nothing.
+		/// </summary>
+		public void SetExtraInfo(ExtraInfoArrayReadPackage v)
+		{
+			if (!v.FindDelimiterAndSpoolToIt(DelimiterType.ExtraInfoComponent))
+			{
+				return;
+			}
+			int count = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot() / 2;
+			for (int i = 0; i < count; i++)
+			{
+				enumStimulus stimulus = (enumStimulus)v.GetNextInt();
+				StimulusDirection direction = (StimulusDirection)v.GetNextInt();
+				SetStimulus(stimulus, direction);
 			}
 		}
 

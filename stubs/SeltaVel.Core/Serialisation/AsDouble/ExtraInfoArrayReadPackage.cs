@@ -21,6 +21,21 @@ namespace SeltaVel.Core.Serialisation.AsDouble
 			Array.Copy(DataArray, _data, length);
 		}
 
+		/// <summary>The index of the next element to be read.</summary>
+		public int Position => _position;
+
+		/// <summary>The element at the index (0 past the end).</summary>
+		public double ValueAt(int index)
+		{
+			return index >= 0 && index < _data.Length ? _data[index] : 0.0;
+		}
+
+		/// <summary>A reader over the same elements that reads by index from the start of a section.</summary>
+		public FromDisk Upgrade()
+		{
+			return new FromDisk(this);
+		}
+
 		public static double MarkerFor(DelimiterType type)
 		{
 			return -(MarkerBase + (int)type);

@@ -1,5 +1,6 @@
 // Replacement for the framework's Order (one leg of a route: from the last point to this point, with its extra data), written from its callers.
 using SeltaVel.Core.Id;
+using SeltaVel.Core.Returns;
 
 namespace SeltaVel.Core.UniverseRepresentation.Orders
 {
@@ -28,6 +29,9 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 
 		/// <summary>Where the order goes to.</summary>
 		public TPoint Point { get; set; }
+
+		/// <summary>Where the order's point is now, when the point gives a universal transform.</summary>
+		public TTransform UniversalTransform => Point is IUniversalTransformReturn point && point.UniversalTransform is TTransform transform ? transform : default(TTransform);
 
 		/// <summary>Where the order starts from: the point of the order before, or the mover itself.</summary>
 		public TPoint Last { get; set; }

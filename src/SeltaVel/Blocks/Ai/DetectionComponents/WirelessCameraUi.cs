@@ -1,4 +1,3 @@
-using SeltaVel.Core.Localisation;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation;
@@ -6,12 +5,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Interpretters;
-using SeltaVel.Ui.Consoles.Interpretters.Manual;
-using SeltaVel.Ui.Consoles.Interpretters.Manual.Numbers;
-using SeltaVel.Ui.Consoles.Interpretters.Pure.Numbers;
-using SeltaVel.Ui.Consoles.Interpretters.Pure.Strings;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Generics;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SeltaVel.Core;
-using SeltaVel.Core.Ballistics.External;
-using SeltaVel.Core.Ballistics.External.AimingWithoutDrag;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.AsDouble;
@@ -16,7 +14,6 @@ using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.Types;
 using UnityEngine;
 using SeltaVel.Ftd.Weapons;
 

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel.Core.ConstructRelatedCaches;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ui.Consoles.Interactables;
 using SeltaVel.Ui.Consoles.Interpretters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Segments;

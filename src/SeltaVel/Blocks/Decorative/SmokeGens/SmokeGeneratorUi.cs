@@ -1,7 +1,6 @@
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ui.Combos;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Interpretters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;

@@ -1,4 +1,3 @@
-using SeltaVel.Core.Constants.MaterialsUsage;
 
 namespace SeltaVel.Blocks.FuelEngines.Helper_classes
 {

@@ -7,7 +7,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.Ui.Lists;
 using SeltaVel.Ui.Tips;
 
 namespace SeltaVel.Blocks.SteamEngines.Ui

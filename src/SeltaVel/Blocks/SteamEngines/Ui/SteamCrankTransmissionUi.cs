@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ui.Lists;
 
 namespace SeltaVel.Blocks.SteamEngines.Ui
 {

@@ -6,9 +6,7 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
-using SeltaVel.Ui.Consoles.Interpretters.SimpleInput;
 using SeltaVel.Ui.Consoles.Interpretters;
-using SeltaVel.Ui.Consoles.Interpretters.Clickable;
 
 namespace SeltaVel.Blocks.SteamEngines.Ui
 {

@@ -5,7 +5,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Modules.All.Blocks.GuiBlocks;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer.Types;

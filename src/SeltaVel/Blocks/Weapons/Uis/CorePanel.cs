@@ -7,7 +7,6 @@ using SeltaVel.Ftd.Avatar.Build.Marker;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
-using SeltaVel.PlayerProfiles.Files.Parts;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;

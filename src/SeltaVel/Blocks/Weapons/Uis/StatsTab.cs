@@ -1,6 +1,5 @@
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
-using SeltaVel.Game.LookFeelConstants;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;

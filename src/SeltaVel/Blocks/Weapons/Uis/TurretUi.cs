@@ -1,8 +1,6 @@
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Timing.Triggered;
-using SeltaVel.Localisation.Runtime.Indexer.Hard;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;

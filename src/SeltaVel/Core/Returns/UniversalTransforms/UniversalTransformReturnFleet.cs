@@ -1,6 +1,5 @@
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.Returns.UnviersalTransforms;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using Newtonsoft.Json;

@@ -6,7 +6,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Game.Progression.AiInterface;
 using SeltaVel.Ftd.Planets.Instances.Factions;
-using SeltaVel.Ftd.Tech.Factories;
 
 namespace SeltaVel.FromTheDepths.Game.Battle
 {

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.Location.Arranger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.UnitConversion.Speeds.Models;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Ftd.Planets.Instances;
-using SeltaVel.Ftd.Planets.Instances.GarrisonManaging;
 using UnityEngine;
 
 namespace SeltaVel.FromTheDepths.Game.Battle

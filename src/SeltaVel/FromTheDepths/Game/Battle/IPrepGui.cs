@@ -1,4 +1,3 @@
-using SeltaVel.Core.Serialisation.Xml2.Elements;
 using UnityEngine;
 
 namespace SeltaVel.FromTheDepths.Game.Battle

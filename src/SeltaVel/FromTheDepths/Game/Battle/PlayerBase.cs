@@ -1,5 +1,4 @@
 using SeltaVel.Core.Id;
-using SeltaVel.Ftd.Tech.Factories;
 using UnityEngine;
 
 namespace SeltaVel.FromTheDepths.Game.Battle

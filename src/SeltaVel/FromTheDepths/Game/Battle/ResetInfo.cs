@@ -1,5 +1,4 @@
 using SeltaVel.Core;
-using SeltaVel.Ftd.Tech.Factories;
 
 namespace SeltaVel.FromTheDepths.Game.Battle
 {

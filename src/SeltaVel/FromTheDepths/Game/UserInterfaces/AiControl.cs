@@ -1,6 +1,5 @@
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Modding;
-using SeltaVel.Ui.Displayer.Standard.GuiObjects;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Help;

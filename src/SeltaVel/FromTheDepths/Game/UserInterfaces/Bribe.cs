@@ -1,5 +1,4 @@
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Ftd.Avatar.UiStates.UiStateHandling.Statuses.Impactors.ResourceEditors.StoreGroups;
 using System.Linq;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ftd.Avatar;
 using UnityEngine;
-using SeltaVel.Ui.Displayer.Standard.GuiObjects;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Ftd.Avatar.HUD;
 using SeltaVel.PlayerProfiles;

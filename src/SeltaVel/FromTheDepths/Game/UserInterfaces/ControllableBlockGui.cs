@@ -2,10 +2,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using UnityEngine;
 using SeltaVel.Common.Controls.AdvStimulii;
-using SeltaVel.Ui.Aesthetics;
-using SeltaVel.Ui.Displayer.Standard.GuiObjects.BasicLayouts;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Common.Blocks.Types.ControlBlocks;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 {

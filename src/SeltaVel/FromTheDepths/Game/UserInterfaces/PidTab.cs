@@ -1,8 +1,5 @@
 using System;
 using SeltaVel.Ai;
-using SeltaVel.Ai.Displayer;
-using SeltaVel.Ai.Helpers;
-using SeltaVel.Ai.Types;
 using SeltaVel.Ai.Uis;
 using SeltaVel.Core.Control;
 using SeltaVel.Localisation;

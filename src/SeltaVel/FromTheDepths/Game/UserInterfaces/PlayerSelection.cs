@@ -1,4 +1,3 @@
-using SeltaVel.Core.Constants.Members;
 using SeltaVel.PlayerProfiles;
 using System.Collections.Generic;
 using System.IO;

@@ -1,10 +1,7 @@
 using System;
 using System.Linq;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ui.Displayer.Partials.Base;
-using SeltaVel.Ui.Displayer.Sections;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Displayer.Types.Buttons;
 using UnityEngine;
 using Object = System.Object;
 

@@ -1,17 +1,7 @@
 using System;
-using SeltaVel.Core.Displayer.Huds.Types;
-using SeltaVel.Core.Helpers;
-using SeltaVel.Core.Localisation.Types;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ui.Displayer.Handling;
-using SeltaVel.Ui.Displayer.Handling.DisplayerData;
-using SeltaVel.Ui.Displayer.Handling.PermitReasons;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Displayer.Types.Framings;
-using SeltaVel.Ui.Displayer.Types.Huds;
-using SeltaVel.Ui.Tool;
-using SeltaVel.Ui.Tool.Types;
 using UnityEngine;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces

@@ -1,6 +1,5 @@
 using SeltaVel.Core.Returns.Positions;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Ftd.Avatar.Camera;
 using SeltaVel.Ftd.LearningMaterial.Guides;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces

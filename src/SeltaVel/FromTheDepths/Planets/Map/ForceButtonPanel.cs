@@ -5,7 +5,6 @@ using System.Text;
 using SeltaVel.Ai;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.UniversalRecognition;
 using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.Ftd;
 using SeltaVel.Ftd.Constructs.Modules.Main.Docking;

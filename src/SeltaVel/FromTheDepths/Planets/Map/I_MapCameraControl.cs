@@ -1,5 +1,4 @@
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.UniverseRepresentation.Verifiers;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using UnityEngine;
 using Vectrosity;

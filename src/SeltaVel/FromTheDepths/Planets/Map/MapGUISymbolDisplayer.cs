@@ -3,7 +3,6 @@ using SeltaVel.Core.StringGarbage;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Ftd.Common.Blocks.Types.GamePlay.Resources;
 using SeltaVel.Ftd.Game.FactionInfoUi;
 using SeltaVel.Ftd.Planets.Instances.Resources;
 using SeltaVel.Ftd.Planets.World;

@@ -2,11 +2,7 @@ using SeltaVel.Core.Frames;
 using SeltaVel.Core.UniverseRepresentation;
 using static SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.Ftd.Planets.Map.FubMod;
-using SeltaVel.Maps;
-using SeltaVel.Maps.Controls;
 using SeltaVel.Modding;
-using SeltaVel.Ui.Tips.InfoBlockers;
 using UnityEngine;
 using Vector3d = SeltaVel.Core.Types.Vector3d;
 

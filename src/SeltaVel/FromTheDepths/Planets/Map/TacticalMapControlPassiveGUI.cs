@@ -7,7 +7,6 @@ using static SeltaVel.Core.UniverseRepresentation.PlanetList;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Avatar.HUD;
 using SeltaVel.Ftd.Game.FactionBattleStarting;
-using SeltaVel.Ftd.Game.Missions.Battle;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Ftd.Missiles;
 using SeltaVel.Ftd.Planets.Instances;

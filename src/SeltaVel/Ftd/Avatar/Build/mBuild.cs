@@ -154,7 +154,7 @@ namespace SeltaVel.Ftd.Avatar.Build
 
                 // Dead blocks give no refund, so a destroyed block returns no material.
                 var RefundValue = (b.IsAlive ? b.GetBlockMaterialCost(ContentsCostType.Redistribute) : 0);
-                C.AllBasics.PermanentlyRemoveBlock(b);
+                C.AllBasics.PermanentlyRemoveBlock(b, true);
                 C.Main.SetDamager(gunner);
 
                 // The refund goes to the stores chosen by SetTeam above; any material they cannot
@@ -185,7 +185,7 @@ namespace SeltaVel.Ftd.Avatar.Build
 
                 if (b)
                 {
-                    C.AllBasics.PermanentlyRemoveBlock(b);
+                    C.AllBasics.PermanentlyRemoveBlock(b, true);
                 }
             }
         }

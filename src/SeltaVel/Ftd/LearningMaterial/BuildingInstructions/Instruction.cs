@@ -257,7 +257,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
                             // itself fills.
                             if (block != bottomBlock)
                             {
-                                construct.AllBasics.PermanentlyRemoveBlock(block);
+                                construct.AllBasics.PermanentlyRemoveBlock(block, true);
 
                                 InfoStore.Add(_locFile.Get("Info_BuildProcess", "<color=red>A block was found that would block the build process- I have removed it</color>"));
                                 GUISoundManager.GetSingleton().PlayRemoveSound();

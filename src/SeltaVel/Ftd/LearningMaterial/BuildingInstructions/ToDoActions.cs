@@ -164,7 +164,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
         {
             var block = Instruction.ConstructBuildingOn.AllBasics.GetBlockViaLocalPosition(Instruction.LocalPosition);
 
-            Instruction.ConstructBuildingOn.AllBasics.PermanentlyRemoveBlock(block);
+            Instruction.ConstructBuildingOn.AllBasics.PermanentlyRemoveBlock(block, true);
         }
     }
 

@@ -97,7 +97,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Guides
                 _voiceOverSource = GuideConstruct.GameObject.AddComponent<AudioSource>();
             }
 
-            var returns = new PositionAndRotationReturnConstruct(GuideConstruct);
+            var returns = new PositionAndRotationReturnConstruct(GuideConstruct, PositionReturnConstructReferenceSelection.SafePosition);
 
 
             // The orbit target depends on context: the main menu uses the demo camera, in-game
@@ -377,7 +377,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Guides
             var listWeWork = GuideConstruct.AllBasicsRestricted.Dead.Blocks.ToList();
             foreach (var blockWeRemove in listWeWork)
             {
-                GuideConstruct.AllBasics.PermanentlyRemoveBlock(blockWeRemove);
+                GuideConstruct.AllBasics.PermanentlyRemoveBlock(blockWeRemove, true);
             }
 
             var reg = Configured.i.Get<ModificationComponentContainerItem>();

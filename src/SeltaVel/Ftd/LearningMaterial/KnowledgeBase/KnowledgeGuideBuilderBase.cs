@@ -196,7 +196,7 @@ namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
 				{
 					// Ends only once back on a shown main menu with no mode change running, so
 					// leaving the designer is what ends the segment.
-					if(GAME_STATE.GetGameType() != enumGameType.main_menu || ModeChanger.Instance.IsChanging || !IsMainMenuActive())
+					if(GAME_STATE.GetGameType() != enumGameType.mainmenu || ModeChanger.Instance.IsChanging || !IsMainMenuActive())
 					{
 						return DoneStrength.NotDone;
 					}
@@ -219,7 +219,7 @@ namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
 				};
 				segment.FnTrueWhenEnded = () =>
 				{
-					if(GAME_STATE.GetGameType() != enumGameType.main_menu || ModeChanger.Instance.IsChanging || !IsMainMenuActive())
+					if(GAME_STATE.GetGameType() != enumGameType.mainmenu || ModeChanger.Instance.IsChanging || !IsMainMenuActive())
 					{
 						return DoneStrength.NotDone;
 					}

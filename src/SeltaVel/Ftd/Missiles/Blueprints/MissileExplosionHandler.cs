@@ -7,6 +7,7 @@ using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Ftd.Missiles.Components;
 using UnityEngine;
+using SpecialExplosionEffects = SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects;
 
 namespace SeltaVel.Ftd.Missiles.Blueprints
 {
@@ -107,7 +108,7 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
             if (construct != null && construct.IsMain)
             {
                 ed.MainConstruct = construct;
-                ed.MainConstructCell = contactPosition;
+                ed.MainConstructCell = (SeltaVel.Core.Types.Vector3i)contactPosition;
             }
             ExplosionCreator.Explosion(construct, ed);
         }

@@ -111,6 +111,22 @@ namespace SeltaVel.Ui.Consoles.Examples
 			}
 		}
 
+		/// <summary>
+		/// The first name the enum declares for the value; later names for the same value are
+		/// other spellings kept for old code.
+		/// </summary>
+		private static string CanonicalName(TInput input)
+		{
+			foreach (System.Reflection.FieldInfo field in typeof(TInput).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+			{
+				if (field.GetValue(null).Equals(input))
+				{
+					return field.Name;
+				}
+			}
+			return input.ToString();
+		}
+
 		private static bool IsModifier(KeyCode key)
 		{
 			return key == KeyCode.LeftShift || key == KeyCode.RightShift || key == KeyCode.LeftControl || key == KeyCode.RightControl || key == KeyCode.LeftAlt || key == KeyCode.RightAlt;
@@ -122,7 +138,7 @@ namespace SeltaVel.Ui.Consoles.Examples
 		/// </summary>
 		private static string Describe(TInput input)
 		{
-			string name = input.ToString().Replace('_', ' ');
+			string name = CanonicalName(input).Replace('_', ' ');
 			StringBuilder text = new StringBuilder();
 			for (int i = 0; i < name.Length; i++)
 			{

@@ -32,16 +32,21 @@ namespace SeltaVel.Localisation.Runtime.FileManagers.Files
 			_translations = translations ?? new Dictionary<string, string>();
 		}
 
-		public string Get(string key, string english, bool forUi = false)
+		public string Get(string key, string english, bool forUi = false, bool toLower = false, bool alert = false, bool returnWhenStringUnTranslatable = false)
 		{
 			Loc.ReportUse(Name, key, english);
 			string translation;
+			string text = english;
 			Dictionary<string, string> translations = _translations;
 			if (key != null && translations.TryGetValue(key, out translation) && !string.IsNullOrEmpty(translation))
 			{
-				return translation;
+				text = translation;
 			}
-			return english;
+			if (toLower && text != null)
+			{
+				text = text.ToLower(CultureInfo.CurrentCulture);
+			}
+			return text;
 		}
 
 		public string Format(string key, string english, params object[] args)

@@ -5,7 +5,6 @@ namespace SeltaVel.Ai.Modules.Additional.Avoidance
     using SeltaVel.Core;
     using SeltaVel.Core.Help;
     using SeltaVel.Core.Logger;
-    using SeltaVel.Core.Modding;
     using SeltaVel.Core.Serialisation.Parameters.Prototypes;
     using SeltaVel.Core.Timing;
     using SeltaVel.Core.Widgets;

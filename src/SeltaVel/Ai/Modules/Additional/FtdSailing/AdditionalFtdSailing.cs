@@ -1,7 +1,6 @@
 namespace SeltaVel.Ai.Modules.Additional.FtdSailing
 {
     using SeltaVel.Core.Help;
-    using SeltaVel.Core.Modding;
     using SeltaVel.Core.Serialisation.Parameters.Prototypes;
     using SeltaVel.Core.Threading.Callbacks;
     using SeltaVel.Core.Timing;

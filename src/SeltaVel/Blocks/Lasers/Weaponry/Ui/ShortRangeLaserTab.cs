@@ -1,14 +1,12 @@
 using System;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.MathHelpers;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Builders;
-using SeltaVel.Ui.Consoles.Closers;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;

@@ -9,7 +9,6 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Displayer.Types.Inputs;
 using SeltaVel.Ui.Resources;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Special.PopUps;

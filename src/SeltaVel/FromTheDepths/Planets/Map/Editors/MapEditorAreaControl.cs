@@ -10,7 +10,6 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 	using SeltaVel.Ftd.Planets.World.Areas;
 	using SeltaVel.Ftd.Planets.World.Layouts;
 	using SeltaVel.Ftd.Planets.World.Weather;
-	using SeltaVel.GUis;
 	using SeltaVel.Localisation;
 	using SeltaVel.Localisation.Runtime.FileManagers.Files;
 	using SeltaVel.ScriptableObjects;

@@ -10,7 +10,6 @@ using SeltaVel.Ftd.Planets.World.Weather;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.Ui.Layouts;
-using SeltaVel.Ui.Layouts.ColouredTexts;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using System;
 using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Library;
-using SeltaVel.Core.Maps.MapEditorM;
 using SeltaVel.Core.Types;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Ftd.Maps.Editors;

@@ -2,8 +2,6 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 {
 	using SeltaVel.Core.Enumerations;
 	using SeltaVel.Core.Id;
-	using SeltaVel.Core.Modding;
-	using SeltaVel.Core.Themes;
 	using SeltaVel.FromTheDepths.Game;
 	using static SeltaVel.FromTheDepths.Game.LazyLoader;
 	using SeltaVel.Ftd.Maps.Editors;

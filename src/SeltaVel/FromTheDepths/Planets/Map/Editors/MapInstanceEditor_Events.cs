@@ -1,5 +1,4 @@
 using SeltaVel.Core.Id;
-using SeltaVel.Core.Text;
 using SeltaVel.Ftd.Maps.Editors;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Events;

@@ -2,7 +2,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ftd.Maps.Editors;
-using SeltaVel.Ftd.Maps.Instances.Factions.Relations;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Relations;
 using SeltaVel.ScriptableObjects;

@@ -1,5 +1,4 @@
 using SeltaVel.Ftd.Planets.World.Layouts;
-using SeltaVel.Core.Helpers;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.Drawing;
@@ -9,7 +8,6 @@ using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ftd.Planets.Instances;
-using SeltaVel.Core.Types.GameAliases;
 using SeltaVel.Ftd.Planets.Instances.Resources;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ui.Layouts;

@@ -1,6 +1,5 @@
 using SeltaVel.Core.Faults.ContentChecking;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.Text;
 using SeltaVel.Effects.MusicManagers;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Ftd.Maps.Editors;

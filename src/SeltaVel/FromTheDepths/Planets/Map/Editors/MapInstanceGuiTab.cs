@@ -1,5 +1,4 @@
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Localisation;
 
 namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 {

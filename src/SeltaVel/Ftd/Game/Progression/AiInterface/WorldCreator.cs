@@ -13,6 +13,7 @@ using SeltaVel.StrategicAi.AIWorld;
 using SeltaVel.StrategicAi.AIWorld.Storage;
 using SeltaVel.StrategicAi.Teams;
 using SeltaVel.StrategicAi.Tiles;
+using ResourceZone = SeltaVel.StrategicAi.AIWorld.ResourceZone;
 
 namespace SeltaVel.Ftd.Game.Progression.AiInterface
 {

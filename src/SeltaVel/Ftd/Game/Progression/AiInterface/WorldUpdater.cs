@@ -19,6 +19,7 @@ using SeltaVel.StrategicAi.Tiles;
 using SeltaVel.StrategicAi.WorkerObjectsAndInterfaces;
 using System.Linq;
 using SeltaVel.Ftd.Planets.World;
+using ResourceZone = SeltaVel.StrategicAi.AIWorld.ResourceZone;
 
 namespace SeltaVel.Ftd.Game.Progression.AiInterface
 {

@@ -8,6 +8,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Maths;
 using UnityEngine;
 using SeltaVel.Ftd.LearningMaterial.LearningHelp;
+using ResourceStorage = SeltaVel.Ftd.Avatar.ResourceStorage;
 
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Missiles
 {

@@ -1,6 +1,6 @@
 // Replacement for the framework's WorkerType, written from its callers.
 
-namespace SeltaVel.StrategicAi.Teams
+namespace SeltaVel.StrategicAi.WorkerObjectsAndInterfaces
 {
 	public enum WorkerType
 	{
