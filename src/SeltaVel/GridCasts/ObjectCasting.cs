@@ -1,5 +1,6 @@
 using System;
 using SeltaVel.Core.Constants;
+using SeltaVel.Core.Intersections;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames;

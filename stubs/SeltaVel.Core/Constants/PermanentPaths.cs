@@ -3,7 +3,7 @@ using System.IO;
 
 namespace SeltaVel.Core.Constants
 {
-	public class PermanentPaths
+	public class PermanentPaths : ImportantPaths
 	{
 		readonly string _root;
 		readonly string _streaming;

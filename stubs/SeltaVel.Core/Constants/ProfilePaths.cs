@@ -3,7 +3,7 @@ using System.IO;
 
 namespace SeltaVel.Core.Constants
 {
-	public class ProfilePaths
+	public class ProfilePaths : ImportantPaths
 	{
 		readonly string _allProfiles;
 
@@ -32,6 +32,7 @@ namespace SeltaVel.Core.Constants
 		public DirectoryInfo GamestateDir() => Dir(_allProfiles, PlayerName, "Gamestates");
 		public DirectoryInfo ScreenshotDir() => Dir(_allProfiles, PlayerName, "Screenshots");
 		public DirectoryInfo WorkshopTempDir() => Dir(_allProfiles, PlayerName, "Workshop Temp");
+		public DirectoryInfo RootModDir() => Dir(_allProfiles, PlayerName, "Mods");
 		public DirectoryInfo StreamingLocalisations() => Dir(_allProfiles, PlayerName, "Localisations");
 
 		public DirectoryInfo FreshenWorkshopTempDir()

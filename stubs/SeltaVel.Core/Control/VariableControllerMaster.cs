@@ -16,6 +16,9 @@ namespace SeltaVel.Core.Control
 
 		public PidGains Pid { get; } = new PidGains();
 
+		/// <summary>How many PID blocks serve this controller.</summary>
+		public PidAvailability PidAvailability { get; } = new PidAvailability();
+
 		/// <summary>The set point used instead of the one measured against, while FakeSetPointInUse.</summary>
 		public Var<float> FakeSetPoint { get; } = new Var<float>(0f);
 

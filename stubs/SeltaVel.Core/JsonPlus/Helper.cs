@@ -7,6 +7,9 @@ namespace SeltaVel.Core.JsonPlus
 {
 	public static class Helper
 	{
+		/// <summary>Whether saves are to be written for people to read (in a stable order).</summary>
+		public static bool ReadableJson { get; set; }
+
 		static JsonSerializerSettings Settings(TypeNameHandling typeNameHandling, PreserveReferencesHandling preserveReferences, DefaultValueHandling defaultValues, ReferenceLoopHandling referenceLoops, JsonConverter[] converters)
 		{
 			JsonSerializerSettings settings = new JsonSerializerSettings

@@ -21,6 +21,7 @@ namespace SeltaVel.Core.Timing
 		Scroll_Up,
 		Scroll_Down,
 		Increasing,
-		Decreasing
+		Decreasing,
+		Off
 	}
 }

@@ -2,8 +2,12 @@
 
 namespace SeltaVel.Pathfinding.Internal
 {
+	/// <summary>
+	/// Where a grid cell stands in a search: not reached yet, waiting to be expanded, or done.
+	/// </summary>
 	public enum NodeStatus
 	{
+		Unvisited,
 		Open,
 		Closed
 	}

@@ -24,6 +24,7 @@ using SeltaVel.Ftd.Terrain;
 using SeltaVel.Core.Units;
 using UnityEngine;
 using SeltaVel.Ftd.Constructs;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ai.Interfaces
 {

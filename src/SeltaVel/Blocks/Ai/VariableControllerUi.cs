@@ -13,6 +13,7 @@ using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ftd.Blocks_AI;
 
 namespace SeltaVel.Blocks.Ai
 {

@@ -1,4 +1,5 @@
 using SeltaVel.Common.Modes;
+using SeltaVel.Ftd.Modes.Changing;
 
 namespace SeltaVel.Boot.Instructions
 {

@@ -7,6 +7,7 @@ using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.FromTheDepths.Multiplayer
 {

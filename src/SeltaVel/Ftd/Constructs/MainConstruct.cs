@@ -44,7 +44,7 @@ using SeltaVel.Core.UniverseRepresentation.Orders;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using SeltaVel.Core.UniverseRepresentation.Spawners;
-using SeltaVel.Core.UniverseRepresentation.UniMath;
+using static SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Environments;

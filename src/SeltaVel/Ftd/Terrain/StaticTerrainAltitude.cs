@@ -8,7 +8,6 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Environments;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.World;

@@ -16,6 +16,7 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Ftd.Weapons;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 
 namespace SeltaVel.Blocks.Ai.WeaponControl
 {

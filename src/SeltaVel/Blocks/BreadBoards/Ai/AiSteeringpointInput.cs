@@ -3,6 +3,7 @@ using SeltaVel.Ai.Modules.Manoeuvre;
 using SeltaVel.Common.Circuits;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles.Segments;
+using SeltaVel.Ai.Modules.Behaviour.Interfaces;
 
 namespace SeltaVel.Blocks.BreadBoards.Ai
 {

@@ -7,6 +7,7 @@ using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Profiling;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Effects.Pools.Lasers;
+using SeltaVel.Ftd.Obscuration_System;
 
 namespace SeltaVel.Blocks.Lasers.MunitionDefences
 {

@@ -13,6 +13,7 @@ using SeltaVel.Localisation;
 using Content = SeltaVel.Ui.Consoles.Content;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Consoles.Getters;
+using SeltaVel.Ftd.Weapons;
 
 
 namespace SeltaVel.Blocks.Weapons.Uis

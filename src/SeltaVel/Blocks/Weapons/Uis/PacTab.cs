@@ -12,6 +12,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Tips;
+using Ftd;
 
 namespace SeltaVel.Blocks.Weapons.Uis
 {

@@ -11,6 +11,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Blocks.Weapons.Uis
 {

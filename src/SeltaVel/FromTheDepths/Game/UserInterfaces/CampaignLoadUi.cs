@@ -27,6 +27,7 @@ using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.TreeSelection;
 using UnityEngine;
+using SeltaVel.Ftd.Modes.Changing;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 {

@@ -4,6 +4,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
 using SeltaVel.Common.Controls.AdvStimulii;
+using SeltaVel.Core.Timing;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 {

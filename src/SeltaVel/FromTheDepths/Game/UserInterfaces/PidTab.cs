@@ -14,6 +14,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Blocks.Ai;
 
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces

@@ -9,6 +9,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 {

@@ -28,6 +28,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Mathf = UnityEngine.Mathf;
 using Types = SeltaVel.Ui.Displayer.Types;
+using SeltaVel.Core.Types;
 
 namespace SeltaVel.FromTheDepths.Planets.Map {
     /// <summary>

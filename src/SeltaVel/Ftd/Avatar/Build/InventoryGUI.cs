@@ -29,6 +29,7 @@ using SeltaVel.Ui.ObjViewer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Ftd.LearningMaterial.LearningHelp;
+using UiSounds = SeltaVel.Core.UiSounds;
 
 namespace SeltaVel.Ftd.Avatar.Build
 {

@@ -310,7 +310,7 @@ namespace SeltaVel.Ftd.Avatar.Build
 
             var placeOriginal = true;
 
-            var placeMirror = mirror.mode != MirroringMode.Off;
+            var placeMirror = mirror.mode != Marker.MirrorMode.off;
 
             if (placeMirror)
             {
@@ -398,7 +398,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 {
                     if (BuildChecks.CheckResourceCost(team, C.SafeLocalToGlobal((Vector3)LP), item) && BuildChecks.CheckWithBlockWhetherItCanBePlaced(item, C) && BuildChecks.LongBlockInterferenceChecker(C, BLP, BLR, item))
                     {
-                        if (item.ItemType != ItemTypes.Block)
+                        if (item.ItemType != enumItemType.block)
                             return;
 
                         if (item.ExtraSettings.CanYouPlaceOnThis(C) == false)

@@ -719,7 +719,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 float z = 3000f;
                 Force force = ForceManager.Instance.SelectForceUsingCrossHair(
                     f => f.FactionId == GAME_STATE.MyTeam && 
-                              f.State == ForceState.Normal && 
+                              f.State == enumForceState.InPlay && 
                               !BattleOrchestrator.Battling, 
                     ref z);
                 

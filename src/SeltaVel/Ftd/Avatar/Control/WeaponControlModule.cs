@@ -244,7 +244,7 @@ namespace SeltaVel.Ftd.Avatar.Control
 				constructableWeapon.Fire(this.FMR, true);
 			}
 			CantFireReason errorCode = this.FMR.GetErrorCode();
-			if (errorCode != CantFireReason.Success)
+			if (errorCode != CantFireReason.NA)
 			{
 				// Only the combined error recorded in FMR is reported, with a no-ammo sound for
 				// that case.

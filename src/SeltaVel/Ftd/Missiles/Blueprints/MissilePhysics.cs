@@ -1,5 +1,5 @@
 using SeltaVel.Core.Help;
-using SeltaVel.Core.UniverseRepresentation.UniMath;
+using static SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Profiling;

@@ -4,7 +4,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Matrices;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;

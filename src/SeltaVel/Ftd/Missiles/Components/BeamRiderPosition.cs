@@ -35,7 +35,7 @@ namespace SeltaVel.Ftd.Missiles.Components
 				// A laser qualifies if it is alive, encoded, at least 10 metres long, and the
 				// missile is within 60 degrees of its pointing direction. The first match in list
 				// order wins.
-				MissileBlockLaser chosenLaser = this._lasers.FirstOrDefault((MissileBlockLaser t) => t.IsAlive && t.Data.Encoding != LaserEncoding.None && t.BeamLength >= 10f && Vector3.Angle(t.LaserPointingDirection, ourPosition - t.GameWorldPosition) < 60f);
+				MissileBlockLaser chosenLaser = this._lasers.FirstOrDefault((MissileBlockLaser t) => t.IsAlive && t.Data.Encoding != LaserEncoding.Off && t.BeamLength >= 10f && Vector3.Angle(t.LaserPointingDirection, ourPosition - t.GameWorldPosition) < 60f);
 				this._chosenLaser = chosenLaser;
 			}
 		}

@@ -121,7 +121,7 @@ namespace SeltaVel.Ftd.Multiplayer.Host
 			// The host button shows only when idle or after a failure, so a failed attempt can be
 			// retried. Registering and registered each have their own button below, so exactly one
 			// of the three is visible per state.
-			subjectiveButton.SetConditionalDisplayFunction(() => _focus.HostingState == eHostState.none || _focus.HostingState == eHostState.failed);
+			subjectiveButton.SetConditionalDisplayFunction(() => _focus.HostingState == eHostState.idle || _focus.HostingState == eHostState.failed);
 			subjectiveButton.PrescribedMinWidth = fractionalSizing;
 			SubjectiveButton<HostMenu> subjectiveButton2 = segmentStandard.AddInterpretter(SubjectiveButton<HostMenu>.Quick(_focus, _locFile.Get("Button_ContactingServer", "Contacting server!", true), null, delegate(HostMenu I)
 			{

@@ -14,6 +14,24 @@ namespace SeltaVel.Ai.Modules.Behaviour.Interfaces
 
 		public float Distance { get; private set; }
 
+		/// <summary>Where the goal is from the platform.</summary>
+		public Vector3 LocalPos
+		{
+			get
+			{
+				return GamePos - OurPos;
+			}
+		}
+
+		/// <summary>The goal's height above sea level.</summary>
+		public float AltitudeAboveMeanSeaLevel
+		{
+			get
+			{
+				return GamePos.y;
+			}
+		}
+
 		public bool IsFar { get; private set; }
 
 		public Quaternion RotationToEndOn { get; set; } = Quaternion.identity;

@@ -1,3 +1,4 @@
+using SeltaVel.Blocks.StatesAndTriggers;
 namespace SeltaVel.Ai.Modules.Additional.FtdSailing
 {
     using SeltaVel.Core.Help;

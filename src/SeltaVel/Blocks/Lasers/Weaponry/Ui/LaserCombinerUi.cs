@@ -13,6 +13,7 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
+using SeltaVel.Ftd.Factories;
 
 namespace SeltaVel.Blocks.Lasers.Weaponry.Ui
 {

@@ -16,6 +16,7 @@ using SeltaVel.ScriptableObjects;
 using SeltaVel.Ui.Resources;
 using UnityEngine;
 using SeltaVel.Core.Timing;
+using SeltaVel.Ftd.Persistence.Inits;
 
 namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 {

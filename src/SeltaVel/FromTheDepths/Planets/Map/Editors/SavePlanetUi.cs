@@ -11,6 +11,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Texts;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ui.Consoles.Segments;
 
 namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 {

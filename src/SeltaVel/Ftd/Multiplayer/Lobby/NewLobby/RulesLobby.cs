@@ -11,6 +11,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ftd.Game;
 using Ftd.Planets.Factions.Players;
+using FactionInfoUi = SeltaVel.Ftd.Game.FactionInfoUi;
 
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 {

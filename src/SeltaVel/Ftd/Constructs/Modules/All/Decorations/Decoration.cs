@@ -18,6 +18,7 @@ using SeltaVel.Localisation.Widgets;
 using SeltaVel.Modding.Types.Definitions.Components.Enums;
 using UnityEngine;
 using SeltaVel.Core.ChangeControl;
+using Marker = SeltaVel.Ftd.Avatar.Build.Marker;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 {

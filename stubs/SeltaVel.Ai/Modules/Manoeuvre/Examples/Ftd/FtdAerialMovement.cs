@@ -1,0 +1,99 @@
+// Replacement for the framework's FtdAerialMovement, written from its callers.
+using SeltaVel.Ai.ConstructableSpecific;
+using SeltaVel.Ai.Modules.Behaviour.Interfaces;
+using SeltaVel.Core.Serialisation.Parameters.Prototypes;
+using UnityEngine;
+
+namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
+{
+	/// <summary>
+	/// Flies an aircraft at full thrust towards the goal. It yaws into small heading errors and,
+	/// once the error passes the lower turn angle, rolls into the turn as well, banking further
+	/// the nearer the error comes to the upper turn angle, up to the extreme roll angle. It pitches
+	/// to reach the goal's height, kept between the minimum altitude and the cruise altitude. Once
+	/// within the order-reached distance of the goal it circles it at the wander distance. The
+	/// heading can be measured along the velocity (worked out from the movement of the centre of
+	/// mass) instead of the nose.
+	/// </summary>
+	public class FtdAerialMovement : ManoeuvreAbstract
+	{
+		public const float PitchLimit = 40f;
+
+		private Vector3 _lastCentreOfMass;
+		private bool _hasLastCentreOfMass;
+
+		/// <summary>Heading errors (degrees): below the lower one only yaw is used; at the upper one the roll is extreme.</summary>
+		public VarVector2Pair AngleBeforeTurnAndRollUse { get; } = new VarVector2Pair(new Vector2(10f, 60f), 1f);
+
+		/// <summary>The most the aircraft banks in a turn, in degrees.</summary>
+		public Var<float> RollToExtremeAngle { get; } = new Var<float>(60f);
+
+		/// <summary>The lowest altitude flown and the cruising altitude, in metres.</summary>
+		public VarVector2Pair MinimumAndCruiseAltitude { get; } = new VarVector2Pair(new Vector2(50f, 200f), 1f);
+
+		public Var<bool> IsUsingVelocityInsteadOfForward { get; } = new Var<bool>(false);
+
+		/// <summary>Within this distance (metres) of the goal it counts as reached.</summary>
+		public Var<float> OrderReachedThreshold { get; } = new Var<float>(100f);
+
+		/// <summary>The radius (metres) it circles at around a goal it has reached.</summary>
+		public Var<float> WanderDistance { get; } = new Var<float>(500f);
+
+		protected override void SteerHere(SteerPoint point)
+		{
+			Vector3 heading = C.Forward;
+			Vector3 centre = C.CentreOfMass;
+			if (IsUsingVelocityInsteadOfForward.Us && _hasLastCentreOfMass && (centre - _lastCentreOfMass).sqrMagnitude > 0.0001f)
+			{
+				heading = centre - _lastCentreOfMass;
+			}
+			_lastCentreOfMass = centre;
+			_hasLastCentreOfMass = true;
+
+			Vector3 goal = point.GamePos;
+			goal.y = Mathf.Clamp(goal.y, MinimumAndCruiseAltitude.Lower, MinimumAndCruiseAltitude.Upper);
+			Vector3 toGoal = goal - point.OurPos;
+			Vector3 flat = new Vector3(toGoal.x, 0f, toGoal.z);
+			Vector3 flatHeading = new Vector3(heading.x, 0f, heading.z);
+			if (flat.magnitude < OrderReachedThreshold.Us && flatHeading.sqrMagnitude > 0f)
+			{
+				// An aircraft cannot stop: at the goal it turns away to circle it at the wander distance.
+				goal += Quaternion.AngleAxis(90f, Vector3.up) * flatHeading.normalized * WanderDistance.Us;
+				toGoal = goal - point.OurPos;
+				flat = new Vector3(toGoal.x, 0f, toGoal.z);
+			}
+			C.MakeRequest(AiControlType.ThrustForward, 1f);
+
+			float azimuth = 0f;
+			if (flat.sqrMagnitude > 0f && flatHeading.sqrMagnitude > 0f)
+			{
+				azimuth = Vector3.SignedAngle(flatHeading, flat, Vector3.up);
+			}
+			float error = Mathf.Abs(azimuth);
+			if (error > 0f)
+			{
+				C.MakeRequest(azimuth > 0f ? AiControlType.YawRight : AiControlType.YawLeft, Mathf.Clamp01(error / Mathf.Max(AngleBeforeTurnAndRollUse.Lower, 1f)));
+			}
+			float wantedRoll = 0f;
+			if (error > AngleBeforeTurnAndRollUse.Lower)
+			{
+				float span = Mathf.Max(AngleBeforeTurnAndRollUse.Upper - AngleBeforeTurnAndRollUse.Lower, 1f);
+				wantedRoll = Mathf.Clamp01((error - AngleBeforeTurnAndRollUse.Lower) / span) * RollToExtremeAngle.Us * Mathf.Sign(azimuth);
+			}
+			// A positive roll is a bank to the right.
+			float rollError = wantedRoll - C.Roll.FDeg;
+			if (Mathf.Abs(rollError) > 1f)
+			{
+				C.MakeRequest(rollError > 0f ? AiControlType.RollRight : AiControlType.RollLeft, Mathf.Clamp01(Mathf.Abs(rollError) / 30f));
+			}
+
+			float wantedPitch = Mathf.Clamp(Mathf.Atan2(toGoal.y, Mathf.Max(flat.magnitude, 1f)) * Mathf.Rad2Deg, -PitchLimit, PitchLimit);
+			float pitch = Mathf.Asin(Mathf.Clamp(C.Forward.normalized.y, -1f, 1f)) * Mathf.Rad2Deg;
+			float pitchError = wantedPitch - pitch;
+			if (Mathf.Abs(pitchError) > 1f)
+			{
+				C.MakeRequest(pitchError > 0f ? AiControlType.PitchUp : AiControlType.PitchDown, Mathf.Clamp01(Mathf.Abs(pitchError) / 30f));
+			}
+		}
+	}
+}

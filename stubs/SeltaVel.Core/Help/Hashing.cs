@@ -1,0 +1,27 @@
+// Replacement for the framework's Hashing helpers (a hash of part of an array, to compare copies held in different places), written from their callers.
+using System;
+using System.Collections.Generic;
+
+namespace SeltaVel.Core.Help
+{
+	public static class Hashing
+	{
+		/// <summary>A hash of the elements from start up to (not including) end, taken backwards when reverse is set.</summary>
+		public static int Hash<T>(T[] array, int start, int end, bool reverse = false)
+		{
+			int from = Math.Max(0, start);
+			int to = Math.Min(array.Length, end);
+			EqualityComparer<T> comparer = EqualityComparer<T>.Default;
+			unchecked
+			{
+				int hash = 17;
+				for (int n = 0; n < to - from; n++)
+				{
+					int i = reverse ? to - 1 - n : from + n;
+					hash = hash * 31 + (array[i] == null ? 0 : comparer.GetHashCode(array[i]));
+				}
+				return hash;
+			}
+		}
+	}
+}
