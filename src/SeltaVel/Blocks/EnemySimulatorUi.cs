@@ -7,6 +7,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Core.Id;
 
 namespace SeltaVel.Blocks
 {

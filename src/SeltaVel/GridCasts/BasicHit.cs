@@ -127,8 +127,17 @@ namespace SeltaVel.GridCasts
 		{
 			get
 			{
-				return LocalPointToGlobal(CellInPointLocal - RayLocalDirection.normalized * 0.1f);
+				return LocalPointToGlobal(JustPriorToCellInPointLocal);
 			}
+		}
+
+		/// <summary>A point just before the entry into the hit's cell, in the object's frame.</summary>
+		public Vector3 JustPriorToCellInPointLocal => CellInPointLocal - RayLocalDirection.normalized * 0.1f;
+
+		/// <summary>A velocity bounced off the surface hit.</summary>
+		public Vector3 Ricochet(Vector3 velocity)
+		{
+			return Vector3.Reflect(velocity, GlobalNormal);
 		}
 
 		/// <summary>Distance along the ray from its origin to where it leaves the block hit.</summary>

@@ -11,6 +11,12 @@ namespace SeltaVel.GridCasts
 
 
         public GridCastReturn(){}
+
+        /// <summary>Adds the hits on balloons along the ray (ObjectCasting.Balloons on this).</summary>
+        public void Balloons()
+        {
+            ObjectCasting.Balloons(this);
+        }
         
         /// <summary>
         /// Bonus from the next hit along the ray when both this hit and the next are structural and

@@ -102,7 +102,7 @@ namespace SeltaVel.GridCasts
 			float speedRatio = 1f;
 			// A moving ray is cast along its motion relative to the construct; distances inside
 			// the grid are then scaled back to distances along the ray.
-			if (Hits.ProjectileVelocity != Vector3.zero)
+			if (Hits.UseRelativeVelocity && Hits.ProjectileVelocity != Vector3.zero)
 			{
 				Vector3 relative = Hits.ProjectileVelocity - parent.Velocity;
 				if (relative.sqrMagnitude > 1E-06f)

@@ -30,6 +30,9 @@ namespace SeltaVel.GridCasts
 		/// <summary>With a velocity set, each construct is cast along the ray's motion relative to it.</summary>
 		public Vector3 ProjectileVelocity { get; private set; }
 
+		/// <summary>Whether a projectile velocity given to Setup is used (true unless turned off after Setup).</summary>
+		public bool UseRelativeVelocity { get; set; } = true;
+
 		public bool ReturnLightBlocks { get; set; }
 
 		public bool IgnoreCutAwayBlocks { get; set; }
@@ -74,6 +77,7 @@ namespace SeltaVel.GridCasts
 			SurfacesToHit = surfacesToHit;
 			CountStartingPoint = countStartingPoint;
 			ProjectileVelocity = projectileVelocity;
+			UseRelativeVelocity = true;
 			InitialBarrierCondition = BarrierCondition.None;
 			FinalBarrierCondition = BarrierCondition.Air;
 		}

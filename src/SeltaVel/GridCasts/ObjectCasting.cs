@@ -114,7 +114,7 @@ namespace SeltaVel.GridCasts
         public static void Shield(GridCastReturn results, ShieldProjector projector, RayCuboidIntersection intersectionChecker, bool forceCheck = false)
         {
             // forceCheck tests an inactive or empty shield as well.
-            if (forceCheck || (projector.ShieldClass.ShieldState && projector.ShieldData.Type != enumShieldType.nothing))
+            if (forceCheck || (projector.ShieldClass.ShieldState && projector.ShieldData.Type != enumShieldType.none))
             {
                 var shield = projector.ShieldClass.shield;
                 // The shield is a thin plate Width × Height, 0.2 thick, so the exit point is set

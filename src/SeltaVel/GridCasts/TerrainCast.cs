@@ -45,7 +45,7 @@ namespace SeltaVel.GridCasts
                 };
             }
             
-            if (range > 0 && Physics.Raycast(p1, dir, out RaycastHit rh, range, (int) LayerMasks.Terrain))
+            if (range > 0 && UnityEngine.Physics.Raycast(p1, dir, out RaycastHit rh, range, (int) LayerMasks.Terrain))
             {
                 return new TerrainHit
                 {

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using SeltaVel.Core.Networking;
 using SeltaVel.Ftd.Multiplayer;
+using NetworkCommunication = SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 
 namespace SeltaVel.Hash
 {

@@ -27,6 +27,13 @@ namespace SeltaVel.PlayerProfiles
 				GetAxis(KeyInputsFtd.Forward, KeyInputsFtd.Back));
 		}
 
+		/// <summary>
+		/// Default keys. Those the game's own texts name are: Interact Q ("Press Q to configure"),
+		/// Jump Space ("Press SPACE to jump out of the chair"), Fleets / FleetInterface E ("Press E
+		/// now to open it"), ConstructableInfo V ("ConstructableInfoGUI (press V to access this)"),
+		/// BenchmarkerToggle F4 ("bench marker (press F4 ...)"), menus closed by Escape. Nothing in
+		/// the code gives the others: they are chosen here.
+		/// </summary>
 		public override KeyDef GetDefault(KeyInputsFtd input)
 		{
 			switch (input)
@@ -82,9 +89,12 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.BuildToggleHoldMode: return new KeyDef(KeyCode.H, KeyMod.None);
 				case KeyInputsFtd.CameraBoost: return new KeyDef(KeyCode.LeftShift, KeyMod.None);
 				case KeyInputsFtd.Inventory: return new KeyDef(KeyCode.E, KeyMod.None);
+				case KeyInputsFtd.Fleets: return new KeyDef(KeyCode.E, KeyMod.None);
+				case KeyInputsFtd.FleetInterface: return new KeyDef(KeyCode.E, KeyMod.None);
+				case KeyInputsFtd.BenchmarkerToggle: return new KeyDef(KeyCode.F4, KeyMod.None);
 				case KeyInputsFtd.ConstructCycleBackwards: return new KeyDef(KeyCode.Comma, KeyMod.None);
 				case KeyInputsFtd.ConstructCycleForwards: return new KeyDef(KeyCode.Period, KeyMod.None);
-				case KeyInputsFtd.ConstructableInfo: return new KeyDef(KeyCode.F4, KeyMod.None);
+				case KeyInputsFtd.ConstructableInfo: return new KeyDef(KeyCode.V, KeyMod.None);
 				case KeyInputsFtd.Copy: return new KeyDef(KeyCode.C, KeyMod.Ctrl);
 				case KeyInputsFtd.CtrlR: return new KeyDef(KeyCode.R, KeyMod.Ctrl);
 				case KeyInputsFtd.Cutaways: return new KeyDef(KeyCode.F6, KeyMod.None);

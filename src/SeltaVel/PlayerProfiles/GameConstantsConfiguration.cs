@@ -132,6 +132,36 @@ namespace SeltaVel.PlayerProfiles
 			}
 		}
 
+		/// <summary>
+		/// After loading: drops empty and repeated entries (the first of a key stays) and turns
+		/// entries read back as the base type into their own kind, keeping their values.
+		/// </summary>
+		public void PostLoadInitiate()
+		{
+			HashSet<string> seen = new HashSet<string>();
+			for (int i = 0; i < Attributes.Count; i++)
+			{
+				GameConfigAttribute held = Attributes[i];
+				if (held == null || !seen.Add(held.Key))
+				{
+					Attributes.RemoveAt(i);
+					i--;
+					continue;
+				}
+				if (held.GetType() == typeof(GameConfigAttribute))
+				{
+					foreach (System.Type type in typeof(GameConfigAttribute).Assembly.GetTypes())
+					{
+						if (type.Name == held.Key && type.IsSubclassOf(typeof(GameConfigAttribute)) && !type.IsAbstract)
+						{
+							GetAttribute(type);
+							break;
+						}
+					}
+				}
+			}
+		}
+
 		private GameConfigAttribute Find(string key)
 		{
 			foreach (GameConfigAttribute attribute in Attributes)

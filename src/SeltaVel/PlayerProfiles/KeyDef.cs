@@ -51,9 +51,22 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputEventType.KeyUp:
 					return Input.GetKeyUp(Key);
 				default:
-					return Input.GetKeyDown(Key);
+					if (Input.GetKeyDown(Key))
+					{
+						_pressedAt = Time.time;
+						return true;
+					}
+					return false;
 			}
 		}
+
+		private float _pressedAt = -1f;
+
+		/// <summary>
+		/// Seconds since the key was last seen pressed through IsKey (0 if it never was): read on
+		/// release, how long it was held.
+		/// </summary>
+		public float TimeDownFor => _pressedAt < 0f ? 0f : Time.time - _pressedAt;
 
 		/// <summary>
 		/// The modifier keys held right now.

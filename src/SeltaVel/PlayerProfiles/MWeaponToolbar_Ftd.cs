@@ -6,6 +6,7 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
+using Headers = SeltaVel.Ftd.Planets.Instances.Headers;
 
 namespace SeltaVel.PlayerProfiles
 {

@@ -9,6 +9,10 @@ namespace SeltaVel.PlayerProfiles
 	{
 		protected override string FilenameAndExtension => "profile.vehiclekeymap";
 
+		/// <summary>
+		/// Default keys. The game's texts name only the control keys TGYHUJIKOL and the arrow keys
+		/// (the Num* and arrow inputs); nothing in the code gives the others: they are chosen here.
+		/// </summary>
 		public override KeyDef GetDefault(KeyInputsForVehicles input)
 		{
 			switch (input)

@@ -38,11 +38,12 @@ namespace SeltaVel.Common.CarriedObjects
 		public List<CombinerInstance> MeshToCombine { get; private set; }
 
 		/// <summary>
-		/// Readies the shape list; when clear is set, the shapes known so far are forgotten.
+		/// Readies the shape list. Shapes already known keep their numbers, since buttons store
+		/// them; only a reset forgets them.
 		/// </summary>
-		public static void Init(bool clear = true)
+		public static void Init(bool reset = false)
 		{
-			if (!clear)
+			if (!reset)
 			{
 				return;
 			}

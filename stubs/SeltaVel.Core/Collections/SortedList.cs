@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace SeltaVel.Core.Collections
 {
-	public class SortedList<T> : IEnumerable<T>
+	public class SortedList<T> : IList<T>
 	{
 		readonly List<T> _items = new List<T>();
 		bool _unsorted;
@@ -20,6 +20,42 @@ namespace SeltaVel.Core.Collections
 				SortIfNeeded();
 				return _items[index];
 			}
+			set
+			{
+				SortIfNeeded();
+				_items[index] = value;
+				_unsorted = true;
+			}
+		}
+
+		public bool IsReadOnly => false;
+
+		public bool Contains(T item)
+		{
+			return _items.Contains(item);
+		}
+
+		public int IndexOf(T item)
+		{
+			SortIfNeeded();
+			return _items.IndexOf(item);
+		}
+
+		/// <summary>Adds the item; the list keeps its own order, so the index is not kept.</summary>
+		public void Insert(int index, T item)
+		{
+			Add(item);
+		}
+
+		public void RemoveAt(int index)
+		{
+			Remove(this[index]);
+		}
+
+		public void CopyTo(T[] array, int arrayIndex)
+		{
+			SortIfNeeded();
+			_items.CopyTo(array, arrayIndex);
 		}
 
 		public void Add(T item)

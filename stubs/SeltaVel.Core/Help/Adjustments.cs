@@ -10,5 +10,18 @@ namespace SeltaVel.Core.Help
 		{
 			return baseValue * (float)Math.Pow(factor, count);
 		}
+
+		/// <summary>The base value with the addition added once for each of the count, each addition the multiplier times the one before.</summary>
+		public static float BiAM(float baseValue, int count, float addition, float multiplier)
+		{
+			float value = baseValue;
+			float step = addition;
+			for (int i = 0; i < count; i++)
+			{
+				value += step;
+				step *= multiplier;
+			}
+			return value;
+		}
 	}
 }

@@ -6,6 +6,15 @@ namespace SeltaVel.Core.Help
 {
 	public static class Hashing
 	{
+		/// <summary>Adds the value to the hash (FNV-1a style), the same on every machine.</summary>
+		public static uint Combine(uint hash, uint value)
+		{
+			unchecked
+			{
+				return (hash ^ value) * 16777619u;
+			}
+		}
+
 		/// <summary>A hash of the elements from start up to (not including) end, taken backwards when reverse is set.</summary>
 		public static int Hash<T>(T[] array, int start, int end, bool reverse = false)
 		{

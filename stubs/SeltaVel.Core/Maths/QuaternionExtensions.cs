@@ -12,7 +12,10 @@ namespace SeltaVel.Core.Maths
 
 		public static Quaternion LookRotation(this Vector3 forward, Vector3 upwards) => Quaternion.LookRotation(forward, upwards);
 
-		public static Quaternion Inverse(Quaternion q) => Quaternion.Inverse(q);
+		/// <summary>The rotation turned towards the target by at most the given degrees.</summary>
+		public static Quaternion RotateTowards(this Quaternion from, Quaternion to, float maxDegreesDelta) => Quaternion.RotateTowards(from, to, maxDegreesDelta);
+
+		public static Quaternion Inverse(this Quaternion q) => Quaternion.Inverse(q);
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => Quaternion.Slerp(a, b, t);
 	}
 }

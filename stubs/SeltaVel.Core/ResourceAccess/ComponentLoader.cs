@@ -6,6 +6,7 @@ namespace SeltaVel.Core.ResourceAccess
 	public class ComponentLoader<T> where T : Component
 	{
 		readonly GameObjectLoader _prefab;
+		T _singleton;
 
 		public ComponentLoader(string path)
 		{
@@ -17,6 +18,16 @@ namespace SeltaVel.Core.ResourceAccess
 		{
 			GameObject prefab = _prefab.Get();
 			return prefab != null ? prefab.GetComponent<T>() : null;
+		}
+
+		/// <summary>The one copy of the prefab, made the first time it is asked for.</summary>
+		public T GetSingleton()
+		{
+			if (_singleton == null)
+			{
+				_singleton = InstantiateACopy();
+			}
+			return _singleton;
 		}
 
 		/// <summary>A copy at the prefab's own place; the component is added when the prefab lacks it.</summary>

@@ -9,5 +9,7 @@ namespace SeltaVel.Core.ResourceAccess
 		public static readonly GameObjectLoader EmptyMeshFilterWithRenderer = new GameObjectLoader("R_Core/EmptyMeshFilterWithRenderer", typeof(MeshFilter), typeof(MeshRenderer));
 
 		public static readonly ComponentLoader<TextCube> ForceViewBox = new ComponentLoader<TextCube>("R_Core/ForceViewBox");
+
+		public static readonly ComponentLoader<FieldOfFireMarker> FieldOfFireMarker = new ComponentLoader<FieldOfFireMarker>("R_Core/FieldOfFireMarker");
 	}
 }

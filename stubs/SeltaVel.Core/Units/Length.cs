@@ -23,6 +23,8 @@ namespace SeltaVel.Core.Units
 
 		public double Meters { get; }
 
+		public float FMeters => (float)Meters;
+
 		public int CompareTo(Length other) => Meters.CompareTo(other.Meters);
 
 		public override string ToString() => Meters + " m";

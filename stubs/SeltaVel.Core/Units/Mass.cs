@@ -10,6 +10,11 @@ namespace SeltaVel.Core.Units
 
 		public double Kilograms { get; }
 
+		public double Kg => Kilograms;
+
+		/// <summary>The mass as the engine's rigid bodies take it (kilograms in the engine stand-in).</summary>
+		public double UnitySimulationMass => Kilograms;
+
 		public override string ToString() => Kilograms + " kg";
 	}
 }

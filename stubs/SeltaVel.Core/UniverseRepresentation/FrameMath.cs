@@ -1,5 +1,6 @@
 // Replacement for the framework's sums for one frame (altitude and sea height at a scene point), written from its callers.
 using System;
+using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.SeaSurface;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
@@ -27,7 +28,7 @@ namespace SeltaVel.Core.UniverseRepresentation
 		/// The scene height of the sea surface under a scene point: sea level plus a wave travelling the way the settings
 		/// say, sharpened by their chop. The accuracy asked for makes no difference to this model.
 		/// </summary>
-		public float GetWaterHeightAtFramePoint(WaveSettings waves, Vector3 framePoint, Enum accuracy = null)
+		public float GetWaterHeightAtFramePoint(WaveSettings waves, Vector3 framePoint, QueryType accuracy = QueryType.Accurate)
 		{
 			UniversalFrame frame = _frame();
 			Vector3d universal = frame.FramePositionToUniversalPosition(framePoint);

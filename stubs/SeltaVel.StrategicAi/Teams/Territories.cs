@@ -8,9 +8,9 @@ namespace SeltaVel.StrategicAi.Teams
 	/// </summary>
 	public class Territories
 	{
-		public Vector3d HQPosition { get; private set; }
+		public Vector3d HQPosition { get; set; }
 
-		public bool HasHQ { get; private set; }
+		public bool HasHQ { get; set; }
 
 		public void SetHQPosition(Vector3d position)
 		{

@@ -16,18 +16,18 @@ namespace SeltaVel.StrategicAi.Tiles
 			IndexY = indexY;
 		}
 
-		public int IndexX { get; private set; }
+		public int IndexX { get; set; }
 
-		public int IndexY { get; private set; }
+		public int IndexY { get; set; }
 
 		public Team Owner { get; set; }
 
-		public Team HistoricOwner { get; private set; }
+		public Team HistoricOwner { get; set; }
 
-		public Vector3d GarrisonLocation { get; private set; }
+		public Vector3d GarrisonLocation { get; set; }
 
 		/// <summary>Where a land garrison stands, or null when the section has none.</summary>
-		public Vector3d? LandGarrisonLocation { get; private set; }
+		public Vector3d? LandGarrisonLocation { get; set; }
 
 		public void SetHistoricOwner(Team owner)
 		{

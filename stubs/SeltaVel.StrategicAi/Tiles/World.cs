@@ -16,13 +16,13 @@ namespace SeltaVel.StrategicAi.Tiles
 			Tiles = tiles;
 		}
 
-		public WorldTiles Tiles { get; private set; }
+		public WorldTiles Tiles { get; set; }
 
 		public ResourceZones ResourceZones { get; set; } = new ResourceZones();
 
 		public ResourceDumps ResourceDumps { get; set; } = new ResourceDumps();
 
-		public float Time { get; private set; }
+		public float Time { get; set; }
 
 		public float BlockadingRange { get; set; }
 

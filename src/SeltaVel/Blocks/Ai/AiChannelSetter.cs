@@ -42,7 +42,7 @@ namespace SeltaVel.Blocks.Ai
             segment.AddInterpretter<SeltaVel.Ui.Consoles.Interpretters.Simple.StringDisplay>(SeltaVel.Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(AiChannelSetter._locFile.Format("Display_WirelessChannelToOn", "Pick a wireless channel to {0} on from the drop down list below.", new object[]{this._action})));
             // The first lambda marks the entry whose value equals the current Channel as selected;
             // the second writes the picked value back into Channel.
-            segment.AddInterpretter<SeltaVel.Ui.Consoles.Interpretters.Simple.DropDown<WirelessData, System.Int32>>(new SeltaVel.Ui.Consoles.Interpretters.Simple.DropDown<SeltaVel.Blocks.Ai.WirelessData, System.Int32>(this._focus, this._dropDownMenu, (SeltaVel.Blocks.Ai.WirelessData I, System.Int32 i) => ((SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<System.Int32>)I.Channel).Us == i, (SeltaVel.Blocks.Ai.WirelessData I, System.Int32 i) => ((SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<System.Int32>)I.Channel).Us = i));
+            segment.AddInterpretter<SeltaVel.Ui.Consoles.Interpretters.Simple.DropDown<WirelessData, System.Int32>>(new SeltaVel.Ui.Consoles.Interpretters.Simple.DropDown<WirelessData, System.Int32>(this._focus, this._dropDownMenu, (WirelessData I, System.Int32 i) => ((SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<System.Int32>)I.Channel).Us == i, (WirelessData I, System.Int32 i) => ((SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<System.Int32>)I.Channel).Us = i));
             return window;
         }
     }

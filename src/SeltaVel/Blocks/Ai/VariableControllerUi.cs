@@ -14,6 +14,7 @@ using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Ftd.Blocks_AI;
+using SeltaVel.Ai.Uis;
 
 namespace SeltaVel.Blocks.Ai
 {
@@ -25,6 +26,9 @@ namespace SeltaVel.Blocks.Ai
 	{
 		public string TypeDescription { get; set; }
 
+		/// <summary>Which of the AI's movement controllers this editor is open on (tutorials look for it).</summary>
+		public UiPidType PidType { get; private set; }
+
 		public override void SetGuiSettings()
 		{
 			base.SetGuiSettings();
@@ -35,6 +39,11 @@ namespace SeltaVel.Blocks.Ai
 		/// The input drop-down is built once per editor and reused each time the window is rebuilt.
 		/// Its item order is the order shown to the player.
 		/// </summary>
+		public VariableControllerUi(string name, UiPidType pidType) : this(name)
+		{
+			PidType = pidType;
+		}
+
 		public VariableControllerUi(string name)
 		{
 			TypeDescription = name;

@@ -43,7 +43,7 @@ namespace SeltaVel.Blocks.BreadBoards
         }
 
         [LocalVariableScraped(0U, "###Breadboards_ControlInput.Attribute_DriveType", "Drive type", "")]
-        public Var<DriveType> DriverType { get; set; } = new(BreadBoards.DriveType.Up);
+        public Var<DriveType> DriverType { get; set; } = new(DriveType.Up);
 
         /// <summary>
         /// Starts with a 100-wide body and one output.
@@ -79,50 +79,50 @@ namespace SeltaVel.Blocks.BreadBoards
             switch (DriverType.Us)
             {
                 // Main, Secondary and Tertiary read a whole drive value directly.
-                case BreadBoards.DriveType.Main:
+                case DriveType.Main:
                     input = _construct.ControlsRestricted.Last.GetDrive(Drive.Main);
                     break;
-                case BreadBoards.DriveType.Secondary:
+                case DriveType.Secondary:
                     input = _construct.ControlsRestricted.Last.GetDrive(Drive.Secondary);
                     break;
-                case BreadBoards.DriveType.Tertiary:
+                case DriveType.Tertiary:
                     input = _construct.ControlsRestricted.Last.GetDrive(Drive.Tertiary);
                     break;
-                case BreadBoards.DriveType.Roll:
+                case DriveType.Roll:
                     // Axis requests are positive minus negative. For example, RollRight 1 and
                     // RollLeft 0.3 give 0.7, and both held fully give 0.
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.RollRight) - _construct.ControlsRestricted.Last.GetInput(ControlType.RollLeft);
                     break;
-                case BreadBoards.DriveType.Pitch:
+                case DriveType.Pitch:
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.PitchUp) - _construct.ControlsRestricted.Last.GetInput(ControlType.PitchDown);
                     break;
-                case BreadBoards.DriveType.Yaw:
+                case DriveType.Yaw:
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.YawRight) - _construct.ControlsRestricted.Last.GetInput(ControlType.YawLeft);
                     break;
-                case BreadBoards.DriveType.Forwards:
+                case DriveType.Forwards:
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.Forwards) - _construct.ControlsRestricted.Last.GetInput(ControlType.Backwards);
                     break;
-                case BreadBoards.DriveType.Up:
+                case DriveType.Up:
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.Up) - _construct.ControlsRestricted.Last.GetInput(ControlType.Down);
                     break;
-                case BreadBoards.DriveType.Right:
+                case DriveType.Right:
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.Starboard) - _construct.ControlsRestricted.Last.GetInput(ControlType.Port);
                     break;
                 // Script channels A to E have no opposite, so their raw input is passed through
                 // unchanged.
-                case BreadBoards.DriveType.A:
+                case DriveType.A:
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.ScriptA);
                     break;
-                case BreadBoards.DriveType.B:
+                case DriveType.B:
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.ScriptB);
                     break;
-                case BreadBoards.DriveType.C:
+                case DriveType.C:
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.ScriptC);
                     break;
-                case BreadBoards.DriveType.D:
+                case DriveType.D:
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.ScriptD);
                     break;
-                case BreadBoards.DriveType.E:
+                case DriveType.E:
                     input = _construct.ControlsRestricted.Last.GetInput(ControlType.ScriptE);
                     break;
             }

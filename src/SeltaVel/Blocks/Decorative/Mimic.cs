@@ -31,8 +31,6 @@ using SeltaVel.Ui.Consoles.Raw;
 using static SeltaVel.Ui.Consoles.Raw.ConsoleTemplates.Misc;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Common.ChunkCreators.Chunks;
-using Renderer = SeltaVel.Common.Pools.ChunkRendererDedicated.Renderer;
-using ChunkBlock = SeltaVel.Ftd.Physics.Blocks.ChunkBlock;
 using UnityEngine.UI;
 using static SeltaVel.Ftd.Game.CommonHelp.BlockSets;
 using item = SeltaVel.Ftd.Game.Pools.SingleBlockDamage;

@@ -7,6 +7,7 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Maths;
+using SeltaVel.Localisation;
 
 
 namespace SeltaVel.Blocks.DecorativeBlocks

@@ -7,6 +7,7 @@ using SeltaVel.Modding.UrlLoading;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Common.CarriedObjects;
 
 namespace SeltaVel.Blocks.SoundBlocks
 {

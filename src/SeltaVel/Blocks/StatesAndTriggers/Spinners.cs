@@ -15,6 +15,7 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
+using SeltaVel.Localisation;
 
 namespace SeltaVel.Blocks.StatesAndTriggers
 {

@@ -5,6 +5,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;
+using SeltaVel.Localisation;
 
 namespace SeltaVel.Blocks.SteamEngines
 {

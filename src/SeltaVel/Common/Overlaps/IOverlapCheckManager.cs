@@ -11,6 +11,9 @@ namespace SeltaVel.Common.Overlaps
 	{
 		bool IsClient { get; set; }
 
+		/// <summary>Set to have the next move start again from the rest angles (0, 0).</summary>
+		bool ResetNeeded { get; set; }
+
 		float SpeedInDegreesPerSecond { get; set; }
 
 		float CurrentAzimuth { get; }

@@ -25,6 +25,8 @@ namespace SeltaVel.Common.Overlaps
 
 		public bool IsClient { get; set; }
 
+		public bool ResetNeeded { get; set; }
+
 		public float SpeedInDegreesPerSecond { get; set; } = 100f;
 
 		public float CurrentAzimuth { get; private set; }
@@ -33,6 +35,12 @@ namespace SeltaVel.Common.Overlaps
 
 		public void RunDesiredWorldDirection(Vector3 desiredWorldDirection, T objectTransform, T parentTransform, WeaponFiringArc arc, float deltaTime)
 		{
+			if (ResetNeeded)
+			{
+				ResetNeeded = false;
+				CurrentAzimuth = 0f;
+				CurrentElevation = 0f;
+			}
 			if (desiredWorldDirection == Vector3.zero)
 			{
 				return;

@@ -10,6 +10,7 @@ using SeltaVel.Core.Threading.Callbacks;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Effects;
+using SoundSystem = SeltaVel.Effects.SoundSystem;
 using SeltaVel.Effects.Pools.Splashes;
 using SeltaVel.Environments;
 using SeltaVel.Modding;

@@ -657,6 +657,23 @@ namespace SeltaVel.Core.ConstructSpecialInfo
 			}
 		}
 
+        /// <summary>Fills the material and energy stores to their (damaged) capacity.</summary>
+        public void SetResourceFull()
+        {
+            Material = MaterialCapacityWithDamage;
+            Energy = EnergyCapacityWithDamage;
+        }
+
+        /// <summary>
+        /// Sets the stores to what the construct carries as built: its procurement share of each
+        /// (damaged) capacity.
+        /// </summary>
+        public void SetToBuiltResources()
+        {
+            Material = GetResourceProcurementAmount( enumResourceType.material );
+            Energy = GetResourceProcurementAmount( enumResourceType.energy );
+        }
+
 	    public float GetResourceProcurementAmount( enumResourceType resourceType )
         {
 	        // This is the damaged capacity times the procurement fraction. For example, a capacity

@@ -93,7 +93,7 @@ namespace SeltaVel.FromTheDepths.Multiplayer
 			this.GameDetails = new GameDetails();
 			this.Players = new MultiplayerConnectedPlayerManager();
 			GUISoundManager.GetSingleton().PlayBeep();
-			if (GAME_STATE.GetGameType() != Modding.enumSceneType.Menu)
+			if (GAME_STATE.GetGameType() != enumGameType.mainmenu)
 			{
 				ModeChanger.Instance.InitiateChangeSequence(new MainMenuChangeSequence());
 			}

@@ -8,6 +8,7 @@ using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
 using Ftd.Planets.Factions.Players;
+using NetworkCommunication = SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 
 namespace SeltaVel.FromTheDepths.Multiplayer
 {

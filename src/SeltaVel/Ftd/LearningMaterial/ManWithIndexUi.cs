@@ -55,7 +55,7 @@ namespace SeltaVel.Ftd.LearningMaterial
             // screen.
             ui.Windows[0].SelectMatchingScreen( t =>
             {
-                if (t is global::Ui.Consoles.Examples.KeyMappingUi<KeyInputsFtd>)
+                if (t is SeltaVel.Ui.Consoles.Examples.KeyMappingUi<KeyInputsFtd>)
                     return true;
                 return false;
             });
@@ -68,7 +68,7 @@ namespace SeltaVel.Ftd.LearningMaterial
             // Same as ViewKeybindings, but targets the vehicle key mapping screen.
             ui.Windows[0].SelectMatchingScreen(t =>
             {
-                if (t is global::Ui.Consoles.Examples.KeyMappingUi<KeyInputsForVehicles>)
+                if (t is SeltaVel.Ui.Consoles.Examples.KeyMappingUi<KeyInputsForVehicles>)
                     return true;
                 return false;
             });

@@ -25,7 +25,6 @@ using SeltaVel.Ui.Tips;
 using System.Text;
 using UnityEngine;
 using SeltaVel.Ui.Special.InfoStore;
-using Color = SeltaVel.Ui.Displayer.Types.Color;
 
 namespace SeltaVel.Ftd.Weapons
 {
@@ -220,7 +219,7 @@ namespace SeltaVel.Ftd.Weapons
             IControllingWeapon icw = GetControlScript();
             // On single player, any live controller counts as local. Otherwise, the controller's
             // network player must match this block's.
-            return icw != null && (icw.NetPlayer == NetworkPlayer || NetworkType == NetworkType.SinglePlayer);
+            return icw != null && (icw.NetPlayer == SeltaVel.Core.Net.NetworkPlayer || SeltaVel.Core.Net.NetworkType == SeltaVel.Core.NetworkType.SinglePlayer);
         }
 
 
@@ -605,7 +604,7 @@ namespace SeltaVel.Ftd.Weapons
             {
                 if (GetTeam() == GAME_STATE.MyTeam)
                 {
-                    InfoStore.InfoStore.Add(item.ComponentId.Name, _locFile.Get("Info_HoldingFireDueToFailsafe", " holding fire due to failsafe", true));
+                    InfoStore.Add(item.ComponentId.Name, _locFile.Get("Info_HoldingFireDueToFailsafe", " holding fire due to failsafe", true));
                 }
 
                 return;

@@ -33,7 +33,7 @@ namespace SeltaVel.Modding.Types
 
         public override InventoryObjectType GetInventoryObjectType()
         {
-            return IsPrefab ? InventoryObjectType.Design : InventoryObjectType.Subobject;
+            return IsPrefab ? InventoryObjectType.Prefab : InventoryObjectType.SubObject;
         }
 
         public bool IsPrefab { get; set; }

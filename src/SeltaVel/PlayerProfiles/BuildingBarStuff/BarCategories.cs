@@ -10,6 +10,7 @@ using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using LogOptions = SeltaVel.Core.Logger.LogOptions;
+using Headers = SeltaVel.Ftd.Planets.Instances.Headers;
 
 namespace SeltaVel.PlayerProfiles.BuildingBarStuff
 {

@@ -12,6 +12,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using Headers = SeltaVel.Ftd.Planets.Instances.Headers;
 
 namespace SeltaVel.PlayerProfiles.BuildingBarStuff
 {

@@ -6,6 +6,7 @@ namespace SeltaVel.PlayerProfiles.BuildingBarStuff
 	public enum FavouriteDesignFileSource
 	{
 		Player,
-		BuiltIn
+		BuiltIn,
+		User = Player
 	}
 }

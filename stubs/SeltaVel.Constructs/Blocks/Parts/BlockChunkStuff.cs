@@ -76,12 +76,12 @@ namespace SeltaVel.Constructs.Blocks.Parts
 			RequestRedraw(true);
 		}
 
-		public void SetMeshLocalOffsetAndAdditionalLocalRotation(Vector3 offset, Quaternion rotation)
+		public void SetMeshLocalOffsetAndAdditionalLocalRotation(Vector3 offset, Quaternion rotation, bool redraw = true)
 		{
 			_localOffset = offset;
 			_additionalLocalRotation = rotation;
 			CalculateCMTransforms(Vector3.zero);
-			RequestRedraw(true);
+			RequestRedraw(redraw);
 		}
 
 		/// <summary>

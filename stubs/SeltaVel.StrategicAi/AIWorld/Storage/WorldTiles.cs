@@ -1,5 +1,6 @@
 // Replacement for the framework's WorldTiles, written from its callers.
 using System;
+using Newtonsoft.Json;
 using SeltaVel.Core.Types;
 using SeltaVel.StrategicAi.Tiles;
 
@@ -29,21 +30,23 @@ namespace SeltaVel.StrategicAi.AIWorld.Storage
 			}
 		}
 
-		public int HorizontalTiles { get; private set; }
+		public int HorizontalTiles { get; set; }
 
-		public int VerticalTiles { get; private set; }
+		public int VerticalTiles { get; set; }
 
-		public float TileWidth { get; private set; }
+		public float TileWidth { get; set; }
 
-		public float TileHeight { get; private set; }
+		public float TileHeight { get; set; }
 
-		public Vector2i Offset { get; private set; }
+		public Vector2i Offset { get; set; }
 
-		public int TerrainsPerBoard { get; private set; }
+		public int TerrainsPerBoard { get; set; }
 
-		public Tile[,] TilesArray { get; private set; }
+		public Tile[,] TilesArray { get; set; }
 
-		public StrategicPathfinder Pathfinder { get; private set; }
+		/// <summary>The travel graph; built again from the world's specification rather than saved.</summary>
+		[JsonIgnore]
+		public StrategicPathfinder Pathfinder { get; set; }
 
 		public void InitializePathfinder(Func<Vector3d, bool> isEngageableFromWater, Func<Vector3d, bool> isEngageableFromLand)
 		{

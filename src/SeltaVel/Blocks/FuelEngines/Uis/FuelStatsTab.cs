@@ -5,6 +5,7 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
+using Getters = SeltaVel.Ui.Consoles.Getters;
 
 namespace SeltaVel.Blocks.FuelEngines.Uis
 {

@@ -13,6 +13,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
 using SeltaVel.Core.Constants;
+using UiSounds = SeltaVel.Core.UiSounds;
 
 namespace SeltaVel.FromTheDepths.Game.Battle
 {

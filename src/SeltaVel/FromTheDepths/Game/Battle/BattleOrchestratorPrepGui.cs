@@ -20,6 +20,7 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.HudSystem;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using UiSounds = SeltaVel.Core.UiSounds;
 
 namespace SeltaVel.FromTheDepths.Game.Battle
 {

@@ -18,6 +18,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ftd.Constructs;
 using SeltaVel.Ftd.Weapons;
+using NetworkCommunication = SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 {

@@ -32,6 +32,7 @@ using ILocFile = SeltaVel.Localisation.Runtime.FileManagers.Files.ILocFile;
 using MGraphicOptions_Ftd = SeltaVel.PlayerProfiles.MGraphicOptions_Ftd;
 using ProfileManager = SeltaVel.PlayerProfiles.ProfileManager;
 using Strings = SeltaVel.Core.Help.Strings;
+using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.FromTheDepths.Planets.Map
 {

@@ -38,7 +38,8 @@ namespace SeltaVel.Ftd.Avatar.Build
         {
             if (TabType == enumInventoryTabs.variant)
             {
-                if (_items.Find(TabGuid, out var itemDefinition))
+                var itemDefinition = _items.Find(TabGuid, out bool isFound);
+                if (isFound)
                 {
                     if (itemDefinition.InventoryTabOrVariantId.IsValidReference)
                     {

@@ -3,6 +3,7 @@ using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
+using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
@@ -125,7 +126,7 @@ namespace SeltaVel.Ftd.Avatar.Skills
 						if (!_focus.CustomisationModule.isProtected(I))
 							_focus.CustomisationModule.CacheOurColors(I);
 					}));
-				set.FadeOut = I => _focus.CustomisationModule.isProtected(I);
+				set.FadeOut = M.m<int>(I => _focus.CustomisationModule.isProtected(I));
 				// Load has no lock check; a locked scheme can still be applied to the fleet, and
 				// the lock only guards the saved scheme itself.
 				var load = segmentTable.AddInterpretter<SubjectiveButton<int>>(new SubjectiveButton<int>(i, (I) => _locFile.Get("Button_Load", "Load"), I => new ToolTip(_locFile.Get("Tip_CustomColors", "Use the given custom colors for your fleet")), null,
@@ -141,7 +142,7 @@ namespace SeltaVel.Ftd.Avatar.Skills
 						if (!_focus.CustomisationModule.isProtected(I))
 							_focus.CustomisationModule.SaveName(I, s);
 					}));
-				nameBox.FadeOut = I => _focus.CustomisationModule.isProtected(I);
+				nameBox.FadeOut = M.m<int>(I => _focus.CustomisationModule.isProtected(I));
 				nameBox.WrapText = false;
 
 				segmentTable.AddInterpretter(SubjectiveToggle<int>.Quick(i, _locFile.Get("Toggle_Protected", "Locked"), null,

@@ -5,15 +5,17 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
 	/// modifiers) and by their settings. Masses are per standard module, speeds in metres per
 	/// second, ranges and lengths in metres, errors in degrees, times in seconds.
 	/// CiwsDamageMultiplier is the game's own figure (release notes 2.9.8: "CIWS damage multiplier
-	/// down from 2.5x to 2x"); every other number here is a PLACEHOLDER CHOSEN HERE, as nothing in
+	/// down from 2.5x to 2x") and UsefulDecoyCount (2.5.3: "each missile rolls 10 separate decoy
+	/// strength reductions"); every other number here is a PLACEHOLDER CHOSEN HERE, as nothing in
 	/// the code fixes it.
 	/// </summary>
 	public static class MissileConstants
 	{
 		/// <summary>
-		/// Number of decoy signal channels a missile tracks; missile ids are folded onto them.
+		/// Number of decoy signal channels a missile tracks; missile ids are folded onto them. Ten,
+		/// as the 2.5.3 change log says (each missile rolls 10 decoy strength reductions).
 		/// </summary>
-		public const int UsefulDecoyCount = 8;
+		public const int UsefulDecoyCount = 10;
 
 		/// <summary>
 		/// How many times as much damage missiles and CRAM shells take from anti-missile (CIWS)
@@ -97,5 +99,38 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
 		/// Speed at which a missile dropped as a bomb leaves its launch pad.
 		/// </summary>
 		public static float BombDropSpeed = 1f;
+
+		/// <summary>
+		/// Blast and EMP damage per unit of HE or EMP load at efficiency 1.
+		/// </summary>
+		public static float BaseExplosiveDamage = 1000f;
+
+		public static float BaseEmpDamage = 1000f;
+
+		/// <summary>
+		/// Impact damage per metre per second at volume modifier 1, and its armour piercing; each
+		/// thumper head adds ThumperHeadThumpBonus times the base, and any thumper head multiplies
+		/// the armour piercing.
+		/// </summary>
+		public static float BaseThumpPerMs = 5f;
+
+		public static float ThumperHeadThumpBonus = 2f;
+
+		public static float BaseThumpAP = 10f;
+
+		public static float ThumperHeadAPMultiplier = 2f;
+
+		/// <summary>
+		/// Turning: a body without fins turns BaseTurnRate degrees per second; fins and turning
+		/// thrusters add turn factor times strength times BaseTurnRatePerFactor, in full from
+		/// FullTurnSpeed metres per second up.
+		/// </summary>
+		public static float BaseTurnRate = 5f;
+
+		public static float FinTurnStrength = 1f;
+
+		public static float BaseTurnRatePerFactor = 200f;
+
+		public static float FullTurnSpeed = 100f;
 	}
 }

@@ -35,8 +35,8 @@ namespace SeltaVel.Ftd.Multiplayer.Synch
 
 	    public void RunOncePerUpdate()
 	    {
-		    // Nothing is broadcast while the game type is None.
-		    if (GAME_STATE.GetGameType() != ChallengeType.None)
+		    // Nothing is broadcast while in the main menu (no game running).
+		    if (GAME_STATE.GetGameType() != enumGameType.mainmenu)
 		    {
 			    // At most one batch per second. The timer is reset before sending, so the next
 			    // window starts now whatever the sends cost.

@@ -157,7 +157,7 @@ namespace SeltaVel.Ftd.Planets.Instances
     /// </summary>
     public IInstanceCustomCode ConstructCustomCodeObject()
     {
-      return string.IsNullOrEmpty(this.Header.CommonSettings.CustomScriptName) ? (IInstanceCustomCode) null : Helper.ConstructModClass<IInstanceCustomCode, BlankCustomCode>(this.Header.CommonSettings.CustomScriptName);
+      return string.IsNullOrEmpty(this.Header.CommonSettings.CustomScriptName) ? (IInstanceCustomCode) null : SeltaVel.Modding.Helper.Helper.ConstructModClass<IInstanceCustomCode, BlankCustomCode>(this.Header.CommonSettings.CustomScriptName);
     }
 
     /// <summary>

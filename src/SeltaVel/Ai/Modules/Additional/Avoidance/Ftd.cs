@@ -18,6 +18,7 @@ using SeltaVel.Ui.Tips;
 using SeltaVel.Modding;
 using SeltaVel.Ai;
 using SeltaVel.Ai.Modules;
+using SeltaVel.Ai.ConstructableSpecific;
 
 namespace SeltaVel.Ai.Modules.Additional.Avoidance
 {

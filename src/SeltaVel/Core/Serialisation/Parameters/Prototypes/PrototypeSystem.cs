@@ -34,6 +34,22 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 			{
 				OnSomethingChanged(type);
 			}
+			_changeAction?.Invoke();
+		}
+
+		private Action _changeAction;
+
+		/// <summary>
+		/// Sets the one action called whenever SomethingChanged is (replacing any earlier one);
+		/// callNow calls it at once as well.
+		/// </summary>
+		public void SetChangeAction(Action action, bool callNow = false)
+		{
+			_changeAction = action;
+			if (callNow && action != null)
+			{
+				action();
+			}
 		}
 
 		/// <summary>
@@ -225,6 +241,7 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 		public virtual void CleanUp()
 		{
 			OnSomethingChanged = null;
+			_changeAction = null;
 			foreach (KeyValuePair<string, IVar> pair in GetVariables())
 			{
 				Var variable = pair.Value as Var;

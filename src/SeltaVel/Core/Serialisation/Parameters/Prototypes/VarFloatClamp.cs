@@ -30,6 +30,12 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 		/// <summary>
 		/// The value brought within the range as far as the mode asks.
 		/// </summary>
+		public bool MoreThanMin => Us > Min;
+
+		public bool LessThanMax => Us < Max;
+
+		public bool IsMax => Us >= Max;
+
 		public float Limit(float value)
 		{
 			if (NoLimit.ClampsBelow())

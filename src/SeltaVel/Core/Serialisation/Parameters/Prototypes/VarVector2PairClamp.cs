@@ -28,6 +28,18 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 			set { base.Us = Limit(value); }
 		}
 
+		/// <summary>The pair is a bracket: x its lower bound, y its upper.</summary>
+		public bool InBounds(float value)
+		{
+			return value >= Us.x && value <= Us.y;
+		}
+
+		/// <summary>Whether the bracket's lower bound is raised above the minimum.</summary>
+		public bool MoreThanMin => Us.x > Min;
+
+		/// <summary>Whether the bracket's upper bound is lowered below the maximum.</summary>
+		public bool LessThanMax => Us.y < Max;
+
 		private Vector2 Limit(Vector2 value)
 		{
 			if (NoLimit.ClampsBelow())

@@ -49,8 +49,40 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 			}
 			set
 			{
+				// A locked variable keeps its value against ordinary writes.
+				if (Locked)
+				{
+					return;
+				}
 				Set(value, ChangeFunctionCallType.Change);
 			}
+		}
+
+		public bool Locked { get; set; }
+
+		/// <summary>The stored value, read without going through Us.</summary>
+		public T _Us => _us;
+
+		public T Get => Us;
+
+		public T GetValue()
+		{
+			return Us;
+		}
+
+		public T Variable
+		{
+			get { return Us; }
+			set { Us = value; }
+		}
+
+		/// <summary>Whether anyone has registered to hear of changes yet.</summary>
+		public bool ChangeActionAlreadySet => _changeActions.Count > 0;
+
+		/// <summary>For a flags enumeration: whether the value holds the flag.</summary>
+		public bool CheckFlag(T flag)
+		{
+			return ((Enum)(object)_us).HasFlag((Enum)(object)flag);
 		}
 
 		public override Type ValueType => typeof(T);
@@ -152,6 +184,12 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 			{
 				Us = newDefault;
 			}
+		}
+
+		/// <summary>Changes the default only; the current value stays as it is.</summary>
+		public void AlterDefaultWithoutModifyingCurrentValue(T newDefault)
+		{
+			Initial = newDefault;
 		}
 
 		protected void CallChangeActions(T newValue, T oldValue, ChangeFunctionCallType why)

@@ -7,6 +7,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ftd.Constructs.UI;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
+using SeltaVel.Localisation;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
 {
@@ -17,7 +18,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
     /// </summary>
     public static class OverlayNodeCreator
     {
-        public static ILocFile _locFile = Localisation.GetFile("Game_FleetForceControlInterfaces_OverlayNodeCreator");
+        public static ILocFile _locFile = Loc.GetFile("Game_FleetForceControlInterfaces_OverlayNodeCreator");
 
         /// <summary>
         /// Root menu for the player's avatar. The spawn entry is only added when the avatar already

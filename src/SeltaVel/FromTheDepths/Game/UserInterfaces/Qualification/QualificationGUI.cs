@@ -3,6 +3,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.ScriptableObjects;
+using SeltaVel.Localisation;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 {
@@ -12,7 +13,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
     /// </summary>
     public class QualificationGUI : SingleSceneInstanceGui, I_QualSubGUI_QualGUI
     {
-        public static ILocFile _locFile = Localisation.GetFile("Qualification_QualGUI");
+        public static ILocFile _locFile = Loc.GetFile("Qualification_QualGUI");
 
         /// <summary>
         /// Dropping the instance on scene change makes the next Instance access create a new one

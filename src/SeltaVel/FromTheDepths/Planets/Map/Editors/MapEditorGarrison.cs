@@ -119,7 +119,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			// Height is dropped at both ends so the line length and the ratio compare only
 			// horizontal distance.
 			a.y = 0.0;
-			IDistance distanceCalculation = WorldSpecification.i.Distances.GetDistanceCalculation();
+			var distanceCalculation = WorldSpecification.i.Distances.GetDistanceCalculation();
 			if (!distanceCalculation.IsValid)
 			{
 				return;

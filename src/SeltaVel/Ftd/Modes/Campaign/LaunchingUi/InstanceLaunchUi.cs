@@ -99,7 +99,7 @@ namespace SeltaVel.Ftd.Modes.Campaign.LaunchingUi
             screen5.SpaceBelow = 40f;
             var confirm = screen5.AddInterpretter(new SubjectiveButton<AbstractInstanceLaunch>(_focus, I => I.GetCallToAction(), new ToolTip(_locFile.Get("Button_ClickingThisButton", "Clicking this button will launch the instance"), 200), null, I => I.ClickedConfirm()));
             // Confirm is faded out until an instance is chosen.
-            confirm.FadeOut = I => I.SelectedInstance == null;
+            confirm.FadeOut = M.m<AbstractInstanceLaunch>(I => I.SelectedInstance == null);
             FinalButton(screen5);
             return window;
         }

@@ -255,7 +255,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 		private List<ModComponentAbstract> GetMeshes(Decoration mim)
 		{
 			List<ItemDefinition> component = Configured.i.Get<ModificationComponentContainerItem>().Components;
-			List<ObjectDefinition> component2 = Configured.i.Get<Objects>().Components;
+			List<ObjectDefinition> component2 = Configured.i.Objects.Components;
 			
 			return component.Where(delegate (ItemDefinition t)
 			{
