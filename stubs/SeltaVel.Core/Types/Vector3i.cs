@@ -175,6 +175,13 @@ namespace SeltaVel.Core.Types
 		public static Vector3i operator *(Vector3i a, int d) => new Vector3i(a.x * d, a.y * d, a.z * d);
 		public static Vector3i operator *(int d, Vector3i a) => new Vector3i(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(Vector3i a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+
+		/// <summary>The cell offset turned by the rotation, rounded to whole cells (exact for the block rotations).</summary>
+		public static Vector3i operator *(Quaternion rotation, Vector3i v)
+		{
+			Vector3 turned = rotation * new Vector3(v.x, v.y, v.z);
+			return new Vector3i(Mathf.RoundToInt(turned.x), Mathf.RoundToInt(turned.y), Mathf.RoundToInt(turned.z));
+		}
 		public static Vector3 operator *(float d, Vector3i a) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3i operator +(Vector3i a, int d) => new Vector3i(a.x + d, a.y + d, a.z + d);
 		public static Vector3i operator -(Vector3i a, int d) => new Vector3i(a.x - d, a.y - d, a.z - d);

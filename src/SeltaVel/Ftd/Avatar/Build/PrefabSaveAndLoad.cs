@@ -114,9 +114,9 @@ namespace SeltaVel.Ftd.Avatar.Build
             {
                 // Multi-cell blocks are walked cell by cell, because decorations are looked up per
                 // cell position.
-                for (int i = 0; i < block.GetTotalTrueBlockCount(); i++)
+                for (int i = 0, max = 1; i < max; i++)
                 {
-                    var blockPos = block.GetPosition(i);
+                    var blockPos = block.GetPosition(i, ref max);
                     List<Decoration> list;
                     if (block.GetConstructableOrSubConstructable().DecorationsRestricted.GetDecorations(blockPos, out list))
                     {
