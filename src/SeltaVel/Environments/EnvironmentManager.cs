@@ -9,7 +9,8 @@ namespace SeltaVel.Environments
 	/// <summary>
 	/// Runs the environment every frame update: the game gathers its data (the day's phases, the
 	/// area the camera is in and the camera inputs) and hands them to Update, which moves the time
-	/// of day on at the phases' speed and takes the area's weather and waves. A change of weather
+	/// of day on at the phases' speed, sets the sky from the phases and takes the area's weather
+	/// and waves. A change of weather
 	/// blends in over a transition time.
 	/// </summary>
 	public abstract class EnvironmentManager : IEnvironmentManager
@@ -34,6 +35,8 @@ namespace SeltaVel.Environments
 		}
 
 		public IEnvironmentWeather CurrentWeather { get; private set; }
+
+		public EnvironmentSky Sky { get; } = new EnvironmentSky();
 
 		public IEnvironmentWeather PreviousWeather { get; private set; }
 
@@ -111,6 +114,10 @@ namespace SeltaVel.Environments
 			if (phases != null)
 			{
 				TimeOfDay = _timeOfDay + phases.GetSpeedOfTime(_timeOfDay) * deltaTime;
+				Sky.SunIntensity.Set(phases.GetAmbientLightIntensity(_timeOfDay));
+				Sky.SunColor = phases.GetSunShaftColor(_timeOfDay);
+				Sky.FogColorAndHorizonAlpha.Set(phases.GetHorizonColor(_timeOfDay));
+				Sky.SkyFog._fogColorUnderwater = phases.GetWaterColor(_timeOfDay);
 			}
 			IEnvironmentWeather weather = area != null ? area.GetWeather() : (CurrentWeather ?? SelectWeatherBasedOnBadnessMetric(0f));
 			if (weather != CurrentWeather)

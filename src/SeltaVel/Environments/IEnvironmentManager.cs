@@ -16,6 +16,8 @@ namespace SeltaVel.Environments
 
 		IEnvInputs Inputs { get; }
 
+		EnvironmentSky Sky { get; }
+
 		WaveSettings GetCurrentWaveSettings();
 
 		void ApplyNewWeather(IEnvironmentWeather weather, float transitionTime = 0f);

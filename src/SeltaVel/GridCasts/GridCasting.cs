@@ -26,7 +26,7 @@ namespace SeltaVel.GridCasts
             
         }
 
-        public void Setup(Vector3 p, Vector3 d, float r, int surfacesToHit, bool countStartingPoint)
+        public void Setup(Vector3 p, Vector3 d, float r, int surfacesToHit = 1, bool countStartingPoint = true)
         {
             Hits.Setup(p, d, r, surfacesToHit, countStartingPoint);
         }

@@ -1,4 +1,5 @@
 // Replacement for the framework's Circ (a circle drawn on a frame: centre, radius, colour and the team it belongs to), written from its callers.
+using SeltaVel.Ui.Tips;
 using UnityEngine;
 
 namespace SeltaVel.Core.Drawing
@@ -15,6 +16,9 @@ namespace SeltaVel.Core.Drawing
 
 		/// <summary>The team id the circle belongs to (-1 for none).</summary>
 		public int Team = -1;
+
+		/// <summary>The kind of tip shown when the circle is pointed at.</summary>
+		public TipType TipType;
 
 		public bool Contains(Vector3 point)
 		{

@@ -17,7 +17,14 @@ namespace SeltaVel.Core.FilesAndFolders
 			_readOnly = readOnly;
 		}
 
-		public string Name => _directory.Name;
+		string _name;
+
+		/// <summary>The folder's name on disk unless another label has been given.</summary>
+		public string Name
+		{
+			get { return _name ?? _directory.Name; }
+			set { _name = value; }
+		}
 
 		public bool Exists
 		{

@@ -6,7 +6,8 @@ namespace SeltaVel.Core.FilesAndFolders
 {
 	public interface IFolderSource
 	{
-		string Name { get; }
+		/// <summary>The name the folder is shown under.</summary>
+		string Name { get; set; }
 
 		bool Exists { get; }
 

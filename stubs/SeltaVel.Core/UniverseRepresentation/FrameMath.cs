@@ -43,5 +43,14 @@ namespace SeltaVel.Core.UniverseRepresentation
 			Vector3d surface = new Vector3d(universal.x, waveHeight, universal.z);
 			return frame.UniversalPositionToFramePosition(surface).y;
 		}
+
+		/// <summary>The same point of the frame moved straight up or down to the given height above sea level; the rotation is kept.</summary>
+		public PosRot MovePointToAltitude(PosRot framePoint, float altitude)
+		{
+			UniversalFrame frame = _frame();
+			Vector3d universal = frame.FramePositionToUniversalPosition(framePoint.Position);
+			universal.y = altitude;
+			return new PosRot(frame.UniversalPositionToFramePosition(universal), framePoint.Rotation);
+		}
 	}
 }

@@ -13,13 +13,14 @@ namespace SeltaVel.Core.UniverseRepresentation
 		Quaternion SafeRotation { get; }
 
 		/// <summary>The position read live; only for the main thread.</summary>
-		Vector3 MainThreadPosition { get; }
+		Vector3 MainThreadPosition { get; set; }
 
-		Quaternion MainThreadRotation { get; }
+		Quaternion MainThreadRotation { get; set; }
 
 		IGlobalPosition GlobalPosition { get; }
 
-		Vector3d PositionUsingUniversalPosition { get; }
+		/// <summary>Places the object at a position and rotation in the universe.</summary>
+		void PositionUsingUniversalPosition(Vector3d universalPosition, Quaternion universalRotation);
 
 		/// <summary>Caches the position and rotation for other threads.</summary>
 		void Cache();

@@ -18,11 +18,45 @@ namespace SeltaVel.Core.UniverseRepresentation
 
 		public Quaternion SafeRotation { get; private set; } = Quaternion.identity;
 
-		public Vector3 MainThreadPosition => myTransform != null ? myTransform.position : SafePosition;
+		/// <summary>The position read or set live; only for the main thread. Setting also refreshes the cache.</summary>
+		public Vector3 MainThreadPosition
+		{
+			get { return myTransform != null ? myTransform.position : SafePosition; }
+			set
+			{
+				if (myTransform != null)
+				{
+					myTransform.position = value;
+				}
+				SafePosition = value;
+			}
+		}
 
-		public Quaternion MainThreadRotation => myTransform != null ? myTransform.rotation : SafeRotation;
+		public Quaternion MainThreadRotation
+		{
+			get { return myTransform != null ? myTransform.rotation : SafeRotation; }
+			set
+			{
+				if (myTransform != null)
+				{
+					myTransform.rotation = value;
+				}
+				SafeRotation = value;
+			}
+		}
 
-		public Vector3d PositionUsingUniversalPosition => GlobalPosition != null ? GlobalPosition.GetCoord().UniversalPosition : (Vector3d)SafePosition;
+		/// <summary>Places the object at a position and rotation in the universe, through its global position when it has one.</summary>
+		public void PositionUsingUniversalPosition(Vector3d universalPosition, Quaternion universalRotation)
+		{
+			if (GlobalPosition != null)
+			{
+				GlobalPosition.PositionUsingUniversalPosition(universalPosition, universalRotation);
+				Cache();
+				return;
+			}
+			MainThreadPosition = (Vector3)universalPosition;
+			MainThreadRotation = universalRotation;
+		}
 
 		/// <summary>True when the cache must be refreshed each frame (things that move).</summary>
 		public virtual bool MustUpdateCacheEachFrame => true;

@@ -25,8 +25,13 @@ namespace SeltaVel.Ui.Tips
 			CurrentTip = tip;
 		}
 
+		public void SetTip(string tip)
+		{
+			CurrentTip = new ToolTip(tip);
+		}
+
 		/// <summary>Shows this tip with the given text whatever the mouse is over.</summary>
-		public void ForceTip(IToolTip tip, string text, bool append)
+		public void ForceTip(IToolTip tip, string text, bool append = false)
 		{
 			CurrentTip = tip;
 			ForcedText = text;

@@ -19,6 +19,11 @@ namespace SeltaVel.Ui.Tips
 			MaxWidth = maxWidth;
 		}
 
+		public static implicit operator ToolTip(string text)
+		{
+			return new ToolTip(text);
+		}
+
 		public ISizing TipWidth { get; set; }
 
 		public bool InfoOnly { get; set; }

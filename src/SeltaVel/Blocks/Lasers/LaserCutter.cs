@@ -93,9 +93,9 @@ namespace SeltaVel.Blocks.Lasers
 				_ourCaster.AllConstructs(StaticConstructablesManager.constructables);
 				if (_ourReturn.HitSomething)
 				{
-					// This read omits DoReset, unlike the width read below, which passes DoReset:
-					// false.
-					LaserRequestReturn cWEnergyAvailable = Node.GetCWEnergyAvailable();
+					// This read takes the energy (takeIt: true), unlike the width read below, which only
+					// looks (takeIt: false).
+					LaserRequestReturn cWEnergyAvailable = Node.GetCWEnergyAvailable(true);
 					_ourReturn.FirstHit.BlockHit.ApplyDamage(new LaserDamageDescription(MainConstruct.GunnerReward, cWEnergyAvailable.Damage * _damageMultiplier, cWEnergyAvailable.AP * _apMultiplier));
 					// The line renderer is in local space, so the points run along local z, from
 					// half a block behind the cutter to the first hit.
@@ -116,7 +116,7 @@ namespace SeltaVel.Blocks.Lasers
 				}
 				// The beam width follows damage from 0 to 500, clamped to 0 to 1. A damage of 250
 				// gives a width of 0.5.
-				CWBeam.SetWidth(Interp.TwoPointsClamped(0f, 500f, 0f, 1f, Node.GetCWEnergyAvailable(DoReset: false).Damage));
+				CWBeam.SetWidth(Interp.TwoPointsClamped(0f, 500f, 0f, 1f, Node.GetCWEnergyAvailable(takeIt: false).Damage));
 				KillProjectiles(obj, num);
 				// The cast result is released only after drawing and projectile checks have used
 				// it.
@@ -146,7 +146,7 @@ namespace SeltaVel.Blocks.Lasers
 				// missiles that jump across it in one step are still hit when they pass within 1.
 				if (!((missile.Position - a).sqrMagnitude >= num) && PointsBetweenLines.SegmentToSegment(missile.Position - missile.Rigidbody.velocity * timeStep.DeltaTime, missile.Position, gameWorldPosition, b) < 1f)
 				{
-					LaserRequestReturn cWEnergyAvailable = Node.GetCWEnergyAvailable();
+					LaserRequestReturn cWEnergyAvailable = Node.GetCWEnergyAvailable(true);
 					missile.ApplyDamage(new LaserDamageDescription(MainConstruct.GunnerReward, cWEnergyAvailable.Damage * _damageMultiplier, cWEnergyAvailable.AP * _apMultiplier));
 				}
 			}
@@ -162,7 +162,7 @@ namespace SeltaVel.Blocks.Lasers
 				Vector3 safePosition = activeShell.SafePosition;
 				if (!((safePosition - a).sqrMagnitude >= num) && PointsBetweenLines.SegmentToSegment(safePosition - activeShell.Velocity * timeStep.DeltaTime, safePosition, gameWorldPosition, b) < 1f)
 				{
-					LaserRequestReturn cWEnergyAvailable2 = Node.GetCWEnergyAvailable();
+					LaserRequestReturn cWEnergyAvailable2 = Node.GetCWEnergyAvailable(true);
 					activeShell.ApplyDamage(new LaserDamageDescription(MainConstruct.GunnerReward, cWEnergyAvailable2.Damage * _damageMultiplier, cWEnergyAvailable2.AP * _apMultiplier));
 				}
 			}

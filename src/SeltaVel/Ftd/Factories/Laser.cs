@@ -246,7 +246,7 @@ namespace SeltaVel.Ftd.Factories {
         _beam = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject(new CarriedObjectReference(this, _beamComponent.gameObject, LocalPosition, LocalRotation));
         _beam.SetActive(false);
 
-        var otherComponents = CarryEmptyWithUs();
+        var otherComponents = CarryEmptyWithUs(default(LevelOfDetail));
 
         AudioSourceMaker sourceMaker = new AudioSourceMaker(otherComponents.ObjectItself.transform)
         {

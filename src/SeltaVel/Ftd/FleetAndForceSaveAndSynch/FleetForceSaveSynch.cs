@@ -268,12 +268,12 @@ namespace SeltaVel.Ftd.FleetAndForceSaveAndSynch
 					// from outgoing ones. The request for this id must already exist on that side.
 					if (Net.IsClient)
 					{
-						f.AssignBlueprint(BlueprintTransfer.Instance.Incoming.GetRequestById(F.TransferSystemBlueprintIdentifier).Blueprint);
+						f.AssignBlueprint(BlueprintTransfer.Instance.Incoming.GetRequestById(F.TransferSystemBlueprintIdentifier).Blueprint, true);
 						return true;
 					}
 					else
 					{
-						f.AssignBlueprint(BlueprintTransfer.Instance.Outgoing.GetRequestById(F.TransferSystemBlueprintIdentifier).Blueprint);
+						f.AssignBlueprint(BlueprintTransfer.Instance.Outgoing.GetRequestById(F.TransferSystemBlueprintIdentifier).Blueprint, true);
 						return true;
 					}					
 				}

@@ -1,4 +1,5 @@
 // Replacement for the framework's UniversalOrders (a route of orders to places in the universe), written from its callers.
+using SeltaVel.Ai.FormationSpecific;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames;
@@ -6,7 +7,7 @@ using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 
 namespace SeltaVel.Core.UniverseRepresentation.Orders
 {
-	public class UniversalOrders<TAux> : Orders<IUniversalTransformReturn, UniversalTransform, TAux> where TAux : class, IAuxOrderPacket
+	public class UniversalOrders<TAux> : Orders<IUniversalTransformReturn, UniversalTransform, TAux>, IOrderInterface where TAux : class, IAuxOrderPacket
 	{
 		public UniversalOrders(IUniversalTransformReturn self)
 			: base(self)

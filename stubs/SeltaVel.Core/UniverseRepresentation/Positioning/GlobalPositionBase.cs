@@ -20,9 +20,9 @@ namespace SeltaVel.Core.UniverseRepresentation.Positioning
 			GameEvents.FrameShifted += OnFrameShifted;
 		}
 
-		public abstract Vector3 Position { get; }
+		public abstract Vector3 Position { get; set; }
 
-		public abstract Quaternion Rotation { get; }
+		public abstract Quaternion Rotation { get; set; }
 
 		public virtual UniversalTransform GetCoord()
 		{
@@ -34,7 +34,16 @@ namespace SeltaVel.Core.UniverseRepresentation.Positioning
 			return new UniversalTransform(Frame.FramePositionToUniversalPosition(gamePoint), Frame.FrameRotationToUniversalRotation(gameRotation));
 		}
 
-		public Vector3d PositionUsingUniversalPosition => GetCoord().UniversalPosition;
+		public virtual void PositionUsingUniversalPosition(Vector3d universalPosition)
+		{
+			Position = Frame.UniversalPositionToFramePosition(universalPosition);
+		}
+
+		public virtual void PositionUsingUniversalPosition(Vector3d universalPosition, Quaternion universalRotation)
+		{
+			Position = Frame.UniversalPositionToFramePosition(universalPosition);
+			Rotation = Frame.UniversalRotationToFrameRotation(universalRotation);
+		}
 
 		public UniversalFrame GetFrame()
 		{

@@ -14,8 +14,16 @@ namespace SeltaVel.Core.UniverseRepresentation.Positioning
 			_transform = transform;
 		}
 
-		public override Vector3 Position => _transform.position;
+		public override Vector3 Position
+		{
+			get { return _transform.position; }
+			set { _transform.position = value; }
+		}
 
-		public override Quaternion Rotation => _transform.rotation;
+		public override Quaternion Rotation
+		{
+			get { return _transform.rotation; }
+			set { _transform.rotation = value; }
+		}
 	}
 }

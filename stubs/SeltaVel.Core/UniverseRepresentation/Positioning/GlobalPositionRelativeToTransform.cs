@@ -30,8 +30,31 @@ namespace SeltaVel.Core.UniverseRepresentation.Positioning
 
 		Transform TransformToGet => _choose(_transform, GetSet.Get) ?? _transform;
 
-		public override Vector3 Position => TransformToGet.position;
+		/// <summary>Setting moves the transform to set; nothing moves when there is none.</summary>
+		public override Vector3 Position
+		{
+			get { return TransformToGet.position; }
+			set
+			{
+				Transform target = TransformToSet;
+				if (target != null)
+				{
+					target.position = value;
+				}
+			}
+		}
 
-		public override Quaternion Rotation => TransformToGet.rotation;
+		public override Quaternion Rotation
+		{
+			get { return TransformToGet.rotation; }
+			set
+			{
+				Transform target = TransformToSet;
+				if (target != null)
+				{
+					target.rotation = value;
+				}
+			}
+		}
 	}
 }

@@ -10,9 +10,9 @@ namespace SeltaVel.Core.UniverseRepresentation.Positioning
 	public interface IGlobalPosition
 	{
 		/// <summary>Position in the game scene.</summary>
-		Vector3 Position { get; }
+		Vector3 Position { get; set; }
 
-		Quaternion Rotation { get; }
+		Quaternion Rotation { get; set; }
 
 		/// <summary>Position and rotation in the universe.</summary>
 		UniversalTransform GetCoord();
@@ -20,7 +20,11 @@ namespace SeltaVel.Core.UniverseRepresentation.Positioning
 		/// <summary>Where a point given in game (scene) coordinates, with a rotation, is in the universe.</summary>
 		UniversalTransform GetCoordOfGamePoint(Vector3 gamePoint, Quaternion gameRotation);
 
-		Vector3d PositionUsingUniversalPosition { get; }
+		/// <summary>Places the object at a position in the universe, keeping its rotation.</summary>
+		void PositionUsingUniversalPosition(Vector3d universalPosition);
+
+		/// <summary>Places the object at a position and rotation in the universe.</summary>
+		void PositionUsingUniversalPosition(Vector3d universalPosition, Quaternion universalRotation);
 
 		/// <summary>The frame the scene position is in.</summary>
 		UniversalFrame GetFrame();

@@ -8,8 +8,8 @@ namespace SeltaVel.Core.UniverseRepresentation.Positioning
 {
 	public class PermanentGlobalPosition : GlobalPositionBase
 	{
-		readonly Vector3d _universalPosition;
-		readonly Quaternion _universalRotation;
+		Vector3d _universalPosition;
+		Quaternion _universalRotation;
 
 		/// <summary>A position given in the frame's scene coordinates now, kept in universe coordinates.</summary>
 		public PermanentGlobalPosition(UniversalFrame frame, Vector3 position, Quaternion rotation)
@@ -26,9 +26,17 @@ namespace SeltaVel.Core.UniverseRepresentation.Positioning
 			_universalRotation = universalRotation;
 		}
 
-		public override Vector3 Position => Frame.UniversalPositionToFramePosition(_universalPosition);
+		public override Vector3 Position
+		{
+			get { return Frame.UniversalPositionToFramePosition(_universalPosition); }
+			set { _universalPosition = Frame.FramePositionToUniversalPosition(value); }
+		}
 
-		public override Quaternion Rotation => Frame.UniversalRotationToFrameRotation(_universalRotation);
+		public override Quaternion Rotation
+		{
+			get { return Frame.UniversalRotationToFrameRotation(_universalRotation); }
+			set { _universalRotation = Frame.FrameRotationToUniversalRotation(value); }
+		}
 
 		public override UniversalTransform GetCoord()
 		{

@@ -1,4 +1,5 @@
 // Replacement for the framework's ParticleSystemWrapper, written from its callers.
+using SeltaVel.Core.Unity.Rendering;
 using UnityEngine;
 
 namespace SeltaVel.Effects.Regulation.Particles
@@ -7,7 +8,7 @@ namespace SeltaVel.Effects.Regulation.Particles
 	/// Wraps a particle system so its emission, rate, size and speed are read and set in one place.
 	/// A system that is missing is treated as switched off.
 	/// </summary>
-	public class ParticleSystemWrapper
+	public class ParticleSystemWrapper : IParticleSystemWrapper
 	{
 		private readonly ParticleSystem _system;
 

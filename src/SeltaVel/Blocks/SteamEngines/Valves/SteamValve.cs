@@ -96,7 +96,7 @@ namespace SeltaVel.Blocks.SteamEngines.Valves
                     // sits on.
                     if (arrayDirection == LocalForward)
                     {
-                        Node.AttachPipe(steamPipe.Node, front: true);
+                        Node.AttachPipe(steamPipe.Node, isFront: true);
                         steamPipe.Node.ValveFronts.Add(Node);
                     }
                     else
@@ -134,13 +134,13 @@ namespace SeltaVel.Blocks.SteamEngines.Valves
                 // The pressure callback falls back to 0 when the node or that side's collection is
                 // missing, so a partly linked valve reads as unpressurised instead of throwing.
                 SteamExhaust consumer = new SteamExhaust(base.LocalPosition + arrayDirection, arrayDirection, SteamPartType.Valve, () => Node?.BackCollection?.Pressure ?? 0.0f);
-                Node.AttachConsumer(consumer, front: true);
+                Node.AttachConsumer(consumer, isFront: true);
                 Node.FrontCollection.Exhausts.Add(consumer);
             }
             else
             {
                 SteamExhaust consumer2 = new SteamExhaust(base.LocalPosition + arrayDirection, arrayDirection, SteamPartType.Valve, () => Node?.FrontCollection?.Pressure ?? 0.0f);
-                Node.AttachConsumer(consumer2, front: false);
+                Node.AttachConsumer(consumer2, isFront: false);
                 Node.BackCollection.Exhausts.Add(consumer2);
             }
         }
@@ -153,7 +153,7 @@ namespace SeltaVel.Blocks.SteamEngines.Valves
         {
             if (arrayDirectionFrom == LocalForward)
             {
-                Node.AttachConsumer(consumer, front: false);
+                Node.AttachConsumer(consumer, isFront: false);
                 return false;
             }
             Node.AttachConsumer(consumer);
@@ -168,7 +168,7 @@ namespace SeltaVel.Blocks.SteamEngines.Valves
         {
             if (arrayDirection == LocalForward)
             {
-                Node.AttachProvider(provider, front: false);
+                Node.AttachProvider(provider, isFront: false);
             }
             else
             {

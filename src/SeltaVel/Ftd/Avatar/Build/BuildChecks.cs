@@ -143,7 +143,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                             subConstruct.SubConstructName = blueprint.blueprintName;
 
                             // Initialize all blocks and so on. 
-                            C.AllBasics.InitialiseSubConstructable(subConstruct, LP, localRotation, blueprint.SerialisedInfo, linker);
+                            C.AllBasics.InitialiseSubConstructable(subConstruct, LP, localRotation, blueprint.SerialisedInfo, linker, false, 0);
 
                             // Register with main
                             C.Main.ChangeWhenSubConstructableAddedOrRepaired(subConstruct);

@@ -54,7 +54,7 @@ namespace SeltaVel.Ftd.Avatar.Build
         /// </summary>
         public void SetTeam(ObjectId team, Vector3 gameWorldPosition)
         {
-            GroupOfStoresForPayment.CalculateForGameWorldPosition(team, gameWorldPosition);
+            GroupOfStoresForPayment.CalculateForGameWorldPosition(team, gameWorldPosition, false);
             GroupOfStoresForRefunds.CalculateForGameWorldPosition(team, gameWorldPosition, true);
         }
 

@@ -33,7 +33,7 @@ namespace SeltaVel.Ftd.Avatar.Repair
             if (C != null)
             {
                 // The local position is converted to a block grid position before the lookup.
-                Vector3i change = LP;
+                Vector3i change = (Vector3i)LP;
 
                 Block block = C.AllBasicsRestricted.GetBlockViaLocalPosition(change);
 

@@ -23,7 +23,7 @@ public class AntennaConnectedTypeInfo : ConnectedTypeInfo
   public class AntennaNodeSet : GovernedSetManager<AntennaNode, AntennaFeeler, AntennaConnectedTypeInfo, Antenna>
   {
     public AntennaNodeSet(MainConstruct C)
-      : base((AllConstruct) C)
+      : base(C)
     {
       // Refreshes the set when this change listener fires. The second argument is 1.
       this.HookUpRefreshFunctionToAChangeListener(new Guid("e8b86d70-cd77-4821-a9c4-c6db6eb07280"), 1f);

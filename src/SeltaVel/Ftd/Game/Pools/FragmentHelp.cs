@@ -26,7 +26,8 @@ namespace SeltaVel.Ftd.Game.Pools
 
 				// If the material is not found, _material stays null and is still passed to the
 				// draw calls.
-				if (Configured.i.Materials.Find(new Guid("903d6efd-9fd8-4fc8-adfd-80fc0e2f7000"), out var materialDefinition))
+				var materialDefinition = Configured.i.Materials.Find(new Guid("903d6efd-9fd8-4fc8-adfd-80fc0e2f7000"), out bool isFound);
+				if (isFound)
 				{
 					_material = materialDefinition.Material;
 				}

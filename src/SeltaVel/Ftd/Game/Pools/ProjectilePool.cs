@@ -104,7 +104,7 @@ namespace SeltaVel.Ftd.Game.Pools
 				PooledProjectile pooledProjectile = base.PoolArray[i];
 				if (pooledProjectile.IsActive)
 				{
-					pooledProjectile.Deactivate(checkLog: true);
+					pooledProjectile.Deactivate(serverToClient: true);
 				}
 			}
 		}
@@ -152,7 +152,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			if (pooledProjectile.IsActive)
 			{
 				// A still-active entry is taken over, and the shell already in it is dropped.
-				pooledProjectile.Deactivate(checkLog: false);
+				pooledProjectile.Deactivate(serverToClient: false);
 			}
 			Coms.AddRpc(new RpcRequest(delegate(NetworkView n)
 			{
@@ -171,7 +171,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			if (base.PoolArray[index].IsActive)
 			{
 				AdvLogger.LogInfo("Had to deactivate PooledProjectile index " + index + " before use");
-				base.PoolArray[index].Deactivate(checkLog: true);
+				base.PoolArray[index].Deactivate(serverToClient: true);
 			}
 			base.PoolArray[index].ActivateHere(p, v, kineticDamage, armourPiercing, diameter, trailTime, trailColor, lifeTime, (SimpleProjectileType)iType);
 			// Stores the index, so this shell is tracked by the same slot as on the server.

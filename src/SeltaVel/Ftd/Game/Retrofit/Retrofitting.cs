@@ -49,7 +49,7 @@ namespace SeltaVel.Ftd.Game.Retrofit
 		public RetrofitOptions(Force force)
 		{
 			Force = force;
-			BlueprintFolder combinedBlueprintFolder = GameFolders.GetCombinedBlueprintFolder();
+			BlueprintFolder combinedBlueprintFolder = GameFolders.GetCombinedBlueprintFolder(false);
 			Blueprint blueprint = force.Source.GetBlueprint();
 			ForceBlueprintName = blueprint.blueprintName;
 			ForceBlueprintVersion = blueprint.blueprintVersion;
@@ -128,11 +128,11 @@ namespace SeltaVel.Ftd.Game.Retrofit
 	/// Retrofitting a force keeps blocks that match the new design and refunds the material of the
 	/// old design that is not reused.
 	/// </summary>
-	public static class RetrofitForceAccurate
+	public static class RetrofitWizard
 	{
 		public static ILocFile _locFile;
 
-		static RetrofitForceAccurate()
+		static RetrofitWizard()
 		{
 			_locFile = Loc.GetFile("Game_Retrofit_RetrofitForceAccurate");
 		}
@@ -243,14 +243,14 @@ namespace SeltaVel.Ftd.Game.Retrofit
 		private static float FlagUnchangedBlocks(Blueprint BP, Blueprint oldBP)
 		{
 			// Everything starts dead so AliveCount counts only the blocks revived below.
-			BP.SetAllBlocksDeadRecursive();
+			BP.SetAllBlocksDeadRecursive(DeadState.Dead);
 			float num = 0f;
 			int num2 = BP.BlockIds.Length;
 			int num3 = oldBP.BlockIds.Length;
 			int numberOfSubConstructablesDirectlyOnThisBlueprint = BP.GetNumberOfSubConstructablesDirectlyOnThisBlueprint();
 			int numberOfSubConstructablesDirectlyOnThisBlueprint2 = oldBP.GetNumberOfSubConstructablesDirectlyOnThisBlueprint();
-			Dictionary<Vector3i, int> dictionary = new Dictionary<Vector3i, int>(num3);
-			Dictionary<Vector3i, Blueprint> dictionary2 = new Dictionary<Vector3i, Blueprint>(numberOfSubConstructablesDirectlyOnThisBlueprint2);
+			Dictionary<Vector3, int> dictionary = new Dictionary<Vector3, int>(num3);
+			Dictionary<Vector3, Blueprint> dictionary2 = new Dictionary<Vector3, Blueprint>(numberOfSubConstructablesDirectlyOnThisBlueprint2);
 			for (int i = 0; i < num3; i++)
 			{
 				dictionary[oldBP.BLP[i]] = i;
@@ -286,7 +286,7 @@ namespace SeltaVel.Ftd.Game.Retrofit
 				}
 				else
 				{
-					subConstructableDirectlyOnThisBlueprint2.SetAllBlocksDeadRecursive();
+					subConstructableDirectlyOnThisBlueprint2.SetAllBlocksDeadRecursive(DeadState.Dead);
 				}
 			}
 			return num;

@@ -165,7 +165,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 						if (_instruction.UpOkay(selectedPosition, selectedForward, selectedUp))
 						{
 							return new ActionPlaceBlock(_instruction,
-								this._locFile.Get("Action_LeftClickToPlace", "Left click to place the block!"))
+								_locFile.Get("Action_LeftClickToPlace", "Left click to place the block!"))
 								{VoiceOver = StillToDoVoiceOvers.Get("left click place")};
 						}
 
@@ -220,7 +220,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 						if (_instruction.LocalPosition == selectedPosition)
 						{
 							return new ActionPlaceBlock(_instruction,
-								this._locFile.Get("Action_LeftClickToPlace", "Left click to place the block!"))
+								_locFile.Get("Action_LeftClickToPlace", "Left click to place the block!"))
 								{VoiceOver = StillToDoVoiceOvers.Get("left click place")};
 						}
 
@@ -266,13 +266,13 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 					// Flags the needed component so the inventory can point it out.
 					TutorialSettings.Flag.ThisGuid(this._instruction.Item.ComponentId.Guid);
 					return new SelectBlockItem(this._instruction,
-						this._locFile.Format("Action_SelectBlock", "Select the <color=cyan>{0}</color> block",
+						_locFile.Format("Action_SelectBlock", "Select the <color=cyan>{0}</color> block",
 							this._instruction.Item.DisplayName))
 						{VoiceOver = StillToDoVoiceOvers.Get("select red block")};
 				}
 
 				return new SelectBlockItem(this._instruction,
-					this._locFile.Format("Action_SelectTabAndBlock", "Select the {0} and select <color=cyan>{1}</color>",
+					_locFile.Format("Action_SelectTabAndBlock", "Select the {0} and select <color=cyan>{1}</color>",
 						HandleInventoryMessages(this._instruction.Item, inventoryTab),
 						this._instruction.Item.GetInventoryName()))
 					{VoiceOver = StillToDoVoiceOvers.Get("select red tab")};
@@ -280,7 +280,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 
 			return new SelectBlockItem(this._instruction,
 				string.Format(
-					this._locFile.Get("Action_OpenInventoryAndSelect",
+					_locFile.Get("Action_OpenInventoryAndSelect",
 						"Open the inventory by pressing <<{0}>>, select the {1} and select <color=cyan>{2}</color>"),
 					(object) KeyDesc(KeyInputsFtd.tggleInventory),
 					(object) this.HandleInventoryMessages(this._instruction.Item, inventoryTab),
@@ -344,7 +344,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 			{
 				var d = this._instruction.LocalPosition - selectedPositionForRemoving;
 				return new ActionRemoveBlock(this._instruction,
-						this._locFile.Format("Action_WrongBlockIsPlacedMoveMarker",
+						_locFile.Format("Action_WrongBlockIsPlacedMoveMarker",
 							"The wrong block is placed in the location (<color=red>highlighted in red</color>)- remove it. Move the build marker {0}{1}"
 							, d.DescribeVector(), MarkerMoveMethod(selectedPositionForRemoving)))
 					{VoiceOver = StillToDoVoiceOvers.Get("wrong block")};
@@ -369,7 +369,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 			{
 				var d = _instruction.LocalPosition - selectedPositionForRemoving;
 				return new ActionRemoveBlock(this._instruction,
-						this._locFile.Format("Action_WrongRotationMoveMarker", "The block (<color=red>highlighted in red</color>) has been placed at the wrong rotation- remove it. Move the build marker {0}{1}"
+						_locFile.Format("Action_WrongRotationMoveMarker", "The block (<color=red>highlighted in red</color>) has been placed at the wrong rotation- remove it. Move the build marker {0}{1}"
 							, d.DescribeVector(), MarkerMoveMethod(selectedPositionForRemoving)))
 					{VoiceOver = StillToDoVoiceOvers.Get("wrong block")};
 			}
@@ -405,7 +405,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 			if (_options.SimpleBuildMode)
 			{
 				return string.Format(
-					this._locFile.Get("String_UseMouseToChoose",
+					_locFile.Get("String_UseMouseToChoose",
 						"<i>by using <<{0}>>, <<{1}>>, <<{2}>>, <<{3}>>, <<{4}>>, <<{5}>> to move the camera and using the mouse to choose where to build</i>"),
 					(object) this.KeyDesc(KeyInputsFtd.forward), (object) this.KeyDesc(KeyInputsFtd.backward),
 					(object) this.KeyDesc(KeyInputsFtd.left), (object) this.KeyDesc(KeyInputsFtd.right),
@@ -413,7 +413,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 			}
 
 			return string.Format(
-				this._locFile.Get("String_MoveBuildMarkers",
+				_locFile.Get("String_MoveBuildMarkers",
 					"<i>by pressing <<{0}>>, <<{1}>>, <<{2}>>, <<{3}>>, <<{4}>>, <<{5}>> to move the build marker</i>"),
 				(object) this.KeyDesc(KeyInputsFtd.forward), (object) this.KeyDesc(KeyInputsFtd.backward),
 				(object) this.KeyDesc(KeyInputsFtd.left), (object) this.KeyDesc(KeyInputsFtd.right),
@@ -425,7 +425,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 			if (this._options.SimpleBuildMode)
 			{
 				over = StillToDoVoiceOvers.Get("right click remove");
-				return this._locFile.Get("String_PressingRightMouseButtonSpecific",
+				return _locFile.Get("String_PressingRightMouseButtonSpecific",
 					" by pressing right mouse button on the block you want to remove");
 			}
 
@@ -433,13 +433,13 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 			if (this._options.BuildMouseButtons == enumBuildMouseButtons.Left)
 			{
 				over = StillToDoVoiceOvers.Get("left click remove");
-				return this._locFile.Get("String_LeftOrRightMouseButton",
+				return _locFile.Get("String_LeftOrRightMouseButton",
 					" by pressing left or right mouse button");
 			}
 
 			over = StillToDoVoiceOvers.Get("right click remove");
 				
-			return this._locFile.Get("String_PressingRightMouseButton",
+			return _locFile.Get("String_PressingRightMouseButton",
 				" by pressing right mouse button");
 		}
 

@@ -47,7 +47,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
             SpawnPlayer(new Vector3(0, 20, 0));
             
             //Place the player in the seat
-            StaticPlayers.PlacePlayerInNearbyChair();
+            StaticPlayers.PlacePlayerInNearbyChair(50f);
             
             //Intro
             AddInfo("This tutorial will show you how to build an <<artificial intelligence (AI)>> network on your vehicle.");

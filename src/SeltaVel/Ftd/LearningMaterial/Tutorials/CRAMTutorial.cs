@@ -40,7 +40,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
             SpawnPlayer(new Vector3(0, 20, 0));
 
             //Place the player in the seat
-            StaticPlayers.PlacePlayerInNearbyChair();
+            StaticPlayers.PlacePlayerInNearbyChair(50f);
             
             // The firing piece must already exist in the spawned design. Every count check below
             // reads node 0 of the CRAM nodes, or firing piece store index 0.

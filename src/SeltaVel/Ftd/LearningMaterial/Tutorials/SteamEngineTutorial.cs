@@ -50,7 +50,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
             ConstructOfInterest = SpawnFromBuiltInFolder("Neter/Player/TutorialSteamEngine", Vector3.zero, Quaternion.identity, GAME_STATE.MyTeam);
             SpawnPlayer(new Vector3(0f, 20f, 0f));
             // This runs after SpawnPlayer, so there is a player to place in a chair.
-            StaticPlayers.PlacePlayerInNearbyChair();
+            StaticPlayers.PlacePlayerInNearbyChair(50f);
 
             AddInfo(_locFile.Get("Info_Goal", "This tutorial will show you how to place a working steam engine that burns material to create power. Steam engines can create engine power, battery power or a mixture of both. It all starts with a Steam control block, which is already placed for you!"));
 

@@ -1,3 +1,4 @@
+using Assets.Scripts;
 using System.Threading.Tasks;
 using SeltaVel.Core.Collections;
 using SeltaVel.Core.Help;
@@ -64,13 +65,13 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
                             // initialisation steps used for a prefab-placed block.
                             RootCopyPaster.Deserialize(b, data, SaveCriteria.ClipBoard);
                             b.PlacedAsPrefab();
-                            b.LoadWithoutState();
+                            b.LoadWithoutState(true, SpawnInstructions.WipeState);
                             b.FinalOptionalInitialisationStage();
                             // A block that was dead before removal is separated again, so undo
                             // does not bring it back alive.
                             if (!alive && !InstanceSpecification.i.Header.IsSinglePlayerDesigner)
                             {
-                                b.SeparateBlock(c.GetGunnerReward());
+                                b.SeparateBlock(c.GetGunnerReward(), true, true);
                             }
                         }
                     }

@@ -114,7 +114,7 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
                 if (!construct.TryGet(out var c)) return false;
                 foreach(Vector3i t in blocks)
                 {
-                    c.AllBasicsRestricted.GetBlockViaLocalPosition(t)?.SeparateBlock(c.GetGunnerReward());
+                    c.AllBasicsRestricted.GetBlockViaLocalPosition(t)?.SeparateBlock(c.GetGunnerReward(), true, true);
                 }
 
                 return true;

@@ -43,7 +43,7 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
             // The cache is used only when no other main construct is given and the cached object
             // is not destroyed.
             if (mainConstruct == null && cache is {Destroyed: false}) return cache;
-            var con = mainConstruct ?? main;
+            AllConstruct con = mainConstruct ?? main;
             for(int i = positions.Count - 1; i >= 0; i--)
             {
                 // A missing link anywhere in the chain makes the lookup return null, and TryGet

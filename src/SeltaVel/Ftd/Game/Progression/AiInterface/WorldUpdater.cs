@@ -169,7 +169,7 @@ namespace SeltaVel.Ftd.Game.Progression.AiInterface
                 fleet.IsStratAiControlled = true;
             else fleet.IsStratAiControlled = false;
             worker.Name = fleet.Name;
-            worker.Harvesting = fleet.GetHarvestingCapacityWithDamage(calculateForTripple: true) * 6;
+            worker.Harvesting = fleet.GetHarvestingCapacityWithDamage(assumePristineWherePossible: true) * 6;
             var offStrength = fleet.GetOffensiveStrengthMetrics();
             worker.VsSlowAndLow = offStrength.SlowAndLowMaterial;
             worker.VsFastAndHigh = offStrength.FastAndHighMaterial;

@@ -673,7 +673,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.StrategicControls
 						// which assumes the ring spawned earlier is that entry; with no zones at
 						// all this index throws.
 						Vector3d zonePosition = StaticResourceZoneHelper.GetFullList()[0].GlobalPosition.GetCoord().UniversalPosition;
-						this.harvester.Fleet.Get_I_fleetOrders().IssueMoveOrder(zonePosition, Quaternion.identity, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun);
+						this.harvester.Fleet.Get_I_fleetOrders().IssueMoveOrder(zonePosition, Quaternion.identity, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity);
 						// A flagship defines the fleet position, so only a non-flagship harvester
 						// gets its in-fleet offset reset to the fleet origin; otherwise it could
 						// sit offset from the ordered point and still be outside the ring.

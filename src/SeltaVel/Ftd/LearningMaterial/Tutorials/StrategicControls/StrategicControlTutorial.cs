@@ -112,7 +112,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.StrategicControls
 			AddInfo(_locFile.Get("Info_SelectAlpha", "Now we will give a fleet movement order to <<Alpha Fleet>>... we'll start by selecting <<Alpha>>."), new VoiceOver(track, "select alpha"));
 			var ap2 = AddSelectForceSnippet(alpha, _locFile.Get("Snippet_SelectAlpha", "Select the flagship (<<Alpha>>) by clicking on the vehicle, on it's name in the list or on the fleet name (<<Alpha Fleet>>)"), _locFile.Get("Snippet_SelectAlpha_Completed", "Well done, the flagship is selected"));
 			ap2.VoiceOver = new VoiceOver(track, "click alpha");
-			var alphaFm = CheckMovementMode(alpha, _locFile.Get("Snippet_AlphaFleetMove", "Now put <<Alpha>> into <<Fleet Move>> mode"), _locFile.Get("Snippet_AlphaFleetMove_Completed", "Well done, <<Alpha>> is in fleet move mode"), Ai.MovementType.move, FtdUiDefs._movementFleet);
+			var alphaFm = CheckMovementMode(alpha, _locFile.Get("Snippet_AlphaFleetMove", "Now put <<Alpha>> into <<Fleet Move>> mode"), _locFile.Get("Snippet_AlphaFleetMove_Completed", "Well done, <<Alpha>> is in fleet move mode"), SeltaVel.Ai.MovementType.move, FtdUiDefs._movementFleet);
 			alphaFm.VoiceOver = new VoiceOver(track, "alpha move mode");
 			// Only checks that the fleet holding Alpha has any order at all. Alpha must be in
 			// Fleet Move mode beforehand so the order belongs to the fleet.
@@ -121,13 +121,13 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.StrategicControls
 			AddInfo(_locFile.Get("Info_EnsureFleetMove", "It's likely that <<Beta>> and <<Gamma>> are now moving with the flagship but to make sure let's put them into Fleet Move mode"), new VoiceOver(track, "likely"));
 			var ap3 = AddSelectForceSnippet(beta, _locFile.Get("Snippet_SelectBetaAgain", "Select <<Beta>>..."), _locFile.Get("Snippet_SelectBetaAgain_Completed", "Well done. <<Beta>> selected..."));
 			ap3.VoiceOver = new VoiceOver(track, "sb");
-			var betaFm = CheckMovementMode(beta, _locFile.Get("Snippet_BetaFleetMove", "Now put <<Beta>> into <<Fleet Move>> mode"), _locFile.Get("Snippet_BetaFleetMove_Completed", "Well done, <<Beta>> is in fleet move mode"), Ai.MovementType.move, FtdUiDefs._movementFleet);
+			var betaFm = CheckMovementMode(beta, _locFile.Get("Snippet_BetaFleetMove", "Now put <<Beta>> into <<Fleet Move>> mode"), _locFile.Get("Snippet_BetaFleetMove_Completed", "Well done, <<Beta>> is in fleet move mode"), SeltaVel.Ai.MovementType.move, FtdUiDefs._movementFleet);
 			betaFm.VoiceOver = new VoiceOver(track, "bfmm");
 			var ap4 = AddSelectForceSnippet(gamma, _locFile.Get("Snippet_SelectGammaAgain", "Select <<Gamma>>..."), _locFile.Get("Snippet_SelectGammaAgain_Completed", "Well done. <<Gamma>> selected..."));
 			ap4.VoiceOver = new VoiceOver(track, "sg");
 			// Kept in a field because its completion marks the start of the window in which
 			// RunUpdate keeps Gamma selected.
-			_gammaSelectedStart = CheckMovementMode(gamma, _locFile.Get("Snippet_GammaFleetMove", "Now put <<Gamma>> into <<Fleet Move>> mode"), _locFile.Get("Snippet_GammaFleetMove_Completed", "Well done, <<Gamma>> is in fleet move mode"), Ai.MovementType.move, FtdUiDefs._movementFleet);
+			_gammaSelectedStart = CheckMovementMode(gamma, _locFile.Get("Snippet_GammaFleetMove", "Now put <<Gamma>> into <<Fleet Move>> mode"), _locFile.Get("Snippet_GammaFleetMove_Completed", "Well done, <<Gamma>> is in fleet move mode"), SeltaVel.Ai.MovementType.move, FtdUiDefs._movementFleet);
 			_gammaSelectedStart.VoiceOver = new VoiceOver(track, "gfmm");
 			AddInfo(_locFile.Get("Info_MoveGamma", "With <<Gamma>> selected and in fleet move mode we can now issue an order that will move <<Gamma>> relative to the fleet..."), new VoiceOver(track, "gamma reposition"));
 			UnityEngine.Vector3? gammaInitialPosition = null;

@@ -241,7 +241,7 @@ namespace SeltaVel.Ftd.Modes.Common.LoadSaveUis
                     new PlayerProfiles.BuildingBarStuff.FavouriteDesign(
                         fileSaved.Name,
                         PlayerProfiles.BuildingBarStuff.FavouriteDesignFileSource.Player,
-                        targetString));
+                        targetString, Planets.Factions.Designs.enumBlueprintType.standard));
                 PlayerProfiles.ProfileManager.Instance.Save(t =>
                     t.ModuleType == PlayerProfiles.ModuleType.LocalSave);
             }

@@ -92,6 +92,11 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers
 			return new SubjectiveFloatClamped<T>(M.m<T>(min), M.m<T>(max), value, M.m<T>(step), subject, M.m<T>(displayString), set, null, M.m<T>(toolTip));
 		}
 
+		public static SubjectiveFloatClamped<T> Quick(T subject, float min, float max, float step, IVS<float, T> value, string displayString, Action<T, float> set, string toolTip)
+		{
+			return Quick(subject, min, max, step, value, displayString, set, new ToolTip(toolTip));
+		}
+
 		protected override bool ProcessInputOnceKeyFound(List<string> wordsInInputExcludingKey, bool apply, ref string outcome)
 		{
 			float value;

@@ -1011,7 +1011,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Basics
 					}
 
 					return false;
-				}, supportDirections: item.SupportDirections);
+				}, support: item.SupportDirections);
 
 			//We found a alive block means we can place
 			if (canPlace)

@@ -188,7 +188,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 			SubConstruct subConstruct;
 			if (this._construct.GetConstructableType() == enumConstructableTypes.subconstructable && (subConstruct = this._construct as SubConstruct) != null)
 			{
-				if ((bool)((UnityEngine.Object)subConstruct.ActiveBlock) && subConstruct.ActiveBlock.IsAlive)
+				if (subConstruct.ActiveBlock != null && subConstruct.ActiveBlock.IsAlive)
 				{
 					ks = subConstruct.ActiveBlock;
 					return SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.KeyStoneType.ActiveBlockOrTurbine;

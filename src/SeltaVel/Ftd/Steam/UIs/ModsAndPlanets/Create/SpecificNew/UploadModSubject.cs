@@ -74,7 +74,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificNew
         {
             // Re-checks the ready state here too, as the button's fade alone does not stop the
             // click handler from running.
-            if (UploadPackage.GetStateBool())
+            if (UploadPackage.GetStateBool(true))
             {
                 UploadPackage.Submit();
             }
@@ -82,7 +82,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificNew
 
         //  ------------------------------
 
-        public override bool PublishingLocked => UploadPackage.LockedForPublishing();
+        public override bool PublishingLocked => UploadPackage.LockedForPublishing(true);
     }
 
     //  ------------------------------------------
@@ -111,7 +111,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificNew
 
             CreateHeader(_locFile.Get("Header_FileInfo", "File info", true));
             var ss = CreateStandardSegment();
-            ss.AddInterpretter(SubjectiveDisplay<WorkshopModUpload>.Quick(_focus.UploadPackage, M.m(I =>
+            ss.AddInterpretter(SubjectiveDisplay<WorkshopModUpload>.Quick(_focus.UploadPackage, M.m<WorkshopModUpload>(I =>
             {
                 var sb = new System.Text.StringBuilder();
                 CommonUiThings.GetFileInfoNew(sb, I.Outgoing.FolderExists, I.Outgoing.ImageExists, I.Outgoing.FolderPath, I.Outgoing.ImagePath);
@@ -142,10 +142,10 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificNew
 
             // The button label is the package's state text, and it fades out whenever GetStateBool
             // reports it isn't ready.
-            ss2.AddInterpretter(new SubjectiveButton<UploadModSubject>(_focus, M.m(I => I.UploadPackage.GetStateInfo()), M.m(new ToolTip(_locFile.Get("Button_Upload_Tip", "The upload button", true), 200f)),
+            ss2.AddInterpretter(new SubjectiveButton<UploadModSubject>(_focus, M.m<UploadModSubject>(I => I.UploadPackage.GetStateInfo(true, out _)), M.m<UploadModSubject>(new ToolTip(_locFile.Get("Button_Upload_Tip", "The upload button", true), 200f)),
                     null,
                     I => I.DoUpload()))
-                        .FadeOut = M.m<UploadModSubject>(I => !I.UploadPackage.GetStateBool());
+                        .FadeOut = M.m<UploadModSubject>(I => !I.UploadPackage.GetStateBool(true));
         }
     }
 

@@ -48,7 +48,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificNew
         {
             // Submit only runs when the package reports it is ready, matching the button's fade
             // condition.
-            if (Upload.GetStateBool())
+            if (Upload.GetStateBool(true))
             {
                 Upload.Submit();
             }
@@ -56,7 +56,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificNew
 
         //  ------------------------------
 
-        public override bool PublishingLocked => Upload.LockedForPublishing();
+        public override bool PublishingLocked => Upload.LockedForPublishing(true);
     }
 
     //  ------------------------------
@@ -120,8 +120,8 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificNew
             ss2.SpaceBelow = 30;
             // Label and fade both come from the upload's state, so the button reads as disabled
             // whenever it can't submit.
-            ss2.AddInterpretter(new SubjectiveButton<UploadPlanetSubject>(_focus, M.m(I => I.Upload.GetStateInfo()), M.m(new ToolTip(_locFile.Get("Button_Upload_Tip", "The upload button", true), 200f)), null, I => I.DoUpload()))
-                .FadeOut = M.m<UploadPlanetSubject>(I => !I.Upload.GetStateBool());
+            ss2.AddInterpretter(new SubjectiveButton<UploadPlanetSubject>(_focus, M.m<UploadPlanetSubject>(I => I.Upload.GetStateInfo(true, out _)), M.m<UploadPlanetSubject>(new ToolTip(_locFile.Get("Button_Upload_Tip", "The upload button", true), 200f)), null, I => I.DoUpload()))
+                .FadeOut = M.m<UploadPlanetSubject>(I => !I.Upload.GetStateBool(true));
         }
     }
 

@@ -133,7 +133,7 @@ public class BlueprintUpload : ITermsOfService, SeltaVel.Ftd.Steam.UIs.ModsAndPl
 	{
 		ModeChanger.Instance.InitiateChangeSequence(new DesignerLoadRequest
 		{
-			ToSpawn = this.WorkshopSubmission.File.Load(forward: true)
+			ToSpawn = this.WorkshopSubmission.File.Load(imposeName: true)
 		});
 	}
 }

@@ -1,5 +1,5 @@
 // Replacement for the framework's enumForceType (the kind of a force applied to a vehicle), written from its callers.
-namespace SeltaVel.Core.Timing
+namespace SeltaVel.Common.Forces
 {
 	public enum enumForceType
 	{
