@@ -24,6 +24,15 @@ using SeltaVel.Ui.Layouts;
 using static SeltaVel.Ui.Layouts.TogglesFtD;
 using UnityEngine;
 using Color = UnityEngine.Color;
+using SeltaVel.Ftd.Blocks_AI;
+using SeltaVel.Ftd.Detection.Datas;
+using SeltaVel.Ftd.Factories;
+using SeltaVel.Ftd.Missiles;
+using SeltaVel.Ftd.Weapons;
+using SeltaVel.Blocks.StatesAndTriggers;
+using SeltaVel.Blocks.SteamEngines.Valves;
+using SeltaVel.Common.StatusChecking;
+using SeltaVel.Blocks.DecorativeBlocks;
 
 /// <summary>
 /// Describes an ACB's action

@@ -34,6 +34,7 @@ using SeltaVel.Ftd.SteamEngines.Legacy.SteamBoilers;
 using SeltaVel.Ftd.SteamEngines.Legacy.Implementations.Shafts.Gearboxes;
 using SeltaVel.Ftd.SteamEngines.Legacy.Implementations.Shafts.Nodes;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
+using SeltaVel.Blocks.SteamEngines;
 
 
 /// <summary>

@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
 using UnityEngine;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 
 /// <summary>
 /// Tools for the Automatic Control Blocks

@@ -1,6 +1,8 @@
 using SeltaVel.Core;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Core.Networking;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
+using UnityEngine;
 
 /**
  * Handles communication for multiplayer on who a mainframe should target

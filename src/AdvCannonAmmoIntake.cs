@@ -21,6 +21,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Core.Id;
 
 /// <summary>
 /// Pulls shells from its linked ammo controller into the connected rack, paced by a per-intake

@@ -18,6 +18,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
+using SeltaVel.Common.CarriedObjects;
 
 /// <summary>
 /// One barrel segment or mantlet of a modular cannon; a mantlet also fixes the firing arc and keeps

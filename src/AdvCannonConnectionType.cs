@@ -7,10 +7,10 @@ public static class AdvCannonConnectionType
 	/// <summary>
 	/// Coolers and gauge increasers: they connect to each other through their front and back faces.
 	/// </summary>
-	public const int SpecialLeft = (int)SeltaVel.Ai.Modules.Additional.Avoidance.AdvCannonConnectionTypes.GaugeIncreasers;
+	public const int SpecialLeft = (int)AdvCannonConnectionTypes.GaugeIncreasers;
 
 	/// <summary>
 	/// Single parts of their own kind, such as the laser targeter and the target predictor.
 	/// </summary>
-	public const int ClassSpecificBlock = (int)SeltaVel.Ai.Modules.Additional.Avoidance.AdvCannonConnectionTypes.Other;
+	public const int ClassSpecificBlock = (int)AdvCannonConnectionTypes.Other;
 }

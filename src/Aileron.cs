@@ -17,6 +17,7 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Common.CarriedObjects;
 
 /// <summary>
 /// Aileron block that pushes up or down on the vehicle with a force proportional to forward speed,

@@ -579,7 +579,7 @@ public class AirPump : BlockWithControlAndGovernedVariable {
                     M.m<AdvRespondingModuleVariableGoverner>(0.01f),
                     M.m<AdvRespondingModuleVariableGoverner>(0f),
                     Responder,
-                    M.m<AdvRespondingModuleVariableGoverner>(i => _locFile.Format("Option_RestingCurrent", "Resting <<pump>> {0}, current <<pump>> {1}", i.GovernedValue.R3(), i.ControlValueNow.R3())),
+                    M.m<AdvRespondingModuleVariableGoverner>(i => _locFile.Format("Option_RestingCurrent", "Resting <<pump>> {0}, current <<pump>> {1}", i.GovernedValue.Us.R3(), i.ControlValueNow.R3())),
                     (i, f) => i.GovernedValue.Us = f,
                     toolTip:
                     M.m<AdvRespondingModuleVariableGoverner>(new ToolTip(_locFile.Get("Option_RestingCurrent_Tip",  "Set the pump from 0 (off) to 1 (full potential)"), 200)), options: "pump"));

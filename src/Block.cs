@@ -88,6 +88,7 @@ using SeltaVel.GridCasts.Filters.QuickHelp;
 using SeltaVel.Core.Maths.Geometry;
 using SeltaVel.Common.Networking.PackageBases;
 using SeltaVel.Effects.Pools.Smashes.Models.RuntimeSmashVariables;
+using SeltaVel.Blocks.StatesAndTriggers;
 
 /// <summary>
 /// The base class all block types are derived from

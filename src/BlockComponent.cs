@@ -10,6 +10,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using System;
 using UnityEngine;
+using SeltaVel.Core.ChangeControl;
 
 /// <summary>
 /// Base for a block that joins a network of TNode. Feelers carried on an explicit stack walk

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SeltaVel.Blocks.Lasers;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using UnityEngine;
+using SeltaVel.Ftd.Factories;
 
 /// <summary>
 /// Node that charges all beams on its couplers from the construct's power and reports the damage

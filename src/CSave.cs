@@ -15,6 +15,8 @@ using SeltaVel.Ftd.Persistence.Legacy;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Managing;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
+using SeltaVel.Blocks.SubvehicleSpawning;
 
 /// <summary>
 /// Writes a construct, its sub-constructs and optionally its drones into blueprint form.
@@ -31,7 +33,7 @@ public class CSave
                                               where t != null && t.IsNotDeleted
                                               select t).ToList<Block>());
         // Sorted in multiplayer or readable output so saves come out in a stable order.
-        if (SeltaVel.Core.Net.Net.IsConnected || Helper.ReadableJson)
+        if (SeltaVel.Core.Net.IsConnected || Helper.ReadableJson)
         {
             blocks.Sort();
         }

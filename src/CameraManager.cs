@@ -20,6 +20,7 @@ using SeltaVel.Ftd.Planets.World.Layouts;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Displayer;
 using UnityEngine;
+using SeltaVel.Common.GUI;
 
 public class CameraManager : ThreadedGameObject, ICamParticles
 {

@@ -91,6 +91,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Profiling;
 using SeltaVel.Blocks.Weapons.Uis.Cram;
 using SeltaVel.Ftd.Weapons;
+using SeltaVel.Common.CarriedObjects;
 
 public class CannonFiringPiece : ConstructableWeapon, IGoverningBlock<CramNode>, IGoverningBlock, IBlock, IAlive, SeltaVel.Common.StatusChecking.IFlagState, IBlockWithNode<CramNode>
 {

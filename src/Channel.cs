@@ -6,6 +6,7 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.Modding;
 using UnityEngine;
 using UnityEngine.Video;
+using SeltaVel.Blocks.SubvehicleSpawning;
 
 public class Channel
 {

@@ -18,6 +18,7 @@ using SeltaVel.Ftd.Maps.Editors;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Core.Help;
+using Ftd.Planets.Factions.Players;
 
 public class ChatGUI : SingletonGui
 {

@@ -10,6 +10,7 @@ using SeltaVel.Core.Constants;
 using SeltaVel.Ui.Displayer.Types;
 using UnityEngine;
 using SeltaVel.Modding;
+using SeltaVel.Blocks.StatesAndTriggers;
 
 /// <summary>
 /// Applies player spin-joint input to every spinner on the construct. Increase passes +1 and

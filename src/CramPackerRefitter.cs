@@ -3,6 +3,7 @@ using SeltaVel.Ftd.Avatar.Build.UndoRedo;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
+using SeltaVel.Ftd.Weapons;
 
 /// <summary>
 /// Replaces packer blocks around a firing piece with the block type needed to match the ratios the

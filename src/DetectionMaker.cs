@@ -56,6 +56,6 @@ public class DetectionMaker : IReallySimpleRecycle
 		_parameters = null;
 		// Clearing the timer lets a reused instance detect straight away on its first eligible
 		// call.
-		_timeOfLastDetection.NeverSet();
+		_timeOfLastDetection.Unset();
 	}
 }

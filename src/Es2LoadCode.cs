@@ -3,6 +3,7 @@ using SeltaVel.PlayerProfiles;
 using System.Linq;
 using SeltaVel.Core.JsonPlus.Converters;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 public class Es2LoadCode
 {

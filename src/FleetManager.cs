@@ -24,6 +24,7 @@ using SeltaVel.FromTheDepths.Planets.Map;
 using UnityEngine;
 using SeltaVel.Ftd.Avatar.Observers;
 using Object = UnityEngine.Object;
+using SeltaVel.Core.Returns.Positions;
 
 /// <summary>
 /// Lazily created singleton that holds every fleet of every faction. Each fleet is also kept in its

@@ -9,6 +9,7 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
+using static SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Movement;
 using SeltaVel.Ftd.FleetAndForceSaveAndSynch;
@@ -25,6 +26,7 @@ using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.FromTheDepths.Planets.Map;
 using SeltaVel.Ui.Displayer.Types;
 using UnityEngine;
+using SeltaVel.Core.Returns.Positions;
 
 /// <summary>
 /// Owns the list of every Force. Creation, duplication and deletion run only on the main thread;

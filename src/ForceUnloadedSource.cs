@@ -44,7 +44,7 @@ public class ForceUnloadedSource : AbstractForceSource
 	/// </summary>
 	public override Blueprint GetBlueprint()
 	{
-		Blueprint blueprint = FileManagerMaker.CreateBlueprintFileModelSaver(ProfilePaths.GamestateDir().ToString()).Load(this.ExternalIndex);
+		Blueprint blueprint = FileManagerMaker.CreateBlueprintFileModelSaver(Get.ProfilePaths.GamestateDir().ToString()).Load(this.ExternalIndex);
 		if (blueprint != null)
 		{
 			blueprint.ZENLELIX.CopyFrom(this.Data.ZENLELIX.ZENLELIX);
@@ -89,7 +89,7 @@ public class ForceUnloadedSource : AbstractForceSource
 		if (!this._existsCheck)
 		{
 			this._existsCheck = true;
-			this._exists = FileManagerMaker.CreateBlueprintFileModelSaver(ProfilePaths.GamestateDir().ToString()).Exists(this.ExternalIndex);
+			this._exists = FileManagerMaker.CreateBlueprintFileModelSaver(Get.ProfilePaths.GamestateDir().ToString()).Exists(this.ExternalIndex);
 			if (this._exists)
 			{
 				AdvLogger.LogInfo(string.Format("CheckIsValid passed for {0} {1}", this.Data.Name, this.ExternalIndex), LogOptions.File);

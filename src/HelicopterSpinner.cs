@@ -30,6 +30,7 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Blocks.StatesAndTriggers;
+using SeltaVel.Common.CarriedObjects;
 
 /// <summary>
 /// Dedicated rotor hub. It collects blade efficacy from its node chain, spins a merged mesh, and

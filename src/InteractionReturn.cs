@@ -1,3 +1,5 @@
+using SeltaVel.Blocks.StatesAndTriggers;
+
 /// <summary>
 /// Text for the look-at panel: up to 50 lines in a fixed array, plus an optional name header and
 /// description header.

@@ -29,6 +29,8 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Effects;
+using SeltaVel.Localisation;
 
 public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<JetNode>
 {

@@ -35,6 +35,7 @@ using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Ui.Tips;
 using Ftd;
 using UnityEngine;
+using SeltaVel.Ftd.Obscuration_System;
 
 public class LaserDamageHelper
 {
@@ -82,7 +83,7 @@ public class LaserDamageHelper
 	{
 		// The cast is limited to 10 surfaces and checked against our own construct first, so a
 		// beam blocked by our own blocks stops at the muzzle and deals nothing.
-		_ourCaster.Setup(p1, dir, info.Range, 10, angle: false);
+		_ourCaster.Setup(p1, dir, info.Range, 10, countStartingPoint: false);
 		GridCastReturn gridCastReturn = _ourCaster.OneConstruct((ICastableParent)myC);
 		if (gridCastReturn.HitSomething)
 		{
@@ -185,7 +186,7 @@ public class LaserDamageHelper
 		shouldContinue = false;
 		// The default end point is full range, used when nothing is hit.
 		Vector3 point = p1 + dir * Mathf.Min(info.Range, RangeLimit);
-		_ourCaster.Setup(p1, dir, Mathf.Min(info.Range, RangeLimit), surfacesToCheck, angle: false);
+		_ourCaster.Setup(p1, dir, Mathf.Min(info.Range, RangeLimit), surfacesToCheck, countStartingPoint: false);
 		GridCastReturn gridCastReturn = _ourCaster.AllConstructs(StaticConstructablesManager.constructables);
 		// Shields are added after the construct cast, so the list is sorted again before and after
 		// the later object types join it.

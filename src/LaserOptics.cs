@@ -5,6 +5,7 @@ using SeltaVel.Core.Help;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
 using SeltaVel.Blocks.Weapons;
+using SeltaVel.Ftd.Weapons;
 
 [ClassNotifiesWhenLoaded]
 public class LaserOptics : LaserWeaponComponent

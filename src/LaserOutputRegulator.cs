@@ -4,6 +4,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Help;
 using SeltaVel.Ui.Tips;
+using SeltaVel.Ftd.Factories;
 
 /// <summary>
 /// The multipurpose laser's output regulator block.

@@ -29,6 +29,8 @@ using SeltaVel.Common.ChangeEvents.Listeners;
 using SeltaVel.Common.StatusChecking;
 using UnityEngine;
 using SeltaVel.Core.ChangeControl;
+using ImageFinder = SeltaVel.Core.ImageFinder;
+using Settings = SeltaVel.Ftd.Constructs.Modules.Main.Settings;
 
 public class LaserTransceiver : LaserComponent
 {

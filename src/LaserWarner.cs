@@ -34,6 +34,7 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Core.Math;
 using SeltaVel.Core.ChangeControl;
+using IxleMex.Ports;
 
 
 

@@ -13,6 +13,7 @@ using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Missiles.Components;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Readouts;
+using SeltaVel.Ftd.Missiles;
 
 [ConstructModule(typeof (IMainInteractions), typeof (IMainInteractionsRestricted))]
 public class MainConstructInteraction : MainConstructModule, IMainInteractions

@@ -40,7 +40,7 @@ public class MapTeleporter
 
 	private void Reset()
 	{
-		TeleportTime.NeverSet();
+		TeleportTime.Unset();
 	}
 
 	private void TearDown()

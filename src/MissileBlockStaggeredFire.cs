@@ -16,6 +16,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Ftd.Weapons;
+using SeltaVel.Ftd.Missiles;
 
 public class StaggerData : PrototypeSystem
 {

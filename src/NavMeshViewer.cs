@@ -1,6 +1,7 @@
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
+using static SeltaVel.Core.UniverseRepresentation.UniMath;
 using SeltaVel.Pathfinding.Agents;
 using SeltaVel.Pathfinding.Grids;
 using UnityEngine;

@@ -182,7 +182,7 @@ public class ParticleCannonEffect : MonoBehaviour
 		// The loop starts at 1 because each cast runs from the previous point to the current one.
 		for (int i = 1; i < 100; i++)
 		{
-			_ourReturn.Setup(worldPositions[i - 1], worldPositions[i] - worldPositions[i - 1], (worldPositions[i] - worldPositions[i - 1]).magnitude, num, treatUnloadedBlocksAsLoad: true);
+			_ourReturn.Setup(worldPositions[i - 1], worldPositions[i] - worldPositions[i - 1], (worldPositions[i] - worldPositions[i - 1]).magnitude, num, countStartingPoint: true);
 			_ourCaster.AllConstructs(StaticConstructablesManager.constructables);
 			if (!_ourReturn.HitSomething || _ourReturn.FirstHit.BlockHit == null)
 			{

@@ -19,6 +19,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using Ftd;
 
 /// <summary>
 /// Melee lens weapon that never fires projectiles; each scheduler tick it grid-casts along a curve

@@ -15,6 +15,7 @@ using SeltaVel.Core.Help;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Planets.Map;
 using SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
+using SupplyGroups = SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
 
 public class ResourceShortageWarningOverlay
 {

@@ -5,6 +5,7 @@ using SeltaVel.Core.JsonPlus.Converters;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.FromTheDepths.Planets;
 using UnityEngine;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 public static class RetrofitForce
 {

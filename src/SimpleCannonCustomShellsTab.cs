@@ -333,7 +333,7 @@ public class SimpleCannonCustomShellsTab : SuperScreen<WorldWarCannonCustomShell
 
 
         var button = segment.AddInterpretter(new
-            SubjectiveButton<int>(TheAmmoControllerToDisplayIndex, M.m(text), M.m((int I) => new ToolTip(GetSelectedListTooltipText(I), 200f)), null, (int I) => RemoveAmmoController(I))
+            SubjectiveButton<int>(TheAmmoControllerToDisplayIndex, M.m<int>(text), M.m((int I) => new ToolTip(GetSelectedListTooltipText(I), 200f)), null, (int I) => RemoveAmmoController(I))
         );
         button.Color = M.m((int I) => GetButtonColorSelected(I));
         button.TextColor = M.m((int I) => GetButtonColorSelected(I));

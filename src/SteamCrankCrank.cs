@@ -36,6 +36,7 @@ using SeltaVel.Blocks.Avatar;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Common.CarriedObjects;
 
 /// <summary>
 /// Crank block that links to a gearbox shaft. Each crank on a node takes the next index, and that

@@ -35,6 +35,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Blocks.SteamEngines;
+using SeltaVel.Common.CarriedObjects;
 
 /// <summary>
 /// A propeller that gains thrust from the crank node.

@@ -3,6 +3,8 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Types;
+using SeltaVel.Blocks.SteamEngines;
+using SeltaVel.Blocks.SteamEngines.Valves;
 
 public abstract class SteamStorageNodeComponent<TNode, TFeeler, TConnectedType> : BlockComponent<TNode, TFeeler, TConnectedType>, IBlockWithSteamStats, IBlock, IAlive, IFlagState where TNode : NodeAbstract, ISteamStorageNode where TFeeler : GenericFeeler<TNode> where TConnectedType : ConnectedTypeInfo, new()
 {

@@ -8,6 +8,8 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Blocks.SteamEngines;
+using SeltaVel.Blocks.SteamEngines.Valves;
 
 
 /// <summary>

@@ -8,6 +8,7 @@ using SeltaVel.Core.Types;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Core.Help;
+using SeltaVel.Core.ConstructSpecialInfo;
 
 /// <summary>
 /// Stores a construct's recorded speeds, their power, fuel and material costs, and its altitude.

@@ -20,6 +20,7 @@ using UnityEngine;
 
 using SeltaVel.Ui.Consoles.Interpretters.Constraints;
 using SeltaVel.Ui.Enums;
+using SeltaVel.Blocks.SubvehicleSpawning;
 
 /// <summary>
 /// Console for one video block. The camera list is built once, in the constructor, so cameras added

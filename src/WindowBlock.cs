@@ -1,3 +1,5 @@
+using SeltaVel.Common.CarriedObjects;
+
 /// <summary>
 /// A plain block whose only extra behaviour is registering a carried object when it starts.
 /// </summary>

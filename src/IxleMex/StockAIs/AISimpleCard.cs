@@ -31,7 +31,7 @@ namespace IxleMex.StockAIs
         /// Drops this card's packages from the master once the block is removed for good or the
         /// construct is destroyed.
         /// </summary>
-        public override void StateChanged(SeltaVel.Blocks.BlockStates.IBlockStateChange change)
+        public override void StateChanged(IBlockStateChange change)
         {
             base.StateChanged(change);
             // Clients never add or remove packages here, so they have nothing to clean up.

@@ -1,4 +1,5 @@
 // Replacement for the framework's ICarriedObjectReference, written from its callers.
+using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Ftd.Constructs.Modules.All.Carrying;
 using UnityEngine;
 
@@ -7,7 +8,7 @@ namespace SeltaVel.Common.CarriedObjects
 	/// <summary>
 	/// An object carried by a construct, placed relative to the block that owns it.
 	/// </summary>
-	public interface ICarriedObjectReference
+	public interface ICarriedObjectReference : ITransformer
 	{
 		GameObject ObjectItself { get; }
 		ICarriedObjects Carrier { get; set; }

@@ -1,5 +1,6 @@
 // Replacement for the framework's AdvRespondingModuleVariableGoverner, written from its callers.
 using System;
+using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 
@@ -25,6 +26,9 @@ namespace SeltaVel.Common.Controls
 		public float _maxChangePerSecond = 1f;
 
 		public Var<float> GovernedValue { get; } = new Var<float>(0f);
+
+		/// <summary>Whether a value leaving the range is held at its ends or wrapped round (as an angle is).</summary>
+		public ClampMode ClampMode { get; set; } = ClampMode.Clamp;
 
 		public override float Min
 		{
@@ -70,7 +74,19 @@ namespace SeltaVel.Common.Controls
 
 		private float Clamp(float value)
 		{
-			return Math.Max(_min.Us, Math.Min(_max.Us, value));
+			float min = _min.Us;
+			float max = _max.Us;
+			if (ClampMode == ClampMode.Wrap && max > min)
+			{
+				float span = max - min;
+				float wrapped = (value - min) % span;
+				if (wrapped < 0f)
+				{
+					wrapped += span;
+				}
+				return min + wrapped;
+			}
+			return Math.Max(min, Math.Min(max, value));
 		}
 
 		public void IncreaseGovernedValue(float deltaTime, float factor)

@@ -37,6 +37,7 @@ namespace SeltaVel.Common.Forces
 		localised,
 		Liftoff,
 		PropulsionThrust,
-		DownForce0
+		DownForce0,
+		resistance
 	}
 }

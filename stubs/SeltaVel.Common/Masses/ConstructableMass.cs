@@ -121,7 +121,7 @@ namespace SeltaVel.Common.Masses
 			{
 				return;
 			}
-			rigidbody.mass = (float)kg;
+			rigidbody.mass = (float)new Mass(kg, MassUnit.Kilogram).UnitySimulationMass;
 			rigidbody.centerOfMass = lcom;
 		}
 

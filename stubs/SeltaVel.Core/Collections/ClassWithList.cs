@@ -21,9 +21,11 @@ namespace SeltaVel.Core.Collections
 			Objects.Remove(item);
 		}
 
-		public void CleanUp()
+		/// <summary>Empties the list; hands back null for the holder to drop its reference.</summary>
+		public ClassWithList<T> CleanUp()
 		{
 			Objects.Clear();
+			return null;
 		}
 	}
 }

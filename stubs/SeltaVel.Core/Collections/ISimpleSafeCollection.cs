@@ -23,7 +23,7 @@ namespace SeltaVel.Core.Collections
 		/// <summary>Publishes what has been gathered.</summary>
 		void Done();
 
-		/// <summary>Empties both the gathering and what was published.</summary>
-		void CleanUp();
+		/// <summary>Empties both the gathering and what was published; hands back null for the holder to drop its reference.</summary>
+		ISimpleSafeCollection<T> CleanUp();
 	}
 }

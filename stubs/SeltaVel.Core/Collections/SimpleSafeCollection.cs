@@ -63,13 +63,14 @@ namespace SeltaVel.Core.Collections
 			}
 		}
 
-		public void CleanUp()
+		public ISimpleSafeCollection<T> CleanUp()
 		{
 			lock (_sync)
 			{
 				_gathering.Clear();
 				_published = new List<T>();
 			}
+			return null;
 		}
 
 		public IEnumerator<T> GetEnumerator()

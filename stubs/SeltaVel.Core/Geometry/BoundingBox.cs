@@ -45,7 +45,9 @@ namespace SeltaVel.Core.Geometry
 		Vector3 Global(float x, float y, float z) => P + R * new Vector3(x, y, z);
 
 		public Vector3 GlobalCentre => Global((m.x + M.x) / 2f, (m.y + M.y) / 2f, (m.z + M.z) / 2f);
-		public Vector3 GlobalFrontCentreCentre => Global((m.x + M.x) / 2f, (m.y + M.y) / 2f, M.z);
+		/// <summary>The centre of the front face, moved the given distance further forward.</summary>
+		public Vector3 GlobalFrontCentreCentre(float forwardDistance) => Global((m.x + M.x) / 2f, (m.y + M.y) / 2f, M.z + forwardDistance);
+
 		public Vector3 GlobalFrontCentreLeft => Global(m.x, (m.y + M.y) / 2f, M.z);
 		public Vector3 GlobalFrontCentreRight => Global(M.x, (m.y + M.y) / 2f, M.z);
 		public Vector3 GlobalBackCentreLeft => Global(m.x, (m.y + M.y) / 2f, m.z);

@@ -18,6 +18,12 @@ namespace SeltaVel.Core.Help
 			};
 		}
 
+		/// <summary>The guid made from the first four ints.</summary>
+		public static Guid IntsToGuid(int[] ints)
+		{
+			return IntsToGuid(ints[0], ints[1], ints[2], ints[3]);
+		}
+
 		public static Guid IntsToGuid(int i1, int i2, int i3, int i4)
 		{
 			byte[] bytes = new byte[16];

@@ -16,10 +16,10 @@ namespace SeltaVel.Core.Help
 		}
 
 		/// <summary>A hash of the elements from start up to (not including) end, taken backwards when reverse is set.</summary>
-		public static int Hash<T>(T[] array, int start, int end, bool reverse = false)
+		public static int Hash<T>(IList<T> array, int start, int end, bool reverse = false)
 		{
 			int from = Math.Max(0, start);
-			int to = Math.Min(array.Length, end);
+			int to = Math.Min(array.Count, end);
 			EqualityComparer<T> comparer = EqualityComparer<T>.Default;
 			unchecked
 			{

@@ -77,6 +77,34 @@ namespace SeltaVel.Core.Help
 			return sb.ToString();
 		}
 
+		/// <summary>Reads the value of a tag as a number (or other convertible type); false when the tag is absent or the value does not read as one.</summary>
+		public static bool ExtractData<T>(string text, out T value, string tag) where T : IConvertible
+		{
+			value = default(T);
+			string raw;
+			if (!ExtractData(text, out raw, tag))
+			{
+				return false;
+			}
+			try
+			{
+				value = (T)Convert.ChangeType(raw, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+				return true;
+			}
+			catch (FormatException)
+			{
+				return false;
+			}
+			catch (InvalidCastException)
+			{
+				return false;
+			}
+			catch (OverflowException)
+			{
+				return false;
+			}
+		}
+
 		/// <summary>Reads the value of a tag written as TAG=value; (or up to the end of the line) in a text.</summary>
 		public static bool ExtractData(string text, out string value, string tag)
 		{

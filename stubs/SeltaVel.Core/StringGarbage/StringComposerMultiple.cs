@@ -1,4 +1,4 @@
-// Replacement for the framework's StringComposerMultiple (joins a prefix and a value into a string once, and hands out the same string after), written from its callers.
+// Replacement for the framework's StringComposerMultiple (joins a prefix and a value, or fills a format with the value, into a string once, and hands out the same string after), written from its callers.
 using System.Collections.Generic;
 
 namespace SeltaVel.Core.StringGarbage
@@ -18,11 +18,16 @@ namespace SeltaVel.Core.StringGarbage
 				}
 				if (!byValue.TryGetValue(value, out string made))
 				{
-					made = prefix + value;
+					made = prefix.Contains("{0}") ? string.Format(prefix, value) : prefix + value;
 					byValue[value] = made;
 				}
 				return made;
 			}
+		}
+
+		public string Make<TValue>(string prefix, TValue value) where TValue : T
+		{
+			return Make(prefix, (T)value);
 		}
 	}
 }

@@ -21,6 +21,37 @@ namespace SeltaVel.Core.Types
 			this.y = y;
 		}
 
+		/// <summary>x at 0, y at 1.</summary>
+		public int this[int index]
+		{
+			get
+			{
+				switch (index)
+				{
+					case 0:
+						return x;
+					case 1:
+						return y;
+					default:
+						throw new IndexOutOfRangeException("Vector2i has no element " + index);
+				}
+			}
+			set
+			{
+				switch (index)
+				{
+					case 0:
+						x = value;
+						break;
+					case 1:
+						y = value;
+						break;
+					default:
+						throw new IndexOutOfRangeException("Vector2i has no element " + index);
+				}
+			}
+		}
+
 		public static Vector2i operator +(Vector2i a, Vector2i b) => new Vector2i(a.x + b.x, a.y + b.y);
 		public static Vector2i operator -(Vector2i a, Vector2i b) => new Vector2i(a.x - b.x, a.y - b.y);
 		public static Vector2i operator -(Vector2i a) => new Vector2i(-a.x, -a.y);

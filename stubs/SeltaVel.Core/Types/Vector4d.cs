@@ -11,7 +11,7 @@ namespace SeltaVel.Core.Types
 		public double z;
 		public double w;
 
-		public Vector4d(double x, double y, double z, double w = 0)
+		public Vector4d(double x, double y, double z = 0, double w = 0)
 		{
 			this.x = x;
 			this.y = y;

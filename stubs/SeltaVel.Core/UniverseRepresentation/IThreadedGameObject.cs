@@ -7,10 +7,28 @@ namespace SeltaVel.Core.UniverseRepresentation
 {
 	public interface IThreadedGameObject
 	{
+		/// <summary>The object's transform; only for the main thread.</summary>
+		Transform myTransform { get; }
+
+		Rigidbody Rigidbody { get; }
+
+		Vector3 MainThreadForward { get; }
+
+		Vector3 MainThreadLocalPosition { get; set; }
+
+		Quaternion MainThreadLocalRotation { get; set; }
+
+		void SetName(string name);
+
+		void DestroyYourself();
+
 		/// <summary>The position cached on the main thread, safe to read from other threads.</summary>
 		Vector3 SafePosition { get; }
 
 		Quaternion SafeRotation { get; }
+
+		/// <summary>The quickest position to read from any thread: the cached one.</summary>
+		Vector3 FastPosition { get; }
 
 		/// <summary>The position read live; only for the main thread.</summary>
 		Vector3 MainThreadPosition { get; set; }

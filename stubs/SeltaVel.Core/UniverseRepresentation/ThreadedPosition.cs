@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace SeltaVel.Core.UniverseRepresentation
 {
-	public class ThreadedPosition
+	public class ThreadedPosition : ISettablePositionAndRotation, ITransformer
 	{
 		readonly object _sync = new object();
 		Vector3 _position;
@@ -32,6 +32,10 @@ namespace SeltaVel.Core.UniverseRepresentation
 			}
 		}
 
+		public Vector3 SafePosition => Position;
+
+		public Quaternion SafeRotation => Rotation;
+
 		public IGlobalPosition GlobalPosition { get; private set; }
 
 		public void AnyThreadPositionSet(Vector3 position)
@@ -47,6 +51,15 @@ namespace SeltaVel.Core.UniverseRepresentation
 			lock (_sync)
 			{
 				_rotation = rotation;
+			}
+		}
+
+		/// <summary>Moves the position by the step from currentPosition (where the caller found it) to newPosition.</summary>
+		public void RequestPositionShift(Vector3 newPosition, Vector3 currentPosition)
+		{
+			lock (_sync)
+			{
+				_position += newPosition - currentPosition;
 			}
 		}
 

@@ -14,7 +14,10 @@ namespace SeltaVel.Core.Widgets
 		/// <summary>Seconds of game time since this was set; infinity when it never was.</summary>
 		public float Since => _set ? GameTimer.Instance.TimeCache - Last : float.PositiveInfinity;
 
-		public bool NotSetThisFrame => _frameSet != GameTimer.Instance.FrameCounter;
+		public bool NotSetThisFrame()
+		{
+			return _frameSet != GameTimer.Instance.FrameCounter;
+		}
 
 		public void Now()
 		{

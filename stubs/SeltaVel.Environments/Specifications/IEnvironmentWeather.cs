@@ -3,10 +3,17 @@
 namespace SeltaVel.Environments.Specifications
 {
 	/// <summary>
-	/// A spell of weather, and how long it has left.
+	/// A spell of weather: its name, the music tag it calls for, how long it has left, and how
+	/// long it is held whatever else happens.
 	/// </summary>
 	public interface IEnvironmentWeather
 	{
+		string Name { get; set; }
+
+		string SongHashTag { get; set; }
+
 		float Duration { get; set; }
+
+		float ForceTime { get; set; }
 	}
 }

@@ -14,6 +14,11 @@ namespace SeltaVel.Ui.Consoles
 	{
 		public readonly List<ConsoleWindow> Windows = new List<ConsoleWindow>();
 
+		/// <summary>A GUI whose subject is given when it is activated.</summary>
+		protected ConsoleUi()
+		{
+		}
+
 		protected ConsoleUi(T focus) : base(focus)
 		{
 		}

@@ -97,6 +97,20 @@ namespace SeltaVel.Core.Serialisation.AsDouble
 			return false;
 		}
 
+		/// <summary>Moves to just after the next marker of any kind. False (and no move) when there is none.</summary>
+		public bool FindDelimiterAndSpoolToIt()
+		{
+			for (int i = _position; i < _data.Length; i++)
+			{
+				if (IsMarker(_data[i]))
+				{
+					_position = i + 1;
+					return true;
+				}
+			}
+			return false;
+		}
+
 		/// <summary>How many elements there are from here to the next marker of the given kind (or any marker), or to the end.</summary>
 		public int ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType type, bool anyMarker = false)
 		{

@@ -65,6 +65,12 @@ namespace SeltaVel.Ui.Consoles.Styles
 			ClearOnceOffs();
 		}
 
+		/// <summary>Lays out a label without a tip; the stand-in GUI draws nothing.</summary>
+		public void Layout(string text, params GUILayoutOption[] options)
+		{
+			Layout(text, null, options);
+		}
+
 		/// <summary>Draws a label in a rectangle; the stand-in GUI draws nothing.</summary>
 		public void Rect(Rect rect, string text, string toolTip = null)
 		{

@@ -22,10 +22,11 @@ namespace SeltaVel.Ui.Special.ButtonsAndBars
 			Dots.Add(dot);
 		}
 
-		/// <summary>Drops the dots when their thing goes away.</summary>
-		public void CleanUp()
+		/// <summary>Drops the dots when their thing goes away; hands back null for the holder to drop its reference.</summary>
+		public DotSet<T> CleanUp()
 		{
 			Dots.Clear();
+			return null;
 		}
 
 		/// <summary>The dots that would be drawn for the subject at the position; the stand-in GUI draws nothing.</summary>

@@ -111,7 +111,7 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 
         public void Reset()
         {
-            ChangeTime.NeverSet();
+            ChangeTime.Unset();
             Fleets.Clear();
         }
     }

@@ -1,9 +1,11 @@
 using SeltaVel.Core.AnalyticLogging;
 using SeltaVel.Core.Help;
+using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ftd.AchievementsAndStats;
 using SeltaVel.Modding;
+using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
 using JetBrains.Annotations;
 

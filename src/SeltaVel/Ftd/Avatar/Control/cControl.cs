@@ -16,7 +16,6 @@ namespace SeltaVel.Ftd.Avatar.Control
 	using PlayerProfiles;
 	using GridCasts;
 	using GridCasts.Interfaces;
-	using Core.Settings;
 	using Core;
 
 	using Core.Pooling;
@@ -27,13 +26,11 @@ namespace SeltaVel.Ftd.Avatar.Control
 	using System.Runtime.Serialization.Formatters.Binary;
 	using System.IO;
 	using Common.Controls.Hud;
-	using gui.Account.Pages.Gameplay.GameplayOptions;
 	using Localisation;
 	using Localisation.Runtime.FileManagers.Files;
 	using Multiplayer.NetworkCommunication;
 	using Movement;
 	using Ui.Displayer;
-	using Utilities.Maths;
 	using Object = UnityEngine.Object;
 
 	/// <summary>

@@ -47,7 +47,7 @@ namespace SeltaVel.Ftd.Game.FactionBattleStarting
         {
             get
             {
-                return Game.GAME_STATE.GetGameType() != Game.enumGameType.worldeditor &&
+                return GAME_STATE.GetGameType() != enumGameType.worldeditor &&
                        Planets.Instances.InstanceSpecification.i.Header.IsAnyCampaign;
             }
         }

@@ -119,7 +119,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			if (flag)
 			{
 				float start = ProjectileProfiler.Instance.CastingConstructs.Start();
-				_ourGridCaster.Setup(currentPosition, normalisedDirection, distance, 1, contextOfConstructOfOwner: true, velocity);
+				_ourGridCaster.Setup(currentPosition, normalisedDirection, distance, 1, countStartingPoint: true, velocity);
 				GridCastReturn gridCastReturn = _ourGridCaster.AllConstructs(StaticConstructablesManager.constructables);
 				ProjectileProfiler.Instance.CastingConstructs.Finish(start);
 				// Constructs are checked first and the object casts are skipped once one is hit.
@@ -167,7 +167,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			if (flag)
 			{
 				float start = (P.Active ? ProjectileProfiler.Instance.CastingConstructs.Start() : 0f);
-				_ourGridCaster.Setup(currentPosition, normalisedDirection, distance + 2f, 15, contextOfConstructOfOwner: true, velocity);
+				_ourGridCaster.Setup(currentPosition, normalisedDirection, distance + 2f, 15, countStartingPoint: true, velocity);
 				// Carries the barrier state across ticks; it is written back once the casts
 				// finish.
 				_ourGridCaster.Hits.InitialBarrierCondition = pState.BarrierCondition;

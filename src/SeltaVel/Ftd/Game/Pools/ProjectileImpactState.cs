@@ -106,7 +106,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			DontHitAgain = null;
 			ProjectileFinished = false;
 			PenetrationDepthSoFar = 0f;
-			_firstSurface.NeverSet();
+			_firstSurface.Unset();
 		}
 
 		/// <summary>

@@ -237,7 +237,7 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
 			GridCastReturn gridCastReturn = _ourGridCaster.GridCastOneConstructables(_mainConstruct);
 			if (gridCastReturn.HitSomething)
 			{
-				AvatarColliderGenerator.ActivateFor(_mainConstruct, gridCastReturn.FirstHit.DynamicJustPriorToCellInPointGlobal(), 3);
+				AvatarColliderGenerator.ActivateFor(_mainConstruct, gridCastReturn.FirstHit.DynamicJustPriorToCellInPointGlobal, 3);
 				gridCastReturn.FinishedWithForNow();
 				return true;
 			}

@@ -43,7 +43,7 @@ namespace SeltaVel.Ftd.Modes.Changing
 				throw new System.Exception("Planet Header was null");
 			}
 
-			Game.CoordFrameController.Instance.SetMainFrameUniverseCoords(Planet.i.File?.Header?.GetDefaultWorldPosition() ?? Vector3d.Zero, false);
+			SeltaVel.Game.CoordFrameController.Instance.SetMainFrameUniverseCoords(Planet.i.File?.Header?.GetDefaultWorldPosition() ?? Vector3d.Zero, false);
 			// A default instance is set up so the menu has a world to show behind it.
 			Planet.i.SetupADefaultInstance();
 			BootProfiler.StopLast();

@@ -39,7 +39,6 @@ using SeltaVel.Common.Display;
 using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Core.Timing.Internal;
 using SeltaVel.Common.Colliders.Lookup;
-using DG.Tweening;
 using SeltaVel.Effects.Pools.Trails;
 
 namespace SeltaVel.Ftd.Modes.CustomBattleMode

@@ -10,6 +10,7 @@ using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Types;
 using SeltaVel.Environments;
 using SeltaVel.FromTheDepths.Game;
+using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Ftd.Avatar.Build;

@@ -2,6 +2,7 @@ using System.Linq;
 using SeltaVel.Common.Modules;
 using SeltaVel.Ftd.Constructs.Modules.Laying;
 using SeltaVel.Modding;
+using SeltaVel.Blocks.SubvehicleSpawning;
 
 namespace Ftd.Constructs.Modules.Main.Basics
 {

@@ -39,6 +39,7 @@ namespace SeltaVel.Ftd.Avatar.Build.Checklist
     using SeltaVel.Localisation;
     using SeltaVel.Ai.TargetProgrammes;
 using SeltaVel.Ai;
+using SeltaVel.Ai.Modules;
 
     /// <summary>
     /// Owns the four checklists and draws them in one scrolling panel; Check must run for the
@@ -113,7 +114,7 @@ using SeltaVel.Ai;
                 ChecklistTextStillToDo = _locFile.Get("Item_ShipsWheel_ToDo", "Ship's wheel", true),
                 ChecklistTextFinished = _locFile.Get("Item_ShipsWheel_Finished", "Ship's wheel", true),
                 MouseOverToolTip = new ToolTip(_locFile.Get("Item_ShipsWheel_Tip", "Without a ship's wheel (or similar controller) you won't be able to control your ship.", true), 200),
-                fnIsCompleted = t => t.iBlockTypeStorage.ControllerStore.Blocks.Any(tt => tt.Data.Type == (int)enumConstructableControllerModes.waterSimple)
+                fnIsCompleted = t => t.iBlockTypeStorage.ControllerStore.Blocks.Any(tt => tt.Data.Type.Us == enumConstructableControllerModes.waterSimple)
 
             });
             ShipList.AddItem(new ChecklistItem(
@@ -294,7 +295,7 @@ using SeltaVel.Ai;
                 ChecklistTextStillToDo = _locFile.Get("Item_VehicleController_ToDo", "Place a Vehicle Controller (in air mode)", true),
                 ChecklistTextFinished = _locFile.Get("Item_VehicleController_Finished", "Place a Vehicle Controller (in air mode)", true),
                 MouseOverToolTip = new ToolTip(_locFile.Get("Item_VehicleController_Tip", "A vehicle controller in air mode is the best way to control most planes.", true), 200),
-                fnIsCompleted = t => t.iBlockTypeStorage.ControllerStore.Blocks.Any(tt => tt.Data.Type == (int)enumConstructableControllerModes.air)
+                fnIsCompleted = t => t.iBlockTypeStorage.ControllerStore.Blocks.Any(tt => tt.Data.Type.Us == enumConstructableControllerModes.air)
 
             });
 

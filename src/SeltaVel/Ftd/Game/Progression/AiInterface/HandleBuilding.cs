@@ -61,7 +61,7 @@ namespace SeltaVel.Ftd.Game.Progression.AiInterface
             {
                 // A zero spend is accepted; only a nonzero spend that differs from the prediction
                 // is logged.
-                if (aiUnitSpawner.PointsSpent.IsAnyPresent() && !aiUnitSpawner.PointsSpent.Equals(buildOrder.ItemToBuild.ResourceCostPlusResourceProcurementLevels))
+                if (aiUnitSpawner.PointsSpent.IsAnyPresent && !aiUnitSpawner.PointsSpent.Equals(buildOrder.ItemToBuild.ResourceCostPlusResourceProcurementLevels))
                 {
                     AdvLogger.LogError(string.Format("I don't know why the material cost was not equal to what we predicted it to be, or 0. Using flag {0}. Expected {1}mats, spent {2} mats and {3} energy.", new object[]
                     {

@@ -358,7 +358,7 @@ namespace SeltaVel.Ftd.Planets.Instances.Headers
         /// Derived from DesignDifficultyWeighting each time it is read, so it is not serialised.
         /// </summary>
         [JsonIgnore]
-        public float KillToDeathDesired => Factions.SpawnChanceModifier.DesignDifficultyToKillToDeath(DesignDifficultyWeighting);
+        public float KillToDeathDesired => Planets.Factions.SpawnChanceModifier.DesignDifficultyToKillToDeath(DesignDifficultyWeighting);
 
 
         /// <summary>

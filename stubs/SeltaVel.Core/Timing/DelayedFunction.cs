@@ -1,0 +1,19 @@
+// Replacement for the framework's DelayedFunction (a function called again each time its period of game time has passed), written from its callers.
+using System;
+
+namespace SeltaVel.Core.Timing
+{
+	public class DelayedFunction<T>
+	{
+		public Action<T> FunctionToCall;
+
+		/// <summary>Seconds between calls.</summary>
+		public float Period;
+
+		/// <summary>Seconds before the first call; the period when not given.</summary>
+		public float? FirstCallPeriod;
+
+		/// <summary>Seconds left before the next call.</summary>
+		public float TimeUntilCall;
+	}
+}
