@@ -12,6 +12,7 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using System;
 using UnityEngine;
+using SeltaVel.Ai;
 
 /// <summary>
 /// Old movement card. Values loaded from an old design build one aerial behaviour and one

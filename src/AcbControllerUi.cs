@@ -16,6 +16,7 @@ using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Texts;
 using SeltaVel.Ui.Consoles.Builders;
 using SeltaVel.Ui.Consoles.Interpretters;
+using SeltaVel.Common.CarriedObjects;
 
 /// <summary>
 /// The Controller button UI.

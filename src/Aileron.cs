@@ -18,6 +18,7 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Common.CarriedObjects;
+using SeltaVel.Ui.Displayer;
 
 /// <summary>
 /// Aileron block that pushes up or down on the vehicle with a force proportional to forward speed,

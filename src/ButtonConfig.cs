@@ -13,6 +13,7 @@ using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Consoles.Builders;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using UnityEngine;
+using SeltaVel.Common.CarriedObjects;
 
 
 /// <summary>

@@ -81,7 +81,7 @@ public class CSave
             // reloads docked in place.
             if (saveDronesInWithBlueprint && C.Main.GetForce().MothershipAndDrone.IsDrone)
             {
-                DronePositioning mothershipLatch = C.Main.GetForce().MothershipAndDrone.MothershipLatch;
+                DronePositioning mothershipLatch = C.Main.GetForce().MothershipAndDrone.MothershipLatch.Them;
 
                 BP.LocalPosition = mothershipLatch.GetLocalPosition();
                 BP.LocalRotation = mothershipLatch.GetLocalRotation();

@@ -9,7 +9,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Networking.Grid;
 using SeltaVel.Core.Returns.UniversalTransforms;
-using SeltaVel.Core.Returns.UnviersalTransforms;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;

@@ -70,6 +70,7 @@ using SeltaVel.Ui.Tips.Types;
 using Newtonsoft.Json;
 using UnityEngine;
 using SeltaVel.Core.ConstructSpecialInfo;
+using Ftd.Planets.Factions.Players;
 
 [Serializable]
 public class Force : IResourceBarUiInstructions, IBattleForce, ICommonForce, IHasAFactionDesign, IAvoidable, IMemberOfSupplyGroup, SeltaVel.Core.Help.Clusterer.IClusterable<IMemberOfSupplyGroup>, IOffscreenBattleForce

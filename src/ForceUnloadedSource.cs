@@ -10,6 +10,7 @@ using SeltaVel.Ftd.Constructs.Modules.All.Resources;
 using SeltaVel.Ftd.Fleets.Forces;
 using SeltaVel.Ftd.Persistence.Inits;
 using UnityEngine;
+using Ftd.Files.In_Game_Methods;
 
 /// <summary>
 /// Force whose blueprint stays on disk in the gamestate folder, found by external index.

@@ -84,6 +84,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
+using static SeltaVel.Common.Forces.ForcePools;
 
 public static class GameStarterCode {
   private static bool _logsAlreadyRead;

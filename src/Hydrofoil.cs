@@ -20,6 +20,7 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using SeltaVel.Ui.Displayer;
 
 /// <summary>
 /// Hydrofoil fin whose angle is limited to ±45° and whose force grows with speed along its forward

@@ -24,6 +24,7 @@ using SeltaVel.StrategicAi;
 using UnityEngine;
 using Ftd.Multiplayer;
 using Ftd.Planets.Factions.Players;
+using Ftd.Files.In_Game_Methods;
 
 /// <summary>
 /// Coordinates lobby membership, match rules, team assignment and map or save sync between host and

@@ -13,6 +13,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Special.Overlays;
 using UnityEngine;
+using static SeltaVel.Common.Forces.ForcePools;
 
 public class Overlay : OverlayAbstract
 {

@@ -14,6 +14,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ftd.Constructs.Modules.Main.Blocks;
 using SeltaVel.Ui.Displayer.Types;
+using SeltaVel.Ui.Displayer;
 
 public class TeleportPad : Block
 {

@@ -10,6 +10,7 @@ using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
+using SeltaVel.Common.CarriedObjects;
 
 public class WorldWarCannon : WorldWarCannonBase
 {

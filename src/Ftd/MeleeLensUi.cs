@@ -1,6 +1,7 @@
 namespace Ftd
 {
     using SeltaVel.Common.Genorics;
+    using SeltaVel.Core.Help;
     using SeltaVel.Ftd.Constructs.Modules.All.Control;
     using SeltaVel.Ftd.ParticleCannons;
     using SeltaVel.Ftd.ParticleCannons.MeleeLens;

@@ -21,8 +21,6 @@ namespace SeltaVel.Common.CarriedObjects
 		Vector3 LocalPosition { get; }
 		Vector3 LocalInVehiclePosition { get; }
 		Vector3 SafeLocalPosition { get; }
-		Vector3 SafePosition { get; }
-		Quaternion SafeRotation { get; }
 		Vector3 SafeForward { get; }
 		Vector3 SafeUp { get; }
 		void SetLocalPosition(Vector3 localPosition);

@@ -18,6 +18,16 @@ namespace SeltaVel.Core.UniverseRepresentation
 			_frame = frame;
 		}
 
+		public Vector3d FramePositionToUniversalPosition(Vector3 framePosition)
+		{
+			return _frame().FramePositionToUniversalPosition(framePosition);
+		}
+
+		public Vector3 UniversalPositionToFramePosition(Vector3d universalPosition)
+		{
+			return _frame().UniversalPositionToFramePosition(universalPosition);
+		}
+
 		/// <summary>Height above sea level of a point in the frame's scene.</summary>
 		public float GetAltitude(Vector3 framePoint)
 		{

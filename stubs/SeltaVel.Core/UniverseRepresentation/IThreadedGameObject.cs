@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace SeltaVel.Core.UniverseRepresentation
 {
-	public interface IThreadedGameObject
+	public interface IThreadedGameObject : ITransformer
 	{
 		/// <summary>The object's transform; only for the main thread.</summary>
 		Transform myTransform { get; }
@@ -21,11 +21,6 @@ namespace SeltaVel.Core.UniverseRepresentation
 		void SetName(string name);
 
 		void DestroyYourself();
-
-		/// <summary>The position cached on the main thread, safe to read from other threads.</summary>
-		Vector3 SafePosition { get; }
-
-		Quaternion SafeRotation { get; }
 
 		/// <summary>The quickest position to read from any thread: the cached one.</summary>
 		Vector3 FastPosition { get; }

@@ -74,7 +74,7 @@ namespace SeltaVel.Blocks.BreadBoards
             {
                 // Passing the flagship's velocity along with its position lets the position info
                 // account for its motion.
-                Ai.Targetting.TargetPositionInfo targetPositionInfoForThisPoint = this._construct.GetTargetPositionInfoForThisPoint(mainConstruct.SafePosition, mainConstruct.Velocity, false);
+                SeltaVel.Ai.Targetting.TargetPositionInfo targetPositionInfoForThisPoint = this._construct.GetTargetPositionInfoForThisPoint(mainConstruct.SafePosition, mainConstruct.Velocity, false);
                 this.AOutputs[0].SetValue<float>(1f);
                 this.AOutputs[1].SetValue<float>(targetPositionInfoForThisPoint.Range);
                 // Altitude is taken from the y component of the returned position.

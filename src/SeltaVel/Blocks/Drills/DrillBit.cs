@@ -143,7 +143,7 @@ namespace SeltaVel.Blocks.Drills
 					if (!flag3)
 					{
 						Vector3 gameWorldPosition = this.GameWorldPosition;
-						Collider[] array = Physics.OverlapSphere(gameWorldPosition, this.DrillCheckAgainRadius);
+						Collider[] array = UnityEngine.Physics.OverlapSphere(gameWorldPosition, this.DrillCheckAgainRadius);
 						bool flag4 = false;
 						Vector2 damageAndAp = base.Node.GetDamageAndAp(this.DrillSize);
 						KineticDamageDescription damageDescription = new KineticDamageDescription(this.MainConstruct.GunnerReward, damageAndAp.x, damageAndAp.y, false);

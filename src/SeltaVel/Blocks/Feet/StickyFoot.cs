@@ -116,7 +116,7 @@ namespace SeltaVel.Blocks.Feet
 
             // The ray reaches the clearance plus 0.6, so a clearance of 0 still detects terrain
             // 0.6 below the foot.
-            if (Physics.Raycast(ray, out RaycastHit hit, Data.Clearance.Us + 0.5f + 0.1f, LayerMasks.Terrain))
+            if (UnityEngine.Physics.Raycast(ray, out RaycastHit hit, Data.Clearance.Us + 0.5f + 0.1f, LayerMasks.Terrain))
             {
                 // Only a hit or a miss is returned, never a partial strength.
                 return 1;

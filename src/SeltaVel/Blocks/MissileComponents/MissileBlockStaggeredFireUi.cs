@@ -22,7 +22,7 @@ namespace SeltaVel.Blocks.MissileComponents
             segment.SpaceAbove = 30f;
             // The lambda only names the "Stagger" parameter on StaggerData; the slider reads and
             // writes _focus.Data directly, so changes apply without a separate save step.
-            segment.AddInterpretter<SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.SubjectiveFloatClampedWithNub<SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float>>>(SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.Quick.SliderNub<SeltaVel.Blocks.MissileComponents.StaggerData>(_focus.Data, (SeltaVel.Blocks.MissileComponents.StaggerData x) => "Stagger", null));
+            segment.AddInterpretter<SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.SubjectiveFloatClampedWithNub<SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float>>>(SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.Quick.SliderNub<StaggerData>(_focus.Data, (StaggerData x) => "Stagger", null));
             return window;
         }
     }

@@ -76,12 +76,12 @@ namespace SeltaVel.Blocks.StatesAndTriggers
 
             if (Constants.Get.IsInGame)
             {
-                _arrow = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject(new CarriedObjectReference(this, new ArrowMaker(GameWorldPosition, GameWorldRotation) { Length = 1.5f, ThicknessFactor = 1f, Color = ArrowColor.White }.MakeArrow(), LocalPosition, LocalRotation, Core.LevelOfDetail.LowDetail));
+                _arrow = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject(new CarriedObjectReference(this, new ArrowMaker(GameWorldPosition, GameWorldRotation) { Length = 1.5f, ThicknessFactor = 1f, Color = ArrowColor.White }.MakeArrow(), LocalPosition, LocalRotation, LevelOfDetail.LowDetail));
             }
 
             // Slot 0 is carried at low detail and RenderArrow is its callback. The callback is
             // hooked up even when no arrow was made outside the game.
-            var arrowCarrier = CarryThisWithUs(0, Core.LevelOfDetail.LowDetail);
+            var arrowCarrier = CarryThisWithUs(0, LevelOfDetail.LowDetail);
             arrowCarrier.Callback = RenderArrow;
         }
 

@@ -60,11 +60,11 @@ namespace SeltaVel.Blocks.SteamEngines
             {
                 // The node set is created on first use. Removal below uses Get, which relies on
                 // that set already existing.
-                MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.GetOrConstruct<SeltaVel.Blocks.SteamEngines.SteamPipeNodeSet>((MainConstruct)MainConstruct, (mainConstruct) => new SeltaVel.Blocks.SteamEngines.SteamPipeNodeSet(mainConstruct)).AddBlock(this);
+                MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.GetOrConstruct<SteamPipeNodeSet>((MainConstruct)MainConstruct, (mainConstruct) => new SteamPipeNodeSet(mainConstruct)).AddBlock(this);
             }
             else if (change.IsLostToConstructOrConstructLost)
             {
-                MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.Get<SeltaVel.Blocks.SteamEngines.SteamPipeNodeSet>().RemoveBlock(this);
+                MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.Get<SteamPipeNodeSet>().RemoveBlock(this);
             }
         }
 

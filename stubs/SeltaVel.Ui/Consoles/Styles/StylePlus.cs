@@ -60,15 +60,9 @@ namespace SeltaVel.Ui.Consoles.Styles
 		}
 
 		/// <summary>Lays out a label; the stand-in GUI draws nothing.</summary>
-		public void Layout(string text, string toolTip, params GUILayoutOption[] options)
+		public void Layout(string text, string toolTip = null, params GUILayoutOption[] options)
 		{
 			ClearOnceOffs();
-		}
-
-		/// <summary>Lays out a label without a tip; the stand-in GUI draws nothing.</summary>
-		public void Layout(string text, params GUILayoutOption[] options)
-		{
-			Layout(text, null, options);
 		}
 
 		/// <summary>Draws a label in a rectangle; the stand-in GUI draws nothing.</summary>

@@ -53,13 +53,13 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			this.AddSteamStatTable();
 			// Kinetic rows exist for cranks and for boilers (turbine rows). With neither part
 			// present, the kinetic table would have no rows.
-			if (this._focus.PartCounts[BlockType.Crank] > 0 || this._focus.PartCounts[BlockType.Boiler] > 0)
+			if (this._focus.PartCounts[(int)SteamPartType.Crank] > 0 || this._focus.PartCounts[(int)SteamPartType.Boiler] > 0)
 			{
 				this.AddKineticStatTable();
 			}
 			// The power table always adds a gearbox row, so it is built for a gearbox or for a
 			// boiler, whose turbine rows feed it.
-			if (this._focus.PartCounts[BlockType.Gearbox] > 0 || this._focus.PartCounts[BlockType.Boiler] > 0)
+			if (this._focus.PartCounts[(int)SteamPartType.Gearbox] > 0 || this._focus.PartCounts[(int)SteamPartType.Boiler] > 0)
 			{
 				// This condition is checked when the section is shown, not when it is built. It
 				// uses the 5-second averages, so the section stays up through short pauses even
@@ -67,7 +67,7 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 				// residue from counting as output.
 				this.AddPowerAndEnergyTable(() => this._focus.GearboxPowerCreated.Last5SecondAverage > 0.001f || this._focus.GeneratorEnergyCreated.Last5SecondAverage > 0.001f || this._focus.TurbineEnergyCreated.Last5SecondAverage > 0.001f);
 			}
-			if (this._focus.PartCounts[BlockType.Propeller] > 0)
+			if (this._focus.PartCounts[(int)SteamPartType.Propeller] > 0)
 			{
 				// Same visibility rule as the power section, based only on propeller thrust.
 				this.AddThrustTable(() => this._focus.PropellerThrustCreated.Last5SecondAverage > 0.001f);
@@ -81,9 +81,9 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 		protected void AddSummaryTable()
 		{
 			this.CreateHeader(SteamCurrentStatsTab._locFile.Get("Header_CurrentEfficiencyStats", "Efficiency", true), new ToolTip(SteamCurrentStatsTab._locFile.Get("Header_CurrentEfficiencyStats_Tip", "Current material-efficiency of the steam system", true), 200f), InsertPosition.FromStart);
-			bool flag = this._focus.PartCounts[BlockType.Gearbox] > 0;
-			bool flag2 = this._focus.PartCounts[BlockType.Boiler] > 0;
-			bool flag3 = this._focus.PartCounts[BlockType.Propeller] > 0;
+			bool flag = this._focus.PartCounts[(int)SteamPartType.Gearbox] > 0;
+			bool flag2 = this._focus.PartCounts[(int)SteamPartType.Boiler] > 0;
+			bool flag3 = this._focus.PartCounts[(int)SteamPartType.Propeller] > 0;
 			// Example: a gearbox and a propeller but no boiler gives 1 + 0 + 1 = 2 rows.
 			int tableSize = (flag ? 1 : 0) + (flag2 ? 1 : 0) + (flag3 ? 1 : 0);
 			ScreenSegmentTable screenSegmentTable = this.CreateTableSegment(4, tableSize);
@@ -134,9 +134,9 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 		protected void AddKineticStatTable()
 		{
 			this.CreateHeader(SteamCurrentStatsTab._locFile.Get("Header_CurrentKineticStats", "Kinetic energy", true), new ToolTip(SteamCurrentStatsTab._locFile.Get("Header_CurrentKineticStats_Tip", "Crankshaft and turbine kinetic energy output", true), 200f), InsertPosition.FromStart);
-			bool flag = this._focus.PartCounts[BlockType.Crank] > 0;
-			bool flag2 = this._focus.PartCounts[BlockType.Boiler] > 0;
-			bool flag3 = this._focus.PartCounts[BlockType.Transmission] > 0;
+			bool flag = this._focus.PartCounts[(int)SteamPartType.Crank] > 0;
+			bool flag2 = this._focus.PartCounts[(int)SteamPartType.Boiler] > 0;
+			bool flag3 = this._focus.PartCounts[(int)SteamPartType.Transmission] > 0;
 			// Example: a crank and a transmission but no boiler gives 2 + 0 + 1 = 3 rows.
 			int tableSize = (flag ? 2 : 0) + (flag2 ? 2 : 0) + (flag3 ? 1 : 0);
 			ScreenSegmentTable screenSegmentTable = this.CreateTableSegment(4, tableSize);
@@ -169,8 +169,8 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 		protected void AddPowerAndEnergyTable(Func<bool> displayCondition)
 		{
 			ScreenSegmentHeader screenSegmentHeader = this.CreateHeader(SteamCurrentStatsTab._locFile.Get("Header_CurrentPowerStats", "Power and battery energy", true), new ToolTip(SteamCurrentStatsTab._locFile.Get("Header_CurrentPowerStats_Tip", "Output of gearboxes, crankshaft generators and turbine generators", true), 200f), InsertPosition.FromStart);
-			bool flag = this._focus.PartCounts[BlockType.Generator] > 0;
-			bool flag2 = this._focus.PartCounts[BlockType.Boiler] > 0;
+			bool flag = this._focus.PartCounts[(int)SteamPartType.CrankGenerator] > 0;
+			bool flag2 = this._focus.PartCounts[(int)SteamPartType.Boiler] > 0;
 			int tableSize = 1 + (flag ? 1 : 0) + (flag2 ? 1 : 0);
 			ScreenSegmentTable screenSegmentTable = this.CreateTableSegment(4, tableSize);
 			screenSegmentTable.SqueezeTable = true;

@@ -39,7 +39,7 @@ namespace SeltaVel.Blocks.WarpDrive.Ui
 
         public override Content Name
         {
-            get => new Content(WarpStatsTab._locFile.Get("Tab_WarpStatsTab", "Basics"), (SeltaVel.Core.IToolTip) new ToolTip(WarpStatsTab._locFile.Get("Tab_WarpStatsTab_Tip", "Cost, volume and weight stats over different time periods")), "warpdrive");
+            get => new Content(WarpStatsTab._locFile.Get("Tab_WarpStatsTab", "Basics"), (SeltaVel.Ui.Tips.IToolTip) new ToolTip(WarpStatsTab._locFile.Get("Tab_WarpStatsTab_Tip", "Cost, volume and weight stats over different time periods")), "warpdrive");
         }
 
         public override void Build()

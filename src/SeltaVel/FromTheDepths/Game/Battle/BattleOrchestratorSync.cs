@@ -40,7 +40,7 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 			BattleOrchestrator.Instance.BeginBattlePreparation(teamStartingFight, position);
 		}
 
-		public void AddFleetToBattle(Fleet fleet)
+		public void AddFleetToBattle(IBattleFleet fleet)
 		{
 			if (Net.IsClient)
 			{
@@ -52,7 +52,7 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 			}
 		}
 
-		public void _AddFleetToBattle(Fleet fleet)
+		public void _AddFleetToBattle(IBattleFleet fleet)
 		{
 			if (fleet == null)
 			{

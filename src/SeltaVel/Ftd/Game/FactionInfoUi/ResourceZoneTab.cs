@@ -9,6 +9,7 @@ using UnityEngine;
 using static SeltaVel.Ui.Consoles.Getters.M;
 using StringDisplay = SeltaVel.Ui.Consoles.Interpretters.Simple.StringDisplay;
 using Button = SeltaVel.Ui.Consoles.Interpretters.Simple.Button;
+using SeltaVel.Core.Help;
 
 namespace SeltaVel.Ftd.Game.FactionInfoUi
 {

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts;
 using Assets.Scripts.Persistence;
+using SeltaVel.Core.Id;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Ftd.Constructs;
@@ -189,6 +190,21 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			{
 				IsSpawningAndSaving = false;
 			}
+		}
+
+		/// <summary>
+		/// Selects the design's faction and opens the design's editor; an id of no design does
+		/// nothing.
+		/// </summary>
+		public void ShowDesign(FactionObjectId Id)
+		{
+			WorldSpecificationFactionDesign design = WorldSpecificationFactionDesigns.GetDesignOfFaction(Id);
+			if (design == null)
+			{
+				return;
+			}
+			_selectedFaction = FactionSpecifications.i.GetFaction(Id.FactionId);
+			new DesignUi(GetEditor(design)).ActivateGui();
 		}
 
 		private DesignEditor GetEditor(WorldSpecificationFactionDesign design)

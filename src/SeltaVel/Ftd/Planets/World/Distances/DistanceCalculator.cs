@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Returns;
-using SeltaVel.Core.Returns.UnviersalTransforms;
+using SeltaVel.Core.Returns.UniversalTransforms;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation.Orders;

@@ -87,14 +87,10 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers
 			}
 		}
 
-		public static SubjectiveFloatClamped<T> Quick(T subject, float min, float max, float step, IVS<float, T> value, string displayString, Action<T, float> set, IToolTip toolTip = null)
+		/// <summary>The tip may be given as a ToolTip or as its text.</summary>
+		public static SubjectiveFloatClamped<T> Quick(T subject, float min, float max, float step, IVS<float, T> value, string displayString, Action<T, float> set, ToolTip toolTip = null)
 		{
-			return new SubjectiveFloatClamped<T>(M.m<T>(min), M.m<T>(max), value, M.m<T>(step), subject, M.m<T>(displayString), set, null, M.m<T>(toolTip));
-		}
-
-		public static SubjectiveFloatClamped<T> Quick(T subject, float min, float max, float step, IVS<float, T> value, string displayString, Action<T, float> set, string toolTip)
-		{
-			return Quick(subject, min, max, step, value, displayString, set, new ToolTip(toolTip));
+			return new SubjectiveFloatClamped<T>(M.m<T>(min), M.m<T>(max), value, M.m<T>(step), subject, M.m<T>(displayString), set, null, M.m<T>((IToolTip)toolTip));
 		}
 
 		protected override bool ProcessInputOnceKeyFound(List<string> wordsInInputExcludingKey, bool apply, ref string outcome)
@@ -119,9 +115,9 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers
 			return text.Contains("{0}") ? text.Replace("{0}", value) : text;
 		}
 
-		public static SubjectiveFloatClamped<TS> Quick<TS>(TS subject, float min, float max, float step, IVS<float, TS> value, string displayString, Action<TS, float> set, IToolTip toolTip = null)
+		public static SubjectiveFloatClamped<TS> Quick<TS>(TS subject, float min, float max, float step, IVS<float, TS> value, string displayString, Action<TS, float> set, ToolTip toolTip = null)
 		{
-			return SubjectiveFloatClamped<TS>.Quick(subject, min, max, step, value, displayString, set, toolTip);
+			return new SubjectiveFloatClamped<TS>(M.m<TS>(min), M.m<TS>(max), value, M.m<TS>(step), subject, M.m<TS>(displayString), set, null, M.m<TS>((IToolTip)toolTip));
 		}
 	}
 }

@@ -1,0 +1,59 @@
+using SeltaVel.Core;
+using SeltaVel.Core.Timing;
+using SeltaVel.StrategicAi;
+
+namespace SeltaVel.FromTheDepths.Game
+{
+	/// <summary>
+	/// Lazily created singleton that carries the progression of the running instance: its strategic
+	/// AI, its victory assessment, and the flags that keep a score off the leaderboard. A scene
+	/// change starts a new instance, so the assessment and the flags are reset then; the AI state
+	/// is loaded and dumped by its callers.
+	/// </summary>
+	public class GameProgression
+	{
+		private static GameProgression _instance = null;
+		public static GameProgression Instance
+		{
+			get
+			{
+				return _instance ?? (_instance = new GameProgression());
+			}
+		}
+
+		public AiProject AiProject { get; private set; } = new AiProject();
+
+		public VictoryAssessment _victoryAssessment = new VictoryAssessment();
+
+		/// <summary>Set when a design spawned in this instance failed its checksum.</summary>
+		public bool ChecksumErrorRecordedInThisInstance;
+
+		public bool OptOutOfLeaderboardInThisInstance;
+
+		private GameProgression()
+		{
+			TestTearDown.RegisterForSingletonTeardown(TeardownPhase.BeforeLevelLoaded, TearDown);
+			GameEvents.SceneChange.RegWithEvent(Reset);
+		}
+
+		private void TearDown()
+		{
+			Reset();
+			_instance = null;
+			GameEvents.SceneChange.UnregWithEvent(Reset);
+		}
+
+		private void Reset()
+		{
+			_victoryAssessment = new VictoryAssessment();
+			ChecksumErrorRecordedInThisInstance = false;
+			OptOutOfLeaderboardInThisInstance = false;
+		}
+
+		/// <summary>Makes a saved AI state the running one.</summary>
+		public void LoadThisExecutionManager(ExecutionManager executionManager)
+		{
+			AiProject.ExecutionManager = executionManager;
+		}
+	}
+}
