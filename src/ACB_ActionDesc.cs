@@ -33,6 +33,7 @@ using SeltaVel.Blocks.StatesAndTriggers;
 using SeltaVel.Blocks.SteamEngines.Valves;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Blocks.DecorativeBlocks;
+using SeltaVel.Core.Timing;
 
 /// <summary>
 /// Describes an ACB's action
@@ -267,7 +268,7 @@ public class ACB_ActionDesc : ACB_DataDesc<ACB_ActionDesc, ACB_ActionsCategory>
         var TheSpin = TheBlock as Spinners;
         TheSpin.SetMode(enumSpinBlockMode.continuous);
         // Insta spin uses left for forward and right for reverse, both at full strength.
-        TheSpin.InstaData = new InstaData(StimulusDirection.left, 1f);
+        TheSpin.InstaData = new InstaData(StimulusDirection.Left, 1f);
         // A factor of 0 would make insta spin do nothing, so it is raised to 1. A factor that is
         // already non-zero is kept.
         if ( TheSpin.P.AdvControllerInstaSpinFactor.Us == 0f )
@@ -280,7 +281,7 @@ public class ACB_ActionDesc : ACB_DataDesc<ACB_ActionDesc, ACB_ActionsCategory>
     {
         var TheSpin = TheBlock as Spinners;
         TheSpin.SetMode(enumSpinBlockMode.continuous);
-        TheSpin.InstaData = new InstaData(StimulusDirection.right, 1f);
+        TheSpin.InstaData = new InstaData(StimulusDirection.Right, 1f);
         if ( TheSpin.P.AdvControllerInstaSpinFactor.Us == 0f )
         {
             TheSpin.P.AdvControllerInstaSpinFactor.Us = 1f;

@@ -22,6 +22,7 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Core.Id;
+using SeltaVel.Core.Pooling;
 
 /// <summary>
 /// Pulls shells from its linked ammo controller into the connected rack, paced by a per-intake

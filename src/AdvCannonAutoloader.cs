@@ -143,7 +143,7 @@ public class AdvCannonAutoloader : AdvCannonComponent
 	/// </summary>
 	private void LoadSound()
 	{
-		if (ShellRackModel.GetNextShell(remove: false) != null)
+		if (ShellRackModel.GetNextShell(popIt: false) != null)
 		{
 			if (!_loaded)
 			{

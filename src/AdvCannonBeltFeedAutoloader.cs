@@ -10,6 +10,7 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Tips.Interfaces;
 using UnityEngine;
+using SeltaVel.Core.Types;
 
 /// <summary>
 /// Autoloader variant that uses a BeltFeedShellRackModel and takes clips only on its top face.

@@ -11,6 +11,7 @@ using SeltaVel.Ui.Displayer.Types;
 using UnityEngine;
 using SeltaVel.Modding;
 using SeltaVel.Blocks.StatesAndTriggers;
+using SeltaVel.Core.Timing;
 
 /// <summary>
 /// Applies player spin-joint input to every spinner on the construct. Increase passes +1 and

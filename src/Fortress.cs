@@ -145,7 +145,7 @@ public class Fortress : MainConstruct
 			if (found)
 			{
 				Block block = itemDefinition.SpawnBlock();
-				UninitialisedBlocks.Add(new UninitialisedBlock(block, Vector3i.up, Quaternion.identity, canUse: true, Assets.Scripts.SpawnInstructions.None));
+				UninitialisedBlocks.Add(new UninitialisedBlock(block, Vector3i.up, Quaternion.identity, alive: true, Assets.Scripts.SpawnInstructions.None));
 			}
 		}
 	}

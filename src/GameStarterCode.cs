@@ -85,6 +85,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 using static SeltaVel.Common.Forces.ForcePools;
+using Ftd.Multiplayer;
 
 public static class GameStarterCode {
   private static bool _logsAlreadyRead;

@@ -5,6 +5,7 @@ using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.Game.Pools;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using SeltaVel.Core.Pooling;
 
 public static class ShellConstants
 {

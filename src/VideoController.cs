@@ -247,7 +247,7 @@ public class VideoController : ButtonsController<VideoControllerButton>
 				// Channel types not listed here get only the power and channel buttons.
 				switch (ControlledScreen.CurrentChannel.Data.Type.Us)
 				{
-					case ChannelType.YouTube:
+					case ChannelType.Youtube:
 					case ChannelType.Custom:
 
 						_stopBtn.Enable();

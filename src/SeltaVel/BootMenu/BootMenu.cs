@@ -24,6 +24,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using SeltaVel.Core.DeveloperFeed;
 
 namespace SeltaVel.BootMenu
 {

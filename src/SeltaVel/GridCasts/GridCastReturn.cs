@@ -5,7 +5,7 @@ namespace SeltaVel.GridCasts
     public class GridCastReturn : HitCollection<GridCastHit>
     {
 
-        public GridCastReturn(Vector3 p, Vector3 d, float r, int surfacesToHit, bool countStartingPoint) : base(p, d, r, surfacesToHit, countStartingPoint)
+        public GridCastReturn(Vector3 p, Vector3 d, float r, int surfacesToHit, bool countStartingPoint = true) : base(p, d, r, surfacesToHit, countStartingPoint)
         {
         }
 

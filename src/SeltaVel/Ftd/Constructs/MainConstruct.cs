@@ -99,7 +99,6 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Special.ButtonsAndBars;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
-using UnityEngine.Networking;
 
 using SeltaVel.Ftd.Constructs;
 using Ftd.Constructs.Modules.Main.Rigidity;

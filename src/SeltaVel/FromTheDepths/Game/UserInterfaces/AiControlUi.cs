@@ -99,11 +99,11 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 					ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = window.Screen.CreateStandardHorizontalSegment();
 					if (!flag2)
 					{
-						screenSegmentStandardHorizontal.BackgroundStyleWhereApplicable = _s.Segments.OptionalSegmentRedBackground.Style;
+						screenSegmentStandardHorizontal.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentRedBackground.Style;
 					}
 					else
 					{
-						screenSegmentStandardHorizontal.BackgroundStyleWhereApplicable = _s.Segments.OptionalSegmentDarkBackground.Style;
+						screenSegmentStandardHorizontal.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
 					}
 					// The label is evaluated lazily against the node. Health is the fraction of
 					// alive blocks including subconstructs, as a percentage. For example, 0.734

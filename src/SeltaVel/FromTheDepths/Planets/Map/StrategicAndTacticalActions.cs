@@ -379,7 +379,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
         {
 
             // Get the mean position of the fleets, or get the current order position of a single fleet if they are shift clicking
-            Vector3 framePos = fleets.GetMeanPositionOfFleets();
+            Vector3 framePos = FleetHelper.GetMeanPositionOfFleets(fleets);
             // When shift is held with a single fleet, the order starts from that fleet's queued
             // order position instead of its mean position. That way an added waypoint chains from
             // the route end.
@@ -400,7 +400,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
             {
                 // Get some constraints relevant for the flying altitude of the fleet
                 bool All_groundLocked, All_noGroundLock;
-                float maxAltitude = fleets.GetMaxMaxFleetAltitude(out All_groundLocked, out All_noGroundLock);
+                float maxAltitude = FleetHelper.GetMaxMaxFleetAltitude(fleets, out All_groundLocked, out All_noGroundLock);
                 opR = orderDrawer.CheckForOrder(null, maxAltitude, framePos, All_noGroundLock);
             }
             else orderDrawer.DisplayErrorMessage(_locFile.Get("Error_CannotMoveStructures", "You cannot give move orders to structures"));
@@ -454,7 +454,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
         {
 
             // Get the mean position of the fleets, or get the current order position of a single fleet if they are shift clicking
-            Vector3 framePos = fleets.GetMeanPositionOfFleets();
+            Vector3 framePos = FleetHelper.GetMeanPositionOfFleets(fleets);
             // Same shift rule as the same-position variant: a single fleet chains from its queued
             // order position.
             if (OptionsListener.ShiftHeld && fleets.Count == 1)
@@ -467,7 +467,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 
             // Move according to the order position
             bool All_groundLocked, All_noGroundLock;
-            float maxAltitude = fleets.GetMaxMaxFleetAltitude(out All_groundLocked, out All_noGroundLock);
+            float maxAltitude = FleetHelper.GetMaxMaxFleetAltitude(fleets, out All_groundLocked, out All_noGroundLock);
             OrderPositionAndRotation opR = orderDrawer.CheckForOrder(null, maxAltitude, framePos, All_noGroundLock);
             if (opR != null)
             {

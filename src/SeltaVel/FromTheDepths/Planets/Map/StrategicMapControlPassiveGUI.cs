@@ -172,7 +172,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				return;
 			}
 			Vector3d universeMousePosition = MapCameraControl.GetUniverseMousePosition();
-			BoardCoord boardCoord = universeMousePosition.UniversalPositionToMapBoardSectionCoord();
+			BoardCoord boardCoord = StaticCoordTransforms.UniversalPositionToMapBoardSectionCoord(universeMousePosition);
 			if (!boardCoord.IsValid)
 			{
 				return;
@@ -195,7 +195,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				return;
 			}
 			red.a = 0.5f;
-			Vector3 vector = MapToWorld.UniversalToGameOnMap(boardSection.GarrisonLocation.BoardSectionPositionToUniversalPosition(boardSection.BoardSectionCoords));
+			Vector3 vector = MapToWorld.UniversalToGameOnMap(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords));
 			current.Circle(vector, num2, red, Vector3.up, 1f, layer);
 			// Leader line from the ring edge on the 45° diagonal out to 1.2× the defender
 			// distance, then a horizontal underscore for the label from Gui_HowToCapture.
@@ -203,7 +203,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			current.Line(vector + _captureLabelOffset * num, vector + (_captureLabelOffset + _captureLabelUnderscore) * num, red, 1f, false);
 			if (boardSection.LandGarrisonLocation.HasValue)
 			{
-				vector = MapToWorld.UniversalToGameOnMap(boardSection.LandGarrisonLocation.Value.BoardSectionPositionToUniversalPosition(boardSection.BoardSectionCoords));
+				vector = MapToWorld.UniversalToGameOnMap(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords));
 				current.Circle(vector, num2, red, Vector3.up, 1f, layer);
 				current.Line(vector + _captureLabelUnity * num2, vector + _captureLabelOffset * num, red, 1f, false);
 				current.Line(vector + _captureLabelOffset * num, vector + _captureLabelOffset * num + _captureLabelUnderscore * num, red, 1f, false);
@@ -221,7 +221,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				return;
 			}
 			Vector3d universeMousePosition = MapCameraControl.GetUniverseMousePosition();
-			BoardCoord boardCoord = universeMousePosition.UniversalPositionToMapBoardSectionCoord();
+			BoardCoord boardCoord = StaticCoordTransforms.UniversalPositionToMapBoardSectionCoord(universeMousePosition);
 			if (!boardCoord.IsValid)
 			{
 				return;
@@ -244,13 +244,13 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			// The label anchor is the garrison plus _captureLabelOffset, the end of the leader
 			// line drawn in Draw_HowToCapture. Rect is raised by 40 px so the text sits above the
 			// underscore.
-			Vector2i vector2i = MapToWorld.UniversePositionToGui(boardSection.GarrisonLocation.BoardSectionPositionToUniversalPosition(boardSection.BoardSectionCoords) + _captureLabelOffset, out flag2);
+			Vector2i vector2i = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords) + _captureLabelOffset, out flag2);
 			GUI.color = new Color(1f, 1f, 1f, 0.5f);
 			GUI.Label(new Rect(vector2i.x, vector2i.y - 40, 300f, 40f), gUIContent, SO.STYLE_CaptureProcess);
 			// When capture is impossible, only the sea garrison gets the "Cannot capture" label.
 			if (boardSection.LandGarrisonLocation.HasValue && !flag)
 			{
-				vector2i = MapToWorld.UniversePositionToGui(boardSection.LandGarrisonLocation.Value.BoardSectionPositionToUniversalPosition(boardSection.BoardSectionCoords) + _captureLabelOffset, out flag2);
+				vector2i = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords) + _captureLabelOffset, out flag2);
 				GUI.Label(new Rect(vector2i.x, vector2i.y - 40, 300f, 40f), gUIContent, SO.STYLE_CaptureProcess);
 			}
 			GUI.color = Color.white;
@@ -286,12 +286,12 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			foreach (AreaCaptureCountdown enumerateCapture in InstanceSpecification.i.Progression.AreaCapture.EnumerateCaptures)
 			{
 				MapBoardSection boardSection = enumerateCapture.BoardSection.BoardSection;
-				Vector3d vector3d = boardSection.GarrisonLocation.BoardSectionPositionToUniversalPosition(boardSection.BoardSectionCoords);
+				Vector3d vector3d = StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords);
 				if (boardSection.LandGarrisonLocation.HasValue)
 				{
 					// With a land garrison the label is anchored midway between the two garrisons,
 					// as in Draw_CaptureEvents.
-					vector3d = (vector3d + boardSection.LandGarrisonLocation.Value.BoardSectionPositionToUniversalPosition(boardSection.BoardSectionCoords)) / 2.0;
+					vector3d = (vector3d + StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords)) / 2.0;
 				}
 				bool flag;
 				// The label sits past the attacker ring along the 45° diagonal, then moves by the
@@ -339,14 +339,14 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 					MapBoardSection boardSection = enumerateCapture.BoardSection.BoardSection;
 					SeltaVel.Core.Drawing.IVectorLineWrapper current = VectorLines.i.Current;
 					float num = MapToWorld.ScaleGameToGameOnMap();
-					Vector3d vector3d = boardSection.GarrisonLocation.BoardSectionPositionToUniversalPosition(boardSection.BoardSectionCoords);
+					Vector3d vector3d = StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords);
 					Vector3 vector = MapToWorld.UniversalToGameOnMap(vector3d);
 					current.Circle(vector, num * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers, Color.red, Vector3.up, 2f, layer);
 					current.Circle(vector, num * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders, Color.blue, Vector3.up, 1f, layer);
 					Vector3 vector2 = vector + new Vector3(1f, 0f, 1f).normalized * num * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers;
 					if (boardSection.LandGarrisonLocation.HasValue)
 					{
-						Vector3d vector3d2 = boardSection.LandGarrisonLocation.Value.BoardSectionPositionToUniversalPosition(boardSection.BoardSectionCoords);
+						Vector3d vector3d2 = StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords);
 						Vector3 vector3 = MapToWorld.UniversalToGameOnMap(vector3d2);
 						vector2 = (vector + vector3) / 2f;
 						current.Circle(vector3, num * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers, Color.red, Vector3.up, 2f, layer);
@@ -507,7 +507,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			{
 				// Row -1 and row northSouthBoardSectionCount lie just outside the board, so column
 				// labels are drawn on both the north and south edges.
-				Vector3d vector3d = i.BoardSectionToUniversalPosition(-1);
+				Vector3d vector3d = StaticCoordTransforms.BoardSectionToUniversalPosition(i, -1);
 				Vector3 vector = PlanetList.MainFrame.UniversalPositionToFramePosition(vector3d);
 				bool flag;
 				Vector2i vector2i = MapToWorld.GamePositionToGui(vector, out flag);
@@ -517,7 +517,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 					// CoordOffset.
 					GUI.Box(new Rect((float)vector2i.x - x - 40f, (float)vector2i.y - y - 15f, 80f, 30f), "[" + i + ",?]", map.STYLE_Coords);
 				}
-				vector3d = i.BoardSectionToUniversalPosition(northSouthBoardSectionCount);
+				vector3d = StaticCoordTransforms.BoardSectionToUniversalPosition(i, northSouthBoardSectionCount);
 				vector = PlanetList.MainFrame.UniversalPositionToFramePosition(vector3d);
 				vector2i = MapToWorld.GamePositionToGui(vector, out flag);
 				if (flag)
@@ -529,7 +529,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			{
 				// Column -1 and column eastWestBoardSectionCount lie just outside the board, so
 				// row labels sit on both the west and east edges.
-				Vector3d vector3d = (-1).BoardSectionToUniversalPosition(j);
+				Vector3d vector3d = StaticCoordTransforms.BoardSectionToUniversalPosition(-1, j);
 				Vector3 vector = PlanetList.MainFrame.UniversalPositionToFramePosition(vector3d);
 				bool flag;
 				Vector2i vector2i = MapToWorld.GamePositionToGui(vector, out flag);
@@ -537,7 +537,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				{
 					GUI.Box(new Rect((float)vector2i.x - x - 40f, (float)vector2i.y - y - 15f, 80f, 30f), "[?," + j + "]", map.STYLE_Coords);
 				}
-				vector3d = eastWestBoardSectionCount.BoardSectionToUniversalPosition(j);
+				vector3d = StaticCoordTransforms.BoardSectionToUniversalPosition(eastWestBoardSectionCount, j);
 				vector = PlanetList.MainFrame.UniversalPositionToFramePosition(vector3d);
 				vector2i = MapToWorld.GamePositionToGui(vector, out flag);
 				if (flag)
@@ -562,7 +562,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 					if (fnSelect(boardSection))
 					{
 						bool flag;
-						Vector2i vector2i = MapToWorld.UniversePositionToGui(boardSection.GarrisonLocation.BoardSectionPositionToUniversalPosition(boardSection.BoardSectionCoords), out flag);
+						Vector2i vector2i = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords), out flag);
 						if (flag)
 						{
 							GUI.backgroundColor = FactionSpecifications.i.GetColor(boardSection.FactionOwnedBy);

@@ -21,7 +21,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using UnityEngine.Networking;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core;
 using SeltaVel.Ftd.Multiplayer.Transfers;

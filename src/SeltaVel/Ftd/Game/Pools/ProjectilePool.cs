@@ -21,7 +21,6 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer.Types.UiItems.Tables;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace SeltaVel.Ftd.Game.Pools
 {

@@ -26,7 +26,6 @@ using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types.BuildGuides;
 using SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
 using UnityEngine;
-using UnityEngine.AI;
 using Object = System.Object;
 
 #endregion

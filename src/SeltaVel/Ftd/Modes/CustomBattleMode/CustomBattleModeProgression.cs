@@ -5,7 +5,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Drawing;
 using SeltaVel.Ui.CustomBattleMode;
 using SeltaVel.Core.Geometry;
-using UnityEngine.Profiling;
 using UnityEngine;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Designs;

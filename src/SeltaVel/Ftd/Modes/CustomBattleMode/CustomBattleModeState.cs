@@ -7,7 +7,6 @@ using SeltaVel.Core.Drawing;
 using SeltaVel.Ui.CustomBattleMode;
 using SeltaVel.Core.Geometry;
 using System;
-using UnityEngine.Profiling;
 using UnityEngine;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Designs;

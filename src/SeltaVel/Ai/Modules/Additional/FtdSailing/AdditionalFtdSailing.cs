@@ -40,7 +40,7 @@ namespace SeltaVel.Ai.Modules.Additional.FtdSailing
         /// </summary>
         public override void Run(ISectorTimeStep dt)
         {
-            Callbacks.DispatchToMainThread(this);
+            GameEvents.Callbacks.DispatchToMainThread(this);
         }
 
         public override IConsoleUi LaunchUi(GuiActivateType activationType)

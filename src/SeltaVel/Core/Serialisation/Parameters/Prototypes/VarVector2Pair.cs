@@ -30,9 +30,9 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 		/// <summary>
 		/// A random value between the lower and the upper one.
 		/// </summary>
-		public float RndBetween()
+		public float RndBetween
 		{
-			return Random.Range(Us.x, Us.y);
+			get { return Random.Range(Us.x, Us.y); }
 		}
 	}
 }

@@ -1,0 +1,9 @@
+// Stand-in for the framework's BlurOptimized camera image effect (a blur over the whole view), written from its callers; the stand-in renderer draws nothing, so it only sits on the camera and is switched on and off.
+using UnityEngine;
+
+namespace SeltaVel.Core.ImageEffects
+{
+	public class BlurOptimized : MonoBehaviour
+	{
+	}
+}
