@@ -1,12 +1,6 @@
 namespace Ftd
 {
-    using SeltaVel.Common.Genorics;
     using SeltaVel.Core.Help;
-    using SeltaVel.Ftd.Constructs.Modules.All.Control;
-    using SeltaVel.Ftd.ParticleCannons;
-    using SeltaVel.Ftd.ParticleCannons.MeleeLens;
-    using SeltaVel.Ftd.ParticleCannons.MeleeLens.Effect.Builders.Quick;
-    using SeltaVel.Ftd.ParticleCannons.MeleeLens.Effect.Chalkboard;
     using SeltaVel.Localisation;
     using SeltaVel.Localisation.Runtime.FileManagers.Files;
     using SeltaVel.Ui.Consoles;
