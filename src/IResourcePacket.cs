@@ -46,7 +46,7 @@ public interface IResourcePacket
 	/// <summary>
 	/// The fallback value is returned when capacity is zero, which avoids dividing by zero.
 	/// </summary>
-	float GetFraction(float resultIfCapacity0);
+	float GetFraction(float resultIfCapacity0 = 0f);
 
 	/// <summary>
 	/// Removing storage either drops the excess or spreads it to other stores.

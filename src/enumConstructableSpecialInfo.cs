@@ -94,7 +94,8 @@ public enum enumConstructableState
 	normal,
 	scrapping,
 	dead,
-	frozen
+	frozen,
+	building
 }
 
 public enum enumConstructableTypes

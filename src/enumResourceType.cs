@@ -8,5 +8,6 @@ public enum enumResourceType
 {
     none,
     energy = 9,
-    material = 10
+    material = 10,
+    power = 11 // value chosen here: the next free one after material
 }

@@ -13,40 +13,15 @@ namespace SeltaVel.Common.Forces
 		/// </summary>
 		public static class Global
 		{
-			private static readonly Stack<VehicleForce> _free = new Stack<VehicleForce>();
+			private static readonly Pool _pool = new Pool(false, false);
 
-			/// <summary>
-			/// How many forces this pool has had to make because none was free.
-			/// </summary>
-			public static int SpecialsMade { get; private set; }
+			public static int SpecialsMade => _pool.SpecialsMade;
 
-			/// <summary>
-			/// How many forces are handed out and not yet given back.
-			/// </summary>
-			public static int InControl { get; private set; }
+			public static int InControl => _pool.InControl;
 
-			public static VehicleForce Acquire()
-			{
-				lock (_free)
-				{
-					InControl++;
-					if (_free.Count > 0)
-					{
-						return _free.Pop();
-					}
-					SpecialsMade++;
-					return new VehicleForce(false, false);
-				}
-			}
+			public static VehicleForce Acquire() => _pool.Acquire();
 
-			public static void Release(VehicleForce force)
-			{
-				lock (_free)
-				{
-					InControl--;
-					_free.Push(force);
-				}
-			}
+			public static void Release(VehicleForce force) => _pool.Release(force);
 		}
 
 		/// <summary>
@@ -54,40 +29,15 @@ namespace SeltaVel.Common.Forces
 		/// </summary>
 		public static class MainHullLocal
 		{
-			private static readonly Stack<VehicleForce> _free = new Stack<VehicleForce>();
+			private static readonly Pool _pool = new Pool(true, false);
 
-			/// <summary>
-			/// How many forces this pool has had to make because none was free.
-			/// </summary>
-			public static int SpecialsMade { get; private set; }
+			public static int SpecialsMade => _pool.SpecialsMade;
 
-			/// <summary>
-			/// How many forces are handed out and not yet given back.
-			/// </summary>
-			public static int InControl { get; private set; }
+			public static int InControl => _pool.InControl;
 
-			public static VehicleForce Acquire()
-			{
-				lock (_free)
-				{
-					InControl++;
-					if (_free.Count > 0)
-					{
-						return _free.Pop();
-					}
-					SpecialsMade++;
-					return new VehicleForce(true, false);
-				}
-			}
+			public static VehicleForce Acquire() => _pool.Acquire();
 
-			public static void Release(VehicleForce force)
-			{
-				lock (_free)
-				{
-					InControl--;
-					_free.Push(force);
-				}
-			}
+			public static void Release(VehicleForce force) => _pool.Release(force);
 		}
 
 		/// <summary>
@@ -95,19 +45,40 @@ namespace SeltaVel.Common.Forces
 		/// </summary>
 		public static class ComForcePool
 		{
-			private static readonly Stack<VehicleForce> _free = new Stack<VehicleForce>();
+			private static readonly Pool _pool = new Pool(false, true);
+
+			public static int SpecialsMade => _pool.SpecialsMade;
+
+			public static int InControl => _pool.InControl;
+
+			public static VehicleForce Acquire() => _pool.Acquire();
+
+			public static void Release(VehicleForce force) => _pool.Release(force);
+		}
+
+		private sealed class Pool
+		{
+			private readonly Stack<VehicleForce> _free = new Stack<VehicleForce>();
+			private readonly bool _local;
+			private readonly bool _atCentreOfMass;
+
+			public Pool(bool local, bool atCentreOfMass)
+			{
+				_local = local;
+				_atCentreOfMass = atCentreOfMass;
+			}
 
 			/// <summary>
 			/// How many forces this pool has had to make because none was free.
 			/// </summary>
-			public static int SpecialsMade { get; private set; }
+			public int SpecialsMade { get; private set; }
 
 			/// <summary>
 			/// How many forces are handed out and not yet given back.
 			/// </summary>
-			public static int InControl { get; private set; }
+			public int InControl { get; private set; }
 
-			public static VehicleForce Acquire()
+			public VehicleForce Acquire()
 			{
 				lock (_free)
 				{
@@ -117,11 +88,11 @@ namespace SeltaVel.Common.Forces
 						return _free.Pop();
 					}
 					SpecialsMade++;
-					return new VehicleForce(false, true);
+					return new VehicleForce(_local, _atCentreOfMass);
 				}
 			}
 
-			public static void Release(VehicleForce force)
+			public void Release(VehicleForce force)
 			{
 				lock (_free)
 				{

@@ -4,7 +4,7 @@ using SeltaVel.Core.IoC.CrossLanguageUsage;
 
 namespace SeltaVel.Core.IoC
 {
-	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Field)]
+	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Class | AttributeTargets.Property | AttributeTargets.Constructor)]
 	public class RegisterWithChannelManagerAttribute : Attribute
 	{
 		public RegisterWithChannelManagerAttribute(string name, string description, ChannelPath path)

@@ -17,7 +17,7 @@ namespace SeltaVel.Ftd.Factories
 
         public float energyPerCavity = LaserConstants.BaseCavitySize;
 
-        protected override int ConnectionType => ConnectionTypes.Cavity;
+        protected override int ConnectionType => (int)LaserConnectionTypes.Cavity;
 
         public override void ItemSet()
         {
@@ -33,13 +33,13 @@ namespace SeltaVel.Ftd.Factories
             // Along the beam axis only cavities can connect; on the sides only focusing parts can.
             if (feeler.LocalOutDirection == Vector3i.forward || feeler.LocalOutDirection == Vector3i.back)
             {
-                feeler.SetConnection(ConnectionTypes.Cavity);
-                feeler.SetNoConnection(ConnectionTypes.Focusing);
+                feeler.SetConnection((int)LaserConnectionTypes.Cavity);
+                feeler.SetNoConnection((int)LaserConnectionTypes.CavityModification);
             }
             else
             {
-                feeler.SetNoConnection(ConnectionTypes.Cavity);
-                feeler.SetConnection(ConnectionTypes.Focusing);
+                feeler.SetNoConnection((int)LaserConnectionTypes.Cavity);
+                feeler.SetConnection((int)LaserConnectionTypes.CavityModification);
             }
         }
 

@@ -2543,7 +2543,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                     }
                     if (block.IsOnSubConstructable && block.MainConstruct == construct.iMain)
                     {
-                        construct = block.SubConstruct;//this is used out the scope of this function
+                        construct = (AllConstruct)block.SubConstruct;//this is used out the scope of this function
                         result.FinishedWithForNow();
                         return block;
                     }

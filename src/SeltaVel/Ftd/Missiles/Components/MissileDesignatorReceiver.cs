@@ -218,7 +218,7 @@ namespace SeltaVel.Ftd.Missiles.Components
         /// </summary>
         protected float GetScore(MissileBlockLaser laser)
         {
-            if (!laser || laser.Data.Encoding == 0 || laser.HitPoint == Vector3.zero)
+            if (!laser || (LaserEncoding)laser.Data.Encoding == 0 || laser.HitPoint == Vector3.zero)
             {
                 return float.PositiveInfinity;
             }

@@ -219,7 +219,7 @@ namespace SeltaVel.Ftd.Planets.Instances
     /// </summary>
     public InstanceFaction GetFirstActivePlayerFaction(bool forceASelection = false)
     {
-      InstanceFaction firstActivePlayerFaction = this.Factions.Factions.FirstOrDefault<InstanceFaction>((Func<InstanceFaction, bool>) (F => F.eController == FactionPersonality.Human && F.Role == FactionRoleInInstance.Present));
+      InstanceFaction firstActivePlayerFaction = this.Factions.Factions.FirstOrDefault<InstanceFaction>((Func<InstanceFaction, bool>) (F => F.eController == FactionController.None && F.Role == FactionRoleInInstance.Present));
       if (forceASelection && firstActivePlayerFaction == null)
         firstActivePlayerFaction = InstanceSpecification.i.Factions.Factions.FirstOrDefault<InstanceFaction>();
       return firstActivePlayerFaction;
@@ -230,7 +230,7 @@ namespace SeltaVel.Ftd.Planets.Instances
     /// </summary>
     public ObjectId GetFirstActiveNonPlayerFaction()
     {
-      InstanceFaction instanceFaction = this.Factions.Factions.FirstOrDefault<InstanceFaction>((Func<InstanceFaction, bool>) (F => F.eController != FactionPersonality.Human && F.Role == FactionRoleInInstance.Present));
+      InstanceFaction instanceFaction = this.Factions.Factions.FirstOrDefault<InstanceFaction>((Func<InstanceFaction, bool>) (F => F.eController != FactionController.None && F.Role == FactionRoleInInstance.Present));
       return instanceFaction != null ? instanceFaction.Id : ObjectId.NoLinkage;
     }
 

@@ -90,7 +90,7 @@ namespace SeltaVel.Ftd.Avatar.Build.Guides
                     continue;
                 }
 
-                var dss = new AsDouble.SuperSaverBytesWithId();
+                var dss = new SuperSaverBytesWithId();
                 b.SaveLoad(dss, null);
                 // All block data is written one after another into a shared buffer. The running id
                 // and dataLength order each block's record, and the buffer is cut to dataLength

@@ -78,7 +78,7 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
                 if (local1 == null) return;
                 // A click on the active block that carries a sub-assembly resolves to that
                 // sub-assembly; a click on any other block captures nothing.
-                if (local1.item.ItemType == enumItemType.subconstructableActiveBlock && local1.SubConstruct != null) local = local1.SubConstruct;
+                if (local1.item.ItemType == enumItemType.subconstructableActiveBlock && local1.SubConstruct != null) local = (SubConstruct)local1.SubConstruct;
                 else return;
             }
 

@@ -119,8 +119,8 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Ai
             // AI option being selected.
             TutorialSnippet tutorialSnippet4 = base.AddStep(AiUpgradeTutorials._locFile.Format("Snippet_ReleaseControl", "Relinquish control of nearby weapons. Use <<mouse wheel>> or <<{0}>> and <<{1}>> to select \"AI\"", new object[]
 			{
-				TutorialFramework.KeyDesc(KeyInputsFtd.WeaponSlotNext),
-				TutorialFramework.KeyDesc(KeyInputsFtd.WeaponSlotPrevious)
+				base.KeyDesc(KeyInputsFtd.WeaponSlotNext),
+				base.KeyDesc(KeyInputsFtd.WeaponSlotPrevious)
 			}), AiUpgradeTutorials._locFile.Get("Snippet_ReleaseControl_Completed", "Well done, you are no longer in control of nearby weapons.", true), () => PlayerInterface.Get_I_world_cControl().GetWeaponSlot() == -1);
 			// Clears the HUD highlight set when the release-control snippet started, so it does
 			// not stay visible during the fight.

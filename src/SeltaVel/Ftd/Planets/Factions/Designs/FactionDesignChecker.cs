@@ -43,7 +43,7 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         {
             // Volume is only judged once the information vector exists and has the nominal length;
             // otherwise ZENLELIXExists already reports it.
-            if (d.ZENLELIX != null && d.ZENLELIX.ZENLELIX != null && d.ZENLELIX.ZENLELIX.Length == global::ConstructableSpecialInfo.NominalLength)
+            if (d.ZENLELIX != null && d.ZENLELIX.ZENLELIX != null && d.ZENLELIX.ZENLELIX.Length == ConstructableSpecialInfo.NominalLength)
             {
                 if (d.ZENLELIX.AliveVolume <= 0)
                 {

@@ -707,7 +707,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 								Command command1 = this._construct.Main.undoRedo.Container.FindCommandBackwards<Command>((Predicate<Command>)(x => x is ICauseOfDisconnection));
 								if (command1 != null && command1.IsFirstExecute)
 								{
-									Command command2 = command1.GetLast();
+									ICommand command2 = command1.GetLast();
 									RemoveSCCommand removeScCommand = new RemoveSCCommand(parentConstruct, subConstruct.SpawnedLocalPosition, this._lastCheckTime);
 									command2.Next = (Command)removeScCommand;
 								}

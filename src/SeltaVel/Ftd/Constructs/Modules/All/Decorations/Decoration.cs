@@ -102,7 +102,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 
         public SeltaVel.Constructs.Blocks.Parts.BlockChunkStuff ChunkStuff { get; }
 
-        public AllConstructDecorations OurManager => _constructAssociatedTo.Decorations;
+        public AllConstructDecorations OurManager => (AllConstructDecorations)_constructAssociatedTo.Decorations;
 
         /// <summary>
         /// The order matters. The construct must be set before any change action can run, because
