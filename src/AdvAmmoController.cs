@@ -17,7 +17,7 @@ using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Modding;
 using SeltaVel.Ftd.Constructs.Modules.Main.Health;
-using SeltaVel.Core.ID;
+using SeltaVel.Core.Id;
 using SeltaVel.Core.IO.UserDataContainers;
 using SeltaVel.Ftd.Constructs.Modules.Main.Factions;
 using SeltaVel.Ftd.DamageLogging;

@@ -704,7 +704,7 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 
 	public float AltitudeAboveMeanSeaLevel => GameWorldPosition.y;
 
-	public Quaternion GameWorldRotation => LocalRotationToGlobalRotation(LocalRotation, GetConstructableOrSubConstructable().SafeRotation);
+	public Quaternion GameWorldRotation => Transforms.LocalRotationToGlobalRotation(LocalRotation, GetConstructableOrSubConstructable().SafeRotation);
 
 	public Vector3 GameWorldForwards => GameWorldRotation * Vector3.forward;
 

@@ -30,7 +30,7 @@ using SeltaVel.Modding.Managing;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.AssetContainerMiscObjects;
 using SeltaVel.Modding.Types.Component;
-using SeltaVel.UI;
+using SeltaVel.Ui;
 using SeltaVel.UI.Displayer.BaseTypes.Types2;
 using SeltaVel.UI.Displayer.Directors;
 using SeltaVel.UI.Displayer2.Types2;

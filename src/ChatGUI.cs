@@ -19,6 +19,7 @@ using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Core.Help;
 using Ftd.Planets.Factions.Players;
+using static SeltaVel.FromTheDepths.Game.LazyLoader;
 
 public class ChatGUI : SingletonGui
 {

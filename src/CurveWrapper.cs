@@ -13,7 +13,7 @@ public class CurveWrapper
 	// Placeholder chosen here: number of points the curve is laid out in.
 	private const int PointCount = 40;
 
-	private readonly GameObject _constructObject;
+	private readonly IAllConstructGameObject _constructObject;
 
 	private readonly Vector3 _startLocalPosition;
 
@@ -32,7 +32,7 @@ public class CurveWrapper
 	/// </summary>
 	public AABB BoundingBox { get; private set; }
 
-	public CurveWrapper(GameObject constructObject, Vector3 startLocalPosition, Quaternion startLocalRotation, ParticleCannonMeleeEffect effect)
+	public CurveWrapper(IAllConstructGameObject constructObject, Vector3 startLocalPosition, Quaternion startLocalRotation, ParticleCannonMeleeEffect effect)
 	{
 		_constructObject = constructObject;
 		_startLocalPosition = startLocalPosition;
@@ -77,10 +77,9 @@ public class CurveWrapper
 	/// </summary>
 	public IEnumerable<LineSegment> EnumerateGlobalPoints()
 	{
-		Transform transform = _constructObject.transform;
 		for (int i = 1; i < _points.Length; i++)
 		{
-			yield return new LineSegment(transform.TransformPoint(_points[i - 1]), transform.TransformPoint(_points[i]));
+			yield return new LineSegment(_constructObject.SafeLocalToGlobal(_points[i - 1]), _constructObject.SafeLocalToGlobal(_points[i]));
 		}
 	}
 }

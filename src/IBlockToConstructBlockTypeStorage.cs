@@ -60,7 +60,7 @@ using SeltaVel.Blocks.ShieldProjectors;
 using SeltaVel.Blocks.ShieldProjectors.CanvasMath.Signals;
 using SeltaVel.Blocks.SoundBlocks;
 using SeltaVel.Blocks.Tutorials;
-using SeltaVel.Blocks.Weapon;
+using SeltaVel.Blocks.Weapons;
 using SeltaVel.Blocks.Weapon.SimpleCannons.ApsRounds;
 using SeltaVel.Blocks.Weapon.SimpleCannons.Normal;
 using SeltaVel.Blocks.Weapon.SimpleLasers.CramCannons;

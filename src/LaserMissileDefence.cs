@@ -22,7 +22,6 @@ using SeltaVel.Core.Networking.MP_Messages;
 using SeltaVel.Core.Networking.Processing;
 using SeltaVel.Core.Options;
 using SeltaVel.Core.Serialisation.AsDouble;
-using SeltaVel.Core.Serialisation.Params;
 using SeltaVel.Core.Serialisation.Parameters;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Serialisation.Serialisers.GeneralNameSpace;

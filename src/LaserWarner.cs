@@ -32,7 +32,7 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Core.Math;
+using SeltaVel.Core.Maths;
 using SeltaVel.Core.ChangeControl;
 using IxleMex.Ports;
 

@@ -31,6 +31,7 @@ using SeltaVel.Ui.Special.ScrollingMessages;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using Object = System.Object;
+using static SeltaVel.FromTheDepths.Game.LazyLoader;
 
 /// <summary>
 /// Singleton that captures screenshots, converts them to JPG and files copies as intel images of

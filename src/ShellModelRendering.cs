@@ -3,7 +3,6 @@ using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Threading.Callbacks;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
-using SeltaVel.Modding.Typed;
 using SeltaVel.Modding.Types;
 using UnityEngine;
 

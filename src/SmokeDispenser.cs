@@ -9,7 +9,6 @@ using SeltaVel.Ftd.Spawner.Frames.ForceFrames;
 using SeltaVel.GridCasts.Interfaces;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;

@@ -2,7 +2,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Localisation.Widgets;
-using SeltaVel.Serialisation.Parameters.Prototypes;
 
 /// <summary>
 /// Per-dispenser settings; ApplyToAll copies all three between dispensers.

@@ -18,7 +18,7 @@ namespace SeltaVel.Common.Controls
 		void SetRequest(ControlType control, float value);
 		void SetDrive(Drive drive, float value);
 		void StopDrive(Drive drive);
-		void AddRemove(bool add, params RespondingModule[] modules);
+		void AddRemove(IBlockStateChange change, params RespondingModule[] modules);
 		void PlayerControllingNow();
 		bool IsPlayerOverridingControls();
 	}

@@ -29,7 +29,23 @@ namespace SeltaVel.Common.MovingParts
 
 		protected abstract ChunkMesh CreateChunkMesh(int materialRunTimeId);
 
-		public void RegUnRegPart(IMovingPart part, bool register)
+		/// <summary>
+		/// Registers the part when its block becomes available to the construct, and unregisters it
+		/// when the block is lost.
+		/// </summary>
+		public void RegUnRegPart(IMovingPart part, IBlockStateChange change)
+		{
+			if (change.IsAvailableToConstruct)
+			{
+				RegUnRegPart(part, true);
+			}
+			else if (change.IsLostToConstructOrConstructLost)
+			{
+				RegUnRegPart(part, false);
+			}
+		}
+
+		private void RegUnRegPart(IMovingPart part, bool register)
 		{
 			if (part == null)
 			{

@@ -8,6 +8,6 @@ namespace SeltaVel.Common.MovingParts
 	/// </summary>
 	public interface IMovingPartsRestricted
 	{
-		void RegUnRegPart(IMovingPart part, bool register);
+		void RegUnRegPart(IMovingPart part, IBlockStateChange change);
 	}
 }

@@ -17,6 +17,7 @@ namespace SeltaVel.Common.Scheduling
 			public readonly float Period;
 			public float Elapsed;
 			public readonly List<Action<ITimeStep>> Functions = new List<Action<ITimeStep>>();
+			public readonly List<Action<ISectorTimeStep>> SectorFunctions = new List<Action<ISectorTimeStep>>();
 
 			public Periodic(float period)
 			{
@@ -26,6 +27,7 @@ namespace SeltaVel.Common.Scheduling
 
 		private readonly List<Action<ITimeStep>> _beforeFixed = new List<Action<ITimeStep>>();
 		private readonly List<Action<ITimeStep>> _fixed = new List<Action<ITimeStep>>();
+		private readonly List<Action<ISectorTimeStep>> _fixedSector = new List<Action<ISectorTimeStep>>();
 		private readonly List<Action<ITimeStep>> _fixedTwo = new List<Action<ITimeStep>>();
 		private readonly List<Action<ITimeStep>> _fixedThree = new List<Action<ITimeStep>>();
 		private readonly List<Action<ITimeStep>> _fixedLast = new List<Action<ITimeStep>>();
@@ -64,6 +66,18 @@ namespace SeltaVel.Common.Scheduling
 			}
 		}
 
+		private static void Run(List<Action<ISectorTimeStep>> list, ISectorTimeStep dt)
+		{
+			if (list.Count == 0)
+			{
+				return;
+			}
+			foreach (Action<ISectorTimeStep> fn in list.ToArray())
+			{
+				fn(dt);
+			}
+		}
+
 		private static void Run(List<Action> list)
 		{
 			if (list.Count == 0)
@@ -76,7 +90,7 @@ namespace SeltaVel.Common.Scheduling
 			}
 		}
 
-		private static void Run(Periodic periodic, ITimeStep dt)
+		private static void Run(Periodic periodic, ITimeStep dt, ISectorTimeStep sectorDt)
 		{
 			periodic.Elapsed += dt.DeltaTime;
 			if (periodic.Elapsed < periodic.Period)
@@ -89,12 +103,15 @@ namespace SeltaVel.Common.Scheduling
 				periodic.Elapsed = 0f;
 			}
 			Run(periodic.Functions, dt);
+			Run(periodic.SectorFunctions, sectorDt);
 		}
 
 		public void RegisterForBeforeFixedUpdate(Action<ITimeStep> fn) { Add(_beforeFixed, fn); }
 		public void UnregisterForBeforeFixedUpdate(Action<ITimeStep> fn) { _beforeFixed.Remove(fn); }
 		public void RegisterForFixedUpdate(Action<ITimeStep> fn) { Add(_fixed, fn); }
 		public void UnregisterForFixedUpdate(Action<ITimeStep> fn) { _fixed.Remove(fn); }
+		public void RegisterForFixedUpdate(Action<ISectorTimeStep> fn) { Add(_fixedSector, fn); }
+		public void UnregisterForFixedUpdate(Action<ISectorTimeStep> fn) { _fixedSector.Remove(fn); }
 		public void RegisterForFixedUpdateTwo(Action<ITimeStep> fn) { Add(_fixedTwo, fn); }
 		public void UnregisterForFixedUpdateTwo(Action<ITimeStep> fn) { _fixedTwo.Remove(fn); }
 		public void RegisterForFixedUpdateThree(Action<ITimeStep> fn) { Add(_fixedThree, fn); }
@@ -109,6 +126,8 @@ namespace SeltaVel.Common.Scheduling
 		public void UnregisterForHalfPerSecond(Action<ITimeStep> fn) { _halfPerSecond.Functions.Remove(fn); }
 		public void RegisterFor1PerSecond(Action<ITimeStep> fn) { Add(_onePerSecond.Functions, fn); }
 		public void UnregisterFor1PerSecond(Action<ITimeStep> fn) { _onePerSecond.Functions.Remove(fn); }
+		public void RegisterFor1PerSecond(Action<ISectorTimeStep> fn) { Add(_onePerSecond.SectorFunctions, fn); }
+		public void UnregisterFor1PerSecond(Action<ISectorTimeStep> fn) { _onePerSecond.SectorFunctions.Remove(fn); }
 		public void RegisterFor5PerSecond(Action<ITimeStep> fn) { Add(_fivePerSecond.Functions, fn); }
 		public void UnregisterFor5PerSecond(Action<ITimeStep> fn) { _fivePerSecond.Functions.Remove(fn); }
 		public void RegisterFor20PerSecond(Action<ITimeStep> fn) { Add(_twentyPerSecond.Functions, fn); }
@@ -116,13 +135,13 @@ namespace SeltaVel.Common.Scheduling
 		public void RegisterForOnShiftEvent(Action fn) { Add(_onShift, fn); }
 		public void UnregisterForOnShiftEvent(Action fn) { _onShift.Remove(fn); }
 
-		public void RegisterOrUnregisterForFixedUpdate(Action<ITimeStep> fn, bool register)
+		public void RegisterOrUnregisterForFixedUpdate(Action<ITimeStep> fn, IBlockStateChange change)
 		{
-			if (register)
+			if (change.IsAvailableToConstruct)
 			{
 				RegisterForFixedUpdate(fn);
 			}
-			else
+			else if (change.IsLostToConstructOrConstructLost)
 			{
 				UnregisterForFixedUpdate(fn);
 			}
@@ -154,12 +173,13 @@ namespace SeltaVel.Common.Scheduling
 		public void FixedUpdate(ITimeStep dt, ISectorTimeStep sectorDt)
 		{
 			Run(_fixed, dt);
+			Run(_fixedSector, sectorDt);
 			Run(_fixedTwo, dt);
 			Run(_fixedThree, dt);
-			Run(_twentyPerSecond, dt);
-			Run(_fivePerSecond, dt);
-			Run(_onePerSecond, dt);
-			Run(_halfPerSecond, dt);
+			Run(_twentyPerSecond, dt, sectorDt);
+			Run(_fivePerSecond, dt, sectorDt);
+			Run(_onePerSecond, dt, sectorDt);
+			Run(_halfPerSecond, dt, sectorDt);
 			OneTimeCaller.Advance(dt.DeltaTime);
 			Run(_fixedLast, dt);
 		}
@@ -187,6 +207,7 @@ namespace SeltaVel.Common.Scheduling
 			}
 			_beforeFixed.Clear();
 			_fixed.Clear();
+			_fixedSector.Clear();
 			_fixedTwo.Clear();
 			_fixedThree.Clear();
 			_fixedLast.Clear();
@@ -196,6 +217,7 @@ namespace SeltaVel.Common.Scheduling
 			_repeating.Clear();
 			_halfPerSecond.Functions.Clear();
 			_onePerSecond.Functions.Clear();
+			_onePerSecond.SectorFunctions.Clear();
 			_fivePerSecond.Functions.Clear();
 			_twentyPerSecond.Functions.Clear();
 			OneTimeCaller.Clear();

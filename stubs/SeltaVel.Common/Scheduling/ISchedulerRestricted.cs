@@ -16,7 +16,9 @@ namespace SeltaVel.Common.Scheduling
 		void UnregisterForBeforeFixedUpdate(Action<ITimeStep> fn);
 		void RegisterForFixedUpdate(Action<ITimeStep> fn);
 		void UnregisterForFixedUpdate(Action<ITimeStep> fn);
-		void RegisterOrUnregisterForFixedUpdate(Action<ITimeStep> fn, bool register);
+		void RegisterForFixedUpdate(Action<ISectorTimeStep> fn);
+		void UnregisterForFixedUpdate(Action<ISectorTimeStep> fn);
+		void RegisterOrUnregisterForFixedUpdate(Action<ITimeStep> fn, IBlockStateChange change);
 		SchedulerToggle FixedUpdate(Action<ITimeStep> fn);
 		void RegisterForFixedUpdateLast(Action<ITimeStep> fn);
 		void UnregisterForFixedUpdateLast(Action<ITimeStep> fn);
@@ -28,6 +30,8 @@ namespace SeltaVel.Common.Scheduling
 		void UnregisterForHalfPerSecond(Action<ITimeStep> fn);
 		void RegisterFor1PerSecond(Action<ITimeStep> fn);
 		void UnregisterFor1PerSecond(Action<ITimeStep> fn);
+		void RegisterFor1PerSecond(Action<ISectorTimeStep> fn);
+		void UnregisterFor1PerSecond(Action<ISectorTimeStep> fn);
 		void RegisterFor5PerSecond(Action<ITimeStep> fn);
 		void UnregisterFor5PerSecond(Action<ITimeStep> fn);
 		void RegisterFor20PerSecond(Action<ITimeStep> fn);

@@ -17,13 +17,17 @@ namespace SeltaVel.Common.Scheduling
 			_unregister = unregister;
 		}
 
-		public void Toggle(bool on)
+		/// <summary>
+		/// Puts the function on the schedule when its block becomes available to the construct, and
+		/// takes it off when the block is lost.
+		/// </summary>
+		public void Toggle(IBlockStateChange change)
 		{
-			if (on)
+			if (change.IsAvailableToConstruct)
 			{
 				_register();
 			}
-			else
+			else if (change.IsLostToConstructOrConstructLost)
 			{
 				_unregister();
 			}

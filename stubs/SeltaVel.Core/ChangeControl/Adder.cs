@@ -71,7 +71,7 @@ namespace SeltaVel.Core.ChangeControl
 		}
 
 		/// <summary>Adds entries given as tag, text, tag, text...</summary>
-		protected void Add(ChangeType type, string[] tagsAndTexts)
+		protected void Add(ChangeType type, params string[] tagsAndTexts)
 		{
 			for (int i = 0; i + 1 < tagsAndTexts.Length; i += 2)
 			{

@@ -18,6 +18,13 @@ namespace SeltaVel.Core.Collections
 			_preventDuplicates = preventDuplicates;
 		}
 
+		/// <summary>A collection published at once with the given items.</summary>
+		public SimpleSafeCollection(T[] items)
+		{
+			_gathering = new List<T>(items);
+			_published = new List<T>(items);
+		}
+
 		public int Count => _published.Count;
 
 		public T this[int index] => _published[index];

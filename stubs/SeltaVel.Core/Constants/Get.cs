@@ -37,13 +37,13 @@ namespace SeltaVel.Core.Constants
 		{
 			Game.GameName = gameName;
 			PermanentPaths = new PermanentPaths(rootFolder, streamingFolder);
-			ProfilePaths = new ProfilePaths(PermanentPaths.AllProfilesDir().FullName, ProfilePaths.PlayerName);
+			ProfilePaths = new ProfilePaths(PermanentPaths.AllProfilesDir().ToString(), ProfilePaths.PlayerName);
 		}
 
 		/// <summary>Points the profile folders at the given player's profile.</summary>
 		public static void SetPlayer(string playerName)
 		{
-			ProfilePaths = new ProfilePaths(PermanentPaths.AllProfilesDir().FullName, playerName);
+			ProfilePaths = new ProfilePaths(PermanentPaths.AllProfilesDir().ToString(), playerName);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Replacement for the framework's ImportantPaths (the folders that both the game-wide and the profile paths give), written from its callers.
 using System.IO;
+using System.Text;
 
 namespace SeltaVel.Core.Constants
 {
@@ -7,6 +8,6 @@ namespace SeltaVel.Core.Constants
 	{
 		DirectoryInfo RootModDir();
 
-		DirectoryInfo WorkshopTempDir();
+		StringBuilder WorkshopTempDir();
 	}
 }

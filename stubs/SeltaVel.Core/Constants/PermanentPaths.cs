@@ -1,5 +1,6 @@
 // Replacement for the framework's PermanentPaths (the game's folders outside any player profile), written from its callers.
 using System.IO;
+using System.Text;
 
 namespace SeltaVel.Core.Constants
 {
@@ -14,6 +15,12 @@ namespace SeltaVel.Core.Constants
 			_streaming = string.IsNullOrEmpty(streamingFolder) ? Path.Combine(_root, "StreamingAssets") : streamingFolder;
 		}
 
+		/// <summary>The folder's text with a trailing separator, ready for a file name to be appended.</summary>
+		static StringBuilder Text(params string[] parts)
+		{
+			return new StringBuilder(Path.Combine(parts) + Path.DirectorySeparatorChar);
+		}
+
 		static DirectoryInfo Dir(params string[] parts)
 		{
 			// A trailing separator, so that a file name can be appended to the folder's text.
@@ -21,24 +28,24 @@ namespace SeltaVel.Core.Constants
 		}
 
 		public DirectoryInfo RootDir() => Dir(_root);
-		public DirectoryInfo AllProfilesDir() => Dir(_root, "Player Profiles");
-		public DirectoryInfo CopiedLogsDir() => Dir(_root, "Logs");
+		public StringBuilder AllProfilesDir() => Text(_root, "Player Profiles");
+		public StringBuilder CopiedLogsDir() => Text(_root, "Logs");
 		public DirectoryInfo RootModDir() => Dir(_root, "Mods");
-		public DirectoryInfo CustomBattleDir() => Dir(_root, "Custom Battles");
-		public DirectoryInfo PlayerImageryDir() => Dir(_root, "Imagery");
-		public DirectoryInfo PlayerSoundDir() => Dir(_root, "Sounds");
-		public DirectoryInfo WorkshopTempDir() => Dir(_root, "Workshop Temp");
-		public DirectoryInfo StreamingDir() => Dir(_streaming);
-		public DirectoryInfo StreamingAssetBundlesDir() => Dir(_streaming, "AssetBundles");
-		public DirectoryInfo StreamingWorldsDir() => Dir(_streaming, "Worlds");
-		public DirectoryInfo StreamingImageryDir() => Dir(_streaming, "Imagery");
-		public DirectoryInfo StreamingLocalisations() => Dir(_streaming, "Localisations");
-		public DirectoryInfo StreamingSoundDir() => Dir(_streaming, "Sounds");
+		public StringBuilder CustomBattleDir() => Text(_root, "Custom Battles");
+		public StringBuilder PlayerImageryDir() => Text(_root, "Imagery");
+		public StringBuilder PlayerSoundDir() => Text(_root, "Sounds");
+		public StringBuilder WorkshopTempDir() => Text(_root, "Workshop Temp");
+		public StringBuilder StreamingDir() => Text(_streaming);
+		public StringBuilder StreamingAssetBundlesDir() => Text(_streaming, "AssetBundles");
+		public StringBuilder StreamingWorldsDir() => Text(_streaming, "Worlds");
+		public StringBuilder StreamingImageryDir() => Text(_streaming, "Imagery");
+		public StringBuilder StreamingLocalisations() => Text(_streaming, "Localisations");
+		public StringBuilder StreamingSoundDir() => Text(_streaming, "Sounds");
 
 		/// <summary>Empties the workshop temporary folder and returns it.</summary>
 		public DirectoryInfo FreshenWorkshopTempDir()
 		{
-			return Freshen(WorkshopTempDir());
+			return Freshen(new DirectoryInfo(WorkshopTempDir().ToString()));
 		}
 
 		internal static DirectoryInfo Freshen(DirectoryInfo dir)

@@ -1,5 +1,6 @@
 // Replacement for the framework's ProfilePaths (the folders of the current player's profile), written from its callers.
 using System.IO;
+using System.Text;
 
 namespace SeltaVel.Core.Constants
 {
@@ -15,29 +16,35 @@ namespace SeltaVel.Core.Constants
 
 		public string PlayerName { get; }
 
+		/// <summary>The folder's text with a trailing separator, ready for a file name to be appended.</summary>
+		static StringBuilder Text(params string[] parts)
+		{
+			return new StringBuilder(Path.Combine(parts) + Path.DirectorySeparatorChar);
+		}
+
 		static DirectoryInfo Dir(params string[] parts)
 		{
 			return new DirectoryInfo(Path.Combine(parts) + Path.DirectorySeparatorChar);
 		}
 
-		public DirectoryInfo AllProfilesDir() => Dir(_allProfiles);
-		public DirectoryInfo ProfileRootDir() => Dir(_allProfiles, PlayerName);
-		public DirectoryInfo ConstructsDir() => Dir(_allProfiles, PlayerName, "Constructables");
-		public DirectoryInfo PrefabDir() => Dir(_allProfiles, PlayerName, "Prefabs");
-		public DirectoryInfo OldPrefabDir() => Dir(_allProfiles, PlayerName, "PrefabsOld");
-		public DirectoryInfo SubObjectDir() => Dir(_allProfiles, PlayerName, "SubObjects");
-		public DirectoryInfo OldSubConstructsDir() => Dir(_allProfiles, PlayerName, "SubConstructables");
-		public DirectoryInfo ConstructAutosavesDir() => Dir(_allProfiles, PlayerName, "Constructables", "Autosaves");
-		public DirectoryInfo CopiedLogsDir() => Dir(_allProfiles, PlayerName, "Logs");
-		public DirectoryInfo GamestateDir() => Dir(_allProfiles, PlayerName, "Gamestates");
-		public DirectoryInfo ScreenshotDir() => Dir(_allProfiles, PlayerName, "Screenshots");
-		public DirectoryInfo WorkshopTempDir() => Dir(_allProfiles, PlayerName, "Workshop Temp");
+		public StringBuilder AllProfilesDir() => Text(_allProfiles);
+		public StringBuilder ProfileRootDir() => Text(_allProfiles, PlayerName);
+		public StringBuilder ConstructsDir() => Text(_allProfiles, PlayerName, "Constructables");
+		public StringBuilder PrefabDir() => Text(_allProfiles, PlayerName, "Prefabs");
+		public StringBuilder OldPrefabDir() => Text(_allProfiles, PlayerName, "PrefabsOld");
+		public StringBuilder SubObjectDir() => Text(_allProfiles, PlayerName, "SubObjects");
+		public StringBuilder OldSubConstructsDir() => Text(_allProfiles, PlayerName, "SubConstructables");
+		public StringBuilder ConstructAutosavesDir() => Text(_allProfiles, PlayerName, "Constructables", "Autosaves");
+		public StringBuilder CopiedLogsDir() => Text(_allProfiles, PlayerName, "Logs");
+		public StringBuilder GamestateDir() => Text(_allProfiles, PlayerName, "Gamestates");
+		public StringBuilder ScreenshotDir() => Text(_allProfiles, PlayerName, "Screenshots");
+		public StringBuilder WorkshopTempDir() => Text(_allProfiles, PlayerName, "Workshop Temp");
 		public DirectoryInfo RootModDir() => Dir(_allProfiles, PlayerName, "Mods");
-		public DirectoryInfo StreamingLocalisations() => Dir(_allProfiles, PlayerName, "Localisations");
+		public StringBuilder StreamingLocalisations() => Text(_allProfiles, PlayerName, "Localisations");
 
 		public DirectoryInfo FreshenWorkshopTempDir()
 		{
-			return PermanentPaths.Freshen(WorkshopTempDir());
+			return PermanentPaths.Freshen(new DirectoryInfo(WorkshopTempDir().ToString()));
 		}
 	}
 }

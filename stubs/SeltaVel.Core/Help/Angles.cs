@@ -69,11 +69,11 @@ namespace SeltaVel.Core.Help
 			return new Vector3(FixRot180To180(e.z), FixRot180To180(e.x), FixRot180To180(e.y));
 		}
 
-		/// <summary>0..3: the quarter (ahead, right, behind, left) a direction falls in, seen from a forward direction.</summary>
-		public static int Quadrant(Vector3 forward, Vector3 direction)
+		/// <summary>Whether a direction lies in the forward quadrant (within 45 degrees either side) of a forward direction.</summary>
+		public static bool Quadrant(Vector3 forward, Vector3 direction)
 		{
 			float azimuth = FixRot(Azimuth(forward, direction) + 45f);
-			return (int)(azimuth / 90f) % 4;
+			return azimuth < 90f;
 		}
 
 		public static Vector3 RotatePointAroundPivot(Vector3 pivot, Vector3 point, Quaternion rotation)

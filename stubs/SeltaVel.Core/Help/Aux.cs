@@ -111,7 +111,7 @@ namespace SeltaVel.Core.Help
 			return weights.Count - 1;
 		}
 
-		public static T GetRandomFromList<T>(IList<T> list)
+		public static T GetRandomFromList<T>(this IList<T> list)
 		{
 			return list.Count == 0 ? default(T) : list[Rnd.Next(list.Count)];
 		}
@@ -183,9 +183,16 @@ namespace SeltaVel.Core.Help
 		}
 
 		/// <summary>Empties a list and gives null, for "list = DestroyList(list)".</summary>
-		public static List<T> DestroyList<T>(List<T> list)
+		public static List<T> DestroyList<T>(this List<T> list)
 		{
 			list?.Clear();
+			return null;
+		}
+
+		/// <summary>Empties a queue and gives null, for "queue = DestroyConcurrentQueue(queue)".</summary>
+		public static ConcurrentQueue<T> DestroyConcurrentQueue<T>(this ConcurrentQueue<T> queue)
+		{
+			queue?.Clear();
 			return null;
 		}
 

@@ -5,9 +5,9 @@ namespace SeltaVel.Core.Help
 {
 	public static class Clamping
 	{
-		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-		public static double Clamp(double value, double min, double max) => value < min ? min : value > max ? max : value;
-		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+		public static float Clamp(this float value, float min, float max) => value < min ? min : value > max ? max : value;
+		public static double Clamp(this double value, double min, double max) => value < min ? min : value > max ? max : value;
+		public static int Clamp(this int value, int min, int max) => value < min ? min : value > max ? max : value;
 		public static float Clamp01(this float value) => Clamp(value, 0f, 1f);
 		public static double Clamp01(this double value) => Clamp(value, 0.0, 1.0);
 		/// <summary>The value, or the new value when it is not a number.</summary>

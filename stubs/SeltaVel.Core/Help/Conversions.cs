@@ -6,7 +6,7 @@ namespace SeltaVel.Core.Help
 {
 	public static class Conversions
 	{
-		public static int[] GuidToInts(Guid guid)
+		public static int[] GuidToInts(this Guid guid)
 		{
 			byte[] bytes = guid.ToByteArray();
 			return new int[]
@@ -19,7 +19,7 @@ namespace SeltaVel.Core.Help
 		}
 
 		/// <summary>The guid made from the first four ints.</summary>
-		public static Guid IntsToGuid(int[] ints)
+		public static Guid IntsToGuid(this int[] ints)
 		{
 			return IntsToGuid(ints[0], ints[1], ints[2], ints[3]);
 		}

@@ -53,7 +53,7 @@ namespace SeltaVel.Core.Help
 			return true;
 		}
 
-		public static string CommaSeparate<T>(IEnumerable<T> items, Func<T, string> toText, bool withSpace = true)
+		public static string CommaSeparate<T>(this IEnumerable<T> items, Func<T, string> toText, bool withSpace = true)
 		{
 			return string.Join(withSpace ? ", " : ",", items.Select(toText));
 		}

@@ -68,7 +68,7 @@ namespace SeltaVel.Core.Logger
 			Write("EVENT", message, null, options);
 		}
 
-		public static void LogWarning(string message, LogOptions options = default(LogOptions))
+		public static void LogWarning(this string message, LogOptions options = default(LogOptions))
 		{
 			Write("WARNING", message, null, options);
 		}

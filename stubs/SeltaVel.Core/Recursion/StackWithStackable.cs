@@ -15,8 +15,14 @@ namespace SeltaVel.Core.Recursion
 
 		public int Count => _stack.Count;
 
+		public StackInsertRules InsertRule { get; set; }
+
 		public void AddToStack(T item)
 		{
+			if (InsertRule == StackInsertRules.DontAddDuplicatesOfPendingItems && _stack.Contains(item))
+			{
+				return;
+			}
 			_stack.Push(item);
 		}
 

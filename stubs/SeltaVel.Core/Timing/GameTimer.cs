@@ -50,7 +50,7 @@ namespace SeltaVel.Core.Timing
 		public float FixedDeltaTimeCache { get; private set; }
 		public float TimeScaleCache { get; private set; }
 		public float RealTimeSinceStartUpCache { get; private set; }
-		public int FrameCounter { get; private set; }
+		public ulong FrameCounter { get; private set; }
 		public int FrameCounterUpdate { get; private set; }
 		public float TimeSinceLevelLoad => TimeCache - _levelLoadTime;
 		public double NetworkTime => RealTimeSinceStartUpCache;
@@ -87,7 +87,7 @@ namespace SeltaVel.Core.Timing
 			FixedDeltaTimeCache = Time.fixedDeltaTime;
 			TimeScaleCache = Time.timeScale;
 			RealTimeSinceStartUpCache = Time.realtimeSinceStartup;
-			FrameCounter = Time.frameCount;
+			FrameCounter = (ulong)Time.frameCount;
 		}
 
 		void Update()

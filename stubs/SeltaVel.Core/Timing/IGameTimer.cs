@@ -15,7 +15,7 @@ namespace SeltaVel.Core.Timing
 
 		float RealTimeSinceStartUpCache { get; }
 
-		int FrameCounter { get; }
+		ulong FrameCounter { get; }
 
 		void Reset();
 	}

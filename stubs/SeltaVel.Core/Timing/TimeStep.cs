@@ -1,7 +1,7 @@
 // Replacement for the framework's TimeStep (a time step of a given length), written from its callers.
 namespace SeltaVel.Core.Timing
 {
-	public class TimeStep : ITimeStep, ISectorTimeStep
+	public class TimeStep : ITimer, ISectorTimeStep
 	{
 		public float DeltaTime { get; }
 

@@ -6,7 +6,7 @@ namespace SeltaVel.Core.Widgets
 	public class GameTime
 	{
 		bool _set;
-		int _frameSet = -1;
+		ulong _frameSet = ulong.MaxValue;
 
 		/// <summary>The game clock time when this was last set.</summary>
 		public float Last { get; private set; }

@@ -78,14 +78,18 @@ namespace SeltaVel.Ui.Elements
 			return ToolTip ?? new ToolTip(string.IsNullOrEmpty(ToolTipId) ? Id : ToolTipId);
 		}
 
-		public void SetSelected(bool selected = true)
+		/// <summary>Marks the button selected or not, and gives the button back for chained calls.</summary>
+		public UiDef SetSelected(bool selected = true)
 		{
 			Selected = selected;
+			return this;
 		}
 
-		public void SetTexture(Texture2D texture)
+		/// <summary>Sets the button's picture; true when it now has one.</summary>
+		public bool SetTexture(Texture2D texture)
 		{
 			Texture = texture;
+			return texture != null;
 		}
 
 		public void SetToolTipId(string toolTipId)

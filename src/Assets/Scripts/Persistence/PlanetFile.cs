@@ -95,7 +95,7 @@ namespace Assets.Scripts.Persistence
         }
         public void Save(InstancePersistenceStorage persistence)
         {
-            if (PlayerProfiles.ProfileManager.Instance.ProfileValid())
+            if (SeltaVel.PlayerProfiles.ProfileManager.Instance.ProfileValid())
             {
                 var fileToSaveTo = GetPersistenceFile();
                 fileToSaveTo.SaveData(persistence, Newtonsoft.Json.Formatting.Indented, Newtonsoft.Json.PreserveReferencesHandling.None);
@@ -108,10 +108,10 @@ namespace Assets.Scripts.Persistence
         /// </summary>
         private FilesystemFileSource GetPersistenceFile()
         {
-            if (PlayerProfiles.ProfileManager.Instance.ProfileValid())
+            if (SeltaVel.PlayerProfiles.ProfileManager.Instance.ProfileValid())
             {
                 var persistenceFolder =
-                    Core.Constants.Get.ProfilePaths.ProfileRootDir().Append("Planet Instance Config/").ToString();
+                    SeltaVel.Core.Constants.Get.ProfilePaths.ProfileRootDir().Append("Planet Instance Config/").ToString();
                 if (!System.IO.Directory.Exists(persistenceFolder)) System.IO.Directory.CreateDirectory(persistenceFolder);
                 // The name comes from the planet identifier, not the file name, so copies of a
                 // planet sharing an identifier share one persistence file.
@@ -140,7 +140,7 @@ namespace Assets.Scripts.Persistence
             
             // A missing world file yields a fresh empty world; in game the warning appears once
             // per session because saving now would overwrite the real worlds.
-            if (Core.Constants.Get.IsInGame)
+            if (SeltaVel.Core.Constants.Get.IsInGame)
             {
                 AdvLogger.LogError(
                     _locFile.Format("Error_NotLoadWorldFile_Tip",
@@ -220,7 +220,7 @@ namespace Assets.Scripts.Persistence
             
             // As with the world file, a missing designer file gives an empty set and a one-time
             // warning, since saving would replace existing designer instances.
-            if (Core.Constants.Get.IsInGame)
+            if (SeltaVel.Core.Constants.Get.IsInGame)
             {
                 AdvLogger.LogError(
                     _locFile.Format("Error_NotLoadDesignerPlanetSpecifications_Tip",
@@ -239,7 +239,7 @@ namespace Assets.Scripts.Persistence
         {
             // Example: base "Saves/", identifier "P1", slot 2 gives "Saves/P1/2/state.state"; any
             // type other than GameSaves uses the adventure base.
-            return new FilesystemFileSource(string.Format("{0}{1}/{2}/state.state", type == SaveFileType.GameSaves ? Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
+            return new FilesystemFileSource(string.Format("{0}{1}/{2}/state.state", type == SaveFileType.GameSaves ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace Assets.Scripts.Persistence
         /// <param name="type">The type of save, Space Programme or Adventure Mode</param>
         public IFileSource GetSaveSlotStateFileSource_Ai(int i, SaveFileType type)
         {
-            return new FilesystemFileSource(string.Format("{0}{1}/{2}/ai.state", type == SaveFileType.GameSaves ? Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
+            return new FilesystemFileSource(string.Format("{0}{1}/{2}/ai.state", type == SaveFileType.GameSaves ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace Assets.Scripts.Persistence
         /// </summary>
         public IFileSource GetGameStateFileSource_State()
         {
-            return new FilesystemFileSource(string.Format("{0}/state.state", Core.Constants.Get.ProfilePaths.GamestateDir().ToString()));
+            return new FilesystemFileSource(string.Format("{0}/state.state", SeltaVel.Core.Constants.Get.ProfilePaths.GamestateDir().ToString()));
         }
 
         /// <summary>
@@ -265,7 +265,7 @@ namespace Assets.Scripts.Persistence
         /// </summary>
         public IFileSource GetGameStateFileSource_Ai()
         {
-            return new FilesystemFileSource(string.Format("{0}/ai.state", Core.Constants.Get.ProfilePaths.GamestateDir().ToString()));
+            return new FilesystemFileSource(string.Format("{0}/ai.state", SeltaVel.Core.Constants.Get.ProfilePaths.GamestateDir().ToString()));
         }
 
         /// <summary>
@@ -276,9 +276,9 @@ namespace Assets.Scripts.Persistence
             switch (headerType)
             {
                 case HeaderType.OldEs2DesignDotState:
-                    return new FilesystemFileSource(string.Format("{0}/designs.state", Core.Constants.Get.ProfilePaths.GamestateDir().ToString()));
+                    return new FilesystemFileSource(string.Format("{0}/designs.state", SeltaVel.Core.Constants.Get.ProfilePaths.GamestateDir().ToString()));
                 case HeaderType.NewJsonHeaderDotState:
-                    return new FilesystemFileSource(string.Format("{0}/header.state", Core.Constants.Get.ProfilePaths.GamestateDir().ToString()));
+                    return new FilesystemFileSource(string.Format("{0}/header.state", SeltaVel.Core.Constants.Get.ProfilePaths.GamestateDir().ToString()));
                 default:
                     // Only the two known header formats map to a file name.
                     throw new ArgumentOutOfRangeException("headerType", headerType, null);
@@ -295,9 +295,9 @@ namespace Assets.Scripts.Persistence
             switch (headerType)
             {
                 case HeaderType.OldEs2DesignDotState:
-                    return new FilesystemFileSource(string.Format("{0}{1}/{2}/designs.state", type == SaveFileType.GameSaves ? Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
+                    return new FilesystemFileSource(string.Format("{0}{1}/{2}/designs.state", type == SaveFileType.GameSaves ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
                 case HeaderType.NewJsonHeaderDotState:
-                    return new FilesystemFileSource(string.Format("{0}{1}/{2}/header.state", type == SaveFileType.GameSaves ? Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
+                    return new FilesystemFileSource(string.Format("{0}{1}/{2}/header.state", type == SaveFileType.GameSaves ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
                 default:
                     throw new ArgumentOutOfRangeException("headerType", headerType, null);
             }
@@ -308,7 +308,7 @@ namespace Assets.Scripts.Persistence
         /// </summary>
         public System.IO.DirectoryInfo GetSaveSlotFolder(int i, SaveFileType type)
         {
-            return new System.IO.DirectoryInfo(string.Format("{0}{1}/{2}/", type == SaveFileType.GameSaves ? Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
+            return new System.IO.DirectoryInfo(string.Format("{0}{1}/{2}/", type == SaveFileType.GameSaves ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
         }
 
         public SeltaVel.Ftd.Planets.Instances.InstanceSpecification LoadGameState()
@@ -376,7 +376,7 @@ namespace Assets.Scripts.Persistence
         /// </summary>
         public bool IsBuiltIn()
         {
-            return IsInThisFolderOrOneOfItsSubFolders(Core.Constants.Get.PermanentPaths.StreamingWorldsDir().ToString());
+            return IsInThisFolderOrOneOfItsSubFolders(SeltaVel.Core.Constants.Get.PermanentPaths.StreamingWorldsDir().ToString());
         }
     }
 }

@@ -7,6 +7,7 @@ using SeltaVel.Common.Controls.ConstructModules;
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Returns;
+using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames;
 using SeltaVel.Core.Units;
 using SeltaVel.Environments.Specifications;

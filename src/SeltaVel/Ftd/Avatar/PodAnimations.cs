@@ -180,11 +180,11 @@ namespace SeltaVel.Ftd.Avatar
 
             // Stops the flying shields from colliding with either hull half, which is still
             // attached to the pod.
-            Physics.IgnoreCollision(_leftShield.GetComponent<Collider>(), _leftHull.GetComponent<Collider>());
-            Physics.IgnoreCollision(_rightShield.GetComponent<Collider>(), _rightHull.GetComponent<Collider>());
+            UnityEngine.Physics.IgnoreCollision(_leftShield.GetComponent<Collider>(), _leftHull.GetComponent<Collider>());
+            UnityEngine.Physics.IgnoreCollision(_rightShield.GetComponent<Collider>(), _rightHull.GetComponent<Collider>());
 
-            Physics.IgnoreCollision(_leftShield.GetComponent<Collider>(), _rightHull.GetComponent<Collider>());
-            Physics.IgnoreCollision(_rightShield.GetComponent<Collider>(), _leftHull.GetComponent<Collider>());
+            UnityEngine.Physics.IgnoreCollision(_leftShield.GetComponent<Collider>(), _rightHull.GetComponent<Collider>());
+            UnityEngine.Physics.IgnoreCollision(_rightShield.GetComponent<Collider>(), _leftHull.GetComponent<Collider>());
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SeltaVel.Core.ImageFinder;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Attributes;
-using SeltaVel.Core.Serialisation.Params.Prototypes;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Effects.MusicManagers;
 using SeltaVel.Ftd.Planets;

@@ -17,7 +17,7 @@ using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Core.UserInterface;
+using SeltaVel.Core.UserInterfaces;
 using SeltaVel.Core.HelpfulStructures;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ftd.Planets.World;

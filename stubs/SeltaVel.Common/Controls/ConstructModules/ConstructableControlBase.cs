@@ -102,9 +102,20 @@ namespace SeltaVel.Common.Controls.ConstructModules
 			}
 		}
 
-		public void AddRemove(bool add, params RespondingModule[] modules)
+		/// <summary>
+		/// Adds the modules when their block becomes available to the construct, and removes them
+		/// when it is lost.
+		/// </summary>
+		public void AddRemove(IBlockStateChange change, params RespondingModule[] modules)
 		{
-			RespondingModules.AddRemove(add, modules);
+			if (change.IsAvailableToConstruct)
+			{
+				RespondingModules.AddRemove(true, modules);
+			}
+			else if (change.IsLostToConstructOrConstructLost)
+			{
+				RespondingModules.AddRemove(false, modules);
+			}
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 // Replacement for the framework's BlockChunkStuff, written from its callers.
 using SeltaVel.Common.ChunkCreators.Chunks;
+using SeltaVel.Core.AssetReadWrite.Obj;
 using UnityEngine;
 
 namespace SeltaVel.Constructs.Blocks.Parts
@@ -25,7 +26,7 @@ namespace SeltaVel.Constructs.Blocks.Parts
 		/// <summary>
 		/// The mesh the block is drawn with.
 		/// </summary>
-		public object Mesh { get; private set; }
+		public ISafeMesh Mesh { get; private set; }
 
 		/// <summary>
 		/// The chunk mesh the block is in, if any.
@@ -48,7 +49,7 @@ namespace SeltaVel.Constructs.Blocks.Parts
 		/// </summary>
 		public bool NeedsRedraw { get; private set; }
 
-		public void SetMesh(object mesh, bool redraw = true)
+		public void SetMesh(ISafeMesh mesh, bool redraw = true)
 		{
 			Mesh = mesh;
 			RequestRedraw(redraw);

@@ -40,8 +40,11 @@ namespace SeltaVel.Core.Serialisation.AsDouble
 			return _entries.TryGetValue(key, out value);
 		}
 
-		/// <summary>Writes the entries under the given id into the buffer at the position, moving the position on.</summary>
-		public void Serialise(byte[] buffer, ref uint position, ulong id)
+		/// <summary>
+		/// Writes the entries under the given id into the buffer at the position, moving the position on.
+		/// Every format version is written in the one layout that Deserialise reads.
+		/// </summary>
+		public void Serialise(byte[] buffer, ref uint position, ulong id, byte version = 2)
 		{
 			WriteBytes(buffer, ref position, BitConverter.GetBytes(id));
 			WriteBytes(buffer, ref position, BitConverter.GetBytes(_entries.Count));

@@ -1,5 +1,5 @@
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Return;
+using SeltaVel.Core.Returns;
 using JetBrains.Annotations;
 using UnityEngine;
 

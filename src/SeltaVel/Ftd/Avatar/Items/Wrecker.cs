@@ -114,7 +114,7 @@ namespace SeltaVel.Ftd.Avatar.Items
             {
                 Vector3 pt = ball.position;
 
-                Collider[] hits = Physics.OverlapSphere(pt,0.2f, (int)LayerMasks.noShieldNoAvatarNoSmoke);
+                Collider[] hits = UnityEngine.Physics.OverlapSphere(pt,0.2f, (int)LayerMasks.noShieldNoAvatarNoSmoke);
                 if (hits != null && hits.Length > 0)
                 {
                     // Damage is 1200 per second spread over physics steps, so about 24 per step at

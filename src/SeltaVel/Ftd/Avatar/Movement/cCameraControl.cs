@@ -275,7 +275,7 @@ namespace SeltaVel.Ftd.Avatar.Movement
             RaycastHit hit;
             bool freeTrack = true;
             
-            if (Physics.Linecast(linecastOrigin, linecastTarget, out hit, (int)LayerMasks.noShieldNoAvatarNoSmoke))
+            if (UnityEngine.Physics.Linecast(linecastOrigin, linecastTarget, out hit, (int)LayerMasks.noShieldNoAvatarNoSmoke))
             {
                 // On a hit, the camera sits offsetFromWall short of the hit point. If the hit is
                 // closer than offsetFromWall, this value can go negative.

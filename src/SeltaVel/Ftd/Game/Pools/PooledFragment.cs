@@ -1,7 +1,6 @@
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Pooling;
-using SeltaVel.Core.Return;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Threading.Pools;

@@ -357,7 +357,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Guides
             var explosionPos = GuideConstruct.myTransform.position + GuideConstruct.myTransform.forward * 0.5f;
             // Scatters the separated pieces outward from half a unit ahead of the construct's
             // centre, with radius 20, force 100 and an upward modifier of 3.
-            var colliders = Physics.OverlapSphere(explosionPos, explosionRad);
+            var colliders = UnityEngine.Physics.OverlapSphere(explosionPos, explosionRad);
 
             foreach (var hit in colliders)
             {

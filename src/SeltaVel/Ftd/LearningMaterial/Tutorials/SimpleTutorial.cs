@@ -607,7 +607,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 			this.AddStep(
 				$"Okay, now let's experiment with adding a mirror. Press <<{KeyDesc (KeyInputsFtd.ToggleMirror)}>> or use the mouse to click the <<Mirror>> button on the top row of buttons just to the left of here. Alternatively you can click the Mirror key prompt in the bottom left.",
 				$"Nice one a mirror has been added.",
-				() => cBuild.GetSingleton().buildMarker.mirror.MirrorMode != SeltaVel.Core.Widgets.Mirror.enumMirrorMode.off);
+				() => cBuild.GetSingleton().buildMarker.mirror.MirrorMode != SeltaVel.Ftd.Avatar.Build.Marker.MirrorMode.off);
 
 			this.AddInfo(
 				"Mirrors are crucial. They are placed in the orientation that you are looking when you place them. Anything placed on the left hand side of the mirror is also placed on the right hand side of the mirror, and visa versa. You by tapping the mirror button you can move the mirror from the centre of the block (for building vehicles which are an <<odd>> width) to the edge of the block (for building vehicles with an <<even>> width (very uncommon)). Two or three taps will get rid of the mirror.");

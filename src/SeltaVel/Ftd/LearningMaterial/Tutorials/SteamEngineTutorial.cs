@@ -15,7 +15,6 @@ using SeltaVel.Modding;
 using SeltaVel.Modding.Saving;
 using SeltaVel.Modding.Types.Tutorials;
 using SeltaVel.PlayerProfiles;
-using SeltaVel.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Displayer2;
 using SeltaVel.Core.Sound;
 using UnityEngine;

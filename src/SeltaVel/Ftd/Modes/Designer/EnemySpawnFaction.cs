@@ -489,7 +489,7 @@ namespace SeltaVel.Ftd.Modes.Designer
         /// Builds a two-column tooltip: description and picture on the left, stats on the right.
         /// All sizes scale from a quarter of the screen width.
         /// </summary>
-        public Core.IToolTip GetTooltip(WorldSpecificationFactionDesign FD)
+        public IToolTip GetTooltip(WorldSpecificationFactionDesign FD)
         {
             // This is integer division. Example: a 1920-pixel screen gives 480, and a width of
             // 1921 also gives 480.

@@ -44,7 +44,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
 
             // The force is captured once here; if the avatar later gets a different force, this
             // menu keeps acting on the old one until it is rebuilt.
-            var force = Avatar.ClientInterface.GetInterface().Get_I_world_cMovement().GetForce();
+            var force = SeltaVel.Ftd.Avatar.ClientInterface.GetInterface().Get_I_world_cMovement().GetForce();
             if (force != null)
             {
                 head_node.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_SpawnVehicle", "Spawn vehicle!", true), Action = () => ForcePlayingAndPulling.PlayForce(force, PlayPullRequestSource.Player), IsOk = () => ForceManager.Instance.CanIPlayForce(force) == enumForcePlayPermission.OK });
@@ -249,7 +249,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
                 {
                     aux.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_Build", "Build", true), Action = () =>
                     {
-                        Avatar.ClientInterface.GetInterface().Get_I_world_cBuild().RemoteCallToStartBuildOnThisConstructable(C as AllConstruct);
+                        SeltaVel.Ftd.Avatar.ClientInterface.GetInterface().Get_I_world_cBuild().RemoteCallToStartBuildOnThisConstructable(C as AllConstruct);
                         // All UIs are closed after the remote build call, so the radial menu does
                         // not stay over build mode.
                         SeltaVel.Ui.Displayer.GuiDisplayer.GetSingleton().CloseAllUis();

@@ -12,7 +12,7 @@ namespace SeltaVel.Ftd.Avatar.Build.Checklist
     using SeltaVel.Core.Localisation;
     using SeltaVel.Core.Serialisation.Parameters.Prototypes;
     using SeltaVel.Core.Timing;
-    using SeltaVel.GridCast;
+    using SeltaVel.GridCasts;
     using SeltaVel.LandCaves;
     using SeltaVel.Localisation.Runtime.FileManagers.Files;
     using SeltaVel.Ui.Displayer.Types;

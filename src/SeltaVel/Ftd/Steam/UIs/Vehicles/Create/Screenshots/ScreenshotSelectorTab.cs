@@ -48,7 +48,7 @@ public class ScreenshotSelectorTab : SuperScreen<ScreenshotSelector>
 				{
 					tip.Add(ProTipSegment_Texture.CreateWithMaxDimension(I.Image, 600f), Position.Last);
 				}
-				return (SeltaVel.Core.IToolTip)tip;
+				return (IToolTip)tip;
 			}), delegate(Screenshot I, bool b)
 			{
 				_focus.SelectMe(I);

@@ -1,0 +1,20 @@
+// Replacement for the framework's extensions on sequences, written from their callers.
+using System;
+using System.Collections.Generic;
+
+namespace SeltaVel.Core.CSharp
+{
+	public static class EnumerableExtensions
+	{
+		/// <summary>Calls the action with each item and its index, in order.</summary>
+		public static void Each<T>(this IEnumerable<T> items, Action<T, int> action)
+		{
+			int i = 0;
+			foreach (T item in items)
+			{
+				action(item, i);
+				i++;
+			}
+		}
+	}
+}
