@@ -11,6 +11,7 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Displayer.Types;
+using SeltaVel.Ui.Tips;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;

@@ -28,7 +28,7 @@ using SeltaVel.Ftd.Constructs.Modules;
 using SeltaVel.Ftd.Constructs.Modules.Commanders;
 using SeltaVel.Ftd.Constructs.Modules.Laying;
 using SeltaVel.Ftd.Constructs.Modules.Main.Power;
-using SeltaVel.Ftd.Constructs.Modules.Main.Rigidity;
+using Ftd.Constructs.Modules.Main.Rigidity;
 using SeltaVel.Ftd.Constructs.Modules.Main.SpecialActivations;
 using SeltaVel.Ftd.Constructs.Modules.Movement;
 using SeltaVel.Ftd.DamageModels;

@@ -367,7 +367,7 @@ public class IconCapture : MonoBehaviour
                 {
                     foreach (var renderer in G.GetComponentsInChildren<MeshRenderer>())
                     {
-                        renderer.sharedMaterial = SeltaVel.Core.ResourceAccess.R_Gameplay.BuildMarkerMaterial.Get();
+                        renderer.sharedMaterial = R_Gameplay.BuildMarkerMaterial.Get();
                         renderer.sharedMaterial.color = Color.white;
                     }
                 }

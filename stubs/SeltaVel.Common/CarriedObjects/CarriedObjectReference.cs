@@ -40,7 +40,7 @@ namespace SeltaVel.Common.CarriedObjects
 
 		public CarriedObjectReferenceRules Ruleset { get; set; }
 
-		public ICarriedObjects Carrier { get; set; }
+		public CarriedObjects Carrier { get; set; }
 
 		public DCarriedObjectUpdateCallback Callback { get; set; }
 

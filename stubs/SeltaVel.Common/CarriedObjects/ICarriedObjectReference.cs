@@ -11,7 +11,7 @@ namespace SeltaVel.Common.CarriedObjects
 	public interface ICarriedObjectReference : ITransformer
 	{
 		GameObject ObjectItself { get; }
-		ICarriedObjects Carrier { get; set; }
+		CarriedObjects Carrier { get; set; }
 		CarriedObjectReference.DCarriedObjectUpdateCallback Callback { get; set; }
 		bool AllowShrinking { get; set; }
 		bool AllowCutawayClipping { get; set; }

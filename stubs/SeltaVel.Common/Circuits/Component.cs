@@ -118,6 +118,16 @@ namespace SeltaVel.Common.Circuits
 		}
 
 		/// <summary>
+		/// The value received on an input, or 0 when the input is missing or has received nothing.
+		/// </summary>
+		protected float GetInputFloat(int index)
+		{
+			float value;
+			TryGetInputFloat(index, out value);
+			return value;
+		}
+
+		/// <summary>
 		/// True when every latched input has received a value.
 		/// </summary>
 		protected bool AllInputsReadyOrNotLatched

@@ -32,6 +32,11 @@ namespace SeltaVel.Common.Forces
 		/// </summary>
 		public List<IVehicleForce> LastForces { get; private set; }
 
+		/// <summary>
+		/// Held while the last forces are rewritten, and by readers that must see them unchanged.
+		/// </summary>
+		public object Lock { get; } = new object();
+
 		public int LastForceCount
 		{
 			get
@@ -67,38 +72,41 @@ namespace SeltaVel.Common.Forces
 				requested = _requested.ToArray();
 				_requested.Clear();
 			}
-			foreach (IVehicleForce last in LastForces)
+			lock (Lock)
 			{
-				VehicleForce old = last as VehicleForce;
-				if (old != null)
+				foreach (IVehicleForce last in LastForces)
 				{
-					Release(old);
+					VehicleForce old = last as VehicleForce;
+					if (old != null)
+					{
+						Release(old);
+					}
 				}
-			}
-			LastForces.Clear();
-			foreach (IVehicleForce request in requested)
-			{
-				Vector3 position = globalCentreOfMass;
-				VehicleForce pooled = request as VehicleForce;
-				if (pooled != null)
+				LastForces.Clear();
+				foreach (IVehicleForce request in requested)
 				{
-					if (pooled.AtCentreOfMass)
+					Vector3 position = globalCentreOfMass;
+					VehicleForce pooled = request as VehicleForce;
+					if (pooled != null)
 					{
-						position = globalCentreOfMass;
+						if (pooled.AtCentreOfMass)
+						{
+							position = globalCentreOfMass;
+						}
+						else if (pooled.IsLocal)
+						{
+							position = globalCentreOfMass + rotation * (pooled.Position - localCentreOfMass);
+						}
+						else
+						{
+							position = pooled.Position;
+						}
+						pooled.LastGlobalPosition = position;
 					}
-					else if (pooled.IsLocal)
-					{
-						position = globalCentreOfMass + rotation * (pooled.Position - localCentreOfMass);
-					}
-					else
-					{
-						position = pooled.Position;
-					}
-					pooled.LastGlobalPosition = position;
+					force += request.Force;
+					torque += Vector3.Cross(position - globalCentreOfMass, request.Force);
+					LastForces.Add(request);
 				}
-				force += request.Force;
-				torque += Vector3.Cross(position - globalCentreOfMass, request.Force);
-				LastForces.Add(request);
 			}
 			CalculatedForce.Force = force;
 			CalculatedForce.Torque = torque;

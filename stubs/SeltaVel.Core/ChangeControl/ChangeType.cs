@@ -31,6 +31,9 @@ namespace SeltaVel.Core.ChangeControl
 		AddedBlock = 512,
 		RemovedBlock = 1024,
 
+		/// <summary>A change to a construct (such as a sub-construct joining) that leaves its blocks as they were.</summary>
+		leavesUnchanged = 2048,
+
 		AddNewFeature = Added,
 		Feature = Added,
 		New = Added,

@@ -15,5 +15,11 @@ namespace SeltaVel.Core.Timing
 
 		/// <summary>Seconds left before the next call.</summary>
 		public float TimeUntilCall;
+
+		/// <summary>Lets go of the function, so that it is never called again.</summary>
+		public void CleanUp()
+		{
+			FunctionToCall = null;
+		}
 	}
 }

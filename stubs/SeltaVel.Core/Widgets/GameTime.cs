@@ -40,7 +40,7 @@ namespace SeltaVel.Core.Widgets
 		public void Unset()
 		{
 			_set = false;
-			_frameSet = -1;
+			_frameSet = ulong.MaxValue;
 		}
 	}
 }

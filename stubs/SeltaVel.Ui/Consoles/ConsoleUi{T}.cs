@@ -70,6 +70,18 @@ namespace SeltaVel.Ui.Consoles
 			}
 		}
 
+		/// <summary>Rebuilds the contents of every screen, keeping the windows.</summary>
+		public void TriggerScreenRebuild()
+		{
+			foreach (ConsoleWindow window in Windows)
+			{
+				foreach (ConsoleUiScreen screen in window.AllScreens)
+				{
+					screen.RebuildScreenOnly();
+				}
+			}
+		}
+
 		/// <summary>Builds the windows again from the subject.</summary>
 		public void TriggerRebuild()
 		{

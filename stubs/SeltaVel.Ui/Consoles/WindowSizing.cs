@@ -13,9 +13,11 @@ namespace SeltaVel.Ui.Consoles
 			return new StandardFractional(0.02f, 0.05f, width > 0f ? width : 0.4f, height > 0f ? height : 0.9f);
 		}
 
-		public static IRectangle GetLhsPlusMore()
+		/// <summary>The left-hand window made wider: by the given pixels, or by the usual amount when none are given.</summary>
+		public static IRectangle GetLhsPlusMore(float morePixels = -1f)
 		{
-			return new StandardFractional(0.02f, 0.05f, 0.55f, 0.9f);
+			float width = morePixels > 0f ? 0.4f + morePixels / Mathf.Max(1, Screen.width) : 0.55f;
+			return new StandardFractional(0.02f, 0.05f, width, 0.9f);
 		}
 
 		public static IRectangle GetRhs(float width = -1f, float height = -1f)

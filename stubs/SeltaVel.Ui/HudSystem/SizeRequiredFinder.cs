@@ -20,12 +20,13 @@ namespace SeltaVel.Ui.HudSystem
 			Content = content;
 		}
 
-		public Vector2 FindSize()
+		/// <summary>The width the content needs.</summary>
+		public float FindSize()
 		{
 			float width;
 			float height;
 			FindSizes(out width, out height);
-			return new Vector2(width, height);
+			return width;
 		}
 
 		/// <summary>The width and height of the content: about half the font size a character, a line the font size and a half.</summary>

@@ -33,5 +33,10 @@ namespace SeltaVel.Ui.Layouts
 		public static void DisplayCenteredMap(GUIContent content, GUIStyle style)
 		{
 		}
+
+		/// <summary>A label centred on a map position, scaled for the camera height; nothing is drawn.</summary>
+		public static void DisplayCenteredMap(GUIContent content, GUIStyle style, Vector2 position, float cameraHeight)
+		{
+		}
 	}
 }

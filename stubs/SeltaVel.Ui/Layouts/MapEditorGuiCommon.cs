@@ -27,7 +27,7 @@ namespace SeltaVel.Ui.Layouts
 		}
 
 		/// <summary>Shows each error with its fix buttons.</summary>
-		public static void DisplayErrorMessagesAndFixes<TErrors>(TErrors errors)
+		public static void DisplayErrorMessagesAndFixes<TErrors>(this TErrors errors)
 		{
 		}
 
@@ -76,13 +76,14 @@ namespace SeltaVel.Ui.Layouts
 			return false;
 		}
 
-		public static bool ColorEditButton(string text, IToolTip toolTip, Color color)
+		/// <summary>A button that opens a colour editor; true when clicked. The flag and layout options only shape the drawing.</summary>
+		public static bool ColorEditButton(string text, IToolTip toolTip, Color color, bool compact = false, params GUILayoutOption[] options)
 		{
 			return false;
 		}
 
-		/// <summary>A line that selects an object when clicked; true when clicked.</summary>
-		public static bool ObjectForSelection(string text, IToolTip toolTip, bool selected)
+		/// <summary>A line that selects an object when clicked; true when clicked. The two display flags only shape the drawing.</summary>
+		public static bool ObjectForSelection(string text, IToolTip toolTip, bool selected, bool displayFlag1 = false, bool displayFlag2 = false)
 		{
 			return false;
 		}

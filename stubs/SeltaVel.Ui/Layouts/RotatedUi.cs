@@ -21,13 +21,10 @@ namespace SeltaVel.Ui.Layouts
 			return rect;
 		}
 
-		/// <summary>Runs the drawing rotated by the angle around the rectangle.</summary>
-		public void RotateGuiElement(Rect rect, float angle, Action draw)
+		/// <summary>Runs the drawing rotated by the angle around the rectangle, and gives back what the drawing returned (whether it was clicked).</summary>
+		public bool RotateGuiElement(Rect rect, float angle, Func<bool> draw)
 		{
-			if (draw != null)
-			{
-				draw();
-			}
+			return draw != null && draw();
 		}
 
 		public void RotatedTextOnPosition(Vector3 position, string text, float extraRotation)

@@ -12,6 +12,7 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
+using ComponentType = SeltaVel.Common.Circuits.BoardTypes.ComponentType;
 
 namespace SeltaVel.Blocks.BreadBoards
 {

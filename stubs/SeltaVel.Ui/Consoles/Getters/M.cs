@@ -137,6 +137,24 @@ namespace SeltaVel.Ui.Consoles.Getters
 			return new VS<bool, T>(s => value);
 		}
 
+		/// <summary>A fixed number with a description of it, which the getter does not need.</summary>
+		public static IVS<float, T> m<T>(float value, string description)
+		{
+			return new VS<float, T>(s => value);
+		}
+
+		/// <summary>A number read from the subject, with a description of it, which the getter does not need.</summary>
+		public static IVS<float, T> m<T>(Func<T, float> fn, string description)
+		{
+			return new VS<float, T>(fn);
+		}
+
+		/// <summary>Text read from the subject, with a description of it, which the getter does not need.</summary>
+		public static IVS<string, T> m<T>(Func<T, string> fn, string description)
+		{
+			return new VS<string, T>(fn);
+		}
+
 		public static VA<T> m<T>(T value)
 		{
 			return new VA<T>(value);

@@ -77,6 +77,21 @@ namespace SeltaVel.Ui.Consoles.Segments
 			Lines.Add(line);
 		}
 
+		/// <summary>A line through the points (xs[i], ys[i]); each stretch takes the colour and width of the point it starts from.</summary>
+		public void Line(float[] xs, float[] ys, Color[] colors, float[] widths)
+		{
+			int count = Math.Min(xs.Length, ys.Length);
+			for (int i = 0; i + 1 < count; i++)
+			{
+				GraphLine stretch = new GraphLine { Width = i < widths.Length ? widths[i] : 1f };
+				stretch.Points.Add(new Vector2(xs[i], ys[i]));
+				stretch.Points.Add(new Vector2(xs[i + 1], ys[i + 1]));
+				stretch.Colors.Add(colors[i]);
+				stretch.Colors.Add(colors[i + 1]);
+				Lines.Add(stretch);
+			}
+		}
+
 		/// <summary>Plots count points: x and y worked out from the index, each in its colour.</summary>
 		public void PLOT(int count, Func<int, float> x, Func<int, float, float> y, Func<int, Color> color, float width)
 		{

@@ -27,6 +27,8 @@ namespace SeltaVel.Ui.Consoles.Styles
 			public StylePlus OptionalSegmentDarkBackgroundWithHeader = new StylePlus();
 
 			public StylePlus OptionalSegmentBrightBackground = new StylePlus();
+
+			public StylePlus OptionalSegmentRedBackground = new StylePlus();
 		}
 
 		public class WindowStyles

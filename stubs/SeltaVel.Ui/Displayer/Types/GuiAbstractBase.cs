@@ -30,6 +30,9 @@ namespace SeltaVel.Ui.Displayer.Types
 
 		public GuiActivateType LastActivateType { get; private set; }
 
+		/// <summary>Whether the displayer shows this GUI or keeps it stacked under another.</summary>
+		public bool MenuActiveOrInStack => GuiDisplayer.GetSingleton().IsShowingOrInStack(this);
+
 		public virtual bool ActivateGui(GuiActivateType activateType = GuiActivateType.Standard)
 		{
 			if (MenuActive)
@@ -41,6 +44,21 @@ namespace SeltaVel.Ui.Displayer.Types
 			GuiDisplayer.GetSingleton().Register(this);
 			OnActivateGui();
 			return true;
+		}
+
+		/// <summary>
+		/// Closes the shown GUI of this same kind when there is one, otherwise shows this one; true when this
+		/// one is now shown.
+		/// </summary>
+		public bool ActivateGuiToggle(GuiActivateType activateType = GuiActivateType.Standard)
+		{
+			GuiAbstractBase shown = GuiDisplayer.GetSingleton().StoredUis.Find(g => g.GetType() == GetType());
+			if (shown != null)
+			{
+				shown.DeactivateGui(GuiDeactivateType.Standard);
+				return false;
+			}
+			return ActivateGui(activateType);
 		}
 
 		public virtual void DeactivateGui(GuiDeactivateType deactivateType = GuiDeactivateType.Standard)

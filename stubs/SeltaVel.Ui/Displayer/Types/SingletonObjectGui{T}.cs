@@ -9,5 +9,12 @@ namespace SeltaVel.Ui.Displayer.Types
 	public abstract class SingletonObjectGui<T> : SingletonGui
 	{
 		public T _focus;
+
+		/// <summary>Shows this GUI for the given subject.</summary>
+		public bool ActivateGui(T focus, GuiActivateType activateType = GuiActivateType.Standard)
+		{
+			_focus = focus;
+			return ActivateGui(activateType);
+		}
 	}
 }

@@ -18,5 +18,12 @@ namespace SeltaVel.Ui.Displayer.Types
 		{
 			_focus = focus;
 		}
+
+		/// <summary>Shows this GUI for the given subject.</summary>
+		public bool ActivateGui(T focus, GuiActivateType activateType = GuiActivateType.Standard)
+		{
+			_focus = focus;
+			return ActivateGui(activateType);
+		}
 	}
 }

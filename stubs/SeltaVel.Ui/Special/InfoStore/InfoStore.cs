@@ -21,6 +21,14 @@ namespace SeltaVel.Ui.Special.InfoStore
 			Messages.Add(new KeyValuePair<string, string>(name ?? "", text ?? ""));
 		}
 
+		/// <summary>The message under a numeric key, made from a format and its values; it replaces the key's earlier message.</summary>
+		public static void Add(int key, string format, params object[] args)
+		{
+			string name = key.ToString();
+			RemoveMessage(name);
+			Add(name, args == null || args.Length == 0 ? format : string.Format(format ?? "", args));
+		}
+
 		/// <summary>Adds a message whose emphasis marks (&lt;&lt; and &gt;&gt;) become bold text.</summary>
 		public static void AddWithTagConversions(string text)
 		{

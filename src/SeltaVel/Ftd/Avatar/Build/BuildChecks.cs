@@ -168,12 +168,12 @@ namespace SeltaVel.Ftd.Avatar.Build
                             // main. Main and the new sub-construct are then notified separately.
                             while (!R.IsMain)
                             {
-                                R.UpdatesRestricted.ChangeMadeToAll(SeltaVel.Common.ChangeEvents.ChangeType.leavesUnchanged);
+                                R.UpdatesRestricted.ChangeMadeToAll(SeltaVel.Core.ChangeControl.ChangeType.leavesUnchanged);
                                 R = R.Parent;
                             }
 
-                            C.Main.UpdatesRestricted.ChangeMadeToAll(SeltaVel.Common.ChangeEvents.ChangeType.leavesUnchanged);
-                            subConstruct.UpdatesRestricted.ChangeMadeToAll(SeltaVel.Common.ChangeEvents.ChangeType.leavesUnchanged);
+                            C.Main.UpdatesRestricted.ChangeMadeToAll(SeltaVel.Core.ChangeControl.ChangeType.leavesUnchanged);
+                            subConstruct.UpdatesRestricted.ChangeMadeToAll(SeltaVel.Core.ChangeControl.ChangeType.leavesUnchanged);
 
                             Version gameVersion = VersionConversion.ConvertToVersion(blueprint.GameVersion);
 

@@ -10,6 +10,7 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Resources;
+using SeltaVel.Ui.Tips;
 using UnityEngine;
 
 namespace SeltaVel.FromTheDepths.Planets.Map.Editors

@@ -7,6 +7,7 @@ using SeltaVel.Ftd.Planets.Instances.Relations;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
+using SeltaVel.Ui.Tips;
 
 namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 {

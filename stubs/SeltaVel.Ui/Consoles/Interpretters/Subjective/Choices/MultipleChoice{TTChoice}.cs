@@ -15,22 +15,28 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices
 
 		public readonly Dictionary<string, TChoice> Choices;
 
-		public Func<T, TChoice, bool> IsChosen;
-
 		public Action<T, TChoice> Choose;
-
-		public Func<T, string> Description;
 
 		public Func<T, TChoice, string> ChoiceText;
 
-		public MultipleChoice(T subject, IVS<string, T> name, IVS<IToolTip, T> toolTip, Dictionary<string, TChoice> choices, Func<T, TChoice, bool> isChosen, Action<T, TChoice> choose, Func<T, string> description, Func<T, TChoice, string> choiceText, params string[] keys) : base(subject, toolTip, keys)
+		public Func<T, TChoice> Current;
+
+		public Func<TChoice, TChoice, bool> AreEqual;
+
+		public MultipleChoice(T subject, IVS<string, T> name, IVS<IToolTip, T> toolTip, Dictionary<string, TChoice> choices, Action<T, TChoice> choose, Func<T, TChoice, string> choiceText, Func<T, TChoice> current, Func<TChoice, TChoice, bool> areEqual, params string[] keys) : base(subject, toolTip, keys)
 		{
 			Name = name;
 			Choices = choices ?? new Dictionary<string, TChoice>();
-			IsChosen = isChosen;
 			Choose = choose;
-			Description = description;
 			ChoiceText = choiceText;
+			Current = current;
+			AreEqual = areEqual;
+		}
+
+		/// <summary>Whether the choice is the subject's current one.</summary>
+		public bool IsChosen(T subject, TChoice choice)
+		{
+			return Current != null && AreEqual != null && AreEqual(Current(subject), choice);
 		}
 
 		/// <summary>Makes the named choice.</summary>
@@ -67,7 +73,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices
 			string name = Name == null ? "" : Name.GetFromSubject(Subject);
 			foreach (KeyValuePair<string, TChoice> choice in Choices)
 			{
-				if (IsChosen != null && IsChosen(Subject, choice.Value))
+				if (IsChosen(Subject, choice.Value))
 				{
 					return name + " " + choice.Key;
 				}

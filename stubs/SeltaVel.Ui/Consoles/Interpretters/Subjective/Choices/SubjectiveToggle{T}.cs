@@ -21,7 +21,8 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices
 
 		public Func<T, bool> Get;
 
-		public Action<T> fnEffectRightClick;
+		/// <summary>What a right click does, given the subject and the toggle's value at the time.</summary>
+		public Action<T, bool> fnEffectRightClick;
 
 		public SubjectiveToggle(T subject, IVS<string, T> name, IVS<IToolTip, T> toolTip, Action<T, bool> set, Func<T, bool, string> stateText, Func<T, bool> get, params string[] keys) : base(subject, toolTip, keys)
 		{

@@ -1,6 +1,7 @@
 using System.Linq;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Core;
+using SeltaVel.Core.Help;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation.Runtime.FileManagers;
 using SeltaVel.Ui.Tips;
