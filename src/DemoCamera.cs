@@ -123,7 +123,7 @@ public class DemoCamera : MonoBehaviour
     {
         if (_cameraContainer != null && _cameraContainer.childCount > 0)
         {
-            if (NewLobby.TheLobby.LastLobby?.Ui?.MenuActive ?? false)
+            if (SeltaVel.Ftd.Multiplayer.Lobby.NewLobby.TheLobby.LastLobby?.Ui?.MenuActive ?? false)
             {
                 return;
             }

@@ -211,7 +211,7 @@ public static class GameStarterCode {
     FtdModAdder.Kick();
     BootProfiler.Next("PluginLoader.Instance");
     PluginLoader instance2 = PluginLoader.Instance;
-    List<IModule> list = CSharp.Mirror.ConstructAllOfInterface<IModule>().ToList<IModule>();
+    List<IModule> list = SeltaVel.Core.CSharp.Mirror.ConstructAllOfInterface<IModule>().ToList<IModule>();
     AdvLogger.LogInfo(string.Format("Created {0} profiler types", (object) list.Count), (LogOptions) 128);
     BootProfiler.Next("ConfigurationManager.Instance");
     ConfigurationManager instance3 = ConfigurationManager.Instance;

@@ -245,7 +245,7 @@ public class SteamJet : SteamPipe, IExtraCommonPropulsionBlock, IHasPropulsion, 
 
 			ScreenSegmentStandardHorizontal segment = window.AllScreens[0].CreateStandardHorizontalSegment();
 			segment.SqueezeSides = false;
-			segment.AddInterpretter(Interpretters.Subjective.Numbers.Quick.Slider<SteamJetData>(Data, (SteamJetData x) => "MaxSteam"));
+			segment.AddInterpretter(SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.Quick.Slider<SteamJetData>(Data, (SteamJetData x) => "MaxSteam"));
 
 			ScreenSegmentStandardHorizontal segment2 = window.AllScreens[0].CreateStandardHorizontalSegment();
 			segment2.SqueezeSides = false;

@@ -389,7 +389,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                     continue;
                 }
 
-                var _LR = LR * Widgets.Quats.IndexToQuaternion(PREFAB.BLR[i]);
+                var _LR = LR * SeltaVel.Core.Widgets.Quats.IndexToQuaternion(PREFAB.BLR[i]);
 
                 // Shared by the original and mirrored placements. Every step returns early when a
                 // check fails or the placed block is not the expected item.

@@ -86,7 +86,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                             I => PullUpRelationshipUi(I)),
                         w, q);
 
-                    mSubjectiveButton.Style = m<Relationship>(Styles.ConsoleStyles.Instance.Styles.Display.DisplayText);
+                    mSubjectiveButton.Style = m<Relationship>(SeltaVel.Ui.Consoles.Styles.ConsoleStyles.Instance.Styles.Display.DisplayText);
 
                     mSubjectiveButton.PrescribedWidth = new PixelSizing(size, Dimension.Width);
                     mSubjectiveButton.PrescribedHeight = new PixelSizing(size, Dimension.Height);

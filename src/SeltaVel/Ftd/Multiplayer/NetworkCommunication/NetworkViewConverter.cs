@@ -10,7 +10,7 @@ namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
         /// Returns null and logs a warning when the view is missing or has no construct component,
         /// so callers must check for null.
         /// </summary>
-        public static AllConstruct NVID2C(NetworkViewID cnvid)
+        public static AllConstruct NVID2C(this NetworkViewID cnvid)
         {
             var nv = NetworkView.Find(cnvid);
 

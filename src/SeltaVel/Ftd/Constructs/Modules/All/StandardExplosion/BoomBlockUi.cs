@@ -31,7 +31,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 			standard.AddInterpretter(Quick.SliderInt(_focus.Data, x => "ExplosionPower", null));
 			standard.AddInterpretter(Quick.SliderInt(_focus.Data, x => "ExplosionRadius", null));
 			// Detonating closes the console, since the block no longer exists afterward.
-			standard.AddInterpretter(Simple.Button.Quick(_locFile.Get("Button_Boom", "Boom!", true), new ToolTip(_locFile.Get("Button_Boom_Tip", "Detonate", true), 200f), delegate
+			standard.AddInterpretter(SeltaVel.Ui.Consoles.Interpretters.Simple.Button.Quick(_locFile.Get("Button_Boom", "Boom!", true), new ToolTip(_locFile.Get("Button_Boom_Tip", "Detonate", true), 200f), delegate
 			{
 				_focus.Boom();
 				DeactivateGui();
