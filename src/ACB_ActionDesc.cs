@@ -9,7 +9,6 @@ using SeltaVel.Blocks.ACB;
 using SeltaVel.Blocks.BlueprintSpawner;
 using SeltaVel.Blocks.RingShields;
 using SeltaVel.Blocks.SoundBlocks;
-using SeltaVel.Certificates;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Controls.AdvStimulii;
 using SeltaVel.Common.Controls.ConstructModules;

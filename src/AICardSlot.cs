@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.Resources.Types.Devices;
 using SeltaVel.Core.Types;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

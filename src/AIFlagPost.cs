@@ -4,7 +4,6 @@ using SeltaVel.Core.Constants;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Localisation;
-using SeltaVel.Common.Factions.Relations;
 using UnityEngine;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.WellKnown.SpecificTypeServices;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Missiles;
 using SeltaVel.Ftd.Missiles.Components;

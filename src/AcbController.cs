@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SeltaVel.Blocks.DedicatedBlockTypes;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Modding;
 using SeltaVel.Localisation;

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SeltaVel.Blocks.DedicatedBlockTypes;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Help;
 using SeltaVel.Ui.Consoles;
 using UnityEngine;
-using SeltaVel.Ui.Consoles.Interpretters.Getters.Predicate_getters;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SeltaVel.Core.Constants.Backers.Version2;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation.Widgets;
 

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using SeltaVel.Blocks.DedicatedBlockTypes;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.Textures;
 using UnityEngine;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Layouts.DropDowns;

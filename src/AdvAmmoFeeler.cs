@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.AdvAmmo;
 
 /// <summary>
 /// Feeler for advanced ammo networks; it sums module capacity as it goes.

@@ -1,9 +1,6 @@
 using System;
 using SeltaVel.Blocks.AdvCannonComponents.Shell_Model;
-using SeltaVel.Core.Constructs.Interfaces;
-using SeltaVel.Core.DataManagement.Splinters.Versioning;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Id.Smart;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core;
 using SeltaVel.Core.Serialisation.AsDouble;

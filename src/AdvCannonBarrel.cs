@@ -8,8 +8,6 @@ using SeltaVel.Core.Networking;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Returns.Colors;
 using SeltaVel.Core.Unity.MeshMaking;
-using SeltaVel.Core.Unity.MeshMaking.OrientationBasedMeshes;
-using SeltaVel.Core.Unity.MeshMaking.OrientationBasedMeshes.SetMethods;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ftd.Constructs.Modules.All.Decorations;

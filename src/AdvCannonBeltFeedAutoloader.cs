@@ -8,7 +8,6 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.Interfaces;
 using UnityEngine;
 using SeltaVel.Core.Types;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.Weapons.Cannon;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Modding;

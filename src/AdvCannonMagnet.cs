@@ -1,5 +1,4 @@
 using SeltaVel.Core.Returns.Colors;
-using SeltaVel.Core.Unity.Interfaces;
 using SeltaVel.Core.Unity.MeshMaking;
 using SeltaVel.Ftd.AdvancedCannons;
 using SeltaVel.Localisation;

@@ -1,9 +1,5 @@
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Response;
-using SeltaVel.Core.Spawn;
-using SeltaVel.Ftd.Avatar.Weapons;
-using SeltaVel.Ftd.CoreWeapons;
 using SeltaVel.Ftd.Weapons;
 using SeltaVel.Ui.Displayer;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Blocks.Resources;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SeltaVel.Ai;
-using SeltaVel.Ai.Control.Resources;
 
 /// <summary>
 /// Feeler for AI networks; it also carries the position where the wireless signal originated.

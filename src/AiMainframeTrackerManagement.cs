@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Abstracts;
 using SeltaVel.Localisation.Widgets;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 

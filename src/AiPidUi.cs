@@ -1,7 +1,4 @@
-using SeltaVel.Common.Serialisation;
-using SeltaVel.Core.Localisation;
 using SeltaVel.Localisation.Widgets;
-using SeltaVel.Ui.Consoles.Confirmations;
 using SeltaVel.Ui.Tips;
 using System;
 using System.Runtime.CompilerServices;
@@ -10,7 +7,6 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
-using SeltaVel.Ui.Consoles.Interpretters.Blueprint;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Segments;

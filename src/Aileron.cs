@@ -4,7 +4,6 @@ using SeltaVel.Common.Controls.Uis;
 using SeltaVel.Common.Controls.AdvStimulii;
 using SeltaVel.Common.Forces;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Responses;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Propellers.Cs;
 
 public static class AirPumpRecalcReasonExtensions
 {

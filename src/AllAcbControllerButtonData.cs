@@ -1,5 +1,4 @@
 using System;
-using SeltaVel.Core.Constants.Backers.Version2;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using SeltaVel.Core.Logger;
-using SeltaVel.Ftd.Avatar.Ai.ShellsInPlay;
 using System;
 using System.Collections.Generic;
 using System.Linq;

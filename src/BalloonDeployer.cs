@@ -23,7 +23,6 @@ using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Getters;
-using SeltaVel.Ui.Consoles.Setters;
 using SeltaVel.Ui.Consoles.Interpretters;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Common.Controls.Uis;

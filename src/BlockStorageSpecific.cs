@@ -1,4 +1,3 @@
-using SeltaVel.Common.Financials;
 using SeltaVel.Common.Modules;
 using SeltaVel.Core.Collections;
 using SeltaVel.Core.Logger;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Modules.All.BlockTooling.Structures;
 
 
 /// <summary>

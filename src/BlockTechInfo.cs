@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SeltaVel.Structures;
-using SeltaVel.Ui.Menus.SessionMenus;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Displayer2;
-using SeltaVel.Ui.Displayer2.Types;
-using SeltaVel.Ui.Displayer2.Prefab;
 
 /// <summary>
 /// A list of display lines for a block, each either a single statement or a name and value pair.

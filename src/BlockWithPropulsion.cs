@@ -2,7 +2,6 @@ using System;
 using SeltaVel.Blocks.Propulsion.Ui;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Controls.Thrusters;
-using SeltaVel.Constructs.Blocks.Sets.Unsorted.ModulesForPropulsionAndControl;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;

@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Controls.Thrusters;
-using SeltaVel.Constructs.Blocks.Sets.Unsorted.ModulesForPropulsionAndControl;
 using SeltaVel.Core.Timing;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.IO.Text;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using UnityEngine;
 /// <summary>

@@ -1,9 +1,7 @@
 using System.Linq;
-using SeltaVel.Blocks.DedicatedBlockTypes;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Core.Textures;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Texts;
 using SeltaVel.Ui.Consoles.Getters;

@@ -10,7 +10,6 @@ using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Constructs.Modules.All;
 using SeltaVel.Ftd.Constructs.Modules.All.Text;
-using SeltaVel.Ftd.Drones;
 using SeltaVel.Ftd.Persistence.Legacy;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Managing;

@@ -5,7 +5,6 @@ using SeltaVel.Core.Returns.Colors;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Unity.MeshMaking;
 using SeltaVel.Ftd.Constructs.Modules.All.Decorations;
-using SeltaVel.Ftd.Planets.Instances.PlayerChunksRename;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;

@@ -6,7 +6,6 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.Types;
 using UnityEngine;
 
 /// <summary>

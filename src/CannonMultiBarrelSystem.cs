@@ -11,7 +11,6 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
-using SeltaVel.ModLoaders;
 using UnityEngine;
 
 public class CannonMultiBarrelSystem : ICannonBarrelSystem

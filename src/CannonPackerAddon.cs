@@ -1,9 +1,7 @@
 using SeltaVel.Core.Help;
-using SeltaVel.Ftd.Constructs.Modules.Weps.Cannons;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.Cameras.New;
 
 /// <summary>
 /// Base for blocks that link to a cannon's packers; subclasses add their own connection handling

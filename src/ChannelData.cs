@@ -2,8 +2,6 @@ using System;
 using Newtonsoft.Json;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
-using SeltaVel.FromTheDepths.Game.WorldEditor.Total.Camera;
-using SeltaVel.Blocks.In_built.Sensors;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Widgets;
 using SeltaVel.Core.Constants;

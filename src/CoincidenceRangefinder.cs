@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using SeltaVel.Ai.Detection.Captains.Friendly;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Help;

@@ -1,7 +1,6 @@
 using System.Linq;
 using SeltaVel.Core.Handy.Collisions;
 using SeltaVel.Core.Timing;
-using SeltaVel.Ftd.Ui.EscToggles.PlayArea;
 
 public class CollisionCheckManager
 {

@@ -1,14 +1,10 @@
 using SeltaVel.Blocks.BaseClasses;
-using SeltaVel.Blocks.BaseClasses.BlockSets;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Controls.AdvStimulii;
-using SeltaVel.Common.Controls.Governers;
 using SeltaVel.Common.Controls.Thrusters;
 using SeltaVel.Common.Controls.Uis;
-using SeltaVel.Common.Effects;
 using SeltaVel.Common.StatusChecking;
-using SeltaVel.Constructs.Blocks.Sets.Unsorted.ModulesForPropulsionAndControl;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Maths;

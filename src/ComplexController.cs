@@ -2,7 +2,6 @@ using SeltaVel.Common.Controls;
 using SeltaVel.Common.Controls.AdvStimulii;
 using SeltaVel.Common.Controls.ConstructModules;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Ftd.Gameplay.Replay;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;

@@ -2,7 +2,6 @@ using UnityEngine;
 using SeltaVel.Core.Timing;
 using SeltaVel.Modding;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Response;
 using SeltaVel.Core.Types;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;

@@ -1,11 +1,7 @@
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Controls.AdvStimulii;
 using SeltaVel.Common.Controls.ConstructModules;
-using SeltaVel.Common.Controls.Releases;
 using SeltaVel.Common.Controls.Thrusters;
-using SeltaVel.Common.Definitions.ProjectileMotion.Base;
-using SeltaVel.Common.Production.Components.Definitions.SubConstructs;
-using SeltaVel.Core.Collections.LocalArrays;
 using SeltaVel.Core.Constants;
 using SeltaVel.Ui.Displayer.Types;
 using UnityEngine;

@@ -1,21 +1,13 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel.Core.Consoles;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Networking;
-using SeltaVel.Core.Networking.Interfaces;
-using SeltaVel.Core.Serialisation.Interfaces;
-using SeltaVel.Core.Serialisation.Parameters.Interfaces;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
 using SeltaVel.Localisation;
-using SeltaVel.Localisation.Ftd.Convenience.PlayerNamers;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ui.Consoles.Ftd.Getters;
-using SeltaVel.Ui.FloatingText.WorldSpace;
-using SeltaVel.Ui.FloatingText.WorldSpace.Implementations;
 using UnityEngine;
 
 /// <summary>

@@ -8,9 +8,7 @@ using SeltaVel.Core.Unity.MeshMaking;
 using SeltaVel.Ftd.Constructs.Modules.All.Decorations;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ui.Consoles.RemoteTransmitting;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.Cameras.New;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Common.Resources;
 using UnityEngine;
 
 /// <summary>

@@ -6,7 +6,6 @@ using SeltaVel.Core.Widgets;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation.Widgets;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Types;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using UnityEngine;
 using SeltaVel.Ui.Displayer.Types;

@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.Cram;
 using SeltaVel.Core.Types;
 using UnityEngine;
 

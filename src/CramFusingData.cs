@@ -1,7 +1,6 @@
 using System.Linq;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Types;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

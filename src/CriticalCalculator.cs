@@ -2,7 +2,6 @@ using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
-using SeltaVel.Ftd.Projectiles;
 
 /// <summary>
 /// How to get a crit check.

@@ -1,25 +1,14 @@
 using UnityEngine;
-using SeltaVel.Ui.Hud;
 using SeltaVel.Effects;
 using SeltaVel.Ftd.Avatar.Control;
-using SeltaVel.Ftd.Modding.Blocks2.Instances.Blocks.Functional.Environment;
 using SeltaVel.Modding;
 using SeltaVel.Core.Logger;
-using SeltaVel.Ftd.AI.WorldPhysics;
 using SeltaVel.Ftd.DamageModels;
-using SeltaVel.Core.Data;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Core;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ftd.Avatar.Respawning;
-using SeltaVel.Ftd.Tools.ListedTypes.Building;
-using SeltaVel.Ftd.Tools;
-using SeltaVel.Ftd.Planets.World.Pieces;
-using SeltaVel.Ftd.Avatar.Bases.Runtime;
-using SeltaVel.Ftd.Procedural.ViewProviders;
-using SeltaVel.Ftd.Avatar.Bases.Nests;
 using SeltaVel.Core.Id;
-using SeltaVel.Ftd.Planets.Things;
 
 public class DamageablePlayer : Damageable
 {

@@ -1,6 +1,5 @@
 using SeltaVel.Core.CSharp;
 using SeltaVel.Core.Help;
-using SeltaVel.Waypoints;
 using UnityEngine;
 
 public enum SpawnDelgate

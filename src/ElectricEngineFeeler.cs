@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.Engines.ElectricEngine;
 
 /// <summary>
 /// Feeler for electric engine networks; it carries no extra data.

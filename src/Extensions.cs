@@ -10,7 +10,6 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Planets.World.Areas;
-using SeltaVel.Ftd.Planets.World.Modification;
 
 // ReSharper disable once CheckNamespace
 public static class Extensions

@@ -1,5 +1,4 @@
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Engine;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Maths;

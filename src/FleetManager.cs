@@ -7,7 +7,6 @@ using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Movement;
-using SeltaVel.Ftd.Multiplayer.Additions;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
@@ -19,10 +18,8 @@ using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Ftd.Planets.Instances.Fow;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.FromTheDepths.Game.Interface;
 using SeltaVel.FromTheDepths.Planets.Map;
 using UnityEngine;
-using SeltaVel.Ftd.Avatar.Observers;
 using Object = UnityEngine.Object;
 using SeltaVel.Core.Returns.Positions;
 

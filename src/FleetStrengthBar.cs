@@ -1,4 +1,3 @@
-using SeltaVel.Core.GuiUtilities;
 using SeltaVel.Core.Help;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.ScriptableObjects;

@@ -1,7 +1,6 @@
 using SeltaVel.Common.Forces;
 using SeltaVel.Core.Timing;
 using System;
-using SeltaVel.Core.Response;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
 using SeltaVel.Ui.Displayer.Types;

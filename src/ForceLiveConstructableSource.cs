@@ -3,8 +3,6 @@ using Assets.Scripts;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Construct_Base.ExtensionMethods;
-using SeltaVel.Ftd.Constructs.Modules.All.Resources;
 using SeltaVel.Ftd.Fleets.Forces;
 using UnityEngine;
 

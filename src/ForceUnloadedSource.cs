@@ -6,7 +6,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Types;
 using SeltaVel.Modding;
-using SeltaVel.Ftd.Constructs.Modules.All.Resources;
 using SeltaVel.Ftd.Fleets.Forces;
 using SeltaVel.Ftd.Persistence.Inits;
 using UnityEngine;

@@ -1,10 +1,8 @@
 using SeltaVel.Common.Controls;
-using SeltaVel.Core.Constants.Converter;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
-using SeltaVel.PlayerProfiles.Extensions;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 

@@ -1,13 +1,10 @@
-using SeltaVel.Blocks.AdditionalBlockComponets;
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Common.StaticCasts;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Threading;
-using SeltaVel.Core.Unity.DebugVisualisers;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Tips;

@@ -1,7 +1,5 @@
-using SeltaVel.Blocks.Placement;
 using UnityEngine;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Blocks.BlockClasses;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Localisation;
@@ -17,7 +15,6 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Collections;
-using SeltaVel.GameModes;
 using SeltaVel.Core.Constants;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.Engines.FuelEngine;
 
 /// <summary>
 /// Feeler for fuel engines. It records the last cylinder and carburettor block it passed through.

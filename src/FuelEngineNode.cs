@@ -7,11 +7,9 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Profiling;
 using SeltaVel.Core.Timing;
 using UnityEngine;
-using SeltaVel.Blocks.FuelEngines.ModelBlocks.Engine;
 using SeltaVel.Blocks.FuelEngines.Helper_classes;
 using SeltaVel.Core.Collections;
 using SeltaVel.Constructs;
-using SeltaVel.Constructs.Groupings.Tips;
 
 /// <summary>
 /// Governs one engine: each fixed step it runs its cylinders' heat and fuel model, but only every

@@ -1,5 +1,4 @@
 using SeltaVel.Blocks.FuelEngines;
-using SeltaVel.Blocks.FuelEngines.ModelBlocks.Engine;
 using SeltaVel.Constructs;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using SeltaVel.Blocks.FuelEngines.PowerComponents;
-using SeltaVel.Constructs.Groupings.Tips;
 using SeltaVel.Core.Help;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

@@ -1,5 +1,3 @@
-using SeltaVel.Blocks.FuelEngines.Cylinders;
-using SeltaVel.Blocks.FuelEngines.PowerComponents;
 using SeltaVel.Core.Help;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

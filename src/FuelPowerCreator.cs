@@ -3,18 +3,14 @@ using System.Linq;
 using UnityEngine;
 using SeltaVel.Core;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Engines;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Timing;
-using SeltaVel.Blocks.DedicatedBlockTypes;
-using SeltaVel.Blocks.FuelEngines.Management;
 using SeltaVel.Blocks.FuelEngines.Helper_classes;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Help;
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Core.Constants.Backers.Version2;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Common.CarriedObjects;
@@ -30,7 +26,6 @@ using SeltaVel.Core.Intersections;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Layouts.DropDowns;
-using SeltaVel.Core.Textures;
 using SeltaVel.Modding.Types;
 
 

@@ -1,11 +1,8 @@
 using SeltaVel.Core;
 using SeltaVel.Core.Attributes;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Maths.Interpolation;
 using SeltaVel.Core.Networking;
-using SeltaVel.Core.Serialisation.Parameters.Interfaces;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.Trackers;
 using SeltaVel.Core.Unity;
 using SeltaVel.Effects.Regulation;
 using SeltaVel.Ftd.Avatar.Build;

@@ -1,6 +1,5 @@
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Constructs.Modules;
-using SeltaVel.Ftd.Constructs.Modules.Spawnables.Blocks;
 using SeltaVel.Ftd.Missiles;
 using UnityEngine;
 

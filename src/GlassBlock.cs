@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Constructs.Modules.Main.Colours;
 using UnityEngine;
 
 

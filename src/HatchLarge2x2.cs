@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Ftd.Blocks.Construction.Hatches;
 using SeltaVel.Ftd.Constructs.Modules;
-using SeltaVel.Ftd.Constructs.Modules.Spawnables.Blocks;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Common.ChunkCreators.Chunks.Utilities;
 using SeltaVel.Ftd.Missiles;
 using SeltaVel.Ftd.Missiles.Components;
 using SeltaVel.Ftd.Missiles.Ui;

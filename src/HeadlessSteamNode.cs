@@ -1,4 +1,3 @@
-using SeltaVel.PlayerProfiles.Objects.Blocks.Construct;
 
 /// <summary>
 /// Steam node base that carries an optional shared stats object; null means no stats are attached.

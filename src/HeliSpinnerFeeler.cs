@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.AIConstruction;
 using UnityEngine;
 
 public class HeliSpinnerFeeler : GenericFeeler<HeliSpinnerNode>

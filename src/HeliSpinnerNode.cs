@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.AIConstruction;
 using SeltaVel.Ftd.Constructs;
 
 public class HeliSpinnerNode : GovernedNode<HelicopterSpinner>

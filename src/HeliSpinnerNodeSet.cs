@@ -1,25 +1,11 @@
 using System;
-using SeltaVel.Core.Displayer.Ui;
-using SeltaVel.Ftd.AIConstruction;
-using SeltaVel.Common.Helpers;
-using SeltaVel.Core.Makers;
 using SeltaVel.Ftd.Constructs;
-using SeltaVel.Ftd.ConstructSurrogates.SecondaryDataProcessors;
 using SeltaVel.Ftd.Planets;
-using SeltaVel.Ftd.Planets.Buildings;
 using SeltaVel.Ftd.Constructs.Modules.Main;
 using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
-using SeltaVel.Ftd.Overlays;
 using SeltaVel.Ftd.Planets.Factions;
-using SeltaVel.Cartridges.Composition.TankCannon;
-using SeltaVel.Common.FileManagers.Files;
-using SeltaVel.Ftd.Avatar.Events.HandlerTypes;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ftd.Avatar.Events;
 using SeltaVel.Ftd.Constructs.Modules.All;
-using SeltaVel.Ftd.Constructs.NodeSets.Core;
-using SeltaVel.Ftd.Constructs.NodeSets.Sundry;
-using SeltaVel.Ftd.FtdBuilder.BlocksAndComponents;
 
 /// <summary>
 /// Binds spinner nodes, feelers and blocks into the generic governed-set machinery.

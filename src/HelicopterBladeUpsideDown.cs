@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Constructs.Modules.All.Misc.Chunks;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;

@@ -3,7 +3,6 @@ using SeltaVel.Core.Returns.Colors;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Unity.MeshMaking;
-using SeltaVel.Ftd.Constructs.Modules.All.Misc.Chunks;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;

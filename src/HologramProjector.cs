@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Common.Displayer;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.AsDouble;

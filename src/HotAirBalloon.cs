@@ -1,14 +1,11 @@
 using SeltaVel.Core.Logger;
 using UnityEngine;
-using SeltaVel.Arimathea.Projectiles;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.DamageModels;
-using SeltaVel.Core.Unity.Buffers;
-using SeltaVel.Core.ThreadSafe.PhysicsProj.Raycasts;
 using SeltaVel.Core.Unity;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
 

@@ -1,16 +1,7 @@
 using SeltaVel.Core.Types;
 using SeltaVel.Blocks.Feet;
-using SeltaVel.Blocks.IO.SimpleLasers.LaserMultipurposeModule;
-using SeltaVel.Blocks.IO.SmokeDispensers;
-using SeltaVel.Blocks.Misc.EnemySimulators;
-using SeltaVel.Blocks.MotionControl.Buoyancy.Hydrofoil;
-using SeltaVel.Blocks.MotionControl.HoverControl.Fortress.DriveMaintainers;
-using SeltaVel.Blocks.MotionControl.HoverControl.Fortress.PidGp;
-using SeltaVel.Blocks.MotionControl.WarpDriveControl;
 using SeltaVel.Core.Collections;
 using SeltaVel.GridCasts.Interfaces;
-using SeltaVel.Signals.Processing;
-using SeltaVel.Blocks.IO.SimpleLasers.TractorBeam;
 
 /// <summary>
 /// Non-generic view of one block store, so callers can read and write logic values without knowing

@@ -1,7 +1,6 @@
 using Assets.Scripts;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Missiles.Components.Control;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using SeltaVel.Core.Types;
 using SeltaVel.Modding.Types;
 using UnityEngine;
-using SeltaVel.Blocks.MotionControl.BigRudder.Gantry;
 
 /// <summary>
 /// Gantry component with its local position and a sync call after changes.

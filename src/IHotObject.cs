@@ -1,5 +1,3 @@
-using SeltaVel.Blocks.Alive.Burning;
-using SeltaVel.Blocks.Alive.Burning.Flammable.HeatFields.SuperHotDamage;
 using SeltaVel.Blocks.Tutorials;
 using UnityEngine;
 

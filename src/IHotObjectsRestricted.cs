@@ -1,9 +1,5 @@
-using SeltaVel.Blocks.Alive.Burning.Flammable.HeatFields;
-using SeltaVel.Blocks.Alive.Burning.Flammable.HeatFields.SuperHotDamage;
-using SeltaVel.Blocks.Missile.Components.Requirements;
 using SeltaVel.Blocks.Tutorials;
 using SeltaVel.Ftd.Missiles.Components;
-using SeltaVel.Ftd.Missiles.Components.Launchers;
 using SeltaVel.Modding;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using SeltaVel.Ai.Configurations.Files;
-using SeltaVel.Blocks.ResourceGeneration;
 using SeltaVel.Common;
 using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
 

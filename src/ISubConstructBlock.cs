@@ -1,7 +1,6 @@
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Overlaps;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Modules.Main.SubConstructs;
 using SeltaVel.GridCasts.Interfaces;
 using UnityEngine;
 

@@ -1,8 +1,5 @@
 using SeltaVel.Core.Widgets;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Avatar.Measuring;
-using SeltaVel.Ftd.Constructs.Control;
-using SeltaVel.Ftd.Constructs.Spawn;
 using SeltaVel.Modding;
 using System.Collections.Generic;
 

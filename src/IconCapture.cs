@@ -11,7 +11,6 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
-using SeltaVel.Modding.Requester;
 using SeltaVel.Modding.Types;
 using UnityEngine;
 using Vectrosity;

@@ -1,9 +1,6 @@
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Controls.AdvStimulii;
-using SeltaVel.Core.Localisation;
 using SeltaVel.Core.Timing;
-using SeltaVel.Input;
-using SeltaVel.Platform;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;

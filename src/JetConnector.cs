@@ -1,4 +1,3 @@
-using SeltaVel.Core.Localisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
@@ -6,9 +5,7 @@ using UnityEngine;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Ftd.Avatars.Online.Features.Propulsion;
 using SeltaVel.Ftd.Constructs.Modules;
-using SeltaVel.Ftd.Constructs.Modules.Main.Connectivity;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Widgets;
 using SeltaVel.Ui.Displayer;

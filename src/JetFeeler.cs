@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.Engines.Jet;
 
 /// <summary>
 /// Tracks the piped intake and generator found and the current pipe index.

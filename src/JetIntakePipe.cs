@@ -1,15 +1,10 @@
 using System;
-using SeltaVel.Core.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Avatars.Online.Features.Propulsion;
 using SeltaVel.Ftd.Constructs.Modules.Main;
-using SeltaVel.Ftd.Constructs.Modules.Main.Connectivity;
-using SeltaVel.Ftd.Constructs.Modules.Main.LifeSupport;
-using SeltaVel.Ftd.Constructs.Modules.Main.Materials;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using SeltaVel.Core.Localisation;
 using SeltaVel.Ftd.Constructs.Modules;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
@@ -8,9 +7,7 @@ using UnityEngine;
 
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Avatars.Online.Features.Propulsion;
 using SeltaVel.Ftd.Constructs.Modules.Main;
-using SeltaVel.Ftd.Constructs.Modules.Main.Connectivity;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;

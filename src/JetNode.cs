@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Avatars.Online.Features.Propulsion;
 using SeltaVel.Ftd.Constructs.Modules;
 using UnityEngine;
 

@@ -1,9 +1,6 @@
 using System;
 
 using SeltaVel.Core;
-using SeltaVel.Ftd.Avatars.Online.Features.Propulsion;
-using SeltaVel.Ftd.Constructs.Modules.Main.Connectivity;
-using SeltaVel.Ftd.Constructs.Modules.Main.LifeSupport;
 
 /// <summary>
 /// Builds and rescans jet networks, with one node per jet controller.

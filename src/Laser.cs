@@ -5,7 +5,6 @@ using SeltaVel.Effects.Creators.Lasers;
 using SeltaVel.GridCasts;
 using SeltaVel.GridCasts.Interfaces;
 using SeltaVel.Core.Id;
-using SeltaVel.GridCasts.TargetLeading;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,9 +1,7 @@
-using SeltaVel.Blocks.Lasers.Types;
 using SeltaVel.Blocks.Lasers.Weaponry.Ui;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Sets;
 using SeltaVel.Core.Types;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

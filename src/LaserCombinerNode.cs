@@ -6,7 +6,6 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
-using SeltaVel.Blocks.Lasers.Weaponry.Multipurposes;
 
 
 

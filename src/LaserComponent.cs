@@ -1,7 +1,4 @@
-using SeltaVel.Core.Logistics;
-using SeltaVel.Core.Serialisation.Parameters.SmartVariableManagers;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.Unity.Human;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;

@@ -1,5 +1,3 @@
-using SeltaVel.Core.Sets;
-using SeltaVel.Core.UnityWrappers;
 using UnityEngine;
 using SeltaVel.Ui.Tips;
 

@@ -1,24 +1,13 @@
-using SeltaVel.Blocks.ClickHandlers;
-using SeltaVel.Blocks.DeltaBehaviourSet;
-using SeltaVel.Blocks.TypeDisplayStyles;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Networking;
-using SeltaVel.Core.Networking.MP_Messages;
-using SeltaVel.Core.Networking.Processing;
 using SeltaVel.Core.Serialisation.AsDouble;
-using SeltaVel.Core.Serialisation.Serialisers.GeneralNameSpace;
 using SeltaVel.Core.Threading;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Ftd.Construction.SelectionBoxes;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Statistics.Blocks.Interfaces;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ui.Displayer.Types.Texters;
-using SeltaVel.Ui.Displayer.Types.Texters.Parsers;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.UsefulComponents.SBItems;
 using Ftd;
 using UnityEngine;
 

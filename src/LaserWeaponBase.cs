@@ -10,7 +10,6 @@ using SeltaVel.Core;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
 using SeltaVel.Constructs.Blocks.Parts;
-using SeltaVel.Blocks.Lasers.Weaponry.Multipurposes;
 using SeltaVel.Ftd.Weapons;
 
 /// <summary>

@@ -4,7 +4,6 @@ using SeltaVel.Core.Types;
 using SeltaVel.Core;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
-using SeltaVel.Blocks.Lasers.Weaponry.Multipurposes;
 
 /// <summary>
 /// Base for parts that attach to a laser combiner node.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Constructs.Modules;
-using SeltaVel.Ftd.Constructs.Modules.Drives.Missiles;
 using SeltaVel.Ftd.Missiles;
 using UnityEngine;
 

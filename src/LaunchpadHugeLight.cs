@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Constructs.Modules;
-using SeltaVel.Ftd.Constructs.Modules.Drives.Missiles;
-using SeltaVel.Ftd.Constructs.Modules.Spawnables.Blocks;
 using SeltaVel.Ftd.Missiles;
 using UnityEngine;
 

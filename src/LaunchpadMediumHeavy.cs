@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SeltaVel.Localisation;
-using SeltaVel.Ai.Types;
 using SeltaVel.Ftd.Missiles;
 using UnityEngine;
 

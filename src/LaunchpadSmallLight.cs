@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers;
 using Files = SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ai.Types;
 using SeltaVel.Ftd.Missiles;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Linq;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.UnitConversion;
 using SeltaVel.Modding;
 using SeltaVel.PlayerProfiles;
 using Steamworks;

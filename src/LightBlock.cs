@@ -1,7 +1,4 @@
 using SeltaVel.Blocks;
-using SeltaVel.Blocks.BlockSorting;
-using SeltaVel.Commons.Timing.Legacy;
-using SeltaVel.Core.Settings;
 using SeltaVel.Effects;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

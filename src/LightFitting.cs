@@ -1,12 +1,8 @@
 using System;
-using SeltaVel.Blocks.Prototypes;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Core;
-using SeltaVel.Core.Constructs.Interfaces;
-using SeltaVel.Core.Constructs.Resources;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
-using SeltaVel.Effects.Prototypes;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;

@@ -3,7 +3,6 @@ using SeltaVel.Core.Returns;
 using SeltaVel.Core.Returns.Positions;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Modding;
-using SeltaVel.Ui.Consoles.Conveyancing;
 
 
 /// <summary>

@@ -1,18 +1,13 @@
 using System.Collections.Generic;
 using SeltaVel.Ai;
 using SeltaVel.Common.Modules;
-using SeltaVel.Core.Collections.LocalArrays;
-using SeltaVel.Core.Diagnostics.GameConsole;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.AsDouble;
-using SeltaVel.Core.Server.Mapper;
-using SeltaVel.Core.Server.Signalisers;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Missiles.Components;
 using SeltaVel.Modding;
-using SeltaVel.Modding.Readouts;
 using SeltaVel.Ftd.Missiles;
 
 [ConstructModule(typeof (IMainInteractions), typeof (IMainInteractionsRestricted))]

@@ -4,7 +4,6 @@ using System.Threading;
 using SeltaVel.Ai;
 using SeltaVel.Common.Modules;
 using SeltaVel.Common.Scheduling;
-using SeltaVel.Core.Collections.LocalArrays;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SeltaVel.Ui.Tips.TipSegmentsForFtd;
 using SeltaVel.Blocks.MissileComponents;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Timing;

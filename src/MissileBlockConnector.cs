@@ -1,16 +1,11 @@
 using UnityEngine;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Ui.Tips.TipSegmentsForFtd;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Blocks.MissileComponents;
 using SeltaVel.Core.Timing;
 using SeltaVel.Modding;
-using SeltaVel.ModdingTools;
 using SeltaVel.Effects.Creators;
-using SeltaVel.Blocks.DeSerialisation.Converters.Position;
-using SeltaVel.Effects.Ps;
-using SeltaVel.Graphics;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 

@@ -2,11 +2,7 @@ using SeltaVel.Ftd.Missiles;
 using SeltaVel.Ftd.Missiles.Components;
 using SeltaVel.Ftd.Missiles.Blueprints;
 using System.Collections.Generic;
-using SeltaVel.Ftd.Missiles.Builder;
 using SeltaVel.Core;
-using SeltaVel.Core.Displayer.Ui;
-using SeltaVel.Core.Unity.Structs;
-using SeltaVel.Ftd.Missiles.Components.Variants;
 
 public class MissileBlueprintBuilder
 {

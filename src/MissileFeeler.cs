@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using SeltaVel.Blocks.MissileComponents.Gantries;
 
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using SeltaVel.Core.AssetReadWrite.Obj;
 using SeltaVel.Core.Unity.MeshMaking;
 using SeltaVel.Ftd.Missiles;
 using SeltaVel.Ftd.Missiles.Blueprints;
-using SeltaVel.Ftd.Missiles.Builder;
 using SeltaVel.Ftd.Missiles.Components;
 using System.Collections.Generic;
 using UnityEngine;

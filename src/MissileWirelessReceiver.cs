@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Blocks.Ai;
 using SeltaVel.Blocks.MissileComponents;
-using SeltaVel.Blocks.Types;
 using SeltaVel.Core.Recursion;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation;

@@ -2,9 +2,7 @@ using System;
 using System.Xml.Serialization;
 using SeltaVel.Core.Types;
 using SeltaVel.FromTheDepths.Multiplayer;
-using SeltaVel.Ftd.MapMaking;
 using SeltaVel.Ftd.Planets.Instances.Headers;
-using SeltaVel.Io.Binary;
 using SeltaVel.Modding;
 using Newtonsoft.Json;
 

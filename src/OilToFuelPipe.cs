@@ -1,5 +1,4 @@
 using SeltaVel.Constructs.Blocks.Parts;
-using SeltaVel.Constructs.Blocks.Rendering;
 using SeltaVel.Core.Types;
 using SeltaVel.Modding.Types;
 

@@ -1,5 +1,4 @@
 using SeltaVel.Ftd.DamageModels;
-using SeltaVel.Ftd.DamageModels.Explosive.PayloadDerivedValues;
 using System;
 
 public class ParticleCannonArm

@@ -1,5 +1,4 @@
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Modules.Spawnables.Blocks;
 
 /// <summary>
 /// One input spot on a particle cannon barrel, given in the barrel's unrotated frame.

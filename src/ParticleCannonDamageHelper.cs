@@ -3,7 +3,6 @@ using SeltaVel.Ftd;
 using SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.DamageModels;
-using SeltaVel.Ftd.DamageModels.Explosive.PayloadDerivedValues;
 using SeltaVel.GridCasts;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Maths.ComplexFourier;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.GridCasts;
 using UnityEngine;

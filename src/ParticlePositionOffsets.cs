@@ -1,4 +1,3 @@
-using SeltaVel.Core.Maths.ComplexFourier;
 using UnityEngine;
 
 public class ParticlePositionOffsets

@@ -9,7 +9,6 @@ using SeltaVel.Modding;
 using SeltaVel.Modding.Types;
 using SeltaVel.Modding.UrlLoading;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ui.Texts;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 

@@ -3,8 +3,6 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation.Widgets;
-using SeltaVel.Ui.Displayer.Handlers.Types.UiElements;
-using SeltaVel.Ui.Displayer.Handlers.Types.UiElements.Groups;
 using UnityEngine;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 

@@ -1,7 +1,5 @@
 using System;
 using SeltaVel.Core.Logger;
-using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification.GUI;
-using SeltaVel.Gadgets;
 using SeltaVel.GridCasts;
 using SeltaVel.GridCasts.Interfaces;
 using UnityEngine;

@@ -1,17 +1,14 @@
 using System.Collections.Generic;
 using System.IO;
 using Assets.Scripts.Persistence;
-using SeltaVel.Core.Factories;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Timing;
 using SeltaVel.Game;
-using SeltaVel.Gadgets;
 using SeltaVel.GridCasts;
 using SeltaVel.GridCasts.Interfaces;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Modding;
-using SeltaVel.Ui.Ingamemessengers;
 using SeltaVel.Ui.Special.Benchmarkers;
 using UnityEngine;
 

@@ -1,23 +1,15 @@
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Persistence;
-using SeltaVel.Core.Factories;
 using SeltaVel.Core.Timing;
-using SeltaVel.FromTheDepths.Game.UserInterfaces.CameraModes;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
 using SeltaVel.GridCasts;
 using SeltaVel.GridCasts.Interfaces;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Designs;
-using SeltaVel.Gadgets;
-using SeltaVel.Gadgets.Rewrider;
-using SeltaVel.Ui.Displayer.Types.Entries.States.Inputs.Custom;
 using UnityEngine;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Input;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Serialisation.Parameters.Types.Interfaces;
-using SeltaVel.GridCasts.Lasers;
 using SeltaVel.Ui.Special.Benchmarkers;
 
 public class QualificationMain : MonoBehaviour

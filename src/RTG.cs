@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using SeltaVel.Common.Snapshots.Interfaces;
-using SeltaVel.Ftd.Avatar.UserInterface.Uis;
-using SeltaVel.Ftd.Constructs.Modules.CoreSystems;
 using SeltaVel.Ftd.Constructs.Modules.Main.Power;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Aliens;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Items;
 using SeltaVel.Core.ResourceAccess;

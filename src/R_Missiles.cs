@@ -10,10 +10,8 @@ using SeltaVel.Ftd.Missiles.Ui;
 using SeltaVel.Modding;
 using SeltaVel.Core.Logger;
 using System.Reflection;
-using SeltaVel.Gui.Displayer;
 using SeltaVel.FromTheDepths.Game;
 using System.Reflection.Emit;
-using SeltaVel.Modding.CompileTime;
 
 /// <summary>
 /// The R_missiles stores references to the unity objects required by the missile systems in  the game

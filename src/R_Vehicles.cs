@@ -1,15 +1,10 @@
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Core.ResourceAccess;
-using SeltaVel.Effects.Creators.SoundPools.Idle.SpinningWheels;
-using SeltaVel.Effects.SoundPlayers.Idle;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Build;
-using SeltaVel.Ftd.Cameras;
 using SeltaVel.Ftd.Game;
 using SeltaVel.Ftd.Game.Pools;
-using SeltaVel.Ftd.ItemRegister;
-using SeltaVel.Ftd.Vehicles.Vehicles;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.GridCasts;
 

@@ -1,5 +1,3 @@
-using SeltaVel.Core.Unity.Structs;
-using SeltaVel.Ftd.Missiles.Launchpads.Visualisation.FtdUi.LaunchPad.Guidance;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Displayer.Types;

@@ -4,7 +4,6 @@ using SeltaVel.Ftd.Avatar.Items;
 using SeltaVel.Ftd.Avatar.Repair;
 using SeltaVel.GridCasts;
 using SeltaVel.GridCasts.Interfaces;
-using SeltaVel.Modding.Managers;
 using UnityEngine;
 
 public class RepairSkill : CharacterItem, IRepairEntity

@@ -1,5 +1,4 @@
 using System;
-using SeltaVel.Common.Snapshots.Interfaces;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using UnityEngine;

@@ -1,12 +1,10 @@
 using System;
 using SeltaVel.Core;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Json;
 using SeltaVel.Core.JsonPlus.Converters;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Core.UniverseRepresentation.Frames;
 using SeltaVel.Ftd.Persistence.Inits;
 using System.Linq;
 using UnityEngine;

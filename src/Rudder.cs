@@ -1,4 +1,3 @@
-using SeltaVel.Common.Constructs;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Controls.Uis;
 using SeltaVel.Common.Controls.AdvStimulii;

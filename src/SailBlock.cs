@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Common.Snapshots.Interfaces;
 using SeltaVel.Core.Timing;
 using SeltaVel.Effects.Creators;
 using SeltaVel.Ftd.Avatar.Build;

@@ -1,4 +1,3 @@
-using SeltaVel.Common.Snapshots.Interfaces;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ftd.Planets.World;

@@ -1,5 +1,4 @@
 using System;
-using SeltaVel.Common.Snapshots.Interfaces;
 using SeltaVel.Common.StatusChecking;
 using UnityEngine;
 

@@ -1,13 +1,10 @@
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Ftd.Multiplayer.Lobby.NewLobby;
-using SeltaVel.Core.Io.JsonFactoring.Json;
-using SeltaVel.Core.Json;
 using SeltaVel.Core.JsonPlus;
 using SeltaVel.Core.Networking;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.CustomCode;
-using SeltaVel.Ftd.Planets.Instances.LockingItemAndUnit.Settings;
 public class SettingsChangeSync
 {
   public static void ChangeAllowableBattlePoints(float val)

@@ -2,7 +2,6 @@ using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Effects.Shaders;
 using UnityEngine;
 
 [System.Serializable]

@@ -5,7 +5,6 @@ using SeltaVel.Core.Timing;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.Unity;
 using SeltaVel.Ftd.Missiles.Components;
-using SeltaVel.Ftd.Spawner.Frames.ForceFrames;
 using SeltaVel.GridCasts.Interfaces;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

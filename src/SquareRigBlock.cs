@@ -1,5 +1,3 @@
-using SeltaVel.Common.Snapshots.Interfaces;
-using SeltaVel.Ftd.Avatar.UserInterface.Uis;
 using UnityEngine;
 
 public class SquareRigBlock : SailBlock

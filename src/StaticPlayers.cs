@@ -3,7 +3,6 @@ using SeltaVel.Core;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
-using SeltaVel.Core.UniverseRepresentation.Stationary;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.World.Layouts;

@@ -5,7 +5,6 @@ using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Ftd.Planets.Terrain;
 using UnityEngine;
 
 public class StaticSaveAndLoad

@@ -1,26 +1,17 @@
-using SeltaVel.Blocks.SteamEngines.Nodes.ConnectionTypes;
 using UnityEngine;
 
 using SeltaVel.Blocks;
 using SeltaVel.Blocks.SteamEngines;
 using SeltaVel.Common.MovingParts.Axes.Parts;
-using SeltaVel.Core.Responses;
-using SeltaVel.Effects.Soundss;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Blocks.DataBlocks;
-using SeltaVel.Common.Logger;
-using SeltaVel.Core.Engine;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Planets;
-using SeltaVel.Ftd.Avatar.Cameras;
 using SeltaVel.Blocks.SteamEngines.Ui;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Blocks.SteamEngines.NodeSets;
-using SeltaVel.Common.Displayer;
 using SeltaVel.Common.StatusChecking;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.Engines.Steam;
 
 /// <summary>
 /// Feeler for steam boiler networks; it carries no extra data.

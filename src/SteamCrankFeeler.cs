@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.Engines.Steam;
 using SeltaVel.Blocks.SteamEngines;
 
 /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SeltaVel.Blocks.SteamEngines.Ui;
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Common.Placing;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SeltaVel.Ai;
 using SeltaVel.Effects;
-using SeltaVel.Effects.Implementations;
 using SeltaVel.Interfaces;
 using SeltaVel.Ui.Tips;
 using UnityEngine;

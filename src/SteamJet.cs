@@ -7,7 +7,6 @@ using SeltaVel.Common.Controls.Thrusters;
 using SeltaVel.Common.Controls.Uis;
 using SeltaVel.Common.Forces;
 using SeltaVel.Common.StatusChecking;
-using SeltaVel.Constructs.Blocks.Sets.Unsorted.ModulesForPropulsionAndControl;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
@@ -249,10 +248,10 @@ public class SteamJet : SteamPipe, IExtraCommonPropulsionBlock, IHasPropulsion, 
 
 			ScreenSegmentStandardHorizontal segment2 = window.AllScreens[0].CreateStandardHorizontalSegment();
 			segment2.SqueezeSides = false;
-			segment2.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(Getters.M.m<AdvRespondingModuleVariableGoverner>(-1f), Getters.M.m<AdvRespondingModuleVariableGoverner>(1f), Getters.M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => I.GovernedValue), Getters.M.m<AdvRespondingModuleVariableGoverner>(0.05f), Getters.M.m<AdvRespondingModuleVariableGoverner>(0f), Propulsion, Getters.M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingDrive", "Resting <<drive>> {0}, current <<drive>> {1}", Rounding.R3(I.GovernedValue), Rounding.R3(I.ControlValueNow))), delegate(AdvRespondingModuleVariableGoverner I, float f)
+			segment2.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(-1f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(1f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => I.GovernedValue), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(0.05f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(0f), Propulsion, SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingDrive", "Resting <<drive>> {0}, current <<drive>> {1}", Rounding.R3(I.GovernedValue), Rounding.R3(I.ControlValueNow))), delegate(AdvRespondingModuleVariableGoverner I, float f)
 			{
 				I.GovernedValue.Us = f;
-			}, (AdvRespondingModuleVariableGoverner I, float f) => _locFile.Format("Option_RestingDrive_Change", "Set drive from {0} to {1}", I.GovernedValue, f), Getters.M.m<AdvRespondingModuleVariableGoverner>(new ToolTip(_locFile.Get("Option_RestingDrive_Tip", "Set the drive of the propulsion module"))), "drive"));
+			}, (AdvRespondingModuleVariableGoverner I, float f) => _locFile.Format("Option_RestingDrive_Change", "Set drive from {0} to {1}", I.GovernedValue, f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(new ToolTip(_locFile.Get("Option_RestingDrive_Tip", "Set the drive of the propulsion module"))), "drive"));
 		});
 		UI.ActivateGui();
 	}

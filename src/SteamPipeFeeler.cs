@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.Engines.Steam;
 
 /// <summary>
 /// Feeler for steam pipe networks; it carries no extra data.

@@ -1,4 +1,3 @@
-using SeltaVel.Common.Logistics;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Interfaces;
 using SeltaVel.Ui.Consoles;

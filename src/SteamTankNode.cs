@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using SeltaVel.Core.Debug;
-using SeltaVel.Effects.Sounds.Sources;
 using JetBrains.Annotations;
 using UnityEngine;
 

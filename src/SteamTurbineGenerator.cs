@@ -1,9 +1,6 @@
-using SeltaVel.Blocks.BlockData;
 using SeltaVel.Blocks.SteamEngines.Ui;
 using SeltaVel.Common.StatusChecking;
-using SeltaVel.Core.Constants.HotLink;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Serialisation.Parameters.UiTypes.CSharp.Blocks.Data;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;

@@ -1,13 +1,6 @@
-using SeltaVel.Blocks.SteamEngines.Nodes.ConnectionTypes;
 using SeltaVel.Core.Logger;
-using SeltaVel.Ftd.Constructs.Modules.Main.BlockStores;
-using SeltaVel.Ftd.Constructs.Modules.Main.Blocks;
 
 using SeltaVel.Blocks.SteamEngines;
-using SeltaVel.Blocks.SteamEngines.Nodes;
-using SeltaVel.Core.Engine;
-using SeltaVel.Blocks.SteamEngines.NodeSets;
-using SeltaVel.Ftd.Constructs.Types.Main;
 using SeltaVel.Ui.Displayer.Types;
 
 /// <summary>

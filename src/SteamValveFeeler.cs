@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.Engines.Steam;
 
 /// <summary>
 /// Feeler for steam valves; it counts the valves passed during spreading.

@@ -6,7 +6,6 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.TipSegment;
 using UnityEngine;
 
 /// <summary>

@@ -1,20 +1,13 @@
 using System;
 
 using SeltaVel.Blocks;
-using SeltaVel.Blocks.Avatar;
-using SeltaVel.Blocks.DataTypes.Balloon;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.TypesAbstract;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Ftd.Constructs.Modules.Main.Blocks;
-using SeltaVel.Blocks.DataTypes.SteamEngines.Common.Actives.Turbines;
 using SeltaVel.Core.Types;
-using SeltaVel.Blocks.DataTypes.SteamEngines.Common.Actives.Boilers;
-using SeltaVel.Blocks.DataTypes.SteamEngines.Mark4.Boilers;
 using UnityEngine;
 
 public class Switch : Block

@@ -1,18 +1,14 @@
 using System.Collections.Generic;
-using SeltaVel.Blocks.Avatar;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Types.GameStates.Info;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ftd.Avatar;
 using UnityEngine;
 
 using SeltaVel.Blocks;
-using SeltaVel.Blocks.DataTypes.AvatarTeleporter;
 using SeltaVel.Core.Attributes;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ftd.Constructs.Modules.Main.Blocks;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;
 

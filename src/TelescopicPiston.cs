@@ -8,8 +8,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Widgets;
-using SeltaVel.Localisation.Widgets.LocalisationAttributes;
-using SeltaVel.Localisation.Runtime.LocalisationCore;
 using SeltaVel.Modding;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Help;
@@ -20,7 +18,6 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Core.ControlSchemes.Movements;
 using SeltaVel.Common.Controls.AdvStimulii;
 using SeltaVel.Modding.Types;
 using SeltaVel.Common.Controls.Uis;
@@ -30,8 +27,6 @@ using SeltaVel.Constructs.Blocks.Parts;
 using SeltaVel.Core.Constants;
 using SeltaVel.Common.Controls;
 using SeltaVel.Core.UniverseRepresentation;
-using SeltaVel.Common.Constructs;
-using SeltaVel.SubObjects;
 using SeltaVel.Common.CarriedObjects;
 
 public class TelescopicPiston : BlockWithControlAndGovernedVariable

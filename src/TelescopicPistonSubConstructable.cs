@@ -1,10 +1,6 @@
 using System;
 
-using SeltaVel.Ftd.Constructs.Modules.Main.BlockStores;
-using SeltaVel.Ftd.Constructs.Modules.Rigidbodies;
-using SeltaVel.Ftd.Blueprints.Maintainers;
 
-using SeltaVel.Ftd.Constructs.Types.Sub;
 using UnityEngine;
 
 public class TelescopicPistonSubConstructable : SubConstruct

@@ -6,9 +6,7 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Ftd.Constructs.Modules.All.PartPhysics;
-using SeltaVel.Ftd.Constructs.Modules.All.PartPhysics.PhysicsComponents;
 using SeltaVel.Ftd.Constructs.Modules.Main.PlatformPhysics;
-using SeltaVel.Ftd.Models;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Ftd.Constructs.Modules.All.Weapons.WeaponType.Common;
 using SeltaVel.Ftd.LearningMaterial.Guides;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SeltaVel.Ai.Selectors;
 using SeltaVel.Core.Help;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using SeltaVel.GridMounted.Cameras.Utilities.PathRecord;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
@@ -18,8 +17,6 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using System;
 using UnityEngine;
 
-using SeltaVel.Ui.Consoles.Interpretters.Constraints;
-using SeltaVel.Ui.Enums;
 using SeltaVel.Blocks.SubvehicleSpawning;
 
 /// <summary>

@@ -1,12 +1,10 @@
 using System;
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Common.ObjectData;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
-using SeltaVel.FromTheDepths.Game.Main.Resources.Interactions.Info.Types.BasicConstruct;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Types;
 using SeltaVel.Modding.Types.Helpful;

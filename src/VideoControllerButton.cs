@@ -1,4 +1,3 @@
-using SeltaVel.Blocks.In_Built.Ui.Blocks;
 
 /// <summary>
 /// Button type for the video controller; all of its behaviour comes from ButtonsControllerButton.

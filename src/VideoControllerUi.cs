@@ -3,7 +3,6 @@ using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Layouts.DropDowns;
-using SeltaVel.Ui.Consoles.Interpretters.Special;
 using SeltaVel.Ui.Layouts;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Widgets;

@@ -1,5 +1,4 @@
 using SeltaVel.Localisation;
-using SeltaVel.Ai.Types;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 using UnityEngine;

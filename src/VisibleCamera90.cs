@@ -1,6 +1,5 @@
 using SeltaVel.Localisation;
 using UnityEngine;
-using SeltaVel.Core.Maths.Orientation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Tips;
 

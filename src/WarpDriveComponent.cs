@@ -1,5 +1,3 @@
-using SeltaVel.Ftd.Constructs.Modules.All.NodeFaces;
-using SeltaVel.Ftd.Constructs.Modules.All.Warping;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 

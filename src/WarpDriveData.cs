@@ -1,12 +1,8 @@
-using SeltaVel.Core.Identifiers;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Errors.ErrorManagement.ErrorTypes;
-using SeltaVel.Ftd.Avatar.Modules.Hovers;
 using SeltaVel.Ftd.Planets.Factions;
-using SeltaVel.Ftd.Planets.WorldSpaces.Generation;
 using SeltaVel.Localisation.Widgets;
 
 /// <summary>

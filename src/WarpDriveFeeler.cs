@@ -1,4 +1,3 @@
-using SeltaVel.Ships.Drive.WarpDrive.Blocks.Components;
 
 /// <summary>
 /// Feeler for warp drive networks; it carries no extra data.

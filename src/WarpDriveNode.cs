@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Constructs.Modules.All.Warping;
 
 public class WarpDriveNode : GovernedNode <WarpDriveController>
 {

@@ -1,4 +1,3 @@
-using SeltaVel.Ftd.Constructs.Modules.All.Warping;
 using System;
 
 public class WarpDriveNodeSet : GovernedSetManager <WarpDriveNode, WarpDriveFeeler, WarpConnectedTypeInfo, WarpDriveController>

@@ -1,5 +1,3 @@
-using SeltaVel.Ftd.Constructs.Modules.All.NodeFaces;
-using SeltaVel.Ftd.Constructs.Modules.All.Warping;
 
 /// <summary>
 /// Each stabiliser counts as 2 on its own axis, which lowers the stabilisation time.

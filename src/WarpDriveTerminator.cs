@@ -1,5 +1,3 @@
-using SeltaVel.Ftd.Constructs.Modules.All.NodeFaces;
-using SeltaVel.Ftd.Constructs.Modules.All.Warping;
 
 public class WarpDriveTerminator : WarpDriveComponent
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SeltaVel.Core.Help;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Localisation.Statics.LocParsing;
 using SeltaVel.Ui.Tips;
 
 /// <summary>

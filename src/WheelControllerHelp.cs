@@ -1,11 +1,9 @@
 using SeltaVel.Core.Timing;
 using SeltaVel.Modding;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Response;
 using SeltaVel.Core.Types;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.NameProviders;
 using SeltaVel.Core.Unity;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Blocks.DesignationsAndNames;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;

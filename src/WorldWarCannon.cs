@@ -3,7 +3,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Constructs.Modules.All;
-using SeltaVel.Ftd.Constructs.Modules.All.Firepower;
 using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.Game.Pools;

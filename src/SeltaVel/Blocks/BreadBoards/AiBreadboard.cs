@@ -94,20 +94,20 @@ namespace SeltaVel.Blocks.BreadBoards
 			{
 				if (pack is BreadboardModule module)
 				{
-					module.SetConstruct(GetConstructable());
+					module.SetConstruct((MainConstruct)GetConstructable());
 				}
 				else if (pack is BreadboardModuleInput input)
 				{
-					input.SetConstruct(GetConstructable());
+					input.SetConstruct((MainConstruct)GetConstructable());
 				}
 				
 				if (pack is AiBreadboardModule aiModule)
 				{
-					aiModule.SetAiAndConstruct(Node, GetConstructable());
+					aiModule.SetAiAndConstruct(Node, (MainConstruct)GetConstructable());
 				}
 				if (pack is AiBreadboardModuleInput aiInput)
 				{
-					aiInput.SetAiAndConstruct(Node, GetConstructable());
+					aiInput.SetAiAndConstruct(Node, (MainConstruct)GetConstructable());
 				}
 			}
 			

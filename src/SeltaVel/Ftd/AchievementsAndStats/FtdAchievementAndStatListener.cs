@@ -12,8 +12,6 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.Ftd.Planets.LoadingAndSaving;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.FromTheDepths.Game.Missions.Boss.EyrieBase;
-using SeltaVel.FromTheDepths.Game.UI.RadarMap;
 using SeltaVel.PlayerProfiles;
 using Steamworks;
 using UnityEngine;

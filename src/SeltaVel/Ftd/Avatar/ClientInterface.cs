@@ -1,4 +1,3 @@
-using SeltaVel.Core.StartUp;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.Items;

@@ -1,4 +1,3 @@
-using SeltaVel.Avatar.Build;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar.Build;

@@ -1,4 +1,3 @@
-using SeltaVel.Common.Prototyping;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
 using SeltaVel.Ftd.Avatar.Control;
 using SeltaVel.Ftd.Avatar.Health;

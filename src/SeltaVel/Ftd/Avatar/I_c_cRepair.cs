@@ -1,4 +1,3 @@
-using SeltaVel.Avatar.Repair;
 
 namespace SeltaVel.Ftd.Avatar
 {

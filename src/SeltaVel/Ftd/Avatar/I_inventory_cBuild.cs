@@ -1,6 +1,4 @@
-using SeltaVel.Avatar.Build;
 using SeltaVel.Core.Help;
-using SeltaVel.FromTheDepths.Game.Builder;
 using SeltaVel.Modding.Types;
 using SeltaVel.Ftd.Avatar.Build;
 

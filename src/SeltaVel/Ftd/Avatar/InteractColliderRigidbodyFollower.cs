@@ -1,11 +1,8 @@
 using UnityEngine;
-using SeltaVel.Ui.Consoles.Prototype.Creative;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Help;
 using SeltaVel.Modding;
-using SeltaVel.Core.RunTime;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Displayer;
 
 namespace SeltaVel.Ftd.Avatar
 {

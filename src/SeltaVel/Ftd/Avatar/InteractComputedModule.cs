@@ -1,5 +1,4 @@
 using SeltaVel.Ftd.Constructs.Modules.All.Weapons;
-using SeltaVel.Ui.Consoles.Prototype.Creative;
 using UnityEngine;
 using System.Linq;
 using Newtonsoft.Json.Converters;

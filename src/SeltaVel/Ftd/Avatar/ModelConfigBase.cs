@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SeltaVel.Core.CSharp;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.EnumHelpers;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Unity;

@@ -2,7 +2,6 @@ using System;
 
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
-using SeltaVel.Effects.AvatarCollider;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.Control;
 using SeltaVel.Ftd.Avatar.Energy;
@@ -25,12 +24,10 @@ using SeltaVel.Environments;
 using SeltaVel.Core;
 using SeltaVel.Core.CSharp;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.ThreadHelp;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Help;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Common.Threading;
 using SeltaVel.Profiling;
 
 namespace SeltaVel.Ftd.Avatar

@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel.ActionMenu_System;
-using SeltaVel.Alex.Gui.Widgets.StringGetter;
 using SeltaVel.Blocks.Ai;
 using SeltaVel.Common.Controls;
-using SeltaVel.Common.Controls.Action_Systems.Action_System.Implementation.Button;
 using SeltaVel.Common.Controls.AdvStimulii;
 using SeltaVel.Common.Controls.ConstructModules;
-using SeltaVel.Common.Matrix;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Control;
 using SeltaVel.Core.Serialisation.AsDouble;
-using SeltaVel.Core.Serialisation.Helpers;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SeltaVel.Core.Collections;
-using SeltaVel.Core.Serialisation.Parameters.Distributors;
 using SeltaVel.Core.Units;
 using SeltaVel.Ftd.Constructs.Modules.All.
 PartPhysics;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel.Arimathea.Projectiles;
-using SeltaVel.Arimathea.Projectiles.TestManagers;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
@@ -15,9 +13,7 @@ using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.Overworld.Objects;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Modding.Configuration;
 using SeltaVel.Localisation;
-using SeltaVel.Ui.Displayer.Toasts;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
 using SeltaVel.Ftd.Weapons;

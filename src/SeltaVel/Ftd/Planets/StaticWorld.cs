@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.Random;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Ftd.Planets.World;

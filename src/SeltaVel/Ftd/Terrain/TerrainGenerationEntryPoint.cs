@@ -1,9 +1,6 @@
 using System;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Core.Logger.Deprecate;
 using SeltaVel.Core.Maths;
-using SeltaVel.Core.Randomness;
-using SeltaVel.Core.ReusableData;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames;
@@ -14,8 +11,6 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Planets.World.Layouts;
-using SeltaVel.FromTheDepths.Rtp;
-using SeltaVel.FromTheDepths.Rtp.Generators;
 using SeltaVel.Ui.Consoles;
 using Frankfort.Threading;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using SeltaVel.Core.Random;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.World.Layouts;
 using SeltaVel.Ftd.Planets.World;

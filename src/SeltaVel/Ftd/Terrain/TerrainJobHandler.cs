@@ -1,7 +1,6 @@
 using Frankfort.Threading;
 using SeltaVel.Core;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Timing.Generic;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Planets;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.ResourceAccess;
-using SeltaVel.Core.Serialisation.DynamicPart;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Unity;
 using SeltaVel.Core.UniverseRepresentation;
@@ -12,7 +11,6 @@ using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Planets.World.Layouts;
 using SeltaVel.FromTheDepths.Planets.Map;
-using SeltaVel.PlayerProfiles.Common;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Terrain

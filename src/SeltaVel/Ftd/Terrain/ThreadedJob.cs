@@ -4,7 +4,6 @@ using SeltaVel.Core.Timing;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Planets.World.Layouts;
 using UnityEngine;
-using SeltaVel.Core.TestUtilities;
 using System.Linq;
 
 namespace SeltaVel.Ftd.Terrain

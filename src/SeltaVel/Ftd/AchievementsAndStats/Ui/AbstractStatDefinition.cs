@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Core.Warnings;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Special.InfoStore;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SeltaVel.Localisation;
 using SeltaVel.Modding.Containers;
 using System;
-using SeltaVel.Globalisation;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Types;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

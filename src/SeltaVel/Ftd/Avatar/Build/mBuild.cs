@@ -5,7 +5,6 @@ using SeltaVel.Core;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Networking;
-using SeltaVel.Core.Networking.Interfaces;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Modding;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SeltaVel.Common.Logger;
 using SeltaVel.Core.Collections;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;

@@ -6,7 +6,6 @@ using SeltaVel.Modding;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using SeltaVel.Core.Id;
-using SeltaVel.Ui.Displayer.Types.Debug;
 using SeltaVel.Ftd.Weapons;
 
 namespace SeltaVel.Ftd.Avatar.Control

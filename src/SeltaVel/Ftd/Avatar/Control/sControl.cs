@@ -5,7 +5,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Modding;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
-using SeltaVel.Ui.Displayer.Types.Debug;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Ftd.Missiles;
 using SeltaVel.Ftd.Weapons;

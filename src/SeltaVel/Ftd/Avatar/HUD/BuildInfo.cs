@@ -1,16 +1,6 @@
-using SeltaVel.Core.Displayer;
 using SeltaVel.Core.Drawing;
-using SeltaVel.Core.Drawing.Filters;
-using SeltaVel.Core.Engines;
-using SeltaVel.Core.FilePaths;
-using SeltaVel.Editor.Blueprints.Templates.Xml;
-using SeltaVel.Editor.Displayer;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Game;
-using SeltaVel.GUIs.Autocompletion.Labels;
-using SeltaVel.GUIs.Autocompletion.Labels.CompleteWithScore;
-using SeltaVel.GUIs.Autocompletion.MenuControls;
-using SeltaVel.Ui.Consoles.Console1.Backdrops;
 using SeltaVel.Ui.Consoles.GetTypes;
 using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Tips;

@@ -1,7 +1,6 @@
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.HUD.Buttons;
 using SeltaVel.PlayerProfiles;
-using SeltaVel.Ui.Buttons.NewStyle;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Avatar.HUD;

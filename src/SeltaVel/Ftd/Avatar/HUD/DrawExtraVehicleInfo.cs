@@ -8,7 +8,6 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Styles;
-using SeltaVel.Ui.Consoles.Styles.Templates.InfoConsole;
 using SeltaVel.Ui.HudSystem;
 using SeltaVel.Ui.Tips;
 using UnityEngine;

@@ -5,7 +5,6 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Elements;
-using SeltaVel.Ui.Elements.FrontEnd;
 using UnityEngine;
 using SeltaVel.Ui.Displayer;
 namespace SeltaVel.Ftd.Avatar.HUD

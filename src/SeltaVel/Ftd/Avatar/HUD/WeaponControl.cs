@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using SeltaVel.Core.ClientServerObjects.Avatars;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Engines;
 using SeltaVel.Core.StringGarbage;
 using SeltaVel.Core.Units;
 using SeltaVel.Localisation;

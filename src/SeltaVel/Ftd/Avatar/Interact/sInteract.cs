@@ -2,10 +2,7 @@ using UnityEngine;
 using SeltaVel.Common.Colliders;
 using SeltaVel.Core;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Constants.Applications;
-using SeltaVel.Core.Constants.AssetLocations;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Serialisation.Binary;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 
 namespace SeltaVel.Ftd.Avatar.Interact

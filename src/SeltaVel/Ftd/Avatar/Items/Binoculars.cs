@@ -1,13 +1,10 @@
 using UnityEngine;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Shapes;
-using SeltaVel.Core.Shapes.Shapes.Distances;
 using SeltaVel.Core.Types;
 using SeltaVel.Effects.Cameras;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
-using SeltaVel.Graphics.Bsui;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.FromTheDepths.Planets.Map;

@@ -9,7 +9,6 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation.Runtime.FileManagers;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Toasts;
 using SeltaVel.Core.Constants;
 
 namespace SeltaVel.Ftd.Avatar.Items

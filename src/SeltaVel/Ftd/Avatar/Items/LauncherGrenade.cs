@@ -2,7 +2,6 @@ using System;
 using SeltaVel.Core;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Drawing;
-using SeltaVel.Core.Multiplayer.Interface.Ini;
 using SeltaVel.Core.Networking;
 using SeltaVel.Effects.Explosions;
 using SeltaVel.Effects.SoundSystem;

@@ -1,6 +1,5 @@
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Multiplayer.Interface.Ini;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Effects.Creators;

@@ -1,15 +1,9 @@
 using System.Linq;
 using UnityEngine;
-using SeltaVel.Core.Localisation.EditorText;
 using SeltaVel.Ui;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ui.cSharp.TextEditors;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Core.Terminal.SyntaxElements.Syntax;
-using SeltaVel.Core.Terminal.SyntaxElements;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Terminal.BlockSyntaxElements.Syntax.Control;
-using SeltaVel.Core.Terminal.MonoBehaviours;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Ftd.Avatar.Build;

@@ -2,8 +2,6 @@ using UnityEngine;
 using SeltaVel.Modding;
 using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Constants.Applications;
-using SeltaVel.Core.Constants.AssetLocations;
 using SeltaVel.GridCasts;
 using SeltaVel.Common.Colliders;
 

@@ -2,12 +2,8 @@ using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.Ui.Displayer;
 using UnityEngine;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.FromTheDepths.Game.UserInterfaces.Huds.HudRestricted;
-using SeltaVel.Core.Localisation.EditorText;
 using SeltaVel.Core;
-using SeltaVel.Core.Attributors;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Displayer.Interfaces;
 
 namespace SeltaVel.Ftd.Avatar.Items
 {

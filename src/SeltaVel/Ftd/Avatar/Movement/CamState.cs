@@ -2,9 +2,7 @@ using UnityEngine;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.GridCasts;
 using SeltaVel.Core.Returns;
-using SeltaVel.Core.Support;
 using SeltaVel.GridCasts.Interfaces;
-using SeltaVel.Core.Engine;
 
 namespace SeltaVel.Ftd.Avatar.Movement
 {

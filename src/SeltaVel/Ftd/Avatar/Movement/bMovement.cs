@@ -3,7 +3,6 @@ using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.ImageFinder;
 using SeltaVel.Core.Pooling;
-using SeltaVel.Core.Pooling.PoolBases;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Returns.UniversePositions;
 using SeltaVel.Core.UniverseRepresentation;

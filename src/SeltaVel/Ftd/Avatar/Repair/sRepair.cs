@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
-using SeltaVel.FromTheDepths.Game.MuliplayerGameplay;
 using UnityEngine;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;

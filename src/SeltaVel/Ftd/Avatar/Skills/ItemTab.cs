@@ -4,18 +4,12 @@ using SeltaVel.Ui.Tips;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.Avatar.Charismas;
-using SeltaVel.Ui.Consoles.Types.Strings.Special;
-using SeltaVel.Ui.Consoles.Selection;
-using SeltaVel.Ui.Consoles.Command.SpecialCommands;
-using SeltaVel.Ui.Displayer.Displayers;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Elements;
 using SeltaVel.Modding.Types;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons.Custom;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons.Selection;
 
 namespace SeltaVel.Ftd.Avatar.Skills
 {

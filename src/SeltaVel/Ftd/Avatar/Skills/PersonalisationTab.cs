@@ -7,7 +7,6 @@ using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Core;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Texts;
-using SeltaVel.ModUi.Consoles.InternalErrorModCheck;
 using SeltaVel.Core.Help;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Getters;

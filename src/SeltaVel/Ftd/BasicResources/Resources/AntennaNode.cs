@@ -1,4 +1,3 @@
-using SeltaVel.Core.BlockComponents;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Types;
 using UnityEngine;

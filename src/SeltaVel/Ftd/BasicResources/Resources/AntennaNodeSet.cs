@@ -1,7 +1,5 @@
 using System;
-using SeltaVel.Core.BlockComponents;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Prototypes;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.UniverseRepresentation.Positioning;

@@ -10,7 +10,6 @@ using SeltaVel.Ui.Special.InfoStore;
 using SeltaVel.Common.Scheduling;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.PlayerProfiles;
-using SeltaVel.Modding.ModCreation;
 
 namespace SeltaVel.Ftd.Constructs.Connections
 {

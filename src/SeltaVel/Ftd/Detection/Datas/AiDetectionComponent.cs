@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using SeltaVel.Common.Displayer;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.ImageFinder;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Optimisations;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Serialisation.AsDouble;

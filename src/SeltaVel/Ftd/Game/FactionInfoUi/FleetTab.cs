@@ -17,8 +17,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.Ui.Consoles.Segments.Slider.Styles;
-using SeltaVel.Ui.Consoles.Segments.SuperScreen;
 using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;

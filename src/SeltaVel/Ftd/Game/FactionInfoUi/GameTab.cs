@@ -11,7 +11,6 @@ using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
 using SeltaVel.Ftd.Planets.Instances.VictoryConditions;
 using SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments;
 using SeltaVel.Localisation;
-using SeltaVel.Localisation.Interfaces;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;

@@ -1,10 +1,8 @@
 using SeltaVel.FromTheDepths.Planets;
-using SeltaVel.FromTheDepths.Sounds;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Sliders;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using static SeltaVel.Ui.Consoles.Getters.M;

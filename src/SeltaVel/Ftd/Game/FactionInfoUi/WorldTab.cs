@@ -1,5 +1,4 @@
 using SeltaVel.Core.Help;
-using SeltaVel.FromTheDepths.Game.Techs.GridMods.Instances;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
@@ -7,10 +6,8 @@ using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
-using SeltaVel.Ui.Consoles.LabelAssists;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Styles;
-using SeltaVel.Ui.Displayer2.Types;
 using SeltaVel.Ui.Tips;
 
 namespace SeltaVel.Ftd.Game.FactionInfoUi

@@ -1,7 +1,5 @@
 using System;
 using SeltaVel.Core.ChangeControl;
-using SeltaVel.Core.ControlPanels.Changelogs;
-using SeltaVel.Core.Localisation;
 
 namespace SeltaVel.Ftd.Game.Logs
 {

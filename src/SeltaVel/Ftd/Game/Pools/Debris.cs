@@ -6,7 +6,6 @@ using SeltaVel.Core.Constants;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Networking;
 using SeltaVel.Core.Pooling;
-using SeltaVel.Core.Sounds;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Unity;

@@ -1,5 +1,4 @@
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Helpers;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Networking;
 using SeltaVel.Core.Pooling;

@@ -8,7 +8,6 @@ using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Profiling;
-using SeltaVel.Test;
 using UnityEngine;
 using UnityEngine.Rendering;
 

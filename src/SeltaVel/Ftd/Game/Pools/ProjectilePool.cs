@@ -1,7 +1,4 @@
-using SeltaVel.Common.Genorics;
 using SeltaVel.Core;
-using SeltaVel.Core.Builds.SubStructures.Tools;
-using SeltaVel.Core.Id.Interfaces;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Networking;
@@ -18,7 +15,6 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Profiling;
 using SeltaVel.Profiling.ProfileTypes;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Displayer.Types.UiItems.Tables;
 using Newtonsoft.Json;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SeltaVel.Core;
 using SeltaVel.Core.Collections.Arrays;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Logger.Safe;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;

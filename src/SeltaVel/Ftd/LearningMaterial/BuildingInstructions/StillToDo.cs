@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.LearningFrameworks;
-using SeltaVel.Core.Simples;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Localisation;

@@ -6,7 +6,6 @@ using System.Linq;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.LearningFrameworks;
-using SeltaVel.Core.Returns.BlockAccess;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Timing;

@@ -1,4 +1,3 @@
-using SeltaVel.Core.Unity.Buttons;
 
 namespace SeltaVel.Ftd.LearningMaterial.Guides
 {

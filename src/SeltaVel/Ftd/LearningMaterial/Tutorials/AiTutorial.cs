@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using SeltaVel.Ai;
 using SeltaVel.Ai.Modules;
-using SeltaVel.Core.Logging;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.PlayerProfiles;

@@ -1,5 +1,4 @@
 using System.Linq;
-using SeltaVel.Ai.Control.Managers.Parameters;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System.Linq;
-using SeltaVel.Common.Blocks;
 using SeltaVel.Common.Controls.ConstructModules;
-using SeltaVel.Common.Controls.Prototypes.Interfaces;
 using SeltaVel.Common.Controls.Uis;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.LearningFrameworks;

@@ -8,11 +8,9 @@ using SeltaVel.Core.Timing;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.FromTheDepths.Game;
-using SeltaVel.FromTheDepths.Game.Global.InControl;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ui.Special.Permanent;
 using UnityEngine;
 using SeltaVel.Ui.Displayer.Types;
 

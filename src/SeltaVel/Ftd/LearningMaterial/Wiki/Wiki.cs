@@ -6,7 +6,6 @@ namespace SeltaVel.Ftd.LearningMaterial.Wiki
     using System.Linq;
     using Core;
     using Core.Collections;
-    using CSharp;
 
     /// <summary>
     /// Builds every page from every IWikiMaker in three passes, so each maker's pages exist before

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Raycasts;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Unity;
 using SeltaVel.Core.Widgets;
@@ -14,11 +13,9 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Constructs.Modules.Main.Water;
 using System.Security.Permissions;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Displayer;
 using SeltaVel.Core.Maths;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Core.Unity.Rendering;
-using SeltaVel.ModLoaderLoader;
 using SeltaVel.Effects.Regulation.Particles;
 using SeltaVel.Effects;
 using SeltaVel.Profiling;
@@ -28,7 +25,6 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime;
 using SeltaVel.Localisation.Runtime.FileManagers;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Core.Maths.Positions;
 
 namespace SeltaVel.Ftd.Missiles.Components
 {

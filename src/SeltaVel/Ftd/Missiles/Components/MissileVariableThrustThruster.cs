@@ -1,4 +1,3 @@
-using SeltaVel.Core.Data;
 using SeltaVel.Ftd.Missiles.Blueprints;
 using SeltaVel.Ftd.Missiles.Ui;
 using SeltaVel.Localisation;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Core.Widgets;
-using SeltaVel.FromTheDepths.Game.Ai.ControlSystems.Widgets;
 using SeltaVel.Localisation.Widgets;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;

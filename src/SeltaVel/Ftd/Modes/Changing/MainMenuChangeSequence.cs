@@ -6,7 +6,6 @@ using SeltaVel.Ftd.Modes.MainMenu.Ui;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
-using SeltaVel.GridCasts.Geometry.Cylinders;
 using SeltaVel.Profiling;
 using SeltaVel.Ui.Displayer;
 using UnityEngine;

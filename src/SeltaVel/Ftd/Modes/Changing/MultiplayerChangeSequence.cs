@@ -10,8 +10,6 @@ using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.LoadingAndSaving;
 using SeltaVel.FromTheDepths.Game;
-using SeltaVel.FromTheDepths.Game.CampaignsAndScenarios;
-using SeltaVel.FromTheDepths.Game.LoadingAndSaving;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.StrategicAi;

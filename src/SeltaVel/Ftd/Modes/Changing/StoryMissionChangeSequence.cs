@@ -1,6 +1,5 @@
 using SeltaVel.Common.Modes;
 using SeltaVel.Core.AnalyticLogging;
-using SeltaVel.Core.SeedTracker;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.FleetAndForceSaveAndSynch;
 using SeltaVel.Ftd.Planets;
@@ -47,7 +46,7 @@ namespace SeltaVel.Ftd.Modes.Changing
 		{
 			// Returns null when the mission has no stored record yet; the defaults below cover
 			// that case.
-			InstancePersistentSetups.InstancePersistence persistense = Planet.i.InstancePersistenceStorage.GetPeristentInfo(_missionInstance.Header.Id, InstanceType.Mission);
+			SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups.InstancePersistence persistense = Planet.i.InstancePersistenceStorage.GetPeristentInfo(_missionInstance.Header.Id, InstanceType.Mission);
 
 			int familiarity = 0;
 			int attempts = 1; // Technically you are 1 attempt in right now - but for tracking purposes we want to know actual number of attempts even on 1st play through.

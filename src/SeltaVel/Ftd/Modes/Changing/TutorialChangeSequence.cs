@@ -1,5 +1,4 @@
 using SeltaVel.Common.Modes;
-using SeltaVel.Core.SeedTracker;
 using SeltaVel.Effects.MusicManagers;
 using SeltaVel.Ftd.Avatar.HUD;
 using SeltaVel.Ftd.LearningMaterial.Tutorials;

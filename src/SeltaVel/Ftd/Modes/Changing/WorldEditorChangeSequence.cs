@@ -1,5 +1,4 @@
 using SeltaVel.Common.Modes;
-using SeltaVel.Core.SeedTracker;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar;

@@ -1,5 +1,4 @@
 using Assets.Scripts.Persistence;
-using SeltaVel.AI.Pathfinding;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Planets;
@@ -7,9 +6,6 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
-using SeltaVel.Platforms.Cross.IO;
-using SeltaVel.Ui.Displayer.Single.Interfaces;
-using SeltaVel.Ui.Displayer.Standardised;
 using System.Linq;
 using UnityEngine;
 

@@ -11,7 +11,6 @@ using UnityEngine;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Persistence;
 using SeltaVel.Ui.Special.ExplodingTexts;
 using SeltaVel.Ftd.Persistence.Inits;
 

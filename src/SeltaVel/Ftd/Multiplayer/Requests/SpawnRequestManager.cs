@@ -5,7 +5,6 @@ using Assets.Scripts;
 using SeltaVel.Core;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Networking;
-using SeltaVel.Core.Networking.Data;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar.Build;

@@ -4,7 +4,6 @@ using Assets.Scripts;
 using Assets.Scripts.Persistence;
 using SeltaVel.Ftd.Modes.Campaign.Saving.Headers;
 using SeltaVel.Modding;
-using SeltaVel.Modding.Managers;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Persistence.Inits

@@ -4,7 +4,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
-using SeltaVel.Modding.Managers;
 using SeltaVel.Modding.Types;
 using SeltaVel.PlayerProfiles;
 using System;

@@ -1,7 +1,6 @@
 using SeltaVel.Core;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Threading;
-using SeltaVel.Core.Threading.AsyncVars;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.FleetAndForceSaveAndSynch;
 using SeltaVel.Ftd.Planets.Factions;
@@ -9,7 +8,6 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
 using SeltaVel.Ftd.Planets.Instances.Fow;
-using SeltaVel.Game.Aiming;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
 using Ftd.Planets.Factions.Players;

@@ -1,6 +1,5 @@
 using System.Linq;
 using SeltaVel.Common.Modules;
-using SeltaVel.Ftd.Constructs.Modules.Laying;
 using SeltaVel.Modding;
 using SeltaVel.Blocks.SubvehicleSpawning;
 

@@ -9,11 +9,9 @@ namespace SeltaVel.Ftd.Avatar.Build.Checklist
     using System.Linq;
 
     using SeltaVel.Core.Constants;
-    using SeltaVel.Core.Localisation;
     using SeltaVel.Core.Serialisation.Parameters.Prototypes;
     using SeltaVel.Core.Timing;
     using SeltaVel.GridCasts;
-    using SeltaVel.LandCaves;
     using SeltaVel.Localisation.Runtime.FileManagers.Files;
     using SeltaVel.Ui.Displayer.Types;
     using SeltaVel.Ui.Tips;
@@ -21,11 +19,9 @@ namespace SeltaVel.Ftd.Avatar.Build.Checklist
 
     using UnityEngine;
     using SeltaVel.Ai;
-    using SeltaVel.Ui.Displayer.Types.Helpers;
     using SeltaVel.Core.UiSounds;
     using static SeltaVel.FromTheDepths.Game.LazyLoader;
     using SeltaVel.Localisation;
-    using SeltaVel.Ai.Ships;
 
     #endregion
 

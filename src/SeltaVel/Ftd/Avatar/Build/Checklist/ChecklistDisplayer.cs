@@ -1,4 +1,3 @@
-using SeltaVel.FromTheDepths.Game.UI.Services;
 namespace SeltaVel.Ftd.Avatar.Build.Checklist
 {
 	#region Using directives.
@@ -9,11 +8,9 @@ namespace SeltaVel.Ftd.Avatar.Build.Checklist
     using System.Linq;
 
     using SeltaVel.Core.Constants;
-    using SeltaVel.Core.Localisation;
     using SeltaVel.Core.Serialisation.Parameters.Prototypes;
     using SeltaVel.Core.Timing;
     using SeltaVel.GridCasts;
-    using SeltaVel.LandCaves;
     using SeltaVel.Localisation.Runtime.FileManagers.Files;
     using SeltaVel.Ui.Displayer.Types;
     using SeltaVel.Ui.Tips;
@@ -21,23 +18,14 @@ namespace SeltaVel.Ftd.Avatar.Build.Checklist
 
     using UnityEngine;
     using SeltaVel.Ai;
-    using SeltaVel.Ui.Displayer.Types.Helpers;
     using SeltaVel.FromTheDepths.Game;
     using SeltaVel.Localisation;
-    using SeltaVel.Ai.Ships;
-    using SeltaVel.FromTheDepths.Game.MachineBuilding.UI.Services;
     using SeltaVel.Ui.Displayer;
-    using SeltaVel.Ai.Configurable;
-    using SeltaVel.FromTheDepths.Avatar.Build;
-    using SeltaVel.FromTheDepths.Game.Planets.CaveManagement;
-    using SeltaVel.Ui.Displayer.Types.v2;
     using Random = System.Random;
 
     #endregion
 
-    using SeltaVel.FromTheDepths.Game.MachineBuilding.ResourceLimitations;
     using SeltaVel.Localisation;
-    using SeltaVel.Ai.TargetProgrammes;
 using SeltaVel.Ai;
 using SeltaVel.Ai.Modules;
 

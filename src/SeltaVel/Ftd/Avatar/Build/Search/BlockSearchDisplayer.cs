@@ -1,4 +1,3 @@
-using SeltaVel.Core.Localisation;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Localisation;

@@ -4,16 +4,12 @@ using System.Threading.Tasks;
 using SeltaVel.Core;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Np;
-using SeltaVel.Core.Singleton;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.UiGrouping;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding.Types;
 using SeltaVel.Ui;
-using SeltaVel.Ui.UserInteractions;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Avatar.Build.UndoRedo

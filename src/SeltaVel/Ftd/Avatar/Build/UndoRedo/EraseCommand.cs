@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using SeltaVel.Core;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Displayer;
-using SeltaVel.Core.Np;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.UiGrouping;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ui.UserInteractions;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Avatar.Build.UndoRedo

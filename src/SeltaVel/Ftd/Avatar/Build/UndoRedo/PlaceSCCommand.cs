@@ -5,17 +5,13 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.UiGrouping;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Multiplayer.Transfers;
 using SeltaVel.Ftd.Multiplayer.Transfers.Incoming;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ui.Special.Info;
-using SeltaVel.Ui.UserInteractions;
 using UnityEngine;
-using SeltaVel.Core.Np;
 
 namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.TimeMachine;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.Widgets;

@@ -6,14 +6,9 @@ using SeltaVel.Core.Collections;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.UiGrouping;
-using SeltaVel.Core.UiMessages;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Core.Widgets;
-using SeltaVel.Ui.Logger;
 using SeltaVel.Ui.Special.InfoStore;
-using SeltaVel.Ui.UserInteractions;
-using SeltaVel.Core.Np;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Avatar.Build.UndoRedo

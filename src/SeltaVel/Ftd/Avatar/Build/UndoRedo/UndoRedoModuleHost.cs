@@ -10,9 +10,6 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
 using UnityEngine;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
-using SeltaVel.Ui.Displayer.Handlers.Filters.Core;
-using SeltaVel.Ui.Special.Info;
-using SeltaVel.Ui.UserInteractions;
 using Ftd.Planets.Factions.Players;
 
 namespace SeltaVel.Ftd.Avatar.Build.UndoRedo

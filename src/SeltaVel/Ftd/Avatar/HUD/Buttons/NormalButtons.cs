@@ -1,4 +1,3 @@
-using SeltaVel.Common.LearningMaterial;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.HUD.HudDamageDisplay;
 using SeltaVel.Ftd.Game.FactionInfoUi;

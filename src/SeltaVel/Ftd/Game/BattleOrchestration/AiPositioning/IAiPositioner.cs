@@ -1,6 +1,5 @@
 using System;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.ObjectReferencing;
 using SeltaVel.Core.Types;
 using SeltaVel.FromTheDepths.Game.Battle;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Core.Tick;
 using SeltaVel.Core.Types;
 using JetBrains.Annotations;
 

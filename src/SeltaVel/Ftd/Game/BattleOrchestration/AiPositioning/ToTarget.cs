@@ -1,4 +1,3 @@
-using SeltaVel.Core.Tick;
 
 namespace SeltaVel.Ftd.Game.BattleOrchestration.AiPositioning
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SeltaVel.Core.Networking;
-using SeltaVel.Core.Networking.Ops;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Multiplayer.Synch;

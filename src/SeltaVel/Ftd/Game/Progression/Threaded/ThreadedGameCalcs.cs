@@ -7,7 +7,6 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Resources;
 using SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.FromTheDepths.Game.Strategic.Regions;
 using SeltaVel.Profiling;
 
 namespace SeltaVel.Ftd.Game.Progression.Threaded

@@ -1,5 +1,4 @@
 using SeltaVel.Core.LearningFrameworks;
-using SeltaVel.Core.OurUiDisplays;
 using SeltaVel.Ftd.Avatar.ResourceStorage;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
 using SeltaVel.Localisation;

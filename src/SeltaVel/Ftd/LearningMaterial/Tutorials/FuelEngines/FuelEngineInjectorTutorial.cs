@@ -7,12 +7,6 @@ using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
-using SeltaVel.Ui.Displayer2;
-using SeltaVel.Ui.Displayer2.Types.Buttons;
-using SeltaVel.Ui.Displayer2.Types.General;
-using SeltaVel.Ui.Displayer2.Types.Numerics;
-using SeltaVel.Ui.Displayer2.Types.Numerics.Generic;
-using SeltaVel.Ui.Displayer2.Types.Text;
 using UnityEngine;
 using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 namespace SeltaVel.Ftd.LearningMaterial.Tutorials.FuelEngines

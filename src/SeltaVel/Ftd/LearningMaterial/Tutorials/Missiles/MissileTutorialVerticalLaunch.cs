@@ -1,11 +1,8 @@
 using SeltaVel.Core.LearningFrameworks;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
-using SeltaVel.GridCasts.BlockOccupation;
-using SeltaVel.Libraries.Tubes.Demo;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Maths;
 using UnityEngine;
 using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 using ResourceStorage = SeltaVel.Ftd.Avatar.ResourceStorage;

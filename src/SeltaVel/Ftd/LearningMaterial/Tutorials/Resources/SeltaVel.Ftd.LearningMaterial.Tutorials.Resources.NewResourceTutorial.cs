@@ -2,7 +2,6 @@ using SeltaVel.Core.LearningFrameworks;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ui.Displayer2.Flive;
 using UnityEngine;
 using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 

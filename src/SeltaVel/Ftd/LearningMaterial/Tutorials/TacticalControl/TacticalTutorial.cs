@@ -12,7 +12,6 @@ using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.FromTheDepths.Planets.Map;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Localisation.Runtime.FileManagers.Files.Keyed;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.InfoStore;
 using UnityEngine;

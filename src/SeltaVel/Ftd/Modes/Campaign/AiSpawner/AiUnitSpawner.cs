@@ -2,7 +2,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Planets.Factions.Designs;
-using SeltaVel.GridCasts.Raycast;
 using SeltaVel.Modding;
 using UnityEngine;
 

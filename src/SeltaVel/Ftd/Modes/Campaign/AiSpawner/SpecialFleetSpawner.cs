@@ -1,10 +1,8 @@
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.Types.GameStates;
 using SeltaVel.Ftd.Planets.Factions.SpecialFleets;
 using SeltaVel.Ftd.Planets.World;
-using SeltaVel.GridCasts.Raycast;
 using SeltaVel.Modding;
 
 namespace SeltaVel.Ftd.Modes.Campaign.AiSpawner

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using SeltaVel.Core;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Serialisation.Parts.Objects;
 using SeltaVel.Core.Types;
 using SeltaVel.Effects.MusicManagers;
 using SeltaVel.Ftd.Planets.World.Layouts;

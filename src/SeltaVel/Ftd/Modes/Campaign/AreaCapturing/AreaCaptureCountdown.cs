@@ -6,7 +6,6 @@ namespace SeltaVel.Ftd.Modes.Campaign.AreaCapturing
     using System.Runtime.Serialization;
     using SeltaVel.Core.Id;
     using SeltaVel.Ftd.Planets.World.Layouts;
-    using SeltaVel.GridCasts.Logic.Requests.Squad;
     using Newtonsoft.Json;
 
     /// <summary>

@@ -2,7 +2,6 @@ namespace SeltaVel.Ftd.Modes.Campaign.LaunchingUi
 {
     using SeltaVel.Ftd.Planets.Instances;
     using SeltaVel.Localisation;
-    using SeltaVel.Localisation.Runtime.Fallback;
     using SeltaVel.Localisation.Runtime.FileManagers.Files;
     using SeltaVel.Ui.Consoles;
     using SeltaVel.Ui.Consoles.Getters;

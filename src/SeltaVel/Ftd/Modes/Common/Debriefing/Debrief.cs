@@ -1,20 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
-using SeltaVel.Common.Genealogy;
 using SeltaVel.Core;
 using SeltaVel.Core.Attributes;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.FileIO;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.IdGeneration;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Networking;
-using SeltaVel.Core.Response.Initiator.Advanced;
-using SeltaVel.Core.Serialisation.Parameters.AdvancedPrefab;
-using SeltaVel.Core.Serialisation.Parameters.AdvancedPrefab.Types;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.Factions;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Modes.Changing;
 using SeltaVel.Ftd.Modes.Missions;
@@ -34,7 +27,6 @@ using UnityEngine;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Localisation;
-using SeltaVel.Maths;
 using SeltaVel.PlayerProfiles;
 using Random = System.Random;
 

@@ -12,7 +12,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Widgets;
 using UnityEngine;
 using SeltaVel.Core.Logger;
 

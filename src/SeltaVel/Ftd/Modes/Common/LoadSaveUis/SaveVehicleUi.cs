@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts.Gui;
 using Assets.Scripts.Persistence;
-using Assets.Scripts.Ui.Screens.ScreenMenu;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.UiSounds;
 using SeltaVel.Ui.Consoles;
@@ -13,7 +12,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons.Custom;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Texts;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.Ui.Consoles.Special.Bespoke;
 using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Consoles.Windows;
 using SeltaVel.Ui.Displayer;
@@ -22,7 +20,6 @@ using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.TreeSelection;
 using SeltaVel.Localisation;
-using SeltaVel.Localisation.Runtime.FileManagers.Extensions;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
-using SeltaVel.Common.Genealogy;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
-using SeltaVel.Gui;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.PlayerProfiles;
@@ -17,7 +15,6 @@ using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Elements;
-using SeltaVel.Ui.Scroll.Views;
 using SeltaVel.Ui.Tips;
 using System;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using System.Linq;
-using SeltaVel.Ai.Planner;
 using SeltaVel.Core;
 using SeltaVel.Core.Control;
-using SeltaVel.Core.Debugging;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Persistence.Attributes;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Maps;
@@ -26,17 +23,14 @@ using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Builders;
 using SeltaVel.Ui.Consoles.Getters;
-using SeltaVel.Ui.Consoles.Interpretters.ScreenPlugin;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.Ui.Consoles.Setups;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Displayer2;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby

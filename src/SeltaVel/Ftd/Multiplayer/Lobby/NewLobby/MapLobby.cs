@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SeltaVel.FromTheDepths.Game.ScreenOverlayTips;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Localisation;
@@ -11,8 +10,6 @@ using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices.List;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices.Name;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
@@ -21,14 +18,10 @@ using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.IO;
-using SeltaVel.Core.UserInterfaceElements;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices.Numerical;
 using SeltaVel.Ui.Consoles.Styles;
-using SeltaVel.Ui.Consoles.Writers;
 
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 {

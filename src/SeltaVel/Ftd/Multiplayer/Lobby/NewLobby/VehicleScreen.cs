@@ -7,7 +7,6 @@ using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.Ui.Consoles.Segments.Base.Actions;
 using SeltaVel.Ui.Tips;
 namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 {

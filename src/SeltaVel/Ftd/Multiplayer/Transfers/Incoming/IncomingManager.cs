@@ -8,11 +8,9 @@ using SeltaVel.Core;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Networking;
-using SeltaVel.Core.Unity.Files.FileForms;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Multiplayer.Transfers.Outgoing;
-using SeltaVel.ModIO.Internal;
 using UnityEngine;
 using Ftd.Planets.Factions.Players;
 

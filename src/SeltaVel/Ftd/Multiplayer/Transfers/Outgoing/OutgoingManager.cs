@@ -8,7 +8,6 @@ using SeltaVel.Core.Networking;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Multiplayer.Transfers.Internal;
-using SeltaVel.ModIO.Internal;
 using UnityEngine;
 using Ftd.Planets.Factions.Players;
 

@@ -5,7 +5,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Maths;
-using SeltaVel.Core.Montage;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Planets.Factions.GenericFleets;
 using SeltaVel.Ftd.Planets.Instances;

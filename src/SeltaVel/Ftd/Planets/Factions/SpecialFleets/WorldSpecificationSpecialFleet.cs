@@ -3,12 +3,10 @@ namespace SeltaVel.Ftd.Planets.Factions.SpecialFleets
     using System.Collections.Generic;
     using SeltaVel.Core.Id;
     using SeltaVel.Core.Logger;
-    using SeltaVel.Core.Persist;
     using SeltaVel.Core.Serialisation.Parameters.Prototypes;
     using SeltaVel.Localisation.Widgets;
     using SeltaVel.Ftd.Planets.Instances;
     using SeltaVel.Ftd.Planets.Instances.Headers;
-    using SeltaVel.Fleets;
     using SeltaVel.Ftd.Planets.Factions.Designs;
     using Newtonsoft.Json;
 

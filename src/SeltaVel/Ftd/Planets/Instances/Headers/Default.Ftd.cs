@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
-using SeltaVel.Ffstd.PixelForts.WorldResources;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Id;

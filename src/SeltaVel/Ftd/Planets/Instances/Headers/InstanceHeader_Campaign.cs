@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core;
 using SeltaVel.Core.Enumerations;
-using SeltaVel.Core.FilePermissions;
 using SeltaVel.Core.Logger;
 using SeltaVel.PlayerProfiles;
 

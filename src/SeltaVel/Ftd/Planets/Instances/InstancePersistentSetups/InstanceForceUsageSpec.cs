@@ -2,7 +2,6 @@ using Assets.Scripts.Persistence;
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.Persistence;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
 using SeltaVel.Localisation;

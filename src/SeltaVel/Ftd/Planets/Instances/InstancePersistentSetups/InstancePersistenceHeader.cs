@@ -1,6 +1,5 @@
 using System;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.Persistence;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 
 namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups

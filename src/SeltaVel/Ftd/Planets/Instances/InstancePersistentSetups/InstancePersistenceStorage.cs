@@ -1,6 +1,5 @@
 using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Planets.Instances.Headers;
-using SeltaVel.FromTheDepths.Game.Support.Ai.Difficulty;
 using Newtonsoft.Json;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Core.Logger;

@@ -1,5 +1,4 @@
 using SeltaVel.Core.Id;
-using SeltaVel.Core.Persistence;
 
 namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 {

@@ -5,7 +5,6 @@ using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.Ftd.Planets.Instances.SpawnPoints;
-using SeltaVel.Ui.Displayer2.Types;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups

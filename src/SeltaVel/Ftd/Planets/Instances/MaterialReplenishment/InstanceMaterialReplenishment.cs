@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using SeltaVel.Core.Persistence;
 using System;
 using SeltaVel.Ftd.Planets.Instances.Resources;
 using SeltaVel.FromTheDepths.Planets;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SeltaVel.Core.FileSystems;
-using SeltaVel.Core.RenderOptimisation;
 using SeltaVel.Core.Threading;
 
 namespace SeltaVel.Ftd.Planets.Instances.Resources

@@ -5,7 +5,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
 using SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments;
 using SeltaVel.Localisation;
-using SeltaVel.Localisation.LocaliseAssist;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation.Widgets;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Localisation.Helper;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Planets.World.Layouts

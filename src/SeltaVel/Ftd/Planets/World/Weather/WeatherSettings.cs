@@ -2,7 +2,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.SeaSurface;
 using SeltaVel.Ftd.Planets.World.Areas;
-using SeltaVel.Localisation.Helper;
 using SeltaVel.Core.Serialisation.Parameters;
 using SeltaVel.Core.Logger;
 using System;

@@ -9,7 +9,6 @@ using SeltaVel.Core.Id;
 using SeltaVel.Core.JsonPlus;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Maths;
-using SeltaVel.Core.Tick.TickDebuggers;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar.Build;

@@ -2,14 +2,11 @@ using SeltaVel.Common.Modules;
 using SeltaVel.Core.Collections;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Ai.Awareness.Reflections;
-using SeltaVel.Core.Steps;
 using SeltaVel.Ftd.Constructs.Modules.All.Text;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Special.PopUps;
-using SeltaVel.Ui.Windows;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.BlocksWithText

@@ -2,7 +2,6 @@ using SeltaVel.Common.Colliders;
 using SeltaVel.Common.Modules;
 using SeltaVel.Common.Scheduling;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Timing.Events.Actions;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Ftd.Constructs.Modules.Main.PlatformPhysics;

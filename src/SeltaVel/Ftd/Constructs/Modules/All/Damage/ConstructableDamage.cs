@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SeltaVel.Common.Constructs.Damage;
 using SeltaVel.Common.Modules;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core;

@@ -1,11 +1,8 @@
 using System;
-using SeltaVel.Common.Genorics;
-using SeltaVel.Common.StatMaster.Serialisation.Bytes;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Serialisation.Parameters.SupportFunctions;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 {

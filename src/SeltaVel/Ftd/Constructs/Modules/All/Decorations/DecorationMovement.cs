@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SeltaVel.Core.Localisation;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UiSounds;

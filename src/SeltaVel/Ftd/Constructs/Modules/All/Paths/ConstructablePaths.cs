@@ -1,7 +1,6 @@
 using SeltaVel.Common.Modules;
 using SeltaVel.Core;
 using SeltaVel.Core.Collections.Arrays;
-using SeltaVel.Core.Controls;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Game;

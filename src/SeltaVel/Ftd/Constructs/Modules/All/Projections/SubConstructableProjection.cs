@@ -1,12 +1,9 @@
 using SeltaVel.Common.Modules;
-using SeltaVel.Common.Modules.Auth;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Ai.Awareness.Reflections;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Modding;
-using SeltaVel.Ui.Displayer2.Types;
 using Steamworks;
 using UnityEngine;
 using Vectrosity;

@@ -8,7 +8,6 @@ using SeltaVel.Core.Timing;
 using SeltaVel.Core.Units;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Modding;
-using SeltaVel.Ui.Displayer2.Types;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.RepairMarking
 {

@@ -1,16 +1,12 @@
 using SeltaVel.Common.Modules;
-using SeltaVel.Common.Modules.Auth;
 using SeltaVel.Core.Collections;
 using SeltaVel.Core.Collections.Arrays;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Ai.Awareness.Reflections;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Modding;
-using SeltaVel.Modding.Types.EarlyToLateControlTypes;
-using SeltaVel.Ui.Displayer2.Types;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.RepairMarking

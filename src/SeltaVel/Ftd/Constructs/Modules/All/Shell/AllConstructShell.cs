@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using SeltaVel.Common.Modules;
 using SeltaVel.Core.Collections.Arrays;
-using SeltaVel.Core.Controls;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.Unity.Interfaces;
-using SeltaVel.Ai.Types;
 using SeltaVel.Ftd.Blocks.Ai.Mainframe;
 using SeltaVel.Ftd.Game;
 using SeltaVel.Modding;

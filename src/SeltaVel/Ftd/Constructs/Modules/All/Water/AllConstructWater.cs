@@ -7,8 +7,6 @@ using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.SeaSurface;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Ai.Awareness.Reflections;
-using SeltaVel.Core.Steps;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;
@@ -21,7 +19,6 @@ using SeltaVel.Ftd.Constructs.Modules.Main.Water;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Profiling;
-using SeltaVel.Ui.Displayer2.Types;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Constructs.Modules.All.Water

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SeltaVel.Common.Controls.AdvStimulii;
 using SeltaVel.Common.Modules;
-using SeltaVel.Common.Schedules.Relative.Chunks;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
 using SeltaVel.Modding;

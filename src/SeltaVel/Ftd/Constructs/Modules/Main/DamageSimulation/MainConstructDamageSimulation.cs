@@ -1,6 +1,5 @@
 using System;
 using SeltaVel.Common.Modules;
-using SeltaVel.Common.Schedules.Relative.Chunks;
 using SeltaVel.Core;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;

@@ -6,7 +6,6 @@ using SeltaVel.Modding;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using SeltaVel.Common.Modules.ModuleCalls;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 
 namespace SeltaVel.Ftd.Constructs.Modules.Main.Events

@@ -5,7 +5,6 @@ using SeltaVel.Core.Timing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SeltaVel.Core.HelpFormatter;
 using SeltaVel.Core.Logger;
 using UnityEngine;
 using Debug = UnityEngine.Debug;

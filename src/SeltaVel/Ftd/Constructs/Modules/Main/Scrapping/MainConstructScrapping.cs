@@ -4,7 +4,6 @@ using SeltaVel.Core;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
-using SeltaVel.FromTheDepths.Game.Combat.DestroyedEventSystem;
 using SeltaVel.Modding;
 using System.Collections;
 using UnityEngine;

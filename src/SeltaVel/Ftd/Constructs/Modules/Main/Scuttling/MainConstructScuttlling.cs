@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using SeltaVel.Common.Modules;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Enums;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;

@@ -1,5 +1,4 @@
 using System.Text;
-using SeltaVel.AI.Healthiness;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 

@@ -1,4 +1,3 @@
-using SeltaVel.Core.Returnables;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Widgets;

@@ -1,8 +1,6 @@
 using SeltaVel.Common.Modules;
-using SeltaVel.Common.Schedules.Relative.Chunks;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Localisation;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Timing;
 using SeltaVel.Localisation;

@@ -1,8 +1,6 @@
 using SeltaVel.Core.Id;
-using SeltaVel.Core.UniverseRepresentation.Returns;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.StrategicAi;
-using SeltaVel.StrategicAi.Interface;
 using UnityEngine;
 using SeltaVel.StrategicAi.Orders;
 using SeltaVel.StrategicAi.WorkerObjectsAndInterfaces;

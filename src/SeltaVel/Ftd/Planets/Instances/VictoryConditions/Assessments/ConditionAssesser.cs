@@ -1,13 +1,9 @@
 using SeltaVel.Core.Collections;
 using SeltaVel.Core.Drawing;
-using SeltaVel.Core.Geometry.Spherical;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.Unsorted;
-using SeltaVel.Core.UserInterface.Auxilliary;
-using SeltaVel.Effects.Sounds;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;

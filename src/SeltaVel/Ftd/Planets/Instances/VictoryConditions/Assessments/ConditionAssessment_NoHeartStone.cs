@@ -1,5 +1,3 @@
-using SeltaVel.Core.BlockProperties;
-using SeltaVel.Core.Blocks;
 using SeltaVel.Core.Constants;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

@@ -1,4 +1,3 @@
-using SeltaVel.Core.Localisation;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;

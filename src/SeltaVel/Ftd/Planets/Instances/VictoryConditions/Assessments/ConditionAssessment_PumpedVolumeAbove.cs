@@ -1,6 +1,4 @@
 using System.Linq;
-using SeltaVel.Core.BlockProperties;
-using SeltaVel.Core.Blocks;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Help;
 using SeltaVel.Localisation;

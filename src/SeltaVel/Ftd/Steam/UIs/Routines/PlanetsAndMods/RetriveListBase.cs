@@ -1,10 +1,7 @@
 using System;
 using Steamworks;
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ui.Consoles.PromptUis;
 using SeltaVel.Ui.Consoles.Getters;
-using SeltaVel.Locales;
-using SeltaVel.ModLoaderMod.SteamWorkshop.Core.UI;
 using SeltaVel.Core;
 
 namespace SeltaVel.Ftd.Steam.UIs.Routines.PlanetsAndMods

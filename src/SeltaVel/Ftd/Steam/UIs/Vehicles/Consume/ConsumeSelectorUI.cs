@@ -1,6 +1,4 @@
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ui.Consoles.Prompts;
-using SeltaVel.Ui.Consoles.PromptUis;
 using SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Selection;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

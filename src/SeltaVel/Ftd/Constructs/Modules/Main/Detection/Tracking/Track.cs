@@ -1,7 +1,6 @@
 using System;
 using SeltaVel.Core.Collections;
 using SeltaVel.Core.Logger;
-using SeltaVel.Core.Modding;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Help;
 

@@ -1,5 +1,4 @@
 using SeltaVel.Core.Faults.ContentChecking;
-using SeltaVel.Core.Force;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Planets.Factions;

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Text;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.UiSounds;
-using SeltaVel.FromTheDepths.Game.Simple;
-using SeltaVel.FromTheDepths.Game.UiRoutines;
 using Steamworks;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using SeltaVel.Ftd.Steam.UIs.Routines.Blueprints;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.Ui.Consoles.Setups;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 

@@ -1,7 +1,5 @@
-using Assets.Scripts.Gui.Windows.CombatUi;
 using Assets.Scripts.Persistence;
 using SeltaVel.Common.Modes;
-using SeltaVel.Core.Localisation;
 using SeltaVel.Core.Help;
 using SeltaVel.Ftd.Steam.UIs.Routines.Blueprints;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
@@ -13,9 +11,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ui.Displayer.AutoUpdaters;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Font;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Ui.TreeSelection;

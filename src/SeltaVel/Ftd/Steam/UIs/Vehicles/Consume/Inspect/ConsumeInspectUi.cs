@@ -1,5 +1,4 @@
 using SeltaVel.Ui.Consoles;
-using SeltaVel.Ui.Consoles.Setups;
 
 namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Inspect
 {

@@ -11,8 +11,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.ModLoaderMod.SteamWorkshop.Core.UI;
-using SeltaVel.ModLoaderMod.SteamWorkshop.Core;
 using SeltaVel.Localisation;
 
 namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Selection
@@ -117,7 +115,7 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Selection
 
             buttonBar.AddInterpretter(Button.Quick(_locFile.Get("Button_BrowseVehicleWorkshop", "Browse vehicle workshop"), new ToolTip(_locFile.Get("Button_BrowseVehicleWorkshop_Tip", "Opens a browser to the FTD Steamworkshop and looks for all content with the #blueprint tag"), 200), () =>
             {
-                UnityCallbacks.OpenUrl.Open("https://steamcommunity.com/workshop/browse/?appid=268650&requiredtags%5B%5D=%23blueprint");
+                SeltaVel.Core.UnityCallbacks.OpenUrl.Open("https://steamcommunity.com/workshop/browse/?appid=268650&requiredtags%5B%5D=%23blueprint");
             }));
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using SeltaVel.Core.Constants.Directories;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.Screenshots;

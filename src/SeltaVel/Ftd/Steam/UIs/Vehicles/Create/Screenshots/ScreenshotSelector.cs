@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using SeltaVel.Core.Constants.Directories;
 
 namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.Screenshots;
 

@@ -2,8 +2,6 @@ using System.Text;
 using SeltaVel.Core.Constants;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.FromTheDepths.Planets;
-using SeltaVel.FromTheDepths.Steam;
-using SeltaVel.FromTheDepths.Steam.Utilities;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
