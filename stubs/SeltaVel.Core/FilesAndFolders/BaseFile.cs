@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 
 namespace SeltaVel.Core.FilesAndFolders
 {
-	public abstract class BaseFile
+	public abstract class BaseFile : IHasFileSource
 	{
 		protected readonly IFileSource _fileSource;
 

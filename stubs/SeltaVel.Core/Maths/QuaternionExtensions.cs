@@ -17,5 +17,8 @@ namespace SeltaVel.Core.Maths
 
 		public static Quaternion Inverse(this Quaternion q) => Quaternion.Inverse(q);
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => Quaternion.Slerp(a, b, t);
+
+		/// <summary>The rotation's Euler angles in degrees, computed from the quaternion alone (no engine call).</summary>
+		public static Vector3 SafeEulerAngles(this Quaternion q) => q.eulerAngles;
 	}
 }

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a construct that is a sub-construct of another.
+/// </summary>
+public interface ISubConstruct
+{
+}
