@@ -261,7 +261,7 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(ref1, 0f, 0, 3, 1);
 	}
 
-	public Color GetColor(DontDisplayIf dontDisplayIf)
+	public Color GetColor(DontDisplayIf dontDisplayIf = DontDisplayIf.None)
 	{
 		// Returns black when no construct or palette is set yet, because the palette lookup below
 		// needs them.

@@ -48,6 +48,8 @@ public interface IMainConstructBlock : IAllConstructBlock, ICastableParent, ICas
 
 	bool Destroyed { get; }
 
+	global::SeltaVel.Core.Geometry.IAABB AABB { get; }
+
 	bool MunitionsWaitingToBeLoaded { get; }
 
 	ResourcePurchaseRequests PurchaseRequests { get; }

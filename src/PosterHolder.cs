@@ -67,11 +67,11 @@ public class PosterHolder : BlockWithText
 		Data.Url.SetChangeAction(delegate(string s, string sold, ChangeFunctionCallType type)
 		{
 			_urlImage.SetUrl(s);
-		}, initialCall: false);
+		}, callNow: false);
 		Data.SetChangeAction(delegate
 		{
 			SetScale();
-		}, initialCall: false);
+		}, callNow: false);
 	}
 
 	public override void SetParameters1(Vector4 p)

@@ -16,4 +16,8 @@ public class R_Vehicles
     /// what callers receive when they ask for it.
     /// </summary>
     public static ComponentLoader<AiNodeReference> AiNodeMultiplayerReference = new ComponentLoader<AiNodeReference>("R_Vehicles/AiNodeMultiplayerReference");
+
+    public static GameObjectLoader DesignViewer = new GameObjectLoader("R_Vehicles/DesignViewer");
+
+    public static GameObjectLoader DamageParticleSystem = new GameObjectLoader("R_Vehicles/DamageParticleSystem");
 }

@@ -5,7 +5,7 @@ public static class ResourceParameters {
 	/// <summary>
 	/// Any type other than material or energy falls back to white.
 	/// </summary>
-	public static Color GetColor( enumResourceType type ) {
+	public static Color GetColor( this enumResourceType type ) {
 		Color white = Color.white;
 		switch ( type ) {
 			case enumResourceType.material:

@@ -37,6 +37,8 @@ namespace SeltaVel.Core.Constants
 		public StringBuilder ConstructAutosavesDir() => Text(_allProfiles, PlayerName, "Constructables", "Autosaves");
 		public StringBuilder CopiedLogsDir() => Text(_allProfiles, PlayerName, "Logs");
 		public StringBuilder GamestateDir() => Text(_allProfiles, PlayerName, "Gamestates");
+		public StringBuilder SavesBaseDir() => Text(_allProfiles, PlayerName, "Saves");
+		public StringBuilder AdventureModeSavesBaseDir() => Text(_allProfiles, PlayerName, "Adventure Mode Saves");
 		public StringBuilder ScreenshotDir() => Text(_allProfiles, PlayerName, "Screenshots");
 		public StringBuilder WorkshopTempDir() => Text(_allProfiles, PlayerName, "Workshop Temp");
 		public DirectoryInfo RootModDir() => Dir(_allProfiles, PlayerName, "Mods");

@@ -69,6 +69,12 @@ namespace SeltaVel.Core.Help
 			return new Vector3(FixRot180To180(e.z), FixRot180To180(e.x), FixRot180To180(e.y));
 		}
 
+		/// <summary>Roll, pitch and yaw of a direction seen from a frame with the given rotation.</summary>
+		public static Vector3 GetRollPitchYaw(Vector3 direction, Quaternion rotation)
+		{
+			return GetRollPitchYaw(Quaternion.Inverse(rotation) * direction);
+		}
+
 		/// <summary>Whether a direction lies in the forward quadrant (within 45 degrees either side) of a forward direction.</summary>
 		public static bool Quadrant(Vector3 forward, Vector3 direction)
 		{

@@ -53,6 +53,12 @@ namespace SeltaVel.Core.Help
 				}
 			}
 
+			/// <summary>A double from min up to max.</summary>
+			public double NextDouble(double min, double max)
+			{
+				return min + NextDouble() * (max - min);
+			}
+
 			/// <summary>A float from min up to max.</summary>
 			public float NextFloat(float min, float max)
 			{

@@ -18,16 +18,22 @@ namespace SeltaVel.Core.Help
 		/// <summary>A hash of the elements from start up to (not including) end, taken backwards when reverse is set.</summary>
 		public static int Hash<T>(IList<T> array, int start, int end, bool reverse = false)
 		{
+			EqualityComparer<T> comparer = EqualityComparer<T>.Default;
+			return Hash(array, start, end, x => comparer.GetHashCode(x), reverse);
+		}
+
+		/// <summary>The same, with each element's own hash given by the caller (nulls count as 0).</summary>
+		public static int Hash<T>(IList<T> array, int start, int end, Func<T, int> elementHash, bool reverse = false)
+		{
 			int from = Math.Max(0, start);
 			int to = Math.Min(array.Count, end);
-			EqualityComparer<T> comparer = EqualityComparer<T>.Default;
 			unchecked
 			{
 				int hash = 17;
 				for (int n = 0; n < to - from; n++)
 				{
 					int i = reverse ? to - 1 - n : from + n;
-					hash = hash * 31 + (array[i] == null ? 0 : comparer.GetHashCode(array[i]));
+					hash = hash * 31 + (array[i] == null ? 0 : elementHash(array[i]));
 				}
 				return hash;
 			}

@@ -48,6 +48,13 @@ namespace SeltaVel.Core.ResourceAccess
 			return copy != null ? copy.GetComponent<T>() : null;
 		}
 
+		/// <summary>A copy at the position and rotation, with the offset and extra rotation applied in the copy's own frame.</summary>
+		public T InstantiateACopy(Vector3 position, Quaternion rotation, Vector3 localOffset, Quaternion localRotation)
+		{
+			GameObject copy = Object.Instantiate(_prefab.Get(), position + rotation * localOffset, rotation * localRotation);
+			return copy != null ? copy.GetComponent<T>() : null;
+		}
+
 		/// <summary>A copy under the parent, at the local position and rotation.</summary>
 		public T InstantiateACopy(Transform parent, Vector3 localPosition, Quaternion localRotation)
 		{

@@ -60,6 +60,12 @@ namespace SeltaVel.Core.ResourceAccess
 			return Object.Instantiate(Prefab(), position + rotation * localOffset, finalRotation);
 		}
 
+		/// <summary>A copy made a child of the parent.</summary>
+		public GameObject InstantiateACopy(Transform parent)
+		{
+			return Object.Instantiate(Prefab(), parent);
+		}
+
 		/// <summary>A copy under the parent, at the local position and rotation.</summary>
 		public GameObject InstantiateACopy(Transform parent, Vector3 localPosition, Quaternion localRotation)
 		{

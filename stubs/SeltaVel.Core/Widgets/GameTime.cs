@@ -26,6 +26,14 @@ namespace SeltaVel.Core.Widgets
 			_frameSet = GameTimer.Instance.FrameCounter;
 		}
 
+		/// <summary>Takes the same moment as the other one.</summary>
+		public void Now(GameTime other)
+		{
+			Last = other.Last;
+			_set = other._set;
+			_frameSet = other._frameSet;
+		}
+
 		public bool HasBeenSet()
 		{
 			return _set;

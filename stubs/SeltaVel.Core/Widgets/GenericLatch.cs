@@ -44,6 +44,15 @@ namespace SeltaVel.Core.Widgets
 			_onUnlatch?.Invoke(them);
 		}
 
+		/// <summary>Unlatches only when latched to the given one.</summary>
+		public void Unlatch(T them)
+		{
+			if (them != null && ReferenceEquals(Them, them))
+			{
+				Unlatch();
+			}
+		}
+
 		public void CleanUp()
 		{
 			Unlatch();

@@ -238,8 +238,8 @@ namespace Assets.Scripts.Persistence
         public IFileSource GetSaveSlotStateFileSource_State(int i, SaveFileType type)
         {
             // Example: base "Saves/", identifier "P1", slot 2 gives "Saves/P1/2/state.state"; any
-            // type other than GameSaves uses the adventure base.
-            return new FilesystemFileSource(string.Format("{0}{1}/{2}/state.state", type == SaveFileType.GameSaves ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
+            // type other than Campaign uses the adventure base.
+            return new FilesystemFileSource(string.Format("{0}{1}/{2}/state.state", type == SaveFileType.Campaign ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace Assets.Scripts.Persistence
         /// <param name="type">The type of save, Space Programme or Adventure Mode</param>
         public IFileSource GetSaveSlotStateFileSource_Ai(int i, SaveFileType type)
         {
-            return new FilesystemFileSource(string.Format("{0}{1}/{2}/ai.state", type == SaveFileType.GameSaves ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
+            return new FilesystemFileSource(string.Format("{0}{1}/{2}/ai.state", type == SaveFileType.Campaign ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
         }
 
         /// <summary>
@@ -295,9 +295,9 @@ namespace Assets.Scripts.Persistence
             switch (headerType)
             {
                 case HeaderType.OldEs2DesignDotState:
-                    return new FilesystemFileSource(string.Format("{0}{1}/{2}/designs.state", type == SaveFileType.GameSaves ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
+                    return new FilesystemFileSource(string.Format("{0}{1}/{2}/designs.state", type == SaveFileType.Campaign ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
                 case HeaderType.NewJsonHeaderDotState:
-                    return new FilesystemFileSource(string.Format("{0}{1}/{2}/header.state", type == SaveFileType.GameSaves ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
+                    return new FilesystemFileSource(string.Format("{0}{1}/{2}/header.state", type == SaveFileType.Campaign ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
                 default:
                     throw new ArgumentOutOfRangeException("headerType", headerType, null);
             }
@@ -308,7 +308,7 @@ namespace Assets.Scripts.Persistence
         /// </summary>
         public System.IO.DirectoryInfo GetSaveSlotFolder(int i, SaveFileType type)
         {
-            return new System.IO.DirectoryInfo(string.Format("{0}{1}/{2}/", type == SaveFileType.GameSaves ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
+            return new System.IO.DirectoryInfo(string.Format("{0}{1}/{2}/", type == SaveFileType.Campaign ? SeltaVel.Core.Constants.Get.ProfilePaths.SavesBaseDir().ToString() : SeltaVel.Core.Constants.Get.ProfilePaths.AdventureModeSavesBaseDir().ToString(), Header.PlanetIdentifier, i));
         }
 
         public SeltaVel.Ftd.Planets.Instances.InstanceSpecification LoadGameState()
