@@ -467,59 +467,59 @@ namespace SeltaVel.Ftd.Missiles
             // 100 m to go gives 0.75.
             float barValue = num1 / (num2 + num1);
             string empty = string.Empty;
-            proTip.Add(Position.Left, new ProTipSegment_TitleSubTitle(_locFile.Format("Tip_NameTarget", "{0} {1}", empty, this.TargetManager.Target.TargetingSourceName), _locFile.Format("Tip_XYZ", "X: <color=white>{0}</color>, Y: <color=white>{1}</color>, Z: <color=white>{2}</color>", 
+            proTip.Add(SeltaVel.Ui.Tips.Position.Left, new ProTipSegment_TitleSubTitle(_locFile.Format("Tip_NameTarget", "{0} {1}", empty, this.TargetManager.Target.TargetingSourceName), _locFile.Format("Tip_XYZ", "X: <color=white>{0}</color>, Y: <color=white>{1}</color>, Z: <color=white>{2}</color>", 
                 Rounding.R0(toolTipTarget.x).ToString((IFormatProvider) CultureInfo.InvariantCulture).PadLeft(6), Rounding.R0(toolTipTarget.y).ToString((IFormatProvider) CultureInfo.InvariantCulture).PadLeft(6), 
                 Rounding.R0(toolTipTarget.z).ToString((IFormatProvider) CultureInfo.InvariantCulture).PadLeft(6))));
-            proTip.Add(Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_TargetDistanceTravelled", "Target distance: {0}m, travelled: {1}m", num2, num1), barValue));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_TargetDistanceTravelled", "Target distance: {0}m, travelled: {1}m", num2, num1), barValue));
             // Speed, fuel and thrust bars show only for a missile above water or a torpedo at or
             // below it. Other states skip them.
             if (this.Position.y > 0.0 && this.Blueprint.IsMissile)
             {
                 float barValue1 = this.VelocityForward / this.Blueprint.MovementInfo.MaxSpeedEstimate(this.Position.y);
                 float barValue2 = this.Thrust / this.Blueprint.Thrust;
-                proTip.Add(Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Speed", "Speed:      {0}m/s", Rounding.R1(this.Velocity.magnitude)), barValue1));
-                proTip.Add(Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Fuel", "Fuel:          {0}", Rounding.R0(this.Fuel)), this.Fuel / this.Blueprint.Fuel));
-                proTip.Add(Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Thrust", "Thrust:      {0}", Rounding.R0(this.Thrust)), barValue2));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Speed", "Speed:      {0}m/s", Rounding.R1(this.Velocity.magnitude)), barValue1));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Fuel", "Fuel:          {0}", Rounding.R0(this.Fuel)), this.Fuel / this.Blueprint.Fuel));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Thrust", "Thrust:      {0}", Rounding.R0(this.Thrust)), barValue2));
             }
             else if (this.Position.y <= 0.0 && this.Blueprint.IsTorpedo)
             {
                 float barValue3 = this.VelocityForward / this.Blueprint.MovementInfo.MaxWaterSpeedEstimate;
                 float barValue4 = this.Thrust / this.Blueprint.ThrustWater;
-                proTip.Add(Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Speed_Torpedo", "Speed:      {0}m/s", Rounding.R1(this.VelocityForward)), barValue3));
-                proTip.Add(Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Fuel_Torpedo", "Fuel:          {0}", Rounding.R0(this.Fuel)), this.Fuel / this.Blueprint.Fuel));
-                proTip.Add(Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Thrust_Torpedo", "Thrust:      {0}", Rounding.R0(this.Thrust)), barValue4));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Speed_Torpedo", "Speed:      {0}m/s", Rounding.R1(this.VelocityForward)), barValue3));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Fuel_Torpedo", "Fuel:          {0}", Rounding.R0(this.Fuel)), this.Fuel / this.Blueprint.Fuel));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Thrust_Torpedo", "Thrust:      {0}", Rounding.R0(this.Thrust)), barValue4));
             }
-            proTip.Add(Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Health", "Health:     {0} ({1} armor)", Rounding.R0(this.Health), this.Armor), this.Health / this.Blueprint.GetHealth()));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Health", "Health:     {0} ({1} armor)", Rounding.R0(this.Health), this.Armor), this.Health / this.Blueprint.GetHealth()));
             if (this.Blueprint.IsBomb)
             {
-                proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_Speed_Bomb", "Speed:         {0}m/s", Rounding.R1(this.Velocity.magnitude))));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_Speed_Bomb", "Speed:         {0}m/s", Rounding.R1(this.Velocity.magnitude))));
             }
-            proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_Turnrate", "Turning rate:        {0}°/s", Rounding.R1(this.LastTurnRate))));
-            proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_Alt", "Altitude:               {0}m", Rounding.R1(this.Position.y))));
-            proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DetectAtActive", "Detectable by active sensors at:  {0}m", Rounding.R1(this.ActiveDetectionRange))));
-            proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DetectAtPassive", "Detectable by passive sensors at: {0}m", Rounding.R1(this.PassiveDetectionRange))));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_Turnrate", "Turning rate:        {0}°/s", Rounding.R1(this.LastTurnRate))));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_Alt", "Altitude:               {0}m", Rounding.R1(this.Position.y))));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DetectAtActive", "Detectable by active sensors at:  {0}m", Rounding.R1(this.ActiveDetectionRange))));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DetectAtPassive", "Detectable by passive sensors at: {0}m", Rounding.R1(this.PassiveDetectionRange))));
             MissileRemoteGuidance remoteGuidance = this.Blueprint.RemoteGuidance;
             if (remoteGuidance != null)
             {
-                proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_RemoteFinalError", "Max guidance error:             {0}m", Rounding.R1(remoteGuidance.FinalError))));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_RemoteFinalError", "Max guidance error:             {0}m", Rounding.R1(remoteGuidance.FinalError))));
                 if (remoteGuidance.HasCable())
-                    proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Get("Tip_CableConnection", "Has a cable connection, immune to ECM", true)));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Get("Tip_CableConnection", "Has a cable connection, immune to ECM", true)));
                 else if ((double) remoteGuidance.Interference != 0.0)
-                    proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_RemoteJammerError", "Being jammed, max error:        {0}m", Rounding.R1(remoteGuidance.InterferenceError))));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_RemoteJammerError", "Being jammed, max error:        {0}m", Rounding.R1(remoteGuidance.InterferenceError))));
                 if ((double) remoteGuidance.GPPError != 0.0)
-                    proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Error_NotEnoughGPP", "Not enough GPP, max error:     <color=red>{0}m</color>", Rounding.R1(remoteGuidance.GPPError))));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Error_NotEnoughGPP", "Not enough GPP, max error:     <color=red>{0}m</color>", Rounding.R1(remoteGuidance.GPPError))));
             }
             MissileDesignatorReceiver laserReceiver = this.Blueprint.LaserReceiver;
             if (laserReceiver != null && (double) laserReceiver.ErrorMagnitude > 0.0)
-                proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_InaccBySmoke", "Inaccuracy added by smoke:       {0}m", Rounding.R1(laserReceiver.ErrorMagnitude))));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_InaccBySmoke", "Inaccuracy added by smoke:       {0}m", Rounding.R1(laserReceiver.ErrorMagnitude))));
             if (this._decoys != null)
             {
                 if ((double) this._decoys.Signals.HeatSignalStrength > 0.0)
-                    proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DecoyHeatSigStrength", "Heat signal strength:               {0}", Rounding.R0(this._decoys.Signals.HeatSignalStrength))));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DecoyHeatSigStrength", "Heat signal strength:               {0}", Rounding.R0(this._decoys.Signals.HeatSignalStrength))));
                 if ((double) this._decoys.Signals.RadarSignalStrength > 0.0)
-                    proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DecoyRadarSigStrength", "Radar signal strength:             {0}", Rounding.R0(this._decoys.Signals.RadarSignalStrength))));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DecoyRadarSigStrength", "Radar signal strength:             {0}", Rounding.R0(this._decoys.Signals.RadarSignalStrength))));
                 if ((double) this._decoys.Signals.SonarSignalStrength > 0.0)
-                    proTip.Add(Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DecoySonarSigStrength", "Sonar signal strength:              {0}", Rounding.R0(this._decoys.Signals.SonarSignalStrength))));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DecoySonarSigStrength", "Sonar signal strength:              {0}", Rounding.R0(this._decoys.Signals.SonarSignalStrength))));
             }
             return (IToolTip) proTip;
         }

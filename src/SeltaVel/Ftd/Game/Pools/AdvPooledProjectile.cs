@@ -540,33 +540,33 @@ namespace SeltaVel.Ftd.Game.Pools
 		{
 			int num = 400;
 			ProTip proTip = new ProTip();
-			proTip.Add(Position.Title, new ProTipSegment_TitleSubTitle(_locFile.Get("Tip_ApsShell", "APS shell", true), _locFile.Format("Tip_ApsShell_Tip", "Speed {0}m/s", _pState.VelocityVector.magnitude.R1())));
-			proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_CurrentHealth", "Current health <<{0}>> (<<{1}>> armor)", Health, Armor)));
-			proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_KineticDamage", "Kinetic damage: <<{0}>>", Mathf.Round(_pState.KineticDamage))));
-			proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_ArmourPiercing", "Armour piercing: <<{0}>>", _pState.ArmourPiercing.R1())));
+			proTip.Add(SeltaVel.Ui.Tips.Position.Title, new ProTipSegment_TitleSubTitle(_locFile.Get("Tip_ApsShell", "APS shell", true), _locFile.Format("Tip_ApsShell_Tip", "Speed {0}m/s", _pState.VelocityVector.magnitude.R1())));
+			proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_CurrentHealth", "Current health <<{0}>> (<<{1}>> armor)", Health, Armor)));
+			proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_KineticDamage", "Kinetic damage: <<{0}>>", Mathf.Round(_pState.KineticDamage))));
+			proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_ArmourPiercing", "Armour piercing: <<{0}>>", _pState.ArmourPiercing.R1())));
 			if (_shellModel.ExplosiveCharges.GetExplosionDamage() > 0.0)
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_ExplosiveDamage", "Explosive damage: <<{0}>>", _shellModel.ExplosiveCharges.GetExplosionDamage().R0())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_ExplosiveDamage", "Explosive damage: <<{0}>>", _shellModel.ExplosiveCharges.GetExplosionDamage().R0())));
 			if (_shellModel.ExplosiveCharges.GetFlakExplosionDamage() > 0.0)
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_FlakDamage", "Flak damage: <<{0}>>", _shellModel.ExplosiveCharges.GetFlakExplosionDamage().R0())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_FlakDamage", "Flak damage: <<{0}>>", _shellModel.ExplosiveCharges.GetFlakExplosionDamage().R0())));
 			if (_shellModel.ExplosiveCharges.GetEmpDamage() > 0.0)
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_EmpDamage", "EMP damage: <<{0}>>", _shellModel.ExplosiveCharges.GetEmpDamage().R0())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_EmpDamage", "EMP damage: <<{0}>>", _shellModel.ExplosiveCharges.GetEmpDamage().R0())));
 			if (_shellModel.ExplosiveCharges.GetThumpDamage() > 0.0)
 			{
 				float angleDamageMultiplier = FragGenerator.GetAngleDamageMultiplier(SharedWeaponConstants.SquashFragAngle);
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeshThumpDamage", "HESH thump damage <<{0}>>", _shellModel.ExplosiveCharges.GetThumpDamage().R1())));
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeshSpallingDamage", "HESH spalling damage <<{0}>>", (_shellModel.ExplosiveCharges.GetSpallingDamagePotential() * angleDamageMultiplier).R0())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeshThumpDamage", "HESH thump damage <<{0}>>", _shellModel.ExplosiveCharges.GetThumpDamage().R1())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeshSpallingDamage", "HESH spalling damage <<{0}>>", (_shellModel.ExplosiveCharges.GetSpallingDamagePotential() * angleDamageMultiplier).R0())));
 			}
 			if (_shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAc() > 0.0)
 			{
 				float angleDamageMultiplier = FragGenerator.GetAngleDamageMultiplier(SharedWeaponConstants.HeatFragAngle);
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeatPenetration", "HEAT penetration <<{0}>>", _shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAc().R1())));
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeatDamage", "HEAT damage <<{0}>> (<<{1}>> fragments)", (_shellModel.ExplosiveCharges.GetHighEnergyFragDamage() * angleDamageMultiplier).R0(), _shellModel.ExplosiveCharges.GetHighEnergyParticulateCount())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeatPenetration", "HEAT penetration <<{0}>>", _shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAc().R1())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeatDamage", "HEAT damage <<{0}>> (<<{1}>> fragments)", (_shellModel.ExplosiveCharges.GetHighEnergyFragDamage() * angleDamageMultiplier).R0(), _shellModel.ExplosiveCharges.GetHighEnergyParticulateCount())));
 			}
 			if (_shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAcFromSecondaryWarhead() > 0.0)
 			{
 				float angleDamageMultiplier = FragGenerator.GetAngleDamageMultiplier(SharedWeaponConstants.HeatFragAngle);
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_SecondaryHeatPenetration", "Secondary HEAT penetration <<{0}>>", _shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAcFromSecondaryWarhead().R1())));
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_SecondaryHeatDamage", "Secondary HEAT damage <<{0}>> (<<{1}>> fragments)", (_shellModel.ExplosiveCharges.GetHighEnergyFragDamageFromSecondaryWarhead() * angleDamageMultiplier).R0(), _shellModel.ExplosiveCharges.GetHighEnergyParticulateCountFromSecondaryWarhead())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_SecondaryHeatPenetration", "Secondary HEAT penetration <<{0}>>", _shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAcFromSecondaryWarhead().R1())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_SecondaryHeatDamage", "Secondary HEAT damage <<{0}>> (<<{1}>> fragments)", (_shellModel.ExplosiveCharges.GetHighEnergyFragDamageFromSecondaryWarhead() * angleDamageMultiplier).R0(), _shellModel.ExplosiveCharges.GetHighEnergyParticulateCountFromSecondaryWarhead())));
 			}
 			int fragCount = _shellModel.ExplosiveCharges.GetFragCount();
 			if (fragCount > 0)
@@ -574,24 +574,24 @@ namespace SeltaVel.Ftd.Game.Pools
 				float fragDamage = _shellModel.ExplosiveCharges.GetFragDamage();
 				float fragAngle = _shellModel.ExplosiveCharges.GetFragAngle();
 				float num2 = fragDamage * FragGenerator.GetAngleDamageMultiplier(fragAngle);
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_FragDamage", "Frag damage <<{0}>> (<<{1}>> fragments)", num2.R1(), fragCount)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_FragDamage", "Frag damage <<{0}>> (<<{1}>> fragments)", num2.R1(), fragCount)));
 			}
 			if (_pState.Fusing.UseTimeDelay)
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_TimeDelayFuseSet", "Time delay fuse set to {0}s.", _pState.Fusing.TimeDelay)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_TimeDelayFuseSet", "Time delay fuse set to {0}s.", _pState.Fusing.TimeDelay)));
 			if (_pState.Fusing.UseHighAltitude)
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HighAltitudeFuse", "High altitude fuse: {0}", _pState.Fusing.HighAltitude)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HighAltitudeFuse", "High altitude fuse: {0}", _pState.Fusing.HighAltitude)));
 			if (_pState.Fusing.UseLowAltitude)
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_LowAltitudeFuse", "Low altitude fuse: {0}", _shellModel.Fusing.GetAltitudeToExplodeBelow())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_LowAltitudeFuse", "Low altitude fuse: {0}", _shellModel.Fusing.GetAltitudeToExplodeBelow())));
 			if (_pState.Fusing.UseTimeFromFirstSurface)
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_FirstSurfaceFuseTime", "First surface fuse time: {0}", _pState.Fusing.TimeFromFirstSurfaceDelay)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_FirstSurfaceFuseTime", "First surface fuse time: {0}", _pState.Fusing.TimeFromFirstSurfaceDelay)));
 			if (_pState.Fusing.UsePenetrationDepth)
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_PenetrationDepthFuseDistance", "Penetration depth fuse distance {0}m", _pState.Fusing.PenetrationDepth)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_PenetrationDepthFuseDistance", "Penetration depth fuse distance {0}m", _pState.Fusing.PenetrationDepth)));
 			if (_shellModel.Fusing.GetProximity() > 0f)
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_ProximityFuseDistance", "Proximity fuse distance {0}m", _shellModel.Fusing.GetProximity())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_ProximityFuseDistance", "Proximity fuse distance {0}m", _shellModel.Fusing.GetProximity())));
 			if (_shellModel.Fusing.HasInertialFuse())
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HasInertialFuseSet", "Has inertial fuse set to {0}{1}", _shellModel.Fusing.GetAngleChangeBeforeExplode(), "°")));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HasInertialFuseSet", "Has inertial fuse set to {0}{1}", _shellModel.Fusing.GetAngleChangeBeforeExplode(), "°")));
 			if ((double)FlightTime > (double)_shellModel.EffectiveRange.GetEffectiveTime())
-				proTip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Get("Tip_DragIsTaking", "<color=red>Shell now beyond effecitve range and drag is taking over</color>", true)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Get("Tip_DragIsTaking", "<color=red>Shell now beyond effecitve range and drag is taking over</color>", true)));
 			return proTip;
 		}
 

@@ -425,19 +425,19 @@ namespace SeltaVel.Ftd.Game.Pools
 			{
 				Rounding.R1(this._pState.VelocityVector.magnitude)
 			})));
-			proTip.Add(Position.TopLeft, new ProTipSegment_BarWithTextOnIt(pixelSize, PooledCramProjectile._locFile.Format("Tip_CurrentHealth", "Current health {0} ({1} armor)", new object[]
+			proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_BarWithTextOnIt(pixelSize, PooledCramProjectile._locFile.Format("Tip_CurrentHealth", "Current health {0} ({1} armor)", new object[]
 			{
 				Rounding.R0(this.Health),
 				this.Armor
 			}), this.Health / this._maxHealth, true));
-			proTip.Add(Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_KineticDamage", "Kinetic damage {0} ({1} armour pierce)", new object[]
+			proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_KineticDamage", "Kinetic damage {0} ({1} armour pierce)", new object[]
 			{
 				Rounding.R0(this._pState.KineticDamage),
 				Rounding.R2(this._pState.ArmourPiercing)
 			})));
 			if (this._pState.ExplosiveDamage > 0f)
 			{
-				proTip.Add(Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_ExplosiveDamage", "Explosive damage {0} ({1}m radius)", new object[]
+				proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_ExplosiveDamage", "Explosive damage {0} ({1}m radius)", new object[]
 				{
 					Rounding.R0(this._pState.ExplosiveDamage),
 					Rounding.R1(this._pState.ExplosiveRadius)
@@ -445,14 +445,14 @@ namespace SeltaVel.Ftd.Game.Pools
 			}
 			if (this._pState.EmpDamage > 0f)
 			{
-				proTip.Add(Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_EmpDamage", "EMP damage {0}", new object[]
+				proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_EmpDamage", "EMP damage {0}", new object[]
 				{
 					this._pState.EmpDamage
 				})));
 			}
 			if (this._pState.FragCount > 0)
 			{
-				proTip.Add(Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_FragmentsDamage", "{0} fragments ({1} damage, {2}° angle)", new object[]
+				proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_FragmentsDamage", "{0} fragments ({1} damage, {2}° angle)", new object[]
 				{
 					this._pState.FragCount,
 					Rounding.R0(this._pState.FragDamage * FragGenerator.GetAngleDamageMultiplier(this._pState.FragAngle)),
@@ -461,42 +461,42 @@ namespace SeltaVel.Ftd.Game.Pools
 			}
 			if (this._pState.Fusing.UseHighAltitude)
 			{
-				proTip.Add(Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_HighAltitudeFuseSet", "High altitude fuse set to {0}m", new object[]
+				proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_HighAltitudeFuseSet", "High altitude fuse set to {0}m", new object[]
 				{
 					this._pState.Fusing.HighAltitude
 				})));
 			}
 			if (this._pState.Fusing.UseLowAltitude)
 			{
-				proTip.Add(Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_LowAltitudeFuseSet", "Low altitude fuse set to {0}m", new object[]
+				proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_LowAltitudeFuseSet", "Low altitude fuse set to {0}m", new object[]
 				{
 					this._pState.Fusing.LowAltitude
 				})));
 			}
 			if (this._pState.Fusing.UseTimeDelay)
 			{
-				proTip.Add(Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("t_TimedFuseSet", "Timed fuse set to {0}s", new object[]
+				proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("t_TimedFuseSet", "Timed fuse set to {0}s", new object[]
 				{
 					this._pState.Fusing.TimeDelay
 				})));
 			}
 			if (this._pState.Fusing.UseTimeFromFirstSurface)
 			{
-				proTip.Add(Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_FirstImpactTimedFuseSet", "First impact timed fuse set to {0}s", new object[]
+				proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_FirstImpactTimedFuseSet", "First impact timed fuse set to {0}s", new object[]
 				{
 					this._pState.Fusing.TimeFromFirstSurfaceDelay
 				})));
 			}
 			if (this._pState.Fusing.UseInertial)
 			{
-				proTip.Add(Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_InertialFuseSet", "Inertial fuse set to {0} degrees", new object[]
+				proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_InertialFuseSet", "Inertial fuse set to {0} degrees", new object[]
 				{
 					this._pState.Fusing.InertialAngle
 				})));
 			}
 			if (this._pState.Fusing.UsePenetrationDepth)
 			{
-				proTip.Add(Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_PenetrationDepthFuseSet", "Penetration depth fuse set to {0}m", new object[]
+				proTip.Add(SeltaVel.Ui.Tips.Position.TopLeft, new ProTipSegment_Text(pixelSize, PooledCramProjectile._locFile.Format("Tip_PenetrationDepthFuseSet", "Penetration depth fuse set to {0}m", new object[]
 				{
 					this._pState.Fusing.PenetrationDepth
 				})));

@@ -537,7 +537,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			var width = 300;
 			var tip = new ProTip();
 
-			tip.Add(Position.Beneath, new ProTipSegment_Text(width, _locFile.Format("Tip_KineticDamage",
+			tip.Add(SeltaVel.Ui.Tips.Position.Beneath, new ProTipSegment_Text(width, _locFile.Format("Tip_KineticDamage",
 			                                                                        "Kinetic damage {0} ({1} armour pierce) speed {2}m/s",
 			                                                                        Mathf.Round(this._pState.KineticDamage),
 			                                                                        this._pState.ArmourPiercing.R2(),
@@ -545,7 +545,7 @@ namespace SeltaVel.Ftd.Game.Pools
 
 			if (this._pState.ExplosiveDamage > 0f)
 			{
-				tip.Add(Position.Beneath, new ProTipSegment_Text(width, _locFile.Format("Tip_ExplosiveDamage",
+				tip.Add(SeltaVel.Ui.Tips.Position.Beneath, new ProTipSegment_Text(width, _locFile.Format("Tip_ExplosiveDamage",
 				                                                                        "Explosive damage {0} ({1}m radius)",
 				                                                                        this._pState.ExplosiveDamage.R0(),
 				                                                                        this._pState.ExplosiveRadius.R1())));
@@ -553,18 +553,18 @@ namespace SeltaVel.Ftd.Game.Pools
 
 			if (this._pState.EmpDamage > 0f)
 			{
-				tip.Add(Position.Beneath,
+				tip.Add(SeltaVel.Ui.Tips.Position.Beneath,
 				        new ProTipSegment_Text(width, _locFile.Format("Tip_EmpDamage", "EMP damage {0}", this._pState.EmpDamage)));
 			}
 
 			if (this._pState.FragCount > 0)
 			{
-				tip.Add(Position.Beneath, new ProTipSegment_Text(width, _locFile.Format("Tip_Fragments", "{0} fragments", this._pState.FragCount)));
+				tip.Add(SeltaVel.Ui.Tips.Position.Beneath, new ProTipSegment_Text(width, _locFile.Format("Tip_Fragments", "{0} fragments", this._pState.FragCount)));
 			}
 
 			if (this._pState.Fusing.UseHighAltitude)
 			{
-				tip.Add(Position.Beneath,
+				tip.Add(SeltaVel.Ui.Tips.Position.Beneath,
 				        new ProTipSegment_Text(width,
 				                               _locFile.Format("Tip_HighAltitudeFuseSet",
 				                                               "High altitude fuse set to {0}m",
@@ -573,7 +573,7 @@ namespace SeltaVel.Ftd.Game.Pools
 
 			if (this._pState.Fusing.UseLowAltitude)
 			{
-				tip.Add(Position.Beneath,
+				tip.Add(SeltaVel.Ui.Tips.Position.Beneath,
 				        new ProTipSegment_Text(width,
 				                               _locFile.Format("Tip_LowAltitudeFuseSet",
 				                                               "Low altitude fuse set to {0}m",
@@ -582,13 +582,13 @@ namespace SeltaVel.Ftd.Game.Pools
 
 			if (this._pState.Fusing.UseTimeDelay)
 			{
-				tip.Add(Position.Beneath,
+				tip.Add(SeltaVel.Ui.Tips.Position.Beneath,
 				        new ProTipSegment_Text(width, _locFile.Format("Tip_TimedFuseSet", "Timed fuse set to {0}s", this._pState.Fusing.TimeDelay)));
 			}
 
 			if (this._pState.Fusing.UseTimeFromFirstSurface)
 			{
-				tip.Add(Position.Beneath,
+				tip.Add(SeltaVel.Ui.Tips.Position.Beneath,
 				        new ProTipSegment_Text(width,
 				                               _locFile.Format("Tip_FirstImpactTimedFuseSet",
 				                                               "First impact timed fuse set to {0}s",
@@ -597,7 +597,7 @@ namespace SeltaVel.Ftd.Game.Pools
 
 			if (this._pState.Fusing.UseInertial)
 			{
-				tip.Add(Position.Beneath,
+				tip.Add(SeltaVel.Ui.Tips.Position.Beneath,
 				        new ProTipSegment_Text(width,
 				                               _locFile.Format("Tip_InertialFuseSet",
 				                                               "Inertial fuse set to {0} degrees",
@@ -606,7 +606,7 @@ namespace SeltaVel.Ftd.Game.Pools
 
 			if (this._pState.Fusing.UsePenetrationDepth)
 			{
-				tip.Add(Position.Beneath,
+				tip.Add(SeltaVel.Ui.Tips.Position.Beneath,
 				        new ProTipSegment_Text(width,
 				                               _locFile.Format("Tip_PenetrationDepthFuseSet",
 				                                               "Penetration depth fuse set to {0}m",
