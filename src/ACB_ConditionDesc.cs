@@ -15,23 +15,11 @@ using SeltaVel.Environments;
 using SeltaVel.Ftd.Planets.Instances.Resources;
 using SeltaVel.Ftd.Terrain;
 using SeltaVel.Modding.Types;
-using SeltaVel.Ftd.Common.Controls;
-using SeltaVel.Physical.Destruction;
-using SeltaVel.Ftd.Common.Controls.Double;
 using SeltaVel.Ftd.Constructs.Modules.Main.AdvStimulii;
-using SeltaVel.HeightDisplayer;
-using SeltaVel.Ftd.Common.Velocities;
 using SeltaVel.Ftd.Game.Pools;
-using SeltaVel.Physical;
 using SeltaVel.Ftd.Constructs.Modules.Main.CounterMeasures;
-using SeltaVel.Ai.Blocks.GenericHelpers.Targeting;
-using SeltaVel.Ftd.Constructs.Types.Master;
-using SeltaVel.Core.EntityDescriptions;
 using SeltaVel.Ui.Layouts;
 using static SeltaVel.Ui.Layouts.TogglesFtD;
-using SeltaVel.Ftd.SteamEngines.Legacy.SteamBoilers;
-using SeltaVel.Ftd.SteamEngines.Legacy.Implementations.Shafts.Gearboxes;
-using SeltaVel.Ftd.SteamEngines.Legacy.Implementations.Shafts.Nodes;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 using SeltaVel.Blocks.SteamEngines;
 
@@ -54,6 +42,11 @@ public class ACB_ConditionDesc : ACB_DataDesc<ACB_ConditionDesc, ACB_ConditionsC
 		_locFile = Loc.GetFile("ControlBlock");
 	}
 
+
+    /// <summary>
+    /// The condition type triggered by interacting with the block (Q) outside build mode.
+    /// </summary>
+    public const int CONDITION_USER_ACTIVATED = (int)ACB_ConditionType.OnPressQ;
 
     /// <summary>
     /// A check runs against a single control block and returns true when the condition holds before
@@ -774,7 +767,7 @@ public class ACB_ConditionDesc : ACB_DataDesc<ACB_ConditionDesc, ACB_ConditionsC
     public static bool GetPropulsionControl(ControlBlock TheACB)
     {
         Depreciated.ControlType controlType = (Depreciated.ControlType)(int)TheACB.ConditionValue;
-        SeltaVel.Ftd.Constructs.Modules.Main.Controls.ControlSet last = TheACB.MainConstruct.ControlsRestricted.Last;
+        ControlInputs last = TheACB.MainConstruct.ControlsRestricted.Last;
         switch (controlType)
         {
         case Depreciated.ControlType.Increase:

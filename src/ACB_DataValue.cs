@@ -66,7 +66,7 @@ public abstract class ACB_DataValue<DataDesc, CategoryType> : PrototypeSystem
     /// <summary>
     /// TheAcb must be set before the type sync, because OnSetNewType dereferences it at its end.
     /// </summary>
-    public void SetAcb(ControlBlock theAcb, int type)
+    public void SetAcb(ControlBlock theAcb, int type = 0)
     {
         this.TheAcb = theAcb;
         this.DataTypeId.ControlSyncType(type);

@@ -1,7 +1,6 @@
 using SeltaVel.Ai.Modules.Adjustment;
 using SeltaVel.Ai.Modules.Behaviour.Examples.Ftd;
 using SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd;
-using SeltaVel.Blocks.Hb;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core;
 using SeltaVel.Core.Serialisation.AsDouble;

@@ -1,7 +1,6 @@
 #region
 
 using Assets.Scripts;
-using BlockPorter;
 using SeltaVel.Ai;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Constants;
@@ -11,7 +10,6 @@ using SeltaVel.Core.Returns.Interfaces;
 using SeltaVel.Core.Returns.Positions;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Abstracts;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking;
 using SeltaVel.Localisation;
@@ -185,7 +183,7 @@ public class AIMainframe : Block, IGoverningBlock<AiNode>
 
     public override void Secondary(Transform T)
     {
-        AiUiBuilder.LaunchUi(Node);
+        AiUiBuilder.LaunchUi(Node, GuiActivateType.standard);
     }
 
     public void SetMovementMode(MovementType activity)

@@ -60,7 +60,7 @@ public class AcbControllerButton : ButtonsControllerButton<AcbControllerButton>
         // The handlers are registered with the flag set to true, which is taken here to run each
         // one once straight away. That would apply the saved shape, colour and keyword at load.
         Data.ShapeId.SetChangeAction(UpdateShapeId, true);
-        Data.Color.SetChangeAction(UpdateColor, true);
+        Data.Color.SetChangeAction(new Action<Color, Color, ChangeFunctionCallType>(UpdateColor), true);
         Data.KeyWord.SetChangeAction(UpdateKeyword, true);
         Data.Name.SetChangeAction(UpdateName, true);
 

@@ -1,33 +1,22 @@
 using System;
 using System.Linq;
 using SeltaVel.Blocks;
-using SeltaVel.Blocks.ToolTips.Multiblock;
-using SeltaVel.Core.Diagnostics;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
-using SeltaVel.Core.Types.SetManagers.Refreshing;
 using SeltaVel.Ftd.AdvancedCannons;
-using SeltaVel.Ftd.Constructs.Modules.Main.ConnectedComponents;
-using SeltaVel.Ftd.Planets.Environments;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
 using SeltaVel.Modding;
-using SeltaVel.Ftd.Constructs.Modules.Main.Health;
 using SeltaVel.Core.Id;
-using SeltaVel.Core.IO.UserDataContainers;
-using SeltaVel.Ftd.Constructs.Modules.Main.Factions;
 using SeltaVel.Ftd.DamageLogging;
-using SeltaVel.Ftd.Planets.All.Data.GridPosition;
-using SeltaVel.Ftd.VersionCentral.Deserialisers;
 using UnityEngine.UI;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Types.GameStates;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Displayer;
@@ -194,7 +183,7 @@ public class AdvAmmoController : Block, IGoverningBlock<AdvAmmoNode>
         AdvAmmoCustomisationGui.Instance.ActivateGui(this, GuiActivateType.HidePreviousGuis);
     }
 
-    public SeltaVel.Core.Geometry.IBoundingBox GetBoundingBox()
+    public SeltaVel.Core.Geometry.BoundingBox GetBoundingBox()
     {
         // Box grows one unit in depth per attached customiser.
         return new SeltaVel.Core.Geometry.BoundingBox(GameWorldPosition, GameWorldRotation,

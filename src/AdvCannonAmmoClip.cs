@@ -145,7 +145,7 @@ public class AdvCannonAmmoClip : AdvCannonComponent
 
         if (change.IsLostToConstructOrConstructLost)
         {
-            ShellContainer.DiscardAll();
+            ShellContainer.DiscardAll(false);
         }
 
         if (change.IsRepaired)

@@ -276,8 +276,9 @@ public class AdvCannonAmmoIntake : AdvCannonComponent, IComparable<AdvCannonAmmo
         _timeWhenWeExpectToBeAbleToLoad.Now(0.0f);
     }
 
-    public void DelayReload(float delay)
+    public void DelayReload(float delay = 1f)
     {
+        // The default is the one-second wait an intake also has at start.
         // Only ever extends the wait; a shorter delay than the time remaining is ignored.
         if (_timeWhenWeExpectToBeAbleToLoad.TimeUntil < delay)
             _timeWhenWeExpectToBeAbleToLoad.Now(delay);

@@ -61,7 +61,7 @@ public class AdvCannonBeltFeedAutoloader : AdvCannonAutoloader
 		BeltFedData.TimeBeforeReload.SetChangeAction(delegate(float f, float fold, ChangeFunctionCallType type)
 		{
 			((BeltFeedShellRackModel)ShellRackModel).TimeBeforeReload = f;
-		}, fireNow: false, fireLast: false);
+		}, callNow: false);
 	}
 
 	/// <summary>

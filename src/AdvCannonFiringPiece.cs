@@ -5,15 +5,8 @@ using System.Text;
 
 using SeltaVel.Blocks.AdvCannonComponents;
 using SeltaVel.Blocks.Weapons.Uis;
-using SeltaVel.Commands;
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Common.Constructs;
-using SeltaVel.Common.Constructs.Interfaces;
 using SeltaVel.Common.Forces;
-using SeltaVel.Common.Forces.PacketFunctions;
-using SeltaVel.Common.Forces.Packets;
-using SeltaVel.Common.Logger;
-using SeltaVel.Common.Matrix;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Collections;
 using SeltaVel.Core.Constants;
@@ -23,13 +16,11 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Serialisation.AsDouble;
-using SeltaVel.Core.Serialisation.Emission.ExtraInfo;
 using SeltaVel.Core.Serialisation.Parameters;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Threading.Callbacks;
 using SeltaVel.Core.Timing;
-using SeltaVel.Core.UniverseRepresentation.UniversalVersions.WorldPositions;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Effects.GunSounds;
 using SeltaVel.Effects.Regulation;
@@ -38,13 +29,10 @@ using SeltaVel.Effects.SpecialSounds;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ftd.AdvancedCannons;
 using SeltaVel.Ftd.DamageLogging;
-using SeltaVel.Ftd.Game.Debugging.Boresight;
-using SeltaVel.Ftd.Game.Gui;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.Uis;
 using SeltaVel.Ftd.Weapons;
 
 /// <summary>
@@ -111,7 +99,7 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
     /// <summary>
     /// The data for this block
     /// </summary>
-    public AdvCannonData Data { get; set; } = new AdvCannonData();
+    public AdvCannonData Data { get; set; } = new AdvCannonData(0u);
 
     public ShellRackModel ShellRackModel;
 
@@ -297,7 +285,7 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
 
     private void CalculateReloadTimeAndShotVelocity()
     {
-        var shell = Node.ShellRacks.GetNextShell();
+        var shell = Node.ShellRacks.GetNextShell(false);
         if (shell != null)
         {
             // Reload time is zero when a shell is ready; the real pacing comes from charge,
@@ -365,7 +353,7 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
     /// </summary>
     private void LoadSound()
     {
-        if (ShellRackModel.GetNextShell() != null)
+        if (ShellRackModel.GetNextShell(false) != null)
         {
             if (!_loaded)
             {
@@ -588,7 +576,7 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
             return;
         }
 
-        var nextShell = Node.ShellRacks.GetNextShell();
+        var nextShell = Node.ShellRacks.GetNextShell(false);
         if (nextShell == null)
         {
             FMR.CantFire(CantFireReason.NotLoadedFromClip);
@@ -808,7 +796,7 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
         if (vA.y >= 0)
         {
             // Light smoke visual
-            MainConstruct.HotObjectsRestricted.AddHotEvent(new HotEvent(normalisedVolumeOfPropellant.x, 0.25f, normalisedVolumeOfPropellant.y, LocalForwardInMainConstruct));
+            MainConstruct.HotObjectsRestricted.AddHotEvent(new HotEvent(normalisedVolumeOfPropellant.x, 0.25f, normalisedVolumeOfPropellant.y, LocalForwardInMainConstruct, 0.1f));
         }
         else
         {
@@ -1314,7 +1302,7 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
         {
             if (Node != null)
             {
-                MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.Get<AdvCannonNodeSet>().ManualTriggerRelink(this);
+                MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.Get<AdvCannonNodeSet>().ManualTriggerRelink(Node);
             }
         }
 
@@ -1340,7 +1328,7 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
         {
             if(Targetter.fnIsAlive() == true)
             {
-                Targetter.SetQuote(time);
+                Targetter.SetQuote(time, 1f);
             }
         }
     }

@@ -20,7 +20,6 @@ using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Core.Geometry;
-using SeltaVel.Core.Constructs.Machine2Machine;
 using SeltaVel.Core.Drawing;
 using SeltaVel.Core.SeaSurface;
 
@@ -239,7 +238,8 @@ public class AirPump : BlockWithControlAndGovernedVariable {
             // Samples every 25th position (with a changing offset) instead of all of them;
             // totalVol is scaled back up by ind.Step below, so the sample count times the step
             // approximates the full volume.
-            for (var ind = StepAndOffset.Generate(localPositions.Count, 25); ind.While(out var i);) {
+            var ind = StepAndOffset.Generate(localPositions.Count, 25);
+            for (; ind.While(out var i);) {
                 var localPos = localPositions[i];
                 // Positive delta means the cell centre is above the water surface. Cells are
                 // treated as one unit tall, so the band from -0.5 to +0.5 is partially submerged.

@@ -6,7 +6,6 @@ using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.Ui.Consoles.Types.Multi;
 using SeltaVel.Ui.Tips;
 
 /// <summary>

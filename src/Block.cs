@@ -15,7 +15,6 @@ using SeltaVel.Modding.Containers;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Returns.Interfaces;
-using SeltaVel.Game.Player;
 using SeltaVel.GridCasts.Filters;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
@@ -23,51 +22,37 @@ using Assets.Scripts;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using SeltaVel.Constructs.Blocks.Parts;
-using SeltaVel.Constructs.Blocks.Parts.Shaders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Colliders;
-using SeltaVel.Common.Drag.Enumerations;
 using SeltaVel.Common.Masses;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Effects.Pools.Smashes;
 using SeltaVel.Common.Explosions;
 using SeltaVel.Core.Id;
-using SeltaVel.Ftd.Avatar.TeamColor;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.AsDouble;
-using SeltaVel.Core.Unity.Cron;
-using SeltaVel.Ftd.Controls;
 using SeltaVel.Ftd.Multiplayer;
 using SeltaVel.Ftd.Avatar.Repair;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.GridCasts.Interfaces;
 using SeltaVel.GridCasts;
-using SeltaVel.Core.Serialisation.Parameters.Additionality;
-using SeltaVel.Game.Avatar;
-using SeltaVel.Blocks.AddOnBlocks.Colour.Ranged5c;
 using SeltaVel.Blocks.Decorative;
 using SeltaVel.Ftd.DamageLogging;
-using SeltaVel.Core.CachePools;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.ResourceAccess;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Core.Unity.MeshMaking;
 using SeltaVel.Common.ChunkCreators.Chunks.Interfaces;
 using SeltaVel.Core.Help;
-using SeltaVel.Common.Displayer;
 using SeltaVel.Common.ChunkCreators.Chunks.Utilities;
-using SeltaVel.Ftd.Utilities;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Unity;
-using SeltaVel.Blocks.AddOnBlocks.BlockParts.Shield;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Threading.Callbacks;
-using SeltaVel.Ftd.Avatar.Instructions;
 using SeltaVel.Core.Recursion;
 using SeltaVel.Ftd.DamageModels;
-using SeltaVel.Ftd.GameStates;
 using SeltaVel.Effects.Regulation;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Constructs.Modules;
@@ -75,19 +60,9 @@ using SeltaVel.Ftd.Constructs.Modules.All.Shell;
 using SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion;
 using SeltaVel.Ftd.Game.Pools;
 using SeltaVel.Blocks.BlockBaseClass;
-using SeltaVel.Ftd.AddOnBlocks.Multiplayer;
-using SeltaVel.Blocks.Other;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Displayer.Types.Extensions;
 using SeltaVel.Ui.Special.ButtonsAndBars;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Core.Threading.Clusters;
-using SeltaVel.Common.Networking;
-using SeltaVel.Core.Unity.Interface;
-using SeltaVel.GridCasts.Filters.QuickHelp;
-using SeltaVel.Core.Maths.Geometry;
-using SeltaVel.Common.Networking.PackageBases;
-using SeltaVel.Effects.Pools.Smashes.Models.RuntimeSmashVariables;
 using SeltaVel.Blocks.StatesAndTriggers;
 
 /// <summary>
@@ -912,13 +887,13 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		GetConstructableOrSubConstructable().CarriedObjectsRestricted.RemoveObject(carriedObject);
 	}
 
-	public SeltaVel.Common.CarriedObjects.ICarriedObjectReference CarryThisWithUs(UnityEngine.GameObject G, LevelOfDetail lodThreshold)
+	public SeltaVel.Common.CarriedObjects.ICarriedObjectReference CarryThisWithUs(UnityEngine.GameObject G, LevelOfDetail lodThreshold = default(LevelOfDetail))
 	{
 		SeltaVel.Common.CarriedObjects.CarriedObjectReference carriedObjectReference = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject(new SeltaVel.Common.CarriedObjects.CarriedObjectReference(this, G, LocalPosition, LocalRotation, lodThreshold));
 		return carriedObjectReference;
 	}
 
-	public SeltaVel.Common.CarriedObjects.ICarriedObjectReference CarryEmptyWithUs(LevelOfDetail lodThreshold, string name = "Unnamed")
+	public SeltaVel.Common.CarriedObjects.ICarriedObjectReference CarryEmptyWithUs(LevelOfDetail lodThreshold = default(LevelOfDetail), string name = "Unnamed")
 	{
 		SeltaVel.Common.CarriedObjects.ICarriedObjectReference carriedObjectReference;
 		if (global::SeltaVel.Core.Constants.Get.IsUnitTesting)
@@ -936,7 +911,7 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		return carriedObjectReference;
 	}
 
-	public SeltaVel.Common.CarriedObjects.ICarriedObjectReference CarryThisWithUs(int i, LevelOfDetail lodThreshold)
+	public SeltaVel.Common.CarriedObjects.ICarriedObjectReference CarryThisWithUs(int i = 0, LevelOfDetail lodThreshold = default(LevelOfDetail))
 	{
 		// An index outside the sub-object list, or an object definition that is not found, gives
 		// an empty carried object instead.
@@ -1652,7 +1627,7 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 	{
 		// Blocks with no death explosion, or hit by a scored one-hit critical, are separated and
 		// kept in the design. Every other block explodes.
-		if (item.ExtraSettings.ExplosionOnDeath == ExplosionSetting.NoExplosionOnDeath || CriticalCalculator.IsCriticalScored(GetTeam(), CriticalType.LinkAttachDestroyInOneHit))
+		if (item.ExtraSettings.ExplosionOnDeath == enumBlockExplosion.none || CriticalCalculator.IsCriticalScored(GetTeam(), CriticalType.LinkAttachDestroyInOneHit))
 		{
 			IExplosionRegulator explosionRegulator = SeparateBlock(DD.DamageLogger, maintainDesign: true);
 			// Only explosive damage carrying an ExplosionDamageDescription pushes the debris. The
@@ -1671,7 +1646,7 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 	public PickUp CreatePickUp(SeltaVel.Ftd.DamageLogging.IDamageLogger reward, bool maintainDesign)
 	{
 		// Keeping the design values all sub-objects. Otherwise the cost of all containers is used.
-		float blockMaterialCost = GetBlockMaterialCost(maintainDesign ? ContentsCostType.CostOfAllSubObjects : ContentsCostType.CostOfAllContainers);
+		float blockMaterialCost = GetBlockMaterialCost(maintainDesign ? ContentsCostType.Redistribute : ContentsCostType.Destructive);
 		PickUp result = new PickUp(reward, MainConstruct.GetForce(), UniverseCoord.UniversalPosition, blockMaterialCost, MainConstruct.AllBasicsRestricted.GetFractionAliveBlocksIncludingSubConstructables());
 		// The lost material is added to the owner's damage log when the pickup is created, even
 		// before it is paid out.

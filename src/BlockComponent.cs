@@ -144,10 +144,10 @@ public abstract class BlockComponent<TNode, TFeeler, TConnectedType> : BlockComp
 
 	protected override void RelinkNeighbourNodes()
 	{
-		IAllBasicsRestricted constructableOrSubConstructable = this.GetConstructableOrSubConstructable();
+		IAllConstructBlock constructableOrSubConstructable = this.GetConstructableOrSubConstructable();
 		if (constructableOrSubConstructable != null)
 		{
-			IElementStore<Block> elementStorage = constructableOrSubConstructable.AllBasicsRestricted?.ElementStorage;
+			var elementStorage = constructableOrSubConstructable.AllBasicsRestricted?.ElementStorage;
 			if (elementStorage != null)
 			{
 				elementStorage.ForEachNeighbour(this, delegate(Block B)
@@ -210,7 +210,7 @@ public abstract class BlockComponent<TNode, TFeeler, TConnectedType> : BlockComp
 					return;
 				}
 				this.RelinkNeighbourNodes();
-				IAllBasicsRestricted constructableOrSubConstructable = this.GetConstructableOrSubConstructable();
+				IAllConstructBlock constructableOrSubConstructable = this.GetConstructableOrSubConstructable();
 				if (constructableOrSubConstructable == null)
 				{
 					return;

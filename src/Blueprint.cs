@@ -394,6 +394,27 @@ public class Blueprint
 		}
 	}
 
+	/// <summary>
+	/// Whether the other blueprint is the same design: the same object, or one with the same
+	/// ComputeHash.
+	/// </summary>
+	public bool SameAs(Blueprint other)
+	{
+		return other != null && (ReferenceEquals(this, other) || ComputeHash() == other.ComputeHash());
+	}
+
+	/// <summary>
+	/// Gives this blueprint and every sub-blueprint below it the same author.
+	/// </summary>
+	public void SetAllAuthors(CreatorDetails details)
+	{
+		AuthorDetails = details;
+		foreach (Blueprint blueprint in SCs)
+		{
+			blueprint.SetAllAuthors(details);
+		}
+	}
+
 	private static int HashArray<T>(int hash, T[] array)
 	{
 		unchecked

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using SeltaVel.Blocks.DedicatedBlockTypes;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Help;

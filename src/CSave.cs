@@ -139,7 +139,7 @@ public class CSave
         BP.AliveCount = aliveCount;
         BP.BlockState = bd;
         // Copies out only the bytes written into the shared buffer.
-        BP.BlockData = offset.Truncate(ByteStore.MegaBytes);
+        BP.BlockData = ByteStore.Truncate(offset);
         BP.BCI = bci;
         TextAndIdentifiers textAndIdentifiersToSave = C.BlocksWithText.GetTextAndIdentifiersToSave();
         BP.BlockStringData = textAndIdentifiersToSave.GetStrings();
@@ -149,7 +149,7 @@ public class CSave
         BP.GameVersion = Get.Game.VersionStringWithBuild;
         uint offset2 = 0u;
         C.Save(BP.SerialisedInfo, ref offset2);
-        BP.VehicleData = offset2.Truncate(ByteStore.MegaBytes);
+        BP.VehicleData = ByteStore.Truncate(offset2);
         int count2 = C.AllBasicsRestricted.SubConstructList.Count;
         // Null entries in the sub-construct list are skipped.
         for (int i = 0; i < count2; i++)

@@ -4,28 +4,18 @@ using System.Linq;
 using SeltaVel;
 using SeltaVel.Ui;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.Manager;
 using SeltaVel.Blocks;
 using SeltaVel.Blocks.Weapons;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core.Types;
 using SeltaVel.Core;
-using SeltaVel.Core.DataTransverser;
 using SeltaVel.Core.Help;
-using SeltaVel.Ui.Huds;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ui.ModularFramework;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Ftd.Game.Pools;
-using SeltaVel.Ftd.Types;
 using SeltaVel.Core.Attributes;
-using SeltaVel.Ui.Displayer.Types.ActivationHandlers;
-using SeltaVel.Ui.Constructor.SaveLoadConstructorModule;
-using SeltaVel.Blocks.Weapons.Uis.Common;
-using SeltaVel.Ui.Consoles.UnifiedConsole;
-using SeltaVel.Blocks.Missiles;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Returns.Positions;
 using SeltaVel.Core.Returns.Velocities;
@@ -35,55 +25,27 @@ using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.Game;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Effects;
-using SeltaVel.Effects.Audio;
 using SeltaVel.Effects.Creators;
-using SeltaVel.Effects.Creators.InstantLaserBeams;
 using SeltaVel.Effects.Creators.SimpleFlashes;
-using SeltaVel.Effects.Flags;
-using SeltaVel.Effects.Following;
-using SeltaVel.Effects.Layers;
-using SeltaVel.Effects.Pooling;
 using SeltaVel.Effects.Regulation;
 using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Effects.SpecialSounds;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
 using SeltaVel.Ftd.Constructs.Modules.Main;
-using SeltaVel.Ftd.Modding.SpywareModal;
 using SeltaVel.Core.Threading;
 using SeltaVel.Core.Threading.Callbacks;
-using SeltaVel.Ui.Displayer.Huds;
 using SeltaVel.Modding.Types;
 using SeltaVel.Modding;
 using SeltaVel.Effects.Creators.FancyFlashes;
-using SeltaVel.Core.Resolution;
-using SeltaVel.Core.Resolution.TextureGeneration;
-using SeltaVel.Core.Resolution.TextureGeneration.Operations;
-using SeltaVel.Core.Resources;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.ResourceAccess;
 using SeltaVel.Core.Logger;
-using SeltaVel.Effects.Creators.SolidShieldEffect;
-using SeltaVel.Core.Echelon;
-using SeltaVel.Core.OpenGL.Shaders;
 using SeltaVel.Modding.Containers;
-using SeltaVel.Core.Controls;
-using SeltaVel.Core.Ai;
-using SeltaVel.Core.Ai.Impermanent;
-using SeltaVel.HeightMaps;
-using SeltaVel.Common.Factions;
-using SeltaVel.Core.Animators;
 using UnityEngine;
 using SeltaVel.Ai;
 using SeltaVel.Common.Forces;
-using SeltaVel.Core.Returns.Types;
-using SeltaVel.Core.Bots.Api;
-using SeltaVel.Ftd.Blocks.Missiles;
 using SeltaVel.Core.Enumerations;
-using SeltaVel.Core.Help.Rankings;
-using SeltaVel.Ftd.AI;
-using SeltaVel.Common.SolidShield;
-using SeltaVel.Core.ObjectInterfaces;
 using SeltaVel.Core.Unity.MeshMaking;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Localisation;
@@ -246,7 +208,7 @@ public class CannonFiringPiece : ConstructableWeapon, IGoverningBlock<CramNode>,
                 // are rebuilt for the new gauge.
                 if (Node != null)
                 {
-                    MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.Get<CramNodeSet>().ManualTriggerRelink(this);
+                    MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.Get<CramNodeSet>().ManualTriggerRelink(Node);
                 }
             });
         CramData.MaxMuzzleVelocity.SetChangeAction(
@@ -918,7 +880,7 @@ public class CannonFiringPiece : ConstructableWeapon, IGoverningBlock<CramNode>,
         base.SetExtraInfo(v);
         // Elements are read in a fixed order; the first two floats are read and discarded so the
         // later fields stay aligned. Fields past the number present keep their current values.
-        v.FindDelimiterAndSpoolToIt(DelimiterType.AllSimpleWeaponStats, doNotAllowTupleBreakChars:false);
+        v.FindDelimiterAndSpoolToIt(DelimiterType.AllSimpleWeaponStats);
         var elements = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.AllSimpleWeaponStats, false);
         if (elements >= 1)
         {
@@ -977,8 +939,8 @@ public class CannonFiringPiece : ConstructableWeapon, IGoverningBlock<CramNode>,
                 // packed fraction, capped at a full pack.
                 PackTime = Mathf.Min(CramData.PackedFraction * Node.Stats.MaxPackTime, Node.Stats.MaxPackTime);
                 return true;
-            case ReloadType.Hypergolic:
-            case ReloadType.Normal:
+            case ReloadType.UseRefined:
+            case ReloadType.UseMaterial:
                 var cap = Node.Stats.MaxCapacity;
                 // A normal reload buys a full pack of material. A partial purchase scales PackTime
                 // by the fraction achieved, and the method reports true only when the full cost

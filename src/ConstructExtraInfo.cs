@@ -6,7 +6,6 @@ using SeltaVel.Core.Constants;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.AsDouble;
-using SeltaVel.Core.Server.Saving;
 using SeltaVel.Core.Types;
 using SeltaVel.Modding;
 
@@ -71,7 +70,7 @@ public class ConstructExtraInfo : AllConstructModule, IExtraInfo, IExtraInfoRest
         // Dead blocks are kept in AliveAndDead so saved ids still line up with indices; null
         // entries are skipped.
         if (this._construct.AllBasics.AliveAndDead[id] != null)
-          this._construct.AllBasics.AliveAndDead[id].SaveLoad((ISaverAndLoader) saverBytesWithId, this._versionSavedAt);
+          this._construct.AllBasics.AliveAndDead[id].SaveLoad(saverBytesWithId, this._versionSavedAt);
       }
       else
         AdvLogger.LogError(string.Format("Cannot give extra info for block| {0} because only contains {1} blocks. Probably because some blocks were not loaded correctly (duplicate positions) so things were thrown out of order.", (object) id, (object) this._construct.AllBasics.AliveAndDead.Count), LogOptions.All);
@@ -83,7 +82,7 @@ public class ConstructExtraInfo : AllConstructModule, IExtraInfo, IExtraInfoRest
     // Only saves at or before ignoreFacesRestrictionLastVersion are upgraded. Blocks that don't
     // allow attachment on every face get the face restriction turned off, so older builds keep
     // loading as they were.
-    if (version > Parameters.Prototypes.IdSet.ignoreFacesRestrictionLastVersion)
+    if (version > global::SeltaVel.Core.Serialisation.Parameters.Prototypes.IdSet.ignoreFacesRestrictionLastVersion)
       return;
     foreach (Block B in Bs)
     {

@@ -45,8 +45,8 @@ public class CramFusingUi : ConsoleUi<CannonFusingBox>
         screenSegmentStandard.AddInterpretter<SubjectiveToggle<SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<bool>>>(Toggle<CramFusingData>(_focus.FusingData, (CramFusingData x) => "UseTimeFromSurface"));
         consoleWindow.Screen.CreateHeader(_locFile.Get("Section_FuseEditing", "Fuse Editing", true), new ToolTip(_locFile.Get("Section_FuseEditing_Tip", "Edit the settings of the fuses you have selected", true), 200f));
         ScreenSegmentStandard screenSegmentStandard2 = consoleWindow.Screen.CreateStandardSegment();
-        SubjectiveFloatClampedWithNub<SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float>> subjectiveFloatClampedWithNub = screenSegmentStandard2.AddInterpretter(SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "LowAltitude", (System.Func<float, string>)null));
-        SubjectiveFloatClampedWithNub<SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float>> subjectiveFloatClampedWithNub2 = screenSegmentStandard2.AddInterpretter(SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "HighAltitude", (System.Func<float, string>)null));
+        SubjectiveFloatClampedWithNub<SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float>> subjectiveFloatClampedWithNub = screenSegmentStandard2.AddInterpretter(Quick.SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "LowAltitude", (System.Func<float, string>)null));
+        SubjectiveFloatClampedWithNub<SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float>> subjectiveFloatClampedWithNub2 = screenSegmentStandard2.AddInterpretter(Quick.SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "HighAltitude", (System.Func<float, string>)null));
         // The visibility check runs against live data, so a slider appears or hides as soon as its
         // toggle changes, without rebuilding the window.
         subjectiveFloatClampedWithNub.SetConditionalDisplayFunction(() => _focus.FusingData.UseLowAltitude);
@@ -61,19 +61,19 @@ public class CramFusingUi : ConsoleUi<CannonFusingBox>
         // sensible maximum altitude.
         IVS<float, SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float>> obj2 = (subjectiveFloatClampedWithNub2._max = SeltaVel.Ui.Consoles.Getters.M.m((SeltaVel.Core.Serialisation.Parameters.Prototypes.Var<float> x) => WorldSpecification.i.BoardLayout.SensibleMaximumAltitude));
         subjectiveFloatClampedWithNub4._max = obj2;
-        screenSegmentStandard2.AddInterpretter(SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "TimeDelay", (System.Func<float, string>)null)).SetConditionalDisplayFunction(delegate
+        screenSegmentStandard2.AddInterpretter(Quick.SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "TimeDelay", (System.Func<float, string>)null)).SetConditionalDisplayFunction(delegate
         {
             return _focus.FusingData.UseTimed;
         });
-        screenSegmentStandard2.AddInterpretter(SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "InertialAngle", (System.Func<float, string>)null)).SetConditionalDisplayFunction(delegate
+        screenSegmentStandard2.AddInterpretter(Quick.SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "InertialAngle", (System.Func<float, string>)null)).SetConditionalDisplayFunction(delegate
         {
             return _focus.FusingData.UseInertial;
         });
-        screenSegmentStandard2.AddInterpretter(SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "PenetrationDepth", (System.Func<float, string>)null)).SetConditionalDisplayFunction(delegate
+        screenSegmentStandard2.AddInterpretter(Quick.SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "PenetrationDepth", (System.Func<float, string>)null)).SetConditionalDisplayFunction(delegate
         {
             return _focus.FusingData.UsePenetration;
         });
-        screenSegmentStandard2.AddInterpretter(SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "FirstSurfaceTime", (System.Func<float, string>)null)).SetConditionalDisplayFunction(delegate
+        screenSegmentStandard2.AddInterpretter(Quick.SliderNub<CramFusingData>(_focus.FusingData, (CramFusingData x) => "FirstSurfaceTime", (System.Func<float, string>)null)).SetConditionalDisplayFunction(delegate
         {
             return _focus.FusingData.UseTimeFromSurface;
         });

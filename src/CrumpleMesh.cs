@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SeltaVel.Core.Collections;
-using SeltaVel.Core.Maths.ComplexFourier;
 
 public class CrumpleMesh : MonoBehaviour
 {

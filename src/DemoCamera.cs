@@ -214,7 +214,7 @@ public class DemoCamera : MonoBehaviour
         if (CToFollow == null)
         {
             CToFollow = StaticConstructablesManager.GetRandomConstructable();
-            if (CToFollow == null || CToFollow.State != MainConstructState.Flying)
+            if (CToFollow == null || CToFollow.State != enumConstructableState.normal)
             {
                 CToFollow = StaticConstructablesManager.GetRandomConstructable();
             }

@@ -244,7 +244,7 @@ public class DetectionThread : IThreadTask
                     AdvLogger.LogError("Maker should not really be in use");
                   // Automatic makers are set at the governing block's position with detection
                   // probability 1.
-                  detectionMaker.Setup(current.MainConstruct, parametersAndMaths, (I_Targetable) current1, new Pdet(1f), current.GoverningBlock.GameWorldPosition, 0.0f);
+                  detectionMaker.Setup(current.MainConstruct, parametersAndMaths, current1, new Pdet(1f), current.GoverningBlock.GameWorldPosition, 0.0f);
                   current.DetectionMakers.Add(detectionMaker);
                 }
               }

@@ -1,20 +1,14 @@
 using System;
 using System.Collections.Generic;
 using SeltaVel.Blocks;
-using SeltaVel.Blocks.Connections;
-using SeltaVel.Blocks.Damage;
 using SeltaVel.Blocks.Drills;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Common.Controls.AdvStimulii;
-using SeltaVel.Common.Serialisation.Parameters;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core;
-using SeltaVel.Core.Displayer;
-using SeltaVel.Core.Engines;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
-using SeltaVel.Effects.Particles.StreamLine;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.Localisation;
 using SeltaVel.PlayerProfiles;
@@ -23,7 +17,6 @@ using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
-using Chunk = SeltaVel.Blocks.Frames.Chunk;
 using ILoc = SeltaVel.Localisation.Runtime.FileManagers.Files.ILocFile;
 using Loc = SeltaVel.Localisation.Loc;
 using Position = SeltaVel.Ui.Tips.Position;
@@ -59,7 +52,7 @@ public class Drill : OnOffBlock, IGoverningBlock<DrillNode>
 	public override void StateChanged(IBlockStateChange change)
 	{
 		base.StateChanged(change);
-		Construct mainConstruct;
+		IMainConstructBlock mainConstruct;
 		// Registration as a drill node sender and as a melee weapon happens only while the block
 		// is available to the construct; the branch below undoes both when it is lost.
 		if (change.IsAvailableToConstruct)

@@ -2,58 +2,32 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SeltaVel.Blocks.Wheels;
-using SeltaVel.Core.Components.IfBlocks;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Common.Controls.Uis;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ui.Consoles.Getters;
-using SeltaVel.Ui.Consoles.Setters;
 using SeltaVel.Core.Logger;
-using SeltaVel.Localisation.Runtime.Logs.Types;
 using SeltaVel.Core.Types;
-using SeltaVel.FromTheDepths.Game.Enums.Main;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Core.Help;
 using SeltaVel.Localisation;
 using SeltaVel.Core.Drawing;
-using SeltaVel.Common.Controls.InspectorGadgets.Stats;
-using SeltaVel.Common.FilePaths;
 using SeltaVel.Ui.Consoles.Builders;
-using SeltaVel.Common.Controls.AiRequests;
-using SeltaVel.Common.Controls.AiResponse;
-using SeltaVel.Common.StateManagement;
 using SeltaVel.Modding.Types;
-using SeltaVel.Ui.Consoles.Setters.Lists;
-using SeltaVel.Ui.Consoles.LookerProds.Multiple;
-using SeltaVel.Ui.Consoles.Prototypes;
 using SeltaVel.Ui.Consoles.Segments;
-using SeltaVel.FromTheDepths.Game.Turrets.Types.Gimbals.Common;
-using SeltaVel.FromTheDepths.Game.Parts.EquipSlots;
 using UnityEngine;
-using SeltaVel.Blocks.BlockTypes;
 using SeltaVel.Blocks;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Controls.Thrusters;
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Blocks.TreadNumbering;
 using SeltaVel.Common.Forces;
-using SeltaVel.Ui.Consoles.Getters.Enum;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Common.Controls.AdvStimulii;
-using SeltaVel.Ui.Tips.IconTips;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Pointers;
 using SeltaVel.Core.Widgets.Lerping;
-using SeltaVel.Ui.Consoles.Implementations.Debuggers;
-using SeltaVel.Ui.Consoles.Setters.Lots;
-using SeltaVel.Core.Widgets.Various;
-using SeltaVel.FromTheDepths.Game.Construct;
-using SeltaVel.FromTheDepths.Game.Parts.ExpandedMemory;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Core.Wheels;
-using SeltaVel.Core.Drawing.Layers;
-using SeltaVel.Common.Randomising;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Ui.Tips;
 
@@ -294,39 +268,39 @@ public class DriveWheel : BlockWithPropulsion, IForceRequestInterface, IWheel
         TheWheelData.DamperUnitBumpForce.SetChangeAction(delegate (float f, float fold, ChangeFunctionCallType type)
         {
             Controller.damperUnitBumpForce = f;
-        }, present: true, onStart: false);
+        }, callNow: true);
         TheWheelData.DamperUnitReboundForce.SetChangeAction(delegate (float f, float fold, ChangeFunctionCallType type)
         {
             Controller.damperUnitReboundForce = f;
-        }, present: true, onStart: false);
+        }, callNow: true);
         TheWheelData.ForwardFriction.SetChangeAction(delegate (float f, float fold, ChangeFunctionCallType type)
         {
             Controller.forwardFriction.forceCoefficient = f;
-        }, present: true, onStart: false);
+        }, callNow: true);
         TheWheelData.SideFriction.SetChangeAction(delegate (float f, float fold, ChangeFunctionCallType type)
         {
             Controller.sideFriction.forceCoefficient = f;
-        }, present: true, onStart: false);
+        }, callNow: true);
         TheWheelData.SpringLength.SetChangeAction(delegate (float f, float fold, ChangeFunctionCallType type)
         {
             Controller.springLength = f;
-        }, present: true, onStart: false);
+        }, callNow: true);
         TheWheelData.SolidExtensionLength.SetChangeAction(delegate (float f, float fold, ChangeFunctionCallType type)
         {
             // Solid extension lowers the controller object, so the wheel hangs further below the
             // block by f.
             _wheelControllerCarriedObject.SetLocalPosition(new Vector3(0f, 0f - f, 0f));
-        }, present: true, onStart: false);
+        }, callNow: true);
         TheWheelData.SpringMaximumForce.SetChangeAction(delegate (float f, float fold, ChangeFunctionCallType type)
         {
             Controller.springMaximumForce = f;
-        }, present: true, onStart: false);
+        }, callNow: true);
         TheWheelData.AxelOffset.SetChangeAction(delegate (float f, float fold, ChangeFunctionCallType type)
         {
             // Rim offset mirrors the sub-object x by vehicle side, then adds the configured axle
             // offset; Middle side casts to whatever integer that enum value holds.
             Controller.wheel.rimOffset = (float)(int)Controller.VehicleSide * item.SubObjects.SubObjects[0].LocalPosition.x + TheWheelData.AxelOffset.Us;
-        }, present: true, onStart: false);
+        }, callNow: true);
         Propulsion.Presets = AvailablePresets.CosOfAngleFromStart;
         TheWheelData.RenderSuspension.SetChangeAction(RequestSuspensionRedraw, false, true);
         // Applies the current render setting once at start, since the change action is registered

@@ -1,22 +1,10 @@
-using SeltaVel.Ai.Resources.Stats.Blocks;
-using SeltaVel.Common.StaticReferences;
 using SeltaVel.Core;
-using SeltaVel.Core.Engine;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Ftd.Constructs.Main;
-using SeltaVel.Ftd.Constructs.Modules.Main.PartPhysics;
-using SeltaVel.Ftd.Constructs.Modules.Main.Blocks;
-using SeltaVel.Ftd.Constructs.Modules.Main.Blocks.Basics;
-using SeltaVel.Ftd.Constructs.Modules.Main.CoM;
 using SeltaVel.Ftd.Constructs.Modules.Main.Docking;
-using SeltaVel.Ftd.Constructs.Modules.Main.Inventory;
-using SeltaVel.Ftd.Constructs.Modules.Main.Repairing;
 using SeltaVel.Ftd.Constructs.Modules.Main.Scrapping;
-using SeltaVel.Ftd.Constructs.Modules.Main.Supply;
-using SeltaVel.Ftd.Constructs.Modules.NodeSets;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Ftd.Planets.Instances.Headers;
@@ -67,7 +55,7 @@ public static class EnemyConstructableStateChecker
 
         ConstructableCleanUp cleanUpSettings = InstanceSpecification.i.Header.CommonSettings.ConstructableCleanUp;
             
-        INodesAnalyser analyser       = C.NodeSets.AiNodes;
+        AiNodeSet      analyser       = C.NodeSets.AiNodes;
         bool           outOfControl   = analyser.OutOfControl(out float salientNormal);
         bool           controlledByAi = false;
 
@@ -193,7 +181,7 @@ public static class EnemyConstructableStateChecker
 
 
         // Disposal needs a non-normal warning whose countdown has run out.
-        if (C.Warning.State != enumConstructableState.normal)
+        if (C.Warning.State != StateCheck.Okay)
         {
             if (C.Warning.TimeTillDeletion <= 0)
             {

@@ -64,6 +64,22 @@ public class EngineModelBlock : Block, IGoverningBlock<FuelEngineNode>, IBlockWi
 		return volume;
 	}
 
+	/// <summary>
+	/// Weight of the controller and of every block joined to its node.
+	/// </summary>
+	public float GetTotalWeight()
+	{
+		float weight = item.Weight;
+		if (Node != null)
+		{
+			for (int i = 0; i < Node.ComponentList.CurrentComponentCount; i++)
+			{
+				weight += Node.ComponentList.Blocks[i].item.Weight;
+			}
+		}
+		return weight;
+	}
+
 	public override void Secondary(Transform T)
 	{
 		new FuelEngineUi(this).ActivateGui(GuiActivateType.Spawn);

@@ -9,7 +9,6 @@ using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.UniverseRepresentation.Orders;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
-using SeltaVel.Core.UniverseRepresentation.Spaces;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Terrain;

@@ -4,23 +4,16 @@ using System.Linq;
 using System.Text;
 using Assets.Scripts;
 using SeltaVel.Ai;
-using SeltaVel.Ai.ControlInterfaces.BlockWithin;
 using SeltaVel.Core;
-using SeltaVel.Core.Attributes.DataTypes;
 using SeltaVel.Core.Drawing;
-using SeltaVel.Core.Engines;
-using SeltaVel.Core.Engines.Factory.Manager;
 using SeltaVel.Core.Geometry;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
 using SeltaVel.Core.JsonPlus.Converters;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Maths;
-using SeltaVel.Core.Responses;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Services.TextFiles;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Internal;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
@@ -30,8 +23,6 @@ using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.AchievementsAndStats;
 using SeltaVel.Ftd.Constructs;
-using SeltaVel.Ftd.Constructs.Modules.All.DefaultNameables;
-using SeltaVel.Ftd.Constructs.Modules.Capabilities;
 using SeltaVel.Ftd.Constructs.Modules.Main;
 using SeltaVel.Ftd.Constructs.Modules.Main.Events;
 using SeltaVel.Ftd.DamageLogging;
@@ -39,12 +30,9 @@ using SeltaVel.Ftd.Fleets;
 using SeltaVel.Ftd.Fleets.Forces;
 using SeltaVel.Ftd.Fleets.Forces.Management.Extrapolation;
 using SeltaVel.Ftd.FleetAndForceSaveAndSynch;
-using SeltaVel.Ftd.Game.Settings;
 using SeltaVel.Ftd.Game.PositionAdjustment;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
-using SeltaVel.Ftd.Planets.Bgo;
-using SeltaVel.Ftd.Planets.Development;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Instances;
@@ -54,8 +42,6 @@ using SeltaVel.Ftd.Rz.Drawing;
 using SeltaVel.Ftd.Rz.Transfer;
 using SeltaVel.Ftd.Rz.Transfer.SupplyGroups;
 using SeltaVel.FromTheDepths.Game.Battle;
-using SeltaVel.FromTheDepths.Game.Localisation.CampaignGameType;
-using SeltaVel.FromTheDepths.Game.Objectives;
 using SeltaVel.Hash;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
@@ -63,10 +49,8 @@ using SeltaVel.Modding;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
-using SeltaVel.Ui.Layouts.Builders.Tiers1;
 using SeltaVel.Ui.Special.ButtonsAndBars;
 using SeltaVel.Ui.Tips;
-using SeltaVel.Ui.Tips.Types;
 using Newtonsoft.Json;
 using UnityEngine;
 using SeltaVel.Core.ConstructSpecialInfo;
@@ -211,7 +195,7 @@ public class Force : IResourceBarUiInstructions, IBattleForce, ICommonForce, IHa
 
     public bool ForceCanBeAirborne
     {
-        get { return TravelRestrictions == ForceTravelRestrictions.None || State == enumForceState.Blueprint; }
+        get { return TravelRestrictions == ForceTravelRestrictions.Air || State == enumForceState.Blueprint; }
     }
 
     /// <summary>

@@ -410,7 +410,7 @@ public class ForceManager
 		if (force1.GetConstructableType() == enumConstructableTypes.structure)
 			return;
 		InstanceFaction faction = InstanceSpecification.i.Factions.GetFaction(force1.FactionId);
-		if (faction == null || faction.eController == enumFactionController.None || !force1.Source.DesignIdValid)
+		if (faction == null || faction.eController == FactionController.None || !force1.Source.DesignIdValid)
 			return;
 		WorldSpecificationFactionDesign designOfFaction = WorldSpecificationFactionDesigns.GetDesignOfFaction(force1.Source.DesignId);
 		PositionAdjustmentFtdFleet fleetAdjust = new PositionAdjustmentFtdFleet(force1.Fleet, force1, (Vector3)designOfFaction.MinimumDimensions, (Vector3)designOfFaction.MaximumDimensions)

@@ -283,7 +283,7 @@ public class Fortress : MainConstruct
 			if (rotation != 0f && obj.UseFortressPowerToMove())
 			{
 				// Turns at 10 times the requested rate per second, about the local up axis only.
-				obj.GameObject.MainThreadRotate(0f, rotation * GameTimer.Instance.FixedDeltaTimeCache * 10f, 0f, Space.Self);
+				obj.GameObject.MainThreadRotate(0, rotation * GameTimer.Instance.FixedDeltaTimeCache * 10f, 0, Space.Self);
 			}
 		}
 	}

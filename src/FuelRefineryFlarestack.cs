@@ -1,12 +1,10 @@
 using System;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Core;
-using SeltaVel.Core.Constructs.Interfaces;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Effects;
-using SeltaVel.Effects.Prototypes;
 using SeltaVel.Effects.Regulation.Particles;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;

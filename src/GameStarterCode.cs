@@ -227,7 +227,7 @@ public static class GameStarterCode {
     if (!Constants.Get.IsUnitTesting)
       AssignTransform(transform);
     BootProfiler.Next("Even more stuff");
-    FtdEnvironmentManager instance4 = FtdEnvironmentManager.Instance;
+    IEnvironmentManager instance4 = FtdEnvironmentManager.Instance;
     GameSpeedManager instance5 = GameSpeedManager.Instance;
     FleetManager instance6 = FleetManager.Instance;
     ForceManager instance7 = ForceManager.Instance;

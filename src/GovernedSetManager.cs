@@ -16,6 +16,11 @@ public abstract class GovernedSetManager<TNode, TFeeler, TConnectedTypeInfo, TGo
 {
 	protected List<TGoverningBlock> Senders = new List<TGoverningBlock>();
 
+	/// <summary>
+	/// The governing blocks, each with its node.
+	/// </summary>
+	public List<TGoverningBlock> ImportantBlocks => Senders;
+
 	protected GovernedSetManager(MainConstruct C) : base(C)
 	{
 	}

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Common.ChunkCreators.Chunks.Utilities;
 using SeltaVel.Constructs.Blocks.Parts;
 using SeltaVel.Core;
 using SeltaVel.Core.Types;

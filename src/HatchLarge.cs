@@ -1,5 +1,4 @@
 using SeltaVel.Common.CarriedObjects;
-using SeltaVel.Common.ChunkCreators.Chunks.Utilities;
 using SeltaVel.Constructs.Blocks.Parts;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using System.Collections.Generic;

@@ -4,10 +4,7 @@ using SeltaVel.Blocks.CustomJet.Ui;
 using SeltaVel.Common.CarriedObjects;
 using SeltaVel.Common.Controls;
 using SeltaVel.Common.Controls.Thrusters;
-using SeltaVel.Common.Displayer;
-using SeltaVel.Common.Displayer.Types;
 using SeltaVel.Common.Forces;
-using SeltaVel.Common.HeatManagement;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
@@ -16,10 +13,9 @@ using SeltaVel.Core.Particles;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Threading.Callbacks;
 using SeltaVel.Core.Timing;
-using SeltaVel.Effects.R_Effects;
+using static R_Effects;
 using SeltaVel.Effects.SpecialSounds;
 using SeltaVel.Ftd.Constructs.Modules.Main.Storage;
-using SeltaVel.Graphics.GraphicsLevelsOfDetail;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Builders;
@@ -299,7 +295,7 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
 
     public void SetLastMeshYawPitch(bool alsoSetEffects = false)
     {
-        if (this.Node == null || !((UnityEngine.Object)null != (UnityEngine.Object)this.Node.OutputComponent) || !this.Node.OutputComponent.IsAlive || this.Node.OutputComponent.IsDeleted)
+        if (this.Node == null || this.Node.OutputComponent == null || !this.Node.OutputComponent.IsAlive || this.Node.OutputComponent.IsDeleted)
             return;
         // When effects are not updated now, the flag makes EmissionUpdate repeat the call with
         // effects on the next update.
@@ -362,7 +358,7 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
         {
             // Registration and removal must mirror each other so no callbacks or heat sources are
             // left behind after the block is lost.
-            this.MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.Get<JetNodeSet>().AddSender((BlockWithPropulsionButNoEngineUse) this);
+            this.MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.Get<JetNodeSet>().AddSender(this);
             this.MainConstruct.SchedulerRestricted.RegisterForOnShiftEvent(new System.Action(this.OnShift));
             this.GetConstructable().SchedulerRestricted.RegisterForFixedUpdate(new Action<ITimeStep>(this.FixedStep));
             this.MainConstruct.iBlockTypeStorage.JetControllers.Add(this);
@@ -372,7 +368,7 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
         {
             if (!change.IsLostToConstructOrConstructLost)
                 return;
-            this.MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.Get<JetNodeSet>().RemoveSender((BlockWithPropulsionButNoEngineUse) this);
+            this.MainConstruct.NodeSetsRestricted.DictionaryOfAllSets.Get<JetNodeSet>().RemoveSender(this);
             this.MainConstruct.SchedulerRestricted.UnregisterForOnShiftEvent(new System.Action(this.OnShift));
             this.GetConstructable().SchedulerRestricted.UnregisterForFixedUpdate(new Action<ITimeStep>(this.FixedStep));
             this.MainConstruct.iBlockTypeStorage.JetControllers.Remove(this);

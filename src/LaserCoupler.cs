@@ -221,8 +221,7 @@ public class LaserCoupler : LaserComponent
 		{
 			switch (reloadType)
 			{
-				case ReloadType.WholeLaser:
-				case ReloadType.Normal:
+				case ReloadType.UseMaterial:
 					float num = beamInfo[i].GetSpawnEnergy();
 					// An empty cavity takes no material and is set to zero.
 					if (num == 0f)
@@ -231,7 +230,7 @@ public class LaserCoupler : LaserComponent
 						break;
 					}
 					float required = num * LaserConstants.PowerPerCavityEnergy / FuelConstants.BaseFuelToPower / GameConstants.MaterialToFuelRatio;
-					float num2 = resourceStores.TakeMaterialsWithTotalCheck(required, reprocess: false);
+					float num2 = resourceStores.TakeMaterialsWithTotalCheck(required, false);
 					// Energy scales with what was actually taken: if only half the required
 					// material is taken, the slot gets half its spawn energy.
 					beamInfo[i].Energy = Mathf.Clamp(num * num2 / required, 0f, beamInfo[i].MaxEnergy);

@@ -151,7 +151,7 @@ public class MissileTube
     public ReloadSoundCallback ReloadNoiseCallback { get; private set; }
 	public Missile MirvHolderForNextLaunch { get; set; }
 
-    public MissileTube(LaunchpadAbstract launchPad, Vector3 offset, int index)
+    public MissileTube(LaunchpadAbstract launchPad, Vector3 offset, int index = 0)
     {
         _launchPad = launchPad;
         _index = index;
@@ -242,7 +242,7 @@ public class MissileTube
         if (!Loaded)
         {
             // Reports ammo-out when stores cannot cover one missile, otherwise still reloading.
-            FMR?.CantFire((missileBlueprint.AmmoCost > mainConstruct.StorageRestricted.Ammo.CheckQuantity()) ? CantFireReason.AmmoOut : CantFireReason.NotFullyLoaded);
+            FMR?.CantFire((missileBlueprint.AmmoCost > mainConstruct.StorageRestricted.Ammo.CheckQuantity()) ? CantFireReason.NoAmmo : CantFireReason.NotReloaded);
             return false;
         }
         if (!_launchPad.HatchOpen)

@@ -10,7 +10,6 @@ using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Fow;
 using SeltaVel.Ftd.Planets.Instances.Resources;
 using SeltaVel.Ftd.Terrain;
-using SeltaVel.Ftd.UIs.UIsInGame.TextChat;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Profiling;
 using SeltaVel.Ui.Displayer;

@@ -80,7 +80,7 @@ public class MultiBlocksArray : IMultiBlocksStorage
     // Blocks must hold at least 20 entries, because the count is reset to 20 here.
     if (nbBlocks > Blocks.Length)
     {
-      AdvLogger.LogError((object) "Too many blocks in the same cell");
+      AdvLogger.LogError("Too many blocks in the same cell");
       nbBlocks = 20;
     }
     for (int index = 0; index < nbBlocks; ++index)
@@ -148,7 +148,7 @@ public class MultiBlocksArray : IMultiBlocksStorage
     int num = (x - this.m_MinX) * this.SizeY * this.SizeZ + (y - this.m_MinY) * this.SizeZ + (z - this.m_MinZ);
     if ((int) this.m_NbBlocks[num] >= 20)
     {
-      AdvLogger.LogError((object) "Too many blocks projected in the same cell");
+      AdvLogger.LogError("Too many blocks projected in the same cell");
       return;
     }
     this.m_Blocks[num * 20 + (int) this.m_NbBlocks[num]].theBlock = TheBlockToAdd;

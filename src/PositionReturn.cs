@@ -56,6 +56,9 @@ public class PositionReturnConstruct : PositionReturnAbstract
                     
                     case PositionReturnConstructReferenceSelection.MainConstruct:
                         return UpdateLast(_c.iMain.CentreOfMass);
+
+                    case PositionReturnConstructReferenceSelection.Core:
+                        return UpdateLast(_c.MainThreadPosition);
                     
                     default:
                         return _lastPosition;

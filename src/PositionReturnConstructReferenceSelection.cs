@@ -5,5 +5,9 @@ public enum PositionReturnConstructReferenceSelection
 {
 	SafePosition,
 	Gcom,
-	MainConstruct
+	MainConstruct,
+	/// <summary>
+	/// The construct's own origin, read on the main thread.
+	/// </summary>
+	Core
 }

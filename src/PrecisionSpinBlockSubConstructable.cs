@@ -1,10 +1,7 @@
 using System;
-using SeltaVel.Constructs.Types;
 using SeltaVel.Core;
-using SeltaVel.Core.ComponentFolders.Colliders;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Blocks;
-using SeltaVel.Ftd.Constructs.Types.SubConstructables;
 using UnityEngine;
 
 /// <summary>

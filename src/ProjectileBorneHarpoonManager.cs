@@ -8,10 +8,7 @@ using SeltaVel.Core.Timing;
 using SeltaVel.Core.Unity;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Effects;
-using SeltaVel.Ftd.Blocks.Constructables.Cables;
 using SeltaVel.Modding;
-using SeltaVel.Positioning;
-using SeltaVel.PreFabs;
 using UnityEngine;
 using SeltaVel.Physics;
 

@@ -32,7 +32,7 @@ public static class PropulsionModuleHelpers
     /// requirement always counts as clear; a null block or missing block store counts as fully
     /// blocked.
     /// </summary>
-    public static float CheckPlacement(Block B, float spaceRequired, PropulsionBlockType typeOfPropulsion, int radius, bool checkBackwards)
+    public static float CheckPlacement(Block B, float spaceRequired, PropulsionBlockType typeOfPropulsion, int radius = 0, bool checkBackwards = true)
     {
         if (B == null)
         {

@@ -3,7 +3,6 @@ using SeltaVel.Core.ResourceAccess;
 using SeltaVel.Effects.Creators.Lasers;
 using SeltaVel.Core.Unity;
 using SeltaVel.Core.Particles;
-using SeltaVel.Core.Shaders.Managed;
 using SeltaVel.Effects.Creators.SimpleFlashes;
 
 /// <summary>

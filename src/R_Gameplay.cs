@@ -23,6 +23,8 @@ public class R_Gameplay
 
     public static MaterialLoader FoWMaterial = new MaterialLoader("R_Gameplay/FoWProShaderMat", true);
 
+    public static MaterialLoader BuildMarkerMaterial = new MaterialLoader("R_Gameplay/BuildMarkerMaterial", true);
+
     public static ComponentLoader<ResourceZone> ResourceZone = new ComponentLoader<ResourceZone>("R_Gameplay/Resource Zone");
 
     public static ComponentLoader<WarpGate> WarpGate = new ComponentLoader<WarpGate>("R_Gameplay/WarpGate");
@@ -57,4 +59,9 @@ public class R_Gameplay
     public static ComponentLoader<DistortSphereStandalone> WarpDriveArriveEffect = new ComponentLoader<DistortSphereStandalone>("R_Gameplay/warp drive arrive effect");
 		
     public static ComponentLoader<Shield> BattleShield = new ComponentLoader<Shield>("R_Gameplay/BattleShield");
+
+    /// <summary>
+    /// The friction material put on the collider of every terrain tile.
+    /// </summary>
+    public static LoaderSimple<UnityEngine.PhysicMaterial> TerrainFriction = new LoaderSimple<UnityEngine.PhysicMaterial>("R_Gameplay/TerrainFriction");
 }

@@ -4,7 +4,6 @@ using SeltaVel.Core;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Returns.Position_Types;
-using SeltaVel.Core.Scheduler.Enums;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Unity;

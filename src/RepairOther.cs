@@ -9,7 +9,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.Returns.Interfaces;
 using SeltaVel.Core.Returns.Positions;
-using SeltaVel.Core.Scheduler.Enums;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Unity;

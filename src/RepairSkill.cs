@@ -53,7 +53,7 @@ public class RepairSkill : CharacterItem, IRepairEntity
       ResourceStoreGroup resourceStore = new ResourceStoreGroup();
       // Material comes from this team's stores near the player's own position, not near the block
       // that was hit.
-      resourceStore.CalculateForGameWorldPosition(GAME_STATE.MyTeam, this.transform.position);
+      resourceStore.CalculateForGameWorldPosition(GAME_STATE.MyTeam, this.transform.position, false);
       RepairStub RS = new RepairStub((IResourceStoreGroup) resourceStore)
       {
         ExternalSource = true

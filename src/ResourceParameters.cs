@@ -36,4 +36,10 @@ public static class ResourceParameters {
 	}
 
 	public static Color DeactivatedRz = new Color( 0.5f, 0.5f, 0.5f, 0.5f );
+
+	/// <summary>
+	/// Lowest height of the foot of a resource dump's loot beam: sea level, so a dump lying under
+	/// water shows its beam from the surface.
+	/// </summary>
+	public static float DumpBeamMinimumHeight = 0f;
 }

@@ -1,6 +1,5 @@
 using SeltaVel.Core;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Json;
 using SeltaVel.Core.JsonPlus.Converters;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.FromTheDepths.Planets;
@@ -26,7 +25,7 @@ public static class RetrofitForce
     float previousMaterial = force.ZENLELIX.Material;
     resourcePacket.Material += previousMaterial;
     blueprintToRetrofitTo.SetAllBlocksDeadRecursive(DeadState.Dead);
-    force.Source = (IBlueprintSource) new ForceBlueprintSource(blueprintToRetrofitTo, force.Data);
+    force.Source = (IForceSource) new ForceBlueprintSource(blueprintToRetrofitTo, force.Data);
     TeamResourceStore store = new TeamResourceStore(force.FactionId);
     store.Material.SetQuantity((double) resourcePacket.Material);
     ZenlelixAmmender.RetrofitThisForce(force.ZENLELIX);

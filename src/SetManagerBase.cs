@@ -22,6 +22,11 @@ public abstract class SetManagerBase<TNode, TFeeler, TConnectedTypeInfo> : IDest
 
 	public List<TNode> Nodes { get; protected set; } = new List<TNode>();
 
+	/// <summary>
+	/// True once a relink pass over the set has finished, so stats read from it are not from a half-linked construct.
+	/// </summary>
+	public bool ReconnectionCompletedAtLeastOnce { get; private set; }
+
 	public int NodeCount
 	{
 		// Nodes is null after CleanUp, which reports zero.
@@ -71,12 +76,14 @@ public abstract class SetManagerBase<TNode, TFeeler, TConnectedTypeInfo> : IDest
 				}
 			}
 		}
+		ReconnectionCompletedAtLeastOnce = true;
 		return ChangeEffect.None;
 	}
 
 	public void ManualTriggerRelink()
 	{
 		RecheckAllNodes();
+		ReconnectionCompletedAtLeastOnce = true;
 	}
 
 	protected virtual void CleanUpFlowDown()

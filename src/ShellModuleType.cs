@@ -39,5 +39,9 @@ public enum ShellModuleType
 	EmpHead,
 	FragHead,
 	FlakHead,
-	SafetyEjectionDefuse
+	SafetyEjectionDefuse,
+	/// <summary>
+	/// An empty module slot.
+	/// </summary>
+	None
 }

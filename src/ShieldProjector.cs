@@ -7,7 +7,6 @@ using SeltaVel.Core;
 using SeltaVel.Core.CSharp;
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Localisation.Strings;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.AsDouble;
@@ -21,7 +20,6 @@ using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Effects.SpecialSounds;
 using SeltaVel.Ftd.AdvancedCannons;
 using SeltaVel.Localisation;
-using SeltaVel.Localisation.Runtime.FileManagers.Accessors;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.Ui.Displayer;
@@ -116,7 +114,7 @@ public class ShieldProjector : BlockWithControl {
         Hot.SetWeightings(LocalForward);
         // From here on, any ShieldData change repositions, rescales and recolours the shield. It
         // is registered only after the shield object exists.
-        ShieldData.SetChangeAction(SetShieldSizePositionAndType, ususIsMainThread: false);
+        ShieldData.SetChangeAction(SetShieldSizePositionAndType, false);
         _activateCallback = new ActivateCallback(this);
     }
 

@@ -96,7 +96,7 @@ public class SpawnOrderSetter
 		{
 			// The force takes the next slot and the counter advances, so successive clicks assign
 			// 0, 1, 2 and so on.
-			if (Input.GetKeyDown(KeyCode.Mouse0)) BattleOrchestratorSync.Instance.SpawnOrderChange(closestForce, _currentIndex++);
+			if (Input.GetKeyDown(KeyCode.Mouse0)) BattleOrchestratorSync.Instance.SpawnOrderChange((Force)closestForce, _currentIndex++);
 
 
 			VectorLines.i.VL2DScreen.Arrow(mousePos, closestScreenSpacePos, Color.cyan, 3f);

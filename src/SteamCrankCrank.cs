@@ -1,38 +1,21 @@
 using SeltaVel.Blocks;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Collections;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.Storage;
-using SeltaVel.Core.Serialisation.Parameters.Prototypes.TypesAbstract;
 using SeltaVel.Core.Timing;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
-using SeltaVel.Common.Displayer;
 using SeltaVel.Modding;
-using SeltaVel.PreparationPhase.UiModes.Builders.BlockInfoSaying;
-using SeltaVel.Common.Displayer.HudParents.Infos;
 using SeltaVel.Common.StatusChecking;
-using SeltaVel.Common.GridCasts;
 using SeltaVel.Common.MovingParts.Axes.Parts;
-using SeltaVel.Core.Responses;
 using SeltaVel.Effects;
-using SeltaVel.Ftd.Physicses.Motions;
-using SeltaVel.Core.Helpers;
 using SeltaVel.Core.Logger;
-using SeltaVel.Ftd.Physicses;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Types;
-using SeltaVel.Ftd.Constructs.Modules.Main.Blocks.TypeStore;
 using SeltaVel.Core.Help;
 using SeltaVel.Blocks.SteamEngines;
-using SeltaVel.Blocks.SteamEngines.NodeSets;
-using SeltaVel.Blocks.DataBlocks;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Common.Logger;
-using SeltaVel.Core.Engine;
 using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Avatar;
-using SeltaVel.Blocks.Avatar;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
@@ -115,7 +98,7 @@ public class SteamCrankCrank : SteamCrankRotatingComponent
         base.Unlatch();
         // Detaching passes null, so the moving part keeps no reference to the old node after
         // unlatching.
-        AssignANode(this._movingPart, (IMovingRotationDynamic)null);
+        AssignANode(this._movingPart, (SteamCrankNode)null);
     }
 
     public override void TagFeelerConnectRules(IConnectionTypes feeler)

@@ -84,7 +84,7 @@ public class SteamCrankDrill : SteamCrankShaft
 			base.Secondary(T);
 			return;
 		}
-		ISteamDrillUi ui = SteamDrillUiHelper.GetUi(this);
+		SeltaVel.Common.Controls.Uis.ResponderUi ui = SteamDrillUiHelper.GetUi(this);
 		if (ui != null)
 		{
 			ui.ActivateGui(GuiActivateType.Standard);

@@ -1,21 +1,15 @@
 using SeltaVel.Blocks.SteamEngines.Ui;
 using SeltaVel.Common.Controls;
-using SeltaVel.Common.Controls.BlockFunctions;
-using SeltaVel.Common.Controls.Prototypes.Pages;
 using SeltaVel.Common.StatusChecking;
-using SeltaVel.Core.Input.Mouse.ToolTips;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Effects.SpecialSounds;
-using SeltaVel.Environments.EnvironmentData;
-using SeltaVel.FromTheTop.SalvageManagers;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Tips;
 using JetBrains.Annotations;
 using UnityEngine;
-using PowerUsageCreationAndFuelRestricted = SeltaVel.Core.Templates.Constructs.PowerUsageCreationAndFuelRestricted;
 using SeltaVel.Blocks.SteamEngines;
 
 public class SteamCrankGearbox : Block, ISteamCrankGovernor {

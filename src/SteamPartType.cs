@@ -20,5 +20,9 @@ public enum SteamPartType
 	Vent,
 	Exhaust,
 	Jet,
-	Motor
+	Motor,
+	/// <summary>
+	/// Not a part of its own: the volume of the large (high pressure) boilers is booked here.
+	/// </summary>
+	HiPress
 }

@@ -85,19 +85,19 @@ public class SteamValveNode : HeadlessSteamNode, ISteamStatsConnector
         }
     }
 
-    public void AttachProvider(ISteamProvider provider, bool isFront)
+    public void AttachProvider(ISteamProvider provider, bool isFront = true)
     {
         EnsureCollectionExists(isFront);
         (isFront ? FrontCollection : BackCollection).Providers.Add(provider);
     }
 
-    public void AttachConsumer(ISteamConsumer consumer, bool isFront)
+    public void AttachConsumer(ISteamConsumer consumer, bool isFront = true)
     {
         EnsureCollectionExists(isFront);
         (isFront ? FrontCollection : BackCollection).Consumers.Add(consumer);
     }
 
-    public void AttachPipe(SteamPipeNode pipeNode, bool isFront)
+    public void AttachPipe(SteamPipeNode pipeNode, bool isFront = false)
     {
         if (isFront)
             FrontCollection = pipeNode;

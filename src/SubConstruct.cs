@@ -175,7 +175,16 @@ public abstract class SubConstruct : AllConstruct, ISubConstruct, ISubConstructB
 		_Parent = parentConstruct;
 		SpawnedLocalPosition = localPosition;
 		SpawnedLocalRotation = localRotation;
-		orientation = OrientationCalcs.DetermineBlockOrientation((SpawnedLocalRotation * Vector3.up));
+		orientation = OrientationCalcs.DetermineBlockOrientation((SpawnedLocalRotation * Vector3.up)) switch
+		{
+			enumBlockOrientations.forwards => Orientations.Front,
+			enumBlockOrientations.backwards => Orientations.Rear,
+			enumBlockOrientations.left => Orientations.Left,
+			enumBlockOrientations.right => Orientations.Right,
+			enumBlockOrientations.up => Orientations.Up,
+			enumBlockOrientations.down => Orientations.Down,
+			_ => Orientations.NULL
+		};
 		SubConstructableMotorBuff = 1f;
 		// An index of zero or below means none assigned yet, so a fresh one comes from the main
 		// construct.

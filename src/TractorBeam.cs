@@ -91,7 +91,7 @@ public class TractorBeam : Block
 			{
 				ForceManager.Instance.GetForceByID(new ObjectId(id))?.C?.DockingRestricted.SetAsTractorBeamTarget(this);
 			}
-		}, _callImmediately: true, _callByDefault: false);
+		}, callNow: true);
 	}
 
 	public override void SetParameters2(Vector4 v)

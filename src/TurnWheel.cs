@@ -62,7 +62,7 @@ public class TurnWheel : DriveWheel
 		WheelVisual.SetName("Turn Wheel");
 		// The callback is not run immediately or by default, so a stored max angle only takes
 		// effect once it is changed.
-		TheTurnWheelData.MaxSteeringAngle.SetChangeAction(ChangeMaxSteerAngle, _callImmediately: false, _callByDefault: false);
+		TheTurnWheelData.MaxSteeringAngle.SetChangeAction(ChangeMaxSteerAngle, callNow: false);
 	}
 
 	private void ChangeMaxSteerAngle(float newSteerAngle, float oldSteerAngle, ChangeFunctionCallType type)

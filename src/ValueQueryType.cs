@@ -22,5 +22,6 @@ public enum ValueQueryType
 	/// <summary>
 	/// 6 is 2 | 4, alive sub objects without drones.
 	/// </summary>
-	AliveSub = 6
+	AliveSub = 6,
+	ResourcesSpentToRepair = 16
 }

@@ -17,7 +17,6 @@ using SeltaVel.Environments;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Constructs.Modules.All.PartPhysics;
-using SeltaVel.Ftd.Constructs.Modules.Main.Control;
 using SeltaVel.Ftd.Constructs.Modules.Main.PlatformPhysics;
 using SeltaVel.Ftd.Constructs.Modules.Main.Sails;
 using SeltaVel.Ftd.Constructs.Modules.Main.Water;
@@ -383,7 +382,7 @@ public class Vehicle : MainConstruct
         // cover every cell of a multi-cell block.
         for (positionIndex = 0; positionIndex < positionCount; positionIndex++)
         {
-            Vector3i position = B.GetPosition(positionIndex, out positionCount);
+            Vector3i position = B.GetPosition(positionIndex, ref positionCount);
             foreach (Vector3i direction in Aux.SixDirections)
             {
                 Block blockViaLocalPosition = AllBasicsRestricted.GetBlockViaLocalPosition(position + direction);

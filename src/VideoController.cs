@@ -246,7 +246,7 @@ public class VideoController : ButtonsController<VideoControllerButton>
 				switch (ControlledScreen.CurrentChannel.Data.Type.Us)
 				{
 					case ChannelType.Youtube:
-					case ChannelType.Custom:
+					case ChannelType.Video:
 
 						_stopBtn.Enable();
 						_rewindBtn.Enable();

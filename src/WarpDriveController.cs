@@ -85,7 +85,7 @@ public class WarpDriveController : BlockWithControlAndGovernedVariable, IGoverni
 	{
 		base.BlockStart ();
 
-		Data.ChargeRate.SetChangeAction (UpdateChargeRate);
+		Data.ChargeRate.SetChangeAction (new System.Action<float, float, ChangeFunctionCallType> (UpdateChargeRate));
 		Data.Controller = this;
 		_sizeChanger = new SizeChanger (() => IsAlive);
 		_warpTrans = MainConstruct.GameObject.myTransform;

@@ -6,7 +6,6 @@ using SeltaVel.Common.Forces;
 using SeltaVel.Common.StatusChecking;
 using SeltaVel.Core;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Localisation.Runtime;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Pooling;
 using SeltaVel.Core.Returns.Positions;
@@ -24,12 +23,10 @@ using SeltaVel.Effects.Pools.Distortions;
 using SeltaVel.Effects.Regulation;
 using SeltaVel.Effects.SoundSystem;
 using SeltaVel.Ftd.DamageLogging;
-using SeltaVel.Ftd.Insignias.Noise.RandomLib;
 using SeltaVel.Localisation;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
-using InputCatagory = SeltaVel.Core.DevOptions.InputCatagory;
 using SeltaVel.Ftd.Weapons;
 
 public abstract class WorldWarCannonBase : ConstructableWeapon
@@ -827,7 +824,7 @@ public abstract class WorldWarCannonBase : ConstructableWeapon
 			{
 				// Clients learn how many shells left through SyncroniseUpdate(int,int,int,int),
 				// where i3 is the count dequeued there.
-				GetConstructableOrSubConstructable().iMultiplayerSyncroniser.RPCRequest_SyncroniseBlock(this, GunNo, BarrelNo, shellFiredCount);
+				GetConstructableOrSubConstructable().iMultiplayerSyncroniser.RPCRequest_SyncroniseBlock(this, GunNo, BarrelNo, shellFiredCount, 0);
 			}
 
 			SpecialEffectAfterFiring(GunNo, BarrelNo);
@@ -1119,8 +1116,8 @@ public abstract class WorldWarCannonBase : ConstructableWeapon
 
 		switch (reloadType)
 		{
-			case ReloadType.QuickFullLoad:
-			case ReloadType.SlowLoad:
+			case ReloadType.UseRefined:
+			case ReloadType.UseMaterial:
 				{
 					float cost = GetContentMaterialCostForBlueprint();
 

@@ -7,5 +7,6 @@ using System;
 public enum enumForceState{
 	OutOfPlay,
 	InPlay,
-	Blueprint
+	Blueprint,
+	Dead
 }

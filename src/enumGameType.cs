@@ -10,5 +10,6 @@ public enum enumGameType
 	instance,
 	tutorial,
 	qualification,
-    worldeditor
+    worldeditor,
+	OPEN
 }

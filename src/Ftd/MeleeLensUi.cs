@@ -105,14 +105,14 @@ namespace Ftd
             table.SpaceAbove = 20;
             // Each setting comes as a pair (the plain name and the "2" variant), and the
             // two-column table places each pair on one row.
-            table.AddInterpretter( SliderFromMiddle<MeleeLensData>( _focus.Data, I => "ProjectionRange" ) );
-            table.AddInterpretter( SliderFromMiddle<MeleeLensData>( _focus.Data, I => "ProjectionRange2" ) );
+            table.AddInterpretter( Quick.SliderFromMiddle<MeleeLensData>( _focus.Data, I => "ProjectionRange" ) );
+            table.AddInterpretter( Quick.SliderFromMiddle<MeleeLensData>( _focus.Data, I => "ProjectionRange2" ) );
             
-            table.AddInterpretter( SliderFromMiddle<MeleeLensData>( _focus.Data, I => "LateralShift" ) );
-            table.AddInterpretter( SliderFromMiddle<MeleeLensData>( _focus.Data, I => "LateralShift2" ) );
+            table.AddInterpretter( Quick.SliderFromMiddle<MeleeLensData>( _focus.Data, I => "LateralShift" ) );
+            table.AddInterpretter( Quick.SliderFromMiddle<MeleeLensData>( _focus.Data, I => "LateralShift2" ) );
             
-            table.AddInterpretter( SliderFromMiddle<MeleeLensData>( _focus.Data, I => "VerticalShift" ) );
-            table.AddInterpretter( SliderFromMiddle<MeleeLensData>( _focus.Data, I => "VerticalShift2" ) );
+            table.AddInterpretter( Quick.SliderFromMiddle<MeleeLensData>( _focus.Data, I => "VerticalShift" ) );
+            table.AddInterpretter( Quick.SliderFromMiddle<MeleeLensData>( _focus.Data, I => "VerticalShift2" ) );
 
             // Add another horizontal screen for other settings and information
             ScreenSegmentStandardHorizontal standard = window.Screen.CreateStandardHorizontalSegment();

@@ -20,6 +20,7 @@ namespace SeltaVel.Modding
 		private readonly Dictionary<Guid, T> _byGuid = new Dictionary<Guid, T>();
 		private readonly Dictionary<int, T> _byRuntimeId = new Dictionary<int, T>();
 		private readonly Dictionary<string, T> _byName = new Dictionary<string, T>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<Guid, T> _replacements = new Dictionary<Guid, T>();
 
 		protected AbstractContainer(string directoryWithTrailingSlash)
 		{
@@ -27,6 +28,11 @@ namespace SeltaVel.Modding
 		}
 
 		public List<T> Components { get; } = new List<T>();
+
+		public int ComponentCount
+		{
+			get { return Components.Count; }
+		}
 
 		public string ModDirectoryWithSlash { get; private set; }
 
@@ -49,6 +55,14 @@ namespace SeltaVel.Modding
 		}
 
 		public abstract IModComponent AddNew();
+
+		/// <summary>
+		/// Names this container in the mod editor, with the tip shown for it.
+		/// </summary>
+		protected void CreateUiContent(string name, string toolTip)
+		{
+			UiContent = new Content(name, toolTip);
+		}
 
 		public void AddComponent(T component)
 		{
@@ -119,7 +133,7 @@ namespace SeltaVel.Modding
 		public T Find(Guid guid, out bool found)
 		{
 			T component;
-			if (!_byGuid.TryGetValue(guid, out component))
+			if (!_replacements.TryGetValue(guid, out component) && !_byGuid.TryGetValue(guid, out component))
 			{
 				component = Components.Find(c => c.ComponentId != null && c.ComponentId.Guid == guid);
 			}
@@ -195,6 +209,29 @@ namespace SeltaVel.Modding
 		{
 			T component = Find(guid, out found);
 			return found ? component.ComponentId.RuntimeId : -1;
+		}
+
+		public int FindTheRuntimeIdOrMinus1(Guid guid)
+		{
+			bool found;
+			return FindTheRuntimeId(guid, out found);
+		}
+
+		/// <summary>
+		/// From now on the component of guidToReplace is found as the one of guidToReplaceWith. Gives
+		/// back the replaced component, or null when either guid is not held here.
+		/// </summary>
+		public T Replace(ConfigurationManagerComponentLinker linker, Guid guidToReplace, Guid guidToReplaceWith)
+		{
+			bool found;
+			T replaced = Find(guidToReplace, out found);
+			T replacement = Find(guidToReplaceWith, out found);
+			if (replaced == null || replacement == null || replaced == replacement)
+			{
+				return null;
+			}
+			_replacements[guidToReplace] = replacement;
+			return replaced;
 		}
 
 		private void LoadFrom(string dirName)

@@ -20,6 +20,16 @@ namespace SeltaVel.Modding
 		[JsonIgnore]
 		public string ModDirectoryWithSlash { get; set; }
 
+		/// <summary>
+		/// The folder the definition's asset files (meshes, textures, prefabs) are read from: the
+		/// folder of the mod it came from.
+		/// </summary>
+		[JsonIgnore]
+		public string AssetsFolderWithSlash
+		{
+			get { return ModDirectoryWithSlash; }
+		}
+
 		public LocalStringScraped Description { get; set; } = new LocalStringScraped("");
 
 		public virtual void GuiEditor()

@@ -5,7 +5,7 @@ namespace SeltaVel.Profiling
 	/// A profiler module with one shared instance. The instance is made on first use and then
 	/// registers its profiles in the main collection through OnAdd.
 	/// </summary>
-	public abstract class AbstractModule<T> where T : AbstractModule<T>, new()
+	public abstract class AbstractModule<T> : IModule where T : AbstractModule<T>, new()
 	{
 		private static readonly object _lock = new object();
 		private static T _instance;

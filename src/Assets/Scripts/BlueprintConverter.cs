@@ -32,7 +32,7 @@ namespace Assets.Scripts
 			ConfigurationManagerComponentLinker configurationManagerComponentLinker = new ConfigurationManagerComponentLinker();
 			// A new component linker is made per load, and the core commands are not used for the
 			// new tech ID.
-			AllConstruct allConstruct = CLoad.LoadConstructableBlueprintToWorld(force, configurationManagerComponentLinker, blueprint, null, canUseTheCoreCommandsForNewTechId: false, instructions);
+			AllConstruct allConstruct = CLoad.LoadConstructableBlueprintToWorld(force, configurationManagerComponentLinker, blueprint, null, isPlacingAsASubObject: false, instructions);
 			return allConstruct.Main;
 		}
 	}

@@ -1,9 +1,6 @@
 using SeltaVel.Core.AnalyticLogging;
-using SeltaVel.Core.ArtificerBackends;
-using SeltaVel.Core.Localisation;
-using SeltaVel.Core.Sockets.JsonObjects.YouTubeResponse;
 using SeltaVel.Core.UnityCallbacks;
-using FtdDebug = SeltaVel.Core.Logger.Deprecate.Debug;
+using AnalyticLogger = SeltaVel.Core.AnalyticLogging.A;
 
 namespace SeltaVel.Ftd
 {

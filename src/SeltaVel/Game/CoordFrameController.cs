@@ -3,6 +3,7 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Networking;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
+using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using SeltaVel.Ftd.Planets.Instances;
@@ -90,7 +91,7 @@ namespace SeltaVel.Game
             // NEVER VARY Y
             universePosition.y = 0;
 
-            UniverseList.MainFrame.MoveFrame(new UniversalTransform(universePosition, Quaternion.identity));
+            PlanetList.MainFrame.MoveFrame(new UniversalTransform(universePosition, Quaternion.identity));
 
 
             //One of two things: We are/were the host, in which case we don't need to do anything, or we are a client. In the latter case, we must transmit the updates to the client!

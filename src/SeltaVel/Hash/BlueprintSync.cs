@@ -35,7 +35,7 @@ namespace SeltaVel.Hash
             }
 
             var tasks = new List<ConfiguredTaskAwaitable<bool>>();
-            for (var id = BpArray.EntireBlueprint; id < BpArray.Max; id++)
+            for (var id = BpArray.EntireBlueprint; id < BpArray.Count; id++)
             {
                 tasks.Add(ProcessArrayAsync(forceId, bp, id).ConfigureAwait(false));
             }

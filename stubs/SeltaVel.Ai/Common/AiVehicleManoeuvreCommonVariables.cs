@@ -1,11 +1,13 @@
 // Replacement for the framework's AiVehicleManoeuvreCommonVariables, written from its callers.
+using SeltaVel.Ai.Interfaces;
 using SeltaVel.Core.Control;
 
 namespace SeltaVel.Ai.Common
 {
 	/// <summary>
 	/// The controllers every manoeuvre of a vehicle's AI shares: for yaw, roll, pitch, hover,
-	/// forward and backward, and strafe.
+	/// forward and backward, and strafe; the platform they steer, and whether the AI has it under
+	/// control.
 	/// </summary>
 	public class AiVehicleManoeuvreCommonVariables
 	{
@@ -20,5 +22,9 @@ namespace SeltaVel.Ai.Common
 		public VariableControllerMaster ForwardBackwardControl { get; } = new VariableControllerMaster(5u);
 
 		public VariableControllerMaster StrafeControl { get; } = new VariableControllerMaster(6u);
+
+		public IPlatformInterface PlatformInterface { get; set; }
+
+		public AiCompliance Compliance { get; } = new AiCompliance();
 	}
 }

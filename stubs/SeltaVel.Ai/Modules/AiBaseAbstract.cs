@@ -55,6 +55,14 @@ namespace SeltaVel.Ai.Modules
 		/// <summary>
 		/// Opens the routine's settings window; a routine without one opens nothing.
 		/// </summary>
+		/// <summary>
+		/// A setting sent to every routine of the AI from outside (an action block); a routine that
+		/// has the setting takes it.
+		/// </summary>
+		public virtual void ExternalMessage(MessageType type, float value)
+		{
+		}
+
 		public virtual IConsoleUi LaunchUi(GuiActivateType activationType)
 		{
 			return null;

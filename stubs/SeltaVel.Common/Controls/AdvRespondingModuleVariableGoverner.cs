@@ -19,13 +19,16 @@ namespace SeltaVel.Common.Controls
 		{
 		}
 
-		public Var<float> _min = new Var<float>(-1f);
+		public float _min = -1f;
 
-		public Var<float> _max = new Var<float>(1f);
+		public float _max = 1f;
 
 		public float _maxChangePerSecond = 1f;
 
-		public Var<float> GovernedValue { get; } = new Var<float>(0f);
+		/// <summary>
+		/// The value governed; its own Min and Max (no bound until set) hold it as well.
+		/// </summary>
+		public VarFloatClamp GovernedValue { get; } = new VarFloatClamp(0f, float.MinValue, float.MaxValue);
 
 		/// <summary>Whether a value leaving the range is held at its ends or wrapped round (as an angle is).</summary>
 		public ClampMode ClampMode { get; set; } = ClampMode.Clamp;
@@ -34,11 +37,11 @@ namespace SeltaVel.Common.Controls
 		{
 			get
 			{
-				return _min.Us;
+				return _min;
 			}
 			set
 			{
-				_min.Us = value;
+				_min = value;
 			}
 		}
 
@@ -46,11 +49,11 @@ namespace SeltaVel.Common.Controls
 		{
 			get
 			{
-				return _max.Us;
+				return _max;
 			}
 			set
 			{
-				_max.Us = value;
+				_max = value;
 			}
 		}
 
@@ -58,7 +61,7 @@ namespace SeltaVel.Common.Controls
 		{
 			get
 			{
-				return _max.Us * PowerScale.Us;
+				return _max * PowerScale.Us;
 			}
 		}
 
@@ -66,16 +69,16 @@ namespace SeltaVel.Common.Controls
 		{
 			Configure(user, null);
 			_assess = assess;
-			_min.Us = min;
-			_max.Us = max;
+			_min = min;
+			_max = max;
 			_maxChangePerSecond = maxChangePerSecond;
 			GovernedValue.Us = Clamp(initial);
 		}
 
 		private float Clamp(float value)
 		{
-			float min = _min.Us;
-			float max = _max.Us;
+			float min = _min;
+			float max = _max;
 			if (ClampMode == ClampMode.Wrap && max > min)
 			{
 				float span = max - min;

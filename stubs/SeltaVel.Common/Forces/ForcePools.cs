@@ -13,15 +13,15 @@ namespace SeltaVel.Common.Forces
 		/// </summary>
 		public static class Global
 		{
-			private static readonly Pool _pool = new Pool(false, false);
+			private static readonly Pool<ForceAtGlobalPoint> _pool = new Pool<ForceAtGlobalPoint>();
 
 			public static int SpecialsMade => _pool.SpecialsMade;
 
 			public static int InControl => _pool.InControl;
 
-			public static VehicleForce Acquire() => _pool.Acquire();
+			public static ForceAtGlobalPoint Acquire() => _pool.Acquire();
 
-			public static void Release(VehicleForce force) => _pool.Release(force);
+			public static void Release(ForceAtGlobalPoint force) => _pool.Release(force);
 		}
 
 		/// <summary>
@@ -29,15 +29,15 @@ namespace SeltaVel.Common.Forces
 		/// </summary>
 		public static class MainHullLocal
 		{
-			private static readonly Pool _pool = new Pool(true, false);
+			private static readonly Pool<ForceAtMainHullLocalPoint> _pool = new Pool<ForceAtMainHullLocalPoint>();
 
 			public static int SpecialsMade => _pool.SpecialsMade;
 
 			public static int InControl => _pool.InControl;
 
-			public static VehicleForce Acquire() => _pool.Acquire();
+			public static ForceAtMainHullLocalPoint Acquire() => _pool.Acquire();
 
-			public static void Release(VehicleForce force) => _pool.Release(force);
+			public static void Release(ForceAtMainHullLocalPoint force) => _pool.Release(force);
 		}
 
 		/// <summary>
@@ -45,28 +45,20 @@ namespace SeltaVel.Common.Forces
 		/// </summary>
 		public static class ComForcePool
 		{
-			private static readonly Pool _pool = new Pool(false, true);
+			private static readonly Pool<ComForce> _pool = new Pool<ComForce>();
 
 			public static int SpecialsMade => _pool.SpecialsMade;
 
 			public static int InControl => _pool.InControl;
 
-			public static VehicleForce Acquire() => _pool.Acquire();
+			public static ComForce Acquire() => _pool.Acquire();
 
-			public static void Release(VehicleForce force) => _pool.Release(force);
+			public static void Release(ComForce force) => _pool.Release(force);
 		}
 
-		private sealed class Pool
+		private sealed class Pool<T> where T : VehicleForce, new()
 		{
-			private readonly Stack<VehicleForce> _free = new Stack<VehicleForce>();
-			private readonly bool _local;
-			private readonly bool _atCentreOfMass;
-
-			public Pool(bool local, bool atCentreOfMass)
-			{
-				_local = local;
-				_atCentreOfMass = atCentreOfMass;
-			}
+			private readonly Stack<T> _free = new Stack<T>();
 
 			/// <summary>
 			/// How many forces this pool has had to make because none was free.
@@ -78,22 +70,29 @@ namespace SeltaVel.Common.Forces
 			/// </summary>
 			public int InControl { get; private set; }
 
-			public VehicleForce Acquire()
+			public T Acquire()
 			{
 				lock (_free)
 				{
 					InControl++;
+					T force;
 					if (_free.Count > 0)
 					{
-						return _free.Pop();
+						force = _free.Pop();
 					}
-					SpecialsMade++;
-					return new VehicleForce(_local, _atCentreOfMass);
+					else
+					{
+						SpecialsMade++;
+						force = new T();
+					}
+					force.HandedOut(() => Release(force));
+					return force;
 				}
 			}
 
-			public void Release(VehicleForce force)
+			public void Release(T force)
 			{
+				force.HandedOut(null);
 				lock (_free)
 				{
 					InControl--;

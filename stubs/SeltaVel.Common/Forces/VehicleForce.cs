@@ -1,15 +1,18 @@
 // Replacement for the framework's pooled vehicle force, written from the callers of the force pools' Acquire().Initialise.
+using SeltaVel.Core.ObjectPooling.Concurrency.Simple;
 using SeltaVel.Core.Timing;
 using UnityEngine;
 
 namespace SeltaVel.Common.Forces
 {
 	/// <summary>
-	/// A force at a point, either in the world or local to the main hull, handed out by a force pool.
+	/// A force at a point, either in the world or local to the main hull, or at the centre of mass,
+	/// handed out by a force pool (ForceAtGlobalPoint, ForceAtMainHullLocalPoint, ComForce), to which
+	/// TryRelease gives it back.
 	/// </summary>
-	public class VehicleForce : IVehicleForce
+	public abstract class VehicleForce : Recyclable, IVehicleForce
 	{
-		public VehicleForce(bool local, bool atCentreOfMass)
+		protected VehicleForce(bool local, bool atCentreOfMass)
 		{
 			IsLocal = local;
 			AtCentreOfMass = atCentreOfMass;
@@ -29,6 +32,12 @@ namespace SeltaVel.Common.Forces
 		public enumForceType Type { get; private set; }
 
 		/// <summary>
+		/// A torque in world axes applied on top of the torque of the force itself; zero once the
+		/// force is initialised again.
+		/// </summary>
+		public Vector3 ExcessTorque { get; set; }
+
+		/// <summary>
 		/// Where the force acted in the world when the forces were last added up.
 		/// </summary>
 		public Vector3 LastGlobalPosition { get; set; }
@@ -38,6 +47,7 @@ namespace SeltaVel.Common.Forces
 			Force = force;
 			Position = position;
 			Type = type;
+			ExcessTorque = Vector3.zero;
 			LastGlobalPosition = IsLocal ? Vector3.zero : position;
 			return this;
 		}

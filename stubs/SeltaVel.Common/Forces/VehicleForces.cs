@@ -1,6 +1,5 @@
 // Replacement for the framework's VehicleForces, written from its callers.
 using System.Collections.Generic;
-using static SeltaVel.Common.Forces.ForcePools;
 using UnityEngine;
 
 namespace SeltaVel.Common.Forces
@@ -102,6 +101,7 @@ namespace SeltaVel.Common.Forces
 							position = pooled.Position;
 						}
 						pooled.LastGlobalPosition = position;
+						torque += pooled.ExcessTorque;
 					}
 					force += request.Force;
 					torque += Vector3.Cross(position - globalCentreOfMass, request.Force);
@@ -153,18 +153,7 @@ namespace SeltaVel.Common.Forces
 
 		private static void Release(VehicleForce force)
 		{
-			if (force.AtCentreOfMass)
-			{
-				ComForcePool.Release(force);
-			}
-			else if (force.IsLocal)
-			{
-				MainHullLocal.Release(force);
-			}
-			else
-			{
-				Global.Release(force);
-			}
+			force.TryRelease();
 		}
 	}
 }

@@ -5,7 +5,7 @@ namespace SeltaVel.Common.Modes
 	/// <summary>
 	/// How a change of game mode is to be made.
 	/// </summary>
-	public class BasicOptions
+	public class BasicOptions : IModeChangingOptions
 	{
 		/// <summary>
 		/// Change at once rather than at the end of the frame.

@@ -12,9 +12,9 @@ namespace SeltaVel.Common.Modes
 
 		public ModeChangeSequence CurrentSequence { get; private set; }
 
-		public BasicOptions CurrentOptions { get; private set; }
+		public IModeChangingOptions CurrentOptions { get; private set; }
 
-		public void InitiateChangeSequence(ModeChangeSequence sequence, BasicOptions options = null)
+		public void InitiateChangeSequence(ModeChangeSequence sequence, IModeChangingOptions options = null)
 		{
 			if (sequence == null || IsChanging)
 			{

@@ -8,7 +8,7 @@ namespace SeltaVel.Core.AnalyticLogging
 		/// <summary>One event: its name and its data as name, value pairs.</summary>
 		public struct LoggedEvent
 		{
-			public EventName Name;
+			public string Name;
 			public object[] Data;
 		}
 
@@ -22,6 +22,12 @@ namespace SeltaVel.Core.AnalyticLogging
 		}
 
 		public static void LogCustomEventWithData(EventName name, params object[] namesAndValues)
+		{
+			LogCustomEventWithData(name.ToString(), namesAndValues);
+		}
+
+		/// <summary>An event named at run time.</summary>
+		public static void LogCustomEventWithData(string name, params object[] namesAndValues)
 		{
 			lock (Events)
 			{

@@ -23,6 +23,9 @@ namespace SeltaVel.Core.Collections
 		/// <summary>Publishes what has been gathered.</summary>
 		void Done();
 
+		/// <summary>Walks the items published by the last Done.</summary>
+		new SafeEnumerator<T> GetEnumerator();
+
 		/// <summary>Empties both the gathering and what was published; hands back null for the holder to drop its reference.</summary>
 		ISimpleSafeCollection<T> CleanUp();
 	}

@@ -80,9 +80,14 @@ namespace SeltaVel.Core.Collections
 			return null;
 		}
 
-		public IEnumerator<T> GetEnumerator()
+		public SafeEnumerator<T> GetEnumerator()
 		{
-			return _published.GetEnumerator();
+			return new SafeEnumerator<T>(_published);
+		}
+
+		IEnumerator<T> IEnumerable<T>.GetEnumerator()
+		{
+			return GetEnumerator();
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()

@@ -38,9 +38,14 @@ namespace SeltaVel.Core.Constants
 			return Get.Game.GetAsVersionObject() < featureLock.ReleasedIn;
 		}
 
-		public static bool IsReleased(string feature)
+		/// <summary>Released once the lock's version is reached; before that not released, or work in progress in a development build.</summary>
+		public static ReleaseState IsReleased(string feature)
 		{
-			return !IsLocked(feature);
+			if (!IsLocked(feature))
+			{
+				return ReleaseState.Released;
+			}
+			return Get.IsDebugBuild ? ReleaseState.WorkInProgress : ReleaseState.NotReleased;
 		}
 	}
 }

@@ -6,7 +6,15 @@ namespace SeltaVel.Core.Control
 		/// <summary>The number of PID blocks serving the axis, raised and lowered as they are added and removed.</summary>
 		public int Level { get; set; }
 
-		/// <summary>True while at least one PID block serves the axis.</summary>
-		public bool Okay => Level > 0;
+		/// <summary>The level at which the axis counts as served.</summary>
+		public int Threshold { get; private set; } = 1;
+
+		/// <summary>True while the level reaches the threshold.</summary>
+		public bool Okay => Level >= Threshold;
+
+		public void SetThreshold(int threshold)
+		{
+			Threshold = threshold;
+		}
 	}
 }

@@ -8,7 +8,7 @@ namespace SeltaVel.Core.Drawing
 {
 	public interface IVectorLineWrapper
 	{
-		void Line(Vector3 from, Vector3 to, Color color, float width = 1f, bool active = true);
+		void Line(Vector3 from, Vector3 to, Color color, float width = 1f, bool active = true, bool lighting = false);
 
 		void Circle(Vector3 centre, float radius, Color color, Vector3 normal, float width = 1f, int segments = 30);
 
@@ -26,7 +26,7 @@ namespace SeltaVel.Core.Drawing
 
 		void MovingDashedLine(Vector3 from, Vector3 to, Color color, float width, float dashLength, float gapLength, float phase);
 
-		void RotationArrows(Vector3 position, Vector3 currentDirection, Vector3 desiredDirection, Color color, float size, int index);
+		void RotationArrows(Vector3 position, Vector3 currentDirection, Vector3 desiredDirection, Color color, float size, float index);
 
 		/// <summary>A horizontal bar showing a fraction (health, material...) above a point.</summary>
 		void AddBar(Vector3 position, float radius, float sizeScale, float fraction, Color backColor, Color barColor, float fractionMarker, float heightScale, float height, float widthModifier);

@@ -60,7 +60,7 @@ namespace SeltaVel.Core.Drawing
 			Plots.Add(new Plot { Kind = kind, From = from, To = to, Color = color, Width = width });
 		}
 
-		public void Line(Vector3 from, Vector3 to, Color color, float width = 1f, bool active = true)
+		public void Line(Vector3 from, Vector3 to, Color color, float width = 1f, bool active = true, bool lighting = false)
 		{
 			if (active)
 			{
@@ -108,7 +108,7 @@ namespace SeltaVel.Core.Drawing
 			Add("MovingDashedLine", from, to, color, width);
 		}
 
-		public void RotationArrows(Vector3 position, Vector3 currentDirection, Vector3 desiredDirection, Color color, float size, int index)
+		public void RotationArrows(Vector3 position, Vector3 currentDirection, Vector3 desiredDirection, Color color, float size, float index)
 		{
 			Add("RotationArrows", position + currentDirection * size, position + desiredDirection * size, color, size);
 		}

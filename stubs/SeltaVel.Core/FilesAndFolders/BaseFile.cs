@@ -73,6 +73,15 @@ namespace SeltaVel.Core.FilesAndFolders
 			return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
 		}
 
+		/// <summary>As the DirectoryInfo one, for a folder given by its path.</summary>
+		public bool IsInThisFolderOrOneOfItsSubFolders(string folderPath)
+		{
+			return folderPath != null && IsInThisFolderOrOneOfItsSubFolders(new DirectoryInfo(folderPath));
+		}
+
+		/// <summary>When the file was last changed.</summary>
+		public DateTime ModifiedTime => _fileSource.ModifiedTime;
+
 		public virtual void Delete()
 		{
 			_fileSource.Delete();

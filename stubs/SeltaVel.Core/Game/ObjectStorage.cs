@@ -50,6 +50,29 @@ namespace SeltaVel.Core.Game
 			return nearby;
 		}
 
+		/// <summary>Every stored object that passes the filter.</summary>
+		public List<T> GetAll(Func<T, bool> filter)
+		{
+			return Objects.FindAll(item => filter(item));
+		}
+
+		/// <summary>The stored object nearest to position, or the default when none is stored.</summary>
+		public T GetClosest(Vector3 position)
+		{
+			T closest = default(T);
+			float best = float.MaxValue;
+			for (int i = 0; i < Objects.Count; i++)
+			{
+				float distanceSquared = (_getPosition(Objects[i]) - position).sqrMagnitude;
+				if (distanceSquared < best)
+				{
+					best = distanceSquared;
+					closest = Objects[i];
+				}
+			}
+			return closest;
+		}
+
 		/// <summary>How many stored objects that pass the filter lie within radius of position.</summary>
 		public float DensityMetric(Vector3 position, float radius, Func<T, bool> filter)
 		{

@@ -83,6 +83,14 @@ namespace SeltaVel.Core.Geometry
 			return Vector3.Distance(point, nearest);
 		}
 
+		/// <summary>A copy with the same local corners, position and rotation, to be moved on its own.</summary>
+		public AABB Duplicate()
+		{
+			AABB copy = new AABB(_localMin, _localMax);
+			copy.UpdateTransform(_position, _rotation);
+			return copy;
+		}
+
 		public IAABB Duplicate(Vector3 offset)
 		{
 			return new AABB(m + offset, M + offset);

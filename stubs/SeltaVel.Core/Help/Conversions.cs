@@ -18,6 +18,13 @@ namespace SeltaVel.Core.Help
 			};
 		}
 
+		/// <summary>One int that stands for the guid: the xor of its four ints.</summary>
+		public static int ConvertGuidToInt(this Guid guid)
+		{
+			int[] ints = guid.GuidToInts();
+			return ints[0] ^ ints[1] ^ ints[2] ^ ints[3];
+		}
+
 		/// <summary>The guid made from the first four ints.</summary>
 		public static Guid IntsToGuid(this int[] ints)
 		{

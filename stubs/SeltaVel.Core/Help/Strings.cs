@@ -207,9 +207,9 @@ namespace SeltaVel.Core.Help
 			return sb.ToString();
 		}
 
-		public static StringToNumConversion StringToULong(this string text)
+		public static StringToNumConversion<ulong> StringToULong(this string text)
 		{
-			return new StringToNumConversion(text);
+			return new StringToNumConversion<ulong>(text);
 		}
 
 		public static bool ContentsOfTriangleBrackets(string text, out string contents)

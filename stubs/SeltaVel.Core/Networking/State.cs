@@ -20,6 +20,12 @@ namespace SeltaVel.Core.Networking
 		{
 		}
 
+		/// <summary>A state of plain numbers only.</summary>
+		public State(float[] values, double time)
+			: this(new Vector3[0], new Quaternion[0], values, time)
+		{
+		}
+
 		public State(Vector3[] vectors, Quaternion[] rotations, double time)
 			: this(vectors, rotations, new float[0], time)
 		{

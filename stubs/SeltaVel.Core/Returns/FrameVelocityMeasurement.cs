@@ -16,6 +16,12 @@ namespace SeltaVel.Core.Returns
 			_position = position;
 		}
 
+		/// <summary>Measures the velocity of what the position return points at.</summary>
+		public FrameVelocityMeasurement(IPositionReturn position)
+			: this(() => position.Position)
+		{
+		}
+
 		public Vector3 Velocity { get; private set; }
 
 		public Vector3 Measure()

@@ -1,5 +1,6 @@
 // Replacement for the framework's TaskThreadPool (starts tasks on the thread pool and waits for them when asked), written from its callers.
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -31,10 +32,12 @@ namespace SeltaVel.Core.Threading
 			}
 		}
 
-		/// <summary>Waits until every task has finished; a task's exception is thrown here.</summary>
+		/// <summary>Waits until every task has finished; a task's exception is thrown here. The wait is kept as the main thread's waiting time.</summary>
 		public void Complete()
 		{
+			Stopwatch waiting = Stopwatch.StartNew();
 			Task.WaitAll(_tasks);
+			SeltaVel.Core.Timing.ManagedThread.SecondsInMainThreadWaiting = waiting.Elapsed.TotalSeconds;
 		}
 	}
 }

@@ -7,6 +7,16 @@ namespace SeltaVel.Core.Timing
 	{
 		public Action<T> FunctionToCall;
 
+		public DelayedFunction()
+		{
+		}
+
+		public DelayedFunction(Action<T> functionToCall, float period)
+		{
+			FunctionToCall = functionToCall;
+			Period = period;
+		}
+
 		/// <summary>Seconds between calls.</summary>
 		public float Period;
 

@@ -70,16 +70,16 @@ namespace SeltaVel.Core.Types
 			return new Vector3d(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		}
 
-		/// <summary>Angle between two vectors in degrees.</summary>
-		public static double Angle(Vector3d a, Vector3d b)
+		/// <summary>Angle between two vectors.</summary>
+		public static SeltaVel.Core.Units.Angle Angle(Vector3d a, Vector3d b)
 		{
 			double d = Math.Sqrt(a.sqrMagnitude * b.sqrMagnitude);
 			if (d < 1E-15)
 			{
-				return 0;
+				return new SeltaVel.Core.Units.Angle(0, SeltaVel.Core.Units.AngleUnit.Degrees);
 			}
 			double c = Math.Max(-1, Math.Min(1, Dot(a, b) / d));
-			return Math.Acos(c) * 180.0 / Math.PI;
+			return new SeltaVel.Core.Units.Angle(Math.Acos(c) * 180.0 / Math.PI, SeltaVel.Core.Units.AngleUnit.Degrees);
 		}
 
 		public static Vector3d Lerp(Vector3d a, Vector3d b, double t)

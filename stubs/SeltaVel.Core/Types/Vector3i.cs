@@ -6,7 +6,7 @@ using UnityEngine;
 namespace SeltaVel.Core.Types
 {
 	[Serializable]
-	public struct Vector3i : IEquatable<Vector3i>
+	public struct Vector3i : IEquatable<Vector3i>, IComparable<Vector3i>
 	{
 		public int x;
 		public int y;
@@ -169,6 +169,18 @@ namespace SeltaVel.Core.Types
 			}
 		}
 
+		/// <summary>Orders by x, then y, then z.</summary>
+		public int CompareTo(Vector3i other)
+		{
+			int c = x.CompareTo(other.x);
+			if (c != 0)
+			{
+				return c;
+			}
+			c = y.CompareTo(other.y);
+			return c != 0 ? c : z.CompareTo(other.z);
+		}
+
 		public static Vector3i operator +(Vector3i a, Vector3i b) => new Vector3i(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3i operator -(Vector3i a, Vector3i b) => new Vector3i(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3i operator -(Vector3i a) => new Vector3i(-a.x, -a.y, -a.z);
@@ -192,9 +204,13 @@ namespace SeltaVel.Core.Types
 		public static Vector3 operator -(Vector3 a, Vector3i b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static bool operator ==(Vector3i a, Vector3i b) => a.x == b.x && a.y == b.y && a.z == b.z;
 		public static bool operator !=(Vector3i a, Vector3i b) => !(a == b);
+		public static bool operator ==(Vector3i a, Vector3 b) => (Vector3)a == b;
+		public static bool operator !=(Vector3i a, Vector3 b) => !(a == b);
+		public static bool operator ==(Vector3 a, Vector3i b) => a == (Vector3)b;
+		public static bool operator !=(Vector3 a, Vector3i b) => !(a == b);
 
 		public static implicit operator Vector3(Vector3i v) => new Vector3(v.x, v.y, v.z);
-		public static explicit operator Vector3i(Vector3 v) => new Vector3i(v);
+		public static implicit operator Vector3i(Vector3 v) => new Vector3i(v);
 
 		public bool Equals(Vector3i other) => this == other;
 

@@ -238,11 +238,16 @@ namespace SeltaVel.Core.UniverseRepresentation
 			gameObject.name = name;
 		}
 
-		/// <summary>Sets how the object is placed in the universe.</summary>
+		/// <summary>Sets how the object is placed in the universe; a linkable position is linked to this object's transform.</summary>
 		public void SetFrame(IGlobalPosition globalPosition)
 		{
 			GlobalPosition?.CleanUp();
 			GlobalPosition = globalPosition;
+			GlobalPositionLinkableToTransform linkable = globalPosition as GlobalPositionLinkableToTransform;
+			if (linkable != null)
+			{
+				linkable.LinkToTransform(transform);
+			}
 		}
 
 		public Quaternion SafeGlobalRotationToLocalRotation(Quaternion global)

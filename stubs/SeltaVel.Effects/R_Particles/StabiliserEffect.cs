@@ -1,16 +1,16 @@
 // Replacement for the framework's StabiliserEffect, written from its callers: it keeps whether it
-// fires and shows nothing.
+// fires, and how hard, and shows nothing.
 using UnityEngine;
 
 namespace SeltaVel.Effects.R_Particles
 {
 	/// <summary>
-	/// The flame and spray of a jet stabiliser. It keeps whether it is firing and the water level it
-	/// was last given; nothing is shown here.
+	/// The flame and spray of a jet stabiliser. It keeps how hard it is firing (0 when off) and the water
+	/// level it was last given; nothing is shown here.
 	/// </summary>
 	public class StabiliserEffect : MonoBehaviour
 	{
-		public bool Firing { get; private set; }
+		public float Firing { get; private set; }
 
 		public float WaterLevel { get; private set; }
 
@@ -25,7 +25,7 @@ namespace SeltaVel.Effects.R_Particles
 			return gameObject.AddComponent<StabiliserEffect>();
 		}
 
-		public void Effects(bool fire, float waterLevel)
+		public void Effects(float fire, float waterLevel)
 		{
 			Firing = fire;
 			WaterLevel = waterLevel;

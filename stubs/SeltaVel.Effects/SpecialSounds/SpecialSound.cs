@@ -25,7 +25,7 @@ namespace SeltaVel.Effects.SpecialSounds
 
 		public float Pitch { get; private set; }
 
-		public bool NoiseHere(Vector3 position, float volume, float pitch)
+		public bool NoiseHere(Vector3 position, float volume, float pitch = 1f)
 		{
 			float heard = volume / (1f + (position - PositionOfListener).magnitude);
 			if (_frame == Time.frameCount && heard <= Volume / (1f + (PositionOfSource - PositionOfListener).magnitude))

@@ -12,6 +12,11 @@ namespace SeltaVel.Ui.Consoles
 
 		public float HeightFraction;
 
+		/// <summary>A central rectangle of half the screen's width and height.</summary>
+		public CentralRectangle() : this(0.5f, 0.5f)
+		{
+		}
+
 		public CentralRectangle(float widthFraction, float heightFraction)
 		{
 			WidthFraction = widthFraction;

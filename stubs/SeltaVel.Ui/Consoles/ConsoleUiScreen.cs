@@ -101,9 +101,20 @@ namespace SeltaVel.Ui.Consoles
 			return AddSegment(new ScreenSegmentStandardHorizontal(this), position);
 		}
 
-		public ScreenSegmentTable CreateTableSegment(int columns, int rows = 1, InsertPosition position = InsertPosition.Standard)
+		public ScreenSegmentTable CreateTableSegment(int columns = 1, int rows = 1, InsertPosition position = InsertPosition.Standard)
 		{
 			return AddSegment(new ScreenSegmentTable(this, columns, rows), position);
+		}
+
+		/// <summary>A table whose rows are drawn the given gap apart (the usual gap when null).</summary>
+		public ScreenSegmentTable CreateTableSegment(int columns, int rows, float? rowDrawingGap)
+		{
+			ScreenSegmentTable table = CreateTableSegment(columns, rows);
+			if (rowDrawingGap.HasValue)
+			{
+				table.RowDrawingGap = rowDrawingGap.Value;
+			}
+			return table;
 		}
 
 		public ScreenSegmentHeader CreateHeader(string text, IToolTip toolTip = null, InsertPosition position = InsertPosition.Standard)
@@ -111,9 +122,20 @@ namespace SeltaVel.Ui.Consoles
 			return AddSegment(new ScreenSegmentHeader(this, text, toolTip), position);
 		}
 
+		/// <summary>A header whose tip is plain text (or a ToolTip).</summary>
+		public ScreenSegmentHeader CreateHeader(string text, ToolTip toolTip, InsertPosition position = InsertPosition.Standard)
+		{
+			return CreateHeader(text, (IToolTip)toolTip, position);
+		}
+
 		public ScreenSegmentHeader CreateHeader(string text, IToolTip toolTip, int index)
 		{
 			return AddSegment(new ScreenSegmentHeader(this, text, toolTip), index);
+		}
+
+		public ScreenSegmentHeader CreateHeader(string text, ToolTip toolTip, int index)
+		{
+			return CreateHeader(text, (IToolTip)toolTip, index);
 		}
 
 		public ScreenSegmentStandard CreateSpace(InsertPosition position = InsertPosition.Standard)

@@ -129,7 +129,7 @@ namespace SeltaVel.Ui.Consoles
 			AddedSizes.Add(new KeyValuePair<ISizing, float>(size, factor));
 		}
 
-		public void SetSizeAndPosition(IRectangle rectangle, bool keepUserChanges)
+		public void SetSizeAndPosition(IRectangle rectangle, bool keepUserChanges = false)
 		{
 			Rectangle = rectangle;
 		}

@@ -93,19 +93,19 @@ namespace SeltaVel.Ui.Consoles
 			return M.m(fn);
 		}
 
-		protected static string R0(float value)
+		protected static float R0(float value)
 		{
-			return Rounding.R0(value).ToString();
+			return Rounding.R0(value);
 		}
 
-		protected static string R1(float value)
+		protected static float R1(float value)
 		{
-			return Rounding.R1(value).ToString();
+			return Rounding.R1(value);
 		}
 
-		protected static string R2(float value)
+		protected static float R2(float value)
 		{
-			return Rounding.R2(value).ToString();
+			return Rounding.R2(value);
 		}
 	}
 }

@@ -46,9 +46,10 @@ namespace SeltaVel.Ui.Consoles
 			return new CentralRectangle(0.9f, 0.9f);
 		}
 
-		public static IRectangle GetCentralNarrowTall()
+		/// <summary>A tall central window of the given width (a fraction of the screen), 0.3 when none is given.</summary>
+		public static IRectangle GetCentralNarrowTall(float width = 0.3f)
 		{
-			return new CentralRectangle(0.3f, 0.8f);
+			return new CentralRectangle(width, 0.8f);
 		}
 	}
 }

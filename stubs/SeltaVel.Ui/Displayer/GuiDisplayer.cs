@@ -69,9 +69,10 @@ namespace SeltaVel.Ui.Displayer
 			return true;
 		}
 
-		public void DeactivateUi(object gui)
+		/// <summary>Hides a GUI that is not one of the GuiAbstractBase kind; true when it was shown.</summary>
+		public bool DeactivateUi(object gui)
 		{
-			_others.Remove(gui);
+			return _others.Remove(gui);
 		}
 
 		public void AddOpportunisticGui(object gui)

@@ -27,7 +27,7 @@ namespace SeltaVel.Ui.Elements
 
 		public Color TextTint = Color.white;
 
-		public object BackgroundType;
+		public UiBackground BackgroundType;
 
 		public string ButtonText = "";
 
@@ -35,9 +35,10 @@ namespace SeltaVel.Ui.Elements
 
 		public float Height = 1f;
 
-		public int? WidthOverride;
+		/// <summary>A size in pixels that replaces the usual one; -1 for none.</summary>
+		public int WidthOverride = -1;
 
-		public int? HeightOverride;
+		public int HeightOverride = -1;
 
 		public bool Selected;
 
@@ -99,8 +100,8 @@ namespace SeltaVel.Ui.Elements
 
 		public void ClearOverrides()
 		{
-			WidthOverride = null;
-			HeightOverride = null;
+			WidthOverride = -1;
+			HeightOverride = -1;
 		}
 
 		/// <summary>Shows the button and says how it was used; on the stand-in GUI it is never pressed.</summary>
@@ -114,15 +115,22 @@ namespace SeltaVel.Ui.Elements
 			return InputType.None;
 		}
 
+		/// <summary>Shows the button with the given tip; with none it keeps its own.</summary>
 		public InputType DisplayButton(IToolTip toolTip)
 		{
-			ToolTip = toolTip;
+			if (toolTip != null)
+			{
+				ToolTip = toolTip;
+			}
 			return InputType.None;
 		}
 
 		public InputType DisplayButton(IToolTip toolTip, Rect rect)
 		{
-			ToolTip = toolTip;
+			if (toolTip != null)
+			{
+				ToolTip = toolTip;
+			}
 			return InputType.None;
 		}
 	}

@@ -6,11 +6,11 @@ using UnityEngine;
 namespace SeltaVel.Ui.Elements
 {
 	/// <summary>A look for a HUD element: layers drawn on its button.</summary>
-	public class UiElementDefinition
+	public class UiElementDefinition : ITexSource
 	{
 		public Guid Id;
 
-		public Texture2D Texture;
+		public Texture2D Texture { get; set; }
 
 		public Color Tint = Color.white;
 	}

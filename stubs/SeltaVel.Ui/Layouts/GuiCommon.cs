@@ -20,6 +20,12 @@ namespace SeltaVel.Ui.Layouts
 			return false;
 		}
 
+		/// <summary>An exit button that calls onPress when pressed; on the stand-in GUI it is never pressed.</summary>
+		public static bool SubTabExitButton(string text, Action onPress, IToolTip toolTip = null)
+		{
+			return false;
+		}
+
 		public static bool DisplayCloseButton(Rect nextTo)
 		{
 			return false;

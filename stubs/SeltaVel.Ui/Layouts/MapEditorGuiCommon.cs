@@ -32,7 +32,7 @@ namespace SeltaVel.Ui.Layouts
 		}
 
 		/// <summary>A number with minus and plus buttons and a text box; with no input the value stays as it is.</summary>
-		public static void EditAttributePlusMinus<T>(string label, T value, int decimalPlaces, Func<T, T> minus, Func<T, T> plus, Func<StringToNumConversion, T> parse, Func<T, T> clamp, Action<T> set, IToolTip toolTip = null, bool horizontal = true)
+		public static void EditAttributePlusMinus<T>(string label, T value, float decimalPlaces, Func<T, T> minus, Func<T, T> plus, Func<StringToNumConversion, T> parse, Func<T, T> clamp, Action<T> set, IToolTip toolTip = null, bool horizontal = true)
 		{
 		}
 
@@ -89,7 +89,7 @@ namespace SeltaVel.Ui.Layouts
 		}
 
 		/// <summary>Shows an identifier with a copy button and, when editable, a paste box for a new one.</summary>
-		public static void GuidDisplayer<TId>(string label, TId id, bool editable, Action<TId> set, IToolTip toolTip, Action onChange)
+		public static void GuidDisplayer<TId>(string label, TId id, bool editable, Action<TId> set, IToolTip toolTip, Action onChange = null)
 		{
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using SeltaVel.Common.Controls.AdvStimulii;
 using SeltaVel.Common.Controls.Uis;
+using SeltaVel.Core.Control;
 using SeltaVel.Core.Timing;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
@@ -10,6 +11,7 @@ using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Styles;
+using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Layouts.DropDowns;
 using SeltaVel.Ui.Tips;
 using UnityEngine;
@@ -101,6 +103,38 @@ namespace SeltaVel.Blocks.Ai
 					ObjectForAction = GpPidInput.Yaw
 				}
 			});
+		}
+
+		/// <summary>
+		/// Opens the editor on one of an AI's movement controllers, which is edited as an Ai
+		/// controller block would be: graph, info and the optional extra tabs.
+		/// </summary>
+		public bool ActivateGui(VariableControllerMaster controller, GuiActivateType activateType = GuiActivateType.Standard)
+		{
+			return ActivateGui(new AiController(controller), activateType);
+		}
+
+		/// <summary>
+		/// An AI's movement controller seen as a controller block of the Ai kind, with no
+		/// stimulus module and no input of its own.
+		/// </summary>
+		private class AiController : IPidBlock
+		{
+			public AiController(VariableControllerMaster controller)
+			{
+				Controller = controller;
+			}
+
+			public VariableControllerMaster Controller { get; }
+
+			public PidBlockType GetPidBlockType()
+			{
+				return PidBlockType.Ai;
+			}
+
+			public AdvStimuliiModule Control => null;
+
+			public GpPidInput PidInputType => GpPidInput.None;
 		}
 
 		protected override ConsoleWindow BuildInterface(string suggestedName = "")

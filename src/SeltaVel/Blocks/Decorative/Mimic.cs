@@ -32,7 +32,6 @@ using static SeltaVel.Ui.Consoles.Raw.ConsoleTemplates.Misc;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Common.ChunkCreators.Chunks;
 using UnityEngine.UI;
-using static SeltaVel.Ftd.Game.CommonHelp.BlockSets;
 using item = SeltaVel.Ftd.Game.Pools.SingleBlockDamage;
 using SeltaVel.Ftd.Game.Pools;
 using M = SeltaVel.Ui.Consoles.Getters.M;
@@ -107,7 +106,7 @@ namespace SeltaVel.Blocks.Decorative
 
             // Info is shown unless the tooltip is hidden, but it is always shown in build mode. A
             // missing build singleton compares as not Off, so it counts as build mode.
-            if (!Data.HideTooltip.Us || (cBuild.GetSingleton()?.buildMode) != BuildMode.Off)
+            if (!Data.HideTooltip.Us || (cBuild.GetSingleton()?.buildMode) != enumBuildMode.inactive)
             {
                 tip.Add(new ProTipSegment_TitleSubTitle(_locFile.Get("SpecialName", "Mimic"), _locFile.Get("SpecialDescription", "Mimics the appearance of any other block")), Position.MiddleInformation);
                 tip.Add(new ProTipSegment_Text(300, _locFile.Format("Tip_MimickedBlock", "Mimicked block: {0}", ItemName)), Position.MiddleInformation);
@@ -115,7 +114,7 @@ namespace SeltaVel.Blocks.Decorative
                 tip.InfoOnly = false;
             }
             // In build mode, hovering outlines the adjusted mesh.
-            if ((cBuild.GetSingleton()?.buildMode) != BuildMode.Off)
+            if ((cBuild.GetSingleton()?.buildMode) != enumBuildMode.inactive)
             {
                 LocateMeshContour();
             }

@@ -22,7 +22,7 @@ namespace SeltaVel.Blocks.Decorative
             // The box spans -0.5 to 0.5 on each axis, a single block's volume centred on the
             // block.
             VectorLines.i.Current.BoxCorners(new BoundingBox(GameWorldPosition, GameWorldRotation, -0.5f, -0.5f, -0.5f, 0.5f, 0.5f, 0.5f), Color.blue, 2f, 0.1f);
-            VectorLines.i.Current.DrawMesh(ChunkStuff.Mesh, position1, q2, ChunkStuff.CMScale);
+            VectorLines.i.Current.DrawMesh(ChunkStuff.Mesh.GetMesh(), position1, q2, ChunkStuff.CMScale);
         }
 
         /// <summary>
@@ -31,13 +31,15 @@ namespace SeltaVel.Blocks.Decorative
         /// </summary>
         public static bool TryGetItemOrObject(System.Guid guid, out ModComponentAbstract thing)
         {
-            if (Configured.i.Get<ModificationComponentContainerItem>().Find(guid, out var item))
+            var item = Configured.i.Get<ModificationComponentContainerItem>().Find(guid, out bool itemFound);
+            if (itemFound)
             {
                 thing = item;
                 return true;
             }
 
-            if (Configured.i.Get<Objects>().Find(guid, out var obj))
+            var obj = Configured.i.Objects.Find(guid, out bool objFound);
+            if (objFound)
             {
                 thing = obj;
                 return true;

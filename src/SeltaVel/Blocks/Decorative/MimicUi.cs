@@ -175,7 +175,7 @@ namespace SeltaVel.Blocks.Decorative
         private List<ModComponentAbstract> GetMeshes(Mimic mim)
         {
             var items = Configured.i.Get<ModificationComponentContainerItem>().Components;
-            var objects = Configured.i.Get<Objects>().Components;
+            var objects = Configured.i.Objects.Components;
             // A valid reference does not promise mesh data, so a pick can still fail in
             // MimicHelp.TryGetMesh.
             var results = items.Where(t => t.MeshReference.IsValidReference).Cast<ModComponentAbstract>().Concat(objects.Where(t => t.MeshReference.IsValidReference)).ToList();

@@ -47,7 +47,7 @@ namespace SeltaVel.Blocks.SoundBlocks
 			// Repeat time from 0 to 60 s in 0.01 s steps, the minimum gap between plays. The
 			// setter writes through Us, unlike the two distance bars, which assign their fields
 			// directly.
-			screenSegmentTable.AddInterpretter(new SubjectiveFloatClampedWithBar<SoundBlockData>(M.m<SoundBlockData>(0f), M.m<SoundBlockData>(60f), M.m<SoundBlockData>((SoundBlockData I) => I.RepeatTicker), M.m<SoundBlockData>(0.01), this._focus.Data, M.m<SoundBlockData>((SoundBlockData I) => _locFile.Format("Bar_RepeatTime", "Repeat time {0} s", I.RepeatTicker)), delegate(SoundBlockData I, float f)
+			screenSegmentTable.AddInterpretter(new SubjectiveFloatClampedWithBar<SoundBlockData>(M.m<SoundBlockData>(0f), M.m<SoundBlockData>(60f), M.m<SoundBlockData>((SoundBlockData I) => I.RepeatTicker), M.m<SoundBlockData>(0.01f), this._focus.Data, M.m<SoundBlockData>((SoundBlockData I) => _locFile.Format("Bar_RepeatTime", "Repeat time {0} s", I.RepeatTicker)), delegate(SoundBlockData I, float f)
 			{
 				I.RepeatTicker.Us = f;
 			}, null, M.m<SoundBlockData>(new ToolTip(_locFile.Get("Bar_RepeatTime_Tip", "Set the minimum time between plays of the sound"), 200f))));

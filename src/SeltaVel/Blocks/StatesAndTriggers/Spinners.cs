@@ -401,7 +401,7 @@ namespace SeltaVel.Blocks.StatesAndTriggers
             {
                 // Ideal power is |MotorFactor × sub-construct mass × current rate|. Factor 2, mass
                 // 10, rate -3 gives 60. Rotatable modes ask for no power.
-                request.IdealPower = Mathf.Abs(P.MotorFactor * SubConstruct.PartPhysicsRestricted.MassInterface.TotalMass.UnitySimulationMass * RateControl.ControlValueNow);
+                request.IdealPower = Mathf.Abs(P.MotorFactor * (float)SubConstruct.PartPhysicsRestricted.MassInterface.TotalMass.UnitySimulationMass * RateControl.ControlValueNow);
                 request.InitialRequestLevel = 1;
             }
             else

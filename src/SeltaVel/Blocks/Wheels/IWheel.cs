@@ -1,4 +1,5 @@
 using SeltaVel.Common.StatusChecking;
+using SeltaVel.Core.Returns.Interfaces;
 using UnityEngine;
 
 namespace SeltaVel.Blocks.Wheels
@@ -6,7 +7,7 @@ namespace SeltaVel.Blocks.Wheels
 	/// <summary>
 	/// A wheel block that can belong to one track, referenced by TrackId.
 	/// </summary>
-	public interface IWheel : IBlock, IAlive, IFlagState
+	public interface IWheel : IBlock, IAlive, IFlagState, IBlockForReturns
 	{
 		Vector3 LocalWheelPosition { get; }
 

@@ -72,7 +72,8 @@ namespace SeltaVel.Blocks.Wheels
             // unknown GUID is skipped rather than shown without a name.
             foreach (Guid potentialTrackGuid in Track.PotentialTrackGuids)
             {
-                if (Modding.Configured.i.Materials.Find(potentialTrackGuid, out var materialDefinition))
+                var materialDefinition = Modding.Configured.i.Materials.Find(potentialTrackGuid, out bool found);
+                if (found)
                 {
                     dropDownMenuAltItems.Add(new DropDownMenuAltItem<Guid>
                     {

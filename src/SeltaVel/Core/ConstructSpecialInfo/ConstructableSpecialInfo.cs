@@ -440,7 +440,7 @@ namespace SeltaVel.Core.ConstructSpecialInfo
         {
             // The enum is stored as a float and cast back through int, so only whole values
             // round-trip.
-            get { return (SupplyType) (int) ZENLELIX[(int) enumConstructableSpecialInfo.SupplyType]; } set { ZENLELIX[(int)enumConstructableSpecialInfo.SupplyType] = (int) value; }
+            get { return (SupplyType) (int) ZENLELIX[(int) enumConstructableSpecialInfo.SupplyGroup]; } set { ZENLELIX[(int)enumConstructableSpecialInfo.SupplyGroup] = (int) value; }
         }
         [JsonIgnore]
         public float EnginePower
@@ -578,8 +578,8 @@ namespace SeltaVel.Core.ConstructSpecialInfo
         [JsonIgnore, Obsolete("QUAL_DamageAndAccuracyUnderFire no longer used", true )]
         public float QUAL_DamageAndAccuracyUnderFire
         {
-            get { return ZENLELIX[(int)enumConstructableSpecialInfo.QUAL_DAAUF]; }
-            set { ZENLELIX[(int)enumConstructableSpecialInfo.QUAL_DAAUF] = value; }
+            get { return ZENLELIX[(int)enumConstructableSpecialInfo.QUAL_DamageAndAccuracyUnderFire]; }
+            set { ZENLELIX[(int)enumConstructableSpecialInfo.QUAL_DamageAndAccuracyUnderFire] = value; }
         }
 
         [JsonIgnore]

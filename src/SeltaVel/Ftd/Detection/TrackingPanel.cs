@@ -162,7 +162,7 @@ namespace SeltaVel.Ftd.Detection
 			screenSegmentStandardHorizontal3.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
 			screenSegmentStandardHorizontal3.SpaceBelow = 10f;
 			screenSegmentStandardHorizontal3.SqueezeSides = true;
-			screenSegmentStandardHorizontal3.AddInterpretter(new StringDisplay(M.m<string>(delegate
+			screenSegmentStandardHorizontal3.AddInterpretter(new StringDisplay(M.m<string>(delegate ()
 			{
 				// Checks both that a target exists and that it has not been destroyed. A destroyed
 				// target falls through to the "no target" text.
@@ -172,7 +172,7 @@ namespace SeltaVel.Ftd.Detection
 				}
 				return (!(Mainframe != null)) ? _locFile.Get("Return_ViewMainframeInformation", "No target. You need a target before you can view mainframe information.", returnWhenStringUnTranslatable: true) : _locFile.Format("Return_NoTarget", "No target. Mainframe {0}", Mainframe.IdSet.Name);
 			}), M.m(new ToolTip(_locFile.Get("Tip_MainframeInformation", "Target and mainframe information", returnWhenStringUnTranslatable: true), 200f))));
-			StringDisplay positionErrorDisplay = screenSegmentStandardHorizontal3.AddInterpretter(new StringDisplay(M.m<string>(delegate
+			StringDisplay positionErrorDisplay = screenSegmentStandardHorizontal3.AddInterpretter(new StringDisplay(M.m<string>(delegate ()
 			{
 				Track filterInfo = FilterInfo;
 				IMainConstructBlock target = Target;
@@ -193,7 +193,7 @@ namespace SeltaVel.Ftd.Detection
 			// Evaluated each frame, so the readout appears and disappears as the target and track
 			// come and go.
 			positionErrorDisplay.SetConditionalDisplayFunction(() => Target != null && FilterInfo != null);
-			StringDisplay futurePositionErrorDisplay = screenSegmentStandardHorizontal3.AddInterpretter(new StringDisplay(M.m<string>(delegate
+			StringDisplay futurePositionErrorDisplay = screenSegmentStandardHorizontal3.AddInterpretter(new StringDisplay(M.m<string>(delegate ()
 			{
 				Track filterInfo = FilterInfo;
 				IMainConstructBlock target = Target;

@@ -13,7 +13,6 @@ using SeltaVel.Modding;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Hud.BeaconLores;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Game
@@ -31,7 +30,7 @@ namespace SeltaVel.Ftd.Game
 			Lore = lore;
 			Point = globalPoint;
 			ExplodePoint = explodePoint;
-			Alpha = 1f;
+			_alpha = 1f;
 			// The label is pushed outward from the construct's centre along the centre-to-anchor
 			// line; an anchor exactly at the centre gives a zero vector, so a fixed diagonal
 			// stands in to keep the normalised direction defined.

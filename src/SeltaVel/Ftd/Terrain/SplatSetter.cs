@@ -1,7 +1,6 @@
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Planets.World.Layouts;
 using UnityEngine;
-using Debug = SeltaVel.Core.Logger.Deprecate.Debug;
 
 namespace SeltaVel.Ftd.Terrain
 {

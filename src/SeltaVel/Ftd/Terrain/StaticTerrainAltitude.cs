@@ -12,10 +12,8 @@ using SeltaVel.Environments;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Planets.World.Layouts;
-using SeltaVel.Locations.Constructors;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using SeltaVel.Core.TestUtilities;
 
 namespace SeltaVel.Ftd.Terrain
 {

@@ -3,7 +3,6 @@ using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Ftd.Planets.World.Layouts;
 using Frankfort.Threading;
 using UnityEngine;
-using Debug = SeltaVel.Core.Logger.Deprecate.Debug;
 
 namespace SeltaVel.Ftd.Terrain
 {

@@ -737,7 +737,7 @@ namespace SeltaVel.Ftd.Weapons
             sb.Append(string.Format(_locFile.Get("String_NoAvatarItem", "<b>{0}</b> or <b>{1}</b> to fire (as long as no avatar item (e.g. binoculars) are bound to the same key)\n", true), ftdKeyMap.GetKeyDef(KeyInputsFtd.Weapons_Fire), ftdKeyMap.GetKeyDef(KeyInputsFtd.WeaponsUI_Fire)));
             sb.Append(_locFile.Format("String_SelectControlledWeaponSlot", "<b>Mouse</b> to aim and <b>Mouse wheel</b> to select controlled weapon slot"));
 
-            tip.Add(InsertAt.Right, new ProTipSegment_Text(weight, sb.ToString()));
+            tip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(weight, sb.ToString()));
             if (GuiDisplayBase.displayGUIs)
             {
                 if (FiringArc.LimitationsEnabled)

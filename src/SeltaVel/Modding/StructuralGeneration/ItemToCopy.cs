@@ -25,8 +25,8 @@ namespace SeltaVel.Modding.StructuralGeneration
             Guid = guid;
             // Valid is false when the guid is not in the configured item container. Item is then
             // whatever Find returned, possibly null.
-            Valid = (Configured.i.Get<ModificationComponentContainerItem>()).Find(guid, out var item);
-            Item = item;
+            Item = (Configured.i.Get<ModificationComponentContainerItem>()).Find(guid, out bool found);
+            Valid = found;
         }
 
         public bool GetExistingDuplicator(BlockGeometry geometry, out ItemDuplicateAndChangeDefinition existing)

@@ -12,5 +12,10 @@ namespace SeltaVel.Ai.Modules.Manoeuvre
 		SteerPoint LastSteerPoint { get; }
 		StringBuilder Messenger { get; }
 		void GoHere(SteerPoint point);
+
+		/// <summary>
+		/// Whether the platform's velocity rather than its forward direction says where it is heading.
+		/// </summary>
+		bool IsUsingVelocityInsteadOfForward { get; }
 	}
 }

@@ -19,6 +19,27 @@ namespace SeltaVel.Ai.Modules.Manoeuvre
 		/// </summary>
 		public StringBuilder Messenger { get; } = new StringBuilder();
 
+		public override AiRoutineType RoutineType
+		{
+			get
+			{
+				return AiRoutineType.ShipMovement;
+			}
+		}
+
+		bool IManoeuvre.IsUsingVelocityInsteadOfForward
+		{
+			get { return UsesVelocityInsteadOfForward; }
+		}
+
+		/// <summary>
+		/// Whether the platform's velocity rather than its forward direction says where it is heading.
+		/// </summary>
+		protected virtual bool UsesVelocityInsteadOfForward
+		{
+			get { return false; }
+		}
+
 		protected abstract void SteerHere(SteerPoint point);
 
 		public void GoHere(SteerPoint point)

@@ -82,8 +82,9 @@ namespace SeltaVel.Core.Serialisation.AsDouble
 			return new string(chars);
 		}
 
-		/// <summary>Moves to just after the next marker of the given kind. False (and no move) when there is none.</summary>
-		public bool FindDelimiterAndSpoolToIt(DelimiterType type)
+		/// <summary>Moves to just after the next marker of the given kind. False (and no move) when there is none,
+		/// or an exception when asked to fail that way.</summary>
+		public bool FindDelimiterAndSpoolToIt(DelimiterType type, bool failExceptionOnFailure = false)
 		{
 			double marker = MarkerFor(type);
 			for (int i = _position; i < _data.Length; i++)
@@ -93,6 +94,10 @@ namespace SeltaVel.Core.Serialisation.AsDouble
 					_position = i + 1;
 					return true;
 				}
+			}
+			if (failExceptionOnFailure)
+			{
+				throw new InvalidOperationException("No " + type + " delimiter after element " + _position);
 			}
 			return false;
 		}
@@ -111,16 +116,21 @@ namespace SeltaVel.Core.Serialisation.AsDouble
 			return false;
 		}
 
-		/// <summary>How many elements there are from here to the next marker of the given kind (or any marker), or to the end.</summary>
-		public int ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType type, bool anyMarker = false)
+		/// <summary>How many elements there are from here to the next marker of the given kind, or to the end
+		/// (logged as a warning when asked to whine about it).</summary>
+		public int ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType type, bool whineOnFailure = false)
 		{
 			double marker = MarkerFor(type);
 			for (int i = _position; i < _data.Length; i++)
 			{
-				if (_data[i] == marker || (anyMarker && IsMarker(_data[i])))
+				if (_data[i] == marker)
 				{
 					return i - _position;
 				}
+			}
+			if (whineOnFailure)
+			{
+				UnityEngine.Debug.LogWarning("No " + type + " delimiter after element " + _position + ", reading to the end");
 			}
 			return _data.Length - _position;
 		}

@@ -56,6 +56,20 @@ namespace SeltaVel.Core.Serialisation.AsDouble
 			}
 		}
 
+		/// <summary>The saver as a new array exactly as long as Serialise needs, for Deserialise to read back.</summary>
+		public byte[] ToBytes(ulong id = 0)
+		{
+			int length = 12;
+			foreach (KeyValuePair<uint, byte[]> entry in _entries)
+			{
+				length += 8 + entry.Value.Length;
+			}
+			byte[] bytes = new byte[length];
+			uint position = 0;
+			Serialise(bytes, ref position, id);
+			return bytes;
+		}
+
 		/// <summary>Reads a saver written by Serialise from the position, moving the position on, and gives its id.</summary>
 		public ulong Deserialise(byte[] data, ref uint position, byte version = 2)
 		{

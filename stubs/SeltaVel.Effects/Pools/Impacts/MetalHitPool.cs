@@ -1,15 +1,11 @@
 // Replacement for the framework's MetalHitPool, written from its callers: it shows nothing.
-using UnityEngine;
 
 namespace SeltaVel.Effects.Pools.Impacts
 {
 	/// <summary>
 	/// Sparks where a shot hits metal. Nothing is shown here.
 	/// </summary>
-	public class MetalHitPool
+	public class MetalHitPool : HitPool
 	{
-		public void ActivateHere(Vector3 position, Quaternion rotation)
-		{
-		}
 	}
 }

@@ -79,7 +79,7 @@ namespace SeltaVel.Effects.Regulation.Particles
 			}
 		}
 
-		public void Emit(int count)
+		public void Emit(int count = 1)
 		{
 			if (_system != null)
 			{

@@ -137,10 +137,22 @@ namespace SeltaVel.Ui.Consoles.Getters
 			return new VS<bool, T>(s => value);
 		}
 
+		/// <summary>A constant colour, usable with or without a subject (M.m&lt;Color&gt;(c) is the plain value).</summary>
+		public static VConst<Color, T> m<T>(Color value)
+		{
+			return new VConst<Color, T>(value);
+		}
+
 		/// <summary>A fixed number with a description of it, which the getter does not need.</summary>
 		public static IVS<float, T> m<T>(float value, string description)
 		{
 			return new VS<float, T>(s => value);
+		}
+
+		/// <summary>A fixed tip with a description of it, which the getter does not need.</summary>
+		public static IVS<IToolTip, T> m<T>(IToolTip value, string description)
+		{
+			return new VS<IToolTip, T>(s => value);
 		}
 
 		/// <summary>A number read from the subject, with a description of it, which the getter does not need.</summary>

@@ -24,5 +24,10 @@ namespace SeltaVel.Ui.Consoles.Raw
 		public static class Vectors
 		{
 		}
+
+		/// <summary>Other ready-made interpretters.</summary>
+		public static class Misc
+		{
+		}
 	}
 }

@@ -59,6 +59,12 @@ namespace SeltaVel.Ui.Consoles.Segments
 			return Screen.CreateHeader(text, toolTip, position);
 		}
 
+		/// <summary>A header whose tip is plain text (or a ToolTip).</summary>
+		public ScreenSegmentHeader CreateHeader(string text, SeltaVel.Ui.Tips.ToolTip toolTip, InsertPosition position = InsertPosition.Standard)
+		{
+			return Screen.CreateHeader(text, toolTip, position);
+		}
+
 		public ScreenSegmentStandard CreateSpace(InsertPosition position = InsertPosition.Standard)
 		{
 			return Screen.CreateSpace(position);

@@ -21,7 +21,7 @@ namespace SeltaVel.Ui.Consoles.Segments
 			YRange = yRange;
 		}
 
-		public readonly List<KeyValuePair<string, Color>> Key = new List<KeyValuePair<string, Color>>();
+		public readonly List<string> Key = new List<string>();
 
 		public readonly List<GraphLine> Lines = new List<GraphLine>();
 

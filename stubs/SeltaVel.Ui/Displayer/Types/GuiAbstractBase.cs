@@ -61,6 +61,17 @@ namespace SeltaVel.Ui.Displayer.Types
 			return ActivateGui(activateType);
 		}
 
+		/// <summary>Closes this GUI when it is shown, otherwise shows it; true when it is now shown.</summary>
+		public bool ToggleGui()
+		{
+			if (MenuActive)
+			{
+				DeactivateGui(GuiDeactivateType.Standard);
+				return false;
+			}
+			return ActivateGui(GuiActivateType.Standard);
+		}
+
 		public virtual void DeactivateGui(GuiDeactivateType deactivateType = GuiDeactivateType.Standard)
 		{
 			if (!MenuActive)

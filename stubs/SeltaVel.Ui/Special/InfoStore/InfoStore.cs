@@ -41,6 +41,12 @@ namespace SeltaVel.Ui.Special.InfoStore
 			Messages.RemoveAll(m => m.Key == name);
 		}
 
+		/// <summary>Removes the message added under the numeric key.</summary>
+		public static void RemoveMessage(int key)
+		{
+			RemoveMessage(key.ToString());
+		}
+
 		/// <summary>Shows the messages at a place on the screen; the stand-in GUI draws nothing.</summary>
 		public static void DisplayInfo(float x, float y)
 		{

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SeltaVel.Core;
+using SeltaVel.Core.Ballistics.External.AimingWithoutDrag;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Serialisation;
 using SeltaVel.Core.Serialisation.AsDouble;

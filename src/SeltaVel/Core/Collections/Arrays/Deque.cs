@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace SeltaVel.Core.Collections.Arrays
@@ -9,16 +10,49 @@ namespace SeltaVel.Core.Collections.Arrays
 	{
 		private readonly LinkedList<T> _items = new LinkedList<T>();
 
+		public Deque()
+		{
+			CanGrow = true;
+		}
+
+		/// <summary>
+		/// A deque made for about capacity items; one that cannot grow refuses items beyond it.
+		/// </summary>
+		public Deque(int capacity, bool canGrow)
+		{
+			Capacity = capacity;
+			CanGrow = canGrow;
+		}
+
+		public int Capacity { get; private set; }
+
+		public bool CanGrow { get; private set; }
+
 		public int Count => _items.Count;
 
 		public void PushBack(T item)
 		{
+			MakeRoom();
 			_items.AddLast(item);
 		}
 
 		public void PushFront(T item)
 		{
+			MakeRoom();
 			_items.AddFirst(item);
+		}
+
+		private void MakeRoom()
+		{
+			if (_items.Count < Capacity)
+			{
+				return;
+			}
+			if (!CanGrow)
+			{
+				throw new InvalidOperationException("The deque is full and cannot grow");
+			}
+			Capacity = Math.Max(1, Capacity * 2);
 		}
 
 		public T PopFront()

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using SeltaVel.Core.Types;
 
@@ -37,6 +38,14 @@ namespace SeltaVel.Core.Collections.Arrays
 			T value;
 			_values.TryGetValue(Key(x, y, z), out value);
 			return value;
+		}
+
+		/// <summary>
+		/// Whether the test holds for the value at the position (default(T) when nothing is there).
+		/// </summary>
+		public bool Is(int x, int y, int z, Func<T, bool> test)
+		{
+			return test(Read(x, y, z));
 		}
 
 		public bool TryRead(Vector3i position, out T value)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace SeltaVel.Core.Collections.Arrays
@@ -25,6 +26,14 @@ namespace SeltaVel.Core.Collections.Arrays
 			}
 			value = default(T);
 			return false;
+		}
+
+		/// <summary>
+		/// Whether the test holds for the value at the position (default(T) when nothing is there).
+		/// </summary>
+		public bool Is(int x, int y, Func<T, bool> test)
+		{
+			return test(Read(x, y));
 		}
 
 		public void Write(int x, int y, T value)

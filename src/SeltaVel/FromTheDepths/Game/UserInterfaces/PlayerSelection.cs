@@ -79,7 +79,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 		}
 		public void OpenCreateNewProfileUi()
 		{
-			new NewPlayerUi(new NewPlayer()).ActivateGui(2);
+			new NewPlayerUi(new NewPlayer()).ActivateGui(SeltaVel.Ui.Displayer.GuiActivateType.Stack);
 		}
 		public void SelectedThisPlayer(string name)
 		{

@@ -716,10 +716,10 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				// f[0] is valid because this block requires exactly one force. Warp options are
 				// checked again at press time because the state may have changed since the button
 				// was drawn.
-				DisplayButtonNew(GetApplicability(_forces, (Force f) => f.GetWarpOptions() != WarpOptions.None), Applicability.None, FtdUiDefs.WARP_TO_FORCE,
+				DisplayButtonNew(GetApplicability(_forces, (Force f) => f.GetWarpOptions() != enumWarpOptions.none), Applicability.None, FtdUiDefs.WARP_TO_FORCE,
 					delegate(List<Force> f)
 					{
-						if (f[0].GetWarpOptions() != WarpOptions.None)
+						if (f[0].GetWarpOptions() != enumWarpOptions.none)
 						{
 							StrategicAndTacticalActions.TeleportToForce(f[0]);
 						}

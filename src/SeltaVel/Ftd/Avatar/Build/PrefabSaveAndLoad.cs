@@ -1,4 +1,3 @@
-using SeltaVel.Core.Debug;
 using SeltaVel.Core.Geometry;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Id;
@@ -7,7 +6,6 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Bytes;
-using SeltaVel.Core.Serialisation.IO.Save;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Widgets;
 using SeltaVel.Ftd.Avatar.Build.UndoRedo;
@@ -355,7 +353,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 {
                     ++extraInfoDataBegin;
 
-                    extraInfoLength = PREFAB.BEI[extraInfoDataBegin++];
+                    extraInfoLength = (int)PREFAB.BEI[extraInfoDataBegin++];
 
                     // A length that is negative, too long for BEI, or larger than the shared read
                     // buffer stops all further BEI reading for this prefab.

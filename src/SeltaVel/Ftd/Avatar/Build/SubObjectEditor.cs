@@ -41,7 +41,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 SubConstructBeingBuiltOn = null;
             }
 
-            Tree = folder.GetFileBrowserFor();
+            Tree = FtdGuiUtils.GetFileBrowserFor(folder);
             Tree.SetOnSelectionChangedCallback(OnChange);
             Tree.ScaleTheUi = false;
 
@@ -91,7 +91,7 @@ namespace SeltaVel.Ftd.Avatar.Build
         {
             var folder = GameFolders.GetSubObjectFolder();
 
-            var duppopup = new PopupTreeViewSave<BlueprintFileModel>(_locFile.Get("Popup_Save", "Save subobject", true), folder.GetFileBrowserFor(), delegate (string s, bool b)
+            var duppopup = new PopupTreeViewSave<BlueprintFileModel>(_locFile.Get("Popup_Save", "Save subobject", true), FtdGuiUtils.GetFileBrowserFor(folder), delegate (string s, bool b)
             {
                 if (b)
                 {
@@ -147,7 +147,7 @@ namespace SeltaVel.Ftd.Avatar.Build
         {
             var folder = GameFolders.GetSubObjectFolder();
 
-            var popup = new PopupTreeViewSave<BlueprintFileModel>(_locFile.Get("Popup_Resave", "Resave subobject", true), folder.GetFileBrowserFor(), delegate (string s, bool b)
+            var popup = new PopupTreeViewSave<BlueprintFileModel>(_locFile.Get("Popup_Resave", "Resave subobject", true), FtdGuiUtils.GetFileBrowserFor(folder), delegate (string s, bool b)
             {
                 if (b)
                 {

@@ -374,7 +374,7 @@ namespace SeltaVel.Ftd.Avatar.Input
             else if (_keyMap.IsKey(KeyInputsFtd.ProfilingGui, KeyInputEventType.Pressed, ModifierAllows.Alt))
             {
                 GUISoundManager.GetSingleton().PlayBeep();
-                new global::Ui.Consoles.Examples.ProfilingUi(Profiling.Entry.CurrentProfile).ActivateGuiToggle();
+                new SeltaVel.Ui.Consoles.Examples.ProfilingUi(Profiling.Entry.CurrentProfile).ActivateGuiToggle();
                 GuiStarted = true;
             }
 

@@ -10,7 +10,6 @@ using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Localisation.Runtime.FileManagers;
 using SeltaVel.Ui.Displayer.Types;
-using SeltaVel.Ui.Toasts;
 
 namespace SeltaVel.Ftd.Avatar.Items
 {

@@ -214,7 +214,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 					double num = InstanceSpecification.i.MaterialReplenishment.ValueForce(I, out double num2, out double num3);
 					double num4 = InstanceSpecification.i.MaterialReplenishment.CaptureOrReturnStartingMaterialBalance();
 					return FleetTab._locFile.Format("Display_TotalWorldMaterialBudgetOf", "Force contains {0}% of the total world material budget ({2} of {1})", Rounding.R2(num / num4 * 100.0), num4.ToLargeReadable(), num.ToLargeReadable());
-				}), string.Format(FleetTab._locFile.Get("_TotalValueOfThisUnit", "The total value of this unit, in proportion to the {0} material cap of the planet", true), InstanceSpecification.i.MaterialReplenishment.CaptureOrReturnStartingMaterialBalance()), null));
+				}), string.Format(FleetTab._locFile.Get("_TotalValueOfThisUnit", "The total value of this unit, in proportion to the {0} material cap of the planet", true), InstanceSpecification.i.MaterialReplenishment.CaptureOrReturnStartingMaterialBalance())));
 			}
 			// Only the player's own forces get the speed setting dropdown.
 			if (force.FactionId == GAME_STATE.MyTeam)

@@ -89,7 +89,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                     mSubjectiveButton.PrescribedWidth = new PixelSizing(size, Dimension.Width);
                     mSubjectiveButton.PrescribedHeight = new PixelSizing(size, Dimension.Height);
 
-                    mSubjectiveButton.TextColor = m<Relationship>(I => I.Value.GetColor());
+                    mSubjectiveButton.TextColor = m<Relationship>(I => RelationshipColors.GetColor(I.Value, 1f));
                     mSubjectiveButton.WrapText = true;
                 }
             }

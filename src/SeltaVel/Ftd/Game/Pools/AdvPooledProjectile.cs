@@ -385,7 +385,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			// Explodes when penetration ended, when the depth fuse distance is passed, when there
 			// is no depth fuse and no ricochet (or the head is soft), or when a first-surface fuse
 			// has zero delay.
-			return flag && this.Explode(hit.DamageableObject.GetC(), hit.BlockHit, hit.DynamicJustPriorToCellInPointGlobal, hit);
+			return flag && this.Explode(hit.DamageableObject.GetC(), hit.BlockHit, () => hit.DynamicJustPriorToCellInPointGlobal, hit);
 		}
 
 		private bool ShieldHit(GridCastHit hit)

@@ -38,7 +38,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			base.OnFrameShift();
 			// The trail holds world-space points, so after the frame shifts it is cleared to avoid
 			// drawing a streak across the shift.
-			IProjectileTrail trailWrapper = this.TrailWrapper;
+			SeltaVel.Effects.Regulation.Trails.ITrailWrapper trailWrapper = this.TrailWrapper;
 			if (trailWrapper != null)
 			{
 				trailWrapper.ClearLine();
@@ -586,7 +586,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			{
 				flag = true;
 			}
-			return flag && this.Explode(hit.DamageableObject.GetC(), hit.BlockHit, hit.DynamicJustPriorToCellInPointGlobal, hit);
+			return flag && this.Explode(hit.DamageableObject.GetC(), hit.BlockHit, () => hit.DynamicJustPriorToCellInPointGlobal, hit);
 		}
 
 		public override void ApplyDamage(IDamageDescription DD)

@@ -1,19 +1,16 @@
 using System;
 using SeltaVel.Core;
 using SeltaVel.Core.Constants;
-using SeltaVel.Core.Debugging;
 using SeltaVel.Core.Help;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Networking;
 using SeltaVel.Core.Pooling;
-using SeltaVel.Core.StateMachines.Bool;
 using SeltaVel.Core.Threading.Pools;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.Units;
 using SeltaVel.Effects.Pools.Impacts;
-using SeltaVel.Effects.Trails;
 using SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.DamageModels;
@@ -711,7 +708,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			if (ok)
 			{
 				var c = hit.DamageableObject.GetC();
-				return this.Explode(c, hit.BlockHit, hit.DynamicJustPriorToCellInPointGlobal, hit);
+				return this.Explode(c, hit.BlockHit, () => hit.DynamicJustPriorToCellInPointGlobal, hit);
 			}
 
 			return false;

@@ -133,7 +133,7 @@ namespace SeltaVel.Ftd.Game.Pools
 				float start2 = (P.Active ? ProjectileProfiler.Instance.CastingObjects.Start() : 0f);
 				ObjectCasting.Balloons(gridCastReturn);
 				// Shields whose type is 0 are not cast against.
-				ObjectCasting.ShieldsQuick(gridCastReturn, (ShieldProjector t) => t.ShieldData.Type != 0);
+				ObjectCasting.ShieldsQuick(gridCastReturn, (ShieldProjector t) => t.ShieldData.Type != enumShieldType.none);
 				ObjectCasting.Avatars(gridCastReturn);
 				if (P.Active)
 				{
@@ -179,7 +179,7 @@ namespace SeltaVel.Ftd.Game.Pools
 				gridCastReturn.CountStartingPoint = false;
 				float start2 = (P.Active ? ProjectileProfiler.Instance.CastingObjects.Start() : 0f);
 				ObjectCasting.Balloons(gridCastReturn);
-				ObjectCasting.ShieldsQuick(gridCastReturn, (ShieldProjector t) => t.ShieldData.Type != 0);
+				ObjectCasting.ShieldsQuick(gridCastReturn, (ShieldProjector t) => t.ShieldData.Type != enumShieldType.none);
 				ObjectCasting.Avatars(gridCastReturn);
 				pState.BarrierCondition = gridCastReturn.FinalBarrierCondition;
 				if (InteractWithMissilesAndCrams)
@@ -207,7 +207,7 @@ namespace SeltaVel.Ftd.Game.Pools
 							return ProjectileUpdateType.Deactivate;
 						}
 						GridCastHit firstHit = gridCastReturn.FirstHit;
-						if (fnInertialFusing != null && fnInertialFusing(firstHit.DynamicJustPriorToCellInPointGlobal, currentVelocity, pState.VelocityVector, firstHit))
+						if (fnInertialFusing != null && fnInertialFusing(() => firstHit.DynamicJustPriorToCellInPointGlobal, currentVelocity, pState.VelocityVector, firstHit))
 						{
 							gridCastReturn.FinishedWithForNow();
 							return ProjectileUpdateType.Deactivate;

@@ -6,7 +6,6 @@ using SeltaVel.Core.UiSounds;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ui.Displayer;
 using UnityEngine;
-using SeltaVel.PlayerProfiles._Modules._KeyMapping;
 using SeltaVel.Ftd.LearningMaterial.LearningHelp;
 
 #endregion

@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Matrices;
 using SeltaVel.Core.Returns;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using UnityEngine;
-using BThreading;
 using SeltaVel.Core.Maths;
 using SeltaVel.Core.Returns.Positions;
-using SeltaVel.Core.Returns.Velocities;
 using SeltaVel.Ftd.Planets.World;
 
 namespace SeltaVel.Ftd.Missiles.Blueprints

@@ -1,6 +1,5 @@
 using System.Linq;
 using SeltaVel.Core.Help;
-using SeltaVel.Core.Raycasts;
 using SeltaVel.Core.Timing;
 using SeltaVel.Core.Unity;
 using SeltaVel.Core.Widgets;
@@ -13,11 +12,9 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Constructs.Modules.Main.Water;
 using System.Security.Permissions;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
-using SeltaVel.Core.Displayer;
 using SeltaVel.Core.Maths;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Core.Unity.Rendering;
-using SeltaVel.ModLoaderLoader;
 using SeltaVel.Effects.Regulation.Particles;
 using SeltaVel.Effects;
 using SeltaVel.Profiling;

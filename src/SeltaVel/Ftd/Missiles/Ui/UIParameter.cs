@@ -91,8 +91,8 @@ namespace SeltaVel.Ftd.Missiles.Ui {
 				_format = format;
 			}
 
-			_min = min;
-			_max = max;
+			Min = min;
+			Max = max;
 			// Bounds are set before the default so the new default is held against the new range.
 			AlterDefault(defaultValue);
 		}

@@ -224,7 +224,7 @@ namespace SeltaVel.Ftd.Modes.Changing
 			// Forces with an Other mandate or no usage are dropped before counting, so the spacing
 			// uses only spawned ones.
 			forces = (from t in forces
-			where t.Mandate != Mandates.Other && t.Usage != enumUseOption.none
+			where t.Mandate != enumForceMandate.none && t.Usage != enumUseOption.none
 			select t).ToList<InstanceForceUsageSpec>();
 			int count = forces.Count;
 			for (int i = 0; i < count; i++)

@@ -16,7 +16,6 @@ using SeltaVel.Ftd.Avatar.Movement;
 using SeltaVel.Ftd.Persistence.Inits;
 using Assets.Scripts;
 using SeltaVel.Ftd.Planets;
-using SeltaVel.Core.Prepare.Forms;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.Ftd.Game.Pools;
@@ -30,16 +29,10 @@ using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Core.Id;
 using SeltaVel.Ftd.Planets.Instances.Headers;
-using SeltaVel.Effects.SoundSystem.Internal;
 using SeltaVel.Ftd.Game.PositionAdjustment;
-using SeltaVel.Core.Timer.Interfaces;
 using SeltaVel.Core.ResourceAccess;
-using SeltaVel.Core.Easings;
 using SeltaVel.Ui.Consoles.Styles;
-using SeltaVel.Common.Display;
 using SeltaVel.Effects.SoundSystem;
-using SeltaVel.Core.Timing.Internal;
-using SeltaVel.Common.Colliders.Lookup;
 using SeltaVel.Effects.Pools.Trails;
 
 namespace SeltaVel.Ftd.Modes.CustomBattleMode

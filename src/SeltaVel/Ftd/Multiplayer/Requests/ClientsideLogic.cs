@@ -67,7 +67,7 @@ namespace SeltaVel.Ftd.Multiplayer.Requests
             {
                 var US = BuildChecks.AddSubConstruct(R.ReferenceFrameViewId.NVID2C(),
                     (Vector3i)R.WorldPosition.ToSingle(), R.WorldRotation,
-                    R.GetBlueprint(), silent: false);
+                    R.GetBlueprint(), false);
                 // Assigns the host-chosen network view so later messages reach this sub-construct.
                 US.MP.SetNvid(nvid);
 
@@ -75,7 +75,7 @@ namespace SeltaVel.Ftd.Multiplayer.Requests
             else if (R.Source == SpawnSource.TransferDatabasePrefab)
             {
                 PrefabSaveAndLoad.PlacePrefabLocal(R.GetBlueprint(), R.ReferenceFrameViewId.NVID2C(),
-                    R.WorldRotation, R.WorldPosition.ToInt(), R.TeamToSpawnOn, R.Mirror, announce: false);
+                    R.WorldRotation, R.WorldPosition.ToInt(), R.TeamToSpawnOn, R.Mirror);
 
             }
             else

@@ -8,24 +8,10 @@ using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames;
 using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
-using SeltaVel.Core.UniverseRepresentation.Strings;
-using SeltaVel.Core.UniverseRepresentation.Vectors;
-using SeltaVel.Editor.Api.CreationDeletion.Creations.IO;
 using SeltaVel.Ftd.Planets.LoadingAndSaving.MapGenerationLogic;
 using SeltaVel.Ftd.Terrain;
 using SeltaVel.Game;
-using SeltaVel.Game.Vision;
 using SeltaVel.Profiling;
-using SeltaVel.SplashSpashSplashMusic;
-using SeltaVel.Terrain.Chunks.ChunkBuilder;
-using SeltaVel.Terrain.Edits;
-using SeltaVel.Thumbnails;
-using SeltaVel.ToolBoxes;
-using SeltaVel.Ui.StartUp;
-using SeltaVel.Ui.StartUp.Logos;
-using SeltaVel.Ui.StartUp.Menu;
-using SeltaVel.Ui.StartUp.Modding.ErrorHandling;
-using SeltaVel.Ui.StartUp.Modding.Verification;
 using UnityEngine;
 
 namespace SeltaVel.Ftd.Planets.LoadingAndSaving

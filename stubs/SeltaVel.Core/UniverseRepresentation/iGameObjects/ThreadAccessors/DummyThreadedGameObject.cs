@@ -32,7 +32,14 @@ namespace SeltaVel.Core.UniverseRepresentation.iGameObjects.ThreadAccessors
 
 		public Rigidbody Rigidbody => null;
 
-		public IGlobalPosition GlobalPosition => null;
+		public IGlobalPosition GlobalPosition { get; private set; }
+
+		/// <summary>Keeps the global position it is given, cleaning up the old one.</summary>
+		public void SetFrame(IGlobalPosition globalPosition)
+		{
+			GlobalPosition?.CleanUp();
+			GlobalPosition = globalPosition;
+		}
 
 		public Vector3 SafePosition => THE_POSITION;
 

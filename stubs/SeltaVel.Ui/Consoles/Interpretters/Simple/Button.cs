@@ -41,7 +41,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 		{
 		}
 
-		public static Button Quick(string name, IToolTip toolTip, Action action)
+		public static Button Quick(string name, ToolTip toolTip, Action action)
 		{
 			return new Button(new VA<string>(name), new VA<IToolTip>(toolTip), null, action);
 		}

@@ -13,6 +13,15 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 
 		public int Count => Us.Count;
 
+		/// <summary>
+		/// The stored number at the index.
+		/// </summary>
+		public int this[int index]
+		{
+			get { return Us[index]; }
+			set { Us[index] = value; }
+		}
+
 		public void Add(int value)
 		{
 			Us.Add(value);

@@ -13,7 +13,7 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 	/// </summary>
 	public class PrototypeSystem
 	{
-		public uint UniqueId { get; }
+		public uint UniqueId { get; set; }
 
 		/// <summary>
 		/// Called whenever SomethingChanged is.
@@ -41,14 +41,39 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 
 		/// <summary>
 		/// Sets the one action called whenever SomethingChanged is (replacing any earlier one);
-		/// callNow calls it at once as well.
+		/// callNow calls it at once as well. The variables of the set that belong to no set yet are
+		/// made this set's, so that a change of any of them calls it.
 		/// </summary>
 		public void SetChangeAction(Action action, bool callNow = false)
 		{
 			_changeAction = action;
+			foreach (KeyValuePair<string, IVar> pair in GetVariables())
+			{
+				Var variable = pair.Value as Var;
+				if (variable != null && variable.Owner == null)
+				{
+					variable.Owner = this;
+				}
+			}
 			if (callNow && action != null)
 			{
 				action();
+			}
+		}
+
+		/// <summary>
+		/// Links every variable of the set whose value lives on another object (see Var's
+		/// backing source) to that object, the source.
+		/// </summary>
+		public void LinkUp(object source)
+		{
+			foreach (KeyValuePair<string, IVar> pair in GetVariables())
+			{
+				Var variable = pair.Value as Var;
+				if (variable != null)
+				{
+					variable.LinkUp(source);
+				}
 			}
 		}
 
@@ -140,6 +165,14 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 		}
 
 		/// <summary>
+		/// Saves everything (SaveCriteria.Both).
+		/// </summary>
+		public void Save(SuperSaverBytesWithId s)
+		{
+			Save(s, SaveCriteria.Both);
+		}
+
+		/// <summary>
 		/// Writes every variable, and every sub-pack, as an entry keyed by its member name.
 		/// </summary>
 		public virtual void Save(SuperSaverBytesWithId s, SaveCriteria criteria)
@@ -152,6 +185,14 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 			{
 				s.Write(KeyOf(pair.Key), Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(pair.Value.ToJsonValues())));
 			}
+		}
+
+		/// <summary>
+		/// Loads everything (SaveCriteria.Both), saved in the given version.
+		/// </summary>
+		public bool Load(SuperSaverBytesWithId s, Version version)
+		{
+			return Load(s, SaveCriteria.Both, version);
 		}
 
 		/// <summary>

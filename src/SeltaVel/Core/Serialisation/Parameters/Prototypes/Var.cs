@@ -8,6 +8,11 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 	/// </summary>
 	public abstract class Var : IVar
 	{
+		/// <summary>
+		/// The data object the variable belongs to, when one was given; it hears of every change.
+		/// </summary>
+		public PrototypeSystem Owner { get; set; }
+
 		public abstract Type ValueType { get; }
 
 		public abstract object UsObject { get; set; }
@@ -20,5 +25,13 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 		/// Forgets everyone registered to hear of changes.
 		/// </summary>
 		public abstract void ClearChangeActions();
+
+		/// <summary>
+		/// Makes a variable whose value lives on another object read and write it there from now
+		/// on; other variables ignore it.
+		/// </summary>
+		public virtual void LinkUp(object source)
+		{
+		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using SeltaVel.Core.Response;
 
 namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 {
@@ -15,15 +16,17 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 
 		private readonly List<Action<T, T, ChangeFunctionCallType>> _changeActions = new List<Action<T, T, ChangeFunctionCallType>>();
 
+		private readonly List<Action<T, ChangeFunctionCallType>> _justSetActions = new List<Action<T, ChangeFunctionCallType>>();
+
+		/// <summary>
+		/// Where the value really lives, for a variable made on a backing source; null otherwise.
+		/// </summary>
+		private readonly IBackingSource<T> _source;
+
 		/// <summary>
 		/// The value the variable started with, which Reset returns it to.
 		/// </summary>
 		public T Initial { get; protected set; }
-
-		/// <summary>
-		/// The data object the variable belongs to, when one was given.
-		/// </summary>
-		public PrototypeSystem Owner { get; set; }
 
 		/// <summary>
 		/// Whether a change with nobody registered to hear it is worth reporting.
@@ -41,10 +44,25 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 			Owner = owner;
 		}
 
+		/// <summary>
+		/// A variable whose value lives in the source: once the source is linked to its object (see
+		/// LinkUp) reads and writes go there; until then the source keeps the value itself.
+		/// </summary>
+		public Var(IBackingSource<T> source)
+		{
+			_source = source;
+			Initial = source.Get();
+			_us = Initial;
+		}
+
 		public virtual T Us
 		{
 			get
 			{
+				if (_source != null)
+				{
+					_us = _source.Get();
+				}
 				return _us;
 			}
 			set
@@ -98,8 +116,16 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 		/// </summary>
 		public void Set(T value, ChangeFunctionCallType why)
 		{
-			T old = _us;
+			T old = _source != null ? _source.Get() : _us;
 			_us = value;
+			if (_source != null)
+			{
+				_source.Set(value);
+			}
+			for (int i = 0; i < _justSetActions.Count; i++)
+			{
+				_justSetActions[i](value, why);
+			}
 			if (!EqualityComparer<T>.Default.Equals(old, value))
 			{
 				CallChangeActions(value, old, why);
@@ -119,6 +145,10 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 			if (response == ChangeResponseType.NoAction)
 			{
 				_us = value;
+				if (_source != null)
+				{
+					_source.Set(value);
+				}
 				return;
 			}
 			Set(value, ChangeFunctionCallType.External);
@@ -146,9 +176,36 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 			SetChangeAction((T newValue, T oldValue, ChangeFunctionCallType why) => action(), callNow, addToExisting);
 		}
 
+		/// <summary>
+		/// Registers an action told the new value and the reason on every set, even when the value
+		/// does not change. With callNow it hears the current value at once; unless addToExisting,
+		/// it replaces the actions registered before.
+		/// </summary>
+		public void SetJustSetAction(Action<T, ChangeFunctionCallType> action, bool callNow = false, bool addToExisting = false)
+		{
+			if (!addToExisting)
+			{
+				_justSetActions.Clear();
+			}
+			_justSetActions.Add(action);
+			if (callNow)
+			{
+				action(Us, ChangeFunctionCallType.FirstTime);
+			}
+		}
+
 		public override void ClearChangeActions()
 		{
 			_changeActions.Clear();
+			_justSetActions.Clear();
+		}
+
+		public override void LinkUp(object source)
+		{
+			if (_source != null)
+			{
+				_source.LinkUp(source);
+			}
 		}
 
 		/// <summary>

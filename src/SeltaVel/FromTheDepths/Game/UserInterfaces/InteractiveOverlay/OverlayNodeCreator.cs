@@ -126,7 +126,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
             };
 
             head.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_Play", "Play!", true), IsOk = () => ForceManager.Instance.CanIPlayForce(f) == enumForcePlayPermission.OK, Action = () => ForcePlayingAndPulling.PlayForce(f, PlayPullRequestSource.Player) });
-            head.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_Warp", "Warp!", true), IsOk = () => f.GetWarpOptions() != ForceWarpOption.None, Action = () => f.TeleportingToThisForce() });
+            head.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_Warp", "Warp!", true), IsOk = () => f.GetWarpOptions() != enumWarpOptions.none, Action = () => f.TeleportingToThisForce() });
             // The GUI is opened first, then the selection is changed, so the fleet screen shows
             // this force when it appears.
             head.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_FullGui", "Full Gui", true), Action = () => { FleetControlGUI.Instance.ActivateGui(SeltaVel.Ui.Displayer.GuiActivateType.ByScript); FFSelection.data.AddToSelectedForces(f, SeltaVel.Core.Enumerations.AdditionType.Add); FFSelection.data.ChangeView(enumForceFleetView.force, ViewChange.WipeOldCategory); } });
@@ -153,7 +153,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
                 C = C
             };
 
-            if (C.GetForce().GetWarpOptions() != ForceWarpOption.None)
+            if (C.GetForce().GetWarpOptions() != enumWarpOptions.none)
             {
                 head.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_Warp", "Warp!", true), Action = () => C.GetForce().TeleportingToThisForce() });
             }

@@ -111,7 +111,7 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
         {
             // The blueprint travels by a separate transfer, and only its id goes in the command
             // packet.
-            var id = BlueprintTransfer.Instance.SendBlueprint(prefab, NetworkPlayer, TransferUsage.Prefab);
+            var id = BlueprintTransfer.Instance.SendBlueprint(prefab, Core.Net.NetworkPlayer, TransferUsage.Prefab);
             PassToServer(new []{id});
             GUISoundManager.GetSingleton().PlayBuildSound();
         }

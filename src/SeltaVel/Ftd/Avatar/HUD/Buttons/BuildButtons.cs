@@ -6,8 +6,6 @@ using SeltaVel.Common.ChunkCreators.Chunks;
 using SeltaVel.Common.Lore;
 using SeltaVel.Core;
 using SeltaVel.Core.Control;
-using SeltaVel.Core.Displayer.AdvInputs;
-using SeltaVel.Core.TreeReader;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Localisation;
@@ -15,7 +13,6 @@ using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.Modding;
 using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui;
-using SeltaVel.Ui.Buttons;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Elements;
 using SeltaVel.Ui.Tips;
@@ -172,7 +169,7 @@ namespace SeltaVel.Ftd.Avatar.HUD.Buttons
                         200f)))
                 {
                     case InputType.Left:
-                        AiUiBuilder.LaunchUi(aiNode);
+                        AiUiBuilder.LaunchUi(aiNode, GuiActivateType.Standard);
                         break;
                     case InputType.Right:
                         // Right click opens both controllers; ForceUnique on the pitch window

@@ -65,7 +65,7 @@ namespace SeltaVel.Ftd.BasicResources.Resources.Distribution
         {
             this.C = (I_Targetable) null;
             this.aimPoint?.CleanUp();
-            this.aimPoint = (AimPoint) null;
+            this.aimPoint = null;
         }
     }
 }

@@ -30,8 +30,6 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 	using SeltaVel.Ui.Layouts.DropDowns;
 	using SeltaVel.Ui.Special.PopUps;
 	using SeltaVel.Ui.Tips;
-	using SeltaVel.Ui.Tips.NonGeneric;
-	using SpawnEnum;
 	using UnityEngine;
 	using static SeltaVel.Core.Help.Rounding;
 	using ToolTip = SeltaVel.Ui.Tips.ToolTip;

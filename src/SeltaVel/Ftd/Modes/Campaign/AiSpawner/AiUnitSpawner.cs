@@ -21,7 +21,7 @@ namespace SeltaVel.Ftd.Modes.Campaign.AiSpawner
         /// </summary>
         public Fleet SpawnExactThing(FactionObjectId idToBuild, ObjectId idOfNewFleet = null)
         {
-            WorldSpecificationFactionDesign design = idToBuild.GetDesignOfFaction();
+            WorldSpecificationFactionDesign design = WorldSpecificationFactionDesigns.GetDesignOfFaction(idToBuild);
 
             if (design == null)
                 return null;

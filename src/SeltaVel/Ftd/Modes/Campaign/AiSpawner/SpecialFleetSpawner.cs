@@ -1,6 +1,7 @@
 using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
+using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Factions.SpecialFleets;
 using SeltaVel.Ftd.Planets.World;
 using SeltaVel.Modding;
@@ -17,7 +18,7 @@ namespace SeltaVel.Ftd.Modes.Campaign.AiSpawner
 
         public Fleet SpawnSpecialFleet(FactionObjectId id, int strength)
         {
-            return this.SpawnSpecialFleet(id.GetSpecialFleetOfFaction(), strength);
+            return this.SpawnSpecialFleet(WorldSpecificationFactionSpecialFleets.GetSpecialFleetOfFaction(id), strength);
         }
 
         /// <summary>
@@ -56,7 +57,7 @@ namespace SeltaVel.Ftd.Modes.Campaign.AiSpawner
                         global.y = specialFleet.AltitudeOverride;
                     }
 
-                    var design = spec.GetDesignOfFaction();
+                    var design = WorldSpecificationFactionDesigns.GetDesignOfFaction(spec);
                     
                     if (design == null)
                         continue;
@@ -69,7 +70,7 @@ namespace SeltaVel.Ftd.Modes.Campaign.AiSpawner
                 for (int i = 0; i < count; i++)
                 {
                     var spec = specialFleet.GetBlueprintModIfNeccessary(i);
-                    var design = spec.GetDesignOfFaction();
+                    var design = WorldSpecificationFactionDesigns.GetDesignOfFaction(spec);
                     
                     if (design == null)
                         continue;

@@ -52,7 +52,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 				// Loading a vehicle is faded out when the build bar loading rules are anything
 				// other than Off.
 				I.LoadVehicleCampaign();
-			})).FadeOut = M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>((global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I) => InstanceSpecification.i.Header.CommonSettings.BuildBarRules != BuildBarLoadingRules.Off);
+			})).FadeOut = M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>((global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I) => InstanceSpecification.i.Header.CommonSettings.BuildBarRules != global::SeltaVel.Ftd.Planets.Instances.Headers.BuildBarRules.Off);
 			this.EndHorizontalButton();
 			this.ButtonHorizontal<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(CampaignTab._locFile.Get("Button_OpenManual", "Open manual", true), CampaignTab._locFile.Get("Button_OpenManual_Tip", "Open the manual to read about the game's core systems", true), R_Icons.MenuOpenManual.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{

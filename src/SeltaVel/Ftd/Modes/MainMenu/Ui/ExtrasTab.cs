@@ -88,11 +88,11 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 
 			// Objectives and diplomacy open the same faction screen and share the F1 key. Only
 			// their fade conditions differ.
-			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton3 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Objectives", "[F1] Mission Objectives", true), _locFile.Get("Button_Objectives_Tip", "View mission / campaign objectives", true), (I) => new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGui(GuiActivateType.Exclusive, true, null, null, false)));
+			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton3 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Objectives", "[F1] Mission Objectives", true), _locFile.Get("Button_Objectives_Tip", "View mission / campaign objectives", true), (I) => new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGui(GuiActivateType.Exclusive)));
 			// Greyed out in the single-player designer, where there are no objectives.
 			subjectiveButton3.FadeOut = M.m(InstanceSpecification.i.Header.IsSinglePlayerDesigner);
 
-			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton4 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Diplomacy", "[F1] Diplomacy", true), _locFile.Get("Button_Diplomacy_Tip", "View diplomacy", true), (I) => new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGui(GuiActivateType.Exclusive, true, null, null, false)));
+			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton4 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Diplomacy", "[F1] Diplomacy", true), _locFile.Get("Button_Diplomacy_Tip", "View diplomacy", true), (I) => new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGui(GuiActivateType.Exclusive)));
 			subjectiveButton4.FadeOut = M.m(!InstanceSpecification.i.Header.CommonSettings.DisplayRelationshipMatrix);
 
 			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton5 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Connections", "[F2] Multiplayer connections", true), _locFile.Get("Button_Connections_Tip", "View multiplayer connections", true), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)

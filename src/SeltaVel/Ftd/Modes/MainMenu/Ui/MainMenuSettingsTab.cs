@@ -1,7 +1,4 @@
-using SeltaVel.Common.Display;
-using SeltaVel.Common.Genealogy;
-using SeltaVel.Common.Genealogy.ReferencingAndLoading;
-using SeltaVel.Common.Tips.Paths;
+using SeltaVel.Core.AnalyticLogging;
 using SeltaVel.Core.Constants;
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.FilesAndFolders;
@@ -19,9 +16,6 @@ using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Styles;
 using SeltaVel.Ui.Displayer;
-using SeltaVel.Ui.Displayer.Handlers.Core;
-using SeltaVel.Ui.Displayer.Handlers.Types;
-using SeltaVel.Ui.Displayer.Previews;
 using SeltaVel.Ui.Displayer.Types;
 using SeltaVel.Ui.Elements;
 using SeltaVel.Ui.Tips;

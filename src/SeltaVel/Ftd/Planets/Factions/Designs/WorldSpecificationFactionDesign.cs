@@ -765,8 +765,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
             // blueprint and put back afterwards.
             ForceTravelRestrictions travelRestrictions = this.ZENLELIX.TravelRestrictions;
             this.ZENLELIX.CopyFrom(BP.ZENLELIX.ZENLELIX);
-            this.MinimumDimensions = BP.MinCords;
-            this.MaximumDimensions = BP.MaxCords;
+            this.MinimumDimensions = (Vector3i)BP.MinCords;
+            this.MaximumDimensions = (Vector3i)BP.MaxCords;
             this.ConstructableType = BP.GetConstructableType();
             this.ResourceCost = BP.CalculateResourceCost(ValueQueryType.SubsAndDrones);
             this.ZENLELIX.TravelRestrictions = travelRestrictions;

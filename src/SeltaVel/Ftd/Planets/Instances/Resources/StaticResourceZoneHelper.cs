@@ -57,7 +57,7 @@ namespace SeltaVel.Ftd.Planets.Instances.Resources
 		/// radius. The first matching zone in registration order wins, so overlapping zones resolve
 		/// by order.
 		/// </summary>
-		public static bool AmIInResourceZone( Vector3 globalPos, out IResourceZone selectedZone, bool includeMergedZones )
+		public static bool AmIInResourceZone( this Vector3 globalPos, out IResourceZone selectedZone, bool includeMergedZones )
 		{
 			selectedZone = null;
 

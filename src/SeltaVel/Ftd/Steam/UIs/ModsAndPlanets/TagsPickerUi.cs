@@ -37,7 +37,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets
         {
             // Each setter re-checks PublishingLocked because fading a control out does not by
             // itself stop its callback from writing to the subscription.
-            segment.AddInterpretter(new TextInput<ISubscription>(subscription, M.m(I => I.Title), _locFile.Get("Input_WorkshopTitle", "Workshop Title", true), _locFile.Get("Input_WorkshopTitle_Tip", "The name of the item on the workshop", true),
+            segment.AddInterpretter(new TextInput<ISubscription>(subscription, M.m<ISubscription>(I => I.Title), _locFile.Get("Input_WorkshopTitle", "Workshop Title", true), _locFile.Get("Input_WorkshopTitle_Tip", "The name of the item on the workshop", true),
                 (I, s) =>
                 {
                     if (!locked.PublishingLocked)
@@ -47,9 +47,9 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets
                         I.Title = Strings.CleanString(s);
                     }
                 }))
-                    .FadeOut = M.m(I => locked.PublishingLocked);
+                    .FadeOut = M.m<ISubscription>(I => locked.PublishingLocked);
 
-            segment.AddInterpretter(new TextInput<ISubscription>(subscription, M.m(I => I.Description), _locFile.Get("Input_WorkshopDescription", "Workshop Description", true), _locFile.Get("Input_WorkshopDescription_Tip", "The description of the workshop item", true),
+            segment.AddInterpretter(new TextInput<ISubscription>(subscription, M.m<ISubscription>(I => I.Description), _locFile.Get("Input_WorkshopDescription", "Workshop Description", true), _locFile.Get("Input_WorkshopDescription_Tip", "The description of the workshop item", true),
                 (I, s) =>
                 {
                     if (!locked.PublishingLocked)
@@ -57,7 +57,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets
                         I.Description = s;
                     }
                 }))
-                    .FadeOut = M.m(I => locked.PublishingLocked);
+                    .FadeOut = M.m<ISubscription>(I => locked.PublishingLocked);
         }
 
         //  ------------------------------
@@ -103,7 +103,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets
 
             ScreenSegmentStandard s2 = screen.CreateStandardSegment();
             // Shows the live tag list in italics; an empty list gives an empty italic line.
-            s2.AddInterpretter(SubjectiveDisplay<List<string>>.Quick(tagsList, M.m(I => "<i>" + Strings.CommaSeparate(I, s => s) + "</i>"),
+            s2.AddInterpretter(SubjectiveDisplay<List<string>>.Quick(tagsList, M.m<List<string>>(I => "<i>" + Strings.CommaSeparate(I, s => s) + "</i>"),
                 _locFile.Get("Display_TagsList_Tip", "The list of tags you're using", true)));
         }
     }

@@ -33,6 +33,11 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 
 		public Var<bool> IsUsingVelocityInsteadOfForward { get; } = new Var<bool>(false);
 
+		protected override bool UsesVelocityInsteadOfForward
+		{
+			get { return IsUsingVelocityInsteadOfForward.Us; }
+		}
+
 		/// <summary>Within this distance (metres) of the goal it counts as reached.</summary>
 		public Var<float> OrderReachedThreshold { get; } = new Var<float>(100f);
 

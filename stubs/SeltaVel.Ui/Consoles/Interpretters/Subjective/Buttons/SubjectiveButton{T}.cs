@@ -42,7 +42,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons
 		{
 		}
 
-		public static SubjectiveButton<T> Quick(T subject, string name, IToolTip toolTip, Action<T> action)
+		public static SubjectiveButton<T> Quick(T subject, string name, ToolTip toolTip, Action<T> action)
 		{
 			return new SubjectiveButton<T>(subject, M.m<T>(name), M.m<T>(toolTip), null, action);
 		}

@@ -43,7 +43,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices
 		{
 		}
 
-		public static SubjectiveToggle<T> Quick(T subject, string name, IToolTip toolTip, Action<T, bool> set, Func<T, bool> get)
+		public static SubjectiveToggle<T> Quick(T subject, string name, ToolTip toolTip, Action<T, bool> set, Func<T, bool> get)
 		{
 			return new SubjectiveToggle<T>(subject, M.m<T>(name), M.m<T>(toolTip), set, null, get);
 		}

@@ -65,7 +65,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers
 			return Slider(data, nameGetter, f => Mathf.RoundToInt(f * 100f) + "%");
 		}
 
-		public static SubjectiveFloatClampedWithNub<Var<float>> SliderNub<TData>(TData data, Func<TData, string> nameGetter, Func<float, string> formatter = null)
+		public static SubjectiveFloatClampedWithNub<Var<float>> SliderNub<TData>(this TData data, Func<TData, string> nameGetter, Func<float, string> formatter = null)
 		{
 			Var<float> v = FindVar<TData, Var<float>>(data, nameGetter);
 			VarFloatClamp c = v as VarFloatClamp;
@@ -86,7 +86,7 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers
 			return new SubjectiveFloatClampedWithNub<Var<int>>(M.m<Var<int>>(c != null ? c.Min : 0f), M.m<Var<int>>(c != null ? c.Max : 100f), M.m<Var<int>>(x => (float)x.Us), M.m<Var<int>>(1f), v, M.m<Var<int>>(Label(data, nameGetter)), (x, f) => x.Us = Mathf.RoundToInt(f), formatter == null ? null : (Func<Var<int>, float, string>)((x, f) => formatter(f)));
 		}
 
-		public static SubjectiveFloatClampedWithBarFromMiddle<Var<float>> SliderFromMiddle<TData>(TData data, Func<TData, string> nameGetter, Func<float, string> formatter = null)
+		public static SubjectiveFloatClampedWithBarFromMiddle<Var<float>> SliderFromMiddle<TData>(this TData data, Func<TData, string> nameGetter, Func<float, string> formatter = null)
 		{
 			Var<float> v = FindVar<TData, Var<float>>(data, nameGetter);
 			VarFloatClamp c = v as VarFloatClamp;

@@ -15,7 +15,6 @@ using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
 using SeltaVel.Localisation.Widgets;
-using SeltaVel.Modding.Types.Definitions.Components.Enums;
 using UnityEngine;
 using SeltaVel.Core.ChangeControl;
 using Marker = SeltaVel.Ftd.Avatar.Build.Marker;

@@ -2,7 +2,6 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 {
 	using SeltaVel.Core;
 	using SeltaVel.Core.Help;
-	using SeltaVel.Core.IOInterfaces.StandardInputOutput;
 	using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 	using SeltaVel.Localisation;
 	using SeltaVel.Localisation.Runtime.FileManagers.Files;

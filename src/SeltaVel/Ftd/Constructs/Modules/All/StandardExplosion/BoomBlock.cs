@@ -39,7 +39,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 		{
 			currentHealth = 0f;
 			SeparateBlock(MainConstruct.GunnerReward, true, false);
-			ExplosionCreator.Explosion(GetConstructableOrSubConstructable(), new ExplosionDamageDescription(MainConstruct.GetGunnerReward(), Data.ExplosionPower, Data.ExplosionRadius, GameWorldPosition, true, true));
+			ExplosionCreator.Explosion(GetConstructableOrSubConstructable(), new ExplosionDamageDescription(MainConstruct.GunnerReward, Data.ExplosionPower, Data.ExplosionRadius, GameWorldPosition, true, true));
 		}
 
 		/// <summary>

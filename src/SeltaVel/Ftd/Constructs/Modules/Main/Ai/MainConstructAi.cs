@@ -30,7 +30,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Ai
         {
             if (Active)
             {
-                NodeSet aiNodes = _construct.NodeSets.AiNodes;
+                AiNodeSet aiNodes = _construct.NodeSets.AiNodes;
                 for (int i = 0; i < aiNodes.NodeCount; i++)
                 {
                     aiNodes.Nodes[i].AiControlRoutine(dt);

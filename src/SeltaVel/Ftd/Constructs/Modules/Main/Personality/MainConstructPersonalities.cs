@@ -1,5 +1,3 @@
-using SeltaVel.Core.EventSystem;
-
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 
 namespace SeltaVel.Ftd.Constructs.Modules.Main.Personality
@@ -15,6 +13,14 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Personality
         public MainConstructPersonalities()
         {
             Data.Tracks.SetChangeAction(OnChangeOfTracks);
+        }
+
+        /// <summary>
+        /// Called when Tracks changes. Nothing reads the personality's tracks, so there is nothing
+        /// to bring up to date.
+        /// </summary>
+        private void OnChangeOfTracks()
+        {
         }
     }
 	public class Packet : PrototypeSystem

@@ -9,7 +9,6 @@ using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
-using SeltaVel.Ui.Consoles.Interpretters.Subjective.Statuses;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Tips;
 

@@ -11,9 +11,7 @@ using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
-using SeltaVel.Ui.Consoles.Types;
 using UnityEngine;
-using SeltaVel.Effects.Particles.Explosions;
 using SeltaVel.Ui.Tips;
 
 namespace SeltaVel.Ftd.Modes.Missions.UI.New

@@ -252,8 +252,8 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces
             BlueprintAssigned = newBlueprint;
             Name = BlueprintAssigned.blueprintName;
             ZENLELIX = new ConstructableSpecialInfo(BlueprintAssigned.ZENLELIX.ZENLELIX);
-            MinimumDimensions = BlueprintAssigned.MinCords;
-            MaximumDimensions = BlueprintAssigned.MaxCords;
+            MinimumDimensions = (Vector3i)BlueprintAssigned.MinCords;
+            MaximumDimensions = (Vector3i)BlueprintAssigned.MaxCords;
             ConstructableType = BlueprintAssigned.GetConstructableType();
             // The cost counts subs and drones as well.
             ResourceCost = BlueprintAssigned.CalculateResourceCost(ValueQueryType.SubsAndDrones);

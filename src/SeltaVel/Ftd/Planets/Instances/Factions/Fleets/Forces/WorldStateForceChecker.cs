@@ -205,7 +205,7 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces
                 var faction = InstanceSpecification.i.Factions.GetFaction(f.FactionId);
                 if (faction != null)
                 {
-                    if (faction.eController != enumFactionControllerType.player)
+                    if (faction.eController != FactionController.None)
                     {
                         issue.AddError(new ErrorReturn
                         {

@@ -1,3 +1,4 @@
+using Assets.Scripts.Gui;
 using Assets.Scripts.Persistence;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.UserInterfaces;
@@ -25,7 +26,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.Root
 
         public ModChoiceSubject()
         {
-            TreeSelector = ModUtil.GetFileBrowserFor(GameFolders.GetPlayerModFolder());
+            TreeSelector = FtdGuiUtils.GetFileBrowserFor<ModFile, ModFolder>(GameFolders.GetPlayerModFolder());
             // The browser is drawn without UI scaling.
             TreeSelector.ScaleTheUi = false;
             // Each selection change calls OnUpdate. The base does nothing, so derived types can

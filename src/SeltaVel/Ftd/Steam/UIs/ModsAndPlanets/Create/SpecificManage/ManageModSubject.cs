@@ -1,3 +1,4 @@
+using Assets.Scripts.Gui;
 using Assets.Scripts.Persistence;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.UserInterfaces;
@@ -47,7 +48,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificManage
         public void PickAReplacement()
         {
             ModFolder playerModFolder = GameFolders.GetPlayerModFolder();
-            TreeSelectorGuiElement<ModFile, ModFolder> fileBrowserFor = ModUtil.GetFileBrowserFor(playerModFolder);
+            TreeSelectorGuiElement<ModFile, ModFolder> fileBrowserFor = FtdGuiUtils.GetFileBrowserFor<ModFile, ModFolder>(playerModFolder);
             SeltaVel.Ui.Special.PopUps.GuiPopUp.Instance.Add(new PopupTreeView(_locFile.Get("Popup_PickModReplacement", "Pick mod replacement", true), fileBrowserFor,
                 delegate(string s, bool b)
                 {

@@ -26,7 +26,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
 			{
 				// Target folder is the mod root plus the save name, which starts as the workshop
 				// title.
-				return Get.PermanentPaths.RootModDir().Append(this._subscriptionModSaveName).ToString();
+				return System.IO.Path.Combine(Get.PermanentPaths.RootModDir().ToString(), this._subscriptionModSaveName);
 			}
 		}
 

@@ -1,9 +1,10 @@
 // Replacement for the framework's extension methods on the engine's transforms and game objects, written from their callers.
+using System;
 using UnityEngine;
 
 namespace SeltaVel.Core.CSharp
 {
-	public static class UnityExtensions
+	public static class ExtensionMethods
 	{
 		/// <summary>The first transform of the given name below this one (searching depth first), or null.</summary>
 		public static Transform FindInHierarchy(this Transform root, string name)
@@ -24,12 +25,31 @@ namespace SeltaVel.Core.CSharp
 			return null;
 		}
 
+		/// <summary>The first transform under root (depth first) whose name is one of the names, null if none.</summary>
+		public static Transform FindInHierarchy(this Transform root, string[] names)
+		{
+			for (int i = 0; i < root.childCount; i++)
+			{
+				Transform child = root.GetChild(i);
+				if (Array.IndexOf(names, child.name) >= 0)
+				{
+					return child;
+				}
+				Transform found = FindInHierarchy(child, names);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
 		/// <summary>Destroys every child of the transform.</summary>
 		public static void DestroyChildren(this Transform parent)
 		{
 			for (int i = parent.childCount - 1; i >= 0; i--)
 			{
-				Object.Destroy(parent.GetChild(i).gameObject);
+				UnityEngine.Object.Destroy(parent.GetChild(i).gameObject);
 			}
 		}
 

@@ -1,0 +1,107 @@
+// Replacement for the framework's VehicleAiUi, written from its callers.
+using System;
+using System.Collections.Generic;
+using SeltaVel.Ai.Modules;
+using SeltaVel.Ai.Modules.Adjustment;
+using SeltaVel.Ai.Modules.Behaviour;
+using SeltaVel.Ai.Modules.Manoeuvre;
+using SeltaVel.Ui.Consoles;
+using SeltaVel.Ui.Consoles.Interpretters.Simple;
+using SeltaVel.Ui.Consoles.Segments;
+using SeltaVel.Ui.Displayer;
+using SeltaVel.Ui.Tips;
+
+namespace SeltaVel.Ai.Uis
+{
+	/// <summary>
+	/// The window of a vehicle's AI. Its tabs, in this order: behaviours, adjustments, manoeuvres,
+	/// additional routines; then the tabs that were asked for with AddExtraBuilder. The add
+	/// behaviour and add manoeuvre windows it pops up are kept in _poppedUp while open.
+	/// </summary>
+	public class VehicleAiUi : ConsoleUi<AiMaster>
+	{
+		private readonly List<Action<ConsoleWindow>> _extraBuilders = new List<Action<ConsoleWindow>>();
+
+		public ConsoleUi<AiMaster> _poppedUp;
+
+		public VehicleAiUi(AiMaster master) : base(master)
+		{
+		}
+
+		public void AddExtraBuilder(Action<ConsoleWindow> builder)
+		{
+			_extraBuilders.Add(builder);
+		}
+
+		protected override ConsoleWindow BuildInterface(string suggestedName = "")
+		{
+			ConsoleWindow window = NewWindow(0, string.IsNullOrEmpty(suggestedName) ? "AI mainframe" : suggestedName, WindowSizing.GetCentralLarge());
+			window.SetMultipleTabs(new VehicleAiTab(window, _focus, "Behaviours", "The behaviours of this AI: what it does in combat", BuildBehaviours), new VehicleAiTab(window, _focus, "Adjustments", "How the AI adjusts where it goes: altitudes and terrain", BuildAdjustments), new VehicleAiTab(window, _focus, "Manoeuvres", "The manoeuvres of this AI: how it steers", BuildManoeuvres), new VehicleAiTab(window, _focus, "Additional", "Routines run beside the behaviour and manoeuvre", BuildAdditional));
+			foreach (Action<ConsoleWindow> builder in _extraBuilders)
+			{
+				builder(window);
+			}
+			return window;
+		}
+
+		/// <summary>
+		/// Opens the window (add behaviour, add manoeuvre) and keeps it until it is closed.
+		/// </summary>
+		public void PopUp(ConsoleUi<AiMaster> ui)
+		{
+			if (_poppedUp != null && _poppedUp.Windows.Count > 0)
+			{
+				_poppedUp.Windows[0].CloseWindow();
+			}
+			_poppedUp = ui;
+			ui.ActivateGui(GuiActivateType.Standard);
+		}
+
+		private void BuildBehaviours(VehicleAiTab tab)
+		{
+			tab.CreateHeader("Behaviours");
+			ScreenSegmentStandard segment = tab.CreateStandardSegment();
+			segment.AddInterpretter(Button.Quick("Add behaviour", new ToolTip("Add a new behaviour to this AI"), () => PopUp(new AddBehaviourWindow(_focus))));
+			ListRoutines(segment, t => t is BehaviourAbstract, _focus.Pack.SelectedBehaviourId.Us);
+		}
+
+		private void BuildManoeuvres(VehicleAiTab tab)
+		{
+			tab.CreateHeader("Manoeuvres");
+			ScreenSegmentStandard segment = tab.CreateStandardSegment();
+			segment.AddInterpretter(Button.Quick("Add manoeuvre", new ToolTip("Add a new manoeuvre to this AI"), () => PopUp(new AddManeouvre(_focus))));
+			ListRoutines(segment, t => t is ManoeuvreAbstract, _focus.Pack.SelectedManoeuvreId.Us);
+		}
+
+		private void BuildAdditional(VehicleAiTab tab)
+		{
+			tab.CreateHeader("Additional routines");
+			ListRoutines(tab.CreateStandardSegment(), t => t is AdditionalAbsract, 0u);
+		}
+
+		private void BuildAdjustments(VehicleAiTab tab)
+		{
+			tab.CreateHeader("Adjustments");
+			ScreenSegmentStandard segment = tab.CreateStandardSegment();
+			AiAdjustments adjustments = _focus.Pack.Adjustments;
+			segment.AddInterpretter(StringDisplay.Quick("Altitude reference: " + adjustments.AltReferenceType.Us));
+			segment.AddInterpretter(StringDisplay.Quick(string.Format("Minimum altitude above land: {0:0}m", adjustments.MinimumAltitudeAboveLand.Us)));
+			segment.AddInterpretter(StringDisplay.Quick(string.Format("Minimum altitude above water: {0:0}m", adjustments.MinimumAltitudeAboveWater.Us)));
+			segment.AddInterpretter(StringDisplay.Quick(string.Format("Maximum altitude: {0:0}m", adjustments.MaximumAltitude.Us)));
+			segment.AddInterpretter(StringDisplay.Quick(string.Format("Terrain prediction time: {0:0.#}s", adjustments.TerrainPredictionTime.Us)));
+		}
+
+		private void ListRoutines(ScreenSegmentStandard segment, Predicate<AiBaseAbstract> kind, uint selectedId)
+		{
+			foreach (AiBaseAbstract routine in _focus.Pack.Packages)
+			{
+				if (!kind(routine))
+				{
+					continue;
+				}
+				string name = string.IsNullOrEmpty(routine.OurId.Name) ? routine.GetType().Name : routine.OurId.Name;
+				segment.AddInterpretter(StringDisplay.Quick(routine.UniqueId == selectedId ? name + " (selected)" : name));
+			}
+		}
+	}
+}

@@ -1,0 +1,14 @@
+// Replacement for the framework's IAttrib (one variable property of a data type, found by ProtoSync), written from its callers.
+using System.Reflection;
+
+namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
+{
+	public interface IAttrib
+	{
+		/// <summary>The property that holds the variable.</summary>
+		PropertyInfo Property { get; }
+
+		/// <summary>The variable the property holds on the given object, or null when it is not a Var of that value type.</summary>
+		Var<T> GetVar<T>(object owner);
+	}
+}
