@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SeltaVel.Ftd.Constructs.Modules.All.Processing;
 using SeltaVel.Core.Ballistics.External.AimingWithoutDrag;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Core.Timing;

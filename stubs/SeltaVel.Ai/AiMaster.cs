@@ -131,6 +131,21 @@ namespace SeltaVel.Ai
 			return AddRoutine(additional);
 		}
 
+		/// <summary>
+		/// Takes the routine of that guid out of the pack (the selection then moves to what is left).
+		/// </summary>
+		public bool RemovePackage(Guid guid)
+		{
+			AiBaseAbstract routine = Pack.Packages.Find(t => t.OurId.Guid == guid);
+			if (routine == null)
+			{
+				return false;
+			}
+			Pack.Remove(routine);
+			Pack.EnsureSomethingSelected();
+			return true;
+		}
+
 		private T AddRoutine<T>(T routine) where T : AiBaseAbstract
 		{
 			if (routine == null)

@@ -3,9 +3,10 @@
 namespace SeltaVel.Common.Controls
 {
 	/// <summary>
-	/// A module of a block that a construct keeps in a store of modules of its kind.
+	/// A control module of a block; User is the block it belongs to.
 	/// </summary>
 	public interface IModule
 	{
+		IControlUser User { get; }
 	}
 }

@@ -15,6 +15,5 @@ namespace SeltaVel.Common.Controls
 		Orientations OrientationWithRespectToConstruct { get; set; }
 		PropulsionBlockType Type { get; }
 		Var<float> UpScale { get; }
-		IControlUser User { get; }
 	}
 }
