@@ -177,8 +177,8 @@ public abstract class SubConstruct : AllConstruct, ISubConstruct, ISubConstructB
 		SpawnedLocalRotation = localRotation;
 		orientation = OrientationCalcs.DetermineBlockOrientation((SpawnedLocalRotation * Vector3.up)) switch
 		{
-			enumBlockOrientations.forwards => Orientations.Front,
-			enumBlockOrientations.backwards => Orientations.Rear,
+			enumBlockOrientations.forwards => Orientations.Forwards,
+			enumBlockOrientations.backwards => Orientations.Backwards,
 			enumBlockOrientations.left => Orientations.Left,
 			enumBlockOrientations.right => Orientations.Right,
 			enumBlockOrientations.up => Orientations.Up,

@@ -127,6 +127,12 @@ namespace UnityEngine
 			return (int[])m_SubMeshes[submesh].Clone();
 		}
 
+		public void GetTriangles(List<int> triangles, int submesh)
+		{
+			triangles.Clear();
+			triangles.AddRange(m_SubMeshes[submesh]);
+		}
+
 		public int[] GetIndices(int submesh)
 		{
 			return GetTriangles(submesh);

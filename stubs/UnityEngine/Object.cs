@@ -89,6 +89,11 @@ namespace UnityEngine
 			FrameLoop.ScheduleDestroy(obj, t);
 		}
 
+		public static void DestroyObject(Object obj)
+		{
+			Destroy(obj, 0f);
+		}
+
 		public static void DestroyImmediate(Object obj)
 		{
 			if (ReferenceEquals(obj, null) || obj.m_Destroyed)

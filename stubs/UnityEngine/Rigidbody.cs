@@ -216,9 +216,23 @@ namespace UnityEngine
 
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
 		{
-			Vector3 d = worldCenterOfMass - explosionPosition;
+			AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force);
+		}
+
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier)
+		{
+			AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force);
+		}
+
+		/// <summary>
+		/// Pushes away from the explosion, weakening linearly to nothing at the radius; the upwards modifier moves the
+		/// explosion's centre that far down, so the push leans upwards.
+		/// </summary>
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
+		{
+			Vector3 d = worldCenterOfMass - (explosionPosition - Vector3.up * upwardsModifier);
 			float f = explosionRadius > 0f ? 1f - Mathf.Clamp01(d.magnitude / explosionRadius) : 1f;
-			AddForce(d.normalized * explosionForce * f, ForceMode.Force);
+			AddForce(d.normalized * explosionForce * f, mode);
 		}
 
 		public Vector3 GetPointVelocity(Vector3 worldPoint)

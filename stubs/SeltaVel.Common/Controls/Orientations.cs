@@ -2,6 +2,10 @@
 
 namespace SeltaVel.Common.Controls
 {
+	/// <summary>
+	/// Which way a module faces in its construct. Front and Rear are other names of Forwards and
+	/// Backwards.
+	/// </summary>
 	public enum Orientations
 	{
 		Up,
@@ -15,7 +19,7 @@ namespace SeltaVel.Common.Controls
 		NULL,
 		Engine,
 		All,
-		Front,
-		Rear
+		Front = Forwards,
+		Rear = Backwards
 	}
 }

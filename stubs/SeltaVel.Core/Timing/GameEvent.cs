@@ -13,11 +13,17 @@ namespace SeltaVel.Core.Timing
 		/// <summary>
 		/// Registers a handler. A static registration (the default) stays until it is unregistered; one that is not
 		/// static is also dropped by RemoveNonStatic, which is for the end of a scene.
+		/// With clear, the handlers registered before this one are dropped first.
 		/// </summary>
-		public void RegWithEvent(Action handler, bool regStatic = true)
+		public void RegWithEvent(Action handler, bool regStatic = true, bool clear = false)
 		{
 			lock (_sync)
 			{
+				if (clear)
+				{
+					_handlers.Clear();
+					_nonStatic.Clear();
+				}
 				_handlers.Add(handler);
 				if (!regStatic)
 				{

@@ -427,7 +427,7 @@ namespace SeltaVel.Modding.Types
 				Vector3i sizeNeg = default(Vector3i);
 				float volumeFactor = 0f;
 				string magicClassname = null;
-				new ShapePresets().ApplyPreset(ModdingDropDowns.GeometryNowSelected, MeshReference, DragSettings, ref sizePos, ref sizeNeg, ref volumeFactor, ref magicClassname);
+				new ShapePresets().ApplyPreset(ModdingDropDowns.GeometryNowSelected, MeshReference, DragSettings, out sizePos, out sizeNeg, out volumeFactor, out magicClassname);
 				// The class name is only replaced when the preset supplies one. Otherwise the
 				// current class name is kept.
 				if (!string.IsNullOrEmpty(magicClassname))

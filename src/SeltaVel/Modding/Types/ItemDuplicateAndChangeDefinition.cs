@@ -311,7 +311,7 @@ namespace SeltaVel.Modding.Types
 					// ApplyPreset writes the mesh and drag through the references it is passed,
 					// and hands back the size, cost and name suffix through ref parameters. The
 					// name suffix is not used here.
-					shapePresets.ApplyPreset(ModdingDropDowns.GeometryNowSelected, this.MeshReference, this.DragSettings, ref sizePos, ref sizeNeg, ref customCostBeforeScaling, ref customNameSurfixEnglish);
+					shapePresets.ApplyPreset(ModdingDropDowns.GeometryNowSelected, this.MeshReference, this.DragSettings, out sizePos, out sizeNeg, out customCostBeforeScaling, out customNameSurfixEnglish);
 					// SizeInfo is only non-null while Change Size is on, and DragSettings is only
 					// non-null while Change Drag is on. The preset is written into both without a
 					// null check.

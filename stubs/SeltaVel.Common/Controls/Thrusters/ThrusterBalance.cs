@@ -69,10 +69,8 @@ namespace SeltaVel.Common.Controls.Thrusters
 				case Orientations.Right:
 					return Vector3.right;
 				case Orientations.Forwards:
-				case Orientations.Front:
 					return Vector3.forward;
 				case Orientations.Backwards:
-				case Orientations.Rear:
 					return Vector3.back;
 				default:
 					return Vector3.zero;

@@ -26,7 +26,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			{
 				foreach ( var force in fleet.Forces )
 				{
-					if ( force.Mandate != ForceMandate.Redundant )
+					if ( force.Mandate != enumForceMandate.none )
 						rp.Add ( force.ResourceCost );
 				}
 			}

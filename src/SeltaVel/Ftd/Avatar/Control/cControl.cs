@@ -559,10 +559,14 @@ namespace SeltaVel.Ftd.Avatar.Control
 
 			// The payload is expected to be an int[]. If it is not, input becomes null and is
 			// passed on to Deserialise as null.
+			// BinaryFormatter is obsolete on this runtime (SYSLIB0011) and its Deserialize throws
+			// there; the bytes only ever come from a host peer.
+#pragma warning disable SYSLIB0011
 			BinaryFormatter binaryFormatter = new BinaryFormatter();
 			binaryFormatter.Binder = new IntArrayOnlyBinder();
 			MemoryStream memorystream = new MemoryStream(bytes);
 			int[] input = binaryFormatter.Deserialize(memorystream) as int[];
+#pragma warning restore SYSLIB0011
 
 
 			_WSR.Deserialise(input);
