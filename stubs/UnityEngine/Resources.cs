@@ -43,7 +43,11 @@ namespace UnityEngine
 			string name = path;
 			if (type == typeof(GameObject) || type == typeof(Object))
 			{
-				return GameObject.EngineCreateAsset(name);
+				// A prefab's blank art: an empty mesh and a renderer with no material.
+				GameObject prefab = GameObject.EngineCreateAsset(name);
+				prefab.AddComponent<MeshFilter>();
+				prefab.AddComponent<MeshRenderer>();
+				return prefab;
 			}
 			if (typeof(Component).IsAssignableFrom(type))
 			{

@@ -1,4 +1,5 @@
-// Stand-in for the engine's TerrainData, written from its callers: keeps the heights and splat maps it is given.
+// Stand-in for the engine's TerrainData, written from its callers: keeps the heights and splat maps it is given; a
+// placeholder asset (blank art) holds none, so what was never written reads as 0 and writes past its size make it grow.
 using System;
 
 namespace UnityEngine
@@ -77,7 +78,7 @@ namespace UnityEngine
 			{
 				for (int x = 0; x < width; x++)
 				{
-					result[y, x] = m_Heights[yBase + y, xBase + x];
+					result[y, x] = yBase + y < m_Heights.GetLength(0) && xBase + x < m_Heights.GetLength(1) ? m_Heights[yBase + y, xBase + x] : 0f;
 				}
 			}
 			return result;
@@ -85,6 +86,12 @@ namespace UnityEngine
 
 		public void SetHeights(int xBase, int yBase, float[,] heights)
 		{
+			if (yBase + heights.GetLength(0) > m_Heights.GetLength(0) || xBase + heights.GetLength(1) > m_Heights.GetLength(1))
+			{
+				float[,] grown = new float[Mathf.Max(m_Heights.GetLength(0), yBase + heights.GetLength(0)), Mathf.Max(m_Heights.GetLength(1), xBase + heights.GetLength(1))];
+				SetInto(grown, m_Heights);
+				m_Heights = grown;
+			}
 			for (int y = 0; y < heights.GetLength(0) && yBase + y < m_Heights.GetLength(0); y++)
 			{
 				for (int x = 0; x < heights.GetLength(1) && xBase + x < m_Heights.GetLength(1); x++)
@@ -124,7 +131,7 @@ namespace UnityEngine
 				{
 					for (int l = 0; l < layers; l++)
 					{
-						result[j, i, l] = m_Alphamaps[y + j, x + i, l];
+						result[j, i, l] = y + j < m_Alphamaps.GetLength(0) && x + i < m_Alphamaps.GetLength(1) ? m_Alphamaps[y + j, x + i, l] : 0f;
 					}
 				}
 			}
@@ -137,6 +144,22 @@ namespace UnityEngine
 			{
 				m_Alphamaps = new float[m_AlphamapResolution, m_AlphamapResolution, map.GetLength(2)];
 			}
+			if (y + map.GetLength(0) > m_Alphamaps.GetLength(0) || x + map.GetLength(1) > m_Alphamaps.GetLength(1))
+			{
+				m_AlphamapResolution = Mathf.Max(m_AlphamapResolution, Mathf.Max(y + map.GetLength(0), x + map.GetLength(1)));
+				float[,,] grown = new float[m_AlphamapResolution, m_AlphamapResolution, map.GetLength(2)];
+				for (int j = 0; j < m_Alphamaps.GetLength(0); j++)
+				{
+					for (int i = 0; i < m_Alphamaps.GetLength(1); i++)
+					{
+						for (int l = 0; l < map.GetLength(2); l++)
+						{
+							grown[j, i, l] = m_Alphamaps[j, i, l];
+						}
+					}
+				}
+				m_Alphamaps = grown;
+			}
 			for (int j = 0; j < map.GetLength(0) && y + j < m_Alphamaps.GetLength(0); j++)
 			{
 				for (int i = 0; i < map.GetLength(1) && x + i < m_Alphamaps.GetLength(1); i++)
@@ -145,6 +168,17 @@ namespace UnityEngine
 					{
 						m_Alphamaps[y + j, x + i, l] = map[j, i, l];
 					}
+				}
+			}
+		}
+
+		private static void SetInto(float[,] target, float[,] source)
+		{
+			for (int y = 0; y < source.GetLength(0); y++)
+			{
+				for (int x = 0; x < source.GetLength(1); x++)
+				{
+					target[y, x] = source[y, x];
 				}
 			}
 		}

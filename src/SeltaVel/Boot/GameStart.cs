@@ -1,9 +1,10 @@
-// The program's start: builds what the launch scene held (the game-state root with its GameStarter) and runs the
-// engine stand-in's frame loop until the game quits.
+// The program's start: builds what the launch scene held (its camera rig, and the game-state root with its GameStarter)
+// and runs the engine stand-in's frame loop until the game quits.
 using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.Threading;
+using SeltaVel.Core.ImageEffects;
 using SeltaVel.Core.Timing;
 using UnityEngine;
 
@@ -36,6 +37,11 @@ namespace SeltaVel.Boot
 				}
 			}
 			Application.SetRootFolder(root);
+			// The player's documents folder (GameStarter hands it to the game as its save folder) exists on any desktop;
+			// .NET on Linux names it ($HOME/Documents) only when it exists, and an empty name sends the saves elsewhere.
+			Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
+
+			BuildCameraRig();
 
 			// The launch scene's game-state root: GameStarter.Awake launches the game (reading the boot script first)
 			// and takes this transform as GAMESTATE.T_GAMESTATE and its "TERRAIN" child as GAMESTATE.T_TERRAIN.
@@ -80,6 +86,39 @@ namespace SeltaVel.Boot
 				return 1;
 			}
 			return script.Instructions.Count == 0 ? 0 : 2;
+		}
+
+		/// <summary>
+		/// The launch scene's camera rig, woken before the game-state root (the launch reads the camera through
+		/// Get.CamData, which CameraManager.Awake sets): the main camera with its CameraManager and the image effects,
+		/// background camera and particle emitters that CameraManager looks up by type and name.
+		/// </summary>
+		static void BuildCameraRig()
+		{
+			GameObject rig = new GameObject("Main Camera");
+			rig.SetActive(false);
+			rig.tag = "MainCamera";
+			CameraManager cameraManager = rig.AddComponent<CameraManager>();
+			cameraManager.foregroundCamera = rig.AddComponent<Camera>();
+			GameObject background = new GameObject("Background Camera");
+			background.transform.SetParent(rig.transform);
+			cameraManager.backgroundCamera = background.AddComponent<Camera>();
+			rig.AddComponent<SunShafts>();
+			rig.AddComponent<GlobalFog>();
+			rig.AddComponent<BleedBehavior>();
+			rig.AddComponent<BlurOptimized>();
+			GameObject particles = new GameObject("particles");
+			particles.transform.SetParent(rig.transform);
+			foreach (string emitter in new[] { "Rain", "Mist", "Snow", "Snow Dust" })
+			{
+				GameObject child = new GameObject(emitter);
+				child.transform.SetParent(particles.transform);
+				child.AddComponent<ParticleSystem>();
+			}
+			GameObject bubbles = new GameObject("bubbles");
+			bubbles.transform.SetParent(rig.transform);
+			bubbles.AddComponent<ParticleSystem>();
+			rig.SetActive(true);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using SeltaVel.Core.Timing;
 
 namespace SeltaVel.PlayerProfiles
 {
@@ -41,7 +42,7 @@ namespace SeltaVel.PlayerProfiles
 		/// <summary>
 		/// The folder under which every profile has a folder of its own.
 		/// </summary>
-		public static string ProfilesRootFolder => Path.Combine(AppContext.BaseDirectory, "Player Profiles");
+		public static string ProfilesRootFolder => Core.Constants.Get.PermanentPaths.AllProfilesDir().ToString();
 
 		public string ProfileFolder => Path.Combine(ProfilesRootFolder, _profileName);
 
@@ -82,7 +83,9 @@ namespace SeltaVel.PlayerProfiles
 				{
 					Directory.CreateDirectory(ProfileFolder);
 				}
+				Core.Constants.Get.SetPlayer(_profileName);
 			}
+			GameEvents.ProfileChange.Trigger();
 		}
 
 		/// <summary>

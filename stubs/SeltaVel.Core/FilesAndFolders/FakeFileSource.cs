@@ -1,6 +1,7 @@
 // Replacement for the framework's FakeFileSource (a file that is not on disk: its data is kept in memory), written from its callers.
 using System;
 using Newtonsoft.Json;
+using SeltaVel.Core.JsonPlus.Converters;
 
 namespace SeltaVel.Core.FilesAndFolders
 {
@@ -48,7 +49,8 @@ namespace SeltaVel.Core.FilesAndFolders
 			JsonSerializerSettings settings = new JsonSerializerSettings
 			{
 				PreserveReferencesHandling = referencesHandling,
-				TypeNameHandling = TypeNameHandling.Auto
+				TypeNameHandling = TypeNameHandling.Auto,
+				Converters = JsonConverters.Converters
 			};
 			return JsonConvert.DeserializeObject<T>(_json, settings);
 		}
@@ -58,7 +60,8 @@ namespace SeltaVel.Core.FilesAndFolders
 			JsonSerializerSettings settings = new JsonSerializerSettings
 			{
 				PreserveReferencesHandling = referencesHandling,
-				TypeNameHandling = TypeNameHandling.Auto
+				TypeNameHandling = TypeNameHandling.Auto,
+				Converters = JsonConverters.Converters
 			};
 			_json = JsonConvert.SerializeObject(model, eFormatting, settings);
 			_modifiedTime = DateTime.Now;

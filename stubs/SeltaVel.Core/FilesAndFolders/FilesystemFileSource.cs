@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using Newtonsoft.Json;
+using SeltaVel.Core.JsonPlus.Converters;
 
 namespace SeltaVel.Core.FilesAndFolders
 {
@@ -58,7 +59,8 @@ namespace SeltaVel.Core.FilesAndFolders
 			JsonSerializerSettings settings = new JsonSerializerSettings
 			{
 				PreserveReferencesHandling = referencesHandling,
-				TypeNameHandling = TypeNameHandling.Auto
+				TypeNameHandling = TypeNameHandling.Auto,
+				Converters = JsonConverters.Converters
 			};
 			return JsonConvert.DeserializeObject<T>(File.ReadAllText(_file.FullName), settings);
 		}
@@ -72,7 +74,8 @@ namespace SeltaVel.Core.FilesAndFolders
 			JsonSerializerSettings settings = new JsonSerializerSettings
 			{
 				PreserveReferencesHandling = referencesHandling,
-				TypeNameHandling = TypeNameHandling.Auto
+				TypeNameHandling = TypeNameHandling.Auto,
+				Converters = JsonConverters.Converters
 			};
 			EnsureExists();
 			File.WriteAllText(_file.FullName, JsonConvert.SerializeObject(model, eFormatting, settings));

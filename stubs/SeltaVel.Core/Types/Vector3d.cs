@@ -1,5 +1,6 @@
 // Replacement for the framework's Vector3d (a double-precision 3D vector for universe positions), written from its callers.
 using System;
+using Newtonsoft.Json;
 using UnityEngine;
 
 namespace SeltaVel.Core.Types
@@ -34,10 +35,13 @@ namespace SeltaVel.Core.Types
 			z = v.z;
 		}
 
+		[JsonIgnore]
 		public double sqrMagnitude => x * x + y * y + z * z;
 
+		[JsonIgnore]
 		public double magnitude => Math.Sqrt(sqrMagnitude);
 
+		[JsonIgnore]
 		public Vector3d normalized
 		{
 			get
@@ -47,8 +51,10 @@ namespace SeltaVel.Core.Types
 			}
 		}
 
+		[JsonIgnore]
 		public double magnitudeNoY => Math.Sqrt(x * x + z * z);
 
+		[JsonIgnore]
 		public double sqrMagnitudeNoY => x * x + z * z;
 
 		public bool HasNan() => double.IsNaN(x) || double.IsNaN(y) || double.IsNaN(z);

@@ -45,6 +45,13 @@ namespace SeltaVel.Ftd.Modes.CustomBattleMode
 
 		private static bool _wasAdventureMode;
 
+		static CustomBattleModeProgression()
+		{
+			GameEvents.FixedUpdateEvent.RegWithEvent(FixedUpdate);
+			GameEvents.UpdateEvent.RegWithEvent(Update);
+			GameEvents.OnGui.RegWithEvent(Draw);
+		}
+
 		/// <summary>
 		/// Only an instance game whose header is marked as a custom battle.
 		/// </summary>

@@ -1,4 +1,3 @@
-// Replacement for the framework's AiMasterPack, written from its callers.
 using System.Collections.Generic;
 using System.Linq;
 using SeltaVel.Ai.Modules;

@@ -1,4 +1,3 @@
-// Replacement for the framework's FtdLand, written from its callers.
 using SeltaVel.Ai.Modules.Adjustment;
 using SeltaVel.Ai.Modules.Behaviour.Interfaces;
 using SeltaVel.Ai.Modules.Manoeuvre;

@@ -1,4 +1,3 @@
-// Replacement for the framework's AiMaster, written from its callers.
 using System;
 using System.Collections.Generic;
 using SeltaVel.Ai.Common;
