@@ -24,20 +24,33 @@ namespace Tests
 					&& Path.GetFileName(Path.GetDirectoryName(Path.GetDirectoryName(f))) == "Player Profiles");
 		}
 
+		/// <summary>Runs a boot script of the given steps in a run made beforehand (whose home may hold files already).</summary>
+		static void RunScript(GameRun run, int frames, params string[] steps)
+		{
+			string script = Path.Combine(run.Folder, "script.json");
+			File.WriteAllText(script, "{\"Settings\":[{\"$type\":\"SeltaVel.Boot.Settings.BootSetting_NoSplashScreen, Game\"}],\"Instructions\":["
+				+ string.Join(",", steps) + "]}");
+			run.Run(frames, script);
+		}
+
 		[Fact]
 		public void CloseGame_QuitsBeforeTheFrameLimit()
 		{
 			GameRun run = GameRun.Script(80 * 600, GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.True(run.Took < TimeSpan.FromMinutes(3), run.Took.ToString());
+			// The script is used up: kept only as a backup.
+			Assert.False(File.Exists(Path.Combine(run.Folder, "script.json")));
+			Assert.True(File.Exists(Path.Combine(run.Folder, "script.json_backup")));
 		}
 
 		[Fact]
 		public void Wait_HoldsTheNextStepForItsTime()
 		{
-			GameRun run = GameRun.Script(Frames, GameRun.Step("Wait", "\"Time\":3.0"), GameRun.Step("CloseGame"));
+			// Longer than the start takes, so a wait that ended at once would show.
+			GameRun run = GameRun.Script(Frames, GameRun.Step("Wait", "\"Time\":8.0"), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
-			Assert.True(run.Took > TimeSpan.FromSeconds(3), run.Took.ToString());
+			Assert.True(run.Took > TimeSpan.FromSeconds(8), run.Took.ToString());
 		}
 
 		[Fact]
@@ -90,10 +103,25 @@ namespace Tests
 			Assert.True(first != null, run.Output);
 			Assert.Equal(0.125f, (float)JObject.Parse(File.ReadAllText(first))["MusicVolume"]);
 			string second = ProfileFile(run, "Second", "profile.audio");
-			if (second != null)
-			{
-				Assert.Equal(0.5f, (float)JObject.Parse(File.ReadAllText(second))["MusicVolume"]);
-			}
+			Assert.True(second != null, run.Output);
+			Assert.Equal(0.5f, (float)JObject.Parse(File.ReadAllText(second))["MusicVolume"]);
+		}
+
+		[Fact]
+		public void ProfileChange_ReadsTheProfileItGoesTo()
+		{
+			// A profile saved by an earlier game: read on the change, written again on quit with what was read.
+			GameRun run = new GameRun();
+			string file = Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "profile.audio");
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			string saved = "{\"SoundVolume\":0.75,\"MusicVolume\":0.125,\"SongHashTags\":\"\"}";
+			File.WriteAllText(file, saved);
+			RunScript(run, Frames, GameRun.Step("ProfileChange", "\"ProfileName\":\"Tester\""), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			string written = File.ReadAllText(file);
+			Assert.NotEqual(saved, written);
+			Assert.Equal(0.125f, (float)JObject.Parse(written)["MusicVolume"]);
+			Assert.Equal(0.75f, (float)JObject.Parse(written)["SoundVolume"]);
 		}
 
 		[Fact]
@@ -102,10 +130,7 @@ namespace Tests
 			GameRun run = new GameRun();
 			string log = Path.Combine(run.Folder, "some log.txt");
 			File.WriteAllText(log, "first line\nsecond line\n");
-			string script = Path.Combine(run.Folder, "script.json");
-			File.WriteAllText(script, "{\"Settings\":[{\"$type\":\"SeltaVel.Boot.Settings.BootSetting_NoSplashScreen, Game\"}],\"Instructions\":["
-				+ GameRun.Step("OpenLog", "\"FileToLoad\":" + JValue.CreateString(log).ToString(Newtonsoft.Json.Formatting.None)) + "," + GameRun.Step("CloseGame") + "]}");
-			run.Run(Frames, script);
+			RunScript(run, Frames, GameRun.Step("OpenLog", "\"FileToLoad\":" + JValue.CreateString(log).ToString(Newtonsoft.Json.Formatting.None)), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.DoesNotContain("Boot script exception", run.Output);
 		}

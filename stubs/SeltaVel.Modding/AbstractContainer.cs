@@ -264,9 +264,14 @@ namespace SeltaVel.Modding
 			_byGuid.Clear();
 			_byRuntimeId.Clear();
 			_byName.Clear();
-			foreach (T component in Components)
+			for (int i = 0; i < Components.Count; i++)
 			{
-				Index(component);
+				// Run-time ids are the components' places in the container, so arrays of its size can be indexed by them.
+				if (Components[i].ComponentId != null)
+				{
+					ComponentId.Claim(Components[i].ComponentId.Guid, i);
+				}
+				Index(Components[i]);
 			}
 		}
 

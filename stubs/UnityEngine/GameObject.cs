@@ -14,6 +14,7 @@ namespace UnityEngine
 		private Transform m_Transform;
 		private bool m_ActiveSelf = true;
 		private bool m_IsAsset;
+		internal bool EngineIsPlaceholder;
 		private string m_Tag = "Untagged";
 
 		public GameObject()
@@ -211,7 +212,18 @@ namespace UnityEngine
 					return (T)(object)c;
 				}
 			}
-			return default(T);
+			return EngineIsPlaceholder ? (T)(object)PlaceholderPart(typeof(T)) : default(T);
+		}
+
+		// A placeholder stands for a prefab whose art is not shipped: the engine's own parts asked of it (renderers,
+		// particle systems, animators...) are blank ones; the game's own behaviours are never made up.
+		private Component PlaceholderPart(Type type)
+		{
+			if (type.IsAbstract || type == typeof(Camera) || !typeof(Component).IsAssignableFrom(type) || type.Namespace == null || !type.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal))
+			{
+				return null;
+			}
+			return AddComponent(type);
 		}
 
 		public bool TryGetComponent<T>(out T component)
@@ -229,7 +241,7 @@ namespace UnityEngine
 					return c;
 				}
 			}
-			return null;
+			return EngineIsPlaceholder ? PlaceholderPart(type) : null;
 		}
 
 		public Component GetComponent(string type)
@@ -605,6 +617,7 @@ namespace UnityEngine
 			map[this] = g;
 			g.m_ActiveSelf = m_ActiveSelf;
 			g.m_Tag = m_Tag;
+			g.EngineIsPlaceholder = EngineIsPlaceholder;
 			g.layer = layer;
 			g.isStatic = isStatic;
 			g.hideFlags = hideFlags;

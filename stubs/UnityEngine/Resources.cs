@@ -45,8 +45,10 @@ namespace UnityEngine
 			{
 				// A prefab's blank art: an empty mesh and a renderer with no material.
 				GameObject prefab = GameObject.EngineCreateAsset(name);
+				prefab.EngineIsPlaceholder = true;
 				prefab.AddComponent<MeshFilter>();
 				prefab.AddComponent<MeshRenderer>();
+				prefab.AddComponent<MeshCollider>();
 				return prefab;
 			}
 			if (typeof(Component).IsAssignableFrom(type))

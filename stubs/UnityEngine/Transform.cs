@@ -269,6 +269,14 @@ namespace UnityEngine
 						break;
 					}
 				}
+				if (next == null && current.gameObject.EngineIsPlaceholder)
+				{
+					// A placeholder stands for a prefab whose parts are not shipped: a named part is a blank placeholder.
+					GameObject part0 = current.gameObject.EngineIsAsset ? GameObject.EngineCreateAsset(part) : new GameObject(part);
+					part0.EngineIsPlaceholder = true;
+					part0.transform.SetParent(current, false);
+					next = part0.transform;
+				}
 				if (next == null)
 				{
 					return null;

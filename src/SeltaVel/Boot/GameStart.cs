@@ -119,6 +119,11 @@ namespace SeltaVel.Boot
 			bubbles.transform.SetParent(rig.transform);
 			bubbles.AddComponent<ParticleSystem>();
 			rig.SetActive(true);
+			// The scene's demo camera (menus, custom battles): its Awake takes the rig into a container of its own.
+			GameObject demo = new GameObject("Demo camera");
+			demo.AddComponent<Rigidbody>();
+			demo.AddComponent<SeltaVel.Effects.Cameras.MouseLook>();
+			demo.AddComponent<DemoCamera>();
 		}
 	}
 }

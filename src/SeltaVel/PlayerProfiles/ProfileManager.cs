@@ -65,8 +65,9 @@ namespace SeltaVel.PlayerProfiles
 		}
 
 		/// <summary>
-		/// Saves everything of the current player, then switches to the named profile. Its modules
-		/// are read afresh when next asked for; a profile without a folder yet is a new player.
+		/// Saves everything of the current player, then switches to the named profile. The modules
+		/// already handed out (callers keep them) are read again from its folder; a profile without
+		/// a folder yet is a new player.
 		/// </summary>
 		public void ChangePlayer(string profileName)
 		{
@@ -76,7 +77,6 @@ namespace SeltaVel.PlayerProfiles
 				{
 					SaveAll();
 				}
-				_modules.Clear();
 				_profileName = profileName ?? string.Empty;
 				_newPlayer = ProfileValid() && !Directory.Exists(ProfileFolder);
 				if (ProfileValid())
@@ -84,6 +84,14 @@ namespace SeltaVel.PlayerProfiles
 					Directory.CreateDirectory(ProfileFolder);
 				}
 				Core.Constants.Get.SetPlayer(_profileName);
+				foreach (object module in _modules.Values)
+				{
+					IProfileModule profileModule = module as IProfileModule;
+					if (profileModule != null && ProfileValid())
+					{
+						profileModule.Load(ProfileFolder, _newPlayer);
+					}
+				}
 			}
 			GameEvents.ProfileChange.Trigger();
 		}

@@ -21,6 +21,8 @@ namespace SeltaVel.PlayerProfiles
 		public void Load(string profileFolder, bool newPlayer)
 		{
 			string path = Path.Combine(profileFolder, FilenameAndExtension);
+			// A module read again for another profile starts from the defaults when that profile has no file.
+			Internal = new TInternal();
 			LoadStatus status = newPlayer ? LoadStatus.NewPlayer : LoadStatus.Created;
 			if (File.Exists(path))
 			{

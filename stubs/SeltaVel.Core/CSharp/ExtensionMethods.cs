@@ -9,6 +9,12 @@ namespace SeltaVel.Core.CSharp
 		/// <summary>The first transform of the given name below this one (searching depth first), or null.</summary>
 		public static Transform FindInHierarchy(this Transform root, string name)
 		{
+			// A placeholder prefab (its parts not shipped) gives a blank part of that name.
+			return FindBelow(root, name) ?? (root.gameObject.EngineIsPlaceholder ? root.Find(name) : null);
+		}
+
+		static Transform FindBelow(Transform root, string name)
+		{
 			for (int i = 0; i < root.childCount; i++)
 			{
 				Transform child = root.GetChild(i);
@@ -16,7 +22,7 @@ namespace SeltaVel.Core.CSharp
 				{
 					return child;
 				}
-				Transform found = FindInHierarchy(child, name);
+				Transform found = FindBelow(child, name);
 				if (found != null)
 				{
 					return found;

@@ -13,8 +13,8 @@ namespace SeltaVel.Core.Constants
 		/// <summary>True while unit tests run (no engine, no user interface).</summary>
 		public static bool IsUnitTesting { get; set; }
 
-		/// <summary>True once a game (not the menus) is running.</summary>
-		public static bool IsInGame { get; set; }
+		/// <summary>True when the game runs in its engine (its scene objects are real game objects), false under unit tests.</summary>
+		public static bool IsInGame => !IsUnitTesting;
 
 		public static bool IsDebugBuild { get; set; }
 

@@ -131,6 +131,12 @@ namespace SeltaVel.Core.Help
 		/// <summary>The first transform of the given name in the hierarchy under a transform (itself included), or null.</summary>
 		public static Transform SearchInHierarchy(Transform root, string name)
 		{
+			// A placeholder prefab (its parts not shipped) gives a blank part of that name.
+			return SearchBelow(root, name) ?? (root != null && root.gameObject.EngineIsPlaceholder ? root.Find(name) : null);
+		}
+
+		static Transform SearchBelow(Transform root, string name)
+		{
 			if (root == null)
 			{
 				return null;
@@ -141,7 +147,7 @@ namespace SeltaVel.Core.Help
 			}
 			for (int i = 0; i < root.childCount; i++)
 			{
-				Transform found = SearchInHierarchy(root.GetChild(i), name);
+				Transform found = SearchBelow(root.GetChild(i), name);
 				if (found != null)
 				{
 					return found;

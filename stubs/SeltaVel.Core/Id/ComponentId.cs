@@ -10,8 +10,14 @@ namespace SeltaVel.Core.Id
 	{
 		static readonly Dictionary<Guid, int> RuntimeIds = new Dictionary<Guid, int>();
 		static readonly object Sync = new object();
+		// Guids no container has numbered get numbers from here up, clear of the containers' own (0, 1, 2...).
+		const int FirstUnclaimed = 1 << 20;
+		static int s_Unclaimed;
+		static int s_Generation;
 
 		Guid _guid;
+		int _runtimeId;
+		int _generation = -1;
 
 		[JsonProperty]
 		public Guid Guid
@@ -20,15 +26,42 @@ namespace SeltaVel.Core.Id
 			set
 			{
 				_guid = value;
-				RuntimeId = RuntimeIdFor(value);
+				_generation = -1;
 			}
 		}
 
 		[JsonProperty]
 		public string Name { get; set; } = "";
 
-		/// <summary>A small number for the guid, the same for the same guid for as long as the game runs.</summary>
-		public int RuntimeId { get; private set; }
+		/// <summary>
+		/// A small number for the guid, the same for every id of that guid: the component's place in the container that
+		/// holds it (so that run-time ids index arrays of the container's size), once the container has numbered it.
+		/// </summary>
+		public int RuntimeId
+		{
+			get
+			{
+				if (_generation != s_Generation)
+				{
+					lock (Sync)
+					{
+						_runtimeId = RuntimeIdFor(_guid);
+						_generation = s_Generation;
+					}
+				}
+				return _runtimeId;
+			}
+		}
+
+		/// <summary>Gives the guid the number its container gives it (its place among the container's components).</summary>
+		internal static void Claim(Guid guid, int runtimeId)
+		{
+			lock (Sync)
+			{
+				RuntimeIds[guid] = runtimeId;
+				s_Generation++;
+			}
+		}
 
 		public ComponentId()
 		{
@@ -49,7 +82,7 @@ namespace SeltaVel.Core.Id
 			{
 				if (!RuntimeIds.TryGetValue(guid, out int id))
 				{
-					id = RuntimeIds.Count;
+					id = FirstUnclaimed + s_Unclaimed++;
 					RuntimeIds[guid] = id;
 				}
 				return id;

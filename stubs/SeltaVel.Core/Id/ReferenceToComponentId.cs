@@ -8,7 +8,7 @@ namespace SeltaVel.Core.Id
 	public class ReferenceToComponentId
 	{
 		[JsonProperty]
-		public ComponentId Reference { get; set; }
+		public ComponentId Reference { get; set; } = new ComponentId();
 
 		public ReferenceToComponentId()
 		{

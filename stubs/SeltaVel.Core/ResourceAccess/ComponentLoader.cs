@@ -45,7 +45,12 @@ namespace SeltaVel.Core.ResourceAccess
 		public T InstantiateACopy(Vector3 position, Quaternion rotation)
 		{
 			GameObject copy = Object.Instantiate(_prefab.Get(), position, rotation);
-			return copy != null ? copy.GetComponent<T>() : null;
+			if (copy == null)
+			{
+				return null;
+			}
+			T component = copy.GetComponent<T>();
+			return component != null ? component : copy.AddComponent<T>();
 		}
 
 		/// <summary>A copy at the position and rotation, with the offset and extra rotation applied in the copy's own frame.</summary>

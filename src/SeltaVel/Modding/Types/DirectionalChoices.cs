@@ -51,10 +51,14 @@ namespace SeltaVel.Modding.Types
 		}
 
 		/// <summary>
-		/// Adds the faces chosen in another set to this one.
+		/// Adds the faces chosen in another set to this one; no set (an item file without the old field) adds none.
 		/// </summary>
 		public void Union(DirectionalChoices other)
 		{
+			if (other == null)
+			{
+				return;
+			}
 			Forwards |= other.Forwards;
 			Back |= other.Back;
 			Left |= other.Left;
