@@ -171,12 +171,18 @@ namespace Tests
 		}
 
 		[Fact]
-		public void JoinServer_WithoutTheMasterServer_CancelsTheScript()
+		public void HostServer_HostsAndTheScriptGoesOn()
 		{
-			// The master server's name cannot be looked up here: multiplayer is refused and no join menu opens.
+			GameRun run = GameRun.Script(Frames, GameRun.Step("HostServer", "\"ServerName\":\"Test\",\"ServerPassword\":\"pw\",\"PlayerLimit\":2"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		[Fact]
+		public void JoinServer_KeepsLookingForItsServer()
+		{
+			// No host of that name is ever listed: the join step waits until the frame limit.
 			GameRun run = GameRun.Script(400, GameRun.Step("JoinServer", "\"ServerName\":\"Nobody\",\"ServerPassword\":\"pw\""), GameRun.Step("CloseGame"));
-			Assert.True(run.ExitCode == 1, run.Output);
-			Assert.Contains("you cannot enter multiplayer", run.Output);
+			Assert.True(run.ExitCode == 2, run.Output);
 		}
 
 		[Fact]

@@ -62,6 +62,9 @@ namespace Tests
 			}
 			start.ArgumentList.Add("--root");
 			start.ArgumentList.Add(Path.Combine(Folder, "root"));
+			// No run reaches for the game's own servers: the master server is looked up on this machine.
+			start.ArgumentList.Add("--master-server");
+			start.ArgumentList.Add("localhost");
 			start.ArgumentList.Add("--frames");
 			start.ArgumentList.Add(frames.ToString());
 			start.Environment["HOME"] = Home;

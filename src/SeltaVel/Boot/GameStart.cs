@@ -6,16 +6,18 @@ using System.Globalization;
 using System.Threading;
 using SeltaVel.Core.ImageEffects;
 using SeltaVel.Core.Timing;
+using SeltaVel.FromTheDepths.Multiplayer;
 using UnityEngine;
 
 namespace SeltaVel.Boot
 {
 	/// <summary>
-	/// Usage: Game [BootScript.json | file.blueprint | file.txt] [--root FOLDER] [--frames N]
+	/// Usage: Game [BootScript.json | file.blueprint | file.txt] [--root FOLDER] [--frames N] [--master-server HOST]
 	/// The first argument is read by BootHelper and GameCommandLineReader as in the engine build (a relative path is
 	/// taken from the executable's folder; a .blueprint or .txt file is opened only when it is the sole argument).
 	/// --root is the folder holding the engine's Data, Data/StreamingAssets and Persistent folders (default: the
-	/// engine stand-in's folder beside the executable); --frames closes the game after that many frames.
+	/// engine stand-in's folder beside the executable); --frames closes the game after that many frames;
+	/// --master-server names the machine the game's master server and proxy are looked up at (instead of the game's own).
 	/// Exit code: 0 when the game quit with its boot script done or without one, 1 when the boot script was cancelled
 	/// by a failing or throwing step, 2 when the frame limit came first with steps left.
 	/// </summary>
@@ -30,6 +32,10 @@ namespace SeltaVel.Boot
 				if (args[i] == "--root")
 				{
 					root = args[++i];
+				}
+				else if (args[i] == "--master-server")
+				{
+					MasterServerSetup.ServerHost = MasterServerSetup.ProxyHost = args[++i];
 				}
 				else if (args[i] == "--frames")
 				{

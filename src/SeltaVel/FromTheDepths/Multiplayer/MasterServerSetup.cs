@@ -16,9 +16,9 @@ namespace SeltaVel.FromTheDepths.Multiplayer
                 _unityDefaultServer = new ServerSettings(UnityEngine.MasterServer.ipAddress, UnityEngine.MasterServer.port, UnityEngine.Network.natFacilitatorIP, UnityEngine.Network.natFacilitatorPort, UnityEngine.Network.connectionTesterIP, UnityEngine.Network.connectionTesterPort, "", -1);
                 // DNS lookups block and throw on failure; only the first address of each lookup is
                 // used.
-                IPHostEntry hostEntry = Dns.GetHostEntry("multiplayer-server.game.example");
+                IPHostEntry hostEntry = Dns.GetHostEntry(ServerHost);
                 string text = hostEntry.AddressList[0].ToString();
-                IPHostEntry hostEntry2 = Dns.GetHostEntry("multiplayer-proxy-test.game.example");
+                IPHostEntry hostEntry2 = Dns.GetHostEntry(ProxyHost);
                 string text2 = hostEntry2.AddressList[0].ToString();
                 _ourServer = new ServerSettings(text, 23466, text, 50005, text, 10737, text2, 10746);
                 _ourServer.Apply();
@@ -26,6 +26,14 @@ namespace SeltaVel.FromTheDepths.Multiplayer
                 _serverConfigured = true;
             }
         }
+
+        /// <summary>
+        /// The host names of the game's master server and of its proxy; the start's --master-server setting points
+        /// both at another machine (this one, for a run without the game's servers).
+        /// </summary>
+        public static string ServerHost = "multiplayer-server.game.example";
+
+        public static string ProxyHost = "multiplayer-proxy-test.game.example";
 
         private ServerSettings _unityDefaultServer;
 
