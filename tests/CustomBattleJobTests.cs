@@ -55,23 +55,39 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ListenForWinner_WritesTheResultWhenTheTimeLimitEndsTheBattle()
+		public void ListenForWinner_WritesTheTeamLeftWithAVehicle()
+		{
+			// The first team has a one-block vehicle (DesignerJobTests.MakeVehicle, its parts in a mod under the run's
+			// home), the second none: once the battle runs, the first team is the only one left.
+			GameRun run = new GameRun();
+			CustomBattleSettings settings = new CustomBattleSettings(true);
+			settings.Teams[0].AddBlueprint(new CustomBattleBlueprint(DesignerJobTests.MakeVehicle(run, true), false));
+			string path = Path.Combine(run.Folder, "One sided.customBattle");
+			new CustomBattleSettingsFile(new FilesystemFileSource(path)).Save(settings);
+			DesignerJobTests.RunScript(run, GameRun.Step("CustomBattle"), Launch(path), GameRun.Step("ListenForWinner"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.True(run.GameOutput != null, run.Output);
+			JObject result = (JObject)JObject.Parse(run.GameOutput)["Outputs"].Single();
+			Assert.Contains("GameOutput_SaltyBets", (string)result["$type"]);
+			Assert.Equal(0, (int)result["WinningTeam"]);
+		}
+
+		[Fact]
+		public void TimeLimit_EndsABattleThatNobodyWins()
 		{
 			// Two teams without vehicles: neither wins, and the shortest time limit the settings allow ends the battle.
 			GameRun run = GameRun.Script(Frames, GameRun.Step("CustomBattle"), Launch(SaveSettings(1f)), GameRun.Step("ListenForWinner"),
 				GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.True(run.GameOutput != null, run.Output);
-			JObject result = (JObject)JObject.Parse(run.GameOutput)["Outputs"].Single();
-			Assert.Contains("GameOutput_SaltyBets", (string)result["$type"]);
-			Assert.Equal(-1, (int)result["WinningTeam"]);
+			Assert.Equal(-1, (int)JObject.Parse(run.GameOutput)["Outputs"].Single()["WinningTeam"]);
 		}
 
 		[Fact]
-		public void ListenForWinner_WaitsWhileTheBattleRuns()
+		public void LaunchedOutsideTheCustomBattleMode_TheBattleNeverEnds()
 		{
-			GameRun run = GameRun.Script(400, GameRun.Step("CustomBattle"), Launch(SaveSettings(300f)), GameRun.Step("ListenForWinner"),
-				GameRun.Step("CloseGame"));
+			// The battle's rules run only in a custom battle instance: the time limit passes unnoticed.
+			GameRun run = GameRun.Script(400, Launch(SaveSettings(1f)), GameRun.Step("ListenForWinner"), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 2, run.Output);
 			Assert.Null(run.GameOutput);
 		}

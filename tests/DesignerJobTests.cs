@@ -35,7 +35,7 @@ namespace Tests
 		/// home) holding the vehicle's and the block's item definitions, written with the framework's file saving.
 		/// Gives the blueprint's path.
 		/// </summary>
-		static string MakeVehicle(GameRun run, bool withParts)
+		internal static string MakeVehicle(GameRun run, bool withParts)
 		{
 			FtdModAdder.Kick();
 			Configured.i = new AssetHolder();
@@ -72,7 +72,7 @@ namespace Tests
 		}
 
 		/// <summary>Runs a boot script of the steps in a run already made (so that files can be put in it first).</summary>
-		static void RunScript(GameRun run, params string[] steps)
+		internal static void RunScript(GameRun run, params string[] steps)
 		{
 			string script = Path.Combine(run.Folder, "script.json");
 			File.WriteAllText(script, "{\"Settings\":[{\"$type\":\"SeltaVel.Boot.Settings.BootSetting_NoSplashScreen, Game\"}],\"Instructions\":["

@@ -48,6 +48,9 @@ namespace SeltaVel.Boot
 			Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 
 			BuildCameraRig();
+			// The player's avatar prefab: its art is not shipped, but the motor the avatar's movement looks up on it
+			// (bMovement: GetInterface<I_Motor>) is the game's own behaviour, which no code adds.
+			Resources.Load<GameObject>("R_Avatars/AvatarBase").AddComponent<SeltaVel.Ftd.Avatar.Movement.CharacterMotorCarriedWithConstruct>();
 
 			// The launch scene's game-state root: GameStarter.Awake launches the game (reading the boot script first)
 			// and takes this transform as GAMESTATE.T_GAMESTATE and its "TERRAIN" child as GAMESTATE.T_TERRAIN.
