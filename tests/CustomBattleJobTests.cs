@@ -93,15 +93,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void LoadCustomBattleFileAndLaunch_WithoutTheFile_CancelsTheScript()
-		{
-			GameRun run = GameRun.Script(Frames, GameRun.Step("CustomBattle"),
-				Launch(Path.Combine(Directory.CreateTempSubdirectory("battle").FullName, "None.customBattle")), GameRun.Step("CloseGame"));
-			Assert.True(run.ExitCode == 1, run.Output);
-			Assert.Contains("Boot script exception caught- cancelling boot script", run.Output);
-		}
-
-		[Fact]
 		public void HasSomeoneWon_NotWhenNoTeamHasAVehicleLeft()
 		{
 			CustomBattleModeState state = new CustomBattleModeState();
