@@ -1,4 +1,3 @@
-// Replacement for the framework's IAutoSyncProto (keeps prototype systems in step over the network), written from its callers.
 using SeltaVel.Core.Types;
 using UnityEngine;
 

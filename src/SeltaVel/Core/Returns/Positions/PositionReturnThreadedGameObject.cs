@@ -1,4 +1,3 @@
-// Replacement for the framework's PositionReturnThreadedGameObject (the cached position of a threaded scene object while it exists), written from its callers.
 using SeltaVel.Core.UniverseRepresentation;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-// Replacement for the framework's PositionReturnPosition (a position worked out by a function, valid while a second function says so), written from its callers.
 using System;
 using UnityEngine;
 

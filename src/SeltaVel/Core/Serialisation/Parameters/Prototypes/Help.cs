@@ -1,4 +1,3 @@
-// Replacement for the framework's prototype Help (registers an object's prototype systems with a change syncroniser), written from its callers.
 using System.Collections.Generic;
 using System.Reflection;
 using SeltaVel.Core.Types;

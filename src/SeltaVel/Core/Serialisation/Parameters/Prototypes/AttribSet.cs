@@ -1,4 +1,3 @@
-// Replacement for the framework's AttribSet (the variable properties of a data type, in declaration order), written from its callers.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,4 +1,3 @@
-// Replacement for the framework's PositionReturnTransform (the position of a scene transform while it exists), written from its callers.
 using UnityEngine;
 
 namespace SeltaVel.Core.Returns.Positions

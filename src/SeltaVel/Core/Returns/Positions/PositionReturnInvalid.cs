@@ -1,4 +1,3 @@
-// Replacement for the framework's PositionReturnInvalid (a position return that is never valid, given where there is nothing to follow), written from its callers.
 using UnityEngine;
 
 namespace SeltaVel.Core.Returns.Positions

@@ -1,4 +1,3 @@
-// Replacement for the framework's PositionReturnConstantPosition (a fixed point in the game scene), written from its callers.
 using UnityEngine;
 
 namespace SeltaVel.Core.Returns.Positions

@@ -1,4 +1,3 @@
-// Replacement for the framework's IAttrib (one variable property of a data type, found by ProtoSync), written from its callers.
 using System.Reflection;
 
 namespace SeltaVel.Core.Serialisation.Parameters.Prototypes

@@ -1,4 +1,3 @@
-// Replacement for the framework's ProtoSync (finds the variables of data types by reflection, once a type), written from its callers.
 using System;
 using System.Collections.Generic;
 
