@@ -1,4 +1,5 @@
 // Replacement for the framework's Preset, written from its callers.
+using SeltaVel.Common.Controls.Thrusters;
 using UnityEngine;
 
 namespace SeltaVel.Common.Controls
@@ -10,30 +11,6 @@ namespace SeltaVel.Common.Controls
 	/// </summary>
 	public static class Preset
 	{
-		/// <summary>
-		/// The direction in which a block of this orientation pushes the construct, in construct space.
-		/// </summary>
-		private static Vector3 PushDirection(Orientations orientation)
-		{
-			switch (orientation)
-			{
-			case Orientations.Up:
-				return Vector3.up;
-			case Orientations.Down:
-				return Vector3.down;
-			case Orientations.Left:
-				return Vector3.left;
-			case Orientations.Right:
-				return Vector3.right;
-			case Orientations.Forwards:
-				return Vector3.forward;
-			case Orientations.Backwards:
-				return Vector3.back;
-			default:
-				return Vector3.zero;
-			}
-		}
-
 		private static float SignOf(float value)
 		{
 			if (value > 0f)
@@ -68,7 +45,7 @@ namespace SeltaVel.Common.Controls
 		private static Vector3 Torque(AdvRespondingModule module)
 		{
 			Vector3 offset = module.User != null ? module.User.GetPositionRelativeToCentreOfMassOfMainHull() : Vector3.zero;
-			return Vector3.Cross(offset, PushDirection(module.OrientationWithRespectToConstruct));
+			return Vector3.Cross(offset, ThrusterBalance.Direction(module.OrientationWithRespectToConstruct));
 		}
 
 		/// <summary>
@@ -88,7 +65,7 @@ namespace SeltaVel.Common.Controls
 		public static void SetAsPushingThruster(AdvRespondingModule module, DoneLatch latch, float strength)
 		{
 			Begin(module, latch);
-			Vector3 push = PushDirection(module.OrientationWithRespectToConstruct);
+			Vector3 push = ThrusterBalance.Direction(module.OrientationWithRespectToConstruct);
 			if (push.z != 0f)
 			{
 				module.ForwardScale.Us = strength * push.z;
