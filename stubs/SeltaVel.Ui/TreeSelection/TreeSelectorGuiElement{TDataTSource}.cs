@@ -1,6 +1,8 @@
 // Replacement for the framework's TreeSelectorGuiElement, written from its callers.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using SeltaVel.Core.FilesAndFolders;
 using UnityEngine;
 
 namespace SeltaVel.Ui.TreeSelection
@@ -32,6 +34,9 @@ namespace SeltaVel.Ui.TreeSelection
 
 		public readonly List<TSource> Folders = new List<TSource>();
 
+		// The names of the folders opened from the root down to the open one.
+		private readonly List<string> _openPath = new List<string>();
+
 		public bool ScaleTheUi = true;
 
 		public TreeSelectorGuiElement(TSource root, Func<TData, string> dataName, Func<TSource, string> sourceName, Func<TSource, IEnumerable<TData>> files, Func<TSource, IEnumerable<TSource>> folders, Action<List<TData>> sort = null)
@@ -55,9 +60,18 @@ namespace SeltaVel.Ui.TreeSelection
 			get { return CurrentData != null; }
 		}
 
+		/// <summary>The selected file's path from the root: the open folders' names and the file's name, joined by '/'.</summary>
 		public string SelectedName
 		{
-			get { return CurrentData == null ? "" : _dataName(CurrentData); }
+			get
+			{
+				if (CurrentData == null)
+				{
+					return "";
+				}
+				BaseFile file = CurrentData as BaseFile;
+				return string.Join("/", _openPath.Concat(new[] { file != null ? file.Name : _dataName(CurrentData) }));
+			}
 		}
 
 		/// <summary>Reads the files and folders of the open folder again.</summary>
@@ -108,6 +122,14 @@ namespace SeltaVel.Ui.TreeSelection
 		/// <summary>Opens a folder.</summary>
 		public void GoTo(TSource source)
 		{
+			if (EqualityComparer<TSource>.Default.Equals(source, _root))
+			{
+				_openPath.Clear();
+			}
+			else if (Folders.Contains(source))
+			{
+				_openPath.Add(_sourceName(source));
+			}
 			CurrentSource = source;
 			CurrentData = default(TData);
 			Refresh();
@@ -158,23 +180,26 @@ namespace SeltaVel.Ui.TreeSelection
 		/// <summary>Looks through every folder under the root, opening the folder of the first matching file and selecting it.</summary>
 		public bool SearchEverywhere(Func<TData, bool> match)
 		{
-			Queue<TSource> queue = new Queue<TSource>();
-			queue.Enqueue(_root);
+			Queue<KeyValuePair<TSource, List<string>>> queue = new Queue<KeyValuePair<TSource, List<string>>>();
+			queue.Enqueue(new KeyValuePair<TSource, List<string>>(_root, new List<string>()));
 			while (queue.Count > 0)
 			{
-				TSource folder = queue.Dequeue();
+				TSource folder = queue.Peek().Key;
+				List<string> path = queue.Dequeue().Value;
 				foreach (TData file in _files(folder))
 				{
 					if (match(file))
 					{
 						GoTo(folder);
+						_openPath.Clear();
+						_openPath.AddRange(path);
 						Select(file);
 						return true;
 					}
 				}
 				foreach (TSource sub in _folders(folder))
 				{
-					queue.Enqueue(sub);
+					queue.Enqueue(new KeyValuePair<TSource, List<string>>(sub, path.Concat(new[] { _sourceName(sub) }).ToList()));
 				}
 			}
 			return false;

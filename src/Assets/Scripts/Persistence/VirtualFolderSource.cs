@@ -7,7 +7,8 @@ namespace Assets.Scripts.Persistence
 {
     /// <summary>
     /// A folder that exists only in memory: its subfolders are the sources it was given (in that
-    /// order) and it holds no files of its own. It has no path and nothing can be created in it.
+    /// order) and it holds no files of its own. It has no path; a file or folder named in it is
+    /// found in the source that holds it.
     /// </summary>
     public class VirtualFolderSource : IFolderSource
     {
@@ -55,9 +56,44 @@ namespace Assets.Scripts.Persistence
             return _sources.FirstOrDefault(s => s.Name == name);
         }
 
-        public IFileSource CreateFile(string name, string extension) => null;
+        /// <summary>
+        /// The file of that name in the source that holds it. A name that starts with a combined
+        /// source's name (as a pick in the tree view, "Built In/Guides/ship") is resolved in that
+        /// source; another name in the first source that holds such a file, or else the first source.
+        /// </summary>
+        public IFileSource CreateFile(string name, string extension)
+        {
+            IFolderSource named = NamedSource(ref name);
+            if (named != null)
+            {
+                return named.CreateFile(name, extension);
+            }
+            List<IFileSource> files = _sources.Select(s => s.CreateFile(name, extension)).Where(f => f != null).ToList();
+            return files.FirstOrDefault(f => f.Exists) ?? files.FirstOrDefault();
+        }
 
-        public IFolderSource CreateFolder(string name) => null;
+        /// <summary>
+        /// A folder in the combined source its name starts with, or null when it names none.
+        /// </summary>
+        public IFolderSource CreateFolder(string name)
+        {
+            IFolderSource named = NamedSource(ref name);
+            return named == null ? null : named.CreateFolder(name);
+        }
+
+        /// <summary>
+        /// The combined source named by the first part of a path, which is then cut from the path.
+        /// </summary>
+        private IFolderSource NamedSource(ref string path)
+        {
+            int slash = path.IndexOfAny(new[] { '/', '\\' });
+            IFolderSource source = slash < 0 ? null : GetFolder(path.Substring(0, slash));
+            if (source != null)
+            {
+                path = path.Substring(slash + 1);
+            }
+            return source;
+        }
 
         public bool EnsureExists()
         {
