@@ -9,10 +9,10 @@ namespace UnityEngine
 	{
 		private static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
 
-		// An untyped load gives a blank texture, the commonest loose asset.
+		// An untyped load asks for any asset: it gives the plain placeholder of Object, a blank prefab.
 		public static Object Load(string path)
 		{
-			return Load(path, typeof(Texture2D));
+			return Load(path, typeof(Object));
 		}
 
 		public static T Load<T>(string path) where T : Object
