@@ -318,8 +318,9 @@ namespace SeltaVel.Ftd.Modes.CustomBattleMode
 		public bool HasSomeoneWon(out CustomBattleTeam victor)
 		{
 			// A victor is found only when exactly one team is not disqualified. None left or two
-			// or more left both give false.
+			// or more left both give false, and leave WinningTeamIndex as it was.
 			victor = null;
+			int victorIndex = -1;
 
 			for (int i = 0; i < Teams.Count; i++)
 			{
@@ -332,13 +333,13 @@ namespace SeltaVel.Ftd.Modes.CustomBattleMode
 						break;
 					}
 					victor = team;
-					// Not reset when there is no winner, so it may still hold an earlier index.
-					WinningTeamIndex = i;
+					victorIndex = i;
 				}
 			}
 
 			if (victor == null) return false;
 
+			WinningTeamIndex = victorIndex;
 			return true;
 		}
 	}
