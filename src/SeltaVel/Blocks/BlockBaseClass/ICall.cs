@@ -6,8 +6,7 @@ namespace SeltaVel.Blocks.BlockBaseClass
 	/// One step of a feeler spreading through connected blocks. Steps are kept on a stack rather
 	/// than run by recursion; a step may push further steps onto the stack it is given.
 	/// </summary>
-	public interface ICall<TNode, TFeeler, TConnectedType>
+	public interface ICall<TNode, TFeeler, TConnectedType> : IStackable<ICall<TNode, TFeeler, TConnectedType>>
 	{
-		void Call(IStack<ICall<TNode, TFeeler, TConnectedType>> stack);
 	}
 }
