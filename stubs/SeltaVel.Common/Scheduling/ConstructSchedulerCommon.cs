@@ -34,7 +34,7 @@ namespace SeltaVel.Common.Scheduling
 		private readonly List<Action<ITimeStep>> _update = new List<Action<ITimeStep>>();
 		private readonly List<Action> _late = new List<Action>();
 		private readonly List<Action> _onShift = new List<Action>();
-		private readonly List<object> _repeating = new List<object>();
+		private DelayedFunctionCaller<ITimeStep> _repeating = new DelayedFunctionCaller<ITimeStep>();
 		private readonly Periodic _halfPerSecond = new Periodic(2f);
 		private readonly Periodic _onePerSecond = new Periodic(1f);
 		private readonly Periodic _fivePerSecond = new Periodic(0.2f);
@@ -155,14 +155,24 @@ namespace SeltaVel.Common.Scheduling
 		/// <summary>
 		/// Keeps a repeating function until it is stopped.
 		/// </summary>
+		/// <summary>Calls a delayed function of game time steps each time its period has passed in the fixed updates.</summary>
 		public void StartRepeating(object repeatingFunction)
 		{
-			Add(_repeating, repeatingFunction);
+			DelayedFunction<ITimeStep> function = repeatingFunction as DelayedFunction<ITimeStep>;
+			if (function != null)
+			{
+				_repeating.Remove(function);
+				_repeating.Add(function);
+			}
 		}
 
 		public void StopRepeating(object repeatingFunction)
 		{
-			_repeating.Remove(repeatingFunction);
+			DelayedFunction<ITimeStep> function = repeatingFunction as DelayedFunction<ITimeStep>;
+			if (function != null)
+			{
+				_repeating.Remove(function);
+			}
 		}
 
 		public void BeforeFixedUpdate(ITimeStep dt)
@@ -180,6 +190,7 @@ namespace SeltaVel.Common.Scheduling
 			Run(_fivePerSecond, dt, sectorDt);
 			Run(_onePerSecond, dt, sectorDt);
 			Run(_halfPerSecond, dt, sectorDt);
+			_repeating.PassageOfTIme(dt);
 			OneTimeCaller.Advance(dt.DeltaTime);
 			Run(_fixedLast, dt);
 		}
@@ -214,7 +225,7 @@ namespace SeltaVel.Common.Scheduling
 			_update.Clear();
 			_late.Clear();
 			_onShift.Clear();
-			_repeating.Clear();
+			_repeating = new DelayedFunctionCaller<ITimeStep>();
 			_halfPerSecond.Functions.Clear();
 			_onePerSecond.Functions.Clear();
 			_onePerSecond.SectorFunctions.Clear();
