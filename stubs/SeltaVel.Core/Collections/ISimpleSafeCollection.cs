@@ -10,6 +10,7 @@ namespace SeltaVel.Core.Collections
 
 		T this[int index] { get; }
 
+		/// <summary>Whether the gathering under way holds the item.</summary>
 		bool Contains(T item);
 
 		/// <summary>Adds to the gathering under way.</summary>

@@ -29,9 +29,13 @@ namespace SeltaVel.Core.Collections
 
 		public T this[int index] => _published[index];
 
+		/// <summary>Whether the gathering under way holds the item (callers ask it before adding, to add each item once).</summary>
 		public bool Contains(T item)
 		{
-			return _published.Contains(item);
+			lock (_sync)
+			{
+				return _gathering.Contains(item);
+			}
 		}
 
 		public void Add(T item)
