@@ -158,9 +158,12 @@ namespace SeltaVel.Core.Ballistics.External.AimingWithoutDrag
 			}
 			float previousTime = 0f;
 			float previousMiss = Miss(0f);
+			// The bound is loose (tens of thousands of seconds for a target a kilometre off), so the samples crowd towards
+			// the start, where the meetings of a real shot lie, instead of stepping over both of them at once.
 			for (int i = 1; i <= Samples; i++)
 			{
-				float time = longest * i / Samples;
+				float fraction = (float)i / Samples;
+				float time = longest * fraction * fraction * fraction * fraction;
 				float miss = Miss(time);
 				if (Math.Sign(miss) != Math.Sign(previousMiss) && previousMiss != 0f)
 				{
