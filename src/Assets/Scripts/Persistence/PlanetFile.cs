@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using SeltaVel.Core.CSharp;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Planets.Instances;
@@ -52,7 +53,14 @@ namespace Assets.Scripts.Persistence
 
             // Header stays null when the header file is absent; LoadPlanetWithHeader retries the
             // read later.
-            if (_fileSource.Exists) Header = _fileSource.LoadData<PlanetHeader>(Newtonsoft.Json.PreserveReferencesHandling.None);
+            if (_fileSource.Exists)
+            {
+                var array = _fileSource.FileName.Split('.').ToArray();
+                if (array.Length != 1)
+                    array = array.NotLast().ToArray();
+                Name = string.Join(".", array);
+                Header = _fileSource.LoadData<PlanetHeader>(Newtonsoft.Json.PreserveReferencesHandling.None);
+            }
          
         }
 
