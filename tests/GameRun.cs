@@ -55,6 +55,11 @@ namespace Tests
 				RedirectStandardError = true,
 				WorkingDirectory = Folder
 			};
+			// The test assembly's dependency list (which holds the game's) lets the game's script reading find the
+			// boot instructions that the tests declare (tests/UiDriver.cs) beside Game.dll.
+			start.ArgumentList.Add("exec");
+			start.ArgumentList.Add("--depsfile");
+			start.ArgumentList.Add(Path.Combine(GameFolder, "Tests.deps.json"));
 			start.ArgumentList.Add(Path.Combine(GameFolder, "Game.dll"));
 			foreach (string arg in args)
 			{

@@ -1,0 +1,369 @@
+// The shared test UI driver: boot instructions that play the user's part from beside the game's start.
+//
+// Usage, in a job test (see tests/GameRun.cs):
+//     GameRun run = GameRun.Script(Frames, Ui.Click("Designer Mode"), Ui.Type("Profile name", "Tester"),
+//         Ui.Click("Create profile"), Ui.See("Main menu"), Ui.Event("GameMenuDesired"), Ui.Frames(10),
+//         GameRun.Step("CloseGame"));
+// The game's own GameBootScriptManager reads the steps by their "$type" ("Tests.UiClick, Tests"; the game runs from
+// the test output folder, with Tests.dll beside Game.dll) and runs them one after another, once a frame.
+//  - Ui.Click(label): waits until a button a user would see with that label (rich text left out; exact, then
+//    contained, case ignored) is on a shown screen of an active GUI, or a window's tab of that name, then presses it
+//    (the button's Activate(), or selects the tab).
+//  - Ui.Type(field, text): types the text into the text box labelled so (the first one shown when field is "").
+//  - Ui.See(label) / Ui.NotSee(label): waits until any shown element (button, text, box, tab) with that label is
+//    up / gone, without pressing anything.
+//  - Ui.Event(name): raises the game event GameEvents.<name> (what the game's input code does for a key, e.g.
+//    "GameMenuDesired"); Ui.Call(type, method): calls a static method without arguments (an input branch).
+//  - Ui.Frames(n): waits n frames.
+// A step that finds nothing in time (maxFrames, 800 by default: ten seconds at the game's 80 frames a second)
+// prints "UI driver: ..." naming the label, and fails the boot script: the run exits with code 1.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json;
+using SeltaVel.Boot;
+using SeltaVel.Boot.Instructions;
+using SeltaVel.Core.Logger;
+using SeltaVel.Core.Timing;
+using SeltaVel.Ui.Consoles;
+using SeltaVel.Ui.Consoles.Interpretters;
+using SeltaVel.Ui.Consoles.Segments;
+using SeltaVel.Ui.Displayer;
+
+namespace Tests
+{
+	/// <summary>The JSON of the driver's steps, for the boot scripts of tests/GameRun.cs.</summary>
+	public static class Ui
+	{
+		public const int DefaultFrames = 800;
+
+		/// <summary>A step of a type of the test assembly, with its fields given as name and value pairs.</summary>
+		public static string Step(string type, params object[] fields)
+		{
+			string json = "{\"$type\":\"Tests." + type + ", Tests\"";
+			for (int i = 0; i + 1 < fields.Length; i += 2)
+			{
+				json += "," + JsonConvert.SerializeObject(fields[i]) + ":" + JsonConvert.SerializeObject(fields[i + 1]);
+			}
+			return json + "}";
+		}
+
+		public static string Click(string label, int maxFrames = DefaultFrames)
+		{
+			return Step("UiClick", "Label", label, "MaxFrames", maxFrames);
+		}
+
+		public static string Type(string field, string text, int maxFrames = DefaultFrames)
+		{
+			return Step("UiType", "Label", field, "Text", text, "MaxFrames", maxFrames);
+		}
+
+		public static string See(string label, int maxFrames = DefaultFrames)
+		{
+			return Step("UiSee", "Label", label, "MaxFrames", maxFrames);
+		}
+
+		public static string NotSee(string label, int maxFrames = DefaultFrames)
+		{
+			return Step("UiNotSee", "Label", label, "MaxFrames", maxFrames);
+		}
+
+		public static string Event(string name)
+		{
+			return Step("UiEvent", "Name", name);
+		}
+
+		public static string Call(string type, string method)
+		{
+			return Step("UiCall", "Type", type, "Method", method);
+		}
+
+		public static string Frames(int frames)
+		{
+			return Step("UiFrames", "Count", frames);
+		}
+	}
+
+	/// <summary>An element a user sees: its label, and what pressing it does (null when it is not pressed).</summary>
+	public sealed class UiElement
+	{
+		public string Label;
+		public object Target;
+		public Action Press;
+
+		public override string ToString()
+		{
+			return Label + " (" + Target.GetType().Name + ")";
+		}
+	}
+
+	/// <summary>A step that looks for something each frame, failing the script when it is not found in time.</summary>
+	public abstract class UiStep : AbstractBootInstruction
+	{
+		public string Label { get; set; } = "";
+		public int MaxFrames { get; set; } = Ui.DefaultFrames;
+		int _frames;
+
+		/// <summary>Tries once; true when the step is done.</summary>
+		protected abstract bool Try();
+
+		protected abstract string Describe();
+
+		public override InstructionState Run()
+		{
+			if (Try())
+			{
+				return InstructionState.Done;
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			string shown = string.Join(" | ", UiWalker.Elements().Where(e => UiWalker.Plain(e.Label).Length > 0).Select(e => e.ToString()));
+			AdvLogger.LogError("UI driver: " + Describe() + " within " + MaxFrames + " frames. Shown: " + shown, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>Presses the button (or selects the tab) of the label.</summary>
+	public class UiClick : UiStep
+	{
+		protected override bool Try()
+		{
+			UiElement element = UiWalker.Find(Label, e => e.Press != null);
+			if (element == null)
+			{
+				return false;
+			}
+			AdvLogger.LogInfo("UI driver: pressing " + element, LogOptions.ConsoleText);
+			element.Press();
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no button \"" + Label + "\" to press";
+		}
+	}
+
+	/// <summary>Types the text into the text box of the label.</summary>
+	public class UiType : UiStep
+	{
+		public string Text { get; set; } = "";
+
+		protected override bool Try()
+		{
+			foreach (IInterpretter box in UiWalker.Shown().Where(i => i.GetType().GetMethod("Enter", new[] { typeof(string) }) != null))
+			{
+				if (Label.Length == 0 || UiWalker.Matches(UiWalker.Read(box, "Label"), Label, false) || UiWalker.Matches(UiWalker.Read(box, "Label"), Label, true))
+				{
+					AdvLogger.LogInfo("UI driver: typing \"" + Text + "\" into " + UiWalker.Read(box, "Label"), LogOptions.ConsoleText);
+					box.GetType().GetMethod("Enter", new[] { typeof(string) }).Invoke(box, new object[] { Text });
+					return true;
+				}
+			}
+			return false;
+		}
+
+		protected override string Describe()
+		{
+			return "no text box \"" + Label + "\" to type into";
+		}
+	}
+
+	/// <summary>Waits until an element of the label is shown.</summary>
+	public class UiSee : UiStep
+	{
+		protected override bool Try()
+		{
+			return UiWalker.Find(Label, e => true) != null;
+		}
+
+		protected override string Describe()
+		{
+			return "nothing \"" + Label + "\" shown";
+		}
+	}
+
+	/// <summary>Waits until no element of the label is shown.</summary>
+	public class UiNotSee : UiStep
+	{
+		protected override bool Try()
+		{
+			return UiWalker.Find(Label, e => true) == null;
+		}
+
+		protected override string Describe()
+		{
+			return "\"" + Label + "\" still shown";
+		}
+	}
+
+	/// <summary>Raises GameEvents.&lt;Name&gt;, as the game's input code does for a key.</summary>
+	public class UiEvent : AbstractBootInstruction
+	{
+		public string Name { get; set; } = "";
+
+		public override InstructionState Run()
+		{
+			FieldInfo field = typeof(GameEvents).GetField(Name, BindingFlags.Public | BindingFlags.Static);
+			if (field == null || !(field.GetValue(null) is GameEvent gameEvent))
+			{
+				AdvLogger.LogError("UI driver: no game event " + Name, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+				return InstructionState.FailedAndAbortSequence;
+			}
+			AdvLogger.LogInfo("UI driver: raising " + Name, LogOptions.ConsoleText);
+			gameEvent.Trigger();
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>Calls a static method without arguments ("Namespace.Type, Assembly" and the method's name).</summary>
+	public class UiCall : AbstractBootInstruction
+	{
+		public string Type { get; set; } = "";
+		public string Method { get; set; } = "";
+
+		public override InstructionState Run()
+		{
+			MethodInfo method = System.Type.GetType(Type)?.GetMethod(Method, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static, null, System.Type.EmptyTypes, null);
+			if (method == null)
+			{
+				AdvLogger.LogError("UI driver: no static method " + Method + " of " + Type, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+				return InstructionState.FailedAndAbortSequence;
+			}
+			AdvLogger.LogInfo("UI driver: calling " + Type + "." + Method, LogOptions.ConsoleText);
+			method.Invoke(null, null);
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>Waits a number of frames.</summary>
+	public class UiFrames : AbstractBootInstruction
+	{
+		public int Count { get; set; } = 1;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			return ++_frames >= Count ? InstructionState.Done : InstructionState.InProgress;
+		}
+	}
+
+	/// <summary>Walks the active GUIs to what a user sees: each console window's tabs and its shown screen's visible elements.</summary>
+	public static class UiWalker
+	{
+		static readonly Regex Tags = new Regex("<[^>]*>");
+
+		/// <summary>The text as a user reads it: rich-text tags left out, trimmed.</summary>
+		public static string Plain(string text)
+		{
+			return Tags.Replace(text ?? "", "").Trim();
+		}
+
+		public static bool Matches(string label, string wanted, bool contained)
+		{
+			string plain = Plain(label);
+			return contained ? plain.IndexOf(wanted, StringComparison.OrdinalIgnoreCase) >= 0 : string.Equals(plain, wanted, StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>The element of the label that passes the filter: an exact match first, then one that contains it.</summary>
+		public static UiElement Find(string label, Func<UiElement, bool> filter)
+		{
+			List<UiElement> elements = Elements().Where(filter).ToList();
+			return elements.FirstOrDefault(e => Matches(e.Label, label, false)) ?? elements.FirstOrDefault(e => Matches(e.Label, label, true));
+		}
+
+		static IEnumerable<ConsoleWindow> Windows()
+		{
+			foreach (object gui in GuiDisplayer.GetSingleton().ActiveGuis.ToArray())
+			{
+				if (gui.GetType().GetField("Windows")?.GetValue(gui) is List<ConsoleWindow> windows)
+				{
+					foreach (ConsoleWindow window in windows.ToArray())
+					{
+						if (!window.Closed)
+						{
+							yield return window;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>The visible interpretters of the shown screens.</summary>
+		public static IEnumerable<IInterpretter> Shown()
+		{
+			foreach (ConsoleWindow window in Windows())
+			{
+				ConsoleUiScreen screen = window.Screen;
+				if (screen == null)
+				{
+					continue;
+				}
+				foreach (ScreenSegmentAbstract segment in screen.Segments.ToArray())
+				{
+					if (!segment.IsVisible)
+					{
+						continue;
+					}
+					foreach (IInterpretter interpretter in segment.Interpretters.ToArray())
+					{
+						if (interpretter != null && interpretter.IsVisible)
+						{
+							yield return interpretter;
+						}
+					}
+				}
+			}
+		}
+
+		public static List<UiElement> Elements()
+		{
+			List<UiElement> elements = new List<UiElement>();
+			foreach (ConsoleWindow window in Windows())
+			{
+				if (window.AllScreens.Count > 1)
+				{
+					foreach (ConsoleUiScreen tab in window.AllScreens.ToArray())
+					{
+						ConsoleWindow owner = window;
+						elements.Add(new UiElement { Label = tab.Name?.Name, Target = tab, Press = () => owner.Screen = tab });
+					}
+				}
+			}
+			foreach (IInterpretter interpretter in Shown())
+			{
+				MethodInfo activate = interpretter.GetType().GetMethod("Activate", System.Type.EmptyTypes);
+				string label = interpretter.ToString();
+				if (interpretter.GetType().GetMethod("Enter", new[] { typeof(string) }) != null)
+				{
+					label = Read(interpretter, "Label");
+				}
+				elements.Add(new UiElement
+				{
+					Label = label,
+					Target = interpretter,
+					Press = activate == null ? null : () => activate.Invoke(interpretter, null)
+				});
+			}
+			return elements;
+		}
+
+		/// <summary>The text of a getter field of a subjective interpretter (e.g. a text box's Label), read from its subject.</summary>
+		public static string Read(object interpretter, string field)
+		{
+			object getter = interpretter.GetType().GetField(field)?.GetValue(interpretter);
+			MethodInfo get = getter?.GetType().GetMethod("GetFromSubject");
+			if (get == null)
+			{
+				return "";
+			}
+			object subject = interpretter.GetType().GetProperty("Subject")?.GetValue(interpretter);
+			return get.Invoke(getter, new[] { subject }) as string ?? "";
+		}
+	}
+}
