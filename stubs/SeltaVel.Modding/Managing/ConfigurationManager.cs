@@ -9,9 +9,10 @@ using SeltaVel.Modding.Editors.WindowContent;
 namespace SeltaVel.Modding.Managing
 {
 	/// <summary>
-	/// Loads the mods when first asked for: every folder under the game's mod folder that holds a
-	/// ".header" file is a mod. What the mods hold is gathered into one asset holder (Configured.i),
-	/// flushed pass by pass, replaced where mods say so, and linked by component id in Linker.
+	/// Loads the mods when first asked for: every folder under the game's built-in mod folder and
+	/// under the player's mod folder that holds a ".header" file is a mod. What the mods hold is
+	/// gathered into one asset holder (Configured.i), flushed pass by pass, replaced where mods say
+	/// so, and linked by component id in Linker.
 	/// </summary>
 	public class ConfigurationManager
 	{
@@ -69,9 +70,19 @@ namespace SeltaVel.Modding.Managing
 
 		public List<Modification> Modifications { get; } = new List<Modification>();
 
+		/// <summary>
+		/// The mods shipped with the game (the "Mods" folder of the streaming assets, beside its built-in blueprints and
+		/// worlds) first, then the player's own.
+		/// </summary>
 		private static IEnumerable<string> FindModFolders()
 		{
-			DirectoryInfo root = Get.PermanentPaths.RootModDir();
+			return ModFoldersUnder(new DirectoryInfo(Get.PermanentPaths.StreamingDir().Append("Mods").ToString()))
+				.Concat(ModFoldersUnder(Get.PermanentPaths.RootModDir()))
+				.ToList();
+		}
+
+		private static IEnumerable<string> ModFoldersUnder(DirectoryInfo root)
+		{
 			if (root == null || !root.Exists)
 			{
 				return new string[0];
