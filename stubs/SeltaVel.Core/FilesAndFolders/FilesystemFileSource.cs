@@ -1,6 +1,7 @@
 // Replacement for the framework's FilesystemFileSource (a file on disk holding JSON), written from its callers.
 using System;
 using System.IO;
+using System.IO.Compression;
 using Newtonsoft.Json;
 using SeltaVel.Core.JsonPlus.Converters;
 
@@ -10,10 +11,13 @@ namespace SeltaVel.Core.FilesAndFolders
 	{
 		FileInfo _file;
 		readonly bool _readOnly;
+		readonly bool _zipped;
 
-		public FilesystemFileSource(string path, bool readOnly = false)
+		/// <summary>A zipped file keeps its JSON as the one entry of a zip archive.</summary>
+		public FilesystemFileSource(string path, bool zipped = false, bool readOnly = false)
 		{
 			_file = new FileInfo(path);
+			_zipped = zipped;
 			_readOnly = readOnly;
 		}
 
@@ -62,7 +66,7 @@ namespace SeltaVel.Core.FilesAndFolders
 				TypeNameHandling = TypeNameHandling.Auto,
 				Converters = JsonConverters.Converters
 			};
-			return JsonConvert.DeserializeObject<T>(File.ReadAllText(_file.FullName), settings);
+			return JsonConvert.DeserializeObject<T>(_zipped ? ReadZipped() : File.ReadAllText(_file.FullName), settings);
 		}
 
 		public bool SaveData<T>(T model, Formatting eFormatting = Formatting.None, PreserveReferencesHandling referencesHandling = PreserveReferencesHandling.None)
@@ -78,9 +82,30 @@ namespace SeltaVel.Core.FilesAndFolders
 				Converters = JsonConverters.Converters
 			};
 			EnsureExists();
-			File.WriteAllText(_file.FullName, JsonConvert.SerializeObject(model, eFormatting, settings));
+			string json = JsonConvert.SerializeObject(model, eFormatting, settings);
+			if (_zipped)
+			{
+				using (ZipArchive zip = ZipFile.Open(_file.FullName, ZipArchiveMode.Create))
+				using (StreamWriter writer = new StreamWriter(zip.CreateEntry(Path.GetFileNameWithoutExtension(_file.Name)).Open()))
+				{
+					writer.Write(json);
+				}
+			}
+			else
+			{
+				File.WriteAllText(_file.FullName, json);
+			}
 			Refresh();
 			return true;
+		}
+
+		string ReadZipped()
+		{
+			using (ZipArchive zip = ZipFile.OpenRead(_file.FullName))
+			using (StreamReader reader = new StreamReader(zip.Entries[0].Open()))
+			{
+				return reader.ReadToEnd();
+			}
 		}
 
 		/// <summary>Makes the file's folder, so that the file can be written.</summary>

@@ -49,7 +49,7 @@ namespace SeltaVel.Core.FilesAndFolders
 			{
 				return Enumerable.Empty<IFileSource>();
 			}
-			return _directory.GetFiles(string.IsNullOrEmpty(pattern) ? "*" : pattern).Select(f => (IFileSource)new FilesystemFileSource(f.FullName, _readOnly)).ToList();
+			return _directory.GetFiles(string.IsNullOrEmpty(pattern) ? "*" : pattern).Select(f => (IFileSource)new FilesystemFileSource(f.FullName, false, _readOnly)).ToList();
 		}
 
 		public IEnumerable<IFolderSource> GetFolders()
@@ -71,7 +71,7 @@ namespace SeltaVel.Core.FilesAndFolders
 		{
 			string ext = string.IsNullOrEmpty(extension) || extension.StartsWith(".") ? extension : "." + extension;
 			string fileName = name.EndsWith(ext ?? "", StringComparison.OrdinalIgnoreCase) ? name : name + ext;
-			return new FilesystemFileSource(Path.Combine(_directory.FullName, fileName), _readOnly);
+			return new FilesystemFileSource(Path.Combine(_directory.FullName, fileName), false, _readOnly);
 		}
 
 		public IFolderSource CreateFolder(string name)
