@@ -1,12 +1,14 @@
-// The program's start: builds what the launch scene held (its camera rig, and the game-state root with its GameStarter)
-// and runs the engine stand-in's frame loop until the game quits.
+// The program's start: builds what the launch scene held (its camera rig, its network object, and the game-state root
+// with its GameStarter) and runs the engine stand-in's frame loop until the game quits.
 using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.Threading;
 using SeltaVel.Core.ImageEffects;
 using SeltaVel.Core.Timing;
+using SeltaVel.Core.Networking;
 using SeltaVel.FromTheDepths.Multiplayer;
+using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using UnityEngine;
 
 namespace SeltaVel.Boot
@@ -48,6 +50,7 @@ namespace SeltaVel.Boot
 			Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 
 			BuildCameraRig();
+			BuildNetworkObject();
 			// The player's avatar prefab: its art is not shipped, but the motor the avatar's movement looks up on it
 			// (bMovement: GetInterface<I_Motor>) is the game's own behaviour, which no code adds.
 			Resources.Load<GameObject>("R_Avatars/AvatarBase").AddComponent<SeltaVel.Ftd.Avatar.Movement.CharacterMotorCarriedWithConstruct>();
@@ -95,6 +98,18 @@ namespace SeltaVel.Boot
 				return 1;
 			}
 			return script.Instructions.Count == 0 ? 0 : 2;
+		}
+
+		/// <summary>
+		/// The launch scene's network object: its NetworkView carries the game's RPCs (InstantComs sends through it
+		/// to FtdRpcs), and its Listener hands the engine's network messages on to the menus, lobby and chat.
+		/// </summary>
+		static void BuildNetworkObject()
+		{
+			GameObject network = new GameObject("Network");
+			InstantComs.GetSingleton().View = network.AddComponent<NetworkView>();
+			network.AddComponent<FtdRpcs>();
+			network.AddComponent<Listener>();
 		}
 
 		/// <summary>

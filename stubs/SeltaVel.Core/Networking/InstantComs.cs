@@ -12,7 +12,7 @@ namespace SeltaVel.Core.Networking
 			return me;
 		}
 
-		/// <summary>The view calls go through; none until a network game starts, and then calls go nowhere.</summary>
+		/// <summary>The view calls go through: the launch scene's network object's, set by the start.</summary>
 		public NetworkView View { get; set; }
 
 		/// <summary>How many calls had no view to go through.</summary>
