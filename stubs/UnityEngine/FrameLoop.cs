@@ -1,6 +1,6 @@
 // Part of the engine stand-in with no engine counterpart: the frame loop that the program's start drives a
-// frame at a time. Each Step advances Time and runs Start, FixedUpdate, Update, coroutines, Invoke, LateUpdate,
-// OnGUI, the end-of-frame coroutines and the destroys that fell due, in that order.
+// frame at a time. Each Step advances Time and runs Start, FixedUpdate, the network's messages, Update, coroutines,
+// Invoke, LateUpdate, OnGUI, the end-of-frame coroutines and the destroys that fell due, in that order.
 using System;
 using System.Collections.Generic;
 
@@ -93,6 +93,7 @@ namespace UnityEngine
 				Time.timeSinceLevelLoad += scaled;
 				Time.deltaTime = scaled;
 
+				Network.EngineSendMessages();
 				foreach (MonoBehaviour mb in Live())
 				{
 					if (mb.EngineStarted && mb.EngineMethods.Update != null)

@@ -1,6 +1,10 @@
-// Stand-in for the engine's legacy Network, written from its callers: one local peer that can call itself a server,
-// with no connections; connecting elsewhere fails.
+// Stand-in for the engine's legacy Network, written from its callers: one local peer that can be a server, with no
+// connections and no transport to other processes. It sends the engine's network messages (OnServerInitialized,
+// OnFailedToConnect, OnDisconnectedFromServer, and the master server's OnMasterServerEvent) to every behaviour of the
+// scene at the next frame, as the engine does; a connection only reaches a server of this process, which turns away
+// a wrong password and cannot take a connection from itself, and anything else is not there and fails.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -8,6 +12,9 @@ namespace UnityEngine
 	{
 		private static int s_NextViewID;
 		private static NetworkPeerType s_PeerType = NetworkPeerType.Disconnected;
+		private static int s_ListenPort;
+		private static bool s_UseNat;
+		private static readonly List<Action> s_Messages = new List<Action>();
 
 		public static NetworkPlayer player
 		{
@@ -61,6 +68,9 @@ namespace UnityEngine
 			}
 			maxConnections = connections;
 			s_PeerType = NetworkPeerType.Server;
+			s_ListenPort = listenPort;
+			s_UseNat = useNat;
+			EngineQueueMessage("OnServerInitialized", player);
 			return NetworkConnectionError.NoError;
 		}
 
@@ -71,52 +81,78 @@ namespace UnityEngine
 
 		public static NetworkConnectionError Connect(string IP, int remotePort)
 		{
-			return NetworkConnectionError.ConnectionFailed;
+			return Connect(new[] { IP }, remotePort, "");
 		}
 
 		public static NetworkConnectionError Connect(string IP, int remotePort, string password)
 		{
-			return NetworkConnectionError.ConnectionFailed;
+			return Connect(new[] { IP }, remotePort, password);
 		}
 
 		public static NetworkConnectionError Connect(string[] IPs, int remotePort)
 		{
-			return NetworkConnectionError.ConnectionFailed;
+			return Connect(IPs, remotePort, "");
 		}
 
 		public static NetworkConnectionError Connect(string[] IPs, int remotePort, string password)
 		{
-			return NetworkConnectionError.ConnectionFailed;
+			return EngineConnect(s_PeerType == NetworkPeerType.Server && remotePort == s_ListenPort && Array.IndexOf(IPs, player.ipAddress) >= 0, password);
 		}
 
 		public static NetworkConnectionError Connect(string GUID)
 		{
-			return NetworkConnectionError.ConnectionFailed;
+			return Connect(GUID, "");
 		}
 
 		public static NetworkConnectionError Connect(string GUID, string password)
 		{
-			return NetworkConnectionError.ConnectionFailed;
+			return EngineConnect(s_PeerType == NetworkPeerType.Server && GUID == player.guid, password);
 		}
 
 		public static NetworkConnectionError Connect(HostData hostData)
 		{
-			return NetworkConnectionError.ConnectionFailed;
+			return Connect(hostData, "");
 		}
 
 		public static NetworkConnectionError Connect(HostData hostData, string password)
 		{
-			return NetworkConnectionError.ConnectionFailed;
+			return hostData.useNat ? Connect(hostData.guid, password) : Connect(hostData.ip, hostData.port, password);
+		}
+
+		/// <summary>
+		/// A connection attempt, answered at the next frame: a server of this process turns away a wrong password and
+		/// then its own connection; no other machine is there.
+		/// </summary>
+		private static NetworkConnectionError EngineConnect(bool toThisServer, string password)
+		{
+			if (s_PeerType == NetworkPeerType.Client || s_PeerType == NetworkPeerType.Connecting)
+			{
+				return NetworkConnectionError.AlreadyConnectedToServer;
+			}
+			NetworkConnectionError answer = NetworkConnectionError.ConnectionFailed;
+			if (toThisServer)
+			{
+				answer = incomingPassword.Length > 0 && password != incomingPassword ? NetworkConnectionError.InvalidPassword : NetworkConnectionError.AlreadyConnectedToServer;
+			}
+			EngineQueueMessage("OnFailedToConnect", answer);
+			return NetworkConnectionError.NoError;
 		}
 
 		public static void Disconnect()
 		{
-			s_PeerType = NetworkPeerType.Disconnected;
+			Disconnect(200);
 		}
 
+		/// <summary>A server shuts down (and the master server drops its listing), telling this peer as the engine does.</summary>
 		public static void Disconnect(int timeout)
 		{
+			if (s_PeerType == NetworkPeerType.Disconnected)
+			{
+				return;
+			}
 			s_PeerType = NetworkPeerType.Disconnected;
+			MasterServer.UnregisterHost();
+			EngineQueueMessage("OnDisconnectedFromServer", NetworkDisconnection.Disconnected);
 		}
 
 		public static void CloseConnection(NetworkPlayer target, bool sendDisconnectionNotification)
@@ -197,6 +233,56 @@ namespace UnityEngine
 		public static ConnectionTesterStatus TestConnection(bool forceTest)
 		{
 			return ConnectionTesterStatus.Error;
+		}
+
+		/// <summary>The listing a registered server of this process gives the master server.</summary>
+		internal static HostData EngineHostData(string gameTypeName, string gameName, string comment)
+		{
+			HostData data = new HostData();
+			data.gameType = gameTypeName;
+			data.gameName = gameName;
+			data.comment = comment;
+			data.ip = new[] { player.ipAddress };
+			data.port = s_ListenPort;
+			data.guid = player.guid;
+			data.useNat = s_UseNat;
+			data.passwordProtected = incomingPassword.Length > 0;
+			data.connectedPlayers = connections.Length + 1;
+			data.playerLimit = maxConnections + 1;
+			return data;
+		}
+
+		/// <summary>Sends a network message to every behaviour of the scene at the next frame.</summary>
+		internal static void EngineQueueMessage(string message, object value)
+		{
+			EngineQueue(() => EngineSendToScene(message, value));
+		}
+
+		internal static void EngineQueue(Action message)
+		{
+			s_Messages.Add(message);
+		}
+
+		/// <summary>Delivers the messages that fell due; the frame loop calls this once a frame.</summary>
+		internal static void EngineSendMessages()
+		{
+			Action[] due = s_Messages.ToArray();
+			s_Messages.Clear();
+			foreach (Action message in due)
+			{
+				message();
+			}
+		}
+
+		internal static void EngineSendToScene(string message, object value)
+		{
+			foreach (GameObject go in GameObject.EngineAllInScene())
+			{
+				if (go.activeInHierarchy)
+				{
+					go.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+				}
+			}
 		}
 	}
 }
