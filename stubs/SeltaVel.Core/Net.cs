@@ -5,8 +5,8 @@ namespace SeltaVel.Core
 {
 	public static class Net
 	{
-		/// <summary>How this game takes part in a network game; alone until a network game is started.</summary>
-		public static NetworkType NetworkType { get; set; } = NetworkType.SinglePlayer;
+		/// <summary>How this game takes part in a network game: the engine's peer type (alone while not connected).</summary>
+		public static NetworkType NetworkType => Network.isServer ? NetworkType.Server : Network.isClient ? NetworkType.Client : NetworkType.SinglePlayer;
 
 		/// <summary>This game's own player on the network.</summary>
 		public static NetworkPlayer NetworkPlayer { get; set; }
