@@ -42,7 +42,8 @@ namespace SeltaVel.Core.Constants
 		public StringBuilder ScreenshotDir() => Text(_allProfiles, PlayerName, "Screenshots");
 		public StringBuilder WorkshopTempDir() => Text(_allProfiles, PlayerName, "Workshop Temp");
 		public DirectoryInfo RootModDir() => Dir(_allProfiles, PlayerName, "Mods");
-		public StringBuilder StreamingLocalisations() => Text(_allProfiles, PlayerName, "Localisations");
+		/// <summary>The shipped translations: the install's streaming folder, whichever profile is chosen.</summary>
+		public StringBuilder StreamingLocalisations() => Get.PermanentPaths.StreamingLocalisations();
 
 		public DirectoryInfo FreshenWorkshopTempDir()
 		{
