@@ -1,5 +1,5 @@
-// Replacement for the framework's ModdingGui, written from its callers: the mod editor window lays
-// out nothing here.
+// Stand-in for the framework's mod editor window (ModdingGui): the editor's screens are not in the tree, so
+// "Create" in the main menu's Mods row opens no window; it only keeps that it was asked to open.
 namespace SeltaVel.Modding.Ui
 {
 	/// <summary>
