@@ -46,8 +46,7 @@ public class VUT
         {
             AssignNameToForce = true
         };
-        blueprintInitialisation.Run(initialPosition, b2C, GAME_STATE.MyTeam);
-        // C is read right after spawning and must be set by then; otherwise this throws.
+        this.C = blueprintInitialisation.Run(initialPosition, b2C, GAME_STATE.MyTeam);
         ZenlelixAmmender.SetResourceFull(this.C.GetForce().ZENLELIX);
         foreach (MainConstruct current in this.C.Drones.MyJustLoadedDrones)
         {

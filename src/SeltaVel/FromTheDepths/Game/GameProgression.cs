@@ -8,7 +8,8 @@ namespace SeltaVel.FromTheDepths.Game
 	/// Lazily created singleton that carries the progression of the running instance: its strategic
 	/// AI, its victory assessment, and the flags that keep a score off the leaderboard. A scene
 	/// change starts a new instance, so the assessment and the flags are reset then; the AI state
-	/// is loaded and dumped by its callers.
+	/// is loaded and dumped by its callers. Each second of a running instance the server assesses
+	/// victory.
 	/// </summary>
 	public class GameProgression
 	{
@@ -34,6 +35,7 @@ namespace SeltaVel.FromTheDepths.Game
 		{
 			TestTearDown.RegisterForSingletonTeardown(TeardownPhase.BeforeLevelLoaded, TearDown);
 			GameEvents.SceneChange.RegWithEvent(Reset);
+			GameEvents.Once_Second.RegWithEvent(AssessVictory);
 		}
 
 		private void TearDown()
@@ -41,6 +43,13 @@ namespace SeltaVel.FromTheDepths.Game
 			Reset();
 			_instance = null;
 			GameEvents.SceneChange.UnregWithEvent(Reset);
+			GameEvents.Once_Second.UnregWithEvent(AssessVictory);
+		}
+
+		private void AssessVictory(ITimeStep t)
+		{
+			if (GAME_STATE.GetGameType() == enumGameType.instance && !Net.IsClient)
+				_victoryAssessment.AssessVictory();
 		}
 
 		private void Reset()

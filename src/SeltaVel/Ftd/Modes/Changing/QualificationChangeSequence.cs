@@ -21,6 +21,9 @@ namespace SeltaVel.Ftd.Modes.Changing
 
 		public override void AwakeFromChange()
 		{
+			// This GameObject hosts the qualification's test manager, which sets up the screen.
+			new GameObject().AddComponent<QualificationMain>();
+
 			// The main frame is moved to the planet's default world position before the default
 			// instance is built.
 			CoordFrameController.Instance.SetMainFrameUniverseCoords(SeltaVel.Ftd.Planets.Planet.i.File.Header.GetDefaultWorldPosition());
