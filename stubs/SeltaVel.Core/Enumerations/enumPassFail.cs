@@ -5,8 +5,9 @@ namespace SeltaVel.Core.Enumerations
 	{
 		Pass,
 		Fail,
-		pass,
-		fail,
+		// The game's code writes both spellings for the same outcome.
+		pass = Pass,
+		fail = Fail,
 		pending
 	}
 }
