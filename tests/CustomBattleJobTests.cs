@@ -1,10 +1,17 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.Persistence;
 using Newtonsoft.Json.Linq;
+using SeltaVel.Boot;
+using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
+using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Modes.CustomBattleMode;
+using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.CustomBattleMode;
+using SeltaVel.Ui.Special.PopUps;
+using SeltaVel.Ui.TreeSelection;
 using Xunit;
 
 namespace Tests
@@ -37,6 +44,40 @@ namespace Tests
 			return GameRun.Step("LoadCustomBattleFileAndLaunch", "\"FileToLoad\":" + JValue.CreateString(path).ToString(Newtonsoft.Json.Formatting.None));
 		}
 
+		/// <summary>The main menu's single player tab, its custom battle, the teams tab, and the first team's window.</summary>
+		static readonly string[] OpenTheFirstTeam = { Ui.Click("Singleplayer"), Ui.Click("Custom battle"), Ui.Click("Teams"), Ui.Click("Team 1") };
+
+		/// <summary>"Add blueprint to team", then the pick in the blueprint picker (its folders from the top, '/' between).</summary>
+		static string[] AddBlueprint(string path, int blueprintsThen)
+		{
+			return new[] { Ui.Click("Add blueprint to team"), Ui.Step("UiPick", "Path", path), Ui.See(blueprintsThen + " blueprints") };
+		}
+
+		[Fact]
+		public void CustomBattle_FromTheMainMenu_TwoTeamsAliveAtTheTimeLimit_NobodyWins()
+		{
+			// Each team gets the shipped gunboat and raft from the picker; the battle starts paused, the pause key lets it
+			// run, under a five second time limit.
+			GameRun run = GameRun.Script(Frames, OpenTheFirstTeam
+				.Concat(AddBlueprint("Built In/Custom Battle/Gunboat", 1)).Concat(AddBlueprint("Built In/Neter/Player/raft", 2))
+				.Concat(new[] { Ui.Click("Team 2") })
+				.Concat(AddBlueprint("Built In/Custom Battle/Gunboat", 1)).Concat(AddBlueprint("Built In/Neter/Player/raft", 2))
+				.Concat(new[] { Ui.Click("Rules"), Ui.Click("Use time limit"), Ui.Step("UiSetBar", "Label", "Time limit", "Value", 5f),
+					Ui.Click("Main"), Ui.Click("Start"), Ui.Step("UiPauseKey"), GameRun.Step("ListenForWinner"), GameRun.Step("CloseGame") }).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.True(run.GameOutput != null, run.Output);
+			Assert.Equal(-1, (int)JObject.Parse(run.GameOutput)["Outputs"].Single()["WinningTeam"]);
+		}
+
+		[Fact]
+		public void BlueprintPicker_AcceptedWithNothingPicked_AddsNothing()
+		{
+			GameRun run = GameRun.Script(Frames, OpenTheFirstTeam.Concat(new[] { Ui.See("0 blueprints"), Ui.Click("Add blueprint to team"),
+				Ui.Step("UiPick", "Path", ""), Ui.Frames(20), Ui.See("0 blueprints"), GameRun.Step("CloseGame") }).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("UI driver: accepting the blueprint picker with nothing picked", run.Output);
+		}
+
 		[Fact]
 		public void CustomBattle_OpensTheBattleSetup()
 		{
@@ -57,11 +98,11 @@ namespace Tests
 		[Fact]
 		public void ListenForWinner_WritesTheTeamLeftWithAVehicle()
 		{
-			// The first team has a one-block vehicle (DesignerJobTests.MakeVehicle, its parts in a mod under the run's
-			// home), the second none: once the battle runs, the first team is the only one left.
+			// The second team has the shipped gunboat (named as the picker names it, in the built-in blueprints), the first
+			// none: once the battle runs, the second team is the only one left.
 			GameRun run = new GameRun();
 			CustomBattleSettings settings = new CustomBattleSettings(true);
-			settings.Teams[0].AddBlueprint(new CustomBattleBlueprint(DesignerJobTests.MakeVehicle(run, true), false));
+			settings.Teams[1].AddBlueprint(new CustomBattleBlueprint("Built In/Custom Battle/Gunboat"));
 			string path = Path.Combine(run.Folder, "One sided.customBattle");
 			new CustomBattleSettingsFile(new FilesystemFileSource(path)).Save(settings);
 			DesignerJobTests.RunScript(run, GameRun.Step("CustomBattle"), Launch(path), GameRun.Step("ListenForWinner"), GameRun.Step("CloseGame"));
@@ -69,7 +110,7 @@ namespace Tests
 			Assert.True(run.GameOutput != null, run.Output);
 			JObject result = (JObject)JObject.Parse(run.GameOutput)["Outputs"].Single();
 			Assert.Contains("GameOutput_SaltyBets", (string)result["$type"]);
-			Assert.Equal(0, (int)result["WinningTeam"]);
+			Assert.Equal(1, (int)result["WinningTeam"]);
 		}
 
 		[Fact]
@@ -101,6 +142,92 @@ namespace Tests
 			Assert.False(state.HasSomeoneWon(out CustomBattleTeam victor));
 			Assert.Null(victor);
 			Assert.Equal(-1, state.WinningTeamIndex);
+		}
+	}
+
+	/// <summary>
+	/// Picks a file in the shown file picker as a user clicks through it: from the top, into each folder of the path,
+	/// then the file, and accepts; an empty path accepts with nothing picked.
+	/// </summary>
+	public class UiPick : AbstractBootInstruction
+	{
+		public string Path { get; set; } = "";
+		public int MaxFrames { get; set; } = Ui.DefaultFrames;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			PopupTreeView picker = GuiPopUp.Instance.Current as PopupTreeView;
+			if (picker == null)
+			{
+				return ++_frames < MaxFrames ? InstructionState.InProgress : Fail("no file picker shown");
+			}
+			if (Path.Length == 0)
+			{
+				AdvLogger.LogInfo("UI driver: accepting the blueprint picker with nothing picked", LogOptions.ConsoleText);
+				picker.Answer(true);
+				return InstructionState.Done;
+			}
+			TreeSelectorGuiElement<BlueprintFile, BlueprintFolder> tree = (TreeSelectorGuiElement<BlueprintFile, BlueprintFolder>)picker.Tree;
+			string[] parts = Path.Split('/');
+			tree.GoToRoot();
+			for (int i = 0; i < parts.Length - 1; i++)
+			{
+				if (!tree.GoToMatchingSub(folder => folder.Name == parts[i]))
+				{
+					return Fail("no folder \"" + parts[i] + "\" in the picker");
+				}
+			}
+			if (!tree.SelectMatching(file => file.Name == parts[parts.Length - 1]))
+			{
+				return Fail("no file \"" + parts[parts.Length - 1] + "\" in the picker");
+			}
+			AdvLogger.LogInfo("UI driver: picking " + Path, LogOptions.ConsoleText);
+			picker.Answer(true);
+			return InstructionState.Done;
+		}
+
+		InstructionState Fail(string what)
+		{
+			AdvLogger.LogError("UI driver: " + what, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>The pause key: the call the game's input code makes for it (GameSpeedManager.Update).</summary>
+	public class UiPauseKey : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			AdvLogger.LogInfo("UI driver: pressing the pause key", LogOptions.ConsoleText);
+			GameSpeedManager.Instance.TogglePause();
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>Drags the shown value bar whose label holds the text to the value.</summary>
+	public class UiSetBar : UiStep
+	{
+		public float Value { get; set; }
+
+		protected override bool Try()
+		{
+			foreach (IInterpretter bar in UiWalker.Shown())
+			{
+				MethodInfo set = bar.GetType().GetMethod("SetValue", new[] { typeof(float) });
+				if (set != null && UiWalker.Matches(bar.ToString(), Label, true))
+				{
+					AdvLogger.LogInfo("UI driver: setting " + bar + " to " + Value, LogOptions.ConsoleText);
+					set.Invoke(bar, new object[] { Value });
+					return true;
+				}
+			}
+			return false;
+		}
+
+		protected override string Describe()
+		{
+			return "no bar \"" + Label + "\" to set";
 		}
 	}
 }
