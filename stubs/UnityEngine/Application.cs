@@ -112,6 +112,16 @@ namespace UnityEngine
 
 		public static event Action quitting;
 
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		/// <summary>Raised for each message the engine logs (Debug and the exceptions that behaviours throw).</summary>
+		public static event LogCallback logMessageReceived;
+
+		internal static void RaiseLogMessage(string condition, string stackTrace, LogType type)
+		{
+			logMessageReceived?.Invoke(condition, stackTrace, type);
+		}
+
 		public static void Quit()
 		{
 			if (IsQuitting)

@@ -1,4 +1,4 @@
-// Stand-in for the engine's Debug, written from its callers: messages go to the console.
+// Stand-in for the engine's Debug, written from its callers: messages go to Application.logMessageReceived and the console.
 using System;
 
 namespace UnityEngine
@@ -12,6 +12,9 @@ namespace UnityEngine
 
 			public void Log(LogType logType, object message)
 			{
+				Exception exception = message as Exception;
+				Application.RaiseLogMessage(exception != null ? exception.GetType().Name + ": " + exception.Message : message == null ? "Null" : message.ToString(),
+					exception != null ? exception.StackTrace ?? "" : "", logType);
 				if (!logEnabled)
 				{
 					return;

@@ -53,9 +53,14 @@ namespace SeltaVel.Core.Logger
 			_loud |= loudMode;
 		}
 
-		/// <summary>Engine log messages come here once registered; the stand-in engine has none to pass on.</summary>
+		/// <summary>Engine log messages (errors and exceptions that behaviours throw among them) come to the log once registered.</summary>
 		public static void RegisterWithUnityLogSystem()
 		{
+			UnityEngine.Application.logMessageReceived += (condition, stackTrace, type) =>
+			{
+				string level = type == UnityEngine.LogType.Log ? "INFO" : type == UnityEngine.LogType.Warning ? "WARNING" : type == UnityEngine.LogType.Exception ? "EXCEPTION" : "ERROR";
+				Write(level, stackTrace.Length > 0 ? condition + Environment.NewLine + stackTrace : condition, null, default(LogOptions));
+			};
 		}
 
 		public static void LogInfo(string message, LogOptions options = default(LogOptions))

@@ -70,6 +70,24 @@ namespace SeltaVel.Ui.Consoles
 			}
 		}
 
+		/// <summary>Ticks the shown screen of each window.</summary>
+		public override void LateUpdateWhenActive()
+		{
+			foreach (ConsoleWindow window in Windows.ToArray())
+			{
+				window.Screen?.LateUpdateWhenActive();
+			}
+		}
+
+		/// <summary>Draws the shown screen of each window; the stand-in GUI draws nothing else.</summary>
+		public override void OnGui()
+		{
+			foreach (ConsoleWindow window in Windows.ToArray())
+			{
+				window.Screen?.OnGui();
+			}
+		}
+
 		/// <summary>Rebuilds the contents of every screen, keeping the windows.</summary>
 		public void TriggerScreenRebuild()
 		{

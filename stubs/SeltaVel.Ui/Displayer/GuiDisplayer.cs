@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using SeltaVel.Ui.Displayer.Types;
+using SeltaVel.Core.Timing;
 
 namespace SeltaVel.Ui.Displayer
 {
@@ -14,6 +15,41 @@ namespace SeltaVel.Ui.Displayer
 		public static GuiDisplayer GetSingleton()
 		{
 			return _instance ?? (_instance = new GuiDisplayer());
+		}
+
+		/// <summary>The displayer ticks the active GUIs with the game's frame events.</summary>
+		private GuiDisplayer()
+		{
+			GameEvents.UpdateEvent.RegWithEvent(t => Tick(gui => gui.UpdateWhenActive(t)));
+			GameEvents.FixedUpdateEvent.RegWithEvent(t => Tick(gui => gui.FixedUpdateWhenActive(t)));
+			GameEvents.LateUpdate.RegWithEvent(() => Tick(gui => gui.LateUpdateWhenActive()));
+			GameEvents.OnGui.RegWithEvent(() =>
+			{
+				if (displayGUIs)
+				{
+					Tick(gui => gui.OnGui());
+				}
+			});
+		}
+
+		/// <summary>Calls each GUI that is active; one that throws is logged, as the engine logs a behaviour that throws.</summary>
+		private void Tick(Action<GuiAbstractBase> call)
+		{
+			foreach (GuiAbstractBase gui in _active.ToArray())
+			{
+				if (!gui.MenuActive)
+				{
+					continue;
+				}
+				try
+				{
+					call(gui);
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
+			}
 		}
 
 		private readonly List<object> _opportunistic = new List<object>();
