@@ -1,7 +1,9 @@
 // Stand-in for the engine's Resources, written from its callers: the game's art is not shipped, so each load
-// hands back a blank placeholder of the asked type (the same one for the same path and type).
+// hands back a blank placeholder of the asked type (the same one for the same path and type): a blank asset's
+// styles are empty and its loose art blank, a prefab's renderer has a blank material.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -43,11 +45,11 @@ namespace UnityEngine
 			string name = path;
 			if (type == typeof(GameObject) || type == typeof(Object))
 			{
-				// A prefab's blank art: an empty mesh and a renderer with no material.
+				// A prefab's blank art: an empty mesh and a renderer with a blank material.
 				GameObject prefab = GameObject.EngineCreateAsset(name);
 				prefab.EngineIsPlaceholder = true;
 				prefab.AddComponent<MeshFilter>();
-				prefab.AddComponent<MeshRenderer>();
+				prefab.AddComponent<MeshRenderer>().sharedMaterial = (Material)Activator.CreateInstance(typeof(Material), true);
 				prefab.AddComponent<MeshCollider>();
 				return prefab;
 			}
@@ -58,13 +60,39 @@ namespace UnityEngine
 			}
 			if (typeof(ScriptableObject).IsAssignableFrom(type))
 			{
-				return ScriptableObject.CreateInstance(type);
+				return ScriptableObject.EngineCreateInstance(type, FillBlanks);
 			}
 			if (type.IsAbstract)
 			{
 				return null;
 			}
 			return (Object)Activator.CreateInstance(type, true);
+		}
+
+		// An asset's styles and loose art that the blank asset leaves unset: empty styles and blank textures, materials
+		// and the like, as the asset's serialised fields always hold one.
+		private static void FillBlanks(ScriptableObject asset)
+		{
+			for (Type t = asset.GetType(); t != null && t != typeof(ScriptableObject); t = t.BaseType)
+			{
+				foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if ((!field.IsPublic && !field.IsDefined(typeof(SerializeField), false)) || field.IsNotSerialized || field.IsInitOnly || field.GetValue(asset) != null)
+					{
+						continue;
+					}
+					if (field.FieldType == typeof(GUIStyle))
+					{
+						field.SetValue(asset, new GUIStyle());
+					}
+					else if (typeof(Object).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract && !typeof(GameObject).IsAssignableFrom(field.FieldType)
+						&& !typeof(Component).IsAssignableFrom(field.FieldType) && !typeof(ScriptableObject).IsAssignableFrom(field.FieldType)
+						&& field.FieldType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+					{
+						field.SetValue(asset, Activator.CreateInstance(field.FieldType, true));
+					}
+				}
+			}
 		}
 
 		public static T[] LoadAll<T>(string path) where T : Object

@@ -33,8 +33,15 @@ namespace UnityEngine
 
 		public static ScriptableObject CreateInstance(Type type)
 		{
+			return EngineCreateInstance(type, null);
+		}
+
+		// An instance whose fields are set (as an asset's are loaded) before its Awake and OnEnable.
+		internal static ScriptableObject EngineCreateInstance(Type type, Action<ScriptableObject> load)
+		{
 			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
 			so.name = "";
+			load?.Invoke(so);
 			so.RunHook("Awake");
 			so.RunHook("OnEnable");
 			return so;

@@ -26,7 +26,8 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Simple
 
 		public IV<bool> FadeOut;
 
-		public IV<SeltaVel.Ui.Consoles.Styles.StylePlus> Style;
+		/// <summary>The button's style: a blank one until the caller gives another.</summary>
+		public IV<SeltaVel.Ui.Consoles.Styles.StylePlus> Style = new SeltaVel.Ui.Consoles.Styles.StylePlus();
 
 		public Button(IV<string> name, IV<IToolTip> toolTip, IV<string> description, Action action, params string[] keys) : base(keys)
 		{

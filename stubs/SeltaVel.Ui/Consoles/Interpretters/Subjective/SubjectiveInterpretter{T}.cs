@@ -31,7 +31,8 @@ namespace SeltaVel.Ui.Consoles.Interpretters.Subjective
 
 		public IVS<bool, T> FadeOut;
 
-		public IVS<SeltaVel.Ui.Consoles.Styles.StylePlus, T> Style;
+		/// <summary>The interpretter's style: a blank one until the caller gives another.</summary>
+		public IVS<SeltaVel.Ui.Consoles.Styles.StylePlus, T> Style = M.m<T>(new SeltaVel.Ui.Consoles.Styles.StylePlus());
 
 		protected SubjectiveInterpretter(T subject, IVS<IToolTip, T> toolTip, params string[] keys) : base(keys)
 		{
