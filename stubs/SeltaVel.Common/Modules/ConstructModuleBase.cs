@@ -57,7 +57,7 @@ namespace SeltaVel.Common.Modules
 		}
 
 		/// <summary>
-		/// Takes the module through every clean-up phase in order, once, and marks it inactive.
+		/// Takes the module through the two clean-up phases in order, once, and marks it inactive.
 		/// </summary>
 		public void CleanUpOnDestroy()
 		{
@@ -66,10 +66,8 @@ namespace SeltaVel.Common.Modules
 				return;
 			}
 			Active = false;
-			foreach (CleanUpPhase phase in Enum.GetValues(typeof(CleanUpPhase)))
-			{
-				CleanUp(phase);
-			}
+			CleanUp(CleanUpPhase.PreClean);
+			CleanUp(CleanUpPhase.FinalCleanUp);
 		}
 	}
 }
