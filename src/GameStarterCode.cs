@@ -99,6 +99,7 @@ public static class GameStarterCode {
 
   private static void TearDown() {
     GameEvents.ProfileChange.UnregWithEvent(new Action(MigratePrefabAndSubobjectFiles));
+    GameEvents.GameMenuDesired.UnregWithEvent(new Action(ToggleGameMenu));
   }
 
   public static void ReadLogs() {
@@ -194,6 +195,8 @@ public static class GameStarterCode {
     // Blueprint migration runs again on each profile change, since the old folders belong to the
     // profile; it is undone in TearDown.
     GameEvents.ProfileChange.RegWithEvent(new Action(MigratePrefabAndSubobjectFiles), false);
+    // Escape with no window up (or a forced close of a boot menu window) asks for the in-game menu.
+    GameEvents.GameMenuDesired.RegWithEvent(new Action(ToggleGameMenu));
     AssetFinder<ISoundSource, ISound>.AddSource(new ResourcesSoundsFtd());
     AssetFinder<ISoundSource, ISound>.AddSource(new SourceAdHocSoundFolder(Constants.Get.PermanentPaths.PlayerSoundDir().ToString()));
     AssetFinder<ISoundSource, ISound>.AddSource(new SourceAdHocSoundFolder(Constants.Get.PermanentPaths.StreamingSoundDir().ToString(), false));
@@ -555,6 +558,16 @@ public static class GameStarterCode {
     }
     // The marker is written even when some files failed, so failed files are not retried.
     oldPrefabSource.CreateFile(str1, "").EnsureExists();
+  }
+
+  /// <summary>
+  /// Opens the in-game menu of the mode being played, or closes it when it is open; the main menu has none, and a
+  /// tutorial may stop access to it.
+  /// </summary>
+  private static void ToggleGameMenu() {
+    if (GAME_STATE.GetGameType() == enumGameType.mainmenu || !SeltaVel.Ftd.LearningMaterial.LearningHelp.TutorialSettings.AvailabilityOf.This(SeltaVel.Ftd.LearningMaterial.LearningHelp.Operation.GameMenuAccess))
+      return;
+    new SeltaVel.Ftd.Modes.MainMenu.Ui.GameMenuUi(new SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu()).ActivateGuiToggle();
   }
 
   public static void MigratePrefabAndSubobjectFiles() {

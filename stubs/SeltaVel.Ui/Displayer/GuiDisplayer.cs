@@ -20,7 +20,14 @@ namespace SeltaVel.Ui.Displayer
 		/// <summary>The displayer ticks the active GUIs with the game's frame events.</summary>
 		private GuiDisplayer()
 		{
-			GameEvents.UpdateEvent.RegWithEvent(t => Tick(gui => gui.UpdateWhenActive(t)));
+			GameEvents.UpdateEvent.RegWithEvent(t =>
+			{
+				if (Input.GetKeyDown(KeyCode.Escape))
+				{
+					EscapePressed();
+				}
+				Tick(gui => gui.UpdateWhenActive(t));
+			});
 			GameEvents.FixedUpdateEvent.RegWithEvent(t => Tick(gui => gui.FixedUpdateWhenActive(t)));
 			GameEvents.LateUpdate.RegWithEvent(() => Tick(gui => gui.LateUpdateWhenActive()));
 			GameEvents.OnGui.RegWithEvent(() =>
@@ -30,6 +37,21 @@ namespace SeltaVel.Ui.Displayer
 					Tick(gui => gui.OnGui());
 				}
 			});
+		}
+
+		/// <summary>
+		/// Escape: the GUI shown last is told (most close), and with none shown the game is asked for its menu.
+		/// </summary>
+		public void EscapePressed()
+		{
+			if (_active.Count > 0)
+			{
+				_active[_active.Count - 1].EscapePressed();
+			}
+			else
+			{
+				new GameEvents().__GameMenuDesired();
+			}
 		}
 
 		/// <summary>Calls each GUI that is active; one that throws is logged, as the engine logs a behaviour that throws.</summary>
