@@ -7,13 +7,15 @@
 // The game's own GameBootScriptManager reads the steps by their "$type" ("Tests.UiClick, Tests"; the game runs from
 // the test output folder, with Tests.dll beside Game.dll) and runs them one after another, once a frame.
 //  - Ui.Click(label): waits until a button a user would see with that label (rich text left out; exact, then
-//    contained, case ignored) is on a shown screen of an active GUI, or a window's tab of that name, then presses it
-//    (the button's Activate(), or selects the tab).
-//  - Ui.Type(field, text): types the text into the text box labelled so (the first one shown when field is "").
+//    contained, case ignored) is on a shown screen of an active GUI, a window's tab of that name, or an answer of the
+//    pop-up in front (GuiPopUp), then presses it (the button's Activate(), selects the tab, answers the pop-up).
+//  - Ui.Type(field, text): types the text into the text box labelled so (the first one shown when field is ""), or
+//    into the text pop-up in front.
 //  - Ui.See(label) / Ui.NotSee(label): waits until any shown element (button, text, box, tab) with that label is
 //    up / gone, without pressing anything.
 //  - Ui.Event(name): raises the game event GameEvents.<name> (what the game's input code does for a key, e.g.
 //    "GameMenuDesired"); Ui.Call(type, method): calls a static method without arguments (an input branch).
+//  - Ui.Escape(): the Escape key (GuiDisplayer.EscapePressed: the last GUI shown is told, or the game menu is asked for).
 //  - Ui.Frames(n): waits n frames.
 // A step that finds nothing in time (maxFrames, 800 by default: ten seconds at the game's 80 frames a second)
 // prints "UI driver: ..." naming the label, and fails the boot script: the run exits with code 1.
@@ -32,6 +34,7 @@ using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Interpretters;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Displayer;
+using SeltaVel.Ui.Special.PopUps;
 
 namespace Tests
 {
@@ -79,6 +82,11 @@ namespace Tests
 		public static string Call(string type, string method)
 		{
 			return Step("UiCall", "Type", type, "Method", method);
+		}
+
+		public static string Escape()
+		{
+			return Step("UiEscape");
 		}
 
 		public static string Frames(int frames)
@@ -156,6 +164,16 @@ namespace Tests
 
 		protected override bool Try()
 		{
+			if (GuiPopUp.Instance.Current is PopupTextInput input && (Label.Length == 0 || UiWalker.Matches(input.Message, Label, true) || UiWalker.Matches(input.Title, Label, true)))
+			{
+				AdvLogger.LogInfo("UI driver: typing \"" + Text + "\" into the pop-up " + input.Title, LogOptions.ConsoleText);
+				input.Text = Text;
+				return true;
+			}
+			if (GuiPopUp.Instance.Current != null)
+			{
+				return false;
+			}
 			foreach (IInterpretter box in UiWalker.Shown().Where(i => i.GetType().GetMethod("Enter", new[] { typeof(string) }) != null))
 			{
 				if (Label.Length == 0 || UiWalker.Matches(UiWalker.Read(box, "Label"), Label, false) || UiWalker.Matches(UiWalker.Read(box, "Label"), Label, true))
@@ -237,6 +255,17 @@ namespace Tests
 			}
 			AdvLogger.LogInfo("UI driver: calling " + Type + "." + Method, LogOptions.ConsoleText);
 			method.Invoke(null, null);
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>The Escape key: the GUI displayer's own branch for it (the engine stand-in has no keyboard).</summary>
+	public class UiEscape : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			AdvLogger.LogInfo("UI driver: Escape", LogOptions.ConsoleText);
+			GuiDisplayer.GetSingleton().EscapePressed();
 			return InstructionState.Done;
 		}
 	}
@@ -324,6 +353,33 @@ namespace Tests
 		public static List<UiElement> Elements()
 		{
 			List<UiElement> elements = new List<UiElement>();
+			// The pop-up in front (a user answers them one at a time): its title, message and answers.
+			IPopup popup = GuiPopUp.Instance.Current;
+			if (popup is PopupAbstract shown)
+			{
+				elements.Add(new UiElement { Label = shown.Title, Target = shown });
+			}
+			if (popup is PopupConfirmation confirmation)
+			{
+				elements.Add(new UiElement { Label = confirmation.Message, Target = confirmation });
+				elements.Add(new UiElement { Label = confirmation.YesText, Target = confirmation, Press = () => confirmation.Answer(true) });
+				elements.Add(new UiElement { Label = confirmation.NoText, Target = confirmation, Press = () => confirmation.Answer(false) });
+			}
+			else if (popup is PopupTextInput input)
+			{
+				elements.Add(new UiElement { Label = input.Message, Target = input });
+				elements.Add(new UiElement { Label = input.AcceptText, Target = input, Press = () => input.Answer(input.Text, true) });
+			}
+			else if (popup is PopupInfo info)
+			{
+				elements.Add(new UiElement { Label = info.Message, Target = info });
+				elements.Add(new UiElement { Label = "Ok", Target = info, Press = info.Ok });
+			}
+			if (popup != null)
+			{
+				// The pop-up is in front of every window: nothing else can be reached until it is answered.
+				return elements;
+			}
 			foreach (ConsoleWindow window in Windows())
 			{
 				if (window.AllScreens.Count > 1)

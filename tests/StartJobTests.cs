@@ -1,0 +1,67 @@
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The jobs every screen rests on, driven through the UI as a new user meets them (tests/UiDriver.cs): profiles,
+	/// the in-game menu and its way back to the main menu, and screens that run without throwing each frame.
+	/// </summary>
+	public class StartJobTests
+	{
+		const int Frames = 4800;
+
+		static bool ProfileExists(GameRun run, string profile)
+		{
+			return Directory.GetDirectories(run.Home, profile, SearchOption.AllDirectories)
+				.Any(d => Path.GetFileName(Path.GetDirectoryName(d)) == "Player Profiles");
+		}
+
+		static string Log(GameRun run)
+		{
+			string logs = Path.Combine(run.Home, "Documents", "Logs");
+			return Directory.Exists(logs) ? string.Join("\n", Directory.GetFiles(logs, "log_*.txt").Select(File.ReadAllText)) : "";
+		}
+
+		/// <summary>The steps that make the first profile from the dialog a fresh home opens with.</summary>
+		static readonly string[] FirstProfile = { Ui.Type("Profile name", "First"), Ui.Click("Create profile"), Ui.NotSee("Profile name") };
+
+		static string[] Steps(params string[] steps)
+		{
+			return FirstProfile.Concat(steps).Append(GameRun.Step("CloseGame")).ToArray();
+		}
+
+		[Fact]
+		public void Profiles_FirstAndSecondAreMadeFromTheDialog_AnEmptyNameIsRefused()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(Ui.Click("Change profile"), Ui.Click("Create a new profile"),
+				Ui.Type("Profile name", ""), Ui.See("Invalid name"), Ui.NotSee("Create profile"),
+				Ui.Type("Profile name", "Second"), Ui.Click("Create profile"), Ui.NotSee("Profile name"), Ui.See("Designer Mode")));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.True(ProfileExists(run, "First"), run.Output);
+			Assert.True(ProfileExists(run, "Second"), run.Output);
+		}
+
+		[Fact]
+		public void GameMenu_OpensInTheDesignerAndReturnsToTheMainMenuWithAVehiclePresent()
+		{
+			GameRun run = new GameRun();
+			string blueprint = Path.Combine(run.Folder, "root", "Data", "StreamingAssets", "Blueprints", "Guides", "Examples", "Spawn-O-Fortress.blueprint");
+			DesignerJobTests.RunScript(run, Steps(Ui.Click("Designer Mode"),
+				GameRun.Step("LoadVehicle", "\"FileToLoad\":" + JsonConvert.ToString(blueprint)), Ui.Frames(100),
+				Ui.Escape(), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"), Ui.See("Designer Mode"), Ui.Frames(100)));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("EXCEPTION", Log(run));
+		}
+
+		[Fact]
+		public void CustomBattle_StartedFromTheMenu_RunsWithoutThrowing()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(Ui.Click("Singleplayer"), Ui.Click("Custom battle"), Ui.Click("Start"), Ui.Frames(300)));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("EXCEPTION", Log(run));
+		}
+	}
+}
