@@ -1,5 +1,6 @@
-// Replacement for the framework's ExecutionManager, written from its callers.
+// Stand-in for the framework's strategic AI (ExecutionManager), written from its callers: it keeps the world and state it is given, and its planning (workers, jobs, path finding, move orders), which is not in the tree, does nothing: a run returns no orders.
 using System;
+using SeltaVel.StrategicAi.Orders;
 using SeltaVel.StrategicAi.Storage;
 using SeltaVel.StrategicAi.Teams;
 using SeltaVel.StrategicAi.Tiles;
@@ -66,6 +67,15 @@ namespace SeltaVel.StrategicAi
 		public void SetWorld(World world)
 		{
 			World = world;
+		}
+
+		/// <summary>One run of the AI over the world it keeps. The framework's planning is not in the tree, so it plans nothing and returns no orders.</summary>
+		public AiExecutionReturn Execute()
+		{
+			IsFinished = false;
+			AiExecutionReturn orders = new AiExecutionReturn();
+			IsFinished = true;
+			return orders;
 		}
 
 		/// <summary>Stamps the state with the running game's version before it is written.</summary>

@@ -1,5 +1,7 @@
 using SeltaVel.Core;
 using SeltaVel.Core.Timing;
+using SeltaVel.Ftd.Planets.Instances;
+using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.StrategicAi;
 
 namespace SeltaVel.FromTheDepths.Game
@@ -8,7 +10,8 @@ namespace SeltaVel.FromTheDepths.Game
 	/// Lazily created singleton that carries the progression of the running instance: its strategic
 	/// AI, its victory assessment, and the flags that keep a score off the leaderboard. A scene
 	/// change starts a new instance, so the assessment and the flags are reset then; the AI state
-	/// is loaded and dumped by its callers.
+	/// is loaded and dumped by its callers. In a running instance it steps the adventure every fixed
+	/// update and runs the campaign's strategic AI once a second, where the game is not a client.
 	/// </summary>
 	public class GameProgression
 	{
@@ -34,6 +37,8 @@ namespace SeltaVel.FromTheDepths.Game
 		{
 			TestTearDown.RegisterForSingletonTeardown(TeardownPhase.BeforeLevelLoaded, TearDown);
 			GameEvents.SceneChange.RegWithEvent(Reset);
+			GameEvents.FixedUpdateEvent.RegWithEvent(FixedUpdate);
+			GameEvents.Once_Second.RegWithEvent(OnceASecond);
 		}
 
 		private void TearDown()
@@ -41,6 +46,29 @@ namespace SeltaVel.FromTheDepths.Game
 			Reset();
 			_instance = null;
 			GameEvents.SceneChange.UnregWithEvent(Reset);
+			GameEvents.FixedUpdateEvent.UnregWithEvent(FixedUpdate);
+			GameEvents.Once_Second.UnregWithEvent(OnceASecond);
+		}
+
+		private static bool InInstanceOf(InstanceType type)
+		{
+			return GAME_STATE.GetGameType() == enumGameType.instance && InstanceSpecification.i != null && InstanceSpecification.i.Header.Type == type;
+		}
+
+		private void FixedUpdate(ITimeStep dt)
+		{
+			if (InInstanceOf(InstanceType.Adventure))
+			{
+				AdventureModeProgression.RunAdventureMode(dt);
+			}
+		}
+
+		private void OnceASecond(ITimeStep dt)
+		{
+			if (InInstanceOf(InstanceType.Campaign) && Net.NotClient)
+			{
+				AiProject.Run();
+			}
 		}
 
 		private void Reset()
