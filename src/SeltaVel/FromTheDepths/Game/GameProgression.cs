@@ -10,8 +10,9 @@ namespace SeltaVel.FromTheDepths.Game
 	/// Lazily created singleton that carries the progression of the running instance: its strategic
 	/// AI, its victory assessment, and the flags that keep a score off the leaderboard. A scene
 	/// change starts a new instance, so the assessment and the flags are reset then; the AI state
-	/// is loaded and dumped by its callers. In a running instance it steps the adventure every fixed
-	/// update and runs the campaign's strategic AI once a second, where the game is not a client.
+	/// is loaded and dumped by its callers. Each second of a running instance the server assesses
+	/// victory. In a running instance it steps the adventure every fixed update and runs the
+	/// campaign's strategic AI once a second, where the game is not a client.
 	/// </summary>
 	public class GameProgression
 	{
@@ -37,6 +38,7 @@ namespace SeltaVel.FromTheDepths.Game
 		{
 			TestTearDown.RegisterForSingletonTeardown(TeardownPhase.BeforeLevelLoaded, TearDown);
 			GameEvents.SceneChange.RegWithEvent(Reset);
+			GameEvents.Once_Second.RegWithEvent(AssessVictory);
 			GameEvents.FixedUpdateEvent.RegWithEvent(FixedUpdate);
 			GameEvents.Once_Second.RegWithEvent(OnceASecond);
 		}
@@ -46,6 +48,7 @@ namespace SeltaVel.FromTheDepths.Game
 			Reset();
 			_instance = null;
 			GameEvents.SceneChange.UnregWithEvent(Reset);
+			GameEvents.Once_Second.UnregWithEvent(AssessVictory);
 			GameEvents.FixedUpdateEvent.UnregWithEvent(FixedUpdate);
 			GameEvents.Once_Second.UnregWithEvent(OnceASecond);
 		}
@@ -69,6 +72,12 @@ namespace SeltaVel.FromTheDepths.Game
 			{
 				AiProject.Run();
 			}
+		}
+
+		private void AssessVictory(ITimeStep t)
+		{
+			if (GAME_STATE.GetGameType() == enumGameType.instance && !Net.IsClient)
+				_victoryAssessment.AssessVictory();
 		}
 
 		private void Reset()
