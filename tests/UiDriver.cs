@@ -258,10 +258,10 @@ namespace Tests
 	{
 		static readonly Regex Tags = new Regex("<[^>]*>");
 
-		/// <summary>The text as a user reads it: rich-text tags left out, trimmed.</summary>
+		/// <summary>The text as a user reads it: the game's emphasis marks (<<...>>, <!...!>) and rich-text tags left out, trimmed.</summary>
 		public static string Plain(string text)
 		{
-			return Tags.Replace(text ?? "", "").Trim();
+			return Tags.Replace((text ?? "").Replace("<<", "").Replace(">>", "").Replace("<!", "").Replace("!>", ""), "").Trim();
 		}
 
 		public static bool Matches(string label, string wanted, bool contained)
