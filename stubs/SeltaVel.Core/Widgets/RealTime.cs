@@ -3,7 +3,7 @@ using SeltaVel.Core.Timing;
 
 namespace SeltaVel.Core.Widgets
 {
-	public class RealTime
+	public struct RealTime
 	{
 		bool _set;
 

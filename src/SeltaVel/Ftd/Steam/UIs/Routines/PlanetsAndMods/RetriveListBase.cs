@@ -29,7 +29,7 @@ namespace SeltaVel.Ftd.Steam.UIs.Routines.PlanetsAndMods
         }
 
 
-        public SeltaVel.Core.UserInterfaces.ISubscription[] Subscriptions { get; private set; }
+        public SeltaVel.Core.UserInterfaces.ISubscription[] Subscriptions { get; private set; } = new T[0];
 
         public void Refresh()
         {
