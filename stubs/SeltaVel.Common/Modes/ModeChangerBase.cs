@@ -4,7 +4,8 @@ namespace SeltaVel.Common.Modes
 {
 	/// <summary>
 	/// Changes the game from one mode to another: the changer's own steps and the sequence's are
-	/// run in turn, before the change, as the new mode wakes, and as it starts.
+	/// run in turn, before the change, as the new mode wakes, and as it starts. Between the changer's clean-up and the
+	/// sequence's own steps the old scene is left: the game's scene change event is raised there.
 	/// </summary>
 	public abstract class ModeChangerBase
 	{
@@ -26,6 +27,7 @@ namespace SeltaVel.Common.Modes
 			try
 			{
 				DoPrior();
+				SeltaVel.Core.Timing.GameEvents.SceneChange.Trigger();
 				sequence.PriorToChange();
 				DoAwake();
 				sequence.AwakeFromChange();
