@@ -104,7 +104,7 @@ namespace Tests
 
 		public override string ToString()
 		{
-			return Label + " (" + Target.GetType().Name + ")";
+			return UiWalker.Plain(Label).Replace('\n', ' ') + " (" + Target.GetType().Name + ")";
 		}
 	}
 
