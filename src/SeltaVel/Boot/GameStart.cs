@@ -61,6 +61,8 @@ namespace SeltaVel.Boot
 			new GameObject("TERRAIN").transform.SetParent(gameState.transform);
 			gameState.AddComponent<GameStarter>();
 			gameState.AddComponent<GAMESTATE>();
+			// The scene's curves the adventure places its spawns by (EngineSplines.Instance).
+			gameState.AddComponent<EngineSplines>();
 			BootScript script = GameBootScriptManager.OurBootScript;
 
 			// Frames last the real time they take, held to the game's target frame rate as the engine does.
