@@ -1,0 +1,93 @@
+using System.Linq;
+using System.Reflection;
+using SeltaVel.Core.Logger;
+using SeltaVel.Ui.Consoles;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The multiplayer jobs, each run through the game's start on the shipped planet: hosting a game through its lobby
+	/// to a match, back to the lobby and closing the server; joining (the host list, a wrong password, a host that is
+	/// not there). The engine's network stand-in has no transport between processes, so a run joins the game it hosts.
+	/// </summary>
+	public class MultiplayerJobTests
+	{
+		// 80 frames a second once the game has set its frame rate: a minute.
+		const int Frames = 4800;
+
+		static string Slide(string label, float value)
+		{
+			return Ui.Step("UiSlide", "Label", label, "Value", value);
+		}
+
+		/// <summary>Hosting as a user does it: the host menu's options, then "Host Game!".</summary>
+		static string[] Host(int players)
+		{
+			return new[]
+			{
+				Ui.Click("Multiplayer"), Ui.Click("Host multiplayer"), Ui.Type("Game Name:", ""), Ui.Type("Password (optional):", "pw"),
+				Slide("Players:", players), Ui.Click("Host Game!")
+			};
+		}
+
+		[Fact]
+		public void Host_ThroughTheLobbyToAMatchAndBackThenCloseTheServer()
+		{
+			GameRun run = GameRun.Script(Frames, Host(3).Concat(new[]
+			{
+				// The lobby counts the player limit chosen in the host menu.
+				Ui.See("Players [1/3]"), Ui.Click("Map Select"), Ui.Click("Neter multiplayer"), Ui.Click("Strategy"),
+				Ui.Click("New Spawn Point"), Ui.Click("Start Game!"),
+				// The countdown starts the match; the in-game menu's multiplayer tab ends it.
+				Ui.Event("GameMenuDesired"), Ui.Click("Return to lobby"),
+				Ui.See("Start Game!"), Ui.Click("Close server"), Ui.NotSee("Start Game!"), Ui.Click("Multiplayer"), Ui.See("Host multiplayer"),
+				GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("MATCH START", run.Output);
+		}
+
+		[Fact]
+		public void Join_WrongPasswordThenAHostThatIsNotThere()
+		{
+			GameRun run = GameRun.Script(Frames, Host(2).Concat(new[]
+			{
+				Ui.See("Start Game!"),
+				// The game's own join step looks the host up by name: the empty name became the host menu's default.
+				GameRun.Step("JoinServer", "\"ServerName\":\"New game\",\"ServerPassword\":\"wrong\""),
+				Ui.See("Error: InvalidPassword"),
+				// The failed connection shut the server down (the listener tells the host menu); its listing is left.
+				Ui.Click("Join!"), Ui.See("Error: ConnectionFailed"),
+				Ui.Click("Refresh"), Ui.NotSee("Planet found!"), Ui.NotSee("Join!"),
+				GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+	}
+
+	/// <summary>Sets the number slider of the label (its shown text contains the label) to a value, as a user drags it.</summary>
+	public class UiSlide : UiStep
+	{
+		public float Value { get; set; }
+
+		protected override bool Try()
+		{
+			foreach (IInterpretter slider in UiWalker.Shown().Where(i => i.GetType().GetMethod("SetValue", new[] { typeof(float) }) != null))
+			{
+				if (UiWalker.Matches(slider.ToString(), Label, true))
+				{
+					AdvLogger.LogInfo("UI driver: sliding " + slider + " to " + Value, LogOptions.ConsoleText);
+					slider.GetType().GetMethod("SetValue", new[] { typeof(float) }).Invoke(slider, new object[] { Value });
+					return true;
+				}
+			}
+			return false;
+		}
+
+		protected override string Describe()
+		{
+			return "no slider \"" + Label + "\" to slide";
+		}
+	}
+}
