@@ -40,7 +40,7 @@ namespace Tests
 				Ui.See("Players [1/3]"), Ui.Click("Map Select"), Ui.Click("Neter multiplayer"), Ui.Click("Strategy"),
 				Ui.Click("New Spawn Point"), Ui.Click("Start Game!"),
 				// The countdown starts the match; the in-game menu's multiplayer tab ends it.
-				Ui.Event("GameMenuDesired"), Ui.Click("Return to lobby"),
+				Ui.NotSee("Starting in"), Ui.Frames(20), Ui.Event("GameMenuDesired"), Ui.Click("Return to lobby"),
 				Ui.See("Start Game!"), Ui.Click("Close server"), Ui.NotSee("Start Game!"), Ui.Click("Multiplayer"), Ui.See("Host multiplayer"),
 				GameRun.Step("CloseGame")
 			}).ToArray());
