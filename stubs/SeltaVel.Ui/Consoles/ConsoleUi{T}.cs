@@ -39,10 +39,12 @@ namespace SeltaVel.Ui.Consoles
 			return NewWindow(0, suggestedName, WindowSizing.GetCentralLarge());
 		}
 
-		/// <summary>A new window of this GUI, kept in Windows.</summary>
+		/// <summary>A new window of this GUI, kept in Windows in place of the one of the same id that an earlier build
+		/// made (a GUI may instead keep its window from build to build, as the lobby does).</summary>
 		protected ConsoleWindow NewWindow(int id, string name, IRectangle rectangle)
 		{
 			ConsoleWindow window = new ConsoleWindow(this, id, name, rectangle);
+			Windows.RemoveAll(w => w.Id == id);
 			Windows.Add(window);
 			return window;
 		}
@@ -59,7 +61,6 @@ namespace SeltaVel.Ui.Consoles
 
 		private void Build()
 		{
-			Windows.Clear();
 			BuildInterface("");
 			foreach (ConsoleWindow window in Windows)
 			{

@@ -1,0 +1,237 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using SeltaVel.Boot.Instructions;
+using SeltaVel.Core.FilesAndFolders;
+using SeltaVel.Core.Logger;
+using SeltaVel.FromTheDepths.Planets.Map;
+using SeltaVel.FromTheDepths.Planets.Map.Editors;
+using SeltaVel.Ftd.Planets;
+using SeltaVel.Ftd.Planets.LoadingAndSaving.Uis;
+using SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection;
+using SeltaVel.Ui.Consoles;
+using SeltaVel.Ui.Consoles.Interpretters;
+using SeltaVel.Ui.Displayer;
+using SeltaVel.Ui.Special.PopUps;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The planets and settings jobs from the main menu: the planet editor's saving and loading, the built-in planets'
+	/// pictures, the language flags and the options, each run through the game's start; and the workshop lists the
+	/// jobs' Steam-less start leaves empty.
+	/// </summary>
+	public class PlanetsAndSettingsJobTests
+	{
+		const int Frames = 4800;
+
+		static string Planets(GameRun run)
+		{
+			return string.Join(", ", Directory.GetFiles(run.Home, "*.planet", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(f => f));
+		}
+
+		[Fact]
+		public void PlanetEditor_SavesUnderAName_LoadsIt_AndSavesOverTheSameFile()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"),
+				Ui.Step("PlanetEditorTab", "Label", "Save"),
+				// An empty name is refused: the button says so, and pressing it saves nothing and keeps the saver open.
+				Ui.Type("Name your planet", ""), Ui.Click("Invalid file name"), Ui.See("Name your planet"),
+				Ui.Type("Name your planet", "Test planet"), Ui.Click("as Test planet"), Ui.NotSee("Name your planet"),
+				Ui.Step("PlanetEditorTab", "Label", "Load"), Ui.Step("UiPick", "Label", "Test planet"),
+				Ui.Click("Load Test planet"),
+				Ui.Step("PlanetEditorTab", "Label", "Save"),
+				Ui.Type("Name your planet", "Test planet"), Ui.Click("Save over Test planet"), Ui.NotSee("Name your planet"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Equal("Test planet.planet", Planets(run));
+			Assert.Single(Directory.GetFiles(run.Home, "Test planet.world", SearchOption.AllDirectories));
+		}
+
+		[Fact]
+		public void BuiltInPlanets_LoadFromTheirPictures()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Step("ExpectPlanet", "Label", "Neter"), Ui.Click("Content"),
+				Ui.Step("UiClickTip", "Label", "Glao is a tiny planet"), Ui.Step("ExpectPlanet", "Label", "Glao"),
+				Ui.Step("UiClickTip", "Label", "Ashes of the Empire is the prequel"), Ui.Step("ExpectPlanet", "Label", "Ashes of the Empire"),
+				Ui.Step("UiClickTip", "Label", "Neter contains most"), Ui.Step("ExpectPlanet", "Label", "Neter"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>
+		/// The flags show while the profile allows changes to the game's own content (an option); a flag reads the
+		/// language's texts from the install's translations folder, into which the test puts one file.
+		/// </summary>
+		[Fact]
+		public void LanguageFlag_ReadsTheShippedTranslationsFolder()
+		{
+			GameRun run = new GameRun();
+			string german = Path.Combine(run.Folder, "root", "Data", "StreamingAssets", "Localisations", "DE");
+			Directory.CreateDirectory(german);
+			File.WriteAllText(Path.Combine(german, "Menu_MainMenu_Basics.json"), "{\"Button_Create\":\"Konstruktionsmodus\"}");
+			DesignerJobTests.RunScript(run,
+				Ui.Click("Settings"), Ui.Click("Options"), Ui.Click("Misc"), Ui.Step("UiClickTip", "Label", "Allow the game's own designs"),
+				Ui.Click("Create & Learn"), Ui.See("Designer Mode"), Ui.Step("UiClickTip", "Label", "German"),
+				Ui.See("Konstruktionsmodus"), Ui.NotSee("Designer Mode"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		[Fact]
+		public void Options_OpensWithEveryScreen()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Click("Settings"), Ui.Click("Options"),
+				Ui.Click("Vehicle Key mapping"), Ui.Click("Key mapping"), Ui.Click("Build"), Ui.Click("Game rules"), Ui.See("Reset all"),
+				Ui.Click("Misc"), Ui.See("Allow built in modification"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>With Steam not running no subscription list ever arrives: the lists open empty with their buttons.</summary>
+		[Fact]
+		public void WorkshopLists_WithoutSteam_OpenEmptyWithRefresh()
+		{
+			foreach (SelectionSubject subject in new SelectionSubject[] { new SelectionSubjectMod(), new SelectionSubjectPlanet(), new SelectionSubjectModEdit(), new SelectionSubjectPlanetEdit() })
+			{
+				Assert.Empty(subject.Retreiver.Subscriptions);
+				SelectionUi ui = new SelectionUi(subject);
+				ui.ActivateGui();
+				ConsoleUiScreen tab = ui.Windows[0].Screen;
+				string[] shown = tab.Segments.SelectMany(s => s.Interpretters).Select(i => i.ToString()).ToArray();
+				Assert.Contains(shown, s => s.StartsWith("Waiting for Steam", StringComparison.Ordinal));
+				Assert.Contains("Refresh", shown);
+				SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons.SubjectiveButton<SelectionSubject> refresh = tab.Segments.SelectMany(s => s.Interpretters)
+					.OfType<SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons.SubjectiveButton<SelectionSubject>>().First(b => b.ToString() == "Refresh");
+				refresh.Activate();
+				Assert.Empty(subject.Retreiver.Subscriptions);
+				ui.DeactivateGui();
+			}
+		}
+	}
+
+	/// <summary>Presses the shown button whose tip holds the label (the main menu's pictures and flags have no text).</summary>
+	public class UiClickTip : UiStep
+	{
+		protected override bool Try()
+		{
+			foreach (IInterpretter shown in UiWalker.Shown())
+			{
+				MethodInfo activate = shown.GetType().GetMethod("Activate", Type.EmptyTypes);
+				string tip = (shown as InterpretterAbstract)?.GetToolTip?.GetText() ?? "";
+				if (activate != null && tip.IndexOf(Label, StringComparison.OrdinalIgnoreCase) >= 0)
+				{
+					AdvLogger.LogInfo("UI driver: pressing the button of the tip " + tip, LogOptions.ConsoleText);
+					activate.Invoke(shown, null);
+					return true;
+				}
+			}
+			return false;
+		}
+
+		protected override string Describe()
+		{
+			return "no button with the tip \"" + Label + "\" to press";
+		}
+	}
+
+	/// <summary>
+	/// The planet editor's Save or Load tab, once the editor is open: its buttons are drawn with the engine's GUI calls,
+	/// which press nothing here, so this does what pressing the tab does.
+	/// </summary>
+	public class PlanetEditorTab : UiStep
+	{
+		protected override bool Try()
+		{
+			if (!WorldMap.Instance.MenuActive)
+			{
+				return false;
+			}
+			if (Label == "Save")
+			{
+				new SavePlanetUi(new PlanetSaveOptions(Planet.i)).ActivateGui(GuiActivateType.Greedy);
+			}
+			else
+			{
+				new PlanetLoadUi(new MapEditorPlanetLoad()).ActivateGui(GuiActivateType.Greedy);
+			}
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no planet editor for its " + Label + " tab";
+		}
+	}
+
+	/// <summary>Picks the file of the label (its entry reads the file's name) in a shown file tree, opening its folders in
+	/// turn as a user does.</summary>
+	public class UiPick : UiStep
+	{
+		protected override bool Try()
+		{
+			foreach (ScreenSegmentTreeViewPopUp segment in Trees())
+			{
+				object tree = segment.Tree;
+				if (Pick(tree))
+				{
+					return true;
+				}
+				foreach (object folder in ((IEnumerable)tree.GetType().GetField("Folders").GetValue(tree)).Cast<object>().ToArray())
+				{
+					tree.GetType().GetMethod("GoTo").Invoke(tree, new[] { folder });
+					if (Pick(tree))
+					{
+						return true;
+					}
+					tree.GetType().GetMethod("GoToRoot").Invoke(tree, null);
+				}
+			}
+			return false;
+		}
+
+		bool Pick(object tree)
+		{
+			foreach (BaseFile file in ((IEnumerable)tree.GetType().GetField("Files").GetValue(tree)).Cast<BaseFile>().ToArray())
+			{
+				if (Path.GetFileNameWithoutExtension(file.FileName) == Label)
+				{
+					tree.GetType().GetMethod("Select").Invoke(tree, new object[] { file });
+					return true;
+				}
+			}
+			return false;
+		}
+
+		static ScreenSegmentTreeViewPopUp[] Trees()
+		{
+			return GuiDisplayer.GetSingleton().ActiveGuis.Select(g => g.GetType().GetField("Windows")?.GetValue(g)).OfType<System.Collections.Generic.List<ConsoleWindow>>()
+				.SelectMany(w => w).Where(w => !w.Closed && w.Screen != null).SelectMany(w => w.Screen.Segments).OfType<ScreenSegmentTreeViewPopUp>().ToArray();
+		}
+
+		protected override string Describe()
+		{
+			return "no entry \"" + Label + "\" to pick";
+		}
+	}
+
+	/// <summary>Waits until the planet in use is the one of the name.</summary>
+	public class ExpectPlanet : UiStep
+	{
+		protected override bool Try()
+		{
+			return Planet.i != null && Planet.i.File.Header.Name.ScrapableEnglish == Label;
+		}
+
+		protected override string Describe()
+		{
+			return "the planet in use is " + Planet.i?.File.Header.Name.ScrapableEnglish + ", not " + Label + ",";
+		}
+	}
+}
