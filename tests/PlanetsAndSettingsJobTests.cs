@@ -42,7 +42,7 @@ namespace Tests
 				// An empty name is refused: the button says so, and pressing it saves nothing and keeps the saver open.
 				Ui.Type("Name your planet", ""), Ui.Click("Invalid file name"), Ui.See("Name your planet"),
 				Ui.Type("Name your planet", "Test planet"), Ui.Click("as Test planet"), Ui.NotSee("Name your planet"),
-				Ui.Step("PlanetEditorTab", "Label", "Load"), Ui.Step("UiPick", "Label", "Test planet"),
+				Ui.Step("PlanetEditorTab", "Label", "Load"), Ui.Step("PickInTree", "Label", "Test planet"),
 				Ui.Click("Load Test planet"),
 				Ui.Step("PlanetEditorTab", "Label", "Save"),
 				Ui.Type("Name your planet", "Test planet"), Ui.Click("Save over Test planet"), Ui.NotSee("Name your planet"),
@@ -172,7 +172,7 @@ namespace Tests
 
 	/// <summary>Picks the file of the label (its entry reads the file's name) in a shown file tree, opening its folders in
 	/// turn as a user does.</summary>
-	public class UiPick : UiStep
+	public class PickInTree : UiStep
 	{
 		protected override bool Try()
 		{
