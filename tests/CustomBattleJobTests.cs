@@ -114,6 +114,27 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Disqualification_LeavesTheOtherTeamTheWinner()
+		{
+			// Both teams have the shipped gunboat, the second team's spawned a hundred metres up; the minimum altitude rule
+			// (fifty metres, ten penalty points a second, disqualified above one) disqualifies the first team's gunboat.
+			GameRun run = new GameRun();
+			CustomBattleSettings settings = new CustomBattleSettings(true);
+			settings.Teams[0].AddBlueprint(new CustomBattleBlueprint("Built In/Custom Battle/Gunboat"));
+			settings.Teams[1].AddBlueprint(new CustomBattleBlueprint("Built In/Custom Battle/Gunboat") { SpawnAltitude = 100f });
+			settings.Rules.MinAltitude.Enabled = true;
+			settings.Rules.MinAltitude.Value = 50f;
+			settings.Rules.MinAltitude.PenaltyPointsPerSecond = 10f;
+			settings.Rules.PenaltyPointsBeforeDisqualified = 1f;
+			string path = Path.Combine(run.Folder, "Low flyer.customBattle");
+			new CustomBattleSettingsFile(new FilesystemFileSource(path)).Save(settings);
+			DesignerJobTests.RunScript(run, GameRun.Step("CustomBattle"), Launch(path), GameRun.Step("ListenForWinner"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.True(run.GameOutput != null, run.Output);
+			Assert.Equal(1, (int)JObject.Parse(run.GameOutput)["Outputs"].Single()["WinningTeam"]);
+		}
+
+		[Fact]
 		public void TimeLimit_EndsABattleThatNobodyWins()
 		{
 			// Two teams without vehicles: neither wins, and the shortest time limit the settings allow ends the battle.
