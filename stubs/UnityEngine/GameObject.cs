@@ -216,14 +216,20 @@ namespace UnityEngine
 		}
 
 		// A placeholder stands for a prefab whose art is not shipped: the engine's own parts asked of it (renderers,
-		// particle systems, animators...) are blank ones; the game's own behaviours are never made up.
+		// particle systems, animators...) are blank ones, a renderer with a blank material; the game's own behaviours
+		// are never made up.
 		private Component PlaceholderPart(Type type)
 		{
 			if (type.IsAbstract || type == typeof(Camera) || !typeof(Component).IsAssignableFrom(type) || type.Namespace == null || !type.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal))
 			{
 				return null;
 			}
-			return AddComponent(type);
+			Component part = AddComponent(type);
+			if (part is Renderer renderer)
+			{
+				renderer.sharedMaterial = new Material(Shader.Find("Standard"));
+			}
+			return part;
 		}
 
 		public bool TryGetComponent<T>(out T component)

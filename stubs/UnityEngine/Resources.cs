@@ -49,7 +49,7 @@ namespace UnityEngine
 				GameObject prefab = GameObject.EngineCreateAsset(name);
 				prefab.EngineIsPlaceholder = true;
 				prefab.AddComponent<MeshFilter>();
-				prefab.AddComponent<MeshRenderer>().sharedMaterial = (Material)Activator.CreateInstance(typeof(Material), true);
+				prefab.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
 				prefab.AddComponent<MeshCollider>();
 				return prefab;
 			}
