@@ -170,10 +170,6 @@ namespace Tests
 				input.Text = Text;
 				return true;
 			}
-			if (GuiPopUp.Instance.Current != null)
-			{
-				return false;
-			}
 			foreach (IInterpretter box in UiWalker.Shown().Where(i => i.GetType().GetMethod("Enter", new[] { typeof(string) }) != null))
 			{
 				if (Label.Length == 0 || UiWalker.Matches(UiWalker.Read(box, "Label"), Label, false) || UiWalker.Matches(UiWalker.Read(box, "Label"), Label, true))
@@ -353,7 +349,8 @@ namespace Tests
 		public static List<UiElement> Elements()
 		{
 			List<UiElement> elements = new List<UiElement>();
-			// The pop-up in front (a user answers them one at a time): its title, message and answers.
+			// The pop-up in front (a user answers them one at a time): its title, message and answers, found before the
+			// windows' elements of the same label.
 			IPopup popup = GuiPopUp.Instance.Current;
 			if (popup is PopupAbstract shown)
 			{
@@ -374,11 +371,6 @@ namespace Tests
 			{
 				elements.Add(new UiElement { Label = info.Message, Target = info });
 				elements.Add(new UiElement { Label = "Ok", Target = info, Press = info.Ok });
-			}
-			if (popup != null)
-			{
-				// The pop-up is in front of every window: nothing else can be reached until it is answered.
-				return elements;
 			}
 			foreach (ConsoleWindow window in Windows())
 			{
