@@ -57,11 +57,11 @@ namespace Tests
 		[Fact]
 		public void ListenForWinner_WritesTheTeamLeftWithAVehicle()
 		{
-			// The first team has a one-block vehicle (DesignerJobTests.MakeVehicle, its parts in a mod under the run's
-			// home), the second none: once the battle runs, the first team is the only one left.
+			// The first team has the shipped default designer vehicle (a few wood blocks), the second none: once the
+			// battle runs, the first team is the only one left.
 			GameRun run = new GameRun();
 			CustomBattleSettings settings = new CustomBattleSettings(true);
-			settings.Teams[0].AddBlueprint(new CustomBattleBlueprint(DesignerJobTests.MakeVehicle(run, true), false));
+			settings.Teams[0].AddBlueprint(new CustomBattleBlueprint(DesignerJobTests.ShippedVehicle, false));
 			string path = Path.Combine(run.Folder, "One sided.customBattle");
 			new CustomBattleSettingsFile(new FilesystemFileSource(path)).Save(settings);
 			DesignerJobTests.RunScript(run, GameRun.Step("CustomBattle"), Launch(path), GameRun.Step("ListenForWinner"), GameRun.Step("CloseGame"));

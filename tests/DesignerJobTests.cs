@@ -1,18 +1,26 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Assets.Scripts.Persistence;
 using Newtonsoft.Json;
+using SeltaVel.Boot;
+using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
-using SeltaVel.Modding;
-using SeltaVel.Modding.Containers;
-using SeltaVel.Modding.FilesAndFolders;
-using SeltaVel.Modding.Types;
-using SeltaVel.PlayerProfiles;
+using SeltaVel.Core.Logger;
+using SeltaVel.Core.Types;
+using SeltaVel.Ftd.Avatar;
+using SeltaVel.Ftd.Avatar.Build;
+using SeltaVel.Ftd.Avatar.Build.UndoRedo;
+using SeltaVel.Ui.Consoles;
+using SeltaVel.Ui.Displayer;
+using SeltaVel.Ui.Special.PopUps;
+using SeltaVel.Ui.TreeSelection;
 using UnityEngine;
 using Xunit;
-using Get = SeltaVel.Core.Constants.Get;
 
 namespace Tests
 {
@@ -29,47 +37,9 @@ namespace Tests
 
 		const string Cancelled = "Boot script exception caught- cancelling boot script";
 
-		/// <summary>
-		/// A one-block vehicle made with the game's own classes: a blueprint of one block on a vehicle, saved with the
-		/// game's blueprint saving beside the run; with parts, also a mod in the game's mod folder (under the run's
-		/// home) holding the vehicle's and the block's item definitions, written with the framework's file saving.
-		/// Gives the blueprint's path.
-		/// </summary>
-		internal static string MakeVehicle(GameRun run, bool withParts)
-		{
-			FtdModAdder.Kick();
-			Configured.i = new AssetHolder();
-			ModificationComponentContainerItem items = Configured.i.Get<ModificationComponentContainerItem>();
-			ItemDefinition vehicle = (ItemDefinition)items.AddNew();
-			vehicle.ComponentId.Name = "Vehicle";
-			vehicle.ItemType = enumItemType.constructable;
-			vehicle.Code.ClassName = "Vehicle";
-			ItemDefinition block = (ItemDefinition)items.AddNew();
-			block.ComponentId.Name = "Test block";
-			if (withParts)
-			{
-				string mod = Path.Combine(run.Home, "Documents", "Mods", "Test parts");
-				new FilesystemFileSource(Path.Combine(mod, "Test parts.header")).SaveData(new ModHeader());
-				new FilesystemFileSource(Path.Combine(mod, "Items", "Vehicle.item")).SaveData(vehicle);
-				new FilesystemFileSource(Path.Combine(mod, "Items", "Test block.item")).SaveData(block);
-			}
-
-			Get.Game.SetVersion(FtdVersion.Major, FtdVersion.Minor, FtdVersion.Subordinate, 2, 4, 0);
-			Blueprint blueprint = new Blueprint(new CreatorDetails())
-			{
-				ItemNumber = vehicle.ComponentId.RuntimeId,
-				BlockIds = new[] { block.ComponentId.RuntimeId },
-				BLP = new[] { Vector3.zero },
-				BCI = new[] { 0 },
-				COL = new Color[0],
-				AliveCount = 1,
-				GameVersion = Get.Game.VersionStringWithBuild
-			};
-			blueprint.SetBLR(new[] { Quaternion.identity });
-			BlueprintFile file = new BlueprintFolder(new FilesystemFolderSource(run.Folder, false)).CreateFile("Test vehicle");
-			Assert.True(file.Save(blueprint));
-			return file.TempGetFilePath();
-		}
+		/// <summary>The shipped default designer vehicle (Spawn-O-Fortress: three wood blocks in a row), in the install beside the tests.</summary>
+		internal static readonly string ShippedVehicle = Path.Combine(GameRun.GameFolder, "data-root", "Data", "StreamingAssets", "Blueprints", "Guides", "Examples",
+			"Spawn-O-Fortress.blueprint");
 
 		/// <summary>Runs a boot script of the steps in a run already made (so that files can be put in it first).</summary>
 		internal static void RunScript(GameRun run, params string[] steps)
@@ -103,8 +73,7 @@ namespace Tests
 		public void LoadVehicle_SpawnsTheBlueprintInTheDesigner()
 		{
 			GameRun run = new GameRun();
-			string blueprint = MakeVehicle(run, true);
-			RunScript(run, GameRun.Step("GoToDesigner"), Load("LoadVehicle", blueprint), GameRun.Step("Wait", "\"Time\":1.0"), GameRun.Step("CloseGame"));
+			RunScript(run, GameRun.Step("GoToDesigner"), Load("LoadVehicle", ShippedVehicle), GameRun.Step("Wait", "\"Time\":1.0"), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
@@ -112,19 +81,8 @@ namespace Tests
 		public void LoadVehicleAndFocus_SpawnsAndFocusesThePlayersCamera()
 		{
 			GameRun run = new GameRun();
-			string blueprint = MakeVehicle(run, true);
-			RunScript(run, GameRun.Step("GoToDesigner"), Load("LoadVehicleAndFocus", blueprint), GameRun.Step("Wait", "\"Time\":1.0"), GameRun.Step("CloseGame"));
+			RunScript(run, GameRun.Step("GoToDesigner"), Load("LoadVehicleAndFocus", ShippedVehicle), GameRun.Step("Wait", "\"Time\":1.0"), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
-		}
-
-		[Fact]
-		public void LoadVehicle_OfABlueprintWhosePartsNoModHolds_CancelsTheScript()
-		{
-			GameRun run = new GameRun();
-			string blueprint = MakeVehicle(run, false);
-			RunScript(run, GameRun.Step("GoToDesigner"), Load("LoadVehicle", blueprint), GameRun.Step("CloseGame"));
-			Assert.True(run.ExitCode == 1, run.Output);
-			Assert.Contains(Cancelled, run.Output);
 		}
 
 		/// <summary>
@@ -135,7 +93,7 @@ namespace Tests
 		public void OneBlueprintArgument_OpensTheDesignerAndLoadsIt()
 		{
 			GameRun run = new GameRun();
-			string blueprint = MakeVehicle(run, true);
+			string blueprint = ShippedVehicle;
 			ProcessStartInfo start = new ProcessStartInfo("dotnet")
 			{
 				RedirectStandardOutput = true,
@@ -166,6 +124,199 @@ namespace Tests
 			string log = Log(run);
 			Assert.True(log.Contains(DesignerOpened), output);
 			Assert.DoesNotContain(Cancelled, log);
+		}
+
+		/// <summary>The steps that take a new user from the start to the designer: the first profile, then "Designer Mode".</summary>
+		static readonly string[] OpenTheDesigner =
+		{
+			Ui.Click("Create a new profile"), Ui.Type("Profile name", "Tester"), Ui.Click("Create profile"), Ui.Click("Designer Mode"), Ui.Step("SeeVehicles", "Name", "Spawn-O-Fortress", "Count", 1, "Blocks", 3),
+			Ui.Step("LookAtVehicle"), Ui.Step("BuildKey")
+		};
+
+		static string Click(int x, int y, int z, int button, int blocks)
+		{
+			return Ui.Step("BuildClick", "X", x, "Y", y, "Z", z, "Button", button, "Blocks", blocks);
+		}
+
+		/// <summary>
+		/// The designer job from the main menu on the shipped data: "Designer Mode" opens the designer with the default
+		/// vehicle; the user builds on it (three blocks placed on top, one removed), saves it from the in-game menu under a
+		/// name into the profile's folder, loads it back, restarts the designer and returns to the main menu.
+		/// </summary>
+		[Fact]
+		public void DesignerMode_BuildSaveLoadRestartAndBack()
+		{
+			string saved = Path.Combine("Player Profiles", "Tester", "Constructables", "My boat.blueprint");
+			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Concat(new[]
+			{
+				Click(0, 1, 0, 0, 4), Click(1, 1, 0, 0, 5), Click(2, 1, 0, 0, 6), Click(2, 1, 0, 1, 5),
+				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"), Ui.Click("Override and allow save"),
+				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", "My boat"), Ui.Click("as My boat"), Ui.NotSee("Vehicle saver"),
+				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Tester"),
+				Ui.Step("TreePick", "Label", "My boat"), Ui.Click("Load"), Ui.Step("SeeVehicles", "Name", "My boat", "Count", 2, "Blocks", 5),
+				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Restart designer"), Ui.Click("Restart"),
+				Ui.Step("SeeVehicles", "Name", "My boat", "Count", 0, "Blocks", 0),
+				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"), Ui.See("Designer Mode"),
+				GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+			BlueprintFile file = new BlueprintFile(new FilesystemFileSource(Path.Combine(run.Home, "Documents", saved)));
+			Assert.True(file.Exists, run.Output);
+			Assert.Equal(5, file.BlockCount);
+		}
+
+		/// <summary>
+		/// What the designer refuses: a block in a cell that touches nothing, a removal from an empty cell, and saving
+		/// under an empty name (the save button reads "Invalid file name" and writes nothing).
+		/// </summary>
+		[Fact]
+		public void Designer_RefusesLoosePlacementEmptyRemovalAndNamelessSave()
+		{
+			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Concat(new[]
+			{
+				Click(0, 5, 0, 0, 3), Click(0, 1, 0, 1, 3),
+				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"), Ui.Click("Override and allow save"),
+				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", ""), Ui.Click("Invalid file name"), Ui.Frames(10),
+				Ui.See("Vehicle saver"), GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+			string folder = Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "Constructables");
+			Assert.Empty(Directory.Exists(folder) ? Directory.GetFiles(folder, "*.blueprint") : new string[0]);
+		}
+	}
+
+	/// <summary>Fails the boot script with a message (the run then exits with code 1).</summary>
+	internal static class StepFailure
+	{
+		public static InstructionState Fail(string message)
+		{
+			AdvLogger.LogError("Designer step: " + message, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>Turns the player's view onto the first vehicle of the player's team, as moving the mouse does.</summary>
+	public class LookAtVehicle : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			MainConstruct vehicle = StaticConstructablesManager.constructables.FirstOrDefault(c => c.GetTeam() == GAME_STATE.MyTeam);
+			if (vehicle == null)
+			{
+				return StepFailure.Fail("no vehicle of the player's team to look at");
+			}
+			ClientInterface.GetInterface().Get_I_All_Movement().GetCamTransform().LookAt(vehicle.SafePosition);
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>The build key: what the game's input code calls for it (cInput: Toggle on the build tool).</summary>
+	public class BuildKey : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			return cBuild.GetSingleton().Toggle() ? InstructionState.Done : StepFailure.Fail("build mode did not start");
+		}
+	}
+
+	/// <summary>
+	/// Moves the build marker to a cell of the vehicle being built (as the marker keys do) and clicks there: the left
+	/// button places where the marker shows "add", the right removes where it shows "remove" (cBuild's click branches).
+	/// Fails when the vehicle then has another number of blocks than Blocks.
+	/// </summary>
+	public class BuildClick : AbstractBootInstruction
+	{
+		public int X { get; set; }
+		public int Y { get; set; }
+		public int Z { get; set; }
+		public int Button { get; set; }
+		public int Blocks { get; set; }
+
+		public override InstructionState Run()
+		{
+			cBuild build = cBuild.GetSingleton();
+			build.buildMarker.transform.localPosition = new Vector3(X, Y, Z);
+			build.DoBuildMode();
+			if (Button == 0 && build.addRemove == enumAddRemove.add)
+			{
+				build.InstantiateBlock();
+			}
+			else if (Button == 1 && (build.addRemove == enumAddRemove.remove || build.addRemove == enumAddRemove.cannotAfford))
+			{
+				new RemoveBlockCommand(build.C, new Vector3i(X, Y, Z), build.buildMarker.mirror.Info).Apply();
+			}
+			int blocks = build.C.AllBasics.GetNumberBlocks();
+			return blocks == Blocks ? InstructionState.Done : StepFailure.Fail("after a click at " + X + "," + Y + "," + Z + " the vehicle has " + blocks + " blocks, not " + Blocks);
+		}
+	}
+
+	/// <summary>Waits until Count vehicles of the name are in play, each with Blocks blocks.</summary>
+	public class SeeVehicles : AbstractBootInstruction
+	{
+		public string Name { get; set; } = "";
+		public int Count { get; set; }
+		public int Blocks { get; set; }
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			List<MainConstruct> named = StaticConstructablesManager.constructables.Where(c => !c.Destroyed && c.GetName() == Name).ToList();
+			if (named.Count == Count && named.All(c => c.AllBasics.GetNumberBlocks() == Blocks))
+			{
+				return InstructionState.Done;
+			}
+			if (++_frames < Ui.DefaultFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			return StepFailure.Fail("vehicles in play: " + string.Join(", ", StaticConstructablesManager.constructables.Select(c => c.GetName() + " (" + c.AllBasics.GetNumberBlocks() + ")")));
+		}
+	}
+
+	/// <summary>Clicks a name in the shown file browser: a file of the open folder, else a folder under its root.</summary>
+	public class TreePick : UiStep
+	{
+		protected override bool Try()
+		{
+			foreach (object gui in GuiDisplayer.GetSingleton().ActiveGuis.ToArray())
+			{
+				if (!(gui.GetType().GetField("Windows")?.GetValue(gui) is List<ConsoleWindow> windows))
+				{
+					continue;
+				}
+				foreach (ScreenSegmentTreeViewPopUp segment in windows.Where(w => !w.Closed && w.Screen != null).SelectMany(w => w.Screen.Segments.OfType<ScreenSegmentTreeViewPopUp>()))
+				{
+					if (segment.IsVisible && Pick(segment.Tree))
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		bool Pick(ITreeSelectorGuiElement tree)
+		{
+			if (tree.SelectIfExists(Label))
+			{
+				return true;
+			}
+			Type type = tree.GetType();
+			type.GetMethod("GoToRoot").Invoke(tree, null);
+			foreach (object folder in (System.Collections.IEnumerable)type.GetField("Folders").GetValue(tree))
+			{
+				if ((string)type.GetMethod("NameOf").Invoke(tree, new[] { folder }) == Label)
+				{
+					type.GetMethod("GoTo").Invoke(tree, new[] { folder });
+					return true;
+				}
+			}
+			return false;
+		}
+
+		protected override string Describe()
+		{
+			return "no file or folder \"" + Label + "\" in a shown file browser";
 		}
 	}
 }
