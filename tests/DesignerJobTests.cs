@@ -129,7 +129,7 @@ namespace Tests
 		/// <summary>The steps that take a new user from the start to the designer: the first profile, then "Designer Mode".</summary>
 		static readonly string[] OpenTheDesigner =
 		{
-			Ui.Click("Create a new profile"), Ui.Type("Profile name", "Tester"), Ui.Click("Create profile"), Ui.Click("Designer Mode"), Ui.Step("SeeVehicles", "Name", "Spawn-O-Fortress", "Count", 1, "Blocks", 3),
+			Ui.Type("Profile name", "Tester"), Ui.Click("Create profile"), Ui.NotSee("Profile name"), Ui.Click("Designer Mode"), Ui.Step("SeeVehicles", "Name", "Spawn-O-Fortress", "Count", 1, "Blocks", 3),
 			Ui.Step("LookAtVehicle"), Ui.Step("BuildKey")
 		};
 
@@ -151,10 +151,10 @@ namespace Tests
 			{
 				Click(0, 1, 0, 0, 4), Click(1, 1, 0, 0, 5), Click(2, 1, 0, 0, 6), Click(2, 1, 0, 1, 5),
 				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"), Ui.Click("Override and allow save"),
-				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", "My boat"), Ui.Click("as My boat"), Ui.NotSee("Vehicle saver"),
-				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Tester"),
-				Ui.Step("TreePick", "Label", "My boat"), Ui.Click("Load"), Ui.Step("SeeVehicles", "Name", "My boat", "Count", 2, "Blocks", 5),
-				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Restart designer"), Ui.Click("Restart"),
+				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", "My boat"), Ui.Click("as My boat"), Ui.NotSee("Name your vehicle"),
+				Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Tester"),
+				Ui.Step("TreePick", "Label", "My boat"), Ui.Click("Load My boat"), Ui.Step("SeeVehicles", "Name", "My boat", "Count", 2, "Blocks", 5),
+				Ui.Click("Restart designer"), Ui.Click("Restart"),
 				Ui.Step("SeeVehicles", "Name", "My boat", "Count", 0, "Blocks", 0),
 				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"), Ui.See("Designer Mode"),
 				GameRun.Step("CloseGame")
@@ -177,7 +177,7 @@ namespace Tests
 				Click(0, 5, 0, 0, 3), Click(0, 1, 0, 1, 3),
 				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"), Ui.Click("Override and allow save"),
 				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", ""), Ui.Click("Invalid file name"), Ui.Frames(10),
-				Ui.See("Vehicle saver"), GameRun.Step("CloseGame")
+				Ui.See("Name your vehicle"), GameRun.Step("CloseGame")
 			}).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 			string folder = Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "Constructables");
@@ -297,11 +297,15 @@ namespace Tests
 
 		bool Pick(ITreeSelectorGuiElement tree)
 		{
-			if (tree.SelectIfExists(Label))
-			{
-				return true;
-			}
 			Type type = tree.GetType();
+			foreach (object file in (System.Collections.IEnumerable)type.GetField("Files").GetValue(tree))
+			{
+				if (((BaseFile)file).Name == Label)
+				{
+					type.GetMethod("Select").Invoke(tree, new[] { file });
+					return true;
+				}
+			}
 			type.GetMethod("GoToRoot").Invoke(tree, null);
 			foreach (object folder in (System.Collections.IEnumerable)type.GetField("Folders").GetValue(tree))
 			{

@@ -223,7 +223,13 @@ namespace UnityEngine
 			{
 				return null;
 			}
-			return AddComponent(type);
+			Component part = AddComponent(type);
+			// A blank renderer has a blank material, as the prefab's own renderer has.
+			if (part is Renderer renderer)
+			{
+				renderer.sharedMaterial = (Material)Activator.CreateInstance(typeof(Material), true);
+			}
+			return part;
 		}
 
 		public bool TryGetComponent<T>(out T component)

@@ -5,12 +5,13 @@ using UnityEngine;
 
 namespace SeltaVel.Ui.Elements
 {
+	// None first: a button that was not used reads as 0 (LoadVehicleUi tests DisplayButton(...) != 0).
 	public enum InputType
 	{
+		None,
 		Left,
 		Null,
 		Lmb,
-		None,
 		LeftClick,
 		Right,
 		RightClick,
