@@ -25,8 +25,9 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The designer jobs: open the designer, load a blueprint for the player's team (and focus the camera on it), and
-	/// the start's one-argument form "Game x.blueprint" (designer, then load).
+	/// The designer jobs: from the main menu, building, saving, loading, restarting and going back (through the UI, as a
+	/// user does, tests/UiDriver.cs), with what the designer refuses; the boot steps that open the designer and load a
+	/// blueprint for the player's team (and focus the camera on it), and the start's one-argument form "Game x.blueprint".
 	/// </summary>
 	public class DesignerJobTests
 	{
@@ -37,9 +38,9 @@ namespace Tests
 
 		const string Cancelled = "Boot script exception caught- cancelling boot script";
 
-		/// <summary>The shipped default designer vehicle (Spawn-O-Fortress: three wood blocks in a row), in the install beside the tests.</summary>
-		internal static readonly string ShippedVehicle = Path.Combine(GameRun.GameFolder, "data-root", "Data", "StreamingAssets", "Blueprints", "Guides", "Examples",
-			"Spawn-O-Fortress.blueprint");
+		/// <summary>The shipped default designer vehicle (Spawn-O-Fortress: three wood blocks in a row), in the install.</summary>
+		internal static readonly string ShippedVehicle = Path.Combine(GameRun.GameFolder, "data-root", "Data", "StreamingAssets", "Blueprints",
+			"Guides", "Examples", "Spawn-O-Fortress.blueprint");
 
 		/// <summary>Runs a boot script of the steps in a run already made (so that files can be put in it first).</summary>
 		internal static void RunScript(GameRun run, params string[] steps)
@@ -129,8 +130,8 @@ namespace Tests
 		/// <summary>The steps that take a new user from the start to the designer: the first profile, then "Designer Mode".</summary>
 		static readonly string[] OpenTheDesigner =
 		{
-			Ui.Type("Profile name", "Tester"), Ui.Click("Create profile"), Ui.NotSee("Profile name"), Ui.Click("Designer Mode"), Ui.Step("SeeVehicles", "Name", "Spawn-O-Fortress", "Count", 1, "Blocks", 3),
-			Ui.Step("LookAtVehicle"), Ui.Step("BuildKey")
+			Ui.Type("Profile name", "Tester"), Ui.Click("Create profile"), Ui.NotSee("Profile name"), Ui.Click("Designer Mode"),
+			Ui.Step("SeeVehicles", "Name", "Spawn-O-Fortress", "Count", 1, "Blocks", 3), Ui.Step("LookAtVehicle"), Ui.Step("BuildKey")
 		};
 
 		static string Click(int x, int y, int z, int button, int blocks)
@@ -154,8 +155,8 @@ namespace Tests
 				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", "My boat"), Ui.Click("as My boat"), Ui.NotSee("Name your vehicle"),
 				Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Tester"),
 				Ui.Step("TreePick", "Label", "My boat"), Ui.Click("Load My boat"), Ui.Step("SeeVehicles", "Name", "My boat", "Count", 2, "Blocks", 5),
-				Ui.Click("Restart designer"), Ui.Click("Restart"),
-				Ui.Step("SeeVehicles", "Name", "My boat", "Count", 0, "Blocks", 0),
+				Ui.Click("Restart designer"), Ui.Click("Restart"), Ui.Step("SeeVehicles", "Name", "My boat", "Count", 0, "Blocks", 0),
+				Ui.Step("SeeVehicles", "Name", "Spawn-O-Fortress", "Count", 1, "Blocks", 3),
 				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"), Ui.See("Designer Mode"),
 				GameRun.Step("CloseGame")
 			}).ToArray());
