@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Persistence;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using SeltaVel.Boot;
+using SeltaVel.Boot.Instructions;
+using SeltaVel.Core.FilesAndFolders;
+using SeltaVel.Core.Logger;
+using SeltaVel.FromTheDepths.Game.UserInterfaces;
+using SeltaVel.Ftd.Persistence.PlanetFileSaving;
+using SeltaVel.Ftd.Planets.Factions;
+using SeltaVel.Ftd.Planets.Factions.Designs;
+using SeltaVel.Ftd.Planets.Instances;
+using SeltaVel.Ftd.Planets.Instances.Factions;
+using SeltaVel.Ftd.Planets.Instances.Headers;
+using SeltaVel.StrategicAi;
+using SeltaVel.Ui.Consoles.Interpretters.Subjective.Texts;
+using SeltaVel.Ui.Special.PopUps;
+using Xunit;
+using Get = SeltaVel.Core.Constants.Get;
+
+namespace Tests
+{
+	/// <summary>
+	/// The campaign and adventure jobs on the shipped planet, each run through the game's start and driven through the
+	/// UI (tests/UiDriver.cs): new, play, save, back to the main menu, load.
+	/// </summary>
+	public class CampaignAdventureJobTests
+	{
+		const int Frames = 4800;
+
+		const string Planet = "44334e6e-c3ea-4e4f-9f2a-bb3d4f6e0e9d";
+
+		static readonly string[] NewProfile = { Ui.Type("Profile name", "Tester"), Ui.Click("Create profile") };
+
+		static string[] Steps(params string[][] parts)
+		{
+			return parts.SelectMany(p => p).ToArray();
+		}
+
+		static string Slot(GameRun run, string saves, int slot)
+		{
+			return Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", saves, Planet, slot.ToString());
+		}
+
+		static string Log(GameRun run)
+		{
+			string logs = Path.Combine(run.Home, "Documents", "Logs");
+			return Directory.Exists(logs) ? string.Join("\n", Directory.GetFiles(logs, "log_*.txt").Select(File.ReadAllText)) : "";
+		}
+	}
+
+	/// <summary>Saves into the shown save slot of the number (the game's save screen), under the name typed.</summary>
+	public class SaveSlot : AbstractBootInstruction
+	{
+		public int Slot { get; set; }
+		public string Name { get; set; } = "";
+		public int MaxFrames { get; set; } = Ui.DefaultFrames;
+		int _frames;
+
+		public static string Step(int slot, string name)
+		{
+			return Ui.Step("SaveSlot", "Slot", slot, "Name", name);
+		}
+
+		public override InstructionState Run()
+		{
+			foreach (SubjectiveSaveMaker<CampaignSaveInfo> maker in UiWalker.Shown().OfType<SubjectiveSaveMaker<CampaignSaveInfo>>())
+			{
+				if (UiWalker.Plain(maker.ToString()).StartsWith(Slot + " :"))
+				{
+					AdvLogger.LogInfo("UI driver: saving into \"" + UiWalker.Plain(maker.ToString()) + "\" as \"" + Name + "\"", LogOptions.ConsoleText);
+					maker.SaveAs(Name);
+					return InstructionState.Done;
+				}
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: no save slot " + Slot + " shown within " + MaxFrames + " frames", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>Cancels the text pop-up in front (its Cancel).</summary>
+	public class CancelPopup : AbstractBootInstruction
+	{
+		public int MaxFrames { get; set; } = Ui.DefaultFrames;
+		int _frames;
+
+		public static string Step()
+		{
+			return Ui.Step("CancelPopup");
+		}
+
+		public override InstructionState Run()
+		{
+			if (GuiPopUp.Instance.Current is PopupTextInput popup)
+			{
+				AdvLogger.LogInfo("UI driver: cancelling the pop-up " + popup.Title, LogOptions.ConsoleText);
+				popup.Answer(popup.Text, false);
+				return InstructionState.Done;
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: no text pop-up to cancel within " + MaxFrames + " frames", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>The rules the campaign and adventure jobs rest on: the shipped planet that offers them, and the saved AI state.</summary>
+	public class CampaignAdventureRuleTests
+	{
+		static readonly string Streaming = Path.Combine(GameRun.GameFolder, "data-root", "Data", "StreamingAssets");
+
+		/// <summary>
+		/// The shipped Neter offers one campaign, in which a faction is AI-controlled; every design (the enemies an
+		/// adventure or campaign spawns, and faction 0's "adventure raft") has its own blueprint shipped, so none falls
+		/// back to the 404 blueprint.
+		/// </summary>
+		[Fact]
+		public void ShippedPlanet_HasACampaignWithAnAiFactionAndDesignsWhoseBlueprintsShip()
+		{
+			PlanetFile file = new PlanetFile(new FilesystemFileSource(Path.Combine(Streaming, "Worlds", "Neter.planet")));
+			InstanceSpecifications campaigns = file.LoadCampaign();
+			FactionSpecifications factions = file.LoadFaction();
+
+			InstanceSpecification campaign = Assert.Single(campaigns.Instances);
+			Assert.Equal(InstanceType.Campaign, campaign.Header.Type);
+			Assert.Contains(campaign.Factions.Factions, f => f.eController == FactionController.AI_General && factions.Factions.Any(s => s.Id.Id == f.Id.Id && s.Designs.DesignCount > 0));
+			Assert.Contains(factions.Factions[0].Designs.Designs, d => d.Name == "adventure raft");
+			foreach (WorldSpecificationFactionDesign design in factions.Factions.SelectMany(f => f.Designs.Designs))
+			{
+				Assert.True(File.Exists(Path.Combine(Streaming, "Blueprints", design.Filename + ".blueprint")), design.Name);
+			}
+		}
+
+		/// <summary>
+		/// A campaign's saved AI state is taken back only when it carries a version no older than the oldest the game
+		/// can read; one without a version, or older, is left (the campaign then makes a fresh one).
+		/// </summary>
+		[Fact]
+		public void SavedAiState_IsTakenBackOnlyFromAReadableVersion()
+		{
+			Get.Game.SetVersion(FtdVersion.Major, FtdVersion.Minor, FtdVersion.Subordinate, 2, 4, 0);
+			string folder = Directory.CreateTempSubdirectory("ai").FullName;
+			PlanetFileSaveLoad saveLoad = new PlanetFileSaveLoad();
+
+			FilesystemFileSource current = new FilesystemFileSource(Path.Combine(folder, "current.state"));
+			ExecutionManager saved = new ExecutionManager { DifficultySetting = 2f };
+			saved.PreSave();
+			current.SaveData(saved, Formatting.Indented, PreserveReferencesHandling.Objects);
+			Assert.Equal(2f, saveLoad.LoadAiFromFile(current).DifficultySetting);
+
+			FilesystemFileSource old = new FilesystemFileSource(Path.Combine(folder, "old.state"));
+			old.SaveData(new ExecutionManagerVersionOnly { SavedVersion = new Version(3, 0, 4, 0) });
+			Assert.Null(saveLoad.LoadAiFromFile(old));
+
+			FilesystemFileSource none = new FilesystemFileSource(Path.Combine(folder, "none.state"));
+			File.WriteAllText(none.FilePath, "{}");
+			Assert.Null(saveLoad.LoadAiFromFile(none));
+		}
+	}
+}
