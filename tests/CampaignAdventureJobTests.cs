@@ -50,6 +50,60 @@ namespace Tests
 			string logs = Path.Combine(run.Home, "Documents", "Logs");
 			return Directory.Exists(logs) ? string.Join("\n", Directory.GetFiles(logs, "log_*.txt").Select(File.ReadAllText)) : "";
 		}
+
+		/// <summary>
+		/// New campaign through the suggested tutorials and the launch screen on medium difficulty; a few seconds of
+		/// play (the strategic AI runs once a second); saved from the in-game menu to slot 1 and, with an empty name, to
+		/// slot 2; the map; back to the main menu; slot 1 loaded from "Load Campaign" is a campaign again.
+		/// </summary>
+		[Fact]
+		public void NewCampaign_PlaysSavesToTwoSlotsAndLoadsBack()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			{
+				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
+				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"), Ui.Frames(240),
+				Ui.Event("GameMenuDesired"), Ui.Click("Save campaign"), SaveSlot.Step(1, "First"), Ui.Click("Ok"),
+				Ui.Click("Save campaign"), SaveSlot.Step(2, ""), Ui.Click("Ok"),
+				Ui.Click("Shortcuts"), Ui.Click("Map"), Ui.Frames(10), Ui.Escape(), Ui.Click("Campaign"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
+				Ui.Click("Singleplayer"), Ui.Click("Load Campaign"), Ui.Click("1 : First"), Ui.Click("Load \"First\""), Ui.Frames(120),
+				Ui.Event("GameMenuDesired"), Ui.See("Save campaign"), GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+			// The map was shown (drawn each frame) without faults.
+			Assert.DoesNotContain("WorldMap.", run.Output);
+			// The AI's world was created from the campaign and fed it, saved with the campaign; its runs' returns were
+			// handed to the return handler, which logs each.
+			JObject ai = JObject.Parse(File.ReadAllText(Path.Combine(Slot(run, "Saves", 1), "ai.state")));
+			Assert.NotNull(ai["World"]?["Tiles"]);
+			Assert.Contains("Profiling results", Log(run));
+			Assert.Equal("First", (string)JObject.Parse(File.ReadAllText(Path.Combine(Slot(run, "Saves", 1), "header.state")))["Name"]);
+			Assert.Equal("", (string)JObject.Parse(File.ReadAllText(Path.Combine(Slot(run, "Saves", 2), "header.state")))["Name"]);
+		}
+
+		/// <summary>
+		/// New adventure: the name box cancelled once, then named; the raft comes in and the adventure runs its time
+		/// steps; "Save progress" from the in-game menu; back to the main menu; loaded from "Load Adventure" (its one
+		/// slot is the one selected, so one click loads it).
+		/// </summary>
+		[Fact]
+		public void NewAdventure_PlaysSavesAndLoadsBack()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			{
+				Ui.Click("Singleplayer"), Ui.Click("New Adventure"), CancelPopup.Step(), Ui.Click("New Adventure"),
+				Ui.Type("Name your adventure", "Sea trip"), Ui.Click("Adventure name:"), Ui.Frames(240),
+				Ui.Event("GameMenuDesired"), Ui.Click("Save progress"), Ui.Click("Ok"),
+				Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
+				Ui.Click("Singleplayer"), Ui.Click("Load Adventure"), Ui.Click("Sea trip"), Ui.Frames(120),
+				Ui.Event("GameMenuDesired"), Ui.See("Save progress"), GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+			string slot = Directory.GetDirectories(Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "Adventure Mode Saves", Planet)).Single();
+			JObject state = JObject.Parse(File.ReadAllText(Path.Combine(slot, "state.state")));
+			Assert.StartsWith("Sea trip", (string)state["Header"]["Name"]["ScrapableEnglish"]);
+			Assert.True((float)state["Adventure"]["TimeInWarpPlane"] > 0f, state["Adventure"].ToString());
+		}
 	}
 
 	/// <summary>Saves into the shown save slot of the number (the game's save screen), under the name typed.</summary>
