@@ -54,6 +54,8 @@ public class NewGameLaunchOptions : ModeChangeSequence
         GameTimer.Instance.Reset();
         GAME_STATE.SetGameType(enumGameType.instance);
         GAME_STATE.DeleteGameStateFile();
+        // The new campaign's strategic AI is made afresh from it on its first run.
+        SeltaVel.FromTheDepths.Game.GameProgression.Instance.AiProject.DumpAiState();
     }
 
     public override void AwakeFromChange()
