@@ -11,8 +11,7 @@ namespace SeltaVel.FromTheDepths.Game
 	/// AI, its victory assessment, and the flags that keep a score off the leaderboard. A scene
 	/// change starts a new instance, so the assessment and the flags are reset then; the AI state
 	/// is loaded and dumped by its callers. Each second of a running instance the server assesses
-	/// victory. In a running instance it steps the adventure every fixed update and runs the
-	/// campaign's strategic AI once a second, where the game is not a client.
+	/// victory and, in a campaign, runs the strategic AI; every fixed update it steps an adventure.
 	/// </summary>
 	public class GameProgression
 	{
