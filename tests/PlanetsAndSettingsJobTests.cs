@@ -38,14 +38,16 @@ namespace Tests
 		{
 			GameRun run = GameRun.Script(Frames,
 				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"),
+				// The editor gives the built-in planet's copy a new identifier and says so.
+				Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
 				Ui.Step("PlanetEditorTab", "Label", "Save"),
 				// An empty name is refused: the button says so, and pressing it saves nothing and keeps the saver open.
 				Ui.Type("Name your planet", ""), Ui.Click("Invalid file name"), Ui.See("Name your planet"),
-				Ui.Type("Name your planet", "Test planet"), Ui.Click("as Test planet"), Ui.NotSee("Name your planet"),
-				Ui.Step("PlanetEditorTab", "Label", "Load"), Ui.Step("UiPick", "Label", "Test planet"),
-				Ui.Click("Load Test planet"),
+				Ui.Type("Name your planet", "Test planet"), Ui.Click("as Test planet"), Ui.See("Save completed"), Ui.Click("Ok"),
+				Ui.Step("PlanetEditorTab", "Label", "Load"), Ui.Step("UiPickInWindow", "Label", "Test planet"),
+				Ui.Click("Load Test planet"), Ui.See("Planet Loaded"), Ui.Click("Ok"),
 				Ui.Step("PlanetEditorTab", "Label", "Save"),
-				Ui.Type("Name your planet", "Test planet"), Ui.Click("Save over Test planet"), Ui.NotSee("Name your planet"),
+				Ui.Type("Name your planet", "Test planet"), Ui.Click("Save over Test planet"), Ui.See("Save completed"), Ui.Click("Ok"),
 				GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Equal("Test planet.planet", Planets(run));
@@ -172,7 +174,7 @@ namespace Tests
 
 	/// <summary>Picks the file of the label (its entry reads the file's name) in a shown file tree, opening its folders in
 	/// turn as a user does.</summary>
-	public class UiPick : UiStep
+	public class UiPickInWindow : UiStep
 	{
 		protected override bool Try()
 		{

@@ -85,7 +85,7 @@ namespace SeltaVel.Core.FilesAndFolders
 			string json = JsonConvert.SerializeObject(model, eFormatting, settings);
 			if (_zipped)
 			{
-				using (ZipArchive zip = ZipFile.Open(_file.FullName, ZipArchiveMode.Create))
+				using (ZipArchive zip = new ZipArchive(File.Create(_file.FullName), ZipArchiveMode.Create))
 				using (StreamWriter writer = new StreamWriter(zip.CreateEntry(Path.GetFileNameWithoutExtension(_file.Name)).Open()))
 				{
 					writer.Write(json);
