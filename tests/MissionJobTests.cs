@@ -1,0 +1,61 @@
+using System.Linq;
+using SeltaVel.Boot;
+using SeltaVel.Boot.Instructions;
+using SeltaVel.Core.Logger;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Story missions, through the UI from the main menu on the shipped planet (Neter's two missions): the locked
+	/// second mission refuses, the first plays to a debrief with a result, restarts, and returns to mission setup; and a
+	/// won mission is recorded as completed, which unlocks the next.
+	/// </summary>
+	public class MissionJobTests
+	{
+		const int Frames = 4800;
+
+		static readonly string[] ToLoadout =
+		{
+			Ui.Click("Singleplayer"), Ui.Click("Story missions"), Ui.Click("Mission select"), Ui.See("First contact"),
+			// The second mission is locked: picking it leaves the first selected (its tab keeps the first's name).
+			Ui.Click("-locked-"), Ui.NotSee("Second contact"), Ui.Click("Loadout")
+		};
+
+		[Fact]
+		public void StoryMission_EndsInADebrief_RestartsAndReturnsToMissionSetup()
+		{
+			// Launched without our only force, the mission is lost at once: the debrief offers the retry of a loss.
+			GameRun run = GameRun.Script(Frames, ToLoadout.Concat(new[] {
+				Ui.Click("Don't use"), Ui.Click("Launch mission"), Ui.See("Edit loadout and retry"),
+				Ui.Click("Restart mission"), Ui.NotSee("Edit loadout and retry", 50), Ui.See("Edit loadout and retry"),
+				Ui.Click("Edit loadout and retry"), Ui.See("Launch mission"),
+				GameRun.Step("CloseGame") }).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		[Fact]
+		public void WonMission_IsCompletedAndUnlocksTheNext()
+		{
+			GameRun run = GameRun.Script(Frames, ToLoadout.Concat(new[] {
+				Ui.Click("Launch mission"), Ui.Frames(100), Ui.NotSee("Edit loadout and retry"), Ui.Step("DestroyTheEnemy"),
+				Ui.See("Continue mission"), Ui.Click("Main menu"), Ui.Click("Singleplayer"), Ui.Click("Story missions"),
+				Ui.Click("Mission select"), Ui.Click("Second contact"), GameRun.Step("CloseGame") }).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+	}
+
+	/// <summary>What a fight the enemy lost leaves: the forces not of the player's team are gone.</summary>
+	public class DestroyTheEnemy : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			foreach (Force force in ForceManager.Instance.forces.Where(f => f.FactionId != GAME_STATE.MyTeam).ToList())
+			{
+				AdvLogger.LogInfo("Destroying " + force.Name, LogOptions.ConsoleText);
+				ForceManager.Instance.DeleteForce(force);
+			}
+			return InstructionState.Done;
+		}
+	}
+}
