@@ -1,0 +1,124 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using SeltaVel.Ftd.LearningMaterial.KnowledgeBase;
+using SeltaVel.Ftd.LearningMaterial.Tutorials;
+using Assets.Scripts.Persistence;
+using SeltaVel.Boot;
+using SeltaVel.Boot.Instructions;
+using SeltaVel.Core.Logger;
+using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
+using SeltaVel.Ftd.Modes.Changing;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// The learning jobs from the main menu on the shipped data: Learn to play opens the manual and the build guides
+	/// with their shipped entries, Basic training runs its first steps, and the qualification mode, started as a test
+	/// would (nothing in the game offers it), reaches its test setup.
+	/// </summary>
+	public class LearningJobTests
+	{
+		const int Frames = 4800;
+
+		[Fact]
+		public void LearnToPlay_OpensTheManualAndTheBuildGuidesShipped()
+		{
+			// The manual's index lists the shipped pages; a guide of the list opens on its stage, named with its title.
+			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Open manual"), Ui.See("Campaign"), Ui.Click("Boats"),
+				Ui.Click("All build guides"), Ui.Click("APS Cannons"), Ui.See("APS Cannons"), Ui.See("Finish"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		[Fact]
+		public void BasicTraining_SpawnsItsFortAndRunsItsFirstSteps()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Basic training"),
+				Ui.Step("TutorialStepsDone", "Count", 1), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Tutorial: 1 steps done, now on: Press <<W>> to move forwards.", run.Output);
+		}
+
+		[Fact]
+		public void Qualification_ReachesItsTestSetup()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Step("StartQualification"), Ui.Frames(20), Ui.Step("QualificationTestSetup"), Ui.Frames(20), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Qualification: vehicle added True, tests begun True, running 1", run.Output);
+		}
+	}
+
+	/// <summary>Clicks a learning card (a segment of Learn to play): the card is drawn with the engine's GUI, so the click is the action it holds.</summary>
+	public class ClickCard : UiStep
+	{
+		protected override bool Try()
+		{
+			foreach (object card in UiWalker.Shown())
+			{
+				if (card is KnowledgeCard)
+				{
+					KnowledgeSegment segment = (KnowledgeSegment)typeof(KnowledgeCard).GetField("_segment", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(card);
+					if (UiWalker.Matches(segment.Name, Label, false))
+					{
+						AdvLogger.LogInfo("UI driver: clicking card " + segment.Name, LogOptions.ConsoleText);
+						((Action<KnowledgeSegment>)typeof(KnowledgeCard).GetField("_onClick", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(card))(segment);
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		protected override string Describe()
+		{
+			return "no card \"" + Label + "\" to click";
+		}
+	}
+
+	/// <summary>Waits until the running tutorial has completed the given number of its steps, and prints the step it is on.</summary>
+	public class TutorialStepsDone : UiStep
+	{
+		public int Count { get; set; }
+
+		protected override bool Try()
+		{
+			TutorialViewer viewer = TutorialViewer.i;
+			if (viewer == null || viewer.Framework.Snippets.TakeWhile(s => s.IsCompleted).Count() < Count)
+			{
+				return false;
+			}
+			AdvLogger.LogInfo("Tutorial: " + Count + " steps done, now on: " + viewer.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted)?.Text, LogOptions.ConsoleText);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no tutorial with " + Count + " steps done";
+		}
+	}
+
+	/// <summary>Starts the qualification mode as a test would: its change sequence, which nothing in the game offers.</summary>
+	public class StartQualification : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			ModeChanger.Instance.InitiateChangeSequence(new QualificationChangeSequence());
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>Picks a shipped blueprint as the vehicle under test and opens the test setup, as the qualification screens' buttons would.</summary>
+	public class QualificationTestSetup : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			BlueprintFile file = GameFolders.GetBuiltInBlueprintFolder().GetFile("Neter/Player/raft.blueprint", false);
+			bool added = QualificationMain.i.TestManager.GetTestSpecificationGUIInterface().GetVUTManagerGUIInterface().AddVUT(new VUTSpec { File = file, Blueprint = file.Load(true), SpawnAltitude = enumTestSpawnAltitde.SeaLevel });
+			QualificationGUI.Instance.ChangeTab(enumQualGUITab.TestSetup);
+			bool began = QualificationMain.i.TestManager.BeginTests(1);
+			AdvLogger.LogInfo("Qualification: vehicle added " + added + ", tests begun " + began + ", running " + QualificationMain.i.TestManager.GetRunningTestCount(), LogOptions.ConsoleText);
+			return InstructionState.Done;
+		}
+	}
+}
