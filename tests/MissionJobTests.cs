@@ -25,11 +25,13 @@ namespace Tests
 		[Fact]
 		public void StoryMission_EndsInADebrief_RestartsAndReturnsToMissionSetup()
 		{
-			// Launched without our only force, the mission is lost at once: the debrief offers the retry of a loss.
+			// Launched without our only force, the mission is lost at once: the debrief offers the retry of a loss. Retried
+			// with the force, it runs; the in-game menu restarts it and returns to the mission setup.
 			GameRun run = GameRun.Script(Frames, ToLoadout.Concat(new[] {
 				Ui.Click("Don't use"), Ui.Click("Launch mission"), Ui.See("Edit loadout and retry"),
-				Ui.Click("Restart mission"), Ui.NotSee("Edit loadout and retry", 50), Ui.See("Edit loadout and retry"),
-				Ui.Click("Edit loadout and retry"), Ui.See("Launch mission"),
+				Ui.Click("Edit loadout and retry"), Ui.Click("Use default"), Ui.Click("Launch mission"), Ui.Frames(100), Ui.NotSee("Edit loadout and retry"),
+				Ui.Event("GameMenuDesired"), Ui.Click("Restart mission"), Ui.Click("Yes"), Ui.Frames(100), Ui.NotSee("Edit loadout and retry"),
+				Ui.Event("GameMenuDesired"), Ui.Click("Return to mission setup"), Ui.See("Launch mission"),
 				GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
