@@ -14,8 +14,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The learning jobs from the main menu on the shipped data: Learn to play opens the manual and the build guides
-	/// with their shipped entries, Basic training runs its first steps, and the qualification mode, started as a test
+	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
+	/// entries, the designer's in-game menu opens the build guides, Basic training runs its first steps, and the qualification mode, started as a test
 	/// would (nothing in the game offers it), reaches its test setup.
 	/// </summary>
 	public class LearningJobTests
@@ -28,6 +28,14 @@ namespace Tests
 			// The manual's index lists the shipped pages; a guide of the list opens on its stage, named with its title.
 			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Open manual"), Ui.See("Campaign"), Ui.Click("Boats"),
 				Ui.Click("All build guides"), Ui.Click("APS Cannons"), Ui.See("APS Cannons"), Ui.See("Finish"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		[Fact]
+		public void DesignersMenu_OpensTheBuildGuidesShipped()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Click("Designer Mode"), Ui.Frames(100), Ui.Event("GameMenuDesired"), Ui.Click("Open build guide"),
+				Ui.Click("Boats"), Ui.See("Finish"), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
