@@ -81,7 +81,7 @@ namespace UnityEngine
 					Time.inFixedTimeStep = true;
 					foreach (MonoBehaviour mb in Live())
 					{
-						if (mb.EngineStarted && mb.EngineMethods.FixedUpdate != null)
+						if (mb.EngineStarted && !mb.EngineIsDestroyed && mb.EngineMethods.FixedUpdate != null)
 						{
 							mb.EngineCall(mb.EngineMethods.FixedUpdate);
 						}
@@ -96,7 +96,7 @@ namespace UnityEngine
 				Network.EngineSendMessages();
 				foreach (MonoBehaviour mb in Live())
 				{
-					if (mb.EngineStarted && mb.EngineMethods.Update != null)
+					if (mb.EngineStarted && !mb.EngineIsDestroyed && mb.EngineMethods.Update != null)
 					{
 						mb.EngineCall(mb.EngineMethods.Update);
 					}
@@ -105,7 +105,7 @@ namespace UnityEngine
 				RunCoroutines(Coroutine.WaitKind.NextFrame);
 				foreach (MonoBehaviour mb in Live())
 				{
-					if (mb.EngineStarted && mb.EngineMethods.LateUpdate != null)
+					if (mb.EngineStarted && !mb.EngineIsDestroyed && mb.EngineMethods.LateUpdate != null)
 					{
 						mb.EngineCall(mb.EngineMethods.LateUpdate);
 					}
@@ -113,7 +113,7 @@ namespace UnityEngine
 				Event.current = new Event(EventType.Repaint);
 				foreach (MonoBehaviour mb in Live())
 				{
-					if (mb.EngineStarted && mb.EngineMethods.OnGUI != null)
+					if (mb.EngineStarted && !mb.EngineIsDestroyed && mb.EngineMethods.OnGUI != null)
 					{
 						mb.EngineCall(mb.EngineMethods.OnGUI);
 					}
