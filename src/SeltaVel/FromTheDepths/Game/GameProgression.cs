@@ -73,10 +73,13 @@ namespace SeltaVel.FromTheDepths.Game
 			}
 		}
 
+		/// <summary>Only the server assesses; it tells the clients the result.</summary>
 		private void AssessVictory(ITimeStep t)
 		{
-			if (GAME_STATE.GetGameType() == enumGameType.instance && !Net.IsClient)
+			if (GAME_STATE.GetGameType() == enumGameType.instance && Net.NotClient)
+			{
 				_victoryAssessment.AssessVictory();
+			}
 		}
 
 		private void Reset()
