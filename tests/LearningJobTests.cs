@@ -16,7 +16,7 @@ namespace Tests
 	/// <summary>
 	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
 	/// entries, the designer's in-game menu opens the build guides, Basic training and "Build your boat" run their first
-	/// steps, and the qualification mode, started as a test would (nothing in the game
+	/// steps and restart from the in-game menu, and the qualification mode, started as a test would (nothing in the game
 	/// offers it), reaches its test setup.
 	/// </summary>
 	public class LearningJobTests
@@ -41,20 +41,22 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BasicTraining_SpawnsItsFortAndRunsItsFirstSteps()
+		public void BasicTraining_SpawnsItsFortRunsItsFirstStepsAndRestarts()
 		{
 			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Basic training"),
+				Ui.Step("TutorialStepsDone", "Count", 1), Ui.Event("GameMenuDesired"), Ui.Click("Restart tutorial"), Ui.Frames(5),
 				Ui.Step("TutorialStepsDone", "Count", 1), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Tutorial: 1 steps done, now on: Press <<W>> to move forwards.", run.Output);
 		}
 
 		[Fact]
-		public void BuildYourBoat_RunsItsFirstSteps()
+		public void BuildYourBoat_RunsItsFirstStepsAndRestarts()
 		{
 			// The boat is built in code, on the tutorial's own empty vehicle; its first steps are read, not keyed.
 			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Build your boat"),
-				Ui.Step("TutorialStepsDone", "Count", 2), GameRun.Step("CloseGame"));
+				Ui.Step("TutorialStepsDone", "Count", 2), Ui.Event("GameMenuDesired"), Ui.Click("Restart tutorial"), Ui.Frames(5),
+				Ui.Step("TutorialStepsDone", "Count", 1), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 

@@ -277,7 +277,7 @@ namespace UnityEngine
 			s_Destroys.Add(pending);
 		}
 
-		private static void RunDestroys(bool all)
+		internal static void RunDestroys(bool all)
 		{
 			foreach (PendingDestroy pending in s_Destroys.ToArray())
 			{

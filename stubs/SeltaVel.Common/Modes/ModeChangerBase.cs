@@ -28,6 +28,8 @@ namespace SeltaVel.Common.Modes
 			{
 				DoPrior();
 				SeltaVel.Core.Timing.GameEvents.SceneChange.Trigger();
+				// What the old mode destroyed goes with its scene, before the new mode's objects are made.
+				UnityEngine.FrameLoop.RunDestroys(false);
 				sequence.PriorToChange();
 				DoAwake();
 				sequence.AwakeFromChange();
