@@ -6,6 +6,6 @@ namespace SeltaVel.Core.JsonPlus.Converters
 	public static class JsonConverters
 	{
 		/// <summary>Converters for the engine's value types, whose computed properties (such as normalized) must not be written.</summary>
-		public static readonly JsonConverter[] Converters = { new Vector3Converter(), new QuaternionConverter(), new ColorConverter() };
+		public static readonly JsonConverter[] Converters = { new Vector2Converter(), new Vector3Converter(), new QuaternionConverter(), new ColorConverter() };
 	}
 }

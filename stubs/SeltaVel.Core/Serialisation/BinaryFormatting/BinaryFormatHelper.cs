@@ -1,6 +1,7 @@
 // Replacement for the framework's BinaryFormatHelper (objects to bytes and back, for sending and copying), written from its callers. The bytes are UTF-8 JSON written by Newtonsoft.Json with type names, so any object round-trips.
 using System.Text;
 using Newtonsoft.Json;
+using SeltaVel.Core.JsonPlus.Converters;
 
 namespace SeltaVel.Core.Serialisation.BinaryFormatting
 {
@@ -10,7 +11,8 @@ namespace SeltaVel.Core.Serialisation.BinaryFormatting
 		{
 			TypeNameHandling = TypeNameHandling.Auto,
 			PreserveReferencesHandling = PreserveReferencesHandling.Objects,
-			ReferenceLoopHandling = ReferenceLoopHandling.Serialize
+			ReferenceLoopHandling = ReferenceLoopHandling.Serialize,
+			Converters = JsonConverters.Converters
 		};
 
 		public static byte[] ToBytes(object value)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
 using Newtonsoft.Json;
+using SeltaVel.Core.JsonPlus.Converters;
 using SeltaVel.Core.Serialisation.AsDouble;
 
 namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
@@ -179,7 +180,7 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 		{
 			foreach (KeyValuePair<string, IVar> pair in GetVariables())
 			{
-				s.Write(KeyOf(pair.Key), Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(pair.Value.UsObject)));
+				s.Write(KeyOf(pair.Key), Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(pair.Value.UsObject, JsonConverters.Converters)));
 			}
 			foreach (KeyValuePair<string, PrototypeSystem> pair in GetSubPacks())
 			{
@@ -211,7 +212,7 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 				}
 				try
 				{
-					pair.Value.UsObject = JsonConvert.DeserializeObject(Encoding.UTF8.GetString(bytes), pair.Value.ValueType);
+					pair.Value.UsObject = JsonConvert.DeserializeObject(Encoding.UTF8.GetString(bytes), pair.Value.ValueType, JsonConverters.Converters);
 				}
 				catch (Exception)
 				{
@@ -245,7 +246,7 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 			Dictionary<string, string> values = new Dictionary<string, string>();
 			foreach (KeyValuePair<string, IVar> pair in GetVariables())
 			{
-				values[pair.Key] = JsonConvert.SerializeObject(pair.Value.UsObject);
+				values[pair.Key] = JsonConvert.SerializeObject(pair.Value.UsObject, JsonConverters.Converters);
 			}
 			return values;
 		}
@@ -257,7 +258,7 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 				string json;
 				if (values.TryGetValue(pair.Key, out json))
 				{
-					pair.Value.UsObject = JsonConvert.DeserializeObject(json, pair.Value.ValueType);
+					pair.Value.UsObject = JsonConvert.DeserializeObject(json, pair.Value.ValueType, JsonConverters.Converters);
 				}
 			}
 		}
