@@ -167,6 +167,29 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// The shipped Gunboat (a vehicle with weapons), loaded in the designer from "Built In", saved as a new vehicle
+		/// into the profile's folder and loaded back with its block count; no pick or save logs an exception.
+		/// </summary>
+		[Fact]
+		public void DesignerMode_SavesTheShippedGunboatAsANewVehicleAndLoadsItBack()
+		{
+			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Take(5).Concat(new[]
+			{
+				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Built In"),
+				Ui.Step("TreePick", "Label", "Custom Battle"), Ui.Step("TreePick", "Label", "Gunboat"), Ui.Click("Load Gunboat"),
+				Ui.Step("SeeVehicles", "Name", "Gunboat", "Count", 1, "Blocks", 9), Ui.Step("LookAtVehicle", "Name", "Gunboat"),
+				Ui.Click("Save vehicle"), Ui.Click("Override and allow save"),
+				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", "Second boat"), Ui.Click("as Second boat"), Ui.NotSee("Name your vehicle"),
+				Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Tester"), Ui.Step("TreePick", "Label", "Second boat"), Ui.Click("Load Second boat"),
+				// The saved vehicle took the new name, and the loaded copy is beside it.
+				Ui.Step("SeeVehicles", "Name", "Second boat", "Count", 2, "Blocks", 9), GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("EXCEPTION", Log(run));
+			Assert.Equal(9, new BlueprintFile(new FilesystemFileSource(Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "Constructables", "Second boat.blueprint"))).BlockCount);
+		}
+
+		/// <summary>
 		/// What the designer refuses: a block in a cell that touches nothing, a removal from an empty cell, and saving
 		/// under an empty name (the save button reads "Invalid file name" and writes nothing).
 		/// </summary>
@@ -196,12 +219,14 @@ namespace Tests
 		}
 	}
 
-	/// <summary>Turns the player's view onto the first vehicle of the player's team, as moving the mouse does.</summary>
+	/// <summary>Turns the player's view onto the first vehicle of the player's team (of the name, when one is given), as moving the mouse does.</summary>
 	public class LookAtVehicle : AbstractBootInstruction
 	{
+		public string Name { get; set; } = "";
+
 		public override InstructionState Run()
 		{
-			MainConstruct vehicle = StaticConstructablesManager.constructables.FirstOrDefault(c => c.GetTeam() == GAME_STATE.MyTeam);
+			MainConstruct vehicle = StaticConstructablesManager.constructables.FirstOrDefault(c => c.GetTeam() == GAME_STATE.MyTeam && (Name.Length == 0 || c.GetName() == Name));
 			if (vehicle == null)
 			{
 				return StepFailure.Fail("no vehicle of the player's team to look at");
@@ -274,7 +299,7 @@ namespace Tests
 		}
 	}
 
-	/// <summary>Clicks a name in the shown file browser: a file of the open folder, else a folder under its root.</summary>
+	/// <summary>Clicks a name in the shown file browser: a file or folder of the open folder, else a folder under its root.</summary>
 	public class TreePick : UiStep
 	{
 		protected override bool Try()
@@ -307,7 +332,17 @@ namespace Tests
 					return true;
 				}
 			}
+			if (GoTo(tree))
+			{
+				return true;
+			}
 			type.GetMethod("GoToRoot").Invoke(tree, null);
+			return GoTo(tree);
+		}
+
+		bool GoTo(ITreeSelectorGuiElement tree)
+		{
+			Type type = tree.GetType();
 			foreach (object folder in (System.Collections.IEnumerable)type.GetField("Folders").GetValue(tree))
 			{
 				if ((string)type.GetMethod("NameOf").Invoke(tree, new[] { folder }) == Label)
