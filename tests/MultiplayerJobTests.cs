@@ -48,6 +48,23 @@ namespace Tests
 			Assert.Contains("MATCH START", run.Output);
 		}
 
+		/// <summary>
+		/// In a hosted match, the in-game menu's "Load vehicle" sends the picked design as a blueprint transfer and a spawn
+		/// request, and the design spawns; the game goes on running.
+		/// </summary>
+		[Fact]
+		public void Host_LoadVehicleInTheMatchSpawnsThePickedDesign()
+		{
+			GameRun run = GameRun.Script(Frames, Host(2).Concat(new[]
+			{
+				Ui.Click("Map Select"), Ui.Click("Neter multiplayer"), Ui.Click("Strategy"), Ui.Click("New Spawn Point"), Ui.Click("Start Game!"),
+				Ui.NotSee("Starting in"), Ui.Frames(20), Ui.Event("GameMenuDesired"), Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Built In"),
+				Ui.Step("TreePick", "Label", "Custom Battle"), Ui.Step("TreePick", "Label", "Gunboat"),
+				Ui.Click("Load (will take a moment) Gunboat"), Ui.Step("SeeVehicles", "Name", "Gunboat", "Count", 1, "Blocks", 9), Ui.Frames(100), GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
 		[Fact]
 		public void Join_WrongPasswordThenAHostThatIsNotThere()
 		{
