@@ -1,4 +1,4 @@
-// Replacement for the framework's BinaryFormatHelper (objects to bytes and back, for sending and copying), written from its callers. The bytes are UTF-8 JSON written by Newtonsoft.Json with type names, so any object round-trips.
+// Replacement for the framework's BinaryFormatHelper (objects to bytes and back, for sending and copying), written from its callers. The bytes are UTF-8 JSON written by Newtonsoft.Json with type names and the project's converters (JsonConverters), so any object round-trips.
 using System.Text;
 using Newtonsoft.Json;
 using SeltaVel.Core.JsonPlus.Converters;
