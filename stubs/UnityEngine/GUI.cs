@@ -1,5 +1,8 @@
-// Stand-in for the engine's GUI, written from its callers: lays out nothing, no button is ever pressed.
+// Stand-in for the engine's GUI, written from its callers: lays out nothing; a button or toggle is clicked only when a
+// run asks for a click on a control of its text (Click): the next one drawn with that text answers as clicked, once.
+// The texts of the buttons and toggles drawn in the last frame are kept (Drawn), so a run can look for one.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -10,6 +13,54 @@ namespace UnityEngine
 		private static GUISkin s_Skin;
 		private static string s_NextControlName;
 		private static string s_Focused = "";
+		private static string s_Click;
+		private static readonly List<string> s_Drawn = new List<string>();
+		private static int s_DrawnFrame;
+
+		// Part of the stand-in with no engine counterpart: a run clicks the next button or toggle drawn with this text
+		// (null takes a click back).
+		public static void Click(string text)
+		{
+			s_Click = text;
+		}
+
+		// Part of the stand-in with no engine counterpart: true while a click asked for has not been taken.
+		public static bool ClickPending
+		{
+			get { return s_Click != null; }
+		}
+
+		// Part of the stand-in with no engine counterpart: the texts of the buttons and toggles drawn in the last frame
+		// that drew any, while it is the last or this frame.
+		public static List<string> Drawn
+		{
+			get { return s_DrawnFrame >= Time.frameCount - 1 ? new List<string>(s_Drawn) : new List<string>(); }
+		}
+
+		// True once for the control a run clicks (a disabled one takes no click); GUILayout's controls ask it too.
+		internal static bool Clicked(string text)
+		{
+			if (s_DrawnFrame != Time.frameCount)
+			{
+				s_Drawn.Clear();
+				s_DrawnFrame = Time.frameCount;
+			}
+			if (text != null)
+			{
+				s_Drawn.Add(text);
+			}
+			if (s_Click == null || text != s_Click || !enabled)
+			{
+				return false;
+			}
+			s_Click = null;
+			return true;
+		}
+
+		internal static bool Clicked(GUIContent content)
+		{
+			return content != null && Clicked(content.text);
+		}
 
 		public static GUISkin skin
 		{
@@ -297,22 +348,22 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, string text)
 		{
-			return false;
+			return Clicked(text);
 		}
 
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
-			return false;
+			return Clicked(text);
 		}
 
 		public static bool Button(Rect position, GUIContent content)
 		{
-			return false;
+			return Clicked(content);
 		}
 
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)
 		{
-			return false;
+			return Clicked(content);
 		}
 
 		public static bool Button(Rect position, Texture image)
@@ -357,22 +408,22 @@ namespace UnityEngine
 
 		public static bool Toggle(Rect position, bool value, string text)
 		{
-			return value;
+			return Clicked(text) ? !value : value;
 		}
 
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style)
 		{
-			return value;
+			return Clicked(text) ? !value : value;
 		}
 
 		public static bool Toggle(Rect position, bool value, GUIContent content)
 		{
-			return value;
+			return Clicked(content) ? !value : value;
 		}
 
 		public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style)
 		{
-			return value;
+			return Clicked(content) ? !value : value;
 		}
 
 		public static bool Toggle(Rect position, bool value, Texture image)

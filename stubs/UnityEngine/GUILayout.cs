@@ -1,4 +1,5 @@
-// Stand-in for the engine's GUILayout, written from its callers: lays out nothing, no button is ever pressed.
+// Stand-in for the engine's GUILayout, written from its callers: lays out nothing; its buttons and toggles are clicked
+// as the GUI stand-in's are, by a run's click on their text.
 using System;
 
 namespace UnityEngine
@@ -83,10 +84,10 @@ namespace UnityEngine
 		public static void Box(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { }
 		public static void Box(Texture image, params GUILayoutOption[] options) { }
 		public static void Box(Texture image, GUIStyle style, params GUILayoutOption[] options) { }
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
-		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return false; }
-		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return false; }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Clicked(text); }
+		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Clicked(text); }
+		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return GUI.Clicked(content); }
+		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return GUI.Clicked(content); }
 		public static bool Button(Texture image, params GUILayoutOption[] options) { return false; }
 		public static bool Button(Texture image, GUIStyle style, params GUILayoutOption[] options) { return false; }
 		public static bool RepeatButton(string text, params GUILayoutOption[] options) { return false; }
@@ -95,10 +96,10 @@ namespace UnityEngine
 		public static bool RepeatButton(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return false; }
 		public static bool RepeatButton(Texture image, params GUILayoutOption[] options) { return false; }
 		public static bool RepeatButton(Texture image, GUIStyle style, params GUILayoutOption[] options) { return false; }
-		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
-		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return value; }
-		public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) { return value; }
-		public static bool Toggle(bool value, GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return value; }
+		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Clicked(text) ? !value : value; }
+		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Clicked(text) ? !value : value; }
+		public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) { return GUI.Clicked(content) ? !value : value; }
+		public static bool Toggle(bool value, GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return GUI.Clicked(content) ? !value : value; }
 		public static bool Toggle(bool value, Texture image, params GUILayoutOption[] options) { return value; }
 		public static bool Toggle(bool value, Texture image, GUIStyle style, params GUILayoutOption[] options) { return value; }
 	}

@@ -6,13 +6,19 @@ using SeltaVel.Ui.Tips;
 
 namespace SeltaVel.Ui.Layouts
 {
-	/// <summary>Common immediate-mode controls. The stand-in GUI draws nothing and no button is pressed.</summary>
+	/// <summary>Common immediate-mode controls, drawn with the engine's GUI (which draws nothing). A tab button is pressed
+	/// by a click on its text; the other buttons are never pressed.</summary>
 	public static class GuiCommon
 	{
-		/// <summary>A tab button; its action runs when it is pressed, which on the stand-in GUI does not happen.</summary>
+		/// <summary>A tab button; its action runs when it is pressed.</summary>
 		public static bool SubTabButton(string text, bool selected, Action onPress, IToolTip toolTip = null)
 		{
-			return false;
+			if (!GUILayout.Button(text))
+			{
+				return false;
+			}
+			onPress();
+			return true;
 		}
 
 		public static bool SubTabExitButton(string text, IToolTip toolTip = null)

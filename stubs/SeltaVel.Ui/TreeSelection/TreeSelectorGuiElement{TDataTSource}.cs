@@ -210,13 +210,41 @@ namespace SeltaVel.Ui.TreeSelection
 			return _sourceName(source);
 		}
 
-		/// <summary>Shows the tree; the stand-in GUI draws nothing and selects nothing.</summary>
+		/// <summary>Shows the open folder as buttons: the root's when a sub folder is open, each sub folder's (opens it) and
+		/// each file's (selects it).</summary>
 		public void OnGui(Rect rect)
 		{
+			OnGui(rect, null);
 		}
 
-		public void OnGui(Rect rect, Action<TData> onDoubleClick)
+		/// <summary>As OnGui(rect), and a file clicked is handed to onSelected.</summary>
+		public void OnGui(Rect rect, Action<TData> onSelected)
 		{
+			if (!EqualityComparer<TSource>.Default.Equals(CurrentSource, _root) && GUILayout.Button(_sourceName(_root)))
+			{
+				GoToRoot();
+				return;
+			}
+			foreach (TSource folder in Folders.ToArray())
+			{
+				if (GUILayout.Button(_sourceName(folder)))
+				{
+					GoTo(folder);
+					return;
+				}
+			}
+			foreach (TData file in Files.ToArray())
+			{
+				if (GUILayout.Button(_dataName(file)))
+				{
+					Select(file);
+					if (onSelected != null)
+					{
+						onSelected(file);
+					}
+					return;
+				}
+			}
 		}
 	}
 }
