@@ -17,6 +17,12 @@
 //    "GameMenuDesired"); Ui.Call(type, method): calls a static method without arguments (an input branch).
 //  - Ui.Escape(): the Escape key (GuiDisplayer.EscapePressed: the last GUI shown is told, or the game menu is asked for).
 //  - Ui.Frames(n): waits n frames.
+//  - Ui.Key(key, frames): presses the key or mouse button of that KeyCode name ("W", "LeftShift", "Mouse0"), holds it
+//    for the frames (1 by default) and releases it: the engine stand-in's Input reports it down in the next frame, held
+//    until the release, up in the frame after the release, so the game's own key reading (KeyDef.IsKey) sees it.
+//  - Ui.GuiClick(label): waits until an immediate-GUI button or toggle (GUI, GUILayout: the qualification screens, the
+//    planet editor's tabs, the file trees drawn in them) of that label (matched as Ui.Click's) was drawn in the last
+//    frame, then clicks it: the engine stand-in's GUI answers as clicked, once, the next time it is drawn.
 // A step that finds nothing in time (maxFrames, 800 by default: ten seconds at the game's 80 frames a second)
 // prints "UI driver: ..." naming the label, and fails the boot script: the run exits with code 1.
 using System;
@@ -92,6 +98,16 @@ namespace Tests
 		public static string Frames(int frames)
 		{
 			return Step("UiFrames", "Count", frames);
+		}
+
+		public static string Key(string key, int frames = 1)
+		{
+			return Step("UiKey", "Key", key, "Frames", frames);
+		}
+
+		public static string GuiClick(string text, int maxFrames = DefaultFrames)
+		{
+			return Step("UiGuiClick", "Label", text, "MaxFrames", maxFrames);
 		}
 	}
 
@@ -275,6 +291,73 @@ namespace Tests
 		public override InstructionState Run()
 		{
 			return ++_frames >= Count ? InstructionState.Done : InstructionState.InProgress;
+		}
+	}
+
+	/// <summary>Presses a key or mouse button (a KeyCode name), holds it for a number of frames and releases it.</summary>
+	public class UiKey : AbstractBootInstruction
+	{
+		public string Key { get; set; } = "";
+		public int Frames { get; set; } = 1;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			UnityEngine.KeyCode key;
+			if (!Enum.TryParse(Key, out key))
+			{
+				AdvLogger.LogError("UI driver: no key " + Key, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+				return InstructionState.FailedAndAbortSequence;
+			}
+			if (_frames == 0)
+			{
+				AdvLogger.LogInfo("UI driver: pressing the key " + key + " for " + Frames + " frames", LogOptions.ConsoleText);
+				UnityEngine.Input.PressKey(key);
+			}
+			if (_frames++ < Frames)
+			{
+				return InstructionState.InProgress;
+			}
+			UnityEngine.Input.ReleaseKey(key);
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>Clicks the immediate-GUI button or toggle of the label when it is next drawn.</summary>
+	public class UiGuiClick : UiStep
+	{
+		bool _asked;
+
+		protected override bool Try()
+		{
+			if (!_asked)
+			{
+				List<string> drawn = UnityEngine.GUI.Drawn;
+				string text = drawn.FirstOrDefault(t => UiWalker.Matches(t, Label, false)) ?? drawn.FirstOrDefault(t => UiWalker.Matches(t, Label, true));
+				if (text == null)
+				{
+					return false;
+				}
+				AdvLogger.LogInfo("UI driver: clicking the GUI control " + UiWalker.Plain(text).Replace('\n', ' '), LogOptions.ConsoleText);
+				UnityEngine.GUI.Click(text);
+				_asked = true;
+			}
+			return !UnityEngine.GUI.ClickPending;
+		}
+
+		public override InstructionState Run()
+		{
+			InstructionState state = base.Run();
+			if (state == InstructionState.FailedAndAbortSequence)
+			{
+				UnityEngine.GUI.Click(null);
+			}
+			return state;
+		}
+
+		protected override string Describe()
+		{
+			return "no GUI control \"" + Label + "\" drawn to click (drawn: " + string.Join(" | ", UnityEngine.GUI.Drawn.Select(t => UiWalker.Plain(t).Replace('\n', ' '))) + ")";
 		}
 	}
 
