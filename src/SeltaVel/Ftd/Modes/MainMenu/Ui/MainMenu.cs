@@ -251,6 +251,11 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
             ModeChanger.Instance.InitiateChangeSequence(new CustomBattleModeChangeSequence());
         }
 
+        public void QualificationMode()
+        {
+            ModeChanger.Instance.InitiateChangeSequence(new QualificationChangeSequence());
+        }
+
         public void OpenReleaseNotes()
 		{
 			new PatchNotesUi(ConfigurationManagement.Instance).ActivateGui();

@@ -67,6 +67,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
             ScreenSegmentStandard standard5 = base.CreateStandardSegment(InsertPosition.CurrentPosition);
             // Custom battle has no condition and is offered on every planet.
             standard5.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_CustomBattle", "Custom battle", true), _locFile.Get("Button_CustomBattle_Tip", "Configure and simulate a battle", true), R_Icons.MenuCustomBattle.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.CustomBattleMode())));
+            standard5.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_Qualification", "Qualification", true), _locFile.Get("Button_Qualification_Tip", "Test the combat performance of vehicles", true), R_Icons.MenuCustomBattle.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.QualificationMode())));
             // Leaderboards and stats come from Steam, so the row is skipped entirely without it;
             // both buttons reuse the leaderboard icon.
             if (SteamWrapper.Initialized)
