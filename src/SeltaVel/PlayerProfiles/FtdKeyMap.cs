@@ -29,10 +29,11 @@ namespace SeltaVel.PlayerProfiles
 
 		/// <summary>
 		/// Default keys. Those the game's own texts name are: Interact Q ("Press Q to configure"),
-		/// Jump Space ("Press SPACE to jump out of the chair"), Fleets / FleetInterface E ("Press E
-		/// now to open it"), ConstructableInfo V ("ConstructableInfoGUI (press V to access this)"),
-		/// BenchmarkerToggle F4 ("bench marker (press F4 ...)"), menus closed by Escape. Nothing in
-		/// the code gives the others: they are chosen here.
+		/// Jump Space ("Press SPACE to jump out of the chair"), Fleets / FleetInterface and the
+		/// FleetControl that opens it E ("Press E now to open it"), ConstructableInfo V
+		/// ("ConstructableInfoGUI (press V to access this)"), BenchmarkerToggle F4 ("bench marker
+		/// (press F4 ...)"), menus closed by Escape. Nothing in the code gives the others: they are
+		/// chosen here.
 		/// </summary>
 		public override KeyDef GetDefault(KeyInputsFtd input)
 		{
@@ -91,6 +92,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.Inventory: return new KeyDef(KeyCode.E, KeyMod.None);
 				case KeyInputsFtd.Fleets: return new KeyDef(KeyCode.E, KeyMod.None);
 				case KeyInputsFtd.FleetInterface: return new KeyDef(KeyCode.E, KeyMod.None);
+				case KeyInputsFtd.FleetControl: return new KeyDef(KeyCode.E, KeyMod.None);
 				case KeyInputsFtd.BenchmarkerToggle: return new KeyDef(KeyCode.F4, KeyMod.None);
 				case KeyInputsFtd.ConstructCycleBackwards: return new KeyDef(KeyCode.Comma, KeyMod.None);
 				case KeyInputsFtd.ConstructCycleForwards: return new KeyDef(KeyCode.Period, KeyMod.None);
