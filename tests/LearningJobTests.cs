@@ -3,21 +3,19 @@ using System.Linq;
 using System.Reflection;
 using SeltaVel.Ftd.LearningMaterial.KnowledgeBase;
 using SeltaVel.Ftd.LearningMaterial.Tutorials;
-using Assets.Scripts.Persistence;
 using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.Logger;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
-using SeltaVel.Ftd.Modes.Changing;
 using Xunit;
 
 namespace Tests
 {
 	/// <summary>
 	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
-	/// entries, the designer's in-game menu opens the build guides, Basic training and "Build your boat" run their first
-	/// steps and restart from the in-game menu, and the qualification mode, started as a test would (nothing in the game
-	/// offers it), reaches its test setup.
+	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and "Build
+	/// your boat" runs its first steps, both restart from the in-game menu, and qualification, opened from the main menu,
+	/// tests a shipped vehicle to a result on its Monitor.
 	/// </summary>
 	public class LearningJobTests
 	{
@@ -41,13 +39,15 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BasicTraining_SpawnsItsFortRunsItsFirstStepsAndRestarts()
+		public void BasicTraining_SpawnsItsFortPassesItsKeyStepAndRestarts()
 		{
 			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Basic training"),
-				Ui.Step("TutorialStepsDone", "Count", 1), Ui.Event("GameMenuDesired"), Ui.Click("Restart tutorial"), Ui.Frames(5),
+				Ui.Step("TutorialStepsDone", "Count", 1), Ui.Key("W"), Ui.Step("TutorialStepsDone", "Count", 2),
+				Ui.Event("GameMenuDesired"), Ui.Click("Restart tutorial"), Ui.Frames(5),
 				Ui.Step("TutorialStepsDone", "Count", 1), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Tutorial: 1 steps done, now on: Press <<W>> to move forwards.", run.Output);
+			Assert.Contains("Tutorial: 2 steps done, now on: Press <<S>> to move backwards.", run.Output);
 		}
 
 		[Fact]
@@ -61,11 +61,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Qualification_ReachesItsTestSetup()
+		public void Qualification_TestsAShippedVehicleFromTheMainMenu()
 		{
-			GameRun run = GameRun.Script(Frames, Ui.Step("StartQualification"), Ui.Frames(20), Ui.Step("QualificationTestSetup"), Ui.Frames(20), GameRun.Step("CloseGame"));
+			GameRun run = GameRun.Script(Frames, Ui.Click("Singleplayer"), Ui.Click("Qualification"), Ui.GuiClick("Built In"), Ui.GuiClick("Custom Battle"), Ui.GuiClick("Gunboat"),
+				Ui.GuiClick("Add Gunboat to test set"), Ui.GuiClick("Test Setup"), Ui.GuiClick("Begin test"), Ui.GuiClick("End This Test Instance"),
+				Ui.Step("QualificationResult"), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
-			Assert.Contains("Qualification: vehicle added True, tests begun True, running 1", run.Output);
+			Assert.Contains("Qualification: 1 vehicle under test, 1 test completed", run.Output);
 		}
 	}
 
@@ -118,26 +120,14 @@ namespace Tests
 		}
 	}
 
-	/// <summary>Starts the qualification mode as a test would: its change sequence, which nothing in the game offers.</summary>
-	public class StartQualification : AbstractBootInstruction
+	/// <summary>Prints what the qualification Monitor shows of the tests: the vehicles under test, the completed tests and their score.</summary>
+	public class QualificationResult : AbstractBootInstruction
 	{
 		public override InstructionState Run()
 		{
-			ModeChanger.Instance.InitiateChangeSequence(new QualificationChangeSequence());
-			return InstructionState.Done;
-		}
-	}
-
-	/// <summary>Picks a shipped blueprint as the vehicle under test and opens the test setup, as the qualification screens' buttons would.</summary>
-	public class QualificationTestSetup : AbstractBootInstruction
-	{
-		public override InstructionState Run()
-		{
-			BlueprintFile file = GameFolders.GetBuiltInBlueprintFolder().GetFile("Neter/Player/raft.blueprint", false);
-			bool added = QualificationMain.i.TestManager.GetTestSpecificationGUIInterface().GetVUTManagerGUIInterface().AddVUT(new VUTSpec { File = file, Blueprint = file.Load(true), SpawnAltitude = enumTestSpawnAltitde.SeaLevel });
-			QualificationGUI.Instance.ChangeTab(enumQualGUITab.TestSetup);
-			bool began = QualificationMain.i.TestManager.BeginTests(1);
-			AdvLogger.LogInfo("Qualification: vehicle added " + added + ", tests begun " + began + ", running " + QualificationMain.i.TestManager.GetRunningTestCount(), LogOptions.ConsoleText);
+			QualTestManager tests = QualificationMain.i.TestManager;
+			AdvLogger.LogInfo("Qualification: " + tests.GetTestSpecificationGUIInterface().GetVUTManagerGUIInterface().VutCount + " vehicle under test, " + tests.GetCompletedTestCount()
+				+ " test completed, score " + tests.GetAverageScore(false), LogOptions.ConsoleText);
 			return InstructionState.Done;
 		}
 	}

@@ -6,10 +6,7 @@ using System.Reflection;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
-using SeltaVel.FromTheDepths.Planets.Map;
-using SeltaVel.FromTheDepths.Planets.Map.Editors;
 using SeltaVel.Ftd.Planets;
-using SeltaVel.Ftd.Planets.LoadingAndSaving.Uis;
 using SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Interpretters;
@@ -40,13 +37,13 @@ namespace Tests
 				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"),
 				// The editor gives the built-in planet's copy a new identifier and says so.
 				Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
-				Ui.Step("PlanetEditorTab", "Label", "Save"),
+				Ui.GuiClick("Save"),
 				// An empty name is refused: the button says so, and pressing it saves nothing and keeps the saver open.
 				Ui.Type("Name your planet", ""), Ui.Click("Invalid file name"), Ui.See("Name your planet"),
 				Ui.Type("Name your planet", "Test planet"), Ui.Click("as Test planet"), Ui.See("Save completed"), Ui.Click("Ok"),
-				Ui.Step("PlanetEditorTab", "Label", "Load"), Ui.Step("PickInTree", "Label", "Test planet"),
+				Ui.GuiClick("Load"), Ui.Step("PickInTree", "Label", "Test planet"),
 				Ui.Click("Load Test planet"), Ui.See("Planet Loaded"), Ui.Click("Ok"),
-				Ui.Step("PlanetEditorTab", "Label", "Save"),
+				Ui.GuiClick("Save"),
 				Ui.Type("Name your planet", "Test planet"), Ui.Click("Save over Test planet"), Ui.See("Save completed"), Ui.Click("Ok"),
 				GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
@@ -140,35 +137,6 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no button with the tip \"" + Label + "\" to press";
-		}
-	}
-
-	/// <summary>
-	/// The planet editor's Save or Load tab, once the editor is open: its buttons are drawn with the engine's GUI calls,
-	/// which press nothing here, so this does what pressing the tab does.
-	/// </summary>
-	public class PlanetEditorTab : UiStep
-	{
-		protected override bool Try()
-		{
-			if (!WorldMap.Instance.MenuActive)
-			{
-				return false;
-			}
-			if (Label == "Save")
-			{
-				new SavePlanetUi(new PlanetSaveOptions(Planet.i)).ActivateGui(GuiActivateType.Greedy);
-			}
-			else
-			{
-				new PlanetLoadUi(new MapEditorPlanetLoad()).ActivateGui(GuiActivateType.Greedy);
-			}
-			return true;
-		}
-
-		protected override string Describe()
-		{
-			return "no planet editor for its " + Label + " tab";
 		}
 	}
 
