@@ -1,6 +1,7 @@
 // Part of the engine stand-in with no engine counterpart: the frame loop that the program's start drives a
-// frame at a time. Each Step advances Time and runs Start, FixedUpdate, the network's messages, Update, coroutines,
-// Invoke, LateUpdate, OnGUI, the end-of-frame coroutines and the destroys that fell due, in that order.
+// frame at a time. Each Step loads the scene asked for, advances Time and runs Start, FixedUpdate, the network's
+// messages, Update, coroutines, Invoke, LateUpdate, OnGUI, the end-of-frame coroutines and the destroys that fell
+// due, in that order.
 using System;
 using System.Collections.Generic;
 
@@ -58,6 +59,7 @@ namespace UnityEngine
 			Compact();
 			try
 			{
+				SceneManagement.SceneManager.EngineLoadPending();
 				float unscaled = Math.Max(0f, deltaTime);
 				float scaled = Math.Min(unscaled * Time.timeScale, Time.maximumDeltaTime);
 				Time.frameCount++;

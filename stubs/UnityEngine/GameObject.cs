@@ -15,6 +15,8 @@ namespace UnityEngine
 		private bool m_ActiveSelf = true;
 		private bool m_IsAsset;
 		internal bool EngineIsPlaceholder;
+		// Kept when a scene loads (DontDestroyOnLoad).
+		internal bool EngineKeptOnLoad;
 		private string m_Tag = "Untagged";
 
 		public GameObject()
@@ -190,6 +192,13 @@ namespace UnityEngine
 				AddRequired(req.m_Type2);
 			}
 			Component c = (Component)Activator.CreateInstance(componentType, true);
+			if (c is RectTransform && !(m_Transform is RectTransform))
+			{
+				// A RectTransform takes the place of the object's Transform, as a UI object's transform is its RectTransform.
+				m_Transform.EngineHandOver((Transform)c);
+				m_Components.Remove(m_Transform);
+				m_Transform = (Transform)c;
+			}
 			AttachComponent(c);
 			c.EngineOnAdded();
 			return c;

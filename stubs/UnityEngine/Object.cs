@@ -110,6 +110,11 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
+			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+			if (go != null)
+			{
+				go.EngineKeptOnLoad = true;
+			}
 		}
 
 		public static Object Instantiate(Object original)

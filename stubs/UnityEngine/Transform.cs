@@ -192,6 +192,27 @@ namespace UnityEngine
 			p.m_Children.Add(this);
 		}
 
+		// Gives this transform's place among its parent's children, its children and its local values to the one that
+		// replaces it.
+		internal void EngineHandOver(Transform other)
+		{
+			other.m_LocalPosition = m_LocalPosition;
+			other.m_LocalRotation = m_LocalRotation;
+			other.m_LocalScale = m_LocalScale;
+			other.m_Parent = m_Parent;
+			if (m_Parent != null)
+			{
+				m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = other;
+			}
+			other.m_Children = m_Children;
+			foreach (Transform child in m_Children)
+			{
+				child.m_Parent = other;
+			}
+			m_Parent = null;
+			m_Children = new List<Transform>();
+		}
+
 		internal void EngineDetachFromParent()
 		{
 			if (m_Parent != null)
