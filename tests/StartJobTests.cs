@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
@@ -6,8 +7,9 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The jobs every screen rests on, driven through the UI as a new user meets them (tests/UiDriver.cs): profiles,
-	/// the in-game menu and its way back to the main menu, and screens that run without throwing each frame.
+	/// The jobs every screen rests on, driven through the UI as a new user meets them (tests/UiDriver.cs): the boot
+	/// menu, profiles, the in-game menu and its way back to the main menu, and screens that run without throwing each
+	/// frame.
 	/// </summary>
 	public class StartJobTests
 	{
@@ -31,6 +33,38 @@ namespace Tests
 		static string[] Steps(params string[] steps)
 		{
 			return FirstProfile.Concat(steps).Append(GameRun.Step("CloseGame")).ToArray();
+		}
+
+		/// <summary>Runs a boot script of the steps with no settings: the game opens at the boot menu, as a user's does.</summary>
+		static void RunFromTheBootMenu(GameRun run, params string[] steps)
+		{
+			string script = Path.Combine(run.Folder, "script.json");
+			File.WriteAllText(script, "{\"Instructions\":[" + string.Join(",", steps) + "]}");
+			run.Run(Frames, script);
+		}
+
+		/// <summary>
+		/// The boot menu: Play with Russian picked goes through the splash screen to the main menu, in Russian (its
+		/// texts read from the install's Russian folder, into which the test puts one); the main menu's launcher button
+		/// opens the boot menu again, whose Play closes it.
+		/// </summary>
+		[Fact]
+		public void BootMenu_PlayWithALanguageGoesThroughTheSplashToTheMainMenu_TheLauncherOpensItInGame()
+		{
+			GameRun run = PlanetsAndSettingsJobTests.WithDesignerModeIn("Russian", "Konstruktor");
+			RunFromTheBootMenu(run, new[] { Ui.Press("BootMenu/ButtonPanel/Language", "Russian"), Ui.Press("BootMenu/ButtonPanel/Play") }
+				.Concat(Steps(Ui.See("Konstruktor"), Ui.Click("Return to launcher"), Ui.Press("BootMenu(Clone)/ButtonPanel/Play"))).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		[Fact]
+		public void BootMenu_ExitClosesTheGame()
+		{
+			GameRun run = new GameRun();
+			RunFromTheBootMenu(run, Ui.Press("BootMenu/Panel/Exit"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			// Before the frame limit (a minute at the boot menu's frame rate).
+			Assert.True(run.Took < TimeSpan.FromSeconds(30), run.Took.ToString());
 		}
 
 		[Fact]

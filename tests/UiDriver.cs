@@ -17,6 +17,9 @@
 //    "GameMenuDesired"); Ui.Call(type, method): calls a static method without arguments (an input branch).
 //  - Ui.Escape(): the Escape key (GuiDisplayer.EscapePressed: the last GUI shown is told, or the game menu is asked for).
 //  - Ui.Frames(n): waits n frames.
+//  - Ui.Press(path) / Ui.Press(path, option): waits until the scene's object at the path (its root object's name first,
+//    e.g. "BootMenu/ButtonPanel/Play") is up, then presses its uGUI Button (its onClick, what a click does), or picks
+//    the option of that text in its Dropdown.
 // A step that finds nothing in time (maxFrames, 800 by default: ten seconds at the game's 80 frames a second)
 // prints "UI driver: ..." naming the label, and fails the boot script: the run exits with code 1.
 using System;
@@ -35,6 +38,8 @@ using SeltaVel.Ui.Consoles.Interpretters;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.PopUps;
+using UnityEngine;
+using UnityEngine.UI;
 
 namespace Tests
 {
@@ -92,6 +97,11 @@ namespace Tests
 		public static string Frames(int frames)
 		{
 			return Step("UiFrames", "Count", frames);
+		}
+
+		public static string Press(string path, string option = "", int maxFrames = DefaultFrames)
+		{
+			return Step("UiPress", "Label", path, "Option", option, "MaxFrames", maxFrames);
 		}
 	}
 
@@ -275,6 +285,37 @@ namespace Tests
 		public override InstructionState Run()
 		{
 			return ++_frames >= Count ? InstructionState.Done : InstructionState.InProgress;
+		}
+	}
+
+	/// <summary>Presses the uGUI Button of the scene's object at the path (Label), or picks the Option of its Dropdown.</summary>
+	public class UiPress : UiStep
+	{
+		public string Option { get; set; } = "";
+
+		protected override bool Try()
+		{
+			GameObject found = GameObject.Find(Label);
+			Dropdown dropdown = found == null ? null : found.GetComponent<Dropdown>();
+			Button button = found == null ? null : found.GetComponent<Button>();
+			if (Option.Length > 0 && dropdown != null && dropdown.options.Exists(o => o.text == Option))
+			{
+				AdvLogger.LogInfo("UI driver: picking " + Option + " in " + Label, LogOptions.ConsoleText);
+				dropdown.value = dropdown.options.FindIndex(o => o.text == Option);
+				return true;
+			}
+			if (Option.Length > 0 || button == null)
+			{
+				return false;
+			}
+			AdvLogger.LogInfo("UI driver: pressing " + Label, LogOptions.ConsoleText);
+			button.onClick.Invoke();
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return Option.Length > 0 ? "no option \"" + Option + "\" in \"" + Label + "\" to pick" : "no button \"" + Label + "\" to press";
 		}
 	}
 

@@ -1,7 +1,9 @@
-// The program's start: builds what the launch scene held (its camera rig, its network object, and the game-state root
-// with its GameStarter) and runs the engine stand-in's frame loop until the game quits.
+// The program's start: gives the engine what its scenes held (the boot menu, the splash screen, and the main menu's
+// camera rig, network object and game-state root with its GameStarter), opens the first one and runs the engine
+// stand-in's frame loop until the game quits.
 using System;
 using System.Diagnostics;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using SeltaVel.Core.ImageEffects;
@@ -10,6 +12,8 @@ using SeltaVel.Core.Networking;
 using SeltaVel.FromTheDepths.Multiplayer;
 using SeltaVel.Ftd.Multiplayer.NetworkCommunication;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 namespace SeltaVel.Boot
 {
@@ -49,20 +53,18 @@ namespace SeltaVel.Boot
 			// .NET on Linux names it ($HOME/Documents) only when it exists, and an empty name sends the saves elsewhere.
 			Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 
-			BuildCameraRig();
-			BuildNetworkObject();
 			// The player's avatar prefab: its art is not shipped, but the motor the avatar's movement looks up on it
 			// (bMovement: GetInterface<I_Motor>) is the game's own behaviour, which no code adds.
 			Resources.Load<GameObject>("R_Avatars/AvatarBase").AddComponent<SeltaVel.Ftd.Avatar.Movement.CharacterMotorCarriedWithConstruct>();
 
-			// The launch scene's game-state root: GameStarter.Awake launches the game (reading the boot script first)
-			// and takes this transform as GAMESTATE.T_GAMESTATE and its "TERRAIN" child as GAMESTATE.T_TERRAIN.
-			GameObject gameState = new GameObject("GAMESTATE");
-			new GameObject("TERRAIN").transform.SetParent(gameState.transform);
-			gameState.AddComponent<GameStarter>();
-			gameState.AddComponent<GAMESTATE>();
-			// The scene's curves the adventure places its spawns by (EngineSplines.Instance).
-			gameState.AddComponent<EngineSplines>();
+			// The scenes of the build, by the names the game loads them by; the engine opens the first before the first
+			// frame. The boot menu's Awake reads the boot script and goes on to the main menu when it turns the splash
+			// screen off; its Play goes to the splash screen, which goes on to the main menu.
+			SceneManager.EngineAddScene("BootMenu", BuildBootMenu);
+			SceneManager.EngineAddScene("SplashScreen", BuildSplashScreen);
+			SceneManager.EngineAddScene("Main menu", BuildMainMenu);
+			SceneManager.LoadScene(0);
+			SceneManager.EngineLoadPending();
 			BootScript script = GameBootScriptManager.OurBootScript;
 
 			// Frames last the real time they take, held to the game's target frame rate as the engine does.
@@ -103,7 +105,74 @@ namespace SeltaVel.Boot
 		}
 
 		/// <summary>
-		/// The launch scene's network object: its NetworkView carries the game's RPCs (InstantComs sends through it
+		/// The boot menu scene: the menu's object with its BootMenu and the parts its Start looks up by name (the
+		/// buttons, the language drop-down with the three languages it offers, the feeds' scroll views).
+		/// </summary>
+		static void BuildBootMenu()
+		{
+			GameObject menu = new GameObject("BootMenu");
+			Part(menu, "Panel/Scroll View").AddComponent<ScrollRect>();
+			foreach (string feed in new[] { "Store", "News", "Workshop", "Bugs" })
+			{
+				Part(menu, "Panel/Scroll View/Viewport/Content/" + feed + "Scroll/Viewport/Content");
+			}
+			Part(menu, "Panel/Exit").AddComponent<Button>();
+			Part(menu, "Panel/ClickNDrag");
+			foreach (string button in new[] { "Play", "Twitter", "Facebook", "Discord", "Steam", "Wiki", "Reddit" })
+			{
+				Part(menu, "ButtonPanel/" + button).AddComponent<Button>();
+			}
+			Part(menu, "ButtonPanel/Language").AddComponent<Dropdown>().AddOptions(new List<string> { "English", "Russian", "Japanese" });
+			menu.AddComponent<SeltaVel.BootMenu.BootMenu>();
+		}
+
+		/// <summary>The UI object at the path under the root, made with the parents it lacks.</summary>
+		static GameObject Part(GameObject root, string path)
+		{
+			Transform parent = root.transform;
+			foreach (string name in path.Split('/'))
+			{
+				Transform child = parent.Find(name);
+				if (child == null)
+				{
+					child = new GameObject(name, typeof(RectTransform)).transform;
+					child.SetParent(parent, false);
+				}
+				parent = child;
+			}
+			return parent.gameObject;
+		}
+
+		/// <summary>The splash screen scene: its object with SplashScreens and the text styles the scene gave it.</summary>
+		static void BuildSplashScreen()
+		{
+			GameObject splash = new GameObject("SplashScreen");
+			splash.SetActive(false);
+			SplashScreens screens = splash.AddComponent<SplashScreens>();
+			screens.textStyle = new GUIStyle();
+			screens.textStyleContent = new GUIStyle();
+			splash.SetActive(true);
+		}
+
+		/// <summary>
+		/// The main menu scene, where the game is played: the camera rig, the network object and the game-state root.
+		/// GameStarter.Awake launches the game and takes the root's transform as GAMESTATE.T_GAMESTATE and its
+		/// "TERRAIN" child as GAMESTATE.T_TERRAIN.
+		/// </summary>
+		static void BuildMainMenu()
+		{
+			BuildCameraRig();
+			BuildNetworkObject();
+			GameObject gameState = new GameObject("GAMESTATE");
+			new GameObject("TERRAIN").transform.SetParent(gameState.transform);
+			gameState.AddComponent<GameStarter>();
+			gameState.AddComponent<GAMESTATE>();
+			// The scene's curves the adventure places its spawns by (EngineSplines.Instance).
+			gameState.AddComponent<EngineSplines>();
+		}
+
+		/// <summary>
+		/// The main menu scene's network object: its NetworkView carries the game's RPCs (InstantComs sends through it
 		/// to FtdRpcs), and its Listener hands the engine's network messages on to the menus, lobby and chat.
 		/// </summary>
 		static void BuildNetworkObject()
@@ -115,7 +184,7 @@ namespace SeltaVel.Boot
 		}
 
 		/// <summary>
-		/// The launch scene's camera rig, woken before the game-state root (the launch reads the camera through
+		/// The main menu scene's camera rig, woken before the game-state root (the launch reads the camera through
 		/// Get.CamData, which CameraManager.Awake sets): the main camera with its CameraManager and the image effects,
 		/// background camera and particle emitters that CameraManager looks up by type and name.
 		/// </summary>

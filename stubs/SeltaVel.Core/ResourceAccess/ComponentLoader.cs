@@ -80,11 +80,16 @@ namespace SeltaVel.Core.ResourceAccess
 			return copy != null ? copy.GetComponent<T>() : null;
 		}
 
-		/// <summary>A copy under a user interface parent, keeping its own layout rather than the parent's world position.</summary>
+		/// <summary>A copy under a user interface parent, keeping its own layout rather than the parent's world position; the component is added when the prefab lacks it.</summary>
 		public T InstantiateACopyUi(Transform parent)
 		{
 			GameObject copy = Object.Instantiate(_prefab.Get(), parent, false);
-			return copy != null ? copy.GetComponent<T>() : null;
+			if (copy == null)
+			{
+				return null;
+			}
+			T component = copy.GetComponent<T>();
+			return component != null ? component : copy.AddComponent<T>();
 		}
 	}
 }

@@ -105,7 +105,7 @@ namespace SeltaVel.Ui.Displayer
 			get { return _active.Count == 0 && _others.Count == 0; }
 		}
 
-		/// <summary>Shows a GUI that is not one of the GuiAbstractBase kind.</summary>
+		/// <summary>Shows a GUI that is not one of the GuiAbstractBase kind, telling it so.</summary>
 		public bool ActivateUi(object gui, GuiActivateType activateType)
 		{
 			if (_others.Contains(gui))
@@ -113,24 +113,29 @@ namespace SeltaVel.Ui.Displayer
 				return false;
 			}
 			_others.Add(gui);
+			(gui as IGui_Game)?.OnActivateGui();
 			return true;
 		}
 
 		/// <summary>Shows a GUI that is hidden, hides one that is shown; true when it is now shown.</summary>
 		public bool ActivateUiToggle(object gui, GuiActivateType activateType, GuiActivateToggleType toggleType)
 		{
-			if (_others.Remove(gui))
+			if (DeactivateUi(gui))
 			{
 				return false;
 			}
-			_others.Add(gui);
-			return true;
+			return ActivateUi(gui, activateType);
 		}
 
-		/// <summary>Hides a GUI that is not one of the GuiAbstractBase kind; true when it was shown.</summary>
+		/// <summary>Hides a GUI that is not one of the GuiAbstractBase kind, telling it so; true when it was shown.</summary>
 		public bool DeactivateUi(object gui)
 		{
-			return _others.Remove(gui);
+			if (!_others.Remove(gui))
+			{
+				return false;
+			}
+			(gui as IGui_Game)?.OnDeactivateGui();
+			return true;
 		}
 
 		public void AddOpportunisticGui(object gui)

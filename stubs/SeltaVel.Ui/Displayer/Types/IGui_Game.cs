@@ -9,5 +9,11 @@ namespace SeltaVel.Ui.Displayer.Types
 	public interface IGui_Game
 	{
 		bool MenuActive { get; }
+
+		/// <summary>Told by the displayer when it shows the GUI.</summary>
+		void OnActivateGui();
+
+		/// <summary>Told by the displayer when it hides the GUI.</summary>
+		void OnDeactivateGui();
 	}
 }
