@@ -59,11 +59,21 @@ namespace Tests
 		{
 			GameRun run = GameRun.Script(Frames,
 				Ui.Step("ExpectPlanet", "Label", "Neter"), Ui.Click("Content"),
-				Ui.Step("UiClickTip", "Label", "Glao is a tiny planet"), Ui.Step("ExpectPlanet", "Label", "Glao"),
+				Ui.Step("UiClickTip", "Label", "Glao is a tiny planet"), Ui.Step("ExpectPlanet", "Label", "Glao"), Ui.NotSee("Generated a map"),
 				Ui.Step("UiClickTip", "Label", "Ashes of the Empire is the prequel"), Ui.Step("ExpectPlanet", "Label", "Ashes of the Empire"),
 				Ui.Step("UiClickTip", "Label", "Neter contains most"), Ui.Step("ExpectPlanet", "Label", "Neter"),
 				GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>A run whose install translates the main menu's "Designer Mode" in the language's folder (its full name).</summary>
+		internal static GameRun WithDesignerModeIn(string language, string text)
+		{
+			GameRun run = new GameRun();
+			string folder = Path.Combine(run.Folder, "root", "Data", "StreamingAssets", "Localisations", language);
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "Menu_MainMenu_Basics.json"), "{\"Button_Create\":\"" + text + "\"}");
+			return run;
 		}
 
 		/// <summary>
@@ -73,10 +83,7 @@ namespace Tests
 		[Fact]
 		public void LanguageFlag_ReadsTheShippedTranslationsFolder()
 		{
-			GameRun run = new GameRun();
-			string german = Path.Combine(run.Folder, "root", "Data", "StreamingAssets", "Localisations", "DE");
-			Directory.CreateDirectory(german);
-			File.WriteAllText(Path.Combine(german, "Menu_MainMenu_Basics.json"), "{\"Button_Create\":\"Konstruktionsmodus\"}");
+			GameRun run = WithDesignerModeIn("German", "Konstruktionsmodus");
 			DesignerJobTests.RunScript(run,
 				Ui.Click("Settings"), Ui.Click("Options"), Ui.Click("Misc"), Ui.Step("UiClickTip", "Label", "Allow the game's own designs"),
 				Ui.Click("Create & Learn"), Ui.See("Designer Mode"), Ui.Step("UiClickTip", "Label", "German"),

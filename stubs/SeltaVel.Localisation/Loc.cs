@@ -102,7 +102,10 @@ namespace SeltaVel.Localisation
 			{
 				return null;
 			}
-			return Path.Combine(_folder.FullName, _language.ToString(), name + ".json");
+			// A language's folder is its full name (English, French, Spanish2...), the one name every language has; a
+			// two-letter code (FR) is the same value under another name.
+			string folder = Array.Find(Enum.GetNames(typeof(Language)), n => n.Length > 2 && Enum.Parse<Language>(n) == _language);
+			return Path.Combine(_folder.FullName, folder, name + ".json");
 		}
 	}
 }

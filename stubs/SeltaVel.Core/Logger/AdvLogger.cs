@@ -145,11 +145,14 @@ namespace SeltaVel.Core.Logger
 					Console.WriteLine(line);
 				}
 			}
-			if (options.WritesToScreen && _hud != null)
+			// A developers' message is shown only in the loud mode the game starts its logging in for developers (debug
+			// builds and unit tests).
+			bool shown = !options.DeveloperOnly || _loud;
+			if (shown && options.WritesToScreen && _hud != null)
 			{
 				_hud(message);
 			}
-			if (options.ShowsPopup && _popup != null)
+			if (shown && options.ShowsPopup && _popup != null)
 			{
 				_popup(level, message, exception != null ? exception.StackTrace : Environment.StackTrace, exception);
 			}
