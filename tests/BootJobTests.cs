@@ -151,6 +151,8 @@ namespace Tests
 			start.ArgumentList.Add(Path.Combine(GameRun.GameFolder, "Game.dll"));
 			start.ArgumentList.Add(log);
 			start.Environment["HOME"] = Path.Combine(folder, "home");
+			// The game opens at the boot menu; the script runs once Play has launched it.
+			GameRun.PlayBeforeLaunch(start, Ui.BeforeLaunch(Ui.Press("BootMenu/ButtonPanel/Play")));
 			Directory.CreateDirectory(start.Environment["HOME"]);
 			string output;
 			using (Process game = Process.Start(start))

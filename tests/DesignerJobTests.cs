@@ -88,7 +88,8 @@ namespace Tests
 
 		/// <summary>
 		/// "Game x.blueprint" as the only argument (the start's own options would make it more than one), so the game
-		/// runs until stopped: it is stopped once the designer has opened and had a few seconds for the load.
+		/// runs until stopped: it opens at the boot menu, where the user presses Play, and is stopped once the designer has
+		/// opened and had a few seconds for the load.
 		/// </summary>
 		[Fact]
 		public void OneBlueprintArgument_OpensTheDesignerAndLoadsIt()
@@ -104,6 +105,7 @@ namespace Tests
 			start.ArgumentList.Add(Path.Combine(GameRun.GameFolder, "Game.dll"));
 			start.ArgumentList.Add(blueprint);
 			start.Environment["HOME"] = run.Home;
+			GameRun.PlayBeforeLaunch(start, Ui.BeforeLaunch(Ui.Press("BootMenu/ButtonPanel/Play")));
 			string output;
 			using (Process game = Process.Start(start))
 			{

@@ -23,6 +23,9 @@ namespace Tests
 
 		public string Home => Path.Combine(Folder, "home");
 
+		/// <summary>Steps to play before the game is launched (Ui.BeforeLaunch), at the boot menu and splash screen.</summary>
+		public string BeforeLaunch { get; set; }
+
 		/// <summary>GameOutput.json, which the game writes beside its executable; null when it wrote none.</summary>
 		public string GameOutput { get; private set; }
 
@@ -73,6 +76,7 @@ namespace Tests
 			start.ArgumentList.Add("--frames");
 			start.ArgumentList.Add(frames.ToString());
 			start.Environment["HOME"] = Home;
+			PlayBeforeLaunch(start, BeforeLaunch);
 			Stopwatch clock = Stopwatch.StartNew();
 			using (Process game = Process.Start(start))
 			{
@@ -83,6 +87,16 @@ namespace Tests
 			}
 			Took = clock.Elapsed;
 			GameOutput = File.Exists(outputFile) ? File.ReadAllText(outputFile) : null;
+		}
+
+		/// <summary>Has the UI driver play the steps before the game is launched (its startup hook, tests/UiDriver.cs).</summary>
+		public static void PlayBeforeLaunch(ProcessStartInfo start, string steps)
+		{
+			if (steps != null)
+			{
+				start.Environment["DOTNET_STARTUP_HOOKS"] = Path.Combine(GameFolder, "Tests.dll");
+				start.Environment["UI_BEFORE_LAUNCH"] = steps;
+			}
 		}
 
 		static void CopyFolder(string from, string to)

@@ -35,33 +35,29 @@ namespace Tests
 			return FirstProfile.Concat(steps).Append(GameRun.Step("CloseGame")).ToArray();
 		}
 
-		/// <summary>Runs a boot script of the steps with no settings: the game opens at the boot menu, as a user's does.</summary>
-		static void RunFromTheBootMenu(GameRun run, params string[] steps)
-		{
-			string script = Path.Combine(run.Folder, "script.json");
-			File.WriteAllText(script, "{\"Instructions\":[" + string.Join(",", steps) + "]}");
-			run.Run(Frames, script);
-		}
-
 		/// <summary>
 		/// The boot menu: Play with Russian picked goes through the splash screen to the main menu, in Russian (its
 		/// texts read from the install's Russian folder, into which the test puts one); the main menu's launcher button
-		/// opens the boot menu again, whose Play closes it.
+		/// opens the boot menu again, whose Play closes it. The steps after the launch are a boot script's, without the
+		/// setting that skips the boot menu.
 		/// </summary>
 		[Fact]
 		public void BootMenu_PlayWithALanguageGoesThroughTheSplashToTheMainMenu_TheLauncherOpensItInGame()
 		{
 			GameRun run = PlanetsAndSettingsJobTests.WithDesignerModeIn("Russian", "Konstruktor");
-			RunFromTheBootMenu(run, new[] { Ui.Press("BootMenu/ButtonPanel/Language", "Russian"), Ui.Press("BootMenu/ButtonPanel/Play") }
-				.Concat(Steps(Ui.See("Konstruktor"), Ui.Click("Return to launcher"), Ui.Press("BootMenu(Clone)/ButtonPanel/Play"))).ToArray());
+			run.BeforeLaunch = Ui.BeforeLaunch(Ui.Press("BootMenu/ButtonPanel/Language", "Russian"), Ui.Press("BootMenu/ButtonPanel/Play"));
+			string script = Path.Combine(run.Folder, "script.json");
+			File.WriteAllText(script, "{\"Instructions\":[" + string.Join(",", Steps(Ui.See("Konstruktor"), Ui.Click("Return to launcher"),
+				Ui.Press("BootMenu(Clone)/ButtonPanel/Play"))) + "]}");
+			run.Run(Frames, script);
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
 		[Fact]
 		public void BootMenu_ExitClosesTheGame()
 		{
-			GameRun run = new GameRun();
-			RunFromTheBootMenu(run, Ui.Press("BootMenu/Panel/Exit"));
+			GameRun run = new GameRun { BeforeLaunch = Ui.BeforeLaunch(Ui.Press("BootMenu/Panel/Exit")) };
+			run.Run(Frames);
 			Assert.True(run.ExitCode == 0, run.Output);
 			// Before the frame limit (a minute at the boot menu's frame rate).
 			Assert.True(run.Took < TimeSpan.FromSeconds(30), run.Took.ToString());

@@ -20,6 +20,9 @@
 //  - Ui.Press(path) / Ui.Press(path, option): waits until the scene's object at the path (its root object's name first,
 //    e.g. "BootMenu/ButtonPanel/Play") is up, then presses its uGUI Button (its onClick, what a click does), or picks
 //    the option of that text in its Dropdown.
+// A boot script's steps run once the game is launched (on the game clock, which the launch starts), after the boot
+// menu and the splash screen. Steps before that are given to the run as GameRun.BeforeLaunch = Ui.BeforeLaunch(steps):
+// the .NET runtime's startup hook (StartupHook, below) adds a behaviour (UiBeforeLaunch) that plays them, one a frame.
 // A step that finds nothing in time (maxFrames, 800 by default: ten seconds at the game's 80 frames a second)
 // prints "UI driver: ..." naming the label, and fails the boot script: the run exits with code 1.
 using System;
@@ -102,6 +105,12 @@ namespace Tests
 		public static string Press(string path, string option = "", int maxFrames = DefaultFrames)
 		{
 			return Step("UiPress", "Label", path, "Option", option, "MaxFrames", maxFrames);
+		}
+
+		/// <summary>The steps to play before the game is launched, for GameRun.BeforeLaunch.</summary>
+		public static string BeforeLaunch(params string[] steps)
+		{
+			return "[" + string.Join(",", steps) + "]";
 		}
 	}
 
@@ -319,6 +328,33 @@ namespace Tests
 		}
 	}
 
+	/// <summary>
+	/// Plays steps before the game is launched (at the boot menu and the splash screen), one a frame, as the boot script's
+	/// runner does; kept through scene loads. A failing step cancels the boot script too (the run exits with code 1).
+	/// </summary>
+	public class UiBeforeLaunch : MonoBehaviour
+	{
+		public List<IBootInstruction> Steps = new List<IBootInstruction>();
+
+		void Update()
+		{
+			if (Steps.Count == 0)
+			{
+				return;
+			}
+			InstructionState state = Steps[0].Run();
+			if (state == InstructionState.Done)
+			{
+				Steps.RemoveAt(0);
+			}
+			else if (state == InstructionState.FailedAndAbortSequence)
+			{
+				Steps.Clear();
+				GameBootScriptManager.OurBootScript = null;
+			}
+		}
+	}
+
 	/// <summary>Walks the active GUIs to what a user sees: each console window's tabs and its shown screen's visible elements.</summary>
 	public static class UiWalker
 	{
@@ -454,5 +490,20 @@ namespace Tests
 			object subject = interpretter.GetType().GetProperty("Subject")?.GetValue(interpretter);
 			return get.Invoke(getter, new[] { subject }) as string ?? "";
 		}
+	}
+}
+
+/// <summary>
+/// The .NET runtime's startup hook, run before the game's start when a run names Tests.dll in DOTNET_STARTUP_HOOKS
+/// (GameRun.BeforeLaunch): adds the behaviour that plays the steps given in UI_BEFORE_LAUNCH.
+/// </summary>
+internal static class StartupHook
+{
+	public static void Initialize()
+	{
+		GameObject driver = new GameObject("UI driver");
+		UnityEngine.Object.DontDestroyOnLoad(driver);
+		driver.AddComponent<Tests.UiBeforeLaunch>().Steps = JsonConvert.DeserializeObject<List<IBootInstruction>>(
+			Environment.GetEnvironmentVariable("UI_BEFORE_LAUNCH"), new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
 	}
 }

@@ -65,15 +65,6 @@ namespace SeltaVel.Core.Timing
 		public static readonly GameEvent GameMenuDesired = new GameEvent();
 		public static readonly GameEvent OriginMoved = new GameEvent();
 
-		/// <summary>
-		/// The game clock raises the per-frame events from the first use of the events on, through every scene (the
-		/// boot menu's Steam callbacks and boot script run on UpdateEvent before the game is launched).
-		/// </summary>
-		static GameEvents()
-		{
-			IGameTimer timer = GameTimer.Instance;
-		}
-
 		/// <summary>Tells everything registered that the game is closing, then closes it.</summary>
 		public void __GameQuit()
 		{
