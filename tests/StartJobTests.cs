@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
@@ -6,8 +7,9 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// The jobs every screen rests on, driven through the UI as a new user meets them (tests/UiDriver.cs): profiles,
-	/// the in-game menu and its way back to the main menu, and screens that run without throwing each frame.
+	/// The jobs every screen rests on, driven through the UI as a new user meets them (tests/UiDriver.cs): the boot
+	/// menu, profiles, the in-game menu and its way back to the main menu, and screens that run without throwing each
+	/// frame.
 	/// </summary>
 	public class StartJobTests
 	{
@@ -31,6 +33,34 @@ namespace Tests
 		static string[] Steps(params string[] steps)
 		{
 			return FirstProfile.Concat(steps).Append(GameRun.Step("CloseGame")).ToArray();
+		}
+
+		/// <summary>
+		/// The boot menu: Play with Russian picked goes through the splash screen to the main menu, in Russian (its
+		/// texts read from the install's Russian folder, into which the test puts one); the main menu's launcher button
+		/// opens the boot menu again, whose Play closes it. The steps after the launch are a boot script's, without the
+		/// setting that skips the boot menu.
+		/// </summary>
+		[Fact]
+		public void BootMenu_PlayWithALanguageGoesThroughTheSplashToTheMainMenu_TheLauncherOpensItInGame()
+		{
+			GameRun run = PlanetsAndSettingsJobTests.WithDesignerModeIn("Russian", "Konstruktor");
+			run.BeforeLaunch = Ui.BeforeLaunch(Ui.Press("BootMenu/ButtonPanel/Language", "Russian"), Ui.Press("BootMenu/ButtonPanel/Play"));
+			string script = Path.Combine(run.Folder, "script.json");
+			File.WriteAllText(script, "{\"Instructions\":[" + string.Join(",", Steps(Ui.See("Konstruktor"), Ui.Click("Return to launcher"),
+				Ui.Press("BootMenu(Clone)/ButtonPanel/Play"))) + "]}");
+			run.Run(Frames, script);
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		[Fact]
+		public void BootMenu_ExitClosesTheGame()
+		{
+			GameRun run = new GameRun { BeforeLaunch = Ui.BeforeLaunch(Ui.Press("BootMenu/Panel/Exit")) };
+			run.Run(Frames);
+			Assert.True(run.ExitCode == 0, run.Output);
+			// Before the frame limit (a minute at the boot menu's frame rate).
+			Assert.True(run.Took < TimeSpan.FromSeconds(30), run.Took.ToString());
 		}
 
 		[Fact]
