@@ -36,7 +36,7 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// The boot menu: Play with Russian picked goes through the splash screen to the main menu, in Russian (its
+		/// The boot menu: Play with Russian picked goes through the splash screen (a click skips a phase) to the main menu, in Russian (its
 		/// texts read from the install's Russian folder, into which the test puts one); the main menu's launcher button
 		/// opens the boot menu again, whose Play closes it. The steps after the launch are a boot script's, without the
 		/// setting that skips the boot menu.
@@ -45,7 +45,8 @@ namespace Tests
 		public void BootMenu_PlayWithALanguageGoesThroughTheSplashToTheMainMenu_TheLauncherOpensItInGame()
 		{
 			GameRun run = PlanetsAndSettingsJobTests.WithDesignerModeIn("Russian", "Konstruktor");
-			run.BeforeLaunch = Ui.BeforeLaunch(Ui.Press("BootMenu/ButtonPanel/Language", "Russian"), Ui.Press("BootMenu/ButtonPanel/Play"));
+			run.BeforeLaunch = Ui.BeforeLaunch(Ui.Press("BootMenu/ButtonPanel/Language", "Russian"), Ui.Press("BootMenu/ButtonPanel/Play"),
+				Ui.Frames(100), Ui.Key("Mouse0"));
 			string script = Path.Combine(run.Folder, "script.json");
 			File.WriteAllText(script, "{\"Instructions\":[" + string.Join(",", Steps(Ui.See("Konstruktor"), Ui.Click("Return to launcher"),
 				Ui.Press("BootMenu(Clone)/ButtonPanel/Play"))) + "]}");
