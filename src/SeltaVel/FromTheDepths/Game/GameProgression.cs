@@ -1,5 +1,6 @@
 using SeltaVel.Core;
 using SeltaVel.Core.Timing;
+using SeltaVel.Ftd.Game.Progression.Threaded;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.StrategicAi;
@@ -11,7 +12,8 @@ namespace SeltaVel.FromTheDepths.Game
 	/// AI, its victory assessment, and the flags that keep a score off the leaderboard. A scene
 	/// change starts a new instance, so the assessment and the flags are reset then; the AI state
 	/// is loaded and dumped by its callers. Each second of a running instance the server assesses
-	/// victory and, in a campaign, runs the strategic AI; every fixed update it steps an adventure.
+	/// victory and, in a campaign, runs the strategic AI; every fixed update it steps an adventure, and
+	/// its threaded game calculations (forces, fleets, resources) run on the fixed update's task pool.
 	/// </summary>
 	public class GameProgression
 	{
@@ -33,6 +35,8 @@ namespace SeltaVel.FromTheDepths.Game
 
 		public bool OptOutOfLeaderboardInThisInstance;
 
+		private readonly ThreadedGameCalcs _threadedGameCalcs = new ThreadedGameCalcs();
+
 		private GameProgression()
 		{
 			TestTearDown.RegisterForSingletonTeardown(TeardownPhase.BeforeLevelLoaded, TearDown);
@@ -40,6 +44,7 @@ namespace SeltaVel.FromTheDepths.Game
 			GameEvents.Once_Second.RegWithEvent(AssessVictory);
 			GameEvents.FixedUpdateEvent.RegWithEvent(FixedUpdate);
 			GameEvents.Once_Second.RegWithEvent(OnceASecond);
+			GameEvents.Pool.LastPhase.AddJob(_threadedGameCalcs);
 		}
 
 		private void TearDown()
@@ -50,6 +55,7 @@ namespace SeltaVel.FromTheDepths.Game
 			GameEvents.Once_Second.UnregWithEvent(AssessVictory);
 			GameEvents.FixedUpdateEvent.UnregWithEvent(FixedUpdate);
 			GameEvents.Once_Second.UnregWithEvent(OnceASecond);
+			GameEvents.Pool.LastPhase.RemoveJob(_threadedGameCalcs);
 		}
 
 		private static bool InInstanceOf(InstanceType type)

@@ -6,11 +6,8 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 		/// <summary>There is no order.</summary>
 		None,
 
-		/// <summary>The order is fetched for the first time.</summary>
+		/// <summary>The order is under way.</summary>
 		New,
-
-		/// <summary>The order was fetched before and is still under way.</summary>
-		Current,
 
 		/// <summary>The order's point has been reached.</summary>
 		Arrived

@@ -5,7 +5,6 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 {
 	public abstract class Orders<TPoint, TTransform, TAux> where TPoint : class where TAux : class, IAuxOrderPacket
 	{
-		bool _fetched;
 		bool _arrived;
 
 		protected Orders(TPoint self)
@@ -47,7 +46,6 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 			AnOrderHasBeenGiven = true;
 			if (Route.Count == 1)
 			{
-				_fetched = false;
 				_arrived = false;
 			}
 		}
@@ -59,7 +57,6 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 				order.Delete();
 			}
 			Route.Clear();
-			_fetched = false;
 			_arrived = false;
 		}
 
@@ -68,7 +65,7 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 			CancelOrders();
 		}
 
-		/// <summary>The current order, and whether it is new, under way or reached.</summary>
+		/// <summary>The current order, and whether it is under way (New) or reached.</summary>
 		public OrderValidity GetOrder(out Order<TPoint, TTransform, TAux> order)
 		{
 			if (Route.Count == 0)
@@ -77,16 +74,7 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 				return OrderValidity.None;
 			}
 			order = Route[0];
-			if (_arrived)
-			{
-				return OrderValidity.Arrived;
-			}
-			if (!_fetched)
-			{
-				_fetched = true;
-				return OrderValidity.New;
-			}
-			return OrderValidity.Current;
+			return _arrived ? OrderValidity.Arrived : OrderValidity.New;
 		}
 
 		public Order<TPoint, TTransform, TAux> GetFinalOrder()
@@ -162,7 +150,6 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 			{
 				Route[0].Last = Self;
 			}
-			_fetched = false;
 			_arrived = false;
 		}
 
@@ -191,7 +178,6 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 			removed.Delete();
 			if (index == 0)
 			{
-				_fetched = false;
 				_arrived = false;
 			}
 		}
