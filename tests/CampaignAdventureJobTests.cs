@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Persistence;
@@ -8,7 +9,10 @@ using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
+using SeltaVel.Core.Types;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
+using SeltaVel.FromTheDepths.Planets.Map;
+using SeltaVel.Ftd.Pathfinding;
 using SeltaVel.Ftd.Persistence.PlanetFileSaving;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Designs;
@@ -18,6 +22,7 @@ using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.StrategicAi;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Texts;
 using SeltaVel.Ui.Special.PopUps;
+using UnityEngine;
 using Xunit;
 using Get = SeltaVel.Core.Constants.Get;
 
@@ -82,17 +87,37 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// New adventure: the name box cancelled once, then named; the raft comes in and the adventure runs its time
-		/// steps; "Save progress" from the in-game menu; back to the main menu; loaded from "Load Adventure" (its one
-		/// slot is the one selected, so one click loads it).
+		/// New campaign: the map shows both factions' fleets and the resource zones, a move order to the player's fleet
+		/// moves it on the map over time, and the Mission Objectives' score tab shows the campaign's victory and failure
+		/// conditions.
+		/// </summary>
+		[Fact]
+		public void NewCampaign_MapFleetMovesToItsOrderAndObjectivesShowItsConditions()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			{
+				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
+				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
+				Ui.Step("MapFleetOrder"), Ui.Escape(),
+				Ui.Event("GameMenuDesired"), Ui.Click("Shortcuts"), Ui.Click("Mission Objectives"), Ui.Click("Score/Victory/Failure/Etc"),
+				Ui.See("Sink the enemy fleet"), Ui.See("Keep your raft afloat"), GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>
+		/// New adventure: the name box cancelled once, then named; the raft comes in and the adventure plays past its
+		/// first minute (the avatar, charged by the raft's heart stone, lives, so no debrief stops the time); "Save
+		/// progress" from the in-game menu; back to the main menu; loaded from "Load Adventure" (its one slot is the one
+		/// selected, so one click loads it).
 		/// </summary>
 		[Fact]
 		public void NewAdventure_PlaysSavesAndLoadsBack()
 		{
-			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			GameRun run = GameRun.Script(2 * Frames, Steps(NewProfile, new[]
 			{
 				Ui.Click("Singleplayer"), Ui.Click("New Adventure"), CancelPopup.Step(), Ui.Click("New Adventure"),
-				Ui.Type("Name your adventure", "Sea trip"), Ui.Click("Adventure name:"), Ui.Frames(240),
+				Ui.Type("Name your adventure", "Sea trip"), Ui.Click("Adventure name:"), Ui.Frames(5200),
 				Ui.Event("GameMenuDesired"), Ui.Click("Save progress"), Ui.Click("Ok"),
 				Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
 				Ui.Click("Singleplayer"), Ui.Click("Load Adventure"), Ui.Click("Sea trip"), Ui.Frames(120),
@@ -102,7 +127,7 @@ namespace Tests
 			string slot = Directory.GetDirectories(Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "Adventure Mode Saves", Planet)).Single();
 			JObject state = JObject.Parse(File.ReadAllText(Path.Combine(slot, "state.state")));
 			Assert.StartsWith("Sea trip", (string)state["Header"]["Name"]["ScrapableEnglish"]);
-			Assert.True((float)state["Adventure"]["TimeInWarpPlane"] > 0f, state["Adventure"].ToString());
+			Assert.True((float)state["Adventure"]["TimeInWarpPlane"] > 60f, state["Adventure"].ToString());
 		}
 	}
 
@@ -135,6 +160,48 @@ namespace Tests
 				return InstructionState.InProgress;
 			}
 			AdvLogger.LogError("UI driver: no save slot " + Slot + " shown within " + MaxFrames + " frames", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>
+	/// Opens the strategic map with its key (cInput: WorldMap ToggleGui; the in-game menu's Map button would leave the
+	/// pausing menu open behind it), waits until the map shows a fleet of each faction and every resource zone (what it
+	/// draws), gives the player's fleet the move order a click on the map gives (StrategicAndTacticalActions
+	/// FleetMoveOrder) 1 km south of it, and waits until the fleet has moved 15 m.
+	/// </summary>
+	public class MapFleetOrder : AbstractBootInstruction
+	{
+		public int MaxFrames { get; set; } = 2 * Ui.DefaultFrames;
+		int _frames;
+		Fleet _fleet;
+		Vector3d _from;
+
+		public override InstructionState Run()
+		{
+			List<Fleet> fleets = FleetManager.Instance.fleets;
+			if (_frames == 0)
+			{
+				WorldMap.Instance.ToggleGui();
+			}
+			if (_fleet == null && InstanceSpecification.i.Factions.Factions.All(faction => fleets.Any(f => f.FactionId == faction.Id && f.Visible))
+				&& InstanceSpecification.i.ResourceZones.Zones.Count > 0 && InstanceSpecification.i.ResourceZones.Zones.All(z => z.Visible && z.WorthDisplaying()))
+			{
+				_fleet = fleets.First(f => f.FactionId == GAME_STATE.MyTeam);
+				_from = _fleet.UniversalPosition;
+				AIWaypointControl.Instance.IssueFleetMoveOrder(_fleet, _from + new Vector3d(0, 0, -1000), Quaternion.identity, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity, 1);
+			}
+			else if (_fleet != null && (_fleet.UniversalPosition - _from).magnitude >= 15)
+			{
+				AdvLogger.LogInfo("UI driver: " + _fleet.Name + " moved from " + _from + " to " + _fleet.UniversalPosition, LogOptions.ConsoleText);
+				return InstructionState.Done;
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: fleets " + string.Join(", ", fleets.Select(f => f.Name + (f.Visible ? " shown" : " hidden") + " at " + f.UniversalPosition)) + "; zones "
+				+ string.Join(", ", InstanceSpecification.i.ResourceZones.Zones.Select(z => z.Name + (z.Visible && z.WorthDisplaying() ? " shown" : " hidden"))), LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
 		}
 	}
