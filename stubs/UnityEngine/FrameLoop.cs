@@ -1,6 +1,6 @@
 // Part of the engine stand-in with no engine counterpart: the frame loop that the program's start drives a
-// frame at a time. Each Step advances Time and runs Start, FixedUpdate, the network's messages, Update, coroutines,
-// Invoke, LateUpdate, OnGUI, the end-of-frame coroutines and the destroys that fell due, in that order.
+// frame at a time. Each Step advances Time and runs Start, FixedUpdate and the rigidbodies' step, the network's messages,
+// Update, coroutines, Invoke, LateUpdate, OnGUI, the end-of-frame coroutines and the destroys that fell due, in that order.
 using System;
 using System.Collections.Generic;
 
@@ -86,6 +86,7 @@ namespace UnityEngine
 							mb.EngineCall(mb.EngineMethods.FixedUpdate);
 						}
 					}
+					Rigidbody.EngineSimulate(fixedStep);
 					RunCoroutines(Coroutine.WaitKind.FixedUpdate);
 					Time.inFixedTimeStep = false;
 				}

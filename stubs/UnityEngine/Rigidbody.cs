@@ -1,5 +1,6 @@
-// Stand-in for the engine's Rigidbody, written from its callers: holds the mass, velocity and forces it is given (a force changes the velocity as over one fixed step); nothing is simulated.
+// Stand-in for the engine's Rigidbody, written from its callers: holds the mass, velocity and forces it is given, and each fixed step (EngineSimulate) applies the forces and torques added since (by mass and inertia) and moves the body by its velocity and angular velocity; it adds no gravity of its own and collides with nothing.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -25,6 +26,10 @@ namespace UnityEngine
 		private float m_Mass = 1f;
 		private bool m_Sleeping;
 		private Vector3 m_CenterOfMass;
+		private Vector3 m_VelocityChange;
+		private Vector3 m_AngularImpulse;
+		private Vector3 m_AngularVelocityChange;
+		private static readonly HashSet<Rigidbody> s_Bodies = new HashSet<Rigidbody>(ReferenceEqualityComparer.Instance);
 
 		public float mass
 		{
@@ -82,9 +87,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 AccumulatedForce { get; private set; }
-		public Vector3 AccumulatedTorque { get; private set; }
-
 		public void MovePosition(Vector3 position)
 		{
 			transform.position = position;
@@ -121,19 +123,81 @@ namespace UnityEngine
 			inertiaTensorRotation = Quaternion.identity;
 		}
 
-		private Vector3 VelocityChange(Vector3 force, ForceMode mode)
+		internal override void EngineOnAdded()
 		{
-			switch (mode)
+			lock (s_Bodies)
 			{
-				case ForceMode.Force:
-					return force / m_Mass * Time.fixedDeltaTime;
-				case ForceMode.Acceleration:
-					return force * Time.fixedDeltaTime;
-				case ForceMode.Impulse:
-					return force / m_Mass;
-				default:
-					return force;
+				s_Bodies.Add(this);
 			}
+		}
+
+		internal override void EngineOnHierarchyActiveChanged(bool active)
+		{
+			if (active)
+			{
+				EngineOnAdded();
+			}
+		}
+
+		/// <summary>
+		/// The engine's physics step over every live body, run by the frame loop after each FixedUpdate.
+		/// </summary>
+		internal static void EngineSimulate(float dt)
+		{
+			Rigidbody[] bodies;
+			lock (s_Bodies)
+			{
+				s_Bodies.RemoveWhere(b => b.EngineIsDestroyed || b.gameObject == null);
+				bodies = new Rigidbody[s_Bodies.Count];
+				s_Bodies.CopyTo(bodies);
+			}
+			foreach (Rigidbody body in bodies)
+			{
+				if (body.gameObject.activeInHierarchy)
+				{
+					body.Step(dt);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Applies what was added since the last step (an angular impulse through the inertia tensor, in the body's
+		/// axes), then the drags, then moves the centre of mass by the velocity and turns the body about it by the
+		/// angular velocity.
+		/// </summary>
+		private void Step(float dt)
+		{
+			Vector3 dv = m_VelocityChange;
+			Vector3 impulse = m_AngularImpulse;
+			Vector3 dw = m_AngularVelocityChange;
+			m_VelocityChange = Vector3.zero;
+			m_AngularImpulse = Vector3.zero;
+			m_AngularVelocityChange = Vector3.zero;
+			if (isKinematic)
+			{
+				return;
+			}
+			Quaternion axes = rotation * inertiaTensorRotation;
+			Vector3 local = Quaternion.Inverse(axes) * impulse;
+			Vector3 inertia = inertiaTensor;
+			local = new Vector3(inertia.x > 0f ? local.x / inertia.x : 0f, inertia.y > 0f ? local.y / inertia.y : 0f, inertia.z > 0f ? local.z / inertia.z : 0f);
+			velocity = (velocity + dv) * Mathf.Clamp01(1f - drag * dt);
+			angularVelocity = (angularVelocity + dw + axes * local) * Mathf.Clamp01(1f - angularDrag * dt);
+			if (angularVelocity.magnitude > maxAngularVelocity)
+			{
+				angularVelocity = angularVelocity.normalized * maxAngularVelocity;
+			}
+			if (freezeRotation || (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation)
+			{
+				angularVelocity = Vector3.zero;
+			}
+			Vector3 centre = worldCenterOfMass + velocity * dt;
+			float angle = angularVelocity.magnitude * dt * Mathf.Rad2Deg;
+			if (angle > 0f)
+			{
+				transform.rotation = Quaternion.AngleAxis(angle, angularVelocity.normalized) * transform.rotation;
+			}
+			transform.position += centre - worldCenterOfMass;
 		}
 
 		public void AddForce(Vector3 force)
@@ -147,8 +211,21 @@ namespace UnityEngine
 			{
 				return;
 			}
-			AccumulatedForce += force;
-			velocity += VelocityChange(force, mode);
+			switch (mode)
+			{
+				case ForceMode.Force:
+					m_VelocityChange += force / m_Mass * Time.fixedDeltaTime;
+					break;
+				case ForceMode.Acceleration:
+					m_VelocityChange += force * Time.fixedDeltaTime;
+					break;
+				case ForceMode.Impulse:
+					m_VelocityChange += force / m_Mass;
+					break;
+				default:
+					m_VelocityChange += force;
+					break;
+			}
 			m_Sleeping = false;
 		}
 
@@ -183,8 +260,21 @@ namespace UnityEngine
 			{
 				return;
 			}
-			AccumulatedTorque += torque;
-			angularVelocity += VelocityChange(torque, mode);
+			switch (mode)
+			{
+				case ForceMode.Force:
+					m_AngularImpulse += torque * Time.fixedDeltaTime;
+					break;
+				case ForceMode.Acceleration:
+					m_AngularVelocityChange += torque * Time.fixedDeltaTime;
+					break;
+				case ForceMode.Impulse:
+					m_AngularImpulse += torque;
+					break;
+				default:
+					m_AngularVelocityChange += torque;
+					break;
+			}
 			m_Sleeping = false;
 		}
 

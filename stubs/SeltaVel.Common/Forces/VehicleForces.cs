@@ -119,21 +119,28 @@ namespace SeltaVel.Common.Forces
 		public VehicleTotalForceCopy AddDragForceToCalculation(Drags drags, Vector3 velocity, float mass, Vector3 globalCentreOfMass, Vector3 localCentreOfMass, object gameObject)
 		{
 			DragForce = drags ?? new Drags();
-			Vector3 force = CalculatedForce.Force + DragForce.GlobalDragForces;
-			Vector3 torque = CalculatedForce.Torque;
-			if (DragForce.GlobalDragForces != Vector3.zero && DragForce.GlobalPositionOfZDragApplication != Vector3.zero)
+			Vector3 drag = DragForce.GlobalDragForces;
+			// Drag slows the body and never reverses it: at most the force that stops it in one fixed step.
+			float stopping = mass * velocity.magnitude / Time.fixedDeltaTime;
+			if (drag.magnitude > stopping)
 			{
-				torque += Vector3.Cross(DragForce.GlobalPositionOfZDragApplication - globalCentreOfMass, DragForce.GlobalDragForces);
+				drag = drag.normalized * stopping;
+			}
+			Vector3 force = CalculatedForce.Force + drag;
+			Vector3 torque = CalculatedForce.Torque;
+			if (drag != Vector3.zero && DragForce.GlobalPositionOfZDragApplication != Vector3.zero)
+			{
+				torque += Vector3.Cross(DragForce.GlobalPositionOfZDragApplication - globalCentreOfMass, drag);
 			}
 			return new VehicleTotalForceCopy(force, torque);
 		}
 
 		/// <summary>
-		/// Pushes the total to the rigidbody when the vehicle is live here.
+		/// Pushes the total to the rigidbody, unless network states drive the vehicle (a client's copy).
 		/// </summary>
-		public void ApplyRequestedForce(Rigidbody rigidbody, VehicleTotalForceCopy forces, bool apply)
+		public void ApplyRequestedForce(Rigidbody rigidbody, VehicleTotalForceCopy forces, bool drivenByNetwork)
 		{
-			if (rigidbody == null || forces == null || !apply)
+			if (rigidbody == null || forces == null || drivenByNetwork)
 			{
 				return;
 			}
