@@ -115,11 +115,15 @@ namespace SeltaVel.Common.CarriedObjects
 			}
 		}
 
+		/// <summary>
+		/// Places the object relative to its virtual parent (the block, unless it was changed): the transform's own local
+		/// position, in the construct, is the parent's plus this turned by the parent's rotation.
+		/// </summary>
 		public void SetLocalPosition(Vector3 localPosition)
 		{
 			if (ObjectItself != null)
 			{
-				ObjectItself.transform.localPosition = localPosition;
+				ObjectItself.transform.localPosition = VirtualParentLocalPositionInConstruct + VirtualParentLocalRotationInConstruct * localPosition;
 			}
 		}
 
@@ -127,7 +131,7 @@ namespace SeltaVel.Common.CarriedObjects
 		{
 			if (ObjectItself != null)
 			{
-				ObjectItself.transform.localRotation = localRotation;
+				ObjectItself.transform.localRotation = VirtualParentLocalRotationInConstruct * localRotation;
 			}
 		}
 

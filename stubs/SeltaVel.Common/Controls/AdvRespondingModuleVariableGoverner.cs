@@ -7,9 +7,9 @@ using SeltaVel.Core.Timing;
 namespace SeltaVel.Common.Controls
 {
 	/// <summary>
-	/// A responding module that governs a value: the value moves towards what is asked of it, no
-	/// faster than its rate allows, stays between its minimum and maximum, and is passed to the
-	/// block's assessment each update.
+	/// A responding module that governs a value: a resting value (changed by stimuli no faster than
+	/// its rate allows) to which the drive asked of it is added, kept between its minimum and
+	/// maximum, and passed to the block's assessment each update.
 	/// </summary>
 	public class AdvRespondingModuleVariableGoverner : AdvRespondingModule
 	{
@@ -119,13 +119,13 @@ namespace SeltaVel.Common.Controls
 		}
 
 		/// <summary>
-		/// The value moves towards the drive asked of it this update and becomes the control value.
+		/// The governed value is the resting value; the drive asked of it this update is added to it, and the sum, kept in
+		/// range, becomes the control value.
 		/// </summary>
 		public override void Respond(ISectorTimeStep dt)
 		{
 			float drive = Request.Complete() + InstantRequest.Complete();
-			MoveGovernedValueTowards(Clamp(drive), dt.DeltaTime);
-			ControlValueNow = GovernedValue.Us;
+			ControlValueNow = Clamp(GovernedValue.Us + drive);
 			if (_assess != null)
 			{
 				_assess(dt, ControlValueNow);
