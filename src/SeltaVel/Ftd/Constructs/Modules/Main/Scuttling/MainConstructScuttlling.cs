@@ -7,6 +7,7 @@ using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
+using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.Modding;
 using SeltaVel.Core;
 
@@ -131,6 +132,11 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Scuttling
             ScuttleText = "";
 
             if (Net.IsClient) return;
+
+            // The clean-up check of the instance's setting: none when off, only non-player vehicles for AI, every vehicle
+            // otherwise. A vehicle it hands to scrapping is done with.
+            ConstructableCleanUp cleanUp = InstanceSpecification.i.Header.CommonSettings.ConstructableCleanUp;
+            if (cleanUp != ConstructableCleanUp.Off && (cleanUp != ConstructableCleanUp.Ai || !IsPlayerTeam()) && EnemyConstructableStateChecker.Initialise(_construct)) return;
 
             // The total is rebuilt each tick from the rule totals, which each rule keeps over time
             // itself. Tag points are added only while the tag rule is enabled, but they keep
