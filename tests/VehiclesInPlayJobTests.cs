@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Assets.Scripts.Persistence;
+using Newtonsoft.Json.Linq;
+using SeltaVel.Boot;
+using SeltaVel.Boot.Instructions;
+using SeltaVel.Core.FilesAndFolders;
+using SeltaVel.Core.Logger;
+using SeltaVel.Ftd.Constructs;
+using SeltaVel.Ftd.DamageModels;
+using SeltaVel.Ui.CustomBattleMode;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Vehicles in play, in custom battles of the shipped blueprints run through the game's start: a gunboat moves under its
+	/// own propeller, and the despawn rules remove a vehicle whose AI is shot away but not a sound one.
+	/// </summary>
+	public class VehiclesInPlayJobTests
+	{
+		const int Frames = 4800;
+
+		/// <summary>Runs the battle of the two teams' shipped blueprints with the steps after its launch.</summary>
+		static GameRun Battle(string team1, string team2, float timeLimit, params string[] steps)
+		{
+			GameRun run = new GameRun();
+			CustomBattleSettings settings = new CustomBattleSettings(true);
+			settings.Teams[0].AddBlueprint(new CustomBattleBlueprint(team1));
+			settings.Teams[1].AddBlueprint(new CustomBattleBlueprint(team2));
+			settings.MaterialsPerTeam = 10000f;
+			settings.Rules.TimeLimit.Enabled = true;
+			settings.Rules.TimeLimit.Value = timeLimit;
+			string path = Path.Combine(run.Folder, "Battle.customBattle");
+			new CustomBattleSettingsFile(new FilesystemFileSource(path)).Save(settings);
+			DesignerJobTests.RunScript(run, new[] { GameRun.Step("CustomBattle"), GameRun.Step("LoadCustomBattleFileAndLaunch",
+				"\"FileToLoad\":" + JValue.CreateString(path).ToString(Newtonsoft.Json.Formatting.None)) }.Concat(steps).ToArray());
+			return run;
+		}
+
+		[Fact]
+		public void Gunboat_MovesUnderItsOwnPropeller()
+		{
+			// The gunboat's circling card steers it round the Vanguard (which has no ammunition to answer with).
+			GameRun run = Battle("Built In/Custom Battle/Gunboat", "Built In/Neter/DWG/Vanguard", 300f, Ui.Step("SeeGunboatMove"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("moved 10 m under its propeller", run.Output);
+			Assert.DoesNotContain("EXCEPTION", run.Output);
+		}
+
+		[Fact]
+		public void Despawn_RemovesTheVehicleWhoseAiIsShotAway_NotTheSoundOne()
+		{
+			// Two Vanguards; the second team's loses its AI mainframe. Once the clean-up rules have removed it, the first
+			// team is the only one left (a removal of both, or of neither, leaves nobody the winner at the time limit).
+			GameRun run = Battle("Built In/Neter/DWG/Vanguard", "Built In/Neter/DWG/Vanguard", 60f, Ui.Step("ShootAwayAi"),
+				GameRun.Step("ListenForWinner"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.True(run.GameOutput != null, run.Output);
+			Assert.Equal(0, (int)JObject.Parse(run.GameOutput)["Outputs"].Single()["WinningTeam"]);
+		}
+	}
+
+	/// <summary>
+	/// Waits until the gunboat in play has moved 10 m across the water from where it was first seen, with its propeller
+	/// asked for drive.
+	/// </summary>
+	public class SeeGunboatMove : AbstractBootInstruction
+	{
+		Vector3? _start;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			MainConstruct gunboat = StaticConstructablesManager.constructables.FirstOrDefault(c => !c.Destroyed && c.GetName() == "Gunboat");
+			Propeller propeller = gunboat?.AllBasics.AliveAndDead.Blocks.OfType<Propeller>().FirstOrDefault();
+			if (propeller != null)
+			{
+				Vector3 now = gunboat.CentreOfMass;
+				_start = _start ?? now;
+				if (new Vector2(now.x - _start.Value.x, now.z - _start.Value.z).magnitude > 10f && propeller.Propulsion.ControlValueNow > 0f)
+				{
+					AdvLogger.LogInfo("Gunboat moved 10 m under its propeller, now at " + now, LogOptions.ConsoleText);
+					return InstructionState.Done;
+				}
+			}
+			return ++_frames < Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail("the gunboat has not moved 10 m: from "
+				+ _start + " to " + gunboat?.CentreOfMass);
+		}
+	}
+
+	/// <summary>Destroys the AI mainframe of the second vehicle in play, with the game's block damage, as a shell of the first would.</summary>
+	public class ShootAwayAi : AbstractBootInstruction
+	{
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			List<MainConstruct> vehicles = StaticConstructablesManager.constructables.Where(c => !c.Destroyed).ToList();
+			Block mainframe = vehicles.Count == 2 ? vehicles[1].AllBasics.AliveAndDead.Blocks.FirstOrDefault(b => b is AIMainframe && b.IsAlive) : null;
+			if (mainframe == null)
+			{
+				return ++_frames < Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail("no second vehicle with an AI mainframe");
+			}
+			mainframe.ApplyDamage(new FractionalHealthDamageDescription(vehicles[0].GunnerReward, 1f));
+			return InstructionState.Done;
+		}
+	}
+}
