@@ -69,7 +69,6 @@ namespace SeltaVel.Ftd.Missiles.Components
         Passive_guidance,
         Terrain_guidance,
         Target_selection,
-        artillery_flare,
         Both,
         Control,
         Drogue,
@@ -98,6 +97,7 @@ namespace SeltaVel.Ftd.Missiles.Components
         Magnet = MAGNET,
         MagneticClamp = MAGNET,
         OneTurn = ONE_TURN,
-        LaserGuidance = LaserSeeker
+        LaserGuidance = LaserSeeker,
+        artillery_flare = StickyFlare
     }
 }
