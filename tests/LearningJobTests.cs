@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using SeltaVel.Ftd.Avatar.Build;
+using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
 using SeltaVel.Ftd.LearningMaterial.KnowledgeBase;
 using SeltaVel.Ftd.LearningMaterial.Tutorials;
 using Assets.Scripts.Persistence;
@@ -16,8 +18,9 @@ namespace Tests
 	/// <summary>
 	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
 	/// entries, the designer's in-game menu opens the build guides, Basic training and "Build your boat" run their first
-	/// steps and restart from the in-game menu, and the qualification mode, started as a test would (nothing in the game
-	/// offers it), reaches its test setup.
+	/// steps and restart from the in-game menu, "Build your boat" and "Automate your boat" run their building steps with
+	/// the help key, and the qualification mode, started as a test would (nothing in the game offers it), reaches its test
+	/// setup.
 	/// </summary>
 	public class LearningJobTests
 	{
@@ -58,6 +61,17 @@ namespace Tests
 				Ui.Step("TutorialStepsDone", "Count", 2), Ui.Event("GameMenuDesired"), Ui.Click("Restart tutorial"), Ui.Frames(5),
 				Ui.Step("TutorialStepsDone", "Count", 1), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		[Theory]
+		[InlineData("Basics", "Build your boat")]
+		[InlineData("Essentials", "Automate your boat")]
+		public void BoatTutorials_RunTheirBuildingStepsWithNoException(string tab, string card)
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click(tab), Ui.Step("ClickCard", "Label", card),
+				Ui.Step("TutorialBuildWithHelp", "MaxFrames", 4000), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
 		}
 
 		[Fact]
@@ -115,6 +129,54 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no tutorial with " + Count + " steps done";
+		}
+	}
+
+	/// <summary>
+	/// Plays the running tutorial's building steps as a user who presses Enter for help on each (the branch of
+	/// BuildInstructionSnippet.AssessCompletion), until every building step is done; then prints the step it is on.
+	/// </summary>
+	public class TutorialBuildWithHelp : UiStep
+	{
+		int _frame;
+
+		protected override bool Try()
+		{
+			TutorialViewer viewer = TutorialViewer.i;
+			if (viewer == null || !viewer.Framework.Snippets.OfType<BuildInstructionSnippet>().Any())
+			{
+				return false;
+			}
+			BuildInstructionSnippet building = viewer.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted) as BuildInstructionSnippet;
+			if (building == null)
+			{
+				if (viewer.Framework.Snippets.OfType<BuildInstructionSnippet>().Any(s => !s.IsCompleted))
+				{
+					return false;
+				}
+				AdvLogger.LogInfo("Tutorial: building done, now on: " + viewer.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted)?.Text, LogOptions.ConsoleText);
+				return true;
+			}
+			StillToDo need = new StillToDo();
+			if (++_frame % 3 == 0 && !((IBuildInstructor)typeof(BuildInstructionSnippet).GetField("_instructor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(building)).Check(need))
+			{
+				IStillToDoAction answer = need.GetText();
+				if (answer is ActionFreeze)
+				{
+					// Its help injects a key hit that no input reads here; the freeze key's branch does this (cInput).
+					cBuild.GetSingleton().ToggleFreeze();
+				}
+				else if (answer.CanDoIt())
+				{
+					answer.DoItForMe();
+				}
+			}
+			return false;
+		}
+
+		protected override string Describe()
+		{
+			return "building steps not done: " + TutorialViewer.i?.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted)?.Text;
 		}
 	}
 

@@ -19,7 +19,7 @@ namespace Tests
 				.Any(d => Path.GetFileName(Path.GetDirectoryName(d)) == "Player Profiles");
 		}
 
-		static string Log(GameRun run)
+		internal static string Log(GameRun run)
 		{
 			string logs = Path.Combine(run.Home, "Documents", "Logs");
 			return Directory.Exists(logs) ? string.Join("\n", Directory.GetFiles(logs, "log_*.txt").Select(File.ReadAllText)) : "";
