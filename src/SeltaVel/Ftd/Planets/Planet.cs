@@ -157,8 +157,8 @@ namespace SeltaVel.Ftd.Planets
 		public void SetupADefaultInstance()
 		{
 			this._defaultInstance = new InstanceSpecification();
-			this._defaultInstance.GenerateBlankInstance(this);
 			this._defaultInstance.Header.Type = InstanceType.Designer;
+			this._defaultInstance.GenerateBlankInstance(this);
 
 			if (this.File != null)
 			{
