@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using SeltaVel.Core.Interp;
 using UnityEngine;
 
 namespace SeltaVel.PlayerProfiles
@@ -47,11 +48,11 @@ namespace SeltaVel.PlayerProfiles
 			switch (type)
 			{
 				case KeyInputEventType.Held:
-					return Input.GetKey(Key);
+					return InputWrapper.GetKey(Key);
 				case KeyInputEventType.KeyUp:
-					return Input.GetKeyUp(Key);
+					return InputWrapper.GetKeyUp(Key);
 				default:
-					if (Input.GetKeyDown(Key))
+					if (InputWrapper.GetKeyDown(Key))
 					{
 						_pressedAt = Time.time;
 						return true;
@@ -97,11 +98,7 @@ namespace SeltaVel.PlayerProfiles
 			}
 			KeyMod held = HeldModifiers();
 			KeyMod required = Mod;
-			if (allows == ModifierAllows.Shift)
-			{
-				required |= KeyMod.Shift;
-			}
-			else if (allows == ModifierAllows.ControlOn)
+			if (allows == ModifierAllows.ControlOn)
 			{
 				required |= KeyMod.Ctrl;
 			}
@@ -117,6 +114,7 @@ namespace SeltaVel.PlayerProfiles
 				case ModifierAllows.Alt:
 					return (extra & ~KeyMod.Alt) == KeyMod.None;
 				case ModifierAllows.AllowShift:
+				case ModifierAllows.Shift:
 					return (extra & ~KeyMod.Shift) == KeyMod.None;
 				case ModifierAllows.CtrlAllowsAny:
 					return (held & KeyMod.Ctrl) != KeyMod.None || extra == KeyMod.None;

@@ -1,19 +1,41 @@
 // Replacement for the framework's InputWrapper (the input read by the game, with simulated key hits added), written from its callers.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace SeltaVel.Core.Interp
 {
-	/// <summary>Keeps the simulated key hits given to it, in order, until they are read.</summary>
+	/// <summary>
+	/// The engine's key input, with the simulated key hits given to it: a hit reads as the key going down (and held)
+	/// in the frame after it was given, as a press does, and is gone after that frame.
+	/// </summary>
 	public static class InputWrapper
 	{
-		static readonly Queue<KeyInjectorProvideAHitOnThisKey> Injectors = new Queue<KeyInjectorProvideAHitOnThisKey>();
-
-		/// <summary>The simulated hits not yet read.</summary>
-		public static IEnumerable<KeyInjectorProvideAHitOnThisKey> Pending => Injectors;
+		static readonly List<KeyValuePair<KeyInjectorProvideAHitOnThisKey, int>> Injectors = new List<KeyValuePair<KeyInjectorProvideAHitOnThisKey, int>>();
 
 		public static void AddInjector(KeyInjectorProvideAHitOnThisKey injector)
 		{
-			Injectors.Enqueue(injector);
+			Injectors.Add(new KeyValuePair<KeyInjectorProvideAHitOnThisKey, int>(injector, Time.frameCount + 1));
+		}
+
+		public static bool GetKey(KeyCode key)
+		{
+			return Input.GetKey(key) || IsHit(key);
+		}
+
+		public static bool GetKeyDown(KeyCode key)
+		{
+			return Input.GetKeyDown(key) || IsHit(key);
+		}
+
+		public static bool GetKeyUp(KeyCode key)
+		{
+			return Input.GetKeyUp(key);
+		}
+
+		static bool IsHit(KeyCode key)
+		{
+			Injectors.RemoveAll(hit => hit.Value < Time.frameCount);
+			return Injectors.Exists(hit => hit.Key.Key == key && hit.Value == Time.frameCount);
 		}
 	}
 }
