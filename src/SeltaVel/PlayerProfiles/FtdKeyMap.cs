@@ -29,11 +29,17 @@ namespace SeltaVel.PlayerProfiles
 
 		/// <summary>
 		/// Default keys. Those the game's own texts name are: Interact Q ("Press Q to configure"),
-		/// Jump Space ("Press SPACE to jump out of the chair"), Fleets / FleetInterface and the
-		/// FleetControl that opens it E ("Press E now to open it"), ConstructableInfo V
-		/// ("ConstructableInfoGUI (press V to access this)"), BenchmarkerToggle F4 ("bench marker
-		/// (press F4 ...)"), menus closed by Escape. Nothing in the code gives the others: they are
-		/// chosen here.
+		/// Jump Space ("Press SPACE to jump out of the chair"), Fleets / FleetInterface, the
+		/// FleetControl that opens it, Plankton and RelieveCamera, named for it in tutorials, E
+		/// ("Press E now to open it"), ConstructableInfo V ("ConstructableInfoGUI (press V to
+		/// access this)"), BenchmarkerToggle F4 ("bench marker (press F4 ...)"), Freeze CapsLock
+		/// (the key hit of the freeze step's help; "Press CAPSLOCK in build mode to freeze"), the
+		/// camera switch CycleChaseMode and the FirstPerson and Tab that tutorials name for it Tab
+		/// (their "Press Tab" voice-overs), AiMissionInformation, which opens the AI control
+		/// interface, C ("We can open this by pressing C"), BuildMode and BuildModeButton B, as the
+		/// BlueprintMode a tutorial names for entering build mode (Enter is the building steps'
+		/// help key), menus closed by Escape. Descend is LeftControl, as a vehicle's. Nothing in the
+		/// code gives the others: they are chosen here.
 		/// </summary>
 		public override KeyDef GetDefault(KeyInputsFtd input)
 		{
@@ -44,7 +50,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.Back: return new KeyDef(KeyCode.S, KeyMod.None);
 				case KeyInputsFtd.Right: return new KeyDef(KeyCode.D, KeyMod.None);
 				case KeyInputsFtd.Jump: return new KeyDef(KeyCode.Space, KeyMod.None);
-				case KeyInputsFtd.Descend: return new KeyDef(KeyCode.C, KeyMod.None);
+				case KeyInputsFtd.Descend: return new KeyDef(KeyCode.LeftControl, KeyMod.None);
 				case KeyInputsFtd.RollLeft: return new KeyDef(KeyCode.Z, KeyMod.None);
 				case KeyInputsFtd.RollRight: return new KeyDef(KeyCode.X, KeyMod.None);
 				case KeyInputsFtd.Interact: return new KeyDef(KeyCode.Q, KeyMod.None);
@@ -62,7 +68,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.Up: return new KeyDef(KeyCode.W, KeyMod.None);
 				case KeyInputsFtd.Down: return new KeyDef(KeyCode.S, KeyMod.None);
 				case KeyInputsFtd.ThirdPerson: return new KeyDef(KeyCode.F2, KeyMod.None);
-				case KeyInputsFtd.FirstPerson: return new KeyDef(KeyCode.F1, KeyMod.None);
+				case KeyInputsFtd.FirstPerson: return new KeyDef(KeyCode.Tab, KeyMod.None);
 				case KeyInputsFtd.ChangeCameraMode: return new KeyDef(KeyCode.V, KeyMod.None);
 				case KeyInputsFtd.Tab: return new KeyDef(KeyCode.Tab, KeyMod.None);
 				case KeyInputsFtd.Select: return new KeyDef(KeyCode.Mouse0, KeyMod.None);
@@ -71,13 +77,13 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.Pause: return new KeyDef(KeyCode.P, KeyMod.None);
 				case KeyInputsFtd.ScreenShot: return new KeyDef(KeyCode.F12, KeyMod.None);
 				case KeyInputsFtd.ActivateMouseLookWithMouse: return new KeyDef(KeyCode.Mouse2, KeyMod.None);
-				case KeyInputsFtd.AiMissionInformation: return new KeyDef(KeyCode.F3, KeyMod.None);
+				case KeyInputsFtd.AiMissionInformation: return new KeyDef(KeyCode.C, KeyMod.None);
 				case KeyInputsFtd.AlignOrLockTurretRotation: return new KeyDef(KeyCode.L, KeyMod.None);
 				case KeyInputsFtd.BlueprintMode: return new KeyDef(KeyCode.B, KeyMod.None);
 				case KeyInputsFtd.BuildCameraZoomIn: return new KeyDef(KeyCode.KeypadPlus, KeyMod.None);
 				case KeyInputsFtd.BuildCameraZoomOut: return new KeyDef(KeyCode.KeypadMinus, KeyMod.None);
-				case KeyInputsFtd.BuildMode: return new KeyDef(KeyCode.Return, KeyMod.None);
-				case KeyInputsFtd.BuildModeButton: return new KeyDef(KeyCode.Return, KeyMod.None);
+				case KeyInputsFtd.BuildMode: return new KeyDef(KeyCode.B, KeyMod.None);
+				case KeyInputsFtd.BuildModeButton: return new KeyDef(KeyCode.B, KeyMod.None);
 				case KeyInputsFtd.BuildGuideCameraLeft: return new KeyDef(KeyCode.LeftBracket, KeyMod.None);
 				case KeyInputsFtd.BuildGuideCameraRight: return new KeyDef(KeyCode.RightBracket, KeyMod.None);
 				case KeyInputsFtd.BuildModeClearBlockSelection: return new KeyDef(KeyCode.Escape, KeyMod.None);
@@ -99,6 +105,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.ConstructableInfo: return new KeyDef(KeyCode.V, KeyMod.None);
 				case KeyInputsFtd.Copy: return new KeyDef(KeyCode.C, KeyMod.Ctrl);
 				case KeyInputsFtd.CtrlR: return new KeyDef(KeyCode.R, KeyMod.Ctrl);
+				case KeyInputsFtd.CycleChaseMode: return new KeyDef(KeyCode.Tab, KeyMod.None);
 				case KeyInputsFtd.Cutaways: return new KeyDef(KeyCode.F6, KeyMod.None);
 				case KeyInputsFtd.Delete: return new KeyDef(KeyCode.Delete, KeyMod.None);
 				case KeyInputsFtd.DetectionView: return new KeyDef(KeyCode.F7, KeyMod.None);
@@ -106,7 +113,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.ExtraFunctionality: return new KeyDef(KeyCode.G, KeyMod.None);
 				case KeyInputsFtd.Fill: return new KeyDef(KeyCode.F, KeyMod.None);
 				case KeyInputsFtd.ForceVisualisation: return new KeyDef(KeyCode.F9, KeyMod.None);
-				case KeyInputsFtd.Freeze: return new KeyDef(KeyCode.Y, KeyMod.None);
+				case KeyInputsFtd.Freeze: return new KeyDef(KeyCode.CapsLock, KeyMod.None);
 				case KeyInputsFtd.MapX: return new KeyDef(KeyCode.RightArrow, KeyMod.None);
 				case KeyInputsFtd.MapY: return new KeyDef(KeyCode.UpArrow, KeyMod.None);
 				case KeyInputsFtd.MapZin: return new KeyDef(KeyCode.PageUp, KeyMod.None);
@@ -117,6 +124,8 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.NegativeY: return new KeyDef(KeyCode.DownArrow, KeyMod.None);
 				case KeyInputsFtd.NextVehicle: return new KeyDef(KeyCode.Period, KeyMod.None);
 				case KeyInputsFtd.OpenLog: return new KeyDef(KeyCode.F8, KeyMod.None);
+				case KeyInputsFtd.Plankton: return new KeyDef(KeyCode.E, KeyMod.None);
+				case KeyInputsFtd.RelieveCamera: return new KeyDef(KeyCode.E, KeyMod.None);
 				case KeyInputsFtd.PARITCLE_SIZE: return new KeyDef(KeyCode.LeftShift, KeyMod.None);
 				case KeyInputsFtd.Paste: return new KeyDef(KeyCode.V, KeyMod.Ctrl);
 				case KeyInputsFtd.PreviousVehicle: return new KeyDef(KeyCode.Comma, KeyMod.None);

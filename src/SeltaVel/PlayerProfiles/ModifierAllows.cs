@@ -15,7 +15,7 @@ namespace SeltaVel.PlayerProfiles
 		/// <summary>Shift may also be held; Ctrl and Alt may not.</summary>
 		AllowShift,
 
-		/// <summary>Shift must be held; Ctrl and Alt may not.</summary>
+		/// <summary>Shift may also be held, as with AllowShift (the build mode key's reading).</summary>
 		Shift,
 
 		/// <summary>Ctrl must be held; Shift and Alt may not.</summary>
