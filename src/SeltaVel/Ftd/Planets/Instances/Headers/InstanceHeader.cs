@@ -75,11 +75,12 @@ namespace SeltaVel.Ftd.Planets.Instances.Headers
 		public bool IsAnyMultiplayer => IsMultiplayerMap || Net.IsConnected;
 
 		/// <summary>
-		/// Freezing vehicles to build on them is a sandbox tool: designer and custom battle only.
+		/// Freezing vehicles to build on them is a sandbox tool: designer, custom battle and the
+		/// planet's blank default scenario (type None), where the tutorials build.
 		/// </summary>
 		public bool AreVehiclesFreezable()
 		{
-			return IsDesignerOrCustomBattle;
+			return IsDesignerOrCustomBattle || Type == InstanceType.None;
 		}
 
 		public void SetType(InstanceType type)
