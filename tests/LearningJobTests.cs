@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
 using SeltaVel.Ftd.LearningMaterial.KnowledgeBase;
 using SeltaVel.Ftd.LearningMaterial.Tutorials;
@@ -9,6 +8,7 @@ using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.Logger;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -135,8 +135,8 @@ namespace Tests
 	}
 
 	/// <summary>
-	/// Plays the running tutorial's building steps as a user who presses Enter for help on each (the branch of
-	/// BuildInstructionSnippet.AssessCompletion), until every building step is done; then prints the step it is on.
+	/// Plays the running tutorial's building steps as a user who presses Enter for help on each (BuildInstructionSnippet
+	/// reads the key), every fourth frame, until every building step is done; then prints the step it is on.
 	/// </summary>
 	public class TutorialBuildWithHelp : UiStep
 	{
@@ -149,31 +149,24 @@ namespace Tests
 			{
 				return false;
 			}
-			BuildInstructionSnippet building = viewer.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted) as BuildInstructionSnippet;
-			if (building == null)
+			if (viewer.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted) is BuildInstructionSnippet)
 			{
-				if (viewer.Framework.Snippets.OfType<BuildInstructionSnippet>().Any(s => !s.IsCompleted))
+				if (++_frame % 4 == 0)
 				{
-					return false;
+					Input.PressKey(KeyCode.Return);
 				}
-				AdvLogger.LogInfo("Tutorial: building done, now on: " + viewer.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted)?.Text, LogOptions.ConsoleText);
-				return true;
+				else
+				{
+					Input.ReleaseKey(KeyCode.Return);
+				}
+				return false;
 			}
-			StillToDo need = new StillToDo();
-			if (++_frame % 3 == 0 && !((IBuildInstructor)typeof(BuildInstructionSnippet).GetField("_instructor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(building)).Check(need))
+			if (viewer.Framework.Snippets.OfType<BuildInstructionSnippet>().Any(s => !s.IsCompleted))
 			{
-				IStillToDoAction answer = need.GetText();
-				if (answer is ActionFreeze)
-				{
-					// Its help injects a key hit that no input reads here; the freeze key's branch does this (cInput).
-					cBuild.GetSingleton().ToggleFreeze();
-				}
-				else if (answer.CanDoIt())
-				{
-					answer.DoItForMe();
-				}
+				return false;
 			}
-			return false;
+			AdvLogger.LogInfo("Tutorial: building done, now on: " + viewer.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted)?.Text, LogOptions.ConsoleText);
+			return true;
 		}
 
 		protected override string Describe()
