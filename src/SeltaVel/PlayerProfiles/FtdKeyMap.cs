@@ -28,18 +28,20 @@ namespace SeltaVel.PlayerProfiles
 		}
 
 		/// <summary>
-		/// Default keys. Those the game's own texts name are: Interact Q ("Press Q to configure"),
-		/// Jump Space ("Press SPACE to jump out of the chair"), Fleets / FleetInterface, the
-		/// FleetControl that opens it, Plankton and RelieveCamera, named for it in tutorials, E
-		/// ("Press E now to open it"), ConstructableInfo V ("ConstructableInfoGUI (press V to
-		/// access this)"), BenchmarkerToggle F4 ("bench marker (press F4 ...)"), Freeze CapsLock
-		/// (the key hit of the freeze step's help; "Press CAPSLOCK in build mode to freeze"), the
-		/// camera switch CycleChaseMode and the FirstPerson and Tab that tutorials name for it Tab
-		/// (their "Press Tab" voice-overs), AiMissionInformation, which opens the AI control
-		/// interface, C ("We can open this by pressing C"), BuildMode and BuildModeButton B, as the
-		/// BlueprintMode a tutorial names for entering build mode (Enter is the building steps'
-		/// help key), menus closed by Escape. Descend is LeftControl, as a vehicle's. Nothing in the
-		/// code gives the others: they are chosen here.
+		/// Default keys. Those the game's own texts name are: Interact and the Select that tutorials
+		/// name for using a block (sitting in a chair) Q ("Press Q to configure"), Jump Space ("Press
+		/// SPACE to jump out of the chair"), Fleets / FleetInterface, the FleetControl that opens it,
+		/// Plankton and RelieveCamera, named for it in tutorials, E ("Press E now to open it"), and in
+		/// build mode the inventory, which tutorials name as Inventory and the game opens on
+		/// WealthManagement, E, ConstructableInfo V ("ConstructableInfoGUI (press V to access this)"),
+		/// BenchmarkerToggle F4 ("bench marker (press F4 ...)"), Freeze CapsLock (the key hit of the
+		/// freeze step's help; "Press CAPSLOCK in build mode to freeze"), the camera switch
+		/// CycleChaseMode and the FirstPerson and Tab that tutorials name for it Tab (their "Press Tab"
+		/// voice-overs), AiMissionInformation, which opens the AI control interface, C ("We can open
+		/// this by pressing C"), BuildMode and BuildModeButton B, as the BlueprintMode a tutorial names
+		/// for entering build mode (Enter is the building steps' help key), menus closed by Escape.
+		/// Descend is LeftControl, as a vehicle's. Nothing in the code gives the others: they are
+		/// chosen here.
 		/// </summary>
 		public override KeyDef GetDefault(KeyInputsFtd input)
 		{
@@ -71,7 +73,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.FirstPerson: return new KeyDef(KeyCode.Tab, KeyMod.None);
 				case KeyInputsFtd.ChangeCameraMode: return new KeyDef(KeyCode.V, KeyMod.None);
 				case KeyInputsFtd.Tab: return new KeyDef(KeyCode.Tab, KeyMod.None);
-				case KeyInputsFtd.Select: return new KeyDef(KeyCode.Mouse0, KeyMod.None);
+				case KeyInputsFtd.Select: return new KeyDef(KeyCode.Q, KeyMod.None);
 				case KeyInputsFtd.LookHold: return new KeyDef(KeyCode.LeftAlt, KeyMod.None);
 				case KeyInputsFtd.CharacterSheet: return new KeyDef(KeyCode.I, KeyMod.None);
 				case KeyInputsFtd.Pause: return new KeyDef(KeyCode.P, KeyMod.None);
@@ -96,6 +98,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.BuildToggleHoldMode: return new KeyDef(KeyCode.H, KeyMod.None);
 				case KeyInputsFtd.CameraBoost: return new KeyDef(KeyCode.LeftShift, KeyMod.None);
 				case KeyInputsFtd.Inventory: return new KeyDef(KeyCode.E, KeyMod.None);
+				case KeyInputsFtd.WealthManagement: return new KeyDef(KeyCode.E, KeyMod.None);
 				case KeyInputsFtd.Fleets: return new KeyDef(KeyCode.E, KeyMod.None);
 				case KeyInputsFtd.FleetInterface: return new KeyDef(KeyCode.E, KeyMod.None);
 				case KeyInputsFtd.FleetControl: return new KeyDef(KeyCode.E, KeyMod.None);
