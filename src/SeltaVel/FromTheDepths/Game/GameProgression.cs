@@ -11,7 +11,8 @@ namespace SeltaVel.FromTheDepths.Game
 	/// AI, its victory assessment, and the flags that keep a score off the leaderboard. A scene
 	/// change starts a new instance, so the assessment and the flags are reset then; the AI state
 	/// is loaded and dumped by its callers. Each second of a running instance the server assesses
-	/// victory and, in a campaign, runs the strategic AI; every fixed update it steps an adventure.
+	/// victory and, in a campaign, runs the strategic AI; every fixed update the instance's game time
+	/// follows the game timer and an adventure is stepped.
 	/// </summary>
 	public class GameProgression
 	{
@@ -59,6 +60,10 @@ namespace SeltaVel.FromTheDepths.Game
 
 		private void FixedUpdate(ITimeStep dt)
 		{
+			if (GAME_STATE.GetGameType() == enumGameType.instance && InstanceSpecification.i != null)
+			{
+				InstanceSpecification.i.Progression.GameTime = GameTimer.Instance.GameTime;
+			}
 			if (InInstanceOf(InstanceType.Adventure))
 			{
 				AdventureModeProgression.RunAdventureMode(dt);
