@@ -23,6 +23,12 @@
 //  - Ui.GuiClick(label): waits until an immediate-GUI button or toggle (GUI, GUILayout: the qualification screens, the
 //    planet editor's tabs, the file trees drawn in them) of that label (matched as Ui.Click's) was drawn in the last
 //    frame, then clicks it: the engine stand-in's GUI answers as clicked, once, the next time it is drawn.
+//  - Ui.Press(path) / Ui.Press(path, option): waits until the scene's object at the path (its root object's name first,
+//    e.g. "BootMenu/ButtonPanel/Play") is up, then presses its uGUI Button (its onClick, what a click does), or picks
+//    the option of that text in its Dropdown.
+// A boot script's steps run once the game is launched (on the game clock, which the launch starts), after the boot
+// menu and the splash screen. Steps before that are given to the run as GameRun.BeforeLaunch = Ui.BeforeLaunch(steps):
+// the .NET runtime's startup hook (StartupHook, below) adds a behaviour (UiBeforeLaunch) that plays them, one a frame.
 // A step that finds nothing in time (maxFrames, 800 by default: ten seconds at the game's 80 frames a second)
 // prints "UI driver: ..." naming the label, and fails the boot script: the run exits with code 1.
 using System;
@@ -41,6 +47,8 @@ using SeltaVel.Ui.Consoles.Interpretters;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.PopUps;
+using UnityEngine;
+using UnityEngine.UI;
 
 namespace Tests
 {
@@ -108,6 +116,17 @@ namespace Tests
 		public static string GuiClick(string text, int maxFrames = DefaultFrames)
 		{
 			return Step("UiGuiClick", "Label", text, "MaxFrames", maxFrames);
+		}
+
+		public static string Press(string path, string option = "", int maxFrames = DefaultFrames)
+		{
+			return Step("UiPress", "Label", path, "Option", option, "MaxFrames", maxFrames);
+		}
+
+		/// <summary>The steps to play before the game is launched, for GameRun.BeforeLaunch.</summary>
+		public static string BeforeLaunch(params string[] steps)
+		{
+			return "[" + string.Join(",", steps) + "]";
 		}
 	}
 
@@ -361,6 +380,64 @@ namespace Tests
 		}
 	}
 
+	/// <summary>Presses the uGUI Button of the scene's object at the path (Label), or picks the Option of its Dropdown.</summary>
+	public class UiPress : UiStep
+	{
+		public string Option { get; set; } = "";
+
+		protected override bool Try()
+		{
+			GameObject found = GameObject.Find(Label);
+			Dropdown dropdown = found == null ? null : found.GetComponent<Dropdown>();
+			Button button = found == null ? null : found.GetComponent<Button>();
+			if (Option.Length > 0 && dropdown != null && dropdown.options.Exists(o => o.text == Option))
+			{
+				AdvLogger.LogInfo("UI driver: picking " + Option + " in " + Label, LogOptions.ConsoleText);
+				dropdown.value = dropdown.options.FindIndex(o => o.text == Option);
+				return true;
+			}
+			if (Option.Length > 0 || button == null)
+			{
+				return false;
+			}
+			AdvLogger.LogInfo("UI driver: pressing " + Label, LogOptions.ConsoleText);
+			button.onClick.Invoke();
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return Option.Length > 0 ? "no option \"" + Option + "\" in \"" + Label + "\" to pick" : "no button \"" + Label + "\" to press";
+		}
+	}
+
+	/// <summary>
+	/// Plays steps before the game is launched (at the boot menu and the splash screen), one a frame, as the boot script's
+	/// runner does; kept through scene loads. A failing step cancels the boot script too (the run exits with code 1).
+	/// </summary>
+	public class UiBeforeLaunch : MonoBehaviour
+	{
+		public List<IBootInstruction> Steps = new List<IBootInstruction>();
+
+		void Update()
+		{
+			if (Steps.Count == 0)
+			{
+				return;
+			}
+			InstructionState state = Steps[0].Run();
+			if (state == InstructionState.Done)
+			{
+				Steps.RemoveAt(0);
+			}
+			else if (state == InstructionState.FailedAndAbortSequence)
+			{
+				Steps.Clear();
+				GameBootScriptManager.OurBootScript = null;
+			}
+		}
+	}
+
 	/// <summary>Walks the active GUIs to what a user sees: each console window's tabs and its shown screen's visible elements.</summary>
 	public static class UiWalker
 	{
@@ -496,5 +573,20 @@ namespace Tests
 			object subject = interpretter.GetType().GetProperty("Subject")?.GetValue(interpretter);
 			return get.Invoke(getter, new[] { subject }) as string ?? "";
 		}
+	}
+}
+
+/// <summary>
+/// The .NET runtime's startup hook, run before the game's start when a run names Tests.dll in DOTNET_STARTUP_HOOKS
+/// (GameRun.BeforeLaunch): adds the behaviour that plays the steps given in UI_BEFORE_LAUNCH.
+/// </summary>
+internal static class StartupHook
+{
+	public static void Initialize()
+	{
+		GameObject driver = new GameObject("UI driver");
+		UnityEngine.Object.DontDestroyOnLoad(driver);
+		driver.AddComponent<Tests.UiBeforeLaunch>().Steps = JsonConvert.DeserializeObject<List<IBootInstruction>>(
+			Environment.GetEnvironmentVariable("UI_BEFORE_LAUNCH"), new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
 	}
 }
