@@ -1,5 +1,6 @@
 using SeltaVel.Core;
 using SeltaVel.Core.Timing;
+using SeltaVel.Ftd.Game.Progression.Threaded;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.StrategicAi;
@@ -12,7 +13,8 @@ namespace SeltaVel.FromTheDepths.Game
 	/// change starts a new instance, so the assessment and the flags are reset then; the AI state
 	/// is loaded and dumped by its callers. Each second of a running instance the server assesses
 	/// victory and, in a campaign, runs the strategic AI; every fixed update the instance's game time
-	/// follows the game timer and an adventure is stepped.
+	/// follows the game timer and an adventure is stepped, and its threaded game calculations (forces,
+	/// fleets, resources) run on the fixed update's task pool.
 	/// </summary>
 	public class GameProgression
 	{
@@ -34,6 +36,8 @@ namespace SeltaVel.FromTheDepths.Game
 
 		public bool OptOutOfLeaderboardInThisInstance;
 
+		private readonly ThreadedGameCalcs _threadedGameCalcs = new ThreadedGameCalcs();
+
 		private GameProgression()
 		{
 			TestTearDown.RegisterForSingletonTeardown(TeardownPhase.BeforeLevelLoaded, TearDown);
@@ -41,6 +45,7 @@ namespace SeltaVel.FromTheDepths.Game
 			GameEvents.Once_Second.RegWithEvent(AssessVictory);
 			GameEvents.FixedUpdateEvent.RegWithEvent(FixedUpdate);
 			GameEvents.Once_Second.RegWithEvent(OnceASecond);
+			GameEvents.Pool.LastPhase.AddJob(_threadedGameCalcs);
 		}
 
 		private void TearDown()
@@ -51,6 +56,7 @@ namespace SeltaVel.FromTheDepths.Game
 			GameEvents.Once_Second.UnregWithEvent(AssessVictory);
 			GameEvents.FixedUpdateEvent.UnregWithEvent(FixedUpdate);
 			GameEvents.Once_Second.UnregWithEvent(OnceASecond);
+			GameEvents.Pool.LastPhase.RemoveJob(_threadedGameCalcs);
 		}
 
 		private static bool InInstanceOf(InstanceType type)
