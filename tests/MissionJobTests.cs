@@ -8,8 +8,8 @@ namespace Tests
 {
 	/// <summary>
 	/// Story missions, through the UI from the main menu on the shipped planet (Neter's two missions): the locked
-	/// second mission refuses, the first plays to a debrief with a result, restarts, and returns to mission setup; and a
-	/// won mission is recorded as completed, which unlocks the next.
+	/// second mission refuses, the first plays to a debrief with a result, with both fleets on the field and its mission time
+	/// running, restarts, and returns to mission setup; and a won mission is recorded as completed, which unlocks the next.
 	/// </summary>
 	public class MissionJobTests
 	{
@@ -26,11 +26,13 @@ namespace Tests
 		public void StoryMission_EndsInADebrief_RestartsAndReturnsToMissionSetup()
 		{
 			// Launched without our only force, the mission is lost at once: the debrief offers the retry of a loss. Retried
-			// with the force, it runs; the in-game menu restarts it and returns to the mission setup.
+			// with the force, both fleets are on the field and the in-game menu's mission time runs; the menu restarts the
+			// mission and returns to the mission setup.
 			GameRun run = GameRun.Script(Frames, ToLoadout.Concat(new[] {
 				Ui.Click("Don't use"), Ui.Click("Launch mission"), Ui.See("Edit loadout and retry"),
-				Ui.Click("Edit loadout and retry"), Ui.Click("Use default"), Ui.Click("Launch mission"), Ui.Frames(100), Ui.NotSee("Edit loadout and retry"),
-				Ui.Event("GameMenuDesired"), Ui.Click("Restart mission"), Ui.Click("Yes"), Ui.Frames(100), Ui.NotSee("Edit loadout and retry"),
+				Ui.Click("Edit loadout and retry"), Ui.Click("Use default"), Ui.Click("Launch mission"), Ui.Step("SeeBothFleets"),
+				Ui.Frames(100), Ui.NotSee("Edit loadout and retry"), Ui.Event("GameMenuDesired"), Ui.See("Mission time"),
+				Ui.NotSee("Mission time: 0:00", 1), Ui.Click("Restart mission"), Ui.Click("Yes"), Ui.Frames(100), Ui.NotSee("Edit loadout and retry"),
 				Ui.Event("GameMenuDesired"), Ui.Click("Return to mission setup"), Ui.See("Launch mission"),
 				GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
@@ -44,6 +46,33 @@ namespace Tests
 				Ui.See("Continue mission"), Ui.Click("Main menu"), Ui.Click("Singleplayer"), Ui.Click("Story missions"),
 				Ui.Click("Mission select"), Ui.Click("Second contact"), GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		[Fact(Skip = "Placed 2.5 m above the board's ground at sea level (AdjustToTerrainHeight.cs:174), the boats drop and tumble "
+			+ "for good (no water drag; Vehicle.CheckIfUnderLand) and never hold an aim: see README, shipped data")]
+		public void FirstContact_LeftToRun_IsWonByTheFleetsFire_AndUnlocksTheNext()
+		{
+			// Left alone, the fleets' own detection and fire decide the mission: the win's debrief gives the time taken.
+			GameRun run = GameRun.Script(Frames * 2, ToLoadout.Concat(new[] {
+				Ui.Click("Launch mission"), Ui.See("The mission is complete", 6000), Ui.See("Time taken"), Ui.NotSee("Time taken 0s", 1),
+				Ui.Click("Main menu"), Ui.Click("Singleplayer"), Ui.Click("Story missions"), Ui.Click("Mission select"),
+				Ui.Click("Second contact"), GameRun.Step("CloseGame") }).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+	}
+
+	/// <summary>Waits until vehicles of two teams are in play.</summary>
+	public class SeeBothFleets : AbstractBootInstruction
+	{
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			if (StaticConstructablesManager.constructables.Select(c => c.GetTeam()).Distinct().Count() == 2)
+			{
+				return InstructionState.Done;
+			}
+			return ++_frames < Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail("no vehicles of two teams in play");
 		}
 	}
 
