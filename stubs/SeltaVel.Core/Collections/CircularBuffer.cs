@@ -24,14 +24,10 @@ namespace SeltaVel.Core.Collections
 			CurrentRecord++;
 		}
 
-		/// <summary>A record counted back from the newest (0 is the newest).</summary>
+		/// <summary>A record counted back from the newest (0 is the newest); a slot not written yet holds the default.</summary>
 		public T GetByOffsetFromCurrent(int offset)
 		{
-			if (offset < 0 || offset >= Math.Min(CurrentRecord, Buffer.Length))
-			{
-				throw new ArgumentOutOfRangeException(nameof(offset));
-			}
-			return Buffer[(CurrentRecord - 1 - offset) % Buffer.Length];
+			return Buffer[((CurrentRecord - 1 - offset) % Buffer.Length + Buffer.Length) % Buffer.Length];
 		}
 
 		public void Clear()
