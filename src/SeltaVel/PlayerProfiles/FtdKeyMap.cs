@@ -39,9 +39,11 @@ namespace SeltaVel.PlayerProfiles
 		/// CycleChaseMode and the FirstPerson and Tab that tutorials name for it Tab (their "Press Tab"
 		/// voice-overs), AiMissionInformation, which opens the AI control interface, C ("We can open
 		/// this by pressing C"), BuildMode and BuildModeButton B, as the BlueprintMode a tutorial names
-		/// for entering build mode (Enter is the building steps' help key), menus closed by Escape.
-		/// Descend is LeftControl, as a vehicle's. Nothing in the code gives the others: they are
-		/// chosen here.
+		/// for entering build mode (Enter is the building steps' help key), the weapon slot changes
+		/// WeaponSelectionJostleRight and Left (read as the right and left arrow) and the
+		/// WeaponSlotNext / Previous and ToggleWeaponSlotNext / Prev that tutorials name for them the
+		/// right and left arrows, menus closed by Escape. Descend is LeftControl, as a vehicle's.
+		/// Nothing in the code gives the others: they are chosen here.
 		/// </summary>
 		public override KeyDef GetDefault(KeyInputsFtd input)
 		{
@@ -142,6 +144,12 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.USE_CLICK_BACK: return new KeyDef(KeyCode.Mouse3, KeyMod.None);
 				case KeyInputsFtd.USE_CLICK_BACK2: return new KeyDef(KeyCode.Mouse4, KeyMod.None);
 				case KeyInputsFtd.Undo: return new KeyDef(KeyCode.Z, KeyMod.Ctrl);
+				case KeyInputsFtd.WeaponSelectionJostleRight: return new KeyDef(KeyCode.RightArrow, KeyMod.None);
+				case KeyInputsFtd.WeaponSelectionJostleLeft: return new KeyDef(KeyCode.LeftArrow, KeyMod.None);
+				case KeyInputsFtd.WeaponSlotNext: return new KeyDef(KeyCode.RightArrow, KeyMod.None);
+				case KeyInputsFtd.WeaponSlotPrevious: return new KeyDef(KeyCode.LeftArrow, KeyMod.None);
+				case KeyInputsFtd.ToggleWeaponSlotNext: return new KeyDef(KeyCode.RightArrow, KeyMod.None);
+				case KeyInputsFtd.ToggleWeaponSlotPrev: return new KeyDef(KeyCode.LeftArrow, KeyMod.None);
 				default: return new KeyDef(KeyCode.None, KeyMod.None);
 			}
 		}
