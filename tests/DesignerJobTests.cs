@@ -153,7 +153,7 @@ namespace Tests
 			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Concat(new[]
 			{
 				Click(0, 1, 0, 0, 4), Click(1, 1, 0, 0, 5), Click(2, 1, 0, 0, 6), Click(2, 1, 0, 1, 5),
-				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"),
+				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"), Ui.Click("Override and allow save"),
 				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", "My boat"), Ui.Click("as My boat"), Ui.NotSee("Name your vehicle"),
 				Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Tester"),
 				Ui.Step("TreePick", "Label", "My boat"), Ui.Click("Load My boat"), Ui.Step("SeeVehicles", "Name", "My boat", "Count", 2, "Blocks", 5),
@@ -201,7 +201,7 @@ namespace Tests
 			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Concat(new[]
 			{
 				Click(0, 5, 0, 0, 3), Click(0, 1, 0, 1, 3),
-				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"),
+				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"), Ui.Click("Override and allow save"),
 				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", ""), Ui.Click("Invalid file name"), Ui.Frames(10),
 				Ui.See("Name your vehicle"), GameRun.Step("CloseGame")
 			}).ToArray());
