@@ -9,7 +9,8 @@ namespace Tests
 	/// <summary>
 	/// Story missions, through the UI from the main menu on the shipped planet (Neter's two missions): the locked
 	/// second mission refuses, the first plays to a debrief with a result, with both fleets on the field and its mission time
-	/// running, restarts, and returns to mission setup; and a won mission is recorded as completed, which unlocks the next.
+	/// running, restarts, and returns to mission setup; left to run, the fleets' fire decides it; and a won mission is
+	/// recorded as completed, which unlocks the next.
 	/// </summary>
 	public class MissionJobTests
 	{
@@ -48,15 +49,14 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
-		[Fact(Skip = "Placed 2.5 m above the board's ground at sea level (AdjustToTerrainHeight.cs:174), the boats drop and tumble "
-			+ "for good (no water drag; Vehicle.CheckIfUnderLand) and never hold an aim: see README, shipped data")]
-		public void FirstContact_LeftToRun_IsWonByTheFleetsFire_AndUnlocksTheNext()
+		[Fact]
+		public void FirstContact_LeftToRun_IsDecidedByTheFleetsFire()
 		{
-			// Left alone, the fleets' own detection and fire decide the mission: the win's debrief gives the time taken.
-			GameRun run = GameRun.Script(Frames * 2, ToLoadout.Concat(new[] {
-				Ui.Click("Launch mission"), Ui.See("The mission is complete", 6000), Ui.See("Time taken"), Ui.NotSee("Time taken 0s", 1),
-				Ui.Click("Main menu"), Ui.Click("Singleplayer"), Ui.Click("Story missions"), Ui.Click("Mission select"),
-				Ui.Click("Second contact"), GameRun.Step("CloseGame") }).ToArray());
+			// Left alone, the fleets' own detection and fire decide the mission, won or lost as the shells fall (a won
+			// mission unlocking the next is WonMission_IsCompletedAndUnlocksTheNext): its debrief gives the time taken.
+			GameRun run = GameRun.Script(Frames * 3, ToLoadout.Concat(new[] {
+				Ui.Click("Launch mission"), Ui.See("Time taken", Frames * 3 - 400), Ui.See("The mission", 1),
+				Ui.NotSee("Time taken 0s", 1), GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 	}

@@ -1,5 +1,6 @@
 // Replacement for the framework's VehicleForces, written from its callers.
 using System.Collections.Generic;
+using SeltaVel.Core.UniverseRepresentation;
 using UnityEngine;
 
 namespace SeltaVel.Common.Forces
@@ -11,6 +12,9 @@ namespace SeltaVel.Common.Forces
 	public class VehicleForces : IVehicleForces
 	{
 		private readonly List<IVehicleForce> _requested;
+
+		// The total last pushed to the rigidbody, which it applies in its coming step.
+		private VehicleTotalForceCopy _pushed;
 
 		public VehicleForces(int capacity)
 		{
@@ -113,26 +117,36 @@ namespace SeltaVel.Common.Forces
 		}
 
 		/// <summary>
-		/// Adds the drag to the forces added up, with the torque of the drag acting where the drag
-		/// calculation put it, and gives the total to apply.
+		/// Adds the drag to the forces added up, each axis's drag acting where the drag calculation put
+		/// it (so drag off the centre of mass turns the body), and gives the total to apply.
 		/// </summary>
-		public VehicleTotalForceCopy AddDragForceToCalculation(Drags drags, Vector3 velocity, float mass, Vector3 globalCentreOfMass, Vector3 localCentreOfMass, object gameObject)
+		public VehicleTotalForceCopy AddDragForceToCalculation(Drags drags, Vector3 velocity, float mass, Vector3 globalCentreOfMass, Vector3 localCentreOfMass, ITransformer gameObject)
 		{
 			DragForce = drags ?? new Drags();
-			Vector3 drag = DragForce.GlobalDragForces;
-			// Drag slows the body and never reverses it: at most the force that stops it in one fixed step.
-			float stopping = mass * velocity.magnitude / Time.fixedDeltaTime;
-			if (drag.magnitude > stopping)
+			// The total pushed last time reaches the body in the coming physics step, before this one: the drag works on
+			// the velocity the body will have then.
+			VehicleTotalForceCopy pending = _pushed;
+			_pushed = null;
+			if (pending != null && mass > 0f)
 			{
-				drag = drag.normalized * stopping;
+				velocity += pending.Force / mass * Time.fixedDeltaTime;
 			}
-			Vector3 force = CalculatedForce.Force + drag;
-			Vector3 torque = CalculatedForce.Torque;
-			if (drag != Vector3.zero && DragForce.GlobalPositionOfZDragApplication != Vector3.zero)
+			Quaternion rotation = gameObject != null ? gameObject.SafeRotation : Quaternion.identity;
+			Vector3 localVelocity = Quaternion.Inverse(rotation) * velocity;
+			Vector3 localDrag = DragForce.LocalDragForces;
+			Vector3[] positions = { DragForce.LocalPositionOfXDragApplication, DragForce.LocalPositionOfYDragApplication, DragForce.LocalPositionOfZDragApplication };
+			Vector3 localTorque = Vector3.zero;
+			for (int axis = 0; axis < 3; axis++)
 			{
-				torque += Vector3.Cross(DragForce.GlobalPositionOfZDragApplication - globalCentreOfMass, drag);
+				// Drag slows the body and never reverses it: along each axis it works against the motion, at most with the
+				// force that stops it in one fixed step.
+				float stopping = mass * localVelocity[axis] / Time.fixedDeltaTime;
+				Vector3 axisDrag = Vector3.zero;
+				axisDrag[axis] = stopping > 0f ? Mathf.Clamp(localDrag[axis], -stopping, 0f) : Mathf.Clamp(localDrag[axis], 0f, -stopping);
+				localDrag[axis] = axisDrag[axis];
+				localTorque += Vector3.Cross(positions[axis] - localCentreOfMass, axisDrag);
 			}
-			return new VehicleTotalForceCopy(force, torque);
+			return new VehicleTotalForceCopy(CalculatedForce.Force + rotation * localDrag, CalculatedForce.Torque + rotation * localTorque);
 		}
 
 		/// <summary>
@@ -146,6 +160,7 @@ namespace SeltaVel.Common.Forces
 			}
 			rigidbody.AddForce(forces.Force);
 			rigidbody.AddTorque(forces.Torque);
+			_pushed = forces;
 		}
 
 		public void CleanUpOnDestroy()

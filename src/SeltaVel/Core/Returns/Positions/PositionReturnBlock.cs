@@ -50,10 +50,6 @@ namespace SeltaVel.Core.Returns.Positions
 				{
 					return Vector3.zero;
 				}
-				if (Requirement == PositionReturnBlockValidRequirement.CentreOnly)
-				{
-					return Block.GetConstructableOrSubConstructable().SafePosition;
-				}
 				Vector3 position = Block.GameWorldPosition;
 				if (_errorFunction != null)
 				{
