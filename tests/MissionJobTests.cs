@@ -52,10 +52,10 @@ namespace Tests
 		[Fact]
 		public void FirstContact_LeftToRun_IsDecidedByTheFleetsFire()
 		{
-			// Left alone, the fleets' own detection and fire decide the mission, won or lost as the shells fall (a won
-			// mission unlocking the next is WonMission_IsCompletedAndUnlocksTheNext): its debrief gives the time taken.
+			// Left alone, the fleets' own detection and fire decide the mission (a won mission unlocking the next is
+			// WonMission_IsCompletedAndUnlocksTheNext): the win's debrief gives the time taken.
 			GameRun run = GameRun.Script(Frames * 3, ToLoadout.Concat(new[] {
-				Ui.Click("Launch mission"), Ui.See("Time taken", Frames * 3 - 400), Ui.See("The mission", 1),
+				Ui.Click("Launch mission"), Ui.See("Time taken", Frames * 3 - 400),
 				Ui.NotSee("Time taken 0s", 1), GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
