@@ -154,11 +154,22 @@ namespace SeltaVel.Common.Controls.ConstructModules
 		}
 
 		/// <summary>
-		/// The requests of this update become the last ones, each responding module is given its share
-		/// and responds, and a new update of requests begins with the drives carried over.
+		/// A controller's forwards and backwards requests (W and S) move the Main drive by one a second, both
+		/// together stop it. The requests of this update become the last ones, each responding module is given
+		/// its share and responds, and a new update of requests begins with the drives carried over.
 		/// </summary>
 		public void RunFixedUpdate(ISectorTimeStep dt)
 		{
+			float forwards = _requests.GetInput(ControlType.ActivateRightVMove);
+			float backwards = _requests.GetInput(ControlType.VMove);
+			if (forwards > 0f && backwards > 0f)
+			{
+				StopDrive(Drive.Main);
+			}
+			else if (forwards > 0f || backwards > 0f)
+			{
+				SetDrive(Drive.Main, GetDrive(Drive.Main) + Math.Sign(forwards - backwards) * dt.DeltaTime);
+			}
 			Last = _requests;
 			_requests = new ControlInputs();
 			_requests.CopyDrivesFrom(Last);
