@@ -16,9 +16,9 @@ namespace Tests
 	/// <summary>
 	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
 	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and "Build
-	/// your boat" runs its first steps, both restart from the in-game menu, "Build your boat" and "Automate your boat" run
-	/// their building steps with the help key, and qualification, opened from the main menu,
-	/// tests a shipped vehicle to a result on its Monitor.
+	/// your boat" runs its first steps, both restart from the in-game menu, Captain your boat seats the avatar and raises
+	/// Main drive with its keys, "Build your boat" and "Automate your boat" run their building steps with the help key,
+	/// and qualification, opened from the main menu, tests a shipped vehicle to a result on its Monitor.
 	/// </summary>
 	public class LearningJobTests
 	{
@@ -51,6 +51,16 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Tutorial: 1 steps done, now on: Press <<W>> to move forwards.", run.Output);
 			Assert.Contains("Tutorial: 2 steps done, now on: Press <<S>> to move backwards.", run.Output);
+		}
+
+		[Fact]
+		public void CaptainYourBoat_SitsInItsChairAndRaisesMainDriveWithTheShipsWheel()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Captain your boat in combat"),
+				Ui.Step("TutorialStepsDone", "Count", 2), Ui.Step("LookAtTutorialMarker"), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
+				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Tutorial: 4 steps done, now on: You'll see that <<Main drive>> is listed as 100%", run.Output);
 		}
 
 		[Fact]
@@ -131,6 +141,19 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no tutorial with " + Count + " steps done";
+		}
+	}
+
+	/// <summary>Turns the avatar's view to the marker of the running tutorial's step, as moving the mouse would (the engine stand-in's mouse stays still).</summary>
+	public class LookAtTutorialMarker : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			TutorialFramework tutorial = TutorialViewer.i.Framework;
+			Vector3 marker = tutorial.ConstructOfInterest.AllBasicsRestricted.LocalToGlobal((Vector3)tutorial.Snippets.First(s => !s.IsCompleted).MarkerPosition.Value);
+			Transform camera = SeltaVel.Ftd.Avatar.ClientInterface.GetInterface().Get_I_All_Movement().GetCamTransform();
+			camera.rotation = Quaternion.LookRotation(marker - camera.position);
+			return InstructionState.Done;
 		}
 	}
 
