@@ -52,11 +52,12 @@ namespace Tests
 		[Fact]
 		public void FirstContact_LeftToRun_IsDecidedByTheFleetsFire()
 		{
-			// Left alone, the fleets' own detection and fire decide the mission (a won mission unlocking the next is
-			// WonMission_IsCompletedAndUnlocksTheNext): the win's debrief gives the time taken.
+			// Left alone, the fleets' own detection and fire decide the mission, won or lost (a won mission unlocking the
+			// next is WonMission_IsCompletedAndUnlocksTheNext): the debrief's main menu is up, and the in-game menu gives
+			// the mission's time taken.
 			GameRun run = GameRun.Script(Frames * 3, ToLoadout.Concat(new[] {
-				Ui.Click("Launch mission"), Ui.See("Time taken", Frames * 3 - 400),
-				Ui.NotSee("Time taken 0s", 1), GameRun.Step("CloseGame") }).ToArray());
+				Ui.Click("Launch mission"), Ui.See("Main menu", Frames * 3 - 600), Ui.Event("GameMenuDesired"),
+				Ui.See("Mission time"), Ui.NotSee("Mission time: 0:00", 1), GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 	}
