@@ -23,6 +23,11 @@
 //  - Ui.GuiClick(label): waits until an immediate-GUI button or toggle (GUI, GUILayout: the qualification screens, the
 //    planet editor's tabs, the file trees drawn in them) of that label (matched as Ui.Click's) was drawn in the last
 //    frame, then clicks it: the engine stand-in's GUI answers as clicked, once, the next time it is drawn.
+//  - Ui.GuiType(shown, text): types the text into the next immediate-GUI text field drawn showing the shown text ("" for
+//    an empty one), waiting until one takes it.
+//  - Ui.Mouse(x, y): puts the mouse at that point of the screen (pixels from the bottom left; the immediate GUI's y is
+//    Screen.height - y), so a Ui.Key("Mouse0") clicks the GUI button under it, or the game's own mouse reading sees it.
+//  - Ui.MouseMove(x, y, frames): moves the mouse by the axes "Mouse X" and "Mouse Y" for the frames (1 by default).
 //  - Ui.Press(path) / Ui.Press(path, option): waits until the scene's object at the path (its root object's name first,
 //    e.g. "BootMenu/ButtonPanel/Play") is up, then presses its uGUI Button (its onClick, what a click does), or picks
 //    the option of that text in its Dropdown.
@@ -116,6 +121,21 @@ namespace Tests
 		public static string GuiClick(string text, int maxFrames = DefaultFrames)
 		{
 			return Step("UiGuiClick", "Label", text, "MaxFrames", maxFrames);
+		}
+
+		public static string GuiType(string shown, string text, int maxFrames = DefaultFrames)
+		{
+			return Step("UiGuiType", "Label", shown, "Text", text, "MaxFrames", maxFrames);
+		}
+
+		public static string Mouse(float x, float y)
+		{
+			return Step("UiMouse", "X", x, "Y", y);
+		}
+
+		public static string MouseMove(float x, float y, int frames = 1)
+		{
+			return Step("UiMouse", "X", x, "Y", y, "Frames", frames, "Move", true);
 		}
 
 		public static string Press(string path, string option = "", int maxFrames = DefaultFrames)
@@ -343,6 +363,67 @@ namespace Tests
 	}
 
 	/// <summary>Clicks the immediate-GUI button or toggle of the label when it is next drawn.</summary>
+	/// <summary>Puts the mouse at a point of the screen, or moves it by the mouse axes for a number of frames.</summary>
+	public class UiMouse : AbstractBootInstruction
+	{
+		public float X { get; set; }
+		public float Y { get; set; }
+		public int Frames { get; set; } = 1;
+		public bool Move { get; set; }
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			if (!Move)
+			{
+				UnityEngine.Input.SetMousePosition(new UnityEngine.Vector3(X, Y, 0f));
+				return InstructionState.Done;
+			}
+			UnityEngine.Input.SetAxis("Mouse X", X);
+			UnityEngine.Input.SetAxis("Mouse Y", Y);
+			if (_frames++ < Frames)
+			{
+				return InstructionState.InProgress;
+			}
+			UnityEngine.Input.SetAxis("Mouse X", 0f);
+			UnityEngine.Input.SetAxis("Mouse Y", 0f);
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>Types the text into the next immediate-GUI text field drawn showing the label.</summary>
+	public class UiGuiType : UiStep
+	{
+		public string Text { get; set; } = "";
+		bool _asked;
+
+		protected override bool Try()
+		{
+			if (!_asked)
+			{
+				AdvLogger.LogInfo("UI driver: typing \"" + Text + "\" into the GUI text field showing \"" + Label + "\"", LogOptions.ConsoleText);
+				UnityEngine.GUI.Type(Label, Text);
+				_asked = true;
+			}
+			return !UnityEngine.GUI.TypePending;
+		}
+
+		public override InstructionState Run()
+		{
+			InstructionState state = base.Run();
+			if (state == InstructionState.FailedAndAbortSequence)
+			{
+				UnityEngine.GUI.Type(null, null);
+			}
+			return state;
+		}
+
+		protected override string Describe()
+		{
+			return "no GUI text field showing \"" + Label + "\" drawn to type into";
+		}
+	}
+
 	public class UiGuiClick : UiStep
 	{
 		bool _asked;

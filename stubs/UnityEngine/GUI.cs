@@ -1,6 +1,9 @@
-// Stand-in for the engine's GUI, written from its callers: lays out nothing; a button or toggle is clicked only when a
-// run asks for a click on a control of its text (Click): the next one drawn with that text answers as clicked, once.
-// The texts of the buttons and toggles drawn in the last frame are kept (Drawn), so a run can look for one.
+// Stand-in for the engine's GUI, written from its callers: lays out nothing; a button or toggle is clicked when a run
+// asks for a click on a control of its text (Click): the next one drawn with that text answers as clicked, once. A
+// button drawn at a rect also answers the frame the left mouse button goes down with the mouse inside it (in the
+// GUI's coordinates: from the top left, through the GUI matrix and the groups begun), the first one drawn there. A text
+// field answers a run's typing (Type): the next one drawn showing the given text returns the typed text, once. The
+// texts of the buttons and toggles drawn in the last frame are kept (Drawn), so a run can look for one.
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +19,10 @@ namespace UnityEngine
 		private static string s_Click;
 		private static readonly List<string> s_Drawn = new List<string>();
 		private static int s_DrawnFrame;
+		private static string s_TypeShown;
+		private static string s_TypeText;
+		private static int s_MouseTakenFrame = -1;
+		private static readonly Stack<Vector2> s_Groups = new Stack<Vector2>();
 
 		// Part of the stand-in with no engine counterpart: a run clicks the next button or toggle drawn with this text
 		// (null takes a click back).
@@ -62,6 +69,49 @@ namespace UnityEngine
 			return content != null && Clicked(content.text);
 		}
 
+		// True once, the frame the left mouse button goes down, for the first enabled control drawn under the mouse.
+		private static bool MousePressedIn(Rect position)
+		{
+			if (!enabled || !Input.GetMouseButtonDown(0) || s_MouseTakenFrame == Time.frameCount)
+			{
+				return false;
+			}
+			Vector3 mouse = matrix.inverse.MultiplyPoint3x4(new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y, 0f));
+			Vector2 offset = s_Groups.Count > 0 ? s_Groups.Peek() : Vector2.zero;
+			if (!position.Contains(new Vector2(mouse.x - offset.x, mouse.y - offset.y)))
+			{
+				return false;
+			}
+			s_MouseTakenFrame = Time.frameCount;
+			return true;
+		}
+
+		// Part of the stand-in with no engine counterpart: a run types the text into the next text field drawn showing
+		// the shown text (null takes it back).
+		public static void Type(string shown, string text)
+		{
+			s_TypeShown = shown;
+			s_TypeText = text;
+		}
+
+		// Part of the stand-in with no engine counterpart: true while typing asked for has not been taken.
+		public static bool TypePending
+		{
+			get { return s_TypeShown != null; }
+		}
+
+		// The text a text field drawn showing this text returns; GUILayout's fields ask it too.
+		internal static string Typed(string text)
+		{
+			if (s_TypeShown == null || (text ?? "") != s_TypeShown || !enabled)
+			{
+				return text;
+			}
+			s_TypeShown = null;
+			changed = true;
+			return s_TypeText;
+		}
+
 		public static GUISkin skin
 		{
 			get
@@ -105,18 +155,26 @@ namespace UnityEngine
 
 		public static void BeginGroup(Rect position)
 		{
+			Vector2 offset = s_Groups.Count > 0 ? s_Groups.Peek() : Vector2.zero;
+			s_Groups.Push(new Vector2(offset.x + position.x, offset.y + position.y));
 		}
 
 		public static void BeginGroup(Rect position, GUIStyle style)
 		{
+			BeginGroup(position);
 		}
 
 		public static void BeginGroup(Rect position, string text, GUIStyle style)
 		{
+			BeginGroup(position);
 		}
 
 		public static void EndGroup()
 		{
+			if (s_Groups.Count > 0)
+			{
+				s_Groups.Pop();
+			}
 		}
 
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
@@ -172,37 +230,37 @@ namespace UnityEngine
 
 		public static string TextField(Rect position, string text)
 		{
-			return text;
+			return Typed(text);
 		}
 
 		public static string TextField(Rect position, string text, int maxLength)
 		{
-			return text;
+			return Typed(text);
 		}
 
 		public static string TextField(Rect position, string text, GUIStyle style)
 		{
-			return text;
+			return Typed(text);
 		}
 
 		public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
 		{
-			return text;
+			return Typed(text);
 		}
 
 		public static string TextArea(Rect position, string text)
 		{
-			return text;
+			return Typed(text);
 		}
 
 		public static string TextArea(Rect position, string text, GUIStyle style)
 		{
-			return text;
+			return Typed(text);
 		}
 
 		public static string PasswordField(Rect position, string password, char maskChar)
 		{
-			return password;
+			return Typed(password);
 		}
 
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
@@ -348,32 +406,32 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, string text)
 		{
-			return Clicked(text);
+			return Clicked(text) || MousePressedIn(position);
 		}
 
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
-			return Clicked(text);
+			return Clicked(text) || MousePressedIn(position);
 		}
 
 		public static bool Button(Rect position, GUIContent content)
 		{
-			return Clicked(content);
+			return Clicked(content) || MousePressedIn(position);
 		}
 
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)
 		{
-			return Clicked(content);
+			return Clicked(content) || MousePressedIn(position);
 		}
 
 		public static bool Button(Rect position, Texture image)
 		{
-			return false;
+			return MousePressedIn(position);
 		}
 
 		public static bool Button(Rect position, Texture image, GUIStyle style)
 		{
-			return false;
+			return MousePressedIn(position);
 		}
 
 		public static bool RepeatButton(Rect position, string text)

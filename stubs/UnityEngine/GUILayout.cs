@@ -1,5 +1,5 @@
 // Stand-in for the engine's GUILayout, written from its callers: lays out nothing; its buttons and toggles are clicked
-// as the GUI stand-in's are, by a run's click on their text.
+// as the GUI stand-in's are, by a run's click on their text, and its text fields take a run's typing as the GUI's do.
 using System;
 
 namespace UnityEngine
@@ -50,15 +50,15 @@ namespace UnityEngine
 		public static void FlexibleSpace() { }
 		public static void Space(float pixels) { }
 
-		public static string TextField(string text, params GUILayoutOption[] options) { return text; }
-		public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return text; }
-		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
-		public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] options) { return text; }
-		public static string TextArea(string text, params GUILayoutOption[] options) { return text; }
-		public static string TextArea(string text, int maxLength, params GUILayoutOption[] options) { return text; }
-		public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options) { return text; }
-		public static string TextArea(string text, int maxLength, GUIStyle style, params GUILayoutOption[] options) { return text; }
-		public static string PasswordField(string password, char maskChar, params GUILayoutOption[] options) { return password; }
+		public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextField(string text, int maxLength, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextArea(string text, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextArea(string text, int maxLength, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextArea(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string TextArea(string text, int maxLength, GUIStyle style, params GUILayoutOption[] options) { return GUI.Typed(text); }
+		public static string PasswordField(string password, char maskChar, params GUILayoutOption[] options) { return GUI.Typed(password); }
 
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb, params GUILayoutOption[] options) { return value; }

@@ -1,7 +1,8 @@
 // Stand-in for the engine's Input, written from its callers: keys and mouse buttons are those a run presses and
 // releases (PressKey, ReleaseKey), read as the engine reads its input at a frame's start: down in the frame after the
-// press, held until the release, up in the frame after the release. The mouse stays still; axes and named buttons
-// read nothing.
+// press, held until the release, up in the frame after the release. The mouse is where a run puts it
+// (SetMousePosition), and an axis reads what a run sets it to (SetAxis: "Mouse X", "Mouse Y"); named buttons read
+// nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,6 +12,8 @@ namespace UnityEngine
 		// The frame each key went down in, and the frame it went up in once released.
 		private static readonly Dictionary<KeyCode, int> s_DownFrame = new Dictionary<KeyCode, int>();
 		private static readonly Dictionary<KeyCode, int> s_UpFrame = new Dictionary<KeyCode, int>();
+		private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+		private static Vector3 s_MousePosition;
 
 		// Part of the stand-in with no engine counterpart: a run presses a key or mouse button (KeyCode.Mouse0 on).
 		public static void PressKey(KeyCode key)
@@ -28,9 +31,23 @@ namespace UnityEngine
 			}
 		}
 
+		// Part of the stand-in with no engine counterpart: a run moves the mouse to a point of the screen (pixels, from
+		// its bottom left corner).
+		public static void SetMousePosition(Vector3 position)
+		{
+			s_MousePosition = position;
+		}
+
+		// Part of the stand-in with no engine counterpart: a run sets an axis (the mouse's movement in a frame, "Mouse X"
+		// and "Mouse Y"), read until it is set again.
+		public static void SetAxis(string axisName, float value)
+		{
+			s_Axes[axisName] = value;
+		}
+
 		public static Vector3 mousePosition
 		{
-			get { return Vector3.zero; }
+			get { return s_MousePosition; }
 		}
 
 		public static Vector2 mouseScrollDelta
@@ -103,7 +120,13 @@ namespace UnityEngine
 		public static bool GetButton(string buttonName) { return false; }
 		public static bool GetButtonDown(string buttonName) { return false; }
 		public static bool GetButtonUp(string buttonName) { return false; }
-		public static float GetAxis(string axisName) { return 0f; }
-		public static float GetAxisRaw(string axisName) { return 0f; }
+
+		public static float GetAxis(string axisName)
+		{
+			float value;
+			return s_Axes.TryGetValue(axisName, out value) ? value : 0f;
+		}
+
+		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 	}
 }
