@@ -54,6 +54,22 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>
+		/// Escape at the main menu leaves it up; with the launcher up, Escape closes the launcher and the main menu is
+		/// there. The run goes through the boot menu and splash screen: with the splash screen turned off by a boot
+		/// script, the launcher's copy of the boot menu would load the main menu again.
+		/// </summary>
+		[Fact]
+		public void MainMenu_EscapeLeavesItUp_WithTheLauncherUpEscapeClosesTheLauncher()
+		{
+			GameRun run = new GameRun { BeforeLaunch = Ui.BeforeLaunch(Ui.Press("BootMenu/ButtonPanel/Play"), Ui.Frames(100), Ui.Key("Mouse0")) };
+			string script = Path.Combine(run.Folder, "script.json");
+			File.WriteAllText(script, "{\"Instructions\":[" + string.Join(",", Steps(Ui.Escape(), Ui.Frames(10), Ui.Click("Return to launcher"),
+				Ui.Escape(), Ui.Gone("BootMenu(Clone)"), Ui.See("Return to launcher"))) + "]}");
+			run.Run(Frames, script);
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
 		[Fact]
 		public void BootMenu_ExitClosesTheGame()
 		{

@@ -15,7 +15,8 @@
 //    up / gone, without pressing anything.
 //  - Ui.Event(name): raises the game event GameEvents.<name> (what the game's input code does for a key, e.g.
 //    "GameMenuDesired"); Ui.Call(type, method): calls a static method without arguments (an input branch).
-//  - Ui.Escape(): the Escape key (GuiDisplayer.EscapePressed: the last GUI shown is told, or the game menu is asked for).
+//  - Ui.Escape(): Ui.Key("Escape"), read by the GUI displayer (the GUI shown last is told, or the game menu is asked
+//    for) and by any other key reading of the game.
 //  - Ui.Frames(n): waits n frames.
 //  - Ui.Key(key, frames): presses the key or mouse button of that KeyCode name ("W", "LeftShift", "Mouse0"), holds it
 //    for the frames (1 by default) and releases it: the engine stand-in's Input reports it down in the next frame, held
@@ -31,6 +32,7 @@
 //  - Ui.Press(path) / Ui.Press(path, option): waits until the scene's object at the path (its root object's name first,
 //    e.g. "BootMenu/ButtonPanel/Play") is up, then presses its uGUI Button (its onClick, what a click does), or picks
 //    the option of that text in its Dropdown.
+//  - Ui.Gone(path): waits until the scene has no object at the path (a uGUI menu closed, e.g. "BootMenu(Clone)").
 // A boot script's steps run once the game is launched (on the game clock, which the launch starts), after the boot
 // menu and the splash screen. Steps before that are given to the run as GameRun.BeforeLaunch = Ui.BeforeLaunch(steps):
 // the .NET runtime's startup hook (StartupHook, below) adds a behaviour (UiBeforeLaunch) that plays them, one a frame.
@@ -105,7 +107,7 @@ namespace Tests
 
 		public static string Escape()
 		{
-			return Step("UiEscape");
+			return Key("Escape");
 		}
 
 		public static string Frames(int frames)
@@ -141,6 +143,11 @@ namespace Tests
 		public static string Press(string path, string option = "", int maxFrames = DefaultFrames)
 		{
 			return Step("UiPress", "Label", path, "Option", option, "MaxFrames", maxFrames);
+		}
+
+		public static string Gone(string path, int maxFrames = DefaultFrames)
+		{
+			return Step("UiGone", "Label", path, "MaxFrames", maxFrames);
 		}
 
 		/// <summary>The steps to play before the game is launched, for GameRun.BeforeLaunch.</summary>
@@ -306,17 +313,6 @@ namespace Tests
 			}
 			AdvLogger.LogInfo("UI driver: calling " + Type + "." + Method, LogOptions.ConsoleText);
 			method.Invoke(null, null);
-			return InstructionState.Done;
-		}
-	}
-
-	/// <summary>The Escape key: the GUI displayer's own branch for it (the engine stand-in has no keyboard).</summary>
-	public class UiEscape : AbstractBootInstruction
-	{
-		public override InstructionState Run()
-		{
-			AdvLogger.LogInfo("UI driver: Escape", LogOptions.ConsoleText);
-			GuiDisplayer.GetSingleton().EscapePressed();
 			return InstructionState.Done;
 		}
 	}
@@ -489,6 +485,20 @@ namespace Tests
 		protected override string Describe()
 		{
 			return Option.Length > 0 ? "no option \"" + Option + "\" in \"" + Label + "\" to pick" : "no button \"" + Label + "\" to press";
+		}
+	}
+
+	/// <summary>Waits until the scene has no object at the path (Label).</summary>
+	public class UiGone : UiStep
+	{
+		protected override bool Try()
+		{
+			return GameObject.Find(Label) == null;
+		}
+
+		protected override string Describe()
+		{
+			return "\"" + Label + "\" still in the scene";
 		}
 	}
 

@@ -1,5 +1,6 @@
 // Stand-in for the engine's GUISkin, written from its callers: a set of named styles.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -83,12 +84,18 @@ namespace UnityEngine
 			return null;
 		}
 
+		private static readonly HashSet<string> s_Warned = new HashSet<string>();
+
 		public GUIStyle GetStyle(string styleName)
 		{
 			GUIStyle style = FindStyle(styleName);
 			if (style == null)
 			{
-				Debug.LogWarning("Unable to find style '" + styleName + "' in skin '" + name + "'");
+				// Drawn each frame, a missing style is told once.
+				if (s_Warned.Add(styleName))
+				{
+					Debug.LogWarning("Unable to find style '" + styleName + "' in skin '" + name + "'");
+				}
 				return GUIStyle.none;
 			}
 			return style;

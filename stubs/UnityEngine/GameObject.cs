@@ -696,6 +696,21 @@ namespace UnityEngine
 			}
 		}
 
+		// Takes this hierarchy out of the scene as an asset (a prefab the start gives the engine): its behaviours run only in
+		// its copies.
+		internal void EngineMakeAsset()
+		{
+			m_IsAsset = true;
+			lock (s_Scene)
+			{
+				s_Scene.Remove(this);
+			}
+			foreach (Transform child in m_Transform.EngineChildList())
+			{
+				child.gameObject.EngineMakeAsset();
+			}
+		}
+
 		private void Register()
 		{
 			m_IsAsset = false;

@@ -1,6 +1,7 @@
 // Stand-in for the engine's Resources, written from its callers: the game's art is not shipped, so each load
 // hands back a blank placeholder of the asked type (the same one for the same path and type): a blank asset's
-// styles are empty and its loose art blank, a prefab's renderer has a blank material.
+// styles are empty and its loose art blank, a prefab's renderer has a blank material. A prefab the start makes
+// (EngineAddPrefab) is given for its path instead.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -38,6 +39,15 @@ namespace UnityEngine
 				s_Loaded[key] = found;
 			}
 			return found;
+		}
+
+		// A prefab of the build's resources that the start makes (its art is not shipped, its parts are): the object leaves the
+		// scene, and a load of the path, typed or not, gives it from now on.
+		public static void EngineAddPrefab(string path, GameObject prefab)
+		{
+			prefab.EngineMakeAsset();
+			s_Loaded[typeof(GameObject).FullName + "|" + path] = prefab;
+			s_Loaded[typeof(Object).FullName + "|" + path] = prefab;
 		}
 
 		private static Object Placeholder(string path, Type type)

@@ -105,7 +105,7 @@ namespace SeltaVel.BlueprintDesign
 				{
 					this.m_AllHighlightBlocks[k].transform.SetParent(this.m_FullDesignView.transform);
 				}
-				// The viewer shows the design only while the menu flag is false.
+				// The viewer shows the design until the menu flag becomes false.
 				ObjViewer.GetSingleton().BeginDisplay(this.m_FullDesignView.transform, this.m_BlueprintWindowDimension, () => !this.m_IsMenuActive._);
 				this.m_bDesignViewAlreadyInitialized = true;
 			}

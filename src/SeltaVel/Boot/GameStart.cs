@@ -56,6 +56,7 @@ namespace SeltaVel.Boot
 			// The player's avatar prefab: its art is not shipped, but the motor the avatar's movement looks up on it
 			// (bMovement: GetInterface<I_Motor>) is the game's own behaviour, which no code adds.
 			Resources.Load<GameObject>("R_Avatars/AvatarBase").AddComponent<SeltaVel.Ftd.Avatar.Movement.CharacterMotorCarriedWithConstruct>();
+			AddBootMenuPrefab();
 
 			// The scenes of the build, by the names the game loads them by; the engine opens the first before the first
 			// frame. The boot menu's Awake reads the boot script and goes on to the main menu when it turns the splash
@@ -104,11 +105,18 @@ namespace SeltaVel.Boot
 			return script.Instructions.Count == 0 ? 0 : 2;
 		}
 
-		/// <summary>
-		/// The boot menu scene: the menu's object with its BootMenu and the parts its Start looks up by name (the
-		/// buttons, the language drop-down with the three languages it offers, the feeds' scroll views).
-		/// </summary>
+		/// <summary>The boot menu scene: a copy of the boot menu prefab, under the prefab's name.</summary>
 		static void BuildBootMenu()
+		{
+			UnityEngine.Object.Instantiate(Resources.Load<GameObject>("BootMenu")).name = "BootMenu";
+		}
+
+		/// <summary>
+		/// The boot menu prefab ("BootMenu", which the main menu's launcher copies too): the menu's object with its BootMenu
+		/// and the parts its Start looks up by name (the buttons, the language drop-down with the three languages it
+		/// offers, the feeds' scroll views). BootMenu is added once the object is a prefab, so it runs only in copies.
+		/// </summary>
+		static void AddBootMenuPrefab()
 		{
 			GameObject menu = new GameObject("BootMenu");
 			Part(menu, "Panel/Scroll View").AddComponent<ScrollRect>();
@@ -123,6 +131,7 @@ namespace SeltaVel.Boot
 				Part(menu, "ButtonPanel/" + button).AddComponent<Button>();
 			}
 			Part(menu, "ButtonPanel/Language").AddComponent<Dropdown>().AddOptions(new List<string> { "English", "Russian", "Japanese" });
+			Resources.EngineAddPrefab("BootMenu", menu);
 			menu.AddComponent<SeltaVel.BootMenu.BootMenu>();
 		}
 

@@ -17,6 +17,9 @@ namespace SeltaVel.Ui.Displayer
 
 		protected readonly List<GuiAbstractBase> _active = new List<GuiAbstractBase>();
 
+		/// <summary>The GUIs shown, of either kind, in the order they were shown.</summary>
+		protected readonly List<object> _shown = new List<object>();
+
 		public IReadOnlyList<IGui_GuiSystem> ActiveGuis
 		{
 			get { return _active; }
@@ -27,12 +30,14 @@ namespace SeltaVel.Ui.Displayer
 			if (!_active.Contains(gui))
 			{
 				_active.Add(gui);
+				_shown.Add(gui);
 			}
 		}
 
 		public void Unregister(GuiAbstractBase gui)
 		{
 			_active.Remove(gui);
+			_shown.Remove(gui);
 		}
 
 		public void CloseAllUis()

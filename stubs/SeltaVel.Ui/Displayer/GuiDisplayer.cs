@@ -40,13 +40,21 @@ namespace SeltaVel.Ui.Displayer
 		}
 
 		/// <summary>
-		/// Escape: the GUI shown last is told (most close), and with none shown the game is asked for its menu.
+		/// Escape: the GUI shown last, of either kind, is told (most close), and with none shown the game is asked for its menu.
 		/// </summary>
 		public void EscapePressed()
 		{
-			if (_active.Count > 0)
+			if (_shown.Count > 0)
 			{
-				_active[_active.Count - 1].EscapePressed();
+				object last = _shown[_shown.Count - 1];
+				if (last is GuiAbstractBase gui)
+				{
+					gui.EscapePressed();
+				}
+				else
+				{
+					(last as IGui_Game)?.EscapePressed();
+				}
 			}
 			else
 			{
@@ -113,6 +121,7 @@ namespace SeltaVel.Ui.Displayer
 				return false;
 			}
 			_others.Add(gui);
+			_shown.Add(gui);
 			(gui as IGui_Game)?.OnActivateGui();
 			return true;
 		}
@@ -134,6 +143,7 @@ namespace SeltaVel.Ui.Displayer
 			{
 				return false;
 			}
+			_shown.Remove(gui);
 			(gui as IGui_Game)?.OnDeactivateGui();
 			return true;
 		}

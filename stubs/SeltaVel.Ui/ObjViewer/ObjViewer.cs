@@ -2,10 +2,14 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using SeltaVel.Core.Timing;
+using Object = UnityEngine.Object;
 
 namespace SeltaVel.Ui.ObjViewer
 {
-	/// <summary>Shows an object in a panel of the screen while a condition holds. The stand-in renders nothing; it keeps the object it shows.</summary>
+	/// <summary>Shows an object in a panel of the screen until it is ended or the condition given holds (callers: "keeps
+	/// showing until MenuActive becomes false"), looked at each frame; an ended display's object is removed. The stand-in
+	/// renders nothing; it keeps the object it shows.</summary>
 	public class ObjViewer
 	{
 		private static ObjViewer _instance;
@@ -14,9 +18,14 @@ namespace SeltaVel.Ui.ObjViewer
 
 		public Rect Panel { get; private set; }
 
-		public Func<bool> KeepDisplaying { get; private set; }
+		public Func<bool> StopDisplaying { get; private set; }
 
 		public float DistanceFromCamera = 5f;
+
+		private ObjViewer()
+		{
+			GameEvents.LateUpdate.RegWithEvent(() => GetDisplayedObject());
+		}
 
 		public static ObjViewer GetSingleton()
 		{
@@ -29,36 +38,32 @@ namespace SeltaVel.Ui.ObjViewer
 		}
 
 		/// <summary>Starts showing a thing: a transform or game object is shown as it is; anything else (or nothing) gets a fresh empty object to fill.</summary>
-		public void BeginDisplay(object toDisplay, Rect panel, Func<bool> keepDisplaying = null)
+		public void BeginDisplay(object toDisplay, Rect panel, Func<bool> stopDisplaying = null)
 		{
-			EndDisplay();
 			Transform transform = toDisplay as Transform;
-			GameObject gameObject = toDisplay as GameObject;
-			if (transform != null)
+			GameObject gameObject = transform != null ? transform.gameObject : toDisplay as GameObject;
+			if (gameObject == null || gameObject != _displayed)
 			{
-				_displayed = transform.gameObject;
+				EndDisplay();
 			}
-			else if (gameObject != null)
-			{
-				_displayed = gameObject;
-			}
-			else
-			{
-				_displayed = new GameObject(toDisplay == null ? "ObjViewer" : toDisplay.ToString());
-			}
+			_displayed = gameObject != null ? gameObject : new GameObject(toDisplay == null ? "ObjViewer" : toDisplay.ToString());
 			Panel = panel;
-			KeepDisplaying = keepDisplaying;
+			StopDisplaying = stopDisplaying;
 		}
 
 		public void EndDisplay()
 		{
+			if (_displayed != null)
+			{
+				Object.Destroy(_displayed);
+			}
 			_displayed = null;
-			KeepDisplaying = null;
+			StopDisplaying = null;
 		}
 
 		public GameObject GetDisplayedObject()
 		{
-			if (KeepDisplaying != null && !KeepDisplaying())
+			if (StopDisplaying != null && StopDisplaying())
 			{
 				EndDisplay();
 			}

@@ -35,6 +35,8 @@ namespace UnityEngine.UI
 		}
 
 		private int m_Value;
+		// Saved with the object, as the engine's are, so a copy of a prefab has its options.
+		[field: SerializeField]
 		public List<OptionData> options { get; set; } = new List<OptionData>();
 		public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
 		public Text captionText { get; set; }

@@ -15,5 +15,8 @@ namespace SeltaVel.Ui.Displayer.Types
 
 		/// <summary>Told by the displayer when it hides the GUI.</summary>
 		void OnDeactivateGui();
+
+		/// <summary>Told by the displayer when Escape goes down while this is the GUI shown last.</summary>
+		void EscapePressed();
 	}
 }

@@ -464,8 +464,8 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 		}
 
 		/// <summary>
-		/// This builds the preview object. The viewer stays visible only while no menu is active
-		/// over this window. A material is assigned only when the lookup finds one, so otherwise
+		/// This builds the preview object. The viewer shows it until this window is no longer
+		/// active. A material is assigned only when the lookup finds one, so otherwise
 		/// the renderer keeps its default.
 		/// </summary>
 		private void SetObjectToView()

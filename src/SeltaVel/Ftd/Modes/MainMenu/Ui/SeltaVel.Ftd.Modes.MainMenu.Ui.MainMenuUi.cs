@@ -110,6 +110,13 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			base.GuiSettings.PausesPlay = true;
 		}
 
+		/// <summary>
+		/// Left empty so Escape cannot close the main menu; nothing would bring it back.
+		/// </summary>
+		public override void EscapePressed()
+		{
+		}
+
 		protected override ConsoleWindow BuildInterface(string suggestedName = "")
 		{
 			// Stored so LateUpdateWhenActive can tell when the screen size changed after this
