@@ -6,7 +6,9 @@ using System.Reflection;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
+using Newtonsoft.Json.Linq;
 using SeltaVel.Ftd.Planets;
+using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Interpretters;
@@ -49,6 +51,35 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Equal("Test planet.planet", Planets(run));
 			Assert.Single(Directory.GetFiles(run.Home, "Test planet.world", SearchOption.AllDirectories));
+		}
+
+		/// <summary>
+		/// The editor's own controls: the planet named by typing into its Name box, a faction added and named, abbreviated
+		/// and described in its boxes, saved under another file name (the loader shows the typed name), deleted, and
+		/// loaded back with the planet.
+		/// </summary>
+		[Fact]
+		public void PlanetEditor_NamesThePlanetByTyping_AddsAFaction_SavesAndLoadsItBack()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"), Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
+				Ui.GuiType("Neter (edited instance)", "Coral Reach"),
+				Ui.GuiClick("Factions"), Ui.GuiClick("Add a new faction"), Ui.GuiType("Unnamed faction", "Raiders"),
+				Ui.GuiType("Unnamed", "RDR"), Ui.GuiType("Unwritten description", "Pirates of the reach"),
+				Ui.GuiClick("Settings"), Ui.GuiClick("Save"),
+				Ui.Type("Name your planet", "Reach"), Ui.Click("Save Coral Reach as Reach"), Ui.See("Save completed"), Ui.Click("Ok"),
+				Ui.GuiClick("Factions"), Ui.GuiClick("Delete faction"), Ui.Click("Yes"), Ui.Step("ExpectFactions", "Label", "Player, Enemy"),
+				// A planet of the identifier and version in use is not loaded again: the one in use gets a new identifier.
+				Ui.GuiClick("Settings"), Ui.GuiClick("Edit"), Ui.GuiClick("Generate a new GUID"), Ui.Click("Yes"), Ui.GuiClick("Load"), Ui.Step("PickInTree", "Label", "Reach"), Ui.See("Coral Reach"),
+				Ui.Click("Load Reach"), Ui.See("Planet Loaded"), Ui.Click("Ok"),
+				Ui.Step("ExpectPlanet", "Label", "Coral Reach"), Ui.Step("ExpectFactions", "Label", "Player, Enemy, Raiders"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			string folder = Path.GetDirectoryName(Directory.GetFiles(run.Home, "Reach.planet", SearchOption.AllDirectories).Single());
+			Assert.Equal("Coral Reach", (string)JObject.Parse(File.ReadAllText(Path.Combine(folder, "Reach.planet")))["Name"]["ScrapableEnglish"]);
+			JToken raiders = JObject.Parse(File.ReadAllText(Path.Combine(folder, "Reach.faction")))["Factions"].Single(f => (string)f["Name"] == "Raiders");
+			Assert.Equal("RDR", (string)raiders["AbreviatedName"]);
+			Assert.Equal("Pirates of the reach", (string)raiders["Description"]["ScrapableEnglish"]);
 		}
 
 		[Fact]
@@ -195,6 +226,25 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no entry \"" + Label + "\" to pick";
+		}
+	}
+
+	/// <summary>Waits until the planet's factions are those named, in order (", " between).</summary>
+	public class ExpectFactions : UiStep
+	{
+		protected override bool Try()
+		{
+			return FactionSpecifications.i != null && Shown() == Label;
+		}
+
+		static string Shown()
+		{
+			return string.Join(", ", FactionSpecifications.i.Factions.Select(f => f.Name));
+		}
+
+		protected override string Describe()
+		{
+			return "the planet's factions are " + (FactionSpecifications.i == null ? "none" : Shown()) + ", not " + Label + ",";
 		}
 	}
 

@@ -22,9 +22,11 @@
 //    until the release, up in the frame after the release, so the game's own key reading (KeyDef.IsKey) sees it.
 //  - Ui.GuiClick(label): waits until an immediate-GUI button or toggle (GUI, GUILayout: the qualification screens, the
 //    planet editor's tabs, the file trees drawn in them) of that label (matched as Ui.Click's) was drawn in the last
-//    frame, then clicks it: the engine stand-in's GUI answers as clicked, once, the next time it is drawn.
+//    frame, then clicks it: the engine stand-in's GUI answers as clicked, once, the next time it is drawn. A control
+//    named with GUI.SetNextControlName answers its name too: the planet editor's number boxes are named by their label,
+//    their minus and plus buttons by the label and " -" / " +" (e.g. "Probability (relative) +").
 //  - Ui.GuiType(shown, text): types the text into the next immediate-GUI text field drawn showing the shown text ("" for
-//    an empty one), waiting until one takes it.
+//    an empty one), or named so (as GuiClick's controls), waiting until one takes it.
 //  - Ui.Mouse(x, y): puts the mouse at that point of the screen (pixels from the bottom left; the immediate GUI's y is
 //    Screen.height - y), so a Ui.Key("Mouse0") clicks the GUI button under it, or the game's own mouse reading sees it.
 //  - Ui.MouseMove(x, y, frames): moves the mouse by the axes "Mouse X" and "Mouse Y" for the frames (1 by default).
@@ -401,7 +403,7 @@ namespace Tests
 		{
 			if (!_asked)
 			{
-				AdvLogger.LogInfo("UI driver: typing \"" + Text + "\" into the GUI text field showing \"" + Label + "\"", LogOptions.ConsoleText);
+				AdvLogger.LogInfo("UI driver: typing \"" + Text + "\" into the GUI text field showing or named \"" + Label + "\"", LogOptions.ConsoleText);
 				UnityEngine.GUI.Type(Label, Text);
 				_asked = true;
 			}
@@ -420,7 +422,7 @@ namespace Tests
 
 		protected override string Describe()
 		{
-			return "no GUI text field showing \"" + Label + "\" drawn to type into";
+			return "no GUI text field showing or named \"" + Label + "\" drawn to type into";
 		}
 	}
 

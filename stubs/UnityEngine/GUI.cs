@@ -2,8 +2,10 @@
 // asks for a click on a control of its text (Click): the next one drawn with that text answers as clicked, once. A
 // button drawn at a rect also answers the frame the left mouse button goes down with the mouse inside it (in the
 // GUI's coordinates: from the top left, through the GUI matrix and the groups begun), the first one drawn there. A text
-// field answers a run's typing (Type): the next one drawn showing the given text returns the typed text, once. The
-// texts of the buttons and toggles drawn in the last frame are kept (Drawn), so a run can look for one.
+// field answers a run's typing (Type): the next one drawn showing the given text returns the typed text, once. A control
+// named with SetNextControlName (the next button, toggle or text field drawn takes the name) answers a click or typing
+// asked for by its name as well. The texts (and names) of the buttons and toggles drawn in the last frame are kept
+// (Drawn), so a run can look for one.
 using System;
 using System.Collections.Generic;
 
@@ -44,9 +46,11 @@ namespace UnityEngine
 			get { return s_DrawnFrame >= Time.frameCount - 1 ? new List<string>(s_Drawn) : new List<string>(); }
 		}
 
-		// True once for the control a run clicks (a disabled one takes no click); GUILayout's controls ask it too.
+		// True once for the control a run clicks by its text or name (a disabled one takes no click); GUILayout's
+		// controls ask it too.
 		internal static bool Clicked(string text)
 		{
+			string name = TakeControlName();
 			if (s_DrawnFrame != Time.frameCount)
 			{
 				s_Drawn.Clear();
@@ -56,7 +60,11 @@ namespace UnityEngine
 			{
 				s_Drawn.Add(text);
 			}
-			if (s_Click == null || text != s_Click || !enabled)
+			if (name != null)
+			{
+				s_Drawn.Add(name);
+			}
+			if (s_Click == null || (text != s_Click && name != s_Click) || !enabled)
 			{
 				return false;
 			}
@@ -100,10 +108,19 @@ namespace UnityEngine
 			get { return s_TypeShown != null; }
 		}
 
-		// The text a text field drawn showing this text returns; GUILayout's fields ask it too.
+		// The name set for the control drawn now, taken so that it names no other.
+		private static string TakeControlName()
+		{
+			string name = s_NextControlName;
+			s_NextControlName = null;
+			return name;
+		}
+
+		// The text a text field drawn showing this text (or of the name asked for) returns; GUILayout's fields ask it too.
 		internal static string Typed(string text)
 		{
-			if (s_TypeShown == null || (text ?? "") != s_TypeShown || !enabled)
+			string name = TakeControlName();
+			if (s_TypeShown == null || ((text ?? "") != s_TypeShown && name != s_TypeShown) || !enabled)
 			{
 				return text;
 			}

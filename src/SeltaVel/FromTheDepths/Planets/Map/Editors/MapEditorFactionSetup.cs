@@ -14,7 +14,11 @@ using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
 using SeltaVel.Localisation;
 using SeltaVel.Localisation.Runtime.FileManagers.Files;
 using SeltaVel.ScriptableObjects;
+using SeltaVel.Ui.Layouts;
 using SeltaVel.Ui.Resources;
+using SeltaVel.Ui.Special.PopUps;
+using SeltaVel.Ui.Tips;
+using SeltaVel.Localisation.Widgets;
 using UnityEngine;
 using SeltaVel.Core.Timing;
 using SeltaVel.Ftd.Persistence.Inits;
@@ -100,12 +104,23 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 					GUISoundManager.GetSingleton().PlayBeep();
 				}
 			}
+			if (MapEditorGuiCommon.NewButton(_locFile.Get("Button_NewFaction", "Add a new faction"), new ToolTip(_locFile.Get("Button_NewFaction_Tip", "Add a new faction to the planet"), 200f)))
+			{
+				// The new faction is selected at once so its name and description can be edited.
+				_selectedFaction = Planet.i.AddNewFactionSpecification(new FactionSpecificationFaction
+				{
+					Name = _locFile.Get("Faction_Unnamed", "Unnamed faction"),
+					AbreviatedName = _locFile.Get("Faction_UnnamedAbbreviation", "Unnamed"),
+					Description = new LocalStringScraped(_locFile.Get("Faction_UnwrittenDescription", "Unwritten description"))
+				});
+			}
 			GUILayout.EndScrollView();
 			GUILayout.EndArea();
 			if (_selectedFaction == null)
 			{
 				return;
 			}
+			GuiFactionSettings();
 			GUILayout.BeginArea(_ss.R_DesignSelectPanel);
 			GUILayout.Label(_locFile.Format("Label_Designs", "Designs of {0}", _selectedFaction.Name), _ss.STYLE_TypeHeader);
 			_designScroll = GUILayout.BeginScrollView(_designScroll);
@@ -122,6 +137,34 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			{
 				GUISoundManager.GetSingleton().PlayBeep();
 				CoroutineLaunch.StartThisCoroutine(SpawnAndSaveAll(new List<WorldSpecificationFactionDesign>(_selectedFaction.Designs.Designs)));
+			}
+			GUILayout.EndArea();
+		}
+
+		/// <summary>
+		/// The selected faction's name, abbreviation and description, and its delete button.
+		/// </summary>
+		private void GuiFactionSettings()
+		{
+			GUILayout.BeginArea(_ss.R_FactionSettingsPanel);
+			MapEditorGuiCommon.DisplayHeader(_locFile.Get("Header_Name", "Name"));
+			_selectedFaction.Name = GUILayout.TextField(_selectedFaction.Name, _ss.STYLE_NameBox);
+			MapEditorGuiCommon.DisplayHeader(_locFile.Get("Header_Abbreviation", "Abbreviation"));
+			_selectedFaction.AbreviatedName = GUILayout.TextField(_selectedFaction.AbreviatedName, _ss.STYLE_AbbrevNameBox);
+			MapEditorGuiCommon.DisplayHeader(_locFile.Get("Header_Description", "Description"));
+			_selectedFaction.Description.ScrapableEnglish = GUILayout.TextArea(_selectedFaction.Description.ScrapableEnglish, _ss.STYLE_DescriptionBox);
+			if (MapEditorGuiCommon.DeleteButton(_locFile.Get("Button_DeleteFaction", "Delete faction"), new ToolTip(_locFile.Get("Button_DeleteFaction_Tip", "Delete this faction permanently"), 200f)))
+			{
+				FactionSpecificationFaction faction = _selectedFaction;
+				GuiPopUp.Instance.Add(new PopupConfirmation(faction.Name, _locFile.Format("Popup_AreYouSure", "Are you sure you want to delete <color=cyan>{0}</color>?", faction.Name), delegate(bool b)
+				{
+					if (b)
+					{
+						FactionSpecifications.i.RemoveFaction(faction);
+						_selectedFaction = null;
+						OnGuiActive();
+					}
+				}));
 			}
 			GUILayout.EndArea();
 		}
