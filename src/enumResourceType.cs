@@ -9,5 +9,6 @@ public enum enumResourceType
     none,
     energy = 9,
     material = 10,
-    power = 11 // value chosen here: the next free one after material
+    // A converter that takes no stored resource (only power): set as none, read as power.
+    power = none
 }

@@ -7,11 +7,14 @@ using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
+using SeltaVel.FromTheDepths.Game.UserInterfaces;
+using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Modes.CustomBattleMode;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.CustomBattleMode;
 using SeltaVel.Ui.Special.PopUps;
 using SeltaVel.Ui.TreeSelection;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -155,6 +158,24 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FleetInterface_FromTheEKey_ListsThePlayersVehiclesAndSelectsOne()
+		{
+			// The first team, set as the player's, has the shipped gunboat and raft. E opens the fleet interface with the
+			// camera in the strategic view (unparented) and both vehicles on the list on the left; a click on the gunboat's
+			// line selects it; E again closes it and leaves the camera free.
+			GameRun run = GameRun.Script(Frames, OpenTheFirstTeam
+				.Concat(AddBlueprint("Built In/Custom Battle/Gunboat", 1)).Concat(AddBlueprint("Built In/Neter/Player/raft", 2))
+				.Concat(new[] { Ui.Click("Player team"), Ui.Click("Team 2") }).Concat(AddBlueprint("Built In/Custom Battle/Gunboat", 1))
+				.Concat(new[] { Ui.Click("Main"), Ui.Click("Start"), Ui.Step("UiPauseKey"), Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"),
+					Ui.GuiClick("[flagship]Gunboat"), Ui.Frames(2), Ui.Step("FleetInterfaceState"), Ui.Key("E"), Ui.Frames(5),
+					Ui.Step("FleetInterfaceState"), GameRun.Step("CloseGame") }).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Fleet interface: open, camera unparented, listed Gunboat [+1] | [flagship]Gunboat | raft [+1] | [flagship]raft, selected ", run.Output);
+			Assert.Contains("Fleet interface: open, camera unparented, listed Gunboat [+1] | [flagship]Gunboat | raft [+1] | [flagship]raft, selected Gunboat", run.Output);
+			Assert.Contains("Fleet interface: closed, camera unparented, listed , selected Gunboat", run.Output);
+		}
+
+		[Fact]
 		public void HasSomeoneWon_NotWhenNoTeamHasAVehicleLeft()
 		{
 			CustomBattleModeState state = new CustomBattleModeState();
@@ -212,6 +233,18 @@ namespace Tests
 		{
 			AdvLogger.LogError("UI driver: " + what, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>Prints what the fleet interface shows: open or closed, the camera's state, the list's lines as drawn and the selected forces.</summary>
+	public class FleetInterfaceState : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			AdvLogger.LogInfo("Fleet interface: " + (FleetControlGUI.Instance.MenuActive ? "open" : "closed") + ", camera "
+				+ ClientInterface.GetInterface().Get_I_world_cCameraControl().GetCameraState() + ", listed " + string.Join(" | ", GUI.Drawn.Select(UiWalker.Plain))
+				+ ", selected " + string.Join(" | ", FFSelection.data.SelectedForces.Select(f => f.Name)), LogOptions.ConsoleText);
+			return InstructionState.Done;
 		}
 	}
 

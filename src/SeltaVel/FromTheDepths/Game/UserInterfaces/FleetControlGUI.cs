@@ -1,13 +1,21 @@
-using SeltaVel.Ui.Displayer.Types;
+using SeltaVel.Core.Drawing;
+using SeltaVel.Core.Enumerations;
+using SeltaVel.Core.Timing;
+using SeltaVel.FromTheDepths.Game.Battle;
+using SeltaVel.FromTheDepths.Planets.Map;
+using SeltaVel.Ui.Consoles.Styles;
+using SeltaVel.Ui.HudSystem;
+using UnityEngine;
 
 namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 {
 	/// <summary>
 	/// The strategic fleet interface singleton, where the player sees all fleets and issues commands.
-	/// Opened by the fleet key, the overlay and the map camera; callers only ask whether it is showing
-	/// and activate, deactivate or toggle it.
+	/// Opened by the fleet key, the overlay and the map camera; it is the game's viewport: the camera
+	/// goes into the strategic view while it is open, the player's forces are listed on the left, and
+	/// the order button on the sea gives the selection a move order.
 	/// </summary>
-	public class FleetControlGUI : SingletonGui
+	public class FleetControlGUI : ViewportGUI
 	{
 		private static FleetControlGUI _instance = null;
 
@@ -15,21 +23,87 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 		{
 			get
 			{
-				// Created lazily on first access. TearDown clears the field, so the next access
-				// builds a new instance.
+				// Created lazily on first access.
 				return _instance ?? (_instance = new FleetControlGUI());
 			}
 		}
 
+		/// <summary>
+		/// Outside battles the list holds the player's fleets within the distance at which in-game
+		/// markers are drawn around the camera.
+		/// </summary>
+		private static float ListRange => Mathf.Sqrt(GameConstants.InGameDrawDistanceForMarkers_Squared);
+
+		private readonly ForceDisplayPanel _forceDisplayPanel = new ForceDisplayPanel();
+
+		private readonly SizeRequiredFinder _panelSizer;
+
 		private FleetControlGUI() : base()
 		{
-			base.RegisterWithEvents();
+			// The viewport shows the game world itself, so orders are placed in the identity frame:
+			// where the camera's mouse ray meets the sea.
+			_orderDrawer = new FrameOrderDrawer(new DummyFrame())
+			{
+				ShiftAddsAdditionalWaypoint = true,
+				CrossSizeInWorld = 10
+			};
+			if (!Core.Constants.Get.IsUnitTesting)
+			{
+				_panelSizer = new SizeRequiredFinder(LazyLoader.ForceList.Get().STYLE_ForceName, new GUIContent(TacticalMapControlActiveGUI._locFile.Get("GUI_ShipName", "[Flagship] the ship name here and some buttons", true)));
+			}
 		}
 
-		protected override void TearDown()
+		public override void UpdateWhenActive(ITimeStep t)
 		{
-			base.TearDown();
-			_instance = null;
+			if (BattleOrchestrator.Active)
+			{
+				FFSelection.LoadUpBattleForces();
+			}
+			else
+			{
+				FFSelection.GetFleetsAndForcesInRange(ListRange);
+			}
+
+			// The list works on forces, so a fleet selection made on the map is carried over to
+			// their flagships.
+			if (FFSelection.data.View == enumForceFleetView.fleet)
+			{
+				FFSelection.data.ChangeView(enumForceFleetView.force, ViewChange.FleetsToFlagshipsForcesToFleets);
+			}
+
+			HandleCamera();
+			MiddleMouseDragging();
+			ScrollingAltitudeUpAndDown();
+
+			// As on the map, a click that has just closed another screen gives no order.
+			if (MenuActive && StrategicAndTacticalActions.ControlDisbleTime.Since > 0.2f)
+			{
+				HandleMoveOrders();
+			}
+		}
+
+		public override void OnGui()
+		{
+			FFSelection.data.Sanitise();
+			DisplayViewpointMovement();
+
+			_panelSizer.FindSizes(out float width, out float height);
+			// The force list is capped at 20 rows or half the screen, as on the map.
+			Rect forceList = ConsoleStyles.Instance.GetRect(RectPosition.left, width, Mathf.Min(height * 20f, Screen.height * 0.5f));
+			_forceDisplayPanel.DisplayForces(forceList);
+
+			_orderDrawer.GUI_DrawOrderText();
+		}
+
+		private void HandleMoveOrders()
+		{
+			OrderInfo orderInfo = StrategicAndTacticalActions.HandleMoveOrders();
+			_orderDrawer.DisplayErrorMessage(orderInfo.ErrorString);
+			_orderDrawer.SetExtraOrderText(orderInfo.DescriptionString);
+			if (orderInfo.fnGiveOrder != null)
+			{
+				orderInfo.fnGiveOrder.Invoke(_orderDrawer);
+			}
 		}
 	}
 }
