@@ -89,8 +89,7 @@ public class AINavalMovementCard : AiCardDepreciated
     public override void CheckStatus(IStatusUpdate updater)
     {
         base.CheckStatus(updater);
-        // A warning appears when the linked mainframe is in land mode, because this card's naval
-        // routines have no effect there.
+        // A warning appears when the linked mainframe is off (Land is one of the off mode's names).
         if (this.LinkedUp && this.Node.IsInMode(MovementType.Land))
         {
             updater.FlagWarning(this, AINavalMovementCard._locFile.Format("Warning_ConnectedToInactiveMainframe", "Connected to mainframe {0} which is not active", (!string.IsNullOrEmpty(this.Node.GoverningBlock.IdSet.Name)) ? ("'" + this.Node.GoverningBlock.IdSet.Name + "' ") : ""));

@@ -7,6 +7,9 @@ using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
+using SeltaVel.Core.Returns;
+using SeltaVel.Core.Types;
+using SeltaVel.Core.UniverseRepresentation;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Modes.CustomBattleMode;
@@ -158,21 +161,30 @@ namespace Tests
 		}
 
 		[Fact]
-		public void FleetInterface_FromTheEKey_ListsThePlayersVehiclesAndSelectsOne()
+		public void FleetInterface_FromTheEKey_ListsThePlayersVehiclesSelectsOneAndSendsIt()
 		{
-			// The first team, set as the player's, has the shipped gunboat and raft. E opens the fleet interface with the
-			// camera in the strategic view (unparented) and both vehicles on the list on the left; a click on the gunboat's
-			// line selects it; E again closes it and leaves the camera free.
+			// The first team, set as the player's, has the shipped gunboat and raft (and materials, which its engine
+			// runs on). E opens the fleet interface with the camera in the strategic view (unparented) and both vehicles
+			// on the list on the left; a click on the gunboat's line selects it, the patrol mode button beside the list
+			// puts its AI in the mode that takes orders, a second click on its line takes the camera to it, and the
+			// order button on the sea ahead of it gives it an order, which it closes on; E again closes the interface
+			// and leaves the camera free.
 			GameRun run = GameRun.Script(Frames, OpenTheFirstTeam
 				.Concat(AddBlueprint("Built In/Custom Battle/Gunboat", 1)).Concat(AddBlueprint("Built In/Neter/Player/raft", 2))
 				.Concat(new[] { Ui.Click("Player team"), Ui.Click("Team 2") }).Concat(AddBlueprint("Built In/Custom Battle/Gunboat", 1))
-				.Concat(new[] { Ui.Click("Main"), Ui.Click("Start"), Ui.Step("UiPauseKey"), Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"),
-					Ui.GuiClick("[flagship]Gunboat"), Ui.Frames(2), Ui.Step("FleetInterfaceState"), Ui.Key("E"), Ui.Frames(5),
-					Ui.Step("FleetInterfaceState"), GameRun.Step("CloseGame") }).ToArray());
+				.Concat(new[] { Ui.Click("Main"), Ui.Step("UiSetBar", "Label", "material per team", "Value", 10000f), Ui.Click("Start"),
+					Ui.Step("UiPauseKey"), Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"), Ui.GuiClick("[flagship]Gunboat"),
+					Ui.Frames(2), Ui.Step("FleetInterfaceState"), Ui.Step("SelectedForceOrder"), Ui.GuiClick("patrol mode"),
+					Ui.GuiClick("[flagship]Gunboat"), Ui.Frames(100), Ui.Step("UiMouseAheadOfTheSelection", "Distance", 300), Ui.Key("Mouse0"),
+					Ui.Step("SelectedForceOrder", "Closer", 20), Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"),
+					GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
-			Assert.Contains("Fleet interface: open, camera unparented, listed Gunboat [+1] | [flagship]Gunboat | raft [+1] | [flagship]raft, selected ", run.Output);
-			Assert.Contains("Fleet interface: open, camera unparented, listed Gunboat [+1] | [flagship]Gunboat | raft [+1] | [flagship]raft, selected Gunboat", run.Output);
-			Assert.Contains("Fleet interface: closed, camera unparented, listed , selected Gunboat", run.Output);
+			Assert.Contains("Fleet interface: open, camera unparented, listed Gunboat [+1] | Warp to this constructable | [flagship]Gunboat | raft [+1] | Warp to this constructable | [flagship]raft | ", run.Output);
+			Assert.Matches("Fleet interface: open, camera unparented, listed Gunboat .*, selected Gunboat", run.Output);
+			Assert.Contains("Order: Gunboat on None, no order", run.Output);
+			Assert.Contains("putting the mouse over the sea 300 m ahead of Gunboat, on the screen", run.Output);
+			Assert.Contains("Order: Gunboat on Patrol, closed 20 m on its order", run.Output);
+			Assert.Matches("Fleet interface: closed, camera unparented, listed .*, selected Gunboat", run.Output);
 		}
 
 		[Fact]
@@ -244,6 +256,60 @@ namespace Tests
 			AdvLogger.LogInfo("Fleet interface: " + (FleetControlGUI.Instance.MenuActive ? "open" : "closed") + ", camera "
 				+ ClientInterface.GetInterface().Get_I_world_cCameraControl().GetCameraState() + ", listed " + string.Join(" | ", GUI.Drawn.Select(UiWalker.Plain))
 				+ ", selected " + string.Join(" | ", FFSelection.data.SelectedForces.Select(f => f.Name)), LogOptions.ConsoleText);
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>
+	/// Puts the mouse where the camera shows the sea the given distance ahead of the selected force's bow, as a user
+	/// aims an order there (on the screen).
+	/// </summary>
+	public class UiMouseAheadOfTheSelection : AbstractBootInstruction
+	{
+		public float Distance { get; set; }
+
+		public override InstructionState Run()
+		{
+			MainConstruct c = FFSelection.data.SelectedForces[0].C;
+			Vector3 ahead = c.MainThreadPosition + new Vector3(c.SafeForward.x, 0f, c.SafeForward.z).normalized * Distance;
+			ahead.y = PlanetList.MainFrame.UniversalPositionToFramePosition(new Vector3d(0, 0, 0)).y;
+			Vector3 screen = Camera.main.WorldToScreenPoint(ahead);
+			bool onScreen = screen.z > 0f && screen.x >= 0f && screen.x <= Screen.width && screen.y >= 0f && screen.y <= Screen.height;
+			AdvLogger.LogInfo("UI driver: putting the mouse over the sea " + Distance + " m ahead of " + c.GetForce().Name + (onScreen ? ", on the screen" : ", off the screen"), LogOptions.ConsoleText);
+			Input.SetMousePosition(new Vector3(screen.x, screen.y, 0f));
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>
+	/// Prints the selected force's waypoint system (the mode of its AI) and how far (across the sea) it is from its current
+	/// order; with Closer, first waits until it has come that many metres nearer to the order than it was.
+	/// </summary>
+	public class SelectedForceOrder : AbstractBootInstruction
+	{
+		public float Closer { get; set; }
+		float? _start;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			MainConstruct c = FFSelection.data.SelectedForces[0].C;
+			IUniversalTransformReturn order = c.Orders.CurrentPoint;
+			string where = "no order";
+			if (order != null)
+			{
+				Vector3 offset = PlanetList.MainFrame.UniversalPositionToFramePosition(order.UniversalTransform.UniversalPosition) - c.MainThreadPosition;
+				float distance = new Vector3(offset.x, 0f, offset.z).magnitude;
+				_start = _start ?? distance;
+				where = Closer > 0f ? "closed " + Closer + " m on its order, now " + Mathf.RoundToInt(distance) + " m at " + c.MainThreadPosition
+					: Mathf.RoundToInt(distance) + " m from its order";
+				if (Closer > 0f && _start.Value - distance < Closer)
+				{
+					return ++_frames < Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail(c.GetForce().Name + " has not closed "
+						+ Closer + " m on its order: from " + _start + " m to " + distance + " m");
+				}
+			}
+			AdvLogger.LogInfo("Order: " + c.GetForce().Name + " on " + c.GetForce().GetWaypointSystem() + ", " + where, LogOptions.ConsoleText);
 			return InstructionState.Done;
 		}
 	}

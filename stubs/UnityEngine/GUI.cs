@@ -1,5 +1,6 @@
 // Stand-in for the engine's GUI, written from its callers: lays out nothing; a button or toggle is clicked when a run
-// asks for a click on a control of its text (Click): the next one drawn with that text answers as clicked, once. A
+// asks for a click on a control of its text (Click; a picture's, by its tooltip): the next one drawn with that text
+// answers as clicked, once. A
 // button drawn at a rect also answers the frame the left mouse button goes down with the mouse inside it (in the
 // GUI's coordinates: from the top left, through the GUI matrix and the groups begun), the first one drawn there. A text
 // field answers a run's typing (Type): the next one drawn showing the given text returns the typed text, once. A control
@@ -72,9 +73,10 @@ namespace UnityEngine
 			return true;
 		}
 
+		// A content of a picture alone (an icon button) is clicked by its tooltip.
 		internal static bool Clicked(GUIContent content)
 		{
-			return content != null && Clicked(content.text);
+			return content != null && Clicked(string.IsNullOrEmpty(content.text) ? content.tooltip : content.text);
 		}
 
 		// True once, the frame the left mouse button goes down, for the first enabled control drawn under the mouse.

@@ -7,19 +7,25 @@ using SeltaVel.Ai.Modules.Behaviour;
 using SeltaVel.Ai.Modules.Behaviour.Interfaces;
 using SeltaVel.Ai.Modules.Manoeuvre;
 using SeltaVel.Ai.Targetting;
+using SeltaVel.Core.Returns;
 using SeltaVel.Core.Timing;
 using SeltaVel.Pathfinding.Agents;
+using UnityEngine;
 
 namespace SeltaVel.Ai
 {
 	/// <summary>
 	/// The AI of one mainframe. Each fixed update, in a mode where the AI chooses its own way, the
 	/// selected behaviour picks where to go (after the pack's adjustments) and hands the point to
-	/// the selected manoeuvre, which steers the platform; enabled additional routines then run. The
-	/// movement and firing modes are kept in the pack.
+	/// the selected manoeuvre, which steers the platform; on patrol or in fleet move the manoeuvre
+	/// steers for the current order instead. Enabled additional routines then run. The movement and
+	/// firing modes are kept in the pack.
 	/// </summary>
 	public class AiMaster
 	{
+		/// <summary>How near (metres, across the ground) a vehicle comes to an order's point for it to be done.</summary>
+		public const float OrderReachedDistance = 10f;
+
 		public AiMaster(IPlatformInterface platform, IAiTargetGetter targets, NavAgent navigation, AiMasterPack pack)
 		{
 			Platform = platform;
@@ -179,6 +185,10 @@ namespace SeltaVel.Ai
 					steered = routine.Move(Pack.Adjustments, manoeuvre, point, Platform != null ? Platform.MainTargetPosition : null, Display);
 				}
 			}
+			else if ((MovementType == MovementType.Travel || MovementType == MovementType.PlayerOrder) && Platform != null && Pack.GetSelectedManoeuvre(out manoeuvre))
+			{
+				steered = FollowOrders(manoeuvre);
+			}
 			Common.Compliance.Update(dt, steered);
 			foreach (AiBaseAbstract package in Pack.Packages)
 			{
@@ -191,9 +201,31 @@ namespace SeltaVel.Ai
 			ViewPathsCounter = Math.Max(0f, ViewPathsCounter - dt.DeltaTime);
 		}
 
+		/// <summary>
+		/// On patrol (the vehicle's own route) or in fleet move (the fleet's route, each vehicle in its
+		/// place in the formation) the manoeuvre steers for the current order's point; an order is
+		/// done once the vehicle is within OrderReachedDistance of it. False when there is no order.
+		/// </summary>
+		private bool FollowOrders(IManoeuvre manoeuvre)
+		{
+			IUniversalTransformReturn order = Platform.Orders(MovementType, OrderReachedDistance).CurrentPoint;
+			if (order == null)
+			{
+				return false;
+			}
+			Vector3 position;
+			Quaternion rotation;
+			Platform.GetOrderPosAndRot(order, MovementType, out position, out rotation);
+			SteerPoint point = new SteerPoint { OurPos = Platform.CentreOfMass, RotationToEndOn = rotation };
+			float distance = Vector3.Distance(position, point.OurPos);
+			point.SetGoal(position, distance, distance > 50f);
+			manoeuvre.GoHere(point);
+			return true;
+		}
+
 		private static bool ChoosesItsOwnWay(MovementType type)
 		{
-			return type == MovementType.AI || type == MovementType.UnifiedAutomated || type == MovementType.Automatic || type == MovementType.Auto || type == MovementType.Autonomous || type == MovementType.Combat;
+			return type == MovementType.AI;
 		}
 	}
 }

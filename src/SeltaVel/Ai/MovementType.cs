@@ -1,37 +1,37 @@
 namespace SeltaVel.Ai
 {
 	/// <summary>
-	/// How an AI moves its vehicle: not at all, under the player, on its own, on patrol, with its
-	/// fleet, or towards a point given relative to the planet or a construct. Several names come from
-	/// different eras of the game; each has its own value.
+	/// How an AI moves its vehicle: not at all, on its own (automatic combat), on patrol along the
+	/// vehicle's own route (taken relative to the planet), or with its fleet (fleet move). Several
+	/// names come from different eras of the game; each names one of these four modes.
 	/// </summary>
 	public enum MovementType
 	{
-		None,
-		Off,
-		Inactive,
-		Stop,
-		ceaseMovement,
-		Manual,
-		PlayerOrder,
-		Auto,
-		Automatic,
-		Autonomous,
-		AI,
-		UnifiedAutomated,
-		Combat,
-		CruiseControl,
-		Patrol,
-		PatrolOff,
-		heavyPatrol,
-		Travel,
-		move,
-		Land,
-		Fleet,
-		FleetMove,
-		fleetMove,
-		FleetLeader,
-		PlanetCentre,
-		ConstructPlanetCentre
+		None = Off,
+		Off = 1,
+		Inactive = Off,
+		Stop = Off,
+		ceaseMovement = Off,
+		Manual = Travel,
+		PlayerOrder = 6,
+		Auto = AI,
+		Automatic = AI,
+		Autonomous = AI,
+		AI = 10,
+		UnifiedAutomated = AI,
+		Combat = AI,
+		CruiseControl = Travel,
+		Patrol = Travel,
+		PatrolOff = Off,
+		heavyPatrol = Travel,
+		Travel = 17,
+		move = PlayerOrder,
+		Land = Off,
+		Fleet = PlayerOrder,
+		FleetMove = PlayerOrder,
+		fleetMove = PlayerOrder,
+		FleetLeader = PlayerOrder,
+		PlanetCentre = Travel,
+		ConstructPlanetCentre = PlayerOrder
 	}
 }

@@ -1,4 +1,5 @@
 // Replacement for the framework's IOrderInterface, written from its callers.
+using SeltaVel.Core.Returns;
 
 namespace SeltaVel.Ai.FormationSpecific
 {
@@ -7,5 +8,7 @@ namespace SeltaVel.Ai.FormationSpecific
 	/// </summary>
 	public interface IOrderInterface
 	{
+		/// <summary>The point of the order being carried out, or null when there is none.</summary>
+		IUniversalTransformReturn CurrentPoint { get; }
 	}
 }

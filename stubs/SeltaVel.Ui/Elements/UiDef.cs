@@ -6,7 +6,7 @@ using SeltaVel.Ui.Tips;
 
 namespace SeltaVel.Ui.Elements
 {
-	/// <summary>A HUD button: its id, look, size, selection and tip. The stand-in GUI draws nothing and presses nothing.</summary>
+	/// <summary>A HUD button: its id, look, size, selection and tip.</summary>
 	public class UiDef
 	{
 		public readonly string Id;
@@ -104,15 +104,18 @@ namespace SeltaVel.Ui.Elements
 			HeightOverride = -1;
 		}
 
-		/// <summary>Shows the button and says how it was used; on the stand-in GUI it is never pressed.</summary>
+		/// <summary>
+		/// Shows the button (through the engine's GUI: its picture and text, with its tip's text as the
+		/// tooltip) and says how it was used: Left when clicked, else None.
+		/// </summary>
 		public InputType DisplayButton()
 		{
-			return InputType.None;
+			return DisplayButton((IToolTip)null);
 		}
 
 		public InputType DisplayButton(Rect rect)
 		{
-			return InputType.None;
+			return DisplayButton(null, rect);
 		}
 
 		/// <summary>Shows the button with the given tip; with none it keeps its own.</summary>
@@ -122,7 +125,7 @@ namespace SeltaVel.Ui.Elements
 			{
 				ToolTip = toolTip;
 			}
-			return InputType.None;
+			return GUILayout.Button(Content()) ? InputType.Left : InputType.None;
 		}
 
 		public InputType DisplayButton(IToolTip toolTip, Rect rect)
@@ -131,7 +134,12 @@ namespace SeltaVel.Ui.Elements
 			{
 				ToolTip = toolTip;
 			}
-			return InputType.None;
+			return GUI.Button(rect, Content()) ? InputType.Left : InputType.None;
+		}
+
+		private GUIContent Content()
+		{
+			return new GUIContent(ButtonText, Texture, GetDefaultTip().GetText());
 		}
 	}
 }

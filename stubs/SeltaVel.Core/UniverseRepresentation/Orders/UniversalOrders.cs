@@ -14,6 +14,11 @@ namespace SeltaVel.Core.UniverseRepresentation.Orders
 		{
 		}
 
+		public IUniversalTransformReturn CurrentPoint
+		{
+			get { return Route.Count > 0 ? Route[0].Point : null; }
+		}
+
 		protected override UniversalTransform TransformOf(IUniversalTransformReturn point)
 		{
 			return point.UniversalTransform;

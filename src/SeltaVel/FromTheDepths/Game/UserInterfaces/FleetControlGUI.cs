@@ -12,8 +12,9 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 	/// <summary>
 	/// The strategic fleet interface singleton, where the player sees all fleets and issues commands.
 	/// Opened by the fleet key, the overlay and the map camera; it is the game's viewport: the camera
-	/// goes into the strategic view while it is open, the player's forces are listed on the left, and
-	/// the order button on the sea gives the selection a move order.
+	/// goes into the strategic view while it is open, the player's forces are listed on the left with
+	/// the selected forces' buttons beside them, and the order button on the sea gives the selection a
+	/// move order.
 	/// </summary>
 	public class FleetControlGUI : ViewportGUI
 	{
@@ -35,6 +36,8 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 		private static float ListRange => Mathf.Sqrt(GameConstants.InGameDrawDistanceForMarkers_Squared);
 
 		private readonly ForceDisplayPanel _forceDisplayPanel = new ForceDisplayPanel();
+
+		private readonly ForceButtonPanel _forceButtonPanel = new ForceButtonPanel();
 
 		private readonly SizeRequiredFinder _panelSizer;
 
@@ -91,6 +94,13 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			// The force list is capped at 20 rows or half the screen, as on the map.
 			Rect forceList = ConsoleStyles.Instance.GetRect(RectPosition.left, width, Mathf.Min(height * 20f, Screen.height * 0.5f));
 			_forceDisplayPanel.DisplayForces(forceList);
+			// The selected forces' buttons (AI modes and the like) stand to the right of the list.
+			_forceButtonPanel.ClearForces();
+			foreach (Force f in FFSelection.data.SelectedForces)
+			{
+				_forceButtonPanel.AddForce(f);
+			}
+			_forceButtonPanel.DisplayPanel(forceList.x + forceList.width, forceList.y);
 
 			_orderDrawer.GUI_DrawOrderText();
 		}
