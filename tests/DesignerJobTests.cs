@@ -179,16 +179,16 @@ namespace Tests
 			{
 				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Built In"),
 				Ui.Step("TreePick", "Label", "Custom Battle"), Ui.Step("TreePick", "Label", "Gunboat"), Ui.Click("Load Gunboat"),
-				Ui.Step("SeeVehicles", "Name", "Gunboat", "Count", 1, "Blocks", 54), Ui.Step("LookAtVehicle", "Name", "Gunboat"),
+				Ui.Step("SeeVehicles", "Name", "Gunboat", "Count", 1, "Blocks", 55), Ui.Step("LookAtVehicle", "Name", "Gunboat"),
 				Ui.Click("Save vehicle"),
 				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", "Second boat"), Ui.Click("as Second boat"), Ui.NotSee("Name your vehicle"),
 				Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Tester"), Ui.Step("TreePick", "Label", "Second boat"), Ui.Click("Load Second boat"),
 				// The saved vehicle took the new name, and the loaded copy is beside it.
-				Ui.Step("SeeVehicles", "Name", "Second boat", "Count", 2, "Blocks", 54), GameRun.Step("CloseGame")
+				Ui.Step("SeeVehicles", "Name", "Second boat", "Count", 2, "Blocks", 55), GameRun.Step("CloseGame")
 			}).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.DoesNotContain("EXCEPTION", Log(run));
-			Assert.Equal(54, new BlueprintFile(new FilesystemFileSource(Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "Constructables", "Second boat.blueprint"))).BlockCount);
+			Assert.Equal(55, new BlueprintFile(new FilesystemFileSource(Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "Constructables", "Second boat.blueprint"))).BlockCount);
 		}
 
 		/// <summary>

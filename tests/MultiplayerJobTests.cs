@@ -60,7 +60,7 @@ namespace Tests
 				Ui.Click("Map Select"), Ui.Click("Neter multiplayer"), Ui.Click("Strategy"), Ui.Click("New Spawn Point"), Ui.Click("Start Game!"),
 				Ui.NotSee("Starting in"), Ui.Frames(20), Ui.Event("GameMenuDesired"), Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Built In"),
 				Ui.Step("TreePick", "Label", "Custom Battle"), Ui.Step("TreePick", "Label", "Gunboat"),
-				Ui.Click("Load (will take a moment) Gunboat"), Ui.Step("SeeVehicles", "Name", "Gunboat", "Count", 1, "Blocks", 54), Ui.Frames(100), GameRun.Step("CloseGame")
+				Ui.Click("Load (will take a moment) Gunboat"), Ui.Step("SeeVehicles", "Name", "Gunboat", "Count", 1, "Blocks", 55), Ui.Frames(100), GameRun.Step("CloseGame")
 			}).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 		}

@@ -5,6 +5,7 @@ using Assets.Scripts.Persistence;
 using Newtonsoft.Json.Linq;
 using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
+using SeltaVel.Common.Controls.ConstructModules;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Constructs;
@@ -52,6 +53,16 @@ namespace Tests
 		}
 
 		[Fact]
+		public void Gunboats_TurnAsTheirAiAsks()
+		{
+			// At the default 1000 m each gunboat's circling AI asks for yaw; its rudder turns it until the AI asks no more.
+			GameRun run = Battle("Built In/Custom Battle/Gunboat", "Built In/Custom Battle/Gunboat", 300f, Ui.Step("SeeGunboatsTurn"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Equal(6, run.Output.Split("as its AI asked").Length - 1);
+		}
+
+		[Fact]
 		public void Despawn_RemovesTheVehicleWhoseAiIsShotAway_NotTheSoundOne()
 		{
 			// Two Vanguards; the second team's loses its AI mainframe. Once the clean-up rules have removed it, the first
@@ -89,6 +100,56 @@ namespace Tests
 			}
 			return ++_frames < Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail("the gunboat has not moved 10 m: from "
 				+ _start + " to " + gunboat?.CentreOfMass);
+		}
+	}
+
+	/// <summary>
+	/// Waits until each of the two gunboats in play has made three turns its AI asked for: while the AI's yaw request keeps
+	/// to one side, the heading swings 3 degrees that way (from the furthest it went the other way), and the AI then asks
+	/// no more, the heading it wanted reached.
+	/// </summary>
+	public class SeeGunboatsTurn : AbstractBootInstruction
+	{
+		const int Turns = 3;
+
+		// Each gunboat's turn in progress: the side asked (0 when none), the heading when the AI began to ask, the least
+		// it has turned that way since (negative when it went the other way), and the turns it made as asked.
+		readonly Dictionary<MainConstruct, Vector4> _turns = new Dictionary<MainConstruct, Vector4>();
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			foreach (MainConstruct gunboat in StaticConstructablesManager.constructables.Where(c => !c.Destroyed && c.GetName() == "Gunboat"))
+			{
+				float asked = gunboat.ControlsRestricted.Last.Axis(ControlType.YawRight, ControlType.YawLeft);
+				Vector3 forward = gunboat.GameObject.myTransform.forward;
+				float heading = Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg;
+				Vector4 turn = _turns.TryGetValue(gunboat, out Vector4 t) ? t : Vector4.zero;
+				float turned = Mathf.DeltaAngle(turn.y, heading) * turn.x;
+				if (Mathf.Abs(asked) < 0.05f)
+				{
+					if (turn.x != 0f && turned - turn.z >= 3f && ++turn.w <= Turns)
+					{
+						AdvLogger.LogInfo("Gunboat turned " + (turned - turn.z).ToString("0") + " degrees to the " + (turn.x > 0 ? "right" : "left") + " as its AI asked", LogOptions.ConsoleText);
+					}
+					turn = new Vector4(0f, 0f, 0f, turn.w);
+				}
+				else if (Mathf.Sign(asked) != turn.x)
+				{
+					turn = new Vector4(Mathf.Sign(asked), heading, 0f, turn.w);
+				}
+				else
+				{
+					turn.z = Mathf.Min(turn.z, turned);
+				}
+				_turns[gunboat] = turn;
+			}
+			if (_turns.Count(p => p.Value.w >= Turns) == 2)
+			{
+				return InstructionState.Done;
+			}
+			return ++_frames < 4000 ? InstructionState.InProgress : StepFailure.Fail("gunboats' turns as their AI asked: "
+				+ string.Join(", ", _turns.Values.Select(v => v.w)));
 		}
 	}
 
