@@ -179,10 +179,10 @@ public class FleetMovementOrders : I_fleetOrders
 		// though the issuing methods still return the order they built.
 		if (CanMoveOrderBeReceived())
 		{
-			if (issueType == enumFleetOrderIssueType.single)
+			if (issueType == enumFleetOrderIssueType.single || issueType == enumFleetOrderIssueType.overwriteAll)
 			{
-				// A single order goes in with false and an additional one with true, and only
-				// additional orders face the 75 unit spacing check.
+				// A single order and an overwrite of all go in with false (in place of the whole queue),
+				// an additional one with true, and only additional orders face the 75 unit spacing check.
 				Orders.AddOrderOnTheEnd(order, false);
 			}
 			else if (issueType == enumFleetOrderIssueType.additional)
@@ -193,9 +193,13 @@ public class FleetMovementOrders : I_fleetOrders
 				}
 				Orders.AddOrderOnTheEnd(order, true);
 			}
+			else if (issueType == enumFleetOrderIssueType.overwriteFinal)
+			{
+				// The last order of the queue is replaced: dropped, and the new order appended.
+				Orders.RemoveOrder(Orders.Route.Count - 1);
+				Orders.AddOrderOnTheEnd(order, true);
+			}
 
-			// Any other issue type adds nothing to the chain but still asks for a path for this
-			// order.
 			MapPathfind.Instance.RequestPathfind(order, pathfindPriority);
 		}
 	}

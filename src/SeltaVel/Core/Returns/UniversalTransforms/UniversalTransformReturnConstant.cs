@@ -7,11 +7,12 @@ using UnityEngine;
 namespace SeltaVel.Core.Returns.UniversalTransforms
 {
 	/// <summary>
-	/// A fixed position and rotation in the universe, such as a waypoint; it never moves and is always valid.
+	/// A fixed position and rotation in the universe, such as a waypoint; it never moves and is always valid. As an
+	/// order's point it has no preference (it follows no fleet), so a fleet's order to it is saved as a point.
 	/// </summary>
 	public class UniversalTransformReturnConstant : UniversalTransformReturnAbstract
 	{
-		public override ForceOrderType OrderType { get; } = ForceOrderType.waypoint;
+		public override ForceOrderType OrderType { get; } = ForceOrderType.NoPreference;
 		[JsonProperty]
 		private UniversalTransform _universalTransform;
 		[JsonConstructor]
