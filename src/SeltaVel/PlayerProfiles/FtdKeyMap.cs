@@ -42,7 +42,8 @@ namespace SeltaVel.PlayerProfiles
 		/// for entering build mode (Enter is the building steps' help key), the weapon slot changes
 		/// WeaponSelectionJostleRight and Left (read as the right and left arrow) and the
 		/// WeaponSlotNext / Previous and ToggleWeaponSlotNext / Prev that tutorials name for them the
-		/// right and left arrows, menus closed by Escape. Descend is LeftControl, as a vehicle's.
+		/// right and left arrows, menus closed by Escape, the world map WorldMapMode M (the in-game menu's
+		/// "[M] Map", the overlay's "Map [m]"). Descend is LeftControl, as a vehicle's.
 		/// Nothing in the code gives the others: they are chosen here.
 		/// </summary>
 		public override KeyDef GetDefault(KeyInputsFtd input)
@@ -125,6 +126,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.MapZout: return new KeyDef(KeyCode.PageDown, KeyMod.None);
 				case KeyInputsFtd.MenuSelectOption: return new KeyDef(KeyCode.Return, KeyMod.None);
 				case KeyInputsFtd.Mirror: return new KeyDef(KeyCode.M, KeyMod.None);
+				case KeyInputsFtd.WorldMapMode: return new KeyDef(KeyCode.M, KeyMod.None);
 				case KeyInputsFtd.NegativeX: return new KeyDef(KeyCode.LeftArrow, KeyMod.None);
 				case KeyInputsFtd.NegativeY: return new KeyDef(KeyCode.DownArrow, KeyMod.None);
 				case KeyInputsFtd.NextVehicle: return new KeyDef(KeyCode.Period, KeyMod.None);
