@@ -22,8 +22,19 @@ namespace SeltaVel.Ui.Displayer
 			get { return _active; }
 		}
 
+		/// <summary>Keeps the GUI shown; one of a swap set of its own (not Shared) takes the place of the shown GUIs of other sets, which are closed.</summary>
 		public void Register(GuiAbstractBase gui)
 		{
+			if (gui.GuiSettings.SwapSet != enumGUISwapSets.Shared)
+			{
+				foreach (GuiAbstractBase shown in _active.ToArray())
+				{
+					if (shown != gui && shown.GuiSettings.SwapSet != gui.GuiSettings.SwapSet)
+					{
+						shown.DeactivateGui(GuiDeactivateType.Standard);
+					}
+				}
+			}
 			if (!_active.Contains(gui))
 			{
 				_active.Add(gui);
