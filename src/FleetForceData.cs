@@ -228,16 +228,20 @@ public class FleetForceData
         }
     }
 
+    /// <summary>
+    /// Add (and Single, each fleet of a map selection) adds the fleet once; NewList (and Completely,
+    /// the blockaded fleet shown) makes it the whole selection.
+    /// </summary>
     public void AddToSelectedFleets(Fleet f, AdditionType type)
     {
-        if (type == AdditionType.Add)
+        if (type == AdditionType.Add || type == AdditionType.Single)
         {
             if (!this.SelectedFleets.Contains(f))
             {
                 this.SelectedFleets.Add(f);
             }
         }
-        else if (type == AdditionType.NewList)
+        else if (type == AdditionType.NewList || type == AdditionType.Completely)
         {
             this.SelectedFleets.Clear();
             this.SelectedFleets.Add(f);
