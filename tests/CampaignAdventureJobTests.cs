@@ -10,8 +10,11 @@ using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
+using SeltaVel.FromTheDepths.Game;
+using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
 using SeltaVel.FromTheDepths.Planets.Map;
+using SeltaVel.Ftd.Modes.MainMenu.Ui;
 using SeltaVel.Ftd.Pathfinding;
 using SeltaVel.Ftd.Persistence.PlanetFileSaving;
 using SeltaVel.Ftd.Planets.Factions;
@@ -19,8 +22,10 @@ using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
 using SeltaVel.Ftd.Planets.Instances.Headers;
+using SeltaVel.ScriptableObjects;
 using SeltaVel.StrategicAi;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Texts;
+using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.PopUps;
 using UnityEngine;
 using Xunit;
@@ -59,7 +64,8 @@ namespace Tests
 		/// <summary>
 		/// New campaign through the suggested tutorials and the launch screen on medium difficulty; a few seconds of
 		/// play (the strategic AI runs once a second); saved from the in-game menu to slot 1 and, with an empty name, to
-		/// slot 2; the map; back to the main menu; slot 1 loaded from "Load Campaign" is a campaign again.
+		/// slot 2; the map from the menu's Shortcuts, shown in the menu's place with time running, closed with Escape; back
+		/// to the main menu; slot 1 loaded from "Load Campaign" is a campaign again.
 		/// </summary>
 		[Fact]
 		public void NewCampaign_PlaysSavesToTwoSlotsAndLoadsBack()
@@ -70,7 +76,7 @@ namespace Tests
 				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"), Ui.Frames(240),
 				Ui.Event("GameMenuDesired"), Ui.Click("Save campaign"), SaveSlot.Step(1, "First"), Ui.Click("Ok"),
 				Ui.Click("Save campaign"), SaveSlot.Step(2, ""), Ui.Click("Ok"),
-				Ui.Click("Shortcuts"), Ui.Click("Map"), Ui.Frames(10), Ui.Escape(), Ui.Click("Campaign"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
+				Ui.Click("Shortcuts"), Ui.Click("Map"), Ui.Step("MapInTheMenusPlace"), Ui.Escape(), Ui.Event("GameMenuDesired"), Ui.Click("Campaign"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
 				Ui.Click("Singleplayer"), Ui.Click("Load Campaign"), Ui.Click("1 : First"), Ui.Click("Load \"First\""), Ui.Frames(120),
 				Ui.Event("GameMenuDesired"), Ui.See("Save campaign"), GameRun.Step("CloseGame")
 			}));
@@ -98,9 +104,49 @@ namespace Tests
 			{
 				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
 				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
-				Ui.Step("MapFleetOrder"), Ui.Escape(),
+				Ui.Key("M"), Ui.Step("MapFleetOrder"), Ui.Escape(),
 				Ui.Event("GameMenuDesired"), Ui.Click("Shortcuts"), Ui.Click("Mission Objectives"), Ui.Click("Score/Victory/Failure/Etc"),
 				Ui.See("Sink the enemy fleet"), Ui.See("Keep your raft afloat"), GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>
+		/// New campaign: the player's fleet ordered 1 km south on the map (opened and closed with M), saved from the
+		/// in-game menu, back to the main menu and loaded: the loaded fleet still has its order and moves to it.
+		/// </summary>
+		[Fact]
+		public void NewCampaign_FleetOrderedSavedAndLoadedCarriesOnToItsOrder()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			{
+				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
+				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
+				Ui.Key("M"), Ui.Step("MapFleetOrder"), Ui.Key("M"), Ui.Step("MapShown", "Shown", false),
+				Ui.Event("GameMenuDesired"), Ui.Click("Save campaign"), SaveSlot.Step(1, "Ordered"), Ui.Click("Ok"),
+				Ui.Click("Campaign"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
+				Ui.Click("Singleplayer"), Ui.Click("Load Campaign"), Ui.Click("1 : Ordered"),
+				Ui.Step("FleetCarriesOnToItsOrder"), GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>
+		/// New campaign: on the map (M), at ten times the speed, the player's fleet sent to the Enemy's fleet; the blockade
+		/// pop-up's Yes; a click on the battle button over the Enemy's fleet; "Begin battle": both fleets' forces come into
+		/// play; the battle ended from its end options: back in the campaign the player's blockaded fleet has retreated,
+		/// its force lost.
+		/// </summary>
+		[Fact]
+		public void NewCampaign_BattleStartedFromTheMapIsPlayedAndEndsWithItsResult()
+		{
+			GameRun run = GameRun.Script(2 * Frames, Steps(NewProfile, new[]
+			{
+				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
+				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
+				Ui.Key("M"), Ui.GuiClick("x10"), Ui.Step("MapFleetToEnemy"), Ui.Click("Yes", 2 * Frames),
+				Ui.Step("MouseOnBattleButton"), Ui.Key("Mouse0"), Ui.GuiClick("Begin battle"), Ui.Step("BothForcesInPlay"),
+				Ui.GuiClick("View battle end options"), Ui.GuiClick("End the battle!"), Ui.Step("BattleResult"), GameRun.Step("CloseGame")
 			}));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
@@ -165,10 +211,9 @@ namespace Tests
 	}
 
 	/// <summary>
-	/// Opens the strategic map with its key (cInput: WorldMap ToggleGui; the in-game menu's Map button would leave the
-	/// pausing menu open behind it), waits until the map shows a fleet of each faction and every resource zone (what it
-	/// draws), gives the player's fleet the move order a click on the map gives (StrategicAndTacticalActions
-	/// FleetMoveOrder) 1 km south of it, and waits until the fleet has moved 15 m.
+	/// Once the strategic map is shown (its key, M) with a fleet of each faction and every resource zone (what it draws),
+	/// gives the player's fleet the move order a click on the map gives (StrategicAndTacticalActions FleetMoveOrder) 1 km
+	/// south of it, and waits until the fleet has moved 15 m.
 	/// </summary>
 	public class MapFleetOrder : AbstractBootInstruction
 	{
@@ -180,11 +225,7 @@ namespace Tests
 		public override InstructionState Run()
 		{
 			List<Fleet> fleets = FleetManager.Instance.fleets;
-			if (_frames == 0)
-			{
-				WorldMap.Instance.ToggleGui();
-			}
-			if (_fleet == null && InstanceSpecification.i.Factions.Factions.All(faction => fleets.Any(f => f.FactionId == faction.Id && f.Visible))
+			if (_fleet == null && WorldMap.Instance.MenuActive && InstanceSpecification.i.Factions.Factions.All(faction => fleets.Any(f => f.FactionId == faction.Id && f.Visible))
 				&& InstanceSpecification.i.ResourceZones.Zones.Count > 0 && InstanceSpecification.i.ResourceZones.Zones.All(z => z.Visible && z.WorthDisplaying()))
 			{
 				_fleet = fleets.First(f => f.FactionId == GAME_STATE.MyTeam);
@@ -202,6 +243,196 @@ namespace Tests
 			}
 			AdvLogger.LogError("UI driver: fleets " + string.Join(", ", fleets.Select(f => f.Name + (f.Visible ? " shown" : " hidden") + " at " + f.UniversalPosition)) + "; zones "
 				+ string.Join(", ", InstanceSpecification.i.ResourceZones.Zones.Select(z => z.Name + (z.Visible && z.WorthDisplaying() ? " shown" : " hidden"))), LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>
+	/// Sends the player's fleet to the Enemy's fleet with the move order a click on the map gives (StrategicAndTacticalActions
+	/// FleetMoveOrder), once the map shows both.
+	/// </summary>
+	public class MapFleetToEnemy : AbstractBootInstruction
+	{
+		public int MaxFrames { get; set; } = Ui.DefaultFrames;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			Fleet ours = FleetManager.Instance.fleets.FirstOrDefault(f => f.FactionId == GAME_STATE.MyTeam && f.Visible && f.ForceCount > 0);
+			Fleet enemy = FleetManager.Instance.fleets.FirstOrDefault(f => f.FactionId != GAME_STATE.MyTeam && f.Visible && f.ForceCount > 0);
+			if (ours != null && enemy != null)
+			{
+				AdvLogger.LogInfo("UI driver: sending " + ours.Name + " to " + enemy.Name + " at " + enemy.UniversalPosition, LogOptions.ConsoleText);
+				AIWaypointControl.Instance.IssueFleetMoveOrder(ours, enemy.UniversalPosition, Quaternion.identity, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity, 1);
+				return InstructionState.Done;
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: no fleet of each side shown on the map within " + MaxFrames + " frames", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>
+	/// Puts the mouse on the battle button drawn over the Enemy's fleet on the map, where BattleOrchestratorPreSetup.GUIEntry
+	/// places it (the fleet's map point, moved by the map styles' battle offset, a square of their battle size), once it is
+	/// drawn (our fleet selected, the enemy within reach).
+	/// </summary>
+	public class MouseOnBattleButton : AbstractBootInstruction
+	{
+		public int MaxFrames { get; set; } = Ui.DefaultFrames;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			Fleet enemy = FleetManager.Instance.fleets.FirstOrDefault(f => f.FactionId != GAME_STATE.MyTeam && f.Visible && f.ForceCount > 0);
+			BattleOrchestratorPreSetup preSetup = BattleOrchestrator.Instance.PreSetup;
+			bool onScreen = false;
+			if (enemy != null && WorldMap.Instance.MenuActive && preSetup.DoWeHaveBattleOptions() && preSetup.IsFleetOkayToClick(enemy) != OkayToClick.None)
+			{
+				Vector2i point = MapToWorld.GamePositionToGui(enemy.CurrentPosition, out onScreen);
+				SO_Map styles = LazyLoader.Map.Get();
+				if (onScreen)
+				{
+					Vector2 centre = new Vector2(point.x + styles.battleOffset + styles.battleSize / 2, point.y - styles.battleOffset + styles.battleSize / 2);
+					AdvLogger.LogInfo("UI driver: the mouse on the battle button over " + enemy.Name + " at " + centre, LogOptions.ConsoleText);
+					Input.SetMousePosition(new Vector3(centre.x, Screen.height - centre.y, 0));
+					return InstructionState.Done;
+				}
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: no battle button over the Enemy's fleet drawn within " + MaxFrames + " frames (map shown " + WorldMap.Instance.MenuActive
+				+ ", fleets selected " + preSetup.DoWeHaveBattleOptions() + ", the Enemy's fleet " + (enemy == null ? "not shown" : preSetup.IsFleetOkayToClick(enemy).ToString()) + ")", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>Waits until the strategic map is shown (Shown) or closed.</summary>
+	public class MapShown : AbstractBootInstruction
+	{
+		public bool Shown { get; set; } = true;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			if (WorldMap.Instance.MenuActive == Shown)
+			{
+				return InstructionState.Done;
+			}
+			if (++_frames < Ui.DefaultFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: the map is " + (Shown ? "not shown" : "still shown"), LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>Waits until the map is shown in the in-game menu's place (the menu gone) and the game's time runs.</summary>
+	public class MapInTheMenusPlace : AbstractBootInstruction
+	{
+		int _frames;
+		float? _from;
+
+		public override InstructionState Run()
+		{
+			if (WorldMap.Instance.MenuActive && !GuiDisplayer.GetSingleton().IsTypeShowing(typeof(GameMenuUi)))
+			{
+				_from = _from ?? Time.time;
+				if (Time.time - _from.Value >= 0.5f)
+				{
+					return InstructionState.Done;
+				}
+			}
+			if (++_frames < Ui.DefaultFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: map shown " + WorldMap.Instance.MenuActive + ", menu shown " + GuiDisplayer.GetSingleton().IsTypeShowing(typeof(GameMenuUi)) + ", time " + Time.time + " from " + _from, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>
+	/// Once the loaded campaign's fleets are up: the player's fleet has an order at least 100 m away (the one saved),
+	/// and has moved 15 m nearer to it.
+	/// </summary>
+	public class FleetCarriesOnToItsOrder : AbstractBootInstruction
+	{
+		public int MaxFrames { get; set; } = 2 * Ui.DefaultFrames;
+		int _frames;
+		Fleet _fleet;
+		double _distance;
+
+		public override InstructionState Run()
+		{
+			if (_fleet == null)
+			{
+				_fleet = FleetManager.Instance.fleets.FirstOrDefault(f => f.FactionId == GAME_STATE.MyTeam && f.ForceCount > 0);
+				_distance = _fleet == null ? 0 : (_fleet.Get_I_fleetOrders().GetOrderUniversalPosition() - _fleet.UniversalPosition).magnitude;
+			}
+			else if (_distance >= 100 && _distance - (_fleet.Get_I_fleetOrders().GetOrderUniversalPosition() - _fleet.UniversalPosition).magnitude >= 15)
+			{
+				AdvLogger.LogInfo("UI driver: " + _fleet.Name + " carries on to its order at " + _fleet.Get_I_fleetOrders().GetOrderUniversalPosition() + ", now at " + _fleet.UniversalPosition, LogOptions.ConsoleText);
+				return InstructionState.Done;
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: the loaded fleet " + _fleet?.Name + " at " + _fleet?.UniversalPosition + " has the order " + _fleet?.Get_I_fleetOrders().GetOrderUniversalPosition()
+				+ " (" + _fleet?.Get_I_fleetOrders().GetNumberOfOrders() + " orders, " + _distance + " m away when loaded)", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>Waits until the battle runs with a vehicle of each side in play.</summary>
+	public class BothForcesInPlay : AbstractBootInstruction
+	{
+		public int MaxFrames { get; set; } = Ui.DefaultFrames;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			List<Force> inPlay = ForceManager.Instance.forces.Where(f => f.IsInPlay && f.C != null && !f.C.Destroyed).ToList();
+			if (BattleOrchestrator.Battling && inPlay.Any(f => f.FactionId == GAME_STATE.MyTeam) && inPlay.Any(f => f.FactionId != GAME_STATE.MyTeam))
+			{
+				AdvLogger.LogInfo("UI driver: in play " + string.Join(", ", inPlay.Select(f => f.Name + " at " + f.C.CentreOfMass)), LogOptions.ConsoleText);
+				return InstructionState.Done;
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: battle " + BattleOrchestrator.Instance.BattleState + ", forces " + string.Join(", ", ForceManager.Instance.forces.Select(f => f.Name + " " + f.State)), LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>Waits until the battle is over and a force of the campaign is lost (a dead blueprint) or damaged.</summary>
+	public class BattleResult : AbstractBootInstruction
+	{
+		public int MaxFrames { get; set; } = Ui.DefaultFrames;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			Force hit = ForceManager.Instance.forces.FirstOrDefault(f => f.State == enumForceState.Blueprint || f.ZENLELIX.StateOfRepair < 1f);
+			if (BattleOrchestrator.Idle && hit != null)
+			{
+				AdvLogger.LogInfo("UI driver: after the battle " + hit.Name + " is " + hit.State + " at " + hit.ZENLELIX.StateOfRepair + " repair", LogOptions.ConsoleText);
+				return InstructionState.Done;
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: battle " + BattleOrchestrator.Instance.BattleState + ", forces " + string.Join(", ", ForceManager.Instance.forces.Select(f => f.Name + " " + f.State + " " + f.ZENLELIX.StateOfRepair)), LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
 		}
 	}
