@@ -43,7 +43,10 @@ namespace SeltaVel.PlayerProfiles
 		/// WeaponSelectionJostleRight and Left (read as the right and left arrow) and the
 		/// WeaponSlotNext / Previous and ToggleWeaponSlotNext / Prev that tutorials name for them the
 		/// right and left arrows, menus closed by Escape, the world map WorldMapMode M (the in-game menu's
-		/// "[M] Map", the overlay's "Map [m]"). Descend is LeftControl, as a vehicle's.
+		/// "[M] Map", the overlay's "Map [m]"), and StaticOptions, which shows the mouse cursor and the
+		/// extended HUD, the middle mouse button ("Press middle mouse button to unlock the mouse cursor";
+		/// the middle button's hint "Show extended UI options", ExtendedUi). Descend is LeftControl, as a
+		/// vehicle's.
 		/// Nothing in the code gives the others: they are chosen here.
 		/// </summary>
 		public override KeyDef GetDefault(KeyInputsFtd input)
@@ -63,6 +66,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.Rotate: return new KeyDef(KeyCode.R, KeyMod.None);
 				case KeyInputsFtd.SecondaryUseItem: return new KeyDef(KeyCode.Mouse0, KeyMod.None);
 				case KeyInputsFtd.ExtendedUi: return new KeyDef(KeyCode.Mouse2, KeyMod.None);
+				case KeyInputsFtd.StaticOptions: return new KeyDef(KeyCode.Mouse2, KeyMod.None);
 				case KeyInputsFtd.SecondaryFunctionModified: return new KeyDef(KeyCode.Mouse1, KeyMod.None);
 				case KeyInputsFtd.Fire: return new KeyDef(KeyCode.Mouse1, KeyMod.None);
 				case KeyInputsFtd.SecondaryFire: return new KeyDef(KeyCode.Mouse0, KeyMod.None);

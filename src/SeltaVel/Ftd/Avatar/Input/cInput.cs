@@ -283,6 +283,12 @@ namespace SeltaVel.Ftd.Avatar.Input
                 }
             }
 
+            // The mouse cursor and the extended HUD.
+            if (_keyMap.IsKey(KeyInputsFtd.StaticOptions, KeyInputEventType.Pressed, ModifierAllows.Alt))
+            {
+                StaticOptionsManager.ShowMouseCursor = !StaticOptionsManager.ShowMouseCursor;
+            }
+
             // Headlight toggle. This may not be the best place for this.
             if (_keyMap.IsKey(KeyInputsFtd.ToggleHeadTorch, KeyInputEventType.Pressed, ModifierAllows.Alt))
             {
