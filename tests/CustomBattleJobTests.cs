@@ -166,16 +166,16 @@ namespace Tests
 			// The first team, set as the player's, has the shipped gunboat and raft (and materials, which its engine
 			// runs on). E opens the fleet interface with the camera in the strategic view (unparented) and both vehicles
 			// on the list on the left; a click on the gunboat's line selects it, the patrol mode button beside the list
-			// puts its AI in the mode that takes orders, a second click on its line takes the camera to it, and the
-			// order button on the sea ahead of it gives it an order, which it closes on; E again closes the interface
-			// and leaves the camera free.
+			// puts its AI in the mode that takes orders, a second click on its line takes the camera to it, and a right
+			// click on the sea ahead of it gives it an order, which it closes on; E again closes the interface and
+			// leaves the camera free.
 			GameRun run = GameRun.Script(Frames, OpenTheFirstTeam
 				.Concat(AddBlueprint("Built In/Custom Battle/Gunboat", 1)).Concat(AddBlueprint("Built In/Neter/Player/raft", 2))
 				.Concat(new[] { Ui.Click("Player team"), Ui.Click("Team 2") }).Concat(AddBlueprint("Built In/Custom Battle/Gunboat", 1))
 				.Concat(new[] { Ui.Click("Main"), Ui.Step("UiSetBar", "Label", "material per team", "Value", 10000f), Ui.Click("Start"),
 					Ui.Step("UiPauseKey"), Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"), Ui.GuiClick("[flagship]Gunboat"),
 					Ui.Frames(2), Ui.Step("FleetInterfaceState"), Ui.Step("SelectedForceOrder"), Ui.GuiClick("patrol mode"),
-					Ui.GuiClick("[flagship]Gunboat"), Ui.Frames(100), Ui.Step("UiMouseAheadOfTheSelection", "Distance", 300), Ui.Key("Mouse0"),
+					Ui.GuiClick("[flagship]Gunboat"), Ui.Frames(100), Ui.Step("UiMouseAheadOfTheSelection", "Distance", 300), Ui.Key("Mouse1"),
 					Ui.Step("SelectedForceOrder", "Closer", 20), Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"),
 					GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);

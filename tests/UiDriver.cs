@@ -25,7 +25,8 @@
 //    planet editor's tabs, the file trees drawn in them) of that label (matched as Ui.Click's) was drawn in the last
 //    frame, then clicks it: the engine stand-in's GUI answers as clicked, once, the next time it is drawn. A control
 //    named with GUI.SetNextControlName answers its name too: the planet editor's number boxes are named by their label,
-//    their minus and plus buttons by the label and " -" / " +" (e.g. "Probability (relative) +").
+//    their minus and plus buttons by the label and " -" / " +" (e.g. "Probability (relative) +"). A HUD icon button
+//    (a picture, UiDef) answers its tooltip, the text of its tip (e.g. "Turn the AI Mainframes into patrol mode").
 //  - Ui.GuiType(shown, text): types the text into the next immediate-GUI text field drawn showing the shown text ("" for
 //    an empty one), or named so (as GuiClick's controls), waiting until one takes it.
 //  - Ui.Mouse(x, y): puts the mouse at that point of the screen (pixels from the bottom left; the immediate GUI's y is

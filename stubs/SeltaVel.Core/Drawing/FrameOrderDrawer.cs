@@ -5,7 +5,7 @@ using UnityEngine;
 namespace SeltaVel.Core.Drawing
 {
 	/// <summary>
-	/// CheckForOrder is called each frame while an order may be given: a left click on the frame gives an order at the
+	/// CheckForOrder is called each frame while an order may be given: a right click on the frame gives an order at the
 	/// clicked point at sea level (the altitude setter, limited by maxAltitude and groundLocked, is dragged after it), facing away from the start position.
 	/// </summary>
 	public class FrameOrderDrawer
@@ -38,7 +38,7 @@ namespace SeltaVel.Core.Drawing
 		{
 			IReferenceFrame useFrame = frame ?? _frame;
 			_lastOrder = null;
-			if (useFrame == null || !Input.GetMouseButtonDown(0) || !useFrame.IsMouseOnFrame())
+			if (useFrame == null || !Input.GetMouseButtonDown(1) || !useFrame.IsMouseOnFrame())
 			{
 				return null;
 			}

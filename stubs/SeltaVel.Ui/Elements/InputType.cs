@@ -5,20 +5,21 @@ using UnityEngine;
 
 namespace SeltaVel.Ui.Elements
 {
-	// None first: a button that was not used reads as 0 (LoadVehicleUi tests DisplayButton(...) != 0).
+	// How a button was used: not at all (0: LoadVehicleUi tests DisplayButton(...) != 0), a left click or a right click.
+	// The callers' other names for these (from different eras of the framework) are the same values.
 	public enum InputType
 	{
 		None,
 		Left,
-		Null,
-		Lmb,
-		LeftClick,
 		Right,
-		RightClick,
-		MouseClick,
-		Normal,
-		PrimaryAction,
-		DOWN_RIGHT,
-		Clicked
+		Null = None,
+		Lmb = Left,
+		LeftClick = Left,
+		RightClick = Right,
+		MouseClick = Left,
+		Normal = Left,
+		PrimaryAction = Left,
+		DOWN_RIGHT = Right,
+		Clicked = Left
 	}
 }

@@ -1,3 +1,4 @@
+using SeltaVel.Core;
 using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Timing;
@@ -101,6 +102,12 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 				_forceButtonPanel.AddForce(f);
 			}
 			_forceButtonPanel.DisplayPanel(forceList.x + forceList.width, forceList.y);
+
+			// The game's time controls, as on the map (the time manager serves both screens).
+			if (!Net.IsClient)
+			{
+				MapTimeManager.Instance.GUIEntry();
+			}
 
 			_orderDrawer.GUI_DrawOrderText();
 		}
