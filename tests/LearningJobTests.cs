@@ -16,9 +16,10 @@ namespace Tests
 	/// <summary>
 	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
 	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and "Build
-	/// your boat" runs its first steps, both restart from the in-game menu, Captain your boat seats the avatar and raises
-	/// Main drive with its keys, "Build your boat" and "Automate your boat" run their building steps with the help key,
-	/// and qualification, opened from the main menu, tests a shipped vehicle to a result on its Monitor.
+	/// your boat" runs its first steps, both restart from the in-game menu, Captain your boat seats the avatar, raises
+	/// Main drive with its keys and sets its propeller as a pusher from behind the boat, "Build your boat" and "Automate
+	/// your boat" run their building steps with the help key, and qualification, opened from the main menu, tests a
+	/// shipped vehicle to a result on its Monitor.
 	/// </summary>
 	public class LearningJobTests
 	{
@@ -54,13 +55,20 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CaptainYourBoat_SitsInItsChairAndRaisesMainDriveWithTheShipsWheel()
+		public void CaptainYourBoat_SitsRaisesMainDriveAndSetsThePropellerAsAPusherFromBehindTheBoat()
 		{
+			// The avatar drops through the deck under its chair: it looks up with the mouse and sits with Q, holds W to
+			// full Main drive, looks ahead, right and up (the propeller's line through the third person camera), takes
+			// that camera with Tab and flies it back with S through the propeller to behind the boat, where Q opens the
+			// propeller's interface; its "Pusher Preset" sets it to answer Main drive.
 			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Captain your boat in combat"),
-				Ui.Step("TutorialStepsDone", "Count", 2), Ui.Step("LookAtTutorialMarker"), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
-				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), GameRun.Step("CloseGame"));
+				Ui.Step("TutorialStepsDone", "Count", 2), Ui.MouseMove(0, 6), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
+				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), Ui.MouseMove(1.3f, -4.4f),
+				Ui.Step("TutorialStepsDone", "Count", 7, "MaxFrames", 3000), Ui.Key("Tab"), Ui.Step("TutorialStepsDone", "Count", 8, "MaxFrames", 10),
+				Ui.Key("S", 20), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 9, "MaxFrames", 10), Ui.Click("Pusher Preset"),
+				Ui.Step("TutorialStepsDone", "Count", 10, "MaxFrames", 10), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
-			Assert.Contains("Tutorial: 4 steps done, now on: You'll see that <<Main drive>> is listed as 100%", run.Output);
+			Assert.Contains("Tutorial: 10 steps done, now on: Great. Now close the UIs.", run.Output);
 		}
 
 		[Fact]
@@ -141,19 +149,6 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no tutorial with " + Count + " steps done";
-		}
-	}
-
-	/// <summary>Turns the avatar's view to the marker of the running tutorial's step, as moving the mouse would (the engine stand-in's mouse stays still).</summary>
-	public class LookAtTutorialMarker : AbstractBootInstruction
-	{
-		public override InstructionState Run()
-		{
-			TutorialFramework tutorial = TutorialViewer.i.Framework;
-			Vector3 marker = tutorial.ConstructOfInterest.AllBasicsRestricted.LocalToGlobal((Vector3)tutorial.Snippets.First(s => !s.IsCompleted).MarkerPosition.Value);
-			Transform camera = SeltaVel.Ftd.Avatar.ClientInterface.GetInterface().Get_I_All_Movement().GetCamTransform();
-			camera.rotation = Quaternion.LookRotation(marker - camera.position);
-			return InstructionState.Done;
 		}
 	}
 

@@ -33,9 +33,13 @@ namespace SeltaVel.Common.Controls
 
 		public bool AllowBalancingOfThrust { get; set; } = true;
 
+		/// <summary>
+		/// Sets the block's kind and force, and offers the standard presets in its interface.
+		/// </summary>
 		public void ConfigurePropulsion(IControlUser user, PropulsionBlockType type, Action<ISectorTimeStep, float> assess, float nominalMaxForce, float initial = 0f, float min = 0f, float max = 1f, float maxChangePerSecond = 1f)
 		{
 			Type = type;
+			Presets |= AvailablePresets.Standard;
 			NominalMaxForce = nominalMaxForce;
 			ConfigureAdvanced(user, assess, initial, min, max, maxChangePerSecond);
 		}

@@ -100,19 +100,22 @@ namespace SeltaVel.Ui.Consoles
 			_screen = AllScreens.Count > 0 ? AllScreens[0] : null;
 		}
 
-		/// <summary>Shows this screen, replacing a held screen of the same type or adding it.</summary>
+		/// <summary>Holds this screen, replacing a held screen of the same type (shown in its place if that one was) or adding it.</summary>
 		public void EnsureThisScreen(ConsoleUiScreen screen)
 		{
 			int index = AllScreens.FindIndex(s => s.GetType() == screen.GetType());
 			if (index >= 0)
 			{
+				if (_screen == AllScreens[index])
+				{
+					_screen = screen;
+				}
 				AllScreens[index] = screen;
 			}
 			else
 			{
 				AllScreens.Add(screen);
 			}
-			_screen = screen;
 		}
 
 		public void SelectMatchingScreen(Func<ConsoleUiScreen, bool> match)

@@ -40,6 +40,8 @@ namespace SeltaVel.Common.Controls.Uis
 		protected override ConsoleWindow BuildInterface(string suggestedName = "")
 		{
 			ConsoleWindow window = NewWindow(0, _title, WindowSizing.GetCentralLarge());
+			// The window's tabs are the ones built here, the first of them shown.
+			window.AllScreens.Clear();
 			foreach (NamedItem<IRespondingModule> item in RespondingModule)
 			{
 				window.AllScreens.Add(new RespondingModuleTab(window, Settings, item.Item, item.Name));
