@@ -3,7 +3,7 @@
 /// </summary>
 public class SteamBoilerNodeSet : GovernedSetManager<SteamBoilerNode, SteamBoilerFeeler, SteamBoilerConnectedTypeInfo, SteamBoilerController>
 {
-    public SteamBoilerNodeSet(MainConstruct C) : base(C) { }
+    public SteamBoilerNodeSet(MainConstruct C) : base(C) { HookUpRefreshFunctionToAChangeListener(-1); }
 
     public override SteamBoilerFeeler MakeFeeler(SteamBoilerNode node) => new SteamBoilerFeeler(node);
 

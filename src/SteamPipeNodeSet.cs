@@ -8,6 +8,7 @@ public class SteamPipeNodeSet : HeadlessSetManager<SteamPipeNode, SteamPipeFeele
 {
     public SteamPipeNodeSet(MainConstruct C) : base(C)
     {
+        HookUpRefreshFunctionToAChangeListener(-1);
     }
 
     public override SteamPipeFeeler MakeFeeler(SteamPipeNode node)

@@ -12,6 +12,7 @@ public class SteamTurbineNodeSet : GovernedSetManager<SteamTurbineNode, SteamTur
     public SteamTurbineNodeSet(MainConstruct construct)
       : base(construct)
     {
+        HookUpRefreshFunctionToAChangeListener(-1);
     }
 
     public override SteamTurbineFeeler MakeFeeler(SteamTurbineNode node)

@@ -3,7 +3,7 @@
 /// </summary>
 public class SteamValveNodeSet : HeadlessSetManager<SteamValveNode, SteamValveFeeler, SteamValveConnectedTypeInfo>
 {
-    public SteamValveNodeSet(MainConstruct C) : base(C) { }
+    public SteamValveNodeSet(MainConstruct C) : base(C) { HookUpRefreshFunctionToAChangeListener(-1); }
 
     public override SteamValveFeeler MakeFeeler(SteamValveNode node) => new SteamValveFeeler(node);
 

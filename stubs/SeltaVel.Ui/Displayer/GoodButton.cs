@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace SeltaVel.Ui.Displayer
 {
-	/// <summary>A GUI button that also says whether the mouse is over it. The stand-in GUI has no mouse and no button is pressed.</summary>
+	/// <summary>A GUI button that also says whether the mouse is over it. It answers as the engine GUI's button does; the stand-in GUI reports no hovering.</summary>
 	public static class GoodButton
 	{
 		/// <summary>Whether the mouse was over the button last drawn.</summary>
@@ -14,7 +14,7 @@ namespace SeltaVel.Ui.Displayer
 		public static bool Draw(Rect rect, GUIContent content, GUIStyle style)
 		{
 			mouseOver = false;
-			return false;
+			return GUI.Button(rect, content, style);
 		}
 	}
 }

@@ -9,6 +9,7 @@ namespace SeltaVel.Blocks.SteamEngines
 	{
 		public SteamCrankNodeSet(MainConstruct C) : base(C)
 		{
+			HookUpRefreshFunctionToAChangeListener(-1);
 		}
 
 		public override SteamCrankFeeler MakeFeeler(SteamCrankNode node)
