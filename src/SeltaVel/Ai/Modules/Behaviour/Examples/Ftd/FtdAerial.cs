@@ -14,6 +14,7 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 	/// another pass. With no target it cruises at the upper cruise altitude. Heights are kept within
 	/// MinimumAndCruiseAltitude.
 	/// </summary>
+	[AiBehaviour("###AI_Modules_Behaviour_FtdAerialUI.Attribute_AerialBombing", "23c0085f-5daf-4056-856f-3afd3d6ecd3d", "Aerial bombing", "Fly at the target and over it, break away to a distance and turn back for another pass.", RoutineUsage.Vehicles)]
 	public class FtdAerial : BehaviourAbstract
 	{
 		public const float LookAhead = 500f;
