@@ -278,7 +278,8 @@ namespace Tests
 	/// <summary>
 	/// Puts the mouse on the battle button drawn over the Enemy's fleet on the map, where BattleOrchestratorPreSetup.GUIEntry
 	/// places it (the fleet's map point, moved by the map styles' battle offset, a square of their battle size), once it is
-	/// drawn (our fleet selected, the enemy within reach).
+	/// drawn (our fleet selected, the enemy within reach): just right of the enemy fleet's 40-pixel emblem, where the button
+	/// shows between it and the icon of the resource zone beside the fleet (both drawn before it take a click over them).
 	/// </summary>
 	public class MouseOnBattleButton : AbstractBootInstruction
 	{
@@ -296,7 +297,7 @@ namespace Tests
 				SO_Map styles = LazyLoader.Map.Get();
 				if (onScreen)
 				{
-					Vector2 centre = new Vector2(point.x + styles.battleOffset + styles.battleSize / 2, point.y - styles.battleOffset + styles.battleSize / 2);
+					Vector2 centre = new Vector2(point.x + 21.5f, point.y - styles.battleOffset + styles.battleSize / 2);
 					AdvLogger.LogInfo("UI driver: the mouse on the battle button over " + enemy.Name + " at " + centre, LogOptions.ConsoleText);
 					Input.SetMousePosition(new Vector3(centre.x, Screen.height - centre.y, 0));
 					return InstructionState.Done;
