@@ -11,7 +11,7 @@ namespace SeltaVel.Environments
 	/// area the camera is in and the camera inputs) and hands them to Update, which moves the time
 	/// of day on at the phases' speed, sets the sky from the phases and takes the area's weather
 	/// and waves. A change of weather
-	/// blends in over a transition time.
+	/// blends in over a transition time, the sky's fog density with it.
 	/// </summary>
 	public abstract class EnvironmentManager : IEnvironmentManager
 	{
@@ -131,6 +131,10 @@ namespace SeltaVel.Environments
 			if (WeatherBlend < 1f)
 			{
 				WeatherBlend = WeatherTransitionTime > 0f ? Mathf.Min(1f, WeatherBlend + deltaTime / WeatherTransitionTime) : 1f;
+			}
+			if (CurrentWeather != null)
+			{
+				Sky.FogDensity.Set(PreviousWeather != null ? Mathf.Lerp(PreviousWeather.FogDensity, CurrentWeather.FogDensity, WeatherBlend) : CurrentWeather.FogDensity);
 			}
 		}
 

@@ -3,8 +3,8 @@
 namespace SeltaVel.Environments.Specifications
 {
 	/// <summary>
-	/// A spell of weather: its name, the music tag it calls for, how long it has left, and how
-	/// long it is held whatever else happens.
+	/// A spell of weather: its name, the music tag it calls for, how long it has left, how long it
+	/// is held whatever else happens, and how deep its fog is (the sky's fog density factor).
 	/// </summary>
 	public interface IEnvironmentWeather
 	{
@@ -15,5 +15,7 @@ namespace SeltaVel.Environments.Specifications
 		float Duration { get; set; }
 
 		float ForceTime { get; set; }
+
+		float FogDensity { get; set; }
 	}
 }
