@@ -636,7 +636,7 @@ namespace SeltaVel.Ftd.Game.Pools
 				                                             this._pState.ExplosiveRadius,
 				                                             C != null ? C.SafeLocalToGlobal(localPos) : dynamicPoint(),
 				                                             false);
-				if (hit != null && hit.ConstructInvolved.IsMain)
+				if (hit != null && hit.ConstructInvolved != null && hit.ConstructInvolved.IsMain)
 				{
 					damageX.MainConstruct = hit.ConstructInvolved;
 					damageX.MainConstructCell = localPos;
