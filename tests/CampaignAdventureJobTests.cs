@@ -10,6 +10,7 @@ using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
@@ -134,8 +135,8 @@ namespace Tests
 		/// <summary>
 		/// New campaign: on the map (M), at ten times the speed, the player's fleet sent to the Enemy's fleet; the blockade
 		/// pop-up's Yes; a click on the battle button over the Enemy's fleet; "Begin battle": both fleets' forces come into
-		/// play; the battle ended from its end options: back in the campaign the player's blockaded fleet has retreated,
-		/// its force lost.
+		/// play and the Enemy's boat fights (the raft its target, under way on its battery, firing its cannon); the battle
+		/// ended from its end options: back in the campaign the player's blockaded fleet has retreated, its force lost.
 		/// </summary>
 		[Fact]
 		public void NewCampaign_BattleStartedFromTheMapIsPlayedAndEndsWithItsResult()
@@ -146,7 +147,7 @@ namespace Tests
 				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
 				Ui.Key("M"), Ui.GuiClick("x10"), Ui.Step("MapFleetToEnemy"), Ui.Click("Yes", 2 * Frames),
 				Ui.Step("MouseOnBattleButton"), Ui.Key("Mouse0"), Ui.GuiClick("Begin battle"), Ui.Step("BothForcesInPlay"),
-				Ui.GuiClick("View battle end options"), Ui.GuiClick("End the battle!"), Ui.Step("BattleResult"), GameRun.Step("CloseGame")
+				Ui.Step("EnemyFightsThePlayer"), Ui.GuiClick("View battle end options"), Ui.GuiClick("End the battle!"), Ui.Step("BattleResult"), GameRun.Step("CloseGame")
 			}));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
@@ -410,6 +411,47 @@ namespace Tests
 				return InstructionState.InProgress;
 			}
 			AdvLogger.LogError("UI driver: battle " + BattleOrchestrator.Instance.BattleState + ", forces " + string.Join(", ", ForceManager.Instance.forces.Select(f => f.Name + " " + f.State)), LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>
+	/// Waits until a vehicle in play of another faction than the player's has a player's vehicle as its AI's target, has
+	/// gone 25 m under its propeller and has fired its cannon (fewer shells loaded than it held).
+	/// </summary>
+	public class EnemyFightsThePlayer : AbstractBootInstruction
+	{
+		public int MaxFrames { get; set; } = 2 * Ui.DefaultFrames;
+		int _frames;
+		Vector3? _from;
+		int _shellsHeld;
+		bool _fired;
+
+		public override InstructionState Run()
+		{
+			MainConstruct enemy = StaticConstructablesManager.constructables.FirstOrDefault(c => !c.Destroyed && c.GetTeam() != GAME_STATE.MyTeam);
+			AIMainframe mainframe = enemy?.AllBasics.AliveAndDead.Blocks.OfType<AIMainframe>().FirstOrDefault(b => b.IsAlive);
+			TargetObject target = (mainframe?.Node?.targetManager as AITargetManager)?.GetPrimaryTarget();
+			WorldWarCannon cannon = enemy?.AllBasics.AliveAndDead.Blocks.OfType<WorldWarCannon>().FirstOrDefault();
+			Propeller propeller = enemy?.AllBasics.AliveAndDead.Blocks.OfType<Propeller>().FirstOrDefault();
+			if (cannon != null)
+			{
+				_fired |= cannon.LoadedShellCount < _shellsHeld;
+				_shellsHeld = Math.Max(_shellsHeld, cannon.LoadedShellCount);
+			}
+			_from = _from ?? enemy?.CentreOfMass;
+			float gone = enemy == null ? 0f : (enemy.CentreOfMass - _from.Value).magnitude;
+			bool aimsAtPlayer = target != null && !target.IsNull() && target.GetTeam() == GAME_STATE.MyTeam;
+			if (aimsAtPlayer && gone >= 25f && propeller != null && propeller.Propulsion.ControlValueNow > 0f && _fired)
+			{
+				AdvLogger.LogInfo("UI driver: " + enemy.GetName() + " went " + gone.ToString("0") + " m at its target " + target.GetTargetCom() + ", firing", LogOptions.ConsoleText);
+				return InstructionState.Done;
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: the enemy " + enemy?.GetName() + " aims at the player " + aimsAtPlayer + ", went " + gone + " m, fired " + _fired, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
 		}
 	}
