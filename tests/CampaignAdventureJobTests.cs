@@ -134,7 +134,8 @@ namespace Tests
 
 		/// <summary>
 		/// New campaign: on the map (M), at ten times the speed, the player's fleet sent to the Enemy's fleet; the blockade
-		/// pop-up's Yes; a click on the battle button over the Enemy's fleet; "Begin battle": both fleets' forces come into
+		/// pop-up's Yes; the map zoomed in (PageUp) so the Enemy's resource zone stands clear of its fleet; a click on the
+		/// battle button over the Enemy's fleet; "Begin battle": both fleets' forces come into
 		/// play and the Enemy's boat fights (the raft its target, under way on its battery, firing its cannon); the battle
 		/// ended from its end options: back in the campaign the player's blockaded fleet has retreated, its force lost.
 		/// </summary>
@@ -146,7 +147,7 @@ namespace Tests
 				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
 				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
 				Ui.Key("M"), Ui.GuiClick("x10"), Ui.Step("MapFleetToEnemy"), Ui.Click("Yes", 2 * Frames),
-				Ui.Step("MouseOnBattleButton"), Ui.Key("Mouse0"), Ui.GuiClick("Begin battle"), Ui.Step("BothForcesInPlay"),
+				Ui.Key("PageUp", 30), Ui.Frames(40), Ui.Step("MouseOnBattleButton"), Ui.Key("Mouse0"), Ui.GuiClick("Begin battle"), Ui.Step("BothForcesInPlay"),
 				Ui.Step("EnemyFightsThePlayer"), Ui.GuiClick("View battle end options"), Ui.GuiClick("End the battle!"), Ui.Step("BattleResult"), GameRun.Step("CloseGame")
 			}));
 			Assert.True(run.ExitCode == 0, run.Output);
@@ -279,7 +280,8 @@ namespace Tests
 	/// <summary>
 	/// Puts the mouse on the battle button drawn over the Enemy's fleet on the map, where BattleOrchestratorPreSetup.GUIEntry
 	/// places it (the fleet's map point, moved by the map styles' battle offset, a square of their battle size), once it is
-	/// drawn (our fleet selected, the enemy within reach).
+	/// drawn (our fleet selected, the enemy within reach) with no resource zone's symbol over its middle (a 70 pixel square
+	/// round the zone's map point, MapGUISymbolDisplayer, drawn before it and so taking a click there first).
 	/// </summary>
 	public class MouseOnBattleButton : AbstractBootInstruction
 	{
@@ -297,17 +299,22 @@ namespace Tests
 				SO_Map styles = LazyLoader.Map.Get();
 				if (onScreen)
 				{
-					Vector2 centre = new Vector2(point.x + styles.battleOffset + styles.battleSize / 2, point.y - styles.battleOffset + styles.battleSize / 2);
-					AdvLogger.LogInfo("UI driver: the mouse on the battle button over " + enemy.Name + " at " + centre, LogOptions.ConsoleText);
-					Input.SetMousePosition(new Vector3(centre.x, Screen.height - centre.y, 0));
-					return InstructionState.Done;
+					List<Rect> zones = InstanceSpecification.i.ResourceZones.Zones.Select(z => MapToWorld.GamePositionToGui(z.GamePosition, out _))
+						.Select(z => new Rect(z.x - 35f, z.y - 35f, 70f, 70f)).ToList();
+					Vector2 at = new Vector2(point.x + styles.battleOffset + styles.battleSize / 2, point.y - styles.battleOffset + styles.battleSize / 2);
+					if (!zones.Any(z => z.Contains(at)))
+					{
+						AdvLogger.LogInfo("UI driver: the mouse on the battle button over " + enemy.Name + " at " + at, LogOptions.ConsoleText);
+						Input.SetMousePosition(new Vector3(at.x, Screen.height - at.y, 0));
+						return InstructionState.Done;
+					}
 				}
 			}
 			if (++_frames < MaxFrames)
 			{
 				return InstructionState.InProgress;
 			}
-			AdvLogger.LogError("UI driver: no battle button over the Enemy's fleet drawn within " + MaxFrames + " frames (map shown " + WorldMap.Instance.MenuActive
+			AdvLogger.LogError("UI driver: no battle button over the Enemy's fleet drawn clear of the resource zones' symbols within " + MaxFrames + " frames (map shown " + WorldMap.Instance.MenuActive
 				+ ", fleets selected " + preSetup.DoWeHaveBattleOptions() + ", the Enemy's fleet " + (enemy == null ? "not shown" : preSetup.IsFleetOkayToClick(enemy).ToString()) + ")", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
 		}
