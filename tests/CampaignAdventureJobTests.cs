@@ -10,6 +10,7 @@ using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.FromTheDepths.Game.UserInterfaces;
@@ -133,9 +134,10 @@ namespace Tests
 
 		/// <summary>
 		/// New campaign: on the map (M), at ten times the speed, the player's fleet sent to the Enemy's fleet; the blockade
-		/// pop-up's Yes; a click on the battle button over the Enemy's fleet; "Begin battle": both fleets' forces come into
-		/// play; the battle ended from its end options: back in the campaign the player's blockaded fleet has retreated,
-		/// its force lost.
+		/// pop-up's Yes; the map zoomed in (PageUp) so the Enemy's resource zone stands clear of its fleet; a click on the
+		/// battle button over the Enemy's fleet; "Begin battle": both fleets' forces come into
+		/// play and the Enemy's boat fights (the raft its target, under way on its battery, firing its cannon); the battle
+		/// ended from its end options: back in the campaign the player's blockaded fleet has retreated, its force lost.
 		/// </summary>
 		[Fact]
 		public void NewCampaign_BattleStartedFromTheMapIsPlayedAndEndsWithItsResult()
@@ -145,8 +147,8 @@ namespace Tests
 				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
 				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
 				Ui.Key("M"), Ui.GuiClick("x10"), Ui.Step("MapFleetToEnemy"), Ui.Click("Yes", 2 * Frames),
-				Ui.Step("MouseOnBattleButton"), Ui.Key("Mouse0"), Ui.GuiClick("Begin battle"), Ui.Step("BothForcesInPlay"),
-				Ui.GuiClick("View battle end options"), Ui.GuiClick("End the battle!"), Ui.Step("BattleResult"), GameRun.Step("CloseGame")
+				Ui.Key("PageUp", 30), Ui.Frames(40), Ui.Step("MouseOnBattleButton"), Ui.Key("Mouse0"), Ui.GuiClick("Begin battle"), Ui.Step("BothForcesInPlay"),
+				Ui.Step("EnemyFightsThePlayer"), Ui.GuiClick("View battle end options"), Ui.GuiClick("End the battle!"), Ui.Step("BattleResult"), GameRun.Step("CloseGame")
 			}));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
@@ -278,8 +280,8 @@ namespace Tests
 	/// <summary>
 	/// Puts the mouse on the battle button drawn over the Enemy's fleet on the map, where BattleOrchestratorPreSetup.GUIEntry
 	/// places it (the fleet's map point, moved by the map styles' battle offset, a square of their battle size), once it is
-	/// drawn (our fleet selected, the enemy within reach): just right of the enemy fleet's 40-pixel emblem, where the button
-	/// shows between it and the icon of the resource zone beside the fleet (both drawn before it take a click over them).
+	/// drawn (our fleet selected, the enemy within reach) with no resource zone's symbol over its middle (a 70 pixel square
+	/// round the zone's map point, MapGUISymbolDisplayer, drawn before it and so taking a click there first).
 	/// </summary>
 	public class MouseOnBattleButton : AbstractBootInstruction
 	{
@@ -297,17 +299,22 @@ namespace Tests
 				SO_Map styles = LazyLoader.Map.Get();
 				if (onScreen)
 				{
-					Vector2 centre = new Vector2(point.x + 21.5f, point.y - styles.battleOffset + styles.battleSize / 2);
-					AdvLogger.LogInfo("UI driver: the mouse on the battle button over " + enemy.Name + " at " + centre, LogOptions.ConsoleText);
-					Input.SetMousePosition(new Vector3(centre.x, Screen.height - centre.y, 0));
-					return InstructionState.Done;
+					List<Rect> zones = InstanceSpecification.i.ResourceZones.Zones.Select(z => MapToWorld.GamePositionToGui(z.GamePosition, out _))
+						.Select(z => new Rect(z.x - 35f, z.y - 35f, 70f, 70f)).ToList();
+					Vector2 at = new Vector2(point.x + styles.battleOffset + styles.battleSize / 2, point.y - styles.battleOffset + styles.battleSize / 2);
+					if (!zones.Any(z => z.Contains(at)))
+					{
+						AdvLogger.LogInfo("UI driver: the mouse on the battle button over " + enemy.Name + " at " + at, LogOptions.ConsoleText);
+						Input.SetMousePosition(new Vector3(at.x, Screen.height - at.y, 0));
+						return InstructionState.Done;
+					}
 				}
 			}
 			if (++_frames < MaxFrames)
 			{
 				return InstructionState.InProgress;
 			}
-			AdvLogger.LogError("UI driver: no battle button over the Enemy's fleet drawn within " + MaxFrames + " frames (map shown " + WorldMap.Instance.MenuActive
+			AdvLogger.LogError("UI driver: no battle button over the Enemy's fleet drawn clear of the resource zones' symbols within " + MaxFrames + " frames (map shown " + WorldMap.Instance.MenuActive
 				+ ", fleets selected " + preSetup.DoWeHaveBattleOptions() + ", the Enemy's fleet " + (enemy == null ? "not shown" : preSetup.IsFleetOkayToClick(enemy).ToString()) + ")", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
 		}
@@ -411,6 +418,47 @@ namespace Tests
 				return InstructionState.InProgress;
 			}
 			AdvLogger.LogError("UI driver: battle " + BattleOrchestrator.Instance.BattleState + ", forces " + string.Join(", ", ForceManager.Instance.forces.Select(f => f.Name + " " + f.State)), LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>
+	/// Waits until a vehicle in play of another faction than the player's has a player's vehicle as its AI's target, has
+	/// gone 25 m under its propeller and has fired its cannon (fewer shells loaded than it held).
+	/// </summary>
+	public class EnemyFightsThePlayer : AbstractBootInstruction
+	{
+		public int MaxFrames { get; set; } = 2 * Ui.DefaultFrames;
+		int _frames;
+		Vector3? _from;
+		int _shellsHeld;
+		bool _fired;
+
+		public override InstructionState Run()
+		{
+			MainConstruct enemy = StaticConstructablesManager.constructables.FirstOrDefault(c => !c.Destroyed && c.GetTeam() != GAME_STATE.MyTeam);
+			AIMainframe mainframe = enemy?.AllBasics.AliveAndDead.Blocks.OfType<AIMainframe>().FirstOrDefault(b => b.IsAlive);
+			TargetObject target = (mainframe?.Node?.targetManager as AITargetManager)?.GetPrimaryTarget();
+			WorldWarCannon cannon = enemy?.AllBasics.AliveAndDead.Blocks.OfType<WorldWarCannon>().FirstOrDefault();
+			Propeller propeller = enemy?.AllBasics.AliveAndDead.Blocks.OfType<Propeller>().FirstOrDefault();
+			if (cannon != null)
+			{
+				_fired |= cannon.LoadedShellCount < _shellsHeld;
+				_shellsHeld = Math.Max(_shellsHeld, cannon.LoadedShellCount);
+			}
+			_from = _from ?? enemy?.CentreOfMass;
+			float gone = enemy == null ? 0f : (enemy.CentreOfMass - _from.Value).magnitude;
+			bool aimsAtPlayer = target != null && !target.IsNull() && target.GetTeam() == GAME_STATE.MyTeam;
+			if (aimsAtPlayer && gone >= 25f && propeller != null && propeller.Propulsion.ControlValueNow > 0f && _fired)
+			{
+				AdvLogger.LogInfo("UI driver: " + enemy.GetName() + " went " + gone.ToString("0") + " m at its target " + target.GetTargetCom() + ", firing", LogOptions.ConsoleText);
+				return InstructionState.Done;
+			}
+			if (++_frames < MaxFrames)
+			{
+				return InstructionState.InProgress;
+			}
+			AdvLogger.LogError("UI driver: the enemy " + enemy?.GetName() + " aims at the player " + aimsAtPlayer + ", went " + gone + " m, fired " + _fired, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
 		}
 	}
