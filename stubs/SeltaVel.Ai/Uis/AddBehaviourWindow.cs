@@ -1,5 +1,6 @@
 // Replacement for the framework's AddBehaviourWindow, written from its callers.
 using System;
+using SeltaVel.Ai.Modules;
 using SeltaVel.Ai.Modules.Behaviour;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
@@ -17,6 +18,9 @@ namespace SeltaVel.Ai.Uis
 		public AddBehaviourWindow(AiMaster master) : base(master)
 		{
 		}
+
+		/// <summary>Told of the behaviour added, once this window has closed.</summary>
+		public Action<AiBaseAbstract> Added;
 
 		protected override ConsoleWindow BuildInterface(string suggestedName = "")
 		{
@@ -48,6 +52,7 @@ namespace SeltaVel.Ai.Uis
 					behaviour.OurId.Name = attribute.Name;
 					_focus.AddBehaviour(behaviour);
 					Windows[0].CloseWindow();
+					Added?.Invoke(behaviour);
 				}));
 			}
 		}

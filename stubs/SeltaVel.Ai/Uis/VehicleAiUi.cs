@@ -15,14 +15,17 @@ namespace SeltaVel.Ai.Uis
 {
 	/// <summary>
 	/// The window of a vehicle's AI. Its tabs, in this order: behaviours, adjustments, manoeuvres,
-	/// additional routines; then the tabs that were asked for with AddExtraBuilder. The add
-	/// behaviour and add manoeuvre windows it pops up are kept in _poppedUp while open.
+	/// additional routines; then the tabs that were asked for with AddExtraBuilder. The window it
+	/// pops up beside it (add behaviour, add manoeuvre, then the settings of the routine added) is
+	/// _poppedUp while open.
 	/// </summary>
 	public class VehicleAiUi : ConsoleUi<AiMaster>
 	{
 		private readonly List<Action<ConsoleWindow>> _extraBuilders = new List<Action<ConsoleWindow>>();
 
-		public ConsoleUi<AiMaster> _poppedUp;
+		private IConsoleUi _popUp;
+
+		public IConsoleUi _poppedUp => _popUp != null && _popUp.Windows.Count > 0 ? _popUp : null;
 
 		public VehicleAiUi(AiMaster master) : base(master)
 		{
@@ -45,23 +48,36 @@ namespace SeltaVel.Ai.Uis
 		}
 
 		/// <summary>
-		/// Opens the window (add behaviour, add manoeuvre) and keeps it until it is closed.
+		/// Opens the window (add behaviour, add manoeuvre, a routine's settings) in place of the one
+		/// popped up before.
 		/// </summary>
-		public void PopUp(ConsoleUi<AiMaster> ui)
+		public void PopUp(IConsoleUi ui)
 		{
-			if (_poppedUp != null && _poppedUp.Windows.Count > 0)
+			if (_poppedUp != null)
 			{
 				_poppedUp.Windows[0].CloseWindow();
 			}
-			_poppedUp = ui;
+			_popUp = ui;
 			ui.ActivateGui(GuiActivateType.Standard);
+		}
+
+		/// <summary>
+		/// Opens the settings window of a routine just added; a routine without one opens nothing.
+		/// </summary>
+		private void PopUpSettings(AiBaseAbstract routine)
+		{
+			IConsoleUi settings = routine.LaunchUi(GuiActivateType.Standard);
+			if (settings != null)
+			{
+				PopUp(settings);
+			}
 		}
 
 		private void BuildBehaviours(VehicleAiTab tab)
 		{
 			tab.CreateHeader("Behaviours");
 			ScreenSegmentStandard segment = tab.CreateStandardSegment();
-			segment.AddInterpretter(Button.Quick("Add behaviour", new ToolTip("Add a new behaviour to this AI"), () => PopUp(new AddBehaviourWindow(_focus))));
+			segment.AddInterpretter(Button.Quick("Add behaviour", new ToolTip("Add a new behaviour to this AI"), () => PopUp(new AddBehaviourWindow(_focus) { Added = PopUpSettings })));
 			ListRoutines(segment, t => t is BehaviourAbstract, _focus.Pack.SelectedBehaviourId.Us);
 		}
 
@@ -69,7 +85,7 @@ namespace SeltaVel.Ai.Uis
 		{
 			tab.CreateHeader("Manoeuvres");
 			ScreenSegmentStandard segment = tab.CreateStandardSegment();
-			segment.AddInterpretter(Button.Quick("Add manoeuvre", new ToolTip("Add a new manoeuvre to this AI"), () => PopUp(new AddManeouvre(_focus))));
+			segment.AddInterpretter(Button.Quick("Add manoeuvre", new ToolTip("Add a new manoeuvre to this AI"), () => PopUp(new AddManeouvre(_focus) { Added = PopUpSettings })));
 			ListRoutines(segment, t => t is ManoeuvreAbstract, _focus.Pack.SelectedManoeuvreId.Us);
 		}
 

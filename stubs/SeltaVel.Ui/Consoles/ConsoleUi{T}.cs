@@ -14,6 +14,8 @@ namespace SeltaVel.Ui.Consoles
 	{
 		public readonly List<ConsoleWindow> Windows = new List<ConsoleWindow>();
 
+		List<ConsoleWindow> IConsoleUi.Windows => Windows;
+
 		/// <summary>A GUI whose subject is given when it is activated.</summary>
 		protected ConsoleUi()
 		{

@@ -18,5 +18,8 @@ namespace SeltaVel.Ui.Consoles
 		bool OnBeforeWindowClose();
 
 		void WindowClosed(ConsoleWindow window);
+
+		/// <summary>The windows the GUI has open.</summary>
+		List<ConsoleWindow> Windows { get; }
 	}
 }

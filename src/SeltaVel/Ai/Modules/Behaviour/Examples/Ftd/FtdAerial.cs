@@ -3,6 +3,8 @@ using SeltaVel.Ai.Modules.Behaviour.Interfaces;
 using SeltaVel.Ai.Modules.Manoeuvre;
 using SeltaVel.Ai.Targetting;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
+using SeltaVel.Ui.Consoles;
+using SeltaVel.Ui.Displayer;
 using UnityEngine;
 
 namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
@@ -40,6 +42,13 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 			{
 				MinimumAndCruiseAltitude.Upper = value;
 			}
+		}
+
+		public override IConsoleUi LaunchUi(GuiActivateType activationType)
+		{
+			FtdAerialUi ftdAerialUi = new FtdAerialUi(this);
+			ftdAerialUi.ActivateGui(activationType);
+			return ftdAerialUi;
 		}
 
 		public override bool Move(IAdjustment adjustment, IManoeuvre manoeuvre, SteerPoint p, TargetPositionInfo target, AiDisplayOptions display)
