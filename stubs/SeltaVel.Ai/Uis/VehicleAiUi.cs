@@ -6,6 +6,10 @@ using SeltaVel.Ai.Modules.Adjustment;
 using SeltaVel.Ai.Modules.Behaviour;
 using SeltaVel.Ai.Modules.Manoeuvre;
 using SeltaVel.Ui.Consoles;
+using SeltaVel.Ui.Consoles.Getters;
+using SeltaVel.Ui.Consoles.Interpretters.Subjective;
+using SeltaVel.Ui.Consoles.Interpretters.Subjective.Buttons;
+using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
 using SeltaVel.Ui.Consoles.Interpretters.Simple;
 using SeltaVel.Ui.Consoles.Segments;
 using SeltaVel.Ui.Displayer;
@@ -100,10 +104,15 @@ namespace SeltaVel.Ai.Uis
 			tab.CreateHeader("Adjustments");
 			ScreenSegmentStandard segment = tab.CreateStandardSegment();
 			AiAdjustments adjustments = _focus.Pack.Adjustments;
-			segment.AddInterpretter(StringDisplay.Quick("Altitude reference: " + adjustments.AltReferenceType.Us));
-			segment.AddInterpretter(StringDisplay.Quick(string.Format("Minimum altitude above land: {0:0}m", adjustments.MinimumAltitudeAboveLand.Us)));
-			segment.AddInterpretter(StringDisplay.Quick(string.Format("Minimum altitude above water: {0:0}m", adjustments.MinimumAltitudeAboveWater.Us)));
-			segment.AddInterpretter(StringDisplay.Quick(string.Format("Maximum altitude: {0:0}m", adjustments.MaximumAltitude.Us)));
+			segment.AddInterpretter(SubjectiveDisplay<AiAdjustments>.Quick(adjustments, a => "Select vehicle type (now " + a.AltReferenceType.Us + ")"));
+			foreach (AltRefType type in Enum.GetValues(typeof(AltRefType)))
+			{
+				AltRefType chosen = type;
+				segment.AddInterpretter(SubjectiveButton<AiAdjustments>.Quick(adjustments, chosen == AltRefType.Air ? "In Air" : chosen.ToString(), new ToolTip("The altitude reference of the vehicle"), a => a.AltReferenceType.Us = chosen));
+			}
+			segment.AddInterpretter(SubjectiveFloatClampedWithBar<AiAdjustments>.Quick(adjustments, 0f, 10000f, 1f, M.m((AiAdjustments a) => a.MaximumAltitude.Us), "Maximum altitude {0}m", (a, f) => a.MaximumAltitude.Us = f));
+			segment.AddInterpretter(SubjectiveFloatClampedWithBar<AiAdjustments>.Quick(adjustments, 0f, 1000f, 1f, M.m((AiAdjustments a) => a.MinimumAltitudeAboveLand.Us), "Min. altitude above land {0}m", (a, f) => a.MinimumAltitudeAboveLand.Us = f));
+			segment.AddInterpretter(SubjectiveFloatClampedWithBar<AiAdjustments>.Quick(adjustments, 0f, 1000f, 1f, M.m((AiAdjustments a) => a.MinimumAltitudeAboveWater.Us), "Min. altitude above water {0}m", (a, f) => a.MinimumAltitudeAboveWater.Us = f));
 			segment.AddInterpretter(StringDisplay.Quick(string.Format("Terrain prediction time: {0:0.#}s", adjustments.TerrainPredictionTime.Us)));
 		}
 

@@ -2,6 +2,13 @@
 using SeltaVel.Ai.ConstructableSpecific;
 using SeltaVel.Ai.Modules.Behaviour.Interfaces;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
+using SeltaVel.Ui.Consoles;
+using SeltaVel.Ui.Consoles.Getters;
+using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
+using SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers;
+using SeltaVel.Ui.Consoles.Segments;
+using SeltaVel.Ui.Displayer;
+using SeltaVel.Ui.Tips;
 using UnityEngine;
 
 namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
@@ -15,6 +22,7 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 	/// heading can be measured along the velocity (worked out from the movement of the centre of
 	/// mass) instead of the nose.
 	/// </summary>
+	[AiManoeuvre("###AI_Modules_Manoeuvre_FtdAerialMovementUI.Attribute_Plane", "e5968a61-59a3-428b-87f4-ef9fff7fc1b3", "Plane", "Flies an aircraft at the goal, yawing and rolling into turns.", RoutineUsage.Vehicles)]
 	public class FtdAerialMovement : ManoeuvreAbstract
 	{
 		public const float PitchLimit = 40f;
@@ -43,6 +51,13 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 
 		/// <summary>The radius (metres) it circles at around a goal it has reached.</summary>
 		public Var<float> WanderDistance { get; } = new Var<float>(500f);
+
+		public override IConsoleUi LaunchUi(GuiActivateType activationType)
+		{
+			FtdAerialMovementUi ui = new FtdAerialMovementUi(this);
+			ui.ActivateGui(activationType);
+			return ui;
+		}
 
 		protected override void SteerHere(SteerPoint point)
 		{
@@ -99,6 +114,29 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 			{
 				C.MakeRequest(pitchError > 0f ? AiControlType.PitchUp : AiControlType.PitchDown, Mathf.Clamp01(Mathf.Abs(pitchError) / 30f));
 			}
+		}
+	}
+
+	/// <summary>
+	/// The settings window of the plane manoeuvre.
+	/// </summary>
+	public class FtdAerialMovementUi : BaseRoutineUi<FtdAerialMovement>
+	{
+		public FtdAerialMovementUi(FtdAerialMovement focus) : base(focus)
+		{
+		}
+
+		protected override ConsoleWindow BuildInterface(string suggestedName = "")
+		{
+			ConsoleWindow window = base.BuildInterface("Plane manoeuvre editor");
+			ScreenSegmentStandard segment = window.Screen.CreateStandardSegment();
+			segment.AddInterpretter(SubjectiveFloatClampedWithBar<FtdAerialMovement>.Quick(_focus, 0f, 180f, 1f, M.m((FtdAerialMovement I) => I.AngleBeforeTurnAndRollUse.Lower), "Start turning when the angle deviation is over {0}°", (I, f) => I.AngleBeforeTurnAndRollUse.Lower = f));
+			segment.AddInterpretter(SubjectiveFloatClampedWithBar<FtdAerialMovement>.Quick(_focus, 0f, 180f, 1f, M.m((FtdAerialMovement I) => I.AngleBeforeTurnAndRollUse.Upper), "Roll to turn if angle deviation is over {0}°", (I, f) => I.AngleBeforeTurnAndRollUse.Upper = f));
+			segment.AddInterpretter(SubjectiveFloatClampedWithBar<FtdAerialMovement>.Quick(_focus, 0f, 180f, 1f, M.m((FtdAerialMovement I) => I.RollToExtremeAngle.Us), "Maximum roll angle {0}°", (I, f) => I.RollToExtremeAngle.Us = f));
+			segment.AddInterpretter(SubjectiveToggle<FtdAerialMovement>.Quick(_focus, "Use velocity instead of forward", new ToolTip("Steer by the direction of travel instead of the nose"), (I, b) => I.IsUsingVelocityInsteadOfForward.Us = b, I => I.IsUsingVelocityInsteadOfForward.Us));
+			segment.AddInterpretter(SubjectiveFloatClampedWithBar<FtdAerialMovement>.Quick(_focus, 0f, 2000f, 10f, M.m((FtdAerialMovement I) => I.WanderDistance.Us), "Wander distance {0}m", (I, f) => I.WanderDistance.Us = f));
+			segment.AddInterpretter(SubjectiveFloatClampedWithBar<FtdAerialMovement>.Quick(_focus, 0f, 1000f, 10f, M.m((FtdAerialMovement I) => I.OrderReachedThreshold.Us), "Order complete distance {0}m", (I, f) => I.OrderReachedThreshold.Us = f));
+			return window;
 		}
 	}
 }
