@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using SeltaVel.Blocks.BlockBaseClass;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
+using SeltaVel.Common.ChangeEvents;
+using SeltaVel.Core.ChangeControl;
 using SeltaVel.Profiling;
 using JetBrains.Annotations;
 
@@ -35,6 +37,19 @@ public abstract class HeadlessSetManager<TNode, TFeeler, TConnectedTypeInfo> : S
 		// After this the manager holds no construct, and NodeCount reads zero because Nodes is
 		// null.
 		C = null;
+	}
+
+	/// <summary>
+	/// A headless set has no governing block whose node is flagged when a block joins, so a change rechecks every
+	/// node: a block that joined since the last pass is linked to its neighbours' network or seeds a new one.
+	/// </summary>
+	protected override ChangeEffect Refresh(ChangeType type)
+	{
+		if (Nodes != null)
+		{
+			RecheckAllNodes();
+		}
+		return ChangeEffect.None;
 	}
 
 	/// <summary>

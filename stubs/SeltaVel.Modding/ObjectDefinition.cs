@@ -20,8 +20,8 @@ namespace SeltaVel.Modding
 		public ReferenceToComponentId MaterialReference { get; set; } = new ReferenceToComponentId();
 
 		/// <summary>
-		/// Makes the object: a game object with the definition's mesh and material. When a list of
-		/// meshes to paint is given, the mesh is added to it.
+		/// Makes the object: a game object with the definition's mesh and material (a blank one when it
+		/// has none). When a list of meshes to paint is given, the mesh is added to it.
 		/// </summary>
 		public GameObject CreateObject(List<Mesh> meshesToPaint)
 		{
@@ -44,10 +44,8 @@ namespace SeltaVel.Modding
 			}
 			MeshRenderer renderer = gameObject.AddComponent<MeshRenderer>();
 			MaterialDefinition materialDefinition = assets.Materials.Find(MaterialReference, out found);
-			if (found && materialDefinition.Material != null)
-			{
-				renderer.material = materialDefinition.Material;
-			}
+			// A material that is not in the tree (missing art) is a blank placeholder.
+			renderer.material = found && materialDefinition.Material != null ? materialDefinition.Material : new Material((Shader)null);
 			return gameObject;
 		}
 	}
