@@ -15,11 +15,11 @@ namespace Tests
 {
 	/// <summary>
 	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
-	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and "Build
-	/// your boat" runs its first steps, both restart from the in-game menu, Captain your boat seats the avatar, raises
-	/// Main drive with its keys and sets its propeller as a pusher from behind the boat, "Build your boat" and "Automate
-	/// your boat" run their building steps with the help key, and qualification, opened from the main menu, tests a
-	/// shipped vehicle to a result on its Monitor.
+	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and fires
+	/// its fort's gun, "Build your boat" runs its first steps, both restart from the in-game menu, Captain your boat
+	/// seats the avatar, raises Main drive with its keys and sets its propeller as a pusher from behind the boat,
+	/// "Build your boat" and "Automate your boat" run their building steps with the help key, and qualification, opened
+	/// from the main menu, tests a shipped vehicle to a result on its Monitor.
 	/// </summary>
 	public class LearningJobTests
 	{
@@ -52,6 +52,22 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Tutorial: 1 steps done, now on: Press <<W>> to move forwards.", run.Output);
 			Assert.Contains("Tutorial: 2 steps done, now on: Press <<S>> to move backwards.", run.Output);
+		}
+
+		[Fact]
+		public void BasicTraining_FiresTheFortsGunAtItsFireStep()
+		{
+			// The keys its steps name, the camera flown 25 m off (W held in the third person view) and the view cycled
+			// back to first person (Tab twice), E twice, the cursor, mouse look and pause, the weapon slot; the avatar
+			// stands by the fire control computer, so the fire key fires the turret's cannon on the fort's ammunition.
+			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Basic training"),
+				Ui.Step("TutorialStepsDone", "Count", 1), Ui.Key("W"), Ui.Key("S"), Ui.Key("A"), Ui.Key("D"), Ui.Key("Space"),
+				Ui.Step("TutorialStepsDone", "Count", 7), Ui.Key("Tab"), Ui.Key("W", 200), Ui.Key("Tab"), Ui.Frames(20), Ui.Key("Tab"),
+				Ui.Step("TutorialStepsDone", "Count", 11), Ui.Key("E"), Ui.Frames(10), Ui.Key("E"), Ui.Frames(5), Ui.Key("Mouse2"), Ui.Key("LeftAlt", 5),
+				Ui.Key("P"), Ui.Key("P"), Ui.Key("Mouse2"), Ui.Key("Tab"), Ui.Step("TutorialStepsDone", "Count", 19), Ui.Key("RightArrow"),
+				Ui.Step("TutorialStepsDone", "Count", 23), Ui.Key("Mouse1", 10), Ui.Step("TutorialStepsDone", "Count", 24, "MaxFrames", 10), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Tutorial: 24 steps done, now on: We've mastered the basics just in time!", run.Output);
 		}
 
 		[Fact]
