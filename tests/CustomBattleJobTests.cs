@@ -167,8 +167,9 @@ namespace Tests
 			// runs on). E opens the fleet interface with the camera in the strategic view (unparented) and both vehicles
 			// on the list on the left; a click on the gunboat's line selects it, the patrol mode button beside the list
 			// puts its AI in the mode that takes orders, a second click on its line takes the camera to it, and a right
-			// click on the sea ahead of it gives it an order, which it closes on; E again closes the interface and
-			// leaves the camera free.
+			// click on the sea ahead of it gives it an order, which it closes on; a left click on the raft where the camera
+			// shows it selects the raft, the mouse wheel raises the camera, and E again closes the interface and leaves the
+			// camera free.
 			GameRun run = GameRun.Script(Frames, OpenTheFirstTeam
 				.Concat(AddBlueprint("Built In/Custom Battle/Gunboat", 1)).Concat(AddBlueprint("Built In/Neter/Player/raft", 2))
 				.Concat(new[] { Ui.Click("Player team"), Ui.Click("Team 2") }).Concat(AddBlueprint("Built In/Custom Battle/Gunboat", 1))
@@ -176,7 +177,9 @@ namespace Tests
 					Ui.Step("UiPauseKey"), Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"), Ui.GuiClick("[flagship]Gunboat"),
 					Ui.Frames(2), Ui.Step("FleetInterfaceState"), Ui.Step("SelectedForceOrder"), Ui.GuiClick("patrol mode"),
 					Ui.GuiClick("[flagship]Gunboat"), Ui.Frames(100), Ui.Step("UiMouseAheadOfTheSelection", "Distance", 300), Ui.Key("Mouse1"),
-					Ui.Step("SelectedForceOrder", "Closer", 20), Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"),
+					Ui.Step("SelectedForceOrder", "Closer", 20), Ui.Step("UiMouseOnVehicle", "Label", "raft"), Ui.Key("Mouse0"), Ui.Frames(2),
+					Ui.Step("FleetInterfaceState"), Ui.Scroll(0.1f, 10), Ui.Frames(20), Ui.Step("UiMouseOnVehicle", "Label", "raft"),
+					Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"),
 					GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Fleet interface: open, camera unparented, listed Gunboat [+1] | Warp to this constructable | [flagship]Gunboat | raft [+1] | Warp to this constructable | [flagship]raft | ", run.Output);
@@ -184,7 +187,10 @@ namespace Tests
 			Assert.Contains("Order: Gunboat on None, no order", run.Output);
 			Assert.Contains("putting the mouse over the sea 300 m ahead of Gunboat, on the screen", run.Output);
 			Assert.Contains("Order: Gunboat on Patrol, closed 20 m on its order", run.Output);
-			Assert.Matches("Fleet interface: closed, camera unparented, listed .*, selected Gunboat", run.Output);
+			Assert.Contains("putting the mouse on raft, on the screen", run.Output);
+			Assert.Matches("Fleet interface: open, camera unparented, listed .*, selected raft", run.Output);
+			Assert.Matches("putting the mouse on raft, .*, the camera [1-9][0-9]+ m above the sea", run.Output);
+			Assert.Matches("Fleet interface: closed, camera unparented, listed .*, selected raft", run.Output);
 		}
 
 		[Fact]
@@ -276,6 +282,26 @@ namespace Tests
 			Vector3 screen = Camera.main.WorldToScreenPoint(ahead);
 			bool onScreen = screen.z > 0f && screen.x >= 0f && screen.x <= Screen.width && screen.y >= 0f && screen.y <= Screen.height;
 			AdvLogger.LogInfo("UI driver: putting the mouse over the sea " + Distance + " m ahead of " + c.GetForce().Name + (onScreen ? ", on the screen" : ", off the screen"), LogOptions.ConsoleText);
+			Input.SetMousePosition(new Vector3(screen.x, screen.y, 0f));
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>
+	/// Puts the mouse where the camera shows the vehicle of the force of that name (its origin block), as a user aims a
+	/// click at it, and prints how high the camera is above the sea.
+	/// </summary>
+	public class UiMouseOnVehicle : AbstractBootInstruction
+	{
+		public string Label { get; set; }
+
+		public override InstructionState Run()
+		{
+			MainConstruct c = StaticConstructablesManager.constructables.First(t => t.GetForce().Name == Label);
+			Vector3 screen = Camera.main.WorldToScreenPoint(c.myTransform.position);
+			bool onScreen = screen.z > 0f && screen.x >= 0f && screen.x <= Screen.width && screen.y >= 0f && screen.y <= Screen.height;
+			AdvLogger.LogInfo("UI driver: putting the mouse on " + Label + (onScreen ? ", on the screen" : ", off the screen") + ", the camera "
+				+ Mathf.RoundToInt(Camera.main.transform.position.y) + " m above the sea", LogOptions.ConsoleText);
 			Input.SetMousePosition(new Vector3(screen.x, screen.y, 0f));
 			return InstructionState.Done;
 		}

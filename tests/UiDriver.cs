@@ -32,6 +32,8 @@
 //  - Ui.Mouse(x, y): puts the mouse at that point of the screen (pixels from the bottom left; the immediate GUI's y is
 //    Screen.height - y), so a Ui.Key("Mouse0") clicks the GUI button under it, or the game's own mouse reading sees it.
 //  - Ui.MouseMove(x, y, frames): moves the mouse by the axes "Mouse X" and "Mouse Y" for the frames (1 by default).
+//  - Ui.Scroll(amount, frames): turns the mouse wheel: the axis "Mouse ScrollWheel" reads the amount (positive
+//    forwards, 0.1 a notch) for the frames.
 //  - Ui.Press(path) / Ui.Press(path, option): waits until the scene's object at the path (its root object's name first,
 //    e.g. "BootMenu/ButtonPanel/Play") is up, then presses its uGUI Button (its onClick, what a click does), or picks
 //    the option of that text in its Dropdown.
@@ -141,6 +143,11 @@ namespace Tests
 		public static string MouseMove(float x, float y, int frames = 1)
 		{
 			return Step("UiMouse", "X", x, "Y", y, "Frames", frames, "Move", true);
+		}
+
+		public static string Scroll(float amount, int frames = 1)
+		{
+			return Step("UiMouse", "Scroll", amount, "Frames", frames, "Move", true);
 		}
 
 		public static string Press(string path, string option = "", int maxFrames = DefaultFrames)
@@ -362,11 +369,12 @@ namespace Tests
 	}
 
 	/// <summary>Clicks the immediate-GUI button or toggle of the label when it is next drawn.</summary>
-	/// <summary>Puts the mouse at a point of the screen, or moves it by the mouse axes for a number of frames.</summary>
+	/// <summary>Puts the mouse at a point of the screen, or moves it (or turns its wheel) by the mouse axes for a number of frames.</summary>
 	public class UiMouse : AbstractBootInstruction
 	{
 		public float X { get; set; }
 		public float Y { get; set; }
+		public float Scroll { get; set; }
 		public int Frames { get; set; } = 1;
 		public bool Move { get; set; }
 		int _frames;
@@ -380,12 +388,14 @@ namespace Tests
 			}
 			UnityEngine.Input.SetAxis("Mouse X", X);
 			UnityEngine.Input.SetAxis("Mouse Y", Y);
+			UnityEngine.Input.SetAxis("Mouse ScrollWheel", Scroll);
 			if (_frames++ < Frames)
 			{
 				return InstructionState.InProgress;
 			}
 			UnityEngine.Input.SetAxis("Mouse X", 0f);
 			UnityEngine.Input.SetAxis("Mouse Y", 0f);
+			UnityEngine.Input.SetAxis("Mouse ScrollWheel", 0f);
 			return InstructionState.Done;
 		}
 	}

@@ -1,8 +1,8 @@
 // Stand-in for the engine's Input, written from its callers: keys and mouse buttons are those a run presses and
 // releases (PressKey, ReleaseKey), read as the engine reads its input at a frame's start: down in the frame after the
 // press, held until the release, up in the frame after the release. The mouse is where a run puts it
-// (SetMousePosition), and an axis reads what a run sets it to (SetAxis: "Mouse X", "Mouse Y"); named buttons read
-// nothing.
+// (SetMousePosition), and an axis reads what a run sets it to (SetAxis: "Mouse X", "Mouse Y", the wheel's "Mouse
+// ScrollWheel"); named buttons read nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -39,7 +39,7 @@ namespace UnityEngine
 		}
 
 		// Part of the stand-in with no engine counterpart: a run sets an axis (the mouse's movement in a frame, "Mouse X"
-		// and "Mouse Y"), read until it is set again.
+		// and "Mouse Y", or its wheel's turn, "Mouse ScrollWheel"), read until it is set again.
 		public static void SetAxis(string axisName, float value)
 		{
 			s_Axes[axisName] = value;

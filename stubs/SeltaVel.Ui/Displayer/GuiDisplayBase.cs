@@ -9,7 +9,7 @@ namespace SeltaVel.Ui.Displayer
 	/// <summary>Keeps the GUIs that are active.</summary>
 	public abstract class GuiDisplayBase
 	{
-		/// <summary>Whether the mouse is over a GUI element this frame.</summary>
+		/// <summary>Whether the mouse is over a GUI element this frame; the stand-in GUI lays out no element, so none is.</summary>
 		public static MouseOverGuiElementStatus MouseOverGuiElement;
 
 		/// <summary>Whether GUIs are shown at all.</summary>

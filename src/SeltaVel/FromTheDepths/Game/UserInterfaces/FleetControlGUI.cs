@@ -4,7 +4,9 @@ using SeltaVel.Core.Enumerations;
 using SeltaVel.Core.Timing;
 using SeltaVel.FromTheDepths.Game.Battle;
 using SeltaVel.FromTheDepths.Planets.Map;
+using SeltaVel.GridCasts;
 using SeltaVel.Ui.Consoles.Styles;
+using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.HudSystem;
 using UnityEngine;
 
@@ -41,6 +43,8 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 		private readonly ForceButtonPanel _forceButtonPanel = new ForceButtonPanel();
 
 		private readonly SizeRequiredFinder _panelSizer;
+
+		private readonly GridCasting _caster = new GridCasting();
 
 		private FleetControlGUI() : base()
 		{
@@ -83,6 +87,10 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			if (MenuActive && StrategicAndTacticalActions.ControlDisbleTime.Since > 0.2f)
 			{
 				HandleMoveOrders();
+				if (Input.GetKeyDown(orderButton) && GuiDisplayBase.MouseOverGuiElement == MouseOverGuiElementStatus.NoElement)
+				{
+					ClickOnVehicle();
+				}
 			}
 		}
 
@@ -110,6 +118,25 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			}
 
 			_orderDrawer.GUI_DrawOrderText();
+		}
+
+		/// <summary>
+		/// A left click on a vehicle in the view answers as a click on its force's symbol on the map: an own force is
+		/// selected, an enemy becomes the selected forces' target. The vehicle is found as the interactive overlay's click
+		/// finds it, by the game's grid cast along the mouse's ray.
+		/// </summary>
+		private void ClickOnVehicle()
+		{
+			Ray ray = CameraManager.GetSingleton().GetMousePointingRay();
+			_caster.Setup(ray.origin, ray.direction, 10000f, 1, true);
+			_caster.ReturnLightBlocks = true;
+			GridCastReturn hit = _caster.AllConstructs(StaticConstructablesManager.constructables);
+			IMainConstructBlock vehicle = hit.HitSomething ? hit.FirstHit.BlockHit.GetConstructable() : null;
+			hit.FinishedWithForNow();
+			if (vehicle != null)
+			{
+				TacticalMapControlActiveGUI.ButtonPressedOnForce(vehicle.GetForce());
+			}
 		}
 
 		private void HandleMoveOrders()

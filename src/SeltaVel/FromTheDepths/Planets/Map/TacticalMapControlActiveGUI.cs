@@ -464,7 +464,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
             FFSelection.data.MouseOverForce = f;
         }
         
-        public void ButtonPressedOnForce(Force f)
+        public static void ButtonPressedOnForce(Force f)
         {
             // A double-click opens the info window for any faction's fleet, and takes priority
             // over selecting or targeting.
