@@ -82,6 +82,26 @@ namespace Tests
 			Assert.Equal("Pirates of the reach", (string)raiders["Description"]["ScrapableEnglish"]);
 		}
 
+		/// <summary>An area's weather subscription (a broken link on the shipped planet) chosen from the weather list, saved
+		/// and read back after a load.</summary>
+		[Fact]
+		public void PlanetEditor_ChoosesAnAreasWeatherFromItsList_SavesAndLoadsItBack()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"), Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
+				Ui.GuiClick("Areas"), Ui.GuiClick("Unnamed area"), Ui.GuiClick("Broken link"), Ui.GuiClick("Perfect"),
+				Ui.GuiClick("Settings"), Ui.GuiClick("Save"),
+				Ui.Type("Name your planet", "Weathered"), Ui.Click("as Weathered"), Ui.See("Save completed"), Ui.Click("Ok"),
+				Ui.GuiClick("Edit"), Ui.GuiClick("Generate a new GUID"), Ui.Click("Yes"), Ui.GuiClick("Load"), Ui.Step("PickInTree", "Label", "Weathered"),
+				Ui.Click("Load Weathered"), Ui.See("Planet Loaded"), Ui.Click("Ok"),
+				// The loaded area lists its subscription by the weather's name.
+				Ui.GuiClick("Areas"), Ui.GuiClick("Unnamed area"), Ui.GuiClick("Perfect 100%"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			JObject world = JObject.Parse(File.ReadAllText(Directory.GetFiles(run.Home, "Weathered.world", SearchOption.AllDirectories).Single()));
+			Assert.Equal((int)world["Weather"]["Weathers"].Single(w => (string)w["Name"] == "Perfect")["Id"]["Id"], (int)world["Areas"]["Areas"][0]["Weathers"][0]["SettingId"]["Id"]);
+		}
+
 		[Fact]
 		public void BuiltInPlanets_LoadFromTheirPictures()
 		{

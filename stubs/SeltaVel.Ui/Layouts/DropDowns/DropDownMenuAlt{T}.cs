@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace SeltaVel.Ui.Layouts.DropDowns
 {
-	/// <summary>A drop-down: it holds its items and which one is chosen.</summary>
+	/// <summary>A drop-down: it holds its items and which one is chosen. Null items are skipped.</summary>
 	public class DropDownMenuAlt<T>
 	{
 		public readonly List<DropDownMenuAltItem<T>> Items = new List<DropDownMenuAltItem<T>>();
@@ -49,10 +49,18 @@ namespace SeltaVel.Ui.Layouts.DropDowns
 			SetItems(new List<DropDownMenuAltItem<T>>(items).ToArray());
 		}
 
-		/// <summary>Marks the item that the test picks as chosen; the stand-in GUI lays out no list, so nothing is clicked here.</summary>
+		/// <summary>Marks the item that the test picks as chosen and shows each item as a button of its name, whose click
+		/// chooses it.</summary>
 		public void List(Func<T, bool> isSelected, Action<T> onSelect, params GUILayoutOption[] options)
 		{
 			UpdateSelection(isSelected);
+			for (int i = 0; i < Items.Count; i++)
+			{
+				if (Items[i] != null && GUILayout.Button(Items[i].Name, options))
+				{
+					Select(i, onSelect);
+				}
+			}
 		}
 
 		public void UpdateSelection(Func<T, bool> isSelected)
@@ -61,7 +69,7 @@ namespace SeltaVel.Ui.Layouts.DropDowns
 			{
 				return;
 			}
-			SelectedIndex = Items.FindIndex(i => isSelected(i.ObjectForAction));
+			SelectedIndex = Items.FindIndex(i => i != null && isSelected(i.ObjectForAction));
 		}
 
 		/// <summary>Chooses the item at an index and hands its object to the action.</summary>

@@ -5,7 +5,8 @@ using UnityEngine;
 
 namespace SeltaVel.Ui.Layouts.DropDowns
 {
-	/// <summary>A drop-down about a subject: it holds its items, and the chosen one is the item whose test the subject passes.</summary>
+	/// <summary>A drop-down about a subject: it holds its items, and the chosen one is the item whose test the subject passes.
+	/// Null items (callers leave them for entries that are not there) are skipped.</summary>
 	public class DropDownMenu<T>
 	{
 		public readonly List<DropDownMenuItem<T>> Items = new List<DropDownMenuItem<T>>();
@@ -38,12 +39,20 @@ namespace SeltaVel.Ui.Layouts.DropDowns
 		/// <summary>The item the subject has chosen, or null.</summary>
 		public DropDownMenuItem<T> SelectedItem(T subject)
 		{
-			return Items.Find(i => i.IsSelectedFunction != null && i.IsSelectedFunction(subject));
+			return Items.Find(i => i != null && i.IsSelectedFunction != null && i.IsSelectedFunction(subject));
 		}
 
-		/// <summary>Shows the list for the subject and returns the chosen item's name; the stand-in GUI lays out no list, so nothing is clicked here.</summary>
+		/// <summary>Shows the list for the subject, each item a button of its name whose click calls its selection, and
+		/// returns the chosen item's name.</summary>
 		public string List(T subject, bool horizontal = false)
 		{
+			for (int i = 0; i < Items.Count; i++)
+			{
+				if (Items[i] != null && GUILayout.Button(Items[i].Name) && Items[i].SelectFn != null)
+				{
+					Items[i].SelectFn(subject);
+				}
+			}
 			DropDownMenuItem<T> item = SelectedItem(subject);
 			return item == null ? "" : item.Name;
 		}
