@@ -166,6 +166,8 @@ namespace Tests
 			BlueprintFile file = new BlueprintFile(new FilesystemFileSource(Path.Combine(run.Home, "Documents", saved)));
 			Assert.True(file.Exists, run.Output);
 			Assert.Equal(5, file.BlockCount);
+			// The first save of a new vehicle writes its name.
+			Assert.Contains("\"blueprintName\":\"My boat\"", File.ReadAllText(Path.Combine(run.Home, "Documents", saved)));
 		}
 
 		/// <summary>

@@ -66,7 +66,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Join_WrongPasswordThenAHostThatIsNotThere()
+		public void Join_WrongPasswordThenAHostThatIsNotThere_ThenAGameHostedWithoutAPassword()
 		{
 			GameRun run = GameRun.Script(Frames, Host(2).Concat(new[]
 			{
@@ -77,6 +77,9 @@ namespace Tests
 				// The failed connection shut the server down (the listener tells the host menu); its listing is left.
 				Ui.Click("Join!"), Ui.See("Error: ConnectionFailed"),
 				Ui.Click("Refresh"), Ui.NotSee("Planet found!"), Ui.NotSee("Join!"),
+				// A game hosted next without a password takes none: the join reaches the server (which cannot take itself in).
+				Ui.Click("Multiplayer"), Ui.Click("Host multiplayer"), Ui.Type("Password (optional):", ""), Ui.Click("Host Game!"), Ui.See("Start Game!"),
+				GameRun.Step("JoinServer", "\"ServerName\":\"New game\",\"ServerPassword\":\"\""), Ui.See("Error: AlreadyConnectedToServer"),
 				GameRun.Step("CloseGame")
 			}).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);

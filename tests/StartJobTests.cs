@@ -70,6 +70,19 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>
+		/// With the splash screen turned off, "Return to launcher" loads the main menu again (the launcher's copy of the boot
+		/// menu wakes as at boot): the handlers of the main menu gone are not called, and the game menu opens in the designer.
+		/// </summary>
+		[Fact]
+		public void ReturnToLauncher_WithTheSplashOff_LoadsAWorkingMainMenu()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(Ui.Click("Return to launcher"), Ui.Frames(100), Ui.Click("Designer Mode"),
+				Ui.Event("GameMenuDesired"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"), Ui.See("Designer Mode")));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("EXCEPTION", Log(run));
+		}
+
 		[Fact]
 		public void BootMenu_ExitClosesTheGame()
 		{

@@ -170,6 +170,8 @@ namespace SeltaVel.Boot
 		/// </summary>
 		static void BuildMainMenu()
 		{
+			// The objects of a main menu before (the launcher loads it again with the splash screen off) have gone, and the scene-change handlers they registered for the scene go with them.
+			GameEvents.SceneChange.RemoveNonStatic();
 			BuildCameraRig();
 			BuildNetworkObject();
 			GameObject gameState = new GameObject("GAMESTATE");

@@ -75,7 +75,7 @@ namespace SeltaVel.Core.FilesAndFolders
 			return file == null ? null : MakeFile(file);
 		}
 
-		/// <summary>A new file of the given name here; it is written when saved.</summary>
+		/// <summary>A new file of the given name here, named as its file (without this kind's extension); it is written when saved.</summary>
 		public TFile CreateFile(string name)
 		{
 			if (IsReadOnly)
@@ -84,7 +84,13 @@ namespace SeltaVel.Core.FilesAndFolders
 			}
 			_source.EnsureExists();
 			IFileSource file = _source.CreateFile(name, FileExtension);
-			return file == null ? null : MakeFile(file);
+			if (file == null)
+			{
+				return null;
+			}
+			TFile made = MakeFile(file);
+			made.Name = Path.GetFileNameWithoutExtension(file.FileName);
+			return made;
 		}
 
 		/// <summary>Copies a file (kept on disk) into this folder under its own name. False when that cannot be done.</summary>

@@ -22,9 +22,22 @@ namespace SeltaVel.Core.Interp
 			return Input.GetKey(key) || IsHit(key);
 		}
 
+		static readonly Dictionary<KeyCode, int> ReadDown = new Dictionary<KeyCode, int>();
+
 		public static bool GetKeyDown(KeyCode key)
 		{
-			return Input.GetKeyDown(key) || IsHit(key);
+			bool down = Input.GetKeyDown(key) || IsHit(key);
+			if (down)
+			{
+				ReadDown[key] = Time.frameCount;
+			}
+			return down;
+		}
+
+		/// <summary>Whether the game's key reading has seen the key go down this frame.</summary>
+		public static bool WasReadDown(KeyCode key)
+		{
+			return ReadDown.TryGetValue(key, out int frame) && frame == Time.frameCount;
 		}
 
 		public static bool GetKeyUp(KeyCode key)

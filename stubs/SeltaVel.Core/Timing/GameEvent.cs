@@ -13,7 +13,7 @@ namespace SeltaVel.Core.Timing
 		/// <summary>
 		/// Registers a handler. A static registration (the default) stays until it is unregistered; one that is not
 		/// static is also dropped by RemoveNonStatic, which is for the end of a scene.
-		/// With clear, the handlers registered before this one are dropped first.
+		/// With clear, the handlers registered before this one are dropped first. A handler already registered is kept once.
 		/// </summary>
 		public void RegWithEvent(Action handler, bool regStatic = true, bool clear = false)
 		{
@@ -23,6 +23,10 @@ namespace SeltaVel.Core.Timing
 				{
 					_handlers.Clear();
 					_nonStatic.Clear();
+				}
+				if (_handlers.Contains(handler))
+				{
+					return;
 				}
 				_handlers.Add(handler);
 				if (!regStatic)

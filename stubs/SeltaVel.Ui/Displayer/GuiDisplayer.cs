@@ -103,10 +103,8 @@ namespace SeltaVel.Ui.Displayer
 		{
 		}
 
-		public List<GuiAbstractBase> StoredUis
-		{
-			get { return _active; }
-		}
+		/// <summary>The GUIs stored for later, each shown again from its HUD button.</summary>
+		public List<GuiAbstractBase> StoredUis { get; } = new List<GuiAbstractBase>();
 
 		public bool NotInUi
 		{

@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using SeltaVel.Core.Interp;
+using SeltaVel.PlayerProfiles;
 using SeltaVel.Ui.Tips;
 
 namespace SeltaVel.Ui.Elements
@@ -67,10 +69,13 @@ namespace SeltaVel.Ui.Elements
 			Layers.Add(layer);
 		}
 
-		/// <summary>A key that works as a left click on this button.</summary>
+		/// <summary>A key that works as a left click on this button (a key given again is kept once).</summary>
 		public void AddLeftClickKeyPress(object key, ButtonType buttonType = ButtonType.STANDARD)
 		{
-			LeftClickKeyPresses.Add(new KeyValuePair<object, ButtonType>(key, buttonType));
+			if (!LeftClickKeyPresses.Exists(k => k.Key == key))
+			{
+				LeftClickKeyPresses.Add(new KeyValuePair<object, ButtonType>(key, buttonType));
+			}
 		}
 
 		/// <summary>The tip the button shows when it is given none.</summary>
@@ -106,7 +111,7 @@ namespace SeltaVel.Ui.Elements
 
 		/// <summary>
 		/// Shows the button (through the engine's GUI: its picture and text, with its tip's text as the
-		/// tooltip) and says how it was used: Left when clicked, else None.
+		/// tooltip) and says how it was used: Left when clicked or one of its keys went down, else None.
 		/// </summary>
 		public InputType DisplayButton()
 		{
@@ -125,7 +130,7 @@ namespace SeltaVel.Ui.Elements
 			{
 				ToolTip = toolTip;
 			}
-			return GUILayout.Button(Content()) ? InputType.Left : InputType.None;
+			return GUILayout.Button(Content()) || KeyDown() ? InputType.Left : InputType.None;
 		}
 
 		public InputType DisplayButton(IToolTip toolTip, Rect rect)
@@ -134,7 +139,13 @@ namespace SeltaVel.Ui.Elements
 			{
 				ToolTip = toolTip;
 			}
-			return GUI.Button(rect, Content()) ? InputType.Left : InputType.None;
+			return GUI.Button(rect, Content()) || KeyDown() ? InputType.Left : InputType.None;
+		}
+
+		/// <summary>Whether one of the button's keys went down this frame, unless the game's own key reading took it already.</summary>
+		private bool KeyDown()
+		{
+			return LeftClickKeyPresses.Exists(k => k.Key is KeyDef key && !InputWrapper.WasReadDown(key.Key) && key.IsKey());
 		}
 
 		private GUIContent Content()

@@ -1,6 +1,7 @@
 // Replacement for the framework's GuiAbstractBase, written from its callers.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Core.Timing;
@@ -52,7 +53,7 @@ namespace SeltaVel.Ui.Displayer.Types
 		/// </summary>
 		public bool ActivateGuiToggle(GuiActivateType activateType = GuiActivateType.Standard)
 		{
-			GuiAbstractBase shown = GuiDisplayer.GetSingleton().StoredUis.Find(g => g.GetType() == GetType());
+			GuiAbstractBase shown = GuiDisplayer.GetSingleton().ActiveGuis.FirstOrDefault(g => g.GetType() == GetType()) as GuiAbstractBase;
 			if (shown != null)
 			{
 				shown.DeactivateGui(GuiDeactivateType.Standard);

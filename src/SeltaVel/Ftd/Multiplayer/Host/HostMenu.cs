@@ -133,9 +133,7 @@ namespace SeltaVel.Ftd.Multiplayer.Host {
         public string ErrorString { get; private set; }
 
         public void LaunchServer() {
-            if (MultiplayerManager.Instance.GameDetails.HasPassword) {
-                Network.incomingPassword = MultiplayerManager.Instance.GameDetails.Password;
-            }
+            Network.incomingPassword = MultiplayerManager.Instance.GameDetails.HasPassword ? MultiplayerManager.Instance.GameDetails.Password : "";
 
             // The proxy fields are cleared before the comment is built, so the packed comment
             // always carries the "no proxy" marks. The real endpoint is passed to RegisterGame

@@ -101,7 +101,7 @@ namespace SeltaVel.Ftd.Avatar.HUD.Buttons
 
         /// <summary>
         /// Campaigns show the diplomacy button and single player missions the mission button; both
-        /// open the same faction info window.
+        /// open (or, when it is shown, close) the same faction info window.
         /// </summary>
         public void SpecialModeButton()
         {
@@ -109,14 +109,14 @@ namespace SeltaVel.Ftd.Avatar.HUD.Buttons
             {
                 if (FtdUiDefs.DiplomacyInfo.DisplayButton() == InputType.Left)
                 {
-                    new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGui();
+                    new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGuiToggle();
                 }
             }
             else if (InstanceSpecification.i.Header.IsSinglePlayerMission)
             {
                 if (FtdUiDefs.MissionInfo.DisplayButton() == InputType.Left)
                 {
-                    new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGui();
+                    new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGuiToggle();
                 }
             }
         }
