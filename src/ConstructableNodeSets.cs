@@ -11,7 +11,8 @@ using SeltaVel.Modding;
 /// <summary>
 /// The construct's node sets (the networks that link connected blocks: engines, pipes, ammo, missiles, lasers...),
 /// one of each kind, made before the blocks initialise so that each block finds its set to join; each set keeps
-/// itself linked through the construct's change listeners.
+/// itself linked through the construct's change listeners. Once the blocks have initialised, the construct's steam
+/// (boilers, pipes, pistons, cranks and turbines of these sets and of its block stores) runs each fixed step.
 /// </summary>
 [ConstructModule(typeof(IConstructHeadlessSet), typeof(IConstructHeadlessSetRestricted))]
 public class ConstructableNodeSets : MainConstructModule, IConstructHeadlessSet
@@ -79,8 +80,10 @@ public class ConstructableNodeSets : MainConstructModule, IConstructHeadlessSet
 	public override void LinkUpExternallyPriorToBlocksInitialising()
 	{
 		_sets.Add(AiNodes);
-		_sets.Add(BoilerNodes);
+		// The pipes' set is made (and hears changes) before the boilers', so a boiler relinked for a change finds the
+		// pipes beside it already in their network.
 		_sets.Add(SteamPipeNodes);
+		_sets.Add(BoilerNodes);
 		_sets.Add(MissileNodes);
 		_sets.Add(FuelEngineNodes);
 		_sets.Add(ExhaustNodes);
@@ -104,6 +107,11 @@ public class ConstructableNodeSets : MainConstructModule, IConstructHeadlessSet
 		_sets.Add(ParticleCannonNodes);
 		_sets.Add(WarpDriveNodes);
 		_sets.Add(RingShieldNodes);
+	}
+
+	public override void LinkUpExternallyAfterBlocksInitialising()
+	{
+		_construct.Scheduler.RegisterForFixedUpdate(new SteamCallManager(_construct).RunFixedUpdate);
 	}
 
 	protected override void CleanUp(CleanUpPhase phase)

@@ -11,6 +11,17 @@ public class SteamPipeNodeSet : HeadlessSetManager<SteamPipeNode, SteamPipeFeele
         HookUpRefreshFunctionToAChangeListener(-1);
     }
 
+    /// <summary>
+    /// A pipe pass clears its networks' endpoints; the boilers, pistons and turbines on them are added again by their
+    /// own networks' feelers, so those relink after the pipes.
+    /// </summary>
+    protected override void AfterWeRecheckAllOurNodes()
+    {
+        C.NodeSetsRestricted.BoilerNodes.ManualTriggerRelink();
+        C.NodeSetsRestricted.SteamCrankNodes.ManualTriggerRelink();
+        C.NodeSetsRestricted.SteamTurbineNodes.ManualTriggerRelink();
+    }
+
     public override SteamPipeFeeler MakeFeeler(SteamPipeNode node)
     {
         return new SteamPipeFeeler(node);

@@ -6,7 +6,11 @@ using SeltaVel.Ftd.LearningMaterial.KnowledgeBase;
 using SeltaVel.Ftd.LearningMaterial.Tutorials;
 using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
+using SeltaVel.Blocks.SteamEngines;
 using SeltaVel.Core.Logger;
+using SeltaVel.Ftd.Avatar.Build;
+using SeltaVel.Modding;
+using SeltaVel.Modding.Containers;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
 using UnityEngine;
 using Xunit;
@@ -18,7 +22,8 @@ namespace Tests
 	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and fires
 	/// its fort's gun, "Build your boat" runs its first steps, both restart from the in-game menu, Captain your boat
 	/// seats the avatar, raises Main drive with its keys and sets its propeller as a pusher from behind the boat,
-	/// "Build your boat" and "Automate your boat" run their building steps with the help key, and qualification, opened
+	/// "Build your boat" and "Automate your boat" run their building steps with the help key, the Steam Engines card's parts
+	/// placed on their marks make a working steam engine, and qualification, opened
 	/// from the main menu, tests a shipped vehicle to a result on its Monitor.
 	/// </summary>
 	public class LearningJobTests
@@ -105,6 +110,22 @@ namespace Tests
 			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click(tab), Ui.Step("ClickCard", "Label", card),
 				Ui.Step("TutorialBuildWithHelp", "MaxFrames", 4000), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
+		}
+
+		/// <summary>
+		/// The Steam Engines card's boat: its steps' parts placed with the build tool on the deck's marks of their colours
+		/// make a steam engine whose boilers burn material into pressure, whose pistons turn the crank and whose turbines
+		/// and generators charge the battery (emptied first: the card spawns its boat with a full one).
+		/// </summary>
+		[Fact]
+		public void SteamEngines_PartsOnTheirMarksBuildPressureAndMakePower()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Engines"), Ui.Step("ClickCard", "Label", "Steam Engines"),
+				Ui.Step("TutorialStepsDone", "Count", 0), Ui.Step("BuildKey"), Ui.Step("SteamPartsOnMarks"), Ui.Step("SteamEngineRuns"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Steam: boiler pressure", run.Output);
 			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
 		}
 
@@ -206,6 +227,90 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "building steps not done: " + TutorialViewer.i?.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted)?.Text;
+		}
+	}
+
+	/// <summary>
+	/// Places the Steam Engines card's parts with the build tool where its steps mark them: on each deck block painted in
+	/// a step's colour, that step's part, facing the front (a piston on the outer of its two marks, facing the crank).
+	/// </summary>
+	public class SteamPartsOnMarks : AbstractBootInstruction
+	{
+		static readonly (string Item, Color Mark)[] Steps =
+		{
+			("Boiler (small)", new Color(1f, 0.5f, 0f)), ("Gearbox small", Color.black), ("Cased Crank", Color.green), ("Piston 2m", Color.blue),
+			("Turbine generator (small)", new Color(0.3f, 0f, 0.5f)), ("Middle", new Color(1f, 0.4f, 0.8f)), ("Steam piping", Color.white),
+			("Wheel", new Color(0f, 0.4f, 0f)), ("Generator", new Color(0f, 0f, 0.5f))
+		};
+
+		public override InstructionState Run()
+		{
+			cBuild build = cBuild.GetSingleton();
+			MainConstruct boat = build.C.Main;
+			foreach ((string name, Color mark) in Steps)
+			{
+				build.SetBlockToPlace(Configured.i.Get<ModificationComponentContainerItem>().Components.First(i => i.ComponentId.Name == name));
+				foreach (Block deck in boat.AllBasics.AliveAndDead.Blocks.Where(b => b != null && b.LocalPosition.y == 0).ToList())
+				{
+					Color c = boat.Colors.Colors[deck.color];
+					if (deck.color == 0 || new Vector3(c.r - mark.r, c.g - mark.g, c.b - mark.b).sqrMagnitude > 0.001f || (name == "Piston 2m" && Mathf.Abs(deck.LocalPosition.x) < 2))
+					{
+						continue;
+					}
+					Vector3 facing = name == "Piston 2m" ? new Vector3(-Mathf.Sign(deck.LocalPosition.x), 0, 0) : Vector3.forward;
+					build.SetBuildMarkerLocalRotation(Quaternion.LookRotation(facing));
+					build.buildMarker.transform.localPosition = new Vector3(deck.LocalPosition.x, 1, deck.LocalPosition.z);
+					build.DoBuildMode();
+					if (build.addRemove != enumAddRemove.add)
+					{
+						return StepFailure.Fail("the build tool cannot place a " + name + " above " + deck.LocalPosition + ": " + build.addRemove);
+					}
+					build.InstantiateBlock();
+				}
+			}
+			AdvLogger.LogInfo("Steam: parts placed, the boat has " + boat.AllBasics.GetNumberBlocks() + " blocks", LogOptions.ConsoleText);
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>
+	/// Waits until the steam engine runs: the boilers burn material into pressure, the pipes carry it, the crank turns
+	/// and the gearbox offers power; then empties the battery and waits until the generators have charged it again.
+	/// </summary>
+	public class SteamEngineRuns : UiStep
+	{
+		bool _emptied;
+
+		protected override bool Try()
+		{
+			MainConstruct boat = cBuild.GetSingleton().C.Main;
+			var sets = boat.NodeSetsRestricted;
+			SteamBoilerNode boiler = sets.BoilerNodes.Nodes[0];
+			SteamCrankNode crank = sets.SteamCrankNodes.Nodes[0];
+			var energy = boat.GetForce().Energy;
+			if (!_emptied)
+			{
+				if (boiler.StorageModule.Pressure <= 0 || boiler.LastBurned <= 0 || sets.SteamPipeNodes.Nodes[0].Pressure <= 0 || crank.CurrentRotationHz <= 0)
+				{
+					return false;
+				}
+				energy.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(energy.fQuantity);
+				_emptied = true;
+				return false;
+			}
+			if (energy.fQuantity <= 0)
+			{
+				return false;
+			}
+			AdvLogger.LogInfo("Steam: boiler pressure " + boiler.StorageModule.Pressure + ", burning " + boiler.LastBurned + " material/s, pipe pressure "
+				+ sets.SteamPipeNodes.Nodes[0].Pressure + ", crank " + crank.CurrentRotationHz + " Hz, gearbox power " + boat.iBlockTypeStorage.SteamCrankGearboxStore[0].GetMaxPower()
+				+ ", battery " + energy.fQuantity, LogOptions.ConsoleText);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no running steam engine";
 		}
 	}
 
