@@ -2,8 +2,12 @@
 
 namespace SeltaVel.Common.CarriedObjects
 {
+	/// <summary>
+	/// How a carried object leaves its carrier: destroyed with it, or released to go on by itself (a fired missile).
+	/// </summary>
 	public enum RemovalType
 	{
-		Destroy
+		Destroy,
+		Release
 	}
 }

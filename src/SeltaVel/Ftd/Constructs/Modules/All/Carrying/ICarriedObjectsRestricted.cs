@@ -11,7 +11,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Carrying
 	{
 		void AddObject(Transform T);
 
-		void RemoveObject(ICarriedObjectReference wrapper, RemovalType removalType = RemovalType.Destroy);
+		void RemoveObject(ICarriedObjectReference wrapper, RemovalType removalType = RemovalType.Release);
 
 		/// <summary>
 		/// The generic form returns the same static type that was passed in, so callers can keep
