@@ -16,8 +16,8 @@ namespace Tests
 	/// <summary>
 	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
 	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and fires
-	/// its fort's gun, "Build your boat" runs its first steps, both restart from the in-game menu, Captain your boat
-	/// seats the avatar, raises Main drive with its keys and sets its propeller as a pusher from behind the boat,
+	/// its fort's gun, and its two planes fly in from the East, "Build your boat" runs its first steps, both restart from
+	/// the in-game menu, Captain your boat seats the avatar, raises Main drive with its keys and sets its propeller as a pusher from behind the boat,
 	/// "Build your boat" and "Automate your boat" run their building steps with the help key, and qualification, opened
 	/// from the main menu, tests a shipped vehicle to a result on its Monitor.
 	/// </summary>
@@ -65,9 +65,11 @@ namespace Tests
 				Ui.Step("TutorialStepsDone", "Count", 7), Ui.Key("Tab"), Ui.Key("W", 200), Ui.Key("Tab"), Ui.Frames(20), Ui.Key("Tab"),
 				Ui.Step("TutorialStepsDone", "Count", 11), Ui.Key("E"), Ui.Frames(10), Ui.Key("E"), Ui.Frames(5), Ui.Key("Mouse2"), Ui.Key("LeftAlt", 5),
 				Ui.Key("P"), Ui.Key("P"), Ui.Key("Mouse2"), Ui.Key("Tab"), Ui.Step("TutorialStepsDone", "Count", 19), Ui.Key("RightArrow"),
-				Ui.Step("TutorialStepsDone", "Count", 23), Ui.Key("Mouse1", 10), Ui.Step("TutorialStepsDone", "Count", 24, "MaxFrames", 10), GameRun.Step("CloseGame"));
+				Ui.Step("TutorialStepsDone", "Count", 23), Ui.Key("Mouse1", 10), Ui.Step("TutorialStepsDone", "Count", 24, "MaxFrames", 10),
+				Ui.Step("DustersFlyIn", "Distance", 200, "MaxFrames", 2000), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Tutorial: 24 steps done, now on: We've mastered the basics just in time!", run.Output);
+			Assert.Contains("Dusters: 2 flying west", run.Output);
 		}
 
 		[Fact]
@@ -165,6 +167,28 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no tutorial with " + Count + " steps done";
+		}
+	}
+
+	/// <summary>Waits until Basic training's two Dusters, spawned 800 m east of the fort, have flown the distance west, above the waves.</summary>
+	public class DustersFlyIn : UiStep
+	{
+		public float Distance { get; set; }
+
+		protected override bool Try()
+		{
+			MainConstruct[] dusters = StaticConstructablesManager.constructables.Where(c => c.GetName().Contains("Duster")).ToArray();
+			if (dusters.Length < 2 || dusters.Any(c => c.CentreOfMass.x > 800f - Distance || c.AltitudeOfComAboveSeaWaveLevel < 2f))
+			{
+				return false;
+			}
+			AdvLogger.LogInfo("Dusters: " + dusters.Length + " flying west, at " + string.Join(", ", dusters.Select(c => c.CentreOfMass)), LogOptions.ConsoleText);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no two Dusters " + Distance + " m west of their spawn";
 		}
 	}
 

@@ -50,13 +50,14 @@ namespace SeltaVel.Common.Masses
 			}
 		}
 
+		/// <summary>The centre of mass in the world, where the construct is now (its local centre carried by its position and rotation).</summary>
 		public Vector3 GCOM
 		{
 			get
 			{
 				lock (_sync)
 				{
-					return _gcom;
+					return _gameObject != null && _totalKg > 0.0 ? _gameObject.SafePosition + _gameObject.SafeRotation * _lcom : _gcom;
 				}
 			}
 		}
