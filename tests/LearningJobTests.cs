@@ -8,6 +8,7 @@ using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.Logger;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
+using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 using UnityEngine;
 using Xunit;
 
@@ -109,6 +110,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TacticalControl_TargetsTheEnemyOnTheLeftByALeftClickOnIt()
+		{
+			// The fleet interface's steps by their keys and buttons (orders by right clicks, a chain with shift); the
+			// Rats spawn 400 m either side, beyond the boat's sonar, so the boat is sent toward the left one first; once
+			// its sonar has the Rat among its AI's targets, the wheel raises the camera and a left click on it targets it.
+			GameRun run = GameRun.Script(12000, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Tactical control"),
+				Ui.Step("TutorialStepsDone", "Count", 1, "MaxFrames", 2000), Ui.Key("E"), Ui.Step("TutorialStepsDone", "Count", 2), Ui.GuiClick("our boat"),
+				Ui.Step("TutorialStepsDone", "Count", 3), Ui.GuiClick("patrol mode"), Ui.Step("TutorialStepsDone", "Count", 4), Ui.Frames(50),
+				Ui.Step("UiMouseAheadOfTheSelection", "Distance", 100), Ui.Key("Mouse1"), Ui.Step("TutorialStepsDone", "Count", 6, "MaxFrames", 2000),
+				Ui.Step("UiMouseAheadOfTheSelection", "Distance", 150), Ui.Key("Mouse1", 1, "LeftShift"),
+				Ui.Step("UiMouseAheadOfTheSelection", "Distance", 200), Ui.Key("Mouse1", 1, "LeftShift"), Ui.Step("TutorialStepsDone", "Count", 7),
+				Ui.GuiClick("Disable movement"), Ui.Step("TutorialStepsDone", "Count", 14, "MaxFrames", 4000), Ui.GuiClick("patrol mode"),
+				Ui.Step("UiMouseOnVehicle", "Label", "Rat"), Ui.Key("Mouse1"), Ui.Step("TutorialBoatTargets", "Label", "Rat", "MaxFrames", 8000),
+				Ui.Scroll(0.1f, 10), Ui.Frames(20), Ui.Step("UiMouseOnVehicle", "Label", "Rat"), Ui.Key("Mouse0"),
+				Ui.Step("TutorialStepsDone", "Count", 15, "MaxFrames", 10), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Tutorial: 15 steps done, now on: <<Left click>> on the enemy on the <<right>> to target it", run.Output);
+		}
+
+		[Fact]
 		public void Qualification_TestsAShippedVehicleFromTheMainMenu()
 		{
 			GameRun run = GameRun.Script(Frames, Ui.Click("Singleplayer"), Ui.Click("Qualification"), Ui.GuiClick("Built In"), Ui.GuiClick("Custom Battle"), Ui.GuiClick("Gunboat"),
@@ -206,6 +227,32 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "building steps not done: " + TutorialViewer.i?.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted)?.Text;
+		}
+	}
+
+	/// <summary>Waits until the running tutorial's boat has the vehicle of the force of that name among its AI's targets, and prints how far it is.</summary>
+	public class TutorialBoatTargets : UiStep
+	{
+		protected override bool Try()
+		{
+			MainConstruct boat = ((TutorialFramework)TutorialViewer.i.Framework).ConstructOfInterest;
+			foreach (AiNode node in boat.NodeSets.AiNodes.Nodes)
+			{
+				foreach (TargetObject target in node.targetManager.GetPrioritisedTargetList())
+				{
+					if (!target.IsNull() && target.C is MainConstruct c && c.GetForce().Name == Label)
+					{
+						AdvLogger.LogInfo("Tutorial: the boat's AI targets " + Label + " " + Mathf.RoundToInt((c.CentreOfMass - boat.CentreOfMass).magnitude) + " m away", LogOptions.ConsoleText);
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		protected override string Describe()
+		{
+			return "the tutorial's boat has no target " + Label;
 		}
 	}
 

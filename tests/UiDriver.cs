@@ -20,7 +20,8 @@
 //  - Ui.Frames(n): waits n frames.
 //  - Ui.Key(key, frames): presses the key or mouse button of that KeyCode name ("W", "LeftShift", "Mouse0"), holds it
 //    for the frames (1 by default) and releases it: the engine stand-in's Input reports it down in the next frame, held
-//    until the release, up in the frame after the release, so the game's own key reading (KeyDef.IsKey) sees it.
+//    until the release, up in the frame after the release, so the game's own key reading (KeyDef.IsKey) sees it;
+//    Ui.Key(key, frames, with) holds the key named by with (e.g. "LeftShift") from the press to the release.
 //  - Ui.GuiClick(label): waits until an immediate-GUI button or toggle (GUI, GUILayout: the qualification screens, the
 //    planet editor's tabs, the file trees drawn in them) of that label (matched as Ui.Click's) was drawn in the last
 //    frame, then clicks it: the engine stand-in's GUI answers as clicked, once, the next time it is drawn. A control
@@ -120,9 +121,9 @@ namespace Tests
 			return Step("UiFrames", "Count", frames);
 		}
 
-		public static string Key(string key, int frames = 1)
+		public static string Key(string key, int frames = 1, string with = "")
 		{
-			return Step("UiKey", "Key", key, "Frames", frames);
+			return Step("UiKey", "Key", key, "Frames", frames, "With", with);
 		}
 
 		public static string GuiClick(string text, int maxFrames = DefaultFrames)
@@ -344,19 +345,25 @@ namespace Tests
 	{
 		public string Key { get; set; } = "";
 		public int Frames { get; set; } = 1;
+		public string With { get; set; } = "";
 		int _frames;
 
 		public override InstructionState Run()
 		{
 			UnityEngine.KeyCode key;
-			if (!Enum.TryParse(Key, out key))
+			UnityEngine.KeyCode with = UnityEngine.KeyCode.None;
+			if (!Enum.TryParse(Key, out key) || (With.Length > 0 && !Enum.TryParse(With, out with)))
 			{
-				AdvLogger.LogError("UI driver: no key " + Key, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+				AdvLogger.LogError("UI driver: no key " + Key + " " + With, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 				return InstructionState.FailedAndAbortSequence;
 			}
 			if (_frames == 0)
 			{
-				AdvLogger.LogInfo("UI driver: pressing the key " + key + " for " + Frames + " frames", LogOptions.ConsoleText);
+				AdvLogger.LogInfo("UI driver: pressing the key " + key + (With.Length > 0 ? " with " + with : "") + " for " + Frames + " frames", LogOptions.ConsoleText);
+				if (With.Length > 0)
+				{
+					UnityEngine.Input.PressKey(with);
+				}
 				UnityEngine.Input.PressKey(key);
 			}
 			if (_frames++ < Frames)
@@ -364,6 +371,10 @@ namespace Tests
 				return InstructionState.InProgress;
 			}
 			UnityEngine.Input.ReleaseKey(key);
+			if (With.Length > 0)
+			{
+				UnityEngine.Input.ReleaseKey(with);
+			}
 			return InstructionState.Done;
 		}
 	}
