@@ -182,7 +182,7 @@ namespace Tests
 					Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"),
 					GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
-			Assert.Contains("Fleet interface: open, camera unparented, listed Gunboat [+1] | Warp to this constructable | [flagship]Gunboat | raft [+1] | Warp to this constructable | [flagship]raft | ", run.Output);
+			Assert.Contains("Fleet interface: open, camera unparented, listed Gunboat [+1] | Warp to this constructable | [flagship]Gunboat | raft [+1] | Warp to the chair of this vehicle | [flagship]raft | ", run.Output);
 			Assert.Matches("Fleet interface: open, camera unparented, listed Gunboat .*, selected Gunboat", run.Output);
 			Assert.Contains("Order: Gunboat on None, no order", run.Output);
 			Assert.Contains("putting the mouse over the sea 300 m ahead of Gunboat, on the screen", run.Output);
