@@ -103,10 +103,11 @@ namespace SeltaVel.BootMenu
                     Environment.GetFolderPath(Environment.SpecialFolder.Personal),
                     Application.streamingAssetsPath);
                 //load the boot scene if set through settings
-                if (!BootSettings.SplashScreen)
+                if (!BootSettings.SplashScreen && SceneManager.GetActiveScene().buildIndex == 0)
                 {
                     // When the splash screen is turned off in the settings, the main menu scene
-                    // loads straight away.
+                    // loads straight away at boot. The launcher's copy wakes here before it is
+                    // marked in-game, so it is known by the scene it wakes in.
                     SceneManager.LoadScene("Main menu");
                 }
             }

@@ -49,7 +49,7 @@ namespace SeltaVel.Core.FilesAndFolders
 			return _fileSource.FilePath == null ? null : Path.GetDirectoryName(_fileSource.FilePath);
 		}
 
-		/// <summary>The file's path from the named folder of the player's profile on (e.g. "Constructables/ship.blueprint"), or its full path when it is not under such a folder.</summary>
+		/// <summary>The file's path in the named folder of the player's profile, without its extension (e.g. "ship" for "Constructables/ship.blueprint"), or its full path when it is not under such a folder.</summary>
 		public string GetFilePathRelativeToPlayerFolder(string folderName)
 		{
 			string path = _fileSource.FilePath;
@@ -59,7 +59,7 @@ namespace SeltaVel.Core.FilesAndFolders
 			}
 			string marker = Path.DirectorySeparatorChar + folderName + Path.DirectorySeparatorChar;
 			int index = path.LastIndexOf(marker, StringComparison.OrdinalIgnoreCase);
-			return index < 0 ? path : path.Substring(index + 1);
+			return index < 0 ? path : Path.ChangeExtension(path.Substring(index + marker.Length), null);
 		}
 
 		public bool IsInThisFolderOrOneOfItsSubFolders(DirectoryInfo folder)

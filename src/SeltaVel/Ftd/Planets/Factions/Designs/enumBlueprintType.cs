@@ -3,7 +3,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
 	/// <summary>
 	/// The category a design (or a favourite) is filed under. The first fifteen values are the
 	/// categories a building bar lists, in order; the rest are special markers. Older names of a
-	/// category share its value, so a design filed under either name is found under both.
+	/// category share its value, so a design filed under either name is found under both (a favourite
+	/// added from a vehicle list, "standard", is uncategorised).
 	/// </summary>
 	public enum enumBlueprintType
 	{
@@ -30,7 +31,6 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
 		MainBattlefleetOffshore,
 		SupportBattlefleetOffshore,
 		MainBattlefleetRings,
-		standard,
 		VehiclesAllForDesigner,
 		All,
 		Invalid,
@@ -56,6 +56,7 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
 		PlaneDart = Drone,
 		building = Building,
 		tanks = Tank,
-		Experimental = Experiment
+		Experimental = Experiment,
+		standard = Misc
 	}
 }
