@@ -7,6 +7,7 @@ using SeltaVel.Ftd.LearningMaterial.Tutorials;
 using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.Logger;
+using SeltaVel.Ftd.Avatar;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
 using UnityEngine;
 using Xunit;
@@ -17,7 +18,8 @@ namespace Tests
 	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
 	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and fires
 	/// its fort's gun, "Build your boat" runs its first steps, both restart from the in-game menu, Captain your boat
-	/// seats the avatar, raises Main drive with its keys and sets its propeller as a pusher from behind the boat,
+	/// seats the avatar, raises Main drive with its keys and sets its propeller as a pusher from behind the boat, and ends
+	/// with its missiles fired at the Vanguard,
 	/// "Build your boat" and "Automate your boat" run their building steps with the help key, and qualification, opened
 	/// from the main menu, tests a shipped vehicle to a result on its Monitor.
 	/// </summary>
@@ -85,6 +87,30 @@ namespace Tests
 				Ui.Step("TutorialStepsDone", "Count", 10, "MaxFrames", 10), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Tutorial: 10 steps done, now on: Great. Now close the UIs.", run.Output);
+		}
+
+		[Fact]
+		public void CaptainYourBoat_FiresItsMissilesAtTheVanguardAndEnds()
+		{
+			// On from the pusher preset with the keys its steps name (W and S together stop the drive; D and A turn the
+			// rudder), the "AI" weapon slot chosen with the arrow key; the camera held on the Vanguard gives the missiles'
+			// remote guidance its aim point on it, and Fire launches them from their gantries: they fly to it while it is
+			// looked at, and its kill rule passes.
+			GameRun run = GameRun.Script(8000, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Captain your boat in combat"),
+				Ui.Step("TutorialStepsDone", "Count", 2), Ui.MouseMove(0, 6), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
+				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), Ui.MouseMove(1.3f, -4.4f),
+				Ui.Step("TutorialStepsDone", "Count", 7, "MaxFrames", 3000), Ui.Key("Tab"), Ui.Step("TutorialStepsDone", "Count", 8, "MaxFrames", 10),
+				Ui.Key("S", 20), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 9, "MaxFrames", 10), Ui.Click("Pusher Preset"),
+				Ui.Step("TutorialStepsDone", "Count", 10, "MaxFrames", 10), Ui.Escape(), Ui.Step("TutorialStepsDone", "Count", 13, "MaxFrames", 1000),
+				Ui.Key("S"), Ui.Step("TutorialStepsDone", "Count", 14, "MaxFrames", 10), Ui.Key("S", 250), Ui.Step("TutorialStepsDone", "Count", 15, "MaxFrames", 10),
+				Ui.Key("W+S"), Ui.Step("TutorialStepsDone", "Count", 16, "MaxFrames", 10), Ui.Key("W", 300), Ui.Step("TutorialStepsDone", "Count", 18, "MaxFrames", 1000),
+				Ui.Key("D"), Ui.Step("TutorialStepsDone", "Count", 19, "MaxFrames", 10), Ui.Key("A"), Ui.Step("TutorialStepsDone", "Count", 25, "MaxFrames", 4000),
+				Ui.Key("RightArrow"), Ui.Step("TutorialStepsDone", "Count", 26, "MaxFrames", 10), Ui.Step("LookAtEnemy", "Frames", 40), Ui.Key("Mouse1", 10),
+				Ui.Step("LookAtEnemy", "Frames", 1200),
+				Ui.Step("TutorialStepsDone", "Count", 27, "MaxFrames", 10), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Tutorial: 27 steps done, now on: Well done! This tutorial is over", run.Output);
+			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
 		}
 
 		[Fact]
@@ -206,6 +232,28 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "building steps not done: " + TutorialViewer.i?.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted)?.Text;
+		}
+	}
+
+	/// <summary>
+	/// Turns the player's view and the camera (what the mouse turns) onto the first vehicle of another team, each frame for
+	/// the frames or until there is none, as a user holds the mouse on it.
+	/// </summary>
+	public class LookAtEnemy : AbstractBootInstruction
+	{
+		public int Frames { get; set; } = 1;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			MainConstruct enemy = StaticConstructablesManager.constructables.FirstOrDefault(c => !c.Destroyed && c.GetTeam() != GAME_STATE.MyTeam);
+			if (enemy == null)
+			{
+				return InstructionState.Done;
+			}
+			ClientInterface.GetInterface().Get_I_All_Movement().GetCamTransform().LookAt(enemy.SafePosition);
+			CameraManager.GetSingleton().TransformToMove.LookAt(enemy.SafePosition);
+			return ++_frames < Frames ? InstructionState.InProgress : InstructionState.Done;
 		}
 	}
 

@@ -18,9 +18,10 @@
 //  - Ui.Escape(): Ui.Key("Escape"), read by the GUI displayer (the GUI shown last is told, or the game menu is asked
 //    for) and by any other key reading of the game.
 //  - Ui.Frames(n): waits n frames.
-//  - Ui.Key(key, frames): presses the key or mouse button of that KeyCode name ("W", "LeftShift", "Mouse0"), holds it
-//    for the frames (1 by default) and releases it: the engine stand-in's Input reports it down in the next frame, held
-//    until the release, up in the frame after the release, so the game's own key reading (KeyDef.IsKey) sees it.
+//  - Ui.Key(key, frames): presses the key or mouse button of that KeyCode name ("W", "LeftShift", "Mouse0"; keys joined by
+//    "+" go down together, "W+S"), holds it for the frames (1 by default) and releases it: the engine stand-in's Input
+//    reports it down in the next frame, held until the release, up in the frame after the release, so the game's own key
+//    reading (KeyDef.IsKey) sees it.
 //  - Ui.GuiClick(label): waits until an immediate-GUI button or toggle (GUI, GUILayout: the qualification screens, the
 //    planet editor's tabs, the file trees drawn in them) of that label (matched as Ui.Click's) was drawn in the last
 //    frame, then clicks it: the engine stand-in's GUI answers as clicked, once, the next time it is drawn. A control
@@ -348,23 +349,25 @@ namespace Tests
 
 		public override InstructionState Run()
 		{
-			UnityEngine.KeyCode key;
-			if (!Enum.TryParse(Key, out key))
+			foreach (string name in Key.Split('+'))
 			{
-				AdvLogger.LogError("UI driver: no key " + Key, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
-				return InstructionState.FailedAndAbortSequence;
+				UnityEngine.KeyCode key;
+				if (!Enum.TryParse(name, out key))
+				{
+					AdvLogger.LogError("UI driver: no key " + name, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+					return InstructionState.FailedAndAbortSequence;
+				}
+				if (_frames == 0)
+				{
+					AdvLogger.LogInfo("UI driver: pressing the key " + key + " for " + Frames + " frames", LogOptions.ConsoleText);
+					UnityEngine.Input.PressKey(key);
+				}
+				if (_frames == Frames)
+				{
+					UnityEngine.Input.ReleaseKey(key);
+				}
 			}
-			if (_frames == 0)
-			{
-				AdvLogger.LogInfo("UI driver: pressing the key " + key + " for " + Frames + " frames", LogOptions.ConsoleText);
-				UnityEngine.Input.PressKey(key);
-			}
-			if (_frames++ < Frames)
-			{
-				return InstructionState.InProgress;
-			}
-			UnityEngine.Input.ReleaseKey(key);
-			return InstructionState.Done;
+			return _frames++ < Frames ? InstructionState.InProgress : InstructionState.Done;
 		}
 	}
 
