@@ -36,7 +36,7 @@ namespace SeltaVel.Ai
 			Pack.Adjustments.Platform = platform;
 			foreach (AiBaseAbstract package in Pack.Packages)
 			{
-				package.AssignPlatformInterface(platform);
+				package.AssignPlatformInterface(platform, Common);
 			}
 		}
 
@@ -162,7 +162,7 @@ namespace SeltaVel.Ai
 			{
 				return null;
 			}
-			routine.AssignPlatformInterface(Platform);
+			routine.AssignPlatformInterface(Platform, Common);
 			Pack.Add(routine);
 			return routine;
 		}

@@ -1,5 +1,6 @@
 // Replacement for the framework's AiBaseAbstract (a routine of an AI: a behaviour, manoeuvre or additional routine), written from its callers.
 using System;
+using SeltaVel.Ai.Common;
 using SeltaVel.Ai.Interfaces;
 using SeltaVel.Ai.Modules.Adjustment;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
@@ -34,9 +35,15 @@ namespace SeltaVel.Ai.Modules
 		/// </summary>
 		public IPlatformInterface C { get; private set; }
 
-		public void AssignPlatformInterface(IPlatformInterface platform)
+		/// <summary>
+		/// The AI's control modules (yaw, roll, pitch...) the routine steers through, once assigned.
+		/// </summary>
+		public AiVehicleManoeuvreCommonVariables Common { get; private set; }
+
+		public void AssignPlatformInterface(IPlatformInterface platform, AiVehicleManoeuvreCommonVariables common = null)
 		{
 			C = platform;
+			Common = common;
 			OnPlatformInterfaceAssigned();
 		}
 

@@ -1,7 +1,9 @@
 // Replacement for the framework's FtdAerialMovement, written from its callers.
 using SeltaVel.Ai.ConstructableSpecific;
 using SeltaVel.Ai.Modules.Behaviour.Interfaces;
+using SeltaVel.Core.Control;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
+using SeltaVel.Core.Timing;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Getters;
 using SeltaVel.Ui.Consoles.Interpretters.Subjective.Choices;
@@ -90,10 +92,7 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 				azimuth = Vector3.SignedAngle(flatHeading, flat, Vector3.up);
 			}
 			float error = Mathf.Abs(azimuth);
-			if (error > 0f)
-			{
-				C.MakeRequest(azimuth > 0f ? AiControlType.YawRight : AiControlType.YawLeft, Mathf.Clamp01(error / Mathf.Max(AngleBeforeTurnAndRollUse.Lower, 1f)));
-			}
+			Steer(Common?.YawControl, azimuth, 0f, Mathf.Max(AngleBeforeTurnAndRollUse.Lower, 1f), 0f, AiControlType.YawRight, AiControlType.YawLeft);
 			float wantedRoll = 0f;
 			if (error > AngleBeforeTurnAndRollUse.Lower)
 			{
@@ -101,18 +100,36 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 				wantedRoll = Mathf.Clamp01((error - AngleBeforeTurnAndRollUse.Lower) / span) * RollToExtremeAngle.Us * Mathf.Sign(azimuth);
 			}
 			// A positive roll is a bank to the right.
-			float rollError = wantedRoll - C.Roll.FDeg;
-			if (Mathf.Abs(rollError) > 1f)
-			{
-				C.MakeRequest(rollError > 0f ? AiControlType.RollRight : AiControlType.RollLeft, Mathf.Clamp01(Mathf.Abs(rollError) / 30f));
-			}
+			Steer(Common?.RollControl, wantedRoll, C.Roll.FDeg, 30f, 1f, AiControlType.RollRight, AiControlType.RollLeft);
 
 			float wantedPitch = Mathf.Clamp(Mathf.Atan2(toGoal.y, Mathf.Max(flat.magnitude, 1f)) * Mathf.Rad2Deg, -PitchLimit, PitchLimit);
 			float pitch = Mathf.Asin(Mathf.Clamp(C.Forward.normalized.y, -1f, 1f)) * Mathf.Rad2Deg;
-			float pitchError = wantedPitch - pitch;
-			if (Mathf.Abs(pitchError) > 1f)
+			Steer(Common?.PitchControl, wantedPitch, pitch, 30f, 1f, AiControlType.PitchUp, AiControlType.PitchDown);
+		}
+
+		/// <summary>
+		/// Drives an axis towards the wanted angle (degrees): through the AI's control module for it
+		/// while an AI PID block serves it, else in proportion to the error (full at plainScale degrees,
+		/// none within the dead band).
+		/// </summary>
+		private void Steer(VariableControllerMaster control, float wanted, float now, float plainScale, float deadBand, AiControlType more, AiControlType less)
+		{
+			float drive;
+			if (control != null && control.PidAvailability.Okay)
 			{
-				C.MakeRequest(pitchError > 0f ? AiControlType.PitchUp : AiControlType.PitchDown, Mathf.Clamp01(Mathf.Abs(pitchError) / 30f));
+				drive = control.NewMeasurement(wanted, now, GameTimer.Instance.TimeCache);
+			}
+			else
+			{
+				drive = Mathf.Abs(wanted - now) > deadBand ? (wanted - now) / plainScale : 0f;
+			}
+			if (drive > 0f)
+			{
+				C.MakeRequest(more, Mathf.Clamp01(drive));
+			}
+			else if (drive < 0f)
+			{
+				C.MakeRequest(less, Mathf.Clamp01(-drive));
 			}
 		}
 	}
