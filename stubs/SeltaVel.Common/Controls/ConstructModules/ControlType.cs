@@ -11,7 +11,6 @@ namespace SeltaVel.Common.Controls.ConstructModules
 		A,
 		ActivateRightUpMove,
 		ActivateRightVMove,
-		ActivateRightWMove,
 		Ascend,
 		B,
 		Backwards,
@@ -97,7 +96,6 @@ namespace SeltaVel.Common.Controls.ConstructModules
 		UpStatic,
 		UpView,
 		VMove,
-		WMove,
 		YawLeft,
 		YawRight,
 		axisA,
@@ -119,6 +117,9 @@ namespace SeltaVel.Common.Controls.ConstructModules
 		thrustUp,
 		thrustUpReverse,
 		yawLeft,
-		yawRight
+		yawRight,
+		// The water and air modes' A and D (ConstructableController): the yaw the rudder answers.
+		ActivateRightWMove = YawLeft,
+		WMove = YawRight
 	}
 }
