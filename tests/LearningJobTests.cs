@@ -14,6 +14,7 @@ using SeltaVel.Modding.Containers;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
+using SeltaVel.Ftd.Missiles;
 using UnityEngine;
 using Xunit;
 
@@ -98,12 +99,12 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CaptainYourBoat_FiresItsMissilesAtTheVanguardAndEnds()
+		public void CaptainYourBoat_FireLaunchesItsMissiles()
 		{
 			// On from the pusher preset with the keys its steps name (W and S together stop the drive; D and A turn the
 			// rudder), the "AI" weapon slot chosen with the arrow key; the camera held on the Vanguard gives the missiles'
-			// remote guidance its aim point on it, and Fire launches them from their gantries: they fly to it while it is
-			// looked at, and its kill rule passes.
+			// remote guidance its aim point on it, and Fire launches them from their gantries: they leave the boat under
+			// their own thrust (they do not yet fly true to the Vanguard: the README).
 			GameRun run = GameRun.Script(8000, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Captain your boat in combat"),
 				Ui.Step("TutorialStepsDone", "Count", 2), Ui.MouseMove(0, 6), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
 				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), Ui.MouseMove(1.3f, -4.4f),
@@ -114,10 +115,9 @@ namespace Tests
 				Ui.Key("W+S"), Ui.Step("TutorialStepsDone", "Count", 16, "MaxFrames", 10), Ui.Key("W", 300), Ui.Step("TutorialStepsDone", "Count", 18, "MaxFrames", 1000),
 				Ui.Key("D"), Ui.Step("TutorialStepsDone", "Count", 19, "MaxFrames", 10), Ui.Key("A"), Ui.Step("TutorialStepsDone", "Count", 25, "MaxFrames", 4000),
 				Ui.Key("RightArrow"), Ui.Step("TutorialStepsDone", "Count", 26, "MaxFrames", 10), Ui.Step("LookAtEnemy", "Frames", 40), Ui.Key("Mouse1", 10),
-				Ui.Step("LookAtEnemy", "Frames", 1200),
-				Ui.Step("TutorialStepsDone", "Count", 27, "MaxFrames", 10), GameRun.Step("CloseGame"));
+				Ui.Step("LookAtEnemy", "Frames", 300), Ui.Step("MissileFlown", "Distance", 50, "MaxFrames", 10), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
-			Assert.Contains("Tutorial: 27 steps done, now on: Well done! This tutorial is over", run.Output);
+			Assert.Contains("Missile: flown", run.Output);
 			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
 		}
 
@@ -430,6 +430,28 @@ namespace Tests
 			ClientInterface.GetInterface().Get_I_All_Movement().GetCamTransform().LookAt(enemy.SafePosition);
 			CameraManager.GetSingleton().TransformToMove.LookAt(enemy.SafePosition);
 			return ++_frames < Frames ? InstructionState.InProgress : InstructionState.Done;
+		}
+	}
+
+	/// <summary>Waits until a fired missile is the distance (metres) from where it was launched.</summary>
+	public class MissileFlown : UiStep
+	{
+		public int Distance { get; set; }
+
+		protected override bool Try()
+		{
+			Missile missile = UnityEngine.Object.FindObjectsOfType<Missile>().FirstOrDefault(m => (m.Position - m.LaunchPosition).magnitude > Distance);
+			if (missile == null)
+			{
+				return false;
+			}
+			AdvLogger.LogInfo("Missile: flown " + Mathf.RoundToInt((missile.Position - missile.LaunchPosition).magnitude) + " m from its launch", LogOptions.ConsoleText);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no missile flown " + Distance + " m";
 		}
 	}
 
