@@ -296,7 +296,7 @@ public static class AdventureModeProgression
 	{
 		float y = EngineSplines.Instance.AdventureAngleCurve.Evaluate(UnityEngine.Random.Range(-1f, 1f));
 		Quaternion rotation = InstanceSpecification.i.Adventure.PrimaryForce.C.myTransform.rotation;
-		Angles.RemoveRollAndPitch(rotation);
+		rotation = Angles.RemoveRollAndPitch(rotation);
 		Vector3d vector3d = InstanceSpecification.i.Adventure.PrimaryForceUniversePosition + Quaternion.Euler(0f, y, 0f) * rotation * new Vector3(0f, 0f, range);
 		vector3d.y = 0.0;
 		return vector3d;
