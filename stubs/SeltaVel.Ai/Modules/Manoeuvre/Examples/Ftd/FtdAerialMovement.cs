@@ -99,8 +99,8 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 				float span = Mathf.Max(AngleBeforeTurnAndRollUse.Upper - AngleBeforeTurnAndRollUse.Lower, 1f);
 				wantedRoll = Mathf.Clamp01((error - AngleBeforeTurnAndRollUse.Lower) / span) * RollToExtremeAngle.Us * Mathf.Sign(azimuth);
 			}
-			// A positive roll is a bank to the right.
-			Steer(Common?.RollControl, wantedRoll, C.Roll.FDeg, 30f, 1f, AiControlType.RollRight, AiControlType.RollLeft);
+			// A positive wanted roll is a bank to the right; the construct's roll is positive banked to the left.
+			Steer(Common?.RollControl, wantedRoll, -C.Roll.FDeg, 30f, 1f, AiControlType.RollRight, AiControlType.RollLeft);
 
 			float wantedPitch = Mathf.Clamp(Mathf.Atan2(toGoal.y, Mathf.Max(flat.magnitude, 1f)) * Mathf.Rad2Deg, -PitchLimit, PitchLimit);
 			float pitch = Mathf.Asin(Mathf.Clamp(C.Forward.normalized.y, -1f, 1f)) * Mathf.Rad2Deg;
