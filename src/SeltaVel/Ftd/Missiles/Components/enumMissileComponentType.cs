@@ -63,7 +63,6 @@ namespace SeltaVel.Ftd.Missiles.Components
         MakesLifetimeLonger,
         Screw_Torpedo,
         T_Screw_Torpedo,
-        Fin_Tail_Missile,
         WirelessGuidance,
         Contact_fuse,
         Passive_guidance,
@@ -98,6 +97,7 @@ namespace SeltaVel.Ftd.Missiles.Components
         MagneticClamp = MAGNET,
         OneTurn = ONE_TURN,
         LaserGuidance = LaserSeeker,
-        artillery_flare = StickyFlare
+        artillery_flare = StickyFlare,
+        Fin_Tail_Missile = Fin
     }
 }
