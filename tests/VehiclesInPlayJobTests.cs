@@ -10,6 +10,7 @@ using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Constructs;
 using SeltaVel.Ftd.DamageModels;
+using SeltaVel.Ftd.Missiles;
 using SeltaVel.Ui.CustomBattleMode;
 using UnityEngine;
 using Xunit;
@@ -27,11 +28,17 @@ namespace Tests
 		/// <summary>Runs the battle of the two teams' shipped blueprints with the steps after its launch.</summary>
 		static GameRun Battle(string team1, string team2, float timeLimit, params string[] steps)
 		{
+			return Battle(team1, team2, timeLimit, 1000f, steps);
+		}
+
+		static GameRun Battle(string team1, string team2, float timeLimit, float apart, params string[] steps)
+		{
 			GameRun run = new GameRun();
 			CustomBattleSettings settings = new CustomBattleSettings(true);
 			settings.Teams[0].AddBlueprint(new CustomBattleBlueprint(team1));
 			settings.Teams[1].AddBlueprint(new CustomBattleBlueprint(team2));
 			settings.MaterialsPerTeam = 10000f;
+			settings.SpawnDistanceBetweenTeams = apart;
 			settings.Rules.TimeLimit.Enabled = true;
 			settings.Rules.TimeLimit.Value = timeLimit;
 			string path = Path.Combine(run.Folder, "Battle.customBattle");
@@ -60,6 +67,19 @@ namespace Tests
 				GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Equal(6, run.Output.Split("as its AI asked").Length - 1);
+		}
+
+		[Fact]
+		public void MissileGunboat_ItsMissileHitsTheEnemyAndDestroysBlocks()
+		{
+			// The shipped Missile Gunboat (the Gunboat with a missile controller on its weapon controller, a pad and three
+			// gantries, and processing cards for its missiles' guidance, built on it in the designer) against the Vanguard
+			// 400 m away: its AI fires the launcher, and a missile flies to the Vanguard and explodes on it.
+			GameRun run = Battle("Built In/Custom Battle/Missile Gunboat", "Built In/Neter/DWG/Vanguard", 300f, 400f, Ui.Step("SeeMissileHit"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Missile: exploded on the Vanguard", run.Output);
+			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
 		}
 
 		[Fact]
@@ -150,6 +170,48 @@ namespace Tests
 			}
 			return ++_frames < 4000 ? InstructionState.InProgress : StepFailure.Fail("gunboats' turns as their AI asked: "
 				+ string.Join(", ", _turns.Values.Select(v => v.w)));
+		}
+	}
+
+	/// <summary>
+	/// Waits until a missile in flight is gone within 10 m of the Vanguard (exploded on it) and the Vanguard has fewer live
+	/// blocks (none once it is destroyed) than when that missile came within 30 m of it, then prints how many it lost.
+	/// </summary>
+	public class SeeMissileHit : AbstractBootInstruction
+	{
+		// Each missile in flight: where it was last seen, and the Vanguard's live blocks when it came within 30 m (-1 before).
+		readonly Dictionary<Missile, (Vector3 Position, int Blocks)> _flying = new Dictionary<Missile, (Vector3, int)>();
+		MainConstruct _vanguard;
+		int _blocksBeforeHit = -1;
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			_vanguard = _vanguard ?? StaticConstructablesManager.constructables.FirstOrDefault(c => c.GetName() == "Vanguard");
+			if (_vanguard == null)
+			{
+				return ++_frames < Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail("no Vanguard in play");
+			}
+			int blocks = _vanguard.Destroyed ? 0 : _vanguard.AllBasics.AliveAndDead.Blocks.Count(b => b.IsAlive);
+			if (_blocksBeforeHit > blocks)
+			{
+				AdvLogger.LogInfo("Missile: exploded on the Vanguard, " + (_blocksBeforeHit - blocks) + " of its " + _blocksBeforeHit + " blocks lost", LogOptions.ConsoleText);
+				return InstructionState.Done;
+			}
+			foreach (Missile gone in _flying.Keys.Where(m => !m).ToList())
+			{
+				if (_flying[gone].Blocks >= 0 && _vanguard.AABB.Contains(_flying[gone].Position, 10f))
+				{
+					_blocksBeforeHit = _flying[gone].Blocks;
+				}
+				_flying.Remove(gone);
+			}
+			foreach (Missile missile in Objects.Instance.Missiles.Objects)
+			{
+				int near = _flying.TryGetValue(missile, out var seen) ? seen.Blocks : -1;
+				_flying[missile] = (missile.Position, near < 0 && _vanguard.AABB.Contains(missile.Position, 30f) ? blocks : near);
+			}
+			return ++_frames < 4000 ? InstructionState.InProgress : StepFailure.Fail("no missile exploded on the Vanguard");
 		}
 	}
 
