@@ -163,9 +163,8 @@ public class MainConstructSubConstructsProjection : MainConstructModule
       this.m_bKillThread = true;
       Thread.MemoryBarrier();
       this.m_WakeUpEvent.Set();
-      // Gives the thread 50 ms to leave after being woken, then aborts it.
-      if (!this.m_Thread.Join(50))
-        this.m_Thread.Abort();
+      // Waits for the woken thread to leave: this runtime cannot abort a thread (Abort throws).
+      this.m_Thread.Join();
       GC.ReRegisterForFinalize((object) this.m_WakeUpEvent);
       this.m_WakeUpEvent.Close();
       this.m_WakeUpEvent = (EventWaitHandle) null;
