@@ -181,7 +181,7 @@ namespace Tests
 		[Fact]
 		public void Qualification_TestsAShippedVehicleFromTheMainMenu()
 		{
-			GameRun run = GameRun.Script(Frames, Ui.Click("Singleplayer"), Ui.Click("Qualification"), Ui.GuiClick("Built In"), Ui.GuiClick("Custom Battle"), Ui.GuiClick("Gunboat"),
+			GameRun run = GameRun.Script(Frames, Ui.Click("Singleplayer"), Ui.Click("Qualification"), Ui.GuiClick("Built In"), Ui.GuiClick("Custom Battle"), Ui.GuiClick("Gunboat\nv1"),
 				Ui.GuiClick("Add Gunboat to test set"), Ui.GuiClick("Test Setup"), Ui.GuiClick("Begin test"), Ui.GuiClick("End This Test Instance"),
 				Ui.Step("QualificationResult"), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
