@@ -104,7 +104,7 @@ namespace Tests
 			// On from the pusher preset with the keys its steps name (W and S together stop the drive; D and A turn the
 			// rudder), the "AI" weapon slot chosen with the arrow key; the camera held on the Vanguard gives the missiles'
 			// remote guidance its aim point on it, and Fire launches them from their gantries: they leave the boat under
-			// their own thrust (they do not yet fly true to the Vanguard: the README).
+			// their own thrust (their kill of the Vanguard, the last step, is left out: it passes in some runs only, the README).
 			GameRun run = GameRun.Script(8000, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Captain your boat in combat"),
 				Ui.Step("TutorialStepsDone", "Count", 2), Ui.MouseMove(0, 6), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
 				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), Ui.MouseMove(1.3f, -4.4f),
