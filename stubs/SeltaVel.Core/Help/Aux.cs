@@ -186,11 +186,10 @@ namespace SeltaVel.Core.Help
 			return child.transform;
 		}
 
-		/// <summary>Parents a transform to another and sets it upright at the other's origin.</summary>
+		/// <summary>Parents a transform to another, keeping where it stands, and sets it upright.</summary>
 		public static void StandVerticalInsideTransform(Transform t, Transform parent)
 		{
 			t.SetParent(parent, true);
-			t.localPosition = Vector3.zero;
 			t.rotation = Quaternion.Euler(0f, parent.rotation.eulerAngles.y, 0f);
 		}
 
