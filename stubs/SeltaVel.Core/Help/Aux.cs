@@ -186,11 +186,11 @@ namespace SeltaVel.Core.Help
 			return child.transform;
 		}
 
-		/// <summary>Parents a transform to another, keeping where it stands, and sets it upright.</summary>
+		/// <summary>Parents a transform to another, keeping where it stands and its heading in it, and sets it upright in it.</summary>
 		public static void StandVerticalInsideTransform(Transform t, Transform parent)
 		{
 			t.SetParent(parent, true);
-			t.rotation = Quaternion.Euler(0f, parent.rotation.eulerAngles.y, 0f);
+			t.localRotation = Quaternion.Euler(0f, t.localRotation.eulerAngles.y, 0f);
 		}
 
 		/// <summary>Empties a list and gives null, for "list = DestroyList(list)".</summary>
