@@ -54,8 +54,11 @@ namespace SeltaVel.Boot
 			Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
 
 			// The player's avatar prefab: its art is not shipped, but the motor the avatar's movement looks up on it
-			// (bMovement: GetInterface<I_Motor>) is the game's own behaviour, which no code adds.
-			Resources.Load<GameObject>("R_Avatars/AvatarBase").AddComponent<SeltaVel.Ftd.Avatar.Movement.CharacterMotorCarriedWithConstruct>();
+			// (bMovement: GetInterface<I_Motor>) is the game's own behaviour, which no code adds. Its body stands on the
+			// avatar's place (a chair seats that place 0.7 m below the seat), so its capsule's centre is 1 m up.
+			GameObject avatarBase = Resources.Load<GameObject>("R_Avatars/AvatarBase");
+			avatarBase.AddComponent<SeltaVel.Ftd.Avatar.Movement.CharacterMotorCarriedWithConstruct>();
+			avatarBase.GetComponent<CapsuleCollider>().center = new Vector3(0f, 1f, 0f);
 			AddBootMenuPrefab();
 
 			// The scenes of the build, by the names the game loads them by; the engine opens the first before the first
