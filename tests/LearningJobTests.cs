@@ -84,13 +84,13 @@ namespace Tests
 		[Fact]
 		public void CaptainYourBoat_SitsRaisesMainDriveAndSetsThePropellerAsAPusherFromBehindTheBoat()
 		{
-			// The avatar drops through the deck under its chair: it looks up with the mouse and sits with Q, holds W to
+			// The avatar comes down onto its chair: it looks down at it with the mouse and sits with Q, holds W to
 			// full Main drive, looks ahead, right and up (the propeller's line through the third person camera), takes
 			// that camera with Tab and flies it back with S through the propeller to behind the boat, where Q opens the
 			// propeller's interface; its "Pusher Preset" sets it to answer Main drive.
 			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Captain your boat in combat"),
-				Ui.Step("TutorialStepsDone", "Count", 2), Ui.MouseMove(0, 6), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
-				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), Ui.MouseMove(1.3f, -4.4f),
+				Ui.Step("TutorialStepsDone", "Count", 2), Ui.MouseMove(0, -6), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
+				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), Ui.MouseMove(1.3f, 7.6f),
 				Ui.Step("TutorialStepsDone", "Count", 7, "MaxFrames", 3000), Ui.Key("Tab"), Ui.Step("TutorialStepsDone", "Count", 8, "MaxFrames", 10),
 				Ui.Key("S", 20), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 9, "MaxFrames", 10), Ui.Click("Pusher Preset"),
 				Ui.Step("TutorialStepsDone", "Count", 10, "MaxFrames", 10), GameRun.Step("CloseGame"));
@@ -106,8 +106,8 @@ namespace Tests
 			// remote guidance its aim point on it, and Fire launches them from their gantries: they leave the boat under
 			// their own thrust (they do not yet fly true to the Vanguard: the README).
 			GameRun run = GameRun.Script(8000, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Captain your boat in combat"),
-				Ui.Step("TutorialStepsDone", "Count", 2), Ui.MouseMove(0, 6), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
-				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), Ui.MouseMove(1.3f, -4.4f),
+				Ui.Step("TutorialStepsDone", "Count", 2), Ui.MouseMove(0, -6), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
+				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), Ui.MouseMove(1.3f, 7.6f),
 				Ui.Step("TutorialStepsDone", "Count", 7, "MaxFrames", 3000), Ui.Key("Tab"), Ui.Step("TutorialStepsDone", "Count", 8, "MaxFrames", 10),
 				Ui.Key("S", 20), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 9, "MaxFrames", 10), Ui.Click("Pusher Preset"),
 				Ui.Step("TutorialStepsDone", "Count", 10, "MaxFrames", 10), Ui.Escape(), Ui.Step("TutorialStepsDone", "Count", 13, "MaxFrames", 1000),
