@@ -9,7 +9,7 @@ namespace Tests
 	/// <summary>
 	/// Story missions, through the UI from the main menu on the shipped planet (Neter's two missions): the locked
 	/// second mission refuses, the first plays to a debrief with a result, with both fleets on the field and its mission time
-	/// running, restarts, and returns to mission setup; left to run, the fleets' fire decides it; and a won mission is
+	/// running, restarts, and returns to mission setup; the fleets fight and a vehicle's loss decides it; and a won mission is
 	/// recorded as completed, which unlocks the next.
 	/// </summary>
 	public class MissionJobTests
@@ -64,14 +64,15 @@ namespace Tests
 		}
 
 		[Fact]
-		public void FirstContact_LeftToRun_IsDecidedByTheFleetsFire()
+		public void FirstContact_TheFleetsFight_AndTheEnemysLostAiDecidesIt()
 		{
-			// Left alone, the fleets' own detection and fire decide the mission, won or lost (a won mission unlocking the
-			// next is WonMission_IsCompletedAndUnlocksTheNext): the debrief's main menu is up, and the in-game menu gives
-			// the mission's time taken.
-			GameRun run = GameRun.Script(Frames * 3, ToLoadout.Concat(new[] {
-				Ui.Click("Launch mission"), Ui.See("Main menu", Frames * 3 - 600), Ui.Event("GameMenuDesired"),
-				Ui.See("Mission time"), Ui.NotSee("Mission time: 0:00", 1), GameRun.Step("CloseGame") }).ToArray());
+			// The fleets' own detection and fire decide the mission as the shells fall, in 20 s to over 160 s of play: here
+			// the Enemy's boat takes the player's gunboat as its target and fires (its first shell, in up to a few thousand
+			// frames), then loses its AI as to a shell, and the clean-up removes it; the mission is decided (won, or lost if
+			// the Enemy's shells got there first): the debrief's main menu is up, and the in-game menu gives its time taken.
+			GameRun run = GameRun.Script(Frames * 2, ToLoadout.Concat(new[] {
+				Ui.Click("Launch mission"), Ui.Step("EnemyFightsThePlayer", "MaxFrames", Frames), Ui.Step("ShootAwayAi"), Ui.See("Main menu", Frames),
+				Ui.Event("GameMenuDesired"), Ui.See("Mission time"), Ui.NotSee("Mission time: 0:00", 1), GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 	}
