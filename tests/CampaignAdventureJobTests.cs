@@ -424,14 +424,14 @@ namespace Tests
 
 	/// <summary>
 	/// Waits until a vehicle in play of another faction than the player's has a player's vehicle as its AI's target, has
-	/// gone 25 m under its propeller and has fired its cannon (fewer shells loaded than it held).
+	/// gone 25 m under its propeller and has fired its cannon (its fire time is set: a shell loaded and fired within one
+	/// frame leaves its loaded count as it was).
 	/// </summary>
 	public class EnemyFightsThePlayer : AbstractBootInstruction
 	{
 		public int MaxFrames { get; set; } = 2 * Ui.DefaultFrames;
 		int _frames;
 		Vector3? _from;
-		int _shellsHeld;
 		bool _fired;
 
 		public override InstructionState Run()
@@ -441,11 +441,7 @@ namespace Tests
 			TargetObject target = (mainframe?.Node?.targetManager as AITargetManager)?.GetPrimaryTarget();
 			WorldWarCannon cannon = enemy?.AllBasics.AliveAndDead.Blocks.OfType<WorldWarCannon>().FirstOrDefault();
 			Propeller propeller = enemy?.AllBasics.AliveAndDead.Blocks.OfType<Propeller>().FirstOrDefault();
-			if (cannon != null)
-			{
-				_fired |= cannon.LoadedShellCount < _shellsHeld;
-				_shellsHeld = Math.Max(_shellsHeld, cannon.LoadedShellCount);
-			}
+			_fired |= cannon != null && cannon._lastFireTime.HasBeenSet();
 			_from = _from ?? enemy?.CentreOfMass;
 			float gone = enemy == null ? 0f : (enemy.CentreOfMass - _from.Value).magnitude;
 			bool aimsAtPlayer = target != null && !target.IsNull() && target.GetTeam() == GAME_STATE.MyTeam;

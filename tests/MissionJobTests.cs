@@ -67,11 +67,11 @@ namespace Tests
 		public void FirstContact_TheFleetsFight_AndTheEnemysLostAiDecidesIt()
 		{
 			// The fleets' own detection and fire decide the mission as the shells fall, in 20 s to over 160 s of play: here
-			// the Enemy's boat takes the player's gunboat as its target and fires (its first shell, in up to a few thousand
-			// frames), then loses its AI as to a shell, and the clean-up removes it; the mission is decided (won, or lost if
-			// the Enemy's shells got there first): the debrief's main menu is up, and the in-game menu gives its time taken.
-			GameRun run = GameRun.Script(Frames * 2, ToLoadout.Concat(new[] {
-				Ui.Click("Launch mission"), Ui.Step("EnemyFightsThePlayer", "MaxFrames", Frames), Ui.Step("ShootAwayAi"), Ui.See("Main menu", Frames),
+			// the gunboat and the Enemy's boat take each other as targets and fire, then the Enemy's boat loses its AI as to
+			// a shell, and the clean-up removes it; the mission is decided (won, or lost if the Enemy's shells got there
+			// first): the debrief's main menu is up, and the in-game menu gives the mission's time taken.
+			GameRun run = GameRun.Script(Frames, ToLoadout.Concat(new[] {
+				Ui.Click("Launch mission"), Ui.Step("FleetsFight"), Ui.Step("ShootAwayAi"), Ui.See("Main menu", 3 * Ui.DefaultFrames),
 				Ui.Event("GameMenuDesired"), Ui.See("Mission time"), Ui.NotSee("Mission time: 0:00", 1), GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
@@ -89,6 +89,37 @@ namespace Tests
 				return InstructionState.Done;
 			}
 			return ++_frames < Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail("no vehicles of two teams in play");
+		}
+	}
+
+	/// <summary>
+	/// Waits until each of the two vehicles in play has had the other as its AI's target and a cannon of theirs has fired
+	/// (the first shell may take out the other's cannon or camera before that one fires).
+	/// </summary>
+	public class FleetsFight : AbstractBootInstruction
+	{
+		int _frames;
+		int _aimed;
+		bool _fired;
+
+		public override InstructionState Run()
+		{
+			MainConstruct[] vehicles = StaticConstructablesManager.constructables.Where(c => !c.Destroyed).ToArray();
+			for (int i = 0; i < vehicles.Length && vehicles.Length == 2; i++)
+			{
+				AIMainframe mainframe = vehicles[i].AllBasics.AliveAndDead.Blocks.OfType<AIMainframe>().FirstOrDefault(b => b.IsAlive);
+				var target = (mainframe?.Node?.targetManager as AITargetManager)?.GetPrimaryTarget();
+				if (target != null && !target.IsNull() && target.GetTeam() == vehicles[1 - i].GetTeam())
+				{
+					_aimed |= 1 << i;
+				}
+				_fired |= vehicles[i].AllBasics.AliveAndDead.Blocks.OfType<WorldWarCannon>().Any(w => w._lastFireTime.HasBeenSet());
+			}
+			if (_aimed == 3 && _fired)
+			{
+				return InstructionState.Done;
+			}
+			return ++_frames < 2 * Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail("both vehicles had the other as target " + (_aimed == 3) + ", fired " + _fired);
 		}
 	}
 
