@@ -15,6 +15,7 @@ using SeltaVel.Ftd.Avatar;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 using SeltaVel.Ftd.Missiles;
+using SeltaVel.Common.Controls;
 using UnityEngine;
 using Xunit;
 
@@ -179,6 +180,15 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AiDeepDive_SpawnsItsPlaneWithEachControlSurfaceOnItsOwnAxis()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Essentials"), Ui.Step("ClickCard", "Label", "AI deep dive"),
+				Ui.Step("TutorialStepsDone", "Count", 1, "MaxFrames", 2000), Ui.Step("PlaneSurfaces"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Duster for AI: 4 surfaces answer pitch alone, 2 roll alone, 1 yaw alone", run.Output);
+		}
+
+		[Fact]
 		public void Qualification_TestsAShippedVehicleFromTheMainMenu()
 		{
 			GameRun run = GameRun.Script(Frames, Ui.Click("Singleplayer"), Ui.Click("Qualification"), Ui.GuiClick("Built In"), Ui.GuiClick("Custom Battle"), Ui.GuiClick("Gunboat\nv1"),
@@ -235,6 +245,30 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no tutorial with " + Count + " steps done";
+		}
+	}
+
+	/// <summary>Counts the ailerons of the tutorial's plane by the one control axis each answers (its saved response).</summary>
+	public class PlaneSurfaces : UiStep
+	{
+		protected override bool Try()
+		{
+			MainConstruct plane = TutorialViewer.i?.Framework?.ConstructOfInterest;
+			if (plane == null)
+			{
+				return false;
+			}
+			Aileron[] surfaces = plane.AllBasics.AliveAndDead.Blocks.OfType<Aileron>().ToArray();
+			int Alone(Func<AdvRespondingModuleVariableGoverner, float> axis) => surfaces.Count(a => axis(a.Responder) != 0f
+				&& new[] { a.Responder.PitchScale.Us, a.Responder.RollScale.Us, a.Responder.YawScale.Us }.Count(f => f != 0f) == 1);
+			AdvLogger.LogInfo(plane.GetName() + ": " + Alone(r => r.PitchScale.Us) + " surfaces answer pitch alone, " + Alone(r => r.RollScale.Us) + " roll alone, "
+				+ Alone(r => r.YawScale.Us) + " yaw alone", LogOptions.ConsoleText);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no tutorial plane";
 		}
 	}
 

@@ -1,6 +1,7 @@
 // Replacement for the framework's RespondingModule, written from its callers.
 using System;
 using SeltaVel.Common.Controls.AdvStimulii;
+using SeltaVel.Core.Serialisation.AsDouble;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
 
@@ -75,6 +76,15 @@ namespace SeltaVel.Common.Controls
 		public void ConfigurePowerScale(float initial, float min, float max)
 		{
 			PowerScale = new VarFloatClamp(initial, min, max);
+		}
+
+		/// <summary>
+		/// Reads back its saved settings; from then on it counts as loaded, so its block keeps them instead of its defaults.
+		/// </summary>
+		public override bool Load(SuperSaverBytesWithId s, SaveCriteria criteria, Version version = null)
+		{
+			Loaded = true;
+			return base.Load(s, criteria, version);
 		}
 
 		public bool HasAnything()
