@@ -12,6 +12,7 @@ using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Ftd.Avatar;
+using SeltaVel.Ftd.Avatar.Control;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 using SeltaVel.Ftd.Missiles;
@@ -23,7 +24,7 @@ namespace Tests
 	/// <summary>
 	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
 	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and fires
-	/// its fort's gun, and its two planes fly in from the East, "Build your boat" runs its first steps, both restart from
+	/// its fort's gun, and its two planes fly in from the East, where the gun, the view on one, brings it down, "Build your boat" runs its first steps, both restart from
 	/// the in-game menu, Captain your boat seats the avatar, raises Main drive with its keys and sets its propeller as a pusher from behind the boat,
 	/// and ends with its missiles fired at the Vanguard,
 	/// "Build your boat" and "Automate your boat" run their building steps with the help key, the Steam Engines card's parts
@@ -64,21 +65,23 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BasicTraining_FiresTheFortsGunAtItsFireStep()
+		public void BasicTraining_FiresTheFortsGunAtItsFireStepAndShootsDownAPlane()
 		{
 			// The keys its steps name, the camera flown 25 m off (W held in the third person view) and the view cycled
 			// back to first person (Tab twice), E twice, the cursor, mouse look and pause, the weapon slot; the avatar
 			// stands by the fire control computer, so the fire key fires the turret's cannon on the fort's ammunition.
-			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Basic training"),
+			// The Dusters fly in; the view tracks the first (the card's first kill step's) with Fire held until it is down.
+			GameRun run = GameRun.Script(7500, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Basic training"),
 				Ui.Step("TutorialStepsDone", "Count", 1), Ui.Key("W"), Ui.Key("S"), Ui.Key("A"), Ui.Key("D"), Ui.Key("Space"),
 				Ui.Step("TutorialStepsDone", "Count", 7), Ui.Key("Tab"), Ui.Key("W", 200), Ui.Key("Tab"), Ui.Frames(20), Ui.Key("Tab"),
 				Ui.Step("TutorialStepsDone", "Count", 11), Ui.Key("E"), Ui.Frames(10), Ui.Key("E"), Ui.Frames(5), Ui.Key("Mouse2"), Ui.Key("LeftAlt", 5),
 				Ui.Key("P"), Ui.Key("P"), Ui.Key("Mouse2"), Ui.Key("Tab"), Ui.Step("TutorialStepsDone", "Count", 19), Ui.Key("RightArrow"),
 				Ui.Step("TutorialStepsDone", "Count", 23), Ui.Key("Mouse1", 10), Ui.Step("TutorialStepsDone", "Count", 24, "MaxFrames", 10),
-				Ui.Step("DustersFlyIn", "Distance", 200, "MaxFrames", 2000), GameRun.Step("CloseGame"));
+				Ui.Step("DustersFlyIn", "Distance", 200, "MaxFrames", 2000), Ui.Step("ShootDusters", "Count", 28, "MaxFrames", 4000), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Tutorial: 24 steps done, now on: We've mastered the basics just in time!", run.Output);
 			Assert.Contains("Dusters: 2 flying west", run.Output);
+			Assert.Contains("Tutorial: 28 steps done by shooting the Dusters", run.Output);
 		}
 
 		[Fact]
@@ -257,6 +260,53 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no two Dusters " + Distance + " m west of their spawn";
+		}
+	}
+
+	/// <summary>
+	/// Turns the player's view and the camera (what the mouse turns) onto a Duster still flying, each frame, and holds Fire
+	/// while the aim point is locked on it, as a user tracks a plane with the mouse: the northern one (the card's first kill
+	/// step's) until it is down or diving, then the other; until the running tutorial has completed the given number of its steps.
+	/// </summary>
+	public class ShootDusters : UiStep
+	{
+		public int Count { get; set; }
+		bool _held;
+
+		protected override bool Try()
+		{
+			MainConstruct duster = StaticConstructablesManager.constructables.Where(c => c.GetName().Contains("Duster") && !c.Destroyed
+				&& c.AltitudeOfComAboveSeaWaveLevel >= 2f && c.AllBasics.GetFractionAliveBlocks() >= 0.8f).OrderBy(c => c.VelocityVector.y < -10f).ThenBy(c => c.CentreOfMass.z < 0f).FirstOrDefault();
+			PlayerProvidedAimPoint aim = UnityEngine.Object.FindObjectOfType<cControl>().Weapons.PlayerAimPoint;
+			bool done = TutorialViewer.i.Framework.Snippets.TakeWhile(s => s.IsCompleted).Count() >= Count;
+			if (duster != null && !done)
+			{
+				ClientInterface.GetInterface().Get_I_All_Movement().GetCamTransform().LookAt(duster.CentreOfMass);
+				CameraManager.GetSingleton().TransformToMove.LookAt(duster.CentreOfMass);
+			}
+			bool fire = duster != null && !done && aim != null && aim.Construct != null && aim.Construct.iMain == duster;
+			if (fire != _held)
+			{
+				if (fire)
+				{
+					UnityEngine.Input.PressKey(KeyCode.Mouse1);
+				}
+				else
+				{
+					UnityEngine.Input.ReleaseKey(KeyCode.Mouse1);
+				}
+				_held = fire;
+			}
+			if (done)
+			{
+				AdvLogger.LogInfo("Tutorial: " + Count + " steps done by shooting the Dusters", LogOptions.ConsoleText);
+			}
+			return done;
+		}
+
+		protected override string Describe()
+		{
+			return "no tutorial with " + Count + " steps done by shooting the Dusters";
 		}
 	}
 
