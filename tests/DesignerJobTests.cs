@@ -12,6 +12,8 @@ using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
+using SeltaVel.Modding;
+using SeltaVel.Modding.Containers;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.Build.UndoRedo;
@@ -198,6 +200,28 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// A missile weapon laid out in the designer: a missile controller, a medium launch pad and three gantries ahead of it,
+		/// placed with the build tool; with no menu open (a menu pauses play, and the link waits a second of game time) the
+		/// pad links its gantries and Q on it opens the missile editor, which opens only on a pad with a missile laid out.
+		/// </summary>
+		[Fact]
+		public void Designer_PadLinksItsGantriesAndOpensTheMissileEditor()
+		{
+			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Concat(new[]
+			{
+				Place("Missile Controller", 0, 4), Place("Medium Launch Pad", 1, 5), Place("Medium Missile Gantry", 2, 6),
+				Place("Medium Missile Gantry", 3, 7), Place("Medium Missile Gantry", 4, 8), Click(0, 1, 1, 2, 8), Ui.Frames(150),
+				Ui.Key("Q"), Ui.See("Save/Load"), GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		static string Place(string item, int z, int blocks)
+		{
+			return Ui.Step("BuildClick", "X", 0, "Y", 1, "Z", z, "Button", 0, "Blocks", blocks, "Item", item);
+		}
+
+		/// <summary>
 		/// What the designer refuses: a block in a cell that touches nothing, a removal from an empty cell, and saving
 		/// under an empty name (the save button reads "Invalid file name" and writes nothing).
 		/// </summary>
@@ -254,7 +278,8 @@ namespace Tests
 	}
 
 	/// <summary>
-	/// Moves the build marker to a cell of the vehicle being built (as the marker keys do) and clicks there: the left
+	/// Moves the build marker to a cell of the vehicle being built (as the marker keys do) and clicks there, with the
+	/// item picked in the build menu when one is named: the left
 	/// button places where the marker shows "add", the right removes where it shows "remove" (cBuild's click branches).
 	/// Fails when the vehicle then has another number of blocks than Blocks.
 	/// </summary>
@@ -265,10 +290,15 @@ namespace Tests
 		public int Z { get; set; }
 		public int Button { get; set; }
 		public int Blocks { get; set; }
+		public string Item { get; set; } = "";
 
 		public override InstructionState Run()
 		{
 			cBuild build = cBuild.GetSingleton();
+			if (Item.Length > 0)
+			{
+				build.SetBlockToPlace(Configured.i.Get<ModificationComponentContainerItem>().Components.First(i => i.ComponentId.Name == Item));
+			}
 			build.buildMarker.transform.localPosition = new Vector3(X, Y, Z);
 			build.DoBuildMode();
 			if (Button == 0 && build.addRemove == enumAddRemove.add)
