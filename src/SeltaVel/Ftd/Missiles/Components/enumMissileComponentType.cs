@@ -78,8 +78,7 @@ namespace SeltaVel.Ftd.Missiles.Components
         Payload,
         Cap,
         Propulsion,
-        PropulsionModule,
-        NotConfigured,
+        NotConfigured = 73,
 
         AltitudeFuse = ALTITUDE_SENSITIVE_FUSE,
         Safety = FuseSafety,
@@ -95,6 +94,7 @@ namespace SeltaVel.Ftd.Missiles.Components
         LuaReceiver = LUARECEIVER,
         Magnet = MAGNET,
         MagneticClamp = MAGNET,
+        PropulsionModule = MissileVariableThrustThruster,
         OneTurn = ONE_TURN,
         LaserGuidance = LaserSeeker,
         artillery_flare = StickyFlare,
