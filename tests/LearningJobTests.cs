@@ -14,7 +14,6 @@ using SeltaVel.Modding.Containers;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
-using SeltaVel.Ftd.Missiles;
 using UnityEngine;
 using Xunit;
 
@@ -99,13 +98,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void CaptainYourBoat_FireLaunchesItsMissiles()
+		public void CaptainYourBoat_FireKillsTheVanguardWithItsMissiles()
 		{
 			// On from the pusher preset with the keys its steps name (W and S together stop the drive; D and A turn the
 			// rudder), the "AI" weapon slot chosen with the arrow key; the camera held on the Vanguard gives the missiles'
-			// remote guidance its aim point on it, and Fire launches them from their gantries: they leave the boat under
-			// their own thrust (their kill of the Vanguard, the last step, is left out: it passes in some runs only, the README).
-			GameRun run = GameRun.Script(8000, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Captain your boat in combat"),
+			// remote guidance its aim point on it, and Fire launches them up from their gantries: they turn onto it and
+			// hit it, and the card ends.
+			GameRun run = GameRun.Script(10000, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Captain your boat in combat"),
 				Ui.Step("TutorialStepsDone", "Count", 2), Ui.MouseMove(0, -6), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
 				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), Ui.MouseMove(1.3f, 7.6f),
 				Ui.Step("TutorialStepsDone", "Count", 7, "MaxFrames", 3000), Ui.Key("Tab"), Ui.Step("TutorialStepsDone", "Count", 8, "MaxFrames", 10),
@@ -115,9 +114,9 @@ namespace Tests
 				Ui.Key("W+S"), Ui.Step("TutorialStepsDone", "Count", 16, "MaxFrames", 10), Ui.Key("W", 300), Ui.Step("TutorialStepsDone", "Count", 18, "MaxFrames", 1000),
 				Ui.Key("D"), Ui.Step("TutorialStepsDone", "Count", 19, "MaxFrames", 10), Ui.Key("A"), Ui.Step("TutorialStepsDone", "Count", 25, "MaxFrames", 4000),
 				Ui.Key("RightArrow"), Ui.Step("TutorialStepsDone", "Count", 26, "MaxFrames", 10), Ui.Step("LookAtEnemy", "Frames", 40), Ui.Key("Mouse1", 10),
-				Ui.Step("LookAtEnemy", "Frames", 300), Ui.Step("MissileFlown", "Distance", 50, "MaxFrames", 10), GameRun.Step("CloseGame"));
+				Ui.Step("LookAtEnemy", "Frames", 2000), Ui.Step("TutorialStepsDone", "Count", 28, "MaxFrames", 800), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
-			Assert.Contains("Missile: flown", run.Output);
+			Assert.Contains("Tutorial: 28 steps done", run.Output);
 			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
 		}
 
@@ -430,28 +429,6 @@ namespace Tests
 			ClientInterface.GetInterface().Get_I_All_Movement().GetCamTransform().LookAt(enemy.SafePosition);
 			CameraManager.GetSingleton().TransformToMove.LookAt(enemy.SafePosition);
 			return ++_frames < Frames ? InstructionState.InProgress : InstructionState.Done;
-		}
-	}
-
-	/// <summary>Waits until a fired missile is the distance (metres) from where it was launched.</summary>
-	public class MissileFlown : UiStep
-	{
-		public int Distance { get; set; }
-
-		protected override bool Try()
-		{
-			Missile missile = UnityEngine.Object.FindObjectsOfType<Missile>().FirstOrDefault(m => (m.Position - m.LaunchPosition).magnitude > Distance);
-			if (missile == null)
-			{
-				return false;
-			}
-			AdvLogger.LogInfo("Missile: flown " + Mathf.RoundToInt((missile.Position - missile.LaunchPosition).magnitude) + " m from its launch", LogOptions.ConsoleText);
-			return true;
-		}
-
-		protected override string Describe()
-		{
-			return "no missile flown " + Distance + " m";
 		}
 	}
 
