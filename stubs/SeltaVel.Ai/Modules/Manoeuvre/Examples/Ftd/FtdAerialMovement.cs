@@ -16,9 +16,8 @@ using UnityEngine;
 namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 {
 	/// <summary>
-	/// Flies an aircraft at full thrust towards the goal. It yaws into small heading errors and,
-	/// once the error passes the lower turn angle, rolls into the turn as well, banking further
-	/// the nearer the error comes to the upper turn angle, up to the extreme roll angle. It pitches
+	/// Flies an aircraft at full thrust towards the goal. It yaws into heading errors and, once the
+	/// error passes the upper turn angle, banks into the turn as well, at the extreme roll angle. It pitches
 	/// to reach the goal's height, kept between the minimum altitude and the cruise altitude. Once
 	/// within the order-reached distance of the goal it circles it at the wander distance. The
 	/// heading can be measured along the velocity (worked out from the movement of the centre of
@@ -32,7 +31,7 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 		private Vector3 _lastCentreOfMass;
 		private bool _hasLastCentreOfMass;
 
-		/// <summary>Heading errors (degrees): below the lower one only yaw is used; at the upper one the roll is extreme.</summary>
+		/// <summary>Heading errors (degrees): turning starts past the lower one, rolling to turn past the upper one.</summary>
 		public VarVector2Pair AngleBeforeTurnAndRollUse { get; } = new VarVector2Pair(new Vector2(10f, 60f), 1f);
 
 		/// <summary>The most the aircraft banks in a turn, in degrees.</summary>
@@ -94,10 +93,9 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 			float error = Mathf.Abs(azimuth);
 			Steer(Common?.YawControl, azimuth, 0f, Mathf.Max(AngleBeforeTurnAndRollUse.Lower, 1f), 0f, AiControlType.YawRight, AiControlType.YawLeft);
 			float wantedRoll = 0f;
-			if (error > AngleBeforeTurnAndRollUse.Lower)
+			if (error > AngleBeforeTurnAndRollUse.Upper)
 			{
-				float span = Mathf.Max(AngleBeforeTurnAndRollUse.Upper - AngleBeforeTurnAndRollUse.Lower, 1f);
-				wantedRoll = Mathf.Clamp01((error - AngleBeforeTurnAndRollUse.Lower) / span) * RollToExtremeAngle.Us * Mathf.Sign(azimuth);
+				wantedRoll = RollToExtremeAngle.Us * Mathf.Sign(azimuth);
 			}
 			// A positive wanted roll is a bank to the right; the construct's roll is positive banked to the left.
 			Steer(Common?.RollControl, wantedRoll, -C.Roll.FDeg, 30f, 1f, AiControlType.RollRight, AiControlType.RollLeft);
