@@ -78,7 +78,7 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 				{
 					_breakingAway = true;
 					_breakAwayTime = now;
-					_breakAwayDirection = distance > 0.01f ? -flat / distance : Vector3.forward;
+					_breakAwayDirection = distance > 0.01f ? flat / distance : Vector3.forward;
 				}
 				else if (_breakingAway && (distance > BombingRunRangeBracket.Upper || now - _breakAwayTime > EngageOverrideTime.Us))
 				{
