@@ -24,7 +24,7 @@ namespace Tests
 	/// <summary>
 	/// The learning jobs on the shipped data: Learn to play opens the manual and the build guides with their shipped
 	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and fires
-	/// its fort's gun, and its two planes fly in from the East, where the gun, the view on one, brings it down, "Build your boat" runs its first steps, both restart from
+	/// its fort's gun, and its two planes fly in from the East, where the gun, the view on one at a time, brings each down and the card ends, "Build your boat" runs its first steps, both restart from
 	/// the in-game menu, Captain your boat seats the avatar, raises Main drive with its keys and sets its propeller as a pusher from behind the boat,
 	/// and ends with its missiles fired at the Vanguard,
 	/// "Build your boat" and "Automate your boat" run their building steps with the help key, the Steam Engines card's parts
@@ -65,23 +65,24 @@ namespace Tests
 		}
 
 		[Fact]
-		public void BasicTraining_FiresTheFortsGunAtItsFireStepAndShootsDownAPlane()
+		public void BasicTraining_FiresTheFortsGunAtItsFireStepAndShootsDownBothPlanes()
 		{
 			// The keys its steps name, the camera flown 25 m off (W held in the third person view) and the view cycled
 			// back to first person (Tab twice), E twice, the cursor, mouse look and pause, the weapon slot; the avatar
 			// stands by the fire control computer, so the fire key fires the turret's cannon on the fort's ammunition.
-			// The Dusters fly in; the view tracks the first (the card's first kill step's) with Fire held until it is down.
-			GameRun run = GameRun.Script(7500, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Basic training"),
+			// The Dusters fly in; the view tracks the first (the card's first kill step's) with Fire held until it is down,
+			// then the other, until the card ends.
+			GameRun run = GameRun.Script(10000, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Basic training"),
 				Ui.Step("TutorialStepsDone", "Count", 1), Ui.Key("W"), Ui.Key("S"), Ui.Key("A"), Ui.Key("D"), Ui.Key("Space"),
 				Ui.Step("TutorialStepsDone", "Count", 7), Ui.Key("Tab"), Ui.Key("W", 200), Ui.Key("Tab"), Ui.Frames(20), Ui.Key("Tab"),
 				Ui.Step("TutorialStepsDone", "Count", 11), Ui.Key("E"), Ui.Frames(10), Ui.Key("E"), Ui.Frames(5), Ui.Key("Mouse2"), Ui.Key("LeftAlt", 5),
 				Ui.Key("P"), Ui.Key("P"), Ui.Key("Mouse2"), Ui.Key("Tab"), Ui.Step("TutorialStepsDone", "Count", 19), Ui.Key("RightArrow"),
 				Ui.Step("TutorialStepsDone", "Count", 23), Ui.Key("Mouse1", 10), Ui.Step("TutorialStepsDone", "Count", 24, "MaxFrames", 10),
-				Ui.Step("DustersFlyIn", "Distance", 200, "MaxFrames", 2000), Ui.Step("ShootDusters", "Count", 28, "MaxFrames", 4000), GameRun.Step("CloseGame"));
+				Ui.Step("DustersFlyIn", "Distance", 200, "MaxFrames", 2000), Ui.Step("ShootDusters", "Count", 31, "MaxFrames", 6000), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Tutorial: 24 steps done, now on: We've mastered the basics just in time!", run.Output);
 			Assert.Contains("Dusters: 2 flying west", run.Output);
-			Assert.Contains("Tutorial: 28 steps done by shooting the Dusters", run.Output);
+			Assert.Contains("Tutorial: 31 steps done by shooting the Dusters", run.Output);
 		}
 
 		[Fact]
