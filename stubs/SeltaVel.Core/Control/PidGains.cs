@@ -5,11 +5,11 @@ namespace SeltaVel.Core.Control
 {
 	public class PidGains
 	{
-		public Var<float> kP { get; } = new Var<float>(1f);
+		public Var<float> kP { get; } = new Var<float>(0.1f);
 
 		public Var<float> kI { get; } = new Var<float>(0f);
 
-		public Var<float> kD { get; } = new Var<float>(0f);
+		public Var<float> kD { get; } = new Var<float>(1.5f);
 
 		/// <summary>The integral of the error so far.</summary>
 		public float I { get; set; }

@@ -54,7 +54,7 @@ namespace SeltaVel.Core.Control
 			}
 			_lastError = error;
 			_lastTime = time;
-			return Pid.kP.Us * error + Pid.kI.Us * Pid.I + Pid.kD.Us * derivative;
+			return Pid.kP.Us * (error + Pid.kD.Us * derivative) + Pid.kI.Us * Pid.I;
 		}
 	}
 }
