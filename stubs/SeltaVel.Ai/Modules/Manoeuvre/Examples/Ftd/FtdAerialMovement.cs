@@ -16,9 +16,11 @@ using UnityEngine;
 namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 {
 	/// <summary>
-	/// Flies an aircraft at full thrust towards the goal. It yaws into heading errors and, once the
-	/// error passes the upper turn angle, banks into the turn as well, at the extreme roll angle. It pitches
-	/// to reach the goal's height, kept between the minimum altitude and the cruise altitude. Once
+	/// Flies an aircraft at full thrust towards the goal, its height kept between the minimum altitude
+	/// and the cruise altitude and climbed or dived to no steeper than the pitch limit. The way to the
+	/// goal is taken into the aircraft's own axes: it pitches toward it in its up/forward plane and yaws
+	/// toward it out of that plane. Once the heading error passes the upper turn angle it banks, at the
+	/// extreme roll angle, so that pitching up turns it. Once
 	/// within the order-reached distance of the goal it circles it at the wander distance. The
 	/// heading can be measured along the velocity (worked out from the movement of the centre of
 	/// mass) instead of the nose.
@@ -90,19 +92,23 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 			{
 				azimuth = Vector3.SignedAngle(flatHeading, flat, Vector3.up);
 			}
-			float error = Mathf.Abs(azimuth);
-			Steer(Common?.YawControl, azimuth, 0f, Mathf.Max(AngleBeforeTurnAndRollUse.Lower, 1f), 0f, AiControlType.YawRight, AiControlType.YawLeft);
 			float wantedRoll = 0f;
-			if (error > AngleBeforeTurnAndRollUse.Upper)
+			if (Mathf.Abs(azimuth) > AngleBeforeTurnAndRollUse.Upper)
 			{
 				wantedRoll = RollToExtremeAngle.Us * Mathf.Sign(azimuth);
 			}
 			// A positive wanted roll is a bank to the right; the construct's roll is positive banked to the left.
 			Steer(Common?.RollControl, wantedRoll, -C.Roll.FDeg, 30f, 1f, AiControlType.RollRight, AiControlType.RollLeft);
 
-			float wantedPitch = Mathf.Clamp(Mathf.Atan2(toGoal.y, Mathf.Max(flat.magnitude, 1f)) * Mathf.Rad2Deg, -PitchLimit, PitchLimit);
-			float pitch = Mathf.Asin(Mathf.Clamp(C.Forward.normalized.y, -1f, 1f)) * Mathf.Rad2Deg;
-			Steer(Common?.PitchControl, wantedPitch, pitch, 30f, 1f, AiControlType.PitchUp, AiControlType.PitchDown);
+			// The way to the goal, climbing or diving no steeper than the pitch limit, in the construct's own axes:
+			// banked, pitching up into it is what turns the aircraft.
+			float wantedPitch = Mathf.Clamp(Mathf.Atan2(toGoal.y, Mathf.Max(flat.magnitude, 1f)) * Mathf.Rad2Deg, -PitchLimit, PitchLimit) * Mathf.Deg2Rad;
+			Vector3 way = (flat.sqrMagnitude > 0f ? flat.normalized : flatHeading.normalized) * Mathf.Cos(wantedPitch) + Vector3.up * Mathf.Sin(wantedPitch);
+			Vector3 local = Quaternion.Inverse(Quaternion.LookRotation(heading, C.SafeRotation * Vector3.up)) * way;
+			float pitchError = Mathf.Atan2(local.y, local.z) * Mathf.Rad2Deg;
+			float yawError = Mathf.Atan2(local.x, new Vector2(local.y, local.z).magnitude) * Mathf.Rad2Deg;
+			Steer(Common?.YawControl, yawError, 0f, Mathf.Max(AngleBeforeTurnAndRollUse.Lower, 1f), 0f, AiControlType.YawRight, AiControlType.YawLeft);
+			Steer(Common?.PitchControl, pitchError, 0f, 30f, 1f, AiControlType.PitchUp, AiControlType.PitchDown);
 		}
 
 		/// <summary>
