@@ -3,6 +3,7 @@ using SeltaVel.Common.Controls.AdvStimulii;
 using SeltaVel.Common.Controls.ConstructModules;
 using SeltaVel.Core.Serialisation.Parameters.Prototypes;
 using SeltaVel.Core.Timing;
+using UnityEngine;
 
 namespace SeltaVel.Common.Controls
 {
@@ -54,20 +55,39 @@ namespace SeltaVel.Common.Controls
 		}
 
 		/// <summary>
-		/// Asks for the drive that the construct's control axes call for, each weighted by this module's scale for it.
+		/// Asks for the drive that the construct's control axes call for, each answered as its response type has it and weighted by this module's scale for it.
 		/// </summary>
 		public void TakeControls(ControlInputs inputs)
 		{
+			// The construct's angular velocity in its own axes (rad/s): yawing right about y, pitching down about x, rolling left about z.
+			Vector3 spin = User != null && User.MainConstruct != null ? User.MainConstruct.PartPhysicsRestricted.iVelocities.LocalAngularVelocityVector : Vector3.zero;
 			float drive = MainScale.Us * inputs.GetDrive(Drive.Main)
 				+ ForwardScale.Us * inputs.Axis(ControlType.ThrustForward, ControlType.ThrustBackward)
 				+ UpScale.Us * inputs.Axis(ControlType.ThrustUp, ControlType.ThrustDown)
-				+ YawScale.Us * inputs.Axis(ControlType.YawRight, ControlType.YawLeft)
-				+ PitchScale.Us * inputs.Axis(ControlType.PitchUp, ControlType.PitchDown)
-				+ RollScale.Us * inputs.Axis(ControlType.RollRight, ControlType.RollLeft);
+				+ YawScale.Us * Response(YawResponseType.Us, inputs.Axis(ControlType.YawRight, ControlType.YawLeft), spin.y)
+				+ PitchScale.Us * Response(PitchResponseType.Us, inputs.Axis(ControlType.PitchUp, ControlType.PitchDown), -spin.x)
+				+ RollScale.Us * Response(RollResponseType.Us, inputs.Axis(ControlType.RollRight, ControlType.RollLeft), -spin.z);
 			if (drive != 0f)
 			{
 				Request.AddRequest(drive, PropulsionRequestType.Control);
 			}
 		}
+
+		/// <summary>
+		/// The share of an axis's scale asked for: its input as it is, or, matching angular velocity, the input taken as
+		/// a rate of turn (full at one radian a second) less the rate the construct turns at now, so an axis held at
+		/// nothing damps the turning and a full one turns at a bounded rate. The other types answer as a percentage.
+		/// </summary>
+		private static float Response(ResponseType type, float input, float rate)
+		{
+			if (type == ResponseType.MatchAngularVelocity)
+			{
+				return Mathf.Clamp(input - rate / MatchedRate, -1f, 1f);
+			}
+			return input;
+		}
+
+		/// <summary>The rate of turn (rad/s) a full input asks for, matching angular velocity.</summary>
+		private const float MatchedRate = 1f;
 	}
 }

@@ -12,5 +12,6 @@ namespace SeltaVel.Common.Controls
 		Vector3i LocalPosition { get; }
 		bool IsOnSubConstructable { get; }
 		Vector3 GetPositionRelativeToCentreOfMassOfMainHull();
+		IMainConstructBlock MainConstruct { get; }
 	}
 }
