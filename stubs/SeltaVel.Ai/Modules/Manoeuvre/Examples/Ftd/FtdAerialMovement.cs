@@ -20,8 +20,9 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 	/// and the cruise altitude and climbed or dived to no steeper than the pitch limit. The way to the
 	/// goal is taken into the aircraft's own axes: it pitches toward it in its up/forward plane and yaws
 	/// toward it out of that plane. Once the heading error passes the upper turn angle it banks, at the
-	/// extreme roll angle, and once within 30° of that bank only pulls its nose up (toward a goal above its
-	/// wings), so the bank and the pull turn it and it climbs a little, never dives. Once
+	/// extreme roll angle, holding the pitch its height asks straight ahead while it rolls, and once within 30° of
+	/// that bank only pulls its nose up (toward a goal above its wings), so the bank and the pull turn it and it climbs a
+	/// little, never dives. Once
 	/// within the order-reached distance of the goal it circles it at the wander distance. The
 	/// heading can be measured along the velocity (worked out from the movement of the centre of
 	/// mass) instead of the nose.
@@ -105,12 +106,15 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 			// banked, pitching up into it is what turns the aircraft.
 			float wantedPitch = Mathf.Clamp(Mathf.Atan2(toGoal.y, Mathf.Max(flat.magnitude, 1f)) * Mathf.Rad2Deg, -PitchLimit, PitchLimit) * Mathf.Deg2Rad;
 			Vector3 way = (flat.sqrMagnitude > 0f ? flat.normalized : flatHeading.normalized) * Mathf.Cos(wantedPitch) + Vector3.up * Mathf.Sin(wantedPitch);
-			Vector3 local = Quaternion.Inverse(Quaternion.LookRotation(heading, C.SafeRotation * Vector3.up)) * way;
+			Quaternion toLocal = Quaternion.Inverse(Quaternion.LookRotation(heading, C.SafeRotation * Vector3.up));
+			Vector3 local = toLocal * way;
 			float pitchError = Mathf.Atan2(local.y, local.z) * Mathf.Rad2Deg;
 			if (wantedRoll != 0f)
 			{
-				// A banking turn is made by bank and pull: once mostly banked it pulls the nose up toward a goal above its wings, never down.
-				pitchError = Mathf.Abs(wantedRoll + C.Roll.FDeg) < 30f ? Mathf.Max(pitchError, 0f) : 0f;
+				// A banking turn is made by bank and pull: rolling in, it keeps the pitch its height asks straight ahead (as in level
+				// flight, where that holds its nose down); once mostly banked it pulls the nose up toward a goal above its wings, never down.
+				Vector3 ahead = toLocal * (flatHeading.normalized * Mathf.Cos(wantedPitch) + Vector3.up * Mathf.Sin(wantedPitch));
+				pitchError = Mathf.Abs(wantedRoll + C.Roll.FDeg) < 30f ? Mathf.Max(pitchError, 0f) : Mathf.Atan2(ahead.y, ahead.z) * Mathf.Rad2Deg;
 			}
 			float yawError = Mathf.Atan2(local.x, new Vector2(local.y, local.z).magnitude) * Mathf.Rad2Deg;
 			Steer(Common?.YawControl, yawError, 0f, Mathf.Max(AngleBeforeTurnAndRollUse.Lower, 1f), 0f, AiControlType.YawRight, AiControlType.YawLeft);
