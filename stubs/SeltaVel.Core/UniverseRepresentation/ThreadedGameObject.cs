@@ -238,7 +238,7 @@ namespace SeltaVel.Core.UniverseRepresentation
 			gameObject.name = name;
 		}
 
-		/// <summary>Sets how the object is placed in the universe; a linkable position is linked to this object's transform, and the cached pose is read from the transform again, as its callers read it right after.</summary>
+		/// <summary>Sets how the object is placed in the universe; a linkable position is linked to this object's transform, and the cached position and rotation are read from the transform again, as its callers read them right after.</summary>
 		public void SetFrame(IGlobalPosition globalPosition)
 		{
 			GlobalPosition?.CleanUp();
@@ -248,7 +248,8 @@ namespace SeltaVel.Core.UniverseRepresentation
 			{
 				linkable.LinkToTransform(transform);
 			}
-			Cache();
+			SafePosition = transform.position;
+			SafeRotation = transform.rotation;
 		}
 
 		public Quaternion SafeGlobalRotationToLocalRotation(Quaternion global)
