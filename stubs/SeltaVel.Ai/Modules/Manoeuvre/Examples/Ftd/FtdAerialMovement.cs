@@ -20,9 +20,9 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 	/// and the cruise altitude and climbed or dived to no steeper than the pitch limit. The way to the
 	/// goal is taken into the aircraft's own axes: it pitches toward it in its up/forward plane and yaws
 	/// toward it out of that plane. Once the heading error passes the upper turn angle it banks, at the
-	/// extreme roll angle, holding the pitch its height asks straight ahead while it rolls, and once within 30° of
-	/// that bank only pulls its nose up (toward a goal above its wings), so the bank and the pull turn it and it climbs a
-	/// little, never dives. Once
+	/// extreme roll angle less as its flight path falls below the pitch its height asks, and steers its nose onto the way it
+	/// flies (seen from above, from the movement of its centre of mass) at that pitch: the bank turns it, the pull follows the
+	/// turn. Above its lowest altitude, or banked, the nose is asked no more than 10° above its flight path. Once
 	/// within the order-reached distance of the goal it circles it at the wander distance. The
 	/// heading can be measured along the velocity (worked out from the movement of the centre of
 	/// mass) instead of the nose.
@@ -34,6 +34,7 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 
 		private Vector3 _lastCentreOfMass;
 		private bool _hasLastCentreOfMass;
+		private Vector3 _moved;
 
 		/// <summary>Heading errors (degrees): turning starts past the lower one, rolling to turn past the upper one.</summary>
 		public VarVector2Pair AngleBeforeTurnAndRollUse { get; } = new VarVector2Pair(new Vector2(10f, 60f), 1f);
@@ -68,9 +69,13 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 		{
 			Vector3 heading = C.Forward;
 			Vector3 centre = C.CentreOfMass;
-			if (IsUsingVelocityInsteadOfForward.Us && _hasLastCentreOfMass && (centre - _lastCentreOfMass).sqrMagnitude > 0.0001f)
+			if (_hasLastCentreOfMass && (centre - _lastCentreOfMass).sqrMagnitude > 0.0001f)
 			{
-				heading = centre - _lastCentreOfMass;
+				_moved = centre - _lastCentreOfMass;
+			}
+			if (IsUsingVelocityInsteadOfForward.Us && _moved.sqrMagnitude > 0f)
+			{
+				heading = _moved;
 			}
 			_lastCentreOfMass = centre;
 			_hasLastCentreOfMass = true;
@@ -94,28 +99,30 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 			{
 				azimuth = Vector3.SignedAngle(flatHeading, flat, Vector3.up);
 			}
+			// The pitch the goal asks, climbing or diving no steeper than the pitch limit, and the way it flies.
+			float wantedPitch = Mathf.Clamp(Mathf.Atan2(toGoal.y, Mathf.Max(flat.magnitude, 1f)) * Mathf.Rad2Deg, -PitchLimit, PitchLimit) * Mathf.Deg2Rad;
+			Vector3 flying = new Vector3(_moved.x, 0f, _moved.z).sqrMagnitude > 0.0001f ? new Vector3(_moved.x, 0f, _moved.z) : flatHeading;
+			float climb = Mathf.Atan2(_moved.y, flying.magnitude);
+			float belowWanted = (wantedPitch - climb) * Mathf.Rad2Deg;
+			bool banking = Mathf.Abs(azimuth) > AngleBeforeTurnAndRollUse.Upper;
 			float wantedRoll = 0f;
-			if (Mathf.Abs(azimuth) > AngleBeforeTurnAndRollUse.Upper)
+			if (banking)
 			{
-				wantedRoll = RollToExtremeAngle.Us * Mathf.Sign(azimuth);
+				// Banked, the wings hold less of the weight: it banks less as its flight path falls below the pitch its height asks
+				// (none 20° below it).
+				wantedRoll = RollToExtremeAngle.Us * Mathf.Sign(azimuth) * Mathf.Clamp01(1f - belowWanted / 20f);
 			}
 			// A positive wanted roll is a bank to the right; the construct's roll is positive banked to the left.
 			Steer(Common?.RollControl, wantedRoll, -C.Roll.FDeg, 30f, 1f, AiControlType.RollRight, AiControlType.RollLeft);
 
-			// The way to the goal, climbing or diving no steeper than the pitch limit, in the construct's own axes:
-			// banked, pitching up into it is what turns the aircraft.
-			float wantedPitch = Mathf.Clamp(Mathf.Atan2(toGoal.y, Mathf.Max(flat.magnitude, 1f)) * Mathf.Rad2Deg, -PitchLimit, PitchLimit) * Mathf.Deg2Rad;
-			Vector3 way = (flat.sqrMagnitude > 0f ? flat.normalized : flatHeading.normalized) * Mathf.Cos(wantedPitch) + Vector3.up * Mathf.Sin(wantedPitch);
+			// The lift goes with the speed whatever the angle of attack, so once flying (and banked) the nose is asked no more than 10°
+			// above the way it flies. Banked, the lift turns that way whatever the nose does: it keeps its nose on it (seen from above),
+			// so the pull follows the turn and the rudder, up and down in a bank, holds the nose at the pitch its height asks.
+			float nosePitch = banking || point.OurPos.y > MinimumAndCruiseAltitude.Lower ? Mathf.Min(wantedPitch, climb + 10f * Mathf.Deg2Rad) : wantedPitch;
+			Vector3 way = (banking ? flying.normalized : flat.sqrMagnitude > 0f ? flat.normalized : flatHeading.normalized) * Mathf.Cos(nosePitch) + Vector3.up * Mathf.Sin(nosePitch);
 			Quaternion toLocal = Quaternion.Inverse(Quaternion.LookRotation(heading, C.SafeRotation * Vector3.up));
 			Vector3 local = toLocal * way;
 			float pitchError = Mathf.Atan2(local.y, local.z) * Mathf.Rad2Deg;
-			if (wantedRoll != 0f)
-			{
-				// A banking turn is made by bank and pull: rolling in, it keeps the pitch its height asks straight ahead (as in level
-				// flight, where that holds its nose down); once mostly banked it pulls the nose up toward a goal above its wings, never down.
-				Vector3 ahead = toLocal * (flatHeading.normalized * Mathf.Cos(wantedPitch) + Vector3.up * Mathf.Sin(wantedPitch));
-				pitchError = Mathf.Abs(wantedRoll + C.Roll.FDeg) < 30f ? Mathf.Max(pitchError, 0f) : Mathf.Atan2(ahead.y, ahead.z) * Mathf.Rad2Deg;
-			}
 			float yawError = Mathf.Atan2(local.x, new Vector2(local.y, local.z).magnitude) * Mathf.Rad2Deg;
 			Steer(Common?.YawControl, yawError, 0f, Mathf.Max(AngleBeforeTurnAndRollUse.Lower, 1f), 0f, AiControlType.YawRight, AiControlType.YawLeft);
 			Steer(Common?.PitchControl, pitchError, 0f, 30f, 1f, AiControlType.PitchUp, AiControlType.PitchDown);
