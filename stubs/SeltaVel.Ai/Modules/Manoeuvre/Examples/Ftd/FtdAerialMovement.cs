@@ -99,18 +99,20 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 			{
 				azimuth = Vector3.SignedAngle(flatHeading, flat, Vector3.up);
 			}
-			// The pitch the goal asks, climbing or diving no steeper than the pitch limit, and the way it flies.
-			float wantedPitch = Mathf.Clamp(Mathf.Atan2(toGoal.y, Mathf.Max(flat.magnitude, 1f)) * Mathf.Rad2Deg, -PitchLimit, PitchLimit) * Mathf.Deg2Rad;
+			// The pitch the goal asks (banked, its cruise altitude: it climbs a bit whilst turning), climbing or diving no steeper than
+			// the pitch limit, and the way it flies.
+			bool banking = Mathf.Abs(azimuth) > AngleBeforeTurnAndRollUse.Upper;
+			float wantedPitch = Mathf.Clamp(Mathf.Atan2(banking ? MinimumAndCruiseAltitude.Upper - point.OurPos.y : toGoal.y, Mathf.Max(flat.magnitude, 1f)) * Mathf.Rad2Deg, -PitchLimit, PitchLimit) * Mathf.Deg2Rad;
 			Vector3 flying = new Vector3(_moved.x, 0f, _moved.z).sqrMagnitude > 0.0001f ? new Vector3(_moved.x, 0f, _moved.z) : flatHeading;
 			float climb = Mathf.Atan2(_moved.y, flying.magnitude);
 			float belowWanted = (wantedPitch - climb) * Mathf.Rad2Deg;
-			bool banking = Mathf.Abs(azimuth) > AngleBeforeTurnAndRollUse.Upper;
 			float wantedRoll = 0f;
 			if (banking)
 			{
 				// Banked, the wings hold less of the weight: it banks less as its flight path falls below the pitch its height asks
-				// (none 20° below it).
-				wantedRoll = RollToExtremeAngle.Us * Mathf.Sign(azimuth) * Mathf.Clamp01(1f - belowWanted / 20f);
+				// (none 20° below it), and as it comes down from its cruise altitude (none at its lowest).
+				float aboveLowest = (point.OurPos.y - MinimumAndCruiseAltitude.Lower) / Mathf.Max(MinimumAndCruiseAltitude.Upper - MinimumAndCruiseAltitude.Lower, 1f);
+				wantedRoll = RollToExtremeAngle.Us * Mathf.Sign(azimuth) * Mathf.Clamp01(Mathf.Min(1f - belowWanted / 20f, aboveLowest));
 			}
 			// A positive wanted roll is a bank to the right; the construct's roll is positive banked to the left.
 			Steer(Common?.RollControl, wantedRoll, -C.Roll.FDeg, 30f, 1f, AiControlType.RollRight, AiControlType.RollLeft);
