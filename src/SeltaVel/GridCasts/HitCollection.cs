@@ -63,7 +63,7 @@ namespace SeltaVel.GridCasts
 		/// <summary>
 		/// Starts a new cast: the hits of the last one are given back to their pool.
 		/// </summary>
-		public void Setup(Vector3 p, Vector3 d, float r, int surfacesToHit = 1, bool countStartingPoint = true)
+		public void Setup(Vector3 p, Vector3 d, float r, int surfacesToHit = 1, bool countStartingPoint = false)
 		{
 			Setup(p, d, r, surfacesToHit, countStartingPoint, Vector3.zero);
 		}
