@@ -23,7 +23,8 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 	/// extreme roll angle less as its flight path falls below the pitch its height asks, and steers its nose onto the way it
 	/// flies (seen from above, from the movement of its centre of mass) at that pitch: the bank turns it, the pull follows the
 	/// turn. Above its lowest altitude, or banked, the nose is asked no more than 10° above its flight path. Once
-	/// within the order-reached distance of the goal it circles it at the wander distance. The
+	/// within the order-reached distance of the goal it flies on, turning back for it beyond the wander distance; a
+	/// goal below the lowest altitude is flown to at the cruise altitude. The
 	/// heading can be measured along the velocity (worked out from the movement of the centre of
 	/// mass) instead of the nose.
 	/// </summary>
@@ -35,6 +36,8 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 		private Vector3 _lastCentreOfMass;
 		private bool _hasLastCentreOfMass;
 		private Vector3 _moved;
+		private bool _wandering;
+		private Vector3 _wanderAround;
 
 		/// <summary>Heading errors (degrees): turning starts past the lower one, rolling to turn past the upper one.</summary>
 		public VarVector2Pair AngleBeforeTurnAndRollUse { get; } = new VarVector2Pair(new Vector2(10f, 60f), 1f);
@@ -55,7 +58,7 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 		/// <summary>Within this distance (metres) of the goal it counts as reached.</summary>
 		public Var<float> OrderReachedThreshold { get; } = new Var<float>(100f);
 
-		/// <summary>The radius (metres) it circles at around a goal it has reached.</summary>
+		/// <summary>How far (metres) it flies on from a goal it has reached before turning back for it.</summary>
 		public Var<float> WanderDistance { get; } = new Var<float>(500f);
 
 		public override IConsoleUi LaunchUi(GuiActivateType activationType)
@@ -81,14 +84,25 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 			_hasLastCentreOfMass = true;
 
 			Vector3 goal = point.GamePos;
-			goal.y = Mathf.Clamp(goal.y, MinimumAndCruiseAltitude.Lower, MinimumAndCruiseAltitude.Upper);
+			// A goal below the lowest altitude (a waypoint or the spawn point, on the surface) is flown to at the cruise altitude.
+			goal.y = goal.y < MinimumAndCruiseAltitude.Lower ? MinimumAndCruiseAltitude.Upper : Mathf.Min(goal.y, MinimumAndCruiseAltitude.Upper);
 			Vector3 toGoal = goal - point.OurPos;
 			Vector3 flat = new Vector3(toGoal.x, 0f, toGoal.z);
 			Vector3 flatHeading = new Vector3(heading.x, 0f, heading.z);
-			if (flat.magnitude < OrderReachedThreshold.Us && flatHeading.sqrMagnitude > 0f)
+			if (flat.magnitude < OrderReachedThreshold.Us)
 			{
-				// An aircraft cannot stop: at the goal it turns away to circle it at the wander distance.
-				goal += Quaternion.AngleAxis(90f, Vector3.up) * flatHeading.normalized * WanderDistance.Us;
+				_wandering = true;
+				_wanderAround = goal;
+			}
+			else if (_wandering && (flat.magnitude > WanderDistance.Us || new Vector2(goal.x - _wanderAround.x, goal.z - _wanderAround.z).magnitude > OrderReachedThreshold.Us))
+			{
+				_wandering = false;
+			}
+			if (_wandering && flatHeading.sqrMagnitude > 0f)
+			{
+				// An aircraft cannot stop: once at the goal it flies on, and turns back for it beyond the wander distance.
+				Vector3 ahead = flatHeading.normalized * WanderDistance.Us;
+				goal = new Vector3(point.OurPos.x + ahead.x, goal.y, point.OurPos.z + ahead.z);
 				toGoal = goal - point.OurPos;
 				flat = new Vector3(toGoal.x, 0f, toGoal.z);
 			}
@@ -104,7 +118,8 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 			Vector3 flying = new Vector3(_moved.x, 0f, _moved.z).sqrMagnitude > 0.0001f ? new Vector3(_moved.x, 0f, _moved.z) : flatHeading;
 			float climb = Mathf.Atan2(_moved.y, flying.magnitude);
 			float belowWanted = (wantedPitch - climb) * Mathf.Rad2Deg;
-			bool banking = Mathf.Abs(azimuth) > AngleBeforeTurnAndRollUse.Upper;
+			// Below its lowest altitude (taking off) it does not bank: it yaws and climbs.
+			bool banking = Mathf.Abs(azimuth) > AngleBeforeTurnAndRollUse.Upper && point.OurPos.y > MinimumAndCruiseAltitude.Lower;
 			float wantedRoll = 0f;
 			if (banking)
 			{
@@ -122,7 +137,8 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 			Vector3 way = (banking ? flying.normalized : flat.sqrMagnitude > 0f ? flat.normalized : flatHeading.normalized) * Mathf.Cos(nosePitch) + Vector3.up * Mathf.Sin(nosePitch);
 			Quaternion toLocal = Quaternion.Inverse(Quaternion.LookRotation(heading, C.SafeRotation * Vector3.up));
 			Vector3 local = toLocal * way;
-			float pitchError = Mathf.Atan2(local.y, local.z) * Mathf.Rad2Deg;
+			// Not banking, the pitch is asked against the horizon, so a goal off to the side does not read as up while it rolls level.
+			float pitchError = banking ? Mathf.Atan2(local.y, local.z) * Mathf.Rad2Deg : (nosePitch - Mathf.Asin(Mathf.Clamp(heading.normalized.y, -1f, 1f))) * Mathf.Rad2Deg * Mathf.Cos(C.Roll.FDeg * Mathf.Deg2Rad);
 			float yawError = Mathf.Atan2(local.x, new Vector2(local.y, local.z).magnitude) * Mathf.Rad2Deg;
 			Steer(Common?.YawControl, yawError, 0f, Mathf.Max(AngleBeforeTurnAndRollUse.Lower, 1f), 0f, AiControlType.YawRight, AiControlType.YawLeft);
 			Steer(Common?.PitchControl, pitchError, 0f, 30f, 1f, AiControlType.PitchUp, AiControlType.PitchDown);

@@ -13,7 +13,7 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 	/// The aerial attack run. It flies at the target, passing over it at least FlyoverHeight above
 	/// it; once nearer than the lower end of BombingRunRangeBracket it breaks away and flies on
 	/// until it is beyond the upper end (or EngageOverrideTime has passed), then turns back for
-	/// another pass. With no target it cruises at the upper cruise altitude. Heights are kept within
+	/// another pass. With no target it does not claim the move (the AI idles). Heights are kept within
 	/// MinimumAndCruiseAltitude.
 	/// </summary>
 	[AiBehaviour("###AI_Modules_Behaviour_FtdAerialUI.Attribute_AerialBombing", "23c0085f-5daf-4056-856f-3afd3d6ecd3d", "Aerial bombing", "Fly at the target and over it, break away to a distance and turn back for another pass.", RoutineUsage.Vehicles)]
@@ -62,11 +62,9 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 			if (target == null || !target.Valid)
 			{
 				_breakingAway = false;
-				Vector3 forward = new Vector3(C.Forward.x, 0f, C.Forward.z);
-				goal = p.OurPos + (forward.sqrMagnitude > 0f ? forward.normalized : Vector3.forward) * LookAhead;
-				goal.y = MinimumAndCruiseAltitude.Upper;
 				Messenger.Length = 0;
-				Messenger.Append("No target: cruising");
+				Messenger.Append("No target");
+				return false;
 			}
 			else
 			{
