@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SeltaVel.Ai.Common;
 using SeltaVel.Ai.Interfaces;
 using SeltaVel.Ai.Modules;
-using SeltaVel.Ai.Modules.Adjustment;
 using SeltaVel.Ai.Modules.Behaviour;
 using SeltaVel.Ai.Modules.Behaviour.Interfaces;
 using SeltaVel.Ai.Modules.Manoeuvre;
@@ -19,17 +18,13 @@ namespace SeltaVel.Ai
 	/// The AI of one mainframe. Each fixed update, in a mode where the AI chooses its own way, the
 	/// selected behaviour picks where to go (after the pack's adjustments) and hands the point to
 	/// the selected manoeuvre, which steers the platform; on patrol or in fleet move the manoeuvre
-	/// steers for the current order instead. When the behaviour does not claim the move (no target)
-	/// the AI idles: the manoeuvre makes for the last point it was ordered to, or where it was
-	/// spawned. Enabled additional routines then run. The movement and firing modes are kept in the pack.
+	/// steers for the current order instead. Enabled additional routines then run. The movement and
+	/// firing modes are kept in the pack.
 	/// </summary>
 	public class AiMaster
 	{
 		/// <summary>How near (metres, across the ground) a vehicle comes to an order's point for it to be done.</summary>
 		public const float OrderReachedDistance = 10f;
-
-		private bool _hasIdlePoint;
-		private Vector3 _idlePoint;
 
 		public AiMaster(IPlatformInterface platform, IAiTargetGetter targets, NavAgent navigation, AiMasterPack pack)
 		{
@@ -177,11 +172,6 @@ namespace SeltaVel.Ai
 			bool steered = false;
 			IManoeuvre manoeuvre;
 			IBehaviour behaviour;
-			if (Platform != null && !_hasIdlePoint)
-			{
-				_idlePoint = Platform.CentreOfMass;
-				_hasIdlePoint = true;
-			}
 			if (ChoosesItsOwnWay(MovementType) && Pack.GetSelectedManoeuvre(out manoeuvre) && Pack.GetSelectedBehaviour(out behaviour))
 			{
 				BehaviourAbstract routine = behaviour as BehaviourAbstract;
@@ -193,10 +183,6 @@ namespace SeltaVel.Ai
 						point.OurPos = Platform.CentreOfMass;
 					}
 					steered = routine.Move(Pack.Adjustments, manoeuvre, point, Platform != null ? Platform.MainTargetPosition : null, Display);
-				}
-				if (!steered && Platform != null)
-				{
-					steered = Idle(manoeuvre);
 				}
 			}
 			else if ((MovementType == MovementType.Travel || MovementType == MovementType.PlayerOrder) && Platform != null && Pack.GetSelectedManoeuvre(out manoeuvre))
@@ -230,24 +216,9 @@ namespace SeltaVel.Ai
 			Vector3 position;
 			Quaternion rotation;
 			Platform.GetOrderPosAndRot(order, MovementType, out position, out rotation);
-			_idlePoint = position;
 			SteerPoint point = new SteerPoint { OurPos = Platform.CentreOfMass, RotationToEndOn = rotation };
 			float distance = Vector3.Distance(position, point.OurPos);
 			point.SetGoal(position, distance, distance > 50f);
-			manoeuvre.GoHere(point);
-			return true;
-		}
-
-		/// <summary>
-		/// The manoeuvre makes for the idle point (the last order's point, or where the AI was
-		/// spawned), after the pack's adjustments.
-		/// </summary>
-		private bool Idle(IManoeuvre manoeuvre)
-		{
-			SteerPoint point = new SteerPoint { OurPos = Platform.CentreOfMass };
-			Vector3 goal = Pack.Adjustments.Adjust(point, null, new[] { new PointWeight(_idlePoint, 1f) });
-			float distance = Vector3.Distance(goal, point.OurPos);
-			point.SetGoal(goal, distance, distance > 50f);
 			manoeuvre.GoHere(point);
 			return true;
 		}

@@ -23,8 +23,7 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 	/// extreme roll angle less as its flight path falls below the pitch its height asks, and steers its nose onto the way it
 	/// flies (seen from above, from the movement of its centre of mass) at that pitch: the bank turns it, the pull follows the
 	/// turn. Above its lowest altitude, or banked, the nose is asked no more than 10° above its flight path. Once
-	/// within the order-reached distance of the goal it flies on, turning back for it beyond the wander distance; a
-	/// goal below the lowest altitude is flown to at the cruise altitude. The
+	/// within the order-reached distance of the goal it flies on, turning back for it beyond the wander distance. The
 	/// heading can be measured along the velocity (worked out from the movement of the centre of
 	/// mass) instead of the nose.
 	/// </summary>
@@ -84,8 +83,7 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 			_hasLastCentreOfMass = true;
 
 			Vector3 goal = point.GamePos;
-			// A goal below the lowest altitude (a waypoint or the spawn point, on the surface) is flown to at the cruise altitude.
-			goal.y = goal.y < MinimumAndCruiseAltitude.Lower ? MinimumAndCruiseAltitude.Upper : Mathf.Min(goal.y, MinimumAndCruiseAltitude.Upper);
+			goal.y = Mathf.Clamp(goal.y, MinimumAndCruiseAltitude.Lower, MinimumAndCruiseAltitude.Upper);
 			Vector3 toGoal = goal - point.OurPos;
 			Vector3 flat = new Vector3(toGoal.x, 0f, toGoal.z);
 			Vector3 flatHeading = new Vector3(heading.x, 0f, heading.z);

@@ -13,7 +13,7 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 	/// The aerial attack run. It flies at the target, passing over it at least FlyoverHeight above
 	/// it; once nearer than the lower end of BombingRunRangeBracket it breaks away and flies on
 	/// until it is beyond the upper end (or EngageOverrideTime has passed), then turns back for
-	/// another pass. With no target it does not claim the move (the AI idles). Heights are kept within
+	/// another pass. With no target it makes for where it was spawned at the upper cruise altitude. Heights are kept within
 	/// MinimumAndCruiseAltitude.
 	/// </summary>
 	[AiBehaviour("###AI_Modules_Behaviour_FtdAerialUI.Attribute_AerialBombing", "23c0085f-5daf-4056-856f-3afd3d6ecd3d", "Aerial bombing", "Fly at the target and over it, break away to a distance and turn back for another pass.", RoutineUsage.Vehicles)]
@@ -24,6 +24,8 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 		private bool _breakingAway;
 		private float _breakAwayTime;
 		private Vector3 _breakAwayDirection;
+		private bool _hasSpawnPoint;
+		private Vector3 _spawnPoint;
 
 		public VarVector2Pair MinimumAndCruiseAltitude { get; } = new VarVector2Pair(new Vector2(50f, 200f), 1f);
 
@@ -58,13 +60,20 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 				return false;
 			}
 			p.OurPos = C.CentreOfMass;
+			if (!_hasSpawnPoint)
+			{
+				_spawnPoint = p.OurPos;
+				_hasSpawnPoint = true;
+			}
 			Vector3 goal;
 			if (target == null || !target.Valid)
 			{
+				// Idling (the card: "it will typically try to reach the last position it was ordered to, or the position it was spawned in at").
 				_breakingAway = false;
+				goal = _spawnPoint;
+				goal.y = MinimumAndCruiseAltitude.Upper;
 				Messenger.Length = 0;
-				Messenger.Append("No target");
-				return false;
+				Messenger.Append("No target: idling");
 			}
 			else
 			{
