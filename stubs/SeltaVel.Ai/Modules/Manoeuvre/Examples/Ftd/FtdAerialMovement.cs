@@ -18,8 +18,8 @@ namespace SeltaVel.Ai.Modules.Manoeuvre.Examples.Ftd
 	/// <summary>
 	/// Flies an aircraft at full thrust towards the goal, its height kept between the minimum altitude
 	/// and the cruise altitude and climbed or dived to no steeper than the pitch limit. The way to the
-	/// goal is taken into the aircraft's own axes: it pitches toward it in its up/forward plane and yaws
-	/// toward it out of that plane. Once the heading error passes the upper turn angle it banks, at the
+	/// goal is taken into the aircraft's own axes: it pitches toward it in its up/forward plane (against the horizon unless banked) and yaws
+	/// toward it out of that plane. Once the heading error passes the upper turn angle it banks (above its lowest altitude), at the
 	/// extreme roll angle less as its flight path falls below the pitch its height asks, and steers its nose onto the way it
 	/// flies (seen from above, from the movement of its centre of mass) at that pitch: the bank turns it, the pull follows the
 	/// turn. Above its lowest altitude, or banked, the nose is asked no more than 10° above its flight path. Once
