@@ -113,7 +113,8 @@ namespace SeltaVel.Environments
 			float deltaTime = dt != null ? dt.DeltaTime : Time.deltaTime;
 			if (phases != null)
 			{
-				TimeOfDay = _timeOfDay + phases.GetSpeedOfTime(_timeOfDay) * deltaTime;
+				// The game's preferences fix the hour where they say so (tutorials: 9).
+				TimeOfDay = inputs != null && inputs.Preferences.TimeFixed ? inputs.Preferences.TheFixedTime : _timeOfDay + phases.GetSpeedOfTime(_timeOfDay) * deltaTime;
 				Sky.SunIntensity.Set(phases.GetAmbientLightIntensity(_timeOfDay));
 				Sky.SunColor = phases.GetSunShaftColor(_timeOfDay);
 				Sky.FogColorAndHorizonAlpha.Set(phases.GetHorizonColor(_timeOfDay));
