@@ -79,7 +79,7 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
 		public static float BaseDecoySignalStrength = 1000f;
 
 		/// <summary>
-		/// Processing power a remote guidance part of scale 0.5 uses.
+		/// Processing power a remote guidance part of scale 1 (medium) uses; one of scale 0.5 uses a sixth.
 		/// </summary>
 		public static float BaseRemoteGPP = 1f;
 

@@ -78,8 +78,8 @@ namespace SeltaVel.Ftd.Missiles.Components
 
 		public MissileRemoteGuidance(MissileSize size, UIParameterBag bag) : base(size, bag)
 		{
-			// The processing cost grows sixfold each time the scale doubles. A scale of 0.5 gives
-			// the base cost, and a scale of 1 gives six times the base.
+			// The processing cost grows sixfold each time the scale doubles. A scale of 1 gives
+			// the base cost, and a scale of 0.5 a sixth of it.
 			base.GPPUsed = MissileConstants.BaseRemoteGPP * Mathf.Pow(6f, Mathf.Log(2f * Size.Scale, 2f) - 1f);
 		}
 
