@@ -13,7 +13,8 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 	/// The aerial attack run. It flies at the target, passing over it at least FlyoverHeight above
 	/// it; once nearer than the lower end of BombingRunRangeBracket it breaks away and flies on
 	/// until it is beyond the upper end (or EngageOverrideTime has passed), then turns back for
-	/// another pass. With no target it makes for where it was spawned at the upper cruise altitude. Heights are kept within
+	/// another pass. A run begins only beyond the upper end: a target first gained nearer than that it
+	/// flies away from first. With no target it makes for where it was spawned at the upper cruise altitude. Heights are kept within
 	/// MinimumAndCruiseAltitude.
 	/// </summary>
 	[AiBehaviour("###AI_Modules_Behaviour_FtdAerialUI.Attribute_AerialBombing", "23c0085f-5daf-4056-856f-3afd3d6ecd3d", "Aerial bombing", "Fly at the target and over it, break away to a distance and turn back for another pass.", RoutineUsage.Vehicles)]
@@ -22,6 +23,7 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 		public const float LookAhead = 500f;
 
 		private bool _breakingAway;
+		private bool _engaged;
 		private float _breakAwayTime;
 		private Vector3 _breakAwayDirection;
 		private bool _hasSpawnPoint;
@@ -70,6 +72,7 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 			{
 				// Idling (the card: "it will typically try to reach the last position it was ordered to, or the position it was spawned in at").
 				_breakingAway = false;
+				_engaged = false;
 				goal = _spawnPoint;
 				goal.y = MinimumAndCruiseAltitude.Upper;
 				Messenger.Length = 0;
@@ -81,11 +84,14 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 				Vector3 flat = new Vector3(toTarget.x, 0f, toTarget.z);
 				float distance = flat.magnitude;
 				float now = Time.time;
-				if (!_breakingAway && distance < BombingRunRangeBracket.Lower)
+				bool firstSight = !_engaged;
+				_engaged = true;
+				if (!_breakingAway && (distance < BombingRunRangeBracket.Lower || (firstSight && distance <= BombingRunRangeBracket.Upper)))
 				{
 					_breakingAway = true;
 					_breakAwayTime = now;
-					_breakAwayDirection = distance > 0.01f ? flat / distance : Vector3.forward;
+					// After a pass it flies on over the target; from a target first gained it flies away.
+					_breakAwayDirection = (distance > 0.01f ? flat / distance : Vector3.forward) * (firstSight ? -1f : 1f);
 				}
 				else if (_breakingAway && (distance > BombingRunRangeBracket.Upper || now - _breakAwayTime > EngageOverrideTime.Us))
 				{
