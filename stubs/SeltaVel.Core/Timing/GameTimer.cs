@@ -1,5 +1,4 @@
 // Replacement for the framework's GameTimer (the game clock and the frame driver that raises GameEvents' per-frame events), written from its callers.
-using SeltaVel.Core.UniverseRepresentation;
 using UnityEngine;
 
 namespace SeltaVel.Core.Timing
@@ -7,8 +6,7 @@ namespace SeltaVel.Core.Timing
 	/// <summary>
 	/// A behaviour on its own game object, made when Instance is first asked for. The engine's frame loop runs its
 	/// Update, FixedUpdate, LateUpdate and OnGUI, and those raise GameEvents' events, run the update task pools and the
-	/// work queued for the main thread. The engine's clock values are cached each step so other threads can read them, and
-	/// each physics step begins by caching again the poses of the objects that move, as bodies move in every step.
+	/// work queued for the main thread. The engine's clock values are cached each step so other threads can read them.
 	/// </summary>
 	public class GameTimer : MonoBehaviour, IGameTimer
 	{
@@ -128,7 +126,6 @@ namespace SeltaVel.Core.Timing
 		void FixedUpdate()
 		{
 			CacheClock();
-			ThreadedGameObject.CacheAllThatMove();
 			TimeStep step = new TimeStep(FixedDeltaTimeCache);
 			GameEvents.PrePreFixedUpdateEvent.Trigger(step);
 			GameEvents.PreFixedUpdateEvent.Trigger(step);

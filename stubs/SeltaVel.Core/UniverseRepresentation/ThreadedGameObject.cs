@@ -1,5 +1,4 @@
 // Replacement for the framework's ThreadedGameObject (a behaviour whose position and rotation are cached for other threads and known globally), written from its callers and subclasses.
-using System.Collections.Generic;
 using SeltaVel.Core.Types;
 using SeltaVel.Core.UniverseRepresentation.Positioning;
 using UnityEngine;
@@ -11,7 +10,6 @@ namespace SeltaVel.Core.UniverseRepresentation
 		/// <summary>The object's transform, kept so that it need not be looked up.</summary>
 		public Transform myTransform { get; set; }
 
-		static readonly HashSet<ThreadedGameObject> All = new HashSet<ThreadedGameObject>(ReferenceEqualityComparer.Instance);
 		readonly object _pendingSync = new object();
 		bool _positionPending;
 		Vector3 _pendingPosition;
@@ -123,21 +121,7 @@ namespace SeltaVel.Core.UniverseRepresentation
 		public virtual void Awake()
 		{
 			myTransform = transform;
-			All.Add(this);
 			Cache();
-		}
-
-		/// <summary>Refreshes the cache of every live object that moves, as each physics step begins: bodies move in each step, and a frame may hold several.</summary>
-		public static void CacheAllThatMove()
-		{
-			All.RemoveWhere(o => o == null);
-			foreach (ThreadedGameObject o in All)
-			{
-				if (o.MustUpdateCacheEachFrame && o.isActiveAndEnabled)
-				{
-					o.Cache();
-				}
-			}
 		}
 
 		public virtual void LateUpdate()
@@ -185,11 +169,6 @@ namespace SeltaVel.Core.UniverseRepresentation
 			if (Rigidbody != null)
 			{
 				SafeVelocity = Rigidbody.velocity;
-			}
-			else if (Time.inFixedTimeStep)
-			{
-				// Without a body the velocity is the movement over a frame, which a physics step's caching leaves alone.
-				return;
 			}
 			else if (_cachedOnce && Time.deltaTime > 0f)
 			{
