@@ -14,7 +14,7 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 	/// it; once nearer than the lower end of BombingRunRangeBracket it breaks away and flies on
 	/// until it is beyond the upper end (or EngageOverrideTime has passed), then turns back for
 	/// another pass. A run begins only beyond the upper end: a target first gained nearer than that it
-	/// flies away from first. With no target it makes for where it was spawned at the upper cruise altitude. Heights are kept within
+	/// flies away from first, and so from a target it has passed by (abeam or behind) within it. With no target it makes for where it was spawned at the upper cruise altitude. Heights are kept within
 	/// MinimumAndCruiseAltitude.
 	/// </summary>
 	[AiBehaviour("###AI_Modules_Behaviour_FtdAerialUI.Attribute_AerialBombing", "23c0085f-5daf-4056-856f-3afd3d6ecd3d", "Aerial bombing", "Fly at the target and over it, break away to a distance and turn back for another pass.", RoutineUsage.Vehicles)]
@@ -86,12 +86,14 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 				float now = Time.time;
 				bool firstSight = !_engaged;
 				_engaged = true;
-				if (!_breakingAway && (distance < BombingRunRangeBracket.Lower || (firstSight && distance <= BombingRunRangeBracket.Upper)))
+				// A pass is over, too, once the target is abeam or behind within the upper end.
+				bool passed = Vector3.Dot(flat, C.Forward) <= 0f;
+				if (!_breakingAway && (distance < BombingRunRangeBracket.Lower || ((firstSight || passed) && distance <= BombingRunRangeBracket.Upper)))
 				{
 					_breakingAway = true;
 					_breakAwayTime = now;
-					// After a pass it flies on over the target; from a target first gained it flies away.
-					_breakAwayDirection = (distance > 0.01f ? flat / distance : Vector3.forward) * (firstSight ? -1f : 1f);
+					// After a pass within the lower end it flies on over the target; from a target first gained, or passed by, it flies away.
+					_breakAwayDirection = (distance > 0.01f ? flat / distance : Vector3.forward) * (firstSight || passed ? -1f : 1f);
 				}
 				else if (_breakingAway && (distance > BombingRunRangeBracket.Upper || now - _breakAwayTime > EngageOverrideTime.Us))
 				{
