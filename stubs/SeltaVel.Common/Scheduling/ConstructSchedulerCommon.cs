@@ -102,8 +102,10 @@ namespace SeltaVel.Common.Scheduling
 			{
 				periodic.Elapsed = 0f;
 			}
-			Run(periodic.Functions, dt);
-			Run(periodic.SectorFunctions, sectorDt);
+			// Its functions are handed the time since their last call (a period), not this update's step.
+			TimeStep step = new TimeStep(periodic.Period);
+			Run(periodic.Functions, step);
+			Run(periodic.SectorFunctions, step);
 		}
 
 		public void RegisterForBeforeFixedUpdate(Action<ITimeStep> fn) { Add(_beforeFixed, fn); }
