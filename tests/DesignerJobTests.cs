@@ -145,9 +145,11 @@ namespace Tests
 
 		/// <summary>
 		/// The designer job from the main menu on the shipped data: "Designer Mode" opens the designer with the default
-		/// vehicle; the user builds on it (three blocks placed on top, one removed), saves it from the in-game menu under a
-		/// name into the profile's folder, loads it back, restarts the designer, saves the new vehicle under another name to the
-		/// favourites bar, whose uncategorised designs list it by that name on the map (M), and returns to the main menu.
+		/// vehicle; the user builds on it (three blocks placed on top, one removed): a battery picked by a click on its tab of
+		/// the inventory (E), then a material storage by a single click on its search result; saves it from the in-game menu
+		/// under a name into the profile's folder (with both parts), loads it back, restarts the designer, saves the new
+		/// vehicle under another name to the favourites bar, whose uncategorised designs list it by that name on the map (M),
+		/// and returns to the main menu.
 		/// </summary>
 		[Fact]
 		public void DesignerMode_BuildSaveLoadRestartAndBack()
@@ -155,7 +157,9 @@ namespace Tests
 			string saved = Path.Combine("Player Profiles", "Tester", "Constructables", "My boat.blueprint");
 			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Concat(new[]
 			{
-				Click(0, 1, 0, 0, 4), Click(1, 1, 0, 0, 5), Click(2, 1, 0, 0, 6), Click(2, 1, 0, 1, 5),
+				Ui.Key("E"), Ui.GuiClick("Propulsion"), Ui.GuiClick("Battery"), Click(0, 1, 0, 0, 4),
+				Ui.Key("E"), Ui.GuiType("", "storage"), Ui.GuiClick("Material Storage"), Ui.Key("E"),
+				Click(1, 1, 0, 0, 5), Click(2, 1, 0, 0, 6), Click(2, 1, 0, 1, 5),
 				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"), Ui.Click("Override and allow save"),
 				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", "My boat"), Ui.Click("as My boat"), Ui.NotSee("Name your vehicle"),
 				Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Tester"),
@@ -173,7 +177,11 @@ namespace Tests
 			Assert.True(file.Exists, run.Output);
 			Assert.Equal(5, file.BlockCount);
 			// The first save of a new vehicle writes its name.
-			Assert.Contains("\"blueprintName\":\"My boat\"", File.ReadAllText(Path.Combine(run.Home, "Documents", saved)));
+			string text = File.ReadAllText(Path.Combine(run.Home, "Documents", saved));
+			Assert.Contains("\"blueprintName\":\"My boat\"", text);
+			// The battery and the material storage picked in the inventory.
+			Assert.Contains("\"8600329a-4b2b-44c7-8e66-634b0d81ce3d\"", text);
+			Assert.Contains("\"8746f5b3-e2a6-4067-95bc-9da3900690f8\"", text);
 		}
 
 		/// <summary>
