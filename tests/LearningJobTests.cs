@@ -4,6 +4,7 @@ using System.Reflection;
 using SeltaVel.Ftd.LearningMaterial.BuildingInstructions;
 using SeltaVel.Ftd.LearningMaterial.KnowledgeBase;
 using SeltaVel.Ftd.LearningMaterial.Tutorials;
+using SeltaVel.Ftd.Missiles;
 using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Blocks.SteamEngines;
@@ -26,7 +27,7 @@ namespace Tests
 	/// entries, the designer's in-game menu opens the build guides, Basic training passes its first key step and fires
 	/// its fort's gun, and its two planes fly in from the East, where the gun, the view on one at a time, brings each down and the card ends, "Build your boat" runs its first steps, both restart from
 	/// the in-game menu, Captain your boat seats the avatar, raises Main drive with its keys and sets its propeller as a pusher from behind the boat,
-	/// and ends with its missiles fired at the Vanguard,
+	/// and ends with its missiles fired at the Vanguard (its pads then reload from its ammo barrel),
 	/// "Build your boat" and "Automate your boat" run their building steps with the help key, the Steam Engines card's parts
 	/// placed on their marks make a working steam engine, and qualification, opened
 	/// from the main menu, tests a shipped vehicle to a result on its Monitor.
@@ -108,7 +109,7 @@ namespace Tests
 			// On from the pusher preset with the keys its steps name (W and S together stop the drive; D and A turn the
 			// rudder), the "AI" weapon slot chosen with the arrow key; the camera held on the Vanguard gives the missiles'
 			// remote guidance its aim point on it, and Fire launches them up from their gantries: they turn onto it and
-			// hit it, and the card ends.
+			// hit it, and the card ends; the pads reload from the boat's ammo barrel.
 			GameRun run = GameRun.Script(10000, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Captain your boat in combat"),
 				Ui.Step("TutorialStepsDone", "Count", 2), Ui.MouseMove(0, -6), Ui.Key("Q"), Ui.Step("TutorialStepsDone", "Count", 3, "MaxFrames", 10),
 				Ui.Key("W", 100), Ui.Step("TutorialStepsDone", "Count", 4, "MaxFrames", 10), Ui.MouseMove(1.3f, 7.6f),
@@ -119,9 +120,10 @@ namespace Tests
 				Ui.Key("W+S"), Ui.Step("TutorialStepsDone", "Count", 16, "MaxFrames", 10), Ui.Key("W", 300), Ui.Step("TutorialStepsDone", "Count", 18, "MaxFrames", 1000),
 				Ui.Key("D"), Ui.Step("TutorialStepsDone", "Count", 19, "MaxFrames", 10), Ui.Key("A"), Ui.Step("TutorialStepsDone", "Count", 25, "MaxFrames", 4000),
 				Ui.Key("RightArrow"), Ui.Step("TutorialStepsDone", "Count", 26, "MaxFrames", 10), Ui.Step("LookAtEnemy", "Frames", 40), Ui.Key("Mouse1", 10),
-				Ui.Step("LookAtEnemy", "Frames", 2000), Ui.Step("TutorialStepsDone", "Count", 28, "MaxFrames", 800), GameRun.Step("CloseGame"));
+				Ui.Step("LookAtEnemy", "Frames", 2000), Ui.Step("TutorialStepsDone", "Count", 28, "MaxFrames", 800), Ui.Step("PadsLoaded"), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Tutorial: 28 steps done", run.Output);
+			Assert.Contains("Our Boat Small: 2 of 2 launch pads loaded", run.Output);
 			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
 		}
 
@@ -248,6 +250,27 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no tutorial with " + Count + " steps done";
+		}
+	}
+
+	/// <summary>Waits until every launch pad of the tutorial's vehicle holds a missile, and prints how many do.</summary>
+	public class PadsLoaded : UiStep
+	{
+		protected override bool Try()
+		{
+			MainConstruct boat = TutorialViewer.i?.Framework?.ConstructOfInterest;
+			LaunchpadAbstract[] pads = boat == null ? new LaunchpadAbstract[0] : boat.AllBasics.AliveAndDead.Blocks.OfType<LaunchpadAbstract>().ToArray();
+			if (pads.Length == 0 || pads.Any(p => !p.Loaded))
+			{
+				return false;
+			}
+			AdvLogger.LogInfo(boat.GetName() + ": " + pads.Length + " of " + pads.Length + " launch pads loaded", LogOptions.ConsoleText);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no tutorial vehicle with every launch pad loaded";
 		}
 	}
 
