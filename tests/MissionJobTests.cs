@@ -28,12 +28,14 @@ namespace Tests
 		{
 			// Launched without our only force, the mission is lost at once: the debrief offers the retry of a loss. Retried
 			// with the force, both fleets are on the field and the in-game menu's mission time runs; the menu restarts the
-			// mission and returns to the mission setup.
+			// mission, whose boats get under way within a few seconds (as at a fresh launch, however long the play before
+			// lasted), and returns to the mission setup.
 			GameRun run = GameRun.Script(Frames, ToLoadout.Concat(new[] {
 				Ui.Click("Don't use"), Ui.Click("Launch mission"), Ui.See("Edit loadout and retry"),
 				Ui.Click("Edit loadout and retry"), Ui.Click("Use default"), Ui.Click("Launch mission"), Ui.Step("SeeBothFleets"),
-				Ui.Frames(100), Ui.NotSee("Edit loadout and retry"), Ui.Event("GameMenuDesired"), Ui.See("Mission time"),
-				Ui.NotSee("Mission time: 0:00", 1), Ui.Click("Restart mission"), Ui.Click("Yes"), Ui.Frames(100), Ui.NotSee("Edit loadout and retry"),
+				Ui.Frames(640), Ui.NotSee("Edit loadout and retry"), Ui.Event("GameMenuDesired"), Ui.See("Mission time"),
+				Ui.NotSee("Mission time: 0:00", 1), Ui.Click("Restart mission"), Ui.Click("Yes"), Ui.Frames(100),
+				Ui.Step("SeeBothFleets", "Speed", 2, "MaxFrames", 300), Ui.NotSee("Edit loadout and retry"),
 				Ui.Event("GameMenuDesired"), Ui.Click("Return to mission setup"), Ui.See("Launch mission"),
 				GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
@@ -77,18 +79,20 @@ namespace Tests
 		}
 	}
 
-	/// <summary>Waits until vehicles of two teams are in play.</summary>
+	/// <summary>Waits until vehicles of two teams are in play, moving at the given speed or faster (m/s).</summary>
 	public class SeeBothFleets : AbstractBootInstruction
 	{
+		public float Speed;
+		public int MaxFrames = Ui.DefaultFrames;
 		int _frames;
 
 		public override InstructionState Run()
 		{
-			if (StaticConstructablesManager.constructables.Select(c => c.GetTeam()).Distinct().Count() == 2)
+			if (StaticConstructablesManager.constructables.Where(c => c.VelocityVector.magnitude >= Speed).Select(c => c.GetTeam()).Distinct().Count() == 2)
 			{
 				return InstructionState.Done;
 			}
-			return ++_frames < Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail("no vehicles of two teams in play");
+			return ++_frames < MaxFrames ? InstructionState.InProgress : StepFailure.Fail("no vehicles of two teams in play at " + Speed + " m/s");
 		}
 	}
 

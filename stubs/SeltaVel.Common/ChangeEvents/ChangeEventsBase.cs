@@ -24,7 +24,7 @@ namespace SeltaVel.Common.ChangeEvents
 		/// </summary>
 		private void RunDueListeners(ITimeStep dt)
 		{
-			float now = GameTimer.Instance.GameTime;
+			float now = GameTimer.Instance.TimeCache;
 			foreach (IChangeListener listener in _listeners.ToArray())
 			{
 				listener.RunIfDue(now);
@@ -46,7 +46,7 @@ namespace SeltaVel.Common.ChangeEvents
 			if (callNow)
 			{
 				listener.ChangeMade(default(ChangeType));
-				listener.RunIfDue(GameTimer.Instance.GameTime);
+				listener.RunIfDue(GameTimer.Instance.TimeCache);
 			}
 		}
 
@@ -57,7 +57,7 @@ namespace SeltaVel.Common.ChangeEvents
 
 		public void ChangeMade(ChangeType type, int blockGroup)
 		{
-			float now = GameTimer.Instance.GameTime;
+			float now = GameTimer.Instance.TimeCache;
 			foreach (IChangeListener listener in _listeners.ToArray())
 			{
 				if (listener.BlockGroup == -1 || listener.BlockGroup == blockGroup)
@@ -71,7 +71,7 @@ namespace SeltaVel.Common.ChangeEvents
 
 		public void ChangeMadeToAll(ChangeType type)
 		{
-			float now = GameTimer.Instance.GameTime;
+			float now = GameTimer.Instance.TimeCache;
 			foreach (IChangeListener listener in _listeners.ToArray())
 			{
 				listener.ChangeMade(type);

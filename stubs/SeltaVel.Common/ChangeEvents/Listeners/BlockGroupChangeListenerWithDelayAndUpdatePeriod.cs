@@ -7,7 +7,8 @@ namespace SeltaVel.Common.ChangeEvents.Listeners
 {
 	/// <summary>
 	/// Listens for changes to one group of blocks (-1 for every group) and calls its function once
-	/// the delay after a change has passed, and no more often than once an update period.
+	/// the delay after a change has passed, and no more often than once an update period, counted on the game
+	/// timer's clock (TimeCache), which a new instance does not set back as it does the game time.
 	/// </summary>
 	public class BlockGroupChangeListenerWithDelayAndUpdatePeriod : IChangeListener
 	{
@@ -36,7 +37,7 @@ namespace SeltaVel.Common.ChangeEvents.Listeners
 		{
 			if (!_pending)
 			{
-				_changeTime = SeltaVel.Core.Timing.GameTimer.Instance.GameTime;
+				_changeTime = SeltaVel.Core.Timing.GameTimer.Instance.TimeCache;
 			}
 			_pending = true;
 			_pendingType = type;
