@@ -147,7 +147,8 @@ namespace Tests
 		/// The designer job from the main menu on the shipped data: "Designer Mode" opens the designer with the default
 		/// vehicle; the user builds on it (three blocks placed on top, one removed), saves it from the in-game menu under a
 		/// name into the profile's folder, loads it back, restarts the designer, saves the new vehicle under another name to the
-		/// favourites bar, whose uncategorised designs list it by that name on the map (M), and returns to the main menu.
+		/// favourites bar, whose uncategorised designs list it by that name on the map (M), where a click on it builds a copy
+		/// beside the vehicle, and returns to the main menu.
 		/// </summary>
 		[Fact]
 		public void DesignerMode_BuildSaveLoadRestartAndBack()
@@ -164,7 +165,8 @@ namespace Tests
 				Ui.Step("SeeVehicles", "Name", "Spawn-O-Fortress", "Count", 1, "Blocks", 3),
 				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"), Ui.Click("Override and allow save"),
 				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", "Fav boat"), Ui.Click("*"), Ui.NotSee("Name your vehicle"),
-				Ui.Key("M"), Ui.GuiClick("Build menu"), Ui.GuiClick("Msc"), Ui.GuiClick("Fav boat"), Ui.Key("M"),
+				Ui.Key("M"), Ui.GuiClick("Build menu"), Ui.GuiClick("Msc"), Ui.GuiClick("Fav boat"),
+				Ui.Step("SeeVehicles", "Name", "Fav boat", "Count", 2, "Blocks", 3), Ui.Key("M"),
 				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"), Ui.See("Designer Mode"),
 				GameRun.Step("CloseGame")
 			}).ToArray());

@@ -118,6 +118,7 @@ namespace UnityEngine
 				{
 					if (mb.EngineStarted && !mb.EngineIsDestroyed && mb.EngineMethods.OnGUI != null)
 					{
+						GUI.tooltip = "";
 						mb.EngineCall(mb.EngineMethods.OnGUI);
 					}
 				}

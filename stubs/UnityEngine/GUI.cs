@@ -5,8 +5,11 @@
 // GUI's coordinates: from the top left, through the GUI matrix and the groups begun), the first one drawn there. A text
 // field answers a run's typing (Type): the next one drawn showing the given text returns the typed text, once. A control
 // named with SetNextControlName (the next button, toggle or text field drawn takes the name) answers a click or typing
-// asked for by its name as well. The texts (and names) of the buttons and toggles drawn in the last frame are kept
-// (Drawn), so a run can look for one.
+// asked for by its name as well. The control under the mouse, or the one a run clicks, sets tooltip to its tooltip as
+// it is drawn (the frame loop clears it before each OnGUI); one a run clicks that has a tooltip answers the click the
+// next frame that draws it, as the engine's does for a user who moves the mouse onto it and then clicks. The texts (and
+// names) of the buttons and toggles drawn in the last frame are kept (Drawn), and those of the toggles drawn on
+// (DrawnOn), so a run can look for one.
 using System;
 using System.Collections.Generic;
 
@@ -21,10 +24,14 @@ namespace UnityEngine
 		private static string s_Focused = "";
 		private static string s_Click;
 		private static readonly List<string> s_Drawn = new List<string>();
+		private static readonly List<string> s_DrawnOn = new List<string>();
 		private static int s_DrawnFrame;
 		private static string s_TypeShown;
 		private static string s_TypeText;
 		private static int s_MouseTakenFrame = -1;
+		private static int s_ClickHoveredFrame = -1;
+		private static string s_ClickHoveredTip;
+		private static int s_ClickHoveredPlace;
 		private static readonly Stack<Vector2> s_Groups = new Stack<Vector2>();
 
 		// Part of the stand-in with no engine counterpart: a run clicks the next button or toggle drawn with this text
@@ -32,6 +39,7 @@ namespace UnityEngine
 		public static void Click(string text)
 		{
 			s_Click = text;
+			s_ClickHoveredFrame = -1;
 		}
 
 		// Part of the stand-in with no engine counterpart: true while a click asked for has not been taken.
@@ -47,14 +55,26 @@ namespace UnityEngine
 			get { return s_DrawnFrame >= Time.frameCount - 1 ? new List<string>(s_Drawn) : new List<string>(); }
 		}
 
+		// Part of the stand-in with no engine counterpart: the texts of the toggles drawn on in that frame.
+		public static List<string> DrawnOn
+		{
+			get { return s_DrawnFrame >= Time.frameCount - 1 ? new List<string>(s_DrawnOn) : new List<string>(); }
+		}
+
 		// True once for the control a run clicks by its text or name (a disabled one takes no click); GUILayout's
 		// controls ask it too.
 		internal static bool Clicked(string text)
+		{
+			return Clicked(text, null);
+		}
+
+		private static bool Clicked(string text, string tip)
 		{
 			string name = TakeControlName();
 			if (s_DrawnFrame != Time.frameCount)
 			{
 				s_Drawn.Clear();
+				s_DrawnOn.Clear();
 				s_DrawnFrame = Time.frameCount;
 			}
 			if (text != null)
@@ -65,9 +85,26 @@ namespace UnityEngine
 			{
 				s_Drawn.Add(name);
 			}
-			if (s_Click == null || (text != s_Click && name != s_Click) || !enabled)
+			// A control hovered for a run's click stays under the mouse at its place in the drawing order, though its text
+			// may change as it is hovered.
+			bool hovered = s_ClickHoveredFrame != -1 && tip == s_ClickHoveredTip && s_Drawn.Count == s_ClickHoveredPlace;
+			if (s_Click == null || (text != s_Click && name != s_Click && !hovered) || !enabled)
 			{
 				return false;
+			}
+			if (!string.IsNullOrEmpty(tip))
+			{
+				tooltip = tip;
+				if (s_ClickHoveredFrame == -1)
+				{
+					s_ClickHoveredFrame = Time.frameCount;
+					s_ClickHoveredTip = tip;
+					s_ClickHoveredPlace = s_Drawn.Count;
+				}
+				if (s_ClickHoveredFrame == Time.frameCount)
+				{
+					return false;
+				}
 			}
 			s_Click = null;
 			return true;
@@ -76,24 +113,60 @@ namespace UnityEngine
 		// A content of a picture alone (an icon button) is clicked by its tooltip.
 		internal static bool Clicked(GUIContent content)
 		{
-			return content != null && Clicked(string.IsNullOrEmpty(content.text) ? content.tooltip : content.text);
+			return content != null && Clicked(TextOf(content), content.tooltip);
+		}
+
+		private static string TextOf(GUIContent content)
+		{
+			return content == null || string.IsNullOrEmpty(content.text) ? content?.tooltip : content.text;
+		}
+
+		// What a toggle showing the value returns (turned by a click); one drawn on is kept among those drawn on. GUILayout's
+		// toggles ask it too.
+		internal static bool Toggled(bool value, string text)
+		{
+			return Toggled(value, Clicked(text), text);
+		}
+
+		internal static bool Toggled(bool value, GUIContent content)
+		{
+			return Toggled(value, Clicked(content), TextOf(content));
+		}
+
+		private static bool Toggled(bool value, bool clicked, string text)
+		{
+			if (value && text != null)
+			{
+				s_DrawnOn.Add(text);
+			}
+			return clicked ? !value : value;
 		}
 
 		// True once, the frame the left mouse button goes down, for the first enabled control drawn under the mouse.
 		private static bool MousePressedIn(Rect position)
 		{
-			if (!enabled || !Input.GetMouseButtonDown(0) || s_MouseTakenFrame == Time.frameCount)
-			{
-				return false;
-			}
-			Vector3 mouse = matrix.inverse.MultiplyPoint3x4(new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y, 0f));
-			Vector2 offset = s_Groups.Count > 0 ? s_Groups.Peek() : Vector2.zero;
-			if (!position.Contains(new Vector2(mouse.x - offset.x, mouse.y - offset.y)))
+			if (!enabled || !Input.GetMouseButtonDown(0) || s_MouseTakenFrame == Time.frameCount || !MouseIn(position))
 			{
 				return false;
 			}
 			s_MouseTakenFrame = Time.frameCount;
 			return true;
+		}
+
+		// The control drawn at the position under the mouse (in the GUI's coordinates) shows the content's tooltip.
+		private static void Hover(Rect position, GUIContent content)
+		{
+			if (content != null && !string.IsNullOrEmpty(content.tooltip) && MouseIn(position))
+			{
+				tooltip = content.tooltip;
+			}
+		}
+
+		private static bool MouseIn(Rect position)
+		{
+			Vector3 mouse = matrix.inverse.MultiplyPoint3x4(new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y, 0f));
+			Vector2 offset = s_Groups.Count > 0 ? s_Groups.Peek() : Vector2.zero;
+			return position.Contains(new Vector2(mouse.x - offset.x, mouse.y - offset.y));
 		}
 
 		// Part of the stand-in with no engine counterpart: a run types the text into the next text field drawn showing
@@ -385,10 +458,12 @@ namespace UnityEngine
 
 		public static void Label(Rect position, GUIContent content)
 		{
+			Hover(position, content);
 		}
 
 		public static void Label(Rect position, GUIContent content, GUIStyle style)
 		{
+			Hover(position, content);
 		}
 
 		public static void Label(Rect position, Texture image)
@@ -409,10 +484,12 @@ namespace UnityEngine
 
 		public static void Box(Rect position, GUIContent content)
 		{
+			Hover(position, content);
 		}
 
 		public static void Box(Rect position, GUIContent content, GUIStyle style)
 		{
+			Hover(position, content);
 		}
 
 		public static void Box(Rect position, Texture image)
@@ -435,11 +512,13 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, GUIContent content)
 		{
+			Hover(position, content);
 			return Clicked(content) || MousePressedIn(position);
 		}
 
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)
 		{
+			Hover(position, content);
 			return Clicked(content) || MousePressedIn(position);
 		}
 
@@ -485,22 +564,24 @@ namespace UnityEngine
 
 		public static bool Toggle(Rect position, bool value, string text)
 		{
-			return Clicked(text) ? !value : value;
+			return Toggled(value, text);
 		}
 
 		public static bool Toggle(Rect position, bool value, string text, GUIStyle style)
 		{
-			return Clicked(text) ? !value : value;
+			return Toggled(value, text);
 		}
 
 		public static bool Toggle(Rect position, bool value, GUIContent content)
 		{
-			return Clicked(content) ? !value : value;
+			Hover(position, content);
+			return Toggled(value, content);
 		}
 
 		public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style)
 		{
-			return Clicked(content) ? !value : value;
+			Hover(position, content);
+			return Toggled(value, content);
 		}
 
 		public static bool Toggle(Rect position, bool value, Texture image)

@@ -96,10 +96,10 @@ namespace UnityEngine
 		public static bool RepeatButton(GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return false; }
 		public static bool RepeatButton(Texture image, params GUILayoutOption[] options) { return false; }
 		public static bool RepeatButton(Texture image, GUIStyle style, params GUILayoutOption[] options) { return false; }
-		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Clicked(text) ? !value : value; }
-		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Clicked(text) ? !value : value; }
-		public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) { return GUI.Clicked(content) ? !value : value; }
-		public static bool Toggle(bool value, GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return GUI.Clicked(content) ? !value : value; }
+		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Toggled(value, text); }
+		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Toggled(value, text); }
+		public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) { return GUI.Toggled(value, content); }
+		public static bool Toggle(bool value, GUIContent content, GUIStyle style, params GUILayoutOption[] options) { return GUI.Toggled(value, content); }
 		public static bool Toggle(bool value, Texture image, params GUILayoutOption[] options) { return value; }
 		public static bool Toggle(bool value, Texture image, GUIStyle style, params GUILayoutOption[] options) { return value; }
 	}
