@@ -83,7 +83,7 @@ namespace Tests
 		}
 
 		/// <summary>An area's weather subscription (a broken link on the shipped planet) chosen from the weather list, saved
-		/// and read back after a load.</summary>
+		/// and read back after a load, where the list shows it chosen.</summary>
 		[Fact]
 		public void PlanetEditor_ChoosesAnAreasWeatherFromItsList_SavesAndLoadsItBack()
 		{
@@ -94,8 +94,8 @@ namespace Tests
 				Ui.Type("Name your planet", "Weathered"), Ui.Click("as Weathered"), Ui.See("Save completed"), Ui.Click("Ok"),
 				Ui.GuiClick("Edit"), Ui.GuiClick("Generate a new GUID"), Ui.Click("Yes"), Ui.GuiClick("Load"), Ui.Step("PickInTree", "Label", "Weathered"),
 				Ui.Click("Load Weathered"), Ui.See("Planet Loaded"), Ui.Click("Ok"),
-				// The loaded area lists its subscription by the weather's name.
-				Ui.GuiClick("Areas"), Ui.GuiClick("Unnamed area"), Ui.GuiClick("Perfect 100%"),
+				// The loaded area lists its subscription by the weather's name, and the weather list shows it chosen.
+				Ui.GuiClick("Areas"), Ui.GuiClick("Unnamed area"), Ui.GuiClick("Perfect 100%"), Ui.Step("SeeChosen", "Label", "Perfect"),
 				GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			JObject world = JObject.Parse(File.ReadAllText(Directory.GetFiles(run.Home, "Weathered.world", SearchOption.AllDirectories).Single()));
@@ -246,6 +246,20 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no entry \"" + Label + "\" to pick";
+		}
+	}
+
+	/// <summary>Waits until an immediate-GUI toggle of the label (a drop-down's item) is drawn on, as the chosen one.</summary>
+	public class SeeChosen : UiStep
+	{
+		protected override bool Try()
+		{
+			return UnityEngine.GUI.DrawnOn.Any(t => UiWalker.Matches(t, Label, false));
+		}
+
+		protected override string Describe()
+		{
+			return "no GUI control \"" + Label + "\" drawn as chosen (chosen: " + string.Join(" | ", UnityEngine.GUI.DrawnOn) + ")";
 		}
 	}
 

@@ -49,14 +49,14 @@ namespace SeltaVel.Ui.Layouts.DropDowns
 			SetItems(new List<DropDownMenuAltItem<T>>(items).ToArray());
 		}
 
-		/// <summary>Marks the item that the test picks as chosen and shows each item as a button of its name, whose click
-		/// chooses it.</summary>
+		/// <summary>Marks the item that the test picks as chosen and shows each item as a toggle of its name, on for the
+		/// chosen one, whose click chooses it.</summary>
 		public void List(Func<T, bool> isSelected, Action<T> onSelect, params GUILayoutOption[] options)
 		{
 			UpdateSelection(isSelected);
 			for (int i = 0; i < Items.Count; i++)
 			{
-				if (Items[i] != null && GUILayout.Button(Items[i].Name, options))
+				if (Items[i] != null && GUILayout.Toggle(i == SelectedIndex, Items[i].Name, options) != (i == SelectedIndex))
 				{
 					Select(i, onSelect);
 				}

@@ -42,13 +42,18 @@ namespace SeltaVel.Ui.Layouts.DropDowns
 			return Items.Find(i => i != null && i.IsSelectedFunction != null && i.IsSelectedFunction(subject));
 		}
 
-		/// <summary>Shows the list for the subject, each item a button of its name whose click calls its selection, and
-		/// returns the chosen item's name.</summary>
+		/// <summary>Shows the list for the subject, each item a toggle of its name, on for the chosen item, whose click
+		/// calls its selection, and returns the chosen item's name.</summary>
 		public string List(T subject, bool horizontal = false)
 		{
 			for (int i = 0; i < Items.Count; i++)
 			{
-				if (Items[i] != null && GUILayout.Button(Items[i].Name) && Items[i].SelectFn != null)
+				if (Items[i] == null)
+				{
+					continue;
+				}
+				bool chosen = Items[i].IsSelectedFunction != null && Items[i].IsSelectedFunction(subject);
+				if (GUILayout.Toggle(chosen, Items[i].Name) != chosen && Items[i].SelectFn != null)
 				{
 					Items[i].SelectFn(subject);
 				}
