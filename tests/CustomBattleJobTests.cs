@@ -176,20 +176,20 @@ namespace Tests
 				.Concat(new[] { Ui.Click("Main"), Ui.Step("UiSetBar", "Label", "material per team", "Value", 10000f), Ui.Click("Start"),
 					Ui.Step("UiPauseKey"), Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"), Ui.GuiClick("[flagship]Gunboat"),
 					Ui.Frames(2), Ui.Step("FleetInterfaceState"), Ui.Step("SelectedForceOrder"), Ui.GuiClick("patrol mode"),
-					Ui.GuiClick("[flagship]Gunboat"), Ui.Frames(100), Ui.Step("UiMouseAheadOfTheSelection", "Distance", 300), Ui.Key("Mouse1"),
+					Ui.GuiClick("[flagship]Gunboat"), Ui.Frames(100), Ui.Step("UiMouseAheadOfTheSelection", "Distance", 150), Ui.Key("Mouse1"),
 					Ui.Step("SelectedForceOrder", "Closer", 20), Ui.Step("UiMouseOnVehicle", "Label", "raft"), Ui.Key("Mouse0"), Ui.Frames(2),
-					Ui.Step("FleetInterfaceState"), Ui.Scroll(0.1f, 10), Ui.Frames(20), Ui.Step("UiMouseOnVehicle", "Label", "raft"),
+					Ui.Step("FleetInterfaceState"), Ui.Scroll(-0.1f, 10), Ui.Frames(80), Ui.Step("UiMouseOnVehicle", "Label", "raft"),
 					Ui.Key("E"), Ui.Frames(5), Ui.Step("FleetInterfaceState"),
 					GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Fleet interface: open, camera unparented, listed Gunboat [+1] | Warp to this constructable | [flagship]Gunboat | raft [+1] | Warp to the chair of this vehicle | [flagship]raft | ", run.Output);
 			Assert.Matches("Fleet interface: open, camera unparented, listed Gunboat .*, selected Gunboat", run.Output);
 			Assert.Contains("Order: Gunboat on None, no order", run.Output);
-			Assert.Contains("putting the mouse over the sea 300 m ahead of Gunboat, on the screen", run.Output);
+			Assert.Contains("putting the mouse over the sea 150 m ahead of Gunboat, on the screen", run.Output);
 			Assert.Contains("Order: Gunboat on Patrol, closed 20 m on its order", run.Output);
-			Assert.Contains("putting the mouse on raft, on the screen", run.Output);
+			Assert.Contains("putting the mouse on raft, on the screen, the camera 300 m above the sea", run.Output);
 			Assert.Matches("Fleet interface: open, camera unparented, listed .*, selected raft", run.Output);
-			Assert.Matches("putting the mouse on raft, .*, the camera [1-9][0-9]+ m above the sea", run.Output);
+			Assert.Matches("putting the mouse on raft, on the screen, the camera ([4-9][0-9]{2}|[1-9][0-9]{3}) m above the sea", run.Output);
 			Assert.Matches("Fleet interface: closed, camera unparented, listed .*, selected raft", run.Output);
 		}
 
@@ -289,21 +289,35 @@ namespace Tests
 
 	/// <summary>
 	/// Puts the mouse where the camera shows the vehicle of the force of that name (its origin block), as a user aims a
-	/// click at it, and prints how high the camera is above the sea.
+	/// click at it, and prints how high the camera is above the sea. The camera is read as the frame leaves it (at its
+	/// late update, after the viewport has placed it), as the user sees it.
 	/// </summary>
 	public class UiMouseOnVehicle : AbstractBootInstruction
 	{
 		public string Label { get; set; }
+		bool _waiting;
+		bool _placed;
 
 		public override InstructionState Run()
 		{
+			if (!_waiting)
+			{
+				_waiting = true;
+				SeltaVel.Core.Timing.GameEvents.LateUpdate.RegWithEvent(Place);
+			}
+			return _placed ? InstructionState.Done : InstructionState.InProgress;
+		}
+
+		void Place()
+		{
+			SeltaVel.Core.Timing.GameEvents.LateUpdate.UnregWithEvent(Place);
 			MainConstruct c = StaticConstructablesManager.constructables.First(t => t.GetForce().Name == Label);
 			Vector3 screen = Camera.main.WorldToScreenPoint(c.myTransform.position);
 			bool onScreen = screen.z > 0f && screen.x >= 0f && screen.x <= Screen.width && screen.y >= 0f && screen.y <= Screen.height;
 			AdvLogger.LogInfo("UI driver: putting the mouse on " + Label + (onScreen ? ", on the screen" : ", off the screen") + ", the camera "
 				+ Mathf.RoundToInt(Camera.main.transform.position.y) + " m above the sea", LogOptions.ConsoleText);
 			Input.SetMousePosition(new Vector3(screen.x, screen.y, 0f));
-			return InstructionState.Done;
+			_placed = true;
 		}
 	}
 

@@ -7,6 +7,7 @@ using SeltaVel.Ftd.LearningMaterial.Tutorials;
 using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Blocks.SteamEngines;
+using SeltaVel.Core.LearningFrameworks;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Modding;
@@ -163,11 +164,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TacticalControl_TargetsTheEnemyOnTheLeftByALeftClickOnIt()
+		public void TacticalControl_TargetsTheEnemyOnTheLeftByALeftClickOnItAndOpensTheMapByTheMouseWheel()
 		{
 			// The fleet interface's steps by their keys and buttons (orders by right clicks, a chain with shift); the
 			// Rats spawn 400 m either side, beyond the boat's sonar, so the boat is sent toward the left one first; once
-			// its sonar has the Rat among its AI's targets, the wheel raises the camera and a left click on it targets it.
+			// its sonar has the Rat among its AI's targets, the wheel raises the top-down camera and a left click on it
+			// targets it. The steps up to the map's are then done for the player (each step's own action for it), and
+			// the wheel raises the camera on above the map's threshold, where the map opens at its tactical level.
 			GameRun run = GameRun.Script(12000, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Tactical control"),
 				Ui.Step("TutorialStepsDone", "Count", 1, "MaxFrames", 2000), Ui.Key("E"), Ui.Step("TutorialStepsDone", "Count", 2), Ui.GuiClick("our boat"),
 				Ui.Step("TutorialStepsDone", "Count", 3), Ui.GuiClick("patrol mode"), Ui.Step("TutorialStepsDone", "Count", 4), Ui.Frames(50),
@@ -176,10 +179,12 @@ namespace Tests
 				Ui.Step("UiMouseAheadOfTheSelection", "Distance", 200), Ui.Key("Mouse1", 1, "LeftShift"), Ui.Step("TutorialStepsDone", "Count", 7),
 				Ui.GuiClick("Disable movement"), Ui.Step("TutorialStepsDone", "Count", 14, "MaxFrames", 4000), Ui.GuiClick("patrol mode"),
 				Ui.Step("UiMouseOnVehicle", "Label", "Rat"), Ui.Key("Mouse1"), Ui.Step("TutorialBoatTargets", "Label", "Rat", "MaxFrames", 8000),
-				Ui.Scroll(0.1f, 10), Ui.Frames(20), Ui.Step("UiMouseOnVehicle", "Label", "Rat"), Ui.Key("Mouse0"),
-				Ui.Step("TutorialStepsDone", "Count", 15, "MaxFrames", 10), GameRun.Step("CloseGame"));
+				Ui.Scroll(-0.1f, 10), Ui.Frames(80), Ui.Step("UiMouseOnVehicle", "Label", "Rat"), Ui.Key("Mouse0"),
+				Ui.Step("TutorialStepsDone", "Count", 15, "MaxFrames", 10), Ui.Step("TutorialStepsDoneForThePlayer", "Count", 26),
+				Ui.Scroll(-0.1f, 20), Ui.Step("TutorialStepsDone", "Count", 27, "MaxFrames", 100), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.Contains("Tutorial: 15 steps done, now on: <<Left click>> on the enemy on the <<right>> to target it", run.Output);
+			Assert.Contains("Tutorial: 27 steps done, now on: Scrolling out even further", run.Output);
 		}
 
 		[Fact]
@@ -248,6 +253,26 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no tutorial with " + Count + " steps done";
+		}
+	}
+
+	/// <summary>
+	/// Has the running tutorial do its steps for the player, one a frame (each step's own action for the player, then
+	/// done), until it has completed the given number of its steps.
+	/// </summary>
+	public class TutorialStepsDoneForThePlayer : AbstractBootInstruction
+	{
+		public int Count { get; set; }
+
+		public override InstructionState Run()
+		{
+			TutorialSnippet next = TutorialViewer.i.Framework.Snippets.Take(Count).OfType<TutorialSnippet>().FirstOrDefault(s => !s.IsCompleted);
+			if (next == null)
+			{
+				return InstructionState.Done;
+			}
+			next.DoItForMe();
+			return InstructionState.InProgress;
 		}
 	}
 

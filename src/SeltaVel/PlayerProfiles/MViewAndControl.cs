@@ -40,7 +40,9 @@ namespace SeltaVel.PlayerProfiles
 		}
 
 		/// <summary>
-		/// Keep the top-down view of the viewport instead of switching to the map when high up.
+		/// The viewport's camera looks straight down from an altitude that the mouse wheel changes, and hands over to
+		/// the map when scrolled out above its threshold (the map hands back when zoomed in); off, the wheel raises and
+		/// pitches the free camera and the map never opens from the viewport.
 		/// </summary>
 		public bool TopDownViewLocked
 		{
@@ -92,7 +94,7 @@ namespace SeltaVel.PlayerProfiles
 
 			public float FocusCameraDistance = 20f;
 
-			public bool TopDownViewLocked = false;
+			public bool TopDownViewLocked = true;
 		}
 	}
 }

@@ -14,10 +14,11 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 {
 	/// <summary>
 	/// The strategic fleet interface singleton, where the player sees all fleets and issues commands.
-	/// Opened by the fleet key, the overlay and the map camera; it is the game's viewport: the camera
-	/// goes into the strategic view while it is open, the player's forces are listed on the left with
-	/// the selected forces' buttons beside them, and the order button on the sea gives the selection a
-	/// move order.
+	/// Opened by the fleet key, the overlay and the map camera; it is the game's viewport: while it is
+	/// open the camera looks straight down from an altitude that the mouse wheel changes (scrolled out
+	/// past the map's threshold, the map opens in its place), the player's forces are listed on the
+	/// left with the selected forces' buttons beside them, and the order button on the sea gives the
+	/// selection a move order.
 	/// </summary>
 	public class FleetControlGUI : ViewportGUI
 	{
