@@ -128,6 +128,8 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsFtd.MapY: return new KeyDef(KeyCode.UpArrow, KeyMod.None);
 				case KeyInputsFtd.MapZin: return new KeyDef(KeyCode.PageUp, KeyMod.None);
 				case KeyInputsFtd.MapZout: return new KeyDef(KeyCode.PageDown, KeyMod.None);
+				case KeyInputsFtd.ViewportAltitudeRateOfChangeOverride: return new KeyDef(KeyCode.PageUp, KeyMod.None);
+				case KeyInputsFtd.ViewportAltitudeRateOfChangeOverrideNegative: return new KeyDef(KeyCode.PageDown, KeyMod.None);
 				case KeyInputsFtd.MenuSelectOption: return new KeyDef(KeyCode.Return, KeyMod.None);
 				case KeyInputsFtd.Mirror: return new KeyDef(KeyCode.M, KeyMod.None);
 				case KeyInputsFtd.WorldMapMode: return new KeyDef(KeyCode.M, KeyMod.None);
