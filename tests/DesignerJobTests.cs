@@ -225,6 +225,23 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>
+		/// The interactive overlay: on the default vehicle with a material storage placed (built, so empty), out of build
+		/// mode (B), Q held half a second opens the overlay on the vehicle looked at, and its "Designer Mode", "Refill",
+		/// "Material" fill the storage to its capacity.
+		/// </summary>
+		[Fact]
+		public void Designer_QHeldOpensTheOverlayWhoseRefillFillsTheMaterial()
+		{
+			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Concat(new[]
+			{
+				Place("Material Storage", 0, 4), Ui.Key("B"), Ui.Step("SeeMaterial", "Name", "Spawn-O-Fortress", "Full", false),
+				Ui.Step("LookAtVehicle"), Ui.Key("Q", 40), Ui.GuiClick("Designer Mode"), Ui.GuiClick("Refill"), Ui.GuiClick("Material"),
+				Ui.Step("SeeMaterial", "Name", "Spawn-O-Fortress", "Full", true), GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
 		static string Place(string item, int z, int blocks)
 		{
 			return Ui.Step("BuildClick", "X", 0, "Y", 1, "Z", z, "Button", 0, "Blocks", blocks, "Item", item);
@@ -320,6 +337,25 @@ namespace Tests
 			}
 			int blocks = build.C.AllBasics.GetNumberBlocks();
 			return blocks == Blocks ? InstructionState.Done : StepFailure.Fail("after a click at " + X + "," + Y + "," + Z + " the vehicle has " + blocks + " blocks, not " + Blocks);
+		}
+	}
+
+	/// <summary>Waits until the material of the named vehicle's force is empty (Full false) or at its capacity, above 0.</summary>
+	public class SeeMaterial : UiStep
+	{
+		public string Name { get; set; } = "";
+		public bool Full { get; set; }
+		IResourcePacket _material;
+
+		protected override bool Try()
+		{
+			_material = StaticConstructablesManager.constructables.FirstOrDefault(c => c.GetName() == Name)?.GetForce().Material;
+			return _material != null && _material.Maximum > 0f && _material.Quantity == (Full ? _material.Maximum : 0f);
+		}
+
+		protected override string Describe()
+		{
+			return "no material " + (Full ? "at its capacity" : "empty") + " on " + Name + ": " + _material?.Quantity + " of " + _material?.Maximum;
 		}
 	}
 

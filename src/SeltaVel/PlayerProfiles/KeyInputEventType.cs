@@ -15,7 +15,8 @@ namespace SeltaVel.PlayerProfiles
 		/// <summary>The key came up this frame.</summary>
 		KeyUp,
 
-		Down = Pressed,
+		/// <summary>The press ends: the key came up this frame (Q read so: a short press, or one held to open the overlay).</summary>
+		Down = KeyUp,
 		DownThisFrame = Pressed,
 		OnDown = Pressed,
 		OnPressed = Pressed,

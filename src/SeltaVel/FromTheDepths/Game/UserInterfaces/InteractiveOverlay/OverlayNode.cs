@@ -236,14 +236,14 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
 
 		/// <summary>
 		/// When every slot is taken, the current child on this node's own side is moved under a new
-		/// "more..." node, and later additions go there.
+		/// "more..." node, and later additions go there; a head node (no side) moves its right child.
 		/// </summary>
 		private void PushNodeDown(OverlayNode newNode)
 		{
 			OverlayNode overlayNode = new OverlayNode();
 			overlayNode.Description = "more...";
 			NodePushingTo = overlayNode;
-			if (OurNodePosition == NodePosition.Right)
+			if (OurNodePosition == NodePosition.Right || OurNodePosition == NodePosition.None)
 			{
 				OverlayNode right = Right;
 				Right = overlayNode;
