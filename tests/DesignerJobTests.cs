@@ -146,10 +146,11 @@ namespace Tests
 		/// <summary>
 		/// The designer job from the main menu on the shipped data: "Designer Mode" opens the designer with the default
 		/// vehicle; the user builds on it (three blocks placed on top, one removed): a battery picked by a click on its tab of
-		/// the inventory (E), then a material storage by a single click on its search result; saves it from the in-game menu
-		/// under a name into the profile's folder (with both parts), loads it back, restarts the designer, saves the new
-		/// vehicle under another name to the favourites bar, whose uncategorised designs list it by that name on the map (M),
-		/// where a click on it builds a copy beside the vehicle, and returns to the main menu.
+		/// the inventory (E), which the pick closes, then a material storage by a single click on its search result, the
+		/// inventory closed with E; saves it from the in-game menu under a name into the profile's folder (with both parts),
+		/// loads it back, restarts the designer, saves the new vehicle under another name to the favourites bar, whose
+		/// uncategorised designs list it by that name on the map (M), where a click on it builds a copy beside the vehicle,
+		/// and returns to the main menu.
 		/// </summary>
 		[Fact]
 		public void DesignerMode_BuildSaveLoadRestartAndBack()
@@ -157,8 +158,8 @@ namespace Tests
 			string saved = Path.Combine("Player Profiles", "Tester", "Constructables", "My boat.blueprint");
 			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Concat(new[]
 			{
-				Ui.Key("E"), Ui.GuiClick("Propulsion"), Ui.GuiClick("Battery"), Click(0, 1, 0, 0, 4),
-				Ui.Key("E"), Ui.GuiType("", "storage"), Ui.GuiClick("Material Storage"), Ui.Key("E"),
+				Ui.Key("E"), Ui.GuiClick("Propulsion"), Ui.GuiClick("Battery"), Ui.Step("InventoryClosed"), Click(0, 1, 0, 0, 4),
+				Ui.Key("E"), Ui.GuiType("", "storage"), Ui.GuiClick("Material Storage"), Ui.Key("E"), Ui.Step("InventoryClosed"),
 				Click(1, 1, 0, 0, 5), Click(2, 1, 0, 0, 6), Click(2, 1, 0, 1, 5),
 				Ui.Event("GameMenuDesired"), Ui.Click("Designer"), Ui.Click("Save vehicle"), Ui.Click("Override and allow save"),
 				Ui.Step("TreePick", "Label", "Tester"), Ui.Type("Name your vehicle", "My boat"), Ui.Click("as My boat"), Ui.NotSee("Name your vehicle"),
@@ -320,6 +321,21 @@ namespace Tests
 			}
 			int blocks = build.C.AllBasics.GetNumberBlocks();
 			return blocks == Blocks ? InstructionState.Done : StepFailure.Fail("after a click at " + X + "," + Y + "," + Z + " the vehicle has " + blocks + " blocks, not " + Blocks);
+		}
+	}
+
+	/// <summary>Waits until the inventory is closed with build mode still on.</summary>
+	public class InventoryClosed : AbstractBootInstruction
+	{
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			if (!InventoryGUI.Instance.MenuActive && cBuild.GetSingleton().IsActive())
+			{
+				return InstructionState.Done;
+			}
+			return ++_frames < Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail("the inventory is still open");
 		}
 	}
 

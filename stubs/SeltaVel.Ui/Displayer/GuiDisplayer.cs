@@ -20,6 +20,9 @@ namespace SeltaVel.Ui.Displayer
 		/// <summary>The displayer ticks the active GUIs with the game's frame events.</summary>
 		private GuiDisplayer()
 		{
+			// UiOpen (a GUI is shown) is taken once a frame, before the player's input is read, so the key that closes
+			// a GUI is not read as a key of play in the same frame (E closing the inventory would open it again).
+			GameEvents.PrePreUpdateEvent.RegWithEvent(t => SeltaVel.Core.Constants.Get.UserInput.UiOpen = IsAnyGUIShowing());
 			GameEvents.UpdateEvent.RegWithEvent(t =>
 			{
 				if (Input.GetKeyDown(KeyCode.Escape))
