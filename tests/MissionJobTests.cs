@@ -43,14 +43,15 @@ namespace Tests
 
 		/// <summary>
 		/// F1, the key of the HUD's mission button (drawn while the cursor shows: the middle mouse button), opens the
-		/// mission's information with its objectives and score, and F1 again closes it; the HUD draws beside it without throwing.
+		/// mission's information with its objectives and score, and Escape closes it (while it is shown the HUD draws none of
+		/// its buttons, HUD.cs:286); the HUD draws beside it without throwing.
 		/// </summary>
 		[Fact]
-		public void StoryMission_F1OpensTheMissionsInformationAndClosesIt()
+		public void StoryMission_F1OpensTheMissionsInformationAndEscapeClosesIt()
 		{
 			GameRun run = GameRun.Script(Frames, ToLoadout.Concat(new[] {
 				Ui.Click("Launch mission"), Ui.Frames(100), Ui.Key("Mouse2"), Ui.Key("F1"), Ui.See("Total score"), Ui.Frames(20),
-				Ui.Key("F1"), Ui.NotSee("Total score"), GameRun.Step("CloseGame") }).ToArray());
+				Ui.Escape(), Ui.NotSee("Total score"), GameRun.Step("CloseGame") }).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
 		}
