@@ -10,6 +10,7 @@ using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
+using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Battle;
@@ -154,8 +155,9 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// New adventure: the name box cancelled once, then named; the raft comes in and the adventure plays past its
-		/// first minute (the avatar, charged by the raft's heart stone, lives, so no debrief stops the time); "Save
+		/// New adventure: the name box cancelled once, then named; the raft comes in, Q at its chair seats the avatar, W
+		/// drives the raft and Space leaves the chair for its exit point; the adventure plays past its first minute (the
+		/// avatar, charged by the raft's heart stone, lives, so no debrief stops the time); "Save
 		/// progress" from the in-game menu; back to the main menu; loaded from "Load Adventure" (its one slot is the one
 		/// selected, so one click loads it).
 		/// </summary>
@@ -165,17 +167,71 @@ namespace Tests
 			GameRun run = GameRun.Script(2 * Frames, Steps(NewProfile, new[]
 			{
 				Ui.Click("Singleplayer"), Ui.Click("New Adventure"), CancelPopup.Step(), Ui.Click("New Adventure"),
-				Ui.Type("Name your adventure", "Sea trip"), Ui.Click("Adventure name:"), Ui.Frames(5200),
+				Ui.Type("Name your adventure", "Sea trip"), Ui.Click("Adventure name:"), Ui.Frames(300), Ui.Step("LookAtChair"), Ui.Key("Q"),
+				Ui.Step("InChair", "MaxFrames", 10), Ui.Key("W", 100), Ui.Key("Space"), Ui.Step("InChair", "Seated", false, "MaxFrames", 10), Ui.Frames(4700),
 				Ui.Event("GameMenuDesired"), Ui.Click("Save progress"), Ui.Click("Ok"),
 				Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
 				Ui.Click("Singleplayer"), Ui.Click("Load Adventure"), Ui.Click("Sea trip"), Ui.Frames(120),
 				Ui.Event("GameMenuDesired"), Ui.See("Save progress"), GameRun.Step("CloseGame")
 			}));
 			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Avatar: out of the chair, at its exit point", run.Output);
 			string slot = Directory.GetDirectories(Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "Adventure Mode Saves", Planet)).Single();
 			JObject state = JObject.Parse(File.ReadAllText(Path.Combine(slot, "state.state")));
 			Assert.StartsWith("Sea trip", (string)state["Header"]["Name"]["ScrapableEnglish"]);
 			Assert.True((float)state["Adventure"]["TimeInWarpPlane"] > 60f, state["Adventure"].ToString());
+		}
+	}
+
+	/// <summary>Turns the player's view onto the nearest chair of the player's team once there is one, as moving the mouse does.</summary>
+	public class LookAtChair : UiStep
+	{
+		protected override bool Try()
+		{
+			Chair chair = InChair.Nearest();
+			if (chair == null)
+			{
+				return false;
+			}
+			ClientInterface.GetInterface().Get_I_All_Movement().GetCamTransform().LookAt(chair.GameWorldPosition);
+			CameraManager.GetSingleton().TransformToMove.LookAt(chair.GameWorldPosition);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no chair to look at";
+		}
+	}
+
+	/// <summary>Waits until the avatar sits in a chair (Seated) or stands at the exit point of the nearest chair, and prints which.</summary>
+	public class InChair : UiStep
+	{
+		public bool Seated { get; set; } = true;
+
+		internal static Chair Nearest()
+		{
+			Vector3 avatar = ClientInterface.GetInterface().Get_I_All_Movement().GetRootTransform().position;
+			return StaticConstructablesManager.constructables.Where(c => c.GetTeam() == GAME_STATE.MyTeam).SelectMany(c => c.iBlockTypeStorage.ChairStore.Blocks)
+				.OrderBy(c => (c.GameWorldPosition - avatar).sqrMagnitude).FirstOrDefault();
+		}
+
+		protected override bool Try()
+		{
+			I_world_cMovement movement = ClientInterface.GetInterface().Get_I_world_cMovement();
+			Chair chair = Nearest();
+			float fromExit = chair == null ? float.MaxValue : (ClientInterface.GetInterface().Get_I_All_Movement().GetRootTransform().position - chair.GlobalPositionOfExitPoint()).magnitude;
+			if (movement.IsInChair() != Seated || (!Seated && fromExit > 0.5f))
+			{
+				return false;
+			}
+			AdvLogger.LogInfo(Seated ? "Avatar: seated" : "Avatar: out of the chair, at its exit point", LogOptions.ConsoleText);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return Seated ? "the avatar is not seated" : "the avatar is not at the chair's exit point";
 		}
 	}
 

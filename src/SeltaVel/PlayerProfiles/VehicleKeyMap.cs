@@ -11,7 +11,8 @@ namespace SeltaVel.PlayerProfiles
 
 		/// <summary>
 		/// Default keys. The game's texts name only the control keys TGYHUJIKOL and the arrow keys
-		/// (the Num* and arrow inputs); nothing in the code gives the others: they are chosen here.
+		/// (the Num* and arrow inputs); nothing in the code gives the others: they are chosen here. Up, Ascend and
+		/// FortressUp are LeftShift, against Down's LeftControl: Space leaves the chair.
 		/// </summary>
 		public override KeyDef GetDefault(KeyInputsForVehicles input)
 		{
@@ -21,7 +22,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsForVehicles.Backwards: return new KeyDef(KeyCode.S, KeyMod.None);
 				case KeyInputsForVehicles.Left: return new KeyDef(KeyCode.A, KeyMod.None);
 				case KeyInputsForVehicles.Right: return new KeyDef(KeyCode.D, KeyMod.None);
-				case KeyInputsForVehicles.Up: return new KeyDef(KeyCode.Space, KeyMod.None);
+				case KeyInputsForVehicles.Up: return new KeyDef(KeyCode.LeftShift, KeyMod.None);
 				case KeyInputsForVehicles.Down: return new KeyDef(KeyCode.LeftControl, KeyMod.None);
 				case KeyInputsForVehicles.YawLeft: return new KeyDef(KeyCode.A, KeyMod.None);
 				case KeyInputsForVehicles.YawRight: return new KeyDef(KeyCode.D, KeyMod.None);
@@ -29,7 +30,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsForVehicles.RollRight: return new KeyDef(KeyCode.E, KeyMod.None);
 				case KeyInputsForVehicles.StrafeLeft: return new KeyDef(KeyCode.Z, KeyMod.None);
 				case KeyInputsForVehicles.StrafeRight: return new KeyDef(KeyCode.X, KeyMod.None);
-				case KeyInputsForVehicles.Ascend: return new KeyDef(KeyCode.Space, KeyMod.None);
+				case KeyInputsForVehicles.Ascend: return new KeyDef(KeyCode.LeftShift, KeyMod.None);
 				case KeyInputsForVehicles.Descend: return new KeyDef(KeyCode.LeftControl, KeyMod.None);
 				case KeyInputsForVehicles.Accelerate: return new KeyDef(KeyCode.W, KeyMod.None);
 				case KeyInputsForVehicles.Decelerate: return new KeyDef(KeyCode.S, KeyMod.None);
@@ -72,7 +73,7 @@ namespace SeltaVel.PlayerProfiles
 				case KeyInputsForVehicles.FortressRight: return new KeyDef(KeyCode.D, KeyMod.None);
 				case KeyInputsForVehicles.FortressMoveLeft: return new KeyDef(KeyCode.Z, KeyMod.None);
 				case KeyInputsForVehicles.FortressMoveRight: return new KeyDef(KeyCode.X, KeyMod.None);
-				case KeyInputsForVehicles.FortressUp: return new KeyDef(KeyCode.Space, KeyMod.None);
+				case KeyInputsForVehicles.FortressUp: return new KeyDef(KeyCode.LeftShift, KeyMod.None);
 				case KeyInputsForVehicles.FortressDown: return new KeyDef(KeyCode.LeftControl, KeyMod.None);
 				case KeyInputsForVehicles.WaterForwardW: return new KeyDef(KeyCode.W, KeyMod.None);
 				case KeyInputsForVehicles.WaterBackS: return new KeyDef(KeyCode.S, KeyMod.None);

@@ -98,8 +98,16 @@ namespace SeltaVel.Ftd.Avatar.Movement
 			_direction = v;
 		}
 
+		/// <summary>
+		/// The jump key's press (not a hold carried in) while the camera is on the avatar leaves its chair, as the
+		/// chair's tip says ("Press SPACE to jump out of the chair").
+		/// </summary>
 		public void SetJump(bool b)
 		{
+			if (b && !_jump && InputMovesAvatar && IsInChair())
+			{
+				ExitChair(TheChair());
+			}
 			_jump = b;
 		}
 
