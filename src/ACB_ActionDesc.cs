@@ -1516,7 +1516,7 @@ public class ACB_ActionDesc : ACB_DataDesc<ACB_ActionDesc, ACB_ActionsCategory>
         CreateNew(ACB_ActionType.Wheels_SetSpringLengthTo, WheelsCategory, "Set spring length", "set wheels spring length to [value]", PhysicUnits.Meters,
             (TheBlock, TheACB) =>
             {
-                (TheBlock as DriveWheel).TheWheelData.SpringMaximumForce.Us = (float) TheACB.ActionValue;
+                (TheBlock as DriveWheel).TheWheelData.SpringLength.Us = (float) TheACB.ActionValue;
             }, new Vector4d(0, 3, 1, 2),
             "Set wheels spring length");
         CreateNew(ACB_ActionType.Wheels_SetForwardFrictionTo, WheelsCategory, "Set forward friction", "set wheels forward friction to [value]", PhysicUnits.None,
