@@ -58,8 +58,10 @@ public class ACB_ActionsCategoryDesc : ACB_DataDesc<ACB_ActionsCategoryDesc, ACB
         // The actions category shares the sub-category's name, and each new one starts with the
         // NONE action.
         TheCorrespondingActionsCategory = ACB_Category<ACB_ActionsCategory>.GetOrCreate(InitSubCategoryName);
+        bool isNewActionsCategory = TheCorrespondingActionsCategory.TheCorrespondingSubCategoryDesc == null;
         TheCorrespondingActionsCategory.TheCorrespondingSubCategoryDesc = this;
-        TheCorrespondingActionsCategory.AddDataDesc(ACB_ActionDesc.NONE);
+        if (isNewActionsCategory)
+            TheCorrespondingActionsCategory.AddDataDesc(ACB_ActionDesc.NONE);
     }
 
     private static int m_NextUniqueId = 0;
