@@ -663,7 +663,7 @@ public class ACB_ConditionDesc : ACB_DataDesc<ACB_ConditionDesc, ACB_ConditionsC
 
     /// <summary>
     /// ConditionValue holds a Depreciated.ControlType code taken from the yaw toggles. Left reads
-    /// the SetYaw input and right reads YawRight. Any other value, including -1 for "none", is true
+    /// the YawLeft input and right reads YawRight. Any other value, including -1 for "none", is true
     /// only when neither input is positive.
     /// </summary>
     public static bool GetYawControl(ControlBlock TheACB)
@@ -671,11 +671,11 @@ public class ACB_ConditionDesc : ACB_DataDesc<ACB_ConditionDesc, ACB_ConditionsC
         switch ((Depreciated.ControlType)(int)TheACB.ConditionValue)
         {
         case Depreciated.ControlType.Left:
-            return TheACB.MainConstruct.ControlsRestricted.Last.GetInput(ControlType.SetYaw) > 0f;
+            return TheACB.MainConstruct.ControlsRestricted.Last.GetInput(ControlType.YawLeft) > 0f;
         case Depreciated.ControlType.Right:
             return TheACB.MainConstruct.ControlsRestricted.Last.GetInput(ControlType.YawRight) > 0f;
         default:
-            return TheACB.MainConstruct.ControlsRestricted.Last.GetInput(ControlType.SetYaw) <= 0f && TheACB.MainConstruct.ControlsRestricted.Last.GetInput(ControlType.YawRight) <= 0f;
+            return TheACB.MainConstruct.ControlsRestricted.Last.GetInput(ControlType.YawLeft) <= 0f && TheACB.MainConstruct.ControlsRestricted.Last.GetInput(ControlType.YawRight) <= 0f;
         }
     }
 
