@@ -69,7 +69,7 @@ public class ACB_ConditionValue : ACB_DataValue<ACB_ConditionDesc, ACB_Condition
                 var indexClosingBracket = ret.IndexOf("]", indexStartProprocessor);
                 // A marker with no "]" returns an error text instead of the description.
                 if (indexClosingBracket < 0) return _locFile.Get("Return_NoClosure", "ERROR: no closure for the 'inverted' keyword");
-                var separator = ret.IndexOf(":", indexStartProprocessor);
+                var separator = ret.IndexOf(":", indexStartProprocessor, indexClosingBracket - indexStartProprocessor);
                 var result = string.Empty;
                 if ((bool)IsInverted)
                     result = ret.Substring(indexStartProprocessor + "[inverted?".Length, (separator < 0 ? indexClosingBracket : separator) - (indexStartProprocessor + "[inverted?".Length));
@@ -78,7 +78,7 @@ public class ACB_ConditionValue : ACB_DataValue<ACB_ConditionDesc, ACB_Condition
                 // When the result is empty one extra character after "]" is also removed, which
                 // swallows a following space. Replace acts on every copy of that marker text, but
                 // only the first marker is handled.
-                ret = ret.Replace(ret.Substring(indexStartProprocessor, indexClosingBracket - indexStartProprocessor + (string.IsNullOrEmpty(result) ? 2 : 1)), result);
+                ret = ret.Replace(ret.Substring(indexStartProprocessor, indexClosingBracket - indexStartProprocessor + (string.IsNullOrEmpty(result) && indexClosingBracket + 1 < ret.Length ? 2 : 1)), result);
             }
             return ret;
         }
