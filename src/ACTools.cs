@@ -3,6 +3,7 @@ using SeltaVel.Core.Types;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Types.Helpful;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
@@ -62,7 +63,7 @@ public static class ACTools
             for (int i = 0; i < args.Length; i++)
             {
                 string[] data = args[i].Split('=');
-                summary.Add(data[0][0], float.Parse(data[1]));
+                summary.Add(data[0][0], float.Parse(data[1], CultureInfo.InvariantCulture));
             }
         }
         return summary;
