@@ -53,8 +53,8 @@ public class AIAimPointSelection : AICard
 		int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.DelimiterStage);
 		if (num >= 1)
 		{
-			// Any stored data at all resets the type to random, whatever value was saved.
-			Data.AimPointType.Us = enumAimpointSelection.random;
+			// The first stored element holds the aim point type.
+			Data.AimPointType.Us = (enumAimpointSelection)(int)v.GetNextFloat();
 		}
 		if (num >= 2)
 		{
