@@ -273,7 +273,7 @@ public class AIFailsafe : AIComponent
 		}
 		// Height range over the flight time; clear when the whole arc stays above or below the
 		// sphere.
-		Vector2 minMaxOnInterval = QuadraticEquation.GetMinMaxOnInterval(gravity.y, initialProjectileVelocity.y, firePostPosition.y - globalCentre.y, 0f, flightTime);
+		Vector2 minMaxOnInterval = QuadraticEquation.GetMinMaxOnInterval(0.5f * gravity.y, initialProjectileVelocity.y, firePostPosition.y - globalCentre.y, 0f, flightTime);
 		if (minMaxOnInterval.y <= -num || minMaxOnInterval.x >= num)
 		{
 			return true;
