@@ -90,6 +90,7 @@ public class AITargetManager : IAiTargetManager, IAiTargetGetter
     ICollection<TargetObject> values = this._dictionaryOfTargetsAndScores.Values;
     // Culls before selection, so a removed target cannot become primary.
     this.CullOldTargets(values);
+    values = this._dictionaryOfTargetsAndScores.Values;
     if (this._node.TargetPrioritisationType == enumTargetPrioritisation.off)
       this.UnrankedTargetSelection(values);
     else
