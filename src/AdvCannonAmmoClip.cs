@@ -97,13 +97,6 @@ public class AdvCannonAmmoClip : AdvCannonComponent
         var num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.ListSeporator);
         for (var i = 0; i < num; i++)
             Data.ShellsToLoad.Add(v.GetNextInt());
-        var shift = 0;
-        // The saved ids are repeated cyclically until the list reaches 100 entries. For example, 3
-        // saved ids give 3 + 97 = 100 entries, with the pattern repeating. Loading stops once the
-        // rack is full.
-        if (Data.ShellsToLoad.Count > 0)
-            for (var j = num; j < 100; j++)
-                Data.ShellsToLoad.Add(Data.ShellsToLoad.Us[shift++]);
     }
 
     /// <summary>
