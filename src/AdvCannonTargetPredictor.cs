@@ -44,6 +44,7 @@ public class AdvCannonTargetPredictor : AdvCannonComponent
 
     private void LateVisualiseLine()
     {
+        if (trajectoryViewer == null) return;
         // The line is drawn only while the cannon has updated within the last 3 seconds.
         if (LinkedUp && Node.GoverningBlock.lastUpdate.Since < 3f)
         {
