@@ -41,7 +41,7 @@ public abstract class AiTrackerComponent : AiDetectionComponent
 	{
 		// The short circuit means DetectionChance only runs after a passing track check. TO.C is
 		// cast to MainConstruct and may give null for other targetable types.
-		return CheckTrack(TO) && DetectionChance(TO.C as MainConstruct).WorthAdding;
+		return CheckTrack(TO) && TO.C.GetTargetableType() == enumTargetableType.Constructable && DetectionChance(TO.C as MainConstruct).WorthAdding;
 	}
 
 	/// <summary>
