@@ -36,9 +36,9 @@ public class CSave
         {
             blocks.Sort();
         }
-        // Arrays are sized by the full alive-and-dead count, while the list drops null and deleted
+        // Arrays are sized by the filtered list, which drops null and deleted
         // entries.
-        int count = C.AllBasics.AliveAndDead.Count;
+        int count = blocks.Count;
 
         Vector3[] blp = new Vector3[count];
         Quaternion[] blr = new Quaternion[count];
