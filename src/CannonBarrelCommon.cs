@@ -155,7 +155,7 @@ public class CannonBarrelCommon : CannonComponent
         // value.
         float value = (Node.BombChuteAttached ? ((float)Node.GoverningBlock.CramData.BombChuteInaccuracy) : Node.Stats.Inaccuracy);
         tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Inaccuracy", "Inaccuracy: <<{0}°>>", Rounding.R2(value))), Position.Header);
-        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Recoil", "Recoil: <<{0}>>", Rounding.R0(CramConstants.Recoil(num6) * Node.Stats.BarrelRecoilMultiplier))), Position.Header);
+        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Recoil", "Recoil: <<{0}>>", Rounding.R0(num6 * Node.Stats.BarrelRecoilMultiplier))), Position.Header);
         tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ShellSpeed", "Shell speed: <<{0}m/s>>", Rounding.R1(Node.Stats.GetMuzzleVelocity()))), Position.Header);
         tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_BarrelRotationSpeed", "Barrel rotation speed: <<{0}°/s>>", Rounding.R2(Node.Stats.BarrelMoveSpeed))), Position.Header);
         tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_MaxBarrelElevation", "Max barrel elevation: <<{0}°>>", Rounding.R0(Node.GoverningBlock.MaxElevation))), Position.Header);
