@@ -569,11 +569,11 @@ public class CannonFiringPiece : ConstructableWeapon, IGoverningBlock<CramNode>,
         // RPCRequest_SyncroniseBlock, and clients play the flash through SyncroniseUpdate.
         if (Net.NetworkType == NetworkType.Client || !IsAlive) return;
 
-        // The check on a missing or dead barrel exit is not followed by a return, so the chain
-        // below still runs for the same FiredMunitionReturn.
+        // A missing or dead barrel exit stops the shot before the chain below runs.
         if (Node.BarrelExit == null || !Node.BarrelExit.IsAlive)
         {
             FMR.CantFire(CantFireReason.CantAim);
+            return;
         }
 
         if (!canAim && !FMR.ForceFire)
