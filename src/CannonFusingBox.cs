@@ -61,7 +61,7 @@ public class CannonFusingBox : CannonComponent
 		// from being read as fuse settings.
 		v.FindDelimiterAndSpoolToIt();
 		// Shorter saved blocks leave the defaults in place rather than reading past the end.
-		if (v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot() >= 10)
+		if (v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot() >= 12)
 		{
 			FusingData.UseLowAltitude.Us = v.GetNextBool();
 			FusingData.UseHighAltitude.Us = v.GetNextBool();
