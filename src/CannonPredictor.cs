@@ -47,6 +47,10 @@ public class CannonPredictor : CannonComponent
 	/// </summary>
 	public void LateVisualise()
 	{
+		if (trajectoryViewer == null)
+		{
+			return;
+		}
 		// Needs a linked node, a barrel exit and an active governing block before the trajectory
 		// can be drawn.
 		if (base.LinkedUp && (bool)base.Node.BarrelExit && !base.Node.GoverningBlock.notInUse)
