@@ -264,7 +264,7 @@ public class Channel
                 mainConstruct = null;
                 // A w of -1 means the block lies on the main construct rather than on a
                 // subconstruct.
-                if (Data.Spawner.Us.w >= 0)
+                if (Data.Spawner.Us.w >= 0 && Data.Spawner.Us.w < _containerBlock.MainConstruct.AllSubConstructsPerIndex.Count)
                     subConstruct = _containerBlock.MainConstruct.AllSubConstructsPerIndex[Data.Spawner.Us.w];
                 SubvehicleSpawner subvehicleSpawner = null;
                 if (subConstruct != null)
