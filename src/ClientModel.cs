@@ -21,7 +21,7 @@ public class ClientModel : MonoBehaviour
          
         // The current transform is passed in as the present state so the interpolator can blend it
         // toward the received states.
-        SeltaVel.Core.Networking.State s = new SeltaVel.Core.Networking.State(new Vector3[] { transform.position }, new Quaternion[] { transform.rotation }, Network.time);
+        SeltaVel.Core.Networking.State s = new SeltaVel.Core.Networking.State(new Vector3[] { transform.position }, new Quaternion[] { transform.rotation }, Time.time);
         SeltaVel.Core.Networking.State r = NI.CalculateStateNow(s);
         transform.position = r.v[0];
         transform.rotation = r.r[0];
