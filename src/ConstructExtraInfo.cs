@@ -86,7 +86,7 @@ public class ConstructExtraInfo : AllConstructModule, IExtraInfo, IExtraInfoRest
       return;
     foreach (Block B in Bs)
     {
-      if (!B.item.AttachDirections.IsAll)
+      if (B != null && !B.item.AttachDirections.IsAll)
         B.IdSet.IgnoreFacesRestriction.Us = true;
     }
   }
@@ -124,7 +124,10 @@ public class ConstructExtraInfo : AllConstructModule, IExtraInfo, IExtraInfoRest
           ExtraInfoArrayReadPackage.DataArray[index2] = this.bEI[index1 + index2];
         int num3 = index1 + num2;
         if (num1 < this._construct.AllBasics.AliveAndDead.Count)
-          this._construct.AllBasics.AliveAndDead[num1].SetExtraInfo(new ExtraInfoArrayReadPackage(num2));
+        {
+          if (this._construct.AllBasics.AliveAndDead[num1] != null)
+            this._construct.AllBasics.AliveAndDead[num1].SetExtraInfo(new ExtraInfoArrayReadPackage(num2));
+        }
         else
           AdvLogger.LogError(string.Format("Cannot give extra info for block |{0} because only contains {1} blocks. Probably because some blocks were not loaded correctly (duplicate positions) so things were thrown out of order.", (object) num1, (object) this._construct.AllBasics.AliveAndDead.Count), LogOptions.All);
         index1 = num3;
