@@ -250,7 +250,8 @@ public class ConsumablesModule : ResourceLevelAbstract, IConsumablesManager
         }
 		
         var extra = delta - Quantity;
-        Take((float) (delta - extra));
+        Quantity = 0;
+        Redistribute();
 		
         return (float) extra;
     }
