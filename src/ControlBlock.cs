@@ -1213,7 +1213,8 @@ public class ControlBlock : BlockWithControl, IOrderedBlock
                 Data.IsEnabled.Us = v.GetNextBool();
                 Data.AffectDelay.Us = v.GetNextFloat();
                 Data.AffectRange.Us = v.GetNextInt();
-                Data.MinActivationInterval.Us = v.GetNextFloat();
+                if (numOfExpectedSquareExtraInfo >= 5)
+                    Data.MinActivationInterval.Us = v.GetNextFloat();
             }
         }
 
@@ -1292,9 +1293,9 @@ public class ControlBlock : BlockWithControl, IOrderedBlock
             }
             else if (61 == this.TheConditionConfiguration.DataTypeId.Us)
             {
-                // The cache is marked as done here, but m_IsCheckResultOK keeps the value set at
-                // the frame reset.
+                // The result is cached for the rest of the frame, like any other check.
                 m_IsAlreadyChecked = true;
+                m_IsCheckResultOK = _userAskedForExecution;
                 return _userAskedForExecution;
             }
             return false;
