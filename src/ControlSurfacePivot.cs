@@ -176,7 +176,7 @@ public class ControlSurfacePivot : BlockWithControlAndGovernedVariable, IGoverni
 			{
 				// Deflection of 1 stands for 45 degrees, so sin(2 * 45 degrees) = 1 gives the peak
 				// multiplier of 40; the result is cached until the deflection changes.
-				_forceMultiplier = Mathf.Sin((float)Math.PI / 180f * (2f * current)) * FORCE_MULTIPLIER_COEF;
+				_forceMultiplier = Mathf.Sin((float)Math.PI / 180f * (2f * current * 45f)) * FORCE_MULTIPLIER_COEF;
 				_angle = current;
 			}
 			// Force grows linearly with forward speed and turns negative when the craft moves
