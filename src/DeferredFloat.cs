@@ -78,8 +78,13 @@ public class DeferredFloat : AbstractDeferredFloat
             AdvLogger.LogError("Trying to add a NaN to the deferred float");
         else if (float.IsInfinity(valueToAdd))
             AdvLogger.LogError("Trying to add a Infinity to the deferred float");
-        else if (_current  + valueToAdd < 0)
-            _current = 0;
+        else if (Current + valueToAdd < 0)
+        {
+            if (_MC != null)
+                _current = 0;
+            else
+                Value = 0;
+        }
         else
         {
             if (_MC != null)
