@@ -88,6 +88,7 @@ public class FleetCurrentPositionalInfo : I_fleetCurrentPosition, I_fleetPositio
     public void SetWorldPosition(Vector3 p)
     {
         _globalPosition.Position = p;
+        GetMapCoords();
     }
 
     public void SetWorldRotation(Quaternion r)
