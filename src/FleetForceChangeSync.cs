@@ -617,7 +617,7 @@ public class FleetForceChangeSync
         {
             Coms.AddRpc(new RpcRequest(delegate(NetworkView n)
             {
-                MixedDirectionRpcs.FuelEnginePriority(n, f, priority);
+                MixedDirectionRpcs.SteamEnginePriority(n, f, priority);
             }));
             return;
         }
@@ -630,7 +630,7 @@ public class FleetForceChangeSync
         {
             Coms.AddRpc(new RpcRequest(delegate(NetworkView n)
             {
-                MixedDirectionRpcs.FuelEnginePriority(n, f, priority);
+                MixedDirectionRpcs.SteamEnginePriority(n, f, priority);
             }));
         }
         f.ZENLELIX.SteamEnginePriority = priority;
