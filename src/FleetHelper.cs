@@ -28,7 +28,7 @@ public static class FleetHelper
 			}
 			else
 			{
-				if (f.GetFleetType() != fleetType)
+				if (f.GetFleetType() != enumFleetType.unknown && f.GetFleetType() != fleetType)
 				{
 					return enumFleetMergeRequestReturn.MixedMovementTypes;
 				}
@@ -233,9 +233,9 @@ public static class FleetHelper
 		    return enumFleetMergeRequestReturn.GameStateStoppingIt;
 		}
 		
-		// AreAllForcesInSameFleet returns true for an empty list, so an empty selection reaches
-		// selectedForces[0] here.
-		if (AreAllForcesInSameFleet(selectedForces) && selectedForces[0].Fleet.ForceCount == selectedForces.Count)
+		// AreAllForcesInSameFleet returns true for an empty list, so an empty selection is
+		// reported as AllreadyMerged before selectedForces[0] is reached.
+		if (selectedForces.Count == 0 || (AreAllForcesInSameFleet(selectedForces) && selectedForces[0].Fleet.ForceCount == selectedForces.Count))
 		{
 			return enumFleetMergeRequestReturn.AllreadyMerged;
 		}
