@@ -19,9 +19,13 @@ public static class FtDStlWrapper
     FtDStlWrapper.AddFromConstruct(C, meshFilters);
     List<AllConstruct> allConstructList = new List<AllConstruct>();
     // The list includes the main construct itself, and the main construct was already added above,
-    // so its meshes appear twice in the output.
+    // so it is skipped here.
     C.AllBasicsRestricted.GetAllConstructsBelowUsAndIncludingUs(allConstructList);
-    allConstructList.ForEach((Action<AllConstruct>) (t => FtDStlWrapper.AddFromConstruct(t, meshFilters)));
+    allConstructList.ForEach((Action<AllConstruct>) (t =>
+    {
+      if (!object.ReferenceEquals((object) t, (object) C))
+        FtDStlWrapper.AddFromConstruct(t, meshFilters);
+    }));
     STL.ExportText(meshFilters.ToArray(), path);
   }
 
