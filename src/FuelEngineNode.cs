@@ -118,7 +118,7 @@ public class FuelEngineNode : GovernedNode<EngineModelBlock>
 
         // Between full calculations the last tick's fuel figure is reported again, so fuel keeps
         // being charged on the skipped frames.
-        if (FramesSinceCalc < CalcEveryNFrame)
+        if (FramesSinceCalc < CalcEveryNFrame - 1)
         {
             FramesSinceCalc++;
 
@@ -161,7 +161,7 @@ public class FuelEngineNode : GovernedNode<EngineModelBlock>
         // the allocation ratio.
         if (this.PowerCreator.FuelAllocated < this.PowerCreator.MaxFuelUse * GameTimer.Instance.FixedDeltaTimeCache)
         {
-            this.RelativeRpm *= this.PowerCreator.FuelAllocated / this.PowerCreator.MaxFuelUse;
+            this.RelativeRpm *= this.PowerCreator.FuelAllocated / (this.PowerCreator.MaxFuelUse * GameTimer.Instance.FixedDeltaTimeCache);
         }
 
         float floatLookupPos = GetFloatLookupPositionForRpm(this.PowerCreator.RequestMinFuelPrio, (this.RelativeRpm));
