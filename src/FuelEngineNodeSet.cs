@@ -146,7 +146,7 @@ public class FuelEngineNodeSet : GovernedSetManager<FuelEngineNode, FuelEngineFe
             }
 
             //Lookup values are now populated in all nodes, so the stable power cache can be cleared
-            if (maxDemandToPrecalc == 101 && priorityToPrecalc == PrioritiesUsed.Min)
+            if (maxDemandToPrecalc == 101 && priorityToPrecalc == PrioritiesUsed.Max)
             {
                 foreach (var node in Nodes)
                 {
