@@ -103,9 +103,12 @@ public class FuelRefineryStill : Block, IGoverningBlock<FuelRefineryNode>
     {
         // Being more than 1 below sea level stops refining for this step, but the warning message
         // is only shown to the local team.
-        if (GameWorldPosition[1] < -1f && MainConstruct.GetTeam() == GAME_STATE.MyTeam)
+        if (GameWorldPosition[1] < -1f)
         {
-            InfoStore.Add(_locFile.Get("String_OilRefineryIsUnderwater", "Refinery is underwater and has turned off!"));
+            if (MainConstruct.GetTeam() == GAME_STATE.MyTeam)
+            {
+                InfoStore.Add(_locFile.Get("String_OilRefineryIsUnderwater", "Refinery is underwater and has turned off!"));
+            }
             return;
         }
         // Refining needs a minimum stock of material in the force store, not just enough for one
