@@ -306,7 +306,7 @@ using Object = UnityEngine.Object;
             }
 
             // Applying text anchor.
-            _textMesh.anchor = (TextAnchor)((int)newValue * 3 + (int)HoloData.TextHorizontalAlignment.Us);
+            _textMesh.anchor = (TextAnchor)((int)newValue * 3 + (int)(HoloData.IsTextMirrored ? (TextAlignment)(2 - (int)HoloData.TextHorizontalAlignment.Us) : HoloData.TextHorizontalAlignment.Us));
         }
 
         /// <summary>
