@@ -266,6 +266,8 @@ public class IconCapture : MonoBehaviour
             File.WriteAllBytes("C://FTDICONS// " +_objectGuid + ".png", tex2D.EncodeToPNG());
         }
 
+        Destroy(tex2D);
+
         
     }
     
