@@ -134,7 +134,7 @@ public class JetGenerator : JetComponent
 		powerCreator.PotentialMaximumPower = this.MaxOutputPerSec * num2;
 		// Worked out before the above-water scaling, so fuel per power stays the same whatever the
 		// submersion.
-		powerCreator.FuelUsedPerPower = ((powerCreator.PotentialMaximumPower == 0f) ? 0f : (num2 * this.Node.MaxThrustForGenerator / powerCreator.PotentialMaximumPower));
+		powerCreator.FuelUsedPerPower = ((powerCreator.PotentialMaximumPower == 0f) ? 0f : (num2 * num / powerCreator.PotentialMaximumPower));
 		// A partly submerged engine gives proportionally less power.
 		powerCreator.PotentialMaximumPower *= this.Node.FractionAboveWater;
 	}
@@ -158,10 +158,10 @@ public class JetGenerator : JetComponent
 			this.FuelPerSec = 0f;
 			return;
 		}
-		// PotentialMaximumPower has already been scaled by FractionAboveWater in Estimate, and
-		// that factor is applied again here in the divisor.
-		float num = Mathf.Clamp01(this.PowerCreator.PowerToCreate / (this.PowerCreator.PotentialMaximumPower * this.Node.FractionAboveWater));
-		float num2 = Mathf.Clamp01(this.PowerCreator.FuelAllocated / this.Node.MaxFuelForGenerator);
+		// PotentialMaximumPower has already been scaled by FractionAboveWater in Estimate, so
+		// that factor is not applied again here.
+		float num = Mathf.Clamp01(this.PowerCreator.PowerToCreate / this.PowerCreator.PotentialMaximumPower);
+		float num2 = Mathf.Clamp01(this.PowerCreator.FuelAllocated / (this.Node.MaxFuelForGenerator * GameTimer.Instance.FixedDeltaTimeCache));
 		float num3 = Mathf.Min(num, num2);
 		this.Output = this.PowerCreator.PotentialMaximumPower * num3;
 		this.FuelPerSec = this.Node.MaxFuelForGenerator * num3;
