@@ -65,10 +65,10 @@ public class LaserCombinerNode : GovernedNode<LaserCombiner>
 
 	public override void AfterSendingOutFeelers()
 	{
-		// The lists are floats, so with no optics this is 0/0 and gives NaN, which Min passes on.
+		// With no optics the spread is taken as 0, which gives the minimum arc.
 		// Example: 1 steering of 4 optics gives spread 1 and arc multiplier × max(20/6, 300/8) =
 		// 37.5.
-		var spread = Mathf.Min (1f, ((4f * steeringOptics.Count) / allOptics.Count));
+		var spread = allOptics.Count == 0 ? 0f : Mathf.Min (1f, ((4f * steeringOptics.Count) / allOptics.Count));
 		FieldOfFire = LaserConstants.CombinerFieldOfFireMultiplier * Mathf.Max (20f/(2+allOptics.Count), (300 * spread) / (4 + allOptics.Count));
 
 		if (colorer != null) {
