@@ -201,7 +201,7 @@ public class LaserMultipurpose : Block, IGoverningBlock<LaserNode>, IHasLaser, I
 	protected override void AppendToolTip(ProTip tip)
 	{
 		var width = 500;
-		tip.SetSpecial_Name(_locFile.Format("SpecialName", "{0} <color=white>{1}</color>", Name, IdSet.ParseName()), Node.Regulator ? _locFile.Get("SpecialDescriptionRegulator", "Regulator attached, shots use a percentage of maximum cavity energy", true) : _locFile.Get("SpecialDescriptionNoRegulator", "No regulator, shots use a percentage of current cavity energy", true));
+		tip.SetSpecial_Name(_locFile.Format("SpecialName", "{0} <color=white>{1}</color>", Name, IdSet.ParseName()), Node != null && Node.Regulator ? _locFile.Get("SpecialDescriptionRegulator", "Regulator attached, shots use a percentage of maximum cavity energy", true) : _locFile.Get("SpecialDescriptionNoRegulator", "No regulator, shots use a percentage of current cavity energy", true));
 		AppendCavityStatsWithFirepower(tip, width);
 		tip.SetSpecial_Interaction(_locFile.Get("Tip_QToSeeLaserStats", "Press <<Q>> for laser system stats", true));
 	}
