@@ -16,6 +16,10 @@ public class LeaderBoardEntryGetter
 
 	private CallResult<LeaderboardScoresDownloaded_t> _leaderboardScoresDownloaded;
 
+	private CallResult<LeaderboardScoresDownloaded_t> _leaderboardAroundUserDownloaded;
+
+	private int _pendingDownloads;
+
 	private SteamLeaderboard_t _leaderboardHandle;
 
 	public string LeaderboardIdentifier { get; set; }
@@ -55,6 +59,7 @@ public class LeaderBoardEntryGetter
 		{
 			this._leaderboardFindResult = new CallResult<LeaderboardFindResult_t>(new CallResult<LeaderboardFindResult_t>.APIDispatchDelegate(this.OnLeaderboardFindResult));
 			this._leaderboardScoresDownloaded = new CallResult<LeaderboardScoresDownloaded_t>(new CallResult<LeaderboardScoresDownloaded_t>.APIDispatchDelegate(this.OnLeaderboardScoreDownloaded));
+			this._leaderboardAroundUserDownloaded = new CallResult<LeaderboardScoresDownloaded_t>(new CallResult<LeaderboardScoresDownloaded_t>.APIDispatchDelegate(this.OnLeaderboardScoreDownloaded));
 			this.LeaderboardIdentifier = leaderboardName;
 			SteamAPICall_t handle = SteamUserStats.FindLeaderboard(leaderboardName);
 			this._leaderboardFindResult.Set(handle, null);
@@ -68,10 +73,10 @@ public class LeaderBoardEntryGetter
 		if (pCallback.m_bLeaderboardFound == 1)
 		{
 			this._leaderboardHandle = pCallback.m_hSteamLeaderboard;
-			// Two downloads share one CallResult; setting the second handle replaces the first, so
-			// only one of them reports back through this callback.
+			// Two downloads, each with its own CallResult; both report back through this callback.
+			this._pendingDownloads = 2;
 			SteamAPICall_t handle = SteamUserStats.DownloadLeaderboardEntries(this._leaderboardHandle, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -100, 100);
-			this._leaderboardScoresDownloaded.Set(handle, null);
+			this._leaderboardAroundUserDownloaded.Set(handle, null);
 			SteamAPICall_t handle2 = SteamUserStats.DownloadLeaderboardEntries(this._leaderboardHandle, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 1, 200);
 			this._leaderboardScoresDownloaded.Set(handle2, null);
 			// Total entry count on the board, used later to turn a rank into a fraction of the
@@ -91,7 +96,10 @@ public class LeaderBoardEntryGetter
 		}
 		// Marked Ready before the entries are copied, so a reader on the same thread still sees
 		// them filled once this returns.
-		this.State = LeaderBoardEntryGetter.eState.Ready;
+		if (--this._pendingDownloads == 0)
+		{
+			this.State = LeaderBoardEntryGetter.eState.Ready;
+		}
 		for (int index = 0; index < pCallback.m_cEntryCount; ++index)
 		{
 			LeaderboardEntry_t leaderboardEntry_t;
