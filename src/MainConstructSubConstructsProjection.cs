@@ -217,8 +217,10 @@ public class MainConstructSubConstructsProjection : MainConstructModule
         }
         catch (Exception ex)
         {
-          // Finish is set even after an error so the main thread's wait can't hang. The list is
-          // not cleared in that case.
+          // Finish is set even after an error so the main thread's wait can't hang. The list and
+          // weight are cleared in that case too.
+          this.m_SubConstructsToProject.Clear();
+          this.m_Weight = 0;
           this.m_FinishEvent.Set();
           AdvLogger.LogException("SubConstruct Projection Thread exception.", ex, LogOptions.All);
         }
