@@ -356,6 +356,7 @@ public class MissileControl : ConstructableWeapon, IGoverningBlock<MissileNode>,
         }
         // With no stagger, every loaded tube fires in this single call, and the salvo timer is
         // never armed.
+        this._cacheOfDamageLogger = FMR.Gunner;
         if (stagger == 0f)
         {
             this.UnstaggeredFire(FMR);
