@@ -40,7 +40,10 @@ public class MissileWarningManager
 		MissileWarning missileWarning;
 		// Unknown projectiles are always checked; known ones only once 0.15 s have passed since
 		// they were last spotted.
-		return !this.DetectionTimes.TryGetValue(P.UniqueId, out missileWarning) || missileWarning.LastSpotted.Since >= MissileWarningManager.AvoidRecheckTime;
+		lock (this.LOCK)
+		{
+			return !this.DetectionTimes.TryGetValue(P.UniqueId, out missileWarning) || missileWarning.LastSpotted.Since >= MissileWarningManager.AvoidRecheckTime;
+		}
 	}
 
 	/// <summary>
@@ -52,7 +55,12 @@ public class MissileWarningManager
 		if (this.Active && P != null)
 		{
 			MissileWarning missileWarning;
-			if (!this.DetectionTimes.TryGetValue(P.UniqueId, out missileWarning))
+			bool known;
+			lock (this.LOCK)
+			{
+				known = this.DetectionTimes.TryGetValue(P.UniqueId, out missileWarning);
+			}
+			if (!known)
 			{
 				object @lock = this.LOCK;
 				lock (@lock)
