@@ -89,7 +89,7 @@ public class MultiBlocksArray : IMultiBlocksStorage
   }
 
   /// <summary>
-  /// Only one side per axis can grow in a single call, which is enough for one position.
+  /// Both sides of an axis can grow in a single call, as needed by the first position in an empty grid.
   /// </summary>
   public void EnsureThatBlockCanBeRecordedInArray(Vector3i LocalPosition)
   {
@@ -99,7 +99,7 @@ public class MultiBlocksArray : IMultiBlocksStorage
       this.m_MinX = LocalPosition.x - 16;
       flag = true;
     }
-    else if (LocalPosition.x > this.m_MaxX - 16)
+    if (LocalPosition.x > this.m_MaxX - 16)
     {
       this.m_MaxX = LocalPosition.x + 16;
       flag = true;
@@ -109,7 +109,7 @@ public class MultiBlocksArray : IMultiBlocksStorage
       this.m_MinY = LocalPosition.y - 16;
       flag = true;
     }
-    else if (LocalPosition.y > this.m_MaxY - 16)
+    if (LocalPosition.y > this.m_MaxY - 16)
     {
       this.m_MaxY = LocalPosition.y + 16;
       flag = true;
@@ -119,7 +119,7 @@ public class MultiBlocksArray : IMultiBlocksStorage
       this.m_MinZ = LocalPosition.z - 16;
       flag = true;
     }
-    else if (LocalPosition.z > this.m_MaxZ - 16)
+    if (LocalPosition.z > this.m_MaxZ - 16)
     {
       this.m_MaxZ = LocalPosition.z + 16;
       flag = true;
