@@ -104,7 +104,7 @@ public class PassiveSignatureManager : MainConstructModule, IPassiveSignature, I
             var timeDif = timeNow - _lastUpdateTime;
             // Applies the larger of the exponential and the linear drop, then clamps at zero.
             // Example: level 10 with a minimum drop of 2 gives at most 8.
-            _soundEventNoiseLevel = Mathf.Max(0, Mathf.Min(_soundEventNoiseLevel * Mathf.Exp(-DetectionConstants.SoundEventDecayConstant * timeDif), _soundEventNoiseLevel - DetectionConstants.SoundEventMinimumDecayPerSecond));
+            _soundEventNoiseLevel = Mathf.Max(0, Mathf.Min(_soundEventNoiseLevel * Mathf.Exp(-DetectionConstants.SoundEventDecayConstant * timeDif), _soundEventNoiseLevel - DetectionConstants.SoundEventMinimumDecayPerSecond * timeDif));
             
             _lastUpdateTime = timeNow;
         }
