@@ -82,8 +82,8 @@ public static class PropulsionModuleHelpers
             }
         }
         num2 /= num;
-        // Ground propulsion on a vehicle gives nothing when the cell just ahead is dry.
-        if (allConstructBlock.GetConstructableType() == enumConstructableTypes.vehicle && typeOfPropulsion == PropulsionBlockType.Ground)
+        // Water propulsion on a vehicle gives nothing when the cell just ahead is dry.
+        if (allConstructBlock.GetConstructableType() == enumConstructableTypes.vehicle && typeOfPropulsion == PropulsionBlockType.Water)
         {
             IWaterRestricted pumps = (allConstructBlock as Vehicle).Pumps;
             if (pumps.IsDry(B.LocalPosition + vector))
