@@ -60,6 +60,7 @@ public class QualificationMain : MonoBehaviour
 			}
 		}
 		int ii = 0;
+		const int testCount = 4;
 		float startTime = 0;
 		BlueprintFile file = null;
 		Blueprint blueprint = null;
@@ -80,14 +81,14 @@ public class QualificationMain : MonoBehaviour
 					SpawnAltitude = enumTestSpawnAltitde.LowAir
 				} );
 				TestManager.GetTestSpecificationGUIInterface().SetTestType(enumQualTestType.DamageAndAccuracyUnderFire);
-				TestManager.BeginTests(4);
+				TestManager.BeginTests(testCount);
 				Benchmarker.GetSingleton().StartBenchmark();
 				ii++;
 				startTime = Time.time;
 			}
 			else
 			{
-				for(int iTest = 0; iTest < TestManager.GetRunningTestCount(); iTest++)
+				for(int iTest = 0; iTest < testCount; iTest++)
 				{
 					QualTestInstance test = TestManager.GetTestInstance(iTest);
 
@@ -104,7 +105,7 @@ public class QualificationMain : MonoBehaviour
 				}
 				
 				running = TestManager.GetRunningTestCount();
-				if (Time.time - startTime > 360 && running == 0)
+				if (running == 0)
 				{
 					float score = TestManager.GetAverageScore(true);
 					file.Save(blueprint);
