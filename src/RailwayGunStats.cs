@@ -37,6 +37,7 @@ public class RailwayGunStats
 		BarrelMoveSpeed = 1f;
 		GaugeIncreasers = 0;
 		Compactors = 0;
+		TotalPerSec = 0;
 		HardPerSec = 0;
 		ExpPerSec = 0;
 		EmpPerSec = 0;
