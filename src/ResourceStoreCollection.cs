@@ -58,8 +58,10 @@ public class ResourceStoreCollection {
 		int index = 0;
 		while ( index < ResourceStores.Count ) {
 			if ( ResourceStores[ index ].iMaterial.Take( amount ) ) {
+				TotalMaterials = Mathf.Max( 0, TotalMaterials - amount );
 				return true;
 			}
+			TotalMaterials = Mathf.Max( 0, TotalMaterials - ResourceStores[ 0 ].iMaterial.fQuantity );
 			ResourceStores.RemoveAt( 0 );
 		}
 		return false;
