@@ -155,7 +155,7 @@ namespace SeltaVel.Ai.Modules.Additional.Avoidance
                     }
                     else
                     {
-                        this.ActionChalkboard.ia = this.ActionChalkboard.a;
+                        this.ActionChalkboard.ia = this.ActionChalkboard.r;
                         this.ActionChalkboard.ib = this.ActionChalkboard.b;
                     }
 
