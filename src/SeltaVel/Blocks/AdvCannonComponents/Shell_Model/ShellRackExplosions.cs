@@ -78,7 +78,7 @@ namespace SeltaVel.Blocks.AdvCannonComponents.Shell_Model
                     };
                     // Fragments spread over a full 180 degree cone from the rack's rotation and
                     // inherit the construct's velocity.
-                    frags.CreateFrags(fragConfig, fragCount, 180f, 0f, int.MaxValue);
+                    frags.CreateFrags(fragConfig, burstCount, 180f, 0f, int.MaxValue);
                 }
             }
         }
