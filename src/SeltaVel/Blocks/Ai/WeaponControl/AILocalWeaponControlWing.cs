@@ -31,7 +31,7 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 
 		public override void ComponentStart()
 		{
-			this.BlockStart();
+			base.ComponentStart();
 			// The block's own start runs before the wing start.
 			this.Common.BlockStart();
 		}
