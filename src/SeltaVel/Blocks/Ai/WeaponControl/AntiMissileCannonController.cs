@@ -95,9 +95,9 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 			this.Assess(base.LocalRight * 2);
 			this.Assess(-base.LocalRight);
 			this.Assess(-base.LocalRight * 2);
-			// Weapons[0] throws when nothing was found, so at least one weapon must be reachable.
-			this._weapon = this.Weapons[0];
 			this.Weapons.Done();
+			// With nothing found there is no primary weapon.
+			this._weapon = this.Weapons.Count > 0 ? this.Weapons[0] : null;
 		}
 
 		protected override void CheckAndAddWeapon(ConstructableWeapon weapon)
