@@ -35,6 +35,11 @@ namespace SeltaVel.Blocks.Decorative.Display
 			// rawVal keeps the unclamped reading so the tooltip can show values outside the range
 			// while the needle stays pinned at an end.
 			this.rawVal = this.GetValue((GaugeDisplayType)this.Data.DisplayType);
+			if (float.IsNaN(this.val) || float.IsNaN(this.velocity))
+			{
+				this.val = Mathf.Clamp(this.rawVal, this.Data.Range.Lower, this.Data.Range.Upper);
+				this.velocity = 0f;
+			}
 			if (this.Data.IsAngleDisplay)
 			{
 				// SmoothDampAngle takes the short way across the wrap, so a yaw moving from 179 to
