@@ -35,9 +35,9 @@ namespace SeltaVel.Blocks.FuelEngines.Helper_classes
         public static int ArrayIndexToPriority(int arrayIndex)
         {
             int mod = 0;
-            // Multiples of 100 are treated as the last demand slot of the previous row. This
+            // Multiples of 100 are the first demand slot (demand 1) of their own row. This
             // mirrors the demand - 1 offset in GetKeyForPriorityAndDemand.
-            if (arrayIndex % 100 == 0) { mod = 1; }
+            if (arrayIndex % 100 == 0) { mod = 0; }
             return PriorityForIndexCalc - (arrayIndex / 100) - mod;
         }
 
