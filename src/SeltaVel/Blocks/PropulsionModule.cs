@@ -123,11 +123,11 @@ namespace SeltaVel.Blocks
 					// -0.3 requests 0.3 on the second control and zero requests zero on it.
 					if (this._input > 0f)
 					{
-						this._construct.ControlsRestricted.MakeRequest(ControlType.rollLeft, this._input);
+						this._construct.ControlsRestricted.MakeRequest(ControlType.rollRight, this._input);
 					}
 					else
 					{
-						this._construct.ControlsRestricted.MakeRequest(ControlType.rollRight, -this._input);
+						this._construct.ControlsRestricted.MakeRequest(ControlType.rollLeft, -this._input);
 					}
 					break;
 				case DriveType.Pitch:
@@ -143,11 +143,11 @@ namespace SeltaVel.Blocks
 				case DriveType.Yaw:
 					if (this._input > 0f)
 					{
-						this._construct.ControlsRestricted.MakeRequest(ControlType.yawLeft, this._input);
+						this._construct.ControlsRestricted.MakeRequest(ControlType.yawRight, this._input);
 					}
 					else
 					{
-						this._construct.ControlsRestricted.MakeRequest(ControlType.yawRight, -this._input);
+						this._construct.ControlsRestricted.MakeRequest(ControlType.yawLeft, -this._input);
 					}
 					break;
 				case DriveType.Forwards:
