@@ -76,7 +76,7 @@ namespace SeltaVel.Blocks.RingShields
 		{
 			// Stored charge decays over time, so EnergyUsed tracks recent usage rather than a
 			// lifetime total.
-			Attenuation.AttenuateBasedOnTime(this.EnergyUsed, 0.1f, dt.DeltaTime);
+			this.EnergyUsed = Attenuation.AttenuateBasedOnTime(this.EnergyUsed, 0.1f, dt.DeltaTime);
 		}
 
 		public override void PriorToSendingOutFeelers()
