@@ -45,12 +45,13 @@ namespace SeltaVel.Blocks.RingShields
 		}
 
 		/// <summary>
-		/// Blends the three axis strengths by the normalized direction components, which can be
-		/// negative.
+		/// Blends the three axis strengths by the absolute values of the normalized direction
+		/// components, so both faces of an axis count.
 		/// </summary>
 		public float GetArmourClassImprovement(Vector3 direction)
 		{
 			direction.Normalize();
+			direction = new Vector3(Mathf.Abs(direction.x), Mathf.Abs(direction.y), Mathf.Abs(direction.z));
 			direction.Scale(this.RingStrengths);
 			return direction.x + direction.y + direction.z;
 		}
