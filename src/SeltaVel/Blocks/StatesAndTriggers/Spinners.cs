@@ -397,7 +397,7 @@ namespace SeltaVel.Blocks.StatesAndTriggers
 
         private void IdealUse(IPowerRequestRecurring request)
         {
-            if (P.Mode == enumSpinBlockMode.continuous || P.Mode == enumSpinBlockMode.continuousbackwards)
+            if ((P.Mode == enumSpinBlockMode.continuous || P.Mode == enumSpinBlockMode.continuousbackwards) && SubConstruct != null)
             {
                 // Ideal power is |MotorFactor × sub-construct mass × current rate|. Factor 2, mass
                 // 10, rate -3 gives 60. Rotatable modes ask for no power.
