@@ -194,7 +194,6 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			// The extra row holds the material-use row that is always present.
 			ScreenSegmentTable screenSegmentTable = base.CreateTableSegment(4, 1 + rows);
 			screenSegmentTable.SqueezeTable = true;
-			screenSegmentTable.AddInterpretter(new Empty());
 			this.AddDataRowWithValue(screenSegmentTable, SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_MatPerSec", "Material use/sec", true), Rounding.R1(this._materialPerSec));
 			if (this._powerOutput > 0.001f)
 			{
@@ -240,7 +239,7 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			screenSegmentTable2.AddInterpretter(new Empty());
 			foreach (int interval in intervals)
 			{
-				screenSegmentTable2.AddInterpretter(StringDisplay.Quick("{interval}"));
+				screenSegmentTable2.AddInterpretter(StringDisplay.Quick(interval.ToString()));
 			}
 			if (this._powerOutput > 0f)
 			{
