@@ -97,9 +97,9 @@ namespace SeltaVel.Blocks.SubvehicleSpawning
 
         public Vector3 GetLocalPosition()
         {
-            // The spawn point is the block position plus SpawnDistance along the block's forward
-            // axis. The azimuth and elevation are not applied to the position here.
-            return LocalPosition + LocalRotation * Vector3.forward * SpawnDistance;
+            // The spawn point is the block position plus SpawnDistance along the forward axis of
+            // the spawn rotation, which applies the azimuth and elevation on top of the block rotation.
+            return LocalPosition + GetLocalRotation() * Vector3.forward * SpawnDistance;
         }
 
         public Quaternion GetLocalRotation()
