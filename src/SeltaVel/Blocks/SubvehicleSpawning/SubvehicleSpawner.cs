@@ -183,6 +183,14 @@ namespace SeltaVel.Blocks.SubvehicleSpawning
                 GameEvents.OnEnterBuildMode.UnregWithEvent(EnableMarker);
                 GameEvents.OnExitBuildMode.UnregWithEvent(DisableMarker);
             }
+
+            // Only removing the block from the design ends the drone link; the construct being
+            // destroyed or taken out of play keeps it.
+            if (change.Type == BlockStateChangeType.LostFromWorld || change.Type == BlockStateChangeType.LostFromDeadList)
+            {
+                Positioning.DroneLatch.Unlatch();
+                ManagerClass.UnregisterDronePort(Positioning);
+            }
         }
 
         /// <summary>
