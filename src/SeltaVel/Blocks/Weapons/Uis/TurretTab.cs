@@ -54,9 +54,9 @@ namespace SeltaVel.Blocks.Weapons.Uis
       // The azimuth slider shows only when Axes is None or Azimuth.
       if (AxesCount.None == _focus.Axes || AxesCount.Azimuth == _focus.Axes)
         screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Turret360Precision>.Quick(_focus, -180f, 180f, 0.1f, 0.0f, M.m<Turret360Precision>(I => I.TurretData.IdleAzimuth.Us), _locFile.Get("Bar_IdleAzimuth", "Idle azimuth {0} °", true), (I, f) => I.TurretData.IdleAzimuth.Us = f, new ToolTip(_locFile.Get("Bar_IdleAzimuth_Tip", "Set the azimuth at which this turret will return when idle", true), 200f)));
-      // The elevation slider shows only when Axes is Elevation or Azimuth; for any other value
+      // The elevation slider shows only when Axes is Elevation or None; for any other value
       // Build stops here.
-      if (AxesCount.Elevation != _focus.Axes && AxesCount.Azimuth != _focus.Axes)
+      if (AxesCount.Elevation != _focus.Axes && AxesCount.None != _focus.Axes)
         return;
       // Elevation stays within -89 to 89 degrees, so it never reaches straight up or down.
       screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Turret360Precision>.Quick(_focus, -89f, 89f, 0.1f, 0.0f, M.m<Turret360Precision>(I => (float) I.TurretData.IdleElevation), _locFile.Get("Bar_IdleElevation", "Idle elevation {0} °", true), (I, f) => I.TurretData.IdleElevation.Us = f, new ToolTip(_locFile.Get("Bar_IdleElevation_Tip", "Set the elevation at which this turret will return when idle", true), 200f)));
