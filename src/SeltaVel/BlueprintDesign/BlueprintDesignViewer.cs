@@ -38,8 +38,8 @@ namespace SeltaVel.BlueprintDesign
 			// Subtracting (0,-5,0) raises the centre by 5 on Y.
 			Center = (BP.MaxCords + BP.MinCords) / 2f - new Vector3(0f, -5f, 0f);
 			// Largest extent is scaled to 3.5 units, e.g. a 70-long design gives 0.05. A zero-size
-			// design divides by zero.
-			this.m_DistanceCoef = 1f / Vectors.Max(vector) * 3.5f;
+			// design is treated as one block long.
+			this.m_DistanceCoef = 1f / Mathf.Max(Vectors.Max(vector), 1f) * 3.5f;
 			int num2 = 0;
 			this.ViewRecursive(BP, this.m_DesignParticlesArray, ref num2, this.m_DistanceCoef, -Center, Quaternion.identity);
 			this.m_AllDesignPS.SetParticles(this.m_DesignParticlesArray, num);
