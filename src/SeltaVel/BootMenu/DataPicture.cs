@@ -51,7 +51,7 @@ namespace SeltaVel.BootMenu
                         // Active is checked again here.
                         if (Active)
                         {
-                            if (www.isDone)
+                            if (www.isDone && string.IsNullOrEmpty(www.error))
                             {
                                 var t = www.texture;
                                 // The pixels per unit grow with width, so the sprite is always
