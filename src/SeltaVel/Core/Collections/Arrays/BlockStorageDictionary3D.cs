@@ -300,13 +300,13 @@ namespace SeltaVel.Core.Collections.Arrays
                 int ax = occupiedPosition.x;
                 int ay = occupiedPosition.y;
                 int az = occupiedPosition.z;
-                // A zero component gets sign -1 and a division by zero below, giving an infinite t
-                // that is never the strict minimum for that axis.
+                // A zero component gets sign -1 and a t of positive infinity below, so that axis
+                // is never stepped.
                 int signX = direction.x > 0 ? 1 : -1;
                 int signY = direction.y > 0 ? 1 : -1;
                 int signZ = direction.z > 0 ? 1 : -1;
-                // Ends only on finding a non-live cell; if two t values tie as the smallest, no
-                // branch runs and the loop repeats with the same values.
+                // Ends only on finding a non-live cell; if two t values tie as the smallest, the
+                // first of them in x, y, z order is stepped.
                 while (true)
                 {
                     int nextX = ax + signX;
@@ -314,10 +314,10 @@ namespace SeltaVel.Core.Collections.Arrays
                     int nextZ = az + signZ;
                     // Ray parameter at which the next cell boundary on each axis is crossed; the
                     // smallest picks the axis to step.
-                    float tX = (nextX - pos.x) / direction.x;
-                    float tY = (nextY - pos.y) / direction.y;
-                    float tZ = (nextZ - pos.z) / direction.z;
-                    if (tX < tY && tX < tZ)
+                    float tX = direction.x != 0 ? (nextX - pos.x) / direction.x : float.PositiveInfinity;
+                    float tY = direction.y != 0 ? (nextY - pos.y) / direction.y : float.PositiveInfinity;
+                    float tZ = direction.z != 0 ? (nextZ - pos.z) / direction.z : float.PositiveInfinity;
+                    if (tX <= tY && tX <= tZ)
                     {
                         ax += signX;
                         Vector3i nextCandidate = new Vector3i(ax, ay, az);
@@ -333,7 +333,7 @@ namespace SeltaVel.Core.Collections.Arrays
                             pos += tX * direction;
                         }
                     }
-                    else if (tY < tX && tY < tZ)
+                    else if (tY <= tX && tY <= tZ)
                     {
                         ay += signY;
                         Vector3i nextCandidate = new Vector3i(ax, ay, az);
@@ -347,7 +347,7 @@ namespace SeltaVel.Core.Collections.Arrays
                             pos += tY * direction;
                         }
                     }
-                    else if (tZ < tX && tZ < tY)
+                    else if (tZ <= tX && tZ <= tY)
                     {
                         az += signZ;
                         Vector3i nextCandidate = new Vector3i(ax, ay, az);
