@@ -13,9 +13,9 @@ namespace SeltaVel.Core.Serialisation.Parameters.Prototypes
 
         public PerlinNoise2D(int freq, float amp, int seed)
         {
-            // Caps the table at 512x512. A frequency of 0 would make every later modulo divide by
+            // Keeps the table between 1x1 and 512x512. A frequency of 0 would make every later modulo divide by
             // zero.
-            freq = Mathf.Min(freq, 512);
+            freq = Mathf.Clamp(freq, 1, 512);
 
             // The same seed always gives the same table.
             System.Random rand = new System.Random(seed);
