@@ -124,11 +124,11 @@ namespace SeltaVel.Environments
                     {
                         var dist = ourConstructable.CameraDistance.GetMetric();
                         var height = MainFrame.GetWaterHeightAtFramePoint(FtdEnvironmentManager.Instance.GetCurrentWaveSettings(), ourConstructable.CentreOfMass);
-                        // The average is weighted by each object's camera distance, so farther
-                        // objects count for more. If every distance is 0, total is 0 and the
-                        // division gives NaN.
-                        cumulative += height * dist;
-                        total += dist;
+                        // The average is weighted by the inverse of each object's camera distance,
+                        // so nearer objects count for more.
+                        var weight = 1f / (1f + dist);
+                        cumulative += height * weight;
+                        total += weight;
                     }
 
                     closestHeight = cumulative / total;
