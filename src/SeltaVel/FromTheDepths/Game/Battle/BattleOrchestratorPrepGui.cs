@@ -273,6 +273,10 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 		/// </summary>
 		public void Gui_Overlay(bool onMap)
 		{
+			if (this._team == null)
+			{
+				return;
+			}
 			for (int i = 0; i < this._team.OrderedForces.Count; i++)
 			{
 				IBattleForce battleForce = this._team.OrderedForces[i];
