@@ -109,7 +109,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 					int num = partList.FindLastIndex((ShellModule t) => t.Placement == ShellPlacement.Casing);
 					result = (indexSelected <= num + 1);
 				}
-				else if (part.Placement == ShellPlacement.ShellRear && indexSelected > 0 && partList[indexSelected - 1].Placement != ShellPlacement.ShellRear)
+				else if (part.Placement == ShellPlacement.ShellRear && indexSelected > 0 && partList[indexSelected - 1].Placement != ShellPlacement.ShellRear && partList[indexSelected - 1].Placement != ShellPlacement.Casing)
 				{
 					result = false;
 				}
