@@ -285,10 +285,9 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
                 {
                     if (x)
                     {
-                        // Deletes from Planet.i.File rather than _planetFile, so a slot is removed
-                        // from the currently loaded planet even while saves of another planet are
-                        // being browsed.
-                        if (new PlanetFileSaveLoad().DeleteSlot(Planet.i.File, _focus.SelectedSave.Slot, Type))
+                        // Deletes from _planetFile, so the slot is removed from the planet whose
+                        // saves are being browsed.
+                        if (new PlanetFileSaveLoad().DeleteSlot(_planetFile, _focus.SelectedSave.Slot, Type))
                             GUISoundManager.GetSingleton().PlaySuccess();
                         else
                             GUISoundManager.GetSingleton().PlayFailure();
