@@ -91,7 +91,9 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 				f.Position = universePosition;
 				f.Rotation = worldRotation;
 			}
-			Coms.AddRpc(new RpcRequest(n => ServerOutgoingRpcs.LobbyFleetMove(n, id, universePosition, worldRotation)));
+			var position = f.Position;
+			var rotation = f.Rotation;
+			Coms.AddRpc(new RpcRequest(n => ServerOutgoingRpcs.LobbyFleetMove(n, id, position, rotation)));
 		}
 
 		
