@@ -164,7 +164,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 				if ( free == 0 )
 					return _locFile.Get("Return_FreePids", "no free PIDs");
 				else
-					return _locFile.Get( "Return_Enabled2", "enabled");
+					return _locFile.Get( "Return_Disabled", "disabled");
 			}
 		}
 		
