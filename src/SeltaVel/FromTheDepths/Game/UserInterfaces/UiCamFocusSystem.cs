@@ -28,6 +28,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
                 if (GuideUi.IsAGuideOpen == false)
                 {
                     ClientInterface.GetInterface().Get_I_world_cCameraControl().OrbitCameraNoLongerNeeded();
+                    _currentFocus = null;
                 }
             }
         }
