@@ -438,9 +438,8 @@ namespace SeltaVel.FromTheDepths.Planets
                 return;
 
 
-            // Integer division happens before the negation, so fewer than 1000 blocks gives 0 and
-            // counts move in whole steps (2500 blocks gives -2).
-            float change = -(blocks/1000);
+            // Scaled so that 1000 blocks gives -1 (2500 blocks gives -2.5).
+            float change = -(blocks/1000f);
 
             ApplyRelationshipChangeToOtherFactions(looser, change, aggressor);
 
