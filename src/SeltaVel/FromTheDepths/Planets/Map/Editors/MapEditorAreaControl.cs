@@ -362,13 +362,15 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 
 			if(MapEditorGuiCommon.DeleteButton(_locFile.Get("Button_DeleteArea", "Delete area"), new ToolTip(_locFile.Get("Button_DeleteArea_Tip", "Delete this area permanently"), 200f)))
 			{
-                GuiPopUp.Instance.Add(new PopupConfirmation(this._selectedArea.Name.ToString(), _locFile.Format("Popup_AreYouSure", "Are you sure you want to delete <color=cyan>{0} </color>?", this._selectedArea.Name), (bool b) =>
+                MapArea areaToDelete = this._selectedArea;
+                GuiPopUp.Instance.Add(new PopupConfirmation(areaToDelete.Name.ToString(), _locFile.Format("Popup_AreYouSure", "Are you sure you want to delete <color=cyan>{0} </color>?", areaToDelete.Name), (bool b) =>
                                                                                                   {
 				                                                                            if(b)
 				                                                                            {
 					                                                                            // The delete runs later in the popup callback and
-					                                                                            // uses whatever area is selected at that time.
-					                                                                            WorldSpecification.i.Areas.RemoveArea(this._selectedArea);
+					                                                                            // removes the area captured when the button was pressed.
+					                                                                            WorldSpecification.i.Areas.RemoveArea(areaToDelete);
+					                                                                            if(this._selectedArea == areaToDelete) this._selectedArea = null;
 					                                                                            AreaDrawer.UpToDate = false;
 					                                                                            CreateDropDownMenuForAreas();
 				                                                                            }
