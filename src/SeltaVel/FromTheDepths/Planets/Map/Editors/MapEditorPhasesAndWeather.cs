@@ -534,6 +534,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
                                     return;
 
                                 WorldSpecification.i.Weather.Remove(this._selectedWeather);
+                                this._selectedWeather = null;
                             }, "Yes", "No"));
 
               GUILayout.EndScrollView();
