@@ -516,9 +516,8 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			foreach (InstanceSpawnPoint instanceSpawnPoint in this._selectedFaction.Players.SpawnPoints)
 			{
 				bool isSelected = this._selectedSpawnPoint == instanceSpawnPoint;
-				// The name is run through string.Format with no arguments, so a name containing
-				// unbalanced braces throws a FormatException.
-				if (MapEditorGuiCommon.ObjectForSelection(string.Format(instanceSpawnPoint.Name, Array.Empty<object>()), new SeltaVel.Ui.Tips.ToolTip(instanceSpawnPoint.Description, 200f), isSelected, false, false))
+				// The name is shown as typed, so braces in it are displayed literally.
+				if (MapEditorGuiCommon.ObjectForSelection(instanceSpawnPoint.Name, new SeltaVel.Ui.Tips.ToolTip(instanceSpawnPoint.Description, 200f), isSelected, false, false))
 				{
 					this._selectedSpawnPoint = (isSelected ? null : instanceSpawnPoint);
 				}
@@ -731,9 +730,8 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			{
 				FavouriteDesign favouriteDesign = this._selectedFaction.Favourites.Favourites[i];
 				bool isSelected = this._selectedFavourite == favouriteDesign;
-				// Same string.Format with no arguments as for spawn point names; braces in the
-				// descriptor throw.
-				if (MapEditorGuiCommon.ObjectForSelection(string.Format(favouriteDesign.GetDescriptor(), Array.Empty<object>()), new SeltaVel.Ui.Tips.ToolTip(favouriteDesign.FullDescription, 200f), isSelected, false, false))
+				// The descriptor is shown as it is, so braces in it are displayed literally.
+				if (MapEditorGuiCommon.ObjectForSelection(favouriteDesign.GetDescriptor(), new SeltaVel.Ui.Tips.ToolTip(favouriteDesign.FullDescription, 200f), isSelected, false, false))
 				{
 					this._selectedFavourite = (isSelected ? null : favouriteDesign);
 				}
