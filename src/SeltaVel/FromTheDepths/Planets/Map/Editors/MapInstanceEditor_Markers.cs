@@ -241,10 +241,10 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			}
 			if (MapEditorGuiCommon.NewButton(MapInstanceEditor_Markers._locFile.Get("Button_AddNewMarker", "Add new marker", true), new ToolTip(MapInstanceEditor_Markers._locFile.Get("Button_AddNewMarker_Tip", "Add another new marker", true), 200f)))
 			{
-				// A newly added marker is selected at once, but any selected location is left set;
-				// the marker still takes map clicks first because of the branch order in
-				// RegularUpdateEntry.
+				// A newly added marker is selected at once and any selected location is cleared, so
+				// only one object takes map clicks.
 				this._selectedMarker = InstanceSpecification.i.MarkerSystem.AddNew(new InstanceMarker());
+				this._selectedLocation = null;
 			}
 			// A fixed gap separates the marker list from the location list in the same scroll
 			// view.
@@ -263,6 +263,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			if (MapEditorGuiCommon.NewButton(MapInstanceEditor_Markers._locFile.Get("Button_AddNewLocation", "Add new location", true), new ToolTip(MapInstanceEditor_Markers._locFile.Get("Button_AddNewLocation_Tip", "Add another new location", true), 200f)))
 			{
 				this._selectedLocation = InstanceSpecification.i.MarkerSystem.AddNew(new InstanceLocation());
+				this._selectedMarker = null;
 			}
 			GUILayout.EndScrollView();
 			GUILayout.EndArea();
