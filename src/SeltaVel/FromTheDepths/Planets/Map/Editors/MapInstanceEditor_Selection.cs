@@ -1093,8 +1093,8 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 						// Removes the instance that is still held in InstanceSpecification.i.
 						Planet.i.RemoveInstance(InstanceSpecification.i);
 						// The fallback selection tries campaigns, then missions, then multiplayer
-						// maps; designers are never picked. If all three are empty,
-						// InstanceSpecification.i keeps pointing at the deleted instance.
+						// maps, then designers. If all four are empty, InstanceSpecification.i
+						// keeps pointing at the deleted instance.
 						if (Planet.i.Campaigns.InstanceCount > 0)
 						{
 							this.SelectNewInstance(Planet.i.Campaigns.Instances[0]);
@@ -1108,6 +1108,11 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 						if (Planet.i.MultiplayerMaps.InstanceCount > 0)
 						{
 							this.SelectNewInstance(Planet.i.MultiplayerMaps.Instances[0]);
+							return;
+						}
+						if (Planet.i.Designers.InstanceCount > 0)
+						{
+							this.SelectNewInstance(Planet.i.Designers.Instances[0]);
 						}
 					}
 				}, "Yes", "No"));
