@@ -206,8 +206,8 @@ namespace SeltaVel.FromTheDepths.Planets.Map
                     // can actually move count toward the single or multiple case.
                     List<Fleet> OkayFleets = Fs.Where<Fleet>(t => t != null && t.GetFleetType() == enumFleetType.moving).ToList(); // Exclude completely structural and dummy fleets
                     int okCount = OkayFleets.Count;
-                    if (okCount == 1) return new OrderInfo() { eOutcome = OrderOutcome.Fleet_Single, eRoute = OrderRoute.MultipleFleet, fnGiveOrder = (o) => FleetMoveOrder(Fs[0], o), DescriptionString = _locFile.Get("Info_GiveMovableFleetsMoveOrder", "Give all non-structure fleets a move order"), AffectedFleets = OkayFleets };
-                    else if (okCount > 1) return new OrderInfo() { eOutcome = OrderOutcome.Fleet_Multiple, eRoute = OrderRoute.MultipleFleet, fnGiveOrder = (o) => MultipleFleetMoveOrder_SamePosition(Fs, o), DescriptionString = _locFile.Get("Info_GiveFleetsMoveOrders", "Give these fleets movement orders"), AffectedFleets = OkayFleets };
+                    if (okCount == 1) return new OrderInfo() { eOutcome = OrderOutcome.Fleet_Single, eRoute = OrderRoute.MultipleFleet, fnGiveOrder = (o) => FleetMoveOrder(OkayFleets[0], o), DescriptionString = _locFile.Get("Info_GiveMovableFleetsMoveOrder", "Give all non-structure fleets a move order"), AffectedFleets = OkayFleets };
+                    else if (okCount > 1) return new OrderInfo() { eOutcome = OrderOutcome.Fleet_Multiple, eRoute = OrderRoute.MultipleFleet, fnGiveOrder = (o) => MultipleFleetMoveOrder_SamePosition(OkayFleets, o), DescriptionString = _locFile.Get("Info_GiveFleetsMoveOrders", "Give these fleets movement orders"), AffectedFleets = OkayFleets };
                     else return new OrderInfo() { eOutcome = OrderOutcome.Failure_Fleet_Structure, eRoute = OrderRoute.MultipleFleet, ErrorString = _locFile.Get("Info_CannotMoveStructures", "You cannot give move orders to structures") };
                 }
 
