@@ -216,9 +216,9 @@ namespace SeltaVel.Ftd.AchievementsAndStats.Ui
 
 		#region methods
 		/// <summary>
-		/// Returns true only when a threshold was crossed and newValue is strictly above the final
-		/// level. For example, with levels 1,5,10 a move from 4 to 10 shows progress 10/10 but
-		/// returns false, while a move from 9 to 11 returns true.
+		/// Returns true only when a threshold was crossed and newValue is at or above the final
+		/// level. For example, with levels 1,5,10 a move from 4 to 10 shows progress 10/10 and
+		/// returns true, while a move from 4 to 5 returns false.
 		/// </summary>
 		public bool ProgressUpdated(float oldValue, float newValue)
 		{
@@ -236,7 +236,7 @@ namespace SeltaVel.Ftd.AchievementsAndStats.Ui
 				// The casts to uint drop fractions, so a float stat at 0.3 of a final level of 5
 				// reports as 0/5.
 				SteamUserStats.IndicateAchievementProgress(AchievementName, (uint)newValue, (uint)(this.AchievementUnlockedAt));
-				return newValue > AchievementUnlockedAt;
+				return newValue >= AchievementUnlockedAt;
 			}
 			return false;
 		}
@@ -267,7 +267,7 @@ namespace SeltaVel.Ftd.AchievementsAndStats.Ui
 					if (StatsLogger.SetFloatStat(ApiName, value))
 					{
 						// Stats are stored to Steam only when ProgressUpdated reports the final
-						// level passed. Smaller increases stay set locally, unsent until some
+						// level reached. Smaller increases stay set locally, unsent until some
 						// other StoreStats call.
 						if (AchievementLink?.ProgressUpdated(cur, value) ?? false)
 						{
