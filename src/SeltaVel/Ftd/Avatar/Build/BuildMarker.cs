@@ -424,7 +424,7 @@ namespace SeltaVel.Ftd.Avatar.Build
 					// them.
 					if (flag)
 					{
-						Quaternion localRotation = Quats.IndexToQuaternion(prefab.BLR[i]) * RelativeRotation;
+						Quaternion localRotation = RelativeRotation * Quats.IndexToQuaternion(prefab.BLR[i]);
 						GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(StaticInstantiables.prefabVisual.Get());
 						gameObject.transform.parent = this.prefabPlacementParent;
 						gameObject.transform.localRotation = localRotation;
