@@ -182,7 +182,7 @@ namespace SeltaVel.Ftd.Avatar.Build
 
         public override void OnDeactivateGui()
 		{
-			if (BM.buildMode == enumBuildMode.activeInventory)
+			if (BM != null && BM.buildMode == enumBuildMode.activeInventory)
 			{
 				BM.buildMode = enumBuildMode.active;
 			}
