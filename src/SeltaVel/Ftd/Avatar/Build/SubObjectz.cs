@@ -15,8 +15,7 @@ namespace SeltaVel.Ftd.Avatar.Build
     public static class SubObjectz
     {
         /// <summary>
-        /// The file is fetched once, when the class is first used, and is shared by ToString and
-        /// the turret-name lookup in the static constructor.
+        /// The file is fetched once, when the class is first used, and is used by ToString.
         /// </summary>
         public static ILocFile _locFile = Loc.GetFile("Avatar_Build_SubObject");
         /// <summary>
@@ -125,11 +124,10 @@ namespace SeltaVel.Ftd.Avatar.Build
                     case "Turret360PrecisionSubConstructable":
 
                         // The block name is built from the turret's own name, e.g. "Large Turret"
-                        // becomes "Turret Block Large" when the format is not localised. If the
-                        // localised format differs from the stored component name, the lookup
-                        // fails and that turret gets no entry.
+                        // becomes "Turret Block Large", matching the stored component names. If no
+                        // component has that name, the lookup fails and that turret gets no entry.
                         string DisplayedTurretConstructableName = AComponent.ComponentId.Name.Replace(" Turret", "");
-                        DisplayedTurretConstructableName = _locFile.Format("String_TurretBlock", "Turret Block {0}", DisplayedTurretConstructableName);
+                        DisplayedTurretConstructableName = string.Format("Turret Block {0}", DisplayedTurretConstructableName);
 
                         ItemDefinition TurretComponent;
                         bool FoundTurretBlock;
