@@ -124,6 +124,7 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
                         colorIndex, false, c, IsOwnedByHost);
                     // The mirror is placed only if the main block succeeded and the mirrored space
                     // is free.
+                    mirrorSuccess = false;
                     if (Success && mirror.On && IsMirrorPlacePossible(c))
                     {
                         mirrorSuccess = cb.PlaceBlockOnConstructable(mirroredPos, mirroredRot,
