@@ -97,7 +97,7 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
 
         public override string GetDescription()
         {
-            return _locFile.Format("Return_Replace", "Replace {0} with {1} at {2}", oldItem.DisplayName,
+            return _locFile.Format("Return_Replace", "Replace {0} with {1} at {2}", oldItem?.DisplayName,
                 item.DisplayName, pos);
         }
 
@@ -206,6 +206,7 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
                 return false;
             }
 
+            oldItem = (GetBlockOrSC(C, pos) as Block)?.item;
             removeCommand = new RemoveBlockCommand(C, pos, MirrorInfo.none).GetActualCommand(C);
             // If no actual remove command comes back, nothing is placed either, yet capture still
             // reports success.
