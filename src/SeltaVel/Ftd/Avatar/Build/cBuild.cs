@@ -2174,14 +2174,14 @@ namespace SeltaVel.Ftd.Avatar.Build
                 {
                     if (shiftHeld && addRemove == enumAddRemove.remove)
                     {
-                        // Shift-replace assumes a block is present here. The remove colour is only
-                        // set over a block or a sub-construct.
+                        // The remove colour is set over a block or a sub-construct, so no block
+                        // may be present here.
                         Block B = C.AllBasicsRestricted.GetBlockViaLocalPosition(_markerLocalPosition);
     
                         // Replaces only if the item or rotation differs, so holding over an
                         // already matching block charges nothing.
-                        if (B.item.ComponentId.RuntimeId != BuildingWith.Item.ComponentId.RuntimeId
-                            || B.LocalRotation != _buildLocalRotation)
+                        if (B != null && (B.item.ComponentId.RuntimeId != BuildingWith.Item.ComponentId.RuntimeId
+                            || B.LocalRotation != _buildLocalRotation))
                         {
                             if (BuildChecks.CheckResourceCost(team, buildMarker.transform.position, BuildingWith.Item))
                             {
