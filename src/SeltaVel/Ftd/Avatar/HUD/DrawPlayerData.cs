@@ -98,7 +98,7 @@ namespace SeltaVel.Ftd.Avatar.HUD
             { 
                 // Outside designer or custom battle the mortality option is ignored and only the
                 // plain percentage is shown.
-                if (!InstanceSpecification.i.Header.IsDesignerOrCustomBattle || I.DamageType == AvatarMortalityOptions.NoDamage)
+                if (!InstanceSpecification.i.Header.IsDesignerOrCustomBattle || (I.DamageType != AvatarMortalityOptions.NoDamage && I.DamageType != AvatarMortalityOptions.Immortal))
                 {
                     return DrawPlayerData._locFile.Get("Return_Percentage", "{0}%", true);
                 } 
