@@ -141,6 +141,7 @@ namespace SeltaVel.Ftd.Avatar.Items
                                 this.currentItem = characterItemDefinition.GetLinkedInstanceCharacterItemMP(this.playerIndex);
                                 this.CurrentSkillGuid = skillGuid;
                             }
+                            this.allowMeleeAttackInAbsenseOfSkill = !characterItemDefinition.TwoHanded;
                             // The equip is broadcast to everyone except the server itself and the
                             // owning player, who equipped locally.
                             if (Net.IsServer)
