@@ -58,6 +58,8 @@ namespace SeltaVel.Ftd.Avatar
 		public override DynamicBone MakeDynamicBone(Transform root, string transformName, BoneType boneType)
 		{
 			var boneStruct = base.MakeDynamicBone(root, transformName, boneType);
+			if (boneStruct == null)
+				return null;
 			switch (boneType)
 			{
 				case BoneType.Breast:

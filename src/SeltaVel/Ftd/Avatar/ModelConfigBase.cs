@@ -167,9 +167,14 @@ namespace SeltaVel.Ftd.Avatar
                                                             float       radius,
                                                             float       offset)
         {
-            // There is no null check, so a missing transform name throws here instead of being
-            // logged.
+            // A missing transform name is logged and null is returned.
             var obj = root.FindInHierarchy(transformName);
+
+            if (obj == null)
+            {
+                AdvLogger.LogError("Could not find " + transformName + " in " + root.name);
+                return null;
+            }
 
             var boneCollider = obj.gameObject.AddComponent<DynamicBoneCollider>();
 
@@ -201,7 +206,7 @@ namespace SeltaVel.Ftd.Avatar
         /// </summary>
         public void AddCollidersToBone(DynamicBone bone, params DynamicBoneCollider[] colliders)
         {
-            if (colliders.Length > 0)
+            if (bone != null && colliders.Length > 0)
             {
                 bone.m_Colliders = new List<DynamicBoneColliderBase>();
 
@@ -330,8 +335,8 @@ namespace SeltaVel.Ftd.Avatar
             AddCollidersToBone(lBreast, rBreastBone, rShoulder, lShoulder);
             // Called after the colliders and settings are changed, so the bone picks up the new
             // values.
-            rBreast.UpdateParameters();
-            lBreast.UpdateParameters();
+            rBreast?.UpdateParameters();
+            lBreast?.UpdateParameters();
 
             return model;
         }
@@ -341,6 +346,9 @@ namespace SeltaVel.Ftd.Avatar
             // Settings from the base method are overridden: stiffness rises from 0.05 to 0.1 and
             // damping drops to 0.
             var bone = base.MakeDynamicBone(root, transformName, boneType);
+
+            if (bone == null)
+                return null;
 
             bone.m_EndLength = 1.0f;
             bone.m_Radius = 0.05f;
@@ -439,8 +447,8 @@ namespace SeltaVel.Ftd.Avatar
 
             AddCollidersToBone(rBreast, lBreastBone, rShoulder, lShoulder);
             AddCollidersToBone(lBreast, rBreastBone, rShoulder, lShoulder);
-            rBreast.UpdateParameters();
-            lBreast.UpdateParameters();
+            rBreast?.UpdateParameters();
+            lBreast?.UpdateParameters();
 
             return model;
         }
@@ -448,6 +456,9 @@ namespace SeltaVel.Ftd.Avatar
         public override DynamicBone MakeDynamicBone(Transform root, string transformName, BoneType boneType)
         {
             var bone = base.MakeDynamicBone(root, transformName, boneType);
+
+            if (bone == null)
+                return null;
 
             bone.m_EndLength = 1.0f;
             bone.m_Radius = 0.05f;
