@@ -758,9 +758,12 @@ namespace SeltaVel.Ftd.Avatar.Movement
 
         public void SetOrbitCameraBuildMode(IPositionReturn fnP, Transform orbit)
         {
-            // The state is logged before switching to orbit, so leaving build mode can restore the
-            // view that came before it.
-            LogLastState();
+            // The state is logged before switching to orbit, unless already orbiting, so leaving
+            // build mode can restore the view that came before it.
+            if (CameraState != enumCameraState.positionOrbit)
+            {
+                LogLastState();
+            }
             _orbitingCamera.SetOrbitCamera(fnP);
             _orbitingCamera.orbitTransform = orbit;
             // Build mode orbits around the marker transform, with the camera following it as a
