@@ -92,8 +92,8 @@ namespace SeltaVel.Ftd.Avatar
         }
 
         /// <summary>
-        /// Order matters: shields must go before the ground check, because GroundHit reads the
-        /// shield positions and expects them already detached.
+        /// Order matters: shields must go before the ground check, so a pod that lands at once
+        /// still sheds them first.
         /// </summary>
         public void FixedUpdate()
         {
@@ -204,8 +204,8 @@ namespace SeltaVel.Ftd.Avatar
             rigidbody1.AddForce(-transform.right*100);
             rigidbody2.AddForce(transform.right*100);
 
-            ExplosionVisualiser.Instance.MakeExplosion(2, _leftShield.position);
-            ExplosionVisualiser.Instance.MakeExplosion(2, _rightShield.position);
+            ExplosionVisualiser.Instance.MakeExplosion(2, _leftHull.position);
+            ExplosionVisualiser.Instance.MakeExplosion(2, _rightHull.position);
 
             Destroy(_leftHull.gameObject, 10);
             Destroy(_rightHull.gameObject, 10);
