@@ -141,10 +141,16 @@ namespace SeltaVel.Ftd.Constructs.Connections
 				int num = 0;
 				// Counted afresh each tick across the main construct and every subconstruct below
 				// it, so the total never carries over from an earlier tick.
-				num += _construct.Damage.EndangeredBlocks;
+				if (_construct.Damage != null)
+				{
+					num += _construct.Damage.EndangeredBlocks;
+				}
 				foreach (SubConstruct subConstruct in _construct.AllBasics.AllSubconstructsBelowUs)
 				{
-					num += subConstruct.Damage.EndangeredBlocks;
+					if (subConstruct.Damage != null)
+					{
+						num += subConstruct.Damage.EndangeredBlocks;
+					}
 				}
 				Data.EndangeredBlocks.Us = num;
 				// Recent damage wins over the request: for DamageDeactivationTime seconds after a
