@@ -607,9 +607,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 				return;
 			if (!disconnection.maintainDesign && Constants.Get.IsInGame && !Net.IsClient)
 			{
-				// GetRange uses the original count from the trimmed start, so it may reach past
-				// num1 when deleted blocks were skipped.
-				new DisconnectionCommand(this._construct, this._blocks.GetRange(startIndex, count), this._lastCheckTime).Apply();
+				// GetRange covers the trimmed range, from the first non-deleted block up to num1.
+				new DisconnectionCommand(this._construct, this._blocks.GetRange(startIndex, num1 - startIndex), this._lastCheckTime).Apply();
 			}
 			// Two blocks or fewer are separated one by one without building a shared debris
 			// object.
