@@ -242,6 +242,7 @@ public class AdvCannonBarrel : AdvCannonComponent, IBarrel
                     foreach (var decoration in decorations)
                     {
                         var meshInfo = decoration.GetMeshInfo();
+                        if (meshInfo == null) continue;
                         meshInfo.SetAdjPosAndRotLocalFrameWithOrientation(feeler.MeshMakerLocalPosition,
                             feeler.MeshMakerLocalRotation, true);
                         // Mantlet decorations go to the secondary system, not to the barrel's
@@ -266,6 +267,7 @@ public class AdvCannonBarrel : AdvCannonComponent, IBarrel
                     foreach (var decoration in decorations)
                     {
                         var meshInfo = decoration.GetMeshInfo();
+                        if (meshInfo == null) continue;
                         meshInfo.SetAdjPosAndRotLocalFrameWithOrientation(feeler.MeshMakerLocalPosition,
                             feeler.MeshMakerLocalRotation, true);
                         Node.GoverningBlock.BarrelSystem.AddDecorationMesh(meshInfo);

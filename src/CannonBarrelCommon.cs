@@ -75,6 +75,7 @@ public class CannonBarrelCommon : CannonComponent
                 foreach (Decoration decoration in decorations)
                 {
                     MeshInfo meshInfo = decoration.GetMeshInfo();
+                    if (meshInfo == null) continue;
                     meshInfo.SetAdjPosAndRotLocalFrameWithOrientation(feeler.MeshMakerLocalPosition, feeler.MeshMakerLocalRotation, projectLocally: true);
                     Node.GoverningBlock.MeshMaker.Add(meshInfo);
                 }

@@ -96,6 +96,7 @@ public class ControlSurfaceComponent : BlockComponent<ControlSurfaceNode, Contro
 				foreach (Decoration item in listOfDecorations)
 				{
 					MeshInfo meshInfo = item.GetMeshInfo();
+					if (meshInfo == null) continue;
 					meshInfo.SetAdjPosAndRotLocalFrameWithOrientation(Node.GoverningBlock.LocalPosition, Node.GoverningBlock.LocalRotation, true);
 					Node.GoverningBlock.FullControlSurfaceMesh.Add(meshInfo);
 				}

@@ -51,6 +51,7 @@ public abstract class HelicopterComponent : BlockComponent<HeliSpinnerNode, Heli
             foreach (Decoration decoration in list)
             {
                 MeshInfo meshInfo = decoration.GetMeshInfo();
+                if (meshInfo == null) continue;
                 meshInfo.SetAdjPosAndRot(feeler.MeshMakerPosition, feeler.MeshMakerRotation, true);
                 Node.GoverningBlock.MeshMaker.Add(meshInfo);
             }

@@ -146,6 +146,7 @@ public class HelicopterSpinner : Spinners, IGoverningBlock<HeliSpinnerNode>, IGo
             foreach (Decoration decoration in list)
             {
                 MeshInfo meshInfo = decoration.GetMeshInfo();
+                if (meshInfo == null) continue;
                 meshInfo.SetAdjPosAndRot(GameWorldPosition, GameWorldRotation, true);
                 MeshMaker.Add(meshInfo);
             }

@@ -409,13 +409,17 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
         }
 
         /// <summary>
-        /// Built lazily and cached until MeshInfoWillNeedToBeReissued clears it.
+        /// Built lazily and cached until MeshInfoWillNeedToBeReissued clears it. Null while the
+        /// mesh's material is unknown.
         /// </summary>
         public SeltaVel.Core.Unity.MeshMaking.MeshInfo GetMeshInfo()
         {
             if (_meshInfo == null)
             {
-                GetMaterialDefinition(out MaterialDefinition mat);
+                if (!GetMaterialDefinition(out MaterialDefinition mat))
+                {
+                    return null;
+                }
 
                 _meshPart = new MeshMakerPart(_constructAssociatedTo, ChunkStuff);
                 
