@@ -34,7 +34,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
         /// </summary>
         public override void OnPackageToBeRemovedByMultiplayerSynch(Decoration system)
         {
-            OnMultiplayerSynchHasRemovedAPackage.Invoke(system);
+            OnMultiplayerSynchHasRemovedAPackage?.Invoke(system);
         }
 
         /// <summary>
