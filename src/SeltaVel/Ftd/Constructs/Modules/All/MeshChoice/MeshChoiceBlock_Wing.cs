@@ -66,7 +66,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.MeshChoice
 				return;
 			case enumBlockPositionsFlat.frontEdge_All:
 				B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWingFrontEdge.Get(), false);
-				B.ChunkStuff.SetMeshAdditionalLocalRotation(Quaternion.Euler(0f, 0f, 180f));
+				B.ChunkStuff.SetMeshAdditionalLocalRotation(Quaternion.identity);
 				return;
 			case enumBlockPositionsFlat.backEdge_All:
 				B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWingBackEdge.Get(), false);
