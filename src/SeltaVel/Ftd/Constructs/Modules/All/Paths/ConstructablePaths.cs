@@ -51,7 +51,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Paths
     }
 
     /// <summary>
-    /// Clears cached options in a 4x4x4 box from -1 to +2 on each axis. This covers the 3x4x3
+    /// Clears cached options in a 4x5x4 box from -1 to +2 on x and z and -2 to +2 on y. This covers the 3x4x3
     /// neighbourhood that CreateMovementOption reads: two cells above for headroom, one below for
     /// the floor.
     /// </summary>
@@ -62,7 +62,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Paths
         return;
       int minX = LP.x - 1;
       int maxX = LP.x + 2;
-      int minY = LP.y - 1;
+      int minY = LP.y - 2;
       int maxY = LP.y + 2;
       int minZ = LP.z - 1;
       int maxZ = LP.z + 2;
@@ -83,7 +83,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Paths
       bool below = true;
       // Cells at the bottom and top edges of the size are marked unreachable, so the y-1 and y+1
       // reads stay in range.
-      if (y < this._construct.AllBasicsRestricted.sy - 1 && y > 1)
+      if (y < this._construct.AllBasicsRestricted.sy - 1 && y > 0)
       {
         if ((bool) this._construct.AllBasicsRestricted[x, y, z] && !this._construct.AllBasicsRestricted[x, y, z].IsPathfindable())
           here = false;
