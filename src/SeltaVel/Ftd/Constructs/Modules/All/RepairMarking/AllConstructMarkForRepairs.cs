@@ -82,7 +82,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.RepairMarking
                 // index step back so the next entry is not skipped.
                 if (!block || block.IsAlive || block.IsDeleted)
                 {
-                    AdvLogger.LogError($"Block found in Damage list that shouldn't be there| name: {block.Name}, alive: {block.IsAlive}, deleted: {block.IsDeleted}.",
+                    AdvLogger.LogError($"Block found in Damage list that shouldn't be there| name: {block?.Name}, alive: {block?.IsAlive}, deleted: {block?.IsDeleted}.",
                         LogOptions.AsyncLogging);
                     this._construct.AllBasicsRestricted.Dead.Blocks.RemoveAt(i);
                     num--;
