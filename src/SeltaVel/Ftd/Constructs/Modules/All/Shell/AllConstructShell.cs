@@ -175,6 +175,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Shell
 			float nextY = 0;
 			bool isUnderOverWater = false;
 
+			lock (_lock)
+			{
 			for (int i = 0; i < side.Count; i++)
 			{
 				BlockInShell shellBlock = side[i];
@@ -214,6 +216,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Shell
 						}
 					}
 				}
+			}
 			}
 			if (P.Active) AbstractModule<DetectionProfiler>.Instance.ShellCalculationsSecondThread.Finish(hold);
 		}
