@@ -722,7 +722,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 			{
 				// Containment raises damage by the share of visited cells that held blocks. For
 				// example, 30 blocks across 60 cells gives ×1.5.
-				this.m_DD.ExtraDamageDueToContainment = 1f + (float)(this.m_TotalNbBlocksDamaged + this.m_TotalNbBlocksNotDamaged + this.m_TotalNbBlocksDestroyed) / (float)this.m_TotalNbCellsVisited;
+				this.m_DD.ExtraDamageDueToContainment = 1f + ((this.m_TotalNbCellsVisited > 0) ? ((float)(this.m_TotalNbBlocksDamaged + this.m_TotalNbBlocksNotDamaged + this.m_TotalNbBlocksDestroyed) / (float)this.m_TotalNbCellsVisited) : 0f);
 			}
 			else if (EnumContainmentType.LastIteration == CustomExplosion.ContainmentType)
 			{
