@@ -31,6 +31,11 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection
         private List<TrackCollection> _filterSets = new List<TrackCollection>();
 
         /// <summary>
+        /// Guards access to the filter sets list.
+        /// </summary>
+        private readonly object _filterSetsLock = new object();
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="MainConstructDetection"/> class.
         /// </summary>
         /// <param name="mainConstruct">The main construct.</param>
@@ -74,8 +79,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection
         [ExtraThread("Called from DetectionThread")]
         public void PurgeOld()
         {
-            // Runs on the detection thread; the dictionary is concurrent, but _filterSets is a
-            // plain list that AddFilterSet and RemoveFilterSet can change meanwhile.
+            // Runs on the detection thread; the dictionary is concurrent, and _filterSets is
+            // copied under its lock, as AddFilterSet and RemoveFilterSet can change it meanwhile.
             if (!Active) return;
 
             // Dead entries are copied to a list first so removal does not happen while the
@@ -92,7 +97,10 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection
                 }
             }
 
-            foreach (var i in _filterSets)
+            List<TrackCollection> filterSets;
+            lock (_filterSetsLock) filterSets = _filterSets.ToList();
+
+            foreach (var i in filterSets)
             {
                 i.PurgeDead();
             }
@@ -113,7 +121,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection
             {
                 // create new object
 
-                traccol = new TargetTrackCollectionsAndDetections(constructWeWantATrackFor, _filterSets);
+                lock (_filterSetsLock) traccol = new TargetTrackCollectionsAndDetections(constructWeWantATrackFor, _filterSets);
 
                 _constructDictionary.TryAdd(constructWeWantATrackFor, traccol);
             }
@@ -160,7 +168,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection
         {
             if (!Active) return;
 
-            _filterSets.Add(set);
+            lock (_filterSetsLock) _filterSets.Add(set);
 
             // A new filter set is given tracks for all live constructs already known, matching
             // what the constructor does for new constructs.
@@ -180,7 +188,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection
             if (!Active) return;
 
             // Removing a set leaves its tracks in place; the set itself is not cleaned up here.
-            _filterSets.Remove(set);
+            lock (_filterSetsLock) _filterSets.Remove(set);
         }
     }
 }
