@@ -14,8 +14,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking
     public class TrackPoint : IReallySimpleRecycle
     {
         /// <summary>
-        /// Set once an external position has replaced the filtered one; Setup does not reset it, so
-        /// a recycled point keeps an earlier true value.
+        /// Set once an external position has replaced the filtered one; Setup resets it, so
+        /// a recycled point starts as not externally updated.
         /// </summary>
         public bool UpdatedWithExternal = false;
         
@@ -111,6 +111,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking
             Time = GameTimer.Instance.TimeCache;
             this.GT_Position = GT_Posiiton;
 			this.GT_Velocity = GT_Velocity;
+            UpdatedWithExternal = false;
         }
 
 		public void Recycle(bool calledProperly = true)
