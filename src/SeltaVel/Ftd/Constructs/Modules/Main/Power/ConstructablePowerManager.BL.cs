@@ -142,9 +142,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Power
 
             float request = Distribution.FindTotalRequest(dt);
 
-            // With MaxPower 0 a positive request divides to infinity and clamps to 1; 0/0 gives
-            // NaN, which is what Clamp01 receives.
-            powerDecreaseFactor = UnityEngine.Mathf.Clamp01(request / allPower.MaxPower);
+            // With MaxPower 0 a positive request gives 0; with no request all of it is provided,
+            // which gives 1.
+            powerDecreaseFactor = request > 0 ? UnityEngine.Mathf.Clamp01(allPower.MaxPower / request) : 1f;
             float usedPower = Distribution.DistributeCreation(request, _construct.NodeSetsRestricted.FuelEngineNodes.PrioritiesUsed, out float fuelUsage);
             // Power now holds the unused headroom, not the power produced.
             allPower.Power = allPower.MaxPower - usedPower;
