@@ -118,7 +118,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Scuttling
             
             SubjectiveButton<IMainConstructScuttling> subjectiveButton2 =
                 alternative2.AddInterpretter(SubjectiveButton<IMainConstructScuttling>.Quick(_focus, _locFile.Get("Button_PasteSettings", "Paste settings", true), new ToolTip(_locFile.Get("Button_PasteSettings_Tip", "Paste settings to clipboard", true), 200f),
-                    z => CopyPaster.Paste(z.Data)));
+                    z => { if (z.IsPlayerTeam()) CopyPaster.Paste(z.Data); }));
 
             // Paste is faded while the clipboard holds nothing pasteable for this data type;
             // fading does not stop the click itself.
