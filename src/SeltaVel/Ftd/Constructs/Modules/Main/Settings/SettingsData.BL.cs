@@ -45,7 +45,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Settings
         /// <summary>
         /// Range 0 to 1 in steps of 0.05; the default 1 means full lift.
         /// </summary>
-        [LocalSliderScraped(8u, "###Modules_Settings_SettingsData.Attribute_GlobalWingLiftFactor%", "Global wing lift factor {0}%", "Additional lift factor that affects all wings on vehicle", 0f, 1f, 0.05f, 0f)]
+        [LocalSliderScraped(8u, "###Modules_Settings_SettingsData.Attribute_GlobalWingLiftFactor%", "Global wing lift factor {0}%", "Additional lift factor that affects all wings on vehicle", 0f, 1f, 0.05f, 1f)]
         public VarFloatClamp LiftFactor { get; set; } = new VarFloatClamp(1f, 0f, 1f, NoLimitMode.NoLimiting);
 
         #region Not-exposed
