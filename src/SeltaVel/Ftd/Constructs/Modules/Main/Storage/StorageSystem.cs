@@ -96,13 +96,14 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Storage
 		}
 
 		/// <summary>
-		/// Materials usable right now: the lower of the stock and the remaining draw limit.
+		/// Units usable right now: the lower of the stock and the remaining draw limit, both in
+		/// materials, turned into the caller's units.
 		/// </summary>
 		public float CheckQuantity()
 		{
-			float num = this._materials.fQuantity * this._valueInMaterials;
+			float num = this._materials.fQuantity;
 			num = Mathf.Min(this.Cap.Capacity, num);
-			return num;
+			return num / this._valueInMaterials;
 		}
 
 		public float TheMaterialLevel()
