@@ -194,18 +194,18 @@ namespace SeltaVel.Ftd.Constructs.UI
 						Rounding.R0(num3)
 					})));
 				}
-				// Only non-jet, non-ion thrusters facing Up count toward the lift-off thrust. Each
+				// Only jet and ion thrusters facing Forwards count toward the lift-off thrust. Each
 				// one adds its nominal maximum force scaled by its power scale, and the total is
 				// then multiplied by the configured propulsion force factor.
-				float num4 = this._focus.Construct.Thrusters.Modules.Sum((IPropulsionModule t) => (t.Type == PropulsionBlockType.Jet || t.Type == PropulsionBlockType.RcsIon || t.OrientationWithRespectToConstruct != Orientations.Up) ? 0f : (t.NominalMaxForce * t.PowerScale)) * ConfigurableConstantsNow.Instance.FinalConstants.GetValue<PropulsionForceFactorAttribute>();
-				// Without upward thrust the angle line is left out, which also keeps the Asin from
-				// dividing by zero.
+				float num4 = this._focus.Construct.Thrusters.Modules.Sum((IPropulsionModule t) => ((t.Type != PropulsionBlockType.Jet && t.Type != PropulsionBlockType.RcsIon) || t.OrientationWithRespectToConstruct != Orientations.Forwards) ? 0f : (t.NominalMaxForce * t.PowerScale)) * ConfigurableConstantsNow.Instance.FinalConstants.GetValue<PropulsionForceFactorAttribute>();
+				// Without forward jet/ion thrust the angle line is left out, which also keeps the
+				// Asin from dividing by zero.
 				if (num4 > 0f)
 				{
 					// Asin returns radians and 57.29578 converts them to degrees. The ratio -num /
 					// num4 has to lie between -1 and 1 for Asin to give a number, so a construct
-					// whose upward thrust cannot carry its weight gets NaN here. Example: weight
-					// -1000 with upward thrust 2000 gives Asin(0.5), which is 30 degrees.
+					// whose jet/ion thrust cannot carry its weight gets NaN here. Example: weight
+					// -1000 with jet/ion thrust 2000 gives Asin(0.5), which is 30 degrees.
 					float num5 = Mathf.Asin(-num / num4) * 57.29578f;
 					screenSegmentStandard.AddInterpretter<StringDisplay>(StringDisplay.Quick(GeneralTab._locFile.Format("Display_Jet/IonThrustToCancel", "An elevation angle of of {0}{1} is required for your vehicle's jet/ion thrust to cancel your vehicle's mass at an altitude just above sea level- if you had no wings.", new object[]
 					{
