@@ -40,12 +40,15 @@ namespace SeltaVel.Ftd.DamageLogging
 
             // Any layer of this same type found in the chain is skipped, so a type appears at most
             // once. The loop stops at the root, whose BaseLogger is null.
+            IDamageLogger previous = null;
             for (var logger = this._baseLogger;
                 logger.BaseLogger != null;
                 logger = logger.BaseLogger)
             {
-                if (logger.GetType() != GetType()) continue;
-                _baseLogger = logger.BaseLogger;
+                if (logger.GetType() != GetType()) { previous = logger; continue; }
+                var previousDecoration = previous as DamageLoggerDecoration;
+                if (previousDecoration != null) previousDecoration._baseLogger = logger.BaseLogger;
+                else _baseLogger = logger.BaseLogger;
             }
 
             return this;
