@@ -201,7 +201,7 @@ namespace SeltaVel.Ftd.DamageModels
       else
       {
         float maxDamage = global::SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion.CustomExplosion
-          .DamagedThresholdMaxDamage;
+          .DamagedThresholdMaxDamage / 100f / Mathf.Max(this.BlockSize, 1);
         this.m_FullDamageRatio = Mathf.Clamp01((num3 - maxDamage * currentHealth) /
                                                (currentHealth - maxDamage * currentHealth));
         this.HealthLeft = currentHealth - num3;
