@@ -53,7 +53,7 @@ namespace SeltaVel.Ftd.DamageModels
             float reduction = DamageHelp.ArmourDamageReduction(armourClass, this.ArmourPierce);
             // Potential used up is capped at what is needed to destroy the block.
             float num = Mathf.Min(currentHealth / reduction, this.DamagePotential);
-            float value = DamageHelp.AdjustDamage(this.DamagePotential, this.DamageLogger.FactionId) * reduction;
+            float value = DamageHelp.AdjustDamage(num, this.DamageLogger.FactionId) * reduction;
             float num2 = System.Math.Min(value, currentHealth);
             // Leftover potential carries on to the next block.
             this.DamagePotential -= num;

@@ -28,8 +28,8 @@ namespace SeltaVel.Ftd.DamageModels
       // Potential used up on this block. For example, with health 30 and a reduction of 0.5, up to
       // 60 potential is spent.
       float num1 = Mathf.Min(currentHealth / reduction, dd.DamagePotential);
-      // What is dealt is the adjusted potential times the reduction, so a client always deals 0.
-      float val2 = DamageHelp.AdjustDamage(dd.DamagePotential, dd.DamageLogger.FactionId) * reduction;
+      // What is dealt is the adjusted spent potential times the reduction, so a client always deals 0.
+      float val2 = DamageHelp.AdjustDamage(num1, dd.DamageLogger.FactionId) * reduction;
       float num2 = System.Math.Min(val2, currentHealth);
       // Only the unadjusted share is taken off, so the difficulty setting does not change how far
       // the damage carries.
