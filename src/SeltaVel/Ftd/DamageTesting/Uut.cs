@@ -27,6 +27,7 @@ namespace SeltaVel.Ftd.DamageTesting
             {
                 c = Modifiers[i].Run(c);
             }
+            Construct = c as MainConstruct;
             
             // Baseline stats, compared later with the ones End records.
             StatsBefore = new UutStats(Construct);
