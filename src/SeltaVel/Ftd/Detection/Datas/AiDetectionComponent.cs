@@ -283,8 +283,11 @@ namespace SeltaVel.Ftd.Detection.Datas
 				// Casts against every vehicle with a limit of one hit. Detection goes ahead only
 				// if the first thing hit belongs to the target itself.
 				_ourReturn.Setup(ourP, directionToEnemyBlock, rangeToEnemyBlock, 1);
-				// _ourCaster is used here without a null check; it is only created inside
-				// LineOfSightObstructed.
+				// _ourCaster is created lazily here as well as inside LineOfSightObstructed.
+				if (_ourCaster == null)
+				{
+					_ourCaster = new GridCasting(_ourReturn);
+				}
 				_ourCaster.AllConstructs(StaticConstructablesManager.constructables, null);
 				if (_ourReturn.HitSomething && _ourReturn.FirstHit.BlockHit.GetConstructable() == C)
 				{
