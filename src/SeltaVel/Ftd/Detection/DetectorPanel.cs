@@ -73,12 +73,12 @@ namespace SeltaVel.Ftd.Detection
                 txt.WrapText = false;
                 txt.Justify = TextAnchor.MiddleRight;
 
-                // Target and its detection record are read once per Build, not per frame, so they
-                // stay fixed until the panel is rebuilt.
-                var target = TrackingPanel.Instance?.Target;
-                var targetData = det.OurDetections.FirstOrDefault(detection => detection.Them == target);
+                // Target and its detection record are read each time a cell is drawn, so they
+                // follow the tracking panel's current selection.
                 var displayChange = t.AddInterpretter(new StringDisplay(M.m(() =>
                 {
+                    var target = TrackingPanel.Instance?.Target;
+                    var targetData = det.OurDetections.FirstOrDefault(detection => detection.Them == target);
                     // Blank when no target is tracked or this sensor holds no detection of it.
                     if (target != null && targetData != null)
                         return _locFile.Format("Return_DetectionChance", "Detection chance <<{0}>>", targetData.ProbabilityOfDetection.ToString().PadLeft(4, '\u2007'));
@@ -89,6 +89,8 @@ namespace SeltaVel.Ftd.Detection
                 displayChange.Justify = TextAnchor.MiddleRight;
                 var scatterChange = t.AddInterpretter(new StringDisplay(M.m(() =>
                 {
+                    var target = TrackingPanel.Instance?.Target;
+                    var targetData = det.OurDetections.FirstOrDefault(detection => detection.Them == target);
                     // Hidden when smoke or chaff adds no error.
                     if (target != null && targetData != null && targetData.DefenseStrength > 0)
                         return _locFile.Format("Return_DefenseStrength", "Error from smoke/chaff <!{0}m>>", targetData.DefenseStrength.R1().ToString().PadLeft(4, '\u2007'));
