@@ -103,13 +103,13 @@ namespace SeltaVel.Ftd.Detection
 			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = CreateStandardHorizontalSegment();
 			screenSegmentStandardHorizontal.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
 			screenSegmentStandardHorizontal.SpaceAbove = 10f;
-			screenSegmentStandardHorizontal.AddInterpretter(new StringDisplay(M.m<string>(() => _locFile.Format("Display_Mainframe", "Mainframe <<{0}>>", Mainframe.IdSet.Name)), M.m(new ToolTip(_locFile.Get("Display_Mainframe_Tip", "Change selected mainframe with the Mainframe index slider", returnWhenStringUnTranslatable: true), 200f)))).WrapText = false;
-			screenSegmentStandardHorizontal.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => Mainframe.TrackCollection), (TrackCollection x) => "SpeedWeighting", null));
-			screenSegmentStandardHorizontal.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => Mainframe.TrackCollection), (TrackCollection x) => "BearingWeighting", null));
-			screenSegmentStandardHorizontal.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => Mainframe.TrackCollection), (TrackCollection x) => "RangeWeighting", null));
+			screenSegmentStandardHorizontal.AddInterpretter(new StringDisplay(M.m<string>(() => (Mainframe != null) ? _locFile.Format("Display_Mainframe", "Mainframe <<{0}>>", Mainframe.IdSet.Name) : _locFile.Get("Return_NoMainframe", "No mainframe", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Display_Mainframe_Tip", "Change selected mainframe with the Mainframe index slider", returnWhenStringUnTranslatable: true), 200f)))).WrapText = false;
+			screenSegmentStandardHorizontal.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "SpeedWeighting", null)).SetConditionalDisplayFunction(() => Mainframe != null);
+			screenSegmentStandardHorizontal.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "BearingWeighting", null)).SetConditionalDisplayFunction(() => Mainframe != null);
+			screenSegmentStandardHorizontal.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "RangeWeighting", null)).SetConditionalDisplayFunction(() => Mainframe != null);
 			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal2 = CreateStandardHorizontalSegment();
 			screenSegmentStandardHorizontal2.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
-			screenSegmentStandardHorizontal2.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => Mainframe.TrackCollection), (TrackCollection x) => "MinimumDetectionPoints", null));
+			screenSegmentStandardHorizontal2.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "MinimumDetectionPoints", null)).SetConditionalDisplayFunction(() => Mainframe != null);
 			screenSegmentStandardHorizontal2.AddInterpretter(new StringDisplay(M.m<string>(() => _locFile.Get("Display_TrackerMode", "Tracker assignment mode:", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Display_TrackerMode_Tip", "Determines how the mainframe allocates trackers. Regardless of setting, trackers will only be assigned to targets to which they have line-of-sight and a nonzero detection chance.", returnWhenStringUnTranslatable: true), 200f)))).WrapText = false;
 			// Both toggles write the same mode field. Selecting one deselects the other through
 			// its "is on" getter, so exactly one reads as active.
@@ -117,12 +117,12 @@ namespace SeltaVel.Ftd.Detection
 			{
 				AIMainframe mainframe = Mainframe;
 				mainframe.TrackerManagement.Mode.Us = TrackerAssignmentMode.TwoPerTarget;
-			}, null, () => Mainframe.TrackerManagement.Mode.Us == TrackerAssignmentMode.TwoPerTarget));
+			}, null, () => Mainframe.TrackerManagement.Mode.Us == TrackerAssignmentMode.TwoPerTarget)).SetConditionalDisplayFunction(() => Mainframe != null);
 			screenSegmentStandardHorizontal2.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_PrimaryTarget", "Primary Target", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_PrimaryTarget_Tip", "Assigns all trackers to the highest-priority target they can see.", returnWhenStringUnTranslatable: true), 200f)), delegate
 			{
 				AIMainframe mainframe = Mainframe;
 				mainframe.TrackerManagement.Mode.Us = TrackerAssignmentMode.PrimaryTarget;
-			}, null, () => Mainframe.TrackerManagement.Mode.Us == TrackerAssignmentMode.PrimaryTarget));
+			}, null, () => Mainframe.TrackerManagement.Mode.Us == TrackerAssignmentMode.PrimaryTarget)).SetConditionalDisplayFunction(() => Mainframe != null);
 		}
 
 		public void BuildViewOptions()
