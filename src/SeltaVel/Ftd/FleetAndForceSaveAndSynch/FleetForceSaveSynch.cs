@@ -388,7 +388,7 @@ namespace SeltaVel.Ftd.FleetAndForceSaveAndSynch
 				{
 					OrderPosition = order.Point.UniversalTransform.UniversalPosition,
 					OrderRotation = order.Point.UniversalTransform.UniversalRotation,
-					OrderReferenceType = order.Point.OrderType == ForceOrderType.waypoint ? enumFleetIdealPositionReferenceType.fleet : enumFleetIdealPositionReferenceType.point,
+					OrderReferenceType = order.Point.OrderType == ForceOrderType.Fleet ? enumFleetIdealPositionReferenceType.fleet : enumFleetIdealPositionReferenceType.point,
 					SpeedLimit = order.SpeedLimit
 				};
 				var urtFleet = order.Point as UniversalTransformReturnFleet;
