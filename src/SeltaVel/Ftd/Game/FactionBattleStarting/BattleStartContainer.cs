@@ -58,6 +58,13 @@ namespace SeltaVel.Ftd.Game.FactionBattleStarting
                 aiBattleStartInfo = new AIBattleStartInfo(fleet, toAttack);
                 this.BattleStarts.Add(aiBattleStartInfo);
             }
+            else if (aiBattleStartInfo.ToAttack != toAttack)
+            {
+                AIBattleStartInfo replacement = new AIBattleStartInfo(fleet, toAttack);
+                replacement.WaitingDuring = aiBattleStartInfo.WaitingDuring;
+                this.BattleStarts[this.BattleStarts.IndexOf(aiBattleStartInfo)] = replacement;
+                aiBattleStartInfo = replacement;
+            }
             // Each sighting adds a fixed 5 seconds instead of elapsed time; with finds every 5
             // seconds, a threshold of 120 is passed on the 25th sighting.
             aiBattleStartInfo.WaitingDuring += 5f;
