@@ -17,7 +17,7 @@ namespace SeltaVel.Ftd.Game.Logs
 		{
 			get
 			{
-				return new V(2, 6, 1);
+				return new V(2, 6, 0);
 			}
 		}
 
