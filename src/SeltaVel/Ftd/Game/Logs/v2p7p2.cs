@@ -12,7 +12,7 @@ public class v2p7p2 : Adder
 	/// The number returned here is the one the log displays for this entry, whatever the class name
 	/// says.
 	/// </summary>
-	public override V Version => new V(2, 7, 3);
+	public override V Version => new V(2, 7, 2);
 
 	public override DateTime ReleaseDate => new DateTime(2020, 6, 23);
 
