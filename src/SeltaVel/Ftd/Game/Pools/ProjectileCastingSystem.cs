@@ -112,7 +112,7 @@ namespace SeltaVel.Ftd.Game.Pools
 				// Missiles and CRAMs are not checked here, so this mode always casts in full.
 				return ProjectileUpdateType.Ricochet;
 			}
-			if (Net.NetworkType != NetworkType.Server && ActivePlayAreaCalculator.Instance.MovesThroughAreaOfPlay(currentPosition, newPosition) && ActivePlayAreaCalculator.Instance.DoINeedToRaycast(currentPosition, normalisedDirection, distance))
+			if (Net.NotClient && ActivePlayAreaCalculator.Instance.MovesThroughAreaOfPlay(currentPosition, newPosition) && ActivePlayAreaCalculator.Instance.DoINeedToRaycast(currentPosition, normalisedDirection, distance))
 			{
 				flag = true;
 			}
