@@ -164,6 +164,8 @@ namespace SeltaVel.Ftd.Game.Progression.AiInterface
         {
             //setup workers
             Worker worker = GetOrCreateWorker(executionManager, fleet);
+            if (worker == null)
+                return;
             // The campaign fleet takes the AI-control flag from the worker's team.
             if (worker.Team.UnderAiControl)
                 fleet.IsStratAiControlled = true;
@@ -213,7 +215,8 @@ namespace SeltaVel.Ftd.Game.Progression.AiInterface
                 if (!fleet.Deleted && !fleet.IsDeadBlueprintFleet())
                 {
                     var worker = GetOrCreateWorker(executionManager, fleet);
-                    UpdateWorkerMovementModule(worker, fleet);
+                    if (worker != null)
+                        UpdateWorkerMovementModule(worker, fleet);
                 }
             }
         }
