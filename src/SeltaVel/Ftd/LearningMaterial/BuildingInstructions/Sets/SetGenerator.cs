@@ -18,13 +18,13 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets
 		{
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine("var instructor = new BuildInstructor();");
-			// Colour indices 0 to 31. Every colour emits a block that adds `set`, so the output
-			// assumes GenerateFrom declared it. An empty colour emits no `set` declaration.
+			// Colour indices 0 to 31. A colour adds `set` only when GenerateFrom declared it.
+			// An empty colour emits no `set` declaration.
 			for (int i = 0; i < 32; i++)
 			{
 				sb.AppendLine("{");
-				GenerateFrom(sb,c,i);
-				sb.AppendLine("instructor.Sets.Add(set);");
+				if (GenerateFrom(sb,c,i))
+					sb.AppendLine("instructor.Sets.Add(set);");
 				sb.AppendLine("}");
 			}
 
