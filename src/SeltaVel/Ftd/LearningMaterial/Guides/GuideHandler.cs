@@ -254,6 +254,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Guides
         /// </summary>
         public void ChangeStage(int stage)
         {
+            if (_makingStage) return;
             _stage = stage;
             MakeStage();
         }
