@@ -207,10 +207,10 @@ namespace SeltaVel.Ftd.LearningMaterial.Guides
 							TipDisplayer.Instance.ForceTip(itemDefinition.GetToolTip(), itemDefinition.ComponentId.Name);
 						}
 						bool flag = ProfileManager.Instance.GetModule<FtdKeyMap>().IsKey(KeyInputsFtd.MenuSelectOption, KeyInputEventType.Down, ModifierAllows.Free);
-						// Holding the left mouse button triggers the secondary action every frame,
-						// whereas the select-option key triggers it only on the frame it goes
+						// The left mouse button and the select-option key each trigger the
+						// secondary action only on the frame they go
 						// down.
-						if (Input.GetMouseButton(0) || flag)
+						if (Input.GetMouseButtonDown(0) || flag)
 						{
 							block.Secondary(null);
 						}
