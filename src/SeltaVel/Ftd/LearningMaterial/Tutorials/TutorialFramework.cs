@@ -173,7 +173,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
         /// </summary>
         protected void SetAiStates(MainConstruct c, MovementType movement, FiringType firingType)
         {
-            this.SetAiStates(movement);
+            SetAiStates(c, movement);
             foreach (AiNode aiNode in c.NodeSets.AiNodes.Nodes)
             {
                 aiNode.Master.FiringType = firingType;
