@@ -170,6 +170,10 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
                     {
                         if (this._reader == null || !this._reader.IsTheSame(itutorialSnippet.GifIdentifier))
                         {
+                            if (this._reader != null)
+                            {
+                                this._reader.FinishedWith();
+                            }
                             this._reader = new GifReaderResources(itutorialSnippet.GifIdentifier);
                         }
                     }
