@@ -49,7 +49,7 @@ namespace SeltaVel.Ftd.LoreBook
             foreach (LoreSegment c in _focus.Pages)
             {
                 ScreenSegmentStandardHorizontal standard = CreateStandardHorizontalSegment();
-                standard.AddInterpretter<SubjectiveButton<LoreSegment>>(SubjectiveButton<LoreSegment>.Quick(c, "{section.SectionName}...", new ToolTip( _locFile.Get("Button_Open_Tip", "Open this section") ), I =>OpenThis(I)))
+                standard.AddInterpretter<SubjectiveButton<LoreSegment>>(SubjectiveButton<LoreSegment>.Quick(c, $"{c.SectionName}...", new ToolTip( _locFile.Get("Button_Open_Tip", "Open this section") ), I =>OpenThis(I)))
                     .Style = M.m<LoreSegment>(ConsoleStyles.Instance.Styles.Display.DisplayText);
 
                 standard.AddInterpretter<Blank>(new Blank());
