@@ -100,7 +100,7 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
 
         public Vector3 GetPositionOfTarget()
         {
-            return Target == null || !Target.IsValid() ? Vector3.zero : Target.FnPosition.Position;
+            return Target == null || !Target.IsValid() ? Vector3.zero : Target.GetPosition();
         }
 
         /// <summary>
