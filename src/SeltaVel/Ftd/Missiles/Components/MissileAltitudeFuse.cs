@@ -67,7 +67,7 @@ namespace SeltaVel.Ftd.Missiles.Components
         {
             get
             {
-                return this.parameters[1].Value;
+                return this.parameters[0].Value;
             }
         }
 
