@@ -176,7 +176,7 @@ namespace SeltaVel.Ftd.Missiles.Components
         }
         protected void DamageTarget(IProjectile targetProjectile, float distance)
         {
-            ParticleDamageDescription particleDamageDescription = new ParticleDamageDescription(Missile.Gunner, MaxDamage * targetProjectile.InterceptorDamageTaken, SharedWeaponConstants.ProjectileArmor);
+            ParticleDamageDescription particleDamageDescription = new ParticleDamageDescription(Missile.Gunner, Mathf.Lerp(MaxDamage, MinDamage, distance / Range) * targetProjectile.InterceptorDamageTaken, SharedWeaponConstants.ProjectileArmor);
             targetProjectile.ApplyDamage(particleDamageDescription);
         }
         protected void GetTarget()
