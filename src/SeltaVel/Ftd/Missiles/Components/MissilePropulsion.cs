@@ -97,9 +97,9 @@ namespace SeltaVel.Ftd.Missiles.Components
             float rampedThrust = GetRampedThrust();
 
             //if this thrust is an afterburner (top half of thrust val) create a cutoff and limit
-            if(rampedThrust > MinThrust / 2 && thrustAdjusted < 1)
+            if(rampedThrust > MaxThrust / 2 && thrustAdjusted < 1)
             {
-                rampedThrust = Mathf.Max(MinThrust / 2, rampedThrust * thrustAdjusted);
+                rampedThrust = Mathf.Max(MaxThrust / 2, rampedThrust * thrustAdjusted);
             }
 
             rampedThrust *= Missile.GetHealthDependency(HealthDependency.Thrust);
