@@ -93,6 +93,19 @@ namespace Tests
 			Assert.True(run.GameOutput != null, run.Output);
 			Assert.Equal(0, (int)JObject.Parse(run.GameOutput)["Outputs"].Single()["WinningTeam"]);
 		}
+
+		[Fact]
+		public void Consumables_AskedForMoreThanTheStock_TakeAllOfIt()
+		{
+			// A vehicle's pool left with 0.1 after fractional takes is asked for 1: the 0.1 is taken and 0.9 is still
+			// needed (0.1 as a float lies above the stored 0.1, which must not leave the stock untouched).
+			ConsumablesModule pool = new ConsumablesModule();
+			pool.Maximum = 1000f;
+			pool.Quantity = 0.1;
+			float stillNeeded = pool.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(1f);
+			Assert.Equal(0.9, stillNeeded, 4);
+			Assert.Equal(0.0, pool.Quantity);
+		}
 	}
 
 	/// <summary>
