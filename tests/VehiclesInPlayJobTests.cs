@@ -106,6 +106,20 @@ namespace Tests
 			Assert.Equal(0.9, stillNeeded, 4);
 			Assert.Equal(0.0, pool.Quantity);
 		}
+
+		/// <summary>
+		/// The first position recorded into an empty projection grid grows the bounds on both sides, so a block added
+		/// there is found again.
+		/// </summary>
+		[Fact]
+		public void ProjectionGrid_FirstBlockInAnEmptyGrid_IsFoundAgain()
+		{
+			MultiBlocksArray grid = new MultiBlocksArray();
+			grid.EnsureThatBlockCanBeRecordedInArray(new SeltaVel.Core.Types.Vector3i(0, 0, 0));
+			grid.AddBlock(0, 0, 0, null, Vector3.zero);
+			ProjectedBlock[] found = new ProjectedBlock[MultiBlocksArray.MAX_NB_BLOCKS_PER_CELL];
+			Assert.Equal(1, grid.GetBlocks(0, 0, 0, ref found));
+		}
 	}
 
 	/// <summary>
