@@ -1,13 +1,16 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Assets.Scripts.Persistence;
 using Newtonsoft.Json.Linq;
 using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Common.Controls.ConstructModules;
+using SeltaVel.Core.Collections.Arrays;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
+using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Constructs;
 using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.Missiles;
@@ -119,6 +122,18 @@ namespace Tests
 			grid.AddBlock(0, 0, 0, null, Vector3.zero);
 			ProjectedBlock[] found = new ProjectedBlock[MultiBlocksArray.MAX_NB_BLOCKS_PER_CELL];
 			Assert.Equal(1, grid.GetBlocks(0, 0, 0, ref found));
+		}
+
+		public void ExplosionCellSearch_EndsForAnAxisAlignedRayThroughLiveBlocks()
+		{
+			// Two live blocks one behind the other; tracing straight along z from the first must reach the empty cell after
+			// the second rather than loop forever on the zero x and y components.
+			BlockStorageDictionary3D<Block> cells = new BlockStorageDictionary3D<Block>(16);
+			cells.Write(new Vector3i(0, 0, 0), new Block());
+			cells.Write(new Vector3i(0, 0, 1), new Block());
+			Task<Vector3i> search = Task.Run(() => cells.FindEmptyCellInDirection(new Vector3i(0, 0, 0), Vector3.forward));
+			Assert.True(search.Wait(5000), "the search did not end");
+			Assert.Equal(new Vector3i(0, 0, 2), search.Result);
 		}
 	}
 
