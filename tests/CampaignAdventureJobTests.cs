@@ -181,6 +181,46 @@ namespace Tests
 			Assert.StartsWith("Sea trip", (string)state["Header"]["Name"]["ScrapableEnglish"]);
 			Assert.True((float)state["Adventure"]["TimeInWarpPlane"] > 60f, state["Adventure"].ToString());
 		}
+
+		/// <summary>
+		/// Slot 1 of Neter (the planet loaded) and of Glao; "Load Campaign", the planet selector on Glao, its slot 1
+		/// selected and deleted: Glao's slot is the one set aside, Neter's is kept.
+		/// </summary>
+		[Fact]
+		public void LoadCampaign_DeletingASaveOfAnotherPlanetDeletesThatPlanetsSlot()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			{
+				Ui.Step("MakeSaveSlots", "Planets", new[] { Planet, Glao }),
+				Ui.Click("Singleplayer"), Ui.Click("Load Campaign"), Ui.Click("browse saves of other planets"),
+				Ui.Step("TreePick", "Label", "Built In"), Ui.Step("TreePick", "Label", "Glao"), Ui.Click("1 : Save of " + Glao), Ui.Click("Delete"), Ui.Click("Yes"), Ui.Frames(10),
+				GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.True(Directory.Exists(Slot(run, "Saves", 1)), run.Output);
+			string glao = Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "Saves", Glao);
+			Assert.False(Directory.Exists(Path.Combine(glao, "1")), run.Output);
+			Assert.True(Directory.Exists(Path.Combine(glao, "1_deleted")), run.Output);
+		}
+
+		const string Glao = "a232c4d4-e6ee-4328-acb0-bb9bed6cdff7";
+	}
+
+	/// <summary>Makes campaign save slot 1, holding only its header ("Save of" the identifier), for each planet of the identifiers.</summary>
+	public class MakeSaveSlots : AbstractBootInstruction
+	{
+		public string[] Planets { get; set; }
+
+		public override InstructionState Run()
+		{
+			foreach (string planet in Planets)
+			{
+				string slot = Path.Combine(Get.ProfilePaths.SavesBaseDir().ToString(), planet, "1");
+				Directory.CreateDirectory(slot);
+				File.WriteAllText(Path.Combine(slot, "header.state"), "{\"Name\":\"Save of " + planet + "\",\"Time\":\"\",\"GameVersion\":\"\"}");
+			}
+			return InstructionState.Done;
+		}
 	}
 
 	/// <summary>Turns the player's view onto the nearest chair of the player's team once there is one, as moving the mouse does.</summary>
