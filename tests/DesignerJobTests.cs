@@ -14,8 +14,10 @@ using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
+using SeltaVel.Modding.Types;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Build;
+using SeltaVel.Ftd.Avatar.Build.Marker;
 using SeltaVel.Ftd.Avatar.Build.UndoRedo;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Displayer;
@@ -243,6 +245,21 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>
+		/// Undo after a redo whose mirror copy could not be placed (its cell taken meanwhile): a material storage placed at
+		/// 0,1,0 with its mirror at 2,1,0, undone, a battery put at 2,1,0, redone (the mirror cell is taken) and undone
+		/// again removes only the storage; the battery stays.
+		/// </summary>
+		[Fact]
+		public void Designer_UndoAfterARedoWithoutItsMirrorKeepsTheBlockInTheMirrorCell()
+		{
+			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Concat(new[]
+			{
+				Ui.Step("MirrorPlaceUndoRedo"), GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
 		static string Place(string item, int z, int blocks)
 		{
 			return Ui.Step("BuildClick", "X", 0, "Y", 1, "Z", z, "Button", 0, "Blocks", blocks, "Item", item);
@@ -338,6 +355,36 @@ namespace Tests
 			}
 			int blocks = build.C.AllBasics.GetNumberBlocks();
 			return blocks == Blocks ? InstructionState.Done : StepFailure.Fail("after a click at " + X + "," + Y + "," + Z + " the vehicle has " + blocks + " blocks, not " + Blocks);
+		}
+	}
+
+	/// <summary>
+	/// Places a material storage at 0,1,0 mirrored across x = 1 (so at 2,1,0 too), undoes it, places a battery at 2,1,0,
+	/// redoes the storage (its mirror cell now taken) and undoes it again; fails unless the battery is still there.
+	/// </summary>
+	public class MirrorPlaceUndoRedo : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			cBuild build = cBuild.GetSingleton();
+			ModificationComponentContainerItem items = Configured.i.Get<ModificationComponentContainerItem>();
+			ItemDefinition storage = items.Components.First(i => i.ComponentId.Name == "Material Storage");
+			ItemDefinition battery = items.Components.First(i => i.ComponentId.Name == "Battery");
+			Vector3i here = new Vector3i(0, 1, 0);
+			Vector3i mirrored = new Vector3i(2, 1, 0);
+			PlaceBlockCommand place = new PlaceBlockCommand(build.C, here, Quaternion.identity, storage, 0,
+				new MirrorInfo(MirrorMode.centre, MirrorPlane.forwardup, new Vector3(1f, 0f, 0f)));
+			place.Execute();
+			if (build.C.AllBasics.GetBlockViaLocalPosition(mirrored) == null)
+			{
+				return StepFailure.Fail("the mirrored storage was not placed");
+			}
+			place.Undo();
+			new PlaceBlockCommand(build.C, mirrored, Quaternion.identity, battery, 0, MirrorInfo.none).Execute();
+			place.Execute();
+			place.Undo();
+			Block left = build.C.AllBasics.GetBlockViaLocalPosition(mirrored);
+			return left != null && left.item == battery ? InstructionState.Done : StepFailure.Fail("the battery at 2,1,0 was removed by the undo");
 		}
 	}
 
