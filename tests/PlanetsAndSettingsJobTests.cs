@@ -102,6 +102,19 @@ namespace Tests
 			Assert.Equal((int)world["Weather"]["Weathers"].Single(w => (string)w["Name"] == "Perfect")["Id"]["Id"], (int)world["Areas"]["Areas"][0]["Weathers"][0]["SettingId"]["Id"]);
 		}
 
+		/// <summary>A spawn point named with a brace in the instance editor's faction setup: the spawn point list shows the
+		/// name as typed.</summary>
+		[Fact]
+		public void PlanetEditor_ListsASpawnPointNamedWithABrace()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"), Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
+				Ui.GuiClick("Instance"), Ui.GuiClick("Faction"), Ui.GuiClick("Enemy"), Ui.GuiClick("Add a new spawn point"),
+				Ui.GuiType("New Spawn Point", "Dock {north"), Ui.GuiClick("Dock {north"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
 		[Fact]
 		public void BuiltInPlanets_LoadFromTheirPictures()
 		{
