@@ -12,6 +12,7 @@ using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Constructs;
+using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.Missiles;
 using SeltaVel.Ui.CustomBattleMode;
@@ -134,6 +135,19 @@ namespace Tests
 			Task<Vector3i> search = Task.Run(() => cells.FindEmptyCellInDirection(new Vector3i(0, 0, 0), Vector3.forward));
 			Assert.True(search.Wait(5000), "the search did not end");
 			Assert.Equal(new Vector3i(0, 0, 2), search.Result);
+		}
+
+		public void WeaponDamageLogger_ReplacingAnotherWeaponsLayer_KeepsTheControllersLayerAbove()
+		{
+			// A weapon fires under a local weapon controller whose chain already holds another weapon's layer: the new
+			// weapon's layer replaces only that layer, so the controller's ammo callback still fires.
+			float controllerAmmo = 0f;
+			var controller = new LwcDamageLogger(m => { }, a => controllerAmmo += a, e => { });
+			IDamageLogger chain = controller.Decorate(new WeaponDamageLogger(m => { }, a => { }, e => { }).Decorate(new UselessDamageLogger()));
+			IDamageLogger fired = new WeaponDamageLogger(m => { }, a => { }, e => { }).Decorate(chain);
+			fired.AmmoUsed(5f);
+			Assert.Same(controller, fired.BaseLogger);
+			Assert.Equal(5f, controllerAmmo);
 		}
 	}
 
