@@ -15,6 +15,8 @@ using SeltaVel.Ftd.Constructs;
 using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.Missiles;
+using SeltaVel.Ftd.Missiles.Components;
+using SeltaVel.Ftd.Missiles.Ui;
 using SeltaVel.Ui.CustomBattleMode;
 using UnityEngine;
 using Xunit;
@@ -148,6 +150,13 @@ namespace Tests
 			fired.AmmoUsed(5f);
 			Assert.Same(controller, fired.BaseLogger);
 			Assert.Equal(5f, controllerAmmo);
+		}
+
+		public void AltitudeFuse_FiresAtItsOwnMinimumAltitudeParameter()
+		{
+			// The altitude fuse adds one parameter, its minimum altitude; outside a world it starts at -500 m.
+			MissileAltitudeFuse fuse = new MissileAltitudeFuse(MissileSize.S, new UIParameterBag(0u));
+			Assert.Equal(-500f, fuse.MinimumAltitude);
 		}
 	}
 
