@@ -11,6 +11,7 @@ using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar;
+using SeltaVel.Ftd.FleetAndForceSaveAndSynch;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Battle;
@@ -23,6 +24,7 @@ using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
+using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.StrategicAi;
@@ -129,6 +131,22 @@ namespace Tests
 				Ui.Click("Campaign"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
 				Ui.Click("Singleplayer"), Ui.Click("Load Campaign"), Ui.Click("1 : Ordered"),
 				Ui.Step("FleetCarriesOnToItsOrder"), GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>
+		/// New campaign: the player's fleet ordered on the map (M) to follow the Enemy's fleet; the world state the
+		/// campaign save writes for it holds that order as a fleet order naming the Enemy's fleet, not as a fixed point.
+		/// </summary>
+		[Fact]
+		public void NewCampaign_FleetFollowOrderIsSavedAsAFleetOrder()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			{
+				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
+				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
+				Ui.Key("M"), Ui.Step("FleetFollowOrderSaved"), GameRun.Step("CloseGame")
 			}));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
@@ -360,15 +378,41 @@ namespace Tests
 			Fleet enemy = FleetManager.Instance.fleets.FirstOrDefault(f => f.FactionId != GAME_STATE.MyTeam && f.Visible && f.ForceCount > 0);
 			if (ours != null && enemy != null)
 			{
-				AdvLogger.LogInfo("UI driver: sending " + ours.Name + " to " + enemy.Name + " at " + enemy.UniversalPosition, LogOptions.ConsoleText);
-				AIWaypointControl.Instance.IssueFleetMoveOrder(ours, enemy.UniversalPosition, Quaternion.identity, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity, 1);
-				return InstructionState.Done;
+				return Order(ours, enemy);
 			}
 			if (++_frames < MaxFrames)
 			{
 				return InstructionState.InProgress;
 			}
 			AdvLogger.LogError("UI driver: no fleet of each side shown on the map within " + MaxFrames + " frames", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+
+		protected virtual InstructionState Order(Fleet ours, Fleet enemy)
+		{
+			AdvLogger.LogInfo("UI driver: sending " + ours.Name + " to " + enemy.Name + " at " + enemy.UniversalPosition, LogOptions.ConsoleText);
+			AIWaypointControl.Instance.IssueFleetMoveOrder(ours, enemy.UniversalPosition, Quaternion.identity, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity, 1);
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>
+	/// Orders the player's fleet to follow the Enemy's fleet once the map shows both, then builds the fleet's world state
+	/// as a campaign save does (FleetForceSaveSynch.ConstructWorldStateFleet) and checks the order in it.
+	/// </summary>
+	public class FleetFollowOrderSaved : MapFleetToEnemy
+	{
+		protected override InstructionState Order(Fleet ours, Fleet enemy)
+		{
+			ours.Get_I_fleetOrders().IssueMoveOrder(enemy, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity);
+			WorldStateFleet saved = FleetForceSaveSynch.ConstructWorldStateFleet(ours, FleetForceSaveSynch.ConstructionReason.Saving);
+			string orders = string.Join(", ", saved.Orders.Select(o => o.OrderReferenceType + " " + o.TargetFleetId));
+			if (saved.Orders.Any(o => o.OrderReferenceType == enumFleetIdealPositionReferenceType.fleet && o.TargetFleetId == enemy.Id))
+			{
+				AdvLogger.LogInfo("UI driver: " + ours.Name + "'s order to follow " + enemy.Name + " saved as " + orders, LogOptions.ConsoleText);
+				return InstructionState.Done;
+			}
+			AdvLogger.LogError("UI driver: " + ours.Name + "'s order to follow " + enemy.Name + " saved as " + orders, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
 		}
 	}
