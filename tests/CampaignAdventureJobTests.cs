@@ -11,6 +11,7 @@ using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar;
+using SeltaVel.Ftd.FleetAndForceSaveAndSynch;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Battle;
@@ -23,6 +24,7 @@ using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions;
+using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
 using SeltaVel.Ftd.Planets.Instances.Headers;
 using SeltaVel.ScriptableObjects;
 using SeltaVel.StrategicAi;
@@ -134,6 +136,22 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// New campaign: the player's fleet ordered on the map (M) to follow the Enemy's fleet; the world state the
+		/// campaign save writes for it holds that order as a fleet order naming the Enemy's fleet, not as a fixed point.
+		/// </summary>
+		[Fact]
+		public void NewCampaign_FleetFollowOrderIsSavedAsAFleetOrder()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			{
+				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
+				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
+				Ui.Key("M"), Ui.Step("FleetFollowOrderSaved"), GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>
 		/// New campaign: on the map (M), at ten times the speed, the player's fleet sent to the Enemy's fleet; the blockade
 		/// pop-up's Yes; the map zoomed in (PageUp) so the Enemy's resource zone stands clear of its fleet; a click on the
 		/// battle button over the Enemy's fleet; "Begin battle": both fleets' forces come into
@@ -180,6 +198,46 @@ namespace Tests
 			JObject state = JObject.Parse(File.ReadAllText(Path.Combine(slot, "state.state")));
 			Assert.StartsWith("Sea trip", (string)state["Header"]["Name"]["ScrapableEnglish"]);
 			Assert.True((float)state["Adventure"]["TimeInWarpPlane"] > 60f, state["Adventure"].ToString());
+		}
+
+		/// <summary>
+		/// Slot 1 of Neter (the planet loaded) and of Glao; "Load Campaign", the planet selector on Glao, its slot 1
+		/// selected and deleted: Glao's slot is the one set aside, Neter's is kept.
+		/// </summary>
+		[Fact]
+		public void LoadCampaign_DeletingASaveOfAnotherPlanetDeletesThatPlanetsSlot()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			{
+				Ui.Step("MakeSaveSlots", "Planets", new[] { Planet, Glao }),
+				Ui.Click("Singleplayer"), Ui.Click("Load Campaign"), Ui.Click("browse saves of other planets"),
+				Ui.Step("TreePick", "Label", "Built In"), Ui.Step("TreePick", "Label", "Glao"), Ui.Click("1 : Save of " + Glao), Ui.Click("Delete"), Ui.Click("Yes"), Ui.Frames(10),
+				GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.True(Directory.Exists(Slot(run, "Saves", 1)), run.Output);
+			string glao = Path.Combine(run.Home, "Documents", "Player Profiles", "Tester", "Saves", Glao);
+			Assert.False(Directory.Exists(Path.Combine(glao, "1")), run.Output);
+			Assert.True(Directory.Exists(Path.Combine(glao, "1_deleted")), run.Output);
+		}
+
+		const string Glao = "a232c4d4-e6ee-4328-acb0-bb9bed6cdff7";
+	}
+
+	/// <summary>Makes campaign save slot 1, holding only its header ("Save of" the identifier), for each planet of the identifiers.</summary>
+	public class MakeSaveSlots : AbstractBootInstruction
+	{
+		public string[] Planets { get; set; }
+
+		public override InstructionState Run()
+		{
+			foreach (string planet in Planets)
+			{
+				string slot = Path.Combine(Get.ProfilePaths.SavesBaseDir().ToString(), planet, "1");
+				Directory.CreateDirectory(slot);
+				File.WriteAllText(Path.Combine(slot, "header.state"), "{\"Name\":\"Save of " + planet + "\",\"Time\":\"\",\"GameVersion\":\"\"}");
+			}
+			return InstructionState.Done;
 		}
 	}
 
@@ -320,15 +378,41 @@ namespace Tests
 			Fleet enemy = FleetManager.Instance.fleets.FirstOrDefault(f => f.FactionId != GAME_STATE.MyTeam && f.Visible && f.ForceCount > 0);
 			if (ours != null && enemy != null)
 			{
-				AdvLogger.LogInfo("UI driver: sending " + ours.Name + " to " + enemy.Name + " at " + enemy.UniversalPosition, LogOptions.ConsoleText);
-				AIWaypointControl.Instance.IssueFleetMoveOrder(ours, enemy.UniversalPosition, Quaternion.identity, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity, 1);
-				return InstructionState.Done;
+				return Order(ours, enemy);
 			}
 			if (++_frames < MaxFrames)
 			{
 				return InstructionState.InProgress;
 			}
 			AdvLogger.LogError("UI driver: no fleet of each side shown on the map within " + MaxFrames + " frames", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+			return InstructionState.FailedAndAbortSequence;
+		}
+
+		protected virtual InstructionState Order(Fleet ours, Fleet enemy)
+		{
+			AdvLogger.LogInfo("UI driver: sending " + ours.Name + " to " + enemy.Name + " at " + enemy.UniversalPosition, LogOptions.ConsoleText);
+			AIWaypointControl.Instance.IssueFleetMoveOrder(ours, enemy.UniversalPosition, Quaternion.identity, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity, 1);
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>
+	/// Orders the player's fleet to follow the Enemy's fleet once the map shows both, then builds the fleet's world state
+	/// as a campaign save does (FleetForceSaveSynch.ConstructWorldStateFleet) and checks the order in it.
+	/// </summary>
+	public class FleetFollowOrderSaved : MapFleetToEnemy
+	{
+		protected override InstructionState Order(Fleet ours, Fleet enemy)
+		{
+			ours.Get_I_fleetOrders().IssueMoveOrder(enemy, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity);
+			WorldStateFleet saved = FleetForceSaveSynch.ConstructWorldStateFleet(ours, FleetForceSaveSynch.ConstructionReason.Saving);
+			string orders = string.Join(", ", saved.Orders.Select(o => o.OrderReferenceType + " " + o.TargetFleetId));
+			if (saved.Orders.Any(o => o.OrderReferenceType == enumFleetIdealPositionReferenceType.fleet && o.TargetFleetId == enemy.Id))
+			{
+				AdvLogger.LogInfo("UI driver: " + ours.Name + "'s order to follow " + enemy.Name + " saved as " + orders, LogOptions.ConsoleText);
+				return InstructionState.Done;
+			}
+			AdvLogger.LogError("UI driver: " + ours.Name + "'s order to follow " + enemy.Name + " saved as " + orders, LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
 		}
 	}

@@ -1,16 +1,22 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Assets.Scripts.Persistence;
 using Newtonsoft.Json.Linq;
 using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Common.Controls.ConstructModules;
+using SeltaVel.Core.Collections.Arrays;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Logger;
+using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Constructs;
+using SeltaVel.Ftd.DamageLogging;
 using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.Missiles;
+using SeltaVel.Ftd.Missiles.Components;
+using SeltaVel.Ftd.Missiles.Ui;
 using SeltaVel.Ui.CustomBattleMode;
 using UnityEngine;
 using Xunit;
@@ -92,6 +98,65 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 			Assert.True(run.GameOutput != null, run.Output);
 			Assert.Equal(0, (int)JObject.Parse(run.GameOutput)["Outputs"].Single()["WinningTeam"]);
+		}
+
+		[Fact]
+		public void Consumables_AskedForMoreThanTheStock_TakeAllOfIt()
+		{
+			// A vehicle's pool left with 0.1 after fractional takes is asked for 1: the 0.1 is taken and 0.9 is still
+			// needed (0.1 as a float lies above the stored 0.1, which must not leave the stock untouched).
+			ConsumablesModule pool = new ConsumablesModule();
+			pool.Maximum = 1000f;
+			pool.Quantity = 0.1;
+			float stillNeeded = pool.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(1f);
+			Assert.Equal(0.9, stillNeeded, 4);
+			Assert.Equal(0.0, pool.Quantity);
+		}
+
+		/// <summary>
+		/// The first position recorded into an empty projection grid grows the bounds on both sides, so a block added
+		/// there is found again.
+		/// </summary>
+		[Fact]
+		public void ProjectionGrid_FirstBlockInAnEmptyGrid_IsFoundAgain()
+		{
+			MultiBlocksArray grid = new MultiBlocksArray();
+			grid.EnsureThatBlockCanBeRecordedInArray(new SeltaVel.Core.Types.Vector3i(0, 0, 0));
+			grid.AddBlock(0, 0, 0, null, Vector3.zero);
+			ProjectedBlock[] found = new ProjectedBlock[MultiBlocksArray.MAX_NB_BLOCKS_PER_CELL];
+			Assert.Equal(1, grid.GetBlocks(0, 0, 0, ref found));
+		}
+
+		public void ExplosionCellSearch_EndsForAnAxisAlignedRayThroughLiveBlocks()
+		{
+			// Two live blocks one behind the other; tracing straight along z from the first must reach the empty cell after
+			// the second rather than loop forever on the zero x and y components.
+			BlockStorageDictionary3D<Block> cells = new BlockStorageDictionary3D<Block>(16);
+			cells.Write(new Vector3i(0, 0, 0), new Block());
+			cells.Write(new Vector3i(0, 0, 1), new Block());
+			Task<Vector3i> search = Task.Run(() => cells.FindEmptyCellInDirection(new Vector3i(0, 0, 0), Vector3.forward));
+			Assert.True(search.Wait(5000), "the search did not end");
+			Assert.Equal(new Vector3i(0, 0, 2), search.Result);
+		}
+
+		public void WeaponDamageLogger_ReplacingAnotherWeaponsLayer_KeepsTheControllersLayerAbove()
+		{
+			// A weapon fires under a local weapon controller whose chain already holds another weapon's layer: the new
+			// weapon's layer replaces only that layer, so the controller's ammo callback still fires.
+			float controllerAmmo = 0f;
+			var controller = new LwcDamageLogger(m => { }, a => controllerAmmo += a, e => { });
+			IDamageLogger chain = controller.Decorate(new WeaponDamageLogger(m => { }, a => { }, e => { }).Decorate(new UselessDamageLogger()));
+			IDamageLogger fired = new WeaponDamageLogger(m => { }, a => { }, e => { }).Decorate(chain);
+			fired.AmmoUsed(5f);
+			Assert.Same(controller, fired.BaseLogger);
+			Assert.Equal(5f, controllerAmmo);
+		}
+
+		public void AltitudeFuse_FiresAtItsOwnMinimumAltitudeParameter()
+		{
+			// The altitude fuse adds one parameter, its minimum altitude; outside a world it starts at -500 m.
+			MissileAltitudeFuse fuse = new MissileAltitudeFuse(MissileSize.S, new UIParameterBag(0u));
+			Assert.Equal(-500f, fuse.MinimumAltitude);
 		}
 	}
 
