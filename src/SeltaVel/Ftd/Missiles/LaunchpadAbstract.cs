@@ -483,7 +483,7 @@ namespace SeltaVel.Ftd.Missiles
 					// Worked number: azimuth 0 and elevation 0 give (180 + 90 + 90) / 360 = 1, so
 					// the full ejector bonus applies. Azimuth 90 with elevation 90 gives 180 / 360
 					// = 0.5.
-					var fractionOfSpeedComponents = (180 + Mathf.Abs(Mathf.Abs(EjectionAzimuth) - 90) + Mathf.Abs(Mathf.Abs(EjectionElevation - 90))) / 360;
+					var fractionOfSpeedComponents = (180 + Mathf.Abs(Mathf.Abs(EjectionAzimuth) - 90) + Mathf.Abs(Mathf.Abs(EjectionElevation) - 90)) / 360;
 					ejectSlow += EjectorAddOns * Size.EjectorSpeedBonus * fractionOfSpeedComponents;
 				}
 				// The speed is scaled by the configured missile thrust factor, so every launch
