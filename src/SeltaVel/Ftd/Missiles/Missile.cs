@@ -316,14 +316,14 @@ namespace SeltaVel.Ftd.Missiles
 
         public bool IsUnderWater(int componentIndex)
         {
-            // Index 0 is taken as the tail and index 1 as the nose. Only higher indices use the
+            // Index 0 is taken as the tail. Other indices use the
             // interpolated height along the body.
             switch (componentIndex)
             {
                 case 0:
                     return this.MissilePhysics.TailHeightAboveWater < 0f;
                 case 1:
-                    return (double) this.MissilePhysics.NoseHeightAboveWater < 0.0;
+                    return this.HeightAboveWater((componentIndex + 0.5f) / this.Blueprint.Components.Count) < 0f;
                 default:
                     float lengthFraction = (componentIndex + 0.5f) / this.Blueprint.Components.Count;
                     return this.HeightAboveWater(lengthFraction) < 0f;
