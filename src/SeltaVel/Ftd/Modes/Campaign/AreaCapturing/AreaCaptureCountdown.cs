@@ -138,6 +138,11 @@ namespace SeltaVel.Ftd.Modes.Campaign.AreaCapturing
                     return Usage.Ongoing;
                 }
 
+                if (!otherTeams.Contains(FirstAttackerTeam))
+                {
+                    FirstAttackerTeam = _fleetsInvolved.First(f => otherTeams.Contains(f.FactionId)).FactionId;
+                }
+
                 return ManageCounters(dt, ref capturingTeam);
             }
 
@@ -153,7 +158,7 @@ namespace SeltaVel.Ftd.Modes.Campaign.AreaCapturing
             if (Counter >= CampaignConstants.CaptureTime)
             {
                 // The first attacker wins if it still has a fleet here; otherwise the first listed
-                // fleet's faction, which may not be at war with the owner.
+                // fleet's faction.
                 capturingTeam = _fleetsInvolved.Any(t => t.FactionId == FirstAttackerTeam) ? FirstAttackerTeam : _fleetsInvolved[0].FactionId;
                 return Usage.Captured;
             }
