@@ -367,11 +367,15 @@ namespace SeltaVel.Ftd.Modes.Campaign.Council
                 if (team.FractionOfMaterial <= maxMaterialFraction && !option.ContainsEnemy(team) && !option.ContainsAlly(team))
                 {
                     bool possible = WarPossibilityChecker.CanAddToAlliance(team, option.Enemies, option.Allies);
-                    // A team that passes the filter but is impossible adds no weight, which shifts
-                    // the later slots out of line with _teams.
+                    // A team that passes the filter but is impossible adds a weight of 0, which
+                    // keeps the later slots in line with _teams.
                     if (possible)
                     {
                         _buffer.Add(FeelingsChecker.GetFeelings(team, option.Enemies, option.Allies));
+                    }
+                    else
+                    {
+                        _buffer.Add(0);
                     }
                 }
                 else
@@ -407,6 +411,10 @@ namespace SeltaVel.Ftd.Modes.Campaign.Council
                     if (possible)
                     {
                         _buffer.Add(FeelingsChecker.GetFeelings(team, option.Allies, option.Enemies));
+                    }
+                    else
+                    {
+                        _buffer.Add(0);
                     }
                 }
                 else
