@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Assets.Scripts.Gui;
 using Assets.Scripts.Persistence;
 using SeltaVel.Ftd.Planets;
@@ -33,9 +34,9 @@ namespace SeltaVel.Ftd.Modes.Campaign.LaunchingUi
                     if (_selectedPlanet != value)
                     {
                         _selectedPlanet = value;
-                        // Resets to the new packet's first instance; throws if that packet is
+                        // Resets to the new packet's first instance; none is selected if that packet is
                         // empty.
-                        SelectedInstance = Packet.Instances[0];
+                        SelectedInstance = Packet.Instances.FirstOrDefault();
                         OnChangePlanetCallThis();
                     }
                 }
@@ -54,7 +55,7 @@ namespace SeltaVel.Ftd.Modes.Campaign.LaunchingUi
             _selectedPlanet = planet;
             // Packet is abstract and read here inside the base constructor, before the derived
             // constructor body has run.
-            SelectedInstance = Packet.Instances[0];
+            SelectedInstance = Packet.Instances.FirstOrDefault();
         }
 
         public Action OnChangePlanetCallThis { get; set; }
