@@ -76,7 +76,7 @@ namespace SeltaVel.Ftd.Modes.Common.LoadSaveUis
 				switch (conversionDamageModeForNewSpawns)
 				{
 				case ConversionDamageMode.IgnoreDamage:
-					spawnInstructions = (SpawnInstructions.IgnoreDamage | SpawnInstructions.Creative);
+					spawnInstructions = SpawnInstructions.IgnoreDamage;
 					break;
 				case ConversionDamageMode.ForceDamage:
 					spawnInstructions = (SpawnInstructions.WipeState | SpawnInstructions.ForceDamage);
@@ -84,6 +84,10 @@ namespace SeltaVel.Ftd.Modes.Common.LoadSaveUis
 				case ConversionDamageMode.RetainDamage:
 					spawnInstructions = SpawnInstructions.MaintainState;
 					break;
+				}
+				if (creative)
+				{
+					spawnInstructions |= SpawnInstructions.Creative;
 				}
 				BlueprintInitialisation blueprintInitialisation = new BlueprintInitialisation();
 				BlueprintPositioning positioning = new BlueprintPositioning(universalPosition, r)
