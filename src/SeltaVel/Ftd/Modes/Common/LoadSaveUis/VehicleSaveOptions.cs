@@ -171,11 +171,10 @@ namespace SeltaVel.Ftd.Modes.Common.LoadSaveUis
                 }
                 else
                 {
-                    // The label reads ConstructableToSave, so this branch expects a construct to
-                    // be set.
+                    // The label reads ConstructableToSave, which may be unset here.
                     saveType = SaveType.New;
                     return _locFile.Format("Return_Save", "Save {0} as {1}",
-                        ConstructableToSave.GetName(),
+                        ConstructableToSave?.GetName() ?? "",
                         NewVehicleName);
                 }
             }
@@ -218,6 +217,8 @@ namespace SeltaVel.Ftd.Modes.Common.LoadSaveUis
             if (fileSaved == null)
             {
                 fileSaved = SaveNewVehicle();
+                if (fileSaved == null)
+                    return false;
             }
             else
             {
