@@ -57,8 +57,11 @@ namespace SeltaVel.Ftd.Modes.Designer
 			guiSettings.PausesPlay = flag;
 			this.DrawCursor();
 			FactionSpecificationFaction factionSpecificationFaction = Extensions.FactionSpec(EnemySpawn.Team);
-			this._window.HeaderTint = factionSpecificationFaction.ContrastingColor;
-			this._window.Name = EnemySpawnUi._locFile.Format("String_Spawning", "Spawning for faction: {0}", factionSpecificationFaction.Name).ColorThisString(factionSpecificationFaction.Color);
+			if (factionSpecificationFaction != null)
+			{
+				this._window.HeaderTint = factionSpecificationFaction.ContrastingColor;
+				this._window.Name = EnemySpawnUi._locFile.Format("String_Spawning", "Spawning for faction: {0}", factionSpecificationFaction.Name).ColorThisString(factionSpecificationFaction.Color);
+			}
 			I_world_cCameraControl i_world_cCameraControl = ClientInterface.GetInterface().Get_I_world_cCameraControl();
 			// Edge shifts are scaled by the fixed delta time, and vertical tilt is halved so the
 			// camera pitches more slowly than it turns.
