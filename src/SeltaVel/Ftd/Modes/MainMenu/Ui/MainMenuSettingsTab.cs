@@ -68,9 +68,9 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			{
 				I.OpenAnalytics();
 			}));
-			// The button is hidden once analytics is No, so the opt-in label above is never
-			// visible while this condition holds.
-			subjectiveButton.SetConditionalDisplayFunction(() => AnalyticsInterface.UsingAnalytics != YesNo.No);
+			// The button stays visible in every analytics state, so the opt-in label above is
+			// shown once analytics is No.
+			subjectiveButton.SetConditionalDisplayFunction(() => true);
 			this.Button<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuSettingsTab._locFile.Get("Button_Credits", "Credits", true), MainMenuSettingsTab._locFile.Get("Button_Credits_Tip", "View credits", true), R_Icons.MenuCredits.Get(), delegate(SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				I.OpenCredits();
