@@ -246,6 +246,12 @@ namespace SeltaVel.Ftd.Multiplayer.Requests
             // Retrofit changes an existing force chosen by ForceIdToUse instead of placing a new
             // construct.
             Force force = ForceManager.Instance.GetForceByID(R.ForceIdToUse);
+            if (force == null)
+            {
+                AdvLogger.LogWarning("No force found for retrofit request ID " + R.Identifier);
+                R.SentOutForSpawning = true;
+                return;
+            }
             
 
             if (!R.Silent)
