@@ -11,7 +11,7 @@ namespace SeltaVel.Ftd.Multiplayer.Synch
     {
 		private readonly int _sizeOfData;
 
-		private static int _nextIndex = 0;
+		private int _nextIndex = 0;
 		private readonly byte[] _bytes;
 
 		private Dictionary<int, int> _lastValuesSent = new Dictionary<int, int>();
