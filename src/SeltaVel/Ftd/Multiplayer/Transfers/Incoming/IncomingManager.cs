@@ -89,6 +89,8 @@ namespace SeltaVel.Ftd.Multiplayer.Transfers.Incoming
             List<IFileSource> ss = new List<IFileSource>();
             foreach (TransferRequestIncoming req in Requests)
             {
+                if (req.Blueprint == null)
+                    continue;
                 // Team-restricted transfers are listed only when their sender is a known player on
                 // our faction. A sender with no client data is left out.
                 if (req.Usage == TransferUsage.Everyone)
