@@ -65,9 +65,9 @@ namespace SeltaVel.Ftd.Persistence.Inits
                     Quaternion mainThreadRot = theCreatedConstruct.MainThreadRotation;
                     var universalPosition = theCreatedConstruct.GlobalPosition.GetCoord().UniversalPosition;
                     var getPosition = Core.Help.Transforms.LocalToGlobal(myLocalPos, universalPosition, mainThreadRot);
-                    // Drone rotation is relative to the positioning rotation. This means
-                    // positioning must not be null whenever there are drones.
-                    var getRot = Core.Help.Transforms.LocalRotationToGlobalRotation(myLocalQuaternion, positioning.Rotation);
+                    // Drone rotation is relative to the parent's rotation, the same rotation
+                    // used for the drone's position.
+                    var getRot = Core.Help.Transforms.LocalRotationToGlobalRotation(myLocalQuaternion, mainThreadRot);
                     var positioningDrone = new BlueprintPositioning(getPosition , getRot );
                     var t2 = new BlueprintInitialisation();
                     // Drones get force ids one after the parent's: parent id 40 gives drones 41,
