@@ -199,12 +199,13 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
                             workshopItemRequest.WorkshopIdentifier = Strings.StringToULong(d.ExternalSourceIdentifier).ReturnIfSuccess(0uL);
                             workshopItemRequest.FileName = d.AutoDownloadFilename;
                             workshopItemRequest.CheckExistsOnly = false;
-                            // On success the status goes back to NotFound, so a later check
-                            // re-reads the state; the failure branch sets Found.
+                            // On success the workshop item is known to exist and the file status
+                            // goes back to Unchecked, so a later check re-reads it; the failure
+                            // branch sets NotFound.
                             workshopItemRequest.fnSuccess = delegate(WorkshopItemRequest r)
                             {
-                                d.FileFoundExternal = FactionDesignFileFoundState.NotFound;
-                                d.FileFound = FactionDesignFileFoundState.NotFound;
+                                d.FileFoundExternal = FactionDesignFileFoundState.Found;
+                                d.FileFound = FactionDesignFileFoundState.Unchecked;
 
                                 GuiPopUp.Instance.Add(new PopupInfo(_locFile.Get("Popup_WorkshopDownloadSuccess", "Workshop download success"
                                     , true), _locFile.Format("Popup_WorkshopDownloadSuccess_Desc", "Design {0} Requested Steam workshop download {1} and saved the file to {2}"
@@ -212,8 +213,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
                             };
                             workshopItemRequest.fnFailure = delegate(WorkshopItemRequest r)
                             {
-                                d.FileFoundExternal = FactionDesignFileFoundState.Found;
-                                d.FileFound = FactionDesignFileFoundState.Found;
+                                d.FileFoundExternal = FactionDesignFileFoundState.NotFound;
+                                d.FileFound = FactionDesignFileFoundState.NotFound;
 
                                 AdvLogger.LogError(_locFile.Format("Popup_WorkshopDownloadFailure_Desc", "Design {0} Requested Steam workshop download {1} and failed"
                                     , new object[]{d.Name, d.ExternalSourceIdentifier}));
