@@ -80,13 +80,14 @@ namespace SeltaVel.Ftd.Planets.Factions.GenericFleets
 		
         /// <summary>
         /// Both lower bounds are strict, so time 0 or strength 0 never matches. SeenBefore_Hours
-        /// &gt;= 1000 leaves the time window open at the top. A MaximumFleetStrength of exactly 500
-        /// leaves the strength window open at the top.
+        /// &gt;= 1000 leaves the time window open at the top. A MaximumFleetStrength &gt;= 500
+        /// leaves the strength window open at the top, as GenericFleetChecker
+        /// asks coverage only up to strength 500.
         /// </summary>
         public bool CheckConstraints(float time_hours, float strength)
         {
             return time_hours > this.SeenAfter_Hours && (time_hours < this.SeenBefore_Hours || this.SeenBefore_Hours >= 1000f)
-                && strength > this.MinimumFleetStrength && (strength < this.MaximumFleetStrength || this.MaximumFleetStrength == 500f);
+                && strength > this.MinimumFleetStrength && (strength < this.MaximumFleetStrength || this.MaximumFleetStrength >= 500f);
         }
 
         public string GenerateName()
