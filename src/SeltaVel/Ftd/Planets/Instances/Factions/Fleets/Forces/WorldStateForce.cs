@@ -315,6 +315,7 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces
                 AiModeOverride = AiModeOverride,
                 ExpectedSource = ExpectedSource,
                 AliveBlocksForRepairingDesign = AliveBlocksForRepairingDesign,
+                ExternalFileSourceBlueprintSaveIndex = ExternalFileSourceBlueprintSaveIndex,
                 BlueprintAssigned = BlueprintAssigned,
 
                 ControlLimitation = ControlLimitation,
