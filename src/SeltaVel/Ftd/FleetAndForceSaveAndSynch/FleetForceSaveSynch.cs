@@ -364,7 +364,8 @@ namespace SeltaVel.Ftd.FleetAndForceSaveAndSynch
 					Strength = F.HQ.strength,
 					Growth = F.HQ.growth,
 					FleetCreationStrength = F.HQ.fleetCreationStrength,
-                    ThingsToBuild = F.HQ.ThingsToBuild
+                    ThingsToBuild = F.HQ.ThingsToBuild,
+                    IsPrimaryHq = F.HQ.IsPrimaryHq
                 };
 			}
 			else

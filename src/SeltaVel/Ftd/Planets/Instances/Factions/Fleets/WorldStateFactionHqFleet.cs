@@ -17,8 +17,8 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions.Fleets
     public float FleetCreationStrength { get; set; }
 
     /// <summary>
-    /// Default initialiser runs before the constructor; DeepCopy does not copy this flag, so a copy
-    /// always gets true.
+    /// Default initialiser runs before the constructor; DeepCopy copies this flag from the source
+    /// fleet.
     /// </summary>
     public bool IsPrimaryHq { get; set; } = true;
 
@@ -31,8 +31,7 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions.Fleets
     }
 
     /// <summary>
-    /// Copies the numeric fields and deep-copies each build entry; IsPrimaryHq is left at its
-    /// default.
+    /// Copies the numeric fields and IsPrimaryHq, and deep-copies each build entry.
     /// </summary>
     public WorldStateFactionHqFleet DeepCopy()
     {
@@ -40,7 +39,8 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions.Fleets
       {
         Strength = this.Strength,
         Growth = this.Growth,
-        FleetCreationStrength = this.FleetCreationStrength
+        FleetCreationStrength = this.FleetCreationStrength,
+        IsPrimaryHq = this.IsPrimaryHq
       };
       this.ThingsToBuild.ForEach((Action<ThingToBuild>) (t => toReturn.ThingsToBuild.Add( t.DeepCopy() )));
       return toReturn;
