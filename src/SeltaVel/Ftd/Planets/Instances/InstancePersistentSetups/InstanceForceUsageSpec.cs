@@ -92,7 +92,8 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 			this.Usage = enumUseOption.own;
 			this.FilePath = designOfFaction.GetFullFilePath();
 			this.Name = designOfFaction.Name;
-			this.ResourceCost = designOfFaction.ResourceCost;
+			this.ResourceCost = null;
+			this.ContainedMaterialCost = 0.0;
 			this.HasHeartstone = ((designOfFaction.ZENLELIX.HeartStones > 0f) ? YesNo.Yes : YesNo.No);
 		}
 
