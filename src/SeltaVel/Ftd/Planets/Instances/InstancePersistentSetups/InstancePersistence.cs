@@ -122,7 +122,7 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 				int missionIndex = instanceSpecification.Header.MissionHeader.MissionIndex;
 				if (missionIndex < ourMissionIndex)
 				{
-					WorldStateForce matchingForce = instanceSpecification.Factions.Factions.SelectMany((InstanceFaction t) => t.AllForces()).FirstOrDefault((WorldStateForce t) => t.Tag.Equals(tag, StringComparison.InvariantCultureIgnoreCase));
+					WorldStateForce matchingForce = instanceSpecification.Factions.Factions.SelectMany((InstanceFaction t) => t.AllForces()).FirstOrDefault((WorldStateForce t) => string.Equals(t.Tag, tag, StringComparison.InvariantCultureIgnoreCase));
 					if (matchingForce != null && missionIndex > num)
 					{
 						if (Planet.i.InstancePersistenceStorage.IsCompleted(instanceSpecification.Header.Id))
