@@ -94,10 +94,11 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 			toReturn.BuildFromInstanceSpecification( spec );
 
 			// set the player _resourceBought to the start mat
-			InstanceFaction player = spec.GetFirstActivePlayerFaction( true );
+			InstanceFaction player = spec?.GetFirstActivePlayerFaction( true );
 			// Records the player's starting material as already bought. It assumes an active
 			// player faction exists.
-			toReturn.PlayerSetup.ResourcesBought.Material = player.ResourceStore.Material.fQuantity;
+			if ( spec != null )
+				toReturn.PlayerSetup.ResourcesBought.Material = player.ResourceStore.Material.fQuantity;
 
 			return toReturn;
 		}
@@ -109,7 +110,7 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 			int bef = PersistentInfoStore.Count;
 			// Drops null records and records of this type whose instance no longer exists on the
 			// planet.
-			PersistentInfoStore.RemoveAll( t => t == null || ( t.Header.Type == type && specs.GetInstance( t.Header.Id ) == null ) );
+			PersistentInfoStore.RemoveAll( t => t == null || ( specs != null && t.Header.Type == type && specs.GetInstance( t.Header.Id ) == null ) );
 			int aft = PersistentInfoStore.Count;
 			if ( aft != bef ) AdvLogger.LogInfo( String.Format("Removed {0} persistent info packets of type {1}", bef - aft, type.ToString()), LogOptions.None );
 		}
