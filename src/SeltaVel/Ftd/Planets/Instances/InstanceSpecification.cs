@@ -215,13 +215,13 @@ namespace SeltaVel.Ftd.Planets.Instances
 
     /// <summary>
     /// Picks the first present human faction. When forced and none exists, falls back to the first
-    /// faction of the active scenario in i, not of this instance; null if it has no factions.
+    /// faction of this instance; null if it has no factions.
     /// </summary>
     public InstanceFaction GetFirstActivePlayerFaction(bool forceASelection = false)
     {
       InstanceFaction firstActivePlayerFaction = this.Factions.Factions.FirstOrDefault<InstanceFaction>((Func<InstanceFaction, bool>) (F => F.eController == FactionController.None && F.Role == FactionRoleInInstance.Present));
       if (forceASelection && firstActivePlayerFaction == null)
-        firstActivePlayerFaction = InstanceSpecification.i.Factions.Factions.FirstOrDefault<InstanceFaction>();
+        firstActivePlayerFaction = this.Factions.Factions.FirstOrDefault<InstanceFaction>();
       return firstActivePlayerFaction;
     }
 

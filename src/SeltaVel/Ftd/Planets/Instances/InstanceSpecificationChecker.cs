@@ -193,9 +193,8 @@ namespace SeltaVel.Ftd.Planets.Instances
 
         public static void Campaign_EnemiesOutOfPlay(ErrorReturnHolder e, InstanceSpecification I)
         {
-            // This loop reads the static InstanceSpecification.i and not the parameter I. When
-            // those are different objects, the check covers whichever instance i points to.
-            foreach (var f in InstanceSpecification.i.Factions.Factions)
+            // This loop reads the factions of the parameter I.
+            foreach (var f in I.Factions.Factions)
             {
                 // Only factions run by AI_General are checked. Player and other controllers may
                 // keep forces in play.
@@ -304,10 +303,11 @@ namespace SeltaVel.Ftd.Planets.Instances
                             Fix = () =>
                             {
                                 // This Fix runs when clicked, not during the check. If the mission
-                                // faction is not in the instance's faction list by then,
-                                // GetFaction can return null here.
-                                I.Factions.GetFaction(I.Header.MissionHeader.FactionId).eController =
-                                    FactionController.None;
+                                // faction is not in the instance's faction list by then, nothing
+                                // is changed.
+                                var missionFaction = I.Factions.GetFaction(I.Header.MissionHeader.FactionId);
+                                if (missionFaction != null)
+                                    missionFaction.eController = FactionController.None;
                             },
 
                             FixDescription = _locFile.Format("Error_NoPlayerFactions_Desc",
@@ -342,9 +342,12 @@ namespace SeltaVel.Ftd.Planets.Instances
                                 // Order matters: every faction is first set to AI, and only then
                                 // is the mission faction set back to player. This leaves exactly
                                 // one player faction.
+                                var missionFaction = I.Factions.GetFaction(I.Header.MissionHeader.FactionId);
+                                if (missionFaction == null)
+                                    return;
                                 I.Factions.Factions.ForEach(t =>
                                     t.eController = FactionController.AI_General);
-                                I.Factions.GetFaction(I.Header.MissionHeader.FactionId).eController =
+                                missionFaction.eController =
                                     FactionController.None;
                             },
 
@@ -474,9 +477,10 @@ namespace SeltaVel.Ftd.Planets.Instances
 
         private static void Mission_AtLeastOneSpawnPoint(ErrorReturnHolder e, InstanceSpecification I)
         {
-            // This assumes that GetFirstActivePlayerFaction(true) returns a faction. The null case
-            // is not handled here.
-            if (I.GetFirstActivePlayerFaction(true).Players.SpawnPointCount == 0)
+            // With no faction to pick there is nothing to check here; Mission_OnePlayerFaction
+            // reports that case.
+            var playerFaction = I.GetFirstActivePlayerFaction(true);
+            if (playerFaction != null && playerFaction.Players.SpawnPointCount == 0)
             {
                 e.AddError(new ErrorReturn
                 {
@@ -488,6 +492,8 @@ namespace SeltaVel.Ftd.Planets.Instances
 
         private static void Generic_OneSpawnPoint(ErrorReturnHolder e, InstanceSpecification I)
         {
+            if (I.GetFirstActivePlayerFaction(true) == null)
+                return;
             if (I.GetFirstActivePlayerFaction(true).Players.SpawnPointCount > 1)
             {
                 e.AddError(new ErrorReturn
