@@ -75,7 +75,7 @@ namespace SeltaVel.Ftd.Planets.Instances.Resources
                 case LootBeamMode.Disabled:
                     break;
                 case LootBeamMode.EnableIfIdleOrMultiplayer:
-                    if (!BattleOrchestrator.Idle)
+                    if (BattleOrchestrator.Idle)
                         alwaysAllowed = true;
                     if (InstanceSpecification.i.Header.IsSinglePlayerMission || InstanceSpecification.i.Header.IsAdventure)
                         alwaysAllowed = true;
