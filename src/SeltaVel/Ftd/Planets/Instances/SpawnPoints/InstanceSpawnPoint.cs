@@ -96,13 +96,15 @@ namespace SeltaVel.Ftd.Planets.Instances.SpawnPoints
 				return true;
 			}
 
-			// Searches InstanceSpecification.i rather than a passed instance, and always uses the
-			// in-fleet rotation, even for a spawned force.
+			// Searches InstanceSpecification.i rather than a passed instance, and uses the live
+			// Y-only rotation of a spawned force, else the in-fleet rotation.
 			foreach (var fleet in InstanceSpecification.i.Factions.AllFleets())
 			{
 				foreach (var item in fleet.Forces.Where(force => force.Id == ForceId))
 				{
 					var r2 = Transforms.LocalRotationToGlobalRotation(item.RotationInFleet, fleet.Rotation);
+					if (item.Spawned && item.SpawnedForce != null && !item.SpawnedForce.Deleted)
+						r2 = item.SpawnedForce.GetGameRotationOfForceYOnly();
 					R = Transforms.LocalRotationToGlobalRotation(QuaternionExtensions.Euler(0f, RotationYaw, 0f), r2);
 					return true;
 				}
