@@ -242,7 +242,7 @@ namespace SeltaVel.Ftd.Planets.Instances.SpawnPositionConstraints
 			float angle = rotation.eulerAngles.y;
 			double distance = offset.magnitude;
 			bool result;
-			if (distance < (double)this.PolarStartDistance || distance > (double)this.PolarEndDistance)
+			if (distance < (double)this.PolarStartDistance || distance > (double)this.PolarEndDistance || offset.y < (double)this.MinAlt || offset.y > (double)this.MaxAlt)
 			{
 				result = false;
 			}
