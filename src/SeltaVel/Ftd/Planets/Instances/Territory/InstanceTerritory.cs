@@ -154,8 +154,8 @@ namespace SeltaVel.Ftd.Planets.Instances.Territory
         }
 
         /// <summary>
-        /// Sized to the current world board rather than to this grid. Cells beyond the overlap stay
-        /// null when this grid is smaller than the board.
+        /// Sized to the current world board rather than to this grid. Cells beyond the overlap are
+        /// set unowned when this grid is smaller than the board.
         /// </summary>
         public InstanceTerritory DeepCopy()
         {
@@ -166,11 +166,17 @@ namespace SeltaVel.Ftd.Planets.Instances.Territory
             var easts = Mathf.Min(WorldSpecification.i.BoardLayout.EastWestBoardSectionCount, EastCount);
             var norths = Mathf.Min(WorldSpecification.i.BoardLayout.NorthSouthBoardSectionCount, NorthCount);
 
-            for (var east = 0; east < easts; east++)
+            for (var east = 0; east < copy.EastCount; east++)
             {
-                for (var north = 0; north < norths; north++)
+                for (var north = 0; north < copy.NorthCount; north++)
                 {
-                    copy.Info[east, north] = Info[east, north].DeepCopy();
+                    copy.Info[east, north] = east < easts && north < norths
+                        ? Info[east, north].DeepCopy()
+                        : new SavedTerritoryPacket
+                        {
+                            O = ObjectId.NoLinkage,
+                            H = ObjectId.NoLinkage
+                        };
                 }
             }
 
