@@ -231,7 +231,9 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving
                         if (clientData != null)
                         {
                             InstanceFaction fac = InstanceSpecification.i.Factions.GetFaction(clientData.TeamInfo.FactionId);
-                            instanceSpawnPoint = fac.Players.GetSpawnPoint(clientData.Preferences.SpawnPointId);
+                            // A client whose chosen spawn point matches none of its faction's takes
+                            // the first one, where the lobby marks it; null only when there is none.
+                            instanceSpawnPoint = fac.Players.GetSpawnPoint(clientData.Preferences.SpawnPointId, true);
                             Vector3d vector3d = Vector3d.Zero;
                             Quaternion quaternion = Quaternion.identity;
                             // In campaign or adventure, a client with no chosen spawn point goes
@@ -241,7 +243,7 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving
                             {
                                 InstanceSpecification.i.Factions.GetFaction(clientData.TeamInfo.FactionId).Players.GetPlayerPosition(ref vector3d, ref quaternion, clientData.DisplayName, clientData.DisplayName);
                             }
-                            else
+                            else if (instanceSpawnPoint != null)
                             {
                                 instanceSpawnPoint.GetUniversePosition(InstanceSpecification.i, ref vector3d);
                                 instanceSpawnPoint.GetWorldRotation(ref quaternion);
@@ -364,7 +366,7 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving
                     if (CD != null)
                     {
                         InstanceFaction fac = InstanceSpecification.i.Factions.GetFaction(CD.TeamInfo.FactionId);
-                        InstanceSpawnPoint spawn = fac.Players.GetSpawnPoint(CD.Preferences.SpawnPointId);
+                        InstanceSpawnPoint spawn = fac.Players.GetSpawnPoint(CD.Preferences.SpawnPointId, true);
                         if (spawn != null && spawn.ChairSpawnDesired)
                         {
                             if (CD.RuntimeInfo.PS != null)
