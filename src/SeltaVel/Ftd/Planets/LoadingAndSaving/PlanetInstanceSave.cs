@@ -82,6 +82,10 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving
                     if (cD != null && cD.RuntimeInfo.PS != null)
                     {
                         InstanceFaction fac = InstanceSpecification.i.Factions.GetFaction(cD.TeamInfo.FactionId);
+                        if (fac == null)
+                        {
+                            continue;
+                        }
                         fac.Players.AddPlayerPosition(new WorldSpecificationFactionPlayerSpawnInfo
                         {
                             Identifier1 = cD.DisplayName,
