@@ -65,8 +65,8 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving.Uis
 
     protected virtual void Load(PlanetFile file)
     {
-      // Any exception during loading is swallowed, so a failed load shows no popup and writes no
-      // profiler log.
+      // Any exception during loading is caught; a failed load shows a failure popup and logs the
+      // exception instead of the profiler results.
       try
       {
         // Cleared before loading so the logged results cover only this planet load.
@@ -77,8 +77,10 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving.Uis
         GuiPopUp.Instance.Add((IPopup) new PopupInfo(PlanetLoad._locFile.Get("Popup_PlanetLoadedSuccessfully", "Planet loaded successfully", true), PlanetLoad._locFile.Format("Popup_PlanetLoadedSuccessfully_Tip", "Your planet ({0}) was successfully loaded.", (object) thePlanet.File.Header.Name)));
         AdvLogger.LogInfo(" -------------------------------------- planet load profiler results -------------------------------------- \n" + BootProfiler.ListAll(), LogOptions.None);
       }
-      catch
+      catch (Exception ex)
       {
+        AdvLogger.LogInfo("Planet load failed: " + ex, LogOptions.None);
+        GuiPopUp.Instance.Add((IPopup) new PopupInfo(PlanetLoad._locFile.Get("Popup_PlanetLoadFailed", "Planet load failed", true), PlanetLoad._locFile.Format("Popup_PlanetLoadFailed_Tip", "Your planet ({0}) could not be loaded.", (object) file.Name)));
       }
     }
   }
