@@ -216,10 +216,9 @@ namespace SeltaVel.Ftd.Planets
 					Instances = MultiplayerMaps;
 					break;
 
-				// Designer maps come in with the Missions flag, not the Designers flag, so a
-				// designer list reached only through here stays as the constructor left it.
+				// Designer maps come in with the Designers flag.
 				case InstanceType.Designer:
-					Load(ThingsToLoad.Missions);
+					Load(ThingsToLoad.Designers);
 					Instances = Designers;
 					break;
 			}
