@@ -115,9 +115,8 @@ namespace SeltaVel.Ftd.Planets.World.Areas
 		/// </summary>
 		public WaveSettings GetWaveSettings()
 		{
-			// This makes a new random pick on every call and overwrites the chosen setting's
-			// duration, independent of the cached weather in GetWeather.
-			return Planet.i.World.Weather.SelectNextWeather(this).GetWaveSettings(GetWind(true));
+			// This uses the cached current weather maintained by GetWeather.
+			return ((WeatherSettings)(_lastReturnedWeather ?? GetWeather())).GetWaveSettings(GetWind(true));
 		}
 
 		/// <summary>
