@@ -347,10 +347,9 @@ namespace SeltaVel.Ftd.Planets.World.Phases
 			}
 
 			// Copies of the last and first phases are placed at End-24 and End+24, so the curves
-			// wrap across midnight. With an empty Phases list, LastOrDefault returns null and this
-			// line throws.
-			addKeys(Phases.LastOrDefault(), Phases.LastOrDefault().End - 24);
-			addKeys(Phases.FirstOrDefault(), Phases.FirstOrDefault().End + 24);
+			// wrap across midnight. With an empty Phases list, FallBack is used in their place.
+			addKeys(Phases.LastOrDefault() ?? FallBack, (Phases.LastOrDefault() ?? FallBack).End - 24);
+			addKeys(Phases.FirstOrDefault() ?? FallBack, (Phases.FirstOrDefault() ?? FallBack).End + 24);
 
 			Action<UnityEngine.AnimationCurve> smooth = delegate (UnityEngine.AnimationCurve curve)
 			{
