@@ -88,9 +88,26 @@ namespace SeltaVel.Ftd.Planets.World.Unlocks
 					if (t.TargetType == UnlockTargetType.Block)
 					{
 						bool flag2;
-						// FirstString must parse as a Guid, or the constructor throws and the
-						// remaining unlocks are not applied.
-						ItemDefinition found = c.Find(new Guid(t.FirstString), out flag2);
+						// FirstString must parse as a Guid, or this target is skipped and the
+						// remaining unlocks are still applied.
+						Guid targetGuid;
+						try
+						{
+							targetGuid = new Guid(t.FirstString);
+						}
+						catch (ArgumentNullException)
+						{
+							continue;
+						}
+						catch (FormatException)
+						{
+							continue;
+						}
+						catch (OverflowException)
+						{
+							continue;
+						}
+						ItemDefinition found = c.Find(targetGuid, out flag2);
 						if (flag2)
 						{
 							if (found != null)
