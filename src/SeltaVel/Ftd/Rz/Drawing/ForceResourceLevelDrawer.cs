@@ -88,6 +88,8 @@ namespace SeltaVel.Ftd.Rz.Drawing
         {
             // The fleet's health is the unweighted mean of its members' repair states, regardless
             // of each member's size.
+            if (fleet.forces.Count <= 0)
+                return;
             var health = fleet.forces.Average(t => t.ZENLELIX.StateOfRepairAccountingForExtraDamage);
             // Almost full health (0.999 or above) draws no bar, so undamaged units show nothing.
             if (health >= 0.999f)
