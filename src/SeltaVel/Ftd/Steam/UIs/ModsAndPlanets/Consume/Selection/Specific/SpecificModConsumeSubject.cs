@@ -97,6 +97,11 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
 			{
 				return;
 			}
+			// A download whose header file is missing has no mod file to copy.
+			if (this.Subscription.Incoming.ModFile == null)
+			{
+				return;
+			}
             ModFile modFile = new ModFolder(new FilesystemFolderSource(Get.PermanentPaths.RootModDir().ToString(), false), false).CreateFolder(this._subscriptionModSaveName).CreateFile("header");
 			this.Subscription.Incoming.Install(modFile);
 			GuiPopUp.Instance.Add(new PopupInfo(SpecificModConsumeSubject._locFile.Get("Popup_SaveCompleted", "Save completed", true), SpecificModConsumeSubject._locFile.Get("Popup_SaveCompleted_Tip", "Mod saved.", true)));

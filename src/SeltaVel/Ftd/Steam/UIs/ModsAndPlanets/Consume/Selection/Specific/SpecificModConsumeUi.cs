@@ -54,10 +54,11 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
                     (object) I.Incoming.FolderPath
                 })))));
                 
-                segment.AddInterpretter<SubjectiveDisplay<WorkshopModUpload>>(SubjectiveDisplay<WorkshopModUpload>.Quick(this._focus.Subscription, M.m<WorkshopModUpload>((Func<WorkshopModUpload, string>)(I => string.Format("Mod's name is {0}, it's unique GUID is {1} and author(s) are \"{2}\". The version is uniquely identified by {3}.", new object[] { I.Incoming.ModFile.Header.ComponentId.Name, I.Incoming.ModFile.Header.ComponentId.Guid, I.Incoming.ModFile.Header.Authors, I.Incoming.ModFile.Header.Version })))));
+                SubjectiveDisplay<WorkshopModUpload> detailsLine = segment.AddInterpretter<SubjectiveDisplay<WorkshopModUpload>>(SubjectiveDisplay<WorkshopModUpload>.Quick(this._focus.Subscription, M.m<WorkshopModUpload>((Func<WorkshopModUpload, string>)(I => string.Format("Mod's name is {0}, it's unique GUID is {1} and author(s) are \"{2}\". The version is uniquely identified by {3}.", new object[] { I.Incoming.ModFile.Header.ComponentId.Name, I.Incoming.ModFile.Header.ComponentId.Guid, I.Incoming.ModFile.Header.Authors, I.Incoming.ModFile.Header.Version })))));
+                detailsLine.SetConditionalDisplayFunction((Func<bool>) (() => this._focus.Subscription.Incoming.ModFile != null));
 
-                // This line is shown only while the header file is missing. The lines above it
-                // read the header's name, GUID, authors and version all the same.
+                // This line is shown only while the header file is missing. The line above it
+                // reads the header's name, GUID, authors and version only when the mod file is present.
                 SubjectiveDisplay<WorkshopModUpload> interpretter1 = segment.AddInterpretter<SubjectiveDisplay<WorkshopModUpload>>(SubjectiveDisplay<WorkshopModUpload>.Quick(this._focus.Subscription, M.m<WorkshopModUpload>(SpecificModConsumeUi._locFile.Get("Display_HeaderNotPresent", "<color=red>Header not present</color>", true))));
                 interpretter1.SetConditionalDisplayFunction((Func<bool>) (() => !this._focus.Subscription.Incoming.HeaderFileExists));
                 
