@@ -43,8 +43,8 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets
                 sb.AppendLine(_locFile.Get("String_WorldNotPresent", "<color=red>World not present</color>"));
             }
 
-            // The faction line reads WorldFileExists, so it always matches the world line.
-            if(p.WorldFileExists)
+            // The faction line reads FactionFileExists, independently of the world line.
+            if(p.FactionFileExists)
             {
                 sb.AppendLine(_locFile.Get("String_FactionPresent", "<color=cyan>Faction present</color>"));
             }
