@@ -26,6 +26,8 @@ namespace SeltaVel.Ftd.Steam.UIs.Routines
             void OnRemoteStorageDownloadUGCResultPreview(RemoteStorageDownloadUGCResult_t pCallback, bool bIOFailure)
             {
                 Debug.Log("[" + RemoteStorageDownloadUGCResult_t.k_iCallback + " - RemoteStorageDownloadUGCResult] - " + pCallback.m_eResult + " -- " + pCallback.m_hFile + " -- " + pCallback.m_nAppID + " -- " + pCallback.m_nSizeInBytes + " -- " + pCallback.m_pchFileName + " -- " + pCallback.m_ulSteamIDOwner);
+                if (bIOFailure || pCallback.m_eResult != EResult.k_EResultOK)
+                    return;
                 UGCReadPreview(pCallback.m_hFile, pCallback.m_nSizeInBytes);
             }
 

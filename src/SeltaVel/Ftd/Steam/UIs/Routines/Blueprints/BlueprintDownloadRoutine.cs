@@ -66,13 +66,16 @@ namespace SeltaVel.Ftd.Steam.UIs.Routines.Blueprints
         #region EventHandling
         /// <summary>
         /// Marks Done before reading, so State is Done even when the data turns out broken; check
-        /// FileIsReady or FileIsBroken to tell outcomes apart.
+        /// FileIsReady or FileIsBroken to tell outcomes apart. A failed download sets neither.
         /// </summary>
         private void OnRemoteStorageDownloadUGCResult(RemoteStorageDownloadUGCResult_t pCallback, bool bIOFailure)
         {
             State = ActionProgress.Done;
 
             Debug.Log("[" + RemoteStorageDownloadUGCResult_t.k_iCallback + " - RemoteStorageDownloadUGCResult] - " + pCallback.m_eResult + " -- " + pCallback.m_hFile + " -- " + pCallback.m_nAppID + " -- " + pCallback.m_nSizeInBytes + " -- " + pCallback.m_pchFileName + " -- " + pCallback.m_ulSteamIDOwner);
+
+            if (bIOFailure || pCallback.m_eResult != EResult.k_EResultOK)
+                return;
 
             byte[] loadedData = UGCRead(pCallback.m_hFile, pCallback.m_nSizeInBytes);
 
