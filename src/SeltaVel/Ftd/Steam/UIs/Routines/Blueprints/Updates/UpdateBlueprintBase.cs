@@ -19,12 +19,12 @@ namespace SeltaVel.Ftd.Steam.UIs.Routines.Blueprints.Updates
 
         #region Events
         /// <summary>
-        /// Marks Done regardless of m_eResult, so a rejected update still ends as Done; the result
-        /// appears only in the log.
+        /// Marks Done only when the commit succeeded; an IO failure or a rejected update ends as
+        /// Failed. The result also appears in the log.
         /// </summary>
         private void OnRemoteStorageUpdatePublishedFileResult(RemoteStorageUpdatePublishedFileResult_t pCallback, bool bIOFailure)
         {
-            NowPublishing = ActionProgress.Done;
+            NowPublishing = (bIOFailure || pCallback.m_eResult != EResult.k_EResultOK) ? ActionProgress.Failed : ActionProgress.Done;
 
             Debug.Log("[" + RemoteStorageUpdatePublishedFileResult_t.k_iCallback + " - RemoteStorageUpdatePublishedFileResult] - " + pCallback.m_eResult + " -- " + pCallback.m_nPublishedFileId + " -- " + pCallback.m_bUserNeedsToAcceptWorkshopLegalAgreement);
         }
