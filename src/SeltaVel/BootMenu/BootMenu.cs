@@ -331,6 +331,8 @@ namespace SeltaVel.BootMenu
                     for (int i = 0; i < Mathf.Min(10, _items.subscribedDetails.Length); i++)
                     {
                         SubscriptionInfo info = _items.subscribedDetails[i];
+                        if (info == null)
+                            continue;
 
                         var subscription = SpawnUiPrefab(_workshopScroll);
 

@@ -60,7 +60,7 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Selection
                     {
                         // Only blueprint items are listed; other workshop content in the same
                         // result set is skipped.
-                        if (subscription.IsBlueprint)
+                        if (subscription != null && subscription.IsBlueprint)
                         {
 
                             var toggle = table.AddInterpretter(new SubjectiveToggle<SubscriptionInfo>(subscription,
