@@ -357,7 +357,7 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.Manage.Specific
             viewingOptions.AddInterpretter(Interpretters.Subjective.Buttons.SubjectiveButton<Manage>.Quick(_focus, _locFile.Get("Button_ConfirmText", "Confirm text changes"), new ToolTip(_locFile.Get("Button_ConfirmText_Tip", "Confirm and upload changes to title, description and tags"), 200f),
                 delegate (Manage I)
             {
-                    if (!I.ChangesMadeToText)
+                    if (I.DataEditingLocked || !I.ChangesMadeToText)
                     {
                         return;
                     }
