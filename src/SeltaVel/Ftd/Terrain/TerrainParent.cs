@@ -506,15 +506,19 @@ namespace SeltaVel.Ftd.Terrain
 		{
 			TerrainPoint terrainPoint = GlobalPosToTerrain(globalPosition);
 			float[,] array = new float[1, 1];
+			int num = -1;
+			if (terrainPoint.TerrainX == 0f || terrainPoint.TerrainY == 0f)
+			{
+				num = 0;
+			}
 			float b = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
-			float b2 = GetHeightValueFromTerrain(terrainPoint.TerrainX - 1, terrainPoint.TerrainY) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
-			float b3 = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY - 1) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
-			float b4 = GetHeightValueFromTerrain(terrainPoint.TerrainX - 1, terrainPoint.TerrainY - 1) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float b2 = GetHeightValueFromTerrain(terrainPoint.TerrainX + num, terrainPoint.TerrainY) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float b3 = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY + num) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float b4 = GetHeightValueFromTerrain(terrainPoint.TerrainX + num, terrainPoint.TerrainY + num) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
 			// Takes the lowest of the four raised values so no corner rises more than one unit;
-			// there is no edge guard here as LowerTerrain has.
+			// at a zero edge the neighbour offset becomes 0, as in LowerTerrain.
 			array[0, 0] = Mathf.Min(Mathf.Min(b, b2), Mathf.Min(b4, b3));
 			array[0, 0] = Mathf.Round(array[0, 0] * WorldSpecification.i.BoardLayout.TerrainHeight) / WorldSpecification.i.BoardLayout.TerrainHeight;
-			int num = -1;
 			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY, terrainPoint.TerrainX, array);
 			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY + num, terrainPoint.TerrainX, array);
 			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY, terrainPoint.TerrainX + num, array);
