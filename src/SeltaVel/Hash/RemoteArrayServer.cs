@@ -197,7 +197,8 @@ namespace SeltaVel.Hash
 
             // Only result[0] holds the shared table, so the receiver must read it from the first
             // element.
-            result[0].BytesTransferBlockIdsGuids = BlueprintSerialiser.CompressDictionaryIntGuid(allInThisData);
+            if (count > 0)
+                result[0].BytesTransferBlockIdsGuids = BlueprintSerialiser.CompressDictionaryIntGuid(allInThisData);
             return BinaryFormatHelper.ToBytes(result);
         }
 
