@@ -844,7 +844,10 @@ namespace SeltaVel.Modding.Types
 				// The structural armour bonus shown is 20% of this block's armour class. For
 				// example, an armour class of 10 shows +2.
 				AppendTechInfoLine(builder, _locFile.Get("Tip_StructuralBonus", "Max structural armor boost:"), _locFile.Format("Tip_StructuralBonusValue", "+{0}", new object[] { Rounding.R1(ArmourClass * 0.2f) }));
-				AppendBeamBonusLine(builder, oneOffSemiConstructedClass);
+				if (oneOffSemiConstructedClass != null)
+				{
+					AppendBeamBonusLine(builder, oneOffSemiConstructedClass);
+				}
 				builder.AppendLine();
 			}
 			else if (oneOffSemiConstructedClass != null && (oneOffSemiConstructedClass.item.ComponentId.Name.StartsWith("Applique") || oneOffSemiConstructedClass.item.ComponentId.Name.StartsWith("Rubber") || oneOffSemiConstructedClass.item.ComponentId.Name.StartsWith("Glass")))
