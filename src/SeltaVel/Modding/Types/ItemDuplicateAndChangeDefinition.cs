@@ -308,13 +308,24 @@ namespace SeltaVel.Modding.Types
 					Vector3i sizeNeg = default(Vector3i);
 					float customCostBeforeScaling = 0f;
 					string customNameSurfixEnglish = null;
+					// SizeInfo is only non-null while Change Size is on, and DragSettings is only
+					// non-null while Change Drag is on. Either toggle is switched on here if it is
+					// off, so the size and drag data exist before the preset is written into them.
+					ItemDefinition sourceItem = modificationComponentContainerItem.Find(this.IdToDuplicate, out bool sourceFound);
+					if (this.DragSettings == null)
+					{
+						this.change_DragSettings = true;
+						this.DragSettings = sourceFound ? sourceItem.DeepCopy<ItemDefinition>().DragSettings : new ItemDefinitionDrag();
+					}
+					if (this.SizeInfo == null)
+					{
+						this.change_SizeInfo = true;
+						this.SizeInfo = sourceFound ? sourceItem.DeepCopy<ItemDefinition>().SizeInfo : new ItemDefinitionSize();
+					}
 					// ApplyPreset writes the mesh and drag through the references it is passed,
 					// and hands back the size, cost and name suffix through ref parameters. The
 					// name suffix is not used here.
 					shapePresets.ApplyPreset(ModdingDropDowns.GeometryNowSelected, this.MeshReference, this.DragSettings, out sizePos, out sizeNeg, out customCostBeforeScaling, out customNameSurfixEnglish);
-					// SizeInfo is only non-null while Change Size is on, and DragSettings is only
-					// non-null while Change Drag is on. The preset is written into both without a
-					// null check.
 					this.SizeInfo.SizePos = sizePos;
 					this.SizeInfo.SizeNeg = sizeNeg;
 					// Recalculating must come before the division below, because
