@@ -155,6 +155,8 @@ namespace SeltaVel.PlayerProfiles.BuildingBarStuff
 			FileLocationInfo = path;
 			BlueprintName = new FileInfo(path).Name;
 			PreviewImage = null;
+			FileFound = FactionDesignFileFoundState.Unchecked;
+			_resourceCosts = null;
 		}
 
 		public enumBlueprintType Type { get; set; }
