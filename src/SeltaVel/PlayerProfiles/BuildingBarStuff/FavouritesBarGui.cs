@@ -566,7 +566,7 @@ namespace SeltaVel.PlayerProfiles.BuildingBarStuff
             {
                 var value = cost.GetBlueprintFile(false);
 
-                if (value.Exists)
+                if (value != null && value.Exists)
                 {
                     var load = value.Load();
                     cost.TempResourceCost = load.CalculateResourceCost(ValueQueryType.SubsAndDrones);
