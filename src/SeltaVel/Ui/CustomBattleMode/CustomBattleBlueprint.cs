@@ -128,7 +128,8 @@ namespace SeltaVel.Ui.CustomBattleMode
 					// IsSubConstructable returns false, each as its own vehicle.
 					_vehicles = System.Linq.Enumerable.ToArray<CustomBattleSetupVehicle>(System.Linq.Enumerable.Select(System.Linq.Enumerable.Concat(new global::Blueprint[1] { Blueprint }, Blueprint.SCs.FindAll(bp => !bp.IsSubConstructable())), (global::Blueprint bp) => new CustomBattleSetupVehicle(bp)));
 				}
-				return _vehicles;
+				// Without a blueprint there are no vehicles, so callers can count and list them.
+				return _vehicles ?? System.Linq.Enumerable.Empty<CustomBattleSetupVehicle>();
 			}
 		}
 

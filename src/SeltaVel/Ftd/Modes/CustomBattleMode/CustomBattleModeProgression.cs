@@ -284,6 +284,8 @@ namespace SeltaVel.Ftd.Modes.CustomBattleMode
 				c.a = 1;
 				foreach(CustomBattleBlueprint bl in team.Blueprints)
 				{
+					// A blueprint whose file is missing has nothing to outline.
+					if (bl.Blueprint == null) continue;
 					var bounds = new BoundingBox(bl.GLobalPosition, bl.GLobalRotation, bl.Blueprint.MinCords, bl.Blueprint.MaxCords);
 					_p.Box(bounds, c, 5f);
 				}
