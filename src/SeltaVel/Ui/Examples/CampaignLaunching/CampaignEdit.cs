@@ -72,7 +72,7 @@ namespace SeltaVel.Ui.Examples.CampaignLaunching
 				DamageDifficulty = instance.Header.CommonSettings.DifficultyDamageModifier,
 				EnemyDesignDifficulty = instance.Header.CommonSettings.DesignDifficultyWeighting,
 				DifficultyPreset = instance.Header.CampaignHeader.Difficulty,
-				BlocksInPlay = Ftd.Planets.Instances.InstanceSpecification.i.Header.CommonSettings.AllowableBattlePoints,
+				BlocksInPlay = instance.Header.CommonSettings.AllowableBattlePoints,
 				CustomCodeModule = customCode
 			};
 			if (!isRunTime)
