@@ -91,9 +91,9 @@ public class SteamBoiler : SteamStorageNodeComponent<SteamBoilerNode, SteamBoile
     protected override void AppendToolTip(ProTip tip)
     {
         base.AppendToolTip(tip);
-        // Node?. guards only the Node itself. A node whose GoverningBlock is null would still
-        // throw here.
-        tip.SetSpecial_Name(this.item.DisplayName + SteamSharedUiHelper.GetSteamSystemIdString(this.Node?.GoverningBlock.Stats), this.item.Description.ToString());
+        // Node?. guards the Node itself, and GoverningBlock?. guards a node whose GoverningBlock
+        // is null.
+        tip.SetSpecial_Name(this.item.DisplayName + SteamSharedUiHelper.GetSteamSystemIdString(this.Node?.GoverningBlock?.Stats), this.item.Description.ToString());
         if (this.Node == null)
         {
             tip.InfoOnly = true;
