@@ -140,9 +140,9 @@ public class SteamCrankGearbox : Block, ISteamCrankGovernor {
             item.Description.ToString());
 
         // Crank friction scales with how far the rpm limit sits below the size's top shaft speed.
-        var crankFrictionReadout = Size.CrankFrictionPerPart * (Node.MaxRotationHz / Size.MaxShaftRotationHz);
+        var crankFrictionReadout = Node == null ? 0f : Size.CrankFrictionPerPart * (Node.MaxRotationHz / Size.MaxShaftRotationHz);
         var gearboxFrictionReadout = Size.CrankFrictionPerPart * SteamConstants.GearboxConstantLoss;
-        SteamSharedUiHelper.AppendSharedCrankTips(tip, Node, crankFrictionReadout, gearboxFrictionReadout);
+        if (Node != null) SteamSharedUiHelper.AppendSharedCrankTips(tip, Node, crankFrictionReadout, gearboxFrictionReadout);
         SteamSharedUiHelper.AppendCrankKineticConversion(tip);
 
         tip.SetSpecial_Interaction(_locFile.Get("Tip_QToChangeGearboxLimit",
