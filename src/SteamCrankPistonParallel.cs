@@ -25,10 +25,7 @@ public class SteamCrankPistonParallel : SteamCrankPistonLarge
 		{
 			return;
 		}
-		if (this.AttachedPistons == null)
-		{
-			this.AttachedPistons = new List<SteamCrankPistonParallel>();
-		}
+		this.AttachedPistons = new List<SteamCrankPistonParallel>();
 		// The starting piston searches both sides; each neighbour then continues only in the
 		// direction it was reached from.
 		this.CheckForAttachedPistons(this.LocalRight, true);
