@@ -142,7 +142,7 @@ public class SteamFlowModel {
 
                 // Travel down all branches to the bottom
                 DiscoverAttachedEndpoints(connectedPipeNode, currentFrame);
-            } else {
+            } else if (connectedCollection != null) {
                 // Add this collection as an endpoint
                 _endPointCollections.Add(connectedCollection);
             }
@@ -161,7 +161,7 @@ public class SteamFlowModel {
 
                 // Travel down all branches to the bottom
                 DiscoverAttachedEndpoints(connectedPipeNode, currentFrame);
-            } else {
+            } else if (connectedCollection != null) {
                 // Add this collection as an endpoint
                 _endPointCollections.Add(connectedCollection);
             }
