@@ -29,8 +29,8 @@ public class SteamTurbineEnergyData : PrototypeSystem
         if (s.Writing)
         {
             // With no node, all four values are saved as 0.
-            SavedFrontEnergyFraction.Us = Node == null ? 0.0f : Mathf.Clamp01(Node.FrontBody.CurrentKinetic / Node.FrontBody.MaxKinetic);
-            SavedBackEnergyFraction.Us = Node == null ? 0.0f : Mathf.Clamp01(Node.BackBody.CurrentKinetic / Node.BackBody.MaxKinetic);
+            SavedFrontEnergyFraction.Us = Node == null || Node.FrontBody.MaxKinetic <= 0 ? 0.0f : Mathf.Clamp01(Node.FrontBody.CurrentKinetic / Node.FrontBody.MaxKinetic);
+            SavedBackEnergyFraction.Us = Node == null || Node.BackBody.MaxKinetic <= 0 ? 0.0f : Mathf.Clamp01(Node.BackBody.CurrentKinetic / Node.BackBody.MaxKinetic);
             SavedFrontSteamCache.Us = Node == null ? 0.0f : Mathf.Clamp01(Node.FrontBody.Amount / Node.FrontBody.Capacity);
             SavedBackSteamCache.Us = Node == null ? 0.0f : Mathf.Clamp01(Node.BackBody.Amount / Node.BackBody.Capacity);
         }
