@@ -51,10 +51,12 @@ public class SteamTurbineGenerator : Block, IGoverningBlock<SteamTurbineNode>, I
         if (!IsReady)
             return;
 
-        Node.FrontBody.RunFixedUpdate(deltaTime, outputFraction);
-        Node.BackBody.RunFixedUpdate(deltaTime, outputFraction);
-        // The same outputFraction scales the bodies' kinetic drain and the energy given, so the
-        // two stay matched.
+        var uncappedEnergy = Node.FrontBody.MaxEnergyCreated + Node.BackBody.MaxEnergyCreated;
+        var bodyFraction = uncappedEnergy > 0f ? outputFraction * (MaxEnergyCreated / uncappedEnergy) : outputFraction;
+        Node.FrontBody.RunFixedUpdate(deltaTime, bodyFraction);
+        Node.BackBody.RunFixedUpdate(deltaTime, bodyFraction);
+        // The bodies' fraction is scaled by the EnergyLimit cap, so their kinetic drain and the
+        // energy given stay matched.
         var energyCreated = MaxEnergyCreated * outputFraction * deltaTime;
         MainConstruct.GetForce().Energy.Give(energyCreated);
         Stats?.TurbineEnergyCreated.Add(energyCreated);
