@@ -297,7 +297,7 @@ public class TractorBeam : Block
 		Vector3 vector4;
 		// Inside the approach cone the target goes straight to the hold point; outside it is
 		// steered around toward the safe distance.
-		if (y < Data.ApproachAzimuthAngle && x < Data.ApproachElevationAngle)
+		if (Mathf.Abs(y) < Data.ApproachAzimuthAngle && Mathf.Abs(x) < Data.ApproachElevationAngle)
 		{
 			vector4 = gameWorldPosition + gameWorldForwards * Data.HoldDistance;
 		}
