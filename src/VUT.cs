@@ -38,7 +38,7 @@ public class VUT
         // Spawn altitude is added on top of the formation offset before converting to universal
         // coordinates.
         Vector3d universalPosition = PlanetList.MainFrame.FramePositionToUniversalPosition(Offset + this.Spec.PositionOffset + new Vector3(0f, QualificationMain.enumTestSpawnAltitdeToAltitude(this.Spec.SpawnAltitude), 0f));
-        Quaternion rotation = this.Spec.RotationOffset * this.Spec.RotationOffset;
+        Quaternion rotation = this.Spec.RotationOffset;
         BlueprintInitialisation blueprintInitialisation = new BlueprintInitialisation();
         Assets.Scripts.SpawnInstructions instructions = Assets.Scripts.SpawnInstructions.IgnoreDamage | Assets.Scripts.SpawnInstructions.PrepareForAction;
         BlueprintPositioning initialPosition = new BlueprintPositioning(universalPosition, rotation);
