@@ -238,9 +238,9 @@ public class VideoController : ButtonsController<VideoControllerButton>
 			{
 				// A screen that is on always offers Off and channel switching, whatever the
 				// channel type.
-				_turnOffBtn.Enable();
-				_nextChannelBtn.Enable();
-				_previousChannelBtn.Enable();
+				_turnOffBtn?.Enable();
+				_nextChannelBtn?.Enable();
+				_previousChannelBtn?.Enable();
 
 				// Channel types not listed here get only the power and channel buttons.
 				switch (ControlledScreen.CurrentChannel.Data.Type.Us)
@@ -248,30 +248,30 @@ public class VideoController : ButtonsController<VideoControllerButton>
 					case ChannelType.Youtube:
 					case ChannelType.Video:
 
-						_stopBtn.Enable();
-						_rewindBtn.Enable();
-						_fastForwardBtn.Enable();
-						_decreaseVolumeBtn.Enable();
-						_increaseVolumeBtn.Enable();
+						_stopBtn?.Enable();
+						_rewindBtn?.Enable();
+						_fastForwardBtn?.Enable();
+						_decreaseVolumeBtn?.Enable();
+						_increaseVolumeBtn?.Enable();
 				
 						if (ControlledScreen.IsVolumeOn)
-							_muteBtn.Enable();
+							_muteBtn?.Enable();
 						else
-							_unmuteBtn.Enable();
+							_unmuteBtn?.Enable();
 
 						if (ControlledScreen.CurrentChannel.IsVideoPlaying)
 						{
-							_pauseBtn.Enable();
+							_pauseBtn?.Enable();
 						}
 						else
 						{
 							if (ControlledScreen.CurrentChannel.IsVideoConfigured)
 							{
-								_playBtn.Enable();
+								_playBtn?.Enable();
 							}
 							else
 							{
-								 _playBtn.Enable();
+								 _playBtn?.Enable();
 							}
 						}
 
@@ -282,8 +282,8 @@ public class VideoController : ButtonsController<VideoControllerButton>
 						// configured.
 						if (ControlledScreen.CurrentChannel.IsCameraConfigured)
 						{
-							_zoomBtn.Enable();
-							_unzoomBtn.Enable();
+							_zoomBtn?.Enable();
+							_unzoomBtn?.Enable();
 						
 						}
 						break;
@@ -292,7 +292,7 @@ public class VideoController : ButtonsController<VideoControllerButton>
 			}
 			else
 			{
-				_turnOnBtn.Enable();
+				_turnOnBtn?.Enable();
 			}
 
 
