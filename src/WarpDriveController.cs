@@ -361,6 +361,7 @@ public class WarpDriveController : BlockWithControlAndGovernedVariable, IGoverni
 			warpController._hot.Temperature += warpController.LastWarpEnergy * WarpDriveConstants.DetectionPerWarpEnergy;
 
 			warpController.LastWarpTime.Now ();
+			warpController.LastGlobalWarpTime.Now ();
 		}
 
 		// predict real distance
