@@ -260,6 +260,21 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>
+		/// The designer selection, opened by a right click on "Designer Mode", on the loaded planet: the shipped planets hold
+		/// no designer scenarios, so none is selected and the "vanilla" designer is offered; picking another planet in its
+		/// browser keeps it so.
+		/// </summary>
+		[Fact]
+		public void DesignerSelection_PickingAPlanetWithNoDesignerScenariosOffersTheVanillaDesigner()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Step("UiRightClick", "Label", "Designer Mode"), Ui.See("vanilla\" designer"),
+				Ui.Click("browse other planets"), Ui.Step("PickInTree", "Label", "Glao"), Ui.Click("Load Glao"), Ui.See("Glao awaits"),
+				Ui.See("vanilla\" designer"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("EXCEPTION", Log(run));
+		}
+
 		static string Place(string item, int z, int blocks)
 		{
 			return Ui.Step("BuildClick", "X", 0, "Y", 1, "Z", z, "Button", 0, "Blocks", blocks, "Item", item);
@@ -441,6 +456,26 @@ namespace Tests
 				return InstructionState.InProgress;
 			}
 			return StepFailure.Fail("vehicles in play: " + string.Join(", ", StaticConstructablesManager.constructables.Select(c => c.GetName() + " (" + c.AllBasics.GetNumberBlocks() + ")")));
+		}
+	}
+
+	/// <summary>Right-clicks the shown button of the label (its RightClick(), what a right click does).</summary>
+	public class UiRightClick : UiStep
+	{
+		protected override bool Try()
+		{
+			UiElement element = UiWalker.Find(Label, e => e.Target.GetType().GetMethod("RightClick", Type.EmptyTypes) != null);
+			if (element == null)
+			{
+				return false;
+			}
+			element.Target.GetType().GetMethod("RightClick", Type.EmptyTypes).Invoke(element.Target, null);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no button \"" + Label + "\" to right-click";
 		}
 	}
 
