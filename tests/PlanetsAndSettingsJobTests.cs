@@ -164,6 +164,14 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>The start's check finds the player not taking part in analytics: the settings tab offers opting in.</summary>
+		[Fact]
+		public void SettingsTab_OffersOptingIntoAnalytics()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Click("Settings"), Ui.See("Opt into using Unity analytics"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
 		/// <summary>With Steam not running no subscription list ever arrives: the lists open empty with their buttons.</summary>
 		[Fact]
 		public void WorkshopLists_WithoutSteam_OpenEmptyWithRefresh()
