@@ -65,6 +65,23 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>
+		/// A host who starts the match without picking a spawn point is still placed: the load goes on and the match
+		/// runs.
+		/// </summary>
+		[Fact]
+		public void Host_StartWithoutPickingASpawnPointStillLoadsTheMatch()
+		{
+			GameRun run = GameRun.Script(Frames, Host(2).Concat(new[]
+			{
+				Ui.Click("Map Select"), Ui.Click("Neter multiplayer"), Ui.Click("Strategy"), Ui.Click("Start Game!"),
+				Ui.NotSee("Starting in"), Ui.Frames(20), Ui.Event("GameMenuDesired"), Ui.Click("Return to lobby"), Ui.See("Start Game!"),
+				GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("NullReferenceException", run.Output);
+		}
+
 		[Fact]
 		public void Join_WrongPasswordThenAHostThatIsNotThere_ThenAGameHostedWithoutAPassword()
 		{
