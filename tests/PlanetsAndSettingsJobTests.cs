@@ -115,6 +115,24 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>A planet whose world file cannot be read, loaded from the main menu's planet browser: the load says it
+		/// failed.</summary>
+		[Fact]
+		public void PlanetBrowser_LoadingAnUnreadablePlanetSaysItFailed()
+		{
+			GameRun run = new GameRun();
+			string folder = Path.Combine(run.Folder, "root", "Data", "StreamingAssets", "Worlds");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "Broken.planet"), "{\"PlanetIdentifier\":\"" + Guid.NewGuid() + "\",\"VersionIdentifier\":\""
+				+ Guid.NewGuid() + "\",\"FileModelVersion\":{\"Version\":1},\"Name\":{\"ScrapableEnglish\":\"Broken\",\"WorthScraping\":true}}");
+			File.WriteAllText(Path.Combine(folder, "Broken.world"), "not a world");
+			DesignerJobTests.RunScript(run,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "Browse the other planets"), Ui.Step("PickInTree", "Label", "Broken"),
+				Ui.Click("Load Broken"), Ui.See("Planet load failed"), Ui.Click("Ok"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
 		[Fact]
 		public void BuiltInPlanets_LoadFromTheirPictures()
 		{
