@@ -133,6 +133,19 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>A target added to a new unlock in the planet editor's Unlocks tab, its block not yet chosen: the tab
+		/// goes on applying the unlocks (every 101 frames) with no exception.</summary>
+		[Fact]
+		public void PlanetEditor_UnlockTargetWithNoBlockChosen_AppliesTheUnlocksWithNoException()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"), Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
+				Ui.GuiClick("Unlocks"), Ui.GuiClick("Add a new unlock"), Ui.GuiClick("Add another target"), Ui.Frames(250),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
+		}
+
 		[Fact]
 		public void BuiltInPlanets_LoadFromTheirPictures()
 		{
