@@ -76,6 +76,23 @@ namespace Tests
 		}
 
 		[Fact]
+		public void LoadedSettings_WithABlueprintFileGone_TheTeamShowsNoVehicles()
+		{
+			// Saved settings name a blueprint that has since been deleted: loaded from the Main tab, its team's window
+			// still opens, counting the blueprint with no vehicles.
+			GameRun run = new GameRun();
+			CustomBattleSettings settings = new CustomBattleSettings(true);
+			settings.Teams[0].AddBlueprint(new CustomBattleBlueprint("Built In/Custom Battle/Deleted"));
+			string folder = Path.Combine(run.Home, "Documents", "Custom Battles");
+			Directory.CreateDirectory(folder);
+			new CustomBattleSettingsFile(new FilesystemFileSource(Path.Combine(folder, "Saved.customBattle"))).Save(settings);
+			DesignerJobTests.RunScript(run, Ui.Click("Singleplayer"), Ui.Click("Custom battle"), Ui.Click("Load"), Ui.Step("UiPick", "Path", "Saved"),
+				Ui.Click("Teams"), Ui.Click("Team 1"), Ui.See("1 blueprints"), Ui.See("0 vehicles"), Ui.Frames(20), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("EXCEPTION", run.Output);
+		}
+
+		[Fact]
 		public void BlueprintPicker_AcceptedWithNothingPicked_AddsNothing()
 		{
 			GameRun run = GameRun.Script(Frames, OpenTheFirstTeam.Concat(new[] { Ui.See("0 blueprints"), Ui.Click("Add blueprint to team"),
@@ -206,8 +223,8 @@ namespace Tests
 	}
 
 	/// <summary>
-	/// Picks a file in the shown file picker as a user clicks through it: from the top, into each folder of the path,
-	/// then the file, and accepts; an empty path accepts with nothing picked.
+	/// Picks a file in the shown file picker (of blueprints, or of custom battle settings) as a user clicks through it:
+	/// from the top, into each folder of the path, then the file, and accepts; an empty path accepts with nothing picked.
 	/// </summary>
 	public class UiPick : AbstractBootInstruction
 	{
@@ -228,7 +245,15 @@ namespace Tests
 				picker.Answer(true);
 				return InstructionState.Done;
 			}
-			TreeSelectorGuiElement<BlueprintFile, BlueprintFolder> tree = (TreeSelectorGuiElement<BlueprintFile, BlueprintFolder>)picker.Tree;
+			if (picker.Tree is TreeSelectorGuiElement<CustomBattleSettingsFile, CustomBattleSettingsFolder> settingsTree)
+			{
+				return Pick(picker, settingsTree);
+			}
+			return Pick(picker, (TreeSelectorGuiElement<BlueprintFile, BlueprintFolder>)picker.Tree);
+		}
+
+		InstructionState Pick<TFile, TFolder>(PopupTreeView picker, TreeSelectorGuiElement<TFile, TFolder> tree) where TFile : BaseFile where TFolder : BaseFolder<TFile>
+		{
 			string[] parts = Path.Split('/');
 			tree.GoToRoot();
 			for (int i = 0; i < parts.Length - 1; i++)
