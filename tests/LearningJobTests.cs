@@ -165,6 +165,20 @@ namespace Tests
 			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
 		}
 
+		/// <summary>
+		/// The Steam Engines card's turbines with their energy limit set below what their blades give: the bodies spin down
+		/// only for the energy that goes to the battery, not for their uncapped output.
+		/// </summary>
+		[Fact]
+		public void SteamEngines_TurbineBelowItsEnergyLimitDrainsOnlyWhatItGives()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Engines"), Ui.Step("ClickCard", "Label", "Steam Engines"),
+				Ui.Step("TutorialStepsDone", "Count", 0), Ui.Step("BuildKey"), Ui.Step("SteamPartsOnMarks"), Ui.Step("SteamEngineRuns"),
+				Ui.Step("TurbineAtHalfItsOutput"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Steam: turbine limited to", run.Output);
+		}
+
 		[Fact]
 		public void TacticalControl_TargetsTheEnemyOnTheLeftByALeftClickOnItAndOpensTheMapByTheMouseWheel()
 		{
@@ -514,6 +528,52 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no running steam engine";
+		}
+	}
+
+	/// <summary>
+	/// Sets the first turbine generator's energy limit to half of what its bodies can give, keeps the battery empty, and
+	/// after a few frames compares the energy the bodies drain from their spin with the limit.
+	/// </summary>
+	public class TurbineAtHalfItsOutput : UiStep
+	{
+		float _limit;
+		float _drained;
+		int _frames;
+
+		protected override bool Try()
+		{
+			MainConstruct boat = cBuild.GetSingleton().C.Main;
+			SteamTurbineNode node = boat.NodeSetsRestricted.SteamTurbineNodes.Nodes[0];
+			var energy = boat.GetForce().Energy;
+			energy.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(energy.fQuantity);
+			if (_limit <= 0)
+			{
+				float output = node.FrontBody.MaxEnergyCreated + node.BackBody.MaxEnergyCreated;
+				if (output < 2)
+				{
+					return false;
+				}
+				_limit = output / 2;
+				node.GoverningBlock.Data.EnergyLimit.Us = _limit;
+				return false;
+			}
+			if (++_frames < 40)
+			{
+				return false;
+			}
+			_drained = node.FrontBody.EnergyCreated + node.BackBody.EnergyCreated;
+			if (_drained <= 0 || _drained > _limit * 1.001f)
+			{
+				return false;
+			}
+			AdvLogger.LogInfo("Steam: turbine limited to " + _limit + " energy/s, its bodies drain " + _drained, LogOptions.ConsoleText);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "turbine bodies drain " + _drained + " energy/s at a limit of " + _limit;
 		}
 	}
 
