@@ -115,6 +115,37 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>A planet whose world file cannot be read, loaded from the main menu's planet browser: the load says it
+		/// failed.</summary>
+		[Fact]
+		public void PlanetBrowser_LoadingAnUnreadablePlanetSaysItFailed()
+		{
+			GameRun run = new GameRun();
+			string folder = Path.Combine(run.Folder, "root", "Data", "StreamingAssets", "Worlds");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "Broken.planet"), "{\"PlanetIdentifier\":\"" + Guid.NewGuid() + "\",\"VersionIdentifier\":\""
+				+ Guid.NewGuid() + "\",\"FileModelVersion\":{\"Version\":1},\"Name\":{\"ScrapableEnglish\":\"Broken\",\"WorthScraping\":true}}");
+			File.WriteAllText(Path.Combine(folder, "Broken.world"), "not a world");
+			DesignerJobTests.RunScript(run,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "Browse the other planets"), Ui.Step("PickInTree", "Label", "Broken"),
+				Ui.Click("Load Broken"), Ui.See("Planet load failed"), Ui.Click("Ok"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>A target added to a new unlock in the planet editor's Unlocks tab, its block not yet chosen: the tab
+		/// goes on applying the unlocks (every 101 frames) with no exception.</summary>
+		[Fact]
+		public void PlanetEditor_UnlockTargetWithNoBlockChosen_AppliesTheUnlocksWithNoException()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"), Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
+				Ui.GuiClick("Unlocks"), Ui.GuiClick("Add a new unlock"), Ui.GuiClick("Add another target"), Ui.Frames(250),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.DoesNotContain("EXCEPTION", StartJobTests.Log(run));
+		}
+
 		[Fact]
 		public void BuiltInPlanets_LoadFromTheirPictures()
 		{
@@ -161,6 +192,14 @@ namespace Tests
 				Ui.Click("Vehicle Key mapping"), Ui.Click("Key mapping"), Ui.Click("Build"), Ui.Click("Game rules"), Ui.See("Reset all"),
 				Ui.Click("Misc"), Ui.See("Allow built in modification"),
 				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>The start's check finds the player not taking part in analytics: the settings tab offers opting in.</summary>
+		[Fact]
+		public void SettingsTab_OffersOptingIntoAnalytics()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Click("Settings"), Ui.See("Opt into using Unity analytics"), GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
