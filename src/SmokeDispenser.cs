@@ -44,7 +44,7 @@ public class SmokeDispenser : Block
 
   public float Speed { get; private set; }
 
-  public float Amount => (UnityEngine.Object) this._smoke == (UnityEngine.Object) null ? 0.0f : this._smoke.Amount;
+  public float Amount => this._smoke == null ? 0.0f : this._smoke.Amount;
 
   public override void BlockStart()
   {
@@ -88,10 +88,10 @@ public class SmokeDispenser : Block
   public void Deactivate()
   {
     this.IsActive = false;
-    if (!((UnityEngine.Object) this._smoke != (UnityEngine.Object) null))
+    if (!(this._smoke != null))
       return;
     this._smoke.DestroyYourself();
-    this._smoke = (SmokeVolume) null;
+    this._smoke = null;
   }
 
   private void HandleSpeedIfActive(ITimeStep dt)
@@ -154,7 +154,7 @@ public class SmokeDispenser : Block
   private void EnsureSmokeExists()
   {
     // Recreates the cloud if it was never made or has ceased to exist on its own.
-    if ((UnityEngine.Object) this._smoke != (UnityEngine.Object) null && this._smoke.Exists)
+    if (this._smoke != null && this._smoke.Exists)
       return;
     this._smoke = R_Gameplay.SmokeVolume.InstantiateACopy(this.GameWorldPosition, this.GameWorldRotation);
     this._smoke.SetConstructableDeployedFrom(this.MainConstruct);
@@ -189,19 +189,19 @@ public class SmokeDispenser : Block
     tip.SetSpecial(UniqueTipType.None, (IProTipSegment) new ProTipSegment_TitleSubTitle(SmokeDispenser._locFile.Get("SpecialName", "Smoke dispenser"), SmokeDispenser._locFile.Get("SpecialDescription", "Deploys smoke that disrupts lasers, reducing their armor piercing. Can be automated with a laser warner")));
     // Remaining time, for example: activated at t=12, duration 40, now t=30, shows 22.
     if (this.IsActive)
-      tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_DeployingSmoke", "<<Active>>, deploying smoke for <<{0}>> seconds", (object) Rounding.R0((float) ((double) this._activatedAt + (double) this.Data.TriggerDuration.Us - (double) Time.time)))), Position.Middle);
-    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_FuelUse", "Material use when active: <<{0}/s>>", (object) this.Data.MaterialPerSec)), Position.Middle);
-    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_SmokeStrength", "Smoke strength: <<{0}>>", (object) Rounding.R0(this.SmokeStrengthAfterSpeed))), Position.Middle);
-    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_SmokeReducesLaserAp", "Smoke reduces laser AP to : <<{0}%>>", (object) Rounding.R1(100f * LaserDamageHelper.APMultiplierForDefenseStrength(this.SmokeStrengthAfterSpeed)))), Position.Middle);
+      tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_DeployingSmoke", "<<Active>>, deploying smoke for <<{0}>> seconds", Rounding.R0((float) ((double) this._activatedAt + (double) this.Data.TriggerDuration.Us - (double) Time.time)))), Position.Middle);
+    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_FuelUse", "Material use when active: <<{0}/s>>", this.Data.MaterialPerSec)), Position.Middle);
+    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_SmokeStrength", "Smoke strength: <<{0}>>", Rounding.R0(this.SmokeStrengthAfterSpeed))), Position.Middle);
+    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_SmokeReducesLaserAp", "Smoke reduces laser AP to : <<{0}%>>", Rounding.R1(100f * LaserDamageHelper.APMultiplierForDefenseStrength(this.SmokeStrengthAfterSpeed)))), Position.Middle);
     // This 20 matches the radius of the outline drawn around the block.
-    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_SmokeRadius", "Smoke cloud radius : <<{0}m>>", (object) 20)), Position.Middle);
-    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_LaserDesignatorMissiles", "Inaccuracy added to laser designator missiles: <<{0}m>>", (object) Rounding.R1(MissileDesignatorReceiver.GetErrorMagnitude(this.SmokeStrengthAfterSpeed)))), Position.Middle);
-    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_SmokeVisualDetection", "Inaccuracy added to visual detection: <<{0}m>>", (object) Rounding.R1(DetectionParametersAndMaths.SmokeError(this.SmokeStrengthAfterSpeed)))), Position.Middle);
-    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_SmokeVisualRange", "Visual detection range increase (when above water): <<{0}m>>", (object) Rounding.R0(DetectionParametersAndMaths.SmokeDetectionRange(this.SmokeStrengthAfterSpeed)))), Position.Middle);
+    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_SmokeRadius", "Smoke cloud radius : <<{0}m>>", 20)), Position.Middle);
+    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_LaserDesignatorMissiles", "Inaccuracy added to laser designator missiles: <<{0}m>>", Rounding.R1(MissileDesignatorReceiver.GetErrorMagnitude(this.SmokeStrengthAfterSpeed)))), Position.Middle);
+    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_SmokeVisualDetection", "Inaccuracy added to visual detection: <<{0}m>>", Rounding.R1(DetectionParametersAndMaths.SmokeError(this.SmokeStrengthAfterSpeed)))), Position.Middle);
+    tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_SmokeVisualRange", "Visual detection range increase (when above water): <<{0}m>>", Rounding.R0(DetectionParametersAndMaths.SmokeDetectionRange(this.SmokeStrengthAfterSpeed)))), Position.Middle);
     if ((double) this.Speed > (double) LaserConstants.SmokeStrengthSpeedThreshold)
     {
-      tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_VehicleSpeed", "Vehicle speed: <<{0} m/s>>", (object) Rounding.R0(this.Speed))), Position.Middle);
-      tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_HighSpeedReducesSmokeStrength", "High speed reduces smoke strength to: <<{0}%>>", (object) Rounding.R0(100f * LaserDamageHelper.SmokeStrengthSpeedMultiplier(this.Speed)))), Position.Middle);
+      tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_VehicleSpeed", "Vehicle speed: <<{0} m/s>>", Rounding.R0(this.Speed))), Position.Middle);
+      tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, SmokeDispenser._locFile.Format("Tip_HighSpeedReducesSmokeStrength", "High speed reduces smoke strength to: <<{0}%>>", Rounding.R0(100f * LaserDamageHelper.SmokeStrengthSpeedMultiplier(this.Speed)))), Position.Middle);
     }
     tip.SetSpecial(UniqueTipType.AssignmentTip, (IProTipSegment) new ProTipSegment_TextAdjustableRight(width, SmokeDispenser._locFile.Get("Tip_PressQToConfigure", "Press <<Q>> to configure the smoke dispenser")));
   }
