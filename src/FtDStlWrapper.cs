@@ -21,22 +21,22 @@ public static class FtDStlWrapper
     // The list includes the main construct itself, and the main construct was already added above,
     // so it is skipped here.
     C.AllBasicsRestricted.GetAllConstructsBelowUsAndIncludingUs(allConstructList);
-    allConstructList.ForEach((Action<AllConstruct>) (t =>
+    allConstructList.ForEach(t =>
     {
-      if (!object.ReferenceEquals((object) t, (object) C))
+      if (!object.ReferenceEquals(t, C))
         FtDStlWrapper.AddFromConstruct(t, meshFilters);
-    }));
+    });
     STL.ExportText(meshFilters.ToArray(), path);
   }
 
   private static void AddFromConstruct(AllConstruct C, List<MeshFilter> meshFilters)
   {
-    meshFilters.AddRange((IEnumerable<MeshFilter>) C.Chunks.GetAllFilters());
+    meshFilters.AddRange(C.Chunks.GetAllFilters());
     foreach (ICarriedObjectReference carriedObjectReference in C.CarriedObjects.Objects)
     {
       MeshFilter component = carriedObjectReference.ObjectItself.GetComponent<MeshFilter>();
       // Carried objects that have no MeshFilter are skipped.
-      if ((UnityEngine.Object) component != (UnityEngine.Object) null)
+      if (component != null)
         meshFilters.Add(component);
     }
   }
