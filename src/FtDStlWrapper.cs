@@ -14,7 +14,7 @@ public static class FtDStlWrapper
   /// </summary>
   public static void CreateStl(MainConstruct C)
   {
-    string path = Constants.Get.ProfilePaths.ProfileRootDir().Append(C.GetBlueprintName()).ToString() + string.Format("text-{0:yyyy-MM-dd_hh-mm-ss-tt}.stl", (object) DateTime.Now);
+    string path = Constants.Get.ProfilePaths.ProfileRootDir().Append(C.GetBlueprintName()).ToString() + string.Format("text-{0:yyyy-MM-dd_hh-mm-ss-tt}.stl", DateTime.Now);
     List<MeshFilter> meshFilters = new List<MeshFilter>();
     FtDStlWrapper.AddFromConstruct(C, meshFilters);
     List<AllConstruct> allConstructList = new List<AllConstruct>();
