@@ -62,7 +62,7 @@ public class ResourcePacket
 
   public override string ToString()
   {
-    return ResourcePacket._locFile.Format("Return_Material", "{0} material", (object) Rounding.R0(this.Material));
+    return ResourcePacket._locFile.Format("Return_Material", "{0} material", Rounding.R0(this.Material));
   }
 
   /// <summary>
@@ -71,7 +71,7 @@ public class ResourcePacket
   /// </summary>
   public string ToStringInK()
   {
-    return (double) this.Material < 500.0 ? Rounding.R0(this.Material).ToString() : string.Format("{0}K", (object) Mathf.Round(this.Material / 1000f));
+    return (double) this.Material < 500.0 ? Rounding.R0(this.Material).ToString() : string.Format("{0}K", Mathf.Round(this.Material / 1000f));
   }
 
   static ResourcePacket() => ResourcePacket._locFile = Loc.GetFile("Resources_Packet");
