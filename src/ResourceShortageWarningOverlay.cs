@@ -77,14 +77,14 @@ public class ResourceShortageWarningOverlay
     {
       // Spare material above 10 is shown in thousands, e.g. 2500 spare shows as 2.5k.
       if ((double) f.ZENLELIX.SpareMaterial > 10.0)
-        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_CreatorK", "<color=green>creator</color> [<b>{0}</b>] ({1}k)", (object) f.SupplyChainIndex, (object) ((float) ((double) f.ZENLELIX.SpareMaterial / 1000.0)).ToLargeReadable()), offset);
+        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_CreatorK", "<color=green>creator</color> [<b>{0}</b>] ({1}k)", f.SupplyChainIndex, ((float) ((double) f.ZENLELIX.SpareMaterial / 1000.0)).ToLargeReadable()), offset);
       else
-        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_Creator", "<color=green>creator</color> [<b>{0}</b>]", (object) f.SupplyChainIndex), offset);
+        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_Creator", "<color=green>creator</color> [<b>{0}</b>]", f.SupplyChainIndex), offset);
       offset += lineSpacing;
       // Procurement above 20 percent is flagged as a likely misconfiguration.
       if (f.ZENLELIX.MaterialProcurement0To100 > 20)
       {
-        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_ProcurementTooHigh%", "procurement too high ({0}%)?", (object) f.ZENLELIX.MaterialProcurement0To100), offset);
+        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_ProcurementTooHigh%", "procurement too high ({0}%)?", f.ZENLELIX.MaterialProcurement0To100), offset);
         offset += lineSpacing;
       }
       if ((double) f.ZENLELIX.ResourceGatherers > 0.0 && !StaticResourceZoneHelper.AmIInResourceZone(f.GetGamePositionOfForce(), out IResourceZone _, false))
@@ -95,9 +95,9 @@ public class ResourceShortageWarningOverlay
     else if (f.SupplyGroup == SupplyGroups.SupplyType.Cargo)
     {
       if ((double) f.ZENLELIX.SpareMaterial > 10.0)
-        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_CargoK", "<color=magenta>cargo</color> [<b>{0}</b>] ({1}k)", (object) f.SupplyChainIndex, (object) ((float) ((double) f.ZENLELIX.SpareMaterial / 1000.0)).ToLargeReadable()), offset);
+        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_CargoK", "<color=magenta>cargo</color> [<b>{0}</b>] ({1}k)", f.SupplyChainIndex, ((float) ((double) f.ZENLELIX.SpareMaterial / 1000.0)).ToLargeReadable()), offset);
       else
-        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_Cargo", "<color=magenta>cargo</color> [<b>{0}</b>]", (object) f.SupplyChainIndex), offset);
+        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_Cargo", "<color=magenta>cargo</color> [<b>{0}</b>]", f.SupplyChainIndex), offset);
       offset += lineSpacing;
       // Supply result flags are shown only for 1.25 seconds after they were set, so stale results
       // disappear.
@@ -116,7 +116,7 @@ public class ResourceShortageWarningOverlay
       }
       if (f.ZENLELIX.MaterialProcurement0To100 > 20)
       {
-        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_ProcurementTooHigh%", "procurement too high ({0}%)?", (object) f.ZENLELIX.MaterialProcurement0To100), offset);
+        this.Disp(f, onMap, ResourceShortageWarningOverlay._locFile.Format("String_ProcurementTooHigh%", "procurement too high ({0}%)?", f.ZENLELIX.MaterialProcurement0To100), offset);
       }
     }
     else
