@@ -96,7 +96,7 @@ namespace SeltaVel.Blocks.WarpDrive.Ui
             screenSegmentTable.SqueezeTable = true;
             screenSegmentTable.AddInterpretter<Empty>(new Empty());
             foreach (int minutes in intervals)
-                screenSegmentTable.AddInterpretter<StringDisplay>(StringDisplay.Quick(string.Format("{0}", (object) minutes)));
+                screenSegmentTable.AddInterpretter<StringDisplay>(StringDisplay.Quick(string.Format("{0}", minutes)));
             string materialsTip = WarpStatsTab._locFile.Get("Header_OverTimeStatistics_Materials_Tip", "Total cost of the warp drive parts and energy used over X minutes");
             string volumeTip = WarpStatsTab._locFile.Get("Header_OverTimeStatistics_Volume_Tip", "Total volume occupied by the warp drive parts and energy used over X minutes");
             screenSegmentTable.AddInterpretter<StringDisplay>(StringDisplay.Quick(WarpStatsTab._locFile.Get("Header_OverTimeStatistics_Materials", "Material cost"), materialsTip));
@@ -139,7 +139,7 @@ namespace SeltaVel.Blocks.WarpDrive.Ui
         {
             // These constants must match the divisors used in the over-time formulas above: 600,
             // 50 and 5.
-            this.CreateStandardSegment(InsertPosition.StartFromBottom).AddInterpretter<StringDisplay>(StringDisplay.Quick(WarpStatsTab._locFile.Format("Display_EngineInfo", "Over time stats use an engine with <<{0}>> power/material, <<{1}>> power/volume\nand <<{2}>> power/material up-front cost", (object) 600f, (object) 50f, (object) 5f)));
+            this.CreateStandardSegment(InsertPosition.StartFromBottom).AddInterpretter<StringDisplay>(StringDisplay.Quick(WarpStatsTab._locFile.Format("Display_EngineInfo", "Over time stats use an engine with <<{0}>> power/material, <<{1}>> power/volume\nand <<{2}>> power/material up-front cost", 600f, 50f, 5f)));
             this.CreateSpace(20);
         }
 
