@@ -34,7 +34,7 @@ namespace SeltaVel.Blocks.Weapons.Uis
             window.AllScreens.Add(new CorePanel(this, window, (ConstructableWeapon) _focus) );
             var list = window.AllScreens;
             // Turrets get only the core panel; every other weapon also gets sync and stats tabs.
-            if (!((object) _focus is Turrets ))
+            if (!(_focus is Turrets ))
             {
                 list.Add(new SyncTab(window, (ConstructableWeapon) _focus) );
                 list.Add(new StatsTab(window, (IBlockWithFirepowerStats) _focus, null) );
