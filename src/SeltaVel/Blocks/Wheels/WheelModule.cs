@@ -357,7 +357,7 @@ namespace SeltaVel.Blocks.Wheels
 
 		private bool Selector(ICastableParent arg)
 		{
-			return (object) arg != (object) this._construct;
+			return arg != this._construct;
 		}
 
 		/// <summary>
