@@ -48,7 +48,7 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
 
         public override string GetDescription()
         {
-            return _locFile.Format("Return_PlaceSc", "Place SC {0} at {1}", (object) sc.blueprintName, (object) pos);
+            return _locFile.Format("Return_PlaceSc", "Place SC {0} at {1}", sc.blueprintName, pos);
         }
 
         public static async Task<ICommand> Deserialize(AllConstruct C, Vector3i pos, Quaternion rot, MirrorInfo mirror, int[] data)
