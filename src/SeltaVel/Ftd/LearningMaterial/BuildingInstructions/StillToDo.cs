@@ -281,9 +281,9 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 				string.Format(
 					_locFile.Get("Action_OpenInventoryAndSelect",
 						"Open the inventory by pressing <<{0}>>, select the {1} and select <color=cyan>{2}</color>"),
-					(object) KeyDesc(KeyInputsFtd.tggleInventory),
-					(object) this.HandleInventoryMessages(this._instruction.Item, inventoryTab),
-					(object) this._instruction.Item.GetInventoryName()))
+					KeyDesc(KeyInputsFtd.tggleInventory),
+					this.HandleInventoryMessages(this._instruction.Item, inventoryTab),
+					this._instruction.Item.GetInventoryName()))
 				{VoiceOver = StillToDoVoiceOvers.Get("Open Inventory")};
 		}
 
@@ -386,10 +386,10 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 			return string.Format(
 				_locFile.Get("String_ActuallyRotate",
 					" by holding <<{0}>> and pressing <<{1}>>, <<{2}>>, <<{3}>>, <<{4}>>, <<{5}>>, or <<{6}>> to actually rotate the block (whilst holding <<{7}>>)"),
-				(object) KeyDesc(KeyInputsFtd.fastButton0),
-				(object) KeyDesc(KeyInputsFtd.forward), (object) KeyDesc(KeyInputsFtd.backward),
-				(object) KeyDesc(KeyInputsFtd.left), (object) KeyDesc(KeyInputsFtd.right), (object) KeyDesc(KeyInputsFtd.up),
-				(object) KeyDesc(KeyInputsFtd.down), (object) KeyDesc(KeyInputsFtd.fastButton0));
+				KeyDesc(KeyInputsFtd.fastButton0),
+				KeyDesc(KeyInputsFtd.forward), KeyDesc(KeyInputsFtd.backward),
+				KeyDesc(KeyInputsFtd.left), KeyDesc(KeyInputsFtd.right), KeyDesc(KeyInputsFtd.up),
+				KeyDesc(KeyInputsFtd.down), KeyDesc(KeyInputsFtd.fastButton0));
 		}
 
 		private string MarkerMoveMethod(Vector3i lp)
@@ -406,17 +406,17 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 				return string.Format(
 					_locFile.Get("String_UseMouseToChoose",
 						"<i>by using <<{0}>>, <<{1}>>, <<{2}>>, <<{3}>>, <<{4}>>, <<{5}>> to move the camera and using the mouse to choose where to build</i>"),
-					(object) this.KeyDesc(KeyInputsFtd.forward), (object) this.KeyDesc(KeyInputsFtd.backward),
-					(object) this.KeyDesc(KeyInputsFtd.left), (object) this.KeyDesc(KeyInputsFtd.right),
-					(object) this.KeyDesc(KeyInputsFtd.simpleModeZoomIn), (object) this.KeyDesc(KeyInputsFtd.simpleModeZoomOut));
+					this.KeyDesc(KeyInputsFtd.forward), this.KeyDesc(KeyInputsFtd.backward),
+					this.KeyDesc(KeyInputsFtd.left), this.KeyDesc(KeyInputsFtd.right),
+					this.KeyDesc(KeyInputsFtd.simpleModeZoomIn), this.KeyDesc(KeyInputsFtd.simpleModeZoomOut));
 			}
 
 			return string.Format(
 				_locFile.Get("String_MoveBuildMarkers",
 					"<i>by pressing <<{0}>>, <<{1}>>, <<{2}>>, <<{3}>>, <<{4}>>, <<{5}>> to move the build marker</i>"),
-				(object) this.KeyDesc(KeyInputsFtd.forward), (object) this.KeyDesc(KeyInputsFtd.backward),
-				(object) this.KeyDesc(KeyInputsFtd.left), (object) this.KeyDesc(KeyInputsFtd.right),
-				(object) this.KeyDesc(KeyInputsFtd.simpleModeZoomIn), (object) this.KeyDesc(KeyInputsFtd.simpleModeZoomOut));
+				this.KeyDesc(KeyInputsFtd.forward), this.KeyDesc(KeyInputsFtd.backward),
+				this.KeyDesc(KeyInputsFtd.left), this.KeyDesc(KeyInputsFtd.right),
+				this.KeyDesc(KeyInputsFtd.simpleModeZoomIn), this.KeyDesc(KeyInputsFtd.simpleModeZoomOut));
 		}
 
 		private string BlockRemoveMethod(out VoiceOver over)
