@@ -75,7 +75,7 @@ namespace SeltaVel.Ftd.Missiles.Components
                 _hasCable = false;
                 foreach (MissileWinch v in Missile.LaunchPad.Winches)
                 {
-                    if (v.IsUsed && (UnityEngine.Object) v.HarpoonOwner == (UnityEngine.Object) Missile)
+                    if (v.IsUsed && v.HarpoonOwner == Missile)
                     {
                         _hasCable = true;
                     }
