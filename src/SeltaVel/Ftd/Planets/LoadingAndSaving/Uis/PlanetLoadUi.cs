@@ -39,7 +39,7 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving.Uis
       element2.SpaceAbove = 20f;
       // Both display lines read CurrentData without a null check; they rely on the segment's
       // conditional display hiding them while nothing is selected.
-      element2.AddInterpretter<SubjectiveDisplay<PlanetLoad>>(SubjectiveDisplay<PlanetLoad>.Quick(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => string.Format("<b>{0}</b>", (object) I.TreeSelector.CurrentData.Header.Name))))).Justify = new TextAnchor?(TextAnchor.MiddleCenter);
+      element2.AddInterpretter<SubjectiveDisplay<PlanetLoad>>(SubjectiveDisplay<PlanetLoad>.Quick(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => string.Format("<b>{0}</b>", I.TreeSelector.CurrentData.Header.Name))))).Justify = new TextAnchor?(TextAnchor.MiddleCenter);
       SubjectiveDisplay<PlanetLoad> interpretter = element2.AddInterpretter<SubjectiveDisplay<PlanetLoad>>(SubjectiveDisplay<PlanetLoad>.Quick(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => I.TreeSelector.CurrentData.Header.Summary.ToString()))));
       element2.SetConditionalDisplay((Func<bool>) (() => this._focus.TreeSelector.CurrentData != null));
       TextAnchor? nullable = new TextAnchor?(TextAnchor.UpperLeft);
