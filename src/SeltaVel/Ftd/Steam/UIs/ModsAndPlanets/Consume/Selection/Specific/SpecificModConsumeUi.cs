@@ -51,7 +51,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
                 ScreenSegmentStandard segment = window.Screen.CreateStandardSegment(InsertPosition.OnCursor);
                 segment.AddInterpretter<SubjectiveDisplay<WorkshopModUpload>>(SubjectiveDisplay<WorkshopModUpload>.Quick(this._focus.Subscription, M.m<WorkshopModUpload>((Func<WorkshopModUpload, string>)(I => SpecificModConsumeUi._locFile.Format("Display_Downloaded", "Downloaded to <i>{0}</i>", new object[1]
                 {
-                    (object) I.Incoming.FolderPath
+                    I.Incoming.FolderPath
                 })))));
                 
                 SubjectiveDisplay<WorkshopModUpload> detailsLine = segment.AddInterpretter<SubjectiveDisplay<WorkshopModUpload>>(SubjectiveDisplay<WorkshopModUpload>.Quick(this._focus.Subscription, M.m<WorkshopModUpload>((Func<WorkshopModUpload, string>)(I => string.Format("Mod's name is {0}, it's unique GUID is {1} and author(s) are \"{2}\". The version is uniquely identified by {3}.", new object[] { I.Incoming.ModFile.Header.ComponentId.Name, I.Incoming.ModFile.Header.ComponentId.Guid, I.Incoming.ModFile.Header.Authors, I.Incoming.ModFile.Header.Version })))));
@@ -69,12 +69,12 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
                     if (I.Incoming.MatchingFile != null)
                         return SpecificModConsumeUi._locFile.Format("Display_AlreadyInstalled", "<color=cyan>Already installed at {0}</color>", new object[1]
                         {
-                          (object) I.Incoming.MatchingFile.TempGetFilePath()
+                          I.Incoming.MatchingFile.TempGetFilePath()
                         });
                     if (I.Incoming.OutOfDateFile != null)
                         return SpecificModConsumeUi._locFile.Format("Display_PreviousVersionOfModInstalled", "<color=blue>Previous version of mod installed at {0}</color>", new object[1]
                         {
-                          (object) I.Incoming.OutOfDateFile.TempGetFilePath()
+                          I.Incoming.OutOfDateFile.TempGetFilePath()
                         });
                     return SpecificModConsumeUi._locFile.Get("Display_NotInstalledYetSave", "Not installed yet- save it into the directory structure to install it using the menus below", true);
                 }))));
@@ -123,7 +123,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
                 // "provide a name" state.
                 segment3.AddInterpretter<TextInput<SpecificModConsumeSubject>>(TextInput<SpecificModConsumeSubject>.Quick(this._focus, M.m<SpecificModConsumeSubject>((Func<SpecificModConsumeSubject, string>)(I => I._subscriptionModSaveName)), SpecificModConsumeUi._locFile.Get("Input_SaveFolder", "Save folder:", true), new ToolTip(SpecificModConsumeUi._locFile.Format("Input_SaveFolder_Tip", "Your mod will be saved into a subfolder in {0}. Chose the name of that sub folder here.", new object[1]
                 {
-                    (object) Get.PermanentPaths.RootModDir()
+                    Get.PermanentPaths.RootModDir()
                 }), 200f), (Action<SpecificModConsumeSubject, string>)((I, s) => I._subscriptionModSaveName = Strings.ShortenString(Strings.CleanStringLettersNumbersOnly(s), 32, ""))));
                 SubjectiveButton<SpecificModConsumeSubject> interpretter = segment3.AddInterpretter<SubjectiveButton<SpecificModConsumeSubject>>(new SubjectiveButton<SpecificModConsumeSubject>(this._focus, M.m<SpecificModConsumeSubject>((Func<SpecificModConsumeSubject, string>)(I =>
                 {
@@ -134,16 +134,16 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
                     if (Directory.Exists(I.ChosenSavePath))
                         return SpecificModConsumeUi._locFile.Format("Button_SaveMod_AlreadyExistsOverwrite", "{0} already exists- overwrite", new object[1]
                         {
-                          (object) I.ChosenSavePath
+                          I.ChosenSavePath
                         });
                     return SpecificModConsumeUi._locFile.Format("Button_SaveMod_SaveInNewFolder", "Save mod in (new) folder {0}", new object[1]
                     {
-                      (object) I._subscriptionModSaveName
+                      I._subscriptionModSaveName
                     });
                 })), M.m<SpecificModConsumeSubject>((Func<SpecificModConsumeSubject, IToolTip>)(I => new ToolTip(SpecificModConsumeUi._locFile.Format("Button_SaveMod_Tip", "Install the mod by copying from\n\t{0}\nto\n\t{1}", new object[2]
                 {
-                    (object) I.Subscription.Incoming.FolderPath,
-                    (object) I.ChosenSavePath
+                    I.Subscription.Incoming.FolderPath,
+                    I.ChosenSavePath
                 }), 600f))), (IVS<string, SpecificModConsumeSubject>)null, (Action<SpecificModConsumeSubject>)(I =>
                 {
                     // The click handler checks ReadyToSave again, because the faded look set below
