@@ -1072,13 +1072,13 @@ using SeltaVel.Common.CarriedObjects;
                 return Vector3.zero;
             IMainConstructBlock mainConstruct = TheBlock.MainConstruct;
             ISubConstructBlock subConstruct = TheBlock.GetSubConstruct();
-            Vector3 vector = mainConstruct.PartPhysicsRestricted.iVelocities.AngularVelocity;
+            Vector3 angularVelocity = mainConstruct.PartPhysicsRestricted.iVelocities.AngularVelocity;
             while (subConstruct != null && !subConstruct.IsMain)
             {
-                vector += subConstruct.GetAngularVelocity();
+                angularVelocity += subConstruct.GetAngularVelocity();
                 subConstruct = (subConstruct.Parent as ISubConstructBlock);
             }
-            return vector;
+            return angularVelocity;
         }
 
         public float GetHeatMetric(Vector3 positionOfSensor)
@@ -1300,8 +1300,8 @@ using SeltaVel.Common.CarriedObjects;
             {
                 while (enumerator.MoveNext())
                 {
-                    Vector3i vector3i = enumerator.Current;
-                    Block blockViaLocalPosition = this.AllBasics.GetBlockViaLocalPosition(vector3i);
+                    Vector3i blockPosition = enumerator.Current;
+                    Block blockViaLocalPosition = this.AllBasics.GetBlockViaLocalPosition(blockPosition);
                     if (blockViaLocalPosition != null)
                     {
                         this.AllBasics.PermanentlyRemoveBlock(blockViaLocalPosition, true);
@@ -1405,9 +1405,9 @@ using SeltaVel.Common.CarriedObjects;
             catch (SecurityException)
             {
             }
-            catch (NullReferenceException ex3)
+            catch (NullReferenceException ex)
             {
-                AdvLogger.LogException("caught a null reference exception - only expected during unit testing", ex3, LogOptions.None);
+                AdvLogger.LogException("caught a null reference exception - only expected during unit testing", ex, LogOptions.None);
             }
             // Creates the two per-vehicle task sequences in the first phase. They are removed in
             // DestroyCompletely.
@@ -1581,9 +1581,9 @@ using SeltaVel.Common.CarriedObjects;
         protected void InformOfFullyInitiated()
         {
             this.AllBasics.FinalInitalisationOfBlocks();
-            List<SubConstruct> list = new List<SubConstruct>();
-            this.AllBasicsRestricted.GetSubConstructsBelowUs(list);
-            foreach (SubConstruct subConstruct in list)
+            List<SubConstruct> subConstructs = new List<SubConstruct>();
+            this.AllBasicsRestricted.GetSubConstructsBelowUs(subConstructs);
+            foreach (SubConstruct subConstruct in subConstructs)
             {
                 subConstruct.AllBasics.FinalInitalisationOfBlocks();
             }
@@ -2228,47 +2228,47 @@ using SeltaVel.Common.CarriedObjects;
             ReloadType reloadType = this.GetReloadType();
             // After the first loader that fails, later loaders are no longer asked. The vehicle is
             // still marked loaded and true is returned, so the load is attempted only once.
-            bool flag = true;
+            bool allLoaded = true;
             foreach (AdvCannonFiringPiece advCannonFiringPiece in this.BlockTypeStorage.ApsFiringPieceStore.Blocks)
             {
-                if (flag && !advCannonFiringPiece.LoadAllSavedShells(reloadType, resourceStoresToLoadFrom))
+                if (allLoaded && !advCannonFiringPiece.LoadAllSavedShells(reloadType, resourceStoresToLoadFrom))
                 {
-                    flag = false;
+                    allLoaded = false;
                 }
             }
             foreach (CannonFiringPiece cannonFiringPiece in this.BlockTypeStorage.CRAMFiringPieceStore.Blocks)
             {
-                if (flag && !cannonFiringPiece.PackPayloads(reloadType, resourceStoresToLoadFrom))
+                if (allLoaded && !cannonFiringPiece.PackPayloads(reloadType, resourceStoresToLoadFrom))
                 {
-                    flag = false;
+                    allLoaded = false;
                 }
             }
             foreach (LaserMultipurpose laserCavity in this.BlockTypeStorage.LaserMultipurposeStore.Blocks)
             {
-                if (flag && !laserCavity.ChargeCavities(reloadType, resourceStoresToLoadFrom))
+                if (allLoaded && !laserCavity.ChargeCavities(reloadType, resourceStoresToLoadFrom))
                 {
-                    flag = false;
+                    allLoaded = false;
                 }
             }
             foreach (MissileControl missileController in this.BlockTypeStorage.MissileControlStore.Blocks)
             {
-                if (flag && !missileController.LoadInitialMissiles(reloadType, resourceStoresToLoadFrom))
+                if (allLoaded && !missileController.LoadInitialMissiles(reloadType, resourceStoresToLoadFrom))
                 {
-                    flag = false;
+                    allLoaded = false;
                 }
             }
             foreach (WorldWarCannon worldWarCannon in this.BlockTypeStorage.SimpleCannonStore.Blocks)
             {
-                if (flag && !worldWarCannon.LoadInitialShells(reloadType, resourceStoresToLoadFrom))
+                if (allLoaded && !worldWarCannon.LoadInitialShells(reloadType, resourceStoresToLoadFrom))
                 {
-                    flag = false;
+                    allLoaded = false;
                 }
             }
             foreach (WorldWarCannonCustomShells worldWarCannonCustomShells in this.BlockTypeStorage.SimpleWeaponsWithApsShellsStore.Blocks)
             {
-                if (flag && !worldWarCannonCustomShells.LoadInitialShells(reloadType, resourceStoresToLoadFrom))
+                if (allLoaded && !worldWarCannonCustomShells.LoadInitialShells(reloadType, resourceStoresToLoadFrom))
                 {
-                    flag = false;
+                    allLoaded = false;
                 }
             }
             this.MunitionsWaitingToBeLoaded = false;
@@ -2291,16 +2291,16 @@ using SeltaVel.Common.CarriedObjects;
         /// </summary>
         private static bool PurchaseLogic(PurchaseType request, IResourcePacket packet, ResourceStoreCollection resourceStoresToLoadFrom, float divideByToGetMaterialCost)
         {
-            float num = Math.Min(packet.HeadRoom, request.StillToBuy) / divideByToGetMaterialCost;
+            float materialAsked = Math.Min(packet.HeadRoom, request.StillToBuy) / divideByToGetMaterialCost;
             // A null store collection means Creative spawning, so the material is free and the
             // full amount counts as taken.
-            float num2 = ((resourceStoresToLoadFrom != null) ? resourceStoresToLoadFrom.TakeMaterialsWithTotalCheck(num, false) : num);
-            float num3 = num2 * divideByToGetMaterialCost;
-            request.Bought += num3;
-            packet.Give(num3);
+            float materialTaken = ((resourceStoresToLoadFrom != null) ? resourceStoresToLoadFrom.TakeMaterialsWithTotalCheck(materialAsked, false) : materialAsked);
+            float resourceBought = materialTaken * divideByToGetMaterialCost;
+            request.Bought += resourceBought;
+            packet.Give(resourceBought);
             // True only when the stores paid the full amount, within a float tolerance of 0.001
             // material.
-            return Mathf.Abs(num - num2) < 0.001f;
+            return Mathf.Abs(materialAsked - materialTaken) < 0.001f;
         }
 
         protected bool LoadEnergy(IResourceStore rz, ResourceStoreCollection resourceStores)
@@ -2514,10 +2514,10 @@ using SeltaVel.Common.CarriedObjects;
                 {
                     // This index runs over alive blocks of the whole tree. Indices below the main
                     // construct's own count select the main construct.
-                    int num = Aux.Rnd.Next(numberAliveBlocksIncludingSubConstructables);
-                    int num2 = this.AllBasicsRestricted.GetNumberAliveBlocks();
+                    int blockIndex = Aux.Rnd.Next(numberAliveBlocksIncludingSubConstructables);
+                    int aliveCountSoFar = this.AllBasicsRestricted.GetNumberAliveBlocks();
                     AllConstruct allConstruct = this;
-                    if (num >= num2)
+                    if (blockIndex >= aliveCountSoFar)
                     {
                         this._allSubConstructsTemp.Clear();
                         this.AllBasicsRestricted.GetSubConstructsBelowUsAndIncludingUs(this._allSubConstructsTemp);
@@ -2527,8 +2527,8 @@ using SeltaVel.Common.CarriedObjects;
                         for (int i = 0; i < this._allSubConstructsTemp.Count; i++)
                         {
                             allConstruct = this._allSubConstructsTemp[i];
-                            num2 += allConstruct.AllBasicsRestricted.GetNumberAliveBlocks();
-                            if (num < num2)
+                            aliveCountSoFar += allConstruct.AllBasicsRestricted.GetNumberAliveBlocks();
+                            if (blockIndex < aliveCountSoFar)
                             {
                                 break;
                             }
@@ -2567,71 +2567,71 @@ using SeltaVel.Common.CarriedObjects;
 
         public Pdet AssessRetroReflection(Vector3 pointingVector, float range, float factor)
         {
-            float num = 0f;
+            float reflection = 0f;
             float atmosphericAttenuation = WorldSpecification.i.Physics.GetAtmosphericAttenuation();
             // Atmospheric attenuation is applied per 1000 units of range. Every active reflector
             // that can see the point adds the same attenuated amount, so the amount grows with the
             // number of reflectors and not with their size.
-            float num2 = 1f * Mathf.Exp(-atmosphericAttenuation * (range / 1000f));
+            float reflectionPerReflector = 1f * Mathf.Exp(-atmosphericAttenuation * (range / 1000f));
             // The point tested lies back along the pointing vector at the given range, meaning the
             // place the sensor looks from.
-            Vector3 vector = this.PartPhysics.TotalMassInterface.GCOM - pointingVector * range;
+            Vector3 testPoint = this.PartPhysics.TotalMassInterface.GCOM - pointingVector * range;
             foreach (IRetroReflectable retroReflectable in this.iBlockTypeStorage.RetrorelectableParts.Objects)
             {
-                bool flag;
-                if (retroReflectable.IsActive && retroReflectable.GetFieldOfRegardInfo().IsInFieldOfView(vector))
+                bool reflects;
+                if (retroReflectable.IsActive && retroReflectable.GetFieldOfRegardInfo().IsInFieldOfView(testPoint))
                 {
-                    flag = retroReflectable.IsDetectorAbovewater();
+                    reflects = retroReflectable.IsDetectorAbovewater();
                 }
                 else
                 {
-                    flag = false;
+                    reflects = false;
                 }
-                if (flag)
+                if (reflects)
                 {
-                    num += num2;
+                    reflection += reflectionPerReflector;
                 }
             }
-            return new Pdet(num);
+            return new Pdet(reflection);
         }
 
         public Pdet AssessVisibleBand(Vector3 pointingVector, float range, float factor)
         {
-            float num = this.AssessVisibleBandRange(pointingVector, true);
-            return new Pdet(num, range, factor);
+            float visibleRange = this.AssessVisibleBandRange(pointingVector, true);
+            return new Pdet(visibleRange, range, factor);
         }
 
         public float AssessVisibleBandRange(Vector3 pointingVector, bool considerSmoke)
         {
-            float num = this.AssessVisibleBandRangeForThisConstruct(pointingVector);
+            float crossSection = this.AssessVisibleBandRangeForThisConstruct(pointingVector);
             foreach (SubConstruct subConstruct in this.AllBasicsRestricted.AllSubconstructsBelowUs)
             {
                 // Subconstruct cross sections are scaled by SubconstructDetectionFactor before
                 // they are added to the main construct's own cross section.
-                num += subConstruct.AssessVisibleBandRangeForThisConstruct(pointingVector) * GameConstants.SubconstructDetectionFactor;
+                crossSection += subConstruct.AssessVisibleBandRangeForThisConstruct(pointingVector) * GameConstants.SubconstructDetectionFactor;
             }
-            float num2 = num * GameConstants.VisualDetectionRangePerCrossSectionUnit;
+            float visibleRange = crossSection * GameConstants.VisualDetectionRangePerCrossSectionUnit;
             if (considerSmoke)
             {
-                float num3 = 0f;
+                float smokeAmount = 0f;
                 foreach (SmokeDispenser smokeDispenser in this.iBlockTypeStorage.SmokeDispenserStore.Blocks)
                 {
                     // Each dispenser adds its amount, weighted by clamp01((y + 20) / 20)^4 on its
                     // height. At y 0 or above the weight is 1, at y -10 it is 0.0625, and at -20
                     // or below it is 0. This means submerged dispensers barely count.
-                    num3 += smokeDispenser.Amount * Mathf.Pow(Clamping.Clamp01((smokeDispenser.GameWorldPosition.y + 20f) / 20f), 4f);
+                    smokeAmount += smokeDispenser.Amount * Mathf.Pow(Clamping.Clamp01((smokeDispenser.GameWorldPosition.y + 20f) / 20f), 4f);
                 }
-                num2 += DetectionParametersAndMaths.SmokeDetectionRange(num3);
+                visibleRange += DetectionParametersAndMaths.SmokeDetectionRange(smokeAmount);
             }
             // Visual range scales with sunlight and is divided by fog density. Fog is floored at
             // 0.2, so a clear sky cannot divide by zero and can at most raise the range fivefold.
-            return num2 * FtdEnvironmentManager.Instance.Sky.SunIntensity.GetNow() / Mathf.Max(0.2f, FtdEnvironmentManager.Instance.Sky.FogDensity.GetNow());
+            return visibleRange * FtdEnvironmentManager.Instance.Sky.SunIntensity.GetNow() / Mathf.Max(0.2f, FtdEnvironmentManager.Instance.Sky.FogDensity.GetNow());
         }
 
         public Pdet AssessIrBand(Vector3 pointingVector, float range, float factor)
         {
-            float num = this.AssessIrBandRange(pointingVector);
-            return new Pdet(num, range, factor);
+            float irRange = this.AssessIrBandRange(pointingVector);
+            return new Pdet(irRange, range, factor);
         }
 
         public float AssessIrBandRange(Vector3 pointingVector)
@@ -2650,143 +2650,143 @@ using SeltaVel.Common.CarriedObjects;
 
         public Pdet AssessActiveRadar(Vector3 pointingVector, float range, float factor)
         {
-            float num = this.AssessActiveRadarRange(pointingVector);
-            return new Pdet(num, range, factor);
+            float activeRadarRange = this.AssessActiveRadarRange(pointingVector);
+            return new Pdet(activeRadarRange, range, factor);
         }
 
         public Pdet AssessWirelessSnooping(Vector3 pointingVector, float range, float factor)
         {
-            float num = this.AssessWirelessSnoopingRange(pointingVector);
-            return new Pdet(num, range, factor);
+            float snoopingRange = this.AssessWirelessSnoopingRange(pointingVector);
+            return new Pdet(snoopingRange, range, factor);
         }
 
         public float AssessWirelessSnoopingRange(Vector3 pointingVector)
         {
-            float num = 0f;
+            float signature = 0f;
             AiNodeSet aiNodeSet = ((IConstructHeadlessSetRestricted)this.NodeSetsRestricted).DictionaryOfAllSets.Get<AiNodeSet>();
-            num += aiNodeSet.Nodes.Sum((AiNode t) => t.WirelessDistance * GameConstants.WirelessTransmitRangeToSnoopRange);
+            signature += aiNodeSet.Nodes.Sum((AiNode t) => t.WirelessDistance * GameConstants.WirelessTransmitRangeToSnoopRange);
             foreach (AISensorScrambler aisensorScrambler in this.iBlockTypeStorage.SensorScramblers.Blocks)
             {
                 // Equals sqrt(1000 * power). For example, 1000 power adds 1000 and 4000 power adds
                 // 2000, so the signature grows more slowly than the power.
-                num += Mathf.Sqrt(aisensorScrambler.CurrentPower) * Mathf.Sqrt(1000f);
+                signature += Mathf.Sqrt(aisensorScrambler.CurrentPower) * Mathf.Sqrt(1000f);
             }
             foreach (SonarBuoyHolder sonarBuoyHolder in this.iBlockTypeStorage.SonarBuoyHolders.Blocks)
             {
-                num += sonarBuoyHolder.WirelessSignature();
+                signature += sonarBuoyHolder.WirelessSignature();
             }
             foreach (RadarBuoyHolder radarBuoyHolder in this.iBlockTypeStorage.RadarBuoyHolders.Blocks)
             {
-                num += radarBuoyHolder.WirelessSignature();
+                signature += radarBuoyHolder.WirelessSignature();
             }
-            num += this.PassiveSignatureRestricted.GetWirelessSignature() * DetectionConstants.WirelessSignaturePerSharingDistance;
-            float result = num;
+            signature += this.PassiveSignatureRestricted.GetWirelessSignature() * DetectionConstants.WirelessSignaturePerSharingDistance;
+            float result = signature;
             return result;
         }
 
         public float AssessActiveRadarRange(Vector3 pointingVector)
         {
-            Vector2 vector = this.AssessActiveRadarRangeForThisConstruct(pointingVector);
+            Vector2 radarVector = this.AssessActiveRadarRangeForThisConstruct(pointingVector);
             foreach (SubConstruct subConstruct in this.AllBasicsRestricted.AllSubconstructsBelowUs)
             {
-                vector += subConstruct.AssessActiveRadarRangeForThisConstruct(pointingVector) * GameConstants.SubconstructDetectionFactor;
+                radarVector += subConstruct.AssessActiveRadarRangeForThisConstruct(pointingVector) * GameConstants.SubconstructDetectionFactor;
             }
             // Only the x part of the summed radar vector is used as the range.
-            float num = vector.x;
+            float radarRange = radarVector.x;
             foreach (RadarDecoy radarDecoy in this.iBlockTypeStorage.RadarDecoyStore.Blocks)
             {
-                num += radarDecoy.DetectionRangeIncrease;
+                radarRange += radarDecoy.DetectionRangeIncrease;
             }
-            num += this.ChaffRestricted.GetChaffRangeIncrease();
+            radarRange += this.ChaffRestricted.GetChaffRangeIncrease();
             // The altitude factor multiplies decoys and chaff too, not only the hull.
-            num *= this.RadarDetectionRangeAltitudeFactor();
+            radarRange *= this.RadarDetectionRangeAltitudeFactor();
             // Negative contributions cannot make the range drop below zero.
-            return Mathf.Max(0f, num);
+            return Mathf.Max(0f, radarRange);
         }
 
         public Pdet AssessPassiveRadar(Vector3 pointingVector, float range, float factor)
         {
-            float num = this.AssessPassiveRadarRange(pointingVector);
-            return new Pdet(num, range, factor);
+            float passiveRadarRange = this.AssessPassiveRadarRange(pointingVector);
+            return new Pdet(passiveRadarRange, range, factor);
         }
 
         public float AssessPassiveRadarRange(Vector3 pointingVector)
         {
-            float num = 0f;
+            float passiveRange = 0f;
             foreach (RadarDecoy radarDecoy in this.iBlockTypeStorage.RadarDecoyStore.Blocks)
             {
-                num += radarDecoy.DetectionRangeIncrease;
+                passiveRange += radarDecoy.DetectionRangeIncrease;
             }
             // The test point is fixed at 1000 units back along the pointing vector, whatever the
             // real range.
-            Vector3 vector = this.PartPhysics.TotalMassInterface.GCOM - pointingVector * 1000f;
+            Vector3 testPoint = this.PartPhysics.TotalMassInterface.GCOM - pointingVector * 1000f;
             foreach (IRetroReflectable retroReflectable in this.iBlockTypeStorage.Radars.Objects)
             {
-                if (retroReflectable.IsActive && retroReflectable.GetFieldOfRegardInfo().IsInFieldOfView(vector))
+                if (retroReflectable.IsActive && retroReflectable.GetFieldOfRegardInfo().IsInFieldOfView(testPoint))
                 {
                     // Every active radar facing the sensor adds a flat 750 to the passive range.
-                    num += 750f;
+                    passiveRange += 750f;
                 }
             }
-            return num;
+            return passiveRange;
         }
 
         public Pdet AssessActiveSonar(Vector3 pointingVector, float range, float factor)
         {
-            float num = this.AssessActiveSonarRange(pointingVector);
-            return new Pdet(num, range, factor);
+            float activeSonarRange = this.AssessActiveSonarRange(pointingVector);
+            return new Pdet(activeSonarRange, range, factor);
         }
 
         public float AssessActiveSonarRange(Vector3 pointingVector)
         {
-            Vector2 vector = this.AssessActiveSonarRangeForThisConstruct(pointingVector);
+            Vector2 sonarVector = this.AssessActiveSonarRangeForThisConstruct(pointingVector);
             foreach (SubConstruct subConstruct in this.AllBasicsRestricted.AllSubconstructsBelowUs)
             {
-                vector += subConstruct.AssessActiveSonarRangeForThisConstruct(pointingVector) * GameConstants.SubconstructDetectionFactor;
+                sonarVector += subConstruct.AssessActiveSonarRangeForThisConstruct(pointingVector) * GameConstants.SubconstructDetectionFactor;
             }
             // Only the x part is used. Warp drives add their signature to the active sonar range
             // as well as to the passive one.
-            float num = vector.x;
+            float sonarRange = sonarVector.x;
             foreach (SonarDecoy sonarDecoy in this.iBlockTypeStorage.SonarDecoyStore.Blocks)
             {
-                num += sonarDecoy.DetectionRangeIncrease;
+                sonarRange += sonarDecoy.DetectionRangeIncrease;
             }
             foreach (WarpDriveController warpDriveController in this.iBlockTypeStorage.WarpControllerStore.Blocks)
             {
-                num += warpDriveController.DetectionSignature;
+                sonarRange += warpDriveController.DetectionSignature;
             }
-            return num;
+            return sonarRange;
         }
 
         public Pdet AssessPassiveSonar(Vector3 pointingVector, float range, float factor)
         {
-            float num = this.AssessPassiveSonarRange(pointingVector);
-            return new Pdet(num, range, factor);
+            float passiveSonarRange = this.AssessPassiveSonarRange(pointingVector);
+            return new Pdet(passiveSonarRange, range, factor);
         }
 
         public float AssessPassiveSonarRange(Vector3 pointingVector)
         {
-            float num = 0f;
+            float passiveRange = 0f;
             foreach (WarpDriveController warpDriveController in this.iBlockTypeStorage.WarpControllerStore.Blocks)
             {
-                num += warpDriveController.DetectionSignature;
+                passiveRange += warpDriveController.DetectionSignature;
             }
             foreach (SonarDecoy sonarDecoy in this.iBlockTypeStorage.SonarDecoyStore.Blocks)
             {
-                num += sonarDecoy.DetectionRangeIncrease;
+                passiveRange += sonarDecoy.DetectionRangeIncrease;
             }
-            Vector3 vector = this.PartPhysics.TotalMassInterface.GCOM - pointingVector * 1000f;
+            Vector3 testPoint = this.PartPhysics.TotalMassInterface.GCOM - pointingVector * 1000f;
             foreach (IRetroReflectable retroReflectable in this.iBlockTypeStorage.Sonars.Objects)
             {
-                if (retroReflectable.IsActive && retroReflectable.GetFieldOfRegardInfo().IsInFieldOfView(vector))
+                if (retroReflectable.IsActive && retroReflectable.GetFieldOfRegardInfo().IsInFieldOfView(testPoint))
                 {
                     // Every active sonar facing the sensor adds a flat 750, the same as radar.
-                    num += 750f;
+                    passiveRange += 750f;
                 }
             }
             // Scaled by SonarSignaturePerForce.
-            num += this.PassiveSignatureRestricted.GetSonarSignature() * DetectionConstants.SonarSignaturePerForce;
-            return num;
+            passiveRange += this.PassiveSignatureRestricted.GetSonarSignature() * DetectionConstants.SonarSignaturePerForce;
+            return passiveRange;
         }
 
         /// <summary>
@@ -2796,12 +2796,12 @@ using SeltaVel.Common.CarriedObjects;
         /// </summary>
         protected float RadarDetectionRangeAltitudeFactor()
         {
-            float num = Mathf.Max(0f, this.AltitudeOfComAboveTerrain);
-            if (num <= 50f)
+            float altitude = Mathf.Max(0f, this.AltitudeOfComAboveTerrain);
+            if (altitude <= 50f)
             {
-                return 0.75f + Mathf.Max(num, 0f) / 200f;
+                return 0.75f + Mathf.Max(altitude, 0f) / 200f;
             }
-            return Mathf.Min(1.35f, 1f + (num - 50f) / 1000f);
+            return Mathf.Min(1.35f, 1f + (altitude - 50f) / 1000f);
         }
 
         public float ECMStrength { get; protected set; }
