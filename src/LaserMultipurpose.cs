@@ -48,14 +48,14 @@ public class LaserMultipurpose : Block, IGoverningBlock<LaserNode>, IHasLaser, I
 	/// </summary>
 	public float PumpEnergyPerSec()
 	{
-		var num = 0;
+		var pumpingVolume = 0;
 		foreach (var laserCoupler in Node.couplers)
 		{
-			num += laserCoupler.beamInfo.Sum(beam => beam.CubicMetresOfPumping);
+			pumpingVolume += laserCoupler.beamInfo.Sum(beam => beam.CubicMetresOfPumping);
 		}
 
-		var num4 = num * LaserConstants.EnergyPumpRatePerCubicMeter;
-		return num4;
+		var energyPerSec = pumpingVolume * LaserConstants.EnergyPumpRatePerCubicMeter;
+		return energyPerSec;
 	}
 
 	public float GetAmmoPerSec()
@@ -74,14 +74,14 @@ public class LaserMultipurpose : Block, IGoverningBlock<LaserNode>, IHasLaser, I
 	/// </summary>
 	public float GetPowerUsed()
 	{
-		var num = 0;
+		var pumpingVolume = 0;
 		foreach (var laserCoupler in Node.couplers)
 		{
-			num += laserCoupler.beamInfo.Sum(beam => beam.CubicMetresOfPumping);
+			pumpingVolume += laserCoupler.beamInfo.Sum(beam => beam.CubicMetresOfPumping);
 		}
 
-		var num4 = num * LaserConstants.EnergyPumpRatePerCubicMeter * LaserConstants.PowerPerCavityEnergy;
-		return num4;
+		var powerUsed = pumpingVolume * LaserConstants.EnergyPumpRatePerCubicMeter * LaserConstants.PowerPerCavityEnergy;
+		return powerUsed;
 	}
 
 	/// <summary>
@@ -95,16 +95,16 @@ public class LaserMultipurpose : Block, IGoverningBlock<LaserNode>, IHasLaser, I
 			return 0f;
 		}
 
-		var num = 0f;
-		var num2 = 0;
+		var firePower = 0f;
+		var qSwitchCount = 0;
 		// Passes 0 to 4 each cover couplers with exactly that many Q-switches; AP depends on the
 		// group's frequency doublers and pumping, so each group is rated on its own and then
 		// summed.
 		do
 		{
-			var num3 = 0f;
-			var num4 = 0;
-			var num5 = 0;
+			var damagePerSec = 0f;
+			var frequencyDoublers = 0;
+			var pumpingVolume = 0;
 			for (var i = 0; i < Node.couplers.Count; i++)
 			{
 				var laserCoupler = Node.couplers[i];
@@ -112,28 +112,28 @@ public class LaserMultipurpose : Block, IGoverningBlock<LaserNode>, IHasLaser, I
 				{
 					// Couplers with any other Q-switch count are handled on their own pass, and
 					// counts outside 0 to 4 are never included.
-					if (laserCoupler.NbQSwitches != num2)
+					if (laserCoupler.NbQSwitches != qSwitchCount)
 					{
 						continue;
 					}
 
 					// Refreshes the beam's energy before DamagePerSec is read.
 					beamInfo.CalculateEnergyAvailable();
-					num4 += beamInfo.FrequencyDoublers;
-					num3 += beamInfo.DamagePerSec;
-					num5 += beamInfo.CubicMetresOfPumping;
+					frequencyDoublers += beamInfo.FrequencyDoublers;
+					damagePerSec += beamInfo.DamagePerSec;
+					pumpingVolume += beamInfo.CubicMetresOfPumping;
 				}
 			}
 
 			// The last argument is true only for the zero Q-switch group, so continuous beams get
 			// their own AP rule.
-			var num6 = LaserConstants.GetAp(num4, num5, num2 == 0);
-			num += FirepowerHandler.GetLaserPower(num3, num6);
-			num2++;
+			var armourPiercing = LaserConstants.GetAp(frequencyDoublers, pumpingVolume, qSwitchCount == 0);
+			firePower += FirepowerHandler.GetLaserPower(damagePerSec, armourPiercing);
+			qSwitchCount++;
 		}
-		while (num2 < 5);
+		while (qSwitchCount < 5);
 
-		return num;
+		return firePower;
 	}
 
 	public override void CheckStatus(IStatusUpdate updater)
@@ -223,17 +223,17 @@ public class LaserMultipurpose : Block, IGoverningBlock<LaserNode>, IHasLaser, I
 	/// </summary>
 	public void AppendCavityStats(ProTip tip, int width = 400, float damageMultiplier = 1, float apMultiplier = 1)
 	{
-		var text = true;
-		var num = 0;
+		var noCavities = true;
+		var qSwitchCount = 0;
 		do
 		{
-			var num2 = 0f;
-			var num3 = 0f;
-			var num4 = 0f;
-			var num5 = 0f;
-			var num6 = 0f;
-			var num7 = 0;
-			var num8 = 0;
+			var maxEnergy = 0f;
+			var energy = 0f;
+			var damagePerSec = 0f;
+			var powerPerSec = 0f;
+			var damageThisFrame = 0f;
+			var frequencyDoublers = 0;
+			var pumpingVolume = 0;
 			if (Node != null)
 			{
 				for (var i = 0; i < Node.couplers.Count; i++)
@@ -241,47 +241,47 @@ public class LaserMultipurpose : Block, IGoverningBlock<LaserNode>, IHasLaser, I
 					var laserCoupler = Node.couplers[i];
 					foreach (var beamInfo in laserCoupler.beamInfo)
 					{
-						if (laserCoupler.NbQSwitches != num)
+						if (laserCoupler.NbQSwitches != qSwitchCount)
 						{
 							continue;
 						}
 
 						beamInfo.CalculateEnergyAvailable();
-						num2 += beamInfo.MaxEnergy;
-						num3 += beamInfo.Energy;
-						num7 += beamInfo.FrequencyDoublers;
-						num4 += beamInfo.DamagePerSec;
-						num5 += beamInfo.PowerPerSec;
-						num6 += beamInfo.GetDamageThisFrame();
-						num8 += beamInfo.CubicMetresOfPumping;
+						maxEnergy += beamInfo.MaxEnergy;
+						energy += beamInfo.Energy;
+						frequencyDoublers += beamInfo.FrequencyDoublers;
+						damagePerSec += beamInfo.DamagePerSec;
+						powerPerSec += beamInfo.PowerPerSec;
+						damageThisFrame += beamInfo.GetDamageThisFrame();
+						pumpingVolume += beamInfo.CubicMetresOfPumping;
 					}
 				}
 			}
 
 			// A group with no maximum energy is skipped, which also avoids dividing by zero for
 			// the bar fill.
-			if (num2 > 0f)
+			if (maxEnergy > 0f)
 			{
-				text = false;
-				var ap = LaserConstants.GetAp(num7, num8, num == 0) * apMultiplier;
-				var num9 = num3 / num2;
-				var text2 = _locFile.Format("String_TotalEnergy", "<b>{0}Q</b> total energy available: {1}/{2}", num, Mathf.Round(num3), Mathf.Round(num2));
+				noCavities = false;
+				var ap = LaserConstants.GetAp(frequencyDoublers, pumpingVolume, qSwitchCount == 0) * apMultiplier;
+				var energyFraction = energy / maxEnergy;
+				var energyText = _locFile.Format("String_TotalEnergy", "<b>{0}Q</b> total energy available: {1}/{2}", qSwitchCount, Mathf.Round(energy), Mathf.Round(maxEnergy));
 				// Only the zero Q-switch group divides next-shot damage by game speed; pulsed
 				// groups use 1.
-				var num10 = num != 0 ? 1f : GameSpeedManager.Instance.gameSpeedFactor;
-				tip.Add(Position.Top, new ProTipSegment_BarWithTextOnIt(width, text2, num9));
-				tip.Add(Position.Top, new ProTipSegment_Text(width, _locFile.Format("Tip_PowerNeeded", "Power needed:                <<{0}>>", num5.R0())));
-				tip.Add(Position.Top, new ProTipSegment_Text(width, _locFile.Format("Tip_SustainedDamage", "Sustained damage/sec:  <<{0}>> (<<{1} AP>>)", (num4 * damageMultiplier).R0(), ap.R1())));
-				tip.Add(Position.Top, new ProTipSegment_Text(width, _locFile.Format("Tip_DamageOfNextShot", "Damage of next shot:    <<{0}>>", (num6 * damageMultiplier / num10).R0())));
+				var gameSpeedDivisor = qSwitchCount != 0 ? 1f : GameSpeedManager.Instance.gameSpeedFactor;
+				tip.Add(Position.Top, new ProTipSegment_BarWithTextOnIt(width, energyText, energyFraction));
+				tip.Add(Position.Top, new ProTipSegment_Text(width, _locFile.Format("Tip_PowerNeeded", "Power needed:                <<{0}>>", powerPerSec.R0())));
+				tip.Add(Position.Top, new ProTipSegment_Text(width, _locFile.Format("Tip_SustainedDamage", "Sustained damage/sec:  <<{0}>> (<<{1} AP>>)", (damagePerSec * damageMultiplier).R0(), ap.R1())));
+				tip.Add(Position.Top, new ProTipSegment_Text(width, _locFile.Format("Tip_DamageOfNextShot", "Damage of next shot:    <<{0}>>", (damageThisFrame * damageMultiplier / gameSpeedDivisor).R0())));
 				tip.Add(Position.Top, new ProTipSegment_Text(width, _locFile.Format("Tip_InitialChargeCost", "Initial charge cost:         <<{0}>> materials", StoredEnergyMaterialCost().R1())));
 			}
 
-			num++;
+			qSwitchCount++;
 		}
-		while (num < 5);
+		while (qSwitchCount < 5);
 
 		// Still true only when no group had energy, including when Node is null.
-		if (text)
+		if (noCavities)
 		{
 			tip.Add(Position.Top, new ProTipSegment_Text(width, _locFile.Get("Tip_NoCavities", "No cavities attached", true)));
 		}
