@@ -298,20 +298,20 @@ namespace SeltaVel.Ftd.Game.Pools
 			// Takes the smaller of local gravity and _minimumGravity, so gravity is never weaker
 			// than the floor. The floor is 0 unless a GravCompensator part set it at launch.
 			gravityForAltitude.y = Mathf.Min(gravityForAltitude.y, this._minimumGravity);
-			float num = GameTimer.Instance.FixedDeltaTimeCache;
-			this._pState.VelocityVector += gravityForAltitude * num;
+			float deltaTime = GameTimer.Instance.FixedDeltaTimeCache;
+			this._pState.VelocityVector += gravityForAltitude * deltaTime;
 			if ((double) FlightTime > (double) this._shellModel.EffectiveRange.GetEffectiveTime())
 			{
 				// Drag past effective range: v' = v / (1 + |v|·0.004·dt). At 500 m/s and dt 0.02
 				// the divisor is 1.04, so speed falls to about 481 m/s in one step; faster shells
 				// lose a larger share.
-				this._pState.VelocityVector = _pState.VelocityVector / (1f + _pState.VelocityVector.magnitude * 0.004f * num);
-				this.TrailWrapper.Time = TrailWrapper.Time * (1f - 0.5f * num);
+				this._pState.VelocityVector = _pState.VelocityVector / (1f + _pState.VelocityVector.magnitude * 0.004f * deltaTime);
+				this.TrailWrapper.Time = TrailWrapper.Time * (1f - 0.5f * deltaTime);
 			}
 			this._pState.FrameStartVelocity = this._pState.VelocityVector;
-			Vector3 vector = this._pState.FrameStartVelocity * num;
-			Vector3 vector2 = safePosition + vector;
-			float magnitude = vector.magnitude;
+			Vector3 step = this._pState.FrameStartVelocity * deltaTime;
+			Vector3 endPosition = safePosition + step;
+			float magnitude = step.magnitude;
 			this._groundHitChecker.DistanceSinceGroundCheck += magnitude;
 			// A zero step would divide by zero when normalising just below, so the shell is
 			// retired instead.
@@ -320,11 +320,11 @@ namespace SeltaVel.Ftd.Game.Pools
 				this.Deactivate(false);
 				return;
 			}
-			Vector3 vector3 = vector / magnitude;
+			Vector3 direction = step / magnitude;
 			if (Net.NetworkType != NetworkType.Client)
 			{
 				this._casting.InteractWithMissilesAndCrams = this.InteractWithMissiles;
-				ProjectileUpdateType projectileUpdateType = this._casting.CastMe(this._pState, this, vector2, safePosition, vector3, magnitude, this._pState.VelocityVector);
+				ProjectileUpdateType projectileUpdateType = this._casting.CastMe(this._pState, this, endPosition, safePosition, direction, magnitude, this._pState.VelocityVector);
 				if (projectileUpdateType == ProjectileUpdateType.Deactivate)
 				{
 					this.Deactivate(false);
@@ -347,8 +347,8 @@ namespace SeltaVel.Ftd.Game.Pools
 			{
 				// Clients only move the shell visually. Collisions, fuses and detonation are
 				// decided on the server alone.
-				base.RequestPositionShift(vector2, safePosition);
-				base.AnyThreadRotationSet(Quaternion.LookRotation(vector3, Vector3.up));
+				base.RequestPositionShift(endPosition, safePosition);
+				base.AnyThreadRotationSet(Quaternion.LookRotation(direction, Vector3.up));
 			}
 		}
 		public void UpdateClientsWithStateAfterCollision(ProjectileUpdateType type)
@@ -373,19 +373,19 @@ namespace SeltaVel.Ftd.Game.Pools
 
 		private bool PenetrationDepthIsNow(Length depth, GridCastHit hit, bool finished, bool ricochet)
 		{
-			bool flag = false;
+			bool shouldExplode = false;
 			if (finished)
-				flag = true;
+				shouldExplode = true;
 			else if ((double)depth.Meters > (double)this._pState.Fusing.PenetrationDepth && this._pState.Fusing.UsePenetrationDepth)
-				flag = true;
+				shouldExplode = true;
 			else if (!this._pState.Fusing.UsePenetrationDepth && (!ricochet || this._shellModel.Fusing.HasSoftHead()))
-				flag = true;
+				shouldExplode = true;
 			else if (this._pState.Fusing.UseTimeFromFirstSurface && (double)this._pState.Fusing.TimeFromFirstSurfaceDelay == 0.0)
-				flag = true;
+				shouldExplode = true;
 			// Explodes when penetration ended, when the depth fuse distance is passed, when there
 			// is no depth fuse and no ricochet (or the head is soft), or when a first-surface fuse
 			// has zero delay.
-			return flag && this.Explode(hit.DamageableObject.GetC(), hit.BlockHit, () => hit.DynamicJustPriorToCellInPointGlobal, hit);
+			return shouldExplode && this.Explode(hit.DamageableObject.GetC(), hit.BlockHit, () => hit.DynamicJustPriorToCellInPointGlobal, hit);
 		}
 
 		private bool ShieldHit(GridCastHit hit)
@@ -538,60 +538,60 @@ namespace SeltaVel.Ftd.Game.Pools
 
 		public override IToolTip GetInfo()
 		{
-			int num = 400;
+			int width = 400;
 			ProTip proTip = new ProTip();
 			proTip.Add(SeltaVel.Ui.Tips.Position.Title, new ProTipSegment_TitleSubTitle(_locFile.Get("Tip_ApsShell", "APS shell", true), _locFile.Format("Tip_ApsShell_Tip", "Speed {0}m/s", _pState.VelocityVector.magnitude.R1())));
-			proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_CurrentHealth", "Current health <<{0}>> (<<{1}>> armor)", Health, Armor)));
-			proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_KineticDamage", "Kinetic damage: <<{0}>>", Mathf.Round(_pState.KineticDamage))));
-			proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_ArmourPiercing", "Armour piercing: <<{0}>>", _pState.ArmourPiercing.R1())));
+			proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_CurrentHealth", "Current health <<{0}>> (<<{1}>> armor)", Health, Armor)));
+			proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_KineticDamage", "Kinetic damage: <<{0}>>", Mathf.Round(_pState.KineticDamage))));
+			proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_ArmourPiercing", "Armour piercing: <<{0}>>", _pState.ArmourPiercing.R1())));
 			if (_shellModel.ExplosiveCharges.GetExplosionDamage() > 0.0)
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_ExplosiveDamage", "Explosive damage: <<{0}>>", _shellModel.ExplosiveCharges.GetExplosionDamage().R0())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_ExplosiveDamage", "Explosive damage: <<{0}>>", _shellModel.ExplosiveCharges.GetExplosionDamage().R0())));
 			if (_shellModel.ExplosiveCharges.GetFlakExplosionDamage() > 0.0)
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_FlakDamage", "Flak damage: <<{0}>>", _shellModel.ExplosiveCharges.GetFlakExplosionDamage().R0())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_FlakDamage", "Flak damage: <<{0}>>", _shellModel.ExplosiveCharges.GetFlakExplosionDamage().R0())));
 			if (_shellModel.ExplosiveCharges.GetEmpDamage() > 0.0)
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_EmpDamage", "EMP damage: <<{0}>>", _shellModel.ExplosiveCharges.GetEmpDamage().R0())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_EmpDamage", "EMP damage: <<{0}>>", _shellModel.ExplosiveCharges.GetEmpDamage().R0())));
 			if (_shellModel.ExplosiveCharges.GetThumpDamage() > 0.0)
 			{
 				float angleDamageMultiplier = FragGenerator.GetAngleDamageMultiplier(SharedWeaponConstants.SquashFragAngle);
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeshThumpDamage", "HESH thump damage <<{0}>>", _shellModel.ExplosiveCharges.GetThumpDamage().R1())));
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeshSpallingDamage", "HESH spalling damage <<{0}>>", (_shellModel.ExplosiveCharges.GetSpallingDamagePotential() * angleDamageMultiplier).R0())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_HeshThumpDamage", "HESH thump damage <<{0}>>", _shellModel.ExplosiveCharges.GetThumpDamage().R1())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_HeshSpallingDamage", "HESH spalling damage <<{0}>>", (_shellModel.ExplosiveCharges.GetSpallingDamagePotential() * angleDamageMultiplier).R0())));
 			}
 			if (_shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAc() > 0.0)
 			{
 				float angleDamageMultiplier = FragGenerator.GetAngleDamageMultiplier(SharedWeaponConstants.HeatFragAngle);
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeatPenetration", "HEAT penetration <<{0}>>", _shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAc().R1())));
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HeatDamage", "HEAT damage <<{0}>> (<<{1}>> fragments)", (_shellModel.ExplosiveCharges.GetHighEnergyFragDamage() * angleDamageMultiplier).R0(), _shellModel.ExplosiveCharges.GetHighEnergyParticulateCount())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_HeatPenetration", "HEAT penetration <<{0}>>", _shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAc().R1())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_HeatDamage", "HEAT damage <<{0}>> (<<{1}>> fragments)", (_shellModel.ExplosiveCharges.GetHighEnergyFragDamage() * angleDamageMultiplier).R0(), _shellModel.ExplosiveCharges.GetHighEnergyParticulateCount())));
 			}
 			if (_shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAcFromSecondaryWarhead() > 0.0)
 			{
 				float angleDamageMultiplier = FragGenerator.GetAngleDamageMultiplier(SharedWeaponConstants.HeatFragAngle);
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_SecondaryHeatPenetration", "Secondary HEAT penetration <<{0}>>", _shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAcFromSecondaryWarhead().R1())));
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_SecondaryHeatDamage", "Secondary HEAT damage <<{0}>> (<<{1}>> fragments)", (_shellModel.ExplosiveCharges.GetHighEnergyFragDamageFromSecondaryWarhead() * angleDamageMultiplier).R0(), _shellModel.ExplosiveCharges.GetHighEnergyParticulateCountFromSecondaryWarhead())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_SecondaryHeatPenetration", "Secondary HEAT penetration <<{0}>>", _shellModel.ExplosiveCharges.GetHighEnergyPenetrationPerAcFromSecondaryWarhead().R1())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_SecondaryHeatDamage", "Secondary HEAT damage <<{0}>> (<<{1}>> fragments)", (_shellModel.ExplosiveCharges.GetHighEnergyFragDamageFromSecondaryWarhead() * angleDamageMultiplier).R0(), _shellModel.ExplosiveCharges.GetHighEnergyParticulateCountFromSecondaryWarhead())));
 			}
 			int fragCount = _shellModel.ExplosiveCharges.GetFragCount();
 			if (fragCount > 0)
 			{
 				float fragDamage = _shellModel.ExplosiveCharges.GetFragDamage();
 				float fragAngle = _shellModel.ExplosiveCharges.GetFragAngle();
-				float num2 = fragDamage * FragGenerator.GetAngleDamageMultiplier(fragAngle);
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_FragDamage", "Frag damage <<{0}>> (<<{1}>> fragments)", num2.R1(), fragCount)));
+				float angledFragDamage = fragDamage * FragGenerator.GetAngleDamageMultiplier(fragAngle);
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_FragDamage", "Frag damage <<{0}>> (<<{1}>> fragments)", angledFragDamage.R1(), fragCount)));
 			}
 			if (_pState.Fusing.UseTimeDelay)
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_TimeDelayFuseSet", "Time delay fuse set to {0}s.", _pState.Fusing.TimeDelay)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_TimeDelayFuseSet", "Time delay fuse set to {0}s.", _pState.Fusing.TimeDelay)));
 			if (_pState.Fusing.UseHighAltitude)
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HighAltitudeFuse", "High altitude fuse: {0}", _pState.Fusing.HighAltitude)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_HighAltitudeFuse", "High altitude fuse: {0}", _pState.Fusing.HighAltitude)));
 			if (_pState.Fusing.UseLowAltitude)
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_LowAltitudeFuse", "Low altitude fuse: {0}", _shellModel.Fusing.GetAltitudeToExplodeBelow())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_LowAltitudeFuse", "Low altitude fuse: {0}", _shellModel.Fusing.GetAltitudeToExplodeBelow())));
 			if (_pState.Fusing.UseTimeFromFirstSurface)
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_FirstSurfaceFuseTime", "First surface fuse time: {0}", _pState.Fusing.TimeFromFirstSurfaceDelay)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_FirstSurfaceFuseTime", "First surface fuse time: {0}", _pState.Fusing.TimeFromFirstSurfaceDelay)));
 			if (_pState.Fusing.UsePenetrationDepth)
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_PenetrationDepthFuseDistance", "Penetration depth fuse distance {0}m", _pState.Fusing.PenetrationDepth)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_PenetrationDepthFuseDistance", "Penetration depth fuse distance {0}m", _pState.Fusing.PenetrationDepth)));
 			if (_shellModel.Fusing.GetProximity() > 0f)
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_ProximityFuseDistance", "Proximity fuse distance {0}m", _shellModel.Fusing.GetProximity())));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_ProximityFuseDistance", "Proximity fuse distance {0}m", _shellModel.Fusing.GetProximity())));
 			if (_shellModel.Fusing.HasInertialFuse())
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_HasInertialFuseSet", "Has inertial fuse set to {0}{1}", _shellModel.Fusing.GetAngleChangeBeforeExplode(), "°")));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Format("Tip_HasInertialFuseSet", "Has inertial fuse set to {0}{1}", _shellModel.Fusing.GetAngleChangeBeforeExplode(), "°")));
 			if ((double)FlightTime > (double)_shellModel.EffectiveRange.GetEffectiveTime())
-				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(num, _locFile.Get("Tip_DragIsTaking", "<color=red>Shell now beyond effecitve range and drag is taking over</color>", true)));
+				proTip.Add(SeltaVel.Ui.Tips.Position.Middle, new ProTipSegment_Text(width, _locFile.Get("Tip_DragIsTaking", "<color=red>Shell now beyond effecitve range and drag is taking over</color>", true)));
 			return proTip;
 		}
 
