@@ -56,20 +56,20 @@ namespace SeltaVel.Ftd.Maps.EngagementOpportunityCalculations
 			{
 				TerrainHeights = this._terrainHeights
 			};
-			List<Task> list = new List<Task>();
+			List<Task> tasks = new List<Task>();
 			for (int i = 0; i < this._layout.EastWestBoardSectionCount; i++)
 			{
 				for (int j = 0; j < this._layout.NorthSouthBoardSectionCount; j++)
 				{
 					int east = i;
 					int north = j;
-					list.Add(new Task(delegate()
+					tasks.Add(new Task(delegate()
 					{
 						this.DoOne(east, north, realInfo);
 					}));
 				}
 			}
-			new TaskThreadPool(list, true);
+			new TaskThreadPool(tasks, true);
 			return realInfo;
 		}
 
@@ -78,24 +78,24 @@ namespace SeltaVel.Ftd.Maps.EngagementOpportunityCalculations
 		/// </summary>
 		private void DoOne(int east, int north, MapEngagementInfo info)
 		{
-			int num;
-			int num2;
-			int num3;
-			int num4;
-			this.GetXYLimits(east, north, out num, out num2, out num3, out num4);
-			MapFill mapFill = new MapFill(info, num, num2, num3, num4);
-			float num5;
-			float num6;
-			this.GetWaterGarrison(east, north, out num5, out num6);
+			int xMin;
+			int xMax;
+			int yMin;
+			int yMax;
+			this.GetXYLimits(east, north, out xMin, out xMax, out yMin, out yMax);
+			MapFill mapFill = new MapFill(info, xMin, xMax, yMin, yMax);
+			float offsetX;
+			float offsetY;
+			this.GetWaterGarrison(east, north, out offsetX, out offsetY);
 			// The seed is the section centre plus the garrison offset converted from metres to
 			// elements.
-			float num7 = ((float)num + (float)num2) / 2f + num5;
-			float num8 = ((float)num3 + (float)num4) / 2f + num6;
-			mapFill.Run(new MapFillOperationWater(Rounding.FloatToInt(num7), Rounding.FloatToInt(num8)));
-			this.GetLandGarrison(east, north, out num5, out num6);
-			num7 = ((float)num + (float)num2) / 2f + num5;
-			num8 = ((float)num3 + (float)num4) / 2f + num6;
-			mapFill.Run(new MapFillOperationLand(Rounding.FloatToInt(num7), Rounding.FloatToInt(num8)));
+			float seedX = ((float)xMin + (float)xMax) / 2f + offsetX;
+			float seedY = ((float)yMin + (float)yMax) / 2f + offsetY;
+			mapFill.Run(new MapFillOperationWater(Rounding.FloatToInt(seedX), Rounding.FloatToInt(seedY)));
+			this.GetLandGarrison(east, north, out offsetX, out offsetY);
+			seedX = ((float)xMin + (float)xMax) / 2f + offsetX;
+			seedY = ((float)yMin + (float)yMax) / 2f + offsetY;
+			mapFill.Run(new MapFillOperationLand(Rounding.FloatToInt(seedX), Rounding.FloatToInt(seedY)));
 		}
 
 		private void GetLandGarrison(int east, int north, out float offsetX, out float offsetY)
@@ -132,36 +132,36 @@ namespace SeltaVel.Ftd.Maps.EngagementOpportunityCalculations
 		/// </summary>
 		public void GetXYLimits(int east, int north, out int xMin, out int xMax, out int yMin, out int yMax)
 		{
-			int num = this.Jump();
-			xMin = MapConstants.MarginEastWest + east * num;
-			yMin = MapConstants.MarginNorthSouth + north * num;
-			xMax = xMin + num - 1;
-			yMax = yMin + num - 1;
+			int sectionSize = this.Jump();
+			xMin = MapConstants.MarginEastWest + east * sectionSize;
+			yMin = MapConstants.MarginNorthSouth + north * sectionSize;
+			xMax = xMin + sectionSize - 1;
+			yMax = yMin + sectionSize - 1;
 		}
 
 		public FinalOutputs DetermineEngagementOpportunity(MapEngagementInfo info)
 		{
-			float num = this._layout.EastWestSize / (float)MapConstants.MapDimensionUsedEastWest;
-			float num2 = this._layout.NorthSouthSize / (float)MapConstants.MapDimensionUsedNorthSouth;
-			float num3 = (num + num2) / 2f;
+			float elementSizeEastWest = this._layout.EastWestSize / (float)MapConstants.MapDimensionUsedEastWest;
+			float elementSizeNorthSouth = this._layout.NorthSouthSize / (float)MapConstants.MapDimensionUsedNorthSouth;
+			float meanElementSize = (elementSizeEastWest + elementSizeNorthSouth) / 2f;
 			// The blockade distance is converted to elements using the mean element size of the
 			// two axes.
-			float elementsBlockade = CampaignConstants.blockadeStartDistance / num3;
+			float elementsBlockade = CampaignConstants.blockadeStartDistance / meanElementSize;
 			FinalOutputs finals = new FinalOutputs(this._layout);
-			List<Task> list = new List<Task>();
+			List<Task> tasks = new List<Task>();
 			for (int i = 0; i < this._layout.EastWestBoardSectionCount; i++)
 			{
 				for (int j = 0; j < this._layout.NorthSouthBoardSectionCount; j++)
 				{
 					int east = i;
 					int north = j;
-					list.Add(new Task(delegate()
+					tasks.Add(new Task(delegate()
 					{
 						this.DoJob(east, north, elementsBlockade, finals, info);
 					}));
 				}
 			}
-			new TaskThreadPool(list, true);
+			new TaskThreadPool(tasks, true);
 			return finals;
 		}
 
@@ -171,18 +171,18 @@ namespace SeltaVel.Ftd.Maps.EngagementOpportunityCalculations
 		/// </summary>
 		private void DoJob(int east, int north, float elementsBlockade, FinalOutputs finals, MapEngagementInfo info)
 		{
-			int num;
-			int num2;
-			int num3;
-			int num4;
-			this.GetXYLimits(east, north, out num, out num2, out num3, out num4);
-			for (int i = num; i <= num2; i++)
+			int xMin;
+			int xMax;
+			int yMin;
+			int yMax;
+			this.GetXYLimits(east, north, out xMin, out xMax, out yMin, out yMax);
+			for (int i = xMin; i <= xMax; i++)
 			{
-				int j = num3;
-				while (j <= num4)
+				int j = yMin;
+				while (j <= yMax)
 				{
-					finals.EngageableFromWater[i, j] = MapEngagementInfo.CheckFor(i, j, elementsBlockade, info.ReachableFromWater, num, num2, num3, num4);
-					finals.EngageableFromLand[i, j] = MapEngagementInfo.CheckFor(i, j, elementsBlockade, info.ReachableFromLand, num, num2, num3, num4);
+					finals.EngageableFromWater[i, j] = MapEngagementInfo.CheckFor(i, j, elementsBlockade, info.ReachableFromWater, xMin, xMax, yMin, yMax);
+					finals.EngageableFromLand[i, j] = MapEngagementInfo.CheckFor(i, j, elementsBlockade, info.ReachableFromLand, xMin, xMax, yMin, yMax);
 					j++;
 				}
 			}
