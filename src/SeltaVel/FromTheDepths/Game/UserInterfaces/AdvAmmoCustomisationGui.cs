@@ -106,8 +106,8 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 				}
 				else if (part.Placement == ShellPlacement.Casing)
 				{
-					int num = partList.FindLastIndex((ShellModule t) => t.Placement == ShellPlacement.Casing);
-					result = (indexSelected <= num + 1);
+					int lastCasingIndex = partList.FindLastIndex((ShellModule t) => t.Placement == ShellPlacement.Casing);
+					result = (indexSelected <= lastCasingIndex + 1);
 				}
 				else if (part.Placement == ShellPlacement.ShellRear && indexSelected > 0 && partList[indexSelected - 1].Placement != ShellPlacement.ShellRear && partList[indexSelected - 1].Placement != ShellPlacement.Casing)
 				{
@@ -168,8 +168,8 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			// This gathers the barrel diameters of every firing piece on the construct so they can
 			// be drawn as marks along the diameter slider. The 0.018 to 0.5 range is the slider's
 			// 18 to 500 mm in metres.
-			float[] array = this._focus.MainConstruct.iBlockTypeStorage.ApsFiringPieceStore.Blocks.Select((AdvCannonFiringPiece t) => t.BarrelSystem.ShellDiameter).ToArray<float>();
-			GUISliders.DisplayMeasurements(0, array, array.Length, 0.018f, 0.5f);
+			float[] barrelDiameters = this._focus.MainConstruct.iBlockTypeStorage.ApsFiringPieceStore.Blocks.Select((AdvCannonFiringPiece t) => t.BarrelSystem.ShellDiameter).ToArray<float>();
+			GUISliders.DisplayMeasurements(0, barrelDiameters, barrelDiameters.Length, 0.018f, 0.5f);
 			GUILayout.EndArea();
 			GUILayout.BeginArea(this._s.R_Sliders2, "");
 			GUISliders.DecimalPlaces = 0;
@@ -183,27 +183,27 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
 			// Rail draw is clamped to what the shell can take before the velocity, power and
 			// recoil are worked out, so setting the slider above MaxRailDraw changes nothing.
-			float num = Mathf.Min(this._focus.DataUI.RailgunDraw.Us, shellAtDiameter.Propellant.MaxRailDraw);
-			// num2 is the muzzle velocity. Kinetic damage, armour pierce and effective range below
+			float railDraw = Mathf.Min(this._focus.DataUI.RailgunDraw.Us, shellAtDiameter.Propellant.MaxRailDraw);
+			// muzzleVelocity is the muzzle velocity. Kinetic damage, armour pierce and effective range below
 			// are all worked out from this one value.
-			float num2 = shellAtDiameter.Propellant.SpeedModifier * shellAtDiameter.Propellant.GetBaseSpeedWithRailDraw(num);
-			float estimatedPower = shellAtDiameter.GetEstimatedPower(num);
+			float muzzleVelocity = shellAtDiameter.Propellant.SpeedModifier * shellAtDiameter.Propellant.GetBaseSpeedWithRailDraw(railDraw);
+			float estimatedPower = shellAtDiameter.GetEstimatedPower(railDraw);
 			// Firepower per intake is shell power divided by intake time. Example: power 40 with
 			// an intake time of 8 s gives 5.
-			float num3 = estimatedPower / shellAtDiameter.Propellant.IntakeTime;
+			float firepowerPerIntake = estimatedPower / shellAtDiameter.Propellant.IntakeTime;
 			float armourPiercingModifier = shellAtDiameter.ArmourPierce.ArmourPiercingModifier;
 			float speedModifier = shellAtDiameter.Propellant.SpeedModifier;
 			float kineticDamageModifier = shellAtDiameter.KineticDamage.KineticDamageModifier;
 			this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_ExpectedVelocity", "Expected Muzzle Velocity {0}[m/s]", new object[]
 			{
-				Mathf.Round(num2)
+				Mathf.Round(muzzleVelocity)
 			}), AdvAmmoCustomisationGui._locFile.Format("Attribute_ExpectedVelocity_Tip", "The muzzle velocity. Speed modifier of shell is {0}x", new object[]
 			{
 				Rounding.R2(speedModifier)
 			}));
 			this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_FirepowerPerIntake", "Firepower per intake {0}", new object[]
 			{
-				Rounding.R2(num3)
+				Rounding.R2(firepowerPerIntake)
 			}), AdvAmmoCustomisationGui._locFile.Get("Attribute_FirePowerPerIntake_Tip", "Each fully utilized ammo intake adds this much firepower(1 firepower = 1 small missile warhead/second worth of damage).", true));
 			this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_ShellPower", "Shell power {0}", new object[]
 			{
@@ -218,10 +218,10 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 					Rounding.R0(100f * shellAtDiameter.Accuracy.GetInaccuracyModifier())
 				}), AdvAmmoCustomisationGui._locFile.Get("Attribute_ShellInaccuracy_Tip", "Shell parts change the base accuracy to this value.\nIsn't included in the barrel length for accuracy display.", true));
 			}
-			float num4 = ShellConstants.OptimalBarrelLengthForShellLength(shellAtDiameter.Propellant.LengthOfShell);
+			float barrelLengthForAccuracy = ShellConstants.OptimalBarrelLengthForShellLength(shellAtDiameter.Propellant.LengthOfShell);
 			this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_LengthFor0.3", "Barrel length for 0.3° base inaccuracy: {0} [m]", new object[]
 			{
-				Rounding.R2(num4)
+				Rounding.R2(barrelLengthForAccuracy)
 			}), AdvAmmoCustomisationGui._locFile.Get("Attribute_LengthFor0.3_Tip", "Before any shell modifiers are applied.\nInaccuracy is 0.3 * (this_length / barrel_length)^0.4", true));
 			this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_LengthForFullBurn", "Barrel length for full propellant burn: {0} [m]", new object[]
 			{
@@ -229,26 +229,26 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			}), AdvAmmoCustomisationGui._locFile.Get("Attribute_lengthForFullBurn_Tip", "This length of barrel will burn all the propellant and ensure the shell attains maximum muzzle velocity. Equation is 6 * propellantLength^0.75.", true));
 			// Rack-size text. The shell length is shown in whole millimetres unless rounding would
 			// hide that the shell only just exceeds a whole metre.
-			float num5 = Rounding.R0(1000f * shellAtDiameter.Propellant.TotalLength);
+			float shellLengthMm = Rounding.R0(1000f * shellAtDiameter.Propellant.TotalLength);
 			// This is the rack size in mm minus the rounded length. The 0.0001 keeps an exact
 			// length such as 2.0 m in a 2 m rack instead of a 3 m one. A gap of 1000 means the
 			// rounded length is itself a whole metre, so one decimal is shown instead. Example:
 			// 1.0002 m rounds to 1000 mm but needs a 2 m rack, so 1000.2 is displayed.
-			int num6 = (int)Mathf.Ceil(shellAtDiameter.Propellant.TotalLength - 0.0001f) * 1000 - (int)num5;
-			if (1000 == num6)
+			int rackGapMm = (int)Mathf.Ceil(shellAtDiameter.Propellant.TotalLength - 0.0001f) * 1000 - (int)shellLengthMm;
+			if (1000 == rackGapMm)
 			{
-				num5 = Rounding.R1(1000f * shellAtDiameter.Propellant.TotalLength);
+				shellLengthMm = Rounding.R1(1000f * shellAtDiameter.Propellant.TotalLength);
 			}
 			this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_RequiredRackSize", "{0}m shell rack for this {1}mm shell ({2}mm without casing)", new object[]
 			{
 				Mathf.Ceil(shellAtDiameter.Propellant.TotalLength - 0.0001f),
-				num5,
+				shellLengthMm,
 				Mathf.Round(shellAtDiameter.Propellant.LengthOfShell * 1000f)
 			}), AdvAmmoCustomisationGui._locFile.Get("Attribute_RequiredRackSize_Tip", "The length of ammo rack needed to house this shell at this shell diameter.", true));
 			this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_TimeAndRange", "Effective time {0}s and range {1}m", new object[]
 			{
 				Rounding.R1(shellAtDiameter.EffectiveRange.GetEffectiveTime()),
-				Rounding.R0(shellAtDiameter.EffectiveRange.GetEffectiveTime() * num2)
+				Rounding.R0(shellAtDiameter.EffectiveRange.GetEffectiveTime() * muzzleVelocity)
 			}), AdvAmmoCustomisationGui._locFile.Get("Attribute_TimeAndRange_Tip", "The time before drag will begin to affect the projectile and slow it down", true));
 			GUILayout.EndVertical();
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
@@ -273,7 +273,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			}), AdvAmmoCustomisationGui._locFile.Get("Attribute_MaxRailDraw_Tip", "Maximum rail energy that can be used without destroying the shell. Add rail casings to increase.", true));
 			this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_ExpectedRecoil", "Expected Recoil force {0}", new object[]
 			{
-				Rounding.R0((float)shellAtDiameter.Propellant.GetRecoil(num))
+				Rounding.R0((float)shellAtDiameter.Propellant.GetRecoil(railDraw))
 			}), AdvAmmoCustomisationGui._locFile.Get("Attribute_ExpectedRecoil_Tip", "The recoil force- will be modified by particular barrel types and increased by rail guns", true));
 			// Melee-style kinetic damage is labelled as thump, and its AP row gets a different
 			// tooltip; the same numbers are shown either way.
@@ -281,14 +281,14 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			{
 				this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_ExpectedKinetic", "Expected Kinetic Damage {0}", new object[]
 				{
-					Rounding.R0(shellAtDiameter.KineticDamage.GetKineticDamage(num2))
+					Rounding.R0(shellAtDiameter.KineticDamage.GetKineticDamage(muzzleVelocity))
 				}), AdvAmmoCustomisationGui._locFile.Format("Attribute_ExpectedKinetic_Tip", "The kinetic damage done, directly proportional to shell speed.  Kinetic modifier of shell is {0}x", new object[]
 				{
 					Rounding.R2(kineticDamageModifier)
 				}));
 				this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_ExpectedAP", "Expected Armour Pierce {0}", new object[]
 				{
-					Rounding.R1(shellAtDiameter.ArmourPierce.GetArmourPiercing(num2))
+					Rounding.R1(shellAtDiameter.ArmourPierce.GetArmourPiercing(muzzleVelocity))
 				}), AdvAmmoCustomisationGui._locFile.Format("Attribute_ExpectedAP_Tip", "The armour piercing value, directly proportional to shell speed. AP modifier of shell is {0}x", new object[]
 				{
 					Rounding.R2(armourPiercingModifier)
@@ -298,14 +298,14 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			{
 				this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_ExpectedThump", "Expected Thump Damage {0}", new object[]
 				{
-					Rounding.R0(shellAtDiameter.KineticDamage.GetKineticDamage(num2))
+					Rounding.R0(shellAtDiameter.KineticDamage.GetKineticDamage(muzzleVelocity))
 				}), AdvAmmoCustomisationGui._locFile.Format("Attribute_ExpectedThump_Tip", "The thump damage done, directly proportional to shell speed. Kinetic modifier of shell is {0}x", new object[]
 				{
 					Rounding.R2(kineticDamageModifier)
 				}));
 				this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_ThumpAP", "Thump Armour Pierce {0}", new object[]
 				{
-					Rounding.R1(shellAtDiameter.ArmourPierce.GetArmourPiercing(num2))
+					Rounding.R1(shellAtDiameter.ArmourPierce.GetArmourPiercing(muzzleVelocity))
 				}), AdvAmmoCustomisationGui._locFile.Format("Attribute_ThumpAP_Tip", "Thump damage ignores armour stacking bonuses and impact angle. AP modifier of shell is {0}x", new object[]
 				{
 					Rounding.R2(armourPiercingModifier)
@@ -393,7 +393,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			{
 				float highEnergyPenetrationPerAcFromSecondaryWarhead = shellAtDiameter.ExplosiveCharges.GetHighEnergyPenetrationPerAcFromSecondaryWarhead();
 				float highEnergyFragDamageFromSecondaryWarhead = shellAtDiameter.ExplosiveCharges.GetHighEnergyFragDamageFromSecondaryWarhead();
-				float angleDamageMultiplier2 = FragGenerator.GetAngleDamageMultiplier(SharedWeaponConstants.HeatFragAngle);
+				float secondaryAngleDamageMultiplier = FragGenerator.GetAngleDamageMultiplier(SharedWeaponConstants.HeatFragAngle);
 				this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_SecHEATPenMetric", "Secondary HEAT penetration metric {0}", new object[]
 				{
 					Rounding.R1(highEnergyPenetrationPerAcFromSecondaryWarhead)
@@ -401,7 +401,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 				this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_SecHEATFragCount", "Secondary HEAT frag count {0} ({1} damage/{2} AP)", new object[]
 				{
 					highEnergyParticulateCountFromSecondaryWarhead,
-					Rounding.R0(highEnergyFragDamageFromSecondaryWarhead * angleDamageMultiplier2 / (float)highEnergyParticulateCountFromSecondaryWarhead),
+					Rounding.R0(highEnergyFragDamageFromSecondaryWarhead * secondaryAngleDamageMultiplier / (float)highEnergyParticulateCountFromSecondaryWarhead),
 					SharedWeaponConstants.HeatAP
 				}), SharedWeaponConstants.HeatParticleDescription);
 			}
@@ -428,11 +428,11 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			{
 				// This is the percentage of laser AP left after smoke of this strength, taken from
 				// the laser damage helper.
-				float num9 = 100f * LaserDamageHelper.APMultiplierForDefenseStrength(smokeAmount);
+				float laserApPercentLeft = 100f * LaserDamageHelper.APMultiplierForDefenseStrength(smokeAmount);
 				this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_SmokeStrength", "Smoke strength {0} (laser AP reduced to {1}%)", new object[]
 				{
 					Rounding.R0(smokeAmount),
-					Rounding.R2(num9)
+					Rounding.R2(laserApPercentLeft)
 				}), AdvAmmoCustomisationGui._locFile.Get("Attribute_SmokeStrength_Tip", "Final smoke AP reduction is 300 / (SMOKE_STRENGTH ^ 1/3), where SMOKE_STRENGTH is the sum of the strength of all smokes that affect the laser.", true));
 			}
 			this.DisplayAttribute(AdvAmmoCustomisationGui._locFile.Format("Attribute_DetectionRange", "Detection range {0}m", new object[]
@@ -478,9 +478,9 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			MeshRenderer meshRenderer = displayedObject.AddComponent<MeshRenderer>();
 			MeshFilter meshFilter = displayedObject.AddComponent<MeshFilter>();
 			if (this._focus.HasModel) meshFilter.mesh = this._focus.ShellModelPartsAndmesh.Mesh.Mesh;
-			bool flag;
-			MaterialDefinition materialDefinition = Configured.i.Materials.Find(this._focus.item.MaterialReference, out flag);
-			if (flag)
+			bool materialFound;
+			MaterialDefinition materialDefinition = Configured.i.Materials.Find(this._focus.item.MaterialReference, out materialFound);
+			if (materialFound)
 			{
 				meshRenderer.sharedMaterial = materialDefinition.Material;
 			}
