@@ -399,53 +399,53 @@ namespace SeltaVel.Ftd
 			FtdUiDefs.WITHDRAW = new UiDef("withdraw", new Guid("a37b3dc7-5793-4d6d-bfe8-6aebdb93e65e"), new ToolTip(_locFile.Get("UI_Withdraw_Tip", "Withdraw these forces from the fight", true), 200f));
 			// Built as a ProTip rather than a plain ToolTip so that an image of the spawn-order
 			// button can sit between the text segments.
-			ProTip proTip = new ProTip();
-			proTip.Add(Position.TOP, _locFile.Get("Tip_BattleSetupPhaseUse", "Increase this force to maximum priority. In the battle setup phase use the magic wand (shown below) to set the spawn order for all your ships really easily", true));
+			ProTip increasePriorityTip = new ProTip();
+			increasePriorityTip.Add(Position.TOP, _locFile.Get("Tip_BattleSetupPhaseUse", "Increase this force to maximum priority. In the battle setup phase use the magic wand (shown below) to set the spawn order for all your ships really easily", true));
 			// Reads the background texture from PrepGui's style, so PrepGui.Get() must already be
 			// usable when BuildAll runs or this line fails.
-			proTip.Add(Position.MIDDLE, new ProTipSegment_Texture(PrepGui.Get().STYLE_SpawnOrderSetterButton.normal.background, 128));
-			FtdUiDefs.INCREASE_PRIORITY = new UiDef("increasePriority", new Guid("fd26340f-b7b1-4c06-8df8-60448bbdf1ff"), proTip);
+			increasePriorityTip.Add(Position.MIDDLE, new ProTipSegment_Texture(PrepGui.Get().STYLE_SpawnOrderSetterButton.normal.background, 128));
+			FtdUiDefs.INCREASE_PRIORITY = new UiDef("increasePriority", new Guid("fd26340f-b7b1-4c06-8df8-60448bbdf1ff"), increasePriorityTip);
 			FtdUiDefs.MAKE_FLAGSHIP = new UiDef("makeFlagship", new Guid("132804a8-8416-45c4-857f-83d20a33d9ea"), new ToolTip(_locFile.Get("UI_MakeFlagship_Tip", "Make this force the flagship of the fleet", true), 200f));
 			FtdUiDefs.SUPPLY_Off = new UiDef("supply_off", new Guid("10524765-c3fb-4501-8c0c-df407099186c"), new ToolTip(_locFile.Get("Supply_Off_Tip", "Don't share materials/energy with any other force.", true), 200f));
-			ProTip proTip2 = new ProTip();
-			proTip2.Add(_locFile.Get("Supply_Creator_Tip", "<<Creator>>: surplus resources are transferred to Cargo & User types (your procurement levels for the resources will be maintained).", true));
+			ProTip creatorTip = new ProTip();
+			creatorTip.Add(_locFile.Get("Supply_Creator_Tip", "<<Creator>>: surplus resources are transferred to Cargo & User types (your procurement levels for the resources will be maintained).", true));
 			// The animated help segment is added only when in game, so outside of it the Creator
 			// tip carries text alone.
 			if(Get.IsInGame)
 			{
-				proTip2.Add(new ProTipSegment_Gif(new GifReaderResources("Gifs/Creator")), Position.BOTTOM);
+				creatorTip.Add(new ProTipSegment_Gif(new GifReaderResources("Gifs/Creator")), Position.BOTTOM);
 			}
-			FtdUiDefs.SUPPLY_CREATOR = new UiDef("supply_creator", new Guid("40e503da-0a4c-4b3f-ac9f-6bd56ad9cb4a"), proTip2);
-			ProTip proTip3 = new ProTip();
-			proTip3.Add(_locFile.Get("Supply_Cargo_Tip", "<<Cargo>>: Creators will fill your resource storage. Your surplus will be given to User types (your procurement levels for resources will be maintained). You'll also keep Creators at their procurement level.", true));
+			FtdUiDefs.SUPPLY_CREATOR = new UiDef("supply_creator", new Guid("40e503da-0a4c-4b3f-ac9f-6bd56ad9cb4a"), creatorTip);
+			ProTip cargoTip = new ProTip();
+			cargoTip.Add(_locFile.Get("Supply_Cargo_Tip", "<<Cargo>>: Creators will fill your resource storage. Your surplus will be given to User types (your procurement levels for resources will be maintained). You'll also keep Creators at their procurement level.", true));
 			if(Get.IsInGame)
 			{
-				proTip3.Add(new ProTipSegment_Gif(new GifReaderResources("Gifs/Supply")), Position.BOTTOM);
+				cargoTip.Add(new ProTipSegment_Gif(new GifReaderResources("Gifs/Supply")), Position.BOTTOM);
 			}
-			FtdUiDefs.SUPPLY_CARGO = new UiDef("supply_cargo", new Guid("ecdac102-950b-4739-8c61-fe94e0dd6426"), proTip3);
-			ProTip proTip4 = new ProTip();
-			proTip4.Add(_locFile.Get("Supply_User_Tip", "<<User>>: Creator & Cargo vehicles will fill you up to your procurement levels and you'll equalize with other Users to ensure your resources are spread evenly. You'll keep Creators and Cargos at their procurement levels, if you have surplus.", true));
+			FtdUiDefs.SUPPLY_CARGO = new UiDef("supply_cargo", new Guid("ecdac102-950b-4739-8c61-fe94e0dd6426"), cargoTip);
+			ProTip userTip = new ProTip();
+			userTip.Add(_locFile.Get("Supply_User_Tip", "<<User>>: Creator & Cargo vehicles will fill you up to your procurement levels and you'll equalize with other Users to ensure your resources are spread evenly. You'll keep Creators and Cargos at their procurement levels, if you have surplus.", true));
 			if(Get.IsInGame)
 			{
-				proTip4.Add(new ProTipSegment_Gif(new GifReaderResources("Gifs/User")), Position.BOTTOM);
+				userTip.Add(new ProTipSegment_Gif(new GifReaderResources("Gifs/User")), Position.BOTTOM);
 			}
-			FtdUiDefs.SUPPLY_USER = new UiDef("supply_user", new Guid("95c55012-1402-4e7d-8940-e363f10abb5f"), proTip4);
+			FtdUiDefs.SUPPLY_USER = new UiDef("supply_user", new Guid("95c55012-1402-4e7d-8940-e363f10abb5f"), userTip);
 			// One ProTip instance is shared by all six supply chain index buttons below. Any
 			// change made to it later shows up on every one of them.
-			ProTip proTip5 = new ProTip();
-			proTip5.Add(_locFile.Get("Supply_ChainIndex_Tip", "Set supply chain index(Cargo and Creator only).Cargo units in a lower index than a Creator will only be filled to their procurement levels(not maximum capacity).Creators, if they have a high index than a Cargo unit will be filled to maximum by it, not just procurement.Use these levels if you need to set up a 'relay' of materials from output A ->B->C and so on. (\"Creator A\" and \"Cargo A->B\" should be index 0. \"Creator B\" and \"Cargo B->C\" should be index 1. \"Creator C\" should be index 2.)", true));
+			ProTip chainIndexTip = new ProTip();
+			chainIndexTip.Add(_locFile.Get("Supply_ChainIndex_Tip", "Set supply chain index(Cargo and Creator only).Cargo units in a lower index than a Creator will only be filled to their procurement levels(not maximum capacity).Creators, if they have a high index than a Cargo unit will be filled to maximum by it, not just procurement.Use these levels if you need to set up a 'relay' of materials from output A ->B->C and so on. (\"Creator A\" and \"Cargo A->B\" should be index 0. \"Creator B\" and \"Cargo B->C\" should be index 1. \"Creator C\" should be index 2.)", true));
 			if(Get.IsInGame)
 			{
-				proTip5.Add(new ProTipSegment_Gif(new GifReaderResources("Gifs/Chain")), Position.BOTTOM);
+				chainIndexTip.Add(new ProTipSegment_Gif(new GifReaderResources("Gifs/Chain")), Position.BOTTOM);
 			}
 			// Buttons h0 to h5 differ only in icon and id. They all carry the same help panel,
 			// proTip5.
-			FtdUiDefs.HIERARCHY_0 = new UiDef("h0", new Guid("567e038c-81f2-4289-a499-51d567cb438d"), proTip5);
-			FtdUiDefs.HIERARCHY_1 = new UiDef("h1", new Guid("4b3c2ea0-4d94-4253-ab6d-a1d54f92e8f2"), proTip5);
-			FtdUiDefs.HIERARCHY_2 = new UiDef("h2", new Guid("ede4c2a3-2fe1-4d0a-b0b0-8199b3613ae8"), proTip5);
-			FtdUiDefs.HIERARCHY_3 = new UiDef("h3", new Guid("fb6af1c1-48e1-490a-b9cc-f03dab924750"), proTip5);
-			FtdUiDefs.HIERARCHY_4 = new UiDef("h4", new Guid("b1e2f082-f4cf-456a-b2f4-f8a1a7d4d14a"), proTip5);
-			FtdUiDefs.HIERARCHY_5 = new UiDef("h5", new Guid("3c303209-a858-4f2a-b825-59d4d6fe33f1"), proTip5);
+			FtdUiDefs.HIERARCHY_0 = new UiDef("h0", new Guid("567e038c-81f2-4289-a499-51d567cb438d"), chainIndexTip);
+			FtdUiDefs.HIERARCHY_1 = new UiDef("h1", new Guid("4b3c2ea0-4d94-4253-ab6d-a1d54f92e8f2"), chainIndexTip);
+			FtdUiDefs.HIERARCHY_2 = new UiDef("h2", new Guid("ede4c2a3-2fe1-4d0a-b0b0-8199b3613ae8"), chainIndexTip);
+			FtdUiDefs.HIERARCHY_3 = new UiDef("h3", new Guid("fb6af1c1-48e1-490a-b9cc-f03dab924750"), chainIndexTip);
+			FtdUiDefs.HIERARCHY_4 = new UiDef("h4", new Guid("b1e2f082-f4cf-456a-b2f4-f8a1a7d4d14a"), chainIndexTip);
+			FtdUiDefs.HIERARCHY_5 = new UiDef("h5", new Guid("3c303209-a858-4f2a-b825-59d4d6fe33f1"), chainIndexTip);
 			FtdUiDefs.EDIT_AI = new UiDef("ai_edit", new Guid("450812ad-8ac0-48a7-b0b5-601407c51787"), new ToolTip(_locFile.Get("UI_AIEdit_Tip", "Edit the AI Mainframes of selected crafts (up to four UIs will open at once)", true), 200f));
 			FtdUiDefs.RECYCLE_FORCE = new UiDef("scrap", new Guid("5001aba7-3615-49e6-9e18-e45bc0313a03"), new ToolTip(_locFile.Get("UI_Scrap_Tip", "Scrap this force and return 100% of all materials- this will turn the force into a dead blueprint, not completely destroy it", true), 200f));
 			// KILL_FORCE and KILL_FORCE_BLUEPRINT share their icon and id with each other, and
