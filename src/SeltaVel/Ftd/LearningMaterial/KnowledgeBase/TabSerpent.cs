@@ -22,54 +22,54 @@ namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
 			ScreenSegmentTable screenSegmentTable = CreateTableSegment(6, 20);
 			screenSegmentTable.SqueezeTable = false;
 			screenSegmentTable.eTableOrder = default(ScreenSegmentTable.TableOrder);
-			bool flag = true;
-			bool flag2 = false;
-			int num = 0;
-			int num2 = 0;
+			bool goingRight = true;
+			bool justTurned = false;
+			int columnIndex = 0;
+			int rowIndex = 0;
 			float x = 0f;
 			float y = 0f;
 			KnowledgeCard knowledgeCard = null;
 			foreach (KnowledgeSegment current in this._focus.MainSegments)
 			{
-				// Placed at row num2, column num before the position is advanced for the next
+				// Placed at row rowIndex, column columnIndex before the position is advanced for the next
 				// card.
 				knowledgeCard = screenSegmentTable.AddInterpretter(new KnowledgeCard(current, delegate(KnowledgeSegment i)
 				{
 					KnowledgeProgression.SetSegment(i);
-				}, false), num2, num);
+				}, false), rowIndex, columnIndex);
 				// The card right after a row change sits under the turn, so only the row advances
 				// and the direction is kept.
-				if (flag2)
+				if (justTurned)
 				{
-					num2++;
-					flag2 = false;
+					rowIndex++;
+					justTurned = false;
 					knowledgeCard.Arrow = Arrow.Down;
 				}
-				else if (flag)
+				else if (goingRight)
 				{
-					num++;
+					columnIndex++;
 					knowledgeCard.Arrow = Arrow.Right;
 					// Past the last column: stay in column 5 and drop a row; e.g. the 6th card
 					// turns down and the 7th lands at row 1, column 5.
-					if (num >= 6)
+					if (columnIndex >= 6)
 					{
-						num = 5;
-						num2++;
-						flag2 = true;
-						flag = false;
+						columnIndex = 5;
+						rowIndex++;
+						justTurned = true;
+						goingRight = false;
 						knowledgeCard.Arrow = Arrow.Down;
 					}
 				}
 				else
 				{
-					num--;
+					columnIndex--;
 					knowledgeCard.Arrow = Arrow.Left;
-					if (num < 0)
+					if (columnIndex < 0)
 					{
-						num = 0;
-						num2++;
-						flag2 = true;
-						flag = true;
+						columnIndex = 0;
+						rowIndex++;
+						justTurned = true;
+						goingRight = true;
 						knowledgeCard.Arrow = Arrow.Down;
 					}
 				}
@@ -84,7 +84,7 @@ namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
 			empty.PrescribedHeight = new PixelSizing(y, Dimension.Y);
 			// Pads the remaining cells with blanks the size of a card so the table grid stays
 			// even.
-			screenSegmentTable.FillEmpty(empty, num2);
+			screenSegmentTable.FillEmpty(empty, rowIndex);
 			CreateSpace();
 		}
 
