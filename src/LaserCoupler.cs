@@ -122,21 +122,21 @@ public class LaserCoupler : LaserComponent
 
 	public override float GetContentMaterialCostForBlueprint()
 	{
-		float num = beamInfo.Sum((BeamInfo B) => B.GetSpawnEnergy());
+		float spawnEnergy = beamInfo.Sum((BeamInfo B) => B.GetSpawnEnergy());
 		// Turns cavity energy into material cost: energy times power per energy, divided by fuel
 		// per power and then by material per fuel.
-		return num * LaserConstants.PowerPerCavityEnergy / (FuelConstants.BaseFuelToPower * GameConstants.MaterialToFuelRatio);
+		return spawnEnergy * LaserConstants.PowerPerCavityEnergy / (FuelConstants.BaseFuelToPower * GameConstants.MaterialToFuelRatio);
 	}
 
 	protected override void AppendToolTip(ProTip tip)
 	{
 		base.AppendToolTip(tip);
 		tip.SetSpecial_Name(_locFile.Get("SpecialName", "Laser Coupler"), _locFile.Get("SpecialDescription", "Connects laser cavities to the multipurpose laser block.  You can attach Q switches and frequency doublers to this."));
-		int specVar = 400;
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
-		int num4 = 0;
+		int width = 400;
+		float powerPerSec = 0f;
+		float damagePerSec = 0f;
+		float damageThisFrame = 0f;
+		int frequencyDoublers = 0;
 		for (int i = 0; i < 6; i++)
 		{
 			BeamInfo beamInfo = this.beamInfo[i];
@@ -144,23 +144,23 @@ public class LaserCoupler : LaserComponent
 			{
 				// Only slots with capacity are listed, which also avoids dividing by zero here.
 				float value = beamInfo.Energy / beamInfo.MaxEnergy;
-				string specVar2 = _locFile.Format("String_Energy", "Beam {0} energy: {1}/{2}", i.ToString(), Mathf.Round(beamInfo.Energy).ToString(), Mathf.Round(beamInfo.MaxEnergy).ToString());
+				string energyText = _locFile.Format("String_Energy", "Beam {0} energy: {1}/{2}", i.ToString(), Mathf.Round(beamInfo.Energy).ToString(), Mathf.Round(beamInfo.MaxEnergy).ToString());
 				beamInfo.CalculateEnergyAvailable();
-				tip.Add(Position.Before, new ProTipSegment_BarWithTextOnIt(specVar, specVar2, value));
-				num += beamInfo.PowerPerSec;
-				num2 += beamInfo.DamagePerSec;
-				num3 += beamInfo.GetDamageThisFrame();
-				num4 += beamInfo.FrequencyDoublers;
+				tip.Add(Position.Before, new ProTipSegment_BarWithTextOnIt(width, energyText, value));
+				powerPerSec += beamInfo.PowerPerSec;
+				damagePerSec += beamInfo.DamagePerSec;
+				damageThisFrame += beamInfo.GetDamageThisFrame();
+				frequencyDoublers += beamInfo.FrequencyDoublers;
 			}
 		}
 		// With no Q-switches the shot rate is divided by game speed; with any Q-switches the
 		// divisor is 1.
-		float num5 = (_qSwitches != 0) ? 1f : GameSpeedManager.Instance.gameSpeedFactor;
-		tip.Add(Position.Before, new ProTipSegment_Text(specVar, _locFile.Format("Tip_QShotDamage", "Q-Switches: <<{0}>> ({1} shot{2}/s, {3} damage/energy)", _qSwitches, this.beamInfo[0].ShotsPerSec / num5, (this.beamInfo[0].ShotsPerSec != 1) ? "s" : "", this.beamInfo[0].DamagePerEnergy)));
-		tip.Add(Position.Before, new ProTipSegment_Text(specVar, _locFile.Format("Tip_PowerUse", "Power use: <<{0}>>", num)));
-		tip.Add(Position.Before, new ProTipSegment_Text(specVar, _locFile.Format("Tip_SustainedDamage", "Sustained damage/sec: <<{0}>>", num2)));
-		tip.Add(Position.Before, new ProTipSegment_Text(specVar, _locFile.Format("Tip_DamAdded", "Damage added to next shot: <<{0}>>", Rounding.R0(num3 / num5))));
-		tip.Add(Position.Before, new ProTipSegment_Text(specVar, _locFile.Format("Tip_FreqDoublers", "Frequency doublers: <<{0}>>", num4)));
+		float gameSpeedDivisor = (_qSwitches != 0) ? 1f : GameSpeedManager.Instance.gameSpeedFactor;
+		tip.Add(Position.Before, new ProTipSegment_Text(width, _locFile.Format("Tip_QShotDamage", "Q-Switches: <<{0}>> ({1} shot{2}/s, {3} damage/energy)", _qSwitches, this.beamInfo[0].ShotsPerSec / gameSpeedDivisor, (this.beamInfo[0].ShotsPerSec != 1) ? "s" : "", this.beamInfo[0].DamagePerEnergy)));
+		tip.Add(Position.Before, new ProTipSegment_Text(width, _locFile.Format("Tip_PowerUse", "Power use: <<{0}>>", powerPerSec)));
+		tip.Add(Position.Before, new ProTipSegment_Text(width, _locFile.Format("Tip_SustainedDamage", "Sustained damage/sec: <<{0}>>", damagePerSec)));
+		tip.Add(Position.Before, new ProTipSegment_Text(width, _locFile.Format("Tip_DamAdded", "Damage added to next shot: <<{0}>>", Rounding.R0(damageThisFrame / gameSpeedDivisor))));
+		tip.Add(Position.Before, new ProTipSegment_Text(width, _locFile.Format("Tip_FreqDoublers", "Frequency doublers: <<{0}>>", frequencyDoublers)));
 	}
 
 	public override string GetConnectionInstructions()
@@ -222,19 +222,19 @@ public class LaserCoupler : LaserComponent
 			switch (reloadType)
 			{
 				case ReloadType.UseMaterial:
-					float num = beamInfo[i].GetSpawnEnergy();
+					float spawnEnergy = beamInfo[i].GetSpawnEnergy();
 					// An empty cavity takes no material and is set to zero.
-					if (num == 0f)
+					if (spawnEnergy == 0f)
 					{
 						beamInfo[i].Energy = 0f;
 						break;
 					}
-					float required = num * LaserConstants.PowerPerCavityEnergy / FuelConstants.BaseFuelToPower / GameConstants.MaterialToFuelRatio;
-					float num2 = resourceStores.TakeMaterialsWithTotalCheck(required, false);
+					float required = spawnEnergy * LaserConstants.PowerPerCavityEnergy / FuelConstants.BaseFuelToPower / GameConstants.MaterialToFuelRatio;
+					float materialTaken = resourceStores.TakeMaterialsWithTotalCheck(required, false);
 					// Energy scales with what was actually taken: if only half the required
 					// material is taken, the slot gets half its spawn energy.
-					beamInfo[i].Energy = Mathf.Clamp(num * num2 / required, 0f, beamInfo[i].MaxEnergy);
-					if (num2 != required)
+					beamInfo[i].Energy = Mathf.Clamp(spawnEnergy * materialTaken / required, 0f, beamInfo[i].MaxEnergy);
+					if (materialTaken != required)
 					{
 						return false;
 					}
