@@ -170,21 +170,21 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 				{
 					if (!fleet.IsDeadBlueprintFleet())
 					{
-						Vector2i vector2i = default(Vector2i);
+						Vector2i guiPosition = default(Vector2i);
 						if (onMap)
 						{
-							bool flag;
-							vector2i = MapToWorld.GamePositionToGui(fleet.CurrentPosition, out flag);
-							if (!flag)
+							bool isOnScreen;
+							guiPosition = MapToWorld.GamePositionToGui(fleet.CurrentPosition, out isOnScreen);
+							if (!isOnScreen)
 							{
 								continue;
 							}
 						}
 						else
 						{
-							bool flag2;
-							vector2i = (Vector2i)Constants.Get.CamData.CameraTransformer.GameToScreen(fleet.CurrentPosition, out flag2, true);
-							if (!flag2)
+							bool isOnScreen;
+							guiPosition = (Vector2i)Constants.Get.CamData.CameraTransformer.GameToScreen(fleet.CurrentPosition, out isOnScreen, true);
+							if (!isOnScreen)
 							{
 								continue;
 							}
@@ -197,7 +197,7 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 							{
 								if (FleetHelper.GreatestDistanceBetweenFleets(battleFleets, fleet) <= 5000f)
 								{
-									Rect position = new Rect((float)vector2i.x + mapStyles.battleOffset, (float)vector2i.y - mapStyles.battleOffset, mapStyles.battleSize, mapStyles.battleSize);
+									Rect position = new Rect((float)guiPosition.x + mapStyles.battleOffset, (float)guiPosition.y - mapStyles.battleOffset, mapStyles.battleSize, mapStyles.battleSize);
 									if (GUI.Button(position, new GUIContent("", "b" + fleet.Id.ToString()), mapStyles.STYLE_BattleButton))
 									{
 										UiSounds.GUISoundManager.GetSingleton().PlayBeep(null);
@@ -218,8 +218,8 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 							{
 								if (FleetHelper.GreatestDistanceBetweenFleets(otherFleetsAtTarget, fleet) <= 5000f)
 								{
-									Rect position2 = new Rect((float)vector2i.x + mapStyles.battleOffset - mapStyles.reinforceSize / 2f, (float)vector2i.y - mapStyles.battleOffset - mapStyles.reinforceSize / 2f, mapStyles.reinforceSize, mapStyles.reinforceSize);
-									if (GUI.Button(position2, new GUIContent("", "b" + fleet.Id.ToString()), mapStyles.STYLE_ReinforceButton))
+									Rect reinforceButtonRect = new Rect((float)guiPosition.x + mapStyles.battleOffset - mapStyles.reinforceSize / 2f, (float)guiPosition.y - mapStyles.battleOffset - mapStyles.reinforceSize / 2f, mapStyles.reinforceSize, mapStyles.reinforceSize);
+									if (GUI.Button(reinforceButtonRect, new GUIContent("", "b" + fleet.Id.ToString()), mapStyles.STYLE_ReinforceButton))
 									{
 										UiSounds.GUISoundManager.GetSingleton().PlayBeep(null);
 										BattleOrchestratorSync.Instance.AddFleetToBattle(fleet);
@@ -234,8 +234,8 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 							}
 							else if (battleFleets.Count<Fleet>() > 1)
 							{
-								Rect position3 = new Rect((float)vector2i.x + mapStyles.battleOffset - mapStyles.unreinforceSize / 2f, (float)vector2i.y - mapStyles.battleOffset - mapStyles.unreinforceSize / 2f, mapStyles.unreinforceSize, mapStyles.unreinforceSize);
-								if (GUI.Button(position3, new GUIContent("", "b" + fleet.Id.ToString()), mapStyles.STYLE_UnreinforceButton))
+								Rect unreinforceButtonRect = new Rect((float)guiPosition.x + mapStyles.battleOffset - mapStyles.unreinforceSize / 2f, (float)guiPosition.y - mapStyles.battleOffset - mapStyles.unreinforceSize / 2f, mapStyles.unreinforceSize, mapStyles.unreinforceSize);
+								if (GUI.Button(unreinforceButtonRect, new GUIContent("", "b" + fleet.Id.ToString()), mapStyles.STYLE_UnreinforceButton))
 								{
 									UiSounds.GUISoundManager.GetSingleton().PlayBeep(null);
 									BattleOrchestratorSync.Instance.RemoveFleetFromBattle(fleet);
@@ -280,45 +280,45 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 			for (int i = 0; i < this._team.OrderedForces.Count; i++)
 			{
 				IBattleForce battleForce = this._team.OrderedForces[i];
-				Vector2 vector = default(Vector2);
+				Vector2 labelPosition = default(Vector2);
 				// A small offset in game units, so the label sits beside the force marker rather
 				// than on it.
 				Vector3 v = new Vector3(20f, 0f, -20f);
 				if (onMap)
 				{
-					bool flag;
-					vector = (Vector2)MapToWorld.GamePositionToGui(battleForce.GetGamePositionOfForce() + v, out flag);
-					if (!flag)
+					bool isOnScreen;
+					labelPosition = (Vector2)MapToWorld.GamePositionToGui(battleForce.GetGamePositionOfForce() + v, out isOnScreen);
+					if (!isOnScreen)
 					{
 						continue;
 					}
 				}
 				else
 				{
-					bool flag2;
-					vector = Constants.Get.CamData.CameraTransformer.GameToScreen(battleForce.GetGamePositionOfForce() + v, out flag2, true);
-					if (!flag2)
+					bool isOnScreen;
+					labelPosition = Constants.Get.CamData.CameraTransformer.GameToScreen(battleForce.GetGamePositionOfForce() + v, out isOnScreen, true);
+					if (!isOnScreen)
 					{
 						continue;
 					}
 				}
-				Rect position = new Rect(vector.x - this._s.indexSize.x / 2f, vector.y - this._s.indexSize.y / 2f, this._s.indexSize.x, this._s.indexSize.y);
+				Rect position = new Rect(labelPosition.x - this._s.indexSize.x / 2f, labelPosition.y - this._s.indexSize.y / 2f, this._s.indexSize.x, this._s.indexSize.y);
 				// A hidden tooltip key that is unique per index, e.g. index 2 gives "2w". It is
 				// compared against GUI.tooltip below.
-				string text = this._stringComposer.Make<int>("{0}w", i);
+				string tooltipKey = this._stringComposer.Make<int>("{0}w", i);
 				if (this._team.IsInSameSpawnGroup(0, i))
 				{
-					string text2 = this._stringComposer.Make<int>("{0}*", i + 1);
-					GUI.Label(position, new GUIContent(text2, text), this._s.STYLE_MapIndexSimple);
-					if (GUI.tooltip == text)
+					string indexLabel = this._stringComposer.Make<int>("{0}*", i + 1);
+					GUI.Label(position, new GUIContent(indexLabel, tooltipKey), this._s.STYLE_MapIndexSimple);
+					if (GUI.tooltip == tooltipKey)
 					{
 						TipDisplayer.Instance.SetTip(battleForce.GetToolTip().Add(Position.Top, BattleOrchestratorPrepGui._locFile.Get("Tip_ManyForcesSpawnIn", "This force <<will>> spawn in the first wave of battle. Increasing or decreasing the battle size will change how many forces spawn in the first wave.", true)));
 					}
 				}
 				else
 				{
-					GUI.Label(position, new GUIContent((i + 1).ToString(), text), this._s.STYLE_MapIndexSimple);
-					if (GUI.tooltip == text)
+					GUI.Label(position, new GUIContent((i + 1).ToString(), tooltipKey), this._s.STYLE_MapIndexSimple);
+					if (GUI.tooltip == tooltipKey)
 					{
 						TipDisplayer.Instance.SetTip(battleForce.GetToolTip().Add(Position.Top, BattleOrchestratorPrepGui._locFile.Get("Tip_FirstWaveOfBattle", "This force will <!not!> spawn in the first wave of battle. Increase the battle size or change the spawn order to include it.", true)));
 					}
@@ -333,18 +333,18 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 		/// </summary>
 		private Rect Gui_Settings()
 		{
-			float f;
-			float num;
-			this._settingsSizeFinder.FindSizes(out f, out num);
-			Rect rect = ConsoleStyles.Instance.GetRect(RectPosition.TopRight, f, num * 5.5f);
+			float width;
+			float height;
+			this._settingsSizeFinder.FindSizes(out width, out height);
+			Rect rect = ConsoleStyles.Instance.GetRect(RectPosition.TopRight, width, height * 5.5f);
 			GUILayout.BeginArea(rect, new GUIContent("", "settings"), this._s.STYLE_ForceOrderedListPanel);
-			float num2 = base.B.BattleForceManager.TotalForcePoints();
+			float maxBattlePoints = base.B.BattleForceManager.TotalForcePoints();
 			// Caps the slider maximum at 200000 points.
-			num2 = Mathf.Min(num2, 200000f);
+			maxBattlePoints = Mathf.Min(maxBattlePoints, 200000f);
 			GUILayout.Label(BattleOrchestratorPrepGui._locFile.Get("Label_BattleSize", "Battle size (adjust using slider)", true), this._s.STYLE_BattleScaleText, new GUILayoutOption[0]);
 			// The slider minimum is 10000 or half the total, whichever is lower, so it never
 			// exceeds the maximum. Example: a total of 12000 gives a range of 6000 to 12000.
-			SettingsChangeSync.ChangeAllowableBattlePoints(GUILayout.HorizontalSlider(InstanceSpecification.i.Header.CommonSettings.AllowableBattlePoints, Mathf.Min(10000f, num2 / 2f), num2, new GUILayoutOption[0]));
+			SettingsChangeSync.ChangeAllowableBattlePoints(GUILayout.HorizontalSlider(InstanceSpecification.i.Header.CommonSettings.AllowableBattlePoints, Mathf.Min(10000f, maxBattlePoints / 2f), maxBattlePoints, new GUILayoutOption[0]));
 			GUILayout.Label(BattleOrchestratorPrepGui._locFile.Format("Label_M3", "{0}k m³", new object[]
 			{
 				Rounding.R1(InstanceSpecification.i.Header.CommonSettings.AllowableBattlePoints / 1000f)
