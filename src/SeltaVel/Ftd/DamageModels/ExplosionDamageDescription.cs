@@ -155,34 +155,34 @@ namespace SeltaVel.Ftd.DamageModels
       // Distance is held at no less than 1, so a block at the centre gets no more than one unit
       // away would.
       Distance = Mathf.Max(Distance, 1f);
-      float num = this.DamagePotential;
+      float potential = this.DamagePotential;
       if (0f == global::SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion.CustomExplosion.AirExplosionPowerReduction)
-        num *= Mathf.Clamp01(this.Radius / (2f * Distance));
-      float num2 = ExplosionDamageDescription.ArmourClassExplosiveDamageReductionFactor(
+        potential *= Mathf.Clamp01(this.Radius / (2f * Distance));
+      float armourFactor = ExplosionDamageDescription.ArmourClassExplosiveDamageReductionFactor(
         this.ArmourClassOverrideDueToStackedArmour <= 0f ? armourClass : this.ArmourClassOverrideDueToStackedArmour);
       // Flak raises the armour factor to a power, which changes how much armour protects against
       // it.
       if (this.IsFlak)
-        num2 = Mathf.Pow(num2,
+        armourFactor = Mathf.Pow(armourFactor,
           global::SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion.CustomExplosion.PowerToApplyToAC);
-      float num3 = num * num2 * this.ExtraDamageDueToContainment;
-      num3 *= DamageHelp.DifficultyDamageModifier(this.DamageLogger.FactionId);
-      num3 = Mathf.Min(currentHealth, num3);
+      float damage = potential * armourFactor * this.ExtraDamageDueToContainment;
+      damage *= DamageHelp.DifficultyDamageModifier(this.DamageLogger.FactionId);
+      damage = Mathf.Min(currentHealth, damage);
       // Dividing by the square root of the armour factor drains more potential on heavy armour.
       // For example, AC 4 gives a factor of 0.25 and doubles the drain.
-      this.DamagePotential -= num3 * ExplosionDamageDescription.explosionReductionCoefficient / Mathf.Sqrt(num2);
+      this.DamagePotential -= damage * ExplosionDamageDescription.explosionReductionCoefficient / Mathf.Sqrt(armourFactor);
       // Potential never goes below zero.
       this.DamagePotential = Mathf.Max(this.DamagePotential, 0.0f);
       this.m_FullDamageRatio = 0.0f;
       // Per-block health thresholds as percentages: below the lower one there is no damage,
       // between the two the damage is scaled.
-      float num4 = global::SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion.CustomExplosion
+      float damagedThreshold = global::SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion.CustomExplosion
         .DamagedThresholdPercent > 0f
         ? currentHealth / Mathf.Max(this.BlockSize, 1) *
           (global::SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion.CustomExplosion.DamagedThresholdPercent /
            100f)
         : 0.0f;
-      float num5 = global::SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion.CustomExplosion
+      float fullDamageThreshold = global::SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion.CustomExplosion
         .DamagedThresholdMaxDamage > 0f
         ? currentHealth / Mathf.Max(this.BlockSize, 1) *
           (global::SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion.CustomExplosion
@@ -190,26 +190,26 @@ namespace SeltaVel.Ftd.DamageModels
         : 0.0f;
       // Damage under the threshold leaves the block untouched and shows no marker, though
       // potential was already used up.
-      if (num3 < num4)
+      if (damage < damagedThreshold)
       {
         this.HealthLeft = currentHealth;
         return 0.0f;
       }
 
-      if (num3 < num5)
-        this.HealthLeft = currentHealth - num3 * (num3 - num4) / (num5 - num4);
+      if (damage < fullDamageThreshold)
+        this.HealthLeft = currentHealth - damage * (damage - damagedThreshold) / (fullDamageThreshold - damagedThreshold);
       else
       {
         float maxDamage = global::SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion.CustomExplosion
           .DamagedThresholdMaxDamage / 100f / Mathf.Max(this.BlockSize, 1);
-        this.m_FullDamageRatio = Mathf.Clamp01((num3 - maxDamage * currentHealth) /
+        this.m_FullDamageRatio = Mathf.Clamp01((damage - maxDamage * currentHealth) /
                                                (currentHealth - maxDamage * currentHealth));
-        this.HealthLeft = currentHealth - num3;
+        this.HealthLeft = currentHealth - damage;
       }
 
-      DamageHelp.DisplayDamageMarker(num3.FloatToInt(), DamageType.Explosive, this.DamageLogger.FactionId);
+      DamageHelp.DisplayDamageMarker(damage.FloatToInt(), DamageType.Explosive, this.DamageLogger.FactionId);
       // The marker is always shown, but clients get 0 damage.
-      return !DamageHelp.DealDamage ? 0.0f : num3;
+      return !DamageHelp.DealDamage ? 0.0f : damage;
     }
 
     /// <summary>
