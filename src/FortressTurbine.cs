@@ -103,32 +103,32 @@ public class FortressTurbine : Block
     /// </summary>
     public float UsePowerToStayAloft(float powerUseAskedFor)
     {
-        float num = 0f;
+        float shortfall = 0f;
 
         this._powerUseGainFactor = Interp.TwoPoints(new Vector2(0f, 0.25f), new Vector2(100f, 10f),
             powerUseAskedFor/40f);
         this._powerUseGainFactor = Mathf.Clamp(this._powerUseGainFactor, 0.1f, 10f);
-        float num2 = powerUseAskedFor*this._powerUseGainFactor;
-        float num3 = Mathf.Min(num2, this._powerReserve);
-        float num5;
+        float scaledCost = powerUseAskedFor*this._powerUseGainFactor;
+        float coveredCost = Mathf.Min(scaledCost, this._powerReserve);
+        float coveredFraction;
 
-        // Guards against divide by zero when nothing is asked for; num5 is then 0, so the return
+        // Guards against divide by zero when nothing is asked for; coveredFraction is then 0, so the return
         // is 0 as well.
-        if (num2 == 0f)
+        if (scaledCost == 0f)
         {
-            num5 = 0f;
+            coveredFraction = 0f;
         }
         else
         {
-            num5 = num3/num2;
+            coveredFraction = coveredCost/scaledCost;
         }
-        num = powerUseAskedFor*(1f - num5);
+        shortfall = powerUseAskedFor*(1f - coveredFraction);
 
         // The full scaled cost is taken, not just the covered part, then the reserve is floored at
         // zero.
-        this._powerReserve -= num2;
+        this._powerReserve -= scaledCost;
         this._powerReserve = Mathf.Max(0f, this._powerReserve);
-        return num;
+        return shortfall;
     }
 
     private void UpdateParticles()
@@ -137,15 +137,15 @@ public class FortressTurbine : Block
         var emission = _smoke.emission;
         
         // Colour runs from green at a factor of 0.25 to red at 10.
-        float num = Interp.TwoPoints(new Vector2(0.25f, 0f), new Vector2(10f, 1f), this._powerUseGainFactor);
-        Color startColor = new Color(num, 1f - num, 0.2f, 0.4f);
+        float colourBlend = Interp.TwoPoints(new Vector2(0.25f, 0f), new Vector2(10f, 1f), this._powerUseGainFactor);
+        Color startColor = new Color(colourBlend, 1f - colourBlend, 0.2f, 0.4f);
         main.startColor = startColor;
         // Allocated power is clamped to 0..200, which sets speed to 0..50 before it is clamped to
         // 1..6, and rate to 0..40 times the particle factor.
-        float num2 = Mathf.Clamp(_powerUse.PowerAllocated, 0f, 200f);
-        float num3 = num2*0.25f;
-        main.startSpeed = Mathf.Clamp(num3, 1f, 6f);
-        emission.rateOverTime = num2*0.2f*this._performanceOptions.ParticleFactor;
+        float clampedPower = Mathf.Clamp(_powerUse.PowerAllocated, 0f, 200f);
+        float particleSpeed = clampedPower*0.25f;
+        main.startSpeed = Mathf.Clamp(particleSpeed, 1f, 6f);
+        emission.rateOverTime = clampedPower*0.2f*this._performanceOptions.ParticleFactor;
     }
 
     protected override void AppendToolTip(ProTip tip)
