@@ -21,43 +21,43 @@ public class MultiBlocksThreeDDictionary : IMultiBlocksStorage
   /// </summary>
   public void Clear(int Volume)
   {
-    foreach (KeyValuePair<int, Dictionary<int, Dictionary<int, List<ProjectedBlock>>>> keyValuePair in this.m_MainDictionary)
+    foreach (KeyValuePair<int, Dictionary<int, Dictionary<int, List<ProjectedBlock>>>> xEntry in this.m_MainDictionary)
     {
-      foreach (KeyValuePair<int, Dictionary<int, List<ProjectedBlock>>> dictionary in keyValuePair.Value)
+      foreach (KeyValuePair<int, Dictionary<int, List<ProjectedBlock>>> yEntry in xEntry.Value)
       {
-        foreach (KeyValuePair<int, List<ProjectedBlock>> keyValuePair2 in dictionary.Value)
+        foreach (KeyValuePair<int, List<ProjectedBlock>> zEntry in yEntry.Value)
         {
-          keyValuePair2.Value.Clear();
-          this._projectedBlocksLists.Store(keyValuePair2.Value);
+          zEntry.Value.Clear();
+          this._projectedBlocksLists.Store(zEntry.Value);
         }
-        dictionary.Value.Clear();
-        this._Level3Dictionaries.Store(dictionary.Value);
+        yEntry.Value.Clear();
+        this._Level3Dictionaries.Store(yEntry.Value);
       }
-      keyValuePair.Value.Clear();
-      this._Level2Dictionaries.Store(keyValuePair.Value);
+      xEntry.Value.Clear();
+      this._Level2Dictionaries.Store(xEntry.Value);
     }
     this.m_MainDictionary.Clear();
   }
 
   public int GetBlocks(int x, int y, int z, ref ProjectedBlock[] Blocks)
   {
-    Dictionary<int, Dictionary<int, List<ProjectedBlock>>> dictionary1;
-    if (!this.m_MainDictionary.TryGetValue(x, out dictionary1) || dictionary1 == null)
+    Dictionary<int, Dictionary<int, List<ProjectedBlock>>> yDictionary;
+    if (!this.m_MainDictionary.TryGetValue(x, out yDictionary) || yDictionary == null)
       return 0;
-    Dictionary<int, List<ProjectedBlock>> dictionary2;
-    if (!dictionary1.TryGetValue(y, out dictionary2) || dictionary2 == null)
+    Dictionary<int, List<ProjectedBlock>> zDictionary;
+    if (!yDictionary.TryGetValue(y, out zDictionary) || zDictionary == null)
       return 0;
     List<ProjectedBlock> projectedBlockList;
-    if (!dictionary2.TryGetValue(z, out projectedBlockList) || projectedBlockList == null)
+    if (!zDictionary.TryGetValue(z, out projectedBlockList) || projectedBlockList == null)
       return 0;
     // If the caller's buffer is null or too small, it is replaced with one 4 larger than needed,
     // which is why Blocks is passed by ref.
-    int index = projectedBlockList.Count;
-    if (Blocks == null || index > Blocks.Length)
-      Blocks = new ProjectedBlock[index + 4];
-    for (int index1 = 0; index1 < index; ++index1)
-      Blocks[index1] = projectedBlockList[index1];
-    return index;
+    int blockCount = projectedBlockList.Count;
+    if (Blocks == null || blockCount > Blocks.Length)
+      Blocks = new ProjectedBlock[blockCount + 4];
+    for (int i = 0; i < blockCount; ++i)
+      Blocks[i] = projectedBlockList[i];
+    return blockCount;
   }
 
   public void AddBlock(
@@ -67,23 +67,23 @@ public class MultiBlocksThreeDDictionary : IMultiBlocksStorage
     Block TheBlockToAdd,
     Vector3 MainContructCoordinates)
   {
-    Dictionary<int, Dictionary<int, List<ProjectedBlock>>> dictionary1;
-    if (!this.m_MainDictionary.TryGetValue(x, out dictionary1))
+    Dictionary<int, Dictionary<int, List<ProjectedBlock>>> yDictionary;
+    if (!this.m_MainDictionary.TryGetValue(x, out yDictionary))
     {
-      dictionary1 = this._Level2Dictionaries.Get();
-      this.m_MainDictionary.Add(x, dictionary1);
+      yDictionary = this._Level2Dictionaries.Get();
+      this.m_MainDictionary.Add(x, yDictionary);
     }
-    Dictionary<int, List<ProjectedBlock>> dictionary2;
-    if (!dictionary1.TryGetValue(y, out dictionary2))
+    Dictionary<int, List<ProjectedBlock>> zDictionary;
+    if (!yDictionary.TryGetValue(y, out zDictionary))
     {
-      dictionary2 = this._Level3Dictionaries.Get();
-      dictionary1.Add(y, dictionary2);
+      zDictionary = this._Level3Dictionaries.Get();
+      yDictionary.Add(y, zDictionary);
     }
     List<ProjectedBlock> projectedBlockList;
-    if (!dictionary2.TryGetValue(z, out projectedBlockList))
+    if (!zDictionary.TryGetValue(z, out projectedBlockList))
     {
       projectedBlockList = this._projectedBlocksLists.Get();
-      dictionary2.Add(z, projectedBlockList);
+      zDictionary.Add(z, projectedBlockList);
     }
     ProjectedBlock projectedBlock;
     projectedBlock.theBlock = TheBlockToAdd;
