@@ -484,7 +484,7 @@ public class WarpDriveController : BlockWithControlAndGovernedVariable, IGoverni
 	{
 		_warpTrans.position = location;
 		float maxSize = Mathf.Max (new [] { MainConstruct.AllBasicsRestricted.GetSizeOfUsedSpace ().z, MainConstruct.AllBasicsRestricted.GetSizeOfUsedSpace ().y, MainConstruct.AllBasicsRestricted.GetSizeOfUsedSpace ().x });
-		Vector3 vector3 = new Vector3 (1, 1, 1);
+		Vector3 effectScale = new Vector3 (1, 1, 1);
 
 		if (leave)
 		{
@@ -497,7 +497,7 @@ public class WarpDriveController : BlockWithControlAndGovernedVariable, IGoverni
 		ParticleSystem particleSystem = _warpDriveJump.GetComponent<ParticleSystem> ();
 		ParticleSystem.MainModule main = particleSystem.main;
 		main.startSize = maxSize / 2;
-		particleSystem.transform.localScale = vector3;
+		particleSystem.transform.localScale = effectScale;
 		particleSystem.Emit (1);
 	}
 
