@@ -612,17 +612,17 @@ namespace SeltaVel.Modding.Types
 			// that block the first time if it has not been created yet.
 			WorldWarCannonBase worldWarCannon = GetOneOffSemiConstructedClass() as WorldWarCannonBase;
 			GameObject meshFilterWithRenderer = R_Core.EmptyMeshFilterWithRenderer.InstantiateACopy();
-			MeshRenderer component = meshFilterWithRenderer.GetComponent<MeshRenderer>();
-			MeshFilter component2 = meshFilterWithRenderer.GetComponent<MeshFilter>();
+			MeshRenderer meshRenderer = meshFilterWithRenderer.GetComponent<MeshRenderer>();
+			MeshFilter meshFilter = meshFilterWithRenderer.GetComponent<MeshFilter>();
 			MeshDefinition value = Configured.i.Meshes.FindUsingTheRuntimeId(MeshReference.Reference.RuntimeId, out _);
 			if (value != null && value.SafeMesh.HasMesh)
 			{
-				component2.mesh = value.SafeMesh.GetMesh();
+				meshFilter.mesh = value.SafeMesh.GetMesh();
 			}
 			MaterialDefinition materialDefinition = Configured.i.Materials.FindUsingTheRuntimeId(MaterialReference.Reference.RuntimeId, out _);
 			if (materialDefinition != null && materialDefinition.Material != null)
 			{
-				component.sharedMaterial = materialDefinition.Material;
+				meshRenderer.sharedMaterial = materialDefinition.Material;
 			}
 			List<GoWithIndex> guns = new List<GoWithIndex>();
 			List<GoWithIndex> barrels = new List<GoWithIndex>();
@@ -631,8 +631,8 @@ namespace SeltaVel.Modding.Types
 				ObjectDefinition find = Configured.i.Objects.Find(subObjectReference.ObjectReference, out bool found);
 				string stringWithVariables = ACTools.GetStringWithVariables(subObjectReference, out string _);
 				GameObject gameObject = R_Core.EmptyMeshFilterWithRenderer.InstantiateACopy(meshFilterWithRenderer.transform, subObjectReference.LocalPosition, subObjectReference.LocalRotation);
-				component = gameObject.GetComponent<MeshRenderer>();
-				component2 = gameObject.GetComponent<MeshFilter>();
+				meshRenderer = gameObject.GetComponent<MeshRenderer>();
+				meshFilter = gameObject.GetComponent<MeshFilter>();
 				
 				// A sub-object reference that cannot be resolved still gets an empty renderer
 				// object at its local position and rotation. It just has no mesh or material.
@@ -641,12 +641,12 @@ namespace SeltaVel.Modding.Types
 					MeshDefinition meshDefinition = Configured.i.Meshes.Find(find.MeshReference, out bool _);
 					if (meshDefinition != null && meshDefinition.SafeMesh.HasMesh)
 					{
-						component2.mesh = meshDefinition.SafeMesh.GetMesh();
+						meshFilter.mesh = meshDefinition.SafeMesh.GetMesh();
 					}
-					MaterialDefinition materialDefinition2 = Configured.i.Materials.Find(find.MaterialReference, out bool _);
-					if (materialDefinition2 != null && materialDefinition2.Material != null)
+					MaterialDefinition subObjectMaterial = Configured.i.Materials.Find(find.MaterialReference, out bool _);
+					if (subObjectMaterial != null && subObjectMaterial.Material != null)
 					{
-						component.sharedMaterial = materialDefinition2.Material;
+						meshRenderer.sharedMaterial = subObjectMaterial.Material;
 					}
 					// Gun and barrel grouping is only done when the one-off block instance is a
 					// WorldWarCannonBase. For any other block, every sub-object is placed flat
@@ -804,8 +804,8 @@ namespace SeltaVel.Modding.Types
 			builder.AppendFormat("{0}", Description).AppendLine();
 			builder.AppendLine();
 			float contentMaterialCost = GetContentMaterialCost();
-			float num = Rounding.R1(Cost.Material + contentMaterialCost);
-			string value = Strings.ColorThisString(_locFile.Format("Tip_MaterialCost", "Material Cost: <b>{0}</b>", new object[] { num }), ResourceParameters.GetColor(enumResourceType.material));
+			float materialCost = Rounding.R1(Cost.Material + contentMaterialCost);
+			string value = Strings.ColorThisString(_locFile.Format("Tip_MaterialCost", "Material Cost: <b>{0}</b>", new object[] { materialCost }), ResourceParameters.GetColor(enumResourceType.material));
 			// The weight is shown multiplied by 100, so a weight of 0.01 is shown as 1.
 			builder.Append(_locFile.Format("Tip_Health", "<i>Health: </i><b>{0}</b><i> | Armour: </i><b>{1}</b> | <i>Weight: </i><b>{2}</b> | {3}", new object[]
 			{
@@ -876,16 +876,16 @@ namespace SeltaVel.Modding.Types
 			// Gravity points down, so this term is expected to be negative, against the positive
 			// buoyancy term.
 			float upForce = Weight * ConfigurableConstantsNow.Instance.FinalConstants.GetValue<MassFactorAttribute>() * StaticPhysics.GetGravityForAltitude(0f).y;
-			float num2 = SizeInfo.BuoyancyVolume * StaticPhysics.buoyancyUpForce * ConfigurableConstantsNow.Instance.FinalConstants.GetValue<BuoyancyFactorAttribute>();
+			float buoyancyForce = SizeInfo.BuoyancyVolume * StaticPhysics.buoyancyUpForce * ConfigurableConstantsNow.Instance.FinalConstants.GetValue<BuoyancyFactorAttribute>();
 			// The net of buoyancy and weight is scaled by 10 for display. A plus sign is only
 			// added for values of zero or more, because negative values already carry their minus
 			// sign.
-			float num3 = (num2 + upForce) * 10f;
+			float relativeBuoyancy = (buoyancyForce + upForce) * 10f;
 			return _locFile.Format("String_RelativeBuoyancyOf", "Relative buoyancy: {2}{0} (empty space has +{1})", new object[]
 			{
-				Rounding.R1(num3),
-				Rounding.R1(num2 * 10f),
-				num3 >= 0f ? "+" : ""
+				Rounding.R1(relativeBuoyancy),
+				Rounding.R1(buoyancyForce * 10f),
+				relativeBuoyancy >= 0f ? "+" : ""
 			});
 		}
 		private static void AppendBeamBonusLine(StringBuilder builder, Block block)
@@ -895,11 +895,11 @@ namespace SeltaVel.Modding.Types
 			// position, so a 4 m beam shows +20%.
 			if (arrayPositionsUsed > 1)
 			{
-				float num = arrayPositionsUsed * 5f;
+				float healthBonusPercent = arrayPositionsUsed * 5f;
 				AppendTechInfoLine(builder, _locFile.Format("Tip_BeamHealthBonus", "Extra health from {0}m length:", new object[]
 				{
 					Rounding.R0(arrayPositionsUsed)
-				}), $"+{Rounding.R0(num)}%");
+				}), $"+{Rounding.R0(healthBonusPercent)}%");
 			}
 		}
 		private static void AppendTechInfoLines(StringBuilder builder, BlockTechInfo info)
