@@ -361,21 +361,21 @@ public class DriveWheel : BlockWithPropulsion, IForceRequestInterface, IWheel
 
     protected float WheelThrustScaleForSpeed()
     {
-        float num = MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(GameWorldForwards);
+        float forwardSpeed = MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(GameWorldForwards);
         // Opposite signs of forward velocity and control value mean the wheel is driving against
         // current motion; a zero on either side counts as same-direction and gets the falloff.
-        bool flag = num * Propulsion.ControlValueNow < 0f;
-        float num2 = 1f;
-        if (!flag)
+        bool drivingAgainstMotion = forwardSpeed * Propulsion.ControlValueNow < 0f;
+        float thrustScale = 1f;
+        if (!drivingAgainstMotion)
         {
-            float num3 = PropulsionConstants.BaseWheelTopSpeed * 1.6f;
+            float speedCap = PropulsionConstants.BaseWheelTopSpeed * 1.6f;
             // Speed falloff applies only while the drive pushes the same way the construct already
             // moves; reversing against motion keeps full thrust, so braking by reversing stays
             // strong. Example: cap = BaseWheelTopSpeed*1.6; at rest the term is (1.1)^3 = 1.331,
             // clamped to 1; at speed equal to the cap it is 0.
-            num2 = Mathf.Clamp01(Mathf.Pow(1.1f * (num3 - Mathf.Abs(num)) / num3, 3f));
+            thrustScale = Mathf.Clamp01(Mathf.Pow(1.1f * (speedCap - Mathf.Abs(forwardSpeed)) / speedCap, 3f));
         }
-        return Mathf.Clamp01(num2);
+        return Mathf.Clamp01(thrustScale);
     }
 
     public override void AssessResponse(ISectorTimeStep sectorTimeStep, float controlValueNow)
@@ -388,18 +388,18 @@ public class DriveWheel : BlockWithPropulsion, IForceRequestInterface, IWheel
         // FinalOptionalInitialisationStage uses 10 and 4 as placeholders until physics values
         // exist.
         WheelControllerHelp.Configure(this, (float)MainConstruct.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass, MainConstruct.MainCalculationsRestricted.AverageGroundedWheels);
-        float num = LerpTargetOutput(sectorTimeStep, controlValueNow);
-        float num2 = ThrustWithAvailablePower(num * (float)Propulsion.PowerScale);
+        float output = LerpTargetOutput(sectorTimeStep, controlValueNow);
+        float thrust = ThrustWithAvailablePower(output * (float)Propulsion.PowerScale);
         // Zero thrust (no input or no power) releases the motor and holds a fixed brake torque, so
         // an idle wheel brakes instead of rolling freely.
-        if (num2 != 0f)
+        if (thrust != 0f)
         {
-            num2 *= WheelThrustScaleForSpeed();
+            thrust *= WheelThrustScaleForSpeed();
             // The brake is released before motor torque is set so drive and brake are never
             // applied together.
             Controller.brakeTorque = 0f;
             if (null != Controller)
-                Controller.motorTorque = ((num < 0f) ? (0f - num2) : num2);
+                Controller.motorTorque = ((output < 0f) ? (0f - thrust) : thrust);
             else 
                 AdvLogger.LogWarning("The wheel controller is null!!", LogOptions.AutomaticallyAppendStackTrace);
         }
