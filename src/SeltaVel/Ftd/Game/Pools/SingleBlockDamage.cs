@@ -127,26 +127,26 @@ namespace SeltaVel.Ftd.Game.Pools
 
 		public void FixedUpdate()
 		{
-			float num = 0f;
+			float depth = 0f;
 			// Depth below y = 0.5. It is positive when submerged and capped at 1 for buoyancy, so
 			// a piece fully under gets the full force.
-			num = 0f - base.transform.position.y + 0.5f;
-			if (num >= 0f)
+			depth = 0f - base.transform.position.y + 0.5f;
+			if (depth >= 0f)
 			{
-				num = Mathf.Min(num, 1f);
-				base.Rigidbody.AddForce(Vector3.up * num * StaticPhysics.buoyancyUpForce);
+				depth = Mathf.Min(depth, 1f);
+				base.Rigidbody.AddForce(Vector3.up * depth * StaticPhysics.buoyancyUpForce);
 			}
-			float a = base.Rigidbody.angularVelocity.magnitude;
-			float num2 = base.Rigidbody.velocity.magnitude;
-			num2 = Mathf.Min(num2, 50f);
+			float angularSpeed = base.Rigidbody.angularVelocity.magnitude;
+			float speed = base.Rigidbody.velocity.magnitude;
+			speed = Mathf.Min(speed, 50f);
 			// A blend of 0.1 drag underwater and 0.02 in air, taken at the capped depth. Above
-			// water num is negative, so this becomes 0.02 − 0.12·|num|.
-			float num3 = num * 0.1f + (1f - num) * 0.02f;
+			// water depth is negative, so this becomes 0.02 − 0.12·|depth|.
+			float baseDrag = depth * 0.1f + (1f - depth) * 0.02f;
 			// The speed is capped at 50 before the square, so the drag from speed stays bounded.
-			float target = Mathf.Max(num3, item.Weight * StaticPhysics.dragPerKilo * Mathf.Pow(num2, 2f));
+			float target = Mathf.Max(baseDrag, item.Weight * StaticPhysics.dragPerKilo * Mathf.Pow(speed, 2f));
 			// Drag eases 10% of the way toward its target each tick, so it never jumps suddenly.
 			base.Rigidbody.drag = Mathf.Lerp(base.Rigidbody.drag, target, 0.1f);
-			base.Rigidbody.angularDrag = Mathf.Lerp(base.Rigidbody.angularDrag, Mathf.Max(num3 * 2f, item.Weight * StaticPhysics.angularDragPerKilo * Mathf.Pow(a, 2f)), 0.1f);
+			base.Rigidbody.angularDrag = Mathf.Lerp(base.Rigidbody.angularDrag, Mathf.Max(baseDrag * 2f, item.Weight * StaticPhysics.angularDragPerKilo * Mathf.Pow(angularSpeed, 2f)), 0.1f);
 			// A piece with no material is removed at once.
 			if (_activationTime.Since > _randomLifespan || MaterialWereUsing == null)
 			{
