@@ -141,9 +141,9 @@ public class HelicopterSpinner : Spinners, IGoverningBlock<HeliSpinnerNode>, IGo
     {
         BladeEfficacy.Done();
         MeshMaker.Add(_ourMesh);
-        if (GetConstructableOrSubConstructable().DecorationsRestricted.GetDecorations(LocalPosition, out var list))
+        if (GetConstructableOrSubConstructable().DecorationsRestricted.GetDecorations(LocalPosition, out var decorations))
         {
-            foreach (Decoration decoration in list)
+            foreach (Decoration decoration in decorations)
             {
                 MeshInfo meshInfo = decoration.GetMeshInfo();
                 if (meshInfo == null) continue;
@@ -259,24 +259,24 @@ public class HelicopterSpinner : Spinners, IGoverningBlock<HeliSpinnerNode>, IGo
             // along world up. At |f| = 1 the tilted part is skipped.
             if (Mathf.Abs(this.P.UpFraction.Us) < 1f)
             {
-                Vector3 vector = (1f - Mathf.Abs(this.P.UpFraction.Us)) * toUse * this.P.MotorBuff * GetRolledPitchedUp() * HelicopterBladeAlwaysRelative.lift * velocity * MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier;
-                float thrustScaleForSpeed = CommonPropulsionBlock.GetThrustScaleForSpeed(MainConstruct, vector.normalized, TopSpeed);
-                MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(vector * thrustScaleForSpeed, base.GameWorldPosition, enumForceType.HeliBlade));
+                Vector3 tiltedThrust = (1f - Mathf.Abs(this.P.UpFraction.Us)) * toUse * this.P.MotorBuff * GetRolledPitchedUp() * HelicopterBladeAlwaysRelative.lift * velocity * MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier;
+                float thrustScaleForSpeed = CommonPropulsionBlock.GetThrustScaleForSpeed(MainConstruct, tiltedThrust.normalized, TopSpeed);
+                MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(tiltedThrust * thrustScaleForSpeed, base.GameWorldPosition, enumForceType.HeliBlade));
                 // Sonar noise is added only while the hub is at or below the local water level,
                 // using the thrust magnitude.
                 if (AltitudeAboveMeanSeaLevel <= GetConstructableOrSubConstructable().WaterLevelRestricted.WaterLevelFinder.GetWaterLevel(LocalPosition))
                 {
-                    MainConstruct.PassiveSignatureRestricted.AddSonarSignature(Math.Abs(vector.magnitude));
+                    MainConstruct.PassiveSignatureRestricted.AddSonarSignature(Math.Abs(tiltedThrust.magnitude));
                 }
             }
             if (this.P.UpFraction.Us != 0f)
             {
-                Vector3 vector2 = this.P.UpFraction.Us * toUse * this.P.MotorBuff * Vector3.up * HelicopterBladeAlwaysRelative.lift * velocity * MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier;
-                float thrustScaleForSpeed2 = CommonPropulsionBlock.GetThrustScaleForSpeed(MainConstruct, vector2.normalized, TopSpeed);
-                MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(vector2 * thrustScaleForSpeed2, base.GameWorldPosition, enumForceType.HeliBlade));
+                Vector3 verticalThrust = this.P.UpFraction.Us * toUse * this.P.MotorBuff * Vector3.up * HelicopterBladeAlwaysRelative.lift * velocity * MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier;
+                float thrustScaleForSpeed = CommonPropulsionBlock.GetThrustScaleForSpeed(MainConstruct, verticalThrust.normalized, TopSpeed);
+                MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(verticalThrust * thrustScaleForSpeed, base.GameWorldPosition, enumForceType.HeliBlade));
                 if (AltitudeAboveMeanSeaLevel <= GetConstructableOrSubConstructable().WaterLevelRestricted.WaterLevelFinder.GetWaterLevel(LocalPosition))
                 {
-                    MainConstruct.PassiveSignatureRestricted.AddSonarSignature(Math.Abs(vector2.magnitude));
+                    MainConstruct.PassiveSignatureRestricted.AddSonarSignature(Math.Abs(verticalThrust.magnitude));
                 }
             }
         }
@@ -368,14 +368,14 @@ public class HelicopterSpinner : Spinners, IGoverningBlock<HeliSpinnerNode>, IGo
         float toUse = BladeEfficacy.ToUse;
         // Values shown are per unit of spin; the maximum assumes a spin of 30 scaled by (1 + motor
         // factor).
-        float num = toUse * HelicopterBladeAlwaysRelative.lift * MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier;
-        float value = Math.Abs(_velocity) * this.P.MotorBuff * num;
-        float num2 = 30f * (1f + this.P.MotorFactor.Us) * num;
-        float num3 = Mathf.Abs(this.P.MotorFactor.Us * AssemblyMass * 30f);
+        float thrustPerSpin = toUse * HelicopterBladeAlwaysRelative.lift * MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier;
+        float value = Math.Abs(_velocity) * this.P.MotorBuff * thrustPerSpin;
+        float maxThrust = 30f * (1f + this.P.MotorFactor.Us) * thrustPerSpin;
+        float maxPower = Mathf.Abs(this.P.MotorFactor.Us * AssemblyMass * 30f);
         // Displayed power is capped at the 30-speed maximum, so the bar never exceeds full.
-        float num4 = Mathf.Min(PowerUse.PowerUsed, num3);
-        tip.Add(Position.BodyTopOrNowhere, new ProTipSegment_BarWithTextOnIt(width, _locFile.Format("Tip_Force", "Thrust output: {0}/{1}", Rounding.R0(value), Rounding.R0(num2)), Mathf.Clamp01(value / num2), true));
-        tip.Add(Position.BodyTopOrNowhere, new ProTipSegment_BarWithTextOnIt(width, _locFile.Format("Tip_PowerUsed", "Power used: {0}/{1}", Rounding.R0(num4), Rounding.R0(num3)), Mathf.Clamp01(num4 / num3), true));
+        float powerShown = Mathf.Min(PowerUse.PowerUsed, maxPower);
+        tip.Add(Position.BodyTopOrNowhere, new ProTipSegment_BarWithTextOnIt(width, _locFile.Format("Tip_Force", "Thrust output: {0}/{1}", Rounding.R0(value), Rounding.R0(maxThrust)), Mathf.Clamp01(value / maxThrust), true));
+        tip.Add(Position.BodyTopOrNowhere, new ProTipSegment_BarWithTextOnIt(width, _locFile.Format("Tip_PowerUsed", "Power used: {0}/{1}", Rounding.R0(powerShown), Rounding.R0(maxPower)), Mathf.Clamp01(powerShown / maxPower), true));
         if (_velocity != 0f)
         {
             string text = ((_velocity >= 0f) ? _locFile.Get("Tip_Direction_Forward", "Forward", true) : _locFile.Get("Tip_Direction_Reverse", "Reverse", true));
