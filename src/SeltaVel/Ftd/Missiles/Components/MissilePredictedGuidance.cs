@@ -87,23 +87,23 @@ namespace SeltaVel.Ftd.Missiles.Components
                 return;
             }
             Vector3 safeVelocity = this.Missile.SafeVelocity;
-            float z = safeVelocity.magnitude;
-            Vector3 vector = this.Missile.TargetManager.GetPositionOfTarget();
-            Vector3 vector2 = vector - this.Missile.Position;
-            Vector3 vector3 = this.tposPrediction - this.Missile.Position;
-            float num = Vector3.Dot(safeVelocity, vector3.normalized);
+            float speed = safeVelocity.magnitude;
+            Vector3 targetPosition = this.Missile.TargetManager.GetPositionOfTarget();
+            Vector3 toTarget = targetPosition - this.Missile.Position;
+            Vector3 toPrediction = this.tposPrediction - this.Missile.Position;
+            float closingSpeed = Vector3.Dot(safeVelocity, toPrediction.normalized);
             // Closing speed is floored at one third of the missile's speed so the time estimate
             // cannot blow up or turn negative when the missile points away.
-            num = Mathf.Max(z / 3f, num);
-            float magnitude = vector3.magnitude;
-            float magnitude2 = vector2.magnitude;
+            closingSpeed = Mathf.Max(speed / 3f, closingSpeed);
+            float distanceToPrediction = toPrediction.magnitude;
+            float distanceToTarget = toTarget.magnitude;
             // Example: a distance of 600 m at a closing speed of 300 m/s gives 2 s, so the aim is
             // placed two seconds of target motion ahead.
-            float num2 = Mathf.Min(magnitude, magnitude2) / num;
+            float leadTime = Mathf.Min(distanceToPrediction, distanceToTarget) / closingSpeed;
             // Lead time is capped at 5 s to limit the effect of long-range noise.
-            num2 = Mathf.Min(num2, 5f);
-            Vector3 vector4 = this.Missile.TargetManager.GetVelocityOfTarget();
-            this.tposPrediction = vector + num2 * vector4;
+            leadTime = Mathf.Min(leadTime, 5f);
+            Vector3 targetVelocity = this.Missile.TargetManager.GetVelocityOfTarget();
+            this.tposPrediction = targetPosition + leadTime * targetVelocity;
         }
 
         public override Vector3 ControlFins()
