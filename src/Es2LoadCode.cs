@@ -128,31 +128,31 @@ public class Es2LoadCode
 			BP.designChanged = ES2.Load<bool>(path + "designChanged");
 		}
 
-		var num = 0;
+		var subConstructIndex = 0;
 		// Only the top-level design loads subconstructs, and each subconstruct is loaded by this
 		// same method.
 		if (!BP.IsSubConstructable())
 		{
 			// Assumes 100 subconstructs when there is no saved count. Up to three more than the
 			// count are tried, and loading stops at the first missing index.
-			var num2 = 100;
+			var subConstructCount = 100;
 			if (ES2.Exists(path + "count"))
 			{
-				num2 = ES2.Load<int>(path + "count");
+				subConstructCount = ES2.Load<int>(path + "count");
 			}
 
-			num = 0;
-			while (num < num2 + 3)
+			subConstructIndex = 0;
+			while (subConstructIndex < subConstructCount + 3)
 			{
-				var path2 = path + "SC" + num + "I";
-				if (!ES2.Exists(path2))
+				var subConstructPath = path + "SC" + subConstructIndex + "I";
+				if (!ES2.Exists(subConstructPath))
 				{
 					break;
 				}
 
-				var blueprint2 = BP.AddSubConstructable(new CreatorDetails());
-				LoadConstructablePieceByPieceToBlueprint(blueprint2, path + "SC" + num, translator);
-				num++;
+				var subConstructBlueprint = BP.AddSubConstructable(new CreatorDetails());
+				LoadConstructablePieceByPieceToBlueprint(subConstructBlueprint, path + "SC" + subConstructIndex, translator);
+				subConstructIndex++;
 			}
 		}
 	}
