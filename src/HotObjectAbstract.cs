@@ -125,8 +125,8 @@ public abstract class HotObjectAbstract : IHotObject
 
             // Only the first face above this threshold is reported, checked in the order front,
             // back, right, left, top, bottom. A diagonal direction names just one face.
-            float num = 0.001f;
-            if (RightUpFrontWeighting.z > num)
+            float threshold = 0.001f;
+            if (RightUpFrontWeighting.z > threshold)
             {
                 if (TotalTemperatureWeighting > 0f)
                 {
@@ -136,7 +136,7 @@ public abstract class HotObjectAbstract : IHotObject
                 return _locFile.Get("Return_FrontTemperature2", "Contributing to front temperature.", true);
             }
 
-            if (LeftDownBackWeighting.z > num)
+            if (LeftDownBackWeighting.z > threshold)
             {
                 if (TotalTemperatureWeighting > 0f)
                 {
@@ -146,7 +146,7 @@ public abstract class HotObjectAbstract : IHotObject
                 return _locFile.Get("Return_BackTemperature2", "Contributing to back temperature.", true);
             }
 
-            if (RightUpFrontWeighting.x > num)
+            if (RightUpFrontWeighting.x > threshold)
             {
                 if (TotalTemperatureWeighting > 0f)
                 {
@@ -156,7 +156,7 @@ public abstract class HotObjectAbstract : IHotObject
                 return _locFile.Get("Return_RightTemperature2", "Contributing to right temperature.", true);
             }
 
-            if (LeftDownBackWeighting.x > num)
+            if (LeftDownBackWeighting.x > threshold)
             {
                 if (TotalTemperatureWeighting > 0f)
                 {
@@ -166,7 +166,7 @@ public abstract class HotObjectAbstract : IHotObject
                 return _locFile.Get("Return_LeftTemperature2", "Contributing to left temperature.", true);
             }
 
-            if (RightUpFrontWeighting.y > num)
+            if (RightUpFrontWeighting.y > threshold)
             {
                 if (TotalTemperatureWeighting > 0f)
                 {
@@ -176,7 +176,7 @@ public abstract class HotObjectAbstract : IHotObject
                 return _locFile.Get("Return_TopsideTemperature2", "Contributing to topside temperature.", true);
             }
 
-            if (LeftDownBackWeighting.y > num)
+            if (LeftDownBackWeighting.y > threshold)
             {
                 if (TotalTemperatureWeighting > 0f)
                 {
