@@ -199,34 +199,34 @@ internal class MovingDoor : Block, IDoor
 		/// </summary>
 		public void Animate(bool IsClosed)
 		{
-			float num = IsClosed ? 0f : this.m_OpenedDoorAngle;
-			if (num == this.m_CurrentDoorAngle)
+			float targetAngle = IsClosed ? 0f : this.m_OpenedDoorAngle;
+			if (targetAngle == this.m_CurrentDoorAngle)
 			{
 				return;
 			}
 			// The offset is removed before rotating and added back afterwards so the part turns
 			// about its own hinge rather than the block origin.
 			this.m_DoorMobilePart.ObjectItself.transform.position -= this.m_DoorMobilePartOffsetPosition;
-			float num2 = this.m_CurrentDoorAngle;
-			if (num > this.m_CurrentDoorAngle)
+			float previousAngle = this.m_CurrentDoorAngle;
+			if (targetAngle > this.m_CurrentDoorAngle)
 			{
 				this.m_CurrentDoorAngle += this.STEP_ANGLE;
-				if (this.m_CurrentDoorAngle > num)
+				if (this.m_CurrentDoorAngle > targetAngle)
 				{
-					this.m_CurrentDoorAngle = num;
+					this.m_CurrentDoorAngle = targetAngle;
 				}
 			}
 			else
 			{
 				this.m_CurrentDoorAngle -= this.STEP_ANGLE;
-				if (this.m_CurrentDoorAngle < num)
+				if (this.m_CurrentDoorAngle < targetAngle)
 				{
-					this.m_CurrentDoorAngle = num;
+					this.m_CurrentDoorAngle = targetAngle;
 				}
 			}
 			// Only the change in angle is applied because the rotation accumulates on the
 			// transform.
-			this.m_DoorMobilePart.RotateAroundLocalAxis(Vector3.up, this.m_CurrentDoorAngle - num2);
+			this.m_DoorMobilePart.RotateAroundLocalAxis(Vector3.up, this.m_CurrentDoorAngle - previousAngle);
 			this.m_DoorMobilePart.ObjectItself.transform.position += this.m_DoorMobilePartOffsetPosition;
 		}
 
