@@ -53,17 +53,17 @@ namespace SeltaVel.Ftd.Avatar.Items
 		{
 			// Firing is refused until a full reloadTime has passed since the last Reload call, on
 			// top of the isReloading and isFiring flags.
-			float num = reloadTime;
-			if (Time.time - _reloadStartedTime < num)
+			float reloadDuration = reloadTime;
+			if (Time.time - _reloadStartedTime < reloadDuration)
 			{
 				return;
 			}
 			if (AmmoPool >= 0 && !isReloading && !isFiring)
 			{
-				float num2 = _muzzleVelocity;
+				float muzzleVelocity = _muzzleVelocity;
 				isFiring = true;
 				ShowEffect(enumItemEffects.singleUse);
-				GrenadeManager.GetSingleton().CreateGrenade(this.AmmoType, this.Muzzle.position, this.Muzzle.rotation, this.gunner, this.playerInterface.GetVelocityVector(), num2);
+				GrenadeManager.GetSingleton().CreateGrenade(this.AmmoType, this.Muzzle.position, this.Muzzle.rotation, this.gunner, this.playerInterface.GetVelocityVector(), muzzleVelocity);
 				// With delayMult 0.25 and reloadTime 2, the front-swing animation starts 0.5 s
 				// after the shot; ReloadFinishedCoroutine then runs for another reloadTime.
 				base.StartCoroutine(ReloadCoroutine(0.25f));
@@ -76,8 +76,8 @@ namespace SeltaVel.Ftd.Avatar.Items
 			if (effect == enumItemEffects.singleUse)
 			{
 				flasher.FireSeveral(3);
-				AudioClipDefinition audioClipDefinition = Configured.i.AudioClips.Find("grenade launch", out bool flag);
-				if (flag)
+				AudioClipDefinition audioClipDefinition = Configured.i.AudioClips.Find("grenade launch", out bool clipFound);
+				if (clipFound)
 				{
 					SoundRequest request = new SoundRequest(audioClipDefinition, base.transform.position)
 					{
@@ -99,13 +99,13 @@ namespace SeltaVel.Ftd.Avatar.Items
 		public override void RightClick()
 		{
 			// Index of the last grenade type; it must stay one less than the length of AmmoColor.
-			int num = 2;
+			int lastAmmoType = 2;
 			if (AmmoPool >= 1 && !isReloading && !isFiring)
 			{
 				// Setting isReloading blocks both buttons until ReloadFinishedCoroutine clears it,
 				// so a type change costs one full reload animation.
 				isReloading = true;
-				if (AmmoType == num)
+				if (AmmoType == lastAmmoType)
 				{
 					AmmoType = 0;
 				}
