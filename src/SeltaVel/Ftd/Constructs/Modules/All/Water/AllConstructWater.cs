@@ -114,21 +114,21 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Water
 			WaveSettings currentWaveSettings = FtdEnvironmentManager.Instance.GetCurrentWaveSettings();
 			// Downsampling grows with the square root of the down-block count over 250: 250 blocks
 			// or fewer give 1, 1000 give 2, 2251 give 4.
-			int num = Mathf.CeilToInt(Mathf.Sqrt((float)this._downBlocks.Count / 250f));
+			int downsamplingFactor = Mathf.CeilToInt(Mathf.Sqrt((float)this._downBlocks.Count / 250f));
 			// An empty block list gives 0, so the factor is clamped to at least 1.
-			num = Mathf.Max(1, num);
+			downsamplingFactor = Mathf.Max(1, downsamplingFactor);
 			// The finder is rebuilt only when the factor changes; the old one is cleaned up first
 			// so it is not left holding state.
-			if (this.WaterLevelFinder.DownsamplingFactor != num)
+			if (this.WaterLevelFinder.DownsamplingFactor != downsamplingFactor)
 			{
 				this._waterLevelFinderPlus.CleanUp();
-				if (num <= 1)
+				if (downsamplingFactor <= 1)
 				{
 					this._waterLevelFinderPlus = new FullResolutionFinder<BlockInShell>((BlockInShell t) => t.LocalPosition);
 				}
 				else
 				{
-					this._waterLevelFinderPlus = new DownsampledResolutionFinder<BlockInShell>((BlockInShell t) => t.LocalPosition, num);
+					this._waterLevelFinderPlus = new DownsampledResolutionFinder<BlockInShell>((BlockInShell t) => t.LocalPosition, downsamplingFactor);
 				}
 			}
 			// Skipped while the vessel has no game object, since its position and rotation are
