@@ -30,7 +30,7 @@ namespace SeltaVel.Ftd.Maps
 		{
 			try
 			{
-				int num = 0;
+				int labelIndex = 0;
 				// Each player found with a position takes the next label rotation, in steps of 20
 				// degrees: 0, 20, 40 and so on.
 				foreach (ClientData clientData in MultiplayerManager.Instance.Players.ClientData)
@@ -56,7 +56,7 @@ namespace SeltaVel.Ftd.Maps
 						// step.
 						if (clientData.RuntimeInfo.PS != null)
 						{
-							PlayerMarking.LabelUniversePosition(PlanetList.MainFrame.FramePositionToUniversalPosition(clientData.RuntimeInfo.PS.MainThreadPosition), text, onMap, (float)(20 * num++));
+							PlayerMarking.LabelUniversePosition(PlanetList.MainFrame.FramePositionToUniversalPosition(clientData.RuntimeInfo.PS.MainThreadPosition), text, onMap, (float)(20 * labelIndex++));
 						}
 					}
 				}
@@ -88,28 +88,28 @@ namespace SeltaVel.Ftd.Maps
 		/// </summary>
 		public static void LabelPosition(Vector3 gamePosition, string label, bool onMap, float rotation = 45f)
 		{
-			Vector2i vector2i;
+			Vector2i guiPosition;
 			if (onMap)
 			{
-				bool flag;
-				vector2i = MapToWorld.GamePositionToGui(gamePosition, out flag);
-				if (!flag)
+				bool isOnScreen;
+				guiPosition = MapToWorld.GamePositionToGui(gamePosition, out isOnScreen);
+				if (!isOnScreen)
 				{
 					return;
 				}
 			}
 			else
 			{
-				bool flag2;
-				vector2i = (Vector2i)Get.CamData.CameraTransformer.GameToScreen(gamePosition, out flag2, true);
-				if (!flag2)
+				bool isOnScreen;
+				guiPosition = (Vector2i)Get.CamData.CameraTransformer.GameToScreen(gamePosition, out isOnScreen, true);
+				if (!isOnScreen)
 				{
 					return;
 				}
 			}
 			// The rect is offset from the projected point by the configured offset and sized from
 			// the map settings.
-			Rect r = new Rect((float)vector2i.x + PlayerMarking._s.YouAreHereOffset.x, (float)vector2i.y + PlayerMarking._s.YouAreHereOffset.y, (float)PlayerMarking._s.YouAreHereSize.x, (float)PlayerMarking._s.YouAreHereSize.y);
+			Rect r = new Rect((float)guiPosition.x + PlayerMarking._s.YouAreHereOffset.x, (float)guiPosition.y + PlayerMarking._s.YouAreHereOffset.y, (float)PlayerMarking._s.YouAreHereSize.x, (float)PlayerMarking._s.YouAreHereSize.y);
 			using (RotatedUi rotatedUi = new RotatedUi(CameraManager.GetSingleton().CameraTransformer))
 			{
 				// The label is drawn rotated by minus the given angle around the rect.
