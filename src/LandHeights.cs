@@ -29,23 +29,23 @@ public class LandHeights : ILandHeights
 		_structureGameWorldPosition = position;
 		_structureGameWorldRotation = rotation;
 		_foundations.Clear();
-		Vector3 vector;
+		Vector3 samplePosition;
 		Vector3i localPosition = new Vector3i(0, miny, 0);
 		// Samples a margin of four cells past each edge; for minx 0 and maxx 10 that covers x from
 		// -4 to 14.
-		int num = 4;
-		for (int i = minx - num; i <= maxx + num; i++)
+		int margin = 4;
+		for (int i = minx - margin; i <= maxx + margin; i++)
 		{
-			for (int j = minz - num; j <= maxz + num; j++)
+			for (int j = minz - margin; j <= maxz + margin; j++)
 			{
 				localPosition.x = i;
 				localPosition.z = j;
-				vector = Transforms.LocalToGlobal((Vector3)localPosition, position, rotation);
-				float num2 = StaticTerrainAltitude.AltitudeForGameWorldPositionInMainFrame(vector);
+				samplePosition = Transforms.LocalToGlobal((Vector3)localPosition, position, rotation);
+				float altitude = StaticTerrainAltitude.AltitudeForGameWorldPositionInMainFrame(samplePosition);
 				// _maxHeight is not reset by Clear, so it keeps the highest value from every
 				// earlier assessment.
-				_maxHeight = Math.Max(_maxHeight, num2);
-				_foundations.Write(i, j, num2);
+				_maxHeight = Math.Max(_maxHeight, altitude);
+				_foundations.Write(i, j, altitude);
 			}
 		}
 	}
