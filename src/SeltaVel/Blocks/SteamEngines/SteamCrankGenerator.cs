@@ -131,15 +131,15 @@ namespace SeltaVel.Blocks.SteamEngines
 			}
 			// Example: 100 power per second over 0.02 s is 2 energy, cut down if the battery has
 			// less headroom.
-			float num = Mathf.Min(MaxEnergyCreated * deltaTime, MainConstruct.GetForce().Energy.HeadRoom);
-			if (num < 0.01f)
+			float energyWanted = Mathf.Min(MaxEnergyCreated * deltaTime, MainConstruct.GetForce().Energy.HeadRoom);
+			if (energyWanted < 0.01f)
 			{
 				EnergyCreated = 0f;
 				return;
 			}
 			// The node may hold less than requested; only what it actually gave is passed on and
 			// reported.
-			float kinetic = Node.TakeKineticEnergy(num);
+			float kinetic = Node.TakeKineticEnergy(energyWanted);
 			MainConstruct.GetForce().Energy.Give(kinetic);
 			// Reported as a rate, so 2 energy over 0.02 s shows 100.
 			EnergyCreated = kinetic / deltaTime;
