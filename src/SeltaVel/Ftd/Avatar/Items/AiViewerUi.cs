@@ -156,10 +156,10 @@ namespace SeltaVel.Ftd.Avatar.Items
                             stringBuilder.AppendLine(text);
                         }
                     }
-                    string text2 = I.Adjustments.Messenger.ToString();
-                    if (!string.IsNullOrEmpty(text2))
+                    string messengerText = I.Adjustments.Messenger.ToString();
+                    if (!string.IsNullOrEmpty(messengerText))
                     {
-                        stringBuilder.AppendLine(text2);
+                        stringBuilder.AppendLine(messengerText);
                     }
                     IManoeuvre manoeuvre;
                     if (I.GetSelectedManoeuvre(out manoeuvre))
@@ -207,13 +207,13 @@ namespace SeltaVel.Ftd.Avatar.Items
                     {
                         // The flag reports whether the mainframe projects onto the screen;
                         // off-screen mainframes get no panel.
-                        Vector2 vector = Get.CamData.CameraTransformer.GameToScreen(aimainframe.GameWorldPosition, out bool flag, true);
-                        if (flag)
+                        Vector2 screenPosition = Get.CamData.CameraTransformer.GameToScreen(aimainframe.GameWorldPosition, out bool isOnScreen, true);
+                        if (isOnScreen)
                         {
                             AiNode aiNode = aimainframe.Node;
                             // Each panel is 20% of the screen wide and anchored at the mainframe's
                             // screen position.
-                            GUILayout.BeginArea(new Rect(vector.x, vector.y, (float)Screen.width * 0.2f, 1000f));
+                            GUILayout.BeginArea(new Rect(screenPosition.x, screenPosition.y, (float)Screen.width * 0.2f, 1000f));
                             _ui.Draw(aiNode.Master.Pack);
                             GUILayout.EndArea();
                         }
