@@ -34,12 +34,12 @@ namespace SeltaVel.Ftd.Game
 			// The label is pushed outward from the construct's centre along the centre-to-anchor
 			// line; an anchor exactly at the centre gives a zero vector, so a fixed diagonal
 			// stands in to keep the normalised direction defined.
-			Vector3 vector = globalPoint - ExplodePoint;
-			if (vector == Vector3.zero)
+			Vector3 outward = globalPoint - ExplodePoint;
+			if (outward == Vector3.zero)
 			{
-				vector = Vector3.one;
+				outward = Vector3.one;
 			}
-			LabelPoint = globalPoint + vector.normalized * lore.LabelDistance;
+			LabelPoint = globalPoint + outward.normalized * lore.LabelDistance;
 			UiPoint = Get.CamData.CameraTransformer.GameToScreen(LabelPoint, out var onScreen, true);
 			OkayToDraw = onScreen;
 			// Labels whose projected point falls outside the screen rectangle are dropped even if
@@ -206,22 +206,22 @@ namespace SeltaVel.Ftd.Game
 					{
 						continue;
 					}
-					Vector3 vector = constructable.SafeLocalToGlobal(new Vector3(package.X, package.Y, package.Z));
-					Vector3 vector2 = vector - Get.CamData.Position;
-					float magnitude = vector2.magnitude;
-					float num = Vector3.Angle(Get.CamData.Rotation * Vector3.forward, vector2);
+					Vector3 anchorPosition = constructable.SafeLocalToGlobal(new Vector3(package.X, package.Y, package.Z));
+					Vector3 fromCamera = anchorPosition - Get.CamData.Position;
+					float cameraDistance = fromCamera.magnitude;
+					float viewAngle = Vector3.Angle(Get.CamData.Rotation * Vector3.forward, fromCamera);
 					// Only anchors within 180 units and 80 degrees of the view direction are
 					// considered.
-					if (magnitude < 180f && num < 80f)
+					if (cameraDistance < 180f && viewAngle < 80f)
 					{
 						// Off-axis labels are penalised: a 5 degree angle scales distance by 1, 70
 						// degrees or more by 20, so a label 10 units away at 70 degrees sorts
 						// behind one 150 units away straight ahead.
-						float distance = Interp.TwoPointsClamped(5f, 70f, 1f, 20f, num);
+						float distance = Interp.TwoPointsClamped(5f, 70f, 1f, 20f, viewAngle);
 						// Clamped to 2 so very near anchors do not all collapse to a score of
 						// zero.
-						magnitude = Mathf.Max(magnitude, 2f);
-						DrawCommand item = new DrawCommand(package, vector, constructable.SafePosition, magnitude * distance);
+						cameraDistance = Mathf.Max(cameraDistance, 2f);
+						DrawCommand item = new DrawCommand(package, anchorPosition, constructable.SafePosition, cameraDistance * distance);
 						if (item.OkayToDraw)
 						{
 							_commands.Add(item);
