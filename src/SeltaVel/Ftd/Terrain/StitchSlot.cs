@@ -38,29 +38,29 @@ namespace SeltaVel.Ftd.Terrain
         public void StitchWith(float otherHeight, CompassPoint eCompass)
         {
             // Default for any direction not listed, giving t = 1 so the height is left unchanged.
-            var num1 = WorldSpecification.i.BoardLayout.StitchWidth;
+            var edgeDistance = WorldSpecification.i.BoardLayout.StitchWidth;
             switch (eCompass)
             {
                 case CompassPoint.North:
                     // Distance in samples from the far edge: with resolution 513 and TerrainX 510,
                     // this is 2.
-                    num1 = WorldSpecification.i.BoardLayout.HeightMapResolution - _terrainPoint.TerrainX - 1;
+                    edgeDistance = WorldSpecification.i.BoardLayout.HeightMapResolution - _terrainPoint.TerrainX - 1;
                     break;
                 case CompassPoint.East:
-                    num1 = WorldSpecification.i.BoardLayout.HeightMapResolution - _terrainPoint.TerrainY - 1;
+                    edgeDistance = WorldSpecification.i.BoardLayout.HeightMapResolution - _terrainPoint.TerrainY - 1;
                     break;
                 case CompassPoint.South:
-                    num1 = _terrainPoint.TerrainX;
+                    edgeDistance = _terrainPoint.TerrainX;
                     break;
                 case CompassPoint.West:
-                    num1 = _terrainPoint.TerrainY;
+                    edgeDistance = _terrainPoint.TerrainY;
                     break;
             }
 
             // At distance 1 or less t is 0, giving the plain average; at StitchWidth - 1 or more t
             // is 1. SmoothStep removes a crease at both ends.
             var t = Mathf.SmoothStep(0.0f, 1f,
-                Mathf.InverseLerp(1f, WorldSpecification.i.BoardLayout.StitchWidth - 1, num1));
+                Mathf.InverseLerp(1f, WorldSpecification.i.BoardLayout.StitchWidth - 1, edgeDistance));
             Height = Mathf.Lerp((otherHeight + Height) / 2f, Height, t);
         }
     }
