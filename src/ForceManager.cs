@@ -354,22 +354,22 @@ public class ForceManager
 	/// </summary>
 	public Force GetClosestForceToThisUniversePoint(Vector3d universePosition, Func<Force, bool> fnSelect)
 	{
-		double num1 = double.PositiveInfinity;
-		double num2 = 0.0;
-		Force force1 = null;
-		foreach (Force force2 in this.forces)
+		double closestSqrDistance = double.PositiveInfinity;
+		double sqrDistance = 0.0;
+		Force closestForce = null;
+		foreach (Force force in this.forces)
 		{
-			if (fnSelect(force2))
+			if (fnSelect(force))
 			{
-				num2 = (force2.GetUniversalPositionOfForce(false) - universePosition).sqrMagnitude;
-				if (num2 < num1)
+				sqrDistance = (force.GetUniversalPositionOfForce(false) - universePosition).sqrMagnitude;
+				if (sqrDistance < closestSqrDistance)
 				{
-					num1 = num2;
-					force1 = force2;
+					closestSqrDistance = sqrDistance;
+					closestForce = force;
 				}
 			}
 		}
-		return force1;
+		return closestForce;
 	}
 
 	public bool AreAllForcesOutOfPlay()
