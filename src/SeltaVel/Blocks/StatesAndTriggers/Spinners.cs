@@ -415,18 +415,18 @@ namespace SeltaVel.Blocks.StatesAndTriggers
         {
             // The buff is 1 when no power was given. Otherwise it is 1 + provided fraction ×
             // MotorFactor, so half power at factor 2 gives 2.
-            float num = 1 ;
+            float motorBuff = 1 ;
             if (request.PowerAllocated > 0)
             {
-                num = 1f + request.FractionOfPowerRequestedThatWasProvided * P.MotorFactor;
+                motorBuff = 1f + request.FractionOfPowerRequestedThatWasProvided * P.MotorFactor;
             }
 
             if (SubConstruct != null)
             {
-                SubConstruct.SubConstructableMotorBuff = num;
+                SubConstruct.SubConstructableMotorBuff = motorBuff;
             }
 
-            P.MotorBuff = num;
+            P.MotorBuff = motorBuff;
 
             // Instant input is turned into a stabilisation request signed by its direction and
             // then cleared, so it acts for a single step.
