@@ -113,46 +113,46 @@ namespace SeltaVel.Ftd.Constructs.Connections
 			// Two InfoStore keys per construct, so the fall-off message and the recent-damage
 			// message can be shown or removed on their own.
 			int key = _construct.UniqueId * 16;
-			int key2 = _construct.UniqueId * 18;
+			int endangeredMessageKey = _construct.UniqueId * 18;
 			if (_construct.Team == GAME_STATE.MyTeam)
 			{
 				if (Data.EndangeredBlocks.Us > 0)
 				{
 					if (!Data.RequestSwitch.Us)
 					{
-						InfoStore.Add(key2, _locFile.Format("Info_FallOff", "<color=magenta>{0} blocks will fall off {1} if connection rules are reapplied</color>", Data.EndangeredBlocks.Us.ToString(), _construct.GetName()));
+						InfoStore.Add(endangeredMessageKey, _locFile.Format("Info_FallOff", "<color=magenta>{0} blocks will fall off {1} if connection rules are reapplied</color>", Data.EndangeredBlocks.Us.ToString(), _construct.GetName()));
 					}
 					else
 					{
-						InfoStore.Add(key2, _locFile.Format("Info_AvoidThis", "<color=magenta>{0} blocks will fall off {1} shortly! Disable connection rules in build mode ({2}) and secure the disconnected blocks to avoid this.</color>", Data.EndangeredBlocks.Us.ToString(), _construct.GetName(), _keys.GetKeyDef(FtdKeyMap.CONSTRUCTION_CHECK_ATTACHMENT).ToString()));
+						InfoStore.Add(endangeredMessageKey, _locFile.Format("Info_AvoidThis", "<color=magenta>{0} blocks will fall off {1} shortly! Disable connection rules in build mode ({2}) and secure the disconnected blocks to avoid this.</color>", Data.EndangeredBlocks.Us.ToString(), _construct.GetName(), _keys.GetKeyDef(FtdKeyMap.CONSTRUCTION_CHECK_ATTACHMENT).ToString()));
 					}
 				}
 				else if (!Data.RequestSwitch.Us)
 				{
-					InfoStore.Add(key2, _locFile.Format("Info_ReapplyConnectionRulesOn", "<color=lime>It is safe to re-apply connection rules on {0} by pressing {1} in build mode</color>", _construct.GetName(), _keys.GetKeyDef(FtdKeyMap.CONSTRUCTION_CHECK_ATTACHMENT).ToString()));
+					InfoStore.Add(endangeredMessageKey, _locFile.Format("Info_ReapplyConnectionRulesOn", "<color=lime>It is safe to re-apply connection rules on {0} by pressing {1} in build mode</color>", _construct.GetName(), _keys.GetKeyDef(FtdKeyMap.CONSTRUCTION_CHECK_ATTACHMENT).ToString()));
 				}
 				else
 				{
-					InfoStore.RemoveMessage(key2);
+					InfoStore.RemoveMessage(endangeredMessageKey);
 				}
 			}
 			if (Net.NotClient)
 			{
-				int num = 0;
+				int endangeredBlocks = 0;
 				// Counted afresh each tick across the main construct and every subconstruct below
 				// it, so the total never carries over from an earlier tick.
 				if (_construct.Damage != null)
 				{
-					num += _construct.Damage.EndangeredBlocks;
+					endangeredBlocks += _construct.Damage.EndangeredBlocks;
 				}
 				foreach (SubConstruct subConstruct in _construct.AllBasics.AllSubconstructsBelowUs)
 				{
 					if (subConstruct.Damage != null)
 					{
-						num += subConstruct.Damage.EndangeredBlocks;
+						endangeredBlocks += subConstruct.Damage.EndangeredBlocks;
 					}
 				}
-				Data.EndangeredBlocks.Us = num;
+				Data.EndangeredBlocks.Us = endangeredBlocks;
 				// Recent damage wins over the request: for DamageDeactivationTime seconds after a
 				// played removal the rules stay on, even when RequestSwitch is off.
 				if (_damageTimer.Since < DamageDeactivationTime)
