@@ -505,17 +505,17 @@ namespace SeltaVel.Ftd.Modes.Designer
                 proTipLeft.Add(new ProTipSegment_TextAdjustable(width, FD.Description.ToString()));
             }
 
-            bool flag;
-            var t = ScreenshotTaker.Instance.GetFactionIntel(FD.Id, out flag);
+            bool found;
+            var intelTexture = ScreenshotTaker.Instance.GetFactionIntel(FD.Id, out found);
             // When the flag is set, the picture gets the full column width. Otherwise it is
             // limited to half, e.g. 240 of 480 pixels.
-            if (flag)
+            if (found)
             {
-                proTipLeft.Add(ProTipSegment_Texture.CreateWithMaxDimension(t, width));
+                proTipLeft.Add(ProTipSegment_Texture.CreateWithMaxDimension(intelTexture, width));
             }
             else
             {
-                proTipLeft.Add(ProTipSegment_Texture.CreateWithMaxDimension(t, width/2));
+                proTipLeft.Add(ProTipSegment_Texture.CreateWithMaxDimension(intelTexture, width/2));
             }
 
             // The stats column is two thirds of the column width, truncated. Example: 480 gives
