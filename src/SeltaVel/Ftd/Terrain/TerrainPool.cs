@@ -66,8 +66,8 @@ namespace SeltaVel.Ftd.Terrain
 		{
 			// Idle tiles win outright; otherwise the finished tile unused the longest is returned,
 			// and null when none is Idle or Finished.
-			float num = 0f;
-			float num2 = 0f;
+			float longestSinceSpawned = 0f;
+			float timeSinceSpawned = 0f;
 			TerrainParent result = null;
 			Vector3 position = SeltaVel.Core.Constants.Get.CamData.Position;
 			foreach (TerrainParent current in this.Terrains)
@@ -78,10 +78,10 @@ namespace SeltaVel.Ftd.Terrain
 				}
 				if (current.State == TerrainParent.TerrainGenerationState.Finished)
 				{
-					num2 = current.TimeSinceSpawned;
-					if (num2 > num)
+					timeSinceSpawned = current.TimeSinceSpawned;
+					if (timeSinceSpawned > longestSinceSpawned)
 					{
-						num = num2;
+						longestSinceSpawned = timeSinceSpawned;
 						result = current;
 					}
 				}
