@@ -81,11 +81,11 @@ public static class StaticConstruct
 	/// </summary>
 	public static enumConstructableTypes ItemNumberToConstructableType(int I)
 	{
-		bool flag;
-		// When the id is not found, flag is false and the result is unknown, so itemDefinition is
+		bool found;
+		// When the id is not found, found is false and the result is unknown, so itemDefinition is
 		// never read.
-		ItemDefinition itemDefinition = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(I, out flag);
-		if (flag && (itemDefinition.ItemType == enumItemType.constructable || itemDefinition.ItemType == enumItemType.subconstructable))
+		ItemDefinition itemDefinition = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(I, out found);
+		if (found && (itemDefinition.ItemType == enumItemType.constructable || itemDefinition.ItemType == enumItemType.subconstructable))
 		{
 			if (itemDefinition.Code.ClassName.Equals("vehicle", StringComparison.InvariantCultureIgnoreCase))
 			{
