@@ -143,10 +143,10 @@ public class AIPID : AIComponent
 	public override void SetExtraInfo(ExtraInfoArrayReadPackage v)
 	{
 		base.SetExtraInfo(v);
-		int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Second, false);
+		int valueCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Second, false);
 		// The read needs seven values: three gains, the type, the set point, its in-use flag and
 		// the aux parameter. With fewer, nothing is read and no gains are pending.
-		if (num < 7)
+		if (valueCount < 7)
 		{
 			return;
 		}
