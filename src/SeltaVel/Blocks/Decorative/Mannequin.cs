@@ -115,39 +115,39 @@ namespace SeltaVel.Blocks.Decorative
 			// The parent wiring below depends on this fixed order: index 0 is the lower torso,
 			// then upper torso, neck, head, the legs, feet, arms and hands.
 			this.torsoLower = this.BodyParts[partIndex++];
-			BodyPart bodyPart1 = this.BodyParts[partIndex++];
-			BodyPart bodyPart2 = this.BodyParts[partIndex++];
-			BodyPart bodyPart3 = this.BodyParts[partIndex++];
-			BodyPart bodyPart4 = this.BodyParts[partIndex++];
-			BodyPart bodyPart5 = this.BodyParts[partIndex++];
-			BodyPart bodyPart6 = this.BodyParts[partIndex++];
-			BodyPart bodyPart7 = this.BodyParts[partIndex++];
-			BodyPart bodyPart8 = this.BodyParts[partIndex++];
-			BodyPart bodyPart9 = this.BodyParts[partIndex++];
-			BodyPart bodyPart10 = this.BodyParts[partIndex++];
-			BodyPart bodyPart11 = this.BodyParts[partIndex++];
-			BodyPart bodyPart12 = this.BodyParts[partIndex++];
-			BodyPart bodyPart13 = this.BodyParts[partIndex++];
-			BodyPart bodyPart14 = this.BodyParts[partIndex++];
-			BodyPart bodyPart15 = this.BodyParts[partIndex++];
+			BodyPart torsoUpper = this.BodyParts[partIndex++];
+			BodyPart neck = this.BodyParts[partIndex++];
+			BodyPart head = this.BodyParts[partIndex++];
+			BodyPart legUpperLeft = this.BodyParts[partIndex++];
+			BodyPart legUpperRight = this.BodyParts[partIndex++];
+			BodyPart legLowerLeft = this.BodyParts[partIndex++];
+			BodyPart legLowerRight = this.BodyParts[partIndex++];
+			BodyPart footLeft = this.BodyParts[partIndex++];
+			BodyPart footRight = this.BodyParts[partIndex++];
+			BodyPart armUpperLeft = this.BodyParts[partIndex++];
+			BodyPart armUpperRight = this.BodyParts[partIndex++];
+			BodyPart armLowerLeft = this.BodyParts[partIndex++];
+			BodyPart armLowerRight = this.BodyParts[partIndex++];
+			BodyPart handLeft = this.BodyParts[partIndex++];
+			BodyPart handRight = this.BodyParts[partIndex++];
 			// SetParent re-parents every variant of a part under the parent's currently shown
 			// transform. Because of that, parents must be built before their children, which the
 			// array order guarantees.
-			bodyPart1.SetParent(this.torsoLower);
-			bodyPart2.SetParent(bodyPart1);
-			bodyPart3.SetParent(bodyPart2);
-			bodyPart4.SetParent(this.torsoLower);
-			bodyPart5.SetParent(this.torsoLower);
-			bodyPart6.SetParent(bodyPart4);
-			bodyPart7.SetParent(bodyPart5);
-			bodyPart8.SetParent(bodyPart6);
-			bodyPart9.SetParent(bodyPart7);
-			bodyPart10.SetParent(bodyPart1);
-			bodyPart11.SetParent(bodyPart1);
-			bodyPart12.SetParent(bodyPart10);
-			bodyPart13.SetParent(bodyPart11);
-			bodyPart14.SetParent(bodyPart12);
-			bodyPart15.SetParent(bodyPart13);
+			torsoUpper.SetParent(this.torsoLower);
+			neck.SetParent(torsoUpper);
+			head.SetParent(neck);
+			legUpperLeft.SetParent(this.torsoLower);
+			legUpperRight.SetParent(this.torsoLower);
+			legLowerLeft.SetParent(legUpperLeft);
+			legLowerRight.SetParent(legUpperRight);
+			footLeft.SetParent(legLowerLeft);
+			footRight.SetParent(legLowerRight);
+			armUpperLeft.SetParent(torsoUpper);
+			armUpperRight.SetParent(torsoUpper);
+			armLowerLeft.SetParent(armUpperLeft);
+			armLowerRight.SetParent(armUpperRight);
+			handLeft.SetParent(armLowerLeft);
+			handRight.SetParent(armLowerRight);
 			// The initial local position is captured after parenting, so the offsets in
 			// UpdatePosition are applied relative to the pose at placement.
 			this.initialPosition = this.torsoLower.Transform.localPosition;
@@ -228,9 +228,9 @@ namespace SeltaVel.Blocks.Decorative
 				for (int index = 0; index < subObjectList.Count; ++index)
 				{
 					SubObjectReference subObjectReference = subObjectList[index];
-					bool flag;
-					ObjectDefinition objectDefinition = SeltaVel.Modding.Configured.i.Objects.Find(subObjectReference.ObjectReference.Reference, out flag);
-					if (flag && objectDefinition.ComponentId.Name.Contains(objectName))
+					bool found;
+					ObjectDefinition objectDefinition = SeltaVel.Modding.Configured.i.Objects.Find(subObjectReference.ObjectReference.Reference, out found);
+					if (found && objectDefinition.ComponentId.Name.Contains(objectName))
 					{
 						GameObject objectItself = owner.CarryThisWithUs(index).ObjectItself;
 						objectItself.GetComponent<MeshRenderer>().enabled = false;
