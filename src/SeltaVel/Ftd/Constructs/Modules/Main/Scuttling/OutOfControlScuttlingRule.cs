@@ -23,13 +23,13 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Scuttling
 		protected override bool CustomCheck(StringBuilder sb)
 		{
 			bool result;
-			float num;
-			// num is compared with the threshold. Below it, only a warning is written and the rule
+			float maxTime;
+			// maxTime is compared with the threshold. Below it, only a warning is written and the rule
 			// does not fire.
-			result = this._construct.NodeSets.AiNodes.OutOfControl(out num);
+			result = this._construct.NodeSets.AiNodes.OutOfControl(out maxTime);
 			if (result)
 			{
-				if (num > this._thresholdValue.Us)
+				if (maxTime > this._thresholdValue.Us)
 				{
 					sb.Append(_locFile.Get("String_LostControl", "Lost control. Ejecting!", true));
 					return true;
