@@ -90,24 +90,24 @@ namespace SeltaVel.Ftd.Game.Progression.AiInterface
         public static void ExecuteResourceTransferOrder(ref ResourceTransferOrder order)
         {
             var resourceType = ConvertResourceType(order.ResourceType);
-            var fleetByID = FleetManager.Instance.GetFleetByID(order.From.Id);
-            var fleetByID2 = FleetManager.Instance.GetFleetByID(order.To.Id);
-            if (fleetByID != null && fleetByID2 != null)
+            var fromFleet = FleetManager.Instance.GetFleetByID(order.From.Id);
+            var toFleet = FleetManager.Instance.GetFleetByID(order.To.Id);
+            if (fromFleet != null && toFleet != null)
             {
-                var a = (float)Math.Min(order.Amount, fleetByID.GetResourceAmount(resourceType));
-                a = Mathf.Min(a, fleetByID2.GetResourceCapacity(resourceType) - fleetByID2.GetResourceAmount(resourceType));
+                var amount = (float)Math.Min(order.Amount, fromFleet.GetResourceAmount(resourceType));
+                amount = Mathf.Min(amount, toFleet.GetResourceCapacity(resourceType) - toFleet.GetResourceAmount(resourceType));
                 // Nothing moves when the sender is empty or the receiver is full.
-                if (a > 0f)
+                if (amount > 0f)
                 {
-                    var num = fleetByID2.GetResourceAmount(resourceType) + fleetByID.GetResourceAmount(resourceType);
-                    fleetByID.RemoveResource(a, resourceType);
-                    fleetByID2.AddResources(a, resourceType);
-                    var num2 = fleetByID2.GetResourceAmount(resourceType) + fleetByID.GetResourceAmount(resourceType);
+                    var totalBefore = toFleet.GetResourceAmount(resourceType) + fromFleet.GetResourceAmount(resourceType);
+                    fromFleet.RemoveResource(amount, resourceType);
+                    toFleet.AddResources(amount, resourceType);
+                    var totalAfter = toFleet.GetResourceAmount(resourceType) + fromFleet.GetResourceAmount(resourceType);
                     // Total resource across both fleets should not change; a drift over 10 is
                     // logged.
-                    if (Math.Abs(num - num2) > 10f)
+                    if (Math.Abs(totalBefore - totalAfter) > 10f)
                     {
-                        AdvLogger.LogError(string.Format("The transfer was supposed to transfer {0} but {1} was the total change in the system", a, num - num2), LogOptions.OnlyLogWhenDebugBuild | LogOptions.OnlyOnFirstOccurrence);
+                        AdvLogger.LogError(string.Format("The transfer was supposed to transfer {0} but {1} was the total change in the system", amount, totalBefore - totalAfter), LogOptions.OnlyLogWhenDebugBuild | LogOptions.OnlyOnFirstOccurrence);
                     }
                 }
             }
@@ -202,9 +202,9 @@ namespace SeltaVel.Ftd.Game.Progression.AiInterface
             }
             // Iterates over a copy because deleting a force may change the fleet's force
             // collection.
-            var array = new Force[fleetByID.forces.Count];
-            fleetByID.forces.CopyTo(array, 0);
-            foreach (var force in array)
+            var forcesCopy = new Force[fleetByID.forces.Count];
+            fleetByID.forces.CopyTo(forcesCopy, 0);
+            foreach (var force in forcesCopy)
             {
                 ForceManager.Instance.DeleteForce(force);
             }
