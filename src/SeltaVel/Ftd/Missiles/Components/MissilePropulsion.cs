@@ -159,8 +159,8 @@ namespace SeltaVel.Ftd.Missiles.Components
                     UnityEngine.Color baseColor = parameters.SmokeColor.Us;
                     // Smoke colours with alpha below 0.2 are replaced by white. Damage blends the
                     // colour toward near-black and forces coloured smoke on.
-                    bool flag = baseColor.a >= 0.2f;
-                    if (!flag)
+                    bool colouredSmoke = baseColor.a >= 0.2f;
+                    if (!colouredSmoke)
                     {
                         baseColor = Color.white;
                     }
@@ -168,10 +168,10 @@ namespace SeltaVel.Ftd.Missiles.Components
                     if (damageRatio > 0)
                     {
                         baseColor = Color.Lerp(baseColor, new Color(0.01f, 0.01f, 0.01f, 0.4f), damageRatio);
-                        flag = true;
+                        colouredSmoke = true;
                     }
                     if (P.Active) EffectsProfile.Instance.ParticleEffectSystemUpdate.Start();
-                    _effectSystem?.EmissionUpdate(Time.deltaTime, true, Mathf.Lerp(rampedThrust / MaxThrust, 1, damageRatio), flag, baseColor, 1000);
+                    _effectSystem?.EmissionUpdate(Time.deltaTime, true, Mathf.Lerp(rampedThrust / MaxThrust, 1, damageRatio), colouredSmoke, baseColor, 1000);
                     if (P.Active) EffectsProfile.Instance.ParticleEffectSystemUpdate.Finish();
                 }
 
