@@ -24,17 +24,17 @@ namespace SeltaVel.Ftd.Planets.World.Areas
 			int length = objects.Count;
 			for (int index = 0; index < length; ++index)
 			{
-				T obj = objects[index];
-				if ((object)obj == null)
+				T element = objects[index];
+				if ((object)element == null)
 				{
 					AdvLogger.LogError("The area was null", (LogOptions) 26);
 					objects.RemoveAt(index);
 					--index;
 					--length;
 				}
-				else if (fnGetId(obj) != index)
+				else if (fnGetId(element) != index)
 				{
-					fnSetId(obj, index);
+					fnSetId(element, index);
 					AdvLogger.LogEvent("ID redefined", (LogOptions) 128);
 				}
 			}
