@@ -109,8 +109,8 @@ public class AIMainframe : Block, IGoverningBlock<AiNode>
         IdSet.Name.Us = v.GetNextString();
         // Older saves stop after the name, so the three track weightings are read only when at
         // least three elements remain before the delimiter.
-        var num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Block);
-        if (num >= 3)
+        var elementsLeft = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Block);
+        if (elementsLeft >= 3)
         {
             TrackCollection.BearingWeighting.Us = v.GetNextFloat();
             TrackCollection.RangeWeighting.Us = v.GetNextFloat();
