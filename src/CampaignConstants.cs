@@ -9,12 +9,12 @@ public class CampaignConstants
 	/// </summary>
 	public static float SquareDistanceForForceSupply(IMemberOfSupplyGroup f1, IMemberOfSupplyGroup f2)
 	{
-		float num = Mathf.Pow(Mathf.Max(CampaignConstants.DistanceForForceSupply(f1), CampaignConstants.DistanceForForceSupply(f2)), 2f);
+		float squareDistance = Mathf.Pow(Mathf.Max(CampaignConstants.DistanceForForceSupply(f1), CampaignConstants.DistanceForForceSupply(f2)), 2f);
 		if (f1.FleetId == f2.FleetId)
 		{
-			return num * 3f;
+			return squareDistance * 3f;
 		}
-		return num;
+		return squareDistance;
 	}
 
 	/// <summary>
