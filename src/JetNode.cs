@@ -223,12 +223,12 @@ public class JetNode : GovernedNode<JetController>
 
 	public float GetAuxIntakeBonusEfficiency()
 	{
-		float num = 0f;
+		float bonus = 0f;
 		foreach (JetIntakeExtension intakeExtension in this.AuxIntakes)
 		{
-			num += intakeExtension.ClearanceFraction * CustomJetConstants.IntakeAddonEfficiencyBonus;
+			bonus += intakeExtension.ClearanceFraction * CustomJetConstants.IntakeAddonEfficiencyBonus;
 		}
-		return num;
+		return bonus;
 	}
 
 	public float GetExhaustBonusEfficiency()
