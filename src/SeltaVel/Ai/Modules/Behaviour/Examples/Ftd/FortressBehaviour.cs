@@ -42,11 +42,11 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 				position.y = 0;
 				var center = this.C.CentreOfMass;
 				center.y = 0;
-				float num = (position - center).magnitude;
+				float distance = (position - center).magnitude;
 				
 				// Within 5 m nothing is steered, except for vehicles, which need input every
 				// update; either way the move counts as handled.
-				if (num >= 5f || this.C.NeedsConstantInput)
+				if (distance >= 5f || this.C.NeedsConstantInput)
 				{
 					// The zone centre is the only weighted point, at weight 1, so the adjustment
 					// works from that goal alone.
@@ -56,7 +56,7 @@ namespace SeltaVel.Ai.Modules.Behaviour.Examples.Ftd
 						});
 				
 					// The third argument is true only when the goal is more than 50 m away.
-					p.SetGoal(position, num, num > 50f);
+					p.SetGoal(position, distance, distance > 50f);
 					manoeuvre.GoHere(p);
 				}
 				return true;
