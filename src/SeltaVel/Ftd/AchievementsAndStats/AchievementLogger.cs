@@ -74,10 +74,10 @@ namespace SeltaVel.Ftd.AchievementsAndStats
 				{
 					if (!_unlocked.Contains(name))
 					{
-						bool flag;
-						if (SteamUserStats.GetAchievement(name, out flag))
+						bool achieved;
+						if (SteamUserStats.GetAchievement(name, out achieved))
 						{
-							if (!flag)
+							if (!achieved)
 							{
 								if (SteamUserStats.SetAchievement(name))
 								{
