@@ -23,16 +23,16 @@ namespace SeltaVel.Ftd.Avatar.Movement
 						{
 							AvatarColliderGenerator.ActivateFor(mC, p, 3);
 						}
-						List<SubConstruct> list = new List<SubConstruct>();
-						mC.AllBasicsRestricted.GetSubConstructsBelowUs(list);
-						using (List<SubConstruct>.Enumerator enumerator2 = list.GetEnumerator())
+						List<SubConstruct> subConstructs = new List<SubConstruct>();
+						mC.AllBasicsRestricted.GetSubConstructsBelowUs(subConstructs);
+						using (List<SubConstruct>.Enumerator subConstructEnumerator = subConstructs.GetEnumerator())
 						{
-							while (enumerator2.MoveNext())
+							while (subConstructEnumerator.MoveNext())
 							{
-								SubConstruct s = enumerator2.Current;
-								if (s.AllBasicsRestricted.InBoundsGlobal(p))
+								SubConstruct subConstruct = subConstructEnumerator.Current;
+								if (subConstruct.AllBasicsRestricted.InBoundsGlobal(p))
 								{
-									AvatarColliderGenerator.ActivateFor(s, p, 3);
+									AvatarColliderGenerator.ActivateFor(subConstruct, p, 3);
 								}
 							}
 						}
