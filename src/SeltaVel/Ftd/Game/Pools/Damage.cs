@@ -93,12 +93,12 @@ namespace SeltaVel.Ftd.Game.Pools
 				_meshFilter.mesh = B.ChunkStuff.Mesh.GetMesh();
 				_meshRenderer.enabled = true;
 				Configured.i.Materials.SetMaterialOrDisable(item.MaterialReference.Reference, _meshRenderer);
-				int num = _meshFilter.mesh.vertexCount;
+				int vertexCount = _meshFilter.mesh.vertexCount;
 				Color32 color = B.GetColor(DontDisplayIf.Nothing);
 				// The colour list is grown or shrunk to the vertex count, because SetColors needs
 				// one colour per vertex.
-				CollectionsHelpers.Resize(colorsArray, num, false, default(Color32));
-				for (int i = 0; i < num; i++)
+				CollectionsHelpers.Resize(colorsArray, vertexCount, false, default(Color32));
+				for (int i = 0; i < vertexCount; i++)
 				{
 					colorsArray[i] = color;
 				}
