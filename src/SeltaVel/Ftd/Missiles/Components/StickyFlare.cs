@@ -120,9 +120,9 @@ namespace SeltaVel.Ftd.Missiles.Components
 			_PS1 = new ParticleSystemWrapper(GetComponent<ParticleSystem>());
 			_PS2 = new ParticleSystemWrapper(base.transform.Find("Sparks Particle System").GetComponent<ParticleSystem>());
 			// Emission is shared across live flares: up to two keep full rate, four halve it.
-			float num = 1f / (Mathf.Max(2f, _flareCount) / 2f);
-			_PS1.EmissionRate = 20f * num;
-			_PS2.EmissionRate = 50f * num;
+			float emissionScale = 1f / (Mathf.Max(2f, _flareCount) / 2f);
+			_PS1.EmissionRate = 20f * emissionScale;
+			_PS2.EmissionRate = 50f * emissionScale;
 			UniqueId = Aux.Rnd.Next(0, int.MaxValue);
 			base.Rigidbody = GetComponent<Rigidbody>();
 			Objects.Instance.UniversalTargets.Add(this);
@@ -249,10 +249,10 @@ namespace SeltaVel.Ftd.Missiles.Components
 		{
 			foreach (ContactPoint contact in collision.contacts)
 			{
-				Damageable component = contact.otherCollider.gameObject.GetComponent<Damageable>();
-				if (component != null && component.GetC() != null)
+				Damageable damageable = contact.otherCollider.gameObject.GetComponent<Damageable>();
+				if (damageable != null && damageable.GetC() != null)
 				{
-					((IStickyFlare)this).LatchToThis(component.GetC().AllBasicsRestricted.GetClosestBlockToGlobalPoint(contact.point, allowNull: true), contact.point);
+					((IStickyFlare)this).LatchToThis(damageable.GetC().AllBasicsRestricted.GetClosestBlockToGlobalPoint(contact.point, allowNull: true), contact.point);
 					break;
 				}
 			}
