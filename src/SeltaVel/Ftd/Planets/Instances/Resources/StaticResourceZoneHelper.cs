@@ -89,27 +89,27 @@ namespace SeltaVel.Ftd.Planets.Instances.Resources
 		/// </summary>
 		public static IResourceZone GetClosestResourceZone( Vector3 gp )
 		{
-			IResourceZone resourceZone = null;
-			float num = float.PositiveInfinity;
-			foreach(IResourceZone resourceZone2 in StaticResourceZoneHelper._resourceZones)
+			IResourceZone closestZone = null;
+			float closestSqrDistance = float.PositiveInfinity;
+			foreach(IResourceZone candidateZone in StaticResourceZoneHelper._resourceZones)
 			{
 				// Don't include ponts worth not displaying, or merged zones
-				if(resourceZone2.MapResourceZone.WorthDisplaying())
+				if(candidateZone.MapResourceZone.WorthDisplaying())
 				{
-					if(!resourceZone2.MapResourceZone.ZoneIsMergedOutOfExistance)
+					if(!candidateZone.MapResourceZone.ZoneIsMergedOutOfExistance)
 					{
 						// Squared distances are compared, which avoids a square root and keeps the
 						// same ordering.
-						float sqrMagnitude = (resourceZone2.SafePosition - gp).sqrMagnitude;
-						if(sqrMagnitude < num)
+						float sqrMagnitude = (candidateZone.SafePosition - gp).sqrMagnitude;
+						if(sqrMagnitude < closestSqrDistance)
 						{
-							num = sqrMagnitude;
-							resourceZone = resourceZone2;
+							closestSqrDistance = sqrMagnitude;
+							closestZone = candidateZone;
 						}
 					}
 				}
 			}
-			return resourceZone;
+			return closestZone;
 		}
 
 		/// <summary>
