@@ -33,21 +33,21 @@ public class Screenshot
 	{
 		Path = path;
 		FilenameNoExtension = System.IO.Path.GetFileNameWithoutExtension(path);
-		bool flag = false;
+		bool parsedFromName = false;
 		try
 		{
 			// The file name is parsed first as the time the screenshot was taken. If that fails,
 			// the file creation time is used, and if that also fails, the current time.
 			if (DateTime.TryParseExact(FilenameNoExtension, ScreenshotTaker.ScreenshotDateFormatCode, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out var result))
 			{
-				flag = true;
+				parsedFromName = true;
 				CreationTime = result;
 			}
 		}
 		catch
 		{
 		}
-		if (!flag)
+		if (!parsedFromName)
 		{
 			try
 			{
