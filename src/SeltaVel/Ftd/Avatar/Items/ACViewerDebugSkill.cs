@@ -117,9 +117,9 @@ namespace SeltaVel.Ftd.Avatar.Items
         /// </summary>
         public static float FixedEvaluateEffectiveArmourClassForThisHitIndex(GridCastReturn gridCastReturn, int index)
         {
-            float num = gridCastReturn.SortedHits[index].ArmourClass;
+            float armourClass = gridCastReturn.SortedHits[index].ArmourClass;
             float stackingBonus = gridCastReturn.GetArmorStackingBonusForIndex(index);
-            return num + stackingBonus;
+            return armourClass + stackingBonus;
         }
 
         public void OnGUI()
