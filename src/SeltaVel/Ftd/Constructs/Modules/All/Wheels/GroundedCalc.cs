@@ -24,10 +24,10 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Wheels
       }
       else
       {
-        var num = 0.01f;
+        var smoothing = 0.01f;
         // 1% moving average that is never allowed below the current grounded count. For example,
         // from 4 with 2 grounded it goes to 3.98.
-        this.UsualRunningEstimate = ( 1f - num ) * this.UsualRunningEstimate + num * groundedWheels;
+        this.UsualRunningEstimate = ( 1f - smoothing ) * this.UsualRunningEstimate + smoothing * groundedWheels;
         this.UsualRunningEstimate = Mathf.Max( this.UsualRunningEstimate, groundedWheels );
       }
 
