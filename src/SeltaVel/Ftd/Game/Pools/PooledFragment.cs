@@ -108,20 +108,20 @@ namespace SeltaVel.Ftd.Game.Pools
 			Vector3 gravityForAltitude = StaticPhysics.GetGravityForAltitude(position.y);
 			float fixedDeltaTimeCache = GameTimer.Instance.FixedDeltaTimeCache;
 			this.PState.VelocityVector += gravityForAltitude * fixedDeltaTimeCache;
-			Vector3 vector = this.PState.VelocityVector * fixedDeltaTimeCache;
-			Vector3 vector2 = position + vector;
-			float magnitude = vector.magnitude;
+			Vector3 step = this.PState.VelocityVector * fixedDeltaTimeCache;
+			Vector3 endPosition = position + step;
+			float stepLength = step.magnitude;
 			// A zero-length step would divide by zero when normalising the direction.
-			if (magnitude <= 0f)
+			if (stepLength <= 0f)
 			{
 				this.Deactivate();
 				return;
 			}
-			Vector3 dir = vector / magnitude;
+			Vector3 dir = step / stepLength;
 			// Copied each step because InteractWithMissiles can change while the fragment is in
 			// flight.
 			this.Casting.InteractWithMissilesAndCrams = this.InteractWithMissiles;
-			ProjectileUpdateType projectileUpdateType = this.Casting.CastMe(this.PState, this, vector2, position, dir, magnitude, this.PState.VelocityVector);
+			ProjectileUpdateType projectileUpdateType = this.Casting.CastMe(this.PState, this, endPosition, position, dir, stepLength, this.PState.VelocityVector);
 			if (projectileUpdateType == ProjectileUpdateType.Deactivate)
 			{
 				this.Deactivate();
