@@ -25,9 +25,9 @@ namespace SeltaVel.Ftd.Maps.EngagementOpportunityCalculations
 
 		protected override bool UpdateVisited(MapFill castedStack, int onePlus, int twoPlus)
 		{
-			bool flag = castedStack.Info.VisitedLandCalc[onePlus, twoPlus];
+			bool alreadyVisited = castedStack.Info.VisitedLandCalc[onePlus, twoPlus];
 			bool result;
-			if (!flag)
+			if (!alreadyVisited)
 			{
 				castedStack.Info.VisitedLandCalc[onePlus, twoPlus] = true;
 				result = true;
