@@ -113,7 +113,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			{
 				// The label is a function, so the count of worrying logs and the OpenLog key
 				// binding stay current each time it is drawn.
-				SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton1 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new Func<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu, string>((global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I) => MainMenuBasicsTab._locFile.Format("Buttton_LogFile", "{0} worrying issues have been logged (press {1} to view the log). Click here to email the devs if you've noticed game breaking issues in this play session", new object[]
+				SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> emailLogButton = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(M.m<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new Func<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu, string>((global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I) => MainMenuBasicsTab._locFile.Format("Buttton_LogFile", "{0} worrying issues have been logged (press {1} to view the log). Click here to email the devs if you've noticed game breaking issues in this play session", new object[]
 				{
 					AdvLogger.WorryingLogs,
 					ProfileManager.Instance.GetModule<FtdKeyMap>().DescribeKeyInputSimple(KeyInputsFtd.OpenLog)
@@ -123,9 +123,9 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 				}));
 				// Hidden until at least one worrying log exists, and hidden again once the log has
 				// been emailed.
-				subjectiveButton1.SetConditionalDisplayFunction(() => AdvLogger.WorryingLogs > 0 && !global::SeltaVel.Ui.Examples.LogFileEmailing.EmailLog.LogAlreadySent);
-				subjectiveButton1.WrapText = new bool?(true);
-				subjectiveButton1.Justify = new TextAnchor?(TextAnchor.UpperCenter);
+				emailLogButton.SetConditionalDisplayFunction(() => AdvLogger.WorryingLogs > 0 && !global::SeltaVel.Ui.Examples.LogFileEmailing.EmailLog.LogAlreadySent);
+				emailLogButton.WrapText = new bool?(true);
+				emailLogButton.Justify = new TextAnchor?(TextAnchor.UpperCenter);
 			}
 			this.Button<SubjectiveButtonWithSeparateIcon<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(MainMenuBasicsTab._locFile.Get("Button_Launcher", "Return to launcher", true), MainMenuBasicsTab._locFile.Get("Button_Launcher_Tip", "Return to the launcher again to see news, view social links, read about bugs, view popular workshop items or (when available) change language", true), R_Icons.MenuLauncher.Get(), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
