@@ -79,8 +79,8 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificManage
             var subjectiveButton = screenSegmentStandardHorizontal.AddInterpretter(new SubjectiveButton<ManagePlanetSubject>(_focus,
                 M.m(delegate(ManagePlanetSubject I)
                 {
-                    bool flag;
-                    return I.Upload.GetStateInfo(false, out flag);
+                    bool uploadAllowed;
+                    return I.Upload.GetStateInfo(false, out uploadAllowed);
                 }), M.m(new ToolTip(_locFile.Get("Button_Upload_Tip", "The upload button", true))), null,
                 delegate(ManagePlanetSubject I) { I.DoUpload(); }, new string[0]));
             // Fades the upload button whenever the state is false, which are the same cases where
