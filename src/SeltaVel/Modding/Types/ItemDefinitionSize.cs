@@ -254,12 +254,12 @@ namespace SeltaVel.Modding.Types
         /// </summary>
         public AABB GetAABB(Vector3 pos, Quaternion rot)
         {
-            var vector = pos - (Vector3)(rot * this.SizeNeg);
-            var vector2 = pos + (Vector3)(rot * this.SizePos);
+            var negativeCorner = pos - (Vector3)(rot * this.SizeNeg);
+            var positiveCorner = pos + (Vector3)(rot * this.SizePos);
             return AABB.BuildFromVector3List(new List<Vector3>
             {
-                vector,
-                vector2
+                negativeCorner,
+                positiveCorner
             });
         }
 
