@@ -76,8 +76,8 @@ public class AITargetPrioritisationCard : AICard
         // The weights are stored after the dash delimiter. Fewer than eight elements there leaves
         // the current weights unchanged rather than partly overwriting them.
         v.FindDelimiterAndSpoolToIt(DelimiterType.Dash, false);
-        int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Dash, false);
-        if (num >= 8)
+        int elementsLeft = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Dash, false);
+        if (elementsLeft >= 8)
         {
             this.Data.ValuePerBlock.Us = v.GetNextFloat();
             this.Data.ValuePerWeapon.Us = v.GetNextFloat();
