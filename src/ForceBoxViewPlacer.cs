@@ -41,7 +41,7 @@ public class ForceBoxViewPlacer
             var position = CameraManager.GetSingleton().Position;
             // Compared against squared distance, so this is a 5000 m radius (5000² = 25,000,000),
             // which avoids a square root per force.
-            var num = 25000000;
+            var maxSqrDistance = 25000000;
             foreach (var force in ForceManager.Instance.forces)
             {
                 if (!force.IsInPlay)
@@ -53,7 +53,7 @@ public class ForceBoxViewPlacer
                     {
                         // Enemy forces are boxed only when visible; our own team's forces are
                         // boxed regardless.
-                        if ((force.GetGamePositionOfForce() - position).sqrMagnitude < num && (force.Visible || force.FactionId == GAME_STATE.MyTeam))
+                        if ((force.GetGamePositionOfForce() - position).sqrMagnitude < maxSqrDistance && (force.Visible || force.FactionId == GAME_STATE.MyTeam))
                         {
                             var textCube = _cubes[k++];
                             textCube.Active = true;
