@@ -263,25 +263,25 @@ public class RepairBug : Damageable, IRepairEntity
 	{
 		// Adds a small wandering offset (speed 0.02, scale 0.5) so a hovering bug does not sit
 		// perfectly still.
-		Vector3 vector = _localPositionToMaintain + _positions.GetOffset();
-		Vector3 val = vector - myTransform.localPosition;
-		if (val != Vector3.zero)
+		Vector3 targetPosition = _localPositionToMaintain + _positions.GetOffset();
+		Vector3 toTarget = targetPosition - myTransform.localPosition;
+		if (toTarget != Vector3.zero)
 		{
-			myTransform.localRotation = Quaternion.Slerp(myTransform.localRotation, Quaternion.LookRotation(val, Vector3.up), Time.deltaTime * 2f);
+			myTransform.localRotation = Quaternion.Slerp(myTransform.localRotation, Quaternion.LookRotation(toTarget, Vector3.up), Time.deltaTime * 2f);
 		}
-		myTransform.localPosition = vector;
+		myTransform.localPosition = targetPosition;
 	}
 
 	public void FollowPath()
 	{
 		if (NodeManager.HasNext)
 		{
-			Vector3 val = (Vector3)NodeManager.Next.LocalPosition;
-			float num = (val - _localPositionToMaintain).sqrMagnitude;
-			_localPositionToMaintain += MoveAToB.MoveAToBAtSpeed(_localPositionToMaintain, val, 2f);
+			Vector3 nextNodePosition = (Vector3)NodeManager.Next.LocalPosition;
+			float sqrDistance = (nextNodePosition - _localPositionToMaintain).sqrMagnitude;
+			_localPositionToMaintain += MoveAToB.MoveAToBAtSpeed(_localPositionToMaintain, nextNodePosition, 2f);
 			// The squared-distance threshold is looser (3 rather than 1) on the last two nodes, so
 			// the bug pops the final nodes without reaching their exact centre.
-			if (num < (float)((NodeManager.NodeCount <= 2) ? 3 : 1))
+			if (sqrDistance < (float)((NodeManager.NodeCount <= 2) ? 3 : 1))
 			{
 				NodeManager.RemoveLastNode();
 			}
