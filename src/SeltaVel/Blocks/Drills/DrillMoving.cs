@@ -40,8 +40,8 @@ namespace SeltaVel.Blocks.Drills
 		protected override void AppendToolTip(ProTip tip)
 		{
 			base.AppendToolTip(tip);
-			bool flag = !this.LinkedUp;
-			if (flag)
+			bool notLinkedUp = !this.LinkedUp;
+			if (notLinkedUp)
 			{
 				tip.SetSpecial(UniqueTipType.Extra, new ProTipSegment_TextAdjustable(500, DrillMoving._locFile.Get("Tip_NotConnected", "<!Not connected.!> Connect directly to drill, drill extension or drill bit", true)));
 			}
