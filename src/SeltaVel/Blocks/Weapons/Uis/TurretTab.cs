@@ -35,12 +35,12 @@ namespace SeltaVel.Blocks.Weapons.Uis
         var ilocFile = _locFile;
         var id = "Tab_TurretSettings";
         var defaultValue = "Turret Settings for turret #{0} ";
-        var objArray = new object[1];
+        var formatArgs = new object[1];
         var subConstructIndex = ((SubConstruct) _focus.SubConstruct).PersistentSubConstructIndex;
-        objArray[0] = subConstructIndex;
-        var obj = ilocFile.Format(id, defaultValue, objArray);
+        formatArgs[0] = subConstructIndex;
+        var title = ilocFile.Format(id, defaultValue, formatArgs);
         var toolTip = new ToolTip(_locFile.Get("Tab_TurretSettings_Tip", "Settings specific to the turret cannon are here", true), 200f);
-        return new Content(obj, toolTip, "turret");
+        return new Content(title, toolTip, "turret");
       }
     }
 
