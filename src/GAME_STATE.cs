@@ -65,15 +65,15 @@ public static class GAME_STATE
 		{
 			var dirInfo = new DirectoryInfo(SeltaVel.Core.Constants.Get.ProfilePaths.GamestateDir().ToString());
 			var files = dirInfo.GetFiles();
-			foreach (var info in files)
+			foreach (var file in files)
 			{
-				info.Delete();
+				file.Delete();
 			}
 
 			var directories = dirInfo.GetDirectories();
-			foreach (var info2 in directories)
+			foreach (var directory in directories)
 			{
-				info2.Delete(true);
+				directory.Delete(true);
 			}
 
 			AdvLogger.LogInfo("Deleted game-state folder contents for new game start");
