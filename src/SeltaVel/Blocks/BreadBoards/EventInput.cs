@@ -130,9 +130,9 @@ namespace SeltaVel.Blocks.BreadBoards
             if (_eventNamesAndClasses.Count == 0)
             {
                 PropertyInfo[] properties = _construct.Events.GetType().GetProperties();
-                List<DropDownMenuAltItem<string>> list = new List<DropDownMenuAltItem<string>>();
+                List<DropDownMenuAltItem<string>> dropDownItems = new List<DropDownMenuAltItem<string>>();
                 // "None" is never added to the map, so choosing it makes Run output 0.
-                list.Add(new DropDownMenuAltItem<string>()
+                dropDownItems.Add(new DropDownMenuAltItem<string>()
                     {
                         ObjectForAction = "None", Name = EventInput._locFile.Get("DropDown_NoEvent", "[No event]"), ToolTip = EventInput._locFile.Get("DropDown_NoEvent_Tip", "Disconnect this input for now")
                     });
@@ -145,7 +145,7 @@ namespace SeltaVel.Blocks.BreadBoards
                     {
                         VehicleEvent vehicleEvent = (VehicleEvent)propertyInfo.GetValue((object)_construct.Events);
                         _eventNamesAndClasses.Add(propertyInfo.Name, (IVehicleEvent)vehicleEvent);
-                        list.Add(new DropDownMenuAltItem<string>()
+                        dropDownItems.Add(new DropDownMenuAltItem<string>()
                             {
                                 ToolTip = vehicleEvent.Description, Name = "[event] " + vehicleEvent.Name, ObjectForAction = propertyInfo.Name
                             });
@@ -154,14 +154,14 @@ namespace SeltaVel.Blocks.BreadBoards
                     {
                         VehicleInfo vehicleInfo = (VehicleInfo)propertyInfo.GetValue((object)_construct.Events);
                         _eventNamesAndClasses.Add(propertyInfo.Name, (IVehicleEvent)vehicleInfo);
-                        list.Add(new DropDownMenuAltItem<string>()
+                        dropDownItems.Add(new DropDownMenuAltItem<string>()
                             {
                                 ToolTip = vehicleInfo.Description, Name = "[constant] " + vehicleInfo.Name, ObjectForAction = propertyInfo.Name
                             });
                     }
                 }
 
-                _eventDropDownList.SetItems(list.ToArray());
+                _eventDropDownList.SetItems(dropDownItems.ToArray());
             }
         }
 
