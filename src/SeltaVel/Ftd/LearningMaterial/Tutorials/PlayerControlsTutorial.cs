@@ -332,17 +332,17 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 			{
 				sDuster.OnStart = delegate
 				{
-					var duster = SpawnFromBuiltInFolder("Guides/Duster Tutorial",
+					var firstDuster = SpawnFromBuiltInFolder("Guides/Duster Tutorial",
 						new Vector3(800.0f, 100.0f, 100.0f),
 						Quaternion.Euler(0.0f, -90f, 0.0f),
 						FactionSpecifications.i.GetFactionByIndex(1).Id, false);
-					_dusterWrap1.Construct = duster;
+					_dusterWrap1.Construct = firstDuster;
 				
-					var duster2 = SpawnFromBuiltInFolder("Guides/Duster Tutorial",
+					var secondDuster = SpawnFromBuiltInFolder("Guides/Duster Tutorial",
 						new Vector3(800.0f, 100.0f, -100.0f),
 						Quaternion.Euler(0.0f, -90f, 0.0f),
 						FactionSpecifications.i.GetFactionByIndex(1).Id, false);
-					_dusterWrap2.Construct = duster2;
+					_dusterWrap2.Construct = secondDuster;
 				};
 			}
 
