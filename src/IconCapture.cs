@@ -214,8 +214,8 @@ public class IconCapture : MonoBehaviour
     {
         
         
-        var tex2D =ScreenCapture.CaptureScreenshotAsTexture();
-        var pixels = tex2D.GetPixels(0, 0, tex2D.width, tex2D.height);
+        var screenshot =ScreenCapture.CaptureScreenshotAsTexture();
+        var pixels = screenshot.GetPixels(0, 0, screenshot.width, screenshot.height);
         
 
         for (int i = 0; i < pixels.Length; i++)
@@ -229,44 +229,44 @@ public class IconCapture : MonoBehaviour
             }
         }
 
-        tex2D.SetPixels(pixels);
+        screenshot.SetPixels(pixels);
 
         var empty = new Color(0, 0, 0, 0);
 
         // Clears a 3-pixel border on every edge so edge artefacts don't appear in the icon.
-        for (int i = 0; i < tex2D.height; i++)
+        for (int i = 0; i < screenshot.height; i++)
         {
-            tex2D.SetPixel(tex2D.width-1, i, empty);
-            tex2D.SetPixel(tex2D.width-2, i, empty);
-            tex2D.SetPixel(tex2D.width-3, i, empty);
-            tex2D.SetPixel(0, i, empty);
-            tex2D.SetPixel(1, i, empty);
-            tex2D.SetPixel(2, i, empty);
+            screenshot.SetPixel(screenshot.width-1, i, empty);
+            screenshot.SetPixel(screenshot.width-2, i, empty);
+            screenshot.SetPixel(screenshot.width-3, i, empty);
+            screenshot.SetPixel(0, i, empty);
+            screenshot.SetPixel(1, i, empty);
+            screenshot.SetPixel(2, i, empty);
 
         }
         
-        for (int i = 0; i < tex2D.width; i++)
+        for (int i = 0; i < screenshot.width; i++)
         {
-            tex2D.SetPixel(i, tex2D.height-1,  empty);
-            tex2D.SetPixel(i, tex2D.height-2,  empty);
-            tex2D.SetPixel(i, tex2D.height-3,  empty);
-            tex2D.SetPixel(i, 0,  empty);
-            tex2D.SetPixel(i, 1,  empty);
-            tex2D.SetPixel(i, 2,  empty);
+            screenshot.SetPixel(i, screenshot.height-1,  empty);
+            screenshot.SetPixel(i, screenshot.height-2,  empty);
+            screenshot.SetPixel(i, screenshot.height-3,  empty);
+            screenshot.SetPixel(i, 0,  empty);
+            screenshot.SetPixel(i, 1,  empty);
+            screenshot.SetPixel(i, 2,  empty);
         }
 
-        tex2D.Apply();
+        screenshot.Apply();
         
         if (Converter.TryGetValue(_objectGuid, out Guid IndexReplacement))
         {
-            File.WriteAllBytes("C://FTDICONS// " +IndexReplacement + ".png", tex2D.EncodeToPNG());
+            File.WriteAllBytes("C://FTDICONS// " +IndexReplacement + ".png", screenshot.EncodeToPNG());
         }
         else
         {
-            File.WriteAllBytes("C://FTDICONS// " +_objectGuid + ".png", tex2D.EncodeToPNG());
+            File.WriteAllBytes("C://FTDICONS// " +_objectGuid + ".png", screenshot.EncodeToPNG());
         }
 
-        Destroy(tex2D);
+        Destroy(screenshot);
 
         
     }
