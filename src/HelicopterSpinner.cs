@@ -369,20 +369,20 @@ public class HelicopterSpinner : Spinners, IGoverningBlock<HeliSpinnerNode>, IGo
         // Values shown are per unit of spin; the maximum assumes a spin of 30 scaled by (1 + motor
         // factor).
         float thrustPerSpin = toUse * HelicopterBladeAlwaysRelative.lift * MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier;
-        float value = Math.Abs(_velocity) * this.P.MotorBuff * thrustPerSpin;
+        float currentThrust = Math.Abs(_velocity) * this.P.MotorBuff * thrustPerSpin;
         float maxThrust = 30f * (1f + this.P.MotorFactor.Us) * thrustPerSpin;
         float maxPower = Mathf.Abs(this.P.MotorFactor.Us * AssemblyMass * 30f);
         // Displayed power is capped at the 30-speed maximum, so the bar never exceeds full.
         float powerShown = Mathf.Min(PowerUse.PowerUsed, maxPower);
-        tip.Add(Position.BodyTopOrNowhere, new ProTipSegment_BarWithTextOnIt(width, _locFile.Format("Tip_Force", "Thrust output: {0}/{1}", Rounding.R0(value), Rounding.R0(maxThrust)), Mathf.Clamp01(value / maxThrust), true));
+        tip.Add(Position.BodyTopOrNowhere, new ProTipSegment_BarWithTextOnIt(width, _locFile.Format("Tip_Force", "Thrust output: {0}/{1}", Rounding.R0(currentThrust), Rounding.R0(maxThrust)), Mathf.Clamp01(currentThrust / maxThrust), true));
         tip.Add(Position.BodyTopOrNowhere, new ProTipSegment_BarWithTextOnIt(width, _locFile.Format("Tip_PowerUsed", "Power used: {0}/{1}", Rounding.R0(powerShown), Rounding.R0(maxPower)), Mathf.Clamp01(powerShown / maxPower), true));
         if (_velocity != 0f)
         {
             string text = ((_velocity >= 0f) ? _locFile.Get("Tip_Direction_Forward", "Forward", true) : _locFile.Get("Tip_Direction_Reverse", "Reverse", true));
             // Forward and reverse are wrapped in different tip markups so they display
             // differently.
-            string value2 = ((_velocity >= 0f) ? ("<*" + text + "*>") : ("<!" + text + "!>"));
-            tip.Add(Position.BodyTopOrNowhere, new ProTipSegment_TextWithValue(width, _locFile.Format("Tip_Direction", "Thrust direction:"), value2, false, 0.35f));
+            string markedDirection = ((_velocity >= 0f) ? ("<*" + text + "*>") : ("<!" + text + "!>"));
+            tip.Add(Position.BodyTopOrNowhere, new ProTipSegment_TextWithValue(width, _locFile.Format("Tip_Direction", "Thrust direction:"), markedDirection, false, 0.35f));
         }
     }
 }
