@@ -129,10 +129,10 @@ namespace SeltaVel.Ftd.Game.Pools
 			float shellTrailTime = SharedWeaponConstants.GetShellTrailTime(magnitude);
 			// The trail is at least 0.15 wide; for example a 0.2 diameter gives 0.4 before any
 			// tracer width scale.
-			float a = Mathf.Max(0.15f, shellModel.Diameter * 2f);
+			float trailWidth = Mathf.Max(0.15f, shellModel.Diameter * 2f);
 			if (shellModuleParams != null)
 			{
-				a *= shellModuleParams.TracerWidth;
+				trailWidth *= shellModuleParams.TracerWidth;
 				shellTrailTime *= AdvCannonConstants.TracerTrailLengthMultiplier;
 				TrailWrapper.SetMaterial(StaticInstantiables.TracerAdd.Get());
 				TrailWrapper.Color = shellModuleParams.VisibleFlareRealColor;
@@ -142,7 +142,7 @@ namespace SeltaVel.Ftd.Game.Pools
 				TrailWrapper.WipeMaterial();
 				TrailWrapper.Color = SharedWeaponConstants.ShellTrailColor;
 			}
-			TrailWrapper.StartWidth = a;
+			TrailWrapper.StartWidth = trailWidth;
 			TrailWrapper.Time = shellTrailTime;
 			TrailWrapper.ClearLine();
 			gameObject.GetComponent<MeshFilter>().mesh = shellModel.PartsAndMesh.Mesh.ShellMesh;
