@@ -54,8 +54,7 @@ public class LaserMultipurpose : Block, IGoverningBlock<LaserNode>, IHasLaser, I
 			pumpingVolume += laserCoupler.beamInfo.Sum(beam => beam.CubicMetresOfPumping);
 		}
 
-		var energyPerSec = pumpingVolume * LaserConstants.EnergyPumpRatePerCubicMeter;
-		return energyPerSec;
+		return pumpingVolume * LaserConstants.EnergyPumpRatePerCubicMeter;
 	}
 
 	public float GetAmmoPerSec()
@@ -80,8 +79,7 @@ public class LaserMultipurpose : Block, IGoverningBlock<LaserNode>, IHasLaser, I
 			pumpingVolume += laserCoupler.beamInfo.Sum(beam => beam.CubicMetresOfPumping);
 		}
 
-		var powerUsed = pumpingVolume * LaserConstants.EnergyPumpRatePerCubicMeter * LaserConstants.PowerPerCavityEnergy;
-		return powerUsed;
+		return pumpingVolume * LaserConstants.EnergyPumpRatePerCubicMeter * LaserConstants.PowerPerCavityEnergy;
 	}
 
 	/// <summary>
