@@ -2680,8 +2680,7 @@ using SeltaVel.Common.CarriedObjects;
                 signature += radarBuoyHolder.WirelessSignature();
             }
             signature += this.PassiveSignatureRestricted.GetWirelessSignature() * DetectionConstants.WirelessSignaturePerSharingDistance;
-            float result = signature;
-            return result;
+            return signature;
         }
 
         public float AssessActiveRadarRange(Vector3 pointingVector)
