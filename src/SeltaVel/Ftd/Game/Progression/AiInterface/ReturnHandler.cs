@@ -118,8 +118,7 @@ namespace SeltaVel.Ftd.Game.Progression.AiInterface
         /// </summary>
         public static enumResourceType ConvertResourceType(ResourceManagement.ResourceType resourceType)
         {
-            var resourceType2 = resourceType;
-            if (resourceType2 == ResourceManagement.ResourceType.Material)
+            if (resourceType == ResourceManagement.ResourceType.Material)
             {
                 return enumResourceType.material;
             }
