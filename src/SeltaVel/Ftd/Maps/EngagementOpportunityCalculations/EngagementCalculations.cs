@@ -123,8 +123,7 @@ namespace SeltaVel.Ftd.Maps.EngagementOpportunityCalculations
 		/// </summary>
 		public int Jump()
 		{
-			int result = MapConstants.HeightMapResolutionPerTerrain * this._layout.TerrainsPerBoard;
-			return result;
+			return MapConstants.HeightMapResolutionPerTerrain * this._layout.TerrainsPerBoard;
 		}
 
 		/// <summary>
