@@ -515,12 +515,12 @@ public class ForceManager
 		Ray ray = CameraManager.GetSingleton().foregroundCamera.ScreenPointToRay(screenPos);
 		Force force = null;
 		RayCuboidIntersection cuboidIntersection = new RayCuboidIntersection();
-		foreach (Force force1 in ForceManager.Instance.forces)
+		foreach (Force candidateForce in ForceManager.Instance.forces)
 		{
-			if (fnSelector(force1) && cuboidIntersection.CheckIntersection(new Vector3((float)force1.minx, (float)force1.miny, (float)force1.minz), new Vector3((float)force1.maxx, (float)force1.maxy, (float)force1.maxz), force1.GetGamePositionOfForce(), force1.GetGameRotationOfForce(), ray.origin, ray.direction, minimumRange, false) && cuboidIntersection.Range < minimumRange)
+			if (fnSelector(candidateForce) && cuboidIntersection.CheckIntersection(new Vector3((float)candidateForce.minx, (float)candidateForce.miny, (float)candidateForce.minz), new Vector3((float)candidateForce.maxx, (float)candidateForce.maxy, (float)candidateForce.maxz), candidateForce.GetGamePositionOfForce(), candidateForce.GetGameRotationOfForce(), ray.origin, ray.direction, minimumRange, false) && cuboidIntersection.Range < minimumRange)
 			{
 				minimumRange = cuboidIntersection.Range;
-				force = force1;
+				force = candidateForce;
 			}
 		}
 		return force;
