@@ -27,14 +27,14 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificManage
         public override void Build()
         {
             CreateHeader(_locFile.Get("Header_Explanation", "Explanation", true));
-            var screenSegmentStandard = CreateStandardSegment();
-            screenSegmentStandard.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_MoreInformationOnThis", "You now have the opportunity to edit your planet. You can select a planet file to upload (to replace the existing one). This will also reupload any blueprints the planet uses (see the New upload UI for more information on this). You can also use this tab to simply change the title, description or tags.", true)));
+            var explanationSegment = CreateStandardSegment();
+            explanationSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_MoreInformationOnThis", "You now have the opportunity to edit your planet. You can select a planet file to upload (to replace the existing one). This will also reupload any blueprints the planet uses (see the New upload UI for more information on this). You can also use this tab to simply change the title, description or tags.", true)));
             CreateHeader(_locFile.Get("Header_FileInfo", "File info", true));
-            var screenSegmentStandard2 = CreateStandardSegment();
-            screenSegmentStandard2.AddInterpretter(SubjectiveButton<ManagePlanetSubject>.Quick(_focus,
+            var fileInfoSegment = CreateStandardSegment();
+            fileInfoSegment.AddInterpretter(SubjectiveButton<ManagePlanetSubject>.Quick(_focus,
                 _locFile.Get("Button_ChooseAPlanet", "Choose a planet to upload as a replacement", true), new ToolTip(_locFile.Get("Button_ChooseAPlanet_Tip", "Replace the content of your workshop planet", true)),
                 delegate(ManagePlanetSubject I) { I.BrowseForReplacement(); }));
-            screenSegmentStandard2.AddInterpretter(SubjectiveDisplay<ManagePlanetSubject>.Quick(_focus, M.m(delegate(ManagePlanetSubject I)
+            fileInfoSegment.AddInterpretter(SubjectiveDisplay<ManagePlanetSubject>.Quick(_focus, M.m(delegate(ManagePlanetSubject I)
                 {
                     var stringBuilder = new StringBuilder();
                     // With no replacement folder set, only the warning below is shown.
@@ -60,10 +60,10 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificManage
                     return stringBuilder.ToString();
                 })));
             CreateHeader(_locFile.Get("Header_WorkshopSettings", "Workshop settings", true));
-            var screenSegmentStandard3 = CreateStandardSegment();
-            TagsPickerUi.TitleAndDescription(screenSegmentStandard3, _focus, _focus.Upload);
+            var workshopSettingsSegment = CreateStandardSegment();
+            TagsPickerUi.TitleAndDescription(workshopSettingsSegment, _focus, _focus.Upload);
             TagsPickerUi.PickTags(this, _focus, WorkshopTags.AvailablePlanetTags, _focus.Upload.Tags);
-            var textInput = screenSegmentStandard3.AddInterpretter(TextInput<ManagePlanetSubject>.Quick(_focus,
+            var textInput = workshopSettingsSegment.AddInterpretter(TextInput<ManagePlanetSubject>.Quick(_focus,
                 M.m(delegate(ManagePlanetSubject I) { return I.Upload.ChangeNotes; }),
                 _locFile.Get("Input_DescriptionOfThisChange", "Description of this change:", true), null, delegate(ManagePlanetSubject I, string s)
                 {
