@@ -475,9 +475,9 @@ namespace SeltaVel.Modding.Types
 				linker.AddReferenceToComponent(reference.ObjectReference);
 			}
 
-			foreach (SoundClipReference reference2 in Sounds.Sounds)
+			foreach (SoundClipReference soundReference in Sounds.Sounds)
 			{
-				linker.AddReferenceToComponent(reference2.SoundReference);
+				linker.AddReferenceToComponent(soundReference.SoundReference);
 			}
 		}
 		public Type GetBlockClassType()
@@ -789,10 +789,10 @@ namespace SeltaVel.Modding.Types
 			}
 			else if (plane == MirrorPlane.forwardright && MirrorVerticalFlipReplacementReference.IsValidReference)
 			{
-				ItemDefinition value2 = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(MirrorVerticalFlipReplacementReference.Reference.RuntimeId, out bool found2);
-				if (found2)
+				ItemDefinition verticalReplacement = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(MirrorVerticalFlipReplacementReference.Reference.RuntimeId, out bool verticalFound);
+				if (verticalFound)
 				{
-					result = value2;
+					result = verticalReplacement;
 				}
 			}
 			return result;
