@@ -507,7 +507,7 @@ namespace SeltaVel.Ftd.Modes.Designer
 
             bool found;
             var intelTexture = ScreenshotTaker.Instance.GetFactionIntel(FD.Id, out found);
-            // When the flag is set, the picture gets the full column width. Otherwise it is
+            // When found is set, the picture gets the full column width. Otherwise it is
             // limited to half, e.g. 240 of 480 pixels.
             if (found)
             {
