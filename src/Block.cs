@@ -246,24 +246,24 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		}
 		// The health fraction darkens the paint colour. At 0.5 health r, g and b are halved and
 		// alpha rises by 0.5, capped at 0.99.
-		float num = currentHealth / item.Health;
+		float healthFraction = currentHealth / item.Health;
 		Color color = MainConstruct.ColorsRestricted.GetColor(this.color);
 		// The flag is decoded from the red channel before damage scales it, so darkening cannot
 		// change it.
-		int num2 = global::SeltaVel.Core.Help.Colors.DecodeFlag(color.r);
-		if (num < 1f)
+		int material = global::SeltaVel.Core.Help.Colors.DecodeFlag(color.r);
+		if (healthFraction < 1f)
 		{
-			color.r *= num;
-			color.g *= num;
-			color.b *= num;
+			color.r *= healthFraction;
+			color.g *= healthFraction;
+			color.b *= healthFraction;
 			// The alpha boost stops growing below 20% health. At 0.1 health alpha still rises by
 			// only 0.8.
-			float a = Mathf.Max(num, 0.2f);
+			float a = Mathf.Max(healthFraction, 0.2f);
 			color.a += 1f - a;
 			color.a = Mathf.Min(color.a, 0.99f);
 		}
-		float num3 = SeltaVel.Core.Help.Interp.TwoPointsClamped(1f, 0.6f, 0f, 1f, num);
-		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(color, num3, FlagAsInt, num2, MainConstruct.ColorsRestricted.GetCamoFlagFor(this.color));
+		float lightFactor = SeltaVel.Core.Help.Interp.TwoPointsClamped(1f, 0.6f, 0f, 1f, healthFraction);
+		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(color, lightFactor, FlagAsInt, material, MainConstruct.ColorsRestricted.GetCamoFlagFor(this.color));
 	}
 
 	public UnityEngine.Color GetColorWithoutHighlights(DontDisplayIf dontDisplayIf)
@@ -272,23 +272,23 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		{
 			return UnityEngine.Color.black;
 		}
-		float num = currentHealth / item.Health;
+		float healthFraction = currentHealth / item.Health;
 		// Unlike GetColor, this has no null check on MainConstruct or its palette, so it must only
 		// be called on a block attached to a construct.
 		Color color = MainConstruct.ColorsRestricted.GetColor(this.color);
-		int num2 = global::SeltaVel.Core.Help.Colors.DecodeFlag(color.r);
-		if (num < 1f)
+		int material = global::SeltaVel.Core.Help.Colors.DecodeFlag(color.r);
+		if (healthFraction < 1f)
 		{
-			color.r *= num;
-			color.g *= num;
-			color.b *= num;
-			num = Mathf.Max(num, 0.2f);
-			color.a += 1f - num;
+			color.r *= healthFraction;
+			color.g *= healthFraction;
+			color.b *= healthFraction;
+			healthFraction = Mathf.Max(healthFraction, 0.2f);
+			color.a += 1f - healthFraction;
 			color.a = Mathf.Min(color.a, 0.99f);
 		}
 		// Highlights are left out by passing a zero highlight amount and zero flags to the
 		// clean-up.
-		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(color, 0f, 0, num2, 1);
+		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(color, 0f, 0, material, 1);
 	}
 
 	public UnityEngine.Color GetColorBasedOnWeight(DontDisplayIf dontDisplayIf)
@@ -298,8 +298,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 			return UnityEngine.Color.black;
 		}
 		// Weight is shown per occupied cell, so large blocks compare fairly with single cells.
-		float num = item.Weight / (float)item.SizeInfo.ArrayPositionsUsed;
-		UnityEngine.Color ref1 = new UnityEngine.Color(JetColormap.red(num), JetColormap.green(num), JetColormap.blue(num), 0.99f);
+		float weightPerCell = item.Weight / (float)item.SizeInfo.ArrayPositionsUsed;
+		UnityEngine.Color ref1 = new UnityEngine.Color(JetColormap.red(weightPerCell), JetColormap.green(weightPerCell), JetColormap.blue(weightPerCell), 0.99f);
 		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(ref1, 0f, 0, 3, 1);
 	}
 
@@ -311,8 +311,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		}
 		// Resource cost per cell is divided by 200 before the colormap. For example, 400 points
 		// over 2 cells gives 1.
-		float num = item.Cost.ConvertToResourcePointCost() / (float)item.SizeInfo.ArrayPositionsUsed / 200f;
-		UnityEngine.Color ref1 = new UnityEngine.Color(JetColormap.red(num), JetColormap.green(num), JetColormap.blue(num), 0.99f);
+		float costPerCell = item.Cost.ConvertToResourcePointCost() / (float)item.SizeInfo.ArrayPositionsUsed / 200f;
+		UnityEngine.Color ref1 = new UnityEngine.Color(JetColormap.red(costPerCell), JetColormap.green(costPerCell), JetColormap.blue(costPerCell), 0.99f);
 		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(ref1, 0f, 0, 3, 1);
 	}
 
@@ -513,24 +513,24 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 
 	public Vector3 CalculateLocalPosition()
 	{
-		Vector3 vector = LocalPosition;
+		Vector3 position = LocalPosition;
 		if (item.SizeInfo.ArrayPositionsUsed > 1)
 		{
-			vector += LocalRotation * item.SizeInfo.LocalCenter;
+			position += LocalRotation * item.SizeInfo.LocalCenter;
 		}
-		return vector;
+		return position;
 	}
 
 	public BlockChunkStuff ChunkStuff { get; private set; }
 
 	public void SetFlag(ShaderFlagCollection flag, bool isBuildMode)
 	{
-		int num = ShaderFlagHelper.Convert(flag, isBuildMode);
+		int convertedFlag = ShaderFlagHelper.Convert(flag, isBuildMode);
 		// Nothing changes when the converted integer is the same. In that case Flag also keeps its
 		// old value even if the collection passed in differs.
-		if (FlagAsInt != num)
+		if (FlagAsInt != convertedFlag)
 		{
-			FlagAsInt = num;
+			FlagAsInt = convertedFlag;
 			Flag = flag;
 			ChunkStuff?.RequestChunkColorOrVisibilityChange();
 		}
@@ -540,14 +540,14 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 
 	public void RemoveFlag(ShaderFlagCollection flag, bool isBuildMode)
 	{
-		ShaderFlagCollection flag2 = Flag & ~flag;
-		SetFlag(flag2, isBuildMode);
+		ShaderFlagCollection newFlags = Flag & ~flag;
+		SetFlag(newFlags, isBuildMode);
 	}
 
 	public void AddFlag(ShaderFlagCollection flag, bool isBuildMode)
 	{
-		ShaderFlagCollection flag2 = Flag | flag;
-		SetFlag(flag2, isBuildMode);
+		ShaderFlagCollection newFlags = Flag | flag;
+		SetFlag(newFlags, isBuildMode);
 	}
 
 	public virtual void UnSelected()
@@ -564,10 +564,10 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		AppendLegacyIRToToolTip(proTip);
 		if (settings.IsBuildMode)
 		{
-			float num = GetArmourClass();
+			float armourClass = GetArmourClass();
 			// The build-mode note only appears when something differs from defaults: paint, name,
 			// boosted armour or the pre-v3.1.0 faces exemption.
-			if (color != 0 || !IdSet.Name.RetainsDefaultValue() || num != item.ArmourClass || ((Var<bool>)IdSet.IgnoreFacesRestriction).Us)
+			if (color != 0 || !IdSet.Name.RetainsDefaultValue() || armourClass != item.ArmourClass || ((Var<bool>)IdSet.IgnoreFacesRestriction).Us)
 			{
 				string str = "";
 				if (color != 0)
@@ -580,7 +580,7 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 				}
 				if (GetArmourClass() != item.ArmourClass)
 				{
-					str += _locFile.Format("Tip_ArmourClassBoosted", "Armour class boosted from {0} to {1} ", item.ArmourClass, Rounding.R1(num));
+					str += _locFile.Format("Tip_ArmourClassBoosted", "Armour class boosted from {0} to {1} ", item.ArmourClass, Rounding.R1(armourClass));
 				}
 				if (((Var<bool>)IdSet.IgnoreFacesRestriction).Us)
 				{
@@ -948,8 +948,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		{
 			return;
 		}
-		Vector3 vector = dragPos;
-		Vector3 vector2 = dragNeg;
+		Vector3 oldDragPos = dragPos;
+		Vector3 oldDragNeg = dragNeg;
 		dragPos = new Vector3(CalcDragOneDirection(Vector3.right), CalcDragOneDirection(Vector3.up), CalcDragOneDirection(Vector3.forward));
 		dragNeg = new Vector3(CalcDragOneDirection(-Vector3.right), CalcDragOneDirection(-Vector3.up), CalcDragOneDirection(-Vector3.forward));
 		foreach (Vector3i dragClearancePosition in item.DragSettings.DragClearancePositions)
@@ -974,7 +974,7 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		// Neighbours are only notified after the first calculation, when a value changed, and only
 		// on vehicles. The loop visits every cell because GetPosition raises max on its first
 		// call.
-		if (!firstEver && (vector != dragPos || vector2 != dragNeg) && MainConstruct.GetConstructableType() == enumConstructableTypes.vehicle)
+		if (!firstEver && (oldDragPos != dragPos || oldDragNeg != dragNeg) && MainConstruct.GetConstructableType() == enumConstructableTypes.vehicle)
 		{
 			int max = 1;
 			int i = 0;
@@ -994,10 +994,10 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 
 	public float GetEffectiveArmourClassForExplosionResistanceInAGivenDirection(Vector3i ArrayDirection)
 	{
-		float num = GetArmourClass();
+		float armourClass = GetArmourClass();
 		if (!item.ExtraSettings.StructuralComponent)
 		{
-			return num;
+			return armourClass;
 		}
 		// The neighbour is looked up in the main construct's grid using this block's local
 		// position, even for blocks on a sub-construct.
@@ -1006,9 +1006,9 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		{
 			// A structural neighbour in the given direction adds 20% of its own armour class. For
 			// example, 10 plus 0.2 × 8 gives 11.6. Non-structural blocks get no bonus.
-			num += blockViaLocalPosition.GetArmourClass() * 0.2f;
+			armourClass += blockViaLocalPosition.GetArmourClass() * 0.2f;
 		}
-		return num;
+		return armourClass;
 	}
 
 	public virtual bool CanIRepairBlock() => true;
@@ -1422,15 +1422,15 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 			// The triple loop must produce exactly ArrayPositionsUsed cells. Otherwise an index
 			// goes out of range, so SizeNeg, SizePos and the count must agree.
 			LocalPositions = new Vector3i[item.SizeInfo.ArrayPositionsUsed];
-			int num = 0;
+			int cellIndex = 0;
 			for (int i = -item.SizeInfo.SizeNeg.x; i <= item.SizeInfo.SizePos.x; i++)
 			{
 				for (int j = -item.SizeInfo.SizeNeg.y; j <= item.SizeInfo.SizePos.y; j++)
 				{
 					for (int k = -item.SizeInfo.SizeNeg.z; k <= item.SizeInfo.SizePos.z; k++)
 					{
-						LocalPositions[num] = LocalPosition + (Vector3i)(LocalRotation * new Vector3(i, j, k));
-						num++;
+						LocalPositions[cellIndex] = LocalPosition + (Vector3i)(LocalRotation * new Vector3(i, j, k));
+						cellIndex++;
 					}
 				}
 			}
@@ -1916,8 +1916,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		}
 		if (v.FindDelimiterAndSpoolToIt(DelimiterType.PleaseReadAStringNext, failExceptionOnFailure: false))
 		{
-			int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.PleaseReadAStringNext, whineOnFailure: false);
-			if (num >= 1)
+			int stringElementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.PleaseReadAStringNext, whineOnFailure: false);
+			if (stringElementCount >= 1)
 			{
 				IdSet.Name.Us = v.GetNextString();
 			}
@@ -1928,8 +1928,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		{
 			return;
 		}
-		int num2 = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.PleaseReadAnIntNext, whineOnFailure: false);
-		if (num2 >= 1)
+		int intElementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.PleaseReadAnIntNext, whineOnFailure: false);
+		if (intElementCount >= 1)
 		{
 			IdSet.Id.Us = v.GetNextInt();
 		}
