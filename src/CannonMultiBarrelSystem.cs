@@ -203,13 +203,13 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 			// a user setting can neither push barrels into each other nor past the edge of the
 			// mount. With ShellDiameter 0.06 (BarrelDiameter 0.12), a setting of 0.3 stays 0.3,
 			// and 0.5 becomes 0.44.
-			float num = Mathf.Max(this.BarrelDiameter / 2f, this.firingPiece.Data.BarrelSpacing.Us);
-			num = Mathf.Min(num, 0.5f - this.BarrelDiameter / 2f);
+			float spacing = Mathf.Max(this.BarrelDiameter / 2f, this.firingPiece.Data.BarrelSpacing.Us);
+			spacing = Mathf.Min(spacing, 0.5f - this.BarrelDiameter / 2f);
 			// Offsets are rebuilt only when the clamped spacing changes. _settingCache starts at
 			// -1 so the first frame always applies it.
-			if (this._settingCache != num)
+			if (this._settingCache != spacing)
 			{
-				this._settingCache = num;
+				this._settingCache = spacing;
 				foreach (CannonBarrelSystem cannonBarrelSystem2 in this.Barrels)
 				{
 					Vector3 localPlacementOffset = cannonBarrelSystem2.LocalPlacementOffset;
@@ -251,16 +251,16 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 	/// </summary>
 	public CannonBarrelSystem GetNextBarrelReady()
 	{
-		float num = 0f;
+		float longestWait = 0f;
 		CannonBarrelSystem result = null;
 		foreach (CannonBarrelSystem cannonBarrelSystem in this.Barrels)
 		{
 			float lastFiredSince = cannonBarrelSystem.LastFiredSince;
 			if (lastFiredSince > cannonBarrelSystem.CoolDownTime)
 			{
-				if (lastFiredSince > num)
+				if (lastFiredSince > longestWait)
 				{
-					num = lastFiredSince;
+					longestWait = lastFiredSince;
 					result = cannonBarrelSystem;
 				}
 			}
@@ -295,21 +295,21 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 
 	public float VentCoolingMultiplier()
 	{
-		// num is the per-barrel cooling basis. VentCoolingMultiplier divides by BarrelCount, so
+		// perBarrelCooling is the per-barrel cooling basis. VentCoolingMultiplier divides by BarrelCount, so
 		// BarrelCount must not be zero.
-		float num = this.BarrelDiameterCoolerModifier() * this.MultiBarrelCoolingPenalty() / (float)this.BarrelCount;
-		float num2 = (float)this.Coolers * AdvCannonConstants.CoolerMultiplierIncrease * num * this.BarrelCountCoolerFactor();
+		float perBarrelCooling = this.BarrelDiameterCoolerModifier() * this.MultiBarrelCoolingPenalty() / (float)this.BarrelCount;
+		float extraCooling = (float)this.Coolers * AdvCannonConstants.CoolerMultiplierIncrease * perBarrelCooling * this.BarrelCountCoolerFactor();
 		foreach (IBarrel barrel in this._barrelModules)
 		{
 			// Only the first module whose CooldownModifier is not 1 contributes; any later ones
 			// are ignored.
 			if (barrel.CooldownModifier != 1f)
 			{
-				num2 = barrel.CooldownModifier / num + num2;
+				extraCooling = barrel.CooldownModifier / perBarrelCooling + extraCooling;
 				break;
 			}
 		}
-		return 1f + num2;
+		return 1f + extraCooling;
 	}
 
 	public float MultiBarrelCoolingPenalty()
@@ -354,10 +354,10 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 	{
 		Transform transform = parent.CreateChildTransform(name);
 		MeshRenderer meshRenderer = transform.gameObject.AddComponent<MeshRenderer>();
-		bool flag;
+		bool found;
 		// The renderer keeps its default material when the reference is not found.
-		MaterialDefinition materialDefinition = Configured.i.Materials.Find(this.MaterialReference, out flag);
-		if (flag)
+		MaterialDefinition materialDefinition = Configured.i.Materials.Find(this.MaterialReference, out found);
+		if (found)
 		{
 			meshRenderer.sharedMaterial = materialDefinition.Material;
 		}
@@ -436,18 +436,18 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 		}
 		else if (this.BarrelCount == 3)
 		{
-			Vector3 vector = new Vector3(0f, 0.225f, 0f);
+			Vector3 topOffset = new Vector3(0f, 0.225f, 0f);
 			if (i == 0)
 			{
-				return vector;
+				return topOffset;
 			}
 			if (i == 1)
 			{
-				return Quaternion.Euler(0f, 0f, 120f) * vector;
+				return Quaternion.Euler(0f, 0f, 120f) * topOffset;
 			}
 			if (i == 2)
 			{
-				return Quaternion.Euler(0f, 0f, 240f) * vector;
+				return Quaternion.Euler(0f, 0f, 240f) * topOffset;
 			}
 		}
 		else if (this.BarrelCount == 4)
@@ -471,54 +471,54 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 		}
 		else if (this.BarrelCount == 5)
 		{
-			Vector3 vector2 = new Vector3(0f, 0.325f, 0f);
+			Vector3 topOffset = new Vector3(0f, 0.325f, 0f);
 			if (i == 0)
 			{
-				return vector2;
+				return topOffset;
 			}
 			if (i == 1)
 			{
-				return Quaternion.Euler(0f, 0f, 72f) * vector2;
+				return Quaternion.Euler(0f, 0f, 72f) * topOffset;
 			}
 			if (i == 2)
 			{
-				return Quaternion.Euler(0f, 0f, 144f) * vector2;
+				return Quaternion.Euler(0f, 0f, 144f) * topOffset;
 			}
 			if (i == 3)
 			{
-				return Quaternion.Euler(0f, 0f, -144f) * vector2;
+				return Quaternion.Euler(0f, 0f, -144f) * topOffset;
 			}
 			if (i == 4)
 			{
-				return Quaternion.Euler(0f, 0f, -72f) * vector2;
+				return Quaternion.Euler(0f, 0f, -72f) * topOffset;
 			}
 		}
 		else if (this.BarrelCount == 6)
 		{
-			Vector3 vector3 = new Vector3(0f, 0.325f, 0f);
+			Vector3 topOffset = new Vector3(0f, 0.325f, 0f);
 			if (i == 0)
 			{
-				return vector3;
+				return topOffset;
 			}
 			if (i == 1)
 			{
-				return Quaternion.Euler(0f, 0f, 60f) * vector3;
+				return Quaternion.Euler(0f, 0f, 60f) * topOffset;
 			}
 			if (i == 2)
 			{
-				return Quaternion.Euler(0f, 0f, 120f) * vector3;
+				return Quaternion.Euler(0f, 0f, 120f) * topOffset;
 			}
 			if (i == 3)
 			{
-				return Quaternion.Euler(0f, 0f, 180f) * vector3;
+				return Quaternion.Euler(0f, 0f, 180f) * topOffset;
 			}
 			if (i == 4)
 			{
-				return Quaternion.Euler(0f, 0f, -120f) * vector3;
+				return Quaternion.Euler(0f, 0f, -120f) * topOffset;
 			}
 			if (i == 5)
 			{
-				return Quaternion.Euler(0f, 0f, -60f) * vector3;
+				return Quaternion.Euler(0f, 0f, -60f) * topOffset;
 			}
 		}
 		return Vector3.zero;
@@ -634,21 +634,21 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 
 	public float GetLerpSpeed(ITimeStep dt)
 	{
-		float num = 0f;
+		float barrelWeight = 0f;
 		for (int i = 0; i < this._barrelModules.Count; i++)
 		{
-			num += (float)this._barrelModules[i].item.Weight;
+			barrelWeight += (float)this._barrelModules[i].item.Weight;
 		}
 		// Weight per unit length. If BarrelLength is 0 this divides by zero, so stats should be
 		// updated after modules are added.
-		num /= (float)this.BarrelLength * 0.4f;
+		barrelWeight /= (float)this.BarrelLength * 0.4f;
 		// Bore volume is pi*r^2*length; the 0.1 in the next line keeps the power base above zero
 		// for an empty system.
-		float num2 = this.BarrelDiameter / 2f * (this.BarrelDiameter / 2f) * 3.1415927f * (float)this.BarrelLength;
-		float f = Mathf.Pow(0.1f + num2 * (float)this.BarrelCount * num, 0.7f);
-		float num3 = 1f;
+		float boreVolume = this.BarrelDiameter / 2f * (this.BarrelDiameter / 2f) * 3.1415927f * (float)this.BarrelLength;
+		float f = Mathf.Pow(0.1f + boreVolume * (float)this.BarrelCount * barrelWeight, 0.7f);
+		float multiplier = 1f;
 		// A heavier or larger barrel set turns more slowly per frame.
-		return dt.DeltaTime * 1f * num3 / f;
+		return dt.DeltaTime * 1f * multiplier / f;
 	}
 
 	public int GetFirstBarrelColor()
@@ -669,11 +669,11 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 	/// </summary>
 	public void UpdateBarrelSystemStats()
 	{
-		int num = 0;
-		float num2 = 1f;
-		float num3 = 1f;
-		bool flag = false;
-		float num4 = this.BarrelCountAccuracyModifier();
+		int barrelLength = 0;
+		float speedModifier = 1f;
+		float recoilModifier = 1f;
+		bool zeroRecoilSeen = false;
+		float accuracyModifier = this.BarrelCountAccuracyModifier();
 		// Each traverse limit defaults to 5 degrees. A mantlet can only raise it, because of the
 		// Max with 5, and if several mantlets exist the last one wins.
 		this.MaxAziNegativeTraverse = 5f;
@@ -683,7 +683,7 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 		for (int i = 0; i < this._barrelModules.Count; i++)
 		{
 			IBarrel barrel = this._barrelModules[i];
-			num += barrel.item.SizeInfo.Dimensions.z;
+			barrelLength += barrel.item.SizeInfo.Dimensions.z;
 			if (barrel.IsMantlet)
 			{
 				this.MaxAziNegativeTraverse = Mathf.Max(5f, barrel.AzimuthNegativeTravel(this.GetMultiBarrelModifiedDiameter()));
@@ -692,29 +692,29 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 				this.MaxElePositiveTraverse = Mathf.Max(5f, barrel.ElevationPositiveTravel(this.GetMultiBarrelModifiedDiameter()));
 			}
 			// Recoil uses the lowest modifier among modules and never goes above 1.
-			if (barrel.RecoilModifier < num3)
+			if (barrel.RecoilModifier < recoilModifier)
 			{
-				num3 = barrel.RecoilModifier;
+				recoilModifier = barrel.RecoilModifier;
 			}
 			// After the first module with zero recoil modifier, later zero-recoil modules no
 			// longer apply their accuracy modifier, so only one counts.
-			if (!flag || barrel.RecoilModifier != 0f)
+			if (!zeroRecoilSeen || barrel.RecoilModifier != 0f)
 			{
-				num4 *= barrel.AccuracyModifier;
+				accuracyModifier *= barrel.AccuracyModifier;
 			}
 			if (barrel.RecoilModifier == 0f)
 			{
-				flag = true;
+				zeroRecoilSeen = true;
 			}
-			num2 *= barrel.SpeedChange;
+			speedModifier *= barrel.SpeedChange;
 		}
-		this.BarrelLength = num;
-		this.SpeedModifier = num2;
-		this.AccuracyModifier = num4;
+		this.BarrelLength = barrelLength;
+		this.SpeedModifier = speedModifier;
+		this.AccuracyModifier = accuracyModifier;
 		// Cooldown grows with barrel count and shrinks with cooling; VentCoolingMultiplier is at
 		// least 1 when its terms are non-negative.
 		this.CooldownFactor = this.MultiBarrelCoolingPenalty() / this.VentCoolingMultiplier();
-		this.RecoilForceFactor = num3;
+		this.RecoilForceFactor = recoilModifier;
 	}
 
 	private List<IBarrel> _barrelModules = new List<IBarrel>();
