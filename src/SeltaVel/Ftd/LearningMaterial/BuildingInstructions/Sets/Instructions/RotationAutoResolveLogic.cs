@@ -14,9 +14,9 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 	{
 		public static RotationCheckType CalculateRotation(ItemDefinition item)
 		{
-			bool flag = item == null;
+			bool noItem = item == null;
 			RotationCheckType result;
-			if (flag)
+			if (noItem)
 			{
 				result = RotationCheckType.Off;
 			}
@@ -28,8 +28,8 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 				{
 					// Structural blocks whose volume or buoyancy factors differ from 1 are not
 					// uniform in every direction, so rotation matters for them.
-					bool flag2 = item.SizeInfo.VolumeFactor != 1f || item.SizeInfo.VolumeBuoyancyExtraFactor != 1f;
-					if (flag2)
+					bool notUniform = item.SizeInfo.VolumeFactor != 1f || item.SizeInfo.VolumeBuoyancyExtraFactor != 1f;
+					if (notUniform)
 					{
 						// A single-cell block of that kind only needs a mesh comparison; a larger
 						// one needs both forward and up to match.
@@ -39,8 +39,8 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 					{
 						// A uniform structural block spanning more than one cell still needs its
 						// extent checked, so it gets Volume; a single uniform cell stays Off.
-						bool flag3 = item.SizeInfo.ArrayPositionsUsed > 1L;
-						if (flag3)
+						bool spansSeveralCells = item.SizeInfo.ArrayPositionsUsed > 1L;
+						if (spansSeveralCells)
 						{
 							rotationCheckType = RotationCheckType.Volume;
 						}
@@ -71,10 +71,10 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 		/// </summary>
 		private static RotationCheckType CaresAboutRotation(DirectionalChoices sendDirections, DirectionalChoices receiveDirections)
 		{
-			RotationCheckType flag = RotationCheckType.Off;
-			flag = RotationAutoResolveLogic.CheckRotationType(flag, sendDirections);
-			flag = RotationAutoResolveLogic.CheckRotationType(flag, receiveDirections);
-			return flag;
+			RotationCheckType checkType = RotationCheckType.Off;
+			checkType = RotationAutoResolveLogic.CheckRotationType(checkType, sendDirections);
+			checkType = RotationAutoResolveLogic.CheckRotationType(checkType, receiveDirections);
+			return checkType;
 		}
 
 		/// <summary>
@@ -88,16 +88,16 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 			List<Vector3d> pointsOfInterest = RotationAutoResolveLogic.GetPointsOfInterest(dirs);
 			// This list is overwritten on each turn, but it is always rebuilt from the untouched
 			// original points, so the turns never accumulate.
-			List<Vector3d> list = new List<Vector3d>(pointsOfInterest);
+			List<Vector3d> turnedPoints = new List<Vector3d>(pointsOfInterest);
 			for (int i = 1; i <= 3; i++)
 			{
-				for (int j = 0; j < list.Count; j++)
+				for (int j = 0; j < turnedPoints.Count; j++)
 				{
-					list[j] = EoMaths.LocalPointToGlobalPoint(pointsOfInterest[j], Quaterniond.Euler(0.0, (double)(90 * i), 0.0), Vector3d.Zero);
+					turnedPoints[j] = EoMaths.LocalPointToGlobalPoint(pointsOfInterest[j], Quaterniond.Euler(0.0, (double)(90 * i), 0.0), Vector3d.Zero);
 				}
 				// One turn that changes the set is enough, so the loop stops at the first one.
-				bool flag2 = !RotationAutoResolveLogic.ComparePoints(pointsOfInterest, list);
-				if (flag2)
+				bool turnChangedSet = !RotationAutoResolveLogic.ComparePoints(pointsOfInterest, turnedPoints);
+				if (turnChangedSet)
 				{
 					flag = RotationAutoResolveLogic.ChangeFlag(flag, RotationCheckType.Forward);
 					break;
@@ -105,12 +105,12 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 			}
 			for (int k = 1; k <= 3; k++)
 			{
-				for (int l = 0; l < list.Count; l++)
+				for (int l = 0; l < turnedPoints.Count; l++)
 				{
-					list[l] = EoMaths.LocalPointToGlobalPoint(pointsOfInterest[l], Quaterniond.Euler(0.0, 0.0, (double)(90 * k)), Vector3d.Zero);
+					turnedPoints[l] = EoMaths.LocalPointToGlobalPoint(pointsOfInterest[l], Quaterniond.Euler(0.0, 0.0, (double)(90 * k)), Vector3d.Zero);
 				}
-				bool flag3 = !RotationAutoResolveLogic.ComparePoints(pointsOfInterest, list);
-				if (flag3)
+				bool turnChangedSet = !RotationAutoResolveLogic.ComparePoints(pointsOfInterest, turnedPoints);
+				if (turnChangedSet)
 				{
 					flag = RotationAutoResolveLogic.ChangeFlag(flag, RotationCheckType.Up);
 					break;
@@ -125,38 +125,38 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 		/// </summary>
 		private static List<Vector3d> GetPointsOfInterest(DirectionalChoices dirs)
 		{
-			List<Vector3d> list = new List<Vector3d>();
+			List<Vector3d> points = new List<Vector3d>();
 			bool forwards = dirs.Forwards;
 			if (forwards)
 			{
-				list.Add(Vector3d.Forward);
+				points.Add(Vector3d.Forward);
 			}
 			bool back = dirs.Back;
 			if (back)
 			{
-				list.Add(Vector3d.Backward);
+				points.Add(Vector3d.Backward);
 			}
 			bool left = dirs.Left;
 			if (left)
 			{
-				list.Add(Vector3d.Left);
+				points.Add(Vector3d.Left);
 			}
 			bool right = dirs.Right;
 			if (right)
 			{
-				list.Add(Vector3d.Right);
+				points.Add(Vector3d.Right);
 			}
 			bool up = dirs.Up;
 			if (up)
 			{
-				list.Add(Vector3d.Up);
+				points.Add(Vector3d.Up);
 			}
 			bool down = dirs.Down;
 			if (down)
 			{
-				list.Add(Vector3d.Down);
+				points.Add(Vector3d.Down);
 			}
-			return list;
+			return points;
 		}
 
 		/// <summary>
@@ -167,16 +167,16 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 		{
 			for (int i = 0; i < newPoints.Count; i++)
 			{
-				bool flag = !RotationAutoResolveLogic.SeeIfInList(originalPoints, newPoints[i]);
-				if (flag)
+				bool missingFromOriginal = !RotationAutoResolveLogic.SeeIfInList(originalPoints, newPoints[i]);
+				if (missingFromOriginal)
 				{
 					return false;
 				}
 			}
 			for (int j = 0; j < newPoints.Count; j++)
 			{
-				bool flag2 = !RotationAutoResolveLogic.SeeIfInList(newPoints, originalPoints[j]);
-				if (flag2)
+				bool missingFromNew = !RotationAutoResolveLogic.SeeIfInList(newPoints, originalPoints[j]);
+				if (missingFromNew)
 				{
 					return false;
 				}
@@ -191,8 +191,8 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 				// A squared distance under 0.1 is treated as the same point. This absorbs
 				// floating-point error from the rotations, since distinct unit directions are at
 				// least 2 apart in squared distance.
-				bool flag = (double)(list[i] - point).sqrMagnitude < 0.1f;
-				if (flag)
+				bool samePoint = (double)(list[i] - point).sqrMagnitude < 0.1f;
+				if (samePoint)
 				{
 					return true;
 				}
@@ -207,19 +207,19 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 		/// </summary>
 		public static RotationCheckType ChangeFlag(RotationCheckType current, RotationCheckType required)
 		{
-			bool flag = current == RotationCheckType.ForwardAndUp || required == RotationCheckType.ForwardAndUp;
+			bool eitherIsForwardAndUp = current == RotationCheckType.ForwardAndUp || required == RotationCheckType.ForwardAndUp;
 			RotationCheckType result;
-			if (flag)
+			if (eitherIsForwardAndUp)
 			{
 				result = RotationCheckType.ForwardAndUp;
 			}
 			else
 			{
-				bool flag2 = current == RotationCheckType.Forward;
-				if (flag2)
+				bool currentIsForward = current == RotationCheckType.Forward;
+				if (currentIsForward)
 				{
-					bool flag3 = required == RotationCheckType.Up;
-					if (flag3)
+					bool requiredIsUp = required == RotationCheckType.Up;
+					if (requiredIsUp)
 					{
 						result = RotationCheckType.ForwardAndUp;
 						return result;
@@ -227,11 +227,11 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 				}
 				else
 				{
-					bool flag4 = current == RotationCheckType.Up;
-					if (flag4)
+					bool currentIsUp = current == RotationCheckType.Up;
+					if (currentIsUp)
 					{
-						bool flag5 = required == RotationCheckType.Forward;
-						if (flag5)
+						bool requiredIsForward = required == RotationCheckType.Forward;
+						if (requiredIsForward)
 						{
 							result = RotationCheckType.ForwardAndUp;
 							return result;
@@ -239,8 +239,8 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 					}
 					else
 					{
-						bool flag6 = current == RotationCheckType.Off;
-						if (flag6)
+						bool currentIsOff = current == RotationCheckType.Off;
+						if (currentIsOff)
 						{
 							result = required;
 							return result;
@@ -285,17 +285,17 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 		private static bool CheckOne(DirectionalChoices dirs, Quaterniond currentRotation, Quaterniond idealRotation)
 		{
 			List<Vector3d> pointsOfInterest = RotationAutoResolveLogic.GetPointsOfInterest(dirs);
-			List<Vector3d> list = new List<Vector3d>(pointsOfInterest);
-			List<Vector3d> list2 = new List<Vector3d>(pointsOfInterest);
-			for (int i = 0; i < list.Count; i++)
+			List<Vector3d> currentPoints = new List<Vector3d>(pointsOfInterest);
+			List<Vector3d> idealPoints = new List<Vector3d>(pointsOfInterest);
+			for (int i = 0; i < currentPoints.Count; i++)
 			{
-				list[i] = currentRotation * pointsOfInterest[i];
-				list2[i] = idealRotation * pointsOfInterest[i];
+				currentPoints[i] = currentRotation * pointsOfInterest[i];
+				idealPoints[i] = idealRotation * pointsOfInterest[i];
 			}
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < currentPoints.Count; j++)
 			{
-				bool flag = !RotationAutoResolveLogic.ComparePoints(list, list2);
-				if (flag)
+				bool setsDiffer = !RotationAutoResolveLogic.ComparePoints(currentPoints, idealPoints);
+				if (setsDiffer)
 				{
 					return false;
 				}
