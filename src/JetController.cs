@@ -152,27 +152,27 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
         }
         else
         {
-            float num1 = this.Node.Generator == null ? 0.0f : this.Node.Generator.FuelPerSec;
+            float generatorFuelPerSec = this.Node.Generator == null ? 0.0f : this.Node.Generator.FuelPerSec;
             // With zero or negative throttle and an idle generator there is nothing to burn, so no
             // heat or in-use flag is added and the sound warm-up can cool down.
-            if ((double) controlValueNow <= 0.0 && (double) num1 == 0.0)
+            if ((double) controlValueNow <= 0.0 && (double) generatorFuelPerSec == 0.0)
             {
                 this.FuelUseFraction = 0.0f;
                 this.ThrustEnabled = false;
             }
             else
             {
-                float num2 = this.Propulsion.GetForceToApplyAssumingFullPower() * controlValueNow * this.ThrustFactorDueToVehicleSpeed();
+                float thrustForce = this.Propulsion.GetForceToApplyAssumingFullPower() * controlValueNow * this.ThrustFactorDueToVehicleSpeed();
                 // No positive thrust at this speed or throttle: only the generator's own fuel use
                 // counts towards heat and the fuel fraction.
-                if ((double) num2 <= 0.0)
+                if ((double) thrustForce <= 0.0)
                 {
                     this.ThrustEnabled = false;
-                    if ((double) num1 > 0.0)
+                    if ((double) generatorFuelPerSec > 0.0)
                     {
                         // Fraction of the node's maximum fuel rate; with MaxFuelPerSec at zero
                         // this divides by zero.
-                        this.FuelUseFraction = num1 / this.Node.MaxFuelPerSec;
+                        this.FuelUseFraction = generatorFuelPerSec / this.Node.MaxFuelPerSec;
                         this.AddInUseFlagAndHeat();
                     }
                     else
@@ -182,8 +182,8 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
                 {
                     // Fuel for this step scales with frame time and game time scale, so the cost
                     // per game second stays the same at any tick rate or speed-up.
-                    float num3 = sectorTimeStep.DeltaTime * this.Node.MaxMaterialForThrust * this.Propulsion.ControlValueNow * GameTimer.Instance.TimeScaleCache;
-                    StoresAvailability availability = this.MainConstruct.StorageRestricted.Fuel.TakeIfPossible(num3);
+                    float fuelNeeded = sectorTimeStep.DeltaTime * this.Node.MaxMaterialForThrust * this.Propulsion.ControlValueNow * GameTimer.Instance.TimeScaleCache;
+                    StoresAvailability availability = this.MainConstruct.StorageRestricted.Fuel.TakeIfPossible(fuelNeeded);
                     // When the stores cannot cover the whole amount, thrust and the fuel fraction
                     // drop to zero for this step, and no heat is added.
                     if (availability != StoresAvailability.Yes)
@@ -197,14 +197,14 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
                         // A non-zero yaw or pitch tilts thrust away from the output block's
                         // forward axis; the same rule decides the effect direction in
                         // SetLastMeshYawPitch, so the two must stay in step.
-                        Vector3 vector3 = this.SupportsYawPitchAngle && ((double) this.EffectToggle.YawAngle.Us != 0.0 || (double) this.EffectToggle.PitchAngle.Us != 0.0) ? (Quaternion) this.Node.OutputComponent.GameWorldRotation * this.YawAngleRotation * this.PitchAngleRotation * Vector3.forward : this.Node.OutputComponent.GameWorldForwards;
+                        Vector3 thrustDirection = this.SupportsYawPitchAngle && ((double) this.EffectToggle.YawAngle.Us != 0.0 || (double) this.EffectToggle.PitchAngle.Us != 0.0) ? (Quaternion) this.Node.OutputComponent.GameWorldRotation * this.YawAngleRotation * this.PitchAngleRotation * Vector3.forward : this.Node.OutputComponent.GameWorldForwards;
                         // Force is applied at the output block's position rather than at this
                         // controller, and is reduced by altitude and by flooding.
-                        this.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(vector3 * num2 * this.MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier * this.Node.FractionAboveWater, this.Node.OutputComponent.GameWorldPosition, enumForceType.CjeJetBlock));
-                        float num4 = this.Node.MaxFuelForThrust * this.Propulsion.ControlValueNow;
+                        this.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(thrustDirection * thrustForce * this.MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier * this.Node.FractionAboveWater, this.Node.OutputComponent.GameWorldPosition, enumForceType.CjeJetBlock));
+                        float thrustFuelPerSec = this.Node.MaxFuelForThrust * this.Propulsion.ControlValueNow;
                         // Generator fuel is added to the thrust fuel so the heat and usage figures
                         // cover both consumers.
-                        this.FuelUseFraction = (num4 + num1) / this.Node.MaxFuelPerSec;
+                        this.FuelUseFraction = (thrustFuelPerSec + generatorFuelPerSec) / this.Node.MaxFuelPerSec;
                         this.AddInUseFlagAndHeat();
                     }
                 }
@@ -267,13 +267,13 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
         if (!((UnityEngine.Object) null != (UnityEngine.Object)this._effectSystem && this._effectCarrier?.IsObjectActive() == true))
             return;
         float nominalMaxForce = this.Propulsion.NominalMaxForce;
-        float num = this.ThrustEnabled ? nominalMaxForce * this.Propulsion.ControlValueNow * this.Node.FractionAboveWater : 0.0f;
+        float thrust = this.ThrustEnabled ? nominalMaxForce * this.Propulsion.ControlValueNow * this.Node.FractionAboveWater : 0.0f;
         // Thrust as a fraction of the nominal maximum; a zero maximum gives 0 rather than a
         // division by zero.
-        float num1 = (double) nominalMaxForce == 0.0 ? 0.0f : num / nominalMaxForce;
-        float num2 = ((IAllConstructBlock) this.MainConstruct).PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(this.GameWorldForwards);
+        float thrustFraction = (double) nominalMaxForce == 0.0 ? 0.0f : thrust / nominalMaxForce;
+        float forwardSpeed = ((IAllConstructBlock) this.MainConstruct).PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(this.GameWorldForwards);
         // Above 8 units per second forward, the effect system is told the vehicle is moving fast.
-        bool flag = (double) num2 > 8.0;
+        bool movingFast = (double) forwardSpeed > 8.0;
         if (SeltaVel.Profiling.P.Active)
             SeltaVel.Profiling.AbstractModule<SeltaVel.Effects.EffectsProfile>.Instance.ParticleEffectSystemUpdate.Start();
         Color color = this.Data.SmokeColor.Us;
@@ -282,7 +282,7 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
         color.a = ParticleEffectManager.ParticleAlphaConstant;
         // An alpha above 0.2 turns smoke emission on; the toggle below stores 1 or 0 to cross this
         // threshold.
-        this._effectSystem.EmissionUpdate(dt.DeltaTime, flag, num1, (double) this.Data.SmokeColor.Us.a > 0.200000002980232, color);
+        this._effectSystem.EmissionUpdate(dt.DeltaTime, movingFast, thrustFraction, (double) this.Data.SmokeColor.Us.a > 0.200000002980232, color);
         if (SeltaVel.Profiling.P.Active)
             SeltaVel.Profiling.AbstractModule<SeltaVel.Effects.EffectsProfile>.Instance.ParticleEffectSystemUpdate.Finish();
     }
@@ -445,10 +445,10 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
         if ((double) this.Node.MaxFuelPerSec == 0.0)
             return;
         float nominalMaxForce = this.Propulsion.NominalMaxForce;
-        float num = this.ThrustEnabled ? nominalMaxForce * this.Propulsion.ControlValueNow * this.Node.FractionAboveWater : 0.0f;
-        float t = (double) nominalMaxForce == 0.0 ? 0.0f : num / nominalMaxForce;
-        tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Thrust", "Thrust: {0}/{1}", (object) num.R0(), (object) nominalMaxForce.R0()), Mathf.Clamp01(t), true));
-        float num1 = this.ThrustEnabled ? this.Node.MaxMaterialForThrust * this.Propulsion.ControlValueNow : 0.0f;
+        float thrust = this.ThrustEnabled ? nominalMaxForce * this.Propulsion.ControlValueNow * this.Node.FractionAboveWater : 0.0f;
+        float t = (double) nominalMaxForce == 0.0 ? 0.0f : thrust / nominalMaxForce;
+        tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Thrust", "Thrust: {0}/{1}", (object) thrust.R0(), (object) nominalMaxForce.R0()), Mathf.Clamp01(t), true));
+        float materialPerSec = this.ThrustEnabled ? this.Node.MaxMaterialForThrust * this.Propulsion.ControlValueNow : 0.0f;
         JetGenerator generator = this.Node.Generator;
         if (generator != (BlockWithPropulsionButNoEngineUse)null)
         {
@@ -458,10 +458,10 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
             string outputString = generator.GetOutputString();
             // Generator material is added to thrust material so the bar shows total consumption
             // against MaxMaterialPerSec.
-            num1 += generator.MaterialPerSec;
+            materialPerSec += generator.MaterialPerSec;
             tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Power", "{0}: {1}/{2}", (object) outputString, (object) output.R0(), (object) maxOutputPerSec.R0()), Mathf.Clamp01(t1), true));
         }
-        tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_FuelUse", "Materials/second: {0}/{1}", (object) num1.R2(), (object) this.Node.MaxMaterialPerSec.R2()), Mathf.Clamp01(num1 / this.Node.MaxMaterialPerSec), true));
+        tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_FuelUse", "Materials/second: {0}/{1}", (object) materialPerSec.R2(), (object) this.Node.MaxMaterialPerSec.R2()), Mathf.Clamp01(materialPerSec / this.Node.MaxMaterialPerSec), true));
     }
 
     /// <summary>
