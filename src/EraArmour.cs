@@ -46,17 +46,17 @@ public class EraArmour : Block
 		{
 			Pooler.GetPool<DistortPool>().ActivateHere(this.GameWorldPosition, this.GameWorldRotation, 0.25f, 5f);
 		});
-		float num = 0f;
-		Vector3 vector = Vector3.zero;
+		float sqrDistance = 0f;
+		Vector3 offset = Vector3.zero;
 		Vector3 gameWorldPosition = this.GameWorldPosition;
-		Vector3 a = this.GameWorldRotation * Vector3.forward;
+		Vector3 facing = this.GameWorldRotation * Vector3.forward;
 		// Squared distances: shots within 1.5 units are always removed, and those within 4 units
 		// only inside a 30 degree cone ahead of the block.
-		float num2 = 2.25f;
-		float num3 = 16f;
-		int num4 = 0;
-		int num5 = 0;
-		int num6 = 0;
+		float alwaysRemoveSqrRange = 2.25f;
+		float coneSqrRange = 16f;
+		int projectilesRemoved = 0;
+		int advProjectilesRemoved = 0;
+		int fragmentsRemoved = 0;
 		ProjectilePool projectilePool;
 		if (Pooler.GetPoolOnlyIfExists<ProjectilePool>(out projectilePool))
 		{
@@ -64,20 +64,20 @@ public class EraArmour : Block
 			{
 				if (pooledProjectile.IsActive)
 				{
-					vector = pooledProjectile.SafePosition - gameWorldPosition;
-					num = vector.sqrMagnitude;
-					if (num < num3)
+					offset = pooledProjectile.SafePosition - gameWorldPosition;
+					sqrDistance = offset.sqrMagnitude;
+					if (sqrDistance < coneSqrRange)
 					{
-						float num7 = Vector3.Angle(a, vector);
-						if (num < num2)
+						float angle = Vector3.Angle(facing, offset);
+						if (sqrDistance < alwaysRemoveSqrRange)
 						{
 							pooledProjectile.Deactivate(false);
-							num4++;
+							projectilesRemoved++;
 						}
-						else if (num7 < this.angleToRemoveBelow)
+						else if (angle < this.angleToRemoveBelow)
 						{
 							pooledProjectile.Deactivate(false);
-							num4++;
+							projectilesRemoved++;
 						}
 					}
 				}
@@ -90,20 +90,20 @@ public class EraArmour : Block
 			{
 				if (advPooledProjectile.IsActive)
 				{
-					vector = advPooledProjectile.SafePosition - gameWorldPosition;
-					num = vector.sqrMagnitude;
-					if (num < num3)
+					offset = advPooledProjectile.SafePosition - gameWorldPosition;
+					sqrDistance = offset.sqrMagnitude;
+					if (sqrDistance < coneSqrRange)
 					{
-						float num8 = Vector3.Angle(a, vector);
-						if (num < num2)
+						float angle = Vector3.Angle(facing, offset);
+						if (sqrDistance < alwaysRemoveSqrRange)
 						{
 							advPooledProjectile.Deactivate(false);
-							num5++;
+							advProjectilesRemoved++;
 						}
-						else if (num8 < this.angleToRemoveBelow)
+						else if (angle < this.angleToRemoveBelow)
 						{
 							advPooledProjectile.Deactivate(false);
-							num5++;
+							advProjectilesRemoved++;
 						}
 					}
 				}
@@ -117,20 +117,20 @@ public class EraArmour : Block
 			{
 				if (pooledFragment.IsActive)
 				{
-					vector = pooledFragment.SafePosition - gameWorldPosition;
-					num = vector.sqrMagnitude;
-					if (num < num3)
+					offset = pooledFragment.SafePosition - gameWorldPosition;
+					sqrDistance = offset.sqrMagnitude;
+					if (sqrDistance < coneSqrRange)
 					{
-						float num9 = Vector3.Angle(a, vector);
-						if (num < num2)
+						float angle = Vector3.Angle(facing, offset);
+						if (sqrDistance < alwaysRemoveSqrRange)
 						{
 							pooledFragment.Deactivate();
-							num6++;
+							fragmentsRemoved++;
 						}
-						else if (num9 < this.angleToRemoveBelow)
+						else if (angle < this.angleToRemoveBelow)
 						{
 							pooledFragment.Deactivate();
-							num6++;
+							fragmentsRemoved++;
 						}
 					}
 				}
