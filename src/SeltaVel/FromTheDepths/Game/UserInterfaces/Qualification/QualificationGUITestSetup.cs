@@ -20,10 +20,10 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 		{
 			// The edit permission is read once per frame and passed to all three panels, so every
 			// panel in a frame shows the same editable or locked state.
-			bool flag = this.iTestManager.CanTestSpecBeEdited();
-			this.TestModeSelection(flag);
-			this.TestModeOptions(flag);
-			this.TestModeLauncher(flag);
+			bool editable = this.iTestManager.CanTestSpecBeEdited();
+			this.TestModeSelection(editable);
+			this.TestModeOptions(editable);
+			this.TestModeLauncher(editable);
 		}
 
 		private void TestModeSelection(bool editable)
@@ -37,8 +37,8 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 			{
 				// There is only one test type, so the toggle can select it but never clear it.
 				// Unticking it changes nothing.
-				bool flag = GUILayout.Toggle(testSpecificationGUIInterface.GetTestType() == enumQualTestType.DamageAndAccuracyUnderFire, QualificationGUITestSetup._locFile.Get("Toggle_DamagePotentialUnderFire", "Damage potential under fire", true), new GUILayoutOption[0]);
-				if (testSpecificationGUIInterface.GetTestType() != enumQualTestType.DamageAndAccuracyUnderFire && flag)
+				bool ticked = GUILayout.Toggle(testSpecificationGUIInterface.GetTestType() == enumQualTestType.DamageAndAccuracyUnderFire, QualificationGUITestSetup._locFile.Get("Toggle_DamagePotentialUnderFire", "Damage potential under fire", true), new GUILayoutOption[0]);
+				if (testSpecificationGUIInterface.GetTestType() != enumQualTestType.DamageAndAccuracyUnderFire && ticked)
 				{
 					testSpecificationGUIInterface.SetTestType(enumQualTestType.DamageAndAccuracyUnderFire);
 				}
@@ -82,26 +82,26 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 			GUILayout.Label(QualificationGUITestSetup._locFile.Get("Label_ChooseTargetAltitude", "Choose the altitude of the target", true), new GUILayoutOption[0]);
 			// The flags stay false when the spec is locked, so the checks after the row never
 			// change the altitude then.
-			bool flag = false;
-			bool flag2 = false;
-			bool flag3 = false;
-			bool flag4 = false;
-			bool flag5 = false;
+			bool underwaterTicked = false;
+			bool seaLevelTicked = false;
+			bool lowAirTicked = false;
+			bool highAirTicked = false;
+			bool spaceTicked = false;
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			if (editable)
 			{
 				// The toggles act as radio buttons. Each one shows whether its altitude is the
 				// current one, and only a newly ticked altitude is applied below. Unticking the
 				// current one is ignored, so an altitude is always kept.
-				flag = GUILayout.Toggle(testUnitSpec.SpawnAltitude == enumTestSpawnAltitde.UnderWater, QualificationGUITestSetup._locFile.Get("Toggle_Underwater", "Underwater", true), new GUILayoutOption[0]);
+				underwaterTicked = GUILayout.Toggle(testUnitSpec.SpawnAltitude == enumTestSpawnAltitde.UnderWater, QualificationGUITestSetup._locFile.Get("Toggle_Underwater", "Underwater", true), new GUILayoutOption[0]);
 				GUILayout.FlexibleSpace();
-				flag2 = GUILayout.Toggle(testUnitSpec.SpawnAltitude == enumTestSpawnAltitde.SeaLevel, QualificationGUITestSetup._locFile.Get("Toggle_SeaLevel", "Sea level", true), new GUILayoutOption[0]);
+				seaLevelTicked = GUILayout.Toggle(testUnitSpec.SpawnAltitude == enumTestSpawnAltitde.SeaLevel, QualificationGUITestSetup._locFile.Get("Toggle_SeaLevel", "Sea level", true), new GUILayoutOption[0]);
 				GUILayout.FlexibleSpace();
-				flag3 = GUILayout.Toggle(testUnitSpec.SpawnAltitude == enumTestSpawnAltitde.LowAir, QualificationGUITestSetup._locFile.Get("Toggle_LowAir", "Low Air", true), new GUILayoutOption[0]);
+				lowAirTicked = GUILayout.Toggle(testUnitSpec.SpawnAltitude == enumTestSpawnAltitde.LowAir, QualificationGUITestSetup._locFile.Get("Toggle_LowAir", "Low Air", true), new GUILayoutOption[0]);
 				GUILayout.FlexibleSpace();
-				flag4 = GUILayout.Toggle(testUnitSpec.SpawnAltitude == enumTestSpawnAltitde.HighAir, QualificationGUITestSetup._locFile.Get("Toggle_HighAir", "High Air", true), new GUILayoutOption[0]);
+				highAirTicked = GUILayout.Toggle(testUnitSpec.SpawnAltitude == enumTestSpawnAltitde.HighAir, QualificationGUITestSetup._locFile.Get("Toggle_HighAir", "High Air", true), new GUILayoutOption[0]);
 				GUILayout.FlexibleSpace();
-				flag5 = GUILayout.Toggle(testUnitSpec.SpawnAltitude == enumTestSpawnAltitde.Space, QualificationGUITestSetup._locFile.Get("Toggle_Space", "Space", true), new GUILayoutOption[0]);
+				spaceTicked = GUILayout.Toggle(testUnitSpec.SpawnAltitude == enumTestSpawnAltitde.Space, QualificationGUITestSetup._locFile.Get("Toggle_Space", "Space", true), new GUILayoutOption[0]);
 				GUILayout.FlexibleSpace();
 			}
 			else
@@ -134,27 +134,27 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 			GUILayout.EndHorizontal();
 			// At most one altitude changes per frame. The early returns make the first newly
 			// ticked toggle win, checked from Underwater to Space.
-			if (testUnitSpec.SpawnAltitude != enumTestSpawnAltitde.UnderWater && flag)
+			if (testUnitSpec.SpawnAltitude != enumTestSpawnAltitde.UnderWater && underwaterTicked)
 			{
 				testUnitSpec.SpawnAltitude = enumTestSpawnAltitde.UnderWater;
 				return;
 			}
-			if (testUnitSpec.SpawnAltitude != enumTestSpawnAltitde.SeaLevel && flag2)
+			if (testUnitSpec.SpawnAltitude != enumTestSpawnAltitde.SeaLevel && seaLevelTicked)
 			{
 				testUnitSpec.SpawnAltitude = enumTestSpawnAltitde.SeaLevel;
 				return;
 			}
-			if (testUnitSpec.SpawnAltitude != enumTestSpawnAltitde.LowAir && flag3)
+			if (testUnitSpec.SpawnAltitude != enumTestSpawnAltitde.LowAir && lowAirTicked)
 			{
 				testUnitSpec.SpawnAltitude = enumTestSpawnAltitde.LowAir;
 				return;
 			}
-			if (testUnitSpec.SpawnAltitude != enumTestSpawnAltitde.HighAir && flag4)
+			if (testUnitSpec.SpawnAltitude != enumTestSpawnAltitde.HighAir && highAirTicked)
 			{
 				testUnitSpec.SpawnAltitude = enumTestSpawnAltitde.HighAir;
 				return;
 			}
-			if (testUnitSpec.SpawnAltitude != enumTestSpawnAltitde.Space && flag5)
+			if (testUnitSpec.SpawnAltitude != enumTestSpawnAltitde.Space && spaceTicked)
 			{
 				testUnitSpec.SpawnAltitude = enumTestSpawnAltitde.Space;
 			}
@@ -169,25 +169,25 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 			GUILayout.BeginArea(this.SO.R_testModeLauncherPanel, QualificationGUITestSetup._locFile.Get("Area_Launcher", "Launcher", true), GUI.skin.window);
 			I_GUI_QualTestSpec testSpecificationGUIInterface = this.iTestManager.GetTestSpecificationGUIInterface();
 			I_GUI_VUTManager vUTManagerGUIInterface = testSpecificationGUIInterface.GetVUTManagerGUIInterface();
-			bool flag = false;
+			bool launchBlocked = false;
 			if (vUTManagerGUIInterface.VutCount == 0)
 			{
 				GUILayout.Box(QualificationGUITestSetup._locFile.Get("Box_NoVehicleSelectedToTest", "No vehicle selected to test", true), new GUILayoutOption[0]);
-				flag = true;
+				launchBlocked = true;
 			}
 			if (testSpecificationGUIInterface.GetTestType() == enumQualTestType.None)
 			{
 				GUILayout.Box(QualificationGUITestSetup._locFile.Get("Box_NoTestTypeSelected", "No test type selected", true), new GUILayoutOption[0]);
-				flag = true;
+				launchBlocked = true;
 			}
 			// CanTestsBeLaunched(n) decides whether n more tests fit. Each larger batch button, up
 			// to four, is shown only when its count passes this check.
 			if (!this.iTestManager.CanTestsBeLaunched(1))
 			{
 				GUILayout.Box(QualificationGUITestSetup._locFile.Get("Box_TooManyTestsRunning", "There are too many tests <i>running</i> to launch a new one", true), new GUILayoutOption[0]);
-				flag = true;
+				launchBlocked = true;
 			}
-			if (!flag)
+			if (!launchBlocked)
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 				if (GUILayout.Button(QualificationGUITestSetup._locFile.Get("Button_BeginTest", "Begin test", true), new GUILayoutOption[0]))
