@@ -305,9 +305,9 @@ namespace SeltaVel.Ftd.Avatar.Movement
         /// </summary>
         private Vector3 ApplyInputVelocityChange(Vector3 actualVelocity)
         {
-            Vector3 vector = GetDesiredHorizontalVelocityInWorld();
-            vector += movingPlatform.GetVelocityOfOurLocalFrame(T.position);
-            Vector3 result = vector - actualVelocity;
+            Vector3 targetVelocity = GetDesiredHorizontalVelocityInWorld();
+            targetVelocity += movingPlatform.GetVelocityOfOurLocalFrame(T.position);
+            Vector3 result = targetVelocity - actualVelocity;
             result.y = 0f;
             return result;
         }
@@ -433,7 +433,7 @@ namespace SeltaVel.Ftd.Avatar.Movement
             RB.isKinematic = true;
             Aux.StandVerticalInsideTransform(T, CarryingConstruct.MainCarryingConstruct.myTransform);
             Vector3 desiredHorizontalVelocityInWorld = GetDesiredHorizontalVelocityInWorld();
-            Vector3 vector = CarryingConstruct.CarryingConstruct.myTransform.InverseTransformDirection(desiredHorizontalVelocityInWorld);
+            Vector3 localDesiredVelocity = CarryingConstruct.CarryingConstruct.myTransform.InverseTransformDirection(desiredHorizontalVelocityInWorld);
             CarryingConstruct.verticalVelocityInPlatform = ApplyJumping(new Vector3(0f, CarryingConstruct.verticalVelocityInPlatform, 0f)).y;
             // Gravity is always subtracted. Swimming adds back 0.5g, or 2g when jump is held,
             // giving a net sink or rise.
@@ -458,7 +458,7 @@ namespace SeltaVel.Ftd.Avatar.Movement
             {
                 CarryingConstruct.verticalVelocityInPlatform *= 1f - 0.2f * Time.deltaTime;
             }
-            CarryingConstruct.verticalVelocityInPlatform = MoveInVehicle(vector, CarryingConstruct.verticalVelocityInPlatform);
+            CarryingConstruct.verticalVelocityInPlatform = MoveInVehicle(localDesiredVelocity, CarryingConstruct.verticalVelocityInPlatform);
             if (grounded && !lastGrounded && Time.time - jumping.lastStartTime > 0.1f)
             {
                 jumping.jumping = false;
@@ -474,45 +474,45 @@ namespace SeltaVel.Ftd.Avatar.Movement
         {
             // Casts start 0.15 from the reference point. The vertical margins shift to match: 0.45
             // below and 1.35 above.
-            float num = 0.15f;
+            float castOffset = 0.15f;
             AllConstruct carryingConstruct = CarryingConstruct.CarryingConstruct;
-            Vector3 capsuleReference = GetCapsuleReference(num);
+            Vector3 capsuleReference = GetCapsuleReference(castOffset);
             Vector3 capsuleReference2 = GetCapsuleReference();
 
             float margin = 0.5f;
-            float num2 = 0.3f + num;
-            float num3 = 1.5f - num;
-            Vector3 maxDistancesCache = new Vector3(DistanceToObstacle(CarryingConstruct.PlatformRight, margin, true, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(CarryingConstruct.PlatformUp, num3, false, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(CarryingConstruct.PlatformForward, margin, true, capsuleReference, capsuleReference2, carryingConstruct));
-            Vector3 minDistancesCache = new Vector3(DistanceToObstacle(-CarryingConstruct.PlatformRight, margin, true, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(-CarryingConstruct.PlatformUp, num2, false, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(-CarryingConstruct.PlatformForward, margin, true, capsuleReference, capsuleReference2, carryingConstruct));
-            Vector3 vector = new Vector3(0f, DistanceToEscape(capsuleReference2, CarryingConstruct.PlatformUp, carryingConstruct), 0f);
+            float floorMargin = 0.3f + castOffset;
+            float ceilingMargin = 1.5f - castOffset;
+            Vector3 maxDistancesCache = new Vector3(DistanceToObstacle(CarryingConstruct.PlatformRight, margin, true, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(CarryingConstruct.PlatformUp, ceilingMargin, false, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(CarryingConstruct.PlatformForward, margin, true, capsuleReference, capsuleReference2, carryingConstruct));
+            Vector3 minDistancesCache = new Vector3(DistanceToObstacle(-CarryingConstruct.PlatformRight, margin, true, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(-CarryingConstruct.PlatformUp, floorMargin, false, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(-CarryingConstruct.PlatformForward, margin, true, capsuleReference, capsuleReference2, carryingConstruct));
+            Vector3 escape = new Vector3(0f, DistanceToEscape(capsuleReference2, CarryingConstruct.PlatformUp, carryingConstruct), 0f);
             // Step scale: with a 10 forward speed, 1 unit/s of request moves 1.2 units per second.
-            Vector3 vector2 = (desiredVelocity + new Vector3(0f, gravityVelocity, 0f)) * Time.deltaTime * movement.maxForwardSpeed * 0.12f;
-            vector = SelectShortestNonZero(vector);
-            Vector3 vector3 = Vector3.zero;
-            Vector3 vector4 = vector2;
-            vector4.y = 0f;
-            if (vector4 != Vector3.zero)
+            Vector3 step = (desiredVelocity + new Vector3(0f, gravityVelocity, 0f)) * Time.deltaTime * movement.maxForwardSpeed * 0.12f;
+            escape = SelectShortestNonZero(escape);
+            Vector3 blockShift = Vector3.zero;
+            Vector3 horizontalStep = step;
+            horizontalStep.y = 0f;
+            if (horizontalStep != Vector3.zero)
             {
                 // A forward cast finds a block-specific shift, such as stepping onto a slope.
-                _ourCaster.Setup(capsuleReference2 + base.transform.up * 0.1f, CarryingConstruct.CarryingConstruct.myTransform.TransformDirection(vector4).normalized, 2f);
+                _ourCaster.Setup(capsuleReference2 + base.transform.up * 0.1f, CarryingConstruct.CarryingConstruct.myTransform.TransformDirection(horizontalStep).normalized, 2f);
                 GridCastReturn result = _ourCaster.GridCastOneConstructables(carryingConstruct);
                 if (result.HitSomething && result.FirstHit.HitSource == HitSource.Block)
                 {
                     IAllConstructBlock constructInvolved = result.FirstHit.ConstructInvolved;
-                    vector3 = result.FirstHit.BlockHit.GetVehicleSpaceShiftForAvatarMovement(CarryingConstruct.CarryingConstruct.myTransform.TransformDirection(vector4).normalized, result.FirstHit.TotalLengthOfRay);
+                    blockShift = result.FirstHit.BlockHit.GetVehicleSpaceShiftForAvatarMovement(CarryingConstruct.CarryingConstruct.myTransform.TransformDirection(horizontalStep).normalized, result.FirstHit.TotalLengthOfRay);
                     if (constructInvolved != carryingConstruct)
                     {
-                        vector3 = carryingConstruct.SafeGlobalDirectionToLocalDirection(constructInvolved.SafeLocalDirectionToGlobalDirection(vector3));
+                        blockShift = carryingConstruct.SafeGlobalDirectionToLocalDirection(constructInvolved.SafeLocalDirectionToGlobalDirection(blockShift));
                     }
                 }
                 result.FinishedWithForNow();
             }
             // The axes are limited one at a time. Escape distance overrides the limits and is
             // capped at 0.05 per step.
-            vector2 = LimitMovement(0, maxDistancesCache, minDistancesCache, vector2, vector);
-            vector2 = LimitMovement(1, maxDistancesCache, minDistancesCache, vector2, vector);
-            vector2 = LimitMovement(2, maxDistancesCache, minDistancesCache, vector2, vector);
-            T.localPosition += vector2 + vector3;
+            step = LimitMovement(0, maxDistancesCache, minDistancesCache, step, escape);
+            step = LimitMovement(1, maxDistancesCache, minDistancesCache, step, escape);
+            step = LimitMovement(2, maxDistancesCache, minDistancesCache, step, escape);
+            T.localPosition += step + blockShift;
             if (minDistancesCache.y <= 0.001f && gravityVelocity < 0f)
             {
                 gravityVelocity = 0f;
@@ -530,28 +530,28 @@ namespace SeltaVel.Ftd.Avatar.Movement
         /// </summary>
         private Vector3 SelectShortestNonZero(Vector3 v)
         {
-            Vector3 vector = new Vector3(Mathf.Abs(v.x), Mathf.Abs(v.y), Mathf.Abs(v.z));
-            if (vector[0] == 0f)
+            Vector3 magnitudes = new Vector3(Mathf.Abs(v.x), Mathf.Abs(v.y), Mathf.Abs(v.z));
+            if (magnitudes[0] == 0f)
             {
-                vector[0] = float.PositiveInfinity;
+                magnitudes[0] = float.PositiveInfinity;
             }
-            if (vector[1] == 0f)
+            if (magnitudes[1] == 0f)
             {
-                vector[1] = float.PositiveInfinity;
+                magnitudes[1] = float.PositiveInfinity;
             }
-            if (vector[2] == 0f)
+            if (magnitudes[2] == 0f)
             {
-                vector[2] = float.PositiveInfinity;
+                magnitudes[2] = float.PositiveInfinity;
             }
-            if (vector[0] > vector[1] || vector[0] > vector[2])
+            if (magnitudes[0] > magnitudes[1] || magnitudes[0] > magnitudes[2])
             {
                 v[0] = 0f;
             }
-            if (vector[1] > vector[0] || vector[1] > vector[2])
+            if (magnitudes[1] > magnitudes[0] || magnitudes[1] > magnitudes[2])
             {
                 v[1] = 0f;
             }
-            if (vector[2] > vector[1] || vector[2] > vector[0])
+            if (magnitudes[2] > magnitudes[1] || magnitudes[2] > magnitudes[0])
             {
                 v[2] = 0f;
             }
@@ -600,12 +600,12 @@ namespace SeltaVel.Ftd.Avatar.Movement
             // fades to full construct tilt by 60 degrees, keeping the world yaw.
             float y = head.rotation.eulerAngles.y;
             head.localRotation = Angles.RemoveRollAndPitch(head.localRotation);
-            Quaternion quaternion = Angles.RemoveRollAndPitch(head.rotation);
+            Quaternion levelRotation = Angles.RemoveRollAndPitch(head.rotation);
             Vector3 eulerAngles = head.rotation.eulerAngles;
             float f = 20f;
-            float num = 40f;
-            float num2 = Mathf.Clamp01((Mathf.Abs(Angles.FixRot180To180(eulerAngles.x)) + Mathf.Abs(Angles.FixRot180To180(eulerAngles.z)) - f) / num);
-            head.rotation = Quaternion.Slerp(quaternion, head.rotation, num2);
+            float fadeRange = 40f;
+            float tiltBlend = Mathf.Clamp01((Mathf.Abs(Angles.FixRot180To180(eulerAngles.x)) + Mathf.Abs(Angles.FixRot180To180(eulerAngles.z)) - f) / fadeRange);
+            head.rotation = Quaternion.Slerp(levelRotation, head.rotation, tiltBlend);
             head.rotation = Quaternion.Euler(head.rotation.eulerAngles.x, y, head.rotation.eulerAngles.z);
         }
 
@@ -626,8 +626,8 @@ namespace SeltaVel.Ftd.Avatar.Movement
                         angle = angle.absolute;
                         // On slopes the allowed distance grows with the incidence angle, up to 1
                         // extra at 90 degrees, but never past the hit.
-                        float num = (float)angle.Deg / 90f;
-                        result2 = Clamping.Clamp(gridCastHit.TotalLengthOfRay - margin + num, 0f, gridCastHit.TotalLengthOfRay);
+                        float slopeAllowance = (float)angle.Deg / 90f;
+                        result2 = Clamping.Clamp(gridCastHit.TotalLengthOfRay - margin + slopeAllowance, 0f, gridCastHit.TotalLengthOfRay);
                     }
                     else
                     {
