@@ -128,13 +128,13 @@ public class JetGenerator : JetComponent
 		{
 			return;
 		}
-		float num = this.Node.MaxFuelForGenerator;
+		float maxFuel = this.Node.MaxFuelForGenerator;
 		// Guards against dividing by zero when no fuel is reserved for the generator.
-		float num2 = (num == 0f) ? 0f : Mathf.Clamp01(powerCreator.FuelAllocated / (num * GameTimer.Instance.FixedDeltaTimeCache));
-		powerCreator.PotentialMaximumPower = this.MaxOutputPerSec * num2;
+		float fuelFraction = (maxFuel == 0f) ? 0f : Mathf.Clamp01(powerCreator.FuelAllocated / (maxFuel * GameTimer.Instance.FixedDeltaTimeCache));
+		powerCreator.PotentialMaximumPower = this.MaxOutputPerSec * fuelFraction;
 		// Worked out before the above-water scaling, so fuel per power stays the same whatever the
 		// submersion.
-		powerCreator.FuelUsedPerPower = ((powerCreator.PotentialMaximumPower == 0f) ? 0f : (num2 * num / powerCreator.PotentialMaximumPower));
+		powerCreator.FuelUsedPerPower = ((powerCreator.PotentialMaximumPower == 0f) ? 0f : (fuelFraction * maxFuel / powerCreator.PotentialMaximumPower));
 		// A partly submerged engine gives proportionally less power.
 		powerCreator.PotentialMaximumPower *= this.Node.FractionAboveWater;
 	}
@@ -160,11 +160,11 @@ public class JetGenerator : JetComponent
 		}
 		// PotentialMaximumPower has already been scaled by FractionAboveWater in Estimate, so
 		// that factor is not applied again here.
-		float num = Mathf.Clamp01(this.PowerCreator.PowerToCreate / this.PowerCreator.PotentialMaximumPower);
-		float num2 = Mathf.Clamp01(this.PowerCreator.FuelAllocated / (this.Node.MaxFuelForGenerator * GameTimer.Instance.FixedDeltaTimeCache));
-		float num3 = Mathf.Min(num, num2);
-		this.Output = this.PowerCreator.PotentialMaximumPower * num3;
-		this.FuelPerSec = this.Node.MaxFuelForGenerator * num3;
+		float powerFraction = Mathf.Clamp01(this.PowerCreator.PowerToCreate / this.PowerCreator.PotentialMaximumPower);
+		float fuelFraction = Mathf.Clamp01(this.PowerCreator.FuelAllocated / (this.Node.MaxFuelForGenerator * GameTimer.Instance.FixedDeltaTimeCache));
+		float outputFraction = Mathf.Min(powerFraction, fuelFraction);
+		this.Output = this.PowerCreator.PotentialMaximumPower * outputFraction;
+		this.FuelPerSec = this.Node.MaxFuelForGenerator * outputFraction;
 		this.PowerCreator.FuelUsed = this.FuelPerSec;
 	}
 
@@ -174,33 +174,33 @@ public class JetGenerator : JetComponent
 	/// </summary>
 	protected void GenerateEnergy(ITimeStep dt)
 	{
-		float num = this.MaxFuelUsedPerSec * dt.DeltaTime;
+		float fuelWanted = this.MaxFuelUsedPerSec * dt.DeltaTime;
 		// No reserved fuel, or a submerged engine, produces nothing; this also keeps the ratio
 		// below from dividing by zero.
-		if (num == 0f || this.Node.FractionAboveWater <= 0f)
+		if (fuelWanted == 0f || this.Node.FractionAboveWater <= 0f)
 		{
 			this.Output = 0f;
 			this.FuelPerSec = 0f;
 			return;
 		}
-		float num2 = this.MaxOutputPerSec * dt.DeltaTime * this.Node.FractionAboveWater;
+		float maxEnergy = this.MaxOutputPerSec * dt.DeltaTime * this.Node.FractionAboveWater;
 		// Energy obtained per unit of fuel for this step.
-		float num3 = num2 / num;
+		float energyPerFuel = maxEnergy / fuelWanted;
 		IResourceStore resourceStore = this.MainConstruct.GetForce().GetResourceStore();
 		float headRoom = resourceStore.iEnergy.HeadRoom;
 		// Fuel is capped at what the free energy room can take, so full stores do not waste fuel.
-		num = Mathf.Min(num, headRoom / num3);
-		float num8;
+		fuelWanted = Mathf.Min(fuelWanted, headRoom / energyPerFuel);
+		float stillNeeded;
 		StoresAvailability storesAvailability;
-		float num4 = this.MainConstruct.StorageRestricted.Fuel.TakeAsMuchAsWeCanAndReturnWhatWeTook(num, out num8, out storesAvailability);
-		float num5 = num4 * num3;
-		float num6 = resourceStore.iEnergy.Give(num5);
+		float fuelTaken = this.MainConstruct.StorageRestricted.Fuel.TakeAsMuchAsWeCanAndReturnWhatWeTook(fuelWanted, out stillNeeded, out storesAvailability);
+		float energyMade = fuelTaken * energyPerFuel;
+		float energyRefused = resourceStore.iEnergy.Give(energyMade);
 		// Energy the store refused is turned back into fuel and returned, so only what was
 		// actually stored is charged.
-		float num7 = num6 / num3;
-		this.MainConstruct.StorageRestricted.Fuel.GiveBack(num7);
-		this.Output = (num5 - num6) / dt.DeltaTime;
-		this.FuelPerSec = (num4 - num7) / dt.DeltaTime;
+		float fuelReturned = energyRefused / energyPerFuel;
+		this.MainConstruct.StorageRestricted.Fuel.GiveBack(fuelReturned);
+		this.Output = (energyMade - energyRefused) / dt.DeltaTime;
+		this.FuelPerSec = (fuelTaken - fuelReturned) / dt.DeltaTime;
 	}
 
 	/// <summary>
