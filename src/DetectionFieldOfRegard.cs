@@ -39,12 +39,12 @@ public struct DetectionFieldOfRegard
 			// -180..180 so that left and right or up and down compare symmetrically against half
 			// the field.
 			Vector3 direction = targetP.GlobalToLocal(P, R);
-			Quaternion quaternion = Quaternion.LookRotation(direction);
-			float num = quaternion.eulerAngles.y;
-			float num2 = quaternion.eulerAngles.x;
-			num = Angles.FixRot180To180(num);
-			num2 = Angles.FixRot180To180(num2);
-			return num <= HorizontalFieldAngle / 2f && num >= (0f - HorizontalFieldAngle) / 2f && num2 <= VerticalFieldAngle / 2f && num2 >= (0f - VerticalFieldAngle) / 2f;
+			Quaternion lookRotation = Quaternion.LookRotation(direction);
+			float yaw = lookRotation.eulerAngles.y;
+			float pitch = lookRotation.eulerAngles.x;
+			yaw = Angles.FixRot180To180(yaw);
+			pitch = Angles.FixRot180To180(pitch);
+			return yaw <= HorizontalFieldAngle / 2f && yaw >= (0f - HorizontalFieldAngle) / 2f && pitch <= VerticalFieldAngle / 2f && pitch >= (0f - VerticalFieldAngle) / 2f;
 		}
 		if (Type == DetectionFieldOfRegardType.CircularProjection)
 		{
@@ -64,31 +64,31 @@ public struct DetectionFieldOfRegard
 		int width = DetectionConstants.GetWidth(DetectionType);
 		Color color = DetectionConstants.GetColor(DetectionType);
 		// Drawn length is 50 times the range factor, e.g. factor 2 draws 100 units out.
-		float num = 50f * rangeFactor;
+		float length = 50f * rangeFactor;
 		if (Type == DetectionFieldOfRegardType.SquareProjection)
 		{
-			Vector3 vector = P + R * Quaternion.Euler((0f - VerticalFieldAngle) / 2f, (0f - HorizontalFieldAngle) / 2f, 0f) * Vector3.forward * num;
-			Vector3 vector2 = P + R * Quaternion.Euler(VerticalFieldAngle / 2f, HorizontalFieldAngle / 2f, 0f) * Vector3.forward * num;
-			Vector3 end = P + R * Quaternion.Euler((0f - VerticalFieldAngle) / 2f, HorizontalFieldAngle / 2f, 0f) * Vector3.forward * num;
-			Vector3 vector3 = P + R * Quaternion.Euler(VerticalFieldAngle / 2f, (0f - HorizontalFieldAngle) / 2f, 0f) * Vector3.forward * num;
-			VL.Line(P, vector, color, width);
-			VL.Line(P, vector2, color, width);
-			VL.Line(P, vector3, color, width);
+			Vector3 upperLeft = P + R * Quaternion.Euler((0f - VerticalFieldAngle) / 2f, (0f - HorizontalFieldAngle) / 2f, 0f) * Vector3.forward * length;
+			Vector3 lowerRight = P + R * Quaternion.Euler(VerticalFieldAngle / 2f, HorizontalFieldAngle / 2f, 0f) * Vector3.forward * length;
+			Vector3 end = P + R * Quaternion.Euler((0f - VerticalFieldAngle) / 2f, HorizontalFieldAngle / 2f, 0f) * Vector3.forward * length;
+			Vector3 lowerLeft = P + R * Quaternion.Euler(VerticalFieldAngle / 2f, (0f - HorizontalFieldAngle) / 2f, 0f) * Vector3.forward * length;
+			VL.Line(P, upperLeft, color, width);
+			VL.Line(P, lowerRight, color, width);
+			VL.Line(P, lowerLeft, color, width);
 			VL.Line(P, end, color, width);
-			VL.Line(vector, end, color);
-			VL.Line(end, vector2, color);
-			VL.Line(vector2, vector3, color);
-			VL.Line(vector3, vector, color);
+			VL.Line(upperLeft, end, color);
+			VL.Line(end, lowerRight, color);
+			VL.Line(lowerRight, lowerLeft, color);
+			VL.Line(lowerLeft, upperLeft, color);
 		}
 		else if (Type == DetectionFieldOfRegardType.Spherical)
 		{
 			// Pulses the sphere radius between zero and full over time, since sine + 1 runs 0..2
 			// and is halved.
-			float num2 = 0.5f * (Mathf.Sin(Time.time) + 1f);
-			VL.Circle(P, num2 * num, color, R * Vector3.up, width);
-			VL.Circle(P, num2 * num, color, R * Vector3.forward, width);
-			VL.Circle(P, num2 * num, color, R * Vector3.right, width);
-			VL.Line(P, P + R * Vector3.up * (num * num2), color, width);
+			float pulse = 0.5f * (Mathf.Sin(Time.time) + 1f);
+			VL.Circle(P, pulse * length, color, R * Vector3.up, width);
+			VL.Circle(P, pulse * length, color, R * Vector3.forward, width);
+			VL.Circle(P, pulse * length, color, R * Vector3.right, width);
+			VL.Line(P, P + R * Vector3.up * (length * pulse), color, width);
 		}
 	}
 }
