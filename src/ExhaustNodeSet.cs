@@ -143,7 +143,7 @@ public class ExhaustNodeSet : HeadlessSetManager<ExhaustNode, ExhaustFeeler, Exh
         // Per-frame scale for all exhausts: gas amount times this adds to BuildUp, and one
         // particle is emitted each time BuildUp passes 1, so a lower player particle setting gives
         // fewer particles.
-        var num = FuelConstants.ExhaustParticleFactor * dt.DeltaTime *
+        var buildUpFactor = FuelConstants.ExhaustParticleFactor * dt.DeltaTime *
                   ProfileManager.Instance.GetModule<MPerformance>().ParticleFactor;
         for (var i = 0; i < Nodes.Count; i++)
         {
@@ -160,50 +160,50 @@ public class ExhaustNodeSet : HeadlessSetManager<ExhaustNode, ExhaustFeeler, Exh
                 var exhaust = node.ExhaustsOutputting[j];
                 if (!(exhaust == null) && exhaust.IsAlive)
                 {
-                    exhaust.BuildUp += exhaust.GasAmount * num;
+                    exhaust.BuildUp += exhaust.GasAmount * buildUpFactor;
                     // At most one particle per exhaust per frame; any excess BuildUp carries over
                     // to later frames.
                     if (exhaust.BuildUp > 1f)
                     {
-                        var vector = exhaust.GetExitLocalDirection();
-                        var vector2 = vector;
+                        var exitDirection = exhaust.GetExitLocalDirection();
+                        var spawnOffset = exitDirection;
                         // Pulls the spawn point half a unit back toward the block centre on each
                         // nonzero axis, e.g. an exit direction of (0, 0, 1) gives an offset of (0,
                         // 0, 0.5), a point on the block face.
-                        if (vector2.x > 0f)
+                        if (spawnOffset.x > 0f)
                         {
-                            vector2.x -= 0.5f;
+                            spawnOffset.x -= 0.5f;
                         }
-                        else if (vector2.x < 0f)
+                        else if (spawnOffset.x < 0f)
                         {
-                            vector2.x += 0.5f;
-                        }
-
-                        if (vector2.y > 0f)
-                        {
-                            vector2.y -= 0.5f;
-                        }
-                        else if (vector2.y < 0f)
-                        {
-                            vector2.y += 0.5f;
+                            spawnOffset.x += 0.5f;
                         }
 
-                        if (vector2.z > 0f)
+                        if (spawnOffset.y > 0f)
                         {
-                            vector2.z -= 0.5f;
+                            spawnOffset.y -= 0.5f;
                         }
-                        else if (vector2.z < 0f)
+                        else if (spawnOffset.y < 0f)
                         {
-                            vector2.z += 0.5f;
+                            spawnOffset.y += 0.5f;
                         }
 
-                        var vector3 = exhaust.GetConstructableOrSubConstructable()
-                            .SafeLocalToGlobal(exhaust.LocalPosition + exhaust.LocalRotation * vector2);
+                        if (spawnOffset.z > 0f)
+                        {
+                            spawnOffset.z -= 0.5f;
+                        }
+                        else if (spawnOffset.z < 0f)
+                        {
+                            spawnOffset.z += 0.5f;
+                        }
+
+                        var spawnPosition = exhaust.GetConstructableOrSubConstructable()
+                            .SafeLocalToGlobal(exhaust.LocalPosition + exhaust.LocalRotation * spawnOffset);
                         // Uses the unshifted exit direction so the smoke points along the exhaust.
-                        var globalDir = exhaust.LocalDirectionToGlobalDirection(vector);
+                        var globalDir = exhaust.LocalDirectionToGlobalDirection(exitDirection);
                         exhaust.BuildUp -= 1f;
                         var particleSystemWrapper = ReusableParticleSystems.Instance.Get("fuel engine");
-                        particleSystemWrapper.Transform.position = vector3;
+                        particleSystemWrapper.Transform.position = spawnPosition;
                         particleSystemWrapper.Transform.forward = globalDir;
                         particleSystemWrapper.Emit(1);
                     }
