@@ -133,14 +133,14 @@ namespace SeltaVel.Ftd.Constructs.UI
 		private void Mesh()
 		{
 			ScreenSegmentStandard screenSegmentStandard = this.CreateSegment(GeneralTab._locFile.Get("Section_StlFileCreator", "STL file creator", true));
-			List<SubConstruct> list = new List<SubConstruct>();
-			this._focus.Construct.AllBasicsRestricted.GetSubConstructsBelowUs(list);
+			List<SubConstruct> subConstructs = new List<SubConstruct>();
+			this._focus.Construct.AllBasicsRestricted.GetSubConstructsBelowUs(subConstructs);
 			// The vertex count shown on the button is the main construct's chunk vertices plus
 			// those of every subconstruct below it.
-			int num = this._focus.Construct.Chunks.VertexCount + list.Sum((SubConstruct t) => t.Chunks.VertexCount);
+			int vertexCount = this._focus.Construct.Chunks.VertexCount + subConstructs.Sum((SubConstruct t) => t.Chunks.VertexCount);
 			screenSegmentStandard.AddInterpretter<SubjectiveButton<ConstructInfo>>(SubjectiveButton<ConstructInfo>.Quick(this._focus, GeneralTab._locFile.Format("Button_StlFileOfThisVehicle", "Create a STL file of this vehicle ({0} vertices)", new object[]
 			{
-				num
+				vertexCount
 			}), new ToolTip(GeneralTab._locFile.Get("Button_StlFileOfThisVehicle_Tip", "Save an STL file for this vehicle to the root of your From the Depths folder in My Documents. The STL file is viewable in 3D modelling software and is, in theory, 3D printable. There is no guarantee that 3D printing would be successful.", true), 200f), delegate(ConstructInfo I)
 			{
 				// The STL is written for the focused construct, read from _focus at the time of
@@ -178,38 +178,38 @@ namespace SeltaVel.Ftd.Constructs.UI
 				// The weight is measured at altitude 0, the "just above sea level" named in the
 				// text, and not at the current altitude. It combines the simulation mass,
 				// sea-level gravity (negative y) and the configured mass factor.
-				float num = (float)this._focus.Construct.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass * StaticPhysics.GetGravityForAltitude(0f).y * ConfigurableConstantsNow.Instance.FinalConstants.GetValue<MassFactorAttribute>();
-				float num2 = this._focus.Construct.Wings.CurrentLiftSum[0];
+				float weight = (float)this._focus.Construct.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass * StaticPhysics.GetGravityForAltitude(0f).y * ConfigurableConstantsNow.Instance.FinalConstants.GetValue<MassFactorAttribute>();
+				float liftSum = this._focus.Construct.Wings.CurrentLiftSum[0];
 				// When the lift sum is zero or negative the division below has no meaning, so the
 				// wing-speed line is left out entirely.
-				if (num2 > 0f)
+				if (liftSum > 0f)
 				{
-					// num holds the weight, which is negative because gravity's y is negative.
+					// weight holds the weight, which is negative because gravity's y is negative.
 					// Dividing it by the current lift sum and negating gives a positive speed.
 					// Example: weight -5000 and lift sum 50 give 100 m/s. This treats lift as
 					// growing linearly with speed, using the first entry of CurrentLiftSum.
-					float num3 = -num / num2;
+					float requiredSpeed = -weight / liftSum;
 					screenSegmentStandard.AddInterpretter<StringDisplay>(StringDisplay.Quick(GeneralTab._locFile.Format("Display_WingsToCancel", "A speed of {0}m/s is required for your vehicle's wings to cancel your vehicle's mass at an altitude just above sea level.", new object[]
 					{
-						Rounding.R0(num3)
+						Rounding.R0(requiredSpeed)
 					})));
 				}
 				// Only jet and ion thrusters facing Forwards count toward the lift-off thrust. Each
 				// one adds its nominal maximum force scaled by its power scale, and the total is
 				// then multiplied by the configured propulsion force factor.
-				float num4 = this._focus.Construct.Thrusters.Modules.Sum((IPropulsionModule t) => ((t.Type != PropulsionBlockType.Jet && t.Type != PropulsionBlockType.RcsIon) || t.OrientationWithRespectToConstruct != Orientations.Forwards) ? 0f : (t.NominalMaxForce * t.PowerScale)) * ConfigurableConstantsNow.Instance.FinalConstants.GetValue<PropulsionForceFactorAttribute>();
+				float forwardThrust = this._focus.Construct.Thrusters.Modules.Sum((IPropulsionModule t) => ((t.Type != PropulsionBlockType.Jet && t.Type != PropulsionBlockType.RcsIon) || t.OrientationWithRespectToConstruct != Orientations.Forwards) ? 0f : (t.NominalMaxForce * t.PowerScale)) * ConfigurableConstantsNow.Instance.FinalConstants.GetValue<PropulsionForceFactorAttribute>();
 				// Without forward jet/ion thrust the angle line is left out, which also keeps the
 				// Asin from dividing by zero.
-				if (num4 > 0f)
+				if (forwardThrust > 0f)
 				{
-					// Asin returns radians and 57.29578 converts them to degrees. The ratio -num /
-					// num4 has to lie between -1 and 1 for Asin to give a number, so a construct
+					// Asin returns radians and 57.29578 converts them to degrees. The ratio -weight /
+					// forwardThrust has to lie between -1 and 1 for Asin to give a number, so a construct
 					// whose jet/ion thrust cannot carry its weight gets NaN here. Example: weight
 					// -1000 with jet/ion thrust 2000 gives Asin(0.5), which is 30 degrees.
-					float num5 = Mathf.Asin(-num / num4) * 57.29578f;
+					float elevationAngle = Mathf.Asin(-weight / forwardThrust) * 57.29578f;
 					screenSegmentStandard.AddInterpretter<StringDisplay>(StringDisplay.Quick(GeneralTab._locFile.Format("Display_Jet/IonThrustToCancel", "An elevation angle of of {0}{1} is required for your vehicle's jet/ion thrust to cancel your vehicle's mass at an altitude just above sea level- if you had no wings.", new object[]
 					{
-						Rounding.R2(num5),
+						Rounding.R2(elevationAngle),
 						"°"
 					})));
 				}
@@ -308,25 +308,25 @@ namespace SeltaVel.Ftd.Constructs.UI
 			screenSegmentStandard.AddInterpretter<StringDisplay>(StringDisplay.Quick(GeneralTab._locFile.Get("Display_DisplayedInThisSection", "<i>The \"out of play\" performance figures are displayed in this section.</i>", true)));
 			screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>(delegate(ConstructInfo I)
 			{
-				object[] array = new object[1];
-				array[0] = Rounding.R0(this._focus.ZENLELIX.MaxAltitude);
-				return string.Format(GeneralTab._locFile.Get("Display_MaxAltitude", "Max altitude out of play {0} m.", true), array);
+				object[] formatArgs = new object[1];
+				formatArgs[0] = Rounding.R0(this._focus.ZENLELIX.MaxAltitude);
+				return string.Format(GeneralTab._locFile.Get("Display_MaxAltitude", "Max altitude out of play {0} m.", true), formatArgs);
 			})));
 			// This separator is placed between the lines of the speed readouts as format argument
 			// {4}, putting each figure on its own indented line.
 			string arg = "\n\t\t-";
 			screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>(delegate(ConstructInfo I)
 			{
-				object[] array = new object[6];
-				array[0] = Rounding.R0(this._focus.ZENLELIX.TopSpeed);
-				array[1] = Rounding.R2(this._focus.ZENLELIX.PowerPerStepUsedToAchieveTopSpeed);
+				object[] formatArgs = new object[6];
+				formatArgs[0] = Rounding.R0(this._focus.ZENLELIX.TopSpeed);
+				formatArgs[1] = Rounding.R2(this._focus.ZENLELIX.PowerPerStepUsedToAchieveTopSpeed);
 				// The fuel rate is divided by MaterialToFuelRatio so that it is shown as materials
 				// per second.
-				array[2] = Rounding.R2(this._focus.ZENLELIX.FuelPerSecondUsedToAchieveTopSpeed / GameConstants.MaterialToFuelRatio);
-				array[3] = Rounding.R2(this._focus.ZENLELIX.MaterialPerSecondUsedToAchieveTopSpeedWithSteamPropellersAndJets);
-				array[4] = arg;
-				array[5] = this._focus.Construct.TopSpeedAndAltitude.SyncData.DescribeTopSpeedLosses();
-				return string.Format(GeneralTab._locFile.Get("Display_MaxSpeed", "Speed mode \"Top speed\":{4}<<{0} m/s>> {5}{4}Power use at max speed <<{1}>>{4}Custom jet material burn <<{2} per second>>{4}Steam propellers/jets material burn <<{3} per second>>", true), array);
+				formatArgs[2] = Rounding.R2(this._focus.ZENLELIX.FuelPerSecondUsedToAchieveTopSpeed / GameConstants.MaterialToFuelRatio);
+				formatArgs[3] = Rounding.R2(this._focus.ZENLELIX.MaterialPerSecondUsedToAchieveTopSpeedWithSteamPropellersAndJets);
+				formatArgs[4] = arg;
+				formatArgs[5] = this._focus.Construct.TopSpeedAndAltitude.SyncData.DescribeTopSpeedLosses();
+				return string.Format(GeneralTab._locFile.Get("Display_MaxSpeed", "Speed mode \"Top speed\":{4}<<{0} m/s>> {5}{4}Power use at max speed <<{1}>>{4}Custom jet material burn <<{2} per second>>{4}Steam propellers/jets material burn <<{3} per second>>", true), formatArgs);
 			}))).Justify = new TextAnchor?(TextAnchor.UpperLeft);
 			// Cruise speed and its measure button exist only for vehicles. Every construct type
 			// gets the top speed readout.
@@ -334,22 +334,22 @@ namespace SeltaVel.Ftd.Constructs.UI
 			{
 				SubjectiveDisplay<ConstructInfo> subjectiveDisplay = screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>(delegate(ConstructInfo I)
 				{
-					object[] array = new object[6];
-					array[0] = Rounding.R0(this._focus.ZENLELIX.CruiseSpeed);
-					array[1] = Rounding.R2(this._focus.ZENLELIX.PowerPerStepUsedToAchieveCruiseSpeed);
-					array[2] = Rounding.R2(this._focus.ZENLELIX.FuelPerSecondUsedToAchieveCruiseSpeed / GameConstants.MaterialToFuelRatio);
-					array[3] = Rounding.R2(this._focus.ZENLELIX.MaterialPerSecondUsedToAchieveCruiseSpeedWithSteamPropellersAndJets);
-					array[4] = arg;
-					array[5] = this._focus.Construct.TopSpeedAndAltitude.SyncData.DescribeCruiseSpeedLosses();
-					return string.Format(GeneralTab._locFile.Get("Display_CruiseSpeed", "Speed mode \"Cruise speed\":{4}<<{0} m/s>> {5}{4}Power use at cruise speed <<{1}>>{4}Custom jet material burn <<{2} per second>>{4}Steam propellers/jets material burn <<{3} per second>>", true), array);
+					object[] formatArgs = new object[6];
+					formatArgs[0] = Rounding.R0(this._focus.ZENLELIX.CruiseSpeed);
+					formatArgs[1] = Rounding.R2(this._focus.ZENLELIX.PowerPerStepUsedToAchieveCruiseSpeed);
+					formatArgs[2] = Rounding.R2(this._focus.ZENLELIX.FuelPerSecondUsedToAchieveCruiseSpeed / GameConstants.MaterialToFuelRatio);
+					formatArgs[3] = Rounding.R2(this._focus.ZENLELIX.MaterialPerSecondUsedToAchieveCruiseSpeedWithSteamPropellersAndJets);
+					formatArgs[4] = arg;
+					formatArgs[5] = this._focus.Construct.TopSpeedAndAltitude.SyncData.DescribeCruiseSpeedLosses();
+					return string.Format(GeneralTab._locFile.Get("Display_CruiseSpeed", "Speed mode \"Cruise speed\":{4}<<{0} m/s>> {5}{4}Power use at cruise speed <<{1}>>{4}Custom jet material burn <<{2} per second>>{4}Steam propellers/jets material burn <<{3} per second>>", true), formatArgs);
 				})));
 				// A negative CruiseSpeed means no cruise measurement has been taken yet. In that
 				// case this readout is hidden and the "not yet measured" text below is shown in
 				// its place, so exactly one of the two is ever visible.
 				subjectiveDisplay.SetConditionalDisplayFunction(() => this._focus.ZENLELIX.CruiseSpeed >= 0f);
 				subjectiveDisplay.Justify = new TextAnchor?(TextAnchor.UpperLeft);
-				SubjectiveDisplay<ConstructInfo> subjectiveDisplay2 = screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>(GeneralTab._locFile.Get("Display_MeasureCruiseSpeedNow", "Cruise speed not yet measured- press 'Measure cruise speed now'", true))));
-				subjectiveDisplay2.SetConditionalDisplayFunction(() => this._focus.ZENLELIX.CruiseSpeed < 0f);
+				SubjectiveDisplay<ConstructInfo> notMeasuredDisplay = screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>(GeneralTab._locFile.Get("Display_MeasureCruiseSpeedNow", "Cruise speed not yet measured- press 'Measure cruise speed now'", true))));
+				notMeasuredDisplay.SetConditionalDisplayFunction(() => this._focus.ZENLELIX.CruiseSpeed < 0f);
 				SubjectiveButton<ConstructInfo> subjectiveButton = screenSegmentStandard.AddInterpretter<SubjectiveButton<ConstructInfo>>(new SubjectiveButton<ConstructInfo>(this._focus, M.m<ConstructInfo>(delegate(ConstructInfo I)
 				{
 					// The button label is recomputed from the flag every time it is drawn.
@@ -437,33 +437,33 @@ namespace SeltaVel.Ftd.Constructs.UI
 				float simpleLaserFirePower = I.Construct.GetSimpleLaserFirePower();
 				// A weapon family with exactly zero firepower adds nothing to the line. A non-zero
 				// one adds its own comma-prefixed part after the total.
-				string str = (missileFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_Missile", ", Missile: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(missileFirePower) });
-				string str2 = (apsFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_Aps", ", APS: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(apsFirePower) });
-				string str3 = (cramFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_Cram", ", CRAM: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(cramFirePower) });
-				string str4 = (laserFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_Laser", ", Laser: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(laserFirePower) });
-				string str5 = (pacFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_ParticleCannon", ", Particle cannon: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(pacFirePower) });
-				string str6 = (simpleCannonFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_SimpleCannon", ", Simple cannon: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(simpleCannonFirePower) });
-				string str7 = (simpleLaserFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_SimpleLaser", ", Simple laser: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(simpleLaserFirePower) });
+				string missilePart = (missileFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_Missile", ", Missile: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(missileFirePower) });
+				string apsPart = (apsFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_Aps", ", APS: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(apsFirePower) });
+				string cramPart = (cramFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_Cram", ", CRAM: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(cramFirePower) });
+				string laserPart = (laserFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_Laser", ", Laser: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(laserFirePower) });
+				string pacPart = (pacFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_ParticleCannon", ", Particle cannon: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(pacFirePower) });
+				string simpleCannonPart = (simpleCannonFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_SimpleCannon", ", Simple cannon: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(simpleCannonFirePower) });
+				string simpleLaserPart = (simpleLaserFirePower == 0f) ? "" : GeneralTab._locFile.Format("String_SimpleLaser", ", Simple laser: <b><color=green>{0}</color></b>", new object[] { Rounding.R2(simpleLaserFirePower) });
 				return string.Format(GeneralTab._locFile.Get("String_TotalFirepower", "Total firepower: <b><color=cyan>{0}</color></b>{1}{2}{3}{4}{5}{6}{7}", true), new object[]
 				{
 					Rounding.R2(missileFirePower + apsFirePower + cramFirePower + laserFirePower + pacFirePower + simpleCannonFirePower + simpleLaserFirePower),
-					str,
-					str2,
-					str3,
-					str4,
-					str5,
-					str7,
-					str6
+					missilePart,
+					apsPart,
+					cramPart,
+					laserPart,
+					pacPart,
+					simpleLaserPart,
+					simpleCannonPart
 				});
 			})));
 			screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>(delegate(ConstructInfo I)
 			{
-				object[] array = new object[2];
+				object[] formatArgs = new object[2];
 				// The armor share is a percentage of the total material cost. For example, armor
 				// 300 of 1200 materials shows as 25.0%.
-				array[0] = Rounding.R1(100f * I.Costs.ArmorCost / I.Costs.MaterialCost);
-				array[1] = Rounding.R0(I.Costs.ArmorCost);
-				return string.Format(GeneralTab._locFile.Get("String_ArmorCost", "Armor cost: <b><color=cyan>{0}%</color></b> ({1} materials)", true), array);
+				formatArgs[0] = Rounding.R1(100f * I.Costs.ArmorCost / I.Costs.MaterialCost);
+				formatArgs[1] = Rounding.R0(I.Costs.ArmorCost);
+				return string.Format(GeneralTab._locFile.Get("String_ArmorCost", "Armor cost: <b><color=cyan>{0}%</color></b> ({1} materials)", true), formatArgs);
 			})));
 		}
 
@@ -534,9 +534,9 @@ namespace SeltaVel.Ftd.Constructs.UI
 			}
 			screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>(delegate(ConstructInfo I)
 			{
-				object[] array = new object[1];
-				array[0] = Rounding.R0(ammoCost).ToLargeReadable();
-				return GeneralTab._locFile.Format("Display_AmmoCost", "Munitions cost: <b><color=green>{0}</color></b> materials", array);
+				object[] formatArgs = new object[1];
+				formatArgs[0] = Rounding.R0(ammoCost).ToLargeReadable();
+				return GeneralTab._locFile.Format("Display_AmmoCost", "Munitions cost: <b><color=green>{0}</color></b> materials", formatArgs);
 			}), GeneralTab._locFile.Get("Display_AmmoCost_Tip", "The total material cost of the ammunition stored in gun and missile clips/racks/etc", true)));
 			screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>((ConstructInfo I) => GeneralTab._locFile.Format("Display_AmmoUsage", "Weapon material usage <b><color=green>{0}</color></b> materials per minute. Ammo boxes allow a usage of {1} per minute.", new object[]
 			{
@@ -550,16 +550,16 @@ namespace SeltaVel.Ftd.Constructs.UI
 			})), GeneralTab._locFile.Get("Display_FuelUsage_Tip", "An estimate of maximum material-as-fuel usage per minute when all engines / custom jet engines are running at maximum", true)));
 			screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>(delegate(ConstructInfo I)
 			{
-				object[] array = new object[1];
-				array[0] = Rounding.R0(energyCost).ToLargeReadable();
-				return GeneralTab._locFile.Format("Display_EnergyCost", "Energy cost: <b><color=green>{0}</color></b> materials", array);
+				object[] formatArgs = new object[1];
+				formatArgs[0] = Rounding.R0(energyCost).ToLargeReadable();
+				return GeneralTab._locFile.Format("Display_EnergyCost", "Energy cost: <b><color=green>{0}</color></b> materials", formatArgs);
 			})));
 			screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>(delegate(ConstructInfo I)
 			{
-				object[] array = new object[1];
+				object[] formatArgs = new object[1];
 				// The rigidbody mass is multiplied by 100 to give the weight figure shown.
-				array[0] = Rounding.R0(I.Construct.MyRigidbody.mass * 100f).ToLargeReadable();
-				return GeneralTab._locFile.Format("Display_Weight", "Weight: <b><color=green>{0}</color></b>", array);
+				formatArgs[0] = Rounding.R0(I.Construct.MyRigidbody.mass * 100f).ToLargeReadable();
+				return GeneralTab._locFile.Format("Display_Weight", "Weight: <b><color=green>{0}</color></b>", formatArgs);
 			})));
 			screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>((ConstructInfo I) => GeneralTab._locFile.Format("Display_LengthWidthHeight", "Length: <b><color=green>{0}</color></b>, width: <b><color=green>{1}</color></b>, height: <b><color=green>{2}</color></b>", new object[]
 			{
@@ -569,12 +569,12 @@ namespace SeltaVel.Ftd.Constructs.UI
 			}))));
 			screenSegmentStandard.AddInterpretter<SubjectiveDisplay<ConstructInfo>>(SubjectiveDisplay<ConstructInfo>.Quick(this._focus, M.m<ConstructInfo>(delegate(ConstructInfo I)
 			{
-				object[] array = new object[4];
-				array[0] = I.Construct.AllBasicsRestricted.GetNumberAliveBlocksIncludingSubConstructables().ToLargeReadable();
-				array[1] = I.Construct.AllBasicsRestricted.GetNumberBlocksIncludingSubConstructables().ToLargeReadable();
-				array[2] = I.Construct.AllBasicsRestricted.GetVolumeOfAloveBlocksIncludingSubConstructable().ToLargeReadable();
-				array[3] = I.Construct.AllBasicsRestricted.GetVolumeOfFullAliveBlocksUsedIncludingSubConstructable().ToLargeReadable();
-				return GeneralTab._locFile.Format("Display_Blocks", "Blocks: <b><color=green>{0}</color></b> alive of a total of <b><color=green>{1}</color></b>. Volume {2}m³ (array elements used {3})", array);
+				object[] formatArgs = new object[4];
+				formatArgs[0] = I.Construct.AllBasicsRestricted.GetNumberAliveBlocksIncludingSubConstructables().ToLargeReadable();
+				formatArgs[1] = I.Construct.AllBasicsRestricted.GetNumberBlocksIncludingSubConstructables().ToLargeReadable();
+				formatArgs[2] = I.Construct.AllBasicsRestricted.GetVolumeOfAloveBlocksIncludingSubConstructable().ToLargeReadable();
+				formatArgs[3] = I.Construct.AllBasicsRestricted.GetVolumeOfFullAliveBlocksUsedIncludingSubConstructable().ToLargeReadable();
+				return GeneralTab._locFile.Format("Display_Blocks", "Blocks: <b><color=green>{0}</color></b> alive of a total of <b><color=green>{1}</color></b>. Volume {2}m³ (array elements used {3})", formatArgs);
 			})));
 		}
 
