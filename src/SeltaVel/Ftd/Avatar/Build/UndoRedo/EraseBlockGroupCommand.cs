@@ -52,9 +52,9 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
             object GetContainer(Vector3i pos)
             {
                 Block block = C.AllBasics.GetBlockViaLocalPosition(pos);
-                if (block is IGoverningBlock block2 && block2.NodeInterface != null)
+                if (block is IGoverningBlock governingBlock && governingBlock.NodeInterface != null)
                 {
-                    return block2.NodeInterface;
+                    return governingBlock.NodeInterface;
                 }
                 else if (block is BlockComponentBase b && b.node != null)
                 {
@@ -124,18 +124,18 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
                 Bs.AddRange(dict);
             }
 
-            object b1 = GetContainer(pos);
-            object b2 = null;
-            // mirroredPos is read only when mirroring is on; b2 stays null otherwise, and both
+            object container = GetContainer(pos);
+            object mirroredContainer = null;
+            // mirroredPos is read only when mirroring is on; mirroredContainer stays null otherwise, and both
             // fills accept null.
-            if (mirror.On) b2 = GetContainer(mirroredPos);
-            switch (b1)
+            if (mirror.On) mirroredContainer = GetContainer(mirroredPos);
+            switch (container)
             {
                 case INode n:
-                    Bfs(n, b2 as INode);
+                    Bfs(n, mirroredContainer as INode);
                     break;
                 case Block b :
-                    BfsBlock(b, b2 as Block);
+                    BfsBlock(b, mirroredContainer as Block);
                     break;
                 default:
                     break;
