@@ -168,24 +168,24 @@ public abstract class ShellRackModelAbstract : IShellRackModel
     {
         // Shells per second from reload time alone; with checkIntakes, also capped by how fast the
         // intakes can supply shells.
-        float num = 1f / (this.LoadingTimeFactor * shell.Propellant.ReloadTime);
+        float shellsPerSecond = 1f / (this.LoadingTimeFactor * shell.Propellant.ReloadTime);
         if (checkIntakes)
         {
-            float b = this.SumOfIntakeLoadingFactor() / shell.Propellant.IntakeTime;
-            num = Mathf.Min(num, b);
+            float intakeShellsPerSecond = this.SumOfIntakeLoadingFactor() / shell.Propellant.IntakeTime;
+            shellsPerSecond = Mathf.Min(shellsPerSecond, intakeShellsPerSecond);
         }
-        return num * 60f;
+        return shellsPerSecond * 60f;
     }
 
     private float SumOfIntakeLoadingFactor()
     {
-        float num = 0.0f;
+        float total = 0.0f;
         for (int index = 0; index < this.Intakes.Count; ++index)
         {
             AdvCannonAmmoIntake intake = this.Intakes[index];
-            num += 1f / intake.LoadingTimeFactor;
+            total += 1f / intake.LoadingTimeFactor;
         }
-        return num;
+        return total;
     }
 
     public virtual void SetDiameter(float diameter)
@@ -231,10 +231,10 @@ public abstract class ShellRackModelAbstract : IShellRackModel
                 {
                     if (reloadType == ReloadType.UseMaterial)
                     {
-                        float num = shellAtDiameter.AmmoCost.GetAmmoCost() / GameConstants.MaterialToAmmoRatio;
+                        float materialCost = shellAtDiameter.AmmoCost.GetAmmoCost() / GameConstants.MaterialToAmmoRatio;
                         // Material is only used if the full amount can be taken; otherwise loading
                         // fails and the id stays set.
-                        if ((double)num != (double)resourceStores.TakeMaterialsWithTotalCheck(num, true))
+                        if ((double)materialCost != (double)resourceStores.TakeMaterialsWithTotalCheck(materialCost, true))
                             return false;
                     }
                     this.LoadedShell = shellAtDiameter;
@@ -256,20 +256,20 @@ public abstract class ShellRackModelAbstract : IShellRackModel
 
     public float TotalShellMaterialCost()
     {
-        float num1 = this.Containers.Sum<ShellRackPhysicalContainer>((Func<ShellRackPhysicalContainer, float>)(C => C.TotalShellCost));
-        float? nullable1;
+        float containersCost = this.Containers.Sum<ShellRackPhysicalContainer>((Func<ShellRackPhysicalContainer, float>)(C => C.TotalShellCost));
+        float? loadedShellCostOrNull;
         if (this.LoadedShell == null)
         {
-            nullable1 = new float?();
+            loadedShellCostOrNull = new float?();
         }
         else
         {
             float? ammoCost = this.LoadedShell.AmmoCost.GetAmmoCost();
-            float num3 = GameConstants.MaterialToAmmoRatio;
-            nullable1 = ammoCost.HasValue ? new float?(ammoCost.GetValueOrDefault() / num3) : new float?();
+            float ratio = GameConstants.MaterialToAmmoRatio;
+            loadedShellCostOrNull = ammoCost.HasValue ? new float?(ammoCost.GetValueOrDefault() / ratio) : new float?();
         }
-        float num2 = nullable1 ?? 0.0f;
-        return num1 + num2;
+        float loadedShellCost = loadedShellCostOrNull ?? 0.0f;
+        return containersCost + loadedShellCost;
     }
 
     public virtual AmmoIntakeErrorCode TakeShellIfPossible(ShellModel newShell)
