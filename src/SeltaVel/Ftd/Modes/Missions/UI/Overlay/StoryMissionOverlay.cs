@@ -101,21 +101,21 @@ namespace SeltaVel.Ftd.Modes.Missions.UI.Overlay
 				// which marks them out.
 				DrawCondition(current.Settings, 1.3f);
 			}
-			using (IEnumerator<GroupCondition> enumerator2 = (from t in SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.VictoryConditions.GroupConditions
+			using (IEnumerator<GroupCondition> groupEnumerator = (from t in SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.VictoryConditions.GroupConditions
 			where t.Header.FactionAffected == myFaction && t.Header.PassFail == enumPassFail.pending
 			select t).GetEnumerator())
 			{
-				while (enumerator2.MoveNext())
+				while (groupEnumerator.MoveNext())
 				{
-					GroupCondition group = enumerator2.Current;
+					GroupCondition group = groupEnumerator.Current;
 					// Partial conditions carry no faction or pass/fail state of their own; they
 					// are drawn only when their parent group is pending and belongs to the
 					// player's team.
-					foreach (PartialCondition current2 in from t in SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.VictoryConditions.PartialConditions
+					foreach (PartialCondition partialCondition in from t in SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.VictoryConditions.PartialConditions
 					where t.GroupConditionId == @group.Id
 					select t)
 					{
-						DrawCondition(current2.Settings, 1f);
+						DrawCondition(partialCondition.Settings, 1f);
 					}
 				}
 			}
@@ -141,17 +141,17 @@ namespace SeltaVel.Ftd.Modes.Missions.UI.Overlay
 				{
 					// A construct can show a warning, a scuttle notice, both on two lines, or
 					// nothing; the scuttle text is always grey.
-					bool flag = mainConstruct.Warning != null && mainConstruct.Warning.State != StateCheck.Okay;
-					bool flag2 = !string.IsNullOrEmpty(mainConstruct.Scuttling.ScuttleText);
-					if (flag && flag2)
+					bool hasWarning = mainConstruct.Warning != null && mainConstruct.Warning.State != StateCheck.Okay;
+					bool isScuttling = !string.IsNullOrEmpty(mainConstruct.Scuttling.ScuttleText);
+					if (hasWarning && isScuttling)
 					{
 						rotatedUi.RotatedTextOnPosition(mainConstruct.PartPhysics.TotalMass.GCOM, mainConstruct.Warning.MessageWithTime + "\n<color=gray>" + mainConstruct.Scuttling.ScuttleText + "</color>", 0f);
 					}
-					else if (flag)
+					else if (hasWarning)
 					{
 						rotatedUi.RotatedTextOnPosition(mainConstruct.PartPhysics.TotalMass.GCOM, mainConstruct.Warning.MessageWithTime, 0f);
 					}
-					else if (flag2)
+					else if (isScuttling)
 					{
 						rotatedUi.RotatedTextOnPosition(mainConstruct.PartPhysics.TotalMass.GCOM, "<color=gray>" + mainConstruct.Scuttling.ScuttleText + "</color>", 0f);
 					}
@@ -172,18 +172,18 @@ namespace SeltaVel.Ftd.Modes.Missions.UI.Overlay
 			{
 				GuiOverlay(current.Settings);
 			}
-			using (IEnumerator<GroupCondition> enumerator2 = (from t in SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.VictoryConditions.GroupConditions
+			using (IEnumerator<GroupCondition> groupEnumerator = (from t in SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.VictoryConditions.GroupConditions
 			where t.Header.FactionAffected == myFaction && t.Header.PassFail == enumPassFail.pending
 			select t).GetEnumerator())
 			{
-				while (enumerator2.MoveNext())
+				while (groupEnumerator.MoveNext())
 				{
-					GroupCondition group = enumerator2.Current;
-					foreach (PartialCondition current2 in from t in SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.VictoryConditions.PartialConditions
+					GroupCondition group = groupEnumerator.Current;
+					foreach (PartialCondition partialCondition in from t in SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.VictoryConditions.PartialConditions
 					where t.GroupConditionId == @group.Id
 					select t)
 					{
-						GuiOverlay(current2.Settings);
+						GuiOverlay(partialCondition.Settings);
 					}
 				}
 			}
@@ -239,10 +239,10 @@ namespace SeltaVel.Ftd.Modes.Missions.UI.Overlay
 				{
 					if (vc.ForceId != ObjectId.NoLinkage)
 					{
-						Vector3 position2;
-						if (GetPosition(vc.ForceId, out position2))
+						Vector3 position;
+						if (GetPosition(vc.ForceId, out position))
 						{
-							rotatedUi.RotatedTextOnPosition(position2, _locFile.Get("String_DestroyThis", "Destroy this!"), 20f);
+							rotatedUi.RotatedTextOnPosition(position, _locFile.Get("String_DestroyThis", "Destroy this!"), 20f);
 						}
 					}
 				}
@@ -250,10 +250,10 @@ namespace SeltaVel.Ftd.Modes.Missions.UI.Overlay
 				{
 					if (vc.ForceId != ObjectId.NoLinkage)
 					{
-						Vector3 position3;
-						if (GetPosition(vc.ForceId, out position3))
+						Vector3 position;
+						if (GetPosition(vc.ForceId, out position))
 						{
-							rotatedUi.RotatedTextOnPosition(position3, _locFile.Get("String_RepairThis", "Repair this!"), 20f);
+							rotatedUi.RotatedTextOnPosition(position, _locFile.Get("String_RepairThis", "Repair this!"), 20f);
 						}
 					}
 				}
@@ -261,10 +261,10 @@ namespace SeltaVel.Ftd.Modes.Missions.UI.Overlay
 				{
 					if (vc.ForceId != ObjectId.NoLinkage)
 					{
-						Vector3 position4;
-						if (GetPosition(vc.ForceId, out position4))
+						Vector3 position;
+						if (GetPosition(vc.ForceId, out position))
 						{
-							rotatedUi.RotatedTextOnPosition(position4, _locFile.Get("String_DestroyHeartstone", "Destroy Heartstone!"), 20f);
+							rotatedUi.RotatedTextOnPosition(position, _locFile.Get("String_DestroyHeartstone", "Destroy Heartstone!"), 20f);
 						}
 					}
 				}
@@ -296,10 +296,10 @@ namespace SeltaVel.Ftd.Modes.Missions.UI.Overlay
 			{
 				if (vc.ForceId != ObjectId.NoLinkage)
 				{
-					Vector3 position2;
-					if (GetPosition(vc.ForceId, out position2))
+					Vector3 position;
+					if (GetPosition(vc.ForceId, out position))
 					{
-						DrawCircleFixedSize1km(position2, 30f * sizeFactor, _red * _cycle.LowAlphaColor);
+						DrawCircleFixedSize1km(position, 30f * sizeFactor, _red * _cycle.LowAlphaColor);
 					}
 				}
 			}
@@ -307,10 +307,10 @@ namespace SeltaVel.Ftd.Modes.Missions.UI.Overlay
 			{
 				if (vc.ForceId != ObjectId.NoLinkage)
 				{
-					Vector3 position3;
-					if (GetPosition(vc.ForceId, out position3))
+					Vector3 position;
+					if (GetPosition(vc.ForceId, out position))
 					{
-						DrawCircleFixedSize1km(position3, 30f * sizeFactor, _cyan * _cycle.LowAlphaColor);
+						DrawCircleFixedSize1km(position, 30f * sizeFactor, _cyan * _cycle.LowAlphaColor);
 					}
 				}
 			}
@@ -318,10 +318,10 @@ namespace SeltaVel.Ftd.Modes.Missions.UI.Overlay
 			{
 				if (vc.ForceId != ObjectId.NoLinkage)
 				{
-					Vector3 position4;
-					if (GetPosition(vc.ForceId, out position4))
+					Vector3 position;
+					if (GetPosition(vc.ForceId, out position))
 					{
-						DrawCircleFixedSize1km(position4, 30f * sizeFactor, _red * _cycle.LowAlphaColor);
+						DrawCircleFixedSize1km(position, 30f * sizeFactor, _red * _cycle.LowAlphaColor);
 					}
 				}
 			}
@@ -334,10 +334,10 @@ namespace SeltaVel.Ftd.Modes.Missions.UI.Overlay
 		/// </summary>
 		private void DrawCircleFixedSize1km(Vector3 gp, float size, Color color)
 		{
-			float num = Vector3.Distance(CameraManager.GetSingleton().Position, gp);
+			float distance = Vector3.Distance(CameraManager.GetSingleton().Position, gp);
 			// ModulatingSize returns the cycle alpha, so the circle shrinks to nothing as it
 			// fades, giving the pulse effect.
-			size *= num / 1000f * ModulatingSize();
+			size *= distance / 1000f * ModulatingSize();
 			IVectorLineWrapper current = VectorLines.i.Current;
 			// The circle is oriented by its direction to the camera, so it faces the viewer.
 			current.Circle(gp, size, color, GetDirToCamera(gp));
