@@ -229,8 +229,8 @@ namespace SeltaVel.Ftd.Game.Retrofit
 			{
 				ResourceDumpSync.CreateNewDump(f.GetUniversalPositionOfForce(), f.FactionId, rawAndProcessedResourcePacket.GetConvertedMaterialValue() + resourcePacket.Material, 0f);
 			}
-			ConstructableSpecialInfo constructableSpecialInfo2 = new ConstructableSpecialInfo(newBP.ZENLELIX.ZENLELIX);
-			ZenlelixAmmender.RetrofitToThisBlueprint(f.ZENLELIX, constructableSpecialInfo2);
+			ConstructableSpecialInfo newBlueprintInfo = new ConstructableSpecialInfo(newBP.ZENLELIX.ZENLELIX);
+			ZenlelixAmmender.RetrofitToThisBlueprint(f.ZENLELIX, newBlueprintInfo);
 			ZenlelixAmmender.CopyOverOnlyTheStateStuffWhenRetrofittingForce(f.ZENLELIX, constructableSpecialInfo);
 			f.ZENLELIX.RepairMode = RepairMode.Repairing;
 		}
@@ -244,52 +244,52 @@ namespace SeltaVel.Ftd.Game.Retrofit
 		{
 			// Everything starts dead so AliveCount counts only the blocks revived below.
 			BP.SetAllBlocksDeadRecursive(DeadState.Dead);
-			float num = 0f;
-			int num2 = BP.BlockIds.Length;
-			int num3 = oldBP.BlockIds.Length;
-			int numberOfSubConstructablesDirectlyOnThisBlueprint = BP.GetNumberOfSubConstructablesDirectlyOnThisBlueprint();
-			int numberOfSubConstructablesDirectlyOnThisBlueprint2 = oldBP.GetNumberOfSubConstructablesDirectlyOnThisBlueprint();
-			Dictionary<Vector3, int> dictionary = new Dictionary<Vector3, int>(num3);
-			Dictionary<Vector3, Blueprint> dictionary2 = new Dictionary<Vector3, Blueprint>(numberOfSubConstructablesDirectlyOnThisBlueprint2);
-			for (int i = 0; i < num3; i++)
+			float keptMaterial = 0f;
+			int blockCount = BP.BlockIds.Length;
+			int oldBlockCount = oldBP.BlockIds.Length;
+			int subConstructCount = BP.GetNumberOfSubConstructablesDirectlyOnThisBlueprint();
+			int oldSubConstructCount = oldBP.GetNumberOfSubConstructablesDirectlyOnThisBlueprint();
+			Dictionary<Vector3, int> oldBlockIndexByPosition = new Dictionary<Vector3, int>(oldBlockCount);
+			Dictionary<Vector3, Blueprint> oldSubConstructByPosition = new Dictionary<Vector3, Blueprint>(oldSubConstructCount);
+			for (int i = 0; i < oldBlockCount; i++)
 			{
-				dictionary[oldBP.BLP[i]] = i;
+				oldBlockIndexByPosition[oldBP.BLP[i]] = i;
 			}
-			for (int j = 0; j < numberOfSubConstructablesDirectlyOnThisBlueprint2; j++)
+			for (int j = 0; j < oldSubConstructCount; j++)
 			{
-				Blueprint subConstructableDirectlyOnThisBlueprint = oldBP.GetSubConstructableDirectlyOnThisBlueprint(j);
-				dictionary2[subConstructableDirectlyOnThisBlueprint.LocalPosition] = subConstructableDirectlyOnThisBlueprint;
+				Blueprint oldSubConstruct = oldBP.GetSubConstructableDirectlyOnThisBlueprint(j);
+				oldSubConstructByPosition[oldSubConstruct.LocalPosition] = oldSubConstruct;
 			}
 			ModificationComponentContainerItem modificationComponentContainerItem = Configured.i.Get<ModificationComponentContainerItem>();
-			for (int k = 0; k < num2; k++)
+			for (int k = 0; k < blockCount; k++)
 			{
-				if (dictionary.TryGetValue(BP.BLP[k], out var value) && oldBP.BlockState[value] == DeadState.Alive && BP.BlockIds[k] == oldBP.BlockIds[value] && BP.BLR[k] == oldBP.BLR[value])
+				if (oldBlockIndexByPosition.TryGetValue(BP.BLP[k], out var oldIndex) && oldBP.BlockState[oldIndex] == DeadState.Alive && BP.BlockIds[k] == oldBP.BlockIds[oldIndex] && BP.BLR[k] == oldBP.BLR[oldIndex])
 				{
 					ItemDefinition itemDefinition = modificationComponentContainerItem.FindUsingTheRuntimeId(BP.BlockIds[k], out var found);
 					// A block id with no known definition stays dead and adds no cost.
 					if (found)
 					{
-						num += (float)itemDefinition.Cost.Material;
+						keptMaterial += (float)itemDefinition.Cost.Material;
 						BP.BlockState[k] = DeadState.Alive;
 						BP.AliveCount++;
 					}
 				}
 			}
-			for (int l = 0; l < numberOfSubConstructablesDirectlyOnThisBlueprint; l++)
+			for (int l = 0; l < subConstructCount; l++)
 			{
-				Blueprint subConstructableDirectlyOnThisBlueprint2 = BP.GetSubConstructableDirectlyOnThisBlueprint(l);
+				Blueprint subConstruct = BP.GetSubConstructableDirectlyOnThisBlueprint(l);
 				// Subconstructs are paired by local position and compared recursively; an
 				// unmatched one is rebuilt from scratch.
-				if (dictionary2.TryGetValue(subConstructableDirectlyOnThisBlueprint2.LocalPosition, out var value2))
+				if (oldSubConstructByPosition.TryGetValue(subConstruct.LocalPosition, out var oldSubConstruct))
 				{
-					num += FlagUnchangedBlocks(subConstructableDirectlyOnThisBlueprint2, value2);
+					keptMaterial += FlagUnchangedBlocks(subConstruct, oldSubConstruct);
 				}
 				else
 				{
-					subConstructableDirectlyOnThisBlueprint2.SetAllBlocksDeadRecursive(DeadState.Dead);
+					subConstruct.SetAllBlocksDeadRecursive(DeadState.Dead);
 				}
 			}
-			return num;
+			return keptMaterial;
 		}
 	}
 }
