@@ -166,29 +166,29 @@ public class MissileWinch : MissileBlockComponent
 		}
 		if (HarpoonOwner != null && !_harpoon.AttachedAndReadyToUse)
 		{
-			float num = 0.7f * MissileConstants.BaseHarpoonStrength;
-			float num2 = HarpoonOwner.Blueprint.Size.EfficiencyModifier;
+			float baseStrength = 0.7f * MissileConstants.BaseHarpoonStrength;
+			float efficiency = HarpoonOwner.Blueprint.Size.EfficiencyModifier;
 			// This only acts beyond half the cable length. The spring term grows linearly from 0
 			// at half length to the full limit at full length. For example, cable 100 and current
 			// 75 give 1 - 25/100/0.5 = 0.5 of the limit. The first term adds damping on how fast
 			// the cable is paying out.
 			if (_harpoon.CurrentLength > 0.5f * _harpoon.CableLength)
 			{
-				float num3 = 0.01f * (_harpoon.CurrentLength - _previousCableLength) / Time.fixedDeltaTime * num * num2;
-				float num4 = (1f - (_harpoon.CableLength - _harpoon.CurrentLength) / _harpoon.CableLength / 0.5f) * num * num2;
-				float num5 = num3 + num4;
+				float dampingForce = 0.01f * (_harpoon.CurrentLength - _previousCableLength) / Time.fixedDeltaTime * baseStrength * efficiency;
+				float springForce = (1f - (_harpoon.CableLength - _harpoon.CurrentLength) / _harpoon.CableLength / 0.5f) * baseStrength * efficiency;
+				float force = dampingForce + springForce;
 				// The clamp keeps the force from ever reversing and caps it at the harpoon
 				// strength limit.
-				num5 = Mathf.Clamp(num5, 0f, num * num2);
-				Vector3 vector = num5 * _harpoon.DirToHarpoon;
+				force = Mathf.Clamp(force, 0f, baseStrength * efficiency);
+				Vector3 forceVector = force * _harpoon.DirToHarpoon;
 				Rigidbody rigidbody = HarpoonOwner.Rigidbody;
 				// The force is applied at a point 2% of the way from the missile's position toward
 				// its tail.
 				Vector3 postion = HarpoonOwner.TailPosition * 0.02f + HarpoonOwner.Position * 0.98f;
 				// The missile takes the opposite force divided by 40, while the cable construct
 				// takes the full force.
-				rigidbody.AddForceAtPosition(-vector / 40f, postion);
-				_harpoon.CableConstructable.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(vector, GameWorldPosition, enumForceType.cable));
+				rigidbody.AddForceAtPosition(-forceVector / 40f, postion);
+				_harpoon.CableConstructable.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(forceVector, GameWorldPosition, enumForceType.cable));
 			}
 		}
 		// This is updated every step while valid, so the rate term always compares against the
@@ -219,13 +219,13 @@ public class MissileWinch : MissileBlockComponent
 			Vector3 dirToHarpoon = _harpoon.DirToHarpoon;
 			// Half the force goes on each of two applications per body: one at the centre of mass
 			// and one at the cable or harpoon point.
-			float num = 0.5f * Mathf.Min(CurrentPower, Mathf.Min(MaxPower, Data.Power.GetValue()) * powerFraction) * MissileConstants.WinchForcePerPower;
-			Rigidbody rigidbody = _harpoon.CableConstructable.PlatformPhysicsRestricted.GetRigidbody();
-			Rigidbody rigidbody2 = _harpoon.HarpoonConstructable.PlatformPhysicsRestricted.GetRigidbody();
-			rigidbody.AddForceAtPosition(dirToHarpoon * num, rigidbody.worldCenterOfMass);
-			rigidbody2.AddForceAtPosition(-dirToHarpoon * num, rigidbody2.worldCenterOfMass);
-			rigidbody.AddForceAtPosition(dirToHarpoon * num, _harpoon.CableConnection.GameWorldPosition);
-			rigidbody2.AddForceAtPosition(-dirToHarpoon * num, _harpoon.CurrentPosition);
+			float halfForce = 0.5f * Mathf.Min(CurrentPower, Mathf.Min(MaxPower, Data.Power.GetValue()) * powerFraction) * MissileConstants.WinchForcePerPower;
+			Rigidbody cableBody = _harpoon.CableConstructable.PlatformPhysicsRestricted.GetRigidbody();
+			Rigidbody harpoonBody = _harpoon.HarpoonConstructable.PlatformPhysicsRestricted.GetRigidbody();
+			cableBody.AddForceAtPosition(dirToHarpoon * halfForce, cableBody.worldCenterOfMass);
+			harpoonBody.AddForceAtPosition(-dirToHarpoon * halfForce, harpoonBody.worldCenterOfMass);
+			cableBody.AddForceAtPosition(dirToHarpoon * halfForce, _harpoon.CableConnection.GameWorldPosition);
+			harpoonBody.AddForceAtPosition(-dirToHarpoon * halfForce, _harpoon.CurrentPosition);
 			_harpoon.CableConstructable.iForceAddition.BeingWinched();
 			_harpoon.HarpoonConstructable.iForceAddition.BeingWinched();
 		}
