@@ -157,13 +157,13 @@ public class DetectionThread : IThreadTask
         AiNode current = enumerator.Current;
         if (current.IsAlive)
         {
-          using (List<MainConstruct>.Enumerator enumerator1 = StaticConstructablesManager.constructables.GetEnumerator())
+          using (List<MainConstruct>.Enumerator constructEnumerator = StaticConstructablesManager.constructables.GetEnumerator())
           {
-            while (enumerator1.MoveNext())
+            while (constructEnumerator.MoveNext())
             {
-              MainConstruct current1 = enumerator1.Current;
-              if (GAME_STATE.AttackLogic(current.GetTeam(), current1.GetTeam(), current1.GetTeamProtected(), (bool) current.GoverningBlock.Pack.AttackSalvage))
-                current.targetManager.TargetDetected((I_Targetable) current1, current1.CentreOfMass, current1.Velocity, AimPointTypesAllowed.All());
+              MainConstruct construct = constructEnumerator.Current;
+              if (GAME_STATE.AttackLogic(current.GetTeam(), construct.GetTeam(), construct.GetTeamProtected(), (bool) current.GoverningBlock.Pack.AttackSalvage))
+                current.targetManager.TargetDetected((I_Targetable) construct, construct.CentreOfMass, construct.Velocity, AimPointTypesAllowed.All());
             }
             // Moves on to the next node once every construct has been offered to this one.
             continue;
@@ -210,11 +210,11 @@ public class DetectionThread : IThreadTask
     DetectionThread.DetectionMakersPool.Acquired = 0;
     if (P.Active)
       AbstractModule<DetectionProfiler>.Instance.CheckDetectability.Start();
-    using (List<AiNode>.Enumerator enumerator1 = copyOfNodes.GetEnumerator())
+    using (List<AiNode>.Enumerator nodeEnumerator = copyOfNodes.GetEnumerator())
     {
-      while (enumerator1.MoveNext())
+      while (nodeEnumerator.MoveNext())
       {
-        AiNode current = enumerator1.Current;
+        AiNode current = nodeEnumerator.Current;
         // At perfect accuracy no makers are built, because AddPerfectDetections handles that case.
         if (current.IsAlive && (double) detectionAccuracy < 1.0)
         {
@@ -232,19 +232,19 @@ public class DetectionThread : IThreadTask
           if ((double) detectionAccuracy > 0.0)
           {
             DetectionParametersAndMaths parametersAndMaths = this.CreateAutoDetectionParameters();
-            using (List<MainConstruct>.Enumerator enumerator2 = StaticConstructablesManager.constructables.GetEnumerator())
+            using (List<MainConstruct>.Enumerator constructEnumerator = StaticConstructablesManager.constructables.GetEnumerator())
             {
-              while (enumerator2.MoveNext())
+              while (constructEnumerator.MoveNext())
               {
-                MainConstruct current1 = enumerator2.Current;
-                if (GAME_STATE.AttackLogic(current.GetTeam(), current1.GetTeam(), current1.GetTeamProtected(), (bool) current.GoverningBlock.Pack.AttackSalvage))
+                MainConstruct construct = constructEnumerator.Current;
+                if (GAME_STATE.AttackLogic(current.GetTeam(), construct.GetTeam(), construct.GetTeamProtected(), (bool) current.GoverningBlock.Pack.AttackSalvage))
                 {
                   DetectionMaker detectionMaker = DetectionThread.DetectionMakersPool.Acquire();
                   if (detectionMaker.InUse)
                     AdvLogger.LogError("Maker should not really be in use");
                   // Automatic makers are set at the governing block's position with detection
                   // probability 1.
-                  detectionMaker.Setup(current.MainConstruct, parametersAndMaths, current1, new Pdet(1f), current.GoverningBlock.GameWorldPosition, 0.0f);
+                  detectionMaker.Setup(current.MainConstruct, parametersAndMaths, construct, new Pdet(1f), current.GoverningBlock.GameWorldPosition, 0.0f);
                   current.DetectionMakers.Add(detectionMaker);
                 }
               }
@@ -310,33 +310,33 @@ public class DetectionThread : IThreadTask
       AbstractModule<DetectionProfiler>.Instance.SettingAndSharingTracks.Start();
     lock (DetectionThread.LOCKFILTERS)
     {
-      foreach (AiNode aiNode1 in copyOfNodes)
+      foreach (AiNode sender in copyOfNodes)
       {
         // Resets the range every pass; only nodes with a positive sharing range take part.
-        aiNode1.CurrentSharingRange = 0.0f;
-        if ((double) aiNode1.DetectionSharingMaximumRange > 0.0)
+        sender.CurrentSharingRange = 0.0f;
+        if ((double) sender.DetectionSharingMaximumRange > 0.0)
         {
-          ICollection<Track> values = aiNode1.GoverningBlock.TrackCollection.ConstructDictionary.Values;
-          foreach (AiNode aiNode2 in copyOfNodes)
+          ICollection<Track> senderTracks = sender.GoverningBlock.TrackCollection.ConstructDictionary.Values;
+          foreach (AiNode receiver in copyOfNodes)
           {
             // Shares only between living nodes on the same team that are on different constructs,
             // and never with a receiver that is ECM jammed.
-            if (aiNode1.IsAlive && aiNode2.IsAlive && aiNode1.MainConstruct != aiNode2.MainConstruct && !aiNode2.MainConstruct.ECMJammed && aiNode1.GetTeam() == aiNode2.GetTeam())
+            if (sender.IsAlive && receiver.IsAlive && sender.MainConstruct != receiver.MainConstruct && !receiver.MainConstruct.ECMJammed && sender.GetTeam() == receiver.GetTeam())
             {
-              float num1 = Vector3.Distance(aiNode1.GoverningBlock.GameWorldPosition, aiNode2.GoverningBlock.GameWorldPosition);
-              if ((double) num1 < (double) aiNode1.DetectionSharingMaximumRange)
+              float distance = Vector3.Distance(sender.GoverningBlock.GameWorldPosition, receiver.GoverningBlock.GameWorldPosition);
+              if ((double) distance < (double) sender.DetectionSharingMaximumRange)
               {
                 // Each link within range adds a wireless signature scaled by its distance, so
                 // sharing can make the sender more detectable.
-                aiNode1.MainConstruct.PassiveSignatureRestricted.AddWirelessSignature(num1);
-                foreach (Track track1 in (IEnumerable<Track>) values)
+                sender.MainConstruct.PassiveSignatureRestricted.AddWirelessSignature(distance);
+                foreach (Track track in (IEnumerable<Track>) senderTracks)
                 {
                   // Only tracks measured within the last 10 seconds are passed on, so stale
                   // positions do not spread between allies.
-                  if ((double) track1.TimeSinceLatestMeasurementOnTarget < 10.0)
+                  if ((double) track.TimeSinceLatestMeasurementOnTarget < 10.0)
                   {
-                    Track track2 = aiNode2.GoverningBlock.TrackCollection.GetTrack(track1.Construct);
-                    track2.UpdatePositionIfBetter(track1.CurrentTrackPointPoint);
+                    Track receiverTrack = receiver.GoverningBlock.TrackCollection.GetTrack(track.Construct);
+                    receiverTrack.UpdatePositionIfBetter(track.CurrentTrackPointPoint);
                   }
                 }
               }
