@@ -250,9 +250,9 @@ public class ForceDisplayPanel
         def.ClearOverrides();
         def.HeightOverride = (int) h;
         def.WidthOverride = (int) h;
-        var num = def.DisplayButton(tip);
+        var input = def.DisplayButton(tip);
         def.ClearOverrides();
-        return num == InputType.Left;
+        return input == InputType.Left;
     }
 
     /// <summary>
@@ -281,7 +281,7 @@ public class ForceDisplayPanel
             playPullEmumsToGuiInfo.fnSoundOnPress();
         }
 
-        var str2 = "";
+        var neededText = "";
         if (!firstDone)
         {
             if (BattleOrchestrator.Battling)
@@ -291,7 +291,7 @@ public class ForceDisplayPanel
                 // value can be negative.
                 if (!f.BattleInfo.Withdrawn && f.State == enumForceState.OutOfPlay)
                 {
-                    str2 = _locFile.Format("String_M3Needed", " [{0} m³ needed]",
+                    neededText = _locFile.Format("String_M3Needed", " [{0} m³ needed]",
                         new object[]
                         {
                             Mathf.Round(f.ZENLELIX.AliveVolume - BattleOrchestrator.Instance.BattleForceManager.PlayerTeam.ToSpend()).ToString()
@@ -316,7 +316,7 @@ public class ForceDisplayPanel
 
         // Tooltip ids are keyed by row index so that hovering picks out a single row.
         var tipIds = _tipComposer.Make("forceSelect", index);
-        if (GUILayout.Button(new GUIContent(f.GetNameWithStatusColored(false) + str2, null, tipIds),
+        if (GUILayout.Button(new GUIContent(f.GetNameWithStatusColored(false) + neededText, null, tipIds),
                 inSelection ? forceNameStyle : style, _lineButtonOptions))
         {
             if (OptionsListener.ShiftHeld)
@@ -441,16 +441,16 @@ public class ForceDisplayPanel
                     DisplayWarpButton(force);
                     var forcePlayPermission = ForceManager.Instance.CanIPlayForce(force);
                     var forcePullPermission = ForceManager.Instance.CanIPullForce(force);
-                    var num = PlayPullEmumsToGuiInfo.Convert(forcePlayPermission);
-                    if (!num.DisplayNothing)
+                    var playInfo = PlayPullEmumsToGuiInfo.Convert(forcePlayPermission);
+                    if (!playInfo.DisplayNothing)
                     {
                         // The tooltip ids are set per force so that the shared UiDef does not give
                         // every row the same id.
-                        num.UiDef.SetToolTipId(_tipComposer.Make("fPlay", force.Id.Id));
-                        if (Button(num.UiDef, num.ToolTip))
+                        playInfo.UiDef.SetToolTipId(_tipComposer.Make("fPlay", force.Id.Id));
+                        if (Button(playInfo.UiDef, playInfo.ToolTip))
                         {
-                            num.fnOnPress(force);
-                            num.fnSoundOnPress();
+                            playInfo.fnOnPress(force);
+                            playInfo.fnSoundOnPress();
                         }
                     }
 
@@ -465,7 +465,7 @@ public class ForceDisplayPanel
                         }
                     }
 
-                    var flag = FFSelection.data.SelectedForces.Contains(force);
+                    var isSelected = FFSelection.data.SelectedForces.Contains(force);
                     var forceNameStyle = _s.STYLE_SelectedForceName;
                     var style = _s.STYLE_ForceName;
                     if (force.State == enumForceState.Blueprint)
@@ -483,9 +483,9 @@ public class ForceDisplayPanel
                     // when the list changes.
                     var tipIds = _tipComposer.Make("forceSelect", force.Id.Id);
                     if (GUILayout.Button(new GUIContent(force.GetNameWithStatusColored(false), null, tipIds),
-                        flag ? forceNameStyle : style, _lineButtonOptions))
+                        isSelected ? forceNameStyle : style, _lineButtonOptions))
                     {
-                        if (flag)
+                        if (isSelected)
                         {
                             // Clicking a selected force without shift clears the whole selection
                             // and does not reselect the force.
