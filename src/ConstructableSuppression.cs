@@ -77,13 +77,13 @@ public class ConstructableSuppression : MainConstructModule, ISuppression, ISupp
 		}
 		timeDifference = Mathf.Min(timeDifference, 30);
 		timeDifference = Mathf.Max(1, timeDifference);
-		int num = this._currentIndex - timeDifference;
-		if (num < 0)
+		int pastIndex = this._currentIndex - timeDifference;
+		if (pastIndex < 0)
 		{
-			num += 40;
+			pastIndex += 40;
 		}
 		// _healthNow is the most recent sample, not live health.
-		return this._healthNow - this._healthHistory[num];
+		return this._healthNow - this._healthHistory[pastIndex];
 	}
 
 	protected override void CleanUp(CleanUpPhase phase)
@@ -99,21 +99,21 @@ public class ConstructableSuppression : MainConstructModule, ISuppression, ISupp
 		Vector3 velocityVector = base._construct.PartPhysics.Velocities.VelocityVector;
 		Vector3 safePosition = base._construct.SafePosition;
 		// Horizontal only: the y parts are zeroed before comparing direction.
-		Vector3 rhs = centreOfField - safePosition;
-		rhs.y = 0f;
+		Vector3 toField = centreOfField - safePosition;
+		toField.y = 0f;
 		velocityVector.y = 0f;
 		float magnitude = velocityVector.magnitude;
-		float num = Vector3.Dot(rhs.normalized, velocityVector.normalized);
+		float towardField = Vector3.Dot(toField.normalized, velocityVector.normalized);
 		// A bias of 0.3 counts sideways motion as approach. Moving toward the field lowers the
 		// metric at twice the speed, moving away raises it.
-		num = Mathf.Min(1f, num + 0.3f);
-		if (num > 0f)
+		towardField = Mathf.Min(1f, towardField + 0.3f);
+		if (towardField > 0f)
 		{
-			this.FleeingMetric -= magnitude * num * 2f * timeStep;
+			this.FleeingMetric -= magnitude * towardField * 2f * timeStep;
 		}
 		else
 		{
-			this.FleeingMetric += magnitude * -num * timeStep;
+			this.FleeingMetric += magnitude * -towardField * timeStep;
 		}
 		// Kept within 0 to 1.2 times the fleeing combat range.
 		this.FleeingMetric = Clamping.Clamp(this.FleeingMetric, 0f, InstanceSpecification.i.Header.CommonSettings.ConstructableCleanUpSettings.FleeingCombatRange * 1.2f);
