@@ -26,20 +26,20 @@ namespace SeltaVel.Ftd.Game.Progression.StateSynch
 				Vector3d universalPosition = fleet.UniversalPosition;
 				// Coordinates and yaw are truncated to whole units, so changes smaller than one
 				// unit do not trigger a send.
-				int num = (int)universalPosition.x;
-				int num2 = (int)universalPosition.y;
-				int num3 = (int)universalPosition.z;
-				int num4 = (int)fleet.CurrentRotation.eulerAngles.y;
-				int hash = base.GetHash(num, num2, num3, num4);
+				int x = (int)universalPosition.x;
+				int y = (int)universalPosition.y;
+				int z = (int)universalPosition.z;
+				int yaw = (int)fleet.CurrentRotation.eulerAngles.y;
+				int hash = base.GetHash(x, y, z, yaw);
 				if (base.NeedsToSend(id, hash))
 				{
 					// Each entry is five 4-byte ints in order: id, x, y, z, yaw, giving 20 bytes
 					// per fleet.
 					base.WriteIn(BitConverter.GetBytes(id));
-					base.WriteIn(BitConverter.GetBytes(num));
-					base.WriteIn(BitConverter.GetBytes(num2));
-					base.WriteIn(BitConverter.GetBytes(num3));
-					base.WriteIn(BitConverter.GetBytes(num4));
+					base.WriteIn(BitConverter.GetBytes(x));
+					base.WriteIn(BitConverter.GetBytes(y));
+					base.WriteIn(BitConverter.GetBytes(z));
+					base.WriteIn(BitConverter.GetBytes(yaw));
 				}
 			}
 			byte[] data;
