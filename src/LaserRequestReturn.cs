@@ -99,27 +99,27 @@ public class LaserRequestReturn
     /// </summary>
     public float GetDamage(Vector3 startPoint, Vector3 endPoint)
     {
-        var num = endPoint - startPoint;
-        var num2 = Vector3.Distance(startPoint, endPoint);
-        var vector = num / num2;
-        var y = startPoint.y;
-        var y2 = endPoint.y;
-        var num3 = 0f;
-        if (y <= 0f && y2 <= 0f)
+        var offset = endPoint - startPoint;
+        var length = Vector3.Distance(startPoint, endPoint);
+        var direction = offset / length;
+        var startY = startPoint.y;
+        var endY = endPoint.y;
+        var waterLength = 0f;
+        if (startY <= 0f && endY <= 0f)
         {
-            num3 = num2;
+            waterLength = length;
         }
-        else if (y > 0f && y2 < 0f)
+        else if (startY > 0f && endY < 0f)
         {
-            num3 = Mathf.Abs(y2) / Mathf.Abs(vector.y);
+            waterLength = Mathf.Abs(endY) / Mathf.Abs(direction.y);
         }
-        else if (y < 0f && y2 > 0f)
+        else if (startY < 0f && endY > 0f)
         {
-            num3 = Mathf.Abs(y) / Mathf.Abs(vector.y);
+            waterLength = Mathf.Abs(startY) / Mathf.Abs(direction.y);
         }
 
-        var num4 = num2 - num3;
-        return Damage * Mathf.Pow(_attenuationInAir, num4 / 10f) * Mathf.Pow(_attenuationInWater, num3 / 10f);
+        var airLength = length - waterLength;
+        return Damage * Mathf.Pow(_attenuationInAir, airLength / 10f) * Mathf.Pow(_attenuationInWater, waterLength / 10f);
     }
 
     public override string ToString()
