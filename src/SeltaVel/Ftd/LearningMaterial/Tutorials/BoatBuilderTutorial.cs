@@ -91,21 +91,21 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 		{
 			base.RunUpdate();
 			Transform rootTransform = this.PlayerInterface.Get_I_All_Movement().GetRootTransform();
-			bool flag = rootTransform != null && this.ConstructOfInterest != null;
-			if (flag)
+			bool hasPlayerAndConstruct = rootTransform != null && this.ConstructOfInterest != null;
+			if (hasPlayerAndConstruct)
 			{
-				bool flag2 = !this.ConstructOfInterest.Destroyed;
-				if (flag2)
+				bool constructAlive = !this.ConstructOfInterest.Destroyed;
+				if (constructAlive)
 				{
 					// A margin of -15 is passed to the bounds check, and the teleport happens once
 					// the player is no longer within that region.
-					bool flag3 = !this.ConstructOfInterest.AllBasics.InBoundsGlobalMargin(rootTransform.position, -15);
-					if (flag3)
+					bool playerOffConstruct = !this.ConstructOfInterest.AllBasics.InBoundsGlobalMargin(rootTransform.position, -15);
+					if (playerOffConstruct)
 					{
 						// The 5 second cooldown keeps the player from being teleported, messaged
 						// and played a sound on every frame while the position settles.
-						bool flag4 = this._lastTeleport.Since > 5f;
-						if (flag4)
+						bool teleportCooledDown = this._lastTeleport.Since > 5f;
+						if (teleportCooledDown)
 						{
 							this._lastTeleport.Now();
 							this.PlayerInterface.Get_I_world_cMovement().EnterConstructable(this.ConstructOfInterest);
