@@ -32,12 +32,12 @@ namespace SeltaVel.FromTheDepths.Planets
 
 		public float GetTotalDefensiveFirepowerInFleets()
 		{
-			float num = 0f;
+			float total = 0f;
 			for (int i = 0; i < this.Fleets.Count; i++)
 			{
-				num += this.Fleets[i].GetDefensiveStrengthMetrics().Both;
+				total += this.Fleets[i].GetDefensiveStrengthMetrics().Both;
 			}
-			return num;
+			return total;
 		}
 
 		/// <summary>
@@ -46,17 +46,17 @@ namespace SeltaVel.FromTheDepths.Planets
 		/// </summary>
 		public Fleet GetClosestFleet(Vector3 GP)
 		{
-			float num = 0f;
-			float num2 = float.PositiveInfinity;
+			float sqrDistance = 0f;
+			float closestSqrDistance = float.PositiveInfinity;
 			Fleet result = null;
 			foreach (Fleet fleet in this.Fleets)
 			{
 				if (!fleet.IsDeadBlueprintFleet())
 				{
-					num = (fleet.CurrentPosition - GP).sqrMagnitude;
-					if (num < num2)
+					sqrDistance = (fleet.CurrentPosition - GP).sqrMagnitude;
+					if (sqrDistance < closestSqrDistance)
 					{
-						num2 = num;
+						closestSqrDistance = sqrDistance;
 						result = fleet;
 					}
 				}
