@@ -39,21 +39,21 @@ public class CrumpleMesh : MonoBehaviour
         CodeProfiler.Begin("crumpleMesh");
         // Each axis gets a different offset, so x, y and z sample different points of the noise
         // field.
-        float num = Time.time * this.speed + 0.1365143f;
-        float num2 = Time.time * this.speed + 1.21688f;
-        float num3 = Time.time * this.speed + 2.5564f;
-        float num4 = 1f;
+        float offsetX = Time.time * this.speed + 0.1365143f;
+        float offsetY = Time.time * this.speed + 1.21688f;
+        float offsetZ = Time.time * this.speed + 2.5564f;
+        float verticalWeight = 1f;
         for (int i = 0; i < this.vertices.Count; i++)
         {
-            Vector3 vector = this.baseVertices[i];
+            Vector3 vertex = this.baseVertices[i];
             // The weight comes from the undisplaced vertex: (0.5, 0, -1.5) gives (0.5 + 1.5) / 2 =
             // 1, a full vertical offset, while a vertex at the origin gets none.
-            num4 = (Mathf.Abs(vector.x) + Mathf.Abs(vector.z)) / 2f;
-            vector.x += this.noise.Noise(num + vector.x, num + vector.y, num + vector.z) * this.scale;
+            verticalWeight = (Mathf.Abs(vertex.x) + Mathf.Abs(vertex.z)) / 2f;
+            vertex.x += this.noise.Noise(offsetX + vertex.x, offsetX + vertex.y, offsetX + vertex.z) * this.scale;
             // This line uses the already shifted x, so the x step must stay before it.
-            vector.y += this.noise.Noise(num2 + vector.x, num2 + vector.y, num2 + vector.z) * this.scale * num4;
-            vector.z += this.noise.Noise(num3 + vector.x, num3 + vector.y, num3 + vector.z) * this.scale;
-            this.vertices[i] = vector;
+            vertex.y += this.noise.Noise(offsetY + vertex.x, offsetY + vertex.y, offsetY + vertex.z) * this.scale * verticalWeight;
+            vertex.z += this.noise.Noise(offsetZ + vertex.x, offsetZ + vertex.y, offsetZ + vertex.z) * this.scale;
+            this.vertices[i] = vertex;
         }
         this.mesh.SetVertices(this.vertices);
         if (this.recalculateNormals)
