@@ -67,7 +67,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets
 					Vector3i lf = block.LocalForward;
 					Vector3i lu = block.LocalUp;
 
-					string flag = "Uncalculated";
+					string rotationCheckName = "Uncalculated";
 
 					// A tag in angle brackets in the block name chooses the rotation check. The
 					// first match wins in the order off, forw, up, con, full, so a tag containing
@@ -76,27 +76,27 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets
 					{
 						if (r.Contains("off"))
 						{
-							flag = $"{RotationCheckType.Off}";
+							rotationCheckName = $"{RotationCheckType.Off}";
 						}
 						else if (r.Contains("forw"))
 						{
-							flag = $"{RotationCheckType.Forward}";
+							rotationCheckName = $"{RotationCheckType.Forward}";
 						}
 						else if (r.Contains("up"))
 						{
-							flag = $"{RotationCheckType.Up}";
+							rotationCheckName = $"{RotationCheckType.Up}";
 						}
 						else if (r.Contains("con"))
 						{
-							flag = $"{RotationCheckType.ConnectionsOkay}";
+							rotationCheckName = $"{RotationCheckType.ConnectionsOkay}";
 						}
 						else if (r.Contains("full"))
 						{
-							flag = $"{RotationCheckType.ForwardAndUp}";
+							rotationCheckName = $"{RotationCheckType.ForwardAndUp}";
 						}
 					}
 					
-					sb.AppendLine($"set.AddInstruction(new Instruction(new Vector3i({lp.x},{lp.y},{lp.z}),new Guid(\"{block.item.ComponentId.Guid.ToString()}\"),new Vector3i({lf.x},{lf.y},{lf.z}),new Vector3i({lu.x},{lu.y},{lu.z}),RotationCheckType.{flag})); // {block.item.ComponentId.Name}");
+					sb.AppendLine($"set.AddInstruction(new Instruction(new Vector3i({lp.x},{lp.y},{lp.z}),new Guid(\"{block.item.ComponentId.Guid.ToString()}\"),new Vector3i({lf.x},{lf.y},{lf.z}),new Vector3i({lu.x},{lu.y},{lu.z}),RotationCheckType.{rotationCheckName})); // {block.item.ComponentId.Name}");
 				}
 
 				return true;
