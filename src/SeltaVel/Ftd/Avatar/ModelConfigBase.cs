@@ -126,13 +126,13 @@ namespace SeltaVel.Ftd.Avatar
         /// </summary>
         public virtual DynamicBone MakeDynamicBone(Transform root, string transformName, BoneType type)
         {
-            var obj = root.FindInHierarchy(transformName);
+            var boneTransform = root.FindInHierarchy(transformName);
 
-            if (obj != null)
+            if (boneTransform != null)
             {
-                var dynamicBone = obj.gameObject.AddComponent<DynamicBone>();
+                var dynamicBone = boneTransform.gameObject.AddComponent<DynamicBone>();
 
-                dynamicBone.m_Root         = obj;
+                dynamicBone.m_Root         = boneTransform;
                 dynamicBone.m_UpdateMode   = DynamicBone.UpdateMode.AnimatePhysics;
                 // Low stiffness and very low damping let the bone swing freely; m_Inert at 1.0
                 // means its motion does not follow the moving root.
@@ -168,15 +168,15 @@ namespace SeltaVel.Ftd.Avatar
                                                             float       offset)
         {
             // A missing transform name is logged and null is returned.
-            var obj = root.FindInHierarchy(transformName);
+            var colliderTransform = root.FindInHierarchy(transformName);
 
-            if (obj == null)
+            if (colliderTransform == null)
             {
                 AdvLogger.LogError("Could not find " + transformName + " in " + root.name);
                 return null;
             }
 
-            var boneCollider = obj.gameObject.AddComponent<DynamicBoneCollider>();
+            var boneCollider = colliderTransform.gameObject.AddComponent<DynamicBoneCollider>();
 
             boneCollider.m_Direction = direction;
             boneCollider.m_Height    = height;
