@@ -344,19 +344,19 @@ public class DriveMaintainer : BlockWithControl
 		// the rotation work.
 		if (this.MainConstruct.CameraDistance.Distance < 20f)
 		{
-			float num = 1f;
-			float num2 = -1f;
-			float num3 = 0f;
-			num3 = this.MainConstruct.AdvStimuliiRestricted.Drives.GetDrive(this.Data.Channel);
+			float maxDrive = 1f;
+			float minDrive = -1f;
+			float drive = 0f;
+			drive = this.MainConstruct.AdvStimuliiRestricted.Drives.GetDrive(this.Data.Channel);
 			// Values outside [-1, 1] leave the pointer where it last was rather than moving it
 			// past the dial's range.
-			if (num3 <= num && num3 >= num2)
+			if (drive <= maxDrive && drive >= minDrive)
 			{
 				// Maps a drive value in [-1, 1] to [0, 1]: -1 gives 0, 0 gives 0.5, 1 gives 1.
-				float num4 = (num3 - num2) / (num - num2);
+				float driveFraction = (drive - minDrive) / (maxDrive - minDrive);
 				// The pointer sweeps 320 degrees starting 20 degrees in, offset by -180: -1 gives
 				// -160, 0 gives 0, +1 gives 160.
-				float z = num4 * 320f + 20f - 180f;
+				float z = driveFraction * 320f + 20f - 180f;
 				this._pointer.SetLocalRotation(Quaternion.Euler(0f, z, 0f));
 			}
 		}
