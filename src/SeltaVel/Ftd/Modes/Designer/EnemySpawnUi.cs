@@ -44,17 +44,17 @@ namespace SeltaVel.Ftd.Modes.Designer
 			this._focus.DrawSpawns();
 			GuiSettings guiSettings = base.GuiSettings;
 			EnemySpawn focus = this._focus;
-			bool flag;
+			bool pausesPlay;
 			if (focus == null)
 			{
-				flag = false;
+				pausesPlay = false;
 			}
 			else
 			{
 				// Play is paused only once the spawn press is more than one frame old.
-				flag = (focus.SpawnPressed.Since > 1);
+				pausesPlay = (focus.SpawnPressed.Since > 1);
 			}
-			guiSettings.PausesPlay = flag;
+			guiSettings.PausesPlay = pausesPlay;
 			this.DrawCursor();
 			FactionSpecificationFaction factionSpecificationFaction = Extensions.FactionSpec(EnemySpawn.Team);
 			if (factionSpecificationFaction != null)
@@ -76,8 +76,8 @@ namespace SeltaVel.Ftd.Modes.Designer
 			{
 				// For example, a 1920x1080 screen gives min(480, 270) = 270, a 270-pixel centred
 				// square.
-				int num = Mathf.Min(Screen.width / 4, Screen.height / 4);
-				GUI.DrawTexture(ConsoleStyles.Instance.GetRect(RectPosition.Middle, (float)num, (float)num), factionSpecificationFaction.Art.EmblemLarge);
+				int emblemSize = Mathf.Min(Screen.width / 4, Screen.height / 4);
+				GUI.DrawTexture(ConsoleStyles.Instance.GetRect(RectPosition.Middle, (float)emblemSize, (float)emblemSize), factionSpecificationFaction.Art.EmblemLarge);
 			}
 		}
 
@@ -156,25 +156,25 @@ namespace SeltaVel.Ftd.Modes.Designer
 			this._window.DisplayTextPrompt = false;
 			this._window.DisplayStoreForLaterButton = true;
 			FactionTab factionTab = null;
-			List<FactionTab> list = new List<FactionTab>();
+			List<FactionTab> tabs = new List<FactionTab>();
 			foreach (FactionSpecificationFaction factionSpecificationFaction in FactionSpecifications.i.Factions)
 			{
-				FactionTab factionTab2 = new FactionTab(this._window, new EnemySpawnFaction(this._focus, factionSpecificationFaction));
+				FactionTab newTab = new FactionTab(this._window, new EnemySpawnFaction(this._focus, factionSpecificationFaction));
 				// The first faction that is not the player's own team is the default tab, so
 				// spawning never defaults to the player's side.
 				if (factionTab == null && factionSpecificationFaction.Id != GAME_STATE.MyTeam)
 				{
-					factionTab = factionTab2;
+					factionTab = newTab;
 				}
 				// A tab remembered from the last close overrides that default, even when it is the
 				// player's team.
 				if (EnemySpawnUi._lastFactionTab == factionSpecificationFaction.Id)
 				{
-					factionTab = factionTab2;
+					factionTab = newTab;
 				}
-				list.Add(factionTab2);
+				tabs.Add(newTab);
 			}
-			this._window.SetMultipleTabs(list.ToArray());
+			this._window.SetMultipleTabs(tabs.ToArray());
 			if (factionTab != null)
 			{
 				this._window.Screen = factionTab;
