@@ -27,17 +27,17 @@ namespace SeltaVel.Ftd.DamageModels
       float reduction = DamageHelp.ArmourDamageReduction(armourClass, dd.ArmourPierce);
       // Potential used up on this block. For example, with health 30 and a reduction of 0.5, up to
       // 60 potential is spent.
-      float num1 = Mathf.Min(currentHealth / reduction, dd.DamagePotential);
+      float potentialSpent = Mathf.Min(currentHealth / reduction, dd.DamagePotential);
       // What is dealt is the adjusted spent potential times the reduction, so a client always deals 0.
-      float val2 = DamageHelp.AdjustDamage(num1, dd.DamageLogger.FactionId) * reduction;
-      float num2 = System.Math.Min(val2, currentHealth);
+      float adjustedDamage = DamageHelp.AdjustDamage(potentialSpent, dd.DamageLogger.FactionId) * reduction;
+      float damageDealt = System.Math.Min(adjustedDamage, currentHealth);
       // Only the unadjusted share is taken off, so the difficulty setting does not change how far
       // the damage carries.
-      dd.DamagePotential -= num1;
+      dd.DamagePotential -= potentialSpent;
       // DamageType.Nothing computes the damage without showing a marker.
       if (typeOverride != DamageType.Nothing)
-        DamageHelp.DisplayDamageMarker(num2.FloatToInt(), typeOverride, dd.DamageLogger.FactionId);
-      return num2;
+        DamageHelp.DisplayDamageMarker(damageDealt.FloatToInt(), typeOverride, dd.DamageLogger.FactionId);
+      return damageDealt;
     }
   }
 }
