@@ -69,22 +69,22 @@ namespace SeltaVel.Ftd.AchievementsAndStats.Ui
 			}
 			CreateSpace(100);
 			CreateHeader(StatsTab._locFile.Get("Header_Stats", "Stats", true), new ToolTip(StatsTab._locFile.Get("Header_Stats_Tip", "View your stats, some of which count towards your achievements", true), 200f), InsertPosition.WindowTop);
-			ScreenSegmentTable screenSegmentTable2 = CreateTableSegment(3, 30);
-			screenSegmentTable2.SpaceBelow = 30f;
-			screenSegmentTable2.SqueezeTable = false;
+			ScreenSegmentTable statsTable = CreateTableSegment(3, 30);
+			statsTable.SpaceBelow = 30f;
+			statsTable.SqueezeTable = false;
 			// Order here is the display order of the stats table.
-			this.AddInt(StatNames.int_planes_destroyed, screenSegmentTable2);
-			this.AddInt(StatNames.int_maximum_speed, screenSegmentTable2);
-			this.AddInt(StatNames.int_commodities_given, screenSegmentTable2);
-			this.AddInt(StatNames.int_commodities_made, screenSegmentTable2);
-			this.AddInt(StatNames.int_adventure_progression, screenSegmentTable2);
-			this.AddInt(StatNames.int_small_godlies, screenSegmentTable2);
-			this.AddInt(StatNames.int_large_godlies, screenSegmentTable2);
-			this.AddInt(StatNames.int_missiles_destroyed, screenSegmentTable2);
-			this.AddInt(StatNames.int_explosive_damage, screenSegmentTable2);
-			this.AddFloat(StatNames.float_battle_merits, screenSegmentTable2);
-			this.AddInt(StatNames.int_alpha_strike, screenSegmentTable2);
-            this.AddInt(StatNames.int_sd_kills, screenSegmentTable2);
+			this.AddInt(StatNames.int_planes_destroyed, statsTable);
+			this.AddInt(StatNames.int_maximum_speed, statsTable);
+			this.AddInt(StatNames.int_commodities_given, statsTable);
+			this.AddInt(StatNames.int_commodities_made, statsTable);
+			this.AddInt(StatNames.int_adventure_progression, statsTable);
+			this.AddInt(StatNames.int_small_godlies, statsTable);
+			this.AddInt(StatNames.int_large_godlies, statsTable);
+			this.AddInt(StatNames.int_missiles_destroyed, statsTable);
+			this.AddInt(StatNames.int_explosive_damage, statsTable);
+			this.AddFloat(StatNames.float_battle_merits, statsTable);
+			this.AddInt(StatNames.int_alpha_strike, statsTable);
+            this.AddInt(StatNames.int_sd_kills, statsTable);
         }
 
 		private void AddInt(StatNames name, IScreenSegment segment)
@@ -94,10 +94,10 @@ namespace SeltaVel.Ftd.AchievementsAndStats.Ui
 			IStatDefinition<int> @int = StatsList.GetInt(name);
 			segment.AddInterpretter<SubjectiveDisplay<IStatDefinition<int>>>(SubjectiveDisplay<IStatDefinition<int>>.Quick(@int, M.m<IStatDefinition<int>>(delegate(IStatDefinition<int> I)
 			{
-				int num;
-				if (I.GetCurrentValue(out num))
+				int currentValue;
+				if (I.GetCurrentValue(out currentValue))
 				{
-					return string.Format(I.Name, string.Format("<color=cyan>{0}</color>", num));
+					return string.Format(I.Name, string.Format("<color=cyan>{0}</color>", currentValue));
 				}
 				return string.Format(I.Name, StatsTab._locFile.Get("Return_CouldNotRetrieveStat", "<color=grey>[could not retrieve stat]</color>", true));
 			}), @int.Description));
@@ -112,10 +112,10 @@ namespace SeltaVel.Ftd.AchievementsAndStats.Ui
 			IStatDefinition<float> @float = StatsList.GetFloat(name);
 			segment.AddInterpretter<SubjectiveDisplay<IStatDefinition<float>>>(SubjectiveDisplay<IStatDefinition<float>>.Quick(@float, M.m<IStatDefinition<float>>(delegate(IStatDefinition<float> I)
 			{
-				float num;
-				if (I.GetCurrentValue(out num))
+				float currentValue;
+				if (I.GetCurrentValue(out currentValue))
 				{
-					return string.Format(I.Name, string.Format("<color=cyan>{0}</color>", num));
+					return string.Format(I.Name, string.Format("<color=cyan>{0}</color>", currentValue));
 				}
 				return string.Format(I.Name, StatsTab._locFile.Get("Return_CouldNotRetrieveStat", "<color=grey>[could not retrieve stat]</color>", true));
 			}), @float.Description));
