@@ -31,15 +31,15 @@ namespace SeltaVel.Blocks.RingShields
 			ringFill.Area++;
 			for (int i = 0; i < 4; i++)
 			{
-				int num = this._one + RingFillOperation._dirs[i].x;
-				int num2 = this._two + RingFillOperation._dirs[i].y;
-				int num3 = ringFill.PipeStorage.Read(num, num2);
-				if (num3 != fillIteration && num3 != visitedIteration)
+				int neighbourOne = this._one + RingFillOperation._dirs[i].x;
+				int neighbourTwo = this._two + RingFillOperation._dirs[i].y;
+				int cellValue = ringFill.PipeStorage.Read(neighbourOne, neighbourTwo);
+				if (cellValue != fillIteration && cellValue != visitedIteration)
 				{
 					// The cell is marked before it is pushed, so it is enqueued at most once per
 					// fill.
-					ringFill.PipeStorage.Write(num, num2, visitedIteration);
-					ringFill.AddToStack(new RingFillOperation(num, num2));
+					ringFill.PipeStorage.Write(neighbourOne, neighbourTwo, visitedIteration);
+					ringFill.AddToStack(new RingFillOperation(neighbourOne, neighbourTwo));
 				}
 			}
 		}
