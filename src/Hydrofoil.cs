@@ -85,13 +85,13 @@ public class Hydrofoil : BlockWithControlAndGovernedVariable, IControlSurface, I
         float waterLevel = GetConstructableOrSubConstructable().WaterLevelRestricted.WaterLevelFinder.GetWaterLevel(LocalPosition);
         // Depth factor: zero or less at 0.5 above the water level, rising linearly and capped at 1
         // from 0.5 below it. Only positive values produce force.
-        float num = Mathf.Min(1f, waterLevel + 0.5f - AltitudeAboveMeanSeaLevel);
-        if (num > 0f)
+        float depthFactor = Mathf.Min(1f, waterLevel + 0.5f - AltitudeAboveMeanSeaLevel);
+        if (depthFactor > 0f)
         {
-            float num2 = MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(GameWorldForwards);
+            float forwardSpeed = MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(GameWorldForwards);
             // Speed is clamped to ±80, which caps the force at 10 * 80 * 1 * 1 = 800. Backward
             // motion reverses its sign.
-            MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(GameWorldUp * ForceConstant * Clamping.Clamp(num2, -80f, 80f) * this._forceMultiplier * num, GameWorldPosition, enumForceType.Rudder));
+            MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(GameWorldUp * ForceConstant * Clamping.Clamp(forwardSpeed, -80f, 80f) * this._forceMultiplier * depthFactor, GameWorldPosition, enumForceType.Rudder));
         }
     }
 
