@@ -14,7 +14,7 @@ namespace SeltaVel.Ftd.Terrain
         {
             // Copies the list into one slot larger each call, so building n textures copies on the
             // order of n squared entries.
-            var array = new SplatPrototype[index + 1];
+            var newPrototypes = new SplatPrototype[index + 1];
             var tileSize = new Vector2(10f, 10f);
             // The second texture tiles at 50 units, all others at 10.
             if (index == 1)
@@ -24,22 +24,22 @@ namespace SeltaVel.Ftd.Terrain
 
             for (var i = 0; i <= index; i++)
             {
-                array[i] = new SplatPrototype();
+                newPrototypes[i] = new SplatPrototype();
                 if (i == index)
                 {
-                    array[i].texture = tex;
-                    array[i].tileSize = tileSize;
+                    newPrototypes[i].texture = tex;
+                    newPrototypes[i].tileSize = tileSize;
                 }
                 else
                 {
                     // Assumes the buffer already holds index entries, so prototypes must be added
                     // in order from 0.
-                    array[i].texture = splatPrototypes[i].texture;
-                    array[i].tileSize = splatPrototypes[i].tileSize;
+                    newPrototypes[i].texture = splatPrototypes[i].texture;
+                    newPrototypes[i].tileSize = splatPrototypes[i].tileSize;
                 }
             }
 
-            splatPrototypes = array;
+            splatPrototypes = newPrototypes;
         }
 
         public static void SetupTextures(TerrainData TD, enumBiome biome)
@@ -74,13 +74,13 @@ namespace SeltaVel.Ftd.Terrain
 
         public static void SetupTextures(TerrainData TD, Texture2D[] textures)
         {
-            var num = 0;
+            var layerIndex = 0;
             var i = 0;
-            var num2 = textures.Length;
-            while (i < num2)
+            var textureCount = textures.Length;
+            while (i < textureCount)
             {
-                AddSplatPrototype(textures[i], num);
-                num++;
+                AddSplatPrototype(textures[i], layerIndex);
+                layerIndex++;
                 i++;
             }
 
