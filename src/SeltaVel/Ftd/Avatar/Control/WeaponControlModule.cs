@@ -98,11 +98,11 @@ namespace SeltaVel.Ftd.Avatar.Control
 
 		private void CheckForNewControllableWeapons()
 		{
-			int num = this.listOfWeaponsWeDontControl.Count;
+			int uncontrolledCount = this.listOfWeaponsWeDontControl.Count;
 			int i = 0;
 			// The count is re-read after each step because claiming a weapon removes it from the
 			// list being walked.
-			for (i = 0; i < num; i++)
+			for (i = 0; i < uncontrolledCount; i++)
 			{
 				if (this.listOfWeaponsWeDontControl[i].GetControlScript() == null)
 				{
@@ -110,7 +110,7 @@ namespace SeltaVel.Ftd.Avatar.Control
 					// then moves past it, so that one is checked on a later call.
 					this.EnterConrolArea(this.listOfWeaponsWeDontControl[i]);
 				}
-				num = this.listOfWeaponsWeDontControl.Count;
+				uncontrolledCount = this.listOfWeaponsWeDontControl.Count;
 			}
 		}
 
@@ -133,11 +133,11 @@ namespace SeltaVel.Ftd.Avatar.Control
 					// that construct; the hash set stops the same construct being added twice.
 					if (constructableWeapon.WeaponType == enumWeaponType.fireControlComputer && this._fccsUsed.Add(constructableWeapon.MainConstruct))
 					{
-						foreach (ConstructableWeapon constructableWeapon2 in constructableWeapon.MainConstruct.MainWeaponsRestricted.GetAllWeapons())
+						foreach (ConstructableWeapon weaponOnConstruct in constructableWeapon.MainConstruct.MainWeaponsRestricted.GetAllWeapons())
 						{
-							if (!this._ourWeapons.Contains(constructableWeapon2))
+							if (!this._ourWeapons.Contains(weaponOnConstruct))
 							{
-								this._ourWeapons.Add(constructableWeapon2);
+								this._ourWeapons.Add(weaponOnConstruct);
 							}
 						}
 					}
@@ -184,9 +184,9 @@ namespace SeltaVel.Ftd.Avatar.Control
 				}
 				else
 				{
-					TargetObjectPlayerDefined item2 = new TargetObjectPlayerDefined(this.PlayerAimPoint.GetGameWorldPosition(), this.PlayerAimPoint.GetVelocity());
+					TargetObjectPlayerDefined playerAimTarget = new TargetObjectPlayerDefined(this.PlayerAimPoint.GetGameWorldPosition(), this.PlayerAimPoint.GetVelocity());
 					this._targetList.Clear();
-					this._targetList.Add(item2);
+					this._targetList.Add(playerAimTarget);
 					// Each call builds a new collection from a copy of the list.
 					SimpleSafeCollection<ConstructableWeapon> weaponsToTrack = new SimpleSafeCollection<ConstructableWeapon>(listOfWeaponsUnderOurControl.ToArray());
 					this._aimer.Prepare(this._targetList, weaponsToTrack, null);
@@ -324,12 +324,12 @@ namespace SeltaVel.Ftd.Avatar.Control
 			i = 0;
 			for (i = 0; i < count; i++)
 			{
-				ConstructableWeapon constructableWeapon2 = this.listOfWeaponsWeDontControl[i];
-				if (constructableWeapon2 == null || constructableWeapon2.IsDeleted || Vector3.Distance(constructableWeapon2.GameWorldPosition, myPosition) > 8f)
+				ConstructableWeapon uncontrolledWeapon = this.listOfWeaponsWeDontControl[i];
+				if (uncontrolledWeapon == null || uncontrolledWeapon.IsDeleted || Vector3.Distance(uncontrolledWeapon.GameWorldPosition, myPosition) > 8f)
 				{
 					i--;
 					count--;
-					this.ExitControlArea(constructableWeapon2);
+					this.ExitControlArea(uncontrolledWeapon);
 				}
 			}
 		}
