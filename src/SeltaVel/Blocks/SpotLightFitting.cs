@@ -55,12 +55,12 @@ namespace SeltaVel.Blocks
 
             if (found)
             {
-                var obj = objDef.CreateObject(spotBaseObj.PaintWithBlock ? m_AllMeshesToPaint : null);
-                obj.transform.parent = m_SpotBase.ObjectItself.transform;
-                obj.transform.localPosition = spotBaseObj.LocalPosition;
-                obj.transform.localRotation = spotBaseObj.LocalRotation;
+                var bulbObject = objDef.CreateObject(spotBaseObj.PaintWithBlock ? m_AllMeshesToPaint : null);
+                bulbObject.transform.parent = m_SpotBase.ObjectItself.transform;
+                bulbObject.transform.localPosition = spotBaseObj.LocalPosition;
+                bulbObject.transform.localRotation = spotBaseObj.LocalRotation;
 
-                m_SpotBulb = obj.transform;
+                m_SpotBulb = bulbObject.transform;
             }
 
             // Spot light
