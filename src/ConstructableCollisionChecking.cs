@@ -39,9 +39,9 @@ public class ConstructableCollisionChecking
 
     private void CalculateConstructTerrainIntersection(ITimeStep dt)
     {
-        int num = StaticConstructablesManager.constructables.Count;
+        int constructCount = StaticConstructablesManager.constructables.Count;
 
-        for (int i = 0; i < num; ++i)
+        for (int i = 0; i < constructCount; ++i)
         {
             MainConstruct c = StaticConstructablesManager.constructables[i];
 
@@ -86,14 +86,14 @@ public class ConstructableCollisionChecking
 
     private void CalculteConstructConstructIntersection(ITimeStep dt)
     {
-        int num = StaticConstructablesManager.constructables.Count;
+        int constructCount = StaticConstructablesManager.constructables.Count;
 
-        for (int i = 0; i < num; ++i)
+        for (int i = 0; i < constructCount; ++i)
         {
             MainConstruct A = StaticConstructablesManager.constructables[i];
 
             // Starting at i + 1 checks each pair once and never a construct against itself.
-            for (int j = i + 1; j < num; ++j)
+            for (int j = i + 1; j < constructCount; ++j)
             {
                 MainConstruct B = StaticConstructablesManager.constructables[j];
 
