@@ -22,10 +22,10 @@ namespace SeltaVel.Ftd.Missiles.Components
         /// </summary>
         public static Vector3 GetErrorSeed()
         {
-            float num = Aux.Rnd.NextFloat(0.3f, 1f) * ((Aux.Rnd.NextFloat(0f, 1f) < 0.5f) ? -1 : 1);
-            float num2 = Aux.Rnd.NextFloat(0.3f, 1f) * ((Aux.Rnd.NextFloat(0f, 1f) < 0.5f) ? -1 : 1);
-            float num3 = Aux.Rnd.NextFloat(0.3f, 1f) * ((Aux.Rnd.NextFloat(0f, 1f) < 0.5f) ? -1 : 1);
-            return new Vector3(num, num2, num3).normalized;
+            float x = Aux.Rnd.NextFloat(0.3f, 1f) * ((Aux.Rnd.NextFloat(0f, 1f) < 0.5f) ? -1 : 1);
+            float y = Aux.Rnd.NextFloat(0.3f, 1f) * ((Aux.Rnd.NextFloat(0f, 1f) < 0.5f) ? -1 : 1);
+            float z = Aux.Rnd.NextFloat(0.3f, 1f) * ((Aux.Rnd.NextFloat(0f, 1f) < 0.5f) ? -1 : 1);
+            return new Vector3(x, y, z).normalized;
         }
     }
 }
