@@ -38,12 +38,12 @@ namespace SeltaVel.Ftd.Game.Pools
 			{
 				return DamagePoolReturnCode.TooManyOnDebris;
 			}
-			int num = 0;
-			int num2 = 0;
-			while (Indexor.CycleInactiveIndex(ref num, ref num2) && PoolArray[num2].IsActive)
+			int tries = 0;
+			int index = 0;
+			while (Indexor.CycleInactiveIndex(ref tries, ref index) && PoolArray[index].IsActive)
 			{
 			}
-			damage = PoolArray[num2];
+			damage = PoolArray[index];
 			damage.ActivateHere(position, rotation, B, debris);
 			return DamagePoolReturnCode.Done;
 		}
