@@ -28,15 +28,15 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Calculations
 
 		private void OnFixedUpdate(ITimeStep obj)
 		{
-			int num = 0;
+			int groundedCount = 0;
 			foreach (var w in _construct.iBlockTypeStorage.DriveWheelStore.Blocks)
 			{
 				if (w.IsGrounded)
-					num++;
+					groundedCount++;
 			}
 
 			// Passes both the grounded and the total wheel counts, so an empty store gives 0 of 0.
-			GroundedWheels.Update(num, _construct.iBlockTypeStorage.DriveWheelStore.Count);
+			GroundedWheels.Update(groundedCount, _construct.iBlockTypeStorage.DriveWheelStore.Count);
 		}
 
 		public float GetWeightedFuelProductionEfficiency()
