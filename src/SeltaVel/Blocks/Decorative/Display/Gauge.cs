@@ -69,15 +69,15 @@ namespace SeltaVel.Blocks.Decorative.Display
 			this.pointer.gameObject.SetActive(true);
 			// Normalises val into the range; for example Lower -100, Upper 500 and val 200 give
 			// 0.5. Equal bounds divide by zero and give NaN or infinity.
-			float num = (this.val - this.Data.Range.Lower) / (this.Data.Range.Upper - this.Data.Range.Lower);
+			float fraction = (this.val - this.Data.Range.Lower) / (this.Data.Range.Upper - this.Data.Range.Lower);
 			// Centres the sweep on zero: 0.5 maps to 0 degrees, and the ends map to -150 and 150
 			// on a dial or -180 and 180 on an angle display.
-			float num2 = (num - 0.5f) * (float)(this.Data.IsAngleDisplay ? 360 : 300);
+			float angle = (fraction - 0.5f) * (float)(this.Data.IsAngleDisplay ? 360 : 300);
 			if (this.Data.Flipped)
 			{
-				num2 = -num2;
+				angle = -angle;
 			}
-			this.pointer.localRotation = Quaternion.Euler(0f, num2, 0f);
+			this.pointer.localRotation = Quaternion.Euler(0f, angle, 0f);
 		}
 
 		// Token: 0x0600586B RID: 22635 RVA: 0x002F9CB4 File Offset: 0x002F7EB4
