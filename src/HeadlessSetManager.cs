@@ -74,15 +74,15 @@ public abstract class HeadlessSetManager<TNode, TFeeler, TConnectedTypeInfo> : S
 
 		// Relinking can remove nodes from the list, so it is walked backwards to keep the
 		// remaining indices valid.
-		var num = Nodes.Count;
+		var nodeCount = Nodes.Count;
 
-		for (var i = num - 1; i >= 0; i--)
+		for (var i = nodeCount - 1; i >= 0; i--)
 			ManualTriggerRelink(Nodes[i]);
 
 		// The count is taken again because the relink pass may have shrunk the list.
-		num = Nodes.Count;
+		nodeCount = Nodes.Count;
 
-		for (var j = num - 1; j >= 0; j--)
+		for (var j = nodeCount - 1; j >= 0; j--)
 		{
 			var tNode = Nodes[j];
 
