@@ -121,9 +121,9 @@ public class UniversalFlightSurface : BlockWithControlAndGovernedVariable, ICont
         responderUi.AddExtraBuilder(delegate (ConsoleWindow window)
         {
             window.AllScreens[0].CreateHeader(_locFile.Get("Section_AileronSetting", "Aileron setting"), new ToolTip(_locFile.Get("Section_AileronSetting_Tip", "Adjust the aileron setting  from -1 (down force) to 1 (up force).")));
-            ScreenSegmentTable obj = window.AllScreens[0].CreateTableSegment(1, 1);
-            obj.SqueezeTable = false;
-            obj.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(M.m<AdvRespondingModuleVariableGoverner>(-1f), M.m<AdvRespondingModuleVariableGoverner>(1f), M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => (float)I.GovernedValue), M.m<AdvRespondingModuleVariableGoverner>(0.05f), M.m<AdvRespondingModuleVariableGoverner>(0f), Responder, M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingCurrent", "Resting <<aileron>> {0}, current <<aileron>> {1}", Rounding.R3((float)I.GovernedValue), Rounding.R3(I.ControlValueNow))), delegate (AdvRespondingModuleVariableGoverner I, float f)
+            ScreenSegmentTable aileronTable = window.AllScreens[0].CreateTableSegment(1, 1);
+            aileronTable.SqueezeTable = false;
+            aileronTable.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(M.m<AdvRespondingModuleVariableGoverner>(-1f), M.m<AdvRespondingModuleVariableGoverner>(1f), M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => (float)I.GovernedValue), M.m<AdvRespondingModuleVariableGoverner>(0.05f), M.m<AdvRespondingModuleVariableGoverner>(0f), Responder, M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingCurrent", "Resting <<aileron>> {0}, current <<aileron>> {1}", Rounding.R3((float)I.GovernedValue), Rounding.R3(I.ControlValueNow))), delegate (AdvRespondingModuleVariableGoverner I, float f)
             {
                 I.GovernedValue.Us = f;
             }, (AdvRespondingModuleVariableGoverner I, float f) => _locFile.Format("Option_RestingCurrent_Change", "Set aileron from {0} to {1}", I.GovernedValue, f), M.m<AdvRespondingModuleVariableGoverner>(new ToolTip(_locFile.Get("Option_RestingCurrent_Tip", "Set the aileron (-1 = down force) (1 = up force)"))), new string[] { "aileron" }));
