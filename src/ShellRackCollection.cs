@@ -80,11 +80,11 @@ public class ShellRackCollection
 
     public int ShellCapacity()
     {
-        int num = 0;
+        int totalCapacity = 0;
         int count = this.Racks.Count;
         for (int index = 0; index < count; ++index)
-            num += this.Racks[index].ShellCapacity;
-        return num;
+            totalCapacity += this.Racks[index].ShellCapacity;
+        return totalCapacity;
     }
 
     public void FeelingDone() => this.Racks.Done();
