@@ -40,12 +40,12 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume
 				return global::SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.SteamWorkshopSaver.Status.CouldNotSave;
 			}
 
-			bool flag = false;
+			bool isOldFormat = false;
 
 			// A read failure while probing for the old-format tag is treated as "not old format".
 			try
 			{
-				flag = ES2.Exists(workshopTempFileName + "?tag=C0I");
+				isOldFormat = ES2.Exists(workshopTempFileName + "?tag=C0I");
 			}
 			catch(Exception)
 			{
@@ -53,7 +53,7 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume
 
 			// An old-format file that fails to load is reported as TooOldToLoad and is never
 			// retried as json.
-			if (flag)
+			if (isOldFormat)
 			{
 				//  We have an OLD preXML constructable here.
 				Blueprint blueprint = null;
@@ -121,10 +121,10 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume
 
 				if (ES2.Exists(workshopTempFileName + "?tag=C0I"))
 				{
-					Blueprint blueprint2 = Es2LoadCode.LoadConstructableToBlueprintObject(workshopTempFileName);
+					Blueprint oldBlueprint = Es2LoadCode.LoadConstructableToBlueprintObject(workshopTempFileName);
 					BlueprintFile toFile = new BlueprintFile(new FilesystemFileSource(fullPathFileNameAndExtension));
 
-					toFile.Save(blueprint2);
+					toFile.Save(oldBlueprint);
 
 					Debug.Log("Workshop item was in the wrong format, saving in the correct format");
 					ES2.Delete(workshopTempFileName);
