@@ -84,11 +84,11 @@ namespace SeltaVel.Ftd.Planets.Instances.Resources
         
         public void Update()
         {
-            bool flag = MapResourceZone.WorthDisplaying() && GuiDisplayBase.displayGUIs;
+            bool shouldDisplay = MapResourceZone.WorthDisplaying() && GuiDisplayBase.displayGUIs;
 
-            if (flag && !_renderer.enabled)
+            if (shouldDisplay && !_renderer.enabled)
                 _renderer.enabled = true;
-            else if (!flag && _renderer.enabled)
+            else if (!shouldDisplay && _renderer.enabled)
                 _renderer.enabled = false;
 
             if (MapResourceZone.ZoneIsMergedOutOfExistance)
