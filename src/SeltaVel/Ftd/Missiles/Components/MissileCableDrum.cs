@@ -77,9 +77,9 @@ namespace SeltaVel.Ftd.Missiles.Components
 		{
 			// The maximum and default are both scale times the base harpoon length, and the
 			// minimum is 1 metre. For example, a scale of 0.5 gives half the base length.
-			float num = base.Size.Scale * MissileConstants.BaseHarpoonLength;
-			float num2 = 1f;
-			this.parameters.Add(MissileCableDrum._locFile.Get("Param_CableLength", "Cable length", true), MissileCableDrum._locFile.Get("Param_CableLength_Desc", "The length of cable in this drum. ", true), num2, num, num, 1f, MissileCableDrum._locFile.Get("Param_CableLength_Format", "{0}m", true));
+			float maxLength = base.Size.Scale * MissileConstants.BaseHarpoonLength;
+			float minLength = 1f;
+			this.parameters.Add(MissileCableDrum._locFile.Get("Param_CableLength", "Cable length", true), MissileCableDrum._locFile.Get("Param_CableLength_Desc", "The length of cable in this drum. ", true), minLength, maxLength, maxLength, 1f, MissileCableDrum._locFile.Get("Param_CableLength_Format", "{0}m", true));
 		}
 	}
 }
