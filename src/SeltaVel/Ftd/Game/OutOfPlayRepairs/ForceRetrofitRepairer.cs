@@ -34,11 +34,11 @@ namespace SeltaVel.Ftd.Game.OutOfPlayRepairs
 			{
 				if (BP.BlockState[i] == DeadState.Ok)
 				{
-					int num = BP.BlockIds[i];
+					int blockId = BP.BlockIds[i];
 					// Block ids index straight into the component list, so an id outside that list
 					// throws.
-					repairee.ZENLELIX.AliveVolume += ForceRetrofitRepairer._itemTypes.Components[num].SizeInfo.Volume;
-					ZenlelixRepair.UpdateZenlelixWithRepairs(repairee.ZENLELIX, num);
+					repairee.ZENLELIX.AliveVolume += ForceRetrofitRepairer._itemTypes.Components[blockId].SizeInfo.Volume;
+					ZenlelixRepair.UpdateZenlelixWithRepairs(repairee.ZENLELIX, blockId);
 				}
 			}
 			// Sub-constructs are walked recursively and added to the same force's totals.
