@@ -42,9 +42,9 @@ namespace SeltaVel.Ftd.Avatar.Items
 			{
 				MinDistance = 10f
 			}.MakeAudioSource();
-			bool flag;
-			AudioClipDefinition audioClipDefinition = Configured.i.AudioClips.Find("minigun fire", out flag);
-			if (flag)
+			bool found;
+			AudioClipDefinition audioClipDefinition = Configured.i.AudioClips.Find("minigun fire", out found);
+			if (found)
 			{
 				AS.clip = audioClipDefinition.AudioClip;
 			}
