@@ -119,23 +119,23 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			StringDisplay stringDisplay = StringDisplay.Quick(TargetPrioritisationGUI._locFile.Get("TP_Rank", "Rank", true));
 			stringDisplay.PrescribedWidth = new PixelSizing(80f, Dimension.Horizontal);
 			screenSegmentTable.AddInterpretter(stringDisplay);
-			StringDisplay stringDisplay2 = StringDisplay.Quick(TargetPrioritisationGUI._locFile.Get("TP_Name", "Vehicle's name", true));
-			stringDisplay2.PrescribedWidth = new PixelSizing(400f, Dimension.Horizontal);
-			screenSegmentTable.AddInterpretter(stringDisplay2);
-			StringDisplay stringDisplay3 = StringDisplay.Quick(TargetPrioritisationGUI._locFile.Get("TP_Priority", "Priority", true));
-			stringDisplay3.PrescribedWidth = new PixelSizing(150f, Dimension.Horizontal);
-			screenSegmentTable.AddInterpretter(stringDisplay3);
+			StringDisplay nameHeader = StringDisplay.Quick(TargetPrioritisationGUI._locFile.Get("TP_Name", "Vehicle's name", true));
+			nameHeader.PrescribedWidth = new PixelSizing(400f, Dimension.Horizontal);
+			screenSegmentTable.AddInterpretter(nameHeader);
+			StringDisplay priorityHeader = StringDisplay.Quick(TargetPrioritisationGUI._locFile.Get("TP_Priority", "Priority", true));
+			priorityHeader.PrescribedWidth = new PixelSizing(150f, Dimension.Horizontal);
+			screenSegmentTable.AddInterpretter(priorityHeader);
 			// Ranks count only targets that are not null, so a skipped entry leaves no gap in the
 			// numbering.
-			int num = 1;
+			int nextRank = 1;
 			foreach (TargetObject targetObject in this._focus.Node.targetManager.GetPrioritisedTargetList())
 			{
 				if (!targetObject.IsNull())
 				{
-					int num2 = num++;
-					StringDisplay stringDisplay4 = StringDisplay.Quick(num2.ToString() ?? "");
-					stringDisplay4.PrescribedWidth = new PixelSizing(80f, Dimension.Horizontal);
-					screenSegmentTable.AddInterpretter(stringDisplay4);
+					int rank = nextRank++;
+					StringDisplay rankDisplay = StringDisplay.Quick(rank.ToString() ?? "");
+					rankDisplay.PrescribedWidth = new PixelSizing(80f, Dimension.Horizontal);
+					screenSegmentTable.AddInterpretter(rankDisplay);
 					// The name is read again on every refresh, and "-" is shown if the target
 					// becomes null after the row was built.
 					SubjectiveDisplay<TargetObject> subjectiveDisplay = new SubjectiveDisplay<TargetObject>(targetObject, M.m<TargetObject>((TargetObject I) => (!I.IsNull()) ? I.C.GetName() : "-"), null);
@@ -143,9 +143,9 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 					screenSegmentTable.AddInterpretter(subjectiveDisplay);
 					// The score is read live from the target. The rank number is fixed when the
 					// table is built and changes only on the next rebuild.
-					SubjectiveDisplay<TargetObject> subjectiveDisplay2 = new SubjectiveDisplay<TargetObject>(targetObject, M.m<TargetObject>((TargetObject I) => "<<" + I.Score.ToString() + ">>"), null);
-					subjectiveDisplay2.PrescribedWidth = new PixelSizing(150f, Dimension.Horizontal);
-					screenSegmentTable.AddInterpretter(subjectiveDisplay2);
+					SubjectiveDisplay<TargetObject> scoreDisplay = new SubjectiveDisplay<TargetObject>(targetObject, M.m<TargetObject>((TargetObject I) => "<<" + I.Score.ToString() + ">>"), null);
+					scoreDisplay.PrescribedWidth = new PixelSizing(150f, Dimension.Horizontal);
+					screenSegmentTable.AddInterpretter(scoreDisplay);
 				}
 			}
 		}
