@@ -24,8 +24,8 @@ public class RepairDrawer
 	{
 		// Fraction of the interval that has passed; for example 0.5 puts the marker halfway. After
 		// the interval the marker is no longer drawn.
-		var num = History.TimeOfHistory.Since / History.TimeBetweenRepairs;
-		if (num > 1f)
+		var progress = History.TimeOfHistory.Since / History.TimeBetweenRepairs;
+		if (progress > 1f)
 		{
 			return;
 		}
@@ -35,10 +35,10 @@ public class RepairDrawer
 		for (var i = 0; i < history.Count; i++)
 		{
 			var repairInfo = history[i];
-			var vector = Vector3.Lerp(repairInfo.Repairer.GetGamePositionOfForce(),
-				repairInfo.Repairee.GetGamePositionOfForce(), num);
+			var markerPosition = Vector3.Lerp(repairInfo.Repairer.GetGamePositionOfForce(),
+				repairInfo.Repairee.GetGamePositionOfForce(), progress);
 
-			if (!SeltaVel.Ftd.Rz.Transfer.SupplyGroups.ShouldIDraw.Ask(onMap, position, vector, repairInfo.Repairee.IsVisible && repairInfo.Repairer.IsVisible,
+			if (!SeltaVel.Ftd.Rz.Transfer.SupplyGroups.ShouldIDraw.Ask(onMap, position, markerPosition, repairInfo.Repairee.IsVisible && repairInfo.Repairer.IsVisible,
 				out var coords))
 			{
 				continue;
