@@ -142,24 +142,24 @@ public class HeliumPump : AirPump {
 		var localPositionOverwaterFull = Vector3.zero;
 		// Only some positions are sampled; the totals are scaled back up by samples.Step below.
 		var samples = StepAndOffset.Generate(allPositions, 25);
-		int num;
-		while (samples.While(out num))
+		int sampleIndex;
+		while (samples.While(out sampleIndex))
 		{
-			var i = localPositions[num];
+			var i = localPositions[sampleIndex];
 			var altitude = positionGlobaliser.GetAltitude(i);
-			var altitude2 = altitude - HeightOfDenseMedium(i);
-            var altitude3 = altitude - base.HeightOfDenseMedium(i);
+			var altitudeAboveAirLayer = altitude - HeightOfDenseMedium(i);
+            var altitudeAboveWater = altitude - base.HeightOfDenseMedium(i);
 			// Each position is treated as a cell one metre tall. Below -0.5 it is fully
-			// underwater, and within ±0.5 it is split by depth, e.g. altitude3 = 0.2 gives 0.3
+			// underwater, and within ±0.5 it is split by depth, e.g. altitudeAboveWater = 0.2 gives 0.3
 			// underwater and 0.7 overwater.
-			if (altitude3 < -0.5f)
+			if (altitudeAboveWater < -0.5f)
 			{
 				fullUnderwaterPositions++;
 				localPositionUnderwater += i;
 			}
-            else if (altitude3 < 0.5f)
+            else if (altitudeAboveWater < 0.5f)
             {
-                var underwaterFraction = Mathf.Min(1f, -(altitude3 - 0.5f));
+                var underwaterFraction = Mathf.Min(1f, -(altitudeAboveWater - 0.5f));
                 fullUnderwaterPositions += underwaterFraction;
                 localPositionUnderwater += i * underwaterFraction;
 
@@ -167,13 +167,13 @@ public class HeliumPump : AirPump {
                 fullOverwaterPositions += underwaterFraction;
                 localPositionOverwaterFull += i * underwaterFraction;
             }
-            else if (altitude2 < -0.5f)
+            else if (altitudeAboveAirLayer < -0.5f)
 			{
-				var underwaterFraction = Mathf.Min(1f, -(altitude2 - 0.5f));
+				var underwaterFraction = Mathf.Min(1f, -(altitudeAboveAirLayer - 0.5f));
 				fullOverwaterPositions += underwaterFraction;
 				localPositionOverwaterFull += i * underwaterFraction;
 			}
-            else if (altitude2 < 0.5f)
+            else if (altitudeAboveAirLayer < 0.5f)
             {
 	            fullOverwaterPositions++;
 	            localPositionOverwaterFull += i;
