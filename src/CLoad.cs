@@ -71,24 +71,24 @@ public class CLoad
         Version version;
         MainConstruct mainConstruct = Cparent as MainConstruct;
         ModificationComponentContainerItem assetBundle = Configured.i.Get<ModificationComponentContainerItem>();
-        bool flag;
-        ItemDefinition itemDefinition1 = assetBundle.FindUsingTheRuntimeId(BP.ItemNumber, out flag);
-        AllConstruct itemEntity = itemDefinition1.LoadAllConstruct(force, Vector3.zero, Quaternion.identity, BP.AuthorDetails);
+        bool found;
+        ItemDefinition itemDefinition = assetBundle.FindUsingTheRuntimeId(BP.ItemNumber, out found);
+        AllConstruct itemEntity = itemDefinition.LoadAllConstruct(force, Vector3.zero, Quaternion.identity, BP.AuthorDetails);
         SubConstruct subConstruct = itemEntity as SubConstruct;
-        MainConstruct mainConstruct1 = itemEntity as MainConstruct;
+        MainConstruct loadedMainConstruct = itemEntity as MainConstruct;
         // Returns null when the item does not spawn a construct; the caller has to handle this.
         if (itemEntity == null)
         {
-            AdvLogger.LogInfo(string.Format("Item {0} is not a construct. Loading into vehicle {1}", itemDefinition1.ComponentId.ToString(), force.Name), LogOptions.OnlyInDeveloperLog);
+            AdvLogger.LogInfo(string.Format("Item {0} is not a construct. Loading into vehicle {1}", itemDefinition.ComponentId.ToString(), force.Name), LogOptions.OnlyInDeveloperLog);
             return null;
         }
         // Recorded so the later pass over all sub-blueprints can load vehicle data into the
         // construct each one made.
         BP.ConstructSpawnedFrom = itemEntity;
         version = VersionConversion.ConvertToVersion(BP.GameVersion);
-        if (mainConstruct1 != null)
+        if (loadedMainConstruct != null)
         {
-            mainConstruct1.SpawnInstructions = instructions;
+            loadedMainConstruct.SpawnInstructions = instructions;
             if (mainConstruct != null)
             {
                 throw new Exception("Should not be here as we do not initialise MainConstructs under other MainConstructs any more.");
@@ -99,19 +99,19 @@ public class CLoad
                 // negative.
                 if (BP.PersistentSubObjectIndex > 0)
                 {
-                    mainConstruct1.PersistentSubConstructIndexToHandOut = BP.PersistentSubObjectIndex;
+                    loadedMainConstruct.PersistentSubConstructIndexToHandOut = BP.PersistentSubObjectIndex;
                 }
                 else
                 {
-                    mainConstruct1.PersistentSubConstructIndexToHandOut = 0;
+                    loadedMainConstruct.PersistentSubConstructIndexToHandOut = 0;
                 }
                 if (BP.PersistentBlockIndex > 0)
                 {
-                    mainConstruct1.PersistentBlockIndex = BP.PersistentBlockIndex;
+                    loadedMainConstruct.PersistentBlockIndex = BP.PersistentBlockIndex;
                 }
                 else
                 {
-                    mainConstruct1.PersistentBlockIndex = 0;
+                    loadedMainConstruct.PersistentBlockIndex = 0;
                 }
             }
         }
@@ -147,23 +147,23 @@ public class CLoad
             }
             subConstruct.SerialisedDataCache = BP.SerialisedInfo;
         }
-        if (mainConstruct1 != null)
+        if (loadedMainConstruct != null)
         {
             itemEntity.InitialiseStage1(BP.SerialisedInfo, linker);
             // Blueprints older than 2.2.1 have their colour shininess wiped on load.
             if (version < new Version(2, 2, 1))
             {
                 AdvLogger.LogInfo(string.Format("Wiping shininess data from blueprint in {0} as it is only version {1}", "CLoad", version), LogOptions.None);
-                mainConstruct1.Colors.SetColors(BP.COL, true);
+                loadedMainConstruct.Colors.SetColors(BP.COL, true);
             }
             else
             {
-                mainConstruct1.Colors.SetColors(BP.COL, false);
+                loadedMainConstruct.Colors.SetColors(BP.COL, false);
             }
-            mainConstruct1.ForceIdWeWereSavedWith = new ObjectId(BP.ForceId);
-            mainConstruct1.SetBlueprintName(BP.blueprintName);
-            mainConstruct1.SetBlueprintVersion(BP.blueprintVersion);
-            mainConstruct1.designChanged = BP.designChanged;
+            loadedMainConstruct.ForceIdWeWereSavedWith = new ObjectId(BP.ForceId);
+            loadedMainConstruct.SetBlueprintName(BP.blueprintName);
+            loadedMainConstruct.SetBlueprintVersion(BP.blueprintVersion);
+            loadedMainConstruct.designChanged = BP.designChanged;
         }
         else
         {
@@ -191,7 +191,7 @@ public class CLoad
                 bool ce;
                 deadAndRzCostEvaluator.CheckDeadAndResouceCost(i, out ce);
                 // Blocks marked by the damage evaluator are created in the not-alive state.
-                UninitialisedBlock uninitialisedBlock = new UninitialisedBlock( assetBundle.FindUsingTheRuntimeId(blockIds[i], out flag).SpawnBlock(), blp[i], quaternions[i], (ce ? false : true), instructions);
+                UninitialisedBlock uninitialisedBlock = new UninitialisedBlock( assetBundle.FindUsingTheRuntimeId(blockIds[i], out found).SpawnBlock(), blp[i], quaternions[i], (ce ? false : true), instructions);
                 // The extra block vectors are optional and only applied when both arrays are
                 // present.
                 if (bP != null && vector4s != null)
@@ -256,7 +256,7 @@ public class CLoad
             });
             // Links are made last, once all loaded parts are in place.
             linker.CreateNewGuidsAndLinkAll(ConfigurationManager.Instance.Linker);
-            mainConstruct1.EverythingLinkedUp();
+            loadedMainConstruct.EverythingLinkedUp();
             itemEntity.GameObject.SetName(BP.blueprintName);
         }
         return itemEntity;
