@@ -90,9 +90,9 @@ public class AILandControLCard : AiCardDepreciated
 	{
 		base.SetExtraInfo(v);
 		v.FindDelimiterAndSpoolToIt(DelimiterType.DelimiterEmpty);
-		int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.DelimiterEmpty);
+		int elementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.DelimiterEmpty);
 		// Fewer than nine elements leaves loaded false, and nothing gets installed.
-		if (num >= 9)
+		if (elementCount >= 9)
 		{
 			loaded = true;
 			// The read order must match the stored order: five behaviour values, then height,
