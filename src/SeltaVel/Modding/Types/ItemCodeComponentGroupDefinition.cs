@@ -95,10 +95,10 @@ namespace SeltaVel.Modding.Types
             this.SendDirections.GuiEditor(_locFile.Get("GUI_Send", "Send out connections: {0}", true));
             this.MatchCoreBlockOrientation = MapEditorGuiCommon.BoolEditor(_locFile.Get("Toggle_AutofaceIn", "Autoface in the same direction as master block", true), this.MatchCoreBlockOrientation, _locFile.Get("Toggle_AutofaceIn_Tip", "If true... when this block is connected to it will rotate to face the same way as the master block", true));
             MapEditorGuiCommon.DisplayHeader(_locFile.Get("Header_ConnectionInformation", "Connection information (displays only if you select an item group)", true), new ToolTip(_locFile.Get("Header_ConnectionInformation_Tip", "Link to the correct item group so that the UI displays the correct information for you", true), 200f));
-            bool flag;
+            bool found;
             // The connection-type toggles can only be labelled from the referenced group's names,
             // so they are hidden when no group matches the reference.
-            ItemGroupDefinition itemGroupDefinition = Configured.i.ItemGroups.Find(this.BlockGroupReference.Reference, out flag);
+            ItemGroupDefinition itemGroupDefinition = Configured.i.ItemGroups.Find(this.BlockGroupReference.Reference, out found);
             if (itemGroupDefinition != null)
             {
                 // Fixed at 32, so both SpreadToTypePermissions and the group's ConnectionTypeNames
