@@ -46,18 +46,18 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
 			if (this._focus.Subscription.ContentDownloaded)
 			{
 				item.Screen.CreateHeader(SpecificPlanetConsumeUi._locFile.Get("Header_PlanetDetails", "Planet details", true), null, InsertPosition.OnCursor);
-				ScreenSegmentStandard size1 = item.Screen.CreateStandardSegment(InsertPosition.OnCursor);
-				size1.AddInterpretter<StringDisplay>(StringDisplay.Quick(SpecificPlanetConsumeUi._locFile.Format("Display_Downloaded", "Downloaded to {0}", new object[] { this._focus.Subscription.Incoming.FolderPath }), SpecificPlanetConsumeUi._locFile.Get("Display_Downloaded_Tip", "The location steam has automatically downloaded this content to. FTD will not use it in this location, it must be installed, which is what this UI is for", true)));
+				ScreenSegmentStandard detailsSegment = item.Screen.CreateStandardSegment(InsertPosition.OnCursor);
+				detailsSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(SpecificPlanetConsumeUi._locFile.Format("Display_Downloaded", "Downloaded to {0}", new object[] { this._focus.Subscription.Incoming.FolderPath }), SpecificPlanetConsumeUi._locFile.Get("Display_Downloaded_Tip", "The location steam has automatically downloaded this content to. FTD will not use it in this location, it must be installed, which is what this UI is for", true)));
 				// The subjective displays take a getter, so the text is rebuilt from the
 				// subscription each refresh rather than fixed at build time.
-				size1.AddInterpretter<SubjectiveDisplay<WorkshopPlanetUpload>>(SubjectiveDisplay<WorkshopPlanetUpload>.Quick(this._focus.Subscription, M.m<WorkshopPlanetUpload>((WorkshopPlanetUpload I) => {
+				detailsSegment.AddInterpretter<SubjectiveDisplay<WorkshopPlanetUpload>>(SubjectiveDisplay<WorkshopPlanetUpload>.Quick(this._focus.Subscription, M.m<WorkshopPlanetUpload>((WorkshopPlanetUpload I) => {
 					PlanetHeader header = I.Incoming.PlanetAndHeader.File.Header;
 					return SpecificPlanetConsumeUi._locFile.Format("Display_PlanetGuid", "Planet GUID {0}, version GUID {1}", new object[] { header.PlanetIdentifier, header.VersionIdentifier });
 				})));
-				size1.AddInterpretter<SubjectiveDisplay<WorkshopPlanetUpload>>(SubjectiveDisplay<WorkshopPlanetUpload>.Quick(this._focus.Subscription, M.m<WorkshopPlanetUpload>((WorkshopPlanetUpload I) => PlanetCommonUiThings.DispFileStatus(I.Incoming)), (string)null));
+				detailsSegment.AddInterpretter<SubjectiveDisplay<WorkshopPlanetUpload>>(SubjectiveDisplay<WorkshopPlanetUpload>.Quick(this._focus.Subscription, M.m<WorkshopPlanetUpload>((WorkshopPlanetUpload I) => PlanetCommonUiThings.DispFileStatus(I.Incoming)), (string)null));
 				// Both an exact match and an older version can be present, so both lines may show;
 				// the not-installed line appears only when neither exists.
-				size1.AddInterpretter<SubjectiveDisplay<WorkshopPlanetUpload>>(SubjectiveDisplay<WorkshopPlanetUpload>.Quick(this._focus.Subscription, M.m<WorkshopPlanetUpload>((WorkshopPlanetUpload I) => {
+				detailsSegment.AddInterpretter<SubjectiveDisplay<WorkshopPlanetUpload>>(SubjectiveDisplay<WorkshopPlanetUpload>.Quick(this._focus.Subscription, M.m<WorkshopPlanetUpload>((WorkshopPlanetUpload I) => {
 					StringBuilder stringBuilder = new StringBuilder();
 					if (I.Incoming.MatchingPlanetFile != null)
 					{
@@ -91,25 +91,25 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
 					WidthFactor = 0.5f
 				});
 			}
-			ScreenSegmentStandard item1 = item.Screen.CreateStandardSegment(InsertPosition.OnCursor);
-			StringDisplay stringDisplay = item1.AddInterpretter<StringDisplay>(StringDisplay.Quick(this._focus.Subscription.Description));
+			ScreenSegmentStandard descriptionSegment = item.Screen.CreateStandardSegment(InsertPosition.OnCursor);
+			StringDisplay stringDisplay = descriptionSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(this._focus.Subscription.Description));
 			// Upper-left anchoring keeps a long description reading from the top-left like a text
 			// block.
 			stringDisplay.Justify = new TextAnchor?(TextAnchor.UpperLeft);
 			item.Screen.CreateSpace(0);
-			ScreenSegmentStandardHorizontal size2 = item.Screen.CreateStandardHorizontalSegment();
+			ScreenSegmentStandardHorizontal buttonsSegment = item.Screen.CreateStandardHorizontalSegment();
 			// Browser and unsubscribe work without downloaded content, so these buttons are always
 			// shown.
-			size2.AddInterpretter<SubjectiveButton<SpecificPlanetConsumeSubject>>(SubjectiveButton<SpecificPlanetConsumeSubject>.Quick(this._focus, SpecificPlanetConsumeUi._locFile.Get("Button_ViewInBrowser", "View in browser", true), new ToolTip(SpecificPlanetConsumeUi._locFile.Get("Button_ViewInBrowser_Tip", "Open the a web browser to view the item on the Steam Workshop", true), 200f), (SpecificPlanetConsumeSubject I) => I.OpenBrowser()));
-			size2.AddInterpretter<SubjectiveButton<SpecificPlanetConsumeSubject>>(SubjectiveButton<SpecificPlanetConsumeSubject>.Quick(this._focus, SpecificPlanetConsumeUi._locFile.Get("Button_Unsubscribe", "Unsubscribe", true), null, (SpecificPlanetConsumeSubject I) => I.Unsubscribe()));
+			buttonsSegment.AddInterpretter<SubjectiveButton<SpecificPlanetConsumeSubject>>(SubjectiveButton<SpecificPlanetConsumeSubject>.Quick(this._focus, SpecificPlanetConsumeUi._locFile.Get("Button_ViewInBrowser", "View in browser", true), new ToolTip(SpecificPlanetConsumeUi._locFile.Get("Button_ViewInBrowser_Tip", "Open the a web browser to view the item on the Steam Workshop", true), 200f), (SpecificPlanetConsumeSubject I) => I.OpenBrowser()));
+			buttonsSegment.AddInterpretter<SubjectiveButton<SpecificPlanetConsumeSubject>>(SubjectiveButton<SpecificPlanetConsumeSubject>.Quick(this._focus, SpecificPlanetConsumeUi._locFile.Get("Button_Unsubscribe", "Unsubscribe", true), null, (SpecificPlanetConsumeSubject I) => I.Unsubscribe()));
 			// Installing copies the downloaded files, so the install button exists only when the
 			// content is downloaded.
 			if (this._focus.Subscription.ContentDownloaded)
 			{
 				item.Screen.CreateSpace(0);
-				ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal1 = item.Screen.CreateStandardHorizontalSegment();
-				screenSegmentStandardHorizontal1.SpaceBelow = 30f;
-				screenSegmentStandardHorizontal1.AddInterpretter<SubjectiveButton<SpecificPlanetConsumeSubject>>(SubjectiveButton<SpecificPlanetConsumeSubject>.Quick(this._focus, SpecificPlanetConsumeUi._locFile.Get("Button_InstallPlanet", "Install planet", true), new ToolTip(SpecificPlanetConsumeUi._locFile.Get("Button_InstallPlanet_Tip", "A browser will pop up so you can chose where to install your planet", true), 200f), (SpecificPlanetConsumeSubject I) => I.Install()));
+				ScreenSegmentStandardHorizontal installSegment = item.Screen.CreateStandardHorizontalSegment();
+				installSegment.SpaceBelow = 30f;
+				installSegment.AddInterpretter<SubjectiveButton<SpecificPlanetConsumeSubject>>(SubjectiveButton<SpecificPlanetConsumeSubject>.Quick(this._focus, SpecificPlanetConsumeUi._locFile.Get("Button_InstallPlanet", "Install planet", true), new ToolTip(SpecificPlanetConsumeUi._locFile.Get("Button_InstallPlanet_Tip", "A browser will pop up so you can chose where to install your planet", true), 200f), (SpecificPlanetConsumeSubject I) => I.Install()));
 			}
 			return item;
 		}
