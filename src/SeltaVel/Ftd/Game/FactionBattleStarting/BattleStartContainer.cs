@@ -115,11 +115,11 @@ namespace SeltaVel.Ftd.Game.FactionBattleStarting
                     {
                         // The key comes from the two fleet ids, so repeated announcements for the
                         // same pair go to one info entry.
-                        int num = aiBattleStartInfo.Attacker.Id.GetHashCode() + aiBattleStartInfo.ToAttack.Id.GetHashCode();
+                        int infoId = aiBattleStartInfo.Attacker.Id.GetHashCode() + aiBattleStartInfo.ToAttack.Id.GetHashCode();
                         // The remaining seconds assume a 120 second wait; this figure is separate
                         // from the launch thresholds used above.
                         string stringToDisplay = _locFile.Format("String_FleetPlanningToAttack", "{0}'s fleet, {1}, is planning to attack {2} in {3}s", Extensions.FactionSpec(aiBattleStartInfo.Attacker.FactionId).Name, aiBattleStartInfo.Attacker.GetNameWithStatus(), aiBattleStartInfo.ToAttack.GetNameWithStatus(), Mathf.RoundToInt(120f - aiBattleStartInfo.WaitingDuring));
-                        InfoStore.Add(num, stringToDisplay);
+                        InfoStore.Add(infoId, stringToDisplay);
                         // The server also sends the message to clients, who do not run battle
                         // starting themselves.
                         if (Core.Net.IsServer)
