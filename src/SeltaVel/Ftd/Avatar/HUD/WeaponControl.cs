@@ -226,9 +226,9 @@ namespace SeltaVel.Ftd.Avatar.HUD
           // Slot 0 (all weapons) is drawn at the top of the stack, above slot 5, so it is spaced
           // as if it were position 6. For example, Slot 3 reserves HudSize(3) of space and Slot 0
           // reserves HudSize(6). This keeps the weapon graphics level with the selected button.
-          int num = wsr.Slot == 0 ? 6 : wsr.Slot;
+          int spacingSlot = wsr.Slot == 0 ? 6 : wsr.Slot;
           // Slot -1 is passed through unchanged, so HudSize receives -1 when no slot is selected.
-          GUILayout.Space(ConsoleStyles.Instance.HudSize(num));
+          GUILayout.Space(ConsoleStyles.Instance.HudSize(spacingSlot));
           GUILayout.EndVertical();
           GUILayout.FlexibleSpace();
           GUILayout.EndHorizontal();
