@@ -357,76 +357,76 @@ namespace SeltaVel.Ftd.AchievementsAndStats.Ui
 			};
 			AddFloatStat(stat);
 
-			var stat3 = new StatDefinitionIntIncreaseOnly("planes destroyed", StatNames.int_planes_destroyed, _locFile.Get("String_PlanesDestroyed", "{0} planes killed in combat",true), _locFile.Get("String_PlanesDestroyed_Desc", "Number of planes you've destroyed in campaigns, missions and adventure mode in Neter/AOTE/Glao",true))
+			var intStat = new StatDefinitionIntIncreaseOnly("planes destroyed", StatNames.int_planes_destroyed, _locFile.Get("String_PlanesDestroyed", "{0} planes killed in combat",true), _locFile.Get("String_PlanesDestroyed_Desc", "Number of planes you've destroyed in campaigns, missions and adventure mode in Neter/AOTE/Glao",true))
 			{
 				AchievementLink = new LinkToAchievement("WING_CLIPPER", 1, 5, 10, 15, 20)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 
-			stat3 = new StatDefinitionIntIncreaseOnly("maximum speed", StatNames.int_maximum_speed, _locFile.Get("String_MaximumSpeed", "Maximum speed in atmosphere is {0} m/s", true), _locFile.Get("String_MaximumSpeed_Desc", "The maximum speed achieved below 500m in designer mode by one of your vehicles... (in Neter/AOTE/Glao with standard game constants)", true))
+			intStat = new StatDefinitionIntIncreaseOnly("maximum speed", StatNames.int_maximum_speed, _locFile.Get("String_MaximumSpeed", "Maximum speed in atmosphere is {0} m/s", true), _locFile.Get("String_MaximumSpeed_Desc", "The maximum speed achieved below 500m in designer mode by one of your vehicles... (in Neter/AOTE/Glao with standard game constants)", true))
 			{
 				AchievementLink = new LinkToAchievement("SPEED_DEMON", 25,50,75,100,125,150)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 
-			stat3 = new StatDefinitionIntIncreaseOnly("explosive damage", StatNames.int_explosive_damage, _locFile.Get("String_ExplosiveDamage", "Explosive damage combo total {0}", true), _locFile.Get("String_ExplosiveDamage_Desc", "The maximum explosive damage combo total achieved campaign/mission/adventure... (in Neter/AOTE/Glao with standard game constants)", true))
+			intStat = new StatDefinitionIntIncreaseOnly("explosive damage", StatNames.int_explosive_damage, _locFile.Get("String_ExplosiveDamage", "Explosive damage combo total {0}", true), _locFile.Get("String_ExplosiveDamage_Desc", "The maximum explosive damage combo total achieved campaign/mission/adventure... (in Neter/AOTE/Glao with standard game constants)", true))
 			{
 				AchievementLink = new LinkToAchievement("EXPLOSIVE_COMBO", 100000, 250000, 500000, 750000,1000000)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 
-			stat3 = new StatDefinitionIntIncreaseOnly("missiles destroyed", StatNames.int_missiles_destroyed, _locFile.Get("String_MissilesDestroyed", "{0} enemy missiles destroyed", true), _locFile.Get("String_MissilesDestroyed_Desc", "Enemy missiles destroyed in campaign/mission/adventure... (in Neter/AOTE/Glao with standard game constants)", true))
+			intStat = new StatDefinitionIntIncreaseOnly("missiles destroyed", StatNames.int_missiles_destroyed, _locFile.Get("String_MissilesDestroyed", "{0} enemy missiles destroyed", true), _locFile.Get("String_MissilesDestroyed_Desc", "Enemy missiles destroyed in campaign/mission/adventure... (in Neter/AOTE/Glao with standard game constants)", true))
 			{
 				AchievementLink = new LinkToAchievement("MISSILES_DESTROYED", 1, 10, 100, 250, 500, 1000)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 
 
-			stat3 = new StatDefinitionIntIncreaseOnly("small godlies", StatNames.int_small_godlies, _locFile.Get("String_SmallGodlies", "{0} small godly designs killed",true), _locFile.Get("String_SmallGodlies_Desc", "Kill small (<30k volume) 'godlies' in campaign/mission/adventure... (in Neter/AOTE/Glao with standard game constants)", true))
+			intStat = new StatDefinitionIntIncreaseOnly("small godlies", StatNames.int_small_godlies, _locFile.Get("String_SmallGodlies", "{0} small godly designs killed",true), _locFile.Get("String_SmallGodlies_Desc", "Kill small (<30k volume) 'godlies' in campaign/mission/adventure... (in Neter/AOTE/Glao with standard game constants)", true))
 			{
 				AchievementLink = new LinkToAchievement("SMALL_GODLIES", 1, 2, 3, 4, 5)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 
 
-			stat3 = new StatDefinitionIntIncreaseOnly("large godlies", StatNames.int_large_godlies, _locFile.Get("String_LargeGodlies", "{0} large godly designs killed", true), _locFile.Get("String_LargeGodlies_Desc", "Kill large (>30k volume) 'godlies' in campaign/mission/adventure... (in Neter/AOTE/Glao with standard game constants)", true))
+			intStat = new StatDefinitionIntIncreaseOnly("large godlies", StatNames.int_large_godlies, _locFile.Get("String_LargeGodlies", "{0} large godly designs killed", true), _locFile.Get("String_LargeGodlies_Desc", "Kill large (>30k volume) 'godlies' in campaign/mission/adventure... (in Neter/AOTE/Glao with standard game constants)", true))
 			{
 				AchievementLink = new LinkToAchievement("LARGE_GODLIES", 1, 2, 3, 4, 5)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 
-			stat3 = new StatDefinitionIntIncreaseOnly("adventure progression", StatNames.int_adventure_progression, _locFile.Get("String_AdventureProgression", "Highest adventure mode progression is level {0}", true), _locFile.Get("String_AdventureProgression_Desc", "Progress through adventure mode in Neter (using red/blue warp gates to increase progression) with standard game constants", true))
+			intStat = new StatDefinitionIntIncreaseOnly("adventure progression", StatNames.int_adventure_progression, _locFile.Get("String_AdventureProgression", "Highest adventure mode progression is level {0}", true), _locFile.Get("String_AdventureProgression_Desc", "Progress through adventure mode in Neter (using red/blue warp gates to increase progression) with standard game constants", true))
 			{
 				AchievementLink = new LinkToAchievement("ADVENTURE_PROGRESSION", 5,10,20,30,40,50,60,70,80,90,95,100)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 
 
-			stat3 = new StatDefinitionIntIncreaseOnly("commodities made", StatNames.int_commodities_made, _locFile.Get("String_CommoditiesMade", "{0} commodities produced", true), _locFile.Get("String_CommoditiesMade_Desc", "Produce commodities in (fixed difficulty) campaigns of a built-in planet (with standard game constants)", true))
+			intStat = new StatDefinitionIntIncreaseOnly("commodities made", StatNames.int_commodities_made, _locFile.Get("String_CommoditiesMade", "{0} commodities produced", true), _locFile.Get("String_CommoditiesMade_Desc", "Produce commodities in (fixed difficulty) campaigns of a built-in planet (with standard game constants)", true))
 			{
 				AchievementLink = new LinkToAchievement("COMMODITIES_MADE", 10000, 100000, 500000, 1000000)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 
 
-			stat3 = new StatDefinitionIntIncreaseOnly("commodities given", StatNames.int_commodities_given, _locFile.Get("String_CommoditiesGiven", "{0} commodities gifted",true), _locFile.Get("String_CommoditiesGiven_Desc", "Gift commodities in (fixed difficulty) campaigns of a built-in planet (with standard game constants)", true))
+			intStat = new StatDefinitionIntIncreaseOnly("commodities given", StatNames.int_commodities_given, _locFile.Get("String_CommoditiesGiven", "{0} commodities gifted",true), _locFile.Get("String_CommoditiesGiven_Desc", "Gift commodities in (fixed difficulty) campaigns of a built-in planet (with standard game constants)", true))
 			{
 				AchievementLink = new LinkToAchievement("COMMODITIES_GIVEN", 10000, 100000, 500000, 1000000)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 
-			stat3 = new StatDefinitionIntIncreaseOnly("alpha strike", StatNames.int_alpha_strike, _locFile.Get("String_AlphaStrike", "{0} volume per second destroyed in campaign", true), _locFile.Get("String_AlphaStrike_Desc", "The volume per second destroyed in campaign battles. Measured on completion of the battle. You must destroy >100 volume for the battle to be counted. Measured in fixed difficulty campaigns of a built-in planets (with standard game constants).", true))
+			intStat = new StatDefinitionIntIncreaseOnly("alpha strike", StatNames.int_alpha_strike, _locFile.Get("String_AlphaStrike", "{0} volume per second destroyed in campaign", true), _locFile.Get("String_AlphaStrike_Desc", "The volume per second destroyed in campaign battles. Measured on completion of the battle. You must destroy >100 volume for the battle to be counted. Measured in fixed difficulty campaigns of a built-in planets (with standard game constants).", true))
 			{
 				AchievementLink = new LinkToAchievement("ALPHA_STRIKE", 1,50,100,250,500)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 
 
-			stat3 = new StatDefinitionIntIncreaseOnly("sd kills", StatNames.int_sd_kills, _locFile.Get("String_SDKills", "{0} Scarlet Dawn units destroyed", true), _locFile.Get("String_SDKills_Desc", "Scarlet dawn units killed in (fixed-difficulty) campaigns, missions or adventure mode (Neter and standard game constants only)", true))
+			intStat = new StatDefinitionIntIncreaseOnly("sd kills", StatNames.int_sd_kills, _locFile.Get("String_SDKills", "{0} Scarlet Dawn units destroyed", true), _locFile.Get("String_SDKills_Desc", "Scarlet dawn units killed in (fixed-difficulty) campaigns, missions or adventure mode (Neter and standard game constants only)", true))
 			{
 				AchievementLink = new LinkToAchievement("SD_KILLS", 1, 5, 10, 20, 30, 40,50)
 			};
-			AddIntStat(stat3);
+			AddIntStat(intStat);
 		}
 		#endregion
 
@@ -549,11 +549,11 @@ namespace SeltaVel.Ftd.AchievementsAndStats.Ui
 				{
 					// Steam returns RGBA, 4 bytes per pixel. For example, 64x64 gives 16384 bytes.
 					var numBytes = (int)(width * height) * 4;
-					var num = (int)(width * height) * 4;
+					var bufferSize = (int)(width * height) * 4;
 
 					byte[] _temp = new byte[numBytes];
 
-					if (SteamUtils.GetImageRGBA(index, _temp, num))
+					if (SteamUtils.GetImageRGBA(index, _temp, bufferSize))
 					{
 						byte[] _final = new byte[numBytes];
 						uint w = width * height;
