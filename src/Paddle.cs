@@ -55,8 +55,8 @@ public class Paddle : Block
 		{
 			// For example, moving at 4 m/s with forcePerVel 2.5 and no sub-construct buff gives 10
 			// units of force opposing the motion.
-			float num = (IsOnSubConstructable ? SubConstruct.SubConstructableMotorBuff : 1f);
-			MainConstruct.PlatformPhysicsRestricted.RequestForce(SeltaVel.Common.Forces.ForcePools.Global.Acquire().Initialise(-velocity * forcePerVel * num, gameWorldPosition, SeltaVel.Common.Forces.enumForceType.resistance));
+			float motorBuff = (IsOnSubConstructable ? SubConstruct.SubConstructableMotorBuff : 1f);
+			MainConstruct.PlatformPhysicsRestricted.RequestForce(SeltaVel.Common.Forces.ForcePools.Global.Acquire().Initialise(-velocity * forcePerVel * motorBuff, gameWorldPosition, SeltaVel.Common.Forces.enumForceType.resistance));
 		}
 	}
 
