@@ -91,11 +91,11 @@ namespace SeltaVel.Ftd.DamageLogging
                         {
                             // When the player is damaged, the assessment uses the attacking
                             // force's strength.
-                            WorldSpecificationFactionDesign r2 = _force.GetDesignReference();
-                            if (r2 != null)
+                            WorldSpecificationFactionDesign attackerDesign = _force.GetDesignReference();
+                            if (attackerDesign != null)
                             {
-                                float strength2 = r2.Strength;
-                                InstanceSpecification.i.Progression.StrengthAssessment.DamageDoneToPlayer(strength2, materials);
+                                float attackerStrength = attackerDesign.Strength;
+                                InstanceSpecification.i.Progression.StrengthAssessment.DamageDoneToPlayer(attackerStrength, materials);
                             }
                         }
                     }
