@@ -85,8 +85,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.PartPhysics
 		/// </summary>
 		public override void LinkUpExternallyPriorToBlocksInitialising()
 		{
-			Rigidbody component = base._construct.GameObject?.GetComponent<Rigidbody>();
-			InertiaTensor = new InertiaTensorCalculation(component);
+			Rigidbody constructRigidbody = base._construct.GameObject?.GetComponent<Rigidbody>();
+			InertiaTensor = new InertiaTensorCalculation(constructRigidbody);
 			// Registered as a phase-0 job so Perform recomputes total mass off the main thread;
 			// CleanUp removes the same job.
 			GameEvents.Pool.Phases[0].AddJob<PartPhysics>(this);
