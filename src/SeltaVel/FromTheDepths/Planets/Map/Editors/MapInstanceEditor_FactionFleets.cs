@@ -391,11 +391,11 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 
             DDM_Corporation = new DropDownMenuAlt<FactionObjectId>(TextAnchor.MiddleCenter);
 
-            var designsOfThisfaction2 = new DropDownMenuAltItem<FactionObjectId>[
+            var corporationItems = new DropDownMenuAltItem<FactionObjectId>[
                 _selectedFaction.Corporations.CorporationCount];
-            for (var i = 0; i < designsOfThisfaction2.Length; i++)
+            for (var i = 0; i < corporationItems.Length; i++)
             {
-                designsOfThisfaction2[i] =
+                corporationItems[i] =
                     new DropDownMenuAltItem<FactionObjectId>()
                     {
                         Name = _selectedFaction.Corporations.Corporations[i].Name.ToString(),
@@ -404,7 +404,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
                     };
             }
 
-            DDM_Corporation.SetItems(designsOfThisfaction2);
+            DDM_Corporation.SetItems(corporationItems);
         }
 
         private void CreateSpecialFleetDropDownMenu()
@@ -414,9 +414,9 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
                 return;
             }
 
-            var designsOfThisfaction2 =
+            var specialFleetItems =
                 new DropDownMenuItem<WorldStateFleet>[_selectedFaction.SpecialFleets.FleetCount + 1];
-            designsOfThisfaction2[0] = new DropDownMenuItem<WorldStateFleet>()
+            specialFleetItems[0] = new DropDownMenuItem<WorldStateFleet>()
             {
                 Name = _locFile.Get("DropDown_NoSpecialFleet",
                     "No Special Fleet"),
@@ -429,7 +429,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
             for (var i = 0; i < _selectedFaction.SpecialFleets.FleetCount; i++)
             {
                 var F = _selectedFaction.SpecialFleets.SpecialFleets[i];
-                designsOfThisfaction2[i + 1] = new DropDownMenuItem<WorldStateFleet>()
+                specialFleetItems[i + 1] = new DropDownMenuItem<WorldStateFleet>()
                 {
                     Name = F.Name.ToString(),
                     ToolTip = F.Description.ToString(),
@@ -444,7 +444,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
                 };
             }
 
-            DDM_SpecialFleets.SetItems(designsOfThisfaction2);
+            DDM_SpecialFleets.SetItems(specialFleetItems);
         }
 
         public override void RegularUpdateEntry()
