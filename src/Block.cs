@@ -232,8 +232,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 			return UnityEngine.Color.black;
 		}
 		float z = dragPos.z;
-		UnityEngine.Color ref1 = new UnityEngine.Color(JetColormap.red(z), JetColormap.green(z), JetColormap.blue(z), 0.99f);
-		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(ref1, 0f, 0, 3, 1);
+		UnityEngine.Color mappedColor = new UnityEngine.Color(JetColormap.red(z), JetColormap.green(z), JetColormap.blue(z), 0.99f);
+		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(mappedColor, 0f, 0, 3, 1);
 	}
 
 	public Color GetColor(DontDisplayIf dontDisplayIf = DontDisplayIf.None)
@@ -299,8 +299,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		}
 		// Weight is shown per occupied cell, so large blocks compare fairly with single cells.
 		float weightPerCell = item.Weight / (float)item.SizeInfo.ArrayPositionsUsed;
-		UnityEngine.Color ref1 = new UnityEngine.Color(JetColormap.red(weightPerCell), JetColormap.green(weightPerCell), JetColormap.blue(weightPerCell), 0.99f);
-		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(ref1, 0f, 0, 3, 1);
+		UnityEngine.Color mappedColor = new UnityEngine.Color(JetColormap.red(weightPerCell), JetColormap.green(weightPerCell), JetColormap.blue(weightPerCell), 0.99f);
+		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(mappedColor, 0f, 0, 3, 1);
 	}
 
 	public UnityEngine.Color GetColorBasedOnCost(DontDisplayIf dontDisplayIf)
@@ -312,8 +312,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		// Resource cost per cell is divided by 200 before the colormap. For example, 400 points
 		// over 2 cells gives 1.
 		float costPerCell = item.Cost.ConvertToResourcePointCost() / (float)item.SizeInfo.ArrayPositionsUsed / 200f;
-		UnityEngine.Color ref1 = new UnityEngine.Color(JetColormap.red(costPerCell), JetColormap.green(costPerCell), JetColormap.blue(costPerCell), 0.99f);
-		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(ref1, 0f, 0, 3, 1);
+		UnityEngine.Color mappedColor = new UnityEngine.Color(JetColormap.red(costPerCell), JetColormap.green(costPerCell), JetColormap.blue(costPerCell), 0.99f);
+		return global::SeltaVel.Core.Help.Colors.CleanUpColorBeforePassingOut(mappedColor, 0f, 0, 3, 1);
 	}
 
 	public UnityEngine.Color GetColorBasedOnStructural(DontDisplayIf dontDisplayIf)
@@ -1797,8 +1797,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 
 	public bool AccessibleSupportedFromArrayDirection(Vector3i arrayDir, out bool supported, bool checkingDisconnection = false)
 	{
-		Vector3i arrayDir2 = QuaternionExtensions.Inverse(LocalRotation) * arrayDir;
-		item.IsDirectionAccessibleSupported(-arrayDir2, out var accessible, out supported);
+		Vector3i localDir = QuaternionExtensions.Inverse(LocalRotation) * arrayDir;
+		item.IsDirectionAccessibleSupported(-localDir, out var accessible, out supported);
 		if (checkingDisconnection && ((Var<bool>)IdSet.IgnoreFacesRestriction).Us)
 		{
 			accessible = true;
@@ -1980,25 +1980,25 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 	/// <returns>the array position in construct cell space</returns>
 	public global::SeltaVel.Core.Types.Vector3i GetPosition(int ii, ref int max)
 	{
-		global::SeltaVel.Core.Types.Vector3i vector3i = LocalPosition;
-		global::SeltaVel.Core.Types.Vector3i result = vector3i;
+		global::SeltaVel.Core.Types.Vector3i origin = LocalPosition;
+		global::SeltaVel.Core.Types.Vector3i result = origin;
 		if (item.SizeInfo.ArrayPositionsUsed > 1)
 		{
-			global::SeltaVel.Core.Types.Vector3i vector3i2 = (global::SeltaVel.Core.Types.Vector3i)(LocalRotation * Vector3.up);
-			global::SeltaVel.Core.Types.Vector3i vector3i3 = (global::SeltaVel.Core.Types.Vector3i)(LocalRotation * Vector3.right);
-			global::SeltaVel.Core.Types.Vector3i vector3i4 = (global::SeltaVel.Core.Types.Vector3i)(LocalRotation * Vector3.forward);
+			global::SeltaVel.Core.Types.Vector3i rotatedUp = (global::SeltaVel.Core.Types.Vector3i)(LocalRotation * Vector3.up);
+			global::SeltaVel.Core.Types.Vector3i rotatedRight = (global::SeltaVel.Core.Types.Vector3i)(LocalRotation * Vector3.right);
+			global::SeltaVel.Core.Types.Vector3i rotatedForward = (global::SeltaVel.Core.Types.Vector3i)(LocalRotation * Vector3.forward);
 			// max is written through ref, so a caller's loop that starts with max=1 learns the
 			// real cell count on its first call.
 			max = item.SizeInfo.ArrayPositionsUsed;
 			global::SeltaVel.Core.Types.Vector3i dimensions = item.SizeInfo.Dimensions;
 			// The flat index is decoded with z varying fastest, then y, then x. For dimensions
 			// (2,3,4) and ii=5 this gives (1,1,0), which is swapped to (0,1,1) on the next line.
-			global::SeltaVel.Core.Types.Vector3i vector3i5 = new global::SeltaVel.Core.Types.Vector3i(ii % dimensions.z, ii / dimensions.z % dimensions.y, ii / (dimensions.y * dimensions.z));
-			vector3i5 = new global::SeltaVel.Core.Types.Vector3i(vector3i5.z, vector3i5.y, vector3i5.x);
+			global::SeltaVel.Core.Types.Vector3i cellOffset = new global::SeltaVel.Core.Types.Vector3i(ii % dimensions.z, ii / dimensions.z % dimensions.y, ii / (dimensions.y * dimensions.z));
+			cellOffset = new global::SeltaVel.Core.Types.Vector3i(cellOffset.z, cellOffset.y, cellOffset.x);
 			// Subtracting SizeNeg turns the 0-based offset into an offset around the block's
 			// origin cell. It is then rotated along the block's own right, up and forward axes.
-			vector3i5 -= item.SizeInfo.SizeNeg;
-			result = vector3i + vector3i2 * vector3i5.y + vector3i3 * vector3i5.x + vector3i4 * vector3i5.z;
+			cellOffset -= item.SizeInfo.SizeNeg;
+			result = origin + rotatedUp * cellOffset.y + rotatedRight * cellOffset.x + rotatedForward * cellOffset.z;
 		}
 		else
 		{
@@ -2066,9 +2066,9 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		else if (change.IsLostToConstructOrConstructLost)
 		{
 			this.MainConstruct.AcbProcessing?.RemoveBlock(this, true);
-			if (this is IControlSurface item2)
+			if (this is IControlSurface controlSurface)
 			{
-				this.MainConstruct.iBlockTypeStorage.ControlSurfaceBlocks.Remove(item2);
+				this.MainConstruct.iBlockTypeStorage.ControlSurfaceBlocks.Remove(controlSurface);
 			}
 			this.MainConstruct.iBlockTypeStorage?.EntireBlockCatalogue.RemoveBlock(this);
 			if (IsOnSubConstructable)
@@ -2245,69 +2245,69 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		stack.AddToStack(new AfterEverythingCall<TNode, TFeeler, TConnectedType>(feeler));
 		if (item.Code.GroupConnectionInfo.SendDirections.Forwards)
 		{
-			int max = 1;
+			int forwardPointCount = 1;
 			// The out parameter sets the number of connection points, so an override that returns
 			// count above 1 makes this loop visit more points.
-			for (int i = 0; i < max; i++)
+			for (int i = 0; i < forwardPointCount; i++)
 			{
-				global::SeltaVel.Core.Types.Vector3i vector3i = ForwardConnectionPoint(i, out max);
+				global::SeltaVel.Core.Types.Vector3i connectionPoint = ForwardConnectionPoint(i, out forwardPointCount);
 				// Only living blocks of the same block group at the connection cell are followed.
-				BlockComponent<TNode, TFeeler, TConnectedType> aliveTypeInItemGroupViaLocalPosition = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(vector3i, GetBlockType());
-				if (aliveTypeInItemGroupViaLocalPosition != null)
+				BlockComponent<TNode, TFeeler, TConnectedType> connectedComponent = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(connectionPoint, GetBlockType());
+				if (connectedComponent != null)
 				{
-					stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, aliveTypeInItemGroupViaLocalPosition, feeler, global::SeltaVel.Core.Types.Vector3i.forward, LocalForward, vector3i));
+					stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, connectedComponent, feeler, global::SeltaVel.Core.Types.Vector3i.forward, LocalForward, connectionPoint));
 				}
 			}
 		}
 		if (item.Code.GroupConnectionInfo.SendDirections.Back)
 		{
-			int max2 = 1;
-			for (int j = 0; j < max2; j++)
+			int backPointCount = 1;
+			for (int j = 0; j < backPointCount; j++)
 			{
-				global::SeltaVel.Core.Types.Vector3i vector3i2 = BackConnectionPoint(j, out max2);
-				BlockComponent<TNode, TFeeler, TConnectedType> aliveTypeInItemGroupViaLocalPosition2 = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(vector3i2, GetBlockType());
-				if (aliveTypeInItemGroupViaLocalPosition2 != null)
+				global::SeltaVel.Core.Types.Vector3i connectionPoint = BackConnectionPoint(j, out backPointCount);
+				BlockComponent<TNode, TFeeler, TConnectedType> connectedComponent = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(connectionPoint, GetBlockType());
+				if (connectedComponent != null)
 				{
-					stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, aliveTypeInItemGroupViaLocalPosition2, feeler, global::SeltaVel.Core.Types.Vector3i.back, -LocalForward, vector3i2));
+					stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, connectedComponent, feeler, global::SeltaVel.Core.Types.Vector3i.back, -LocalForward, connectionPoint));
 				}
 			}
 		}
 		if (item.Code.GroupConnectionInfo.SendDirections.Up)
 		{
-			int max3 = 1;
-			for (int k = 0; k < max3; k++)
+			int upPointCount = 1;
+			for (int k = 0; k < upPointCount; k++)
 			{
-				global::SeltaVel.Core.Types.Vector3i vector3i3 = UpConnectionPoint(k, out max3);
-				BlockComponent<TNode, TFeeler, TConnectedType> aliveTypeInItemGroupViaLocalPosition3 = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(vector3i3, GetBlockType());
-				if (aliveTypeInItemGroupViaLocalPosition3 != null)
+				global::SeltaVel.Core.Types.Vector3i connectionPoint = UpConnectionPoint(k, out upPointCount);
+				BlockComponent<TNode, TFeeler, TConnectedType> connectedComponent = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(connectionPoint, GetBlockType());
+				if (connectedComponent != null)
 				{
-					stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, aliveTypeInItemGroupViaLocalPosition3, feeler, global::SeltaVel.Core.Types.Vector3i.up, LocalUp, vector3i3));
+					stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, connectedComponent, feeler, global::SeltaVel.Core.Types.Vector3i.up, LocalUp, connectionPoint));
 				}
 			}
 		}
 		if (item.Code.GroupConnectionInfo.SendDirections.Down)
 		{
-			int max4 = 1;
-			for (int l = 0; l < max4; l++)
+			int downPointCount = 1;
+			for (int l = 0; l < downPointCount; l++)
 			{
-				global::SeltaVel.Core.Types.Vector3i vector3i4 = DownConnectionPoint(l, out max4);
-				BlockComponent<TNode, TFeeler, TConnectedType> aliveTypeInItemGroupViaLocalPosition4 = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(vector3i4, GetBlockType());
-				if (aliveTypeInItemGroupViaLocalPosition4 != null)
+				global::SeltaVel.Core.Types.Vector3i connectionPoint = DownConnectionPoint(l, out downPointCount);
+				BlockComponent<TNode, TFeeler, TConnectedType> connectedComponent = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(connectionPoint, GetBlockType());
+				if (connectedComponent != null)
 				{
-					stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, aliveTypeInItemGroupViaLocalPosition4, feeler, global::SeltaVel.Core.Types.Vector3i.down, -LocalUp, vector3i4));
+					stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, connectedComponent, feeler, global::SeltaVel.Core.Types.Vector3i.down, -LocalUp, connectionPoint));
 				}
 			}
 		}
 		if (item.Code.GroupConnectionInfo.SendDirections.Right)
 		{
-			int max5 = 1;
-			for (int m = 0; m < max5; m++)
+			int rightPointCount = 1;
+			for (int m = 0; m < rightPointCount; m++)
 			{
-				global::SeltaVel.Core.Types.Vector3i vector3i5 = RightConnectionPoint(m, out max5);
-				BlockComponent<TNode, TFeeler, TConnectedType> aliveTypeInItemGroupViaLocalPosition5 = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(vector3i5, GetBlockType());
-				if (aliveTypeInItemGroupViaLocalPosition5 != null)
+				global::SeltaVel.Core.Types.Vector3i connectionPoint = RightConnectionPoint(m, out rightPointCount);
+				BlockComponent<TNode, TFeeler, TConnectedType> connectedComponent = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(connectionPoint, GetBlockType());
+				if (connectedComponent != null)
 				{
-					stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, aliveTypeInItemGroupViaLocalPosition5, feeler, global::SeltaVel.Core.Types.Vector3i.right, LocalRight, vector3i5));
+					stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, connectedComponent, feeler, global::SeltaVel.Core.Types.Vector3i.right, LocalRight, connectionPoint));
 				}
 			}
 		}
@@ -2315,14 +2315,14 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		{
 			return;
 		}
-		int max6 = 1;
-		for (int n = 0; n < max6; n++)
+		int leftPointCount = 1;
+		for (int n = 0; n < leftPointCount; n++)
 		{
-			global::SeltaVel.Core.Types.Vector3i vector3i6 = LeftConnectionPoint(n, out max6);
-			BlockComponent<TNode, TFeeler, TConnectedType> aliveTypeInItemGroupViaLocalPosition6 = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(vector3i6, GetBlockType());
-			if (aliveTypeInItemGroupViaLocalPosition6 != null)
+			global::SeltaVel.Core.Types.Vector3i connectionPoint = LeftConnectionPoint(n, out leftPointCount);
+			BlockComponent<TNode, TFeeler, TConnectedType> connectedComponent = constructableOrSubConstructable.AllBasicsRestricted.GetAliveTypeInItemGroupViaLocalPosition<BlockComponent<TNode, TFeeler, TConnectedType>>(connectionPoint, GetBlockType());
+			if (connectedComponent != null)
 			{
-				stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, aliveTypeInItemGroupViaLocalPosition6, feeler, global::SeltaVel.Core.Types.Vector3i.left, -LocalRight, vector3i6));
+				stack.AddToStack(new InitialCall<TNode, TFeeler, TConnectedType>(this, connectedComponent, feeler, global::SeltaVel.Core.Types.Vector3i.left, -LocalRight, connectionPoint));
 			}
 		}
 	}
