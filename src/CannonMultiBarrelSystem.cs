@@ -210,21 +210,21 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 			if (this._settingCache != spacing)
 			{
 				this._settingCache = spacing;
-				foreach (CannonBarrelSystem cannonBarrelSystem2 in this.Barrels)
+				foreach (CannonBarrelSystem barrel in this.Barrels)
 				{
-					Vector3 localPlacementOffset = cannonBarrelSystem2.LocalPlacementOffset;
+					Vector3 localPlacementOffset = barrel.LocalPlacementOffset;
 					// Only the direction of each existing offset is kept, so the ring layout from
 					// GetPlacing survives and only its radius changes. A zero offset stays zero
 					// after normalising.
 					localPlacementOffset.Normalize();
 					localPlacementOffset *= this._settingCache;
-					cannonBarrelSystem2.LocalPlacementOffset = localPlacementOffset;
+					barrel.LocalPlacementOffset = localPlacementOffset;
 				}
 			}
 		}
-		foreach (CannonBarrelSystem cannonBarrelSystem3 in this.Barrels)
+		foreach (CannonBarrelSystem barrel in this.Barrels)
 		{
-			cannonBarrelSystem3.Decontract();
+			barrel.Decontract();
 		}
 		// Each 10 units of venting need costs one Vent call per frame, so any excess carries over
 		// to later frames instead of venting all at once.
