@@ -446,20 +446,20 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
             return;
         float nominalMaxForce = this.Propulsion.NominalMaxForce;
         float thrust = this.ThrustEnabled ? nominalMaxForce * this.Propulsion.ControlValueNow * this.Node.FractionAboveWater : 0.0f;
-        float t = (double) nominalMaxForce == 0.0 ? 0.0f : thrust / nominalMaxForce;
-        tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Thrust", "Thrust: {0}/{1}", (object) thrust.R0(), (object) nominalMaxForce.R0()), Mathf.Clamp01(t), true));
+        float thrustFraction = (double) nominalMaxForce == 0.0 ? 0.0f : thrust / nominalMaxForce;
+        tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Thrust", "Thrust: {0}/{1}", (object) thrust.R0(), (object) nominalMaxForce.R0()), Mathf.Clamp01(thrustFraction), true));
         float materialPerSec = this.ThrustEnabled ? this.Node.MaxMaterialForThrust * this.Propulsion.ControlValueNow : 0.0f;
         JetGenerator generator = this.Node.Generator;
         if (generator != (BlockWithPropulsionButNoEngineUse)null)
         {
             float maxOutputPerSec = generator.MaxOutputPerSec;
             float output = generator.Output;
-            float t1 = (double) maxOutputPerSec == 0.0 ? 0.0f : output / maxOutputPerSec;
+            float generatorOutputFraction = (double) maxOutputPerSec == 0.0 ? 0.0f : output / maxOutputPerSec;
             string outputString = generator.GetOutputString();
             // Generator material is added to thrust material so the bar shows total consumption
             // against MaxMaterialPerSec.
             materialPerSec += generator.MaterialPerSec;
-            tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Power", "{0}: {1}/{2}", (object) outputString, (object) output.R0(), (object) maxOutputPerSec.R0()), Mathf.Clamp01(t1), true));
+            tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Power", "{0}: {1}/{2}", (object) outputString, (object) output.R0(), (object) maxOutputPerSec.R0()), Mathf.Clamp01(generatorOutputFraction), true));
         }
         tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_FuelUse", "Materials/second: {0}/{1}", (object) materialPerSec.R2(), (object) this.Node.MaxMaterialPerSec.R2()), Mathf.Clamp01(materialPerSec / this.Node.MaxMaterialPerSec), true));
     }
