@@ -277,8 +277,8 @@ namespace SeltaVel.Ftd.Avatar.Movement
             Vector3 velocity = movement.velocity;
             // Only the horizontal velocity difference is applied; the vertical part comes from
             // gravity, forces and jumping.
-            Vector3 velocity2 = ApplyInputVelocityChange(velocity);
-            velocity2 = ApplyJumping(velocity2);
+            Vector3 velocityChange = ApplyInputVelocityChange(velocity);
+            velocityChange = ApplyJumping(velocityChange);
             if (MoveWithPlatform())
             {
                 Quaternion platformRotationChange = movingPlatform.GetPlatformRotationChange();
@@ -288,7 +288,7 @@ namespace SeltaVel.Ftd.Avatar.Movement
                     T.Rotate(0f, y, 0f);
                 }
             }
-            Move(velocity2);
+            Move(velocityChange);
             // Landing ends a jump only after 0.1 s, so the ground still seen on the take-off frame
             // does not cancel it.
             if (grounded && !lastGrounded && Time.time - jumping.lastStartTime > 0.1f)
@@ -477,14 +477,14 @@ namespace SeltaVel.Ftd.Avatar.Movement
             float castOffset = 0.15f;
             AllConstruct carryingConstruct = CarryingConstruct.CarryingConstruct;
             Vector3 capsuleReference = GetCapsuleReference(castOffset);
-            Vector3 capsuleReference2 = GetCapsuleReference();
+            Vector3 unshiftedCapsuleReference = GetCapsuleReference();
 
             float margin = 0.5f;
             float floorMargin = 0.3f + castOffset;
             float ceilingMargin = 1.5f - castOffset;
-            Vector3 maxDistancesCache = new Vector3(DistanceToObstacle(CarryingConstruct.PlatformRight, margin, true, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(CarryingConstruct.PlatformUp, ceilingMargin, false, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(CarryingConstruct.PlatformForward, margin, true, capsuleReference, capsuleReference2, carryingConstruct));
-            Vector3 minDistancesCache = new Vector3(DistanceToObstacle(-CarryingConstruct.PlatformRight, margin, true, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(-CarryingConstruct.PlatformUp, floorMargin, false, capsuleReference, capsuleReference2, carryingConstruct), DistanceToObstacle(-CarryingConstruct.PlatformForward, margin, true, capsuleReference, capsuleReference2, carryingConstruct));
-            Vector3 escape = new Vector3(0f, DistanceToEscape(capsuleReference2, CarryingConstruct.PlatformUp, carryingConstruct), 0f);
+            Vector3 maxDistancesCache = new Vector3(DistanceToObstacle(CarryingConstruct.PlatformRight, margin, true, capsuleReference, unshiftedCapsuleReference, carryingConstruct), DistanceToObstacle(CarryingConstruct.PlatformUp, ceilingMargin, false, capsuleReference, unshiftedCapsuleReference, carryingConstruct), DistanceToObstacle(CarryingConstruct.PlatformForward, margin, true, capsuleReference, unshiftedCapsuleReference, carryingConstruct));
+            Vector3 minDistancesCache = new Vector3(DistanceToObstacle(-CarryingConstruct.PlatformRight, margin, true, capsuleReference, unshiftedCapsuleReference, carryingConstruct), DistanceToObstacle(-CarryingConstruct.PlatformUp, floorMargin, false, capsuleReference, unshiftedCapsuleReference, carryingConstruct), DistanceToObstacle(-CarryingConstruct.PlatformForward, margin, true, capsuleReference, unshiftedCapsuleReference, carryingConstruct));
+            Vector3 escape = new Vector3(0f, DistanceToEscape(unshiftedCapsuleReference, CarryingConstruct.PlatformUp, carryingConstruct), 0f);
             // Step scale: with a 10 forward speed, 1 unit/s of request moves 1.2 units per second.
             Vector3 step = (desiredVelocity + new Vector3(0f, gravityVelocity, 0f)) * Time.deltaTime * movement.maxForwardSpeed * 0.12f;
             escape = SelectShortestNonZero(escape);
@@ -494,7 +494,7 @@ namespace SeltaVel.Ftd.Avatar.Movement
             if (horizontalStep != Vector3.zero)
             {
                 // A forward cast finds a block-specific shift, such as stepping onto a slope.
-                _ourCaster.Setup(capsuleReference2 + base.transform.up * 0.1f, CarryingConstruct.CarryingConstruct.myTransform.TransformDirection(horizontalStep).normalized, 2f);
+                _ourCaster.Setup(unshiftedCapsuleReference + base.transform.up * 0.1f, CarryingConstruct.CarryingConstruct.myTransform.TransformDirection(horizontalStep).normalized, 2f);
                 GridCastReturn result = _ourCaster.GridCastOneConstructables(carryingConstruct);
                 if (result.HitSomething && result.FirstHit.HitSource == HitSource.Block)
                 {
@@ -613,7 +613,7 @@ namespace SeltaVel.Ftd.Avatar.Movement
         {
             _ourCaster.Setup(gpMargin, dir, 10f, 4, true);
             GridCastReturn result = _ourCaster.GridCastOneConstructables(main);
-            float result2 = float.PositiveInfinity;
+            float distance = float.PositiveInfinity;
             if (result.HitSomething)
             {
                 // Pathfindable blocks do not stop movement, so the first blocking hit is used.
@@ -627,24 +627,24 @@ namespace SeltaVel.Ftd.Avatar.Movement
                         // On slopes the allowed distance grows with the incidence angle, up to 1
                         // extra at 90 degrees, but never past the hit.
                         float slopeAllowance = (float)angle.Deg / 90f;
-                        result2 = Clamping.Clamp(gridCastHit.TotalLengthOfRay - margin + slopeAllowance, 0f, gridCastHit.TotalLengthOfRay);
+                        distance = Clamping.Clamp(gridCastHit.TotalLengthOfRay - margin + slopeAllowance, 0f, gridCastHit.TotalLengthOfRay);
                     }
                     else
                     {
-                        result2 = Clamping.Max(gridCastHit.TotalLengthOfRay - margin, 0f);
+                        distance = Clamping.Max(gridCastHit.TotalLengthOfRay - margin, 0f);
                     }
                 }
                 else
                 {
-                    result2 = float.PositiveInfinity;
+                    distance = float.PositiveInfinity;
                 }
             }
             else
             {
-                result2 = float.PositiveInfinity;
+                distance = float.PositiveInfinity;
             }
             result.FinishedWithForNow();
-            return result2;
+            return distance;
         }
 
         /// <summary>
@@ -660,10 +660,10 @@ namespace SeltaVel.Ftd.Avatar.Movement
                 return 0f;
             }
             _ourCaster.Setup(pos, dir, 10f, 10, true);
-            GridCastReturn result2 = _ourCaster.GridCastOneConstructables(main);
-            if (result2.HitSomething)
+            GridCastReturn castResult = _ourCaster.GridCastOneConstructables(main);
+            if (castResult.HitSomething)
             {
-                GridCastHit gridCastHit = result2.SortedHits.FirstOrDefault(t => t.Into == BarrierCondition.OpenFromSurface);
+                GridCastHit gridCastHit = castResult.SortedHits.FirstOrDefault(t => t.Into == BarrierCondition.OpenFromSurface);
                 if (gridCastHit != null)
                 {
                     result = gridCastHit.DistanceToFreeSurface + 0.05f;
@@ -673,7 +673,7 @@ namespace SeltaVel.Ftd.Avatar.Movement
                     result = float.PositiveInfinity;
                 }
             }
-            result2.FinishedWithForNow();
+            castResult.FinishedWithForNow();
             return result;
         }
     }
