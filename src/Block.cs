@@ -814,8 +814,7 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		// The step is scaled by the item's jump in that direction, so a multi-cell block reaches
 		// past its own cells. The rotation multiply is skipped when the block is unrotated.
 		Vector3i v = ((!(LocalRotation == Quaternion.identity)) ? (LocalRotation * localDirection * item.SizeInfo.GetJump(localDirection)) : (localDirection * item.SizeInfo.GetJump(localDirection)));
-		Block blockViaLocalPosition = GetConstructableOrSubConstructable().AllBasicsRestricted.GetBlockViaLocalPosition(LocalPosition + v);
-		return blockViaLocalPosition;
+		return GetConstructableOrSubConstructable().AllBasicsRestricted.GetBlockViaLocalPosition(LocalPosition + v);
 	}
 
 	public bool IsNotDeleted => !IsDeleted;
@@ -889,8 +888,7 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 
 	public SeltaVel.Common.CarriedObjects.ICarriedObjectReference CarryThisWithUs(UnityEngine.GameObject G, LevelOfDetail lodThreshold = default(LevelOfDetail))
 	{
-		SeltaVel.Common.CarriedObjects.CarriedObjectReference carriedObjectReference = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject(new SeltaVel.Common.CarriedObjects.CarriedObjectReference(this, G, LocalPosition, LocalRotation, lodThreshold));
-		return carriedObjectReference;
+		return GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject(new SeltaVel.Common.CarriedObjects.CarriedObjectReference(this, G, LocalPosition, LocalRotation, lodThreshold));
 	}
 
 	public SeltaVel.Common.CarriedObjects.ICarriedObjectReference CarryEmptyWithUs(LevelOfDetail lodThreshold = default(LevelOfDetail), string name = "Unnamed")
@@ -1552,8 +1550,7 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		{
 			transform.GetComponent<MeshRenderer>().sharedMaterial = materialDefinition.Material;
 		}
-		MeshMaker result = new MeshMaker(transform, CarryEmptyWithUs(lodThreshold).ObjectItself.transform, true);
-		return result;
+		return new MeshMaker(transform, CarryEmptyWithUs(lodThreshold).ObjectItself.transform, true);
 	}
 
 	public virtual float GetArmourClass()
