@@ -39,8 +39,7 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
         /// </summary>
         public static async Task<ICommand> Deserialize(AllConstruct C, Vector3i pos, Quaternion rot, MirrorInfo mirror, int[] data)
         {
-            EraseBlockGroupCommand us = new EraseBlockGroupCommand(C, pos, mirror);
-            return us;
+            return new EraseBlockGroupCommand(C, pos, mirror);
         }
 
         protected override void ApplyHost()
