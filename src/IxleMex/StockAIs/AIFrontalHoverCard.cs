@@ -42,8 +42,7 @@ namespace IxleMex.StockAIs
 
         protected override ManoeuvreHover MakeManoeuvre()
         {
-            ManoeuvreHover manoeuvre = new ManoeuvreHover();
-            return manoeuvre;
+            return new ManoeuvreHover();
         }
 
         protected override void AppendToolTip(ProTip tip)
