@@ -23,8 +23,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 			else
 			{
 				RotationCheckType rotationCheckType = RotationCheckType.Off;
-				bool structuralComponent = item.ExtraSettings.StructuralComponent;
-				if (structuralComponent)
+				if (item.ExtraSettings.StructuralComponent)
 				{
 					// Structural blocks whose volume or buoyancy factors differ from 1 are not
 					// uniform in every direction, so rotation matters for them.
@@ -126,33 +125,27 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets.Instructions
 		private static List<Vector3d> GetPointsOfInterest(DirectionalChoices dirs)
 		{
 			List<Vector3d> points = new List<Vector3d>();
-			bool forwards = dirs.Forwards;
-			if (forwards)
+			if (dirs.Forwards)
 			{
 				points.Add(Vector3d.Forward);
 			}
-			bool back = dirs.Back;
-			if (back)
+			if (dirs.Back)
 			{
 				points.Add(Vector3d.Backward);
 			}
-			bool left = dirs.Left;
-			if (left)
+			if (dirs.Left)
 			{
 				points.Add(Vector3d.Left);
 			}
-			bool right = dirs.Right;
-			if (right)
+			if (dirs.Right)
 			{
 				points.Add(Vector3d.Right);
 			}
-			bool up = dirs.Up;
-			if (up)
+			if (dirs.Up)
 			{
 				points.Add(Vector3d.Up);
 			}
-			bool down = dirs.Down;
-			if (down)
+			if (dirs.Down)
 			{
 				points.Add(Vector3d.Down);
 			}
