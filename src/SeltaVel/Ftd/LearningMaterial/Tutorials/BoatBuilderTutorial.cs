@@ -45,8 +45,7 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 			// This stays null when JustScript is set, so the info steps are added with no voice
 			// track.
 			VoiceOverTrack isVomain = null;
-			bool justScript = this.JustScript;
-			if (!justScript)
+			if (!this.JustScript)
 			{
 				// The vehicle, player, resources and force are only set up for a live run. A
 				// script-only run just collects the text steps.
@@ -63,13 +62,11 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 			base.AddInfo(BoatBuilderTutorial._locFile.Get("Info_Briefing", "Now that you've learned the basic controls it is now time to learn how to build a basic boat. It will cover various systems that have not yet been mentioned but that will all be explained in detail in later tutorials.", true), new VoiceOver(isVomain, "Intro"));
 			base.AddInfo(BoatBuilderTutorial._locFile.Get("Info_Floor", "You may notice the metal and wood platform here. It will be our floor in which we will build the boat upon.", true), new VoiceOver(isVomain, "Platform"));
 			base.AddInfo(BoatBuilderTutorial._locFile.Get("Info_ByTheEnd", "By the end of this tutorial you will have learned about holding a craft in place, using mirror mode, and constructing the basics of a small missile boat.", true), new VoiceOver(isVomain, "Objectives"));
-			bool justScript2 = this.JustScript;
-			if (!justScript2)
+			if (!this.JustScript)
 			{
 				this.AddStepIntroducingBuildingInstructions();
 			}
-			bool justScript3 = this.JustScript;
-			if (!justScript3)
+			if (!this.JustScript)
 			{
 				BuildInstructor sets = BoatBuilderTutorial_Sets.GetSets(this.ConstructOfInterest);
 				// The second voice track is attached at index 1 of the build sets.
