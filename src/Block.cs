@@ -258,8 +258,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 			color.b *= healthFraction;
 			// The alpha boost stops growing below 20% health. At 0.1 health alpha still rises by
 			// only 0.8.
-			float a = Mathf.Max(healthFraction, 0.2f);
-			color.a += 1f - a;
+			float clampedHealth = Mathf.Max(healthFraction, 0.2f);
+			color.a += 1f - clampedHealth;
 			color.a = Mathf.Min(color.a, 0.99f);
 		}
 		float lightFactor = SeltaVel.Core.Help.Interp.TwoPointsClamped(1f, 0.6f, 0f, 1f, healthFraction);
@@ -472,20 +472,20 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 	{
 		UnityEngine.Color lowLevelOfDetailColor = item.LowLevelOfDetailColor;
 		UnityEngine.Color color = GetColor(DontDisplayIf.OnlyDoChunksOfAliveBlocks | DontDisplayIf.OnlyRenderChunksInTheMainRenderPassAndNoOther);
-		float a = color.a;
-		UnityEngine.Color black = UnityEngine.Color.white;
+		float alpha = color.a;
+		UnityEngine.Color result = UnityEngine.Color.white;
 		// An alpha below 0.995 blends the item's low-detail colour with the paint, weighted by
 		// alpha. Otherwise the low-detail colour is used as is. The result is always opaque.
-		if (a < 0.995f)
+		if (alpha < 0.995f)
 		{
-			black = lowLevelOfDetailColor * (1f - a) + color * a;
+			result = lowLevelOfDetailColor * (1f - alpha) + color * alpha;
 		}
 		else
 		{
-			black = lowLevelOfDetailColor;
+			result = lowLevelOfDetailColor;
 		}
-		black.a = 1f;
-		return black;
+		result.a = 1f;
+		return result;
 	}
 
 	public virtual void DrawWhenMouseEnabled(DrawOptions options)
