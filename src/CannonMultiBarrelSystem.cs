@@ -645,10 +645,10 @@ public class CannonMultiBarrelSystem : ICannonBarrelSystem
 		// Bore volume is pi*r^2*length; the 0.1 in the next line keeps the power base above zero
 		// for an empty system.
 		float boreVolume = this.BarrelDiameter / 2f * (this.BarrelDiameter / 2f) * 3.1415927f * (float)this.BarrelLength;
-		float f = Mathf.Pow(0.1f + boreVolume * (float)this.BarrelCount * barrelWeight, 0.7f);
+		float turnResistance = Mathf.Pow(0.1f + boreVolume * (float)this.BarrelCount * barrelWeight, 0.7f);
 		float multiplier = 1f;
 		// A heavier or larger barrel set turns more slowly per frame.
-		return dt.DeltaTime * 1f * multiplier / f;
+		return dt.DeltaTime * 1f * multiplier / turnResistance;
 	}
 
 	public int GetFirstBarrelColor()
