@@ -602,9 +602,9 @@ namespace SeltaVel.Ftd.Avatar.Movement
             head.localRotation = Angles.RemoveRollAndPitch(head.localRotation);
             Quaternion levelRotation = Angles.RemoveRollAndPitch(head.rotation);
             Vector3 eulerAngles = head.rotation.eulerAngles;
-            float f = 20f;
+            float fadeStart = 20f;
             float fadeRange = 40f;
-            float tiltBlend = Mathf.Clamp01((Mathf.Abs(Angles.FixRot180To180(eulerAngles.x)) + Mathf.Abs(Angles.FixRot180To180(eulerAngles.z)) - f) / fadeRange);
+            float tiltBlend = Mathf.Clamp01((Mathf.Abs(Angles.FixRot180To180(eulerAngles.x)) + Mathf.Abs(Angles.FixRot180To180(eulerAngles.z)) - fadeStart) / fadeRange);
             head.rotation = Quaternion.Slerp(levelRotation, head.rotation, tiltBlend);
             head.rotation = Quaternion.Euler(head.rotation.eulerAngles.x, y, head.rotation.eulerAngles.z);
         }
