@@ -74,11 +74,11 @@ public class DetectionThread : IThreadTask
   {
     lock (DetectionThread.LOCKNODES)
     {
-      Vector3 c = difference.ToSingle();
+      Vector3 shift = difference.ToSingle();
       foreach (DetectionPoint detectionPoint in DetectionThread.DetectionPointPool.GetAll())
-        detectionPoint.CoordinateFrameChanged(c);
+        detectionPoint.CoordinateFrameChanged(shift);
       foreach (TrackPoint trackPoint in DetectionThread.TrackPointPool.GetAll())
-        trackPoint.CoordinateFrameChanged(c);
+        trackPoint.CoordinateFrameChanged(shift);
     }
   }
 
@@ -88,19 +88,19 @@ public class DetectionThread : IThreadTask
   /// </summary>
   private DetectionParametersAndMaths CreateAutoDetectionParameters()
   {
-    float t = this._detectionAccuracy.Value;
-    if (Math.Abs(this._parametersCachedWithThisDetectionAccuracy - t) > 0.001f)
+    float accuracy = this._detectionAccuracy.Value;
+    if (Math.Abs(this._parametersCachedWithThisDetectionAccuracy - accuracy) > 0.001f)
     {
       this._parametersCached = new DetectionParametersAndMaths(999U)
       {
-        BasicDetectionPeriod = Interp.TwoPoints(new Vector2(0.0f, 5f), new Vector2(1f, 0.025f), t),
-        BasicBearingError = Interp.TwoPoints(new Vector2(0.0f, 10f), new Vector2(1f, 0.0f), t),
-        RangeErrorFraction = Interp.TwoPoints(new Vector2(0.0f, 0.2f), new Vector2(1f, 0.0f), t),
+        BasicDetectionPeriod = Interp.TwoPoints(new Vector2(0.0f, 5f), new Vector2(1f, 0.025f), accuracy),
+        BasicBearingError = Interp.TwoPoints(new Vector2(0.0f, 10f), new Vector2(1f, 0.0f), accuracy),
+        RangeErrorFraction = Interp.TwoPoints(new Vector2(0.0f, 0.2f), new Vector2(1f, 0.0f), accuracy),
         DetectionType = DetectionType.WarReports
       };
       // Records the accuracy these parameters were built from; the starting value of -1 forces a
       // build on the first call.
-      this._parametersCachedWithThisDetectionAccuracy = t;
+      this._parametersCachedWithThisDetectionAccuracy = accuracy;
     }
     return this._parametersCached;
   }
