@@ -109,18 +109,18 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions.Sets
 		{
 			for (int i = 0; i < applicableBlocks.Count; i++)
 			{
-				var b = applicableBlocks[i];
+				var block = applicableBlocks[i];
 				
 				// Untagged blocks get 100 plus their list index, so they keep their order after
 				// the numbered ones. A square-bracket number of 100 or more can interleave with
 				// them.
-				b.floodingHelper = 100 + i;
+				block.floodingHelper = 100 + i;
 
-				if (Strings.ContentsOfSquareBrackets(b.IdSet.Name.Us, out string r))
+				if (Strings.ContentsOfSquareBrackets(block.IdSet.Name.Us, out string bracketContents))
 				{
-					if (int.TryParse(r, out int val))
+					if (int.TryParse(bracketContents, out int sortKey))
 					{
-						b.floodingHelper = val;
+						block.floodingHelper = sortKey;
 					}
 				}
 			}
