@@ -92,16 +92,16 @@ namespace SeltaVel.Ftd.Modes.Designer
 		{
 			IVectorLineWrapper current = VectorLines.i.Current;
 			Vector3 position;
-			Vector3 v = this._focus.GetPosition(out position);
+			Vector3 markerPosition = this._focus.GetPosition(out position);
 			// The altitude stick rises from a height of 50. The ring below is then drawn at sea
 			// level, y = 0.
-			v.y = 50f;
+			markerPosition.y = 50f;
 			FactionSpecificationFaction factionSpecificationFaction = Extensions.FactionSpec(EnemySpawn.Team);
 			if (factionSpecificationFaction != null)
 			{
-				current.AltitudeStick(v, factionSpecificationFaction.Color, 3f, 20f, 0f);
-				v.y = 0f;
-				current.Circle(v, 20f, factionSpecificationFaction.ContrastingColor, Vector3.up, 3f, 40);
+				current.AltitudeStick(markerPosition, factionSpecificationFaction.Color, 3f, 20f, 0f);
+				markerPosition.y = 0f;
+				current.Circle(markerPosition, 20f, factionSpecificationFaction.ContrastingColor, Vector3.up, 3f, 40);
 			}
 		}
 
