@@ -289,8 +289,8 @@ public class CLoad
         int woodRuntimeId = Mathf.Max(0, container.FindTheRuntimeIdOrMinus1(new Guid("9a0ae372-beb4-4009-b14e-36ed0715af73")));
         foreach (KeyValuePair<int, Guid> entry in legacyIdMapping)
         {
-            bool b;
-            var def = container.Find(entry.Value, out b);
+            bool found;
+            var def = container.Find(entry.Value, out found);
             if (def == null)
             {
                 AdvLogger.LogWarning("Cannot find item |\"" + entry.Value + "\" while loading, used wood block!", LogOptions.MethodName | LogOptions.Format);
