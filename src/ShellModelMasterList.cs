@@ -168,9 +168,9 @@ public class ShellModelMasterList
 
     public ShellModel GetShellFromModel(ObjectId id, float diameter)
     {
-        var m = ShellModelMasterList.Instance.GetShellModel(id);
-        // Throws if no model has this id, since m is then null.
-        ShellModel result = new ShellModel(m, m.AllParts.Select(t => t.DefaultParameters).ToList(), diameter);
+        var model = ShellModelMasterList.Instance.GetShellModel(id);
+        // Throws if no model has this id, since model is then null.
+        ShellModel result = new ShellModel(model, model.AllParts.Select(t => t.DefaultParameters).ToList(), diameter);
 
         return result;
     }
