@@ -788,11 +788,11 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 				return propulsion;
 			}
 		}
-		else if (block is SteamJet { Propulsion: var propulsion2 })
+		else if (block is SteamJet { Propulsion: var steamJetPropulsion })
 		{
-			if (propulsion2.Identifier == identifier)
+			if (steamJetPropulsion.Identifier == identifier)
 			{
-				return propulsion2;
+				return steamJetPropulsion;
 			}
 		}
 		else if (block is SeltaVel.Blocks.Feet.StickyFoot stickyFoot)
@@ -2090,8 +2090,8 @@ public class Block : IInteractable, IDamageable, IBlock, IAlive, IFlagState, IBl
 		}
 		if (change.IsPermanentlyRemovedOrConstructDestroyed)
 		{
-			uint tag2 = 0u;
-			global::SeltaVel.Core.Serialisation.Parameters.Prototypes.Help.UnregisterAllWithAChangeSync(this, GetConstructableOrSubConstructable().AutoSyncroniserRestricted.GetSyncer(), ref tag2);
+			uint tag = 0u;
+			global::SeltaVel.Core.Serialisation.Parameters.Prototypes.Help.UnregisterAllWithAChangeSync(this, GetConstructableOrSubConstructable().AutoSyncroniserRestricted.GetSyncer(), ref tag);
 		}
 	}
 
