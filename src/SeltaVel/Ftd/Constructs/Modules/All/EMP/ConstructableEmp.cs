@@ -221,17 +221,17 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.EMP
 			if (_open.Count == 0)
 				return;
 
-			var n = _open[0];
+			var expandingNode = _open[0];
 
 			_open.RemoveAt(0);
 
 			// Expands only while spent energy is under 1.2 times the total, e.g. 100 energy stops
 			// at 120 spent.
-			if ((n.EnergyDealtAsDamageSoFar + n.EnergyLostToResistivitySoFar) < (n.TotalEnergy * 1.2f))
+			if ((expandingNode.EnergyDealtAsDamageSoFar + expandingNode.EnergyLostToResistivitySoFar) < (expandingNode.TotalEnergy * 1.2f))
 			{
 				for (int i = 0; i < 6; i++)
 				{
-					Vector3i np = n.AP + _moves[i];
+					Vector3i np = expandingNode.AP + _moves[i];
 
 					Block B = _construct.AllBasicsRestricted.GetBlockViaLocalPosition(np);
 
@@ -241,33 +241,33 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.EMP
 
 						if (bNode == null)
 						{
-							NewNode(np, B, n);
+							NewNode(np, B, expandingNode);
 						} else if ( bNode.Iteration == _iteration)
 						{
 							// A node still open is replaced when the new route's parent has a
 							// higher figure of merit.
 							if (bNode.IsOpen)
 							{
-								if (bNode.Parent.FigureOfMerit < n.FigureOfMerit)
+								if (bNode.Parent.FigureOfMerit < expandingNode.FigureOfMerit)
 								{
 									_open.Remove(bNode);
-									NewNode(np, B, n);
+									NewNode(np, B, expandingNode);
 								}
 							}
 						} else
 						{
-							NewNode(np, B, n);
+							NewNode(np, B, expandingNode);
 						}
 					}
 				}
 			}
 
-			n.IsOpen = false;
+			expandingNode.IsOpen = false;
 
-			if (n.EnergyDealtAsDamageSoFar > _bestEnergyAsDamage)
+			if (expandingNode.EnergyDealtAsDamageSoFar > _bestEnergyAsDamage)
 			{
-				_bestEnergyAsDamage = n.EnergyDealtAsDamageSoFar;
-				_bestNode = n;
+				_bestEnergyAsDamage = expandingNode.EnergyDealtAsDamageSoFar;
+				_bestNode = expandingNode;
 			}
 			
 			// An emptied open list ends the search with the best node seen.
@@ -284,11 +284,11 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.EMP
 
 			// Keeps _open sorted by descending figure of merit, so index 0 is always the best
 			// candidate.
-			var a = _open.FindIndex(t => t.FigureOfMerit < newNode.FigureOfMerit);
+			var insertIndex = _open.FindIndex(t => t.FigureOfMerit < newNode.FigureOfMerit);
 
-			if (a != -1)
+			if (insertIndex != -1)
 			{
-				_open.Insert(a, newNode);
+				_open.Insert(insertIndex, newNode);
 			} else
 			{
 				_open.Add(newNode);
