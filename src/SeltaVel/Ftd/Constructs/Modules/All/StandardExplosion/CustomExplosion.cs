@@ -238,61 +238,61 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				// counter slot, one cell and one spare.
 				this.m_ToVisitCells[63] = new Vector3i[3];
 				this.m_VisitingCells[63] = new Vector3i[3];
-				List<int> list = new List<int>();
-				List<int> list2 = new List<int>();
+				List<int> initializedMasks = new List<int>();
+				List<int> groupMasks = new List<int>();
 				for (int i = 0; i < 6; i++)
 				{
 					// An axis list allows every direction except one flag. A cell reached by a
 					// straight step keeps spreading forward and sideways but never back toward the
 					// centre.
-					int num = 63 - this.m_DirectionsIntToFlag[i];
-					list2.Add(num);
-					this.m_ToVisitCells[num] = new Vector3i[30];
-					this.m_VisitingCells[num] = new Vector3i[30];
+					int axisMask = 63 - this.m_DirectionsIntToFlag[i];
+					groupMasks.Add(axisMask);
+					this.m_ToVisitCells[axisMask] = new Vector3i[30];
+					this.m_VisitingCells[axisMask] = new Vector3i[30];
 				}
-				list.AddRange(list2);
+				initializedMasks.AddRange(groupMasks);
 				// Only masks that get an array here are valid indexes. Any mask produced during
 				// propagation must be one of these.
-				this.m_AllAxisVisitedArraysIndex = list2.ToArray();
-				list2.Clear();
+				this.m_AllAxisVisitedArraysIndex = groupMasks.ToArray();
+				groupMasks.Clear();
 				this.m_AxisDirFlagToInt = new int[64];
 				for (int i = 0; i < 6; i++)
 				{
 					this.m_AxisDirFlagToInt[this.m_DirectionsIntToFlag[i]] = i;
 				}
-				List<int> list3 = new List<int>();
+				List<int> directionIndexes = new List<int>();
 				this.m_PropagationDirections = new int[64][];
 				// m_PropagationDirections[mask] lists the direction indexes (0-5, in m_VectIntDir
 				// order) whose flags are set in the mask. For example, mask 1|16 gives {0, 1},
 				// which is forward then up.
 				for (int i = 0; i < 64; i++)
 				{
-					list3.Clear();
+					directionIndexes.Clear();
 					if ((1 & i) > 0)
 					{
-						list3.Add(this.m_AxisDirFlagToInt[1]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[1]);
 					}
 					if ((2 & i) > 0)
 					{
-						list3.Add(this.m_AxisDirFlagToInt[2]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[2]);
 					}
 					if ((4 & i) > 0)
 					{
-						list3.Add(this.m_AxisDirFlagToInt[4]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[4]);
 					}
 					if ((8 & i) > 0)
 					{
-						list3.Add(this.m_AxisDirFlagToInt[8]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[8]);
 					}
 					if ((16 & i) > 0)
 					{
-						list3.Add(this.m_AxisDirFlagToInt[16]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[16]);
 					}
 					if ((32 & i) > 0)
 					{
-						list3.Add(this.m_AxisDirFlagToInt[32]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[32]);
 					}
-					this.m_PropagationDirections[i] = list3.ToArray();
+					this.m_PropagationDirections[i] = directionIndexes.ToArray();
 				}
 				for (int i = 0; i < 2; i++)
 				{
@@ -300,29 +300,29 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 					{
 						// A face list removes the flags opposite two perpendicular steps. Such a
 						// list can hold up to one row of the grid, so its size is 2R+1.
-						int num = 63 - this.m_OppDir[i * 3] - this.m_OrthoDir[i * 3][j];
-						list2.Add(num);
-						this.m_ToVisitCells[num] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
-						this.m_VisitingCells[num] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
+						int faceMask = 63 - this.m_OppDir[i * 3] - this.m_OrthoDir[i * 3][j];
+						groupMasks.Add(faceMask);
+						this.m_ToVisitCells[faceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
+						this.m_VisitingCells[faceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
 					}
-					int num3 = 63 - this.m_OppDir[1 + i * 3] - this.m_DirectionsIntToFlag[2 + i * 3];
-					list2.Add(num3);
-					this.m_ToVisitCells[num3] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
-					this.m_VisitingCells[num3] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
-					num3 = 63 - this.m_OppDir[1 + i * 3] - this.m_OppDir[2 + i * 3];
-					list2.Add(num3);
-					this.m_ToVisitCells[num3] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
-					this.m_VisitingCells[num3] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
+					int extraFaceMask = 63 - this.m_OppDir[1 + i * 3] - this.m_DirectionsIntToFlag[2 + i * 3];
+					groupMasks.Add(extraFaceMask);
+					this.m_ToVisitCells[extraFaceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
+					this.m_VisitingCells[extraFaceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
+					extraFaceMask = 63 - this.m_OppDir[1 + i * 3] - this.m_OppDir[2 + i * 3];
+					groupMasks.Add(extraFaceMask);
+					this.m_ToVisitCells[extraFaceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
+					this.m_VisitingCells[extraFaceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
 				}
-				list.AddRange(list2);
-				this.m_AllFacesVisitedArraysIndex = list2.ToArray();
-				list2.Clear();
+				initializedMasks.AddRange(groupMasks);
+				this.m_AllFacesVisitedArraysIndex = groupMasks.ToArray();
+				groupMasks.Clear();
 				// An octant list holds one triangular layer of the diagonal front. With R = 10,
 				// that is (18 * 19) / 2 = 171 cells plus the counter slot.
-				int num2 = 10;
+				int octantListCapacity = 10;
 				if (CustomExplosion.MAX_EXPLOSION_RADIUS > 2)
 				{
-					num2 = (CustomExplosion.MAX_EXPLOSION_RADIUS_x2 - 2) * (CustomExplosion.MAX_EXPLOSION_RADIUS_x2 - 1) / 2;
+					octantListCapacity = (CustomExplosion.MAX_EXPLOSION_RADIUS_x2 - 2) * (CustomExplosion.MAX_EXPLOSION_RADIUS_x2 - 1) / 2;
 				}
 				for (int i = 0; i < 2; i++)
 				{
@@ -330,18 +330,18 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 					{
 						// An octant mask removes the flags opposite three mutually perpendicular
 						// steps. This leaves exactly three outward directions.
-						int num = 63 - this.m_OppDir[i * 3] - this.m_OppDir[this.m_AxisDirFlagToInt[this.m_OrthoDir[i * 3][j]]] - this.m_OppDir[this.m_AxisDirFlagToInt[this.m_OrthoDir[i * 3][(j + 1) % 4]]];
-						list2.Add(num);
-						this.m_ToVisitCells[num] = new Vector3i[num2 + 1];
-						this.m_VisitingCells[num] = new Vector3i[num2 + 1];
+						int octantMask = 63 - this.m_OppDir[i * 3] - this.m_OppDir[this.m_AxisDirFlagToInt[this.m_OrthoDir[i * 3][j]]] - this.m_OppDir[this.m_AxisDirFlagToInt[this.m_OrthoDir[i * 3][(j + 1) % 4]]];
+						groupMasks.Add(octantMask);
+						this.m_ToVisitCells[octantMask] = new Vector3i[octantListCapacity + 1];
+						this.m_VisitingCells[octantMask] = new Vector3i[octantListCapacity + 1];
 					}
 				}
-				list.AddRange(list2);
-				this.m_AllOctantsVisitedArraysIndex = list2.ToArray();
-				list2.Clear();
+				initializedMasks.AddRange(groupMasks);
+				this.m_AllOctantsVisitedArraysIndex = groupMasks.ToArray();
+				groupMasks.Clear();
 				// This holds every mask that owns an array. PrepareExplosion and
 				// PrepareNewExplosionIteration reset the counters of exactly these masks.
-				this.m_AllInitializedVisitedArraysIndex = list.ToArray();
+				this.m_AllInitializedVisitedArraysIndex = initializedMasks.ToArray();
 				// Converts a direction mask to a unit vector. If a mask holds opposite flags, the
 				// flag checked later wins.
 				this.m_VectFlagDir = new Vector3i[64];
@@ -411,9 +411,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 			this.m_TotalHealthDestroyed = 0f;
 			// The radius is capped at R - 1 so that the first step past the distance limit still
 			// stays inside the grid.
-			int num = Mathf.Min(CustomExplosion.MAX_EXPLOSION_RADIUS - 1, (int)this.m_DD.Radius);
-			this.m_Radius2 = (float)(num * num);
-			this.m_MaxNbIterationsToDo = num;
+			int cappedRadius = Mathf.Min(CustomExplosion.MAX_EXPLOSION_RADIUS - 1, (int)this.m_DD.Radius);
+			this.m_Radius2 = (float)(cappedRadius * cappedRadius);
+			this.m_MaxNbIterationsToDo = cappedRadius;
 			// The plain straight-and-diagonal phase covers a cube. Extra iterations up to √2·r are
 			// needed to fill the sphere's corners. For example, r = 10 gives 14.
 			this.m_NbIterationsForFullSphere = (int)(Mathf.Sqrt(2f) * (float)this.m_MaxNbIterationsToDo);
@@ -462,41 +462,41 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 			{
 				return true;
 			}
-			Vector3i[] array = this.m_VisitingCells[PropagationDirections];
-			int x = array[0].x;
-			if (x < 0 || x >= array.Length)
+			Vector3i[] cellsToVisit = this.m_VisitingCells[PropagationDirections];
+			int nextFreeSlot = cellsToVisit[0].x;
+			if (nextFreeSlot < 0 || nextFreeSlot >= cellsToVisit.Length)
 			{
-				AdvLogger.LogError("Explosion error - PropagationDirections = " + PropagationDirections.ToString() + " | CellsToVisit[0].x = " + array[0].x.ToString() + " | CellsToVisit.Length = " + array.Length.ToString(), (LogOptions)26);
+				AdvLogger.LogError("Explosion error - PropagationDirections = " + PropagationDirections.ToString() + " | CellsToVisit[0].x = " + cellsToVisit[0].x.ToString() + " | CellsToVisit.Length = " + cellsToVisit.Length.ToString(), (LogOptions)26);
 				return true;
 			}
-			for (int i = 1; i < x; i++)
+			for (int i = 1; i < nextFreeSlot; i++)
 			{
-				int[] array2 = this.m_PropagationDirections[PropagationDirections];
-				for (int j = 0; j < array2.Length; j++)
+				int[] directionIndexes = this.m_PropagationDirections[PropagationDirections];
+				for (int j = 0; j < directionIndexes.Length; j++)
 				{
-					int num = array2[j];
-					Vector3i vector3i = this.m_VectIntDir[num];
-					Vector3i vector3i2;
-					vector3i2.x = array[i].x + vector3i.x;
-					vector3i2.y = array[i].y + vector3i.y;
-					vector3i2.z = array[i].z + vector3i.z;
+					int directionIndex = directionIndexes[j];
+					Vector3i step = this.m_VectIntDir[directionIndex];
+					Vector3i nextCell;
+					nextCell.x = cellsToVisit[i].x + step.x;
+					nextCell.y = cellsToVisit[i].y + step.y;
+					nextCell.z = cellsToVisit[i].z + step.z;
 					this.m_NbCellsVisitedInIteration++;
 					// Clearing the flag opposite the step keeps the new cell from spreading back.
 					// The result always matches one of the pre-built axis, face or octant masks.
-					int num2 = PropagationDirections & 63 - this.m_OppDir[num];
+					int newPropagationDirections = PropagationDirections & 63 - this.m_OppDir[directionIndex];
 					// Only the first arrival in this explosion processes the cell. Later arrivals
 					// from other directions only raise its visit count.
-					if (this.m_ExplosionGrid[vector3i2.x, vector3i2.y, vector3i2.z] < this.m_ExplosionUniqueId)
+					if (this.m_ExplosionGrid[nextCell.x, nextCell.y, nextCell.z] < this.m_ExplosionUniqueId)
 					{
-						this.m_ExplosionGrid[vector3i2.x, vector3i2.y, vector3i2.z] = this.m_ExplosionUniqueId;
-						this.m_ExplosionVisitsGrid[vector3i2.x, vector3i2.y, vector3i2.z] = 0;
-						Vector3i vector3i3;
+						this.m_ExplosionGrid[nextCell.x, nextCell.y, nextCell.z] = this.m_ExplosionUniqueId;
+						this.m_ExplosionVisitsGrid[nextCell.x, nextCell.y, nextCell.z] = 0;
+						Vector3i arrayPosition;
 						// Converts grid coordinates to construct array coordinates: cell − R +
 						// blast centre.
-						vector3i3.x = vector3i2.x + this.m_DD.ArrayPositionCache.x - CustomExplosion.MAX_EXPLOSION_RADIUS;
-						vector3i3.y = vector3i2.y + this.m_DD.ArrayPositionCache.y - CustomExplosion.MAX_EXPLOSION_RADIUS;
-						vector3i3.z = vector3i2.z + this.m_DD.ArrayPositionCache.z - CustomExplosion.MAX_EXPLOSION_RADIUS;
-						this.FindBlocksAtPosition(vector3i3);
+						arrayPosition.x = nextCell.x + this.m_DD.ArrayPositionCache.x - CustomExplosion.MAX_EXPLOSION_RADIUS;
+						arrayPosition.y = nextCell.y + this.m_DD.ArrayPositionCache.y - CustomExplosion.MAX_EXPLOSION_RADIUS;
+						arrayPosition.z = nextCell.z + this.m_DD.ArrayPositionCache.z - CustomExplosion.MAX_EXPLOSION_RADIUS;
+						this.FindBlocksAtPosition(arrayPosition);
 						if (this.m_NbBlocksAtPosition > 0)
 						{
 							// Records where this cell's run of blocks begins. DamageBlocks damages
@@ -506,19 +506,19 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 							for (int k = 0; k < this.m_NbBlocksAtPosition; k++)
 							{
 								this.m_BlockIndexDistance[k].Index = k;
-								if (vector3i.x != 0)
+								if (step.x != 0)
 								{
 									// Distance is measured along the step direction, so the sort
 									// puts the blocks the blast meets first at the front.
-									this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.x - (float)vector3i3.x) * vector3i.x);
+									this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.x - (float)arrayPosition.x) * step.x);
 								}
-								else if (vector3i.y != 0)
+								else if (step.y != 0)
 								{
-									this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.y - (float)vector3i3.y) * vector3i.y);
+									this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.y - (float)arrayPosition.y) * step.y);
 								}
 								else
 								{
-									this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.z - (float)vector3i3.z) * vector3i.z);
+									this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.z - (float)arrayPosition.z) * step.z);
 								}
 							}
 							Array.Sort<CustomExplosion.BlockDist>(this.m_BlockIndexDistance, 0, this.m_NbBlocksAtPosition);
@@ -526,16 +526,16 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 							{
 								if (this.m_NbBlocksToDamageInThisIteration >= this.m_BlocksToDamageInThisIteration.Length)
 								{
-									CustomExplosion.BlockToDamage[] array3 = new CustomExplosion.BlockToDamage[this.m_BlocksToDamageInThisIteration.Length * 2];
-									Array.Copy(this.m_BlocksToDamageInThisIteration, array3, this.m_NbBlocksToDamageInThisIteration);
-									this.m_BlocksToDamageInThisIteration = array3;
+									CustomExplosion.BlockToDamage[] grownBlocksToDamage = new CustomExplosion.BlockToDamage[this.m_BlocksToDamageInThisIteration.Length * 2];
+									Array.Copy(this.m_BlocksToDamageInThisIteration, grownBlocksToDamage, this.m_NbBlocksToDamageInThisIteration);
+									this.m_BlocksToDamageInThisIteration = grownBlocksToDamage;
 								}
 								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].Block = this.m_AllBlocksAtPosition[this.m_BlockIndexDistance[l].Index].theBlock;
-								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].ExplosionDirection = vector3i;
-								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].PropagationDirection = num2;
-								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.x = vector3i2.x;
-								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.y = vector3i2.y;
-								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.z = vector3i2.z;
+								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].ExplosionDirection = step;
+								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].PropagationDirection = newPropagationDirections;
+								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.x = nextCell.x;
+								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.y = nextCell.y;
+								this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.z = nextCell.z;
 								this.m_NbBlocksToDamageInThisIteration++;
 							}
 						}
@@ -562,22 +562,22 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 								break;
 							}
 							this.m_TotalPowerLostToAir += damagePotential - this.m_DD.DamagePotential;
-							Vector3i[] array4 = this.m_ToVisitCells[num2];
-							int x2 = array4[0].x;
-							if (x2 < 0 || x2 >= array4.Length)
+							Vector3i[] nextCellsToVisit = this.m_ToVisitCells[newPropagationDirections];
+							int nextListFreeSlot = nextCellsToVisit[0].x;
+							if (nextListFreeSlot < 0 || nextListFreeSlot >= nextCellsToVisit.Length)
 							{
-								AdvLogger.LogError("Explosion error - NewPropagationDirections = " + num2.ToString() + " | NextCellsToVisit[0].x = " + array4[0].x.ToString() + " | NextCellsToVisit.Length = " + array4.Length.ToString(), (LogOptions)26);
+								AdvLogger.LogError("Explosion error - NewPropagationDirections = " + newPropagationDirections.ToString() + " | NextCellsToVisit[0].x = " + nextCellsToVisit[0].x.ToString() + " | NextCellsToVisit.Length = " + nextCellsToVisit.Length.ToString(), (LogOptions)26);
 							}
 							else
 							{
-								array4[x2].x = vector3i2.x;
-								array4[x2].y = vector3i2.y;
-								array4[x2].z = vector3i2.z;
-								array4[0].x++;
+								nextCellsToVisit[nextListFreeSlot].x = nextCell.x;
+								nextCellsToVisit[nextListFreeSlot].y = nextCell.y;
+								nextCellsToVisit[nextListFreeSlot].z = nextCell.z;
+								nextCellsToVisit[0].x++;
 							}
 						}
 					}
-					this.m_ExplosionVisitsGrid[vector3i2.x, vector3i2.y, vector3i2.z]++;
+					this.m_ExplosionVisitsGrid[nextCell.x, nextCell.y, nextCell.z]++;
 				}
 			}
 			return false;
@@ -593,61 +593,61 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 			{
 				return true;
 			}
-			Vector3i[] array = this.m_VisitingCells[PropagationDirections];
-			int x = array[0].x;
-			if (x < 0 || x >= array.Length)
+			Vector3i[] cellsToVisit = this.m_VisitingCells[PropagationDirections];
+			int nextFreeSlot = cellsToVisit[0].x;
+			if (nextFreeSlot < 0 || nextFreeSlot >= cellsToVisit.Length)
 			{
-				AdvLogger.LogError("Explosion error - PropagationDirections = " + PropagationDirections.ToString() + " | CellsToVisit[0].x = " + array[0].x.ToString() + " | CellsToVisit.Length = " + array.Length.ToString(), (LogOptions)26);
+				AdvLogger.LogError("Explosion error - PropagationDirections = " + PropagationDirections.ToString() + " | CellsToVisit[0].x = " + cellsToVisit[0].x.ToString() + " | CellsToVisit.Length = " + cellsToVisit.Length.ToString(), (LogOptions)26);
 				return true;
 			}
-			for (int i = 1; i < x; i++)
+			for (int i = 1; i < nextFreeSlot; i++)
 			{
-				int[] array2 = this.m_PropagationDirections[PropagationDirections];
-				for (int j = 0; j < array2.Length; j++)
+				int[] directionIndexes = this.m_PropagationDirections[PropagationDirections];
+				for (int j = 0; j < directionIndexes.Length; j++)
 				{
-					int num = array2[j];
-					Vector3i vector3i = this.m_VectIntDir[num];
-					Vector3i vector3i2;
-					vector3i2.x = array[i].x + vector3i.x;
-					vector3i2.y = array[i].y + vector3i.y;
-					vector3i2.z = array[i].z + vector3i.z;
-					if (vector3i2.x <= CustomExplosion.MAX_EXPLOSION_RADIUS_x2 && vector3i2.x >= 0 && vector3i2.y <= CustomExplosion.MAX_EXPLOSION_RADIUS_x2 && vector3i2.y >= 0 && vector3i2.z <= CustomExplosion.MAX_EXPLOSION_RADIUS_x2 && vector3i2.z >= 0)
+					int directionIndex = directionIndexes[j];
+					Vector3i step = this.m_VectIntDir[directionIndex];
+					Vector3i nextCell;
+					nextCell.x = cellsToVisit[i].x + step.x;
+					nextCell.y = cellsToVisit[i].y + step.y;
+					nextCell.z = cellsToVisit[i].z + step.z;
+					if (nextCell.x <= CustomExplosion.MAX_EXPLOSION_RADIUS_x2 && nextCell.x >= 0 && nextCell.y <= CustomExplosion.MAX_EXPLOSION_RADIUS_x2 && nextCell.y >= 0 && nextCell.z <= CustomExplosion.MAX_EXPLOSION_RADIUS_x2 && nextCell.z >= 0)
 					{
-						Vector3i vector3i3;
-						vector3i3.x = vector3i2.x - CustomExplosion.MAX_EXPLOSION_RADIUS;
-						vector3i3.y = vector3i2.y - CustomExplosion.MAX_EXPLOSION_RADIUS;
-						vector3i3.z = vector3i2.z - CustomExplosion.MAX_EXPLOSION_RADIUS;
+						Vector3i position;
+						position.x = nextCell.x - CustomExplosion.MAX_EXPLOSION_RADIUS;
+						position.y = nextCell.y - CustomExplosion.MAX_EXPLOSION_RADIUS;
+						position.z = nextCell.z - CustomExplosion.MAX_EXPLOSION_RADIUS;
 						// This compares the squared offset from the origin with r². For example,
 						// the offset (3,4,0) gives 25, which fits r = 5.
-						if (vector3i3.sqrMagnitude <= this.m_Radius2)
+						if (position.sqrMagnitude <= this.m_Radius2)
 						{
 							this.m_NbCellsVisitedInIteration++;
-							int num2 = PropagationDirections & 63 - this.m_OppDir[num];
-							if (this.m_ExplosionGrid[vector3i2.x, vector3i2.y, vector3i2.z] < this.m_ExplosionUniqueId)
+							int newPropagationDirections = PropagationDirections & 63 - this.m_OppDir[directionIndex];
+							if (this.m_ExplosionGrid[nextCell.x, nextCell.y, nextCell.z] < this.m_ExplosionUniqueId)
 							{
-								this.m_ExplosionGrid[vector3i2.x, vector3i2.y, vector3i2.z] = this.m_ExplosionUniqueId;
-								this.m_ExplosionVisitsGrid[vector3i2.x, vector3i2.y, vector3i2.z] = 0;
-								vector3i3.x += this.m_DD.ArrayPositionCache.x;
-								vector3i3.y += this.m_DD.ArrayPositionCache.y;
-								vector3i3.z += this.m_DD.ArrayPositionCache.z;
-								this.FindBlocksAtPosition(vector3i3);
+								this.m_ExplosionGrid[nextCell.x, nextCell.y, nextCell.z] = this.m_ExplosionUniqueId;
+								this.m_ExplosionVisitsGrid[nextCell.x, nextCell.y, nextCell.z] = 0;
+								position.x += this.m_DD.ArrayPositionCache.x;
+								position.y += this.m_DD.ArrayPositionCache.y;
+								position.z += this.m_DD.ArrayPositionCache.z;
+								this.FindBlocksAtPosition(position);
 								if (this.m_NbBlocksAtPosition > 0)
 								{
 									this.m_BlockIndexes.Add(this.m_NbBlocksToDamageInThisIteration);
 									for (int k = 0; k < this.m_NbBlocksAtPosition; k++)
 									{
 										this.m_BlockIndexDistance[k].Index = k;
-										if (vector3i.x != 0)
+										if (step.x != 0)
 										{
-											this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.x - (float)vector3i3.x) * vector3i.x);
+											this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.x - (float)position.x) * step.x);
 										}
-										else if (vector3i.y != 0)
+										else if (step.y != 0)
 										{
-											this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.y - (float)vector3i3.y) * vector3i.y);
+											this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.y - (float)position.y) * step.y);
 										}
 										else
 										{
-											this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.z - (float)vector3i3.z) * vector3i.z);
+											this.m_BlockIndexDistance[k].Distance = (float)((this.m_AllBlocksAtPosition[k].mainConstructCoordinates.z - (float)position.z) * step.z);
 										}
 									}
 									Array.Sort<CustomExplosion.BlockDist>(this.m_BlockIndexDistance, 0, this.m_NbBlocksAtPosition);
@@ -655,16 +655,16 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 									{
 										if (this.m_NbBlocksToDamageInThisIteration >= this.m_BlocksToDamageInThisIteration.Length)
 										{
-											CustomExplosion.BlockToDamage[] array3 = new CustomExplosion.BlockToDamage[this.m_BlocksToDamageInThisIteration.Length * 2];
-											Array.Copy(this.m_BlocksToDamageInThisIteration, array3, this.m_NbBlocksToDamageInThisIteration);
-											this.m_BlocksToDamageInThisIteration = array3;
+											CustomExplosion.BlockToDamage[] grownBlocksToDamage = new CustomExplosion.BlockToDamage[this.m_BlocksToDamageInThisIteration.Length * 2];
+											Array.Copy(this.m_BlocksToDamageInThisIteration, grownBlocksToDamage, this.m_NbBlocksToDamageInThisIteration);
+											this.m_BlocksToDamageInThisIteration = grownBlocksToDamage;
 										}
 										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].Block = this.m_AllBlocksAtPosition[this.m_BlockIndexDistance[l].Index].theBlock;
-										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].ExplosionDirection = vector3i;
-										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].PropagationDirection = num2;
-										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.x = vector3i2.x;
-										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.y = vector3i2.y;
-										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.z = vector3i2.z;
+										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].ExplosionDirection = step;
+										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].PropagationDirection = newPropagationDirections;
+										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.x = nextCell.x;
+										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.y = nextCell.y;
+										this.m_BlocksToDamageInThisIteration[this.m_NbBlocksToDamageInThisIteration].CellPosition.z = nextCell.z;
 										this.m_NbBlocksToDamageInThisIteration++;
 									}
 								}
@@ -688,22 +688,22 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 										break;
 									}
 									this.m_TotalPowerLostToAir += damagePotential - this.m_DD.DamagePotential;
-									Vector3i[] array4 = this.m_ToVisitCells[num2];
-									int x2 = array4[0].x;
-									if (x2 < 0 || x2 >= array4.Length)
+									Vector3i[] nextCellsToVisit = this.m_ToVisitCells[newPropagationDirections];
+									int nextListFreeSlot = nextCellsToVisit[0].x;
+									if (nextListFreeSlot < 0 || nextListFreeSlot >= nextCellsToVisit.Length)
 									{
-										AdvLogger.LogError("Explosion error - NewPropagationDirections = " + num2.ToString() + " | NextCellsToVisit[0].x = " + array4[0].x.ToString() + " | NextCellsToVisit.Length = " + array4.Length.ToString(), (LogOptions)26);
+										AdvLogger.LogError("Explosion error - NewPropagationDirections = " + newPropagationDirections.ToString() + " | NextCellsToVisit[0].x = " + nextCellsToVisit[0].x.ToString() + " | NextCellsToVisit.Length = " + nextCellsToVisit.Length.ToString(), (LogOptions)26);
 									}
 									else
 									{
-										array4[x2].x = vector3i2.x;
-										array4[x2].y = vector3i2.y;
-										array4[x2].z = vector3i2.z;
-										array4[0].x++;
+										nextCellsToVisit[nextListFreeSlot].x = nextCell.x;
+										nextCellsToVisit[nextListFreeSlot].y = nextCell.y;
+										nextCellsToVisit[nextListFreeSlot].z = nextCell.z;
+										nextCellsToVisit[0].x++;
 									}
 								}
 							}
-							this.m_ExplosionVisitsGrid[vector3i2.x, vector3i2.y, vector3i2.z]++;
+							this.m_ExplosionVisitsGrid[nextCell.x, nextCell.y, nextCell.z]++;
 						}
 					}
 				}
@@ -748,22 +748,22 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 						float damagePotential = this.m_DD.DamagePotential;
 						float currentHealth = block.GetCurrentHealth();
 						this.m_DD.ArmourClassOverrideDueToStackedArmour = block.GetEffectiveArmourClassForExplosionResistanceInAGivenDirection(blockToDamage.ExplosionDirection);
-						int num = this.m_ExplosionVisitsGrid[blockToDamage.CellPosition.x, blockToDamage.CellPosition.y, blockToDamage.CellPosition.z];
+						int visitCount = this.m_ExplosionVisitsGrid[blockToDamage.CellPosition.x, blockToDamage.CellPosition.y, blockToDamage.CellPosition.z];
 						this.m_DD.BlockSize = block.item.SizeInfo.ArrayPositionsUsed;
 						if (CustomExplosion.IsHitBlocksSeveralTimes)
 						{
 							// Scales power by the visit count relative to the neighbours a cell is
 							// expected to have: 3 off the centre planes, fewer on them, and at
 							// least 1.
-							float num2 = (float)num;
-							int num3 = Mathf.Max(1, 3 - ((CustomExplosion.MAX_EXPLOSION_RADIUS == blockToDamage.CellPosition.x) ? 1 : 0) - ((CustomExplosion.MAX_EXPLOSION_RADIUS == blockToDamage.CellPosition.y) ? 1 : 0) - ((CustomExplosion.MAX_EXPLOSION_RADIUS == blockToDamage.CellPosition.z) ? 1 : 0));
-							num2 = num2 * 3f / (float)num3;
-							this.m_DD.DamagePotential *= num2;
+							float damageScale = (float)visitCount;
+							int expectedNeighbours = Mathf.Max(1, 3 - ((CustomExplosion.MAX_EXPLOSION_RADIUS == blockToDamage.CellPosition.x) ? 1 : 0) - ((CustomExplosion.MAX_EXPLOSION_RADIUS == blockToDamage.CellPosition.y) ? 1 : 0) - ((CustomExplosion.MAX_EXPLOSION_RADIUS == blockToDamage.CellPosition.z) ? 1 : 0));
+							damageScale = damageScale * 3f / (float)expectedNeighbours;
+							this.m_DD.DamagePotential *= damageScale;
 							block.ApplyDamage(this.m_DD);
 							// Only the real loss is charged. For example, with P = 100 and a scale
 							// of 3, the block takes 300. If 240 is left, the loss is 60 and P
 							// becomes 40.
-							this.m_DD.DamagePotential = damagePotential - (num2 * damagePotential - this.m_DD.DamagePotential);
+							this.m_DD.DamagePotential = damagePotential - (damageScale * damagePotential - this.m_DD.DamagePotential);
 							if (this.m_DD.DamagePotential < 0f)
 							{
 								this.m_DD.DamagePotential = 0f;
@@ -776,9 +776,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 						// This is extra power lost on top of the damage the block absorbed. It is
 						// proportional to the full-damage ratio and to
 						// ExtraEnergyLostOnBlockDestroyed − 1.
-						float num4 = (damagePotential - this.m_DD.DamagePotential) * this.m_DD.m_FullDamageRatio * (CustomExplosion.ExtraEnergyLostOnBlockDestroyed - 1f);
-						this.m_TotalPowerLostToMaxDamage += num4;
-						this.m_DD.DamagePotential -= num4;
+						float extraPowerLost = (damagePotential - this.m_DD.DamagePotential) * this.m_DD.m_FullDamageRatio * (CustomExplosion.ExtraEnergyLostOnBlockDestroyed - 1f);
+						this.m_TotalPowerLostToMaxDamage += extraPowerLost;
+						this.m_DD.DamagePotential -= extraPowerLost;
 						if (this.m_DD.DamagePotential < 0f)
 						{
 							this.m_DD.DamagePotential = 0f;
@@ -791,7 +791,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 							{
 								break;
 							}
-							float num5;
+							float blastRefund;
 							// Unchanged health means the block shrugged the hit off. It then
 							// refunds NonDamagedBlocksBlastPercent of the lost power instead of
 							// the damaged-block percent.
@@ -799,21 +799,21 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 							{
 								this.m_NbBlocksNotDamagedInThisIteration++;
 								this.m_TotalNbBlocksNotDamaged++;
-								num5 = (damagePotential - this.m_DD.DamagePotential) * (CustomExplosion.NonDamagedBlocksBlastPercent / 100f);
+								blastRefund = (damagePotential - this.m_DD.DamagePotential) * (CustomExplosion.NonDamagedBlocksBlastPercent / 100f);
 							}
 							else
 							{
 								this.m_NbBlocksDamagedInThisIteration++;
 								this.m_TotalNbBlocksDamaged++;
 								this.m_TotalHealthDamaged += currentHealth - this.m_DD.HealthLeft;
-								num5 = (damagePotential - this.m_DD.DamagePotential) * (CustomExplosion.NonDestroyedBlocksBlastPercent / 100f);
+								blastRefund = (damagePotential - this.m_DD.DamagePotential) * (CustomExplosion.NonDestroyedBlocksBlastPercent / 100f);
 							}
-							if (num5 < 0f)
+							if (blastRefund < 0f)
 							{
-								num5 = 0f;
+								blastRefund = 0f;
 							}
-							this.m_TotalBlastPower += num5;
-							this.m_DD.DamagePotential += num5;
+							this.m_TotalBlastPower += blastRefund;
+							this.m_DD.DamagePotential += blastRefund;
 							this.m_TotalPowerLostToBlast += damagePotential - this.m_DD.DamagePotential;
 							break;
 						}
@@ -828,18 +828,18 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 						// on to the next ring.
 						if (j == this.m_BlockIndexes[i + 1] - 1)
 						{
-							Vector3i[] array = this.m_ToVisitCells[blockToDamage.PropagationDirection];
-							int x = array[0].x;
-							if (x < 0 || x >= array.Length)
+							Vector3i[] cellsToVisit = this.m_ToVisitCells[blockToDamage.PropagationDirection];
+							int nextFreeSlot = cellsToVisit[0].x;
+							if (nextFreeSlot < 0 || nextFreeSlot >= cellsToVisit.Length)
 							{
-								AdvLogger.LogError("Explosion error - CurrentBlocktoDamage.PropagationDirection = " + blockToDamage.PropagationDirection.ToString() + " | CellsToVisit[0].x = " + array[0].x.ToString() + " | CellsToVisit.Length = " + array.Length.ToString(), (LogOptions)26);
+								AdvLogger.LogError("Explosion error - CurrentBlocktoDamage.PropagationDirection = " + blockToDamage.PropagationDirection.ToString() + " | CellsToVisit[0].x = " + cellsToVisit[0].x.ToString() + " | CellsToVisit.Length = " + cellsToVisit.Length.ToString(), (LogOptions)26);
 							}
 							else
 							{
-								array[x].x = blockToDamage.CellPosition.x;
-								array[x].y = blockToDamage.CellPosition.y;
-								array[x].z = blockToDamage.CellPosition.z;
-								array[0].x++;
+								cellsToVisit[nextFreeSlot].x = blockToDamage.CellPosition.x;
+								cellsToVisit[nextFreeSlot].y = blockToDamage.CellPosition.y;
+								cellsToVisit[nextFreeSlot].z = blockToDamage.CellPosition.z;
+								cellsToVisit[0].x++;
 							}
 						}
 						if (this.m_DD.DamagePotential < 5f)
@@ -850,18 +850,18 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 					}
 					else
 					{
-						Vector3i[] array = this.m_ToVisitCells[blockToDamage.PropagationDirection];
-						int x = array[0].x;
-						if (x < 0 || x >= array.Length)
+						Vector3i[] cellsToVisit = this.m_ToVisitCells[blockToDamage.PropagationDirection];
+						int nextFreeSlot = cellsToVisit[0].x;
+						if (nextFreeSlot < 0 || nextFreeSlot >= cellsToVisit.Length)
 						{
-							AdvLogger.LogError("Explosion error - NewPropagationDirections = " + blockToDamage.PropagationDirection.ToString() + " | CellsToVisit[0].x = " + array[0].x.ToString() + " | CellsToVisit.Length = " + array.Length.ToString(), (LogOptions)26);
+							AdvLogger.LogError("Explosion error - NewPropagationDirections = " + blockToDamage.PropagationDirection.ToString() + " | CellsToVisit[0].x = " + cellsToVisit[0].x.ToString() + " | CellsToVisit.Length = " + cellsToVisit.Length.ToString(), (LogOptions)26);
 						}
 						else
 						{
-							array[x].x = blockToDamage.CellPosition.x;
-							array[x].y = blockToDamage.CellPosition.y;
-							array[x].z = blockToDamage.CellPosition.z;
-							array[0].x++;
+							cellsToVisit[nextFreeSlot].x = blockToDamage.CellPosition.x;
+							cellsToVisit[nextFreeSlot].y = blockToDamage.CellPosition.y;
+							cellsToVisit[nextFreeSlot].z = blockToDamage.CellPosition.z;
+							cellsToVisit[0].x++;
 						}
 					}
 				}
@@ -878,20 +878,20 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 			if (CustomExplosion.m_ExplosionsPool == null)
 			{
 				CustomExplosion.m_ExplosionsPool = new ObjectsPool<CustomExplosion>(50);
-				List<CustomExplosion> list = new List<CustomExplosion>();
+				List<CustomExplosion> builtExplosions = new List<CustomExplosion>();
 				while (CustomExplosion.m_ExplosionsPool.AvailableObjectsInPool > 0)
 				{
 					CustomExplosion customExplosion = CustomExplosion.m_ExplosionsPool.Get();
 					if (customExplosion.IsOK)
 					{
-						list.Add(customExplosion);
+						builtExplosions.Add(customExplosion);
 					}
 				}
-				foreach (CustomExplosion current in list)
+				foreach (CustomExplosion current in builtExplosions)
 				{
 					CustomExplosion.m_ExplosionsPool.Store(current);
 				}
-				list.Clear();
+				builtExplosions.Clear();
 			}
 		}
 
@@ -953,20 +953,20 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 		/// </summary>
 		public bool ProcessExplosion(int NbSimultaneousExplosions)
 		{
-			bool flag = false;
-			int num = 0;
+			bool finished = false;
+			int cellsVisitedThisFrame = 0;
 			this.m_NbFrames++;
 			// The budget is split evenly across all running explosions. For example, 4 explosions
 			// get 5,000 cells each. The last iteration always finishes even if it passes the
 			// budget.
-			float num2 = 20000f / (float)NbSimultaneousExplosions;
-			while (!flag && (float)num < num2)
+			float cellBudget = 20000f / (float)NbSimultaneousExplosions;
+			while (!finished && (float)cellsVisitedThisFrame < cellBudget)
 			{
 				this.PrepareNewExplosionIteration();
 				// In the first iteration, only the origin spreads to its six neighbours.
 				if (this.m_CurrentIterationNb == 0)
 				{
-					flag = this.PropagateExplosionInDirections(63);
+					finished = this.PropagateExplosionInDirections(63);
 				}
 				else if (this.m_CurrentIterationNb < this.m_MaxNbIterationsToDo)
 				{
@@ -975,28 +975,28 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 					// branch claims a shared cell first.
 					for (int i = 0; i < this.m_AllOctantsVisitedArraysIndex.Length; i++)
 					{
-						flag = this.PropagateExplosionInDirections(this.m_AllOctantsVisitedArraysIndex[i]);
-						if (flag)
+						finished = this.PropagateExplosionInDirections(this.m_AllOctantsVisitedArraysIndex[i]);
+						if (finished)
 						{
 							break;
 						}
 					}
-					if (!flag)
+					if (!finished)
 					{
 						for (int j = 0; j < this.m_AllFacesVisitedArraysIndex.Length; j++)
 						{
-							flag = this.PropagateExplosionInDirections(this.m_AllFacesVisitedArraysIndex[j]);
-							if (flag)
+							finished = this.PropagateExplosionInDirections(this.m_AllFacesVisitedArraysIndex[j]);
+							if (finished)
 							{
 								break;
 							}
 						}
-						if (!flag)
+						if (!finished)
 						{
 							for (int k = 0; k < this.m_AllAxisVisitedArraysIndex.Length; k++)
 							{
-								flag = this.PropagateExplosionInDirections(this.m_AllAxisVisitedArraysIndex[k]);
-								if (flag)
+								finished = this.PropagateExplosionInDirections(this.m_AllAxisVisitedArraysIndex[k]);
+								if (finished)
 								{
 									break;
 								}
@@ -1010,18 +1010,18 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 					// fronts keep filling the sphere's corners, under the distance check.
 					for (int l = 0; l < this.m_AllOctantsVisitedArraysIndex.Length; l++)
 					{
-						flag = this.PropagateExplosionInDirectionsWithDistanceCheck(this.m_AllOctantsVisitedArraysIndex[l]);
-						if (flag)
+						finished = this.PropagateExplosionInDirectionsWithDistanceCheck(this.m_AllOctantsVisitedArraysIndex[l]);
+						if (finished)
 						{
 							break;
 						}
 					}
-					if (!flag)
+					if (!finished)
 					{
 						for (int m = 0; m < this.m_AllFacesVisitedArraysIndex.Length; m++)
 						{
-							flag = this.PropagateExplosionInDirectionsWithDistanceCheck(this.m_AllFacesVisitedArraysIndex[m]);
-							if (flag)
+							finished = this.PropagateExplosionInDirectionsWithDistanceCheck(this.m_AllFacesVisitedArraysIndex[m]);
+							if (finished)
 							{
 								break;
 							}
@@ -1034,20 +1034,20 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				{
 					this.m_BlockIndexes.Add(this.m_NbBlocksToDamageInThisIteration);
 				}
-				flag |= this.DamageBlocks();
+				finished |= this.DamageBlocks();
 				this.m_TotalNbCellsVisited += this.m_NbCellsVisitedInIteration;
-				num += this.m_NbCellsVisitedInIteration;
+				cellsVisitedThisFrame += this.m_NbCellsVisitedInIteration;
 				this.m_CurrentIterationNb++;
 				if (this.m_CurrentIterationNb > this.m_NbIterationsForFullSphere)
 				{
-					flag = true;
+					finished = true;
 				}
 			}
-			if (flag)
+			if (finished)
 			{
 				CustomExplosion.m_ExplosionsPool.Store(this);
 			}
-			return flag;
+			return finished;
 		}
 
 		/// <summary>
@@ -1084,19 +1084,19 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				{
 					AdvLogger.LogError("'m_AllSubConstructsToCheck[i].Projection.TheMultiBlocksArray' is null in 'CustomExplosion.FindBlocksAtPosition()'", (LogOptions)26);
 				}
-				int blocks = theMultiBlocksArray.GetBlocks(CurrentArrayPosToCheck.x, CurrentArrayPosToCheck.y, CurrentArrayPosToCheck.z, ref this.TempBlocksAtPosition);
-				for (int j = 0; j < blocks; j++)
+				int blockCount = theMultiBlocksArray.GetBlocks(CurrentArrayPosToCheck.x, CurrentArrayPosToCheck.y, CurrentArrayPosToCheck.z, ref this.TempBlocksAtPosition);
+				for (int j = 0; j < blockCount; j++)
 				{
 					if (this.m_NbBlocksAtPosition >= this.m_AllBlocksAtPosition.Length)
 					{
 						// Both buffers grow together, so that BlockDist entries always exist for
 						// every block index.
-						ProjectedBlock[] array = new ProjectedBlock[this.m_AllBlocksAtPosition.Length * 2];
-						Array.Copy(this.m_AllBlocksAtPosition, array, this.m_NbBlocksAtPosition);
-						this.m_AllBlocksAtPosition = array;
-						CustomExplosion.BlockDist[] array2 = new CustomExplosion.BlockDist[this.m_AllBlocksAtPosition.Length * 2];
-						Array.Copy(this.m_BlockIndexDistance, array2, this.m_NbBlocksAtPosition);
-						this.m_BlockIndexDistance = array2;
+						ProjectedBlock[] grownBlocksAtPosition = new ProjectedBlock[this.m_AllBlocksAtPosition.Length * 2];
+						Array.Copy(this.m_AllBlocksAtPosition, grownBlocksAtPosition, this.m_NbBlocksAtPosition);
+						this.m_AllBlocksAtPosition = grownBlocksAtPosition;
+						CustomExplosion.BlockDist[] grownBlockDistances = new CustomExplosion.BlockDist[this.m_AllBlocksAtPosition.Length * 2];
+						Array.Copy(this.m_BlockIndexDistance, grownBlockDistances, this.m_NbBlocksAtPosition);
+						this.m_BlockIndexDistance = grownBlockDistances;
 					}
 					this.m_AllBlocksAtPosition[this.m_NbBlocksAtPosition] = this.TempBlocksAtPosition[j];
 					this.m_NbBlocksAtPosition++;
