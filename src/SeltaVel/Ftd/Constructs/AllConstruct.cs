@@ -1156,12 +1156,12 @@ using SeltaVel.Ftd.Constructs;
 		/// </summary>
 		private static int SortDemoMode(Vector3i A, Vector3i B)
 		{
-			double num = (double)(A.y * 1000) + Math.Sqrt((double)(Math.Abs(A.x) * Math.Abs(A.z)));
-			double num2 = (double)(B.y * 1000) + Math.Sqrt((double)(Math.Abs(B.x) * Math.Abs(B.z)));
+			double scoreA = (double)(A.y * 1000) + Math.Sqrt((double)(Math.Abs(A.x) * Math.Abs(A.z)));
+			double scoreB = (double)(B.y * 1000) + Math.Sqrt((double)(Math.Abs(B.x) * Math.Abs(B.z)));
 			// The score difference is truncated to int, so blocks on the same layer whose scores
 			// differ by less than 1 compare as equal. Their relative order after the sort is then
 			// not fixed.
-			return (int)(num - num2);
+			return (int)(scoreA - scoreB);
 		}
 
 		public virtual enumConstructableTypes GetConstructableType()
@@ -1301,12 +1301,12 @@ using SeltaVel.Ftd.Constructs;
 			}
 			// Copies the subconstruct list first, because destroying a subconstruct may change the
 			// live list during enumeration.
-			List<SubConstruct> list = new List<SubConstruct>(this.AllBasicsRestricted.SubConstructList);
-			using (List<SubConstruct>.Enumerator enumerator2 = list.GetEnumerator())
+			List<SubConstruct> subConstructsCopy = new List<SubConstruct>(this.AllBasicsRestricted.SubConstructList);
+			using (List<SubConstruct>.Enumerator subConstructEnumerator = subConstructsCopy.GetEnumerator())
 			{
-				while (enumerator2.MoveNext())
+				while (subConstructEnumerator.MoveNext())
 				{
-					SubConstruct subConstruct = enumerator2.Current;
+					SubConstruct subConstruct = subConstructEnumerator.Current;
 					subConstruct.DestroyCompletely(reason, clientsToDestroyAlso);
 				}
 			}
@@ -1405,9 +1405,9 @@ using SeltaVel.Ftd.Constructs;
 			if (Constants.Get.IsInGame)
 			{
 				AudioClipDefinition audioClipDefinition;
-				bool flag;
-				audioClipDefinition = Configured.i.AudioClips.Find("Repair Sound", out flag);
-				if (flag)
+				bool clipFound;
+				audioClipDefinition = Configured.i.AudioClips.Find("Repair Sound", out clipFound);
+				if (clipFound)
 				{
 					Pooler.GetPool<AdvSoundManager>().PlaySound(new SoundRequest(audioClipDefinition, B.GameWorldPosition)
 					{
@@ -1463,34 +1463,34 @@ using SeltaVel.Ftd.Constructs;
 			// face's above-water area is weighted by the squared component. Example: a unit vector
 			// (0.6,0,0.8) gives 0.36*area[3] + 0.64*area[1].
 			pointingVector = this.SafeGlobalDirectionToLocalDirection(pointingVector);
-			float num = 0f;
+			float weightedArea = 0f;
 			// Face index pairs used here: z uses 1 for + and 0 for −, y uses 5 and 4, x uses 3 and
 			// 2. A zero component adds nothing.
 			if (pointingVector.z > 0f)
 			{
-				num += this.Shell.AboveWaterSurfaceArea[1] * Mathf.Pow(pointingVector.z, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[1] * Mathf.Pow(pointingVector.z, 2f);
 			}
 			else if (pointingVector.z < 0f)
 			{
-				num += this.Shell.AboveWaterSurfaceArea[0] * Mathf.Pow(pointingVector.z, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[0] * Mathf.Pow(pointingVector.z, 2f);
 			}
 			if (pointingVector.y > 0f)
 			{
-				num += this.Shell.AboveWaterSurfaceArea[5] * Mathf.Pow(pointingVector.y, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[5] * Mathf.Pow(pointingVector.y, 2f);
 			}
 			else if (pointingVector.y < 0f)
 			{
-				num += this.Shell.AboveWaterSurfaceArea[4] * Mathf.Pow(pointingVector.y, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[4] * Mathf.Pow(pointingVector.y, 2f);
 			}
 			if (pointingVector.x > 0f)
 			{
-				num += this.Shell.AboveWaterSurfaceArea[3] * Mathf.Pow(pointingVector.x, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[3] * Mathf.Pow(pointingVector.x, 2f);
 			}
 			else if (pointingVector.x < 0f)
 			{
-				num += this.Shell.AboveWaterSurfaceArea[2] * Mathf.Pow(pointingVector.x, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[2] * Mathf.Pow(pointingVector.x, 2f);
 			}
-			return num;
+			return weightedArea;
 		}
 
 		/// <summary>
@@ -1501,39 +1501,39 @@ using SeltaVel.Ftd.Constructs;
 		public Vector2 AssessActiveRadarRangeForThisConstruct(Vector3 pointingVector)
 		{
 			pointingVector = this.SafeGlobalDirectionToLocalDirection(pointingVector);
-			float num = 0f;
-			float num2 = 0f;
+			float crossSection = 0f;
+			float weightedArea = 0f;
 			if (pointingVector.z > 0f)
 			{
-				num += this.Shell.RadarCrossSection[1] * Mathf.Pow(pointingVector.z, 2f);
-				num2 += this.Shell.AboveWaterSurfaceArea[1] * Mathf.Pow(pointingVector.z, 2f);
+				crossSection += this.Shell.RadarCrossSection[1] * Mathf.Pow(pointingVector.z, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[1] * Mathf.Pow(pointingVector.z, 2f);
 			}
 			else if (pointingVector.z < 0f)
 			{
-				num += this.Shell.RadarCrossSection[0] * Mathf.Pow(pointingVector.z, 2f);
-				num2 += this.Shell.AboveWaterSurfaceArea[0] * Mathf.Pow(pointingVector.z, 2f);
+				crossSection += this.Shell.RadarCrossSection[0] * Mathf.Pow(pointingVector.z, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[0] * Mathf.Pow(pointingVector.z, 2f);
 			}
 			if (pointingVector.y > 0f)
 			{
-				num += this.Shell.RadarCrossSection[5] * Mathf.Pow(pointingVector.y, 2f);
-				num2 += this.Shell.AboveWaterSurfaceArea[5] * Mathf.Pow(pointingVector.y, 2f);
+				crossSection += this.Shell.RadarCrossSection[5] * Mathf.Pow(pointingVector.y, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[5] * Mathf.Pow(pointingVector.y, 2f);
 			}
 			else if (pointingVector.y < 0f)
 			{
-				num += this.Shell.RadarCrossSection[4] * Mathf.Pow(pointingVector.y, 2f);
-				num2 += this.Shell.AboveWaterSurfaceArea[4] * Mathf.Pow(pointingVector.y, 2f);
+				crossSection += this.Shell.RadarCrossSection[4] * Mathf.Pow(pointingVector.y, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[4] * Mathf.Pow(pointingVector.y, 2f);
 			}
 			if (pointingVector.x > 0f)
 			{
-				num += this.Shell.RadarCrossSection[3] * Mathf.Pow(pointingVector.x, 2f);
-				num2 += this.Shell.AboveWaterSurfaceArea[3] * Mathf.Pow(pointingVector.x, 2f);
+				crossSection += this.Shell.RadarCrossSection[3] * Mathf.Pow(pointingVector.x, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[3] * Mathf.Pow(pointingVector.x, 2f);
 			}
 			else if (pointingVector.x < 0f)
 			{
-				num += this.Shell.RadarCrossSection[2] * Mathf.Pow(pointingVector.x, 2f);
-				num2 += this.Shell.AboveWaterSurfaceArea[2] * Mathf.Pow(pointingVector.x, 2f);
+				crossSection += this.Shell.RadarCrossSection[2] * Mathf.Pow(pointingVector.x, 2f);
+				weightedArea += this.Shell.AboveWaterSurfaceArea[2] * Mathf.Pow(pointingVector.x, 2f);
 			}
-			return new Vector2(num * GameConstants.RadarDetectionRangePerCrossSectionUnit, num2);
+			return new Vector2(crossSection * GameConstants.RadarDetectionRangePerCrossSectionUnit, weightedArea);
 		}
 
 		/// <summary>
@@ -1543,39 +1543,39 @@ using SeltaVel.Ftd.Constructs;
 		public Vector2 AssessActiveSonarRangeForThisConstruct(Vector3 pointingVector)
 		{
 			pointingVector = this.SafeGlobalDirectionToLocalDirection(pointingVector);
-			float num = 0f;
-			float num2 = 0f;
+			float crossSection = 0f;
+			float weightedUnderwaterArea = 0f;
 			if (pointingVector.z > 0f)
 			{
-				num += this.Shell.SonarCrossSection[1] * Mathf.Pow(pointingVector.z, 2f);
-				num2 += (this.Shell.SurfaceArea[1] - this.Shell.AboveWaterSurfaceArea[1]) * Mathf.Pow(pointingVector.z, 2f);
+				crossSection += this.Shell.SonarCrossSection[1] * Mathf.Pow(pointingVector.z, 2f);
+				weightedUnderwaterArea += (this.Shell.SurfaceArea[1] - this.Shell.AboveWaterSurfaceArea[1]) * Mathf.Pow(pointingVector.z, 2f);
 			}
 			else if (pointingVector.z < 0f)
 			{
-				num += this.Shell.SonarCrossSection[0] * Mathf.Pow(pointingVector.z, 2f);
-				num2 += (this.Shell.SurfaceArea[0] - this.Shell.AboveWaterSurfaceArea[0]) * Mathf.Pow(pointingVector.z, 2f);
+				crossSection += this.Shell.SonarCrossSection[0] * Mathf.Pow(pointingVector.z, 2f);
+				weightedUnderwaterArea += (this.Shell.SurfaceArea[0] - this.Shell.AboveWaterSurfaceArea[0]) * Mathf.Pow(pointingVector.z, 2f);
 			}
 			if (pointingVector.y > 0f)
 			{
-				num += this.Shell.SonarCrossSection[5] * Mathf.Pow(pointingVector.y, 2f);
-				num2 += (this.Shell.SurfaceArea[5] - this.Shell.AboveWaterSurfaceArea[5]) * Mathf.Pow(pointingVector.y, 2f);
+				crossSection += this.Shell.SonarCrossSection[5] * Mathf.Pow(pointingVector.y, 2f);
+				weightedUnderwaterArea += (this.Shell.SurfaceArea[5] - this.Shell.AboveWaterSurfaceArea[5]) * Mathf.Pow(pointingVector.y, 2f);
 			}
 			else if (pointingVector.y < 0f)
 			{
-				num += this.Shell.SonarCrossSection[4] * Mathf.Pow(pointingVector.y, 2f);
-				num2 += (this.Shell.SurfaceArea[4] - this.Shell.AboveWaterSurfaceArea[4]) * Mathf.Pow(pointingVector.y, 2f);
+				crossSection += this.Shell.SonarCrossSection[4] * Mathf.Pow(pointingVector.y, 2f);
+				weightedUnderwaterArea += (this.Shell.SurfaceArea[4] - this.Shell.AboveWaterSurfaceArea[4]) * Mathf.Pow(pointingVector.y, 2f);
 			}
 			if (pointingVector.x > 0f)
 			{
-				num += this.Shell.SonarCrossSection[3] * Mathf.Pow(pointingVector.x, 2f);
-				num2 += (this.Shell.SurfaceArea[3] - this.Shell.AboveWaterSurfaceArea[3]) * Mathf.Pow(pointingVector.x, 2f);
+				crossSection += this.Shell.SonarCrossSection[3] * Mathf.Pow(pointingVector.x, 2f);
+				weightedUnderwaterArea += (this.Shell.SurfaceArea[3] - this.Shell.AboveWaterSurfaceArea[3]) * Mathf.Pow(pointingVector.x, 2f);
 			}
 			else if (pointingVector.x < 0f)
 			{
-				num += this.Shell.SonarCrossSection[2] * Mathf.Pow(pointingVector.x, 2f);
-				num2 += (this.Shell.SurfaceArea[2] - this.Shell.AboveWaterSurfaceArea[2]) * Mathf.Pow(pointingVector.x, 2f);
+				crossSection += this.Shell.SonarCrossSection[2] * Mathf.Pow(pointingVector.x, 2f);
+				weightedUnderwaterArea += (this.Shell.SurfaceArea[2] - this.Shell.AboveWaterSurfaceArea[2]) * Mathf.Pow(pointingVector.x, 2f);
 			}
-			return new Vector2(num * GameConstants.SonarDetectionRangePerCrossSectionUnit, num2);
+			return new Vector2(crossSection * GameConstants.SonarDetectionRangePerCrossSectionUnit, weightedUnderwaterArea);
 		}
 
 		/// <summary>
