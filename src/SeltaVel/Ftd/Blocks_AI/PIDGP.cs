@@ -55,8 +55,8 @@ namespace SeltaVel.Ftd.Blocks_AI
     {
       // Drive is scaled by power scale, frame time and 10. For example, a drive of 1 at scale 1
       // for 0.02 s moves the set point by 0.2.
-      float num = (float) this.Responder.Request.LastDrive * this.Responder.PowerScale.Us * obj.DeltaTime * 10f;
-      this.Controller.FakeSetPoint.Us += num;
+      float setPointChange = (float) this.Responder.Request.LastDrive * this.Responder.PowerScale.Us * obj.DeltaTime * 10f;
+      this.Controller.FakeSetPoint.Us += setPointChange;
     }
 
     private void ResetIntegral(
@@ -71,11 +71,11 @@ namespace SeltaVel.Ftd.Blocks_AI
     {
       // Set point moves at 10 units per second of fixed time while the stimulus is held. A neutral
       // direction leaves it unchanged.
-      float num = 10f * GameTimer.Instance.FixedDeltaTimeCache;
+      float setPointStep = 10f * GameTimer.Instance.FixedDeltaTimeCache;
       if (stimDirection == StimulusDirection.Negative)
-        this.Controller.FakeSetPoint.Us -= num;
+        this.Controller.FakeSetPoint.Us -= setPointStep;
       else if (stimDirection == StimulusDirection.Positive)
-        this.Controller.FakeSetPoint.Us += num;
+        this.Controller.FakeSetPoint.Us += setPointStep;
     }
 
     protected override void RunControlFromDrive(StimulusDirection stimDirection, float driveValue)
@@ -115,66 +115,66 @@ namespace SeltaVel.Ftd.Blocks_AI
           break;
       }
       // The first argument is passed as 0. The set point used comes from the controller itself.
-      double num1 = (double) this.Controller.NewMeasurement(0.0f, input, GameTimer.Instance.TimeCache);
-      float num2 = (float) num1;
+      double controllerOutput = (double) this.Controller.NewMeasurement(0.0f, input, GameTimer.Instance.TimeCache);
+      float output = (float) controllerOutput;
       if (this.Data.OutputType.CheckFlag(GpPidOutput.PropulsionRoll))
       {
         // Negative output requests roll left with its magnitude, positive output requests roll
         // right. Each request gets a non-negative value.
-        if (num2 < 0.0)
-          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.RollLeft, -num2);
+        if (output < 0.0)
+          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.RollLeft, -output);
         else
-          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.RollRight, num2);
+          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.RollRight, output);
       }
       if (this.Data.OutputType.CheckFlag(GpPidOutput.HydrofoilAngle))
       {
         foreach (Hydrofoil block in (IEnumerable<Hydrofoil>) this.MainConstruct.iBlockTypeStorage.HydrofoilStore.Blocks)
         {
           if (block.IdSet.Name.IsPidAllowed)
-            block.Responder.GovernedValue.ControlSyncType((float) num1 * 45f);
+            block.Responder.GovernedValue.ControlSyncType((float) controllerOutput * 45f);
         }
       }
       if (this.Data.OutputType.CheckFlag(GpPidOutput.PropulsionPitch))
       {
-        if ((double) num2 > 0.0)
-          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.PitchUp, num2);
+        if ((double) output > 0.0)
+          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.PitchUp, output);
         else
-          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.PitchDown, -num2);
+          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.PitchDown, -output);
       }
       if (this.Data.OutputType.CheckFlag(GpPidOutput.PropulsionVertical))
       {
-        if ((double) num2 > 0.0)
-          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.ThrustUp, num2);
+        if ((double) output > 0.0)
+          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.ThrustUp, output);
         else
-          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.ThrustDown, -num2);
+          this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.ThrustDown, -output);
       }
       if (this.Data.OutputType.CheckFlag(GpPidOutput.AirpumpFraction))
       {
         foreach (AirPump block in (IEnumerable<AirPump>) this.MainConstruct.iBlockTypeStorage.AirPumpStore.Blocks)
         {
           if (block.IdSet.Name.IsPidAllowed)
-            block.Responder.GovernedValue.ControlSyncType((float) num1);
+            block.Responder.GovernedValue.ControlSyncType((float) controllerOutput);
         }
       }
       if (this.Data.OutputType.CheckFlag(GpPidOutput.A))
-        this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.A, num2);
+        this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.A, output);
       if (this.Data.OutputType.CheckFlag(GpPidOutput.B))
-        this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.B, num2);
+        this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.B, output);
       if (this.Data.OutputType.CheckFlag(GpPidOutput.C))
-        this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.C, num2);
+        this.MainConstruct.ControlsRestricted.MakeRequest(ControlType.C, output);
       if (this.Data.OutputType.CheckFlag(GpPidOutput.StimPrimary))
-        this.MainConstruct.AdvStimuliiRestricted.Drives.SetDrive(0, num2);
+        this.MainConstruct.AdvStimuliiRestricted.Drives.SetDrive(0, output);
       if (this.Data.OutputType.CheckFlag(GpPidOutput.StimSecondary))
-        this.MainConstruct.AdvStimuliiRestricted.Drives.SetDrive(1, num2);
+        this.MainConstruct.AdvStimuliiRestricted.Drives.SetDrive(1, output);
       if (this.Data.OutputType.CheckFlag(GpPidOutput.StimTertiary))
-        this.MainConstruct.AdvStimuliiRestricted.Drives.SetDrive(2, num2);
+        this.MainConstruct.AdvStimuliiRestricted.Drives.SetDrive(2, output);
       // Drive outputs use SetRequest, while roll, pitch, thrust and A/B/C use MakeRequest.
       if (this.Data.OutputType.CheckFlag(GpPidOutput.PrimaryDrive))
-        this.MainConstruct.ControlsRestricted.SetRequest(ControlType.PrimaryDrive, num2);
+        this.MainConstruct.ControlsRestricted.SetRequest(ControlType.PrimaryDrive, output);
       if (this.Data.OutputType.CheckFlag(GpPidOutput.SecondaryDrive))
-        this.MainConstruct.ControlsRestricted.SetRequest(ControlType.SecondaryDrive, num2);
+        this.MainConstruct.ControlsRestricted.SetRequest(ControlType.SecondaryDrive, output);
       if (this.Data.OutputType.CheckFlag(GpPidOutput.TertiaryDrive))
-        this.MainConstruct.ControlsRestricted.SetRequest(ControlType.TertiaryDrive, num2);
+        this.MainConstruct.ControlsRestricted.SetRequest(ControlType.TertiaryDrive, output);
     }
 
     /// <summary>
@@ -305,12 +305,12 @@ namespace SeltaVel.Ftd.Blocks_AI
 
     public override void SetParameters1(Vector4 v)
     {
-      float num = v.x;
-      this.Controller.Pid.SetProportional(num);
-      num = v.y;
-      this.Controller.Pid.SetIntegral(num);
-      num = v.z;
-      this.Controller.Pid.SetDerivative(num);
+      float gain = v.x;
+      this.Controller.Pid.SetProportional(gain);
+      gain = v.y;
+      this.Controller.Pid.SetIntegral(gain);
+      gain = v.z;
+      this.Controller.Pid.SetDerivative(gain);
       // The w component is truncated to int to pick the old control type, and no thruster
       // migration is done.
       this.MigrateOldType((ControlVariableType) (int) v.w);
