@@ -147,49 +147,49 @@ public class Fortress : MainConstruct
 			return;
 		}
 		int count = iBlockTypeStorage.FortressTurbinesStore.Count;
-		float num = (float)(double)base.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass * powerPerKgPerFixedStep * 0.025f;
-		float num2 = base.PartPhysics.TotalMass.GCOM.y;
+		float powerNeeded = (float)(double)base.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass * powerPerKgPerFixedStep * 0.025f;
+		float height = base.PartPhysics.TotalMass.GCOM.y;
 		// Lowest block height in the world, with 3 units of margin. If the terrain under the
 		// centre of mass is above it, the fortress is lifted out of the ground.
 		float minWorldHeight = MainThreadPosition.y + AllBasicsRestricted.miny_ - 3f;
-		float num3 = StaticTerrainAltitude.AltitudeForGameWorldPositionInMainFrame(base.PartPhysics.TotalMass.GCOM);
+		float terrainAltitude = StaticTerrainAltitude.AltitudeForGameWorldPositionInMainFrame(base.PartPhysics.TotalMass.GCOM);
 		if (!Net.IsClient)
 		{
-			if (num3 > minWorldHeight)
+			if (terrainAltitude > minWorldHeight)
 			{
-				MainThreadPosition += new Vector3(0f, num3 - minWorldHeight);
+				MainThreadPosition += new Vector3(0f, terrainAltitude - minWorldHeight);
 				TransformShifted();
 			}
 		}
 		// Height is measured above terrain where the terrain is above sea level, and never goes
 		// below 0.
-		if (num3 > 0f)
+		if (terrainAltitude > 0f)
 		{
-			num2 = Mathf.Max(num2 - num3, 0f);
+			height = Mathf.Max(height - terrainAltitude, 0f);
 		}
 		// Power demand grows with the square of height. At 0 the factor is 0.25; at 40 it is 0.25
 		// + 2 * 2 = 4.25, so 500 becomes 2125.
-		float num4 = 0.25f + num2 / 20f * (num2 / 20f);
-		num *= num4;
-		float num6;
+		float heightFactor = 0.25f + height / 20f * (height / 20f);
+		powerNeeded *= heightFactor;
+		float shortfall;
 		// Each turbine is asked for an equal share plus whatever the turbine before it could not
 		// supply. What remains after the last one is the total shortfall. With no turbines, all of
 		// the demand is shortfall.
 		if (count > 0)
 		{
-			float num5 = 0f;
-			foreach (FortressTurbine blocks in iBlockTypeStorage.FortressTurbinesStore.Blocks)
+			float shortfallSoFar = 0f;
+			foreach (FortressTurbine turbine in iBlockTypeStorage.FortressTurbinesStore.Blocks)
 			{
-				num5 = blocks.UsePowerToStayAloft(num / (float)count + num5);
+				shortfallSoFar = turbine.UsePowerToStayAloft(powerNeeded / (float)count + shortfallSoFar);
 			}
-			num6 = num5;
+			shortfall = shortfallSoFar;
 		}
 		else
 		{
-			num6 = num;
+			shortfall = powerNeeded;
 		}
-		float num7 = num6 * damagePerPowerLossPerSecond * Time.deltaTime;
-		accumulatedDamage += num7;
+		float damageThisStep = shortfall * damagePerPowerLossPerSecond * Time.deltaTime;
+		accumulatedDamage += damageThisStep;
 		// Nothing is applied until 100 has built up.
 		if (!(accumulatedDamage >= 100f))
 		{
@@ -247,14 +247,14 @@ public class Fortress : MainConstruct
 	private bool UseFortressPowerToMove()
 	{
 		int count = iBlockTypeStorage.FortressTurbinesStore.Count;
-		float num = 5f;
-		float num2 = (float)(double)base.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass * num * GameTimer.Instance.FixedDeltaTimeCache;
-		float num3 = 0f;
+		float powerPerKg = 5f;
+		float powerNeeded = (float)(double)base.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass * powerPerKg * GameTimer.Instance.FixedDeltaTimeCache;
+		float shortfall = 0f;
 		if (count > 0)
 		{
-			foreach (FortressTurbine blocks in iBlockTypeStorage.FortressTurbinesStore.Blocks)
+			foreach (FortressTurbine turbine in iBlockTypeStorage.FortressTurbinesStore.Blocks)
 			{
-				num3 = blocks.UsePowerToStayAloft(num2 / (float)count + num3);
+				shortfall = turbine.UsePowerToStayAloft(powerNeeded / (float)count + shortfall);
 			}
 			return true;
 		}
