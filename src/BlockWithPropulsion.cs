@@ -111,17 +111,17 @@ public abstract class BlockWithPropulsion : CommonPropulsionBlock
 		{
 			return MaxThrust * Mathf.Abs(controlValue);
 		}
-		// num is the power drawn at a scale of 1, that is, at full base thrust.
-		float num = MaxThrust / ThrustPerPower;
+		// basePowerDraw is the power drawn at a scale of 1, that is, at full base thrust.
+		float basePowerDraw = MaxThrust / ThrustPerPower;
 		float powerUsed = Power.PowerUsed;
-		float num2 = powerUsed / num;
-		if (num2 <= 1f)
+		float powerRatio = powerUsed / basePowerDraw;
+		if (powerRatio <= 1f)
 		{
-			return MaxThrust * num2;
+			return MaxThrust * powerRatio;
 		}
-		float num3 = (-PowerFactorQuadraticB + Mathf.Sqrt(PowerFactorQuadraticB * PowerFactorQuadraticB + 4f * PowerFactorQuadraticA * num2)) / (2f * PowerFactorQuadraticA);
-		num3 = Mathf.Min(num3, Mathf.Abs(controlValue));
-		return MaxThrust * num3;
+		float thrustScale = (-PowerFactorQuadraticB + Mathf.Sqrt(PowerFactorQuadraticB * PowerFactorQuadraticB + 4f * PowerFactorQuadraticA * powerRatio)) / (2f * PowerFactorQuadraticA);
+		thrustScale = Mathf.Min(thrustScale, Mathf.Abs(controlValue));
+		return MaxThrust * thrustScale;
 	}
 
 	protected float LerpTargetOutput(ISectorTimeStep sectorTimeStep, float controlValueNow)
@@ -142,13 +142,13 @@ public abstract class BlockWithPropulsion : CommonPropulsionBlock
 	{
 		if (Type == PropulsionBlockType.Air || Type == PropulsionBlockType.Water)
 		{
-			// At exactly the water level, flag is false, so the air block counts as underwater.
-			bool flag = AltitudeAboveMeanSeaLevel > GetConstructableOrSubConstructable().WaterLevelRestricted.WaterLevelFinder.GetWaterLevel(LocalPosition);
-			if (!flag && Type == PropulsionBlockType.Air)
+			// At exactly the water level, aboveWater is false, so the air block counts as underwater.
+			bool aboveWater = AltitudeAboveMeanSeaLevel > GetConstructableOrSubConstructable().WaterLevelRestricted.WaterLevelFinder.GetWaterLevel(LocalPosition);
+			if (!aboveWater && Type == PropulsionBlockType.Air)
 			{
 				return true;
 			}
-			if (flag && Type == PropulsionBlockType.Water)
+			if (aboveWater && Type == PropulsionBlockType.Water)
 			{
 				return true;
 			}
@@ -161,8 +161,8 @@ public abstract class BlockWithPropulsion : CommonPropulsionBlock
 		// Sets the request level to the power factor at the current output over the factor at full
 		// scale. Reversible blocks use the absolute value. The others clamp it at 0, so negative
 		// output draws nothing.
-		float num = PropulsionConstants.PowerUseFactor(Propulsion.PowerScale.Us * this.LerpController.Current);
-		float initialRequestLevel = (_powerScaleFactor == 0f) ? 0f : (num / _powerScaleFactor);
+		float currentPowerFactor = PropulsionConstants.PowerUseFactor(Propulsion.PowerScale.Us * this.LerpController.Current);
+		float initialRequestLevel = (_powerScaleFactor == 0f) ? 0f : (currentPowerFactor / _powerScaleFactor);
 		t.InitialRequestLevel = (CanRunInReverse ? Mathf.Abs(initialRequestLevel) : Mathf.Max(initialRequestLevel, 0f));
 	}
 
@@ -217,19 +217,19 @@ public abstract class BlockWithPropulsion : CommonPropulsionBlock
 	{
 		base.AppendToolTip(tip);
 		int maxCharPerLine = 500;
-		float num = ThrustWithAvailablePower(LerpController.Current * Propulsion.PowerScale.Us) * Propulsion.PlacementForceFraction;
-		float num2 = this.MaxThrust * Mathf.Abs(Propulsion.PowerScale.Us);
+		float thrust = ThrustWithAvailablePower(LerpController.Current * Propulsion.PowerScale.Us) * Propulsion.PlacementForceFraction;
+		float fullThrust = this.MaxThrust * Mathf.Abs(Propulsion.PowerScale.Us);
 		float powerUsed = Power.PowerUsed;
 		float powerUsePerFixedStep = Power.PowerUsePerFixedStep;
 		// Up to MaxThrust, the base thrust per power is shown. Above it, the ratio is measured
 		// from live use, and 0 power gives 0.
-		float num3 = (num <= this.MaxThrust) ? this.ThrustPerPower : ((powerUsed == 0f) ? 0f : (num / powerUsed));
-		float num4 = (powerUsePerFixedStep == 0f) ? 0f : (num2 / powerUsePerFixedStep);
+		float currentThrustPerPower = (thrust <= this.MaxThrust) ? this.ThrustPerPower : ((powerUsed == 0f) ? 0f : (thrust / powerUsed));
+		float maxThrustPerPower = (powerUsePerFixedStep == 0f) ? 0f : (fullThrust / powerUsePerFixedStep);
 		tip.Add(Position.AfterSpecialInteraction, new ProTipSegment_BarWithTextOnIt(maxCharPerLine, _locFile.Format("Tip_Thrust", "Thrust: {0}/{1}", new object[]
 		{
-			Rounding.R0(num),
-			Rounding.R0(num2)
-		}), Mathf.Clamp01(num / num2), true));
+			Rounding.R0(thrust),
+			Rounding.R0(fullThrust)
+		}), Mathf.Clamp01(thrust / fullThrust), true));
 		tip.Add(Position.AfterSpecialInteraction, new ProTipSegment_BarWithTextOnIt(maxCharPerLine, _locFile.Format("Tip_Power", "Power use: {0}/{1}", new object[]
 		{
 			Rounding.R0(powerUsed),
@@ -237,11 +237,11 @@ public abstract class BlockWithPropulsion : CommonPropulsionBlock
 		}), Mathf.Clamp01(powerUsed / powerUsePerFixedStep), true));
 		tip.Add(Position.AfterSpecialInteraction, new ProTipSegment_Text(maxCharPerLine, _locFile.Format("Tip_ThrustPerPower", "Thrust/power: <<{0}>>", new object[]
 		{
-			Rounding.R1(num3)
+			Rounding.R1(currentThrustPerPower)
 		})));
 		tip.Add(Position.AfterSpecialInteraction, new ProTipSegment_Text(maxCharPerLine, _locFile.Format("Tip_MaxThrustPerPower", "Thrust/power at max output: <<{0}>>", new object[]
 		{
-			Rounding.R1(num4)
+			Rounding.R1(maxThrustPerPower)
 		})));
 		tip.Add(Position.AfterSpecialInteraction, new ProTipSegment_Text(maxCharPerLine, _locFile.Format("Tip_BelowThrustPerPower", "Thrust/power below {0} thrust: <<{1}>>", new object[]
 		{
