@@ -69,8 +69,8 @@ public class CannonBarrelCommon : CannonComponent
         // multi-cell barrels carry all of theirs into the merged mesh.
         for (int i = 0; i < item.SizeInfo.ArrayPositionsUsed; i++)
         {
-            bool flag = GetConstructableOrSubConstructable().DecorationsRestricted.GetDecorations(LocalPosition + LocalForward * i, out List<Decoration> decorations);
-            if (flag)
+            bool hasDecorations = GetConstructableOrSubConstructable().DecorationsRestricted.GetDecorations(LocalPosition + LocalForward * i, out List<Decoration> decorations);
+            if (hasDecorations)
             {
                 foreach (Decoration decoration in decorations)
                 {
@@ -111,24 +111,24 @@ public class CannonBarrelCommon : CannonComponent
 
         // Remaining reload is clamped at zero. For example, with a 4 s reload and 1 s since
         // firing, 3 s remain and the bar is 0.25 full.
-        float num = Mathf.Max(Node.GoverningBlock.ReloadTime - Node.GoverningBlock._lastFireTime.Since, 0f);
-        string text2 = ((num > 0f) ? _locFile.Format("String_PreparingPackers", "Preparing packers: {0}/{1} sec", Rounding.R1(num), Rounding.R1(Node.GoverningBlock.ReloadTime)) : _locFile.Get("String_PackersReady", "Packers ready"));
-        float howFull = ((num > 0f) ? (1f - num / Node.GoverningBlock.ReloadTime) : 1f);
-        tip.Add(Position.Header, new ProTipSegment_BarWithTextOnIt(maxLines, text2, howFull, defaultsOnEmpty: true));
+        float reloadRemaining = Mathf.Max(Node.GoverningBlock.ReloadTime - Node.GoverningBlock._lastFireTime.Since, 0f);
+        string reloadText = ((reloadRemaining > 0f) ? _locFile.Format("String_PreparingPackers", "Preparing packers: {0}/{1} sec", Rounding.R1(reloadRemaining), Rounding.R1(Node.GoverningBlock.ReloadTime)) : _locFile.Get("String_PackersReady", "Packers ready"));
+        float howFull = ((reloadRemaining > 0f) ? (1f - reloadRemaining / Node.GoverningBlock.ReloadTime) : 1f);
+        tip.Add(Position.Header, new ProTipSegment_BarWithTextOnIt(maxLines, reloadText, howFull, defaultsOnEmpty: true));
 
         // The packed amount is capped at MaxCapacity, and a zero rate shows 0. For example, 2/s
         // over 30 s with capacity 50 shows 50/50.
-        float num2 = ((Node.Stats.TotalPerSec == 0) ? 0f : Mathf.Min(Node.Stats.TotalPerSec * Node.GoverningBlock.PackTime, Node.Stats.MaxCapacity));
-        string text3 = ((num > 0f) ? _locFile.Get("String_Waiting", "Waiting for packers") : _locFile.Format("String_Packed", "Packed: {0}/{1}", Rounding.R0(num2), Rounding.R0(Node.Stats.MaxCapacity)));
-        float howFull2 = ((num > 0f) ? 0f : (num2 / Node.Stats.MaxCapacity));
-        tip.Add(Position.Header, new ProTipSegment_BarWithTextOnIt(maxLines, text3, howFull2, defaultsOnEmpty: true));
+        float packedAmount = ((Node.Stats.TotalPerSec == 0) ? 0f : Mathf.Min(Node.Stats.TotalPerSec * Node.GoverningBlock.PackTime, Node.Stats.MaxCapacity));
+        string packedText = ((reloadRemaining > 0f) ? _locFile.Get("String_Waiting", "Waiting for packers") : _locFile.Format("String_Packed", "Packed: {0}/{1}", Rounding.R0(packedAmount), Rounding.R0(Node.Stats.MaxCapacity)));
+        float howFullPacked = ((reloadRemaining > 0f) ? 0f : (packedAmount / Node.Stats.MaxCapacity));
+        tip.Add(Position.Header, new ProTipSegment_BarWithTextOnIt(maxLines, packedText, howFullPacked, defaultsOnEmpty: true));
 
         if (Node.Stats.TotalPerSec > 0)
         {
             Node.GoverningBlock.AppendBoxStats(tip, maxLines);
         }
-        float num3 = CramConstants.DetectionRange(Node.Stats.ShellDiameter) * Node.Stats.FlashEffect;
-        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("String_DetectionRange", "Diameter: <<{0}mm>> (<<{1}m>> detection range)", Rounding.R0(1000f * Node.Stats.ShellDiameter), Rounding.R0((float)num3))), Position.Header);
+        float detectionRange = CramConstants.DetectionRange(Node.Stats.ShellDiameter) * Node.Stats.FlashEffect;
+        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("String_DetectionRange", "Diameter: <<{0}mm>> (<<{1}m>> detection range)", Rounding.R0(1000f * Node.Stats.ShellDiameter), Rounding.R0((float)detectionRange))), Position.Header);
 
         RailwayGunShellStats railwayGunShellStats = null;
         if (Node.Stats.TotalPerSec > 0)
@@ -136,27 +136,27 @@ public class CannonBarrelCommon : CannonComponent
             railwayGunShellStats = Node.Stats.GetStatsOfShell(Node.GoverningBlock.MinimumPackTime());
             // Reload is prep time plus the minimum pack percentage of the max pack time. For
             // example, prep 2 s, max pack 10 s and 50% give 7 s.
-            float num4 = Node.Stats.PrepareTime + Node.Stats.MaxPackTime * (float)Node.GoverningBlock.CramData.MinimumPackPercentage / 100f;
+            float reloadTime = Node.Stats.PrepareTime + Node.Stats.MaxPackTime * (float)Node.GoverningBlock.CramData.MinimumPackPercentage / 100f;
             float shellPower = CannonFiringPiece.GetShellPower(railwayGunShellStats);
             // Firepower is shell power per second of that reload, at the minimum pack time.
-            float num5 = shellPower / num4;
-            string text4 = "";
+            float firepower = shellPower / reloadTime;
+            string fuseNote = "";
             if (Node.FusingBox != null)
             {
                 float fuseHealthFactor = Node.FusingBox.FusingData.FuseHealthFactor;
                 // The fuse note appears only when fuses lower shell health below full.
-                text4 = ((fuseHealthFactor < 1f) ? _locFile.Format("String_Reduced", "reduced to <<{0}%>> by fuses, ", Rounding.R0(100f * fuseHealthFactor)) : "");
+                fuseNote = ((fuseHealthFactor < 1f) ? _locFile.Format("String_Reduced", "reduced to <<{0}%>> by fuses, ", Rounding.R0(100f * fuseHealthFactor)) : "");
             }
-            tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Firepower", "Firepower: <<{0}>>", Rounding.R2(num5))), Position.Header);
-            tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ShellHealth", "Shell health: <<{0}>> ({1}<<{2}>> armor)", Rounding.R0(railwayGunShellStats.Health), text4, SharedWeaponConstants.ProjectileArmor)), Position.Header);
-            tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ReloadTime", "Reload time: <<{0}s>>", Rounding.R2(num4))), Position.Header);
+            tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Firepower", "Firepower: <<{0}>>", Rounding.R2(firepower))), Position.Header);
+            tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ShellHealth", "Shell health: <<{0}>> ({1}<<{2}>> armor)", Rounding.R0(railwayGunShellStats.Health), fuseNote, SharedWeaponConstants.ProjectileArmor)), Position.Header);
+            tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ReloadTime", "Reload time: <<{0}s>>", Rounding.R2(reloadTime))), Position.Header);
         }
-        float num6 = ((Node.Stats.TotalPerSec > 0) ? CramConstants.Recoil(Node.GoverningBlock.PackTime * Node.Stats.TotalPerSec) : 0f);
+        float recoil = ((Node.Stats.TotalPerSec > 0) ? CramConstants.Recoil(Node.GoverningBlock.PackTime * Node.Stats.TotalPerSec) : 0f);
         // An attached bomb chute replaces the stat inaccuracy with the firing piece's fixed chute
         // value.
         float value = (Node.BombChuteAttached ? ((float)Node.GoverningBlock.CramData.BombChuteInaccuracy) : Node.Stats.Inaccuracy);
         tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Inaccuracy", "Inaccuracy: <<{0}°>>", Rounding.R2(value))), Position.Header);
-        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Recoil", "Recoil: <<{0}>>", Rounding.R0(num6 * Node.Stats.BarrelRecoilMultiplier))), Position.Header);
+        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Recoil", "Recoil: <<{0}>>", Rounding.R0(recoil * Node.Stats.BarrelRecoilMultiplier))), Position.Header);
         tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ShellSpeed", "Shell speed: <<{0}m/s>>", Rounding.R1(Node.Stats.GetMuzzleVelocity()))), Position.Header);
         tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_BarrelRotationSpeed", "Barrel rotation speed: <<{0}°/s>>", Rounding.R2(Node.Stats.BarrelMoveSpeed))), Position.Header);
         tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_MaxBarrelElevation", "Max barrel elevation: <<{0}°>>", Rounding.R0(Node.GoverningBlock.MaxElevation))), Position.Header);
