@@ -104,21 +104,21 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 				type = DistanceType.Waterlocked;
 			}
 			// Offset that shifts signed editor terrain coordinates into the zero-based indices the
-			// distance cache uses; num is east-west, num2 north-south, and both are added back
+			// distance cache uses; eastWestOffset is east-west, northSouthOffset north-south, and both are added back
 			// before each GetDistance call.
-			int num = WorldSpecification.i.BoardLayout.TerrainsPerBoard * StaticWorld.GetBoardSectionOffset(0) + StaticWorld.GetTerrainOffset();
-			int num2 = WorldSpecification.i.BoardLayout.TerrainsPerBoard * StaticWorld.GetBoardSectionOffset(1) + StaticWorld.GetTerrainOffset();
+			int eastWestOffset = WorldSpecification.i.BoardLayout.TerrainsPerBoard * StaticWorld.GetBoardSectionOffset(0) + StaticWorld.GetTerrainOffset();
+			int northSouthOffset = WorldSpecification.i.BoardLayout.TerrainsPerBoard * StaticWorld.GetBoardSectionOffset(1) + StaticWorld.GetTerrainOffset();
 			// Valid signed range on each axis is [-offset, count - offset), so with an offset of
 			// 10 and 40 terrains east-west, indices -10 through 29 are accepted.
-			int num3 = -num;
-			int num4 = -num2;
-			int num5 = WorldSpecification.i.BoardLayout.EastWestTerrainCount - num;
-			int num6 = WorldSpecification.i.BoardLayout.NorthSouthTerrainCount - num2;
+			int minEastWest = -eastWestOffset;
+			int minNorthSouth = -northSouthOffset;
+			int eastWestEnd = WorldSpecification.i.BoardLayout.EastWestTerrainCount - eastWestOffset;
+			int northSouthEnd = WorldSpecification.i.BoardLayout.NorthSouthTerrainCount - northSouthOffset;
 			worldTerrainCoord = new WorldTerrainCoord(worldTerrainCoord.EastWest, worldTerrainCoord.NorthSouth);
-			Vector3d a = StaticCoordTransforms.WorldTerrainCoordToUniversalPositionOfTerrainParent(worldTerrainCoord);
+			Vector3d cursorTerrainPosition = StaticCoordTransforms.WorldTerrainCoordToUniversalPositionOfTerrainParent(worldTerrainCoord);
 			// Height is dropped at both ends so the line length and the ratio compare only
 			// horizontal distance.
-			a.y = 0.0;
+			cursorTerrainPosition.y = 0.0;
 			var distanceCalculation = WorldSpecification.i.Distances.GetDistanceCalculation();
 			if (!distanceCalculation.IsValid)
 			{
@@ -130,31 +130,31 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			{
 				for (int j = worldTerrainCoord.NorthSouth - 2; j <= worldTerrainCoord.NorthSouth + 2; j++)
 				{
-					if (i >= num3 && i < num5 && j >= num4 && j < num6)
+					if (i >= minEastWest && i < eastWestEnd && j >= minNorthSouth && j < northSouthEnd)
 					{
-						double distance = distanceCalculation.GetDistance(type, worldTerrainCoord.EastWest + num, worldTerrainCoord.NorthSouth + num2, i + num, j + num2);
+						double distance = distanceCalculation.GetDistance(type, worldTerrainCoord.EastWest + eastWestOffset, worldTerrainCoord.NorthSouth + northSouthOffset, i + eastWestOffset, j + northSouthOffset);
 						// Only positive distances are drawn, so a zero or negative result draws no
 						// line.
 						if (distance > 0.0)
 						{
 							WorldTerrainCoord coordinates = new WorldTerrainCoord(i, j);
-							Vector3d a2 = StaticCoordTransforms.WorldTerrainCoordToUniversalPositionOfTerrainParent(coordinates);
-							a2.y = 0.0;
-							double num7 = Vector3d.Distance(a, a2);
+							Vector3d otherTerrainPosition = StaticCoordTransforms.WorldTerrainCoordToUniversalPositionOfTerrainParent(coordinates);
+							otherTerrainPosition.y = 0.0;
+							double straightDistance = Vector3d.Distance(cursorTerrainPosition, otherTerrainPosition);
 							// Colour is the ratio of straight-line distance to cached travel
 							// distance: a ratio near 1 draws green (direct route) and a low ratio
-							// draws red (long detour). With num7 = 600 and distance = 1000 the
+							// draws red (long detour). With straightDistance = 600 and distance = 1000 the
 							// colour is (0.4, 0.6, 0).
-							Color color = new Color((float)(1.0 - num7 / distance), (float)(num7 / distance), 0f);
+							Color color = new Color((float)(1.0 - straightDistance / distance), (float)(straightDistance / distance), 0f);
 							// A straight-line distance more than about 1% over the cached travel
 							// distance gives a ratio above 1, which the red/green blend cannot
 							// show, so it is drawn blue instead; the 0.99 factor allows for small
 							// rounding.
-							if (num7 * 0.99 > distance)
+							if (straightDistance * 0.99 > distance)
 							{
 								color = new Color(0f, 0f, 1f);
 							}
-							this._symbol.AddLine(a, a2, color, 2f);
+							this._symbol.AddLine(cursorTerrainPosition, otherTerrainPosition, color, 2f);
 						}
 					}
 				}
@@ -191,9 +191,9 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 				// Raises the water route point to at least the terrain altitude under it, so a
 				// point dragged below ground is lifted to the surface on each update; a point
 				// already above ground keeps its height.
-				Vector3d a = StaticCoordTransforms.BoardSectionToUniversalPosition(MBS) + MBS.GarrisonLocation;
-				float num = StaticTerrainAltitude.AltitudeForUniversalPosition(a);
-				MBS.SetGarrisonLocation(new Vector3(MBS.GarrisonLocation.x, Mathf.Max(MBS.GarrisonLocation.y, num), MBS.GarrisonLocation.z));
+				Vector3d garrisonPosition = StaticCoordTransforms.BoardSectionToUniversalPosition(MBS) + MBS.GarrisonLocation;
+				float terrainAltitude = StaticTerrainAltitude.AltitudeForUniversalPosition(garrisonPosition);
+				MBS.SetGarrisonLocation(new Vector3(MBS.GarrisonLocation.x, Mathf.Max(MBS.GarrisonLocation.y, terrainAltitude), MBS.GarrisonLocation.z));
 			});
 		}
 
@@ -202,18 +202,18 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 		{
 			WorldSpecification.i.BoardLayout.AllBoardsFn(delegate(MapBoardSection MBS)
 			{
-				Vector3d a = StaticCoordTransforms.BoardSectionToUniversalPosition(MBS) + MBS.GarrisonLocation;
-				Vector3 position = PlanetList.MainFrame.UniversalPositionToFramePosition(a);
+				Vector3d waterPoint = StaticCoordTransforms.BoardSectionToUniversalPosition(MBS) + MBS.GarrisonLocation;
+				Vector3 position = PlanetList.MainFrame.UniversalPositionToFramePosition(waterPoint);
 				this._symbol.AddTargettingCircle(position, Color.cyan);
 				this._symbol.AddVerticalStand(position, Color.cyan, 2f);
 				if (MBS.LandGarrisonLocation != null)
 				{
 					// The land point is drawn in red, separate from the cyan water point, and only
 					// when it has been set.
-					Vector3d a2 = StaticCoordTransforms.BoardSectionToUniversalPosition(MBS) + MBS.LandGarrisonLocation.Value;
-					Vector3 position2 = PlanetList.MainFrame.UniversalPositionToFramePosition(a2);
-					this._symbol.AddTargettingCircle(position2, Color.red);
-					this._symbol.AddVerticalStand(position2, Color.red, 2f);
+					Vector3d landPoint = StaticCoordTransforms.BoardSectionToUniversalPosition(MBS) + MBS.LandGarrisonLocation.Value;
+					Vector3 landPosition = PlanetList.MainFrame.UniversalPositionToFramePosition(landPoint);
+					this._symbol.AddTargettingCircle(landPosition, Color.red);
+					this._symbol.AddVerticalStand(landPosition, Color.red, 2f);
 				}
 			});
 			Vector3 gameWorldMousePosition = MapCameraControl.GetGameWorldMousePosition();
