@@ -73,13 +73,13 @@ namespace SeltaVel.Ftd.Game.Pools
 
 		protected override void PoolBuild()
 		{
-			bool flag;
-			MaterialDefinition materialDefinition = Configured.i.Materials.Find("custom cannon mat", out flag);
-			if (flag)
+			bool materialFound;
+			MaterialDefinition materialDefinition = Configured.i.Materials.Find("custom cannon mat", out materialFound);
+			if (materialFound)
 			{
-				for (int num = 0; num < base.PoolSize; num++)
+				for (int i = 0; i < base.PoolSize; i++)
 				{
-					MeshRenderer meshRenderer = PoolArray[num].GetComponent<MeshRenderer>();
+					MeshRenderer meshRenderer = PoolArray[i].GetComponent<MeshRenderer>();
 					meshRenderer.sharedMaterial = materialDefinition.Material;
 				}
 			}
@@ -97,25 +97,25 @@ namespace SeltaVel.Ftd.Game.Pools
 			{
 				return;
 			}
-			float num = (Profiling.P.Active ? AbstractModule<ProjectileProfiler>.Instance.AllFixed.Start() : 0f);
+			float profileStart = (Profiling.P.Active ? AbstractModule<ProjectileProfiler>.Instance.AllFixed.Start() : 0f);
 			// Flips between 0 and 1 so the list filled now is the one not currently exposed.
 			this._currentListIndex = 1 - this._currentListIndex;
-			List<PooledCramProjectile> list = this._shellLists[this._currentListIndex];
-			list.Clear();
+			List<PooledCramProjectile> liveShells = this._shellLists[this._currentListIndex];
+			liveShells.Clear();
 			for (int i = 0; i < base.PoolSize; i++)
 			{
 				PooledCramProjectile pooledCramProjectile = PoolArray[i];
 				if (pooledCramProjectile.IsActive)
 				{
 					pooledCramProjectile.Run();
-					list.Add(pooledCramProjectile);
+					liveShells.Add(pooledCramProjectile);
 				}
 			}
 			// Publish only after the list is complete, so readers never see a half-built list.
-			this.ActiveShells = list;
+			this.ActiveShells = liveShells;
 			if (Profiling.P.Active)
 			{
-				AbstractModule<ProjectileProfiler>.Instance.AllFixed.Finish(num);
+				AbstractModule<ProjectileProfiler>.Instance.AllFixed.Finish(profileStart);
 			}
 		}
 
@@ -134,11 +134,11 @@ namespace SeltaVel.Ftd.Game.Pools
 		public PooledCramProjectile ActivateHere(Vector3 p, Vector3 v, float kineticDamage, float armourPiercing, float diameter, float health, bool trackForQual = true)
 		{
 			int num = 0;
-			int num2 = 0;
-			while (Indexor.CycleInactiveIndex(ref num, ref num2) && PoolArray[num2].IsActive)
+			int slotIndex = 0;
+			while (Indexor.CycleInactiveIndex(ref num, ref slotIndex) && PoolArray[slotIndex].IsActive)
 			{
 			}
-			PooledCramProjectile pooledCramProjectile = PoolArray[num2];
+			PooledCramProjectile pooledCramProjectile = PoolArray[slotIndex];
 			pooledCramProjectile.ActivateHere(p, v, kineticDamage, armourPiercing, diameter, health);
 			// A non-short-circuit & joins the two conditions; trackForQual lets callers skip
 			// qualification tracking.
