@@ -74,14 +74,14 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 		/// </summary>
 		public float GetResourcePointCostOfForces()
 		{
-			float num = 0f;
+			float forcesCost = 0f;
 			foreach (InstanceForceUsageSpec instanceForceUsageSpec in from t in this.Persistence.ForceUsageList
 			where t.Mandate != enumForceMandate.none
 			select t)
 			{
-				num += instanceForceUsageSpec.GetResourceCost(false).ConvertToResourcePointCost();
+				forcesCost += instanceForceUsageSpec.GetResourceCost(false).ConvertToResourcePointCost();
 			}
-			return num;
+			return forcesCost;
 		}
 
 		/// <summary>
@@ -90,16 +90,16 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 		/// </summary>
 		public float GetResourcePointContainedInForces()
 		{
-			double num = 0.0;
+			double containedMaterial = 0.0;
 			foreach (InstanceForceUsageSpec instanceForceUsageSpec in this.Persistence.ForceUsageList)
 			{
 				if (!instanceForceUsageSpec.ControlLimitations.HasFlag(ControlLimitations.ResourceIsSeparate))
 				{
 					instanceForceUsageSpec.GetResourceCost(false);
-					num += instanceForceUsageSpec.ContainedMaterialCost;
+					containedMaterial += instanceForceUsageSpec.ContainedMaterialCost;
 				}
 			}
-			return (float)num;
+			return (float)containedMaterial;
 		}
 
 		public float GetResourcePointCostOfBoughtResource()
@@ -132,16 +132,16 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 				float totalCost = this.GetTotalCost();
 				if (resourceAllowance > 0f)
 				{
-					float num = 0f;
+					float scoreFactor = 0f;
 					if (totalCost > resourceAllowance)
 					{
-						num = Interp.TwoPoints(new Vector2(resourceAllowance, 1f), new Vector2(resourceAllowance * 1.5f, 0f), totalCost);
+						scoreFactor = Interp.TwoPoints(new Vector2(resourceAllowance, 1f), new Vector2(resourceAllowance * 1.5f, 0f), totalCost);
 					}
 					else
 					{
-						num = Interp.TwoPoints(new Vector2(0f, 2f), new Vector2(resourceAllowance, 1f), totalCost);
+						scoreFactor = Interp.TwoPoints(new Vector2(0f, 2f), new Vector2(resourceAllowance, 1f), totalCost);
 					}
-					return Mathf.Clamp(num, 0f, 2f);
+					return Mathf.Clamp(scoreFactor, 0f, 2f);
 				}
 				// With no allowance, only a spend of zero scores.
 				if (totalCost == 0f)
@@ -200,12 +200,12 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 		public bool HasPlayerModifiedLoadout()
 		{
 			bool result = false;
-			bool flag = false;
+			bool anyChangeableSlot = false;
 			foreach (InstanceForceUsageSpec instanceForceUsageSpec in this.Persistence.ForceUsageList)
 			{
 				if (instanceForceUsageSpec.Mandate != enumForceMandate.none)
 				{
-					flag = true;
+					anyChangeableSlot = true;
 				}
 				if (instanceForceUsageSpec.Usage == enumUseOption.own || instanceForceUsageSpec.Usage == enumUseOption.none)
 				{
@@ -213,7 +213,7 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 				}
 			}
 			// When no slot is changeable, the loadout counts as modified, so nothing blocks on it.
-			if (!flag)
+			if (!anyChangeableSlot)
 			{
 				return true;
 			}
@@ -240,22 +240,22 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 		/// </summary>
 		public void CheckSpawnPoint()
 		{
-			bool flag = false;
+			bool needsNewSpawnPoint = false;
 			InstanceFaction faction = this.Instance.Factions.GetFaction(this.Instance.GetFirstActivePlayerFactionId(true));
 			InstanceSpawnPoint spawnPoint = faction.Players.GetSpawnPoint(this.Persistence.PlayerSetup.SpawnPointSelection, false);
 			if (spawnPoint == null)
 			{
-				flag = true;
+				needsNewSpawnPoint = true;
 			}
 			else if (spawnPoint.ReferenceFrame == SpawnPointReference.Force)
 			{
 				InstanceForceUsageSpec force = this.Persistence.ForceUsageList.FirstOrDefault((InstanceForceUsageSpec t) => t.ForceId == spawnPoint.ForceId);
 				if (force == null || force.Usage == enumUseOption.none)
 				{
-					flag = true;
+					needsNewSpawnPoint = true;
 				}
 			}
-			if (flag)
+			if (needsNewSpawnPoint)
 			{
 				foreach (InstanceSpawnPoint spawn in faction.Players.SpawnPoints)
 				{
