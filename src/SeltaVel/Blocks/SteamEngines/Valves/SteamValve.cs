@@ -88,8 +88,8 @@ namespace SeltaVel.Blocks.SteamEngines.Valves
             {
                 // Turns the world-array direction into the pipe's own frame so the pipe can judge
                 // whether that face accepts a link.
-                Vector3i vector3i = Quaternion.Inverse(steamPipe.LocalRotation) * arrayDirection;
-                if (steamPipe.CheckAccessDirection(vector3i))
+                Vector3i pipeLocalDirection = Quaternion.Inverse(steamPipe.LocalRotation) * arrayDirection;
+                if (steamPipe.CheckAccessDirection(pipeLocalDirection))
                 {
                     // Pipes on the valve's forward face become its front side. Every other face
                     // counts as the back side, and each pipe records which side of the valve it
@@ -199,47 +199,47 @@ namespace SeltaVel.Blocks.SteamEngines.Valves
         {
             // The ranges are stored as fractions and scaled by 10 for display, so the full span
             // reads 0 to 10. For example, a lower bound of 0.25 shows as 2.5.
-            float num = (float)ValveData.BackPressureRange.Lower * 10f;
-            float num2 = (float)ValveData.BackPressureRange.Upper * 10f;
-            float num3 = (float)ValveData.FrontPressureRange.Lower * 10f;
-            float num4 = (float)ValveData.FrontPressureRange.Upper * 10f;
+            float backLower = (float)ValveData.BackPressureRange.Lower * 10f;
+            float backUpper = (float)ValveData.BackPressureRange.Upper * 10f;
+            float frontLower = (float)ValveData.FrontPressureRange.Lower * 10f;
+            float frontUpper = (float)ValveData.FrontPressureRange.Upper * 10f;
             // A range covering the whole span never closes the valve, so no line is shown. Only a
             // bound moved inward gets displayed.
-            if (num > 0f || num2 < 10f)
+            if (backLower > 0f || backUpper < 10f)
             {
-                string value;
+                string backCondition;
                 // With one bound at its limit, only the other bound is shown as a "<" or ">"
                 // condition. For example, 0 to 0.4 shows as " <4".
-                if (num == 0f)
+                if (backLower == 0f)
                 {
-                    value = $" <{Rounding.R1(num2)}";
+                    backCondition = $" <{Rounding.R1(backUpper)}";
                 }
-                else if (num2 == 10f)
+                else if (backUpper == 10f)
                 {
-                    value = $" >{Rounding.R1(num)}";
+                    backCondition = $" >{Rounding.R1(backLower)}";
                 }
                 else
                 {
-                    value = $"{Rounding.R1(num)}-{Rounding.R1(num2)}";
+                    backCondition = $"{Rounding.R1(backLower)}-{Rounding.R1(backUpper)}";
                 }
-                tip.Add(Position.MiddleLeft, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, _locFile.Format("Tip_BackPressureRange", "Back pressure open condition:"), value));
+                tip.Add(Position.MiddleLeft, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, _locFile.Format("Tip_BackPressureRange", "Back pressure open condition:"), backCondition));
             }
-            if (num3 > 0f || num4 < 10f)
+            if (frontLower > 0f || frontUpper < 10f)
             {
-                string value2;
-                if (num3 == 0f)
+                string frontCondition;
+                if (frontLower == 0f)
                 {
-                    value2 = $" <{Rounding.R1(num4)}";
+                    frontCondition = $" <{Rounding.R1(frontUpper)}";
                 }
-                else if (num4 == 10f)
+                else if (frontUpper == 10f)
                 {
-                    value2 = $" >{Rounding.R1(num3)}";
+                    frontCondition = $" >{Rounding.R1(frontLower)}";
                 }
                 else
                 {
-                    value2 = $"{Rounding.R1(num3)}-{Rounding.R1(num4)}";
+                    frontCondition = $"{Rounding.R1(frontLower)}-{Rounding.R1(frontUpper)}";
                 }
-                tip.Add(Position.MiddleLeft, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, _locFile.Format("Tip_FrontPressureRange", "Front pressure open condition:"), value2));
+                tip.Add(Position.MiddleLeft, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, _locFile.Format("Tip_FrontPressureRange", "Front pressure open condition:"), frontCondition));
             }
         }
 
