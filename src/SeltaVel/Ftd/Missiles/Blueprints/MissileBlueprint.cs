@@ -224,8 +224,8 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
         {
             // An empty blueprint is filled by appending; a non-empty one must match the source's
             // length exactly and is replaced slot by slot, so its list keeps the same count.
-            bool flag = this.Components.Count == 0;
-            if (!flag && this.Components.Count != source.Components.Count)
+            bool startsEmpty = this.Components.Count == 0;
+            if (!startsEmpty && this.Components.Count != source.Components.Count)
             {
                 throw new Exception("MissileBlueprint component count mismatch");
             }
@@ -246,7 +246,7 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
                 }
                 // Smoke colour is set separately after the indexed parameter copy.
                 newMissileComponent.parameters.SmokeColor.ControlSyncType(source.Components[i].parameters.SmokeColor.Us, ChangeResponseType.LocalChangeRemote);
-                if (flag)
+                if (startsEmpty)
                 {
                     this.Components.Add(newMissileComponent);
                 }
@@ -259,25 +259,25 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
 
         public int GetComponentCount(enumMissileComponentType type)
         {
-            int num = 0;
+            int matchCount = 0;
             int count = this.Components.Count;
             for (int i = 0; i < count; i++)
             {
                 if (this.Components[i].componentType == type)
                 {
-                    num++;
+                    matchCount++;
                 }
             }
-            return num;
+            return matchCount;
         }
 
         public float GetLoadVolume(MissileLoad load)
         {
             // Each module of the matching load type counts as one full unit of volume.
-            float num = this.Components.Count((MissileComponent I) => I.LoadType == load);
+            float moduleVolume = this.Components.Count((MissileComponent I) => I.LoadType == load);
             // Free internal volume counts only toward the load the blueprint currently selects.
-            float num2 = (load == this.LoadType) ? this.InternalVolume : 0f;
-            return num + num2;
+            float freeVolume = (load == this.LoadType) ? this.InternalVolume : 0f;
+            return moduleVolume + freeVolume;
         }
 
         public float GetComponentHealth(int index)
@@ -285,19 +285,19 @@ namespace SeltaVel.Ftd.Missiles.Blueprints
             MissileComponent missileComponent = this.Components[index];
             // Health mixes the module's own modifier for its solid part with the selected load's
             // modifier for its free part, weighted by the free fraction.
-            float num = (1f - missileComponent.VolumeFractionFree) * missileComponent.HealthModifier;
-            float num2 = missileComponent.VolumeFractionFree * this.LoadType.HealthModifier;
-            return (num + num2) * this.Size.HealthModifier * MissileConstants.BaseHealth;
+            float solidPartHealth = (1f - missileComponent.VolumeFractionFree) * missileComponent.HealthModifier;
+            float freePartHealth = missileComponent.VolumeFractionFree * this.LoadType.HealthModifier;
+            return (solidPartHealth + freePartHealth) * this.Size.HealthModifier * MissileConstants.BaseHealth;
         }
 
         public float GetHealth()
         {
-            float num = 0f;
+            float totalHealth = 0f;
             for (int i = 0; i < this.Components.Count; i++)
             {
-                num += this.GetComponentHealth(i);
+                totalHealth += this.GetComponentHealth(i);
             }
-            return num;
+            return totalHealth;
         }
 
         public float PassiveDetectionRange(bool underWater = false)
