@@ -213,10 +213,10 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 					InstanceEvent instanceEvent = enumerator.Current;
 					// Clicking the selected event again deselects it. Clicking another one
 					// switches to it.
-					bool flag = SelectedEvent == instanceEvent;
-					if (MapEditorGuiCommon.ObjectForSelection(instanceEvent.Name, new ToolTip(instanceEvent.Description, 200f), flag, false, false))
+					bool isSelected = SelectedEvent == instanceEvent;
+					if (MapEditorGuiCommon.ObjectForSelection(instanceEvent.Name, new ToolTip(instanceEvent.Description, 200f), isSelected, false, false))
 					{
-						SelectedEvent = (flag ? null : instanceEvent);
+						SelectedEvent = (isSelected ? null : instanceEvent);
 					}
 				}
 			}
@@ -281,17 +281,17 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 				}
 			}
 			MapEditorGuiCommon.DisplayHeader(_locFile.Get("Header_EventsTriggers", "Events Triggers (you can have multiple)", true), new ToolTip(_locFile.Get("Display_EventsTriggers_Tip", "Create triggers to trigger your event to happen", true), 200f));
-			using (List<InstanceEventTrigger>.Enumerator enumerator2 = SelectedEvent.Triggers.GetEnumerator())
+			using (List<InstanceEventTrigger>.Enumerator triggerEnumerator = SelectedEvent.Triggers.GetEnumerator())
 			{
-				while (enumerator2.MoveNext())
+				while (triggerEnumerator.MoveNext())
 				{
-					InstanceEventTrigger instanceEventTrigger = enumerator2.Current;
+					InstanceEventTrigger instanceEventTrigger = triggerEnumerator.Current;
 					// Same toggle behaviour as the event list: clicking the selected trigger
 					// deselects it.
-					bool flag = instanceEventTrigger == SelectedTrigger;
-					if (MapEditorGuiCommon.ObjectForSelection(instanceEventTrigger.GetName(), new ToolTip(instanceEventTrigger.GetName(), 200f), flag, false, false))
+					bool isSelected = instanceEventTrigger == SelectedTrigger;
+					if (MapEditorGuiCommon.ObjectForSelection(instanceEventTrigger.GetName(), new ToolTip(instanceEventTrigger.GetName(), 200f), isSelected, false, false))
 					{
-						SelectedTrigger = (flag ? null : instanceEventTrigger);
+						SelectedTrigger = (isSelected ? null : instanceEventTrigger);
 					}
 				}
 			}
@@ -301,15 +301,15 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 				SelectedTrigger = SelectedEvent.AddTrigger(new InstanceEventTrigger());
 			}
 			MapEditorGuiCommon.DisplayHeader(_locFile.Get("Header_EventsOutcomes", "Events Outcomes (you can have multiple)", true), new ToolTip(_locFile.Get("Display_EventsOutcomes_Tip", "Create outcomes that happen when the event triggers", true), 200f));
-			using (List<InstanceEventOutcome>.Enumerator enumerator3 = SelectedEvent.Outcomes.GetEnumerator())
+			using (List<InstanceEventOutcome>.Enumerator outcomeEnumerator = SelectedEvent.Outcomes.GetEnumerator())
 			{
-				while (enumerator3.MoveNext())
+				while (outcomeEnumerator.MoveNext())
 				{
-					InstanceEventOutcome instanceEventOutcome = enumerator3.Current;
-					bool flag = instanceEventOutcome == SelectedOutcome;
-					if (MapEditorGuiCommon.ObjectForSelection(instanceEventOutcome.GetName(), new ToolTip(instanceEventOutcome.GetName(), 200f), flag, false, false))
+					InstanceEventOutcome instanceEventOutcome = outcomeEnumerator.Current;
+					bool isSelected = instanceEventOutcome == SelectedOutcome;
+					if (MapEditorGuiCommon.ObjectForSelection(instanceEventOutcome.GetName(), new ToolTip(instanceEventOutcome.GetName(), 200f), isSelected, false, false))
 					{
-						SelectedOutcome = (flag ? null : instanceEventOutcome);
+						SelectedOutcome = (isSelected ? null : instanceEventOutcome);
 					}
 				}
 			}
