@@ -138,10 +138,10 @@ public class AITargetManager : IAiTargetManager, IAiTargetGetter
     // With ranking off, the score follows enumeration order and a player-chosen target overrides
     // it, becoming primary with score 1e6.
     this._primaryTarget = values.FirstOrDefault<TargetObject>();
-    int num = 0;
+    int enumerationIndex = 0;
     foreach (TargetObject targetObject in (IEnumerable<TargetObject>) values)
     {
-      targetObject.Score = (float) num++;
+      targetObject.Score = (float) enumerationIndex++;
       if (targetObject.PlayerChoice)
       {
         targetObject.Score = 1E+06f;
@@ -155,7 +155,7 @@ public class AITargetManager : IAiTargetManager, IAiTargetGetter
     this._primaryTarget = values.FirstOrDefault<TargetObject>();
     // Starts below any expected score, so the best non-null target wins; player choice adds 1e6 so
     // it always comes out on top.
-    float num = -10000f;
+    float bestScore = -10000f;
     foreach (TargetObject targetObject in (IEnumerable<TargetObject>) values)
     {
       if (!targetObject.IsNull())
@@ -174,9 +174,9 @@ public class AITargetManager : IAiTargetManager, IAiTargetGetter
         if (targetObject.PlayerChoice)
           score += 1E+06f;
         targetObject.Score = score;
-        if ((double) score > (double) num)
+        if ((double) score > (double) bestScore)
         {
-          num = score;
+          bestScore = score;
           this._primaryTarget = targetObject;
         }
       }
@@ -296,21 +296,21 @@ public class AITargetManager : IAiTargetManager, IAiTargetGetter
   {
     // Returns the first sample on the preferred side of y = 0. If none is found, it keeps the
     // highest or lowest sample seen; that stays null only when maxIterations is 0.
-    float num1 = preferBelowWater ? float.MaxValue : float.MinValue;
+    float bestHeight = preferBelowWater ? float.MaxValue : float.MinValue;
     IPositionReturn aimpoint = (IPositionReturn) null;
-    int num2 = 0;
-    while (num2 < maxIterations)
+    int iteration = 0;
+    while (iteration < maxIterations)
     {
       IPositionReturn childPositionGetter = TO.C.GetRandomChildPositionGetter();
       if (!(preferBelowWater || preferAboveWater) || preferBelowWater && (double) childPositionGetter.Position.y <= 0.0 || preferAboveWater && (double) childPositionGetter.Position.y >= 0.0)
         return childPositionGetter;
       float y = childPositionGetter.Position.y;
-      if (preferAboveWater && (double) y > (double) num1 || preferBelowWater && (double) y < (double) num1)
+      if (preferAboveWater && (double) y > (double) bestHeight || preferBelowWater && (double) y < (double) bestHeight)
       {
         aimpoint = childPositionGetter;
-        num1 = y;
+        bestHeight = y;
       }
-      ++num2;
+      ++iteration;
     }
     return aimpoint;
   }
