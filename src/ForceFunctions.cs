@@ -10,36 +10,36 @@ public static class ForceFunctions
     public static float OutOfPlayForceAltitudeAdjustmentForTerrainAndMaxAltitude(ForceTravelRestrictions restrictions,
         Vector3 currentGameWorldPosition, bool deadBlueprint, float maxAltitude)
     {
-        var num =
+        var floorAltitude =
             StaticTerrainAltitude.AltitudeForGameWorldPositionInMainFrame(currentGameWorldPosition);
         // Terrain below sea level is clamped to 0, so forces are never placed below the water
         // surface.
-        num = Mathf.Max(0f, num);
+        floorAltitude = Mathf.Max(0f, floorAltitude);
         var y = currentGameWorldPosition.y;
-        var num2 = 0f;
-        if (y < num)
+        var adjustment = 0f;
+        if (y < floorAltitude)
         {
-            num2 = num - y;
-            return num2;
+            adjustment = floorAltitude - y;
+            return adjustment;
         }
 
         // Air forces and dead blueprints may hover up to the higher of terrain and maxAltitude.
         // For example, terrain 50, ceiling 300 and y 400 gives -100.
         if (restrictions == ForceTravelRestrictions.Air | deadBlueprint)
         {
-            if (y > Mathf.Max(num, maxAltitude))
+            if (y > Mathf.Max(floorAltitude, maxAltitude))
             {
-                num2 = Mathf.Max(num, maxAltitude) - y;
-                return num2;
+                adjustment = Mathf.Max(floorAltitude, maxAltitude) - y;
+                return adjustment;
             }
         }
-        else if (y > num)
+        else if (y > floorAltitude)
         {
-            num2 = num - y;
-            return num2;
+            adjustment = floorAltitude - y;
+            return adjustment;
         }
 
-        return num2;
+        return adjustment;
     }
 
 }
