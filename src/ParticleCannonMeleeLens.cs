@@ -164,18 +164,18 @@ public class ParticleCannonMeleeLens : ParticleCannon
 		}
 		// The bounding box is duplicated so that moving it into world space leaves the curve's
 		// local box unchanged.
-		AABB aABB = _curve.BoundingBox.Duplicate();
-		aABB.UpdateTransform(GetConstructableOrSubConstructable().SafePosition, GetConstructableOrSubConstructable().SafeRotation);
+		AABB worldBox = _curve.BoundingBox.Duplicate();
+		worldBox.UpdateTransform(GetConstructableOrSubConstructable().SafePosition, GetConstructableOrSubConstructable().SafeRotation);
 		using (IEnumerator<MainConstruct> enumerator = (from t in StaticConstructablesManager.constructables
 		where t != MainConstruct
 		select t).GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				MainConstruct current = enumerator.Current;
+				MainConstruct otherConstruct = enumerator.Current;
 				// The 2 margin widens the overlap test; the loop stops at the first construct that
 				// absorbs the damage.
-				if (current.AABB.Intersection(aABB, 2f) && TryHit(current, dt))
+				if (otherConstruct.AABB.Intersection(worldBox, 2f) && TryHit(otherConstruct, dt))
 				{
 					break;
 				}
@@ -200,12 +200,12 @@ public class ParticleCannonMeleeLens : ParticleCannon
 			{
 				// Energy is drawn only on a hit, scaled by the tick length. A short energy supply
 				// lowers the damage instead of blocking it.
-				float num = UseEnergy(dt);
-				float num2 = _arm.GetDamage(num, false);
+				float energyUsed = UseEnergy(dt);
+				float damage = _arm.GetDamage(energyUsed, false);
 				Var<ParticleType> particleType = Node.GoverningBlock.ParticleData.ParticleType;
-				float finalDamage = num2 * ParticleCannonConstants.GetDamagePerEnergy(particleType);
+				float finalDamage = damage * ParticleCannonConstants.GetDamagePerEnergy(particleType);
 				IDamageLogger damageLogger = WeaponsDamageLogger.Decorate(MainConstruct.GunnerReward);
-				damageLogger.EnergyUsage(num);
+				damageLogger.EnergyUsage(energyUsed);
 				float gettingRewardFromDamageInterpretter = DoDamage(damageLogger, results, finalDamage);
 				// DoDamage returns 0 for every type except piercing that carried on past its hits,
 				// so any other hit ends the sweep.
@@ -239,11 +239,11 @@ public class ParticleCannonMeleeLens : ParticleCannon
 			break;
 		case ParticleType.Piercing:
 		{
-			float num = ParticleCannonDamageHelper.ApplyPiercingDamage(gunnerReward, results.SortedHits, finalDamage);
-			if (num > 1f)
+			float piercingResult = ParticleCannonDamageHelper.ApplyPiercingDamage(gunnerReward, results.SortedHits, finalDamage);
+			if (piercingResult > 1f)
 			{
 				results.FinishedWithForNow();
-				return num;
+				return piercingResult;
 			}
 			break;
 		}
@@ -253,11 +253,11 @@ public class ParticleCannonMeleeLens : ParticleCannon
 
 	private float UseEnergy(ITimeStep dt)
 	{
-		float num = _arm.EnergyPerSec() * dt.DeltaTime;
-		float num2 = MainConstruct.GetForce().Energy.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(num);
+		float energyWanted = _arm.EnergyPerSec() * dt.DeltaTime;
+		float stillNeeded = MainConstruct.GetForce().Energy.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(energyWanted);
 		// Gives the energy actually obtained. For example, asking for 10 while still needing 4
 		// gives 6; the result is clamped so it never drops below zero.
-		return Mathf.Max(0f, num - num2);
+		return Mathf.Max(0f, energyWanted - stillNeeded);
 	}
 
 	public override BlockTechInfo GetTechInfo()
