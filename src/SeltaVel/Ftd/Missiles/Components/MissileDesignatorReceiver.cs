@@ -130,7 +130,7 @@ namespace SeltaVel.Ftd.Missiles.Components
             }
             MissileBlockLaser missileLaser = null;
             // Lowest score wins; infinity means no laser has been accepted yet.
-            float num = float.PositiveInfinity;
+            float bestScore = float.PositiveInfinity;
             if (OursOnly)
             {
                 if (Missile.MissileNode == null || Missile.MissileNode.IsDeleted)
@@ -140,9 +140,9 @@ namespace SeltaVel.Ftd.Missiles.Components
                 foreach (var laser in Missile.MissileNode.lasers)
                 {
                     var score = GetScore(laser);
-                    if (score < num)
+                    if (score < bestScore)
                     {
-                        num = score;
+                        bestScore = score;
                         missileLaser = laser;
                     }
                 }
@@ -159,15 +159,15 @@ namespace SeltaVel.Ftd.Missiles.Components
                     return;
                 }
                 // Vehicle mode accepts lasers encoded for the vehicle or for the team.
-                foreach (var laser2 in mainConstruct.iBlockTypeStorage.MissileLaserStore.Blocks)
+                foreach (var laser in mainConstruct.iBlockTypeStorage.MissileLaserStore.Blocks)
                 {
-                    if ((LaserEncoding)laser2.Data.Encoding == LaserEncoding.MyVehicle || (LaserEncoding)laser2.Data.Encoding == LaserEncoding.MyTeam)
+                    if ((LaserEncoding)laser.Data.Encoding == LaserEncoding.MyVehicle || (LaserEncoding)laser.Data.Encoding == LaserEncoding.MyTeam)
                     {
-                        var score2 = GetScore(laser2);
-                        if (score2 < num)
+                        var score = GetScore(laser);
+                        if (score < bestScore)
                         {
-                            num = score2;
-                            missileLaser = laser2;
+                            bestScore = score;
+                            missileLaser = laser;
                         }
                     }
                 }
@@ -175,22 +175,22 @@ namespace SeltaVel.Ftd.Missiles.Components
             else if (OurTeamOnly)
             {
                 var team = Missile.Team;
-                foreach (var mainConstruct2 in StaticConstructablesManager.constructables)
+                foreach (var teamConstruct in StaticConstructablesManager.constructables)
                 {
-                    if (mainConstruct2.GetTeam() == team)
+                    if (teamConstruct.GetTeam() == team)
                     {
-                        foreach (var laser3 in mainConstruct2.iBlockTypeStorage.MissileLaserStore.Blocks)
+                        foreach (var laser in teamConstruct.iBlockTypeStorage.MissileLaserStore.Blocks)
                         {
                             // In team mode, vehicle-only lasers count only on the construct that
                             // launched this missile; team lasers count anywhere on the team.
-                            if ((mainConstruct2 == mainConstructBlock && (LaserEncoding)laser3.Data.Encoding == LaserEncoding.MyVehicle) ||
-                                (LaserEncoding)laser3.Data.Encoding == LaserEncoding.MyTeam)
+                            if ((teamConstruct == mainConstructBlock && (LaserEncoding)laser.Data.Encoding == LaserEncoding.MyVehicle) ||
+                                (LaserEncoding)laser.Data.Encoding == LaserEncoding.MyTeam)
                             {
-                                var score3 = GetScore(laser3);
-                                if (score3 < num)
+                                var score = GetScore(laser);
+                                if (score < bestScore)
                                 {
-                                    num = score3;
-                                    missileLaser = laser3;
+                                    bestScore = score;
+                                    missileLaser = laser;
                                 }
                             }
                         }
@@ -223,8 +223,8 @@ namespace SeltaVel.Ftd.Missiles.Components
                 return float.PositiveInfinity;
             }
             float sqrMagnitude = (laser.HitPoint - Missile.Position).sqrMagnitude;
-            float num = LaserDamageHelper.APMultiplierForDefenseStrength(laser.SmokeStrength);
-            return sqrMagnitude / num;
+            float smokeMultiplier = LaserDamageHelper.APMultiplierForDefenseStrength(laser.SmokeStrength);
+            return sqrMagnitude / smokeMultiplier;
         }
         
         /// <summary>
@@ -233,8 +233,8 @@ namespace SeltaVel.Ftd.Missiles.Components
         /// </summary>
         public static float GetErrorMagnitude(float smokeStrength)
         {
-            float num = LaserDamageHelper.APMultiplierForDefenseStrength(smokeStrength);
-            return (1f / num - 1f) * MissileConstants.BaseSmokeError;
+            float smokeMultiplier = LaserDamageHelper.APMultiplierForDefenseStrength(smokeStrength);
+            return (1f / smokeMultiplier - 1f) * MissileConstants.BaseSmokeError;
         }
     }
 }
