@@ -100,10 +100,10 @@ public class Rudder : BlockWithControlAndGovernedVariable, IRudder, IControlSurf
 	private Vector3 GetDirectionOfForce(Vector3 trueDirection)
 	{
 		Quaternion to = Quaternion.LookRotation(trueDirection, Vector3.up);
-		Quaternion quaternion = Angles.RemoveRollAndPitch(to);
+		Quaternion levelled = Angles.RemoveRollAndPitch(to);
 		// Halfway blend between the true direction and its roll- and pitch-free version, so a
 		// tilted hull's push is only partly levelled toward horizontal.
-		return Quaternion.Slerp(to, quaternion, 0.5f) * Vector3.forward;
+		return Quaternion.Slerp(to, levelled, 0.5f) * Vector3.forward;
 	}
 
 	public void Right(float fraction)
@@ -132,35 +132,35 @@ public class Rudder : BlockWithControlAndGovernedVariable, IRudder, IControlSurf
 	private void RunRudder(ISectorTimeStep dt)
 	{
 		_lerpController.Update(dt.DeltaTime);
-		float num = _lerpController.Current;
+		float deflection = _lerpController.Current;
 		// Near-zero deflection skips the water and velocity queries entirely, and no force is
 		// requested.
-		if (Mathf.Abs(num) <= 0.0001f)
+		if (Mathf.Abs(deflection) <= 0.0001f)
 		{
 			return;
 		}
 		float waterLevel = GetConstructableOrSubConstructable().WaterLevelRestricted.WaterLevelFinder.GetWaterLevel(LocalPosition);
 		// Push is along the block's world right, with its side chosen by the sign of the current
 		// deflection, not the target.
-		Vector3 vector = base.GameWorldRight * Mathf.Sign(num);
+		Vector3 pushDirection = base.GameWorldRight * Mathf.Sign(deflection);
 		// Force applies only while the block is less than one unit above the local water level, so
 		// a surfaced rudder only animates.
 		if (AltitudeAboveMeanSeaLevel < waterLevel + 1f)
 		{
 			// Force scales with the whole construct's simulation mass times thrustPerKilo, so
 			// heavier vessels get proportionally more turning force rather than a fixed thrust.
-			float num2 = (float)MainConstruct.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass * thrustPerKilo;
-			float num3 = MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(GameWorldForwards);
+			float massThrust = (float)MainConstruct.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass * thrustPerKilo;
+			float forwardSpeed = MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(GameWorldForwards);
 			// Sideways speed is measured along the push direction when moving forwards, and
 			// against it otherwise, so it always opposes the side the rudder is pushing toward.
-			float num4 = ((!(num3 > 0f)) ? MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(-vector) : MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(vector));
+			float sidewaysSpeed = ((!(forwardSpeed > 0f)) ? MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(-pushDirection) : MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(pushDirection));
 			// Divisor is at least 1, so sideways speed only damps the force once it exceeds 0.5;
 			// for example, sideways speed 3 gives a divisor of 6, and forward speed 12 becomes 2.
-			float num5 = Mathf.Abs(Mathf.Max(1f, num4 * 2f));
+			float sidewaysDivisor = Mathf.Abs(Mathf.Max(1f, sidewaysSpeed * 2f));
 			// Forward speed becomes the force magnitude; a negative value (reversing) flips the
 			// force, and zero forward speed gives no force.
-			num3 /= num5;
-			MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(GetDirectionOfForce(vector) * num3 * num2 * Mathf.Abs(num) * placementForceMod, GameWorldPosition, enumForceType.Continuous));
+			forwardSpeed /= sidewaysDivisor;
+			MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(GetDirectionOfForce(pushDirection) * forwardSpeed * massThrust * Mathf.Abs(deflection) * placementForceMod, GameWorldPosition, enumForceType.Continuous));
 		}
 	}
 
