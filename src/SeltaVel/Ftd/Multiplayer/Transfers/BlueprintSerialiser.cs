@@ -19,26 +19,26 @@ namespace SeltaVel.Ftd.Multiplayer.Transfers
 
         public static int[] CompressDictionaryIntGuid(Dictionary<int, Guid> dict)
         {
-            var array = new int[dict.Count * 5];
-            var num = 0;
+            var packed = new int[dict.Count * 5];
+            var writeIndex = 0;
             foreach (var keyValuePair in dict)
             {
-                var array2 = Conversions.GuidToInts(keyValuePair.Value);
-                array[num] = keyValuePair.Key;
-                array2.CopyTo(array, num + 1);
-                num += 5;
+                var guidInts = Conversions.GuidToInts(keyValuePair.Value);
+                packed[writeIndex] = keyValuePair.Key;
+                guidInts.CopyTo(packed, writeIndex + 1);
+                writeIndex += 5;
             }
 
-            return array;
+            return packed;
         }
 
         public static Dictionary<int, Guid> DecompressDictionaryIntGuid(int[] array)
         {
-            var num = array.Length;
-            var dictionary = new Dictionary<int, Guid>(num / 5);
-            for (var i = 0; i < num; i += 5)
-                dictionary[array[i]] = Conversions.IntsToGuid(array[i + 1], array[i + 2], array[i + 3], array[i + 4]);
-            return dictionary;
+            var length = array.Length;
+            var idToGuid = new Dictionary<int, Guid>(length / 5);
+            for (var i = 0; i < length; i += 5)
+                idToGuid[array[i]] = Conversions.IntsToGuid(array[i + 1], array[i + 2], array[i + 3], array[i + 4]);
+            return idToGuid;
         }
 
         public void PrepareForSending(Blueprint blueprint)
@@ -49,17 +49,17 @@ namespace SeltaVel.Ftd.Multiplayer.Transfers
 
         public void AfterReceiving(Blueprint blueprint)
         {
-            var array = blueprint.BytesTransferBlockIdsGuids;
-            var dictionary = DecompressDictionaryIntGuid(array);
-            AfterReceiving(blueprint, dictionary);
+            var packed = blueprint.BytesTransferBlockIdsGuids;
+            var idToGuid = DecompressDictionaryIntGuid(packed);
+            AfterReceiving(blueprint, idToGuid);
         }
 
         private void AfterReceiving(Blueprint blueprint, Dictionary<int, Guid> dict)
         {
             blueprint.ItemNumber = ConvertID(blueprint.ItemNumber, dict);
-            var num = blueprint.BlockIds.Length;
-            for (var i = 0; i < num; i++) blueprint.BlockIds[i] = ConvertID(blueprint.BlockIds[i], dict);
-            foreach (var blueprint2 in blueprint.SCs) AfterReceiving(blueprint2, dict);
+            var blockCount = blueprint.BlockIds.Length;
+            for (var i = 0; i < blockCount; i++) blueprint.BlockIds[i] = ConvertID(blueprint.BlockIds[i], dict);
+            foreach (var subBlueprint in blueprint.SCs) AfterReceiving(subBlueprint, dict);
         }
 
         private int ConvertID(int itemNumber, Dictionary<int, Guid> dict)
