@@ -143,9 +143,9 @@ namespace SeltaVel.Ftd.Missiles.Components
 					this.HandleParticles(true);
 				}
 				// One physics step of fuel burn. Fuel is clamped so it never goes below zero.
-				float num = this.FuelPerSec * Time.fixedDeltaTime;
-				this.FuelUsed += num;
-				this.Missile.Fuel -= num;
+				float fuelBurnt = this.FuelPerSec * Time.fixedDeltaTime;
+				this.FuelUsed += fuelBurnt;
+				this.Missile.Fuel -= fuelBurnt;
 				if (this.Missile.Fuel < 0f)
 					this.Missile.Fuel = 0f;
 				this.HandleParticles(true);
@@ -183,18 +183,18 @@ namespace SeltaVel.Ftd.Missiles.Components
 
 		protected void AdjustJetTransform(Vector3 aimPoint)
 		{
-			Vector3 vector = this.Missile.transform.InverseTransformPoint(aimPoint);
+			Vector3 localAimPoint = this.Missile.transform.InverseTransformPoint(aimPoint);
 			// The jet points perpendicular to the missile axis. Parts behind the centre flip it so
 			// the push turns the nose the right way.
-			Vector3 vector2 = Vector3.ProjectOnPlane(vector, Vector3.forward).normalized;
+			Vector3 jetDirection = Vector3.ProjectOnPlane(localAimPoint, Vector3.forward).normalized;
 			if (this._forwardPosition.z < 0f)
 			{
-				vector2 = -vector2;
+				jetDirection = -jetDirection;
 			}
 			if (null != this._sideThrusterEffectSystem)
 			{
-				Quaternion localRotation = Quaternion.LookRotation(vector2);
-				this._sideThrusterEffectSystem.transform.localPosition = this._forwardPosition - vector2 * base.Size.Scale;
+				Quaternion localRotation = Quaternion.LookRotation(jetDirection);
+				this._sideThrusterEffectSystem.transform.localPosition = this._forwardPosition - jetDirection * base.Size.Scale;
 				this._sideThrusterEffectSystem.transform.localRotation = localRotation;
 			}
 		}
@@ -207,8 +207,8 @@ namespace SeltaVel.Ftd.Missiles.Components
 		protected float GetTurnFactor()
 		{
 			int count = this.Missile.Blueprint.Components.Count;
-			float num = 0.5f * (float)count;
-			return Mathf.Abs((float)this.IndexInMissile - num) / (float)count / (float)count;
+			float centreIndex = 0.5f * (float)count;
+			return Mathf.Abs((float)this.IndexInMissile - centreIndex) / (float)count / (float)count;
 		}
 
 
