@@ -84,12 +84,12 @@ namespace SeltaVel.Blocks.Lasers
 			{
 				// The partners sit on one axis, so the summed absolute offset is the straight gap
 				// between them. For example, cutters at (0,0,0) and (0,0,7) give 7.
-				int num = (_pairedCutter.LocalPosition - LocalPosition).totalAbsoluteValue;
+				int gap = (_pairedCutter.LocalPosition - LocalPosition).totalAbsoluteValue;
 				CWBeam.gameObject.SetActive(value: true);
-				CWBeam.SetRange(num);
+				CWBeam.SetRange(gap);
 				// The cast runs one block less than the gap, so it ends before it reaches the
 				// partner cutter's own block.
-				_ourReturn.Setup(GameWorldPosition, GameWorldForwards, num - 1);
+				_ourReturn.Setup(GameWorldPosition, GameWorldForwards, gap - 1);
 				_ourCaster.AllConstructs(StaticConstructablesManager.constructables);
 				if (_ourReturn.HitSomething)
 				{
@@ -111,13 +111,13 @@ namespace SeltaVel.Blocks.Lasers
 					CWBeam.LineRenderer.SetPositions(new Vector3[2]
 					{
 						new Vector3(0f, 0f, -0.5f),
-						new Vector3(0f, 0f, num + 0.5f)
+						new Vector3(0f, 0f, gap + 0.5f)
 					});
 				}
 				// The beam width follows damage from 0 to 500, clamped to 0 to 1. A damage of 250
 				// gives a width of 0.5.
 				CWBeam.SetWidth(Interp.TwoPointsClamped(0f, 500f, 0f, 1f, Node.GetCWEnergyAvailable(takeIt: false).Damage));
-				KillProjectiles(obj, num);
+				KillProjectiles(obj, gap);
 				// The cast result is released only after drawing and projectile checks have used
 				// it.
 				_ourReturn.FinishedWithForNow();
@@ -134,17 +134,17 @@ namespace SeltaVel.Blocks.Lasers
 		private void KillProjectiles(ITimeStep timeStep, float range)
 		{
 			Vector3 gameWorldPosition = GameWorldPosition;
-			Vector3 b = GameWorldPosition + GameWorldForwards * range;
-			Vector3 a = (gameWorldPosition + b) / 2f;
+			Vector3 beamEnd = GameWorldPosition + GameWorldForwards * range;
+			Vector3 beamMidpoint = (gameWorldPosition + beamEnd) / 2f;
 			// This is the squared radius, ten times the beam length, around the beam midpoint. It
 			// is a cheap filter before the segment test. A range of 5 gives a radius of 50 and a
 			// squared value of 2500.
-			float num = range * 10f * (range * 10f);
+			float filterRadiusSqr = range * 10f * (range * 10f);
 			foreach (Missile missile in Objects.Instance.Missiles.Objects)
 			{
 				// The missile's path over the last step is tested against the beam, so fast
 				// missiles that jump across it in one step are still hit when they pass within 1.
-				if (!((missile.Position - a).sqrMagnitude >= num) && PointsBetweenLines.SegmentToSegment(missile.Position - missile.Rigidbody.velocity * timeStep.DeltaTime, missile.Position, gameWorldPosition, b) < 1f)
+				if (!((missile.Position - beamMidpoint).sqrMagnitude >= filterRadiusSqr) && PointsBetweenLines.SegmentToSegment(missile.Position - missile.Rigidbody.velocity * timeStep.DeltaTime, missile.Position, gameWorldPosition, beamEnd) < 1f)
 				{
 					LaserRequestReturn cWEnergyAvailable = Node.GetCWEnergyAvailable(true);
 					missile.ApplyDamage(new LaserDamageDescription(MainConstruct.GunnerReward, cWEnergyAvailable.Damage * _damageMultiplier, cWEnergyAvailable.AP * _apMultiplier));
@@ -160,10 +160,10 @@ namespace SeltaVel.Blocks.Lasers
 					continue;
 				}
 				Vector3 safePosition = activeShell.SafePosition;
-				if (!((safePosition - a).sqrMagnitude >= num) && PointsBetweenLines.SegmentToSegment(safePosition - activeShell.Velocity * timeStep.DeltaTime, safePosition, gameWorldPosition, b) < 1f)
+				if (!((safePosition - beamMidpoint).sqrMagnitude >= filterRadiusSqr) && PointsBetweenLines.SegmentToSegment(safePosition - activeShell.Velocity * timeStep.DeltaTime, safePosition, gameWorldPosition, beamEnd) < 1f)
 				{
-					LaserRequestReturn cWEnergyAvailable2 = Node.GetCWEnergyAvailable(true);
-					activeShell.ApplyDamage(new LaserDamageDescription(MainConstruct.GunnerReward, cWEnergyAvailable2.Damage * _damageMultiplier, cWEnergyAvailable2.AP * _apMultiplier));
+					LaserRequestReturn cWEnergyAvailable = Node.GetCWEnergyAvailable(true);
+					activeShell.ApplyDamage(new LaserDamageDescription(MainConstruct.GunnerReward, cWEnergyAvailable.Damage * _damageMultiplier, cWEnergyAvailable.AP * _apMultiplier));
 				}
 			}
 		}
