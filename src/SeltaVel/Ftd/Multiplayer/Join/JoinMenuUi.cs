@@ -75,27 +75,27 @@ namespace SeltaVel.Ftd.Multiplayer.Join
 
 		private void BuildOptions(ConsoleWindow options)
 		{
-			float num = 30f;
-			ScreenSegmentHeader screenSegmentHeader = options.Screen.CreateHeader(_locFile.Get("Header_Planet", "Planet information"), null);
-			screenSegmentHeader.SpaceAbove = num;
-			ScreenSegmentStandard screenSegmentStandard = options.Screen.CreateStandardSegment(InsertPosition.FirstSpace);
+			float segmentSpacing = 30f;
+			ScreenSegmentHeader planetHeader = options.Screen.CreateHeader(_locFile.Get("Header_Planet", "Planet information"), null);
+			planetHeader.SpaceAbove = segmentSpacing;
+			ScreenSegmentStandard planetSegment = options.Screen.CreateStandardSegment(InsertPosition.FirstSpace);
 			// The planet block reads SelectedHost without null checks, so it is shown only while a
 			// host is selected.
-			screenSegmentHeader.SetConditionalDisplay(() => _focus.IsHostSelected);
-			screenSegmentStandard.SetConditionalDisplay(() => _focus.IsHostSelected);
-			screenSegmentStandard.AddInterpretter(SubjectiveDisplay<JoinMenu>.Quick(_focus, M.m((JoinMenu I) => "<<" + _locFile.Get("Info_Planet", "Planet") + ":>> " + I.SelectedHost.PlanetString))).Justify = TextAnchor.UpperLeft;
-			screenSegmentStandard.AddInterpretter(SubjectiveDisplay<JoinMenu>.Quick(_focus, M.m((JoinMenu I) => "<<" + _locFile.Get("Info_Map", "Map") + ":>> " + I.SelectedHost.MapName))).Justify = TextAnchor.UpperLeft;
+			planetHeader.SetConditionalDisplay(() => _focus.IsHostSelected);
+			planetSegment.SetConditionalDisplay(() => _focus.IsHostSelected);
+			planetSegment.AddInterpretter(SubjectiveDisplay<JoinMenu>.Quick(_focus, M.m((JoinMenu I) => "<<" + _locFile.Get("Info_Planet", "Planet") + ":>> " + I.SelectedHost.PlanetString))).Justify = TextAnchor.UpperLeft;
+			planetSegment.AddInterpretter(SubjectiveDisplay<JoinMenu>.Quick(_focus, M.m((JoinMenu I) => "<<" + _locFile.Get("Info_Map", "Map") + ":>> " + I.SelectedHost.MapName))).Justify = TextAnchor.UpperLeft;
 			// Only reads the out-of-date flag when no planet matches, so a found planet always
 			// shows the found label even if that flag is set.
-			screenSegmentStandard.AddInterpretter(SubjectiveDisplay<JoinMenu>.Quick(_focus, M.m((JoinMenu I) => (!I.SelectedHost.HasPlanet) ? (I.SelectedHost.HasOutOfDataPlanet ? _locFile.Get("Label_PlanetVersionOutOfDate", "<!Planet version out of date... you cannot join this game.!>") : _locFile.Get("Label_NoMatchingPlanet", "<!No matching planet. You cannot join this game.!>")) : _locFile.Get("Label_PlanetFound", "<<Planet found!>>"))));
-			string text = _locFile.Get("Info_Password", "Password");
-			ScreenSegmentStandard screenSegmentStandard2 = options.Screen.CreateSpace();
-			ScreenSegmentHeader screenSegmentHeader2 = options.Screen.CreateHeader(text);
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = options.Screen.CreateStandardHorizontalSegment();
-			screenSegmentStandard2.SetConditionalDisplay(() => _focus.IsHostPasswordProtected);
-			screenSegmentHeader2.SetConditionalDisplay(() => _focus.IsHostPasswordProtected);
-			screenSegmentStandardHorizontal.SetConditionalDisplay(() => _focus.IsHostPasswordProtected);
-			screenSegmentStandardHorizontal.AddInterpretter(TextInput<JoinMenu>.Quick(_focus, M.m((JoinMenu I) => I.Options.PasswordGuess), text, null, delegate(JoinMenu I, string s)
+			planetSegment.AddInterpretter(SubjectiveDisplay<JoinMenu>.Quick(_focus, M.m((JoinMenu I) => (!I.SelectedHost.HasPlanet) ? (I.SelectedHost.HasOutOfDataPlanet ? _locFile.Get("Label_PlanetVersionOutOfDate", "<!Planet version out of date... you cannot join this game.!>") : _locFile.Get("Label_NoMatchingPlanet", "<!No matching planet. You cannot join this game.!>")) : _locFile.Get("Label_PlanetFound", "<<Planet found!>>"))));
+			string passwordLabel = _locFile.Get("Info_Password", "Password");
+			ScreenSegmentStandard passwordSpace = options.Screen.CreateSpace();
+			ScreenSegmentHeader passwordHeader = options.Screen.CreateHeader(passwordLabel);
+			ScreenSegmentStandardHorizontal passwordSegment = options.Screen.CreateStandardHorizontalSegment();
+			passwordSpace.SetConditionalDisplay(() => _focus.IsHostPasswordProtected);
+			passwordHeader.SetConditionalDisplay(() => _focus.IsHostPasswordProtected);
+			passwordSegment.SetConditionalDisplay(() => _focus.IsHostPasswordProtected);
+			passwordSegment.AddInterpretter(TextInput<JoinMenu>.Quick(_focus, M.m((JoinMenu I) => I.Options.PasswordGuess), passwordLabel, null, delegate(JoinMenu I, string s)
 			{
 				// Guesses are cut to 24 characters before comparison, and the beep plays only on a
 				// real change, so repeated calls with the same text stay silent.
@@ -106,28 +106,28 @@ namespace SeltaVel.Ftd.Multiplayer.Join
 					GUISoundManager.GetSingleton().PlayBeep();
 				}
 			}));
-			ScreenSegmentStandard screenSegmentStandard3 = options.Screen.CreateSpace();
-			string text2 = _locFile.Get("Tip_NatFacilitatorIsNotWorking", "Sometimes the NAT Facilitator is not working, or the host has port forwarded and NAT is not necessary. If joining fails with NAT then try without.");
-			ScreenSegmentHeader screenSegmentHeader3 = options.Screen.CreateHeader(_locFile.Get("Header_Nat", "NAT"), new ToolTip(text2, 200f));
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal2 = options.Screen.CreateStandardHorizontalSegment();
+			ScreenSegmentStandard natSpace = options.Screen.CreateSpace();
+			string natTip = _locFile.Get("Tip_NatFacilitatorIsNotWorking", "Sometimes the NAT Facilitator is not working, or the host has port forwarded and NAT is not necessary. If joining fails with NAT then try without.");
+			ScreenSegmentHeader natHeader = options.Screen.CreateHeader(_locFile.Get("Header_Nat", "NAT"), new ToolTip(natTip, 200f));
+			ScreenSegmentStandardHorizontal natSegment = options.Screen.CreateStandardHorizontalSegment();
 			// The toggle is phrased as disabling NAT, so both the setter and the getter invert
 			// UseNat: ticking the box sets UseNat to false.
-			screenSegmentStandardHorizontal2.AddInterpretter(SubjectiveToggle<JoinMenu>.Quick(_focus, _locFile.Get("Toggle_RemoveNAT", "Disable NAT punch-through"), new ToolTip(text2, 200f), (JoinMenu I, bool b) => I.UseNat = !b, (JoinMenu I) => !I.UseNat));
-			screenSegmentStandard3.SetConditionalDisplay(() => _focus.IsHostUsingNat);
-			screenSegmentHeader3.SetConditionalDisplay(() => _focus.IsHostUsingNat);
-			screenSegmentStandardHorizontal2.SetConditionalDisplay(() => _focus.IsHostUsingNat);
+			natSegment.AddInterpretter(SubjectiveToggle<JoinMenu>.Quick(_focus, _locFile.Get("Toggle_RemoveNAT", "Disable NAT punch-through"), new ToolTip(natTip, 200f), (JoinMenu I, bool b) => I.UseNat = !b, (JoinMenu I) => !I.UseNat));
+			natSpace.SetConditionalDisplay(() => _focus.IsHostUsingNat);
+			natHeader.SetConditionalDisplay(() => _focus.IsHostUsingNat);
+			natSegment.SetConditionalDisplay(() => _focus.IsHostUsingNat);
 			// Rebuilding the options always clears the proxy setting on UseProxyServerToJoin. The
 			// proxy toggle below writes JoinViaProxyServer, a different member.
 			_focus.Options.UseProxyServerToJoin = false;
 			if (!Constants.FeatureRelease.IsLocked("proxy"))
 			{
-				ScreenSegmentStandard screenSegmentStandard4 = options.Screen.CreateSpace();
-				ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal3 = options.Screen.CreateStandardHorizontalSegment();
-				screenSegmentStandardHorizontal3.AddInterpretter(SubjectiveToggle<JoinMenu>.Quick(_focus, _locFile.Get("Toggle_ProxyServer", "Join via server's proxy server"), new ToolTip(_locFile.Get("Toggle_ProxyServer_Tip", "The server is using the FTD proxy server to host... toggle this option to connect via it or untoggle it to (try to) connect directly to the host."), 200f), (JoinMenu I, bool b) => I.Options.JoinViaProxyServer = b, (JoinMenu I) => I.Options.JoinViaProxyServer));
+				ScreenSegmentStandard proxySpace = options.Screen.CreateSpace();
+				ScreenSegmentStandardHorizontal proxySegment = options.Screen.CreateStandardHorizontalSegment();
+				proxySegment.AddInterpretter(SubjectiveToggle<JoinMenu>.Quick(_focus, _locFile.Get("Toggle_ProxyServer", "Join via server's proxy server"), new ToolTip(_locFile.Get("Toggle_ProxyServer_Tip", "The server is using the FTD proxy server to host... toggle this option to connect via it or untoggle it to (try to) connect directly to the host."), 200f), (JoinMenu I, bool b) => I.Options.JoinViaProxyServer = b, (JoinMenu I) => I.Options.JoinViaProxyServer));
 				// Checks SelectedHost for null before reading IsUsingProxy, because this may run
 				// while no host is selected.
-				screenSegmentStandard4.SetConditionalDisplay(() => _focus.SelectedHost != null && _focus.SelectedHost.IsUsingProxy);
-				screenSegmentStandardHorizontal3.SetConditionalDisplay(() => _focus.SelectedHost != null && _focus.SelectedHost.IsUsingProxy);
+				proxySpace.SetConditionalDisplay(() => _focus.SelectedHost != null && _focus.SelectedHost.IsUsingProxy);
+				proxySegment.SetConditionalDisplay(() => _focus.SelectedHost != null && _focus.SelectedHost.IsUsingProxy);
 			}
 			else
 			{
@@ -137,17 +137,17 @@ namespace SeltaVel.Ftd.Multiplayer.Join
 			}
 			options.Screen.CreateSpace();
 			options.Screen.CreateHeader(_locFile.Get("Header_Controls", "Controls"));
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal4 = options.Screen.CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal4.SqueezeSides = true;
-			screenSegmentStandardHorizontal4.SpaceBelow = num;
-			screenSegmentStandardHorizontal4.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
-			screenSegmentStandardHorizontal4.AddInterpretter(RefreshButton()).PrescribedMinWidth = new FractionalSizing(0.15f);
+			ScreenSegmentStandardHorizontal controlsSegment = options.Screen.CreateStandardHorizontalSegment();
+			controlsSegment.SqueezeSides = true;
+			controlsSegment.SpaceBelow = segmentSpacing;
+			controlsSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
+			controlsSegment.AddInterpretter(RefreshButton()).PrescribedMinWidth = new FractionalSizing(0.15f);
 			// Join label follows state first: only in the received state does it look at the host;
 			// otherwise it shows Connecting, Connected or the unknown-condition text. When
 			// received, the checks run in order: full, then no planet, then missing password, then
 			// the NAT wording. The password check only tests for a non-empty guess, not whether it
 			// is correct.
-			SubjectiveButton<JoinMenu> joinButton = screenSegmentStandardHorizontal4.AddInterpretter(new SubjectiveButton<JoinMenu>(_focus, M.m((JoinMenu I) => (I.state != FromTheDepths.Multiplayer.eJoinState.recieved) ? ((I.state == FromTheDepths.Multiplayer.eJoinState.connecting) ? _locFile.Get("Button_Connecting", "Connecting!") : ((I.state != FromTheDepths.Multiplayer.eJoinState.connected) ? _locFile.Get("Button_Unknown", "Unknown condition") : _locFile.Get("Button_Connected", "Connected"))) : (I.SelectedHost.Full ? _locFile.Get("Button_ServerFull", "Server Full") : (I.SelectedHost.HasPlanet ? ((!I.SelectedHost.PasswordProtected || !string.IsNullOrEmpty(I.Options.PasswordGuess)) ? (I.SelectedHost.UseNat ? ((!I.UseNat) ? _locFile.Get("Button_JoinWithoutNAT", "Join! [Try without NAT]") : _locFile.Get("Button_JoinWithNAT", "Join! [Using NAT]")) : _locFile.Get("Button_Join", "Join!")) : _locFile.Get("Button_PasswordIn", "Enter a password in the box above")) : _locFile.Get("Button_NoPlanet", "No Planet")))), null, null, delegate(JoinMenu I)
+			SubjectiveButton<JoinMenu> joinButton = controlsSegment.AddInterpretter(new SubjectiveButton<JoinMenu>(_focus, M.m((JoinMenu I) => (I.state != FromTheDepths.Multiplayer.eJoinState.recieved) ? ((I.state == FromTheDepths.Multiplayer.eJoinState.connecting) ? _locFile.Get("Button_Connecting", "Connecting!") : ((I.state != FromTheDepths.Multiplayer.eJoinState.connected) ? _locFile.Get("Button_Unknown", "Unknown condition") : _locFile.Get("Button_Connected", "Connected"))) : (I.SelectedHost.Full ? _locFile.Get("Button_ServerFull", "Server Full") : (I.SelectedHost.HasPlanet ? ((!I.SelectedHost.PasswordProtected || !string.IsNullOrEmpty(I.Options.PasswordGuess)) ? (I.SelectedHost.UseNat ? ((!I.UseNat) ? _locFile.Get("Button_JoinWithoutNAT", "Join! [Try without NAT]") : _locFile.Get("Button_JoinWithNAT", "Join! [Using NAT]")) : _locFile.Get("Button_Join", "Join!")) : _locFile.Get("Button_PasswordIn", "Enter a password in the box above")) : _locFile.Get("Button_NoPlanet", "No Planet")))), null, null, delegate(JoinMenu I)
 			{
 				I.Join();
 			}));
@@ -157,12 +157,12 @@ namespace SeltaVel.Ftd.Multiplayer.Join
 			// planet, or a password is needed but empty), so a faded button always shows the
 			// reason text rather than a join prompt. The NAT choice never fades it.
 			joinButton.FadeOut = M.m((JoinMenu I) => I.state != FromTheDepths.Multiplayer.eJoinState.recieved || I.SelectedHost.Full || !I.SelectedHost.HasPlanet || (I.SelectedHost.PasswordProtected && string.IsNullOrEmpty(I.Options.PasswordGuess)));
-			ScreenSegmentStandard screenSegmentStandard5 = options.Screen.CreateStandardSegment(InsertPosition.FirstSpace);
+			ScreenSegmentStandard errorSegment = options.Screen.CreateStandardSegment(InsertPosition.FirstSpace);
 			// Age is Time.time minus ErrorMessageTime, rounded to whole seconds: an error set at
 			// 12.4 and shown at 17.9 reads "6 seconds ago". It is recomputed on each evaluation,
 			// so the count keeps rising while the error stays visible.
-			screenSegmentStandard5.AddInterpretter(new SubjectiveDisplay<JoinMenu>(_focus, M.m((JoinMenu I) => _locFile.Format("String_SecondsAgo", "Error: {0} ({1} seconds ago)", I.ErrorMessage, Mathf.Round(Time.time - I.ErrorMessageTime).ToString())), null));
-			screenSegmentStandard5.SetConditionalDisplay(() => !string.IsNullOrEmpty(_focus.ErrorMessage));
+			errorSegment.AddInterpretter(new SubjectiveDisplay<JoinMenu>(_focus, M.m((JoinMenu I) => _locFile.Format("String_SecondsAgo", "Error: {0} ({1} seconds ago)", I.ErrorMessage, Mathf.Round(Time.time - I.ErrorMessageTime).ToString())), null));
+			errorSegment.SetConditionalDisplay(() => !string.IsNullOrEmpty(_focus.ErrorMessage));
 		}
 
 		public SubjectiveButton<JoinMenu> RefreshButton()
