@@ -127,26 +127,26 @@ public static class GameConstants
 	/// </summary>
 	public static string ParseResourceLevelsForDisplay(float n, float en = 0f)
 	{
-		string text = string.Format(GameConstants._locFile.Get("String_Energy", "Energy: <i>{0}</i>", true).ColorThisString(enumResourceType.energy.GetColor()), en.ToLargeReadable());
-		string text2 = GameConstants._locFile.Format("String_Materials", "Materials: <b>{0}</b>", new object[]
+		string energyText = string.Format(GameConstants._locFile.Get("String_Energy", "Energy: <i>{0}</i>", true).ColorThisString(enumResourceType.energy.GetColor()), en.ToLargeReadable());
+		string materialsText = GameConstants._locFile.Format("String_Materials", "Materials: <b>{0}</b>", new object[]
 		{
 			n.ToLargeReadable()
 		}).ColorThisString(enumResourceType.material.GetColor());
-		bool flag = n > 0f;
-		bool flag2 = en > 0f;
+		bool hasMaterials = n > 0f;
+		bool hasEnergy = en > 0f;
 		// The inner n and en checks repeat the outer ones, so each branch always emits the
 		// formatted text it tested for.
-		if (flag && flag2)
+		if (hasMaterials && hasEnergy)
 		{
-			return string.Format("\n{0}\n\t{1}", (n <= 0f) ? string.Empty : text2, (en <= 0f) ? string.Empty : text);
+			return string.Format("\n{0}\n\t{1}", (n <= 0f) ? string.Empty : materialsText, (en <= 0f) ? string.Empty : energyText);
 		}
-		if (flag)
+		if (hasMaterials)
 		{
-			return string.Format("\n{0}", (n <= 0f) ? string.Empty : text2);
+			return string.Format("\n{0}", (n <= 0f) ? string.Empty : materialsText);
 		}
-		if (flag2)
+		if (hasEnergy)
 		{
-			return string.Format("\n\t{0}", (en <= 0f) ? string.Empty : text);
+			return string.Format("\n\t{0}", (en <= 0f) ? string.Empty : energyText);
 		}
 		return string.Empty;
 	}
