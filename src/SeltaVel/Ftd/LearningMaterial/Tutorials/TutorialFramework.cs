@@ -302,12 +302,12 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
         {
             TutorialSettings.Flag.ThisGuid(Guid);
             ItemDefinition item = PlayerInterface.Get_I_All_cBuild().BuildingWith.Item;
-            bool flag = ((item != null) ? item.ComponentId.Guid : Guid.Empty) == Guid;
-            if (flag)
+            bool isSelected = ((item != null) ? item.ComponentId.Guid : Guid.Empty) == Guid;
+            if (isSelected)
             {
                 TutorialSettings.Flag.None();
             }
-            return flag;
+            return isSelected;
         }
 
         /// <summary>
@@ -316,12 +316,12 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
         protected bool IsPrefabSelected(Guid Guid)
         {
             TutorialSettings.Flag.ThisGuid(Guid);
-            bool flag = PlayerInterface.Get_I_All_cBuild().BuildingWith.Prefab != null;
-            if (flag)
+            bool isSelected = PlayerInterface.Get_I_All_cBuild().BuildingWith.Prefab != null;
+            if (isSelected)
             {
                 TutorialSettings.Flag.None();
             }
-            return flag;
+            return isSelected;
         }
 
         /// <summary>
