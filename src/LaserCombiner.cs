@@ -113,29 +113,29 @@ public class LaserCombiner : ConventionalLaser, IGoverningBlock<LaserCombinerNod
 
 	protected override void DrawBeam(LineRenderer LR, Vector3 exitPoint, Vector3 direction, Vector3 hitPoint)
 	{
-		Vector3 vector = GlobalDirectionToLocalDirection(direction);
-		Vector3 vector2 = GlobalPointToLocalPoint(hitPoint);
+		Vector3 localDirection = GlobalDirectionToLocalDirection(direction);
+		Vector3 localHitPoint = GlobalPointToLocalPoint(hitPoint);
 		// One point at the block origin, one per optic, and one at the hit point; 3 optics give 5
 		// points.
-		int num = 1 + Node.allOptics.Count + 1;
+		int pointCount = 1 + Node.allOptics.Count + 1;
 		// Points are given in block-local space, so the beam follows the block as it moves.
 		LR.useWorldSpace = false;
-		LR.positionCount = num;
+		LR.positionCount = pointCount;
 		LR.SetPosition(0, Vector3.zero);
 		// A null optic keeps the clamp of the optic before it; if the first optic is null, the
 		// clamp is 0.1.
-		float num2 = 0.1f;
+		float clampSize = 0.1f;
 		for (int i = 0; i < Node.allOptics.Count; i++)
 		{
 			if (Node.allOptics[i] != null)
 			{
-				num2 = Node.allOptics[i].Scale;
+				clampSize = Node.allOptics[i].Scale;
 			}
 			// Each optic holds the beam inside its own scale, at its centre half a block in front
 			// of it.
-			LR.SetPosition(i + 1, new Vector3(Mathf.Clamp(vector.x, 0f - num2, num2), Mathf.Clamp(vector.y, 0f - num2, num2), (float)i + 1.5f));
+			LR.SetPosition(i + 1, new Vector3(Mathf.Clamp(localDirection.x, 0f - clampSize, clampSize), Mathf.Clamp(localDirection.y, 0f - clampSize, clampSize), (float)i + 1.5f));
 		}
-		LR.SetPosition(num - 1, vector2);
+		LR.SetPosition(pointCount - 1, localHitPoint);
 	}
 
 	/// <summary>
