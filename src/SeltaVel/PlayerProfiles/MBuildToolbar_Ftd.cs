@@ -16,16 +16,16 @@ public class MBuildToolbar_Ftd : MToolbar_Abstract<Guid, InventoryItemBaseClass>
     {
         var modificationComponentContainerItem = Configured.i.Get<ModificationComponentContainerItem>();
         var modificationComponentContainerPrefab = Configured.i.Get<ModificationComponentContainerPrefab>();
-        var num = ToolbarKeys.Length;
-        for (var i = 0; i < Mathf.Min(10, num); i++)
+        var keyCount = ToolbarKeys.Length;
+        for (var i = 0; i < Mathf.Min(10, keyCount); i++)
         {
             if (ToolbarKeys[i] == Guid.Empty)
             {
                 continue;
             }
 
-            ItemDefinition itemDefinition = modificationComponentContainerItem.Find(ToolbarKeys[i], out var flag);
-            if (flag)
+            ItemDefinition itemDefinition = modificationComponentContainerItem.Find(ToolbarKeys[i], out var found);
+            if (found)
             {
                 ToolbarItems[i] = itemDefinition;
                 if (ToolbarItems[i] != null && ToolbarItems[i].InventoryTabOrVariantId.IsValidReference)
@@ -38,8 +38,8 @@ public class MBuildToolbar_Ftd : MToolbar_Abstract<Guid, InventoryItemBaseClass>
             }
             else
             {
-                PrefabDefinition prefabDefinition = modificationComponentContainerPrefab.Find(ToolbarKeys[i], out flag);
-                if (!flag)
+                PrefabDefinition prefabDefinition = modificationComponentContainerPrefab.Find(ToolbarKeys[i], out found);
+                if (!found)
                 {
                     continue;
                 }
