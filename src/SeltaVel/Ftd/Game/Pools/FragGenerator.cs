@@ -74,14 +74,14 @@ namespace SeltaVel.Ftd.Game.Pools
             }
             TrailTime = SharedWeaponConstants.GetShellTrailTime(config.Speed + _startingVelocity.magnitude) * 0.5f;
             TrailWidth = SharedWeaponConstants.GetFragTrailWidth(config.KineticDamage);
-            Vector3 vector;
-            Quaternion quaternion;
-            float num = config.KineticDamage * FragGenerator.GetAngleDamageMultiplier(coneAngle);
-            Vector3 vector2 = this._rotation * Vector3.right;
+            Vector3 fragVelocity;
+            Quaternion fragRotation;
+            float fragDamage = config.KineticDamage * FragGenerator.GetAngleDamageMultiplier(coneAngle);
+            Vector3 rightAxis = this._rotation * Vector3.right;
             Vector3 axis = this._rotation * Vector3.forward;
-            // Uniform sampling over the spherical cap: acos(1 - a*(1 - cos cone)) spreads
+            // Uniform sampling over the spherical cap: acos(1 - capSample*(1 - cos cone)) spreads
             // directions evenly by solid angle rather than bunching them at the centre.
-            float num2 = 1f - Mathf.Cos(0.017453292f * coneAngle);
+            float capFactor = 1f - Mathf.Cos(0.017453292f * coneAngle);
             FragmentPool pool = SimplePooler.GetPool<FragmentPool>();
             // The lock is held across the whole batch because this may run off the main thread
             // while other callers also take fragments from the pool.
@@ -89,12 +89,12 @@ namespace SeltaVel.Ftd.Game.Pools
             {
                 for (int i = 0; i < count; i++)
                 {
-                    float a = Aux.Rnd.NextFloat(0f, 1f);
-                    float num3 = 57.29578f * Mathf.Acos(1f - a * num2);
+                    float capSample = Aux.Rnd.NextFloat(0f, 1f);
+                    float tiltAngle = 57.29578f * Mathf.Acos(1f - capSample * capFactor);
                     float angle = Aux.Rnd.NextFloat(-180f, 180f);
-                    quaternion = Quaternion.AngleAxis(-offsetAngle, vector2) * Quaternion.AngleAxis(angle, axis) * Quaternion.AngleAxis(num3, vector2) * this._rotation;
-                    vector = config.GetVelocityVectorNormalized(quaternion * Vector3.forward, this._startingVelocity, 1f);
-                    PooledFragment pooledFragment = pool.ActivateHere(this._position, vector, num, config.ArmourPiercing, this._gunner);
+                    fragRotation = Quaternion.AngleAxis(-offsetAngle, rightAxis) * Quaternion.AngleAxis(angle, axis) * Quaternion.AngleAxis(tiltAngle, rightAxis) * this._rotation;
+                    fragVelocity = config.GetVelocityVectorNormalized(fragRotation * Vector3.forward, this._startingVelocity, 1f);
+                    PooledFragment pooledFragment = pool.ActivateHere(this._position, fragVelocity, fragDamage, config.ArmourPiercing, this._gunner);
                     pooledFragment.InteractWithMissiles = InteractWithMissiles;
                     pooledFragment.Run();
                     Pooler.GetPool<SeltaVel.Effects.Pools.Trails.TrailPool>().CreateTrailHere(pooledFragment, TrailColor, TrailWidth, TrailTime);
