@@ -17,19 +17,19 @@ namespace SeltaVel.Ftd.Avatar.Movement
                 return 0f;
             }
 
-            float num;
+            float speedRatio;
             if (v.z > 0f)
             {
-                num = this.maxForwardSpeed;
+                speedRatio = this.maxForwardSpeed;
             }
             else
             {
-                num = this.maxBackwardsSpeed;
+                speedRatio = this.maxBackwardsSpeed;
             }
             // This is a ratio; if maxSidewaysSpeed is 0 the result is not finite.
-            num /= this.maxSidewaysSpeed;
-            Vector3 vector = new Vector3(v.x, 0f, v.z / num).normalized;
-            float magnitude = new Vector3(vector.x, 0f, vector.z * num).magnitude;
+            speedRatio /= this.maxSidewaysSpeed;
+            Vector3 direction = new Vector3(v.x, 0f, v.z / speedRatio).normalized;
+            float magnitude = new Vector3(direction.x, 0f, direction.z * speedRatio).magnitude;
             return magnitude * this.maxSidewaysSpeed;
         }
 
