@@ -145,9 +145,9 @@ namespace SeltaVel.Blocks.SteamEngines
 			}
 			// Accepts only what fits and returns the accepted amount; a node with no capacity
 			// accepts nothing and stops.
-			float num = Mathf.Min(MaxKinetic - CurrentKinetic, energy);
-			CurrentKinetic = Mathf.Min(CurrentKinetic + num, MaxKinetic);
-			return num;
+			float accepted = Mathf.Min(MaxKinetic - CurrentKinetic, energy);
+			CurrentKinetic = Mathf.Min(CurrentKinetic + accepted, MaxKinetic);
+			return accepted;
 		}
 
 		public float TakeKineticEnergy(float kinetic)
@@ -238,10 +238,10 @@ namespace SeltaVel.Blocks.SteamEngines
 
 		public float FrictionLossPerPart(bool maxInsteadOfCurrent = false)
 		{
-			float num = maxInsteadOfCurrent ? MaxRotationHz : CurrentRotationHz;
+			float rotationHz = maxInsteadOfCurrent ? MaxRotationHz : CurrentRotationHz;
 			// Per-part friction scales linearly with speed: at half the max shaft speed it is half
 			// of CrankFrictionPerPart.
-			return Size.CrankFrictionPerPart * (num / Size.MaxShaftRotationHz);
+			return Size.CrankFrictionPerPart * (rotationHz / Size.MaxShaftRotationHz);
 		}
 
 		public float FrictionLoss(bool maxInsteadOfCurrent = false)
