@@ -36,25 +36,25 @@ namespace SeltaVel.Ai.Modules.Manoeuvres
 			// Assumes the wrapped platform is a MainConstruct; any other type gives null here and
 			// fails at the first member use.
 			MainConstruct mainConstruct = this.C.GetWrappedPlatform() as MainConstruct;
-			Vector3 vector = point.GamePos - point.OurPos;
-			float num = vector.magnitude;
+			Vector3 move = point.GamePos - point.OurPos;
+			float distance = move.magnitude;
 			// Moves only when the goal is more than 3 away, and each call moves at most 3 along
 			// the direction, e.g. 10 away gives a step of 3.
-			if (num > 3f)
+			if (distance > 3f)
 			{
-				vector = vector / num * 3f;
-				mainConstruct.MoveFortress(vector);
+				move = move / distance * 3f;
+				mainConstruct.MoveFortress(move);
 			}
 			
 			// Signed horizontal angle from the current forward to the heading the steer point
 			// wants the fortress to end on.
-			float num2 = Angles.Azimuth(mainConstruct.SafeForward, point.RotationToEndOn * Vector3.forward);
+			float headingError = Angles.Azimuth(mainConstruct.SafeForward, point.RotationToEndOn * Vector3.forward);
 			// A 2 degree dead band keeps it from turning back and forth about the target heading.
-			if (Math.Abs(num2) > 2f)
+			if (Math.Abs(headingError) > 2f)
 			{
 				// Spins at full rate in the angle's direction; there is no slowing as the angle
 				// shrinks.
-				if (num2 > 0f)
+				if (headingError > 0f)
 				{
 					mainConstruct.SpinFortress(1f);
 					return;
