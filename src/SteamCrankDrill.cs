@@ -101,17 +101,17 @@ public class SteamCrankDrill : SteamCrankShaft
 		// Bar fill is current over the node's max rotation, while the energy figures divide by the
 		// size's max shaft rotation.
 		float pct = Mathf.Clamp01(this.Node.CurrentRotationHz / this.Node.MaxRotationHz);
-		float num = Rounding.R0(this.Size.DrillEnergyPerSec * this.Node.CurrentRotationHz / (float)this.Node.Size.MaxShaftRotationHz);
-		float num2 = Rounding.R0(this.Size.DrillEnergyPerSec * this.Node.MaxRotationHz / (float)this.Node.Size.MaxShaftRotationHz);
+		float energyPerSec = Rounding.R0(this.Size.DrillEnergyPerSec * this.Node.CurrentRotationHz / (float)this.Node.Size.MaxShaftRotationHz);
+		float maxEnergyPerSec = Rounding.R0(this.Size.DrillEnergyPerSec * this.Node.MaxRotationHz / (float)this.Node.Size.MaxShaftRotationHz);
 		tip.Add(Position.NextSegment, new ProTipSegment_BarWithTextOnIt(SteamConstants.TooltipBarWidth, SteamCrankDrill._locFile.Format("Tip_DrillKineticUsedPerSec", "Contact kinetic energy used/s {0}/{1}", new object[]
 		{
-			num,
-			num2
+			energyPerSec,
+			maxEnergyPerSec
 		}), pct, true));
 		SteamSharedUiHelper.AppendShaftKineticEnergyBar(tip, this.Node, null);
 		SteamSharedUiHelper.AppendFrictionBar(tip, this.Node);
 		// Per-second figure using the rounded energy rate from above.
-		tip.Add(Position.NextSegment, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, SteamCrankDrill._locFile.Format("Tip_DrillDamageContact", "Contact damage/s:", Array.Empty<object>()), Rounding.R0(num * SteamConstants.DrillDamagePerEnergy), true, 0.2f));
+		tip.Add(Position.NextSegment, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, SteamCrankDrill._locFile.Format("Tip_DrillDamageContact", "Contact damage/s:", Array.Empty<object>()), Rounding.R0(energyPerSec * SteamConstants.DrillDamagePerEnergy), true, 0.2f));
 		tip.Add(Position.NextSegment, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, SteamCrankDrill._locFile.Format("Tip_DrillArmourPiercing", "Armour piercing:", Array.Empty<object>()), SteamConstants.DrillAp, true, 0.2f));
 		tip.Add(Position.NextSegment, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, SteamCrankDrill._locFile.Format("Tip_DrillDamagePerKinetic", "Damage/kinetic energy used:", Array.Empty<object>()), SteamConstants.DrillDamagePerEnergy, true, 0.2f));
 		if (this.Node.GovernorType != SteamPartType.Gearbox)
