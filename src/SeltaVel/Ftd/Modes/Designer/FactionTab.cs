@@ -113,10 +113,10 @@ namespace SeltaVel.Ftd.Modes.Designer
             // The count returned by ContainsUnit doubles as the queued quantity: at zero or below
             // only the design name shows, above zero it is suffixed, for example "Name (x3)" for
             // three queued copies.
-            int num = this._focus.Spawner.ContainsUnit(I);
-            if (num <= 0)
+            int queuedCount = this._focus.Spawner.ContainsUnit(I);
+            if (queuedCount <= 0)
               return this._focus.Spawner.NameDesign(I) ?? "";
-            return string.Format("{0} <b>(x{1})</b>", (object) this._focus.Spawner.NameDesign(I), (object) num);
+            return string.Format("{0} <b>(x{1})</b>", (object) this._focus.Spawner.NameDesign(I), (object) queuedCount);
           })), M.mEvalOnce<WorldSpecificationFactionDesign>((Func<WorldSpecificationFactionDesign, IToolTip>) (I => this._focus.GetTooltip(I))), (Action<WorldSpecificationFactionDesign, bool>) ((I, b) => this._focus.Spawner.AddSpawn(I)), (Func<WorldSpecificationFactionDesign, bool, string>) null, (Func<WorldSpecificationFactionDesign, bool>) (I => this._focus.Spawner.ContainsUnit(I) > 0))).fnEffectRightClick = (Action<WorldSpecificationFactionDesign, bool>) ((I, b) => this._focus.Spawner.RemoveSpawn(I));
       }
       else
