@@ -185,10 +185,10 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
                     }
 					else 
                     {
-						var obj = I as ObjectDefinition;
-						if (obj != null) 
+						var objectDefinition = I as ObjectDefinition;
+						if (objectDefinition != null) 
 						{ 
-							return obj.DisplayName.ToString(); 
+							return objectDefinition.DisplayName.ToString(); 
                         }
 						else 
 						{ 
@@ -253,13 +253,13 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 		/// </summary>
 		private List<ModComponentAbstract> GetMeshes(Decoration mim)
 		{
-			List<ItemDefinition> component = Configured.i.Get<ModificationComponentContainerItem>().Components;
-			List<ObjectDefinition> component2 = Configured.i.Objects.Components;
+			List<ItemDefinition> items = Configured.i.Get<ModificationComponentContainerItem>().Components;
+			List<ObjectDefinition> objects = Configured.i.Objects.Components;
 			
-			return component.Where(delegate (ItemDefinition t)
+			return items.Where(delegate (ItemDefinition t)
 			{
 				return t.MeshReference.IsValidReference;
-			}).Cast<ModComponentAbstract>().Concat(component2.Where(delegate (ObjectDefinition t)
+			}).Cast<ModComponentAbstract>().Concat(objects.Where(delegate (ObjectDefinition t)
 			{
 				return t.MeshReference.IsValidReference;
 			})).ToList<ModComponentAbstract>();
