@@ -27,22 +27,22 @@ namespace SeltaVel.BlueprintDesign
 			// The particle array is rebuilt only when the block count changes; otherwise the
 			// existing particles are rewritten in place.
 			this.m_NbBlocks = BP.CalculateTotalBlockCount();
-			int num = this.m_NbBlocks;
+			int particleCount = this.m_NbBlocks;
 			if (this.m_DesignParticlesArray == null || this.m_DesignParticlesArray.Length != this.m_NbBlocks)
 			{
 				this.m_AllDesignPS.Emit(this.m_NbBlocks);
 				this.m_DesignParticlesArray = new ParticleSystem.Particle[this.m_NbBlocks];
-				num = this.m_AllDesignPS.GetParticles(this.m_DesignParticlesArray);
+				particleCount = this.m_AllDesignPS.GetParticles(this.m_DesignParticlesArray);
 			}
-			Vector3 vector = BP.MaxCords - BP.MinCords;
+			Vector3 size = BP.MaxCords - BP.MinCords;
 			// Subtracting (0,-5,0) raises the centre by 5 on Y.
 			Center = (BP.MaxCords + BP.MinCords) / 2f - new Vector3(0f, -5f, 0f);
 			// Largest extent is scaled to 3.5 units, e.g. a 70-long design gives 0.05. A zero-size
 			// design is treated as one block long.
-			this.m_DistanceCoef = 1f / Mathf.Max(Vectors.Max(vector), 1f) * 3.5f;
-			int num2 = 0;
-			this.ViewRecursive(BP, this.m_DesignParticlesArray, ref num2, this.m_DistanceCoef, -Center, Quaternion.identity);
-			this.m_AllDesignPS.SetParticles(this.m_DesignParticlesArray, num);
+			this.m_DistanceCoef = 1f / Mathf.Max(Vectors.Max(size), 1f) * 3.5f;
+			int particleIndex = 0;
+			this.ViewRecursive(BP, this.m_DesignParticlesArray, ref particleIndex, this.m_DistanceCoef, -Center, Quaternion.identity);
+			this.m_AllDesignPS.SetParticles(this.m_DesignParticlesArray, particleCount);
 			return this.m_DistanceCoef;
 		}
 
