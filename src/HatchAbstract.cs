@@ -33,14 +33,14 @@ public abstract class HatchAbstract : LaunchpadExtension
 		{
 			// Each step moves by delta time over the opening time, e.g. 0.02 s over 0.5 s moves
 			// 4%. The direction comes from the target, clamped to 0..1.
-			float num = step.DeltaTime / OpeningTime * (float)((_targetPosition == 1f) ? 1 : (-1));
-			float num2 = UnityEngine.Mathf.Clamp01(_currentPosition + num);
+			float change = step.DeltaTime / OpeningTime * (float)((_targetPosition == 1f) ? 1 : (-1));
+			float newPosition = UnityEngine.Mathf.Clamp01(_currentPosition + change);
 			// Object updates happen only when the fraction actually changes, so a hatch at rest
 			// costs nothing.
-			if (num2 != _currentPosition)
+			if (newPosition != _currentPosition)
 			{
-				UpdateHatchObjectPosition(num2);
-				_currentPosition = num2;
+				UpdateHatchObjectPosition(newPosition);
+				_currentPosition = newPosition;
 			}
 		}
 	}
