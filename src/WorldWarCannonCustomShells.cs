@@ -590,7 +590,7 @@ public class WorldWarCannonCustomShells : WorldWarCannonBase
     private float GetAccuracy(ShellModel shell)
     {
         float lengthOfShell = shell.Propellant.LengthOfShell;
-        float num = shell.Accuracy.GetInaccuracyModifier();
+        float inaccuracyModifier = shell.Accuracy.GetInaccuracyModifier();
 
         int n = 0;
         foreach (ShellModule i in shell.PartsAndMesh.ShellCasingParts)
@@ -604,7 +604,7 @@ public class WorldWarCannonCustomShells : WorldWarCannonBase
         float accu;
         accu = 2 / ShellConstants.BarrelLengthAccuracyFactor(lengthOfShell, this.m_BarrelLength);
 
-        accu *= num;
+        accu *= inaccuracyModifier;
         accu = UnityEngine.Mathf.Clamp(accu, 0f, 80f);
 
         return accu;
