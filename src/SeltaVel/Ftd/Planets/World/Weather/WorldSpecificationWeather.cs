@@ -241,7 +241,7 @@ namespace SeltaVel.Ftd.Planets.World.Weather
 		{
 			WeatherSettings settings = this.FallBack;
 			float val = 0.0f;
-			float num1 = float.PositiveInfinity;
+			float bestDistance = float.PositiveInfinity;
 			IEnumerator<WeatherSettings> enumerator = this.Weathers.GetEnumerator();
 			try
 			{
@@ -254,10 +254,10 @@ namespace SeltaVel.Ftd.Planets.World.Weather
 					val = badness - current.BadnessMetric;
 					if ((double)val < 0.0)
 						val *= 10f;
-					float num2 = Mathf.Abs(val);
-					if ((double)num2 < (double)num1)
+					float distance = Mathf.Abs(val);
+					if ((double)distance < (double)bestDistance)
 					{
-						num1 = num2;
+						bestDistance = distance;
 						// Ties keep the earlier setting because the comparison is strict. With no
 						// weathers the result is FallBack.
 						settings = current;
