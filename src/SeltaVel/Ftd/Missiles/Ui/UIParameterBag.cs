@@ -89,15 +89,15 @@ namespace SeltaVel.Ftd.Missiles.Ui {
 
 		public void LoadValues(ExtraInfoArrayReadPackage v) {
 			v.FindDelimiterAndSpoolToIt(DelimiterType.Bracket, true);
-			int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Bracket, true);
+			int storedCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Bracket, true);
 			// A count mismatch is only logged; loading still goes on with what is there.
-			if(num != Count){
-				AdvLogger.LogWarning(string.Format("Invalid parameter count: expected |{0}, found {1}", Count, num));
+			if(storedCount != Count){
+				AdvLogger.LogWarning(string.Format("Invalid parameter count: expected |{0}, found {1}", Count, storedCount));
 			}
 
 			// Every stored float is read to keep the reader in step, but only the first Count are
 			// applied; extras are skipped and missing ones keep their values.
-			for(int i = 0; i < num; i++){
+			for(int i = 0; i < storedCount; i++){
 				var f = v.GetNextFloat();
 				if(i < Count){
 					this[i].Value = f;
