@@ -206,11 +206,11 @@ namespace SeltaVel.Ftd.LearningMaterial.Guides
 							ItemDefinition itemDefinition = item;
 							TipDisplayer.Instance.ForceTip(itemDefinition.GetToolTip(), itemDefinition.ComponentId.Name);
 						}
-						bool flag = ProfileManager.Instance.GetModule<FtdKeyMap>().IsKey(KeyInputsFtd.MenuSelectOption, KeyInputEventType.Down, ModifierAllows.Free);
+						bool selectKeyDown = ProfileManager.Instance.GetModule<FtdKeyMap>().IsKey(KeyInputsFtd.MenuSelectOption, KeyInputEventType.Down, ModifierAllows.Free);
 						// The left mouse button and the select-option key each trigger the
 						// secondary action only on the frame they go
 						// down.
-						if (Input.GetMouseButtonDown(0) || flag)
+						if (Input.GetMouseButtonDown(0) || selectKeyDown)
 						{
 							block.Secondary(null);
 						}
@@ -232,8 +232,8 @@ namespace SeltaVel.Ftd.LearningMaterial.Guides
 				List<KeyInputsForVehicles> intensions = PlayerControls.HarvestIntensionsFromKeyboard();
 				// Player control is only claimed when the controller reports that it used at least
 				// one of the inputs.
-				bool flag = block.InterpretTheseInputs(new KeySet(intensions));
-				if (flag)
+				bool usedInput = block.InterpretTheseInputs(new KeySet(intensions));
+				if (usedInput)
 				{
 					block.MainConstruct.ControlsRestricted.PlayerControllingNow();
 				}
