@@ -26,7 +26,7 @@ namespace SeltaVel.Ftd.DamageModels
         /// </summary>
         public static float DifficultyDamageModifier(ObjectId team)
         {
-            float num = 1f;
+            float teamModifier = 1f;
 
             if (InstanceSpecification.i.Header.IsAnyCampaignAndImInCharge)
             {
@@ -39,16 +39,16 @@ namespace SeltaVel.Ftd.DamageModels
                     // doubled.
                     if (team == GAME_STATE.MyTeam)
                     {
-                        num = 1f / difficultyDamageModifier;
+                        teamModifier = 1f / difficultyDamageModifier;
                     }
                     else
                     {
-                        num = 1f * difficultyDamageModifier;
+                        teamModifier = 1f * difficultyDamageModifier;
                     }
                 }
             }
 
-            return (float) (num *
+            return (float) (teamModifier *
                 ConfigurableConstantsNow.Instance.FinalConstants
                     .GetValue<DamageFactorAttribute>());
         }
