@@ -60,42 +60,42 @@ namespace SeltaVel.Blocks.Propulsion.Ui
     {
       CreateHeader(_locFile.Get("Header_OverTimeStatistics", "Cost and volume, including an engine and materials burned over X minutes"));
       // Time points in minutes; each one adds a column after the empty label column, giving
-      // list.Count + 1 columns.
-      var list = new List<int>() { 3, 5, 10, 30, 60 };
-      var screenSegmentTable = CreateTableSegment(list.Count + 1, 5);
+      // minuteColumns.Count + 1 columns.
+      var minuteColumns = new List<int>() { 3, 5, 10, 30, 60 };
+      var screenSegmentTable = CreateTableSegment(minuteColumns.Count + 1, 5);
       screenSegmentTable.SqueezeTable = true;
       screenSegmentTable.AddInterpretter(new Empty());
-      foreach (int val in list)
+      foreach (int val in minuteColumns)
         screenSegmentTable.AddInterpretter(StringDisplay.Quick(string.Format("{0}", val)));
-      var info1 = _locFile.Get("Header_OverTimeStatistics_ThrustPerMaterial_Tip", "Thrust, divided by the summed cost of the propulsion component, engine parts and materials burned over X minutes");
-      screenSegmentTable.AddInterpretter(StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_ThrustPerMaterial", "Thrust/material"), info1));
-      foreach (int minutes in list)
+      var thrustPerMaterialTip = _locFile.Get("Header_OverTimeStatistics_ThrustPerMaterial_Tip", "Thrust, divided by the summed cost of the propulsion component, engine parts and materials burned over X minutes");
+      screenSegmentTable.AddInterpretter(StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_ThrustPerMaterial", "Thrust/material"), thrustPerMaterialTip));
+      foreach (int minutes in minuteColumns)
       {
         // Example: MaxPower 600 gives EngineCost 120 and Mat1Min 60, so at 10 minutes the total is
         // Cost + 120 + 600.
-        float num = stats.Cost + stats.EngineCost + (minutes * stats.Mat1Min);
-        screenSegmentTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R2(stats.MaxThrust / num)), info1));
+        float totalCost = stats.Cost + stats.EngineCost + (minutes * stats.Mat1Min);
+        screenSegmentTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R2(stats.MaxThrust / totalCost)), thrustPerMaterialTip));
       }
-      var info2 = _locFile.Get("Header_OverTimeStatistics_ThrustPerVolume_Tip", "Thrust, divided by the summed volume of the propulsion component, engine parts and materials burned over X minutes");
-      screenSegmentTable.AddInterpretter(StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_ThrustPerVolume", "Thrust/volume"), info2));
-      foreach (int minutes in list)
+      var thrustPerVolumeTip = _locFile.Get("Header_OverTimeStatistics_ThrustPerVolume_Tip", "Thrust, divided by the summed volume of the propulsion component, engine parts and materials burned over X minutes");
+      screenSegmentTable.AddInterpretter(StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_ThrustPerVolume", "Thrust/volume"), thrustPerVolumeTip));
+      foreach (int minutes in minuteColumns)
       {
-        float d = stats.Volume + stats.EngineVolume + (minutes * stats.Vol1Min);
-        screenSegmentTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(stats.MaxThrust / d)), info2));
+        float totalVolume = stats.Volume + stats.EngineVolume + (minutes * stats.Vol1Min);
+        screenSegmentTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(stats.MaxThrust / totalVolume)), thrustPerVolumeTip));
       }
-      var info3 = _locFile.Get("Header_OverTimeStatistics_Materials_Tip", "Total cost of the propulsion component, engine parts and materials burned over X minutes");
-      screenSegmentTable.AddInterpretter(StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_Materials", "Material cost"), info3));
-      foreach (int minutes in list)
+      var materialCostTip = _locFile.Get("Header_OverTimeStatistics_Materials_Tip", "Total cost of the propulsion component, engine parts and materials burned over X minutes");
+      screenSegmentTable.AddInterpretter(StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_Materials", "Material cost"), materialCostTip));
+      foreach (int minutes in minuteColumns)
       {
-        float d = stats.Cost + stats.EngineCost + (minutes * stats.Mat1Min);
-        screenSegmentTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(d)), info3));
+        float totalCost = stats.Cost + stats.EngineCost + (minutes * stats.Mat1Min);
+        screenSegmentTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(totalCost)), materialCostTip));
       }
-      var info4 = _locFile.Get("Header_OverTimeStatistics_Volume_Tip", "Total volume occupied by the propulsion component, engine parts and materials burned over X minutes");
-      screenSegmentTable.AddInterpretter(StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_Volume", "Volume"), info4));
-      foreach (int minutes in list)
+      var volumeTip = _locFile.Get("Header_OverTimeStatistics_Volume_Tip", "Total volume occupied by the propulsion component, engine parts and materials burned over X minutes");
+      screenSegmentTable.AddInterpretter(StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_Volume", "Volume"), volumeTip));
+      foreach (int minutes in minuteColumns)
       {
-        float d = stats.Volume + stats.EngineVolume + (minutes * stats.Vol1Min);
-        screenSegmentTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(d)), info4));
+        float totalVolume = stats.Volume + stats.EngineVolume + (minutes * stats.Vol1Min);
+        screenSegmentTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(totalVolume)), volumeTip));
       }
     }
 
@@ -140,7 +140,7 @@ namespace SeltaVel.Blocks.Propulsion.Ui
         Weight = propulsion.item.Weight;
         // Scaled by 100 for display; the stored item weight is not changed.
         Weight *= 100f;
-        float num1 = ConfigurableConstantsNow.Instance.FinalConstants.GetAttribute<RawResourceStoragePerVolumeAttribute>().Value;
+        float storagePerVolume = ConfigurableConstantsNow.Instance.FinalConstants.GetAttribute<RawResourceStoragePerVolumeAttribute>().Value;
         // Abs makes a negative power scale still count as forward thrust.
         MaxThrust = propulsion.MaxThrust * Mathf.Abs((float)propulsion.Propulsion.PowerScale);
         MaxPower = propulsion.Power.PowerUsePerFixedStep;
@@ -151,7 +151,7 @@ namespace SeltaVel.Blocks.Propulsion.Ui
         // Example: 1 material per second gives 60 per minute; Vol1Min divides that by the
         // raw-resource storage per volume to get the volume of that material.
         Mat1Min = MaxMatPerSec * 60f;
-        Vol1Min = (MaxMatPerSec * 60f) / num1;
+        Vol1Min = (MaxMatPerSec * 60f) / storagePerVolume;
       }
     }
   }
