@@ -21,13 +21,13 @@ public class LaserBeamInfrequent : LaserBeams
 
     public override void RenderLaser()
     {
-        float num = maxLength;
+        float beamLength = maxLength;
 
         // A Unity physics hit takes priority; constructs are grid cast only when the raycast
         // misses.
         if (Physics.Raycast(myTransform.position, myTransform.forward, out var raycastHit, maxLength, (int) LayerMasks.noShield))
         {
-            num = raycastHit.distance;
+            beamLength = raycastHit.distance;
         }
         else
         {
@@ -35,13 +35,13 @@ public class LaserBeamInfrequent : LaserBeams
             GridCastReturn hit = _ourCaster.AllConstructs(StaticConstructablesManager.constructables);
 
             if (hit.HitSomething)
-                num = hit.FirstHit.TotalLengthOfRay;
+                beamLength = hit.FirstHit.TotalLengthOfRay;
 
             hit.FinishedWithForNow();
         }
 
         // The beam is drawn along local Z, so its end point is set to the measured length.
-        LineRenderer.SetPosition(1, new Vector3(0f, 0f, num));
+        LineRenderer.SetPosition(1, new Vector3(0f, 0f, beamLength));
     }
 }
 
