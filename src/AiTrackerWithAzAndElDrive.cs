@@ -32,14 +32,14 @@ public abstract class AiTrackerWithAzAndElDrive : AiTrackerComponent
 		// Assumes at least one subobject is configured. If the lookup fails, _elDrive stays null
 		// and UpdateRotations will then throw.
 		SubObjectReference subObjectReference = item.SubObjects.SubObjects[0];
-		ObjectDefinition objectDefinition = Configured.i.Objects.Find(subObjectReference.ObjectReference.Reference, out bool flag);
-		if (flag)
+		ObjectDefinition objectDefinition = Configured.i.Objects.Find(subObjectReference.ObjectReference.Reference, out bool found);
+		if (found)
 		{
-			GameObject gameObject = objectDefinition.CreateObject(subObjectReference.PaintWithBlock ? m_AllMeshesToPaint : null);
-			gameObject.transform.parent = reference.ObjectItself.transform;
-			gameObject.transform.localPosition = subObjectReference.LocalPosition;
-			gameObject.transform.localRotation = subObjectReference.LocalRotation;
-			_elDrive = gameObject.transform;
+			GameObject elDriveObject = objectDefinition.CreateObject(subObjectReference.PaintWithBlock ? m_AllMeshesToPaint : null);
+			elDriveObject.transform.parent = reference.ObjectItself.transform;
+			elDriveObject.transform.localPosition = subObjectReference.LocalPosition;
+			elDriveObject.transform.localRotation = subObjectReference.LocalRotation;
+			_elDrive = elDriveObject.transform;
 		}
 	}
 
@@ -50,12 +50,12 @@ public abstract class AiTrackerWithAzAndElDrive : AiTrackerComponent
 			if (TO.IsAimPointValid())
 			{
 				Vector3 aimPointPosition = TO.GetAimPointPosition();
-				Vector3 vector = aimPointPosition - GameWorldPosition;
-				Vector3 vector2 = GlobalDirectionToLocalDirection(vector);
+				Vector3 toAimPoint = aimPointPosition - GameWorldPosition;
+				Vector3 localToAimPoint = GlobalDirectionToLocalDirection(toAimPoint);
 				// The aim is split into a yaw for the azimuth drive and a pitch for the elevation
 				// part, so each turns on a single axis.
-				Quaternion a = Quaternion.LookRotation(vector2, Vector3.up);
-				Vector3 eulerAngles = a.eulerAngles;
+				Quaternion aimRotation = Quaternion.LookRotation(localToAimPoint, Vector3.up);
+				Vector3 eulerAngles = aimRotation.eulerAngles;
 				azDrive.SetLocalRotation(Quaternion.Euler(0f, eulerAngles.y, 0f));
 				_elDrive.localRotation = Quaternion.Euler(eulerAngles.x, 0f, 0f);
 			}
