@@ -29,20 +29,20 @@ public class ScreenshotSelector
 		// Only the top directory is scanned. The extension check is case-sensitive, so a name like
 		// ".JPG" is skipped.
 		string[] files = Directory.GetFiles(path);
-		foreach (string text in files)
+		foreach (string filePath in files)
 		{
-			bool flag = false;
-			switch (Path.GetExtension(text))
+			bool isImage = false;
+			switch (Path.GetExtension(filePath))
 			{
 			case ".jpg":
 			case ".jpeg":
 			case ".png":
-				flag = true;
+				isImage = true;
 				break;
 			}
-			if (flag)
+			if (isImage)
 			{
-				Screenshots.Add(new Screenshot(text));
+				Screenshots.Add(new Screenshot(filePath));
 			}
 		}
 		if (Screenshots.Count > 1)
