@@ -32,11 +32,11 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
 			}
 			// Both values are compared against small thresholds rather than zero, so float
 			// leftovers of territory don't block the loss.
-			float num = faction.Control.TerritorialAssets.TerritorySize();
+			float territorySize = faction.Control.TerritorialAssets.TerritorySize();
 			float peakTerritorySize = faction.PeakTerritorySize;
 			// Peak above 0.1 keeps a faction that starts with no land from losing at once. With
 			// current 0.005 and peak 3, the condition is met.
-			if (num < 0.01f && peakTerritorySize > 0.1f)
+			if (territorySize < 0.01f && peakTerritorySize > 0.1f)
 			{
 				return new AssessmentReturn(met: true)
 				{
@@ -54,7 +54,7 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
 			}
 			return new AssessmentReturn(met: false)
 			{
-				DescriptionOfState = _locFile.Format("String_CurrentTerritory", "Current territory: {0}, Peak territory: {1}", num, peakTerritorySize)
+				DescriptionOfState = _locFile.Format("String_CurrentTerritory", "Current territory: {0}, Peak territory: {1}", territorySize, peakTerritorySize)
 			};
 		}
 
