@@ -27,16 +27,16 @@ namespace SeltaVel.Ftd.Modes.Common.LoadSaveUis
 				// The local avatar can only be seated in a vehicle that belongs to its own team.
 				intoChair = false;
 			}
-			Transform transform = Camera.main.transform;
-			Vector3 vector = transform.forward;
+			Transform cameraTransform = Camera.main.transform;
+			Vector3 heading = cameraTransform.forward;
 			// Example: a camera at (0,10,0) looking along +z puts the spawn point at (0,10,30).
-			Vector3 vector2 = transform.position + vector * 30f;
-			Vector3d pos = PlanetList.MainFrame.FramePositionToUniversalPosition(vector2);
+			Vector3 spawnPosition = cameraTransform.position + heading * 30f;
+			Vector3d pos = PlanetList.MainFrame.FramePositionToUniversalPosition(spawnPosition);
 			// Only the heading is kept, so the vehicle spawns level even when the camera looks up
 			// or down.
-			vector.y = 0f;
-			vector.Normalize();
-			Quaternion r = Quaternion.LookRotation(vector, Vector3.up);
+			heading.y = 0f;
+			heading.Normalize();
+			Quaternion r = Quaternion.LookRotation(heading, Vector3.up);
 			// -1 marks a design with no alternative source, so it is read from disk; any other id
 			// is spawned from an existing transfer.
 			if (file.GetAlternativeSourceId() == -1)
