@@ -64,11 +64,11 @@ namespace SeltaVel.Ftd.Game.Pools
 			_lastPlay = Time.time;
 			numberClockedOut++;
 			numberThisHalfSecond++;
-			int num = Aux.Rnd.Next(0, NumberOfSoundEffects);
+			int clipIndex = Aux.Rnd.Next(0, NumberOfSoundEffects);
 			// Guards the index. With an empty clips array this still gives -1, and the array
 			// access fails.
-			num = Mathf.Clamp(num, 0, NumberOfSoundEffects - 1);
-			return clips[num];
+			clipIndex = Mathf.Clamp(clipIndex, 0, NumberOfSoundEffects - 1);
+			return clips[clipIndex];
 		}
 
 		/// <summary>
