@@ -35,9 +35,9 @@ public class SpectatorPoints : PointCollection<SpectationPoint>
         {
             if (!constructable.Destroyed)
             {
-                string text = constructable.Team.FactionSpec().AbreviatedName;
+                string factionTag = constructable.Team.FactionSpec().AbreviatedName;
                 string name = constructable.GetName();
-                Add(new SpectationPoint(name + " [" + text + "]", new UniversePositionReturnForce(constructable.GetForce())));
+                Add(new SpectationPoint(name + " [" + factionTag + "]", new UniversePositionReturnForce(constructable.GetForce())));
             }
         }
     }
@@ -48,22 +48,22 @@ public class SpectatorPoints : PointCollection<SpectationPoint>
     /// </summary>
     private void MultiplayerLogic()
     {
-        bool flag = false;
+        bool localTeamProtected = false;
         foreach (MainConstruct constructable in StaticConstructablesManager.constructables)
         {
             if (constructable.GetTeam() == GAME_STATE.MyTeam && constructable.GetTeamProtected())
             {
-                flag = true;
+                localTeamProtected = true;
             }
         }
         // Unlike the offline path, destroyed constructables are not filtered out here.
-        foreach (MainConstruct constructable2 in StaticConstructablesManager.constructables)
+        foreach (MainConstruct constructable in StaticConstructablesManager.constructables)
         {
-            if (!flag || constructable2.GetTeam() == GAME_STATE.MyTeam)
+            if (!localTeamProtected || constructable.GetTeam() == GAME_STATE.MyTeam)
             {
-                string text = constructable2.Team.FactionSpec().AbreviatedName;
-                string name = constructable2.GetName();
-                Add(new SpectationPoint(name + " [" + text + "]", new UniversePositionReturnForce(constructable2.GetForce())));
+                string factionTag = constructable.Team.FactionSpec().AbreviatedName;
+                string name = constructable.GetName();
+                Add(new SpectationPoint(name + " [" + factionTag + "]", new UniversePositionReturnForce(constructable.GetForce())));
             }
         }
     }
