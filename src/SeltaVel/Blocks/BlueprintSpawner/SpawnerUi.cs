@@ -54,16 +54,16 @@ namespace SeltaVel.Blocks.BlueprintSpawner
                 // dereferencing CurrentData.
                 if (I.TreeSelector.HasSelection)
                 {
-                    var str = _locFile.Format("Button_ManuallyLoad", "Manually load {0}", I.TreeSelector.CurrentData.Name);
-                    var str2 = "";
+                    var label = _locFile.Format("Button_ManuallyLoad", "Manually load {0}", I.TreeSelector.CurrentData.Name);
+                    var costSuffix = "";
                     // Costs may not be computed yet, so the cost suffix is left off rather than
                     // failing.
                     if (I.ResourceCosts != null)
                     {
-                        str2 = _locFile.Format("Button_ManuallyLoad_Desc", " (cost {0})", GUI_Resources.CostsAndAffordString(I.ResourceCosts.Material));
+                        costSuffix = _locFile.Format("Button_ManuallyLoad_Desc", " (cost {0})", GUI_Resources.CostsAndAffordString(I.ResourceCosts.Material));
                     }
 
-                    return str + str2;
+                    return label + costSuffix;
                 }
 
                 return "";
