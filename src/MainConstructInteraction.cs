@@ -20,14 +20,14 @@ public class MainConstructInteraction : MainConstructModule, IMainInteractions
 
   public bool DeployAllBalloons()
   {
-    bool flag = false;
+    bool anyDeployer = false;
     // Returns true only when at least one balloon deployer exists.
     for (int index = 0; index < this._construct.iBlockTypeStorage.BalloonStore.Count; ++index)
     {
       this._construct.iBlockTypeStorage.BalloonStore.Blocks[index].SetDemandForBalloon(1f);
-      flag = true;
+      anyDeployer = true;
     }
-    return flag;
+    return anyDeployer;
   }
 
   public void SeverAllBalloons() => this._construct.iBlockTypeStorage.BalloonStore.Blocks.ForEach((System.Action<BalloonDeployer>) (t => t.SetDemandForBalloon(0.0f)));
