@@ -94,8 +94,8 @@ public class AdvCannonAmmoClip : AdvCannonComponent
         // Saved shell ids follow the list separator; everything up to the next separator or the
         // end of the array is one id each.
         v.FindDelimiterAndSpoolToIt(DelimiterType.ListSeporator);
-        var num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.ListSeporator);
-        for (var i = 0; i < num; i++)
+        var shellCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.ListSeporator);
+        for (var i = 0; i < shellCount; i++)
             Data.ShellsToLoad.Add(v.GetNextInt());
     }
 
