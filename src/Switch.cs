@@ -22,10 +22,10 @@ public class Switch : Block
         // The first balloon's state decides for all of them. At a value of 0.05 or more every
         // balloon is set to 0, and below that every balloon is set to 1, so mixed states end up
         // all the same.
-        float num = ((Var<float>)this.MainConstruct.iBlockTypeStorage.BalloonStore.Blocks[0].Responder.GovernedValue).Us >= 0.05f ? 0.0f : 1f;
+        float demand = ((Var<float>)this.MainConstruct.iBlockTypeStorage.BalloonStore.Blocks[0].Responder.GovernedValue).Us >= 0.05f ? 0.0f : 1f;
         int index2 = 0;
         for (int index3 = this.MainConstruct.iBlockTypeStorage.BalloonStore.Blocks.Count; index2 < index3; ++index2)
-            this.MainConstruct.iBlockTypeStorage.BalloonStore.Blocks[index2].SetDemandForBalloon(num);
+            this.MainConstruct.iBlockTypeStorage.BalloonStore.Blocks[index2].SetDemandForBalloon(demand);
     }
 
     protected override void AppendToolTip(ProTip tip)
