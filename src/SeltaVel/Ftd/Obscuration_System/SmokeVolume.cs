@@ -113,9 +113,9 @@ namespace SeltaVel.Ftd.Obscuration_System
             main.startSize = size / 3f;
             // Emission is halved per doubling of live clouds. With 1 or 2 clouds the rate is 40;
             // with 8 clouds it is 10.
-            float num = 1f / (Mathf.Max(2f, (float) _smokesInPlay) / 2f);
+            float rateScale = 1f / (Mathf.Max(2f, (float) _smokesInPlay) / 2f);
             ParticleSystem.EmissionModule emission = PS.emission;
-            emission.rateOverTimeMultiplier = 40f * num;
+            emission.rateOverTimeMultiplier = 40f * rateScale;
         }
 
         protected void SetParticleSystemDuration(float duration)
