@@ -14,9 +14,9 @@ namespace SeltaVel.Ftd.Maps.EngagementOpportunityCalculations
 
 		protected override bool UpdateVisited(MapFill castedStack, int onePlus, int twoPlus)
 		{
-			bool flag = castedStack.Info.VisitedWaterCalc[onePlus, twoPlus];
+			bool alreadyVisited = castedStack.Info.VisitedWaterCalc[onePlus, twoPlus];
 			bool result;
-			if (!flag)
+			if (!alreadyVisited)
 			{
 				castedStack.Info.VisitedWaterCalc[onePlus, twoPlus] = true;
 				result = true;
