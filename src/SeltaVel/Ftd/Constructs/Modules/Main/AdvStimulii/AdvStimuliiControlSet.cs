@@ -41,8 +41,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.AdvStimulii
 
         public void AddToDrive(int drive, float change)
         {
-            float num = (float) Math.Round((double) (drives[drive] + change), 4);
-            drives[drive] = Mathf.Clamp(num, -1f, 1f);
+            float roundedDrive = (float) Math.Round((double) (drives[drive] + change), 4);
+            drives[drive] = Mathf.Clamp(roundedDrive, -1f, 1f);
         }
 
         public float GetDrive(int drive)
