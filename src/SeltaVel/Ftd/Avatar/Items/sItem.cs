@@ -122,17 +122,17 @@ namespace SeltaVel.Ftd.Avatar.Items
                         {
                             if (characterItemDefinition.GetLinkedInstanceMP(this.playerIndex) == null)
                             {
-                                GameObject gameObject = characterItemDefinition.MakeItem(this.rightArmItemPlacement);
-                                CharacterItem component = gameObject.GetComponent<CharacterItem>();
-                                component.SetCamera(this.i_All_Movement.GetCamTransform());
-                                component.SetInterface(this);
-                                component.SetGunnerReward(this.gunnerReward);
-                                component.transform.RemoveCloneFromName();
-                                component.transform.name += "(SERVER)";
-                                component.Initiate();
-                                characterItemDefinition.SetLinkedInstanceMP(this.playerIndex, gameObject);
-                                characterItemDefinition.SetLinkedInstanceCharacterItemMP(this.playerIndex, component);
-                                this.currentItem = component;
+                                GameObject itemObject = characterItemDefinition.MakeItem(this.rightArmItemPlacement);
+                                CharacterItem characterItem = itemObject.GetComponent<CharacterItem>();
+                                characterItem.SetCamera(this.i_All_Movement.GetCamTransform());
+                                characterItem.SetInterface(this);
+                                characterItem.SetGunnerReward(this.gunnerReward);
+                                characterItem.transform.RemoveCloneFromName();
+                                characterItem.transform.name += "(SERVER)";
+                                characterItem.Initiate();
+                                characterItemDefinition.SetLinkedInstanceMP(this.playerIndex, itemObject);
+                                characterItemDefinition.SetLinkedInstanceCharacterItemMP(this.playerIndex, characterItem);
+                                this.currentItem = characterItem;
                                 this.CurrentSkillGuid = skillGuid;
                             }
                             else
@@ -154,13 +154,13 @@ namespace SeltaVel.Ftd.Avatar.Items
                                         {
                                             // The GUID is split into four ints for the RPC, and
                                             // oItem.Other_EquipSkill rebuilds it.
-                                            int[] array = Conversions.GuidToInts(skillGuid);
+                                            int[] guidInts = Conversions.GuidToInts(skillGuid);
                                             base.GetComponent<NetworkView>().RPC("Other_EquipSkill", networkPlayer, new object[]
                                             {
-                                            array[0],
-                                            array[1],
-                                            array[2],
-                                            array[3]
+                                            guidInts[0],
+                                            guidInts[1],
+                                            guidInts[2],
+                                            guidInts[3]
                                             });
                                         }
                                     }
