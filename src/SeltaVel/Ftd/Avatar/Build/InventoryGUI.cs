@@ -211,9 +211,9 @@ namespace SeltaVel.Ftd.Avatar.Build
 
 		private void DisplayTab(GUIStyle defaultStyle, string name, string description, Guid group, Complexity Complexity = Complexity.Simple)
 		{
-			bool flag = TabInfo.IsSelected(group);
+			bool isSelected = TabInfo.IsSelected(group);
 
-		    if (GUILayout.Button(new GUIContent(name, null, name), flag ? SO.STYLE_SelectedTab : defaultStyle))
+		    if (GUILayout.Button(new GUIContent(name, null, name), isSelected ? SO.STYLE_SelectedTab : defaultStyle))
 		    { 
                 UiSounds.GUISoundManager.GetSingleton().PlayBeep();
 				TabInfo.SetTab(group);
