@@ -280,12 +280,12 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
                     float max = Mathf.Min(camera.position.y, 500f);
                     // Pitch follows height: 57.29578 converts radians to degrees, so 200 m gives
                     // 45° and the 500 m cap gives about 68°.
-                    float num = Mathf.Atan(max / 200f) * 57.29578f;
+                    float pitch = Mathf.Atan(max / 200f) * 57.29578f;
                     Vector3 eulerAngles = camera.eulerAngles;
-                    Vector3 eulerAngles2 = eulerAngles;
-                    eulerAngles2.x = num;
-                    Quaternion b = Quaternion.Euler(eulerAngles2);
-                    camera.rotation = Quaternion.Slerp(camera.rotation, b, Mathf.Abs(MSW) * GameSpeedManager.StartingFixedDeltaTime * 30f);
+                    Vector3 targetEulerAngles = eulerAngles;
+                    targetEulerAngles.x = pitch;
+                    Quaternion targetRotation = Quaternion.Euler(targetEulerAngles);
+                    camera.rotation = Quaternion.Slerp(camera.rotation, targetRotation, Mathf.Abs(MSW) * GameSpeedManager.StartingFixedDeltaTime * 30f);
                 }
             }
         }
