@@ -33,8 +33,8 @@ namespace SeltaVel.Blocks.Feet
 			IVectorLineWrapper current = VectorLines.i.Current;
 			foreach (StickyFoot stickyFoot in _focus.MainConstruct.iBlockTypeStorage.StickyFeet.Blocks)
 			{
-				bool flag = stickyFoot.Impact != null;
-				if (flag)
+				bool hasImpact = stickyFoot.Impact != null;
+				if (hasImpact)
 				{
 					// Only feet that currently have an impact get an arrow, drawn from the foot to
 					// its contact point.
