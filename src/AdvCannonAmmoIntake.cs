@@ -292,10 +292,10 @@ public class AdvCannonAmmoIntake : AdvCannonComponent, IComparable<AdvCannonAmmo
     {
         base.SetExtraInfo(v);
         v.FindDelimiterAndSpoolToIt(DelimiterType.Versioning);
-        var num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Versioning);
+        var valueCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Versioning);
         // Fewer than four values means no saved link: three ints for the local position plus one
         // for the connection level.
-        if (num < 4)
+        if (valueCount < 4)
             return;
         Info.LocalPosition.Us = new Vector3i(v.GetNextInt(), v.GetNextInt(), v.GetNextInt());
         Info.ConnectionLevel.Us = v.GetNextInt();
