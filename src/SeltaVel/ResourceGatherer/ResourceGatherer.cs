@@ -21,7 +21,7 @@ namespace SeltaVel.ResourceGatherer
             // would then throw if they ran.
             if (!Constants.Get.IsUnitTesting)
             {
-                var b = new LaserBeamMaker(GameWorldPosition, GameWorldRotation)
+                var beam = new LaserBeamMaker(GameWorldPosition, GameWorldRotation)
                 {
                     MaxLength       = 500,
                     Width           = 0.2f,
@@ -29,7 +29,7 @@ namespace SeltaVel.ResourceGatherer
                     LocalPosition   = new Vector3(0, -0.6f, 0)
                 }.MakeBeam<LaserBeam>();
 
-                primaryBeam = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject(new CarriedObjectReference(this, b, LocalPosition, LocalRotation, LevelOfDetail.High));
+                primaryBeam = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject(new CarriedObjectReference(this, beam, LocalPosition, LocalRotation, LevelOfDetail.High));
                 primaryBeam.Callback = HandleBeamAngle;
                 // The beam starts hidden and appears only while the gatherer is active.
                 primaryBeam.SetActive(false);
