@@ -148,11 +148,11 @@ namespace SeltaVel.Ftd.Avatar
 
             var result = _ourCaster.AllConstructs(StaticConstructablesManager.constructables, null);
 
-            var b = result.HitSomething;
+            var hitSomething = result.HitSomething;
 
             result.FinishedWithForNow();
 
-            return b;
+            return hitSomething;
         }
 
         /// <summary>
@@ -166,11 +166,11 @@ namespace SeltaVel.Ftd.Avatar
             _leftShield.parent = null;
             _rightShield.parent = null;
 
-            var rigidbody1 = _leftShield.gameObject.AddComponent<Rigidbody>();
-            var rigidbody2 = _rightShield.gameObject.AddComponent<Rigidbody>();
+            var leftRigidbody = _leftShield.gameObject.AddComponent<Rigidbody>();
+            var rightRigidbody = _rightShield.gameObject.AddComponent<Rigidbody>();
 
-            rigidbody1.AddForce(-transform.right*100);
-            rigidbody2.AddForce(transform.right*100);
+            leftRigidbody.AddForce(-transform.right*100);
+            rightRigidbody.AddForce(transform.right*100);
 
             ExplosionVisualiser.Instance.MakeExplosion(2, _leftShield.position);
             ExplosionVisualiser.Instance.MakeExplosion(2, _rightShield.position);
@@ -198,11 +198,11 @@ namespace SeltaVel.Ftd.Avatar
             _leftHull.parent = null;
             _rightHull.parent = null;
 
-            var rigidbody1 = _leftHull.gameObject.AddComponent<Rigidbody>();
-            var rigidbody2 = _rightHull.gameObject.AddComponent<Rigidbody>();
+            var leftRigidbody = _leftHull.gameObject.AddComponent<Rigidbody>();
+            var rightRigidbody = _rightHull.gameObject.AddComponent<Rigidbody>();
 
-            rigidbody1.AddForce(-transform.right*100);
-            rigidbody2.AddForce(transform.right*100);
+            leftRigidbody.AddForce(-transform.right*100);
+            rightRigidbody.AddForce(transform.right*100);
 
             ExplosionVisualiser.Instance.MakeExplosion(2, _leftHull.position);
             ExplosionVisualiser.Instance.MakeExplosion(2, _rightHull.position);
