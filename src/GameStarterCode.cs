@@ -214,8 +214,8 @@ public static class GameStarterCode {
     FtdModAdder.Kick();
     BootProfiler.Next("PluginLoader.Instance");
     PluginLoader instance2 = PluginLoader.Instance;
-    List<IModule> list = SeltaVel.Core.CSharp.Mirror.ConstructAllOfInterface<IModule>().ToList<IModule>();
-    AdvLogger.LogInfo(string.Format("Created {0} profiler types", (object) list.Count), (LogOptions) 128);
+    List<IModule> profilerModules = SeltaVel.Core.CSharp.Mirror.ConstructAllOfInterface<IModule>().ToList<IModule>();
+    AdvLogger.LogInfo(string.Format("Created {0} profiler types", (object) profilerModules.Count), (LogOptions) 128);
     BootProfiler.Next("ConfigurationManager.Instance");
     ConfigurationManager instance3 = ConfigurationManager.Instance;
     BootProfiler.Next("Create use planet threadpool");
