@@ -137,12 +137,12 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificNew
             CreateSpace();
 
 
-            var ss2 = CreateStandardHorizontalSegment();
-            ss2.SpaceBelow = 30;
+            var uploadSegment = CreateStandardHorizontalSegment();
+            uploadSegment.SpaceBelow = 30;
 
             // The button label is the package's state text, and it fades out whenever GetStateBool
             // reports it isn't ready.
-            ss2.AddInterpretter(new SubjectiveButton<UploadModSubject>(_focus, M.m<UploadModSubject>(I => I.UploadPackage.GetStateInfo(true, out _)), M.m<UploadModSubject>(new ToolTip(_locFile.Get("Button_Upload_Tip", "The upload button", true), 200f)),
+            uploadSegment.AddInterpretter(new SubjectiveButton<UploadModSubject>(_focus, M.m<UploadModSubject>(I => I.UploadPackage.GetStateInfo(true, out _)), M.m<UploadModSubject>(new ToolTip(_locFile.Get("Button_Upload_Tip", "The upload button", true), 200f)),
                     null,
                     I => I.DoUpload()))
                         .FadeOut = M.m<UploadModSubject>(I => !I.UploadPackage.GetStateBool(true));
