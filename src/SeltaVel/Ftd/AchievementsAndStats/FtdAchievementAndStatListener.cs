@@ -180,7 +180,7 @@ namespace SeltaVel.Ftd.AchievementsAndStats
             }
             if (InstanceSpecification.i.Header.IsSinglePlayerDesigner)
             {
-                float speed4 = 0f;
+                float maxSpeed = 0f;
                 foreach (MainConstruct t in StaticConstructablesManager.constructables)
                 {
                     if (t.Team == GAME_STATE.MyTeam)
@@ -190,7 +190,7 @@ namespace SeltaVel.Ftd.AchievementsAndStats
                             // Only constructs with a centre of mass below 500 count toward the
                             // maximum speed stat.
                             if (t.CentreOfMass.y < 500f)
-                                speed4 = Mathf.Max(speed4, t.TopSpeedAndAltitude.FilteredSpeed);
+                                maxSpeed = Mathf.Max(maxSpeed, t.TopSpeedAndAltitude.FilteredSpeed);
 
                             if (!_glowInDarkDone)
                             {
@@ -207,9 +207,9 @@ namespace SeltaVel.Ftd.AchievementsAndStats
                 }
                 // A value of zero is never written, so a session with no qualifying construct
                 // leaves the stored speed unchanged.
-                if (speed4 > 0f)
+                if (maxSpeed > 0f)
                 {
-                    StatsList.GetInt(StatNames.int_maximum_speed).SetCurrentValue((int)speed4);
+                    StatsList.GetInt(StatNames.int_maximum_speed).SetCurrentValue((int)maxSpeed);
                 }
             }
 
