@@ -33,16 +33,16 @@ namespace SeltaVel.Ftd.Avatar.Skills
 
 		public override void Build()
 		{
-			ScreenSegmentStandard seg2 = CreateStandardSegment();
+			ScreenSegmentStandard explanationSegment = CreateStandardSegment();
 			string explanation = _locFile.Get("String_32ColorSlotsPerVehicle", "There are 32 color slots per vehicle. The" +
 			                                                                   " last 4 are the fleet colors and are" +
 			                                                                   " the same for all ships in your fleet. They can be changed from any" +
 			                                                                   " color picker tool and are saved with the profile. Increase the " +
 			                                                                   "intensity to reduce the transparency.");
 
-			seg2.AddInterpretter(StringDisplay.Quick(explanation));
+			explanationSegment.AddInterpretter(StringDisplay.Quick(explanation));
 
-			seg2.SpaceBelow = 30f;
+			explanationSegment.SpaceBelow = 30f;
 
 			ScreenSegmentTable table = CreateTableSegment(2,2);
 			table.SqueezeTable = false;
