@@ -192,10 +192,10 @@ public class AITargetManager : IAiTargetManager, IAiTargetGetter
       // attackable.
       if (targetObject.IsNull() || (double) targetObject.GetTimeSinceLastDetected() > 4.0 || !GAME_STATE.AttackLogic(team, targetObject.GetTeam(), targetObject.GetTeamProtected(), (bool) this._node.GoverningBlock.Pack.AttackSalvage))
       {
-        TargetObject targetObject1;
+        TargetObject removedTarget;
         // Removing entries while iterating Values is fine here, because ConcurrentDictionary
         // values are a snapshot.
-        this._dictionaryOfTargetsAndScores.TryRemove(targetObject.C, out targetObject1);
+        this._dictionaryOfTargetsAndScores.TryRemove(targetObject.C, out removedTarget);
         this._rankedListNeedsToBeCreatedAgain = true;
         targetObject.Wiped = true;
         if (targetObject.IsNull())
