@@ -133,31 +133,31 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 
             window.Screen.CreateSpace();
             window.Screen.CreateHeader(_locFile.Get("Header_GeneralSettings", "General settings"), _locFile.Get("Header_GeneralSettings_Tip", "Tweak how vehicles are spawned"));
-            ScreenSegmentStandard segment2 = window.Screen.CreateStandardSegment();
-            segment2.AddInterpretter(Quick.SliderNub<SpawnerData>(_focus.Data, (SpawnerData x) => "SpawnPointDistance", null));
-            segment2.AddInterpretter(Quick.SliderNub<SpawnerData>(_focus.Data, (SpawnerData x) => "MaxHoldTime", null));
-            segment2.AddInterpretter(Quick.SliderPercent<SpawnerData>(_focus.Data, (SpawnerData x) => "HoldUntilCompleteFraction"));
+            ScreenSegmentStandard generalSegment = window.Screen.CreateStandardSegment();
+            generalSegment.AddInterpretter(Quick.SliderNub<SpawnerData>(_focus.Data, (SpawnerData x) => "SpawnPointDistance", null));
+            generalSegment.AddInterpretter(Quick.SliderNub<SpawnerData>(_focus.Data, (SpawnerData x) => "MaxHoldTime", null));
+            generalSegment.AddInterpretter(Quick.SliderPercent<SpawnerData>(_focus.Data, (SpawnerData x) => "HoldUntilCompleteFraction"));
             // Release needs both conditions, the hold time and the build fraction, as the text
             // states.
-            segment2.AddInterpretter(SubjectiveDisplay<SpawnerData>.Quick(_focus.Data, M.m<SpawnerData>((SpawnerData x) => _locFile.Format("Display_BlueprintWillRelease", "Blueprint will release when it has been held for {0} seconds AND has been built to at least {1}% completion", x.MaxHoldTime, x.HoldUntilCompleteFraction * 100f))));
+            generalSegment.AddInterpretter(SubjectiveDisplay<SpawnerData>.Quick(_focus.Data, M.m<SpawnerData>((SpawnerData x) => _locFile.Format("Display_BlueprintWillRelease", "Blueprint will release when it has been held for {0} seconds AND has been built to at least {1}% completion", x.MaxHoldTime, x.HoldUntilCompleteFraction * 100f))));
             window.Screen.CreateHeader(_locFile.Get("Header_AcbSpawning", "ACB spawning"), _locFile.Get("Header_AcbSpawning_Tip", "Options for automated spawning"));
             
             
-            ScreenSegmentStandardHorizontal segment3 = window.Screen.CreateStandardHorizontalSegment();
+            ScreenSegmentStandardHorizontal spawnNameSegment = window.Screen.CreateStandardHorizontalSegment();
             
-            segment3.AddInterpretter(Quick.TextInput<SpawnerData>(_focus.Data, (SpawnerData x) => "DefaultSpawnName"));
+            spawnNameSegment.AddInterpretter(Quick.TextInput<SpawnerData>(_focus.Data, (SpawnerData x) => "DefaultSpawnName"));
             // The validity label is recomputed every frame from the exists flag that OnGui
             // refreshes.
-            var interpretter = segment3.AddInterpretter(new StringDisplay(new VA<string>(() => exists ? _locFile.Get("String_Valid", "valid") : _locFile.Get("String_Invalid", "invalid")), new VA<IToolTip>(() => new ToolTip(exists ? _locFile.Get("Tip_BlueprintExists", "The blueprint exists and is ready to be automatically spawned") : _locFile.Get("Tip_BlueprintDoesNotExist", "The blueprint does not exist. Remember to use '/' for folders and select the 'built in' toggle if the blueprint you're trying to spawn is a 'built in' blueprint."), 200f))));
+            var interpretter = spawnNameSegment.AddInterpretter(new StringDisplay(new VA<string>(() => exists ? _locFile.Get("String_Valid", "valid") : _locFile.Get("String_Invalid", "invalid")), new VA<IToolTip>(() => new ToolTip(exists ? _locFile.Get("Tip_BlueprintExists", "The blueprint exists and is ready to be automatically spawned") : _locFile.Get("Tip_BlueprintDoesNotExist", "The blueprint does not exist. Remember to use '/' for folders and select the 'built in' toggle if the blueprint you're trying to spawn is a 'built in' blueprint."), 200f))));
             
             interpretter.TextColor = new VA<Color>(() => exists ? Color.green : Color.red);
             
-            ScreenSegmentStandardHorizontal segment34 = window.Screen.CreateStandardHorizontalSegment();
-            segment34.SpaceBelow = 20f;
+            ScreenSegmentStandardHorizontal builtInSegment = window.Screen.CreateStandardHorizontalSegment();
+            builtInSegment.SpaceBelow = 20f;
             
-            segment34.AddInterpretter(Quick.Toggle<SpawnerData>(_focus.Data, (SpawnerData x) => "SpawnFromBuiltInSelection"));
+            builtInSegment.AddInterpretter(Quick.Toggle<SpawnerData>(_focus.Data, (SpawnerData x) => "SpawnFromBuiltInSelection"));
             
-            var button = segment34.AddInterpretter(Button.Quick(_locFile.Get("Button_TestSpawn", "Test spawn"), _locFile.Get("Button_TestSpawn_Tip", "Manually simulate ACB call"), delegate
+            var button = builtInSegment.AddInterpretter(Button.Quick(_locFile.Get("Button_TestSpawn", "Test spawn"), _locFile.Get("Button_TestSpawn_Tip", "Manually simulate ACB call"), delegate
             {
                 _focus.UserManualSpawnDefault();
             }));
@@ -166,10 +166,10 @@ namespace SeltaVel.Blocks.BlueprintSpawner
             // for a name that passed the check.
             button.SetConditionalDisplayFunction(() => exists);
             
-            ScreenSegmentStandard segment35 = window.Screen.CreateStandardSegment();
-            segment35.SpaceBelow = 20f;
-            segment35.AddInterpretter(Quick.SliderNubInt<SpawnerData>(_focus.Data, (SpawnerData x) => "MaxNumberOfBlueprintsToPreserve", null));
-            segment35.AddInterpretter(Quick.SliderNubInt<SpawnerData>(_focus.Data, (SpawnerData x) => "MaxNumberOfBlueprintsToSpawnInLifeTime", null));
+            ScreenSegmentStandard preserveSegment = window.Screen.CreateStandardSegment();
+            preserveSegment.SpaceBelow = 20f;
+            preserveSegment.AddInterpretter(Quick.SliderNubInt<SpawnerData>(_focus.Data, (SpawnerData x) => "MaxNumberOfBlueprintsToPreserve", null));
+            preserveSegment.AddInterpretter(Quick.SliderNubInt<SpawnerData>(_focus.Data, (SpawnerData x) => "MaxNumberOfBlueprintsToSpawnInLifeTime", null));
 
             return window;
         }
