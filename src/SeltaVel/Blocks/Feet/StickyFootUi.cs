@@ -53,13 +53,13 @@ namespace SeltaVel.Blocks.Feet
 			consoleWindow.DisplayTextPrompt = false;
 			// Tab order must match the AllScreens indices used below. Index 0 is the foot tab, 1
 			// is forward friction, 2 is backward friction.
-			RespondingModuleTab focus = new RespondingModuleTab(consoleWindow, _focus.MainConstruct.SettingsRestricted, _focus.ForwardFriction, StickyFootUi._locFile.Get("Tab_ForwardFriction", "Forward friction", true), null, null);
-			RespondingModuleTab focus2 = new RespondingModuleTab(consoleWindow, _focus.MainConstruct.SettingsRestricted, _focus.BackwardsFriction, StickyFootUi._locFile.Get("Tab_BackwardFriction", "Backward friction", true), null, null);
+			RespondingModuleTab forwardFrictionTab = new RespondingModuleTab(consoleWindow, _focus.MainConstruct.SettingsRestricted, _focus.ForwardFriction, StickyFootUi._locFile.Get("Tab_ForwardFriction", "Forward friction", true), null, null);
+			RespondingModuleTab backwardFrictionTab = new RespondingModuleTab(consoleWindow, _focus.MainConstruct.SettingsRestricted, _focus.BackwardsFriction, StickyFootUi._locFile.Get("Tab_BackwardFriction", "Backward friction", true), null, null);
 			consoleWindow.SetMultipleTabs(new SuperScreen[]
 			{
 				new StickyFootTab(consoleWindow, _focus),
-				focus,
-				focus2
+				forwardFrictionTab,
+				backwardFrictionTab
 			});
 			// AllScreens[1] is the forward friction tab because of the array order passed to
 			// SetMultipleTabs.
