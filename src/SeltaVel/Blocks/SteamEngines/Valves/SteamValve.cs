@@ -139,9 +139,9 @@ namespace SeltaVel.Blocks.SteamEngines.Valves
             }
             else
             {
-                SteamExhaust consumer2 = new SteamExhaust(base.LocalPosition + arrayDirection, arrayDirection, SteamPartType.Valve, () => Node?.FrontCollection?.Pressure ?? 0.0f);
-                Node.AttachConsumer(consumer2, isFront: false);
-                Node.BackCollection.Exhausts.Add(consumer2);
+                SteamExhaust consumer = new SteamExhaust(base.LocalPosition + arrayDirection, arrayDirection, SteamPartType.Valve, () => Node?.FrontCollection?.Pressure ?? 0.0f);
+                Node.AttachConsumer(consumer, isFront: false);
+                Node.BackCollection.Exhausts.Add(consumer);
             }
         }
 
@@ -254,10 +254,10 @@ namespace SeltaVel.Blocks.SteamEngines.Valves
                 tip.SetSpecial_Interaction(_locFile.Get("Tip_PressQToChange", "Press <<Q>> to change valve configuration"));
                 // The readings use pressure without valves, so they show each side's own network
                 // pressure whatever this valve is doing. A missing side reads 0.
-                float value = ((Node.FrontCollection != null) ? Rounding.R1(Node.FrontCollection.PressureWithoutValves) : 0f);
-                float value2 = ((Node.BackCollection != null) ? Rounding.R1(Node.BackCollection.PressureWithoutValves) : 0f);
-                tip.Add(Position.MiddleLeft, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, _locFile.Format("Tip_BackPressure", "Back pressure:"), value2));
-                tip.Add(Position.MiddleLeft, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, _locFile.Format("Tip_FrontPressure", "Front pressure:"), value));
+                float frontPressure = ((Node.FrontCollection != null) ? Rounding.R1(Node.FrontCollection.PressureWithoutValves) : 0f);
+                float backPressure = ((Node.BackCollection != null) ? Rounding.R1(Node.BackCollection.PressureWithoutValves) : 0f);
+                tip.Add(Position.MiddleLeft, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, _locFile.Format("Tip_BackPressure", "Back pressure:"), backPressure));
+                tip.Add(Position.MiddleLeft, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, _locFile.Format("Tip_FrontPressure", "Front pressure:"), frontPressure));
                 AddOpenPressureRanges(tip);
                 AppendExhaustOutput(tip);
                 // Zero means no command is held. Only ForceOpen and ForceClose get a line, and any
