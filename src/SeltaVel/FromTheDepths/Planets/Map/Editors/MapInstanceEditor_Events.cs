@@ -274,10 +274,10 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 				{
 					// New paragraphs start with localised placeholder text rather than empty
 					// fields.
-					HeaderAndParagraph headerAndParagraph2 = new HeaderAndParagraph();
-					headerAndParagraph2.Header.ScrapableEnglish = _locFile.Get("String_Header", "Header", true);
-					headerAndParagraph2.Paragraph.ScrapableEnglish = _locFile.Get("String_Paragraph", "Paragraph", true);
-					SelectedEvent.MessageToDisplay.Paragraphs.Add(headerAndParagraph2);
+					HeaderAndParagraph newParagraph = new HeaderAndParagraph();
+					newParagraph.Header.ScrapableEnglish = _locFile.Get("String_Header", "Header", true);
+					newParagraph.Paragraph.ScrapableEnglish = _locFile.Get("String_Paragraph", "Paragraph", true);
+					SelectedEvent.MessageToDisplay.Paragraphs.Add(newParagraph);
 				}
 			}
 			MapEditorGuiCommon.DisplayHeader(_locFile.Get("Header_EventsTriggers", "Events Triggers (you can have multiple)", true), new ToolTip(_locFile.Get("Display_EventsTriggers_Tip", "Create triggers to trigger your event to happen", true), 200f));
