@@ -1283,17 +1283,17 @@ using SeltaVel.Ftd.Constructs;
 			}
 			// Dismantling (OutOfPlay) and destruction raise different state changes, and alive and
 			// dead blocks are told apart.
-			BlockStateChange blockStateChange = new BlockStateChange((reason == DestroyReason.OutOfPlay) ? BlockStateChangeType.vehicleBeingDismantledAlive : BlockStateChangeType.vehicleBeingDestroyedAlive);
-			BlockStateChange blockStateChange2 = new BlockStateChange((reason == DestroyReason.OutOfPlay) ? BlockStateChangeType.vehicleBeingDismantledDead : BlockStateChangeType.vehicleBeingDestroyedDead);
+			BlockStateChange aliveBlockChange = new BlockStateChange((reason == DestroyReason.OutOfPlay) ? BlockStateChangeType.vehicleBeingDismantledAlive : BlockStateChangeType.vehicleBeingDestroyedAlive);
+			BlockStateChange deadBlockChange = new BlockStateChange((reason == DestroyReason.OutOfPlay) ? BlockStateChangeType.vehicleBeingDismantledDead : BlockStateChangeType.vehicleBeingDestroyedDead);
 			foreach (Block block in this.AllBasics.AliveAndDead.Blocks)
 			{
 				if (block.IsAlive)
 				{
-					block.StateChanged(blockStateChange);
+					block.StateChanged(aliveBlockChange);
 				}
 				else
 				{
-					block.StateChanged(blockStateChange2);
+					block.StateChanged(deadBlockChange);
 				}
 				block.IsDeleted = true;
 				block.IsAlive = false;
