@@ -74,25 +74,25 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 		{
 			base.CreateHeader(_locFile.Get("Header_AdjustPosition", "Adjust position, scale and orientation", true), new ToolTip(_locFile.Get("Header_AdjustPosition_Tip", "Adjusts the position, scale and orientatation of the mesh that will be rendered", true), 200f), InsertPosition.CurrentCursor);
 			
-			ScreenSegmentStandard screenSegmentStandard = base.CreateStandardSegment(InsertPosition.CurrentCursor);
+			ScreenSegmentStandard adjustSegment = base.CreateStandardSegment(InsertPosition.CurrentCursor);
 			
 			// Position bars run from -10 to 10 in steps of 0.05 and centre on 0. Each bar writes
 			// straight into one axis of Positioning.
-			var subjectiveFloatClampedWithBarFromMiddle = screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
+			var leftRightBar = adjustSegment.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
 				_focus, -10f, 10f, 0.05f, 0f,
 				M.m<Decoration>((Decoration I) => I.Positioning.x),
 				_locFile.Get("Bar_LeftRightPositioning", "Left right positioning {0}", true),
 				(Decoration I, float f) => I.Positioning.x = f,
 				new ToolTip(_locFile.Get("Bar_LeftRightPositioning_Tip", "Adjust the left right positioning of the mesh", true), 200f)));
 			
-			var subjectiveFloatClampedWithBarFromMiddle2 = screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
+			var upDownBar = adjustSegment.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
 				_focus, -10f, 10f, 0.05f, 0f,
 				M.m<Decoration>((Decoration I) => I.Positioning.y),
 				_locFile.Get("Bar_UpDownPositioning", "Up down positioning {0}", true),
 				(Decoration I, float f) => I.Positioning.y = f,
 				new ToolTip(_locFile.Get("Bar_UpDownPositioning_Tip", "Adjust the up down positioning of the mesh", true), 200f)));
 			
-			var subjectiveFloatClampedWithBarFromMiddle3 = screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
+			var forwardBackwardBar = adjustSegment.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
 				_focus, -10f, 10f, 0.05f, 0f,
 				M.m<Decoration>((Decoration I) => I.Positioning.z),
 				_locFile.Get("Bar_ForwardBackwardPositioning", "Forward backward positioning {0}", true),
@@ -101,38 +101,38 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 			
 			// Rounding is switched off on the text boxes so typed values are not forced to the bar
 			// step.
-			subjectiveFloatClampedWithBarFromMiddle.TextBox.ForceRounding = false;
-			subjectiveFloatClampedWithBarFromMiddle2.TextBox.ForceRounding = false;
-			subjectiveFloatClampedWithBarFromMiddle3.TextBox.ForceRounding = false;
+			leftRightBar.TextBox.ForceRounding = false;
+			upDownBar.TextBox.ForceRounding = false;
+			forwardBackwardBar.TextBox.ForceRounding = false;
 			
 			// Scale bars start at 0.05 rather than 0, so no axis can be set to zero or flipped
 			// through the bar. The default of 1 keeps the mesh's own size.
-			var subjectiveFloatClampedWithBarFromMiddle4 = screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
+			var leftRightScaleBar = adjustSegment.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
 				_focus, 0.05f, 10f, 0.05f, 1f,
 				M.m<Decoration>((Decoration I) => I.Scaling.x),
 				_locFile.Get("Bar_LeftRightScaling", "Left right scaling {0}", true),
 				(Decoration I, float f) => I.Scaling.x = f,
 				new ToolTip(_locFile.Get("Bar_LeftRightScaling_Tip", "Adjust the left right scaling of the mesh", true), 200f)));
 			
-			var subjectiveFloatClampedWithBarFromMiddle5 = screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
+			var upDownScaleBar = adjustSegment.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
 				_focus, 0.05f, 10f, 0.05f, 1f,
 				M.m<Decoration>((Decoration I) => I.Scaling.y),
 				_locFile.Get("Bar_UpDownScaling", "Up down scaling {0}", true),
 				(Decoration I, float f) => I.Scaling.y = f,
 				new ToolTip(_locFile.Get("Bar_UpDownScaling_Tip", "Adjust the up down scaling of the mesh", true), 200f)));
 			
-			var subjectiveFloatClampedWithBarFromMiddle6 = screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
+			var forwardBackwardScaleBar = adjustSegment.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
 				_focus, 0.05f, 10f, 0.05f, 1f,
 				M.m<Decoration>((Decoration I) => I.Scaling.z),
 				_locFile.Get("Bar_ForwardBackwardScaling", "Forward backward scaling {0}", true),
 				(Decoration I, float f) => I.Scaling.z = f,
 				new ToolTip(_locFile.Get("Bar_ForwardBackwardScaling_Tip", "Adjust the forward backward scaling of the mesh", true), 200f)));
 			
-			subjectiveFloatClampedWithBarFromMiddle4.TextBox.ForceRounding = false;
-			subjectiveFloatClampedWithBarFromMiddle5.TextBox.ForceRounding = false;
-			subjectiveFloatClampedWithBarFromMiddle6.TextBox.ForceRounding = false;
+			leftRightScaleBar.TextBox.ForceRounding = false;
+			upDownScaleBar.TextBox.ForceRounding = false;
+			forwardBackwardScaleBar.TextBox.ForceRounding = false;
 			
-			var subjectiveFloatClampedWithBarFromMiddle7 = screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
+			var yawBar = adjustSegment.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
 				_focus, -180f, 180f, 0.1f, 0f,
 				M.m<Decoration>((Decoration I) => Rounding.R1(Angles.FixRot180To180(I.Orientation.y))),
 				_locFile.Get("Bar_Yaw", "Yaw {0}", true),
@@ -141,30 +141,30 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 			
 			// Pitch is limited to -90..90 and its sign is flipped both ways. The bar shows -x and
 			// the setter stores -f, so entering 30 stores -30 and reads back as 30.
-			var subjectiveFloatClampedWithBarFromMiddle8 = screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
+			var pitchBar = adjustSegment.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
 				_focus, -90f, 90f, 0.1f, 0f,
 				M.m<Decoration>((Decoration I) => -Rounding.R1(Angles.FixRot180To180(I.Orientation.x))),
 				_locFile.Get("Bar_Pitch", "Pitch {0}", true),
 				(Decoration I, float f) => I.Orientation.x = -f,
 				new ToolTip(_locFile.Get("Bar_Pitch_Tip", "Adjust the pitch of the mesh", true), 200f)));
 			
-			var subjectiveFloatClampedWithBarFromMiddle9 = screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
+			var rollBar = adjustSegment.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Decoration>.Quick(
 				_focus, -180f, 180f, 0.1f, 0f,
 				M.m<Decoration>((Decoration I) => Rounding.R1(Angles.FixRot180To180(I.Orientation.z))),
 				_locFile.Get("Bar_Roll", "Roll {0}", true),
 				(Decoration I, float f) => I.Orientation.z = f,
 				new ToolTip(_locFile.Get("Bar_Roll_Tip", "Adjust the roll of the mesh", true), 200f)));
 			
-			subjectiveFloatClampedWithBarFromMiddle7.TextBox.ForceRounding = false;
-			subjectiveFloatClampedWithBarFromMiddle8.TextBox.ForceRounding = false;
-			subjectiveFloatClampedWithBarFromMiddle9.TextBox.ForceRounding = false;
+			yawBar.TextBox.ForceRounding = false;
+			pitchBar.TextBox.ForceRounding = false;
+			rollBar.TextBox.ForceRounding = false;
 			
-			screenSegmentStandard.AddInterpretter(Quick.SliderInt<Decoration>(
+			adjustSegment.AddInterpretter(Quick.SliderInt<Decoration>(
 				_focus, (Decoration I) => "Color", (Func<float, string>)null));
 			
 			base.CreateHeader(_locFile.Get("Header_Pick", "Pick a mesh", true), new ToolTip(_locFile.Get("Header_Pick_Tip", "Pick a mesh to render", true), 200f), InsertPosition.CurrentCursor);
 			
-			ScreenSegmentStandard screenSegmentStandard2 = base.CreateStandardSegment(InsertPosition.CurrentCursor);
+			ScreenSegmentStandard meshSegment = base.CreateStandardSegment(InsertPosition.CurrentCursor);
 			// The mesh list is made through GetMeshes for the focus decoration, so the searcher
 			// gets its candidate list from that call.
 			var vsat = new VSAT<List<ModComponentAbstract>, Decoration>(new Func<Decoration, List<ModComponentAbstract>>(this.GetMeshes));
@@ -200,7 +200,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 				new Action<Decoration, ModComponentAbstract>(this.Select), 
 				Array.Empty<string>());
 			
-			screenSegmentStandard2.AddInterpretter(searcher);
+			meshSegment.AddInterpretter(searcher);
 			
 			base.CreateSpace(0);
 			
