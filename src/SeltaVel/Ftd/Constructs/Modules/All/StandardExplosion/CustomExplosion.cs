@@ -887,9 +887,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 						builtExplosions.Add(customExplosion);
 					}
 				}
-				foreach (CustomExplosion current in builtExplosions)
+				foreach (CustomExplosion explosion in builtExplosions)
 				{
-					CustomExplosion.m_ExplosionsPool.Store(current);
+					CustomExplosion.m_ExplosionsPool.Store(explosion);
 				}
 				builtExplosions.Clear();
 			}
