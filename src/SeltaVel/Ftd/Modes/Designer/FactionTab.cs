@@ -88,9 +88,9 @@ namespace SeltaVel.Ftd.Modes.Designer
     {
       base.Build();
       FtdKeyMap module = ProfileManager.Instance.GetModule<FtdKeyMap>();
-      ScreenSegmentStandard segment1 = this.CreateStandardSegment();
-      segment1.SpaceBelow = 30f;
-      segment1.AddInterpretter<StringDisplay>(StringDisplay.Quick(FactionTab._locFile.Format("Display_RequestedInFrontOf", "Hold <<{0}>> (or {1}) to rotate the camera. Spawns will be requested in front of you. Use [ and ] to change tab.", new object[2]
+      ScreenSegmentStandard introSegment = this.CreateStandardSegment();
+      introSegment.SpaceBelow = 30f;
+      introSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(FactionTab._locFile.Format("Display_RequestedInFrontOf", "Hold <<{0}>> (or {1}) to rotate the camera. Spawns will be requested in front of you. Use [ and ] to change tab.", new object[2]
       {
         (object) module.GetKeyDef(KeyInputsFtd.bRotateCamera).ToString(false),
         (object) module.GetKeyDef(KeyInputsFtd.bAltCameraRotation).ToString(false)
@@ -133,7 +133,7 @@ namespace SeltaVel.Ftd.Modes.Designer
     {
       ScreenSegmentStandardHorizontal segment = this.CreateStandardHorizontalSegment();
       segment.BackgroundStyleWhereApplicable = this._background;
-      SubjectiveButton<EnemySpawn> subjectiveButton1 = segment.AddInterpretter<SubjectiveButton<EnemySpawn>>(SubjectiveButton<EnemySpawn>.Quick(this._focus.Spawner, FactionTab._locFile.Get("Button_Spawn", "Spawn now"), FactionTab._locFile.Get("Button_Spawn_Tip", "Spawn the selected units and close the UI"), (Action<EnemySpawn>) (I =>
+      SubjectiveButton<EnemySpawn> spawnButton = segment.AddInterpretter<SubjectiveButton<EnemySpawn>>(SubjectiveButton<EnemySpawn>.Quick(this._focus.Spawner, FactionTab._locFile.Get("Button_Spawn", "Spawn now"), FactionTab._locFile.Get("Button_Spawn_Tip", "Spawn the selected units and close the UI"), (Action<EnemySpawn>) (I =>
       {
         if (I.Spawns.Count <= 0)
           return;
@@ -141,14 +141,14 @@ namespace SeltaVel.Ftd.Modes.Designer
         // distance.
         I.SpawnAll();
       })));
-      subjectiveButton1.FadeOut = M.m<EnemySpawn>((Func<EnemySpawn, bool>) (I => I.Spawns.Count == 0));
-      SubjectiveButton<EnemySpawn> subjectiveButton2 = segment.AddInterpretter<SubjectiveButton<EnemySpawn>>(SubjectiveButton<EnemySpawn>.Quick(this._focus.Spawner, FactionTab._locFile.Get("Button_ClearSelection", "Clear selection"), FactionTab._locFile.Get("Button_ClearSelection_Tip", "Wipe any spawns you have queued up"), (Action<EnemySpawn>) (I =>
+      spawnButton.FadeOut = M.m<EnemySpawn>((Func<EnemySpawn, bool>) (I => I.Spawns.Count == 0));
+      SubjectiveButton<EnemySpawn> clearButton = segment.AddInterpretter<SubjectiveButton<EnemySpawn>>(SubjectiveButton<EnemySpawn>.Quick(this._focus.Spawner, FactionTab._locFile.Get("Button_ClearSelection", "Clear selection"), FactionTab._locFile.Get("Button_ClearSelection_Tip", "Wipe any spawns you have queued up"), (Action<EnemySpawn>) (I =>
       {
         if (I.Spawns.Count <= 0)
           return;
         I.ClearAll();
       })));
-      subjectiveButton2.FadeOut = M.m<EnemySpawn>((Func<EnemySpawn, bool>) (I => I.Spawns.Count == 0));
+      clearButton.FadeOut = M.m<EnemySpawn>((Func<EnemySpawn, bool>) (I => I.Spawns.Count == 0));
     }
 
     /// <summary>
@@ -164,9 +164,9 @@ namespace SeltaVel.Ftd.Modes.Designer
       standardHorizontal.AddInterpretter<StringDisplay>(StringDisplay.Quick(FactionTab._locFile.Get("Display_Type", "Type"))).WrapText = new bool?(false);
       // The type drop-down shows as selected the spawner's current design type, while changes go
       // through the faction's SetType.
-      DropDown<EnemySpawnFaction, enumBlueprintType> dropDown1 = standardHorizontal.AddInterpretter<DropDown<EnemySpawnFaction, enumBlueprintType>>(new DropDown<EnemySpawnFaction, enumBlueprintType>(this._focus, this._focus.BlueprintType, (Func<EnemySpawnFaction, enumBlueprintType, bool>) ((t, b) => t.Spawner.DesignType == b), (Action<EnemySpawnFaction, enumBlueprintType>) ((t, b) => t.SetType(b))));
+      DropDown<EnemySpawnFaction, enumBlueprintType> typeDropDown = standardHorizontal.AddInterpretter<DropDown<EnemySpawnFaction, enumBlueprintType>>(new DropDown<EnemySpawnFaction, enumBlueprintType>(this._focus, this._focus.BlueprintType, (Func<EnemySpawnFaction, enumBlueprintType, bool>) ((t, b) => t.Spawner.DesignType == b), (Action<EnemySpawnFaction, enumBlueprintType>) ((t, b) => t.SetType(b))));
       standardHorizontal.AddInterpretter<StringDisplay>(StringDisplay.Quick(FactionTab._locFile.Get("Display_Sort", "Sort"))).WrapText = new bool?(false);
-      DropDown<EnemySpawnFaction, SortDesignBy> dropDown2 = standardHorizontal.AddInterpretter<DropDown<EnemySpawnFaction, SortDesignBy>>(new DropDown<EnemySpawnFaction, SortDesignBy>(this._focus, this._focus.Spawner.SortByDropDown, (Func<EnemySpawnFaction, SortDesignBy, bool>) ((I, s) => I.Spawner.SortMode == s), (Action<EnemySpawnFaction, SortDesignBy>) ((I, s) =>
+      DropDown<EnemySpawnFaction, SortDesignBy> sortDropDown = standardHorizontal.AddInterpretter<DropDown<EnemySpawnFaction, SortDesignBy>>(new DropDown<EnemySpawnFaction, SortDesignBy>(this._focus, this._focus.Spawner.SortByDropDown, (Func<EnemySpawnFaction, SortDesignBy, bool>) ((I, s) => I.Spawner.SortMode == s), (Action<EnemySpawnFaction, SortDesignBy>) ((I, s) =>
       {
         // Setting the sort mode alone does not reorder the list; FilterDesigns must run afterwards
         // to rebuild the filtered list in the new order.
