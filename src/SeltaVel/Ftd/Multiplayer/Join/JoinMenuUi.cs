@@ -51,12 +51,12 @@ namespace SeltaVel.Ftd.Multiplayer.Join
 
 		protected override ConsoleWindow BuildInterface(string suggestedName = "")
 		{
-			ConsoleWindow consoleWindow = NewWindow(0, _locFile.Get("Area_MultiplayerJoiningOptions", "Server browser"), WindowSizing.GetLhs());
-			ConsoleWindow consoleWindow2 = NewWindow(1, _locFile.Get("Area_Options", "Options"), WindowSizing.GetRhs());
-			consoleWindow.DisplayTextPrompt = (consoleWindow2.DisplayTextPrompt = false);
-			BuildBrowser(consoleWindow);
-			BuildOptions(consoleWindow2);
-			return consoleWindow;
+			ConsoleWindow browserWindow = NewWindow(0, _locFile.Get("Area_MultiplayerJoiningOptions", "Server browser"), WindowSizing.GetLhs());
+			ConsoleWindow optionsWindow = NewWindow(1, _locFile.Get("Area_Options", "Options"), WindowSizing.GetRhs());
+			browserWindow.DisplayTextPrompt = (optionsWindow.DisplayTextPrompt = false);
+			BuildBrowser(browserWindow);
+			BuildOptions(optionsWindow);
+			return browserWindow;
 		}
 
 		private void BuildBrowser(ConsoleWindow browser)
