@@ -212,26 +212,26 @@ namespace SeltaVel.Ftd.Planets.World.Weather
 			// NullChance 0 means that a null result should only come from an area with no
 			// subscriptions or no usable likelihoods.
 			WeatherSubscription weatherSubscription = randomSelection.Select((RandomSelection<WeatherSubscription>.FnGetLikelihood)(t => t.Probability));
-			WeatherSettings weather1;
+			WeatherSettings selectedWeather;
 			if (weatherSubscription != null)
 			{
 				// The selected settings object is shared and not copied. Its Duration and
 				// AreaProvidedFrom are overwritten for every area that picks it.
-				weather1 = this.GetWeather(weatherSubscription.SettingId) ?? this.FallBack;
+				selectedWeather = this.GetWeather(weatherSubscription.SettingId) ?? this.FallBack;
 				// Random.Next excludes its upper bound, and the float bounds are truncated first.
 				// Min 60 and Max 360 give 60 to 359. If Max is below Min, Next throws. A new
 				// Random per call seeded from the clock can repeat values when called quickly in
 				// succession.
-				weather1.Duration = (float)new System.Random().Next((int)weatherSubscription.MinDuration, (int)weatherSubscription.MaxDuration);
-				weather1.AreaProvidedFrom = area;
+				selectedWeather.Duration = (float)new System.Random().Next((int)weatherSubscription.MinDuration, (int)weatherSubscription.MaxDuration);
+				selectedWeather.AreaProvidedFrom = area;
 			}
 			else
 			{
 				this.FallBack.Duration = 10f;
 				this.FallBack.AreaProvidedFrom = (MapArea)null;
-				weather1 = this.FallBack;
+				selectedWeather = this.FallBack;
 			}
-			return weather1;
+			return selectedWeather;
 		}
 
 		/// <summary>
