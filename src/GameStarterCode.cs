@@ -527,17 +527,17 @@ public static class GameStarterCode {
   /// folder.
   /// </summary>
   private static void MigrateBlueprints(string oldSourceName, string newSourceName) {
-    string str1 = "MigratedV1";
-    string str2 = "Migrated";
+    string markerFileName = "MigratedV1";
+    string migratedFolderName = "Migrated";
     FilesystemFolderSource oldPrefabSource = new FilesystemFolderSource(oldSourceName, false);
     // Skips when the old folder is missing or already holds the MigratedV1 marker file.
-    if (!oldPrefabSource.Exists || oldPrefabSource.GetFiles(str1).Count<IFileSource>() != 0)
+    if (!oldPrefabSource.Exists || oldPrefabSource.GetFiles(markerFileName).Count<IFileSource>() != 0)
       return;
     FilesystemFolderSource newPrefabSource = new FilesystemFolderSource(newSourceName, false);
     newPrefabSource.EnsureExists();
-    BlueprintFolder blueprintFolder1 = new BlueprintFolder(newPrefabSource, false);
-    newPrefabSource.CreateFolder(str2).EnsureExists();
-    BaseFolder<BlueprintFile> folder = blueprintFolder1.GetFolder(str2);
+    BlueprintFolder newBlueprintFolder = new BlueprintFolder(newPrefabSource, false);
+    newPrefabSource.CreateFolder(migratedFolderName).EnsureExists();
+    BaseFolder<BlueprintFile> folder = newBlueprintFolder.GetFolder(migratedFolderName);
     foreach (BlueprintFile file in new BlueprintFolder(oldPrefabSource, false).GetFiles()) {
       try {
         Blueprint blueprint = file.Load(false);
@@ -557,7 +557,7 @@ public static class GameStarterCode {
       }
     }
     // The marker is written even when some files failed, so failed files are not retried.
-    oldPrefabSource.CreateFile(str1, "").EnsureExists();
+    oldPrefabSource.CreateFile(markerFileName, "").EnsureExists();
   }
 
   /// <summary>
