@@ -191,9 +191,9 @@ public class ParticleCannonMeleeLens : ParticleCannon
 	{
 		foreach (LineSegment item in _curve.EnumerateGlobalPoints())
 		{
-			Vector3 p = item.P1;
-			Vector3 v = item.P2 - item.P1;
-			_ourCaster.Setup(p, v, v.magnitude, 10, true);
+			Vector3 segmentStart = item.P1;
+			Vector3 segmentVector = item.P2 - item.P1;
+			_ourCaster.Setup(segmentStart, segmentVector, segmentVector.magnitude, 10, true);
 			_ourCaster.ReturnLightBlocks = false;
 			GridCastReturn results = _ourCaster.OneConstruct(construct);
 			if (results.HitSomething)
