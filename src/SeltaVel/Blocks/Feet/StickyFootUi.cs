@@ -30,7 +30,7 @@ namespace SeltaVel.Blocks.Feet
 		}
 		public override void UpdateWhenActive(ITimeStep t)
 		{
-			IVectorLineWrapper current = VectorLines.i.Current;
+			IVectorLineWrapper vectorLines = VectorLines.i.Current;
 			foreach (StickyFoot stickyFoot in _focus.MainConstruct.iBlockTypeStorage.StickyFeet.Blocks)
 			{
 				bool hasImpact = stickyFoot.Impact != null;
@@ -38,7 +38,7 @@ namespace SeltaVel.Blocks.Feet
 				{
 					// Only feet that currently have an impact get an arrow, drawn from the foot to
 					// its contact point.
-					current.Arrow(stickyFoot.GameWorldPosition, stickyFoot.Impact.GameWorldPoint, Color.green, 2f, true, 2f);
+					vectorLines.Arrow(stickyFoot.GameWorldPosition, stickyFoot.Impact.GameWorldPoint, Color.green, 2f, true, 2f);
 				}
 			}
 		}
