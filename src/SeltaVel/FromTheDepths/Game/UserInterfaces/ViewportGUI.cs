@@ -129,11 +129,11 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
             var result = Vector3.zero;
             if (ray.direction.y != 0)
             {
-                var t = Mathf.Abs(ray.origin.y);
+                var heightAboveSea = Mathf.Abs(ray.origin.y);
                 // Scales the direction to a unit vertical step, then moves the height of the
                 // origin; for example, an origin at y = 100 and direction y = -0.5 travel 200
                 // units along the ray.
-                var pointAtSeaLevel = ray.origin + ray.direction / Mathf.Abs(ray.direction.y) * t;
+                var pointAtSeaLevel = ray.origin + ray.direction / Mathf.Abs(ray.direction.y) * heightAboveSea;
                 if (ray.direction.y < 0 && ray.origin.y > 0)
                 {
                     result = pointAtSeaLevel;
