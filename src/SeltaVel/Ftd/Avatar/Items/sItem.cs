@@ -329,8 +329,8 @@ namespace SeltaVel.Ftd.Avatar.Items
         {
             Quaternion camRotation = this.i_All_Movement.GetCamRotation();
             Quaternion rotation = this.i_All_Movement.GetRootTransform().rotation;
-            Quaternion b = Quaternion.RotateTowards(rotation, camRotation, 60f);
-            this.rightArmItemPlacement.rotation = Quaternion.Slerp(this.rightArmItemPlacement.rotation, b, 20f * Time.fixedDeltaTime);
+            Quaternion targetRotation = Quaternion.RotateTowards(rotation, camRotation, 60f);
+            this.rightArmItemPlacement.rotation = Quaternion.Slerp(this.rightArmItemPlacement.rotation, targetRotation, 20f * Time.fixedDeltaTime);
         }
         protected I_sItem_oItem i_sItem_oItem = null;
         protected I_All_Movement i_All_Movement = null;
