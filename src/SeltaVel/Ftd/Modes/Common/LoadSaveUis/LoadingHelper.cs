@@ -36,17 +36,17 @@ namespace SeltaVel.Ftd.Modes.Common.LoadSaveUis
 			// or down.
 			heading.y = 0f;
 			heading.Normalize();
-			Quaternion r = Quaternion.LookRotation(heading, Vector3.up);
+			Quaternion spawnRotation = Quaternion.LookRotation(heading, Vector3.up);
 			// -1 marks a design with no alternative source, so it is read from disk; any other id
 			// is spawned from an existing transfer.
 			if (file.GetAlternativeSourceId() == -1)
 			{
 				Blueprint bP = file.Load(true);
-				LoadingHelper.SpawnStandardBlueprint(bP, pos, r, objectId, intoChair, slowBuild, creative);
+				LoadingHelper.SpawnStandardBlueprint(bP, pos, spawnRotation, objectId, intoChair, slowBuild, creative);
 			}
 			else
 			{
-				LoadingHelper.SpawnTransferBlueprint(file.GetAlternativeSourceId(), pos, r, objectId);
+				LoadingHelper.SpawnTransferBlueprint(file.GetAlternativeSourceId(), pos, spawnRotation, objectId);
 			}
 		}
 
