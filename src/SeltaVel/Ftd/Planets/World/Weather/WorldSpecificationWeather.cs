@@ -247,11 +247,11 @@ namespace SeltaVel.Ftd.Planets.World.Weather
 			{
 				while (enumerator.MoveNext())
 				{
-					WeatherSettings current = enumerator.Current;
+					WeatherSettings weather = enumerator.Current;
 					// A setting whose badness is above the request has its distance multiplied by
 					// ten, so milder weather is preferred. For a request of 5, a setting at 4
 					// scores 1 and a setting at 5.2 scores 2.
-					val = badness - current.BadnessMetric;
+					val = badness - weather.BadnessMetric;
 					if ((double)val < 0.0)
 						val *= 10f;
 					float distance = Mathf.Abs(val);
@@ -260,7 +260,7 @@ namespace SeltaVel.Ftd.Planets.World.Weather
 						bestDistance = distance;
 						// Ties keep the earlier setting because the comparison is strict. With no
 						// weathers the result is FallBack.
-						settings = current;
+						settings = weather;
 					}
 				}
 			}
