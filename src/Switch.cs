@@ -23,9 +23,9 @@ public class Switch : Block
         // balloon is set to 0, and below that every balloon is set to 1, so mixed states end up
         // all the same.
         float demand = ((Var<float>)this.MainConstruct.iBlockTypeStorage.BalloonStore.Blocks[0].Responder.GovernedValue).Us >= 0.05f ? 0.0f : 1f;
-        int index2 = 0;
-        for (int index3 = this.MainConstruct.iBlockTypeStorage.BalloonStore.Blocks.Count; index2 < index3; ++index2)
-            this.MainConstruct.iBlockTypeStorage.BalloonStore.Blocks[index2].SetDemandForBalloon(demand);
+        int index = 0;
+        for (int balloonCount = this.MainConstruct.iBlockTypeStorage.BalloonStore.Blocks.Count; index < balloonCount; ++index)
+            this.MainConstruct.iBlockTypeStorage.BalloonStore.Blocks[index].SetDemandForBalloon(demand);
     }
 
     protected override void AppendToolTip(ProTip tip)
