@@ -229,13 +229,13 @@ public class AdvCannonAmmoIntake : AdvCannonComponent, IComparable<AdvCannonAmmo
     {
         // The client repeats the load locally. Its timer is not scaled by LoadingTimeFactor, so
         // the displayed countdown can differ from the server's.
-        var item = ShellModelMasterList.Instance.GetShellFromModel(new ObjectId(i1), Node.ShellDiameter);
-        if (item != null)
+        var shell = ShellModelMasterList.Instance.GetShellFromModel(new ObjectId(i1), Node.ShellDiameter);
+        if (shell != null)
         {
-            var error = _shellRackConnectedTo.TakeShellIfPossible(item);
+            var error = _shellRackConnectedTo.TakeShellIfPossible(shell);
             if (error == AmmoIntakeErrorCode.no_issues)
             {
-                _timeWhenWeExpectToBeAbleToLoad.Now(item.Propellant.IntakeTime);
+                _timeWhenWeExpectToBeAbleToLoad.Now(shell.Propellant.IntakeTime);
                 PlayLoadingSound();
             }
             else
