@@ -917,8 +917,8 @@ using SeltaVel.Ftd.Constructs;
 			ItemDefinition itemDefinition;
 			if (Configured.i.Get<ModificationComponentContainerItem>().Find(guid, out itemDefinition))
 			{
-				Block item = itemDefinition.SpawnBlock();
-				(this.UninitialisedBlocks as List<UninitialisedBlock>).Add(new UninitialisedBlock(item, Vector3i.zero, Quaternion.identity, true, SpawnInstructions.None));
+				Block block = itemDefinition.SpawnBlock();
+				(this.UninitialisedBlocks as List<UninitialisedBlock>).Add(new UninitialisedBlock(block, Vector3i.zero, Quaternion.identity, true, SpawnInstructions.None));
 			}
 		}
 
