@@ -28,29 +28,29 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
             float pixelAmount = 150f;
             // A two by two grid holds the three planet tiles plus the browse tile; adding a fifth
             // tile needs a larger table.
-            ScreenSegmentTable item = base.CreateTableSegment(2, 2);
-            item.SqueezeTable = true;
-            ((ScreenSegmentAbstract) item).SpaceAbove = this._topBottomSpace;
+            ScreenSegmentTable planetTable = base.CreateTableSegment(2, 2);
+            planetTable.SqueezeTable = true;
+            ((ScreenSegmentAbstract) planetTable).SpaceAbove = this._topBottomSpace;
             // The label is empty because the texture carries the planet's identity and the tooltip
             // carries its description.
-            item.AddInterpretter<SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(""), M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(_locFile.Get("Planet_Neter_Tip", "Neter contains most of the game's core content and is the most complete of all of the planets.", true), 200f)), null, I => I.LoadNeter(), SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu._neterImage, new string[0]) { 
+            planetTable.AddInterpretter<SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(""), M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(_locFile.Get("Planet_Neter_Tip", "Neter contains most of the game's core content and is the most complete of all of the planets.", true), 200f)), null, I => I.LoadNeter(), SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu._neterImage, new string[0]) { 
                 PrescribedHeight = new PixelSizing(pixelAmount, Dimension.Height),
                 PrescribedWidth = new PixelSizing(pixelAmount, Dimension.Width),
                 Color = M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.IsNeter() ? Color.green : Color.white)
             });
-            item.AddInterpretter<SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(""), M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(_locFile.Get("Planet_Glao_Tip", "Glao is a tiny planet in comparison to Neter and has a single campaign which is a great alternative to the complex campaigns of Neter", true), 200f)), null, I => I.LoadGlao(), SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu._glaoImage, new string[0]) { 
+            planetTable.AddInterpretter<SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(""), M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(_locFile.Get("Planet_Glao_Tip", "Glao is a tiny planet in comparison to Neter and has a single campaign which is a great alternative to the complex campaigns of Neter", true), 200f)), null, I => I.LoadGlao(), SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu._glaoImage, new string[0]) { 
                 PrescribedHeight = new PixelSizing(pixelAmount, Dimension.Height),
                 PrescribedWidth = new PixelSizing(pixelAmount, Dimension.Width),
                 Color = M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.IsGlao() ? Color.green : Color.white)
             });
-            item.AddInterpretter<SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(""), M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(_locFile.Get("Planet_Ashes_Tip", "Ashes of the Empire is the prequel to the entire Neter story line. Before the current factions there were empires, rebels and secret wars being waged. Join in and make your mark on history.", true), 200f)), null, I => I.LoadAote(), SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu._aoteImage, new string[0]) { 
+            planetTable.AddInterpretter<SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(""), M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(_locFile.Get("Planet_Ashes_Tip", "Ashes of the Empire is the prequel to the entire Neter story line. Before the current factions there were empires, rebels and secret wars being waged. Join in and make your mark on history.", true), 200f)), null, I => I.LoadAote(), SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu._aoteImage, new string[0]) { 
                 PrescribedHeight = new PixelSizing(pixelAmount, Dimension.Height),
                 PrescribedWidth = new PixelSizing(pixelAmount, Dimension.Width),
                 Color = M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.IsAote() ? Color.green : Color.white)
             });
             // Passes no texture, so the tile shows its three-line text; the line breaks keep the
             // words inside the 150 pixel width.
-            item.AddInterpretter<SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(_locFile.Get("Planet_Browse", "Browse\nyour\nplanets", true)), M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(_locFile.Get("Planet_Browse_Tip", "Browse the other planets you have created/downloaded/installed", true), 200f)), null, I => I.OpenPlanetBrowser(), (Texture2D) null, new string[0]) { 
+            planetTable.AddInterpretter<SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(new SubjectiveButtonWithTexture<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(_locFile.Get("Planet_Browse", "Browse\nyour\nplanets", true)), M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(new ToolTip(_locFile.Get("Planet_Browse_Tip", "Browse the other planets you have created/downloaded/installed", true), 200f)), null, I => I.OpenPlanetBrowser(), (Texture2D) null, new string[0]) { 
                 PrescribedHeight = new PixelSizing(pixelAmount, Dimension.Height),
                 PrescribedWidth = new PixelSizing(pixelAmount, Dimension.Width)
             });
