@@ -49,22 +49,22 @@ namespace SeltaVel.Ftd.Avatar.Skills
 			// Fleet colour index 0 is labelled as vehicle slot 31, index 1 as 30, and so on down
 			// to index 3 as 28, so the four fleet colours fill the last four of the 32 slots in
 			// reverse order.
-			SubjectiveColorChanger<CharacterSheet> color1 = table.AddInterpretter(new SubjectiveColorChanger<CharacterSheet>(_focus, I =>
+			SubjectiveColorChanger<CharacterSheet> fleetColor0Changer = table.AddInterpretter(new SubjectiveColorChanger<CharacterSheet>(_focus, I =>
 			{return _locFile.Format("Button_Click", "Click to change {0}" , StaticConstruct.CItoS(31));}, null,
 				(I) => I.CustomisationModule.FleetColors[0], (I, c) => I.CustomisationModule.SetFleetColor(0, c)));
 
-			SubjectiveColorChanger<CharacterSheet> color2 = table.AddInterpretter(new SubjectiveColorChanger<CharacterSheet>(_focus, (I) => {
+			SubjectiveColorChanger<CharacterSheet> fleetColor1Changer = table.AddInterpretter(new SubjectiveColorChanger<CharacterSheet>(_focus, (I) => {
 				return _locFile.Format("Button_Click", "Click to change {0}",
 					StaticConstruct.CItoS(30));
 			}, null,
 				I => I.CustomisationModule.FleetColors[1], (I, c) => I.CustomisationModule.SetFleetColor(1, c)));
 
-			SubjectiveColorChanger<CharacterSheet> color3 = table.AddInterpretter(new SubjectiveColorChanger<CharacterSheet>(_focus, (I) => {
+			SubjectiveColorChanger<CharacterSheet> fleetColor2Changer = table.AddInterpretter(new SubjectiveColorChanger<CharacterSheet>(_focus, (I) => {
 				return _locFile.Format("Button_Click", "Click to change {0}", StaticConstruct.CItoS(29)); },
 				null,
 				I => I.CustomisationModule.FleetColors[2], (I, c) => I.CustomisationModule.SetFleetColor(2, c)));
 
-			SubjectiveColorChanger<CharacterSheet> color4 = table.AddInterpretter(new SubjectiveColorChanger<CharacterSheet>(_focus, (I) => {
+			SubjectiveColorChanger<CharacterSheet> fleetColor3Changer = table.AddInterpretter(new SubjectiveColorChanger<CharacterSheet>(_focus, (I) => {
 				return _locFile.Format("Button_Click", "Click to change {0}", StaticConstruct.CItoS(28)); },
 				null,
 				I => I.CustomisationModule.FleetColors[3], (I, c) => I.CustomisationModule.SetFleetColor(3, c)));
@@ -73,10 +73,10 @@ namespace SeltaVel.Ftd.Avatar.Skills
 			// every swatch.
 			PixelSizingScaledToFontSize sizing = new PixelSizingScaledToFontSize(100f, 1f);
 
-			color1.PrescribedHeight = sizing;
-			color2.PrescribedHeight = sizing;
-			color3.PrescribedHeight = sizing;
-			color4.PrescribedHeight = sizing;
+			fleetColor0Changer.PrescribedHeight = sizing;
+			fleetColor1Changer.PrescribedHeight = sizing;
+			fleetColor2Changer.PrescribedHeight = sizing;
+			fleetColor3Changer.PrescribedHeight = sizing;
 
 			CreateSpace();
 			
@@ -151,24 +151,24 @@ namespace SeltaVel.Ftd.Avatar.Skills
 				// Each saved scheme's swatches use the same index-to-slot mapping as the fleet
 				// colours above (index 0 shows 31, index 3 shows 28), so a loaded scheme lands in
 				// the slots it was shown against.
-				var c1 = segmentTable.AddInterpretter(new SubjectiveColorChanger<int>(i,
+				var savedColor0Changer = segmentTable.AddInterpretter(new SubjectiveColorChanger<int>(i,
 					(I) => StaticConstruct.CItoSShort(31), null, I => _focus.CustomisationModule.SavedFleetColors(I)[0],
 					(I, c) => { _focus.CustomisationModule.SavedFleetColors(I)[0] = c; }));
 				// Editing a swatch is blocked while its scheme is locked, which matches the Save
 				// button and the name box for the same row.
-				c1.DoSomething = I => !_focus.CustomisationModule.isProtected(I);
-				var c2 = segmentTable.AddInterpretter(new SubjectiveColorChanger<int>(i,
+				savedColor0Changer.DoSomething = I => !_focus.CustomisationModule.isProtected(I);
+				var savedColor1Changer = segmentTable.AddInterpretter(new SubjectiveColorChanger<int>(i,
 					(I) => StaticConstruct.CItoSShort(30), null, I => _focus.CustomisationModule.SavedFleetColors(I)[1],
 					(I, c) => { _focus.CustomisationModule.SavedFleetColors(I)[1] = c; }));
-				c2.DoSomething = I => !_focus.CustomisationModule.isProtected(I);
-				var c3 = segmentTable.AddInterpretter(new SubjectiveColorChanger<int>(i,
+				savedColor1Changer.DoSomething = I => !_focus.CustomisationModule.isProtected(I);
+				var savedColor2Changer = segmentTable.AddInterpretter(new SubjectiveColorChanger<int>(i,
 					(I) => StaticConstruct.CItoSShort(29), null, I => _focus.CustomisationModule.SavedFleetColors(I)[2],
 					(I, c) => { _focus.CustomisationModule.SavedFleetColors(I)[2] = c; }));
-				c3.DoSomething = I => !_focus.CustomisationModule.isProtected(I);
-				var c4 = segmentTable.AddInterpretter(new SubjectiveColorChanger<int>(i,
+				savedColor2Changer.DoSomething = I => !_focus.CustomisationModule.isProtected(I);
+				var savedColor3Changer = segmentTable.AddInterpretter(new SubjectiveColorChanger<int>(i,
 					(I) => StaticConstruct.CItoSShort(28), null, I => _focus.CustomisationModule.SavedFleetColors(I)[3],
 					(I, c) => { _focus.CustomisationModule.SavedFleetColors(I)[3] = c; }));
-				c4.DoSomething = I => !_focus.CustomisationModule.isProtected(I);
+				savedColor3Changer.DoSomething = I => !_focus.CustomisationModule.isProtected(I);
 			}
 		}
 	}
