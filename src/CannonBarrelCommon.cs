@@ -128,7 +128,7 @@ public class CannonBarrelCommon : CannonComponent
             Node.GoverningBlock.AppendBoxStats(tip, maxLines);
         }
         float detectionRange = CramConstants.DetectionRange(Node.Stats.ShellDiameter) * Node.Stats.FlashEffect;
-        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("String_DetectionRange", "Diameter: <<{0}mm>> (<<{1}m>> detection range)", Rounding.R0(1000f * Node.Stats.ShellDiameter), Rounding.R0((float)detectionRange))), Position.Header);
+        tip.Add(new ProTipSegment_Text(maxLines, _locFile.Format("String_DetectionRange", "Diameter: <<{0}mm>> (<<{1}m>> detection range)", Rounding.R0(1000f * Node.Stats.ShellDiameter), Rounding.R0((float)detectionRange))), Position.Header);
 
         RailwayGunShellStats railwayGunShellStats = null;
         if (Node.Stats.TotalPerSec > 0)
@@ -147,20 +147,20 @@ public class CannonBarrelCommon : CannonComponent
                 // The fuse note appears only when fuses lower shell health below full.
                 fuseNote = ((fuseHealthFactor < 1f) ? _locFile.Format("String_Reduced", "reduced to <<{0}%>> by fuses, ", Rounding.R0(100f * fuseHealthFactor)) : "");
             }
-            tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Firepower", "Firepower: <<{0}>>", Rounding.R2(firepower))), Position.Header);
-            tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ShellHealth", "Shell health: <<{0}>> ({1}<<{2}>> armor)", Rounding.R0(railwayGunShellStats.Health), fuseNote, SharedWeaponConstants.ProjectileArmor)), Position.Header);
-            tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ReloadTime", "Reload time: <<{0}s>>", Rounding.R2(reloadTime))), Position.Header);
+            tip.Add(new ProTipSegment_Text(maxLines, _locFile.Format("Tip_Firepower", "Firepower: <<{0}>>", Rounding.R2(firepower))), Position.Header);
+            tip.Add(new ProTipSegment_Text(maxLines, _locFile.Format("Tip_ShellHealth", "Shell health: <<{0}>> ({1}<<{2}>> armor)", Rounding.R0(railwayGunShellStats.Health), fuseNote, SharedWeaponConstants.ProjectileArmor)), Position.Header);
+            tip.Add(new ProTipSegment_Text(maxLines, _locFile.Format("Tip_ReloadTime", "Reload time: <<{0}s>>", Rounding.R2(reloadTime))), Position.Header);
         }
         float recoil = ((Node.Stats.TotalPerSec > 0) ? CramConstants.Recoil(Node.GoverningBlock.PackTime * Node.Stats.TotalPerSec) : 0f);
         // An attached bomb chute replaces the stat inaccuracy with the firing piece's fixed chute
         // value.
         float value = (Node.BombChuteAttached ? ((float)Node.GoverningBlock.CramData.BombChuteInaccuracy) : Node.Stats.Inaccuracy);
-        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Inaccuracy", "Inaccuracy: <<{0}°>>", Rounding.R2(value))), Position.Header);
-        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_Recoil", "Recoil: <<{0}>>", Rounding.R0(recoil * Node.Stats.BarrelRecoilMultiplier))), Position.Header);
-        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ShellSpeed", "Shell speed: <<{0}m/s>>", Rounding.R1(Node.Stats.GetMuzzleVelocity()))), Position.Header);
-        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_BarrelRotationSpeed", "Barrel rotation speed: <<{0}°/s>>", Rounding.R2(Node.Stats.BarrelMoveSpeed))), Position.Header);
-        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_MaxBarrelElevation", "Max barrel elevation: <<{0}°>>", Rounding.R0(Node.GoverningBlock.MaxElevation))), Position.Header);
-        tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_MaxBarrelAzimuth", "Max barrel azimuth: <<{0}°>>", Rounding.R0(Node.GoverningBlock.MaxAzimuth))), Position.Header);
+        tip.Add(new ProTipSegment_Text(maxLines, _locFile.Format("Tip_Inaccuracy", "Inaccuracy: <<{0}°>>", Rounding.R2(value))), Position.Header);
+        tip.Add(new ProTipSegment_Text(maxLines, _locFile.Format("Tip_Recoil", "Recoil: <<{0}>>", Rounding.R0(recoil * Node.Stats.BarrelRecoilMultiplier))), Position.Header);
+        tip.Add(new ProTipSegment_Text(maxLines, _locFile.Format("Tip_ShellSpeed", "Shell speed: <<{0}m/s>>", Rounding.R1(Node.Stats.GetMuzzleVelocity()))), Position.Header);
+        tip.Add(new ProTipSegment_Text(maxLines, _locFile.Format("Tip_BarrelRotationSpeed", "Barrel rotation speed: <<{0}°/s>>", Rounding.R2(Node.Stats.BarrelMoveSpeed))), Position.Header);
+        tip.Add(new ProTipSegment_Text(maxLines, _locFile.Format("Tip_MaxBarrelElevation", "Max barrel elevation: <<{0}°>>", Rounding.R0(Node.GoverningBlock.MaxElevation))), Position.Header);
+        tip.Add(new ProTipSegment_Text(maxLines, _locFile.Format("Tip_MaxBarrelAzimuth", "Max barrel azimuth: <<{0}°>>", Rounding.R0(Node.GoverningBlock.MaxAzimuth))), Position.Header);
         // Stats are recomputed at the current pack time, so the damage tips follow the set pack
         // time rather than the minimum used for firepower.
         railwayGunShellStats = Node.Stats.GetStatsOfShell(Node.GoverningBlock.PackTime);
