@@ -167,7 +167,7 @@ public static class GameStarterCode {
   }
 
   private static void InitialiseLoggingSystem() {
-    IScrollingMessageDisplay instance1 = ScrollingMessage.Instance;
+    IScrollingMessageDisplay scrollingMessage = ScrollingMessage.Instance;
     bool loudMode = Constants.Get.IsUnitTesting || Aux.IsDebugBuild();
     AdvLogger.InitTextLog(string.Format("{0}{1}", Constants.Get.PermanentPaths.CopiedLogsDir(), WrittenLogHelper.GetLocFileName(Constants.Get.Game.GetAsVersionObject(), DateTime.Now)), loudMode);
     AdvLogger.InitPopupHandling((Action<string, string, string, Exception>) ((title, exp, stack, e) => GuiPopUp.Instance.Add((IPopup) new PopupError(title, exp, stack, e))), loudMode);
@@ -190,7 +190,7 @@ public static class GameStarterCode {
     BootProfiler.Add("GameStarter.Awake", true);
     BootProfiler.Add("Stuff", true);
     LockFeatures();
-    IGameTimer instance1 = GameTimer.Instance;
+    IGameTimer gameTimer = GameTimer.Instance;
     GameEvents gameEvents = new GameEvents();
     // Blueprint migration runs again on each profile change, since the old folders belong to the
     // profile; it is undone in TearDown.
@@ -208,70 +208,70 @@ public static class GameStarterCode {
     BootProfiler.Next("Create load planet thread pool");
     // The planet header is read synchronously on 191; only the full body load goes to a worker so
     // mod, plugin and configuration setup overlap with it.
-    Task task1 = new Task((Action) (() => planet.Load(ThingsToLoad.All)));
-    TaskThreadPool loadPlanetThreadPool = new TaskThreadPool(task1, false);
+    Task loadPlanetTask = new Task((Action) (() => planet.Load(ThingsToLoad.All)));
+    TaskThreadPool loadPlanetThreadPool = new TaskThreadPool(loadPlanetTask, false);
     BootProfiler.Next("Kick mod adder");
     FtdModAdder.Kick();
     BootProfiler.Next("PluginLoader.Instance");
-    PluginLoader instance2 = PluginLoader.Instance;
+    PluginLoader pluginLoader = PluginLoader.Instance;
     List<IModule> profilerModules = SeltaVel.Core.CSharp.Mirror.ConstructAllOfInterface<IModule>().ToList<IModule>();
     AdvLogger.LogInfo(string.Format("Created {0} profiler types", (object) profilerModules.Count), (LogOptions) 128);
     BootProfiler.Next("ConfigurationManager.Instance");
-    ConfigurationManager instance3 = ConfigurationManager.Instance;
+    ConfigurationManager configurationManager = ConfigurationManager.Instance;
     BootProfiler.Next("Create use planet threadpool");
     // Must wait for the planet load before handing the planet to PlanetLoader; the second argument
     // of the pool differs between in-game and other runs.
-    Task task2 = new Task((Action) (() => {
+    Task usePlanetTask = new Task((Action) (() => {
       loadPlanetThreadPool.Complete();
       PlanetLoader.UseThisPlanetWithoutMap(planet, true);
     }));
-    TaskThreadPool taskThreadPool1 = new TaskThreadPool(task2, !Constants.Get.IsInGame);
+    TaskThreadPool usePlanetThreadPool = new TaskThreadPool(usePlanetTask, !Constants.Get.IsInGame);
     BootProfiler.Next("More stuff");
     if (!Constants.Get.IsUnitTesting)
       AssignTransform(transform);
     BootProfiler.Next("Even more stuff");
-    IEnvironmentManager instance4 = FtdEnvironmentManager.Instance;
-    GameSpeedManager instance5 = GameSpeedManager.Instance;
-    FleetManager instance6 = FleetManager.Instance;
-    ForceManager instance7 = ForceManager.Instance;
-    SeltaVel.FromTheDepths.Game.GameProgression instance8 = SeltaVel.FromTheDepths.Game.GameProgression.Instance;
-    OptionsListener instance9 = OptionsListener.Instance;
-    ScreenshotTaker instance10 = ScreenshotTaker.Instance;
+    IEnvironmentManager environmentManager = FtdEnvironmentManager.Instance;
+    GameSpeedManager gameSpeedManager = GameSpeedManager.Instance;
+    FleetManager fleetManager = FleetManager.Instance;
+    ForceManager forceManager = ForceManager.Instance;
+    SeltaVel.FromTheDepths.Game.GameProgression gameProgression = SeltaVel.FromTheDepths.Game.GameProgression.Instance;
+    OptionsListener optionsListener = OptionsListener.Instance;
+    ScreenshotTaker screenshotTaker = ScreenshotTaker.Instance;
     // F10 flips the ComplexBlocks graphics option each press.
     KeyPressEvents._F10.KeyPressed += (KeyPressEvent.DKeyPressEvent) (() => ProfileManager.Instance.GetModule<MGraphicOptions_Ftd>().ComplexBlocks = !ProfileManager.Instance.GetModule<MGraphicOptions_Ftd>().ComplexBlocks);
-    ProcessorLoading instance11 = ProcessorLoading.Instance;
-    MultiplayerManager instance12 = MultiplayerManager.Instance;
+    ProcessorLoading processorLoading = ProcessorLoading.Instance;
+    MultiplayerManager multiplayerManager = MultiplayerManager.Instance;
     // A failure building OutOfPlayRepairManager is logged and startup goes on without it.
     try {
-      OutOfPlayRepairManager instance13 = OutOfPlayRepairManager.Instance;
+      OutOfPlayRepairManager outOfPlayRepairManager = OutOfPlayRepairManager.Instance;
     } catch (Exception ex) {
       AdvLogger.LogException("Unhandled exception in OutOfPlayRepairManager construction", ex, (LogOptions) 26);
     }
-    FactionBattleStarter instance14 = FactionBattleStarter.Instance;
-    SecondThread instance15 = SecondThread.Instance;
-    ConstructableCollisionChecking instance16 = ConstructableCollisionChecking.Instance;
-    ChunkMeshRedrawScheduler instance17 = ChunkMeshRedrawScheduler.Instance;
-    LowLodChunkMeshRedrawScheduler instance18 = LowLodChunkMeshRedrawScheduler.Instance;
-    SupplyGroupProcessingFtdSingleton instance19 = SupplyGroupProcessingFtdSingleton.Instance;
-    DumpPickupManager instance20 = DumpPickupManager.Instance;
-    HudDamageDisplayer instance21 = HudDamageDisplayer.Instance;
+    FactionBattleStarter factionBattleStarter = FactionBattleStarter.Instance;
+    SecondThread secondThread = SecondThread.Instance;
+    ConstructableCollisionChecking constructableCollisionChecking = ConstructableCollisionChecking.Instance;
+    ChunkMeshRedrawScheduler chunkMeshRedrawScheduler = ChunkMeshRedrawScheduler.Instance;
+    LowLodChunkMeshRedrawScheduler lowLodChunkMeshRedrawScheduler = LowLodChunkMeshRedrawScheduler.Instance;
+    SupplyGroupProcessingFtdSingleton supplyGroupProcessing = SupplyGroupProcessingFtdSingleton.Instance;
+    DumpPickupManager dumpPickupManager = DumpPickupManager.Instance;
+    HudDamageDisplayer hudDamageDisplayer = HudDamageDisplayer.Instance;
     // ForceBoxViewPlacer needs the scene, so it is not created under unit tests.
     if (!Constants.Get.IsUnitTesting) {
-      ForceBoxViewPlacer instance22 = ForceBoxViewPlacer.Instance;
+      ForceBoxViewPlacer forceBoxViewPlacer = ForceBoxViewPlacer.Instance;
     }
-    ConfigurableConstantsNow instance23 = ConfigurableConstantsNow.Instance;
-    CoordFrameController instance24 = CoordFrameController.Instance;
-    AnnotationManager instance25 = AnnotationManager.Instance;
-    ActivePlayAreaCalculator instance26 = ActivePlayAreaCalculator.Instance;
-    StoryMissionOverlay instance27 = StoryMissionOverlay.Instance;
-    ExploitDetection instance28 = ExploitDetection.Instance;
-    FtdAchievementAndStatListener instance29 = FtdAchievementAndStatListener.Instance;
-    ResourceShortageWarningOverlay instance30 = ResourceShortageWarningOverlay.Instance;
-    VehicleAutosave instance31 = VehicleAutosave.Instance;
+    ConfigurableConstantsNow configurableConstantsNow = ConfigurableConstantsNow.Instance;
+    CoordFrameController coordFrameController = CoordFrameController.Instance;
+    AnnotationManager annotationManager = AnnotationManager.Instance;
+    ActivePlayAreaCalculator activePlayAreaCalculator = ActivePlayAreaCalculator.Instance;
+    StoryMissionOverlay storyMissionOverlay = StoryMissionOverlay.Instance;
+    ExploitDetection exploitDetection = ExploitDetection.Instance;
+    FtdAchievementAndStatListener achievementAndStatListener = FtdAchievementAndStatListener.Instance;
+    ResourceShortageWarningOverlay resourceShortageWarningOverlay = ResourceShortageWarningOverlay.Instance;
+    VehicleAutosave vehicleAutosave = VehicleAutosave.Instance;
     BootProfiler.Next("Complete use planet");
     // Joins the use-planet work before the main menu change sequence, which relies on the planet
     // already being in use.
-    taskThreadPool1.Complete();
+    usePlanetThreadPool.Complete();
     BootProfiler.Next("Create main menu change sequence");
     MainMenuChangeSequence changeSequence = new MainMenuChangeSequence();
     BootProfiler.Next("Create basic options");
@@ -286,7 +286,7 @@ public static class GameStarterCode {
       SetFrameRate();
       PrepareVectorLines();
     }
-    Task task3 = new Task((Action) (() => {
+    Task backgroundSetupTask = new Task((Action) (() => {
       // Runs on a worker thread started at 277 and joined at 330; anything reading the change log,
       // the benchmark key condition or the constants configuration before 330 may see it unset.
       ReadLogs();
@@ -305,9 +305,9 @@ public static class GameStarterCode {
         return ProfileManager.Instance.GetModule<MGameConfig>().Options;
       }));
     }));
-    TerrainJobHandler instance32 = TerrainJobHandler.Instance;
-    TaskThreadPool taskThreadPool2 = new TaskThreadPool(task3, false);
-    // Recalculated on the main thread while task3 may still be adding the creator and modifiers,
+    TerrainJobHandler terrainJobHandler = TerrainJobHandler.Instance;
+    TaskThreadPool backgroundSetupThreadPool = new TaskThreadPool(backgroundSetupTask, false);
+    // Recalculated on the main thread while backgroundSetupTask may still be adding the creator and modifiers,
     // so the result can be computed before they are in place.
     ConfigurableConstantsNow.Instance.RecalculateTheFinalSetOfAttributes();
     CustomExplosion.CreateExplosionsPool();
@@ -315,11 +315,11 @@ public static class GameStarterCode {
     PointSeaSurfaceAdjustingData.Checker.AltitudeFinder = (IAltitudeFinder) new AltFinderFtd();
     GameEvents.UserInputInterface = (IUserInput) new UserInterfaceInterface();
     BootProfiler.Next("Create worldmap instance");
-    WorldMap instance33 = WorldMap.Instance;
+    WorldMap worldMap = WorldMap.Instance;
     BootProfiler.Next("More extra stuff");
-    BattleOrchestrator instance34 = BattleOrchestrator.Instance;
+    BattleOrchestrator battleOrchestrator = BattleOrchestrator.Instance;
     CommonUiThings commonUiThings = new CommonUiThings();
-    DumpVisualisation instance35 = DumpVisualisation.Instance;
+    DumpVisualisation dumpVisualisation = DumpVisualisation.Instance;
     BootProfiler.Next("Kick pools");
     // Acquiring and at once releasing one force warms its pool up front without keeping an object.
     ComForce recyclable = ComForcePool.Acquire();
@@ -367,8 +367,8 @@ public static class GameStarterCode {
     if (Planet.i.File.Header.PlanetIdentifier != "44334e6e-c3ea-4e4f-9f2a-bb3d4f6e0e9d")
       AdvLogger.LogWarning("Wrong planet ID!!", (LogOptions) 26);
     BootProfiler.Next("Complete some more stuff");
-    // Joins task3 before the origin-moved event and the UI definitions are built.
-    taskThreadPool2.Complete();
+    // Joins backgroundSetupTask before the origin-moved event and the UI definitions are built.
+    backgroundSetupThreadPool.Complete();
     BootProfiler.Next("origin moved");
     // Fired on a fresh GameEvents instance; the event handlers are assumed to be shared, not per
     // instance.
