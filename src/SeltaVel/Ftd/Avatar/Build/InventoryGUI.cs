@@ -720,8 +720,8 @@ namespace SeltaVel.Ftd.Avatar.Build
 		{
 			// The brightness pulses between 0 and 1 with a period of about 1.57 seconds (2π/4). It
 			// tints the build-guide buttons to draw attention to them.
-			var a = (Mathf.Sin(Time.realtimeSinceStartup * 4f) * 0.5f + 0.5f);
-			return new Color(a, a, a, 1f);
+			var brightness = (Mathf.Sin(Time.realtimeSinceStartup * 4f) * 0.5f + 0.5f);
+			return new Color(brightness, brightness, brightness, 1f);
 		}
 
 		private void DisplayBlockSelection()
