@@ -422,9 +422,9 @@ public class WorldWarCannonCustomShells : WorldWarCannonBase
         m_SelectedAmmoControllers.Clear();
         for (int i = 0; i < Data.Packages.Count; ++i)
         {
-            AmmoControllerLocationData a = Data.Packages[i];
-            AdvAmmoController c = GetAmmoControlllerFromSavedPosition(a.IsOnMainConstruct, a.Position);
-            if (IsCompatible(c)) m_SelectedAmmoControllers.Add(c);
+            AmmoControllerLocationData savedLocation = Data.Packages[i];
+            AdvAmmoController ammoController = GetAmmoControlllerFromSavedPosition(savedLocation.IsOnMainConstruct, savedLocation.Position);
+            if (IsCompatible(ammoController)) m_SelectedAmmoControllers.Add(ammoController);
         }
 
         if (this.m_NextAmmoControllerToUseToGetAShell > this.m_SelectedAmmoControllers.Count)
