@@ -330,10 +330,10 @@ namespace SeltaVel.Ftd.Blocks_AI
       base.AppendToolTip(tip);
       tip.SetSpecial(UniqueTipType.CaseDependant, (IProTipSegment) new ProTipSegment_TitleSubTitle(PIDGP._locFile.Get("SpecialName", "General Purpose PID Controller", true), PIDGP._locFile.Get("SpecialDescription", "Provides various AI-independent routines for controlling the vehicle's motion smoothly.", true)));
       if (this.Controller.FakeSetPointInUse.Us)
-        tip.Add<ProTipSegment_TextAdjustable>(new ProTipSegment_TextAdjustable(500, PIDGP._locFile.Format("Tip_ArtificialSetPoint", "Set at an artificial set point of {0}", (object) this.Controller.FakeSetPoint)), SeltaVel.Ui.Tips.Position.Bottom);
+        tip.Add<ProTipSegment_TextAdjustable>(new ProTipSegment_TextAdjustable(500, PIDGP._locFile.Format("Tip_ArtificialSetPoint", "Set at an artificial set point of {0}", this.Controller.FakeSetPoint)), SeltaVel.Ui.Tips.Position.Bottom);
       ProTipSegment_LinesOfText proTipSegmentLinesOfText = tip.Add<ProTipSegment_LinesOfText>(new ProTipSegment_LinesOfText(500), SeltaVel.Ui.Tips.Position.Bottom);
-      proTipSegmentLinesOfText.AddExtraLine(PIDGP._locFile.Format("Tip_CurrentlyResponding", "Currently responding to input <<{0}>>", (object) this.Data.InputType));
-      proTipSegmentLinesOfText.AddExtraLine(PIDGP._locFile.Format("Tip_ControllingOutput", "Controlling output(s) {0}", (object) this.Data.OutputType));
+      proTipSegmentLinesOfText.AddExtraLine(PIDGP._locFile.Format("Tip_CurrentlyResponding", "Currently responding to input <<{0}>>", this.Data.InputType));
+      proTipSegmentLinesOfText.AddExtraLine(PIDGP._locFile.Format("Tip_ControllingOutput", "Controlling output(s) {0}", this.Data.OutputType));
       tip.SetSpecial(UniqueTipType.ClassDependant, (IProTipSegment) new ProTipSegment_TextAdjustableRight(500, PIDGP._locFile.Get("Tip_PressQToConfigure", "Press <<Q>> to configure the PID", true)));
     }
   }
