@@ -64,7 +64,7 @@ public class AITargetManager : IAiTargetManager, IAiTargetGetter
     // aiming.
     if (Vectors.HasNan(position) || Vectors.HasNan(velocity))
     {
-      AdvLogger.LogError(string.Format("NaN in position/velocity in {0} | (position = {1}) (velocity = {2}). Returning.", (object) "TargetDetected", (object) position, (object) velocity));
+      AdvLogger.LogError(string.Format("NaN in position/velocity in {0} | (position = {1}) (velocity = {2}). Returning.", "TargetDetected", position, velocity));
     }
     else
     {
