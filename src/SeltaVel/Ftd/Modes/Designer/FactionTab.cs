@@ -44,7 +44,7 @@ namespace SeltaVel.Ftd.Modes.Designer
       focus.Ui = this;
       this.Name = new Content(this._focus.Faction.AbreviatedName, (IToolTip) new ToolTip(FactionTab._locFile.Format("Section_ViewAndSpawn_Tip", "View and spawn the designs of {0}", new object[1]
       {
-        (object) focus.Faction.Name
+        focus.Faction.Name
       }), 200f));
     }
 
@@ -92,8 +92,8 @@ namespace SeltaVel.Ftd.Modes.Designer
       introSegment.SpaceBelow = 30f;
       introSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(FactionTab._locFile.Format("Display_RequestedInFrontOf", "Hold <<{0}>> (or {1}) to rotate the camera. Spawns will be requested in front of you. Use [ and ] to change tab.", new object[2]
       {
-        (object) module.GetKeyDef(KeyInputsFtd.bRotateCamera).ToString(false),
-        (object) module.GetKeyDef(KeyInputsFtd.bAltCameraRotation).ToString(false)
+        module.GetKeyDef(KeyInputsFtd.bRotateCamera).ToString(false),
+        module.GetKeyDef(KeyInputsFtd.bAltCameraRotation).ToString(false)
       })));
       this.SpawnTeam();
       this.SpawnDistance();
@@ -116,7 +116,7 @@ namespace SeltaVel.Ftd.Modes.Designer
             int queuedCount = this._focus.Spawner.ContainsUnit(I);
             if (queuedCount <= 0)
               return this._focus.Spawner.NameDesign(I) ?? "";
-            return string.Format("{0} <b>(x{1})</b>", (object) this._focus.Spawner.NameDesign(I), (object) queuedCount);
+            return string.Format("{0} <b>(x{1})</b>", this._focus.Spawner.NameDesign(I), queuedCount);
           })), M.mEvalOnce<WorldSpecificationFactionDesign>((Func<WorldSpecificationFactionDesign, IToolTip>) (I => this._focus.GetTooltip(I))), (Action<WorldSpecificationFactionDesign, bool>) ((I, b) => this._focus.Spawner.AddSpawn(I)), (Func<WorldSpecificationFactionDesign, bool, string>) null, (Func<WorldSpecificationFactionDesign, bool>) (I => this._focus.Spawner.ContainsUnit(I) > 0))).fnEffectRightClick = (Action<WorldSpecificationFactionDesign, bool>) ((I, b) => this._focus.Spawner.RemoveSpawn(I));
       }
       else
@@ -190,19 +190,19 @@ namespace SeltaVel.Ftd.Modes.Designer
       // focus and is reevaluated when the label is drawn.
       standardHorizontal.AddInterpretter<SubjectiveToggle<EnemySpawnFaction>>(new SubjectiveToggle<EnemySpawnFaction>(this._focus, M.m<EnemySpawnFaction>((Func<EnemySpawnFaction, string>) (I => FactionTab._locFile.Format("Toggle_Easy", "Easy [{0}]", new object[1]
       {
-        (object) I.Easy
+        I.Easy
       }))), M.m<EnemySpawnFaction>((IToolTip) new ToolTip(FactionTab._locFile.Get("Toggle_Easy_Tip", "Easy designs. Right click to make this the only selected difficulty. Easy designs have a (material cost weighted) strength between 0 and 0.25."), 200f)), (Action<EnemySpawnFaction, bool>) ((I, b) => I.ToggleDifficulty(EnemySpawnDifficulty.Easy)), (Func<EnemySpawnFaction, bool, string>) null, (Func<EnemySpawnFaction, bool>) (I => SpawnExtensions.HasAFlagNoGarbage(I.Spawner.EnemySpawnDifficulty, EnemySpawnDifficulty.Easy)))).fnEffectRightClick = (Action<EnemySpawnFaction, bool>) ((I, b) => I.SetDifficulty(EnemySpawnDifficulty.Easy));
       standardHorizontal.AddInterpretter<SubjectiveToggle<EnemySpawnFaction>>(new SubjectiveToggle<EnemySpawnFaction>(this._focus, M.m<EnemySpawnFaction>((Func<EnemySpawnFaction, string>) (I => FactionTab._locFile.Format("Toggle_Medium", "Medium [{0}]", new object[1]
       {
-        (object) I.Medium
+        I.Medium
       }))), M.m<EnemySpawnFaction>((Func<EnemySpawnFaction, IToolTip>) (I => (IToolTip) new ToolTip(FactionTab._locFile.Get("Toggle_Medium_Tip", "Medium designs. Right click to make this the only selected difficulty. Medium designs have a (material cost weighted) strength between 0.25 and 0.5."), 200f))), (Action<EnemySpawnFaction, bool>) ((I, b) => I.ToggleDifficulty(EnemySpawnDifficulty.Medium)), (Func<EnemySpawnFaction, bool, string>) null, (Func<EnemySpawnFaction, bool>) (I => SpawnExtensions.HasAFlagNoGarbage(I.Spawner.EnemySpawnDifficulty, EnemySpawnDifficulty.Medium)))).fnEffectRightClick = (Action<EnemySpawnFaction, bool>) ((I, b) => I.SetDifficulty(EnemySpawnDifficulty.Medium));
       standardHorizontal.AddInterpretter<SubjectiveToggle<EnemySpawnFaction>>(new SubjectiveToggle<EnemySpawnFaction>(this._focus, M.m<EnemySpawnFaction>((Func<EnemySpawnFaction, string>) (I => FactionTab._locFile.Format("Toggle_Hard", "Hard [{0}]", new object[1]
       {
-        (object) I.Hard
+        I.Hard
       }))), M.m<EnemySpawnFaction>((Func<EnemySpawnFaction, IToolTip>) (I => (IToolTip) new ToolTip(FactionTab._locFile.Get("Toggle_Hard_Tip", "Hard designs. Right click to make this the only selected difficulty. Hard designs have a (material cost weighted) strength between 0.5 and 0.75."), 200f))), (Action<EnemySpawnFaction, bool>) ((I, b) => I.ToggleDifficulty(EnemySpawnDifficulty.Hard)), (Func<EnemySpawnFaction, bool, string>) null, (Func<EnemySpawnFaction, bool>) (I => SpawnExtensions.HasAFlagNoGarbage(I.Spawner.EnemySpawnDifficulty, EnemySpawnDifficulty.Hard)))).fnEffectRightClick = (Action<EnemySpawnFaction, bool>) ((I, b) => I.SetDifficulty(EnemySpawnDifficulty.Hard));
       standardHorizontal.AddInterpretter<SubjectiveToggle<EnemySpawnFaction>>(new SubjectiveToggle<EnemySpawnFaction>(this._focus, M.m<EnemySpawnFaction>((Func<EnemySpawnFaction, string>) (I => FactionTab._locFile.Format("Toggle_Godly", "Godly [{0}]", new object[1]
       {
-        (object) I.Godly
+        I.Godly
       }))), M.m<EnemySpawnFaction>((Func<EnemySpawnFaction, IToolTip>) (I => (IToolTip) new ToolTip(FactionTab._locFile.Get("Toggle_Godly_Tip", "Godly designs. Right click to make this the only selected difficulty. Godly designs have a (material cost weighted) strength between above 0.75"), 200f))), (Action<EnemySpawnFaction, bool>) ((I, b) => I.ToggleDifficulty(EnemySpawnDifficulty.Godly)), (Func<EnemySpawnFaction, bool, string>) null, (Func<EnemySpawnFaction, bool>) (I => SpawnExtensions.HasAFlagNoGarbage(I.Spawner.EnemySpawnDifficulty, EnemySpawnDifficulty.Godly)))).fnEffectRightClick = (Action<EnemySpawnFaction, bool>) ((I, b) => I.SetDifficulty(EnemySpawnDifficulty.Godly));
     }
 
