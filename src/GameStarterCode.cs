@@ -215,7 +215,7 @@ public static class GameStarterCode {
     BootProfiler.Next("PluginLoader.Instance");
     PluginLoader pluginLoader = PluginLoader.Instance;
     List<IModule> profilerModules = SeltaVel.Core.CSharp.Mirror.ConstructAllOfInterface<IModule>().ToList<IModule>();
-    AdvLogger.LogInfo(string.Format("Created {0} profiler types", (object) profilerModules.Count), (LogOptions) 128);
+    AdvLogger.LogInfo(string.Format("Created {0} profiler types", profilerModules.Count), (LogOptions) 128);
     BootProfiler.Next("ConfigurationManager.Instance");
     ConfigurationManager configurationManager = ConfigurationManager.Instance;
     BootProfiler.Next("Create use planet threadpool");
@@ -409,9 +409,9 @@ public static class GameStarterCode {
   }
 
   private static IEnumerator DeleteLocalLowFiles() {
-    yield return (object) null;
-    yield return (object) null;
-    yield return (object) null;
+    yield return null;
+    yield return null;
+    yield return null;
     string path = Application.persistentDataPath;
     string[] allFiles = Directory.GetFiles(path);
     int deleted = 0;
@@ -425,16 +425,16 @@ public static class GameStarterCode {
         // frame.
         if (deleted > 10) {
           deleted = 0;
-          yield return (object) null;
+          yield return null;
         }
       }
     }
   }
 
   private static void TestAnalytics() {
-    A.LogCustomEventWithData(EventName.VersionUpdate, (object) "name", (object) SteamWrapper.Instance.BetaBranch(), (object) "version", (object) Constants.Get.Game.GetAsVersionObject().ToString());
+    A.LogCustomEventWithData(EventName.VersionUpdate, "name", SteamWrapper.Instance.BetaBranch(), "version", Constants.Get.Game.GetAsVersionObject().ToString());
     MAudio module = ProfileManager.Instance.GetModule<MAudio>();
-    A.LogCustomEventWithData(EventName.AudioPercent, (object) "sound", (object) Rounding.R1(module.SoundVolume), (object) "music", (object) Rounding.R1(module.SoundVolume * module.MusicVolume));
+    A.LogCustomEventWithData(EventName.AudioPercent, "sound", Rounding.R1(module.SoundVolume), "music", Rounding.R1(module.SoundVolume * module.MusicVolume));
   }
 
   private static void LockFeatures() {
@@ -511,8 +511,8 @@ public static class GameStarterCode {
 
   private static void DeleteModMessageWhenComplete() {
     GameObject gameObject = GameObject.Find("ModMessage");
-    if ((UnityEngine.Object) gameObject != (UnityEngine.Object) null)
-      UnityEngine.Object.Destroy((UnityEngine.Object) gameObject);
+    if (gameObject != null)
+      UnityEngine.Object.Destroy(gameObject);
   }
 
   private static void LogSystemInfo() {
