@@ -96,7 +96,7 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
         bool previousState,
         ChangeFunctionCallType changeType)
     {
-        if (this._effectCarrier == null || (UnityEngine.Object)this._effectSystem == (UnityEngine.Object)null)
+        if (this._effectCarrier == null || this._effectSystem == null)
         {
             this._effectSystem = AdvancedCustomJetEffect.InstantiateACopy(this.GameWorldPosition, this.GameWorldRotation, Vector3.zero, Quaternion.identity);
             this._effectCarrier = this.CarryThisWithUs(this._effectSystem.gameObject);
@@ -241,7 +241,7 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
         if ((double) this.Node.FractionAboveWater == 0.0)
             updater.FlagWarning((IFlagState) this, JetController._locFile.Get("Tip_WaterWarning", "Flooded and disabled", true));
         else if ((double) this.Node.FractionAboveWater < 1.0)
-            updater.FlagWarning((IFlagState) this, JetController._locFile.Format("Tip_PartialWaterWarning", "Flooded, output reduced to {0}%", (object) (100f * this.Node.FractionAboveWater).R1()));
+            updater.FlagWarning((IFlagState) this, JetController._locFile.Format("Tip_PartialWaterWarning", "Flooded, output reduced to {0}%", (100f * this.Node.FractionAboveWater).R1()));
     }
 
     protected override void CheckPlacementAndDirectForceFractions(ITimeStep dt)
@@ -264,7 +264,7 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
             this._mustUpdateYawPitch = false;
         }
         // Effects are updated only while the effect system exists and its carrier is active.
-        if (!((UnityEngine.Object) null != (UnityEngine.Object)this._effectSystem && this._effectCarrier?.IsObjectActive() == true))
+        if (!(null != this._effectSystem && this._effectCarrier?.IsObjectActive() == true))
             return;
         float nominalMaxForce = this.Propulsion.NominalMaxForce;
         float thrust = this.ThrustEnabled ? nominalMaxForce * this.Propulsion.ControlValueNow * this.Node.FractionAboveWater : 0.0f;
@@ -399,11 +399,11 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
 
     public void AppendCompressionStats(ProTip tip, int width)
     {
-        tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_TotalCombusters", "Total combusters: <<{0}>>", (object) this.Node.Combustion.R1())));
+        tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_TotalCombusters", "Total combusters: <<{0}>>", this.Node.Combustion.R1())));
         // Compressors are listed only when there are some.
         if ((double) this.Node.Compression <= 0.0)
             return;
-        tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_TotalCompressors", "Total compressors: <<{0}>>", (object) this.Node.Compression.R1())));
+        tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_TotalCompressors", "Total compressors: <<{0}>>", this.Node.Compression.R1())));
     }
 
     protected override void AppendToolTip(ProTip tip)
@@ -414,29 +414,29 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
         this.AppendThrustAndFuelBar(tip, width);
         // Thrust per material is shown only when the divisor is positive.
         if ((double) this.Node.MaxMaterialForThrust > 0.0)
-            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_Thrust/Fuel", "Thrust/material: <<{0}>>", (object) (this.Node.MaxThrustForThrust / this.Node.MaxMaterialForThrust).R0())));
+            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_Thrust/Fuel", "Thrust/material: <<{0}>>", (this.Node.MaxThrustForThrust / this.Node.MaxMaterialForThrust).R0())));
         if ((double) this.Node.MaxFuelPerSec > 0.0)
-            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_Efficiency", "Efficiency: <<{0}%>>", (object) (100f * this.Node.Efficiency).R0())));
+            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_Efficiency", "Efficiency: <<{0}%>>", (100f * this.Node.Efficiency).R0())));
         if ((double) this.Node.Compression > 0.0)
-            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_CompressionEfficiencyBonus", "Compression efficiency bonus: <<x{0}>>", (object) (1f + CustomJetConstants.GetCompressionEfficiency(this.Node.Compression, this.Node.Combustion)).R2())));
+            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_CompressionEfficiencyBonus", "Compression efficiency bonus: <<x{0}>>", (1f + CustomJetConstants.GetCompressionEfficiency(this.Node.Compression, this.Node.Combustion)).R2())));
         float auxIntakeBonusEfficiency = this.Node.GetAuxIntakeBonusEfficiency();
         if ((double) auxIntakeBonusEfficiency > 0.0)
-            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_IntakeAddonEfficiencyBonus", "Intake addon efficiency bonus: <<x{0}>>", (object) (1f + auxIntakeBonusEfficiency).R3())));
+            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_IntakeAddonEfficiencyBonus", "Intake addon efficiency bonus: <<x{0}>>", (1f + auxIntakeBonusEfficiency).R3())));
         float exhaustBonusEfficiency = this.Node.GetExhaustBonusEfficiency();
         if ((double) exhaustBonusEfficiency > 0.0)
-            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_ExhaustEfficiencyBonus", "Exhaust efficiency bonus: <<x{0}>>", (object) (1f + exhaustBonusEfficiency).R2())));
+            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_ExhaustEfficiencyBonus", "Exhaust efficiency bonus: <<x{0}>>", (1f + exhaustBonusEfficiency).R2())));
         if (this.Node.Intake == (BlockWithPropulsionButNoEngineUse)null)
         {
-            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_NoIntakeEfficiencyPenalty", "No intake efficiency penalty: <<x{0}>>", (object) CustomJetConstants.NoIntakeEfficiency.R1())));
+            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_NoIntakeEfficiencyPenalty", "No intake efficiency penalty: <<x{0}>>", CustomJetConstants.NoIntakeEfficiency.R1())));
         }
         else if ((double) this.Node.Intake.ClearanceFactor < 1.0)
         {
-            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_BlockedIntakeEfficiency", "Blocked intake efficiency: <<x{0}>>", (object) this.Node.Intake.ClearanceFactor.R2())));
+            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_BlockedIntakeEfficiency", "Blocked intake efficiency: <<x{0}>>", this.Node.Intake.ClearanceFactor.R2())));
         }
-        tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_Combusters", "Combusters: <<{0}>>", (object) this.Node.Combustion.R1())));
+        tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_Combusters", "Combusters: <<{0}>>", this.Node.Combustion.R1())));
         if ((double) this.Node.Compression > 0.0)
-            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_Compressors", "Compressors: <<{0}>>", (object) this.Node.Compression.R1())));
-        tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_Temperature", "Temperature: <<{0}{1}C>>", (object) this.Hot.Temperature.R0(), (object) "°")));
+            tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_Compressors", "Compressors: <<{0}>>", this.Node.Compression.R1())));
+        tip.Add<ProTipSegment_Text>(new ProTipSegment_Text(width, JetController._locFile.Format("Tip_Temperature", "Temperature: <<{0}{1}C>>", this.Hot.Temperature.R0(), "°")));
     }
 
     public void AppendThrustAndFuelBar(ProTip tip, int width)
@@ -447,7 +447,7 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
         float nominalMaxForce = this.Propulsion.NominalMaxForce;
         float thrust = this.ThrustEnabled ? nominalMaxForce * this.Propulsion.ControlValueNow * this.Node.FractionAboveWater : 0.0f;
         float thrustFraction = (double) nominalMaxForce == 0.0 ? 0.0f : thrust / nominalMaxForce;
-        tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Thrust", "Thrust: {0}/{1}", (object) thrust.R0(), (object) nominalMaxForce.R0()), Mathf.Clamp01(thrustFraction), true));
+        tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Thrust", "Thrust: {0}/{1}", thrust.R0(), nominalMaxForce.R0()), Mathf.Clamp01(thrustFraction), true));
         float materialPerSec = this.ThrustEnabled ? this.Node.MaxMaterialForThrust * this.Propulsion.ControlValueNow : 0.0f;
         JetGenerator generator = this.Node.Generator;
         if (generator != (BlockWithPropulsionButNoEngineUse)null)
@@ -459,9 +459,9 @@ public class JetController : BlockWithPropulsionButNoEngineUse, IGoverningBlock<
             // Generator material is added to thrust material so the bar shows total consumption
             // against MaxMaterialPerSec.
             materialPerSec += generator.MaterialPerSec;
-            tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Power", "{0}: {1}/{2}", (object) outputString, (object) output.R0(), (object) maxOutputPerSec.R0()), Mathf.Clamp01(generatorOutputFraction), true));
+            tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_Power", "{0}: {1}/{2}", outputString, output.R0(), maxOutputPerSec.R0()), Mathf.Clamp01(generatorOutputFraction), true));
         }
-        tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_FuelUse", "Materials/second: {0}/{1}", (object) materialPerSec.R2(), (object) this.Node.MaxMaterialPerSec.R2()), Mathf.Clamp01(materialPerSec / this.Node.MaxMaterialPerSec), true));
+        tip.Add<ProTipSegment_BarWithTextOnIt>(new ProTipSegment_BarWithTextOnIt(width, JetController._locFile.Format("Tip_FuelUse", "Materials/second: {0}/{1}", materialPerSec.R2(), this.Node.MaxMaterialPerSec.R2()), Mathf.Clamp01(materialPerSec / this.Node.MaxMaterialPerSec), true));
     }
 
     /// <summary>
