@@ -88,7 +88,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking
             // After a recent warp the relative position is derived from the target's centre of
             // mass instead of being extrapolated with the old velocity, which would point at where
             // the target used to be.
-            bool flag = ((targetTrackCollectionsAndDetections.Construct as MainConstruct)?.LastWarpTime?.Since ?? float.PositiveInfinity) < DetectionConstants.WarpVelocityCompensationPeriod;
+            bool recentlyWarped = ((targetTrackCollectionsAndDetections.Construct as MainConstruct)?.LastWarpTime?.Since ?? float.PositiveInfinity) < DetectionConstants.WarpVelocityCompensationPeriod;
             AimPointTypesAllowed.IR = targetTrackCollectionsAndDetections.timeOfLastIrDetection >
                                       GameTimer.Instance.TimeCache - DetectionConstants.AimPointDetectionGracePeriod;
             AimPointTypesAllowed.Cluster = targetTrackCollectionsAndDetections.timeOfLastCrossSectionDetection >
@@ -99,21 +99,21 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking
             float range = CurrentTrackPointPoint.Range;
             Vector3 pointingVector = CurrentTrackPointPoint.PointingVector;
             CircularBuffer<DetectionPoint> detectionBuffer = targetTrackCollectionsAndDetections.DetectionBuffer;
-            float num = 0f;
-            float num2 = 0f;
-            Vector3 vector = Vector3.zero;
-            float num3 = 0f;
+            float weightedRangeSum = 0f;
+            float rangeWeightSum = 0f;
+            Vector3 weightedDirectionSum = Vector3.zero;
+            float directionWeightSum = 0f;
             // Only records actually written are read, so a buffer that has not wrapped yet is
             // never read past its newest entry.
-            int num4 = Mathf.Min(detectionBuffer.Size, detectionBuffer.CurrentRecord + 1);
-            Vector3 vector2 = velocityVector;
-            bool value = false;
-            bool value2 = false;
-            int num5 = 0;
-            int num6 = 100;
+            int recordCount = Mathf.Min(detectionBuffer.Size, detectionBuffer.CurrentRecord + 1);
+            Vector3 targetVelocity = velocityVector;
+            bool hasBearingSample = false;
+            bool hasRangeSample = false;
+            int usedDetections = 0;
+            int maxUsedDetections = 100;
             float timeCache = GameTimer.Instance.TimeCache;
             int uniqueId = Construct.UniqueId;
-            for (int i = 0; i < num4; i++)
+            for (int i = 0; i < recordCount; i++)
             {
                 DetectionPoint byOffsetFromCurrent = detectionBuffer.GetByOffsetFromCurrent(i);
                 if (byOffsetFromCurrent == null)
@@ -129,76 +129,76 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking
                 TimeOfLatestMeasurementOnTarget = Mathf.Max(TimeOfLatestMeasurementOnTarget, byOffsetFromCurrent.T_m);
                 // The first MinimumDetectionPoints matching detections always count, even if they
                 // are older than the averaging window, so a sparse track still gets an estimate.
-                bool flag2 = num5 < MinimumDetectionPoints ||
+                bool inRangeWindow = usedDetections < MinimumDetectionPoints ||
                              byOffsetFromCurrent.T_m > GameTimer.Instance.TimeCache - RangeAveragingTime;
-                bool flag3 = num5 < MinimumDetectionPoints ||
+                bool inBearingWindow = usedDetections < MinimumDetectionPoints ||
                              byOffsetFromCurrent.T_m > GameTimer.Instance.TimeCache - BearingAveragingTime;
                 // Stop once a detection is outside both windows and range and bearing each have at
                 // least one sample; older entries would only be outside the windows too.
-                if ((!flag2 && !flag3 & value) && value2)
+                if ((!inRangeWindow && !inBearingWindow & hasBearingSample) && hasRangeSample)
                 {
                     break;
                 }
 
-                Vector3 vector3;
-                if (!flag)
+                Vector3 offsetToTarget;
+                if (!recentlyWarped)
                 {
-                    vector3 = byOffsetFromCurrent.Calc_PV_usthem_now(P_us_now, vector2, timeCache);
+                    offsetToTarget = byOffsetFromCurrent.Calc_PV_usthem_now(P_us_now, targetVelocity, timeCache);
                 }
                 else
                 {
-                    vector3 = byOffsetFromCurrent.Calc_PV_usthem_now_bestresult(P_us_now, centreOfMass, timeCache);
+                    offsetToTarget = byOffsetFromCurrent.Calc_PV_usthem_now_bestresult(P_us_now, centreOfMass, timeCache);
                 }
 
-                float num7 = vector3.magnitude;
+                float distance = offsetToTarget.magnitude;
                 // Even when outside the window, a detection is used when range has no sample yet,
                 // so the newest available one is never discarded.
-                if (flag2 || !value2)
+                if (inRangeWindow || !hasRangeSample)
                 {
-                    num += num7 * byOffsetFromCurrent.kR;
-                    num2 += byOffsetFromCurrent.kR;
-                    value2 = true;
+                    weightedRangeSum += distance * byOffsetFromCurrent.kR;
+                    rangeWeightSum += byOffsetFromCurrent.kR;
+                    hasRangeSample = true;
                 }
 
-                if (flag3 || !value)
+                if (inBearingWindow || !hasBearingSample)
                 {
                     // Normalised so each detection contributes a direction weighted by kPV, not by
                     // its distance.
-                    vector3 /= num7;
-                    vector += vector3 * byOffsetFromCurrent.kPV;
-                    num3 += byOffsetFromCurrent.kPV;
-                    value = true;
+                    offsetToTarget /= distance;
+                    weightedDirectionSum += offsetToTarget * byOffsetFromCurrent.kPV;
+                    directionWeightSum += byOffsetFromCurrent.kPV;
+                    hasBearingSample = true;
                 }
 
-                num5++;
+                usedDetections++;
                 // Caps the work at 100 used detections per update once both averages have a
                 // sample.
-                if (value2 && value && num5 >= num6)
+                if (hasRangeSample && hasBearingSample && usedDetections >= maxUsedDetections)
                 {
                     break;
                 }
             }
 
             // With zero total weight the previous range and pointing vector are kept.
-            if (num2 > 0f)
+            if (rangeWeightSum > 0f)
             {
-                range = num / num2;
+                range = weightedRangeSum / rangeWeightSum;
             }
 
-            if (num3 > 0f)
+            if (directionWeightSum > 0f)
             {
-                pointingVector = (vector / num3).normalized;
+                pointingVector = (weightedDirectionSum / directionWeightSum).normalized;
             }
 
-            Vector3 vector4 = P_us_now + pointingVector * range;
+            Vector3 estimatedPosition = P_us_now + pointingVector * range;
             TrackPoint trackPoint = DetectionThread.TrackPointPool.Acquire();
-            if (Vectors.HasNan(vector4))
+            if (Vectors.HasNan(estimatedPosition))
             {
                 AdvLogger.LogError(
                     string.Format("Position is NaN in {0}. | (Position = {1}). (Range = {2}) (P_us_now = {3}) (PointingVector = {4}).", new object[]
                     {
                         "UpdateFilter",
-                        vector4,
+                        estimatedPosition,
                         range,
                         P_us_now,
                         pointingVector
@@ -208,7 +208,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking
 
             // The velocity is copied from the previous estimate here and only replaced later by
             // UpdateFilterVelocities.
-            trackPoint.Setup(Construct.UniqueId, vector4, CurrentTrackPointPoint.Velocity, range, pointingVector,
+            trackPoint.Setup(Construct.UniqueId, estimatedPosition, CurrentTrackPointPoint.Velocity, range, pointingVector,
                 P_us_now, Construct.CentreOfMass, Construct.VelocityVector);
             History.Add(trackPoint);
             CurrentTrackPointPoint = trackPoint;
@@ -227,14 +227,14 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking
             if (History.CurrentRecord > 2)
             {
                 float time = CurrentTrackPointPoint.Time;
-                float time2 = time - VelocityEstimationTime;
-                TrackPoint trackPoint = History.FindForwards(time2, CurrentTrackPointPoint.TargetId, ref _lastFound);
+                float earlierTime = time - VelocityEstimationTime;
+                TrackPoint trackPoint = History.FindForwards(earlierTime, CurrentTrackPointPoint.TargetId, ref _lastFound);
                 if (trackPoint != null)
                 {
-                    float num = time - trackPoint.Time;
-                    if (num > 0f)
+                    float elapsed = time - trackPoint.Time;
+                    if (elapsed > 0f)
                     {
-                        velocity = (position - trackPoint.Position) / num;
+                        velocity = (position - trackPoint.Position) / elapsed;
                     }
                 }
             }
