@@ -86,8 +86,8 @@ namespace SeltaVel.Ftd.Pathfinding
 			}
 			else
 			{
-				double num = Vector3d.Distance(MapToWorld.MapArrayToUniversalPositionn(0, 0, 0), MapToWorld.MapArrayToUniversalPositionn(1, 0, 0));
-				this._maxTotalPathCost = (int) ((double) req.MaxTotalPathLenght * (double) PathfindModule._standardMoveCost / num);
+				double cellSize = Vector3d.Distance(MapToWorld.MapArrayToUniversalPositionn(0, 0, 0), MapToWorld.MapArrayToUniversalPositionn(1, 0, 0));
+				this._maxTotalPathCost = (int) ((double) req.MaxTotalPathLenght * (double) PathfindModule._standardMoveCost / cellSize);
 			}
 		}
 
@@ -96,11 +96,11 @@ namespace SeltaVel.Ftd.Pathfinding
 		/// </summary>
 		public static int CalcHeuristic(int bX, int bZ, int X, int Z)
 		{
-			int num1 = Mathf.Abs(bX - X);
-			int num2 = Mathf.Abs(bZ - Z);
-			int num3 = Mathf.Min(num1, num2) * PathfindModule._diagonalMoveCost;
-			int num4 = (Mathf.Max(num1, num2) - Mathf.Min(num1, num2)) * PathfindModule._standardMoveCost;
-			return (int) ((num3 + num4) * PathfindModule._heuristicMultiplier);
+			int dx = Mathf.Abs(bX - X);
+			int dz = Mathf.Abs(bZ - Z);
+			int diagonalCost = Mathf.Min(dx, dz) * PathfindModule._diagonalMoveCost;
+			int straightCost = (Mathf.Max(dx, dz) - Mathf.Min(dx, dz)) * PathfindModule._standardMoveCost;
+			return (int) ((diagonalCost + straightCost) * PathfindModule._heuristicMultiplier);
 		}
 
 		private void AbortAndClear() => this.IsRunning = false;
@@ -137,51 +137,51 @@ namespace SeltaVel.Ftd.Pathfinding
 
 		public void Iterate()
 		{
-			Vector3i vector1 = this._currentRequest.B();
+			Vector3i goalCell = this._currentRequest.B();
 			MapNode mapNode;
 			if (this._open.PopBest(out mapNode))
 			{
-				for (int index1 = mapNode.X - 1; index1 <= mapNode.X + 1; ++index1)
+				for (int neighbourX = mapNode.X - 1; neighbourX <= mapNode.X + 1; ++neighbourX)
 				{
-					for (int index2 = mapNode.Z - 1; index2 <= mapNode.Z + 1; ++index2)
+					for (int neighbourZ = mapNode.Z - 1; neighbourZ <= mapNode.Z + 1; ++neighbourZ)
 					{
-						if (index1 != mapNode.X || index2 != mapNode.Z)
+						if (neighbourX != mapNode.X || neighbourZ != mapNode.Z)
 						{
-							if (index1 >= 0 && index2 >= 0 && index1 < MapConstants.HeightmapResolutionUsedEastWest && index2 < MapConstants.HeightmapResolutionUsedNorthSouth)
+							if (neighbourX >= 0 && neighbourZ >= 0 && neighbourX < MapConstants.HeightmapResolutionUsedEastWest && neighbourZ < MapConstants.HeightmapResolutionUsedNorthSouth)
 							{
-								NodeStatus status = this._status.GetStatus(index1, index2);
+								NodeStatus status = this._status.GetStatus(neighbourX, neighbourZ);
 								if (status != NodeStatus.Closed)
 								{
 									// Neighbours sharing a row or column cost a straight step; the
 									// four corners cost a diagonal.
-									int moveCost = index1 == mapNode.X || index2 == mapNode.Z ? PathfindModule._standardMoveCost : PathfindModule._diagonalMoveCost;
-									Vector3i vector3i = new Vector3i(index1 - mapNode.X, 0, index2 - mapNode.Z);
+									int moveCost = neighbourX == mapNode.X || neighbourZ == mapNode.Z ? PathfindModule._standardMoveCost : PathfindModule._diagonalMoveCost;
+									Vector3i stepDirection = new Vector3i(neighbourX - mapNode.X, 0, neighbourZ - mapNode.Z);
 									// A change of direction marks the new node as a turning point;
 									// the start node has no direction yet.
-									bool keyNode = mapNode.lastPointingVector != vector3i && mapNode.lastPointingVector != Vector3i.zero;
-									int altitudeCost = this.GetAltitudeCost(index1, index2, this._currentRequest.AuxPacket);
+									bool keyNode = mapNode.lastPointingVector != stepDirection && mapNode.lastPointingVector != Vector3i.zero;
+									int altitudeCost = this.GetAltitudeCost(neighbourX, neighbourZ, this._currentRequest.AuxPacket);
 									// -1 means the cell is impassable for this unit.
 									if (altitudeCost != -1)
 									{
-										int heuristic = PathfindModule.CalcHeuristic(vector1.x, vector1.z, index1, index2);
-										int num1 = moveCost + altitudeCost;
+										int heuristic = PathfindModule.CalcHeuristic(goalCell.x, goalCell.z, neighbourX, neighbourZ);
+										int stepCost = moveCost + altitudeCost;
 										// Summed as long so int.MaxValue limits cannot overflow;
 										// estimates over the limit are never opened.
-										if ((long) mapNode.TotalCostSoFar + (long) num1 + (long) heuristic <= (long) this._maxTotalPathCost)
+										if ((long) mapNode.TotalCostSoFar + (long) stepCost + (long) heuristic <= (long) this._maxTotalPathCost)
 										{
 											if (status == NodeStatus.Open)
 											{
-												MapNode node = this._status.GetNode(index1, index2);
+												MapNode node = this._status.GetNode(neighbourX, neighbourZ);
 												// An open cell is only replaced when the new route
 												// reaches it more cheaply.
-												if (node.TotalCostSoFar > mapNode.TotalCostSoFar + num1)
+												if (node.TotalCostSoFar > mapNode.TotalCostSoFar + stepCost)
 												{
 													++this.TimesANodeReplaced;
-													this.AddOpen(index1, index2, num1, heuristic, mapNode, keyNode, vector3i);
+													this.AddOpen(neighbourX, neighbourZ, stepCost, heuristic, mapNode, keyNode, stepDirection);
 												}
 											}
 											else
-												this.AddOpen(index1, index2, num1, heuristic, mapNode, keyNode, vector3i);
+												this.AddOpen(neighbourX, neighbourZ, stepCost, heuristic, mapNode, keyNode, stepDirection);
 										}
 									}
 								}
@@ -282,41 +282,41 @@ namespace SeltaVel.Ftd.Pathfinding
 				list[list.Count - 1].SetUniversalPosition(this._currentRequest.universalPositionB(), this._currentRequest.AuxPacket.GroundLocked);
 			if (list.Count > 1)
 				list[0].SetUniversalPosition(this._currentRequest.universalPositionA(), this._currentRequest.AuxPacket.GroundLocked);
-			int num1 = 0;
+			int anchorIndex = 0;
 			int count = list.Count;
-			bool flag = true;
-			bool[] flagArray = new bool[list.Count];
-			while (flag)
+			bool keepShortening = true;
+			bool[] toRemove = new bool[list.Count];
+			while (keepShortening)
 			{
 				// From the anchor node, drops intermediate points while a straight line to a
 				// further node stays clear of terrain.
-				for (int index = num1 + 2; index < count; ++index)
+				for (int index = anchorIndex + 2; index < count; ++index)
 				{
-					if (this.CheckShortenPath(list[num1], list[index]))
+					if (this.CheckShortenPath(list[anchorIndex], list[index]))
 					{
-						flagArray[index - 1] = true;
+						toRemove[index - 1] = true;
 						if (index == count - 1)
 						{
-							num1 = count - 1;
+							anchorIndex = count - 1;
 							break;
 						}
 					}
 					else
 					{
-						num1 = index;
+						anchorIndex = index;
 						break;
 					}
 				}
-				if (num1 >= count - 2)
-					flag = false;
+				if (anchorIndex >= count - 2)
+					keepShortening = false;
 			}
 			// Removal runs backwards so earlier indices stay valid.
 			for (int index = count - 1; index >= 0; --index)
 			{
-				if (flagArray[index])
+				if (toRemove[index])
 					list.RemoveAt(index);
 			}
-			if (flagArray.Length < 2 || list.Count >= 2)
+			if (toRemove.Length < 2 || list.Count >= 2)
 				return;
 			AdvLogger.LogError("Our algorithm has reduced the node count from 2 and above to below 2");
 		}
@@ -329,19 +329,19 @@ namespace SeltaVel.Ftd.Pathfinding
 		{
 			Vector3 lhs = new Vector3((float) A.X, 0.0f, (float) A.Z);
 			Vector3 rhs = new Vector3((float) B.X, 0.0f, (float) B.Z);
-			Vector3 a = rhs - lhs;
-			float magnitude = a.magnitude;
-			Vector3 vector3_1 = a / magnitude;
-			int num = (int) ((double) magnitude * 2.0 - 1.0);
-			Vector3 vector3_2 = vector3_1 / 2f;
-			Vector3 vector3_3 = lhs;
-			float height1;
-			float num1 = this._currentRequest.AuxPacket.MaximumAltitude - 5f;
-			for (int index = 0; index < num; ++index)
+			Vector3 delta = rhs - lhs;
+			float magnitude = delta.magnitude;
+			Vector3 direction = delta / magnitude;
+			int sampleCount = (int) ((double) magnitude * 2.0 - 1.0);
+			Vector3 halfStep = direction / 2f;
+			Vector3 samplePoint = lhs;
+			float terrainHeight;
+			float heightLimit = this._currentRequest.AuxPacket.MaximumAltitude - 5f;
+			for (int index = 0; index < sampleCount; ++index)
 			{
-				vector3_3 += vector3_2;
-				height1 = MapTerrainHeightDatabase.GetHeight(Mathf.RoundToInt(vector3_3.x), Mathf.RoundToInt(vector3_3.z));
-				if ((double) height1 > (double) num1)
+				samplePoint += halfStep;
+				terrainHeight = MapTerrainHeightDatabase.GetHeight(Mathf.RoundToInt(samplePoint.x), Mathf.RoundToInt(samplePoint.z));
+				if ((double) terrainHeight > (double) heightLimit)
 					return false;
 			}
 			return true;
@@ -367,14 +367,14 @@ namespace SeltaVel.Ftd.Pathfinding
 
 		private void CheckDone(MapNode m)
 		{
-			Vector3i vector1 = this._currentRequest.B();
-			int num1 = Mathf.Abs(m.X - vector1.x);
-			int num2 = Mathf.Abs(m.Z - vector1.z);
+			Vector3i goalCell = this._currentRequest.B();
+			int dx = Mathf.Abs(m.X - goalCell.x);
+			int dz = Mathf.Abs(m.Z - goalCell.z);
 			// Manhattan cell distance used to track the closest node, which is the fallback for
 			// partial paths.
-			int dist = Rounding.FloatToInt((float) (num1 + num2));
+			int dist = Rounding.FloatToInt((float) (dx + dz));
 			this._completion.RootOutBestNode(m, dist);
-			if (num1 >= 1 || num2 >= 1)
+			if (dx >= 1 || dz >= 1)
 				return;
 			this._completion.GoalAchieved(m);
 		}
