@@ -78,8 +78,8 @@ namespace SeltaVel.Blocks.Drills
 		{
 			// Whatever the collision did not use counts as absorbed. For example, 100 sent with 30
 			// returned gives 70.
-			float num = this.damageOut - f;
-			base.Node.DamageAbsorbed(num);
+			float absorbed = this.damageOut - f;
+			base.Node.DamageAbsorbed(absorbed);
 		}
 
 		protected override void AppendToolTip(ProTip tip)
@@ -100,26 +100,26 @@ namespace SeltaVel.Blocks.Drills
 		{
 			// Pulling lasts for 5 seconds after the last hit. After that the target is dropped, so
 			// a stale vehicle is not pulled later.
-			bool flag = this._lastDamageTime.Since < 5f;
-			if (flag)
+			bool recentlyHit = this._lastDamageTime.Since < 5f;
+			if (recentlyHit)
 			{
-				bool flag2 = this._c == null || this._c.Destroyed;
-				if (!flag2)
+				bool targetGone = this._c == null || this._c.Destroyed;
+				if (!targetGone)
 				{
 					Block closestBlockToGlobalPoint = this._c.AllBasics.GetClosestBlockToGlobalPoint(this.GameWorldPosition, false, 100f);
-					bool flag3 = closestBlockToGlobalPoint != null;
-					if (flag3)
+					bool foundBlock = closestBlockToGlobalPoint != null;
+					if (foundBlock)
 					{
-						Vector3 gameWorldPosition = closestBlockToGlobalPoint.GameWorldPosition;
-						Vector3 gameWorldPosition2 = this.GameWorldPosition;
-						Vector3 vector = gameWorldPosition - gameWorldPosition2;
+						Vector3 targetBlockPosition = closestBlockToGlobalPoint.GameWorldPosition;
+						Vector3 drillPosition = this.GameWorldPosition;
+						Vector3 pull = targetBlockPosition - drillPosition;
 						// The pull is always 1000 along the line between the two points, whatever
 						// the distance. Each side gets the opposite force at its own point.
-						vector = vector.normalized * 1000f;
-						ForceAtGlobalPoint item = ForcePools.Global.Acquire().Initialise(-vector, gameWorldPosition, enumForceType.Push);
-						ForceAtGlobalPoint item2 = ForcePools.Global.Acquire().Initialise(vector, gameWorldPosition2, enumForceType.Push);
-						this._c.PlatformPhysics.RequestForce(item);
-						this.MainConstruct.PlatformPhysicsRestricted.RequestForce(item2);
+						pull = pull.normalized * 1000f;
+						ForceAtGlobalPoint pullOnTarget = ForcePools.Global.Acquire().Initialise(-pull, targetBlockPosition, enumForceType.Push);
+						ForceAtGlobalPoint pullOnUs = ForcePools.Global.Acquire().Initialise(pull, drillPosition, enumForceType.Push);
+						this._c.PlatformPhysics.RequestForce(pullOnTarget);
+						this.MainConstruct.PlatformPhysicsRestricted.RequestForce(pullOnUs);
 					}
 				}
 			}
@@ -133,63 +133,63 @@ namespace SeltaVel.Blocks.Drills
 		{
 			// This rescan only runs within 5 seconds of a hit, so the drill keeps working on a
 			// vehicle it is already in contact with.
-			bool flag = this._lastDamageTime.Since < 5f;
-			if (flag)
+			bool recentlyHit = this._lastDamageTime.Since < 5f;
+			if (recentlyHit)
 			{
-				bool flag2 = !this.LinkedUp;
-				if (!flag2)
+				bool notLinked = !this.LinkedUp;
+				if (!notLinked)
 				{
-					bool flag3 = !this.IsAlive;
-					if (!flag3)
+					bool dead = !this.IsAlive;
+					if (!dead)
 					{
 						Vector3 gameWorldPosition = this.GameWorldPosition;
-						Collider[] array = UnityEngine.Physics.OverlapSphere(gameWorldPosition, this.DrillCheckAgainRadius);
-						bool flag4 = false;
+						Collider[] overlaps = UnityEngine.Physics.OverlapSphere(gameWorldPosition, this.DrillCheckAgainRadius);
+						bool hitSomething = false;
 						Vector2 damageAndAp = base.Node.GetDamageAndAp(this.DrillSize);
 						KineticDamageDescription damageDescription = new KineticDamageDescription(this.MainConstruct.GunnerReward, damageAndAp.x, damageAndAp.y, false);
-						Collider[] array2 = array;
-						for (int i = 0; i < array2.Length; i++)
+						Collider[] nearbyColliders = overlaps;
+						for (int i = 0; i < nearbyColliders.Length; i++)
 						{
-							Collider collider = array2[i];
+							Collider collider = nearbyColliders[i];
 							// Stops once less than 1 damage potential is left, which skips the
 							// remaining colliders.
-							bool flag5 = damageDescription.DamagePotential < 1f;
-							if (flag5)
+							bool spent = damageDescription.DamagePotential < 1f;
+							if (spent)
 							{
 								break;
 							}
 							// Skips our own colliders so the drill never damages its own vehicle.
-							bool flag6 = this.MainConstruct.IsTransformPartOfUs(collider.transform);
-							if (!flag6)
+							bool isOurs = this.MainConstruct.IsTransformPartOfUs(collider.transform);
+							if (!isOurs)
 							{
-								BigCollider component = collider.transform.GetComponent<BigCollider>();
-								bool flag7 = component != null;
-								if (flag7)
+								BigCollider bigCollider = collider.transform.GetComponent<BigCollider>();
+								bool isBigCollider = bigCollider != null;
+								if (isBigCollider)
 								{
 									bool isAlive = this.IsAlive;
 									if (isAlive)
 									{
-										object allConstructClass = component.ColliderClass?.GetAllConstructClass();
+										object allConstructClass = bigCollider.ColliderClass?.GetAllConstructClass();
 										if (allConstructClass != null)
 										{
 											AllConstruct allConstruct = allConstructClass as AllConstruct;
 											if (allConstruct != null)
 											{
 												this._c = allConstruct.Main;
-												allConstruct.Collisions.ApplyDamageBigCollider(damageDescription, gameWorldPosition, component);
+												allConstruct.Collisions.ApplyDamageBigCollider(damageDescription, gameWorldPosition, bigCollider);
 											}
 										}
 									}
 									// Any foreign big collider counts as a hit and renews the
 									// window, even if no damage could be applied to it.
-									flag4 = true;
+									hitSomething = true;
 								}
 							}
 						}
 						// Runs even when nothing was hit. In that case the damage potential is
 						// unspent and the full damage counts as absorbed.
 						base.Node.DamageAbsorbed(damageAndAp.x - damageDescription.DamagePotential);
-						if (flag4)
+						if (hitSomething)
 						{
 							this._lastDamageTime.Now();
 						}
