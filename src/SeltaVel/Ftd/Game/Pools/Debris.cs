@@ -208,18 +208,18 @@ namespace SeltaVel.Ftd.Game.Pools
         {
             int count = this._damageObjects.Count;
             int index = 0;
-            int[] array = new int[count * 4];
-            int num = 0;
+            int[] packed = new int[count * 4];
+            int writeIndex = 0;
             int i = 0;
             for (index = 0; i < count; i++)
             {
-                array[num++] = this._damageObjects[i].BlockLocalPosition.x;
-                array[num++] = this._damageObjects[i].BlockLocalPosition.y;
-                array[num++] = this._damageObjects[i].BlockLocalPosition.z;
-                array[num++] = this._damageObjects[i].IndexInPool;
+                packed[writeIndex++] = this._damageObjects[i].BlockLocalPosition.x;
+                packed[writeIndex++] = this._damageObjects[i].BlockLocalPosition.y;
+                packed[writeIndex++] = this._damageObjects[i].BlockLocalPosition.z;
+                packed[writeIndex++] = this._damageObjects[i].IndexInPool;
             }
-            byte[] bytes = new byte[array.Length * sizeof(int)];
-            Buffer.BlockCopy(array, 0, bytes, 0, bytes.Length);
+            byte[] bytes = new byte[packed.Length * sizeof(int)];
+            Buffer.BlockCopy(packed, 0, bytes, 0, bytes.Length);
             return bytes;
         }
 
@@ -227,19 +227,19 @@ namespace SeltaVel.Ftd.Game.Pools
         {
             DamagePool pool = Pooler.GetPool<DamagePool>();
             // A trailing partial int in the byte array is dropped by the integer division.
-            int[] array = new int[bytes.Length / sizeof(int)];
-            Buffer.BlockCopy(bytes, 0, array, 0, array.Length * sizeof(int));
+            int[] packed = new int[bytes.Length / sizeof(int)];
+            Buffer.BlockCopy(bytes, 0, packed, 0, packed.Length * sizeof(int));
             AllConstruct allConstruct = this.DamagedConstructablesNetworkView?.gameObject?.GetComponent<AllConstructGameObject>()?.AllConstruct;
             if (allConstruct != null)
             {
                 // Only whole groups of four ints are read, so a short tail is ignored.
-                for (int i = 0; i + 3 < array.Length;)
+                for (int i = 0; i + 3 < packed.Length;)
                 {
-                    Vector3i localPosition = new Vector3i(array[i++], array[i++], array[i++]);
-                    int num = array[i++];
+                    Vector3i localPosition = new Vector3i(packed[i++], packed[i++], packed[i++]);
+                    int poolIndex = packed[i++];
                     // The index comes over the network, so an out-of-range one is skipped rather
                     // than allowed to throw.
-                    if (num < 0 || num >= pool.PoolArray.Length)
+                    if (poolIndex < 0 || poolIndex >= pool.PoolArray.Length)
                     {
                         AdvLogger.LogWarning("Damage index for debris was out of range.");
                         continue;
@@ -247,7 +247,7 @@ namespace SeltaVel.Ftd.Game.Pools
                     Block blockViaLocalPosition = allConstruct.AllBasicsRestricted.GetBlockViaLocalPosition(localPosition);
                     if (blockViaLocalPosition != null)
                     {
-                        var damage = pool.PoolArray[num];
+                        var damage = pool.PoolArray[poolIndex];
                         damage.ActivateHere(blockViaLocalPosition.GameWorldPosition, blockViaLocalPosition.GameWorldRotation, blockViaLocalPosition, this);
                     }
                     else
@@ -363,33 +363,33 @@ namespace SeltaVel.Ftd.Game.Pools
         public void BuoyancySlow(float waterLevel)
         {
             float buoyancyUpForce = StaticPhysics.buoyancyUpForce;
-            Vector3 vector = Vector3.zero;
-            float num = 0f;
-            float num2 = 0f;
+            Vector3 weightedPositionSum = Vector3.zero;
+            float lift = 0f;
+            float submergedVolume = 0f;
             foreach (Damage damageObject in this._damageObjects)
             {
                 Vector3 position = damageObject.transform.position;
                 // Depth counted from half a unit below the centre, capped at 1 per block. A block
                 // with its centre 0.2 below the water gives min(0.7, 1), so 0.7 times its volume
                 // is submerged.
-                float num3 = waterLevel - position.y + 0.5f;
-                if (num3 >= 0f)
+                float depth = waterLevel - position.y + 0.5f;
+                if (depth >= 0f)
                 {
-                    float num4 = Mathf.Min(num3, 1f) * damageObject.Volume;
-                    num2 += num4;
-                    vector += position * num4;
+                    float blockSubmergedVolume = Mathf.Min(depth, 1f) * damageObject.Volume;
+                    submergedVolume += blockSubmergedVolume;
+                    weightedPositionSum += position * blockSubmergedVolume;
                 }
             }
-            num = num2 * buoyancyUpForce;
-            if (num > 0f)
+            lift = submergedVolume * buoyancyUpForce;
+            if (lift > 0f)
             {
                 // Lift is applied at the volume-weighted centroid of the submerged parts, so
                 // partly sunk debris tilts.
-                base.Rigidbody.AddForceAtPosition(Vector3.up * num, vector / num2);
+                base.Rigidbody.AddForceAtPosition(Vector3.up * lift, weightedPositionSum / submergedVolume);
             }
             // Smoothed by 0.2 per step; SetDrag reads this fraction to weight water drag against
             // air drag.
-            this._fractionUnderwater = Mathf.Lerp(this._fractionUnderwater, num2 / (float)this._damageCount, 0.2f);
+            this._fractionUnderwater = Mathf.Lerp(this._fractionUnderwater, submergedVolume / (float)this._damageCount, 0.2f);
         }
 
         public void CalcMyWeight()
@@ -410,16 +410,16 @@ namespace SeltaVel.Ftd.Game.Pools
 
         public void SetDrag()
         {
-            float magnitude = base.Rigidbody.angularVelocity.magnitude;
-            float magnitude2 = base.Rigidbody.velocity.magnitude;
+            float angularSpeed = base.Rigidbody.angularVelocity.magnitude;
+            float speed = base.Rigidbody.velocity.magnitude;
             // Base drag: submerged blocks count 0.1 each and dry blocks 0.02 each, with each block
             // count clamped to 1..20.
-            float num = Mathf.Clamp((float)this._damageCount * this._fractionUnderwater, 1f, 20f) * 0.1f + Mathf.Clamp((float)this._damageCount * (1f - this._fractionUnderwater), 1f, 20f) * 0.02f;
-            float num2 = Mathf.Max(num, this._totalMass * StaticPhysics.dragPerKilo * Mathf.Pow(magnitude2, 2f));
+            float baseDrag = Mathf.Clamp((float)this._damageCount * this._fractionUnderwater, 1f, 20f) * 0.1f + Mathf.Clamp((float)this._damageCount * (1f - this._fractionUnderwater), 1f, 20f) * 0.02f;
+            float targetDrag = Mathf.Max(baseDrag, this._totalMass * StaticPhysics.dragPerKilo * Mathf.Pow(speed, 2f));
             // Both drags move only 10% per step toward the target, to avoid sudden jumps.
-            base.Rigidbody.drag = Mathf.Lerp(base.Rigidbody.drag, num2, 0.1f);
-            float num3 = Mathf.Max(num * 2f, this._totalMass * StaticPhysics.angularDragPerKilo * Mathf.Pow(magnitude, 2f));
-            base.Rigidbody.angularDrag = Mathf.Lerp(base.Rigidbody.angularDrag, num3, 0.1f);
+            base.Rigidbody.drag = Mathf.Lerp(base.Rigidbody.drag, targetDrag, 0.1f);
+            float targetAngularDrag = Mathf.Max(baseDrag * 2f, this._totalMass * StaticPhysics.angularDragPerKilo * Mathf.Pow(angularSpeed, 2f));
+            base.Rigidbody.angularDrag = Mathf.Lerp(base.Rigidbody.angularDrag, targetAngularDrag, 0.1f);
         }
     }
 }
