@@ -183,20 +183,20 @@ namespace SeltaVel.Ftd.Detection.Datas
 					// block supplies a second line of sight for the LineOfSightToARandomBlock
 					// check.
 					Vector3 gcom = mainConstruct.PartPhysicsRestricted.TotalMassInterface.GCOM;
-					Vector3 vector = gcom - PositionOfSensor;
-					float magnitude = vector.magnitude;
+					Vector3 toEnemyCom = gcom - PositionOfSensor;
+					float distanceToEnemyCom = toEnemyCom.magnitude;
 					// If the enemy centre of mass coincides with the sensor, the magnitude is zero
 					// and this division produces non-finite components.
-					Vector3 directionToEnemyCom = vector / magnitude;
+					Vector3 directionToEnemyCom = toEnemyCom / distanceToEnemyCom;
 					IPositionReturn randomChildPositionGetter = mainConstruct.GetRandomChildPositionGetter();
 					// Enemies with no valid random block are skipped entirely, whatever the
 					// requirements.
 					if (randomChildPositionGetter.Valid)
 					{
-						Vector3 vector2 = randomChildPositionGetter.Position - PositionOfSensor;
-						float magnitude2 = vector2.magnitude;
-						Vector3 directionToEnemyBlock = vector2 / magnitude2;
-						RequirementsChecking(requirements, mainConstruct, PositionOfSensor, gcom, directionToEnemyCom, magnitude, directionToEnemyBlock, magnitude2);
+						Vector3 toEnemyBlock = randomChildPositionGetter.Position - PositionOfSensor;
+						float distanceToEnemyBlock = toEnemyBlock.magnitude;
+						Vector3 directionToEnemyBlock = toEnemyBlock / distanceToEnemyBlock;
+						RequirementsChecking(requirements, mainConstruct, PositionOfSensor, gcom, directionToEnemyCom, distanceToEnemyCom, directionToEnemyBlock, distanceToEnemyBlock);
 					}
 				}
 			}
@@ -360,13 +360,13 @@ namespace SeltaVel.Ftd.Detection.Datas
 			}
 			// Ensures at most one warning is queued per call, no matter how many missiles,
 			// torpedoes or shells are detected in this pass.
-			bool flag = false;
+			bool warningQueued = false;
 			// Munition detection runs only while the sensor sits on the side of the waterline it
 			// was built for; a sensor with an altitude of exactly zero counts as neither above nor
 			// below water, so it detects nothing here.
-			bool flag2 = IsMunitionsDetector && IsDetectorAbovewater();
-			bool flag3 = IsTorpedoDetector && IsDetectorUnderwater();
-			if (!flag2 && !flag3)
+			bool watchesAboveWater = IsMunitionsDetector && IsDetectorAbovewater();
+			bool watchesUnderwater = IsTorpedoDetector && IsDetectorUnderwater();
+			if (!watchesAboveWater && !watchesUnderwater)
 			{
 				return;
 			}
@@ -388,45 +388,45 @@ namespace SeltaVel.Ftd.Detection.Datas
 				{
 					continue;
 				}
-				Vector3 position = missile.SafePosition;
-				float num = 0f;
+				Vector3 missilePosition = missile.SafePosition;
+				float detectionRange = 0f;
 				// Torpedoes are judged by the sensor's torpedo factors and airborne missiles by
 				// its munition factors. A missile whose height lies between 0 and 0.75 matches
 				// neither branch, so its range stays 0 and it is skipped.
-				if (position.y < 0f && IsTorpedoDetector)
+				if (missilePosition.y < 0f && IsTorpedoDetector)
 				{
 					// The effective range is the larger of the passive and active figures. For
 					// example, a passive range of 1000 with factor 0.5 against an active range of
 					// 800 with factor 1 gives Max(500, 800) = 800.
-					num = Mathf.Max(missile.PassiveDetectionRange * PassiveTorpedoDetectionFactor, missile.ActiveDetectionRange * ActiveTorpedoDetectionFactor);
+					detectionRange = Mathf.Max(missile.PassiveDetectionRange * PassiveTorpedoDetectionFactor, missile.ActiveDetectionRange * ActiveTorpedoDetectionFactor);
 				}
-				else if (position.y > 0.75 && IsMunitionsDetector)
+				else if (missilePosition.y > 0.75 && IsMunitionsDetector)
 				{
-					num = Mathf.Max(missile.PassiveDetectionRange * PassiveMissileDetectionFactor, missile.ActiveDetectionRange * ActiveMunitionDetectionFactor);
+					detectionRange = Mathf.Max(missile.PassiveDetectionRange * PassiveMissileDetectionFactor, missile.ActiveDetectionRange * ActiveMunitionDetectionFactor);
 				}
-				if (num == 0f)
+				if (detectionRange == 0f)
 				{
 					continue;
 				}
-				Vector3 v = position - gameWorldPosition;
+				Vector3 toMissile = missilePosition - gameWorldPosition;
 				// Squared lengths are compared, which avoids a square root per missile.
-				if (v.sqrMagnitude > num * num)
+				if (toMissile.sqrMagnitude > detectionRange * detectionRange)
 				{
 					continue;
 				}
-				if (!CanSeeThisDirection(v))
+				if (!CanSeeThisDirection(toMissile))
 				{
 					continue;
 				}
 				// MissileDetected is called even after the flag is set, so every missile in range
 				// is still reported; only the sound is limited to one.
-				if (mwm.MissileDetected(missile) && !flag)
+				if (mwm.MissileDetected(missile) && !warningQueued)
 				{
-					flag = true;
+					warningQueued = true;
 					// A missile at or below the surface queues the sonar warning, otherwise the
 					// plain missile warning. The queued warning is played later through
 					// SoundCallback.ApplyTo, which calls SoundWarning.
-					_callback.Enqueue((position.y <= 0f) ? WarningType.MissileDetectedWithSonar : WarningType.MissileDetected);
+					_callback.Enqueue((missilePosition.y <= 0f) ? WarningType.MissileDetectedWithSonar : WarningType.MissileDetected);
 				}
 			}
 			// Shells can only be found by active detection above water; passive and torpedo
@@ -435,10 +435,10 @@ namespace SeltaVel.Ftd.Detection.Datas
 			{
 				return;
 			}
-			CramProjectilePool pool = Pooler.GetPool<CramProjectilePool>();
-			for (int j = 0; j < pool.PoolSize; j++)
+			CramProjectilePool cramPool = Pooler.GetPool<CramProjectilePool>();
+			for (int j = 0; j < cramPool.PoolSize; j++)
 			{
-				PooledCramProjectile pooledCramProjectile = pool.PoolArray[j];
+				PooledCramProjectile pooledCramProjectile = cramPool.PoolArray[j];
 				// Projectiles whose active detection range is under 5 are never considered.
 				if (pooledCramProjectile.IsActive && !(pooledCramProjectile.ActiveDetectionRange < 5f))
 				{
@@ -450,33 +450,33 @@ namespace SeltaVel.Ftd.Detection.Datas
 					{
 						continue;
 					}
-					Vector3 position2 = pooledCramProjectile.SafePosition;
+					Vector3 shellPosition = pooledCramProjectile.SafePosition;
 					// Shells deeper than 10 below the surface are ignored, even though the sensor
 					// itself is above water.
-					if (position2.y < -10f)
+					if (shellPosition.y < -10f)
 					{
 						continue;
 					}
-					Vector3 v2 = position2 - gameWorldPosition;
-					if (v2.sqrMagnitude > pooledCramProjectile.ActiveDetectionRange * pooledCramProjectile.ActiveDetectionRange)
+					Vector3 toShell = shellPosition - gameWorldPosition;
+					if (toShell.sqrMagnitude > pooledCramProjectile.ActiveDetectionRange * pooledCramProjectile.ActiveDetectionRange)
 					{
 						continue;
 					}
-					if (!CanSeeThisDirection(v2))
+					if (!CanSeeThisDirection(toShell))
 					{
 						continue;
 					}
-					if (mwm.MissileDetected(pooledCramProjectile) && !flag)
+					if (mwm.MissileDetected(pooledCramProjectile) && !warningQueued)
 					{
-						flag = true;
+						warningQueued = true;
 						_callback.Enqueue(WarningType.ShellDetected);
 					}
 				}
 			}
-			AdvProjectilePool pool2 = Pooler.GetPool<AdvProjectilePool>();
-			for (int k = 0; k < pool2.PoolSize; k++)
+			AdvProjectilePool advProjectilePool = Pooler.GetPool<AdvProjectilePool>();
+			for (int k = 0; k < advProjectilePool.PoolSize; k++)
 			{
-				AdvPooledProjectile advPooledProjectile = pool2.PoolArray[k];
+				AdvPooledProjectile advPooledProjectile = advProjectilePool.PoolArray[k];
 				if (advPooledProjectile.IsActive && !(advPooledProjectile.ActiveDetectionRange < 5f))
 				{
 					if (!mwm.BotherChecking(advPooledProjectile))
@@ -487,23 +487,23 @@ namespace SeltaVel.Ftd.Detection.Datas
 					{
 						continue;
 					}
-					Vector3 position3 = advPooledProjectile.SafePosition;
-					if (position3.y < -10f)
+					Vector3 projectilePosition = advPooledProjectile.SafePosition;
+					if (projectilePosition.y < -10f)
 					{
 						continue;
 					}
-					Vector3 v3 = position3 - gameWorldPosition;
-					if (v3.sqrMagnitude > advPooledProjectile.ActiveDetectionRange * advPooledProjectile.ActiveDetectionRange)
+					Vector3 toProjectile = projectilePosition - gameWorldPosition;
+					if (toProjectile.sqrMagnitude > advPooledProjectile.ActiveDetectionRange * advPooledProjectile.ActiveDetectionRange)
 					{
 						continue;
 					}
-					if (!CanSeeThisDirection(v3))
+					if (!CanSeeThisDirection(toProjectile))
 					{
 						continue;
 					}
-					if (mwm.MissileDetected(advPooledProjectile) && !flag)
+					if (mwm.MissileDetected(advPooledProjectile) && !warningQueued)
 					{
-						flag = true;
+						warningQueued = true;
 						_callback.Enqueue(WarningType.ShellDetected);
 					}
 				}
@@ -710,11 +710,11 @@ namespace SeltaVel.Ftd.Detection.Datas
 		{
 			base.SetExtraInfo(v);
 			v.FindDelimiterAndSpoolToIt(DelimiterType.ExtraInfoEntry);
-			int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.ExtraInfoEntry);
+			int elementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.ExtraInfoEntry);
 			// Only the third element of the entry is used. The two floats before it are read to
 			// move past them and are then discarded. Entries with fewer than three elements leave
 			// the on/off state unchanged.
-			if (num >= 3)
+			if (elementCount >= 3)
 			{
 				v.GetNextFloat();
 				v.GetNextFloat();
