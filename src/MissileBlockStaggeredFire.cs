@@ -285,10 +285,10 @@ public class MissileControl : ConstructableWeapon, IGoverningBlock<MissileNode>,
         }
         for (int i = 0; i < this.Node.launchPads.Count; i++)
         {
-            Vector3 vector;
-            if (this.Node.launchPads[i].GetFirePoint(extraMargin, out vector))
+            Vector3 firePoint;
+            if (this.Node.launchPads[i].GetFirePoint(extraMargin, out firePoint))
             {
-                return vector;
+                return firePoint;
             }
         }
         return this.GameWorldPosition;
@@ -376,7 +376,7 @@ public class MissileControl : ConstructableWeapon, IGoverningBlock<MissileNode>,
 
     protected bool UnstaggeredFire(FiredMunitionReturn FMR)
     {
-        bool flag = false;
+        bool firedAny = false;
         for (int i = 0; i < this.Node.launchPads.Count; i++)
         {
             LaunchpadAbstract launchpadAbstract = this.Node.launchPads[i];
@@ -384,11 +384,11 @@ public class MissileControl : ConstructableWeapon, IGoverningBlock<MissileNode>,
             {
                 if (launchpadAbstract.MissileTubes[j].TryFiring(FMR, this._cacheOfDamageLogger))
                 {
-                    flag = true;
+                    firedAny = true;
                 }
             }
         }
-        return flag;
+        return firedAny;
     }
 
     /// <summary>
@@ -534,63 +534,63 @@ public class MissileControl : ConstructableWeapon, IGoverningBlock<MissileNode>,
     {
         get
         {
-            int num = 0;
+            int tubeCount = 0;
             for (int i = 0; i < this.Node.launchPads.Count; i++)
             {
                 LaunchpadAbstract launchpadAbstract = this.Node.launchPads[i];
                 // Pads with no gantries are left out of the weapon count.
                 if (launchpadAbstract.BlueprintBuilder.GantryCount > 0)
                 {
-                    num += launchpadAbstract.MissileTubes.Count;
+                    tubeCount += launchpadAbstract.MissileTubes.Count;
                 }
             }
-            return num;
+            return tubeCount;
         }
     }
 
     public override float GetFirePower()
     {
-        float num = 0f;
+        float firePower = 0f;
         for (int i = 0; i < this.Node.launchPads.Count; i++)
         {
             LaunchpadAbstract launchpadAbstract = this.Node.launchPads[i];
-            num += launchpadAbstract.MissileBlueprint.Warheads.GetFirePower() * (float)launchpadAbstract.MissileTubes.Count;
+            firePower += launchpadAbstract.MissileBlueprint.Warheads.GetFirePower() * (float)launchpadAbstract.MissileTubes.Count;
         }
-        return num;
+        return firePower;
     }
 
     public override float GetAmmoPerSec()
     {
-        float num = 0f;
+        float ammoPerSec = 0f;
         for (int i = 0; i < this.Node.launchPads.Count; i++)
         {
             LaunchpadAbstract launchpadAbstract = this.Node.launchPads[i];
-            num += launchpadAbstract.MissileBlueprint.AmmoPerSec * (float)launchpadAbstract.MissileTubes.Count;
+            ammoPerSec += launchpadAbstract.MissileBlueprint.AmmoPerSec * (float)launchpadAbstract.MissileTubes.Count;
         }
-        return num;
+        return ammoPerSec;
     }
 
     public override float GetProjectileHealthPerSec()
     {
-        float num = 0f;
+        float healthPerSec = 0f;
         for (int i = 0; i < this.Node.launchPads.Count; i++)
         {
             LaunchpadAbstract launchpadAbstract = this.Node.launchPads[i];
             // Health per second is health times tube count divided by the reload time. For
             // example, 100 health, 4 tubes and a 10 s reload give 40.
-            num += launchpadAbstract.MissileBlueprint.GetHealth() * (float)launchpadAbstract.MissileTubes.Count / launchpadAbstract.GetReloadTime();
+            healthPerSec += launchpadAbstract.MissileBlueprint.GetHealth() * (float)launchpadAbstract.MissileTubes.Count / launchpadAbstract.GetReloadTime();
         }
-        return num;
+        return healthPerSec;
     }
 
     public float MissileAmmoCost()
     {
-        float num = 0f;
+        float ammoCost = 0f;
         for (int i = 0; i < this.Node.launchPads.Count; i++)
         {
-            num += this.Node.launchPads[i].MissileAmmoCost();
+            ammoCost += this.Node.launchPads[i].MissileAmmoCost();
         }
-        return num;
+        return ammoCost;
     }
 
     public float MissileMaterialCost()
@@ -694,11 +694,11 @@ public class MissileControl : ConstructableWeapon, IGoverningBlock<MissileNode>,
     {
         // Hatches open when forced, when the block is player controlled, or when any AI node has a
         // target.
-        bool flag = this._forceOpenHatches || base.IsBeingControlled();
+        bool openHatches = this._forceOpenHatches || base.IsBeingControlled();
 
         if (this.Node != null)
         {
-            if (!flag) {
+            if (!openHatches) {
                 // loop for ai nodes
 
                 int aiNodeCount = base.MainConstruct.NodeSetsRestricted.AiNodes.NodeCount;
@@ -706,14 +706,14 @@ public class MissileControl : ConstructableWeapon, IGoverningBlock<MissileNode>,
                 for (int i = 0; i < aiNodeCount; i++) {
                     var node = base.MainConstruct.NodeSetsRestricted.AiNodes.Nodes[i];
                     if (node.targetManager.TargetExists) {
-                        flag = true;
+                        openHatches = true;
                         break;
                     }
                 }
             }
             for (int i = 0; i < this.Node.launchPads.Count; i++)
             {
-                this.Node.launchPads[i]?.ControlHatch(flag, timeStep);
+                this.Node.launchPads[i]?.ControlHatch(openHatches, timeStep);
             }
         }
     }
