@@ -11,26 +11,26 @@ namespace SeltaVel.Ftd.Avatar.Build {
         [Pure]
         public static Quaternion MirrorRotation(this MirrorPlane plane, Quaternion localRotation)
         {
-            var value = localRotation * Vector3.forward;
-            var value2 = localRotation * Vector3.up;
+            var forward = localRotation * Vector3.forward;
+            var up = localRotation * Vector3.up;
             var result = Quaternion.identity;
             if (plane == MirrorPlane.forwardup)
             {
-                value.x *= -1f;
-                value2.x *= -1f;
-                result = QuaternionSafe.LookRotation(value, value2);
+                forward.x *= -1f;
+                up.x *= -1f;
+                result = QuaternionSafe.LookRotation(forward, up);
             }
             else if (plane == MirrorPlane.rightup)
             {
-                value.z *= -1f;
-                value2.z *= -1f;
-                result = QuaternionSafe.LookRotation(value, value2);
+                forward.z *= -1f;
+                up.z *= -1f;
+                result = QuaternionSafe.LookRotation(forward, up);
             }
             else if (plane == MirrorPlane.forwardright)
             {
-                value.y *= -1f;
-                value2.y *= -1f;
-                result = QuaternionSafe.LookRotation(value, value2);
+                forward.y *= -1f;
+                up.y *= -1f;
+                result = QuaternionSafe.LookRotation(forward, up);
             }
 
             return result;
@@ -59,18 +59,18 @@ namespace SeltaVel.Ftd.Avatar.Build {
             {
                 case MirrorPlane.forwardup:
                 {
-                    var num = lp.x - pos.x;
-                    return lp - new Vector3(2f * num, 0f, 0f);
+                    var offsetFromPlane = lp.x - pos.x;
+                    return lp - new Vector3(2f * offsetFromPlane, 0f, 0f);
                 }
                 case MirrorPlane.rightup:
                 {
-                    var num = lp.z - pos.z;
-                    return lp - new Vector3(0f, 0f, 2f * num);
+                    var offsetFromPlane = lp.z - pos.z;
+                    return lp - new Vector3(0f, 0f, 2f * offsetFromPlane);
                 }
                 case MirrorPlane.forwardright:
                 {
-                    var num = lp.y - pos.y;
-                    return lp - new Vector3(0f, 2f * num, 0f);
+                    var offsetFromPlane = lp.y - pos.y;
+                    return lp - new Vector3(0f, 2f * offsetFromPlane, 0f);
                 }
             }
 
@@ -80,18 +80,18 @@ namespace SeltaVel.Ftd.Avatar.Build {
         [Pure]
         public Vector3i MirrorPos(Vector3i lp)
         {
-            int num;
+            int doubledOffset;
             switch (plane)
             {
                 case MirrorPlane.forwardup:
-                    num = 2 * lp.x - Mathf.RoundToInt(2f * pos.x);
-                    return lp - new Vector3i(num, 0, 0);
+                    doubledOffset = 2 * lp.x - Mathf.RoundToInt(2f * pos.x);
+                    return lp - new Vector3i(doubledOffset, 0, 0);
                 case MirrorPlane.rightup:
-                    num = 2 * lp.z - Mathf.RoundToInt(2f * pos.z);
-                    return lp - new Vector3i(0, 0, num);
+                    doubledOffset = 2 * lp.z - Mathf.RoundToInt(2f * pos.z);
+                    return lp - new Vector3i(0, 0, doubledOffset);
                 case MirrorPlane.forwardright:
-                    num = 2 * lp.y - Mathf.RoundToInt(2f * pos.y);
-                    return lp - new Vector3i(0, num, 0);
+                    doubledOffset = 2 * lp.y - Mathf.RoundToInt(2f * pos.y);
+                    return lp - new Vector3i(0, doubledOffset, 0);
                 default:
                     return lp;
             }
@@ -127,17 +127,17 @@ namespace SeltaVel.Ftd.Avatar.Build {
         [Pure]
         public int[] Serialize()
         {
-            var a = 0;
-            var a2 = 0;
-            a |= (Mathf.RoundToInt(this.pos.x * 2f) + 32767 & 65535);
-            a <<= 16;
-            a |= (Mathf.RoundToInt(this.pos.y * 2f) + 32767 & 65535);
-            a2 |= (Mathf.RoundToInt(this.pos.z * 2f) + 32767 & 65535);
-            a2 <<= 8;
-            a2 |= (int)this.plane;
-            a2 <<= 8;
-            a2 |= (int)this.mode;
-            return new int[] { a, a2 };
+            var xyWord = 0;
+            var zPlaneModeWord = 0;
+            xyWord |= (Mathf.RoundToInt(this.pos.x * 2f) + 32767 & 65535);
+            xyWord <<= 16;
+            xyWord |= (Mathf.RoundToInt(this.pos.y * 2f) + 32767 & 65535);
+            zPlaneModeWord |= (Mathf.RoundToInt(this.pos.z * 2f) + 32767 & 65535);
+            zPlaneModeWord <<= 8;
+            zPlaneModeWord |= (int)this.plane;
+            zPlaneModeWord <<= 8;
+            zPlaneModeWord |= (int)this.mode;
+            return new int[] { xyWord, zPlaneModeWord };
         }
 
         public static MirrorInfo Deserialize(int a, int b)
