@@ -55,8 +55,8 @@ namespace SeltaVel.Ftd.Overworld.Objects.Types {
     private void Use(IPowerRequestRecurring request) {
       // When power is short the force is scaled down by the fraction actually provided, so half
       // power gives half the push.
-      float num = request.IdealCalculationValue * request.FractionOfPowerRequestedThatWasProvided;
-      this.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.MainHullLocal.Acquire().Initialise(this.GetUpFromOrientation(this.blockOrientation) * num, this.LocalPositionInMainConstruct, enumForceType.ConstantForce));
+      float force = request.IdealCalculationValue * request.FractionOfPowerRequestedThatWasProvided;
+      this.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.MainHullLocal.Acquire().Initialise(this.GetUpFromOrientation(this.blockOrientation) * force, this.LocalPositionInMainConstruct, enumForceType.ConstantForce));
     }
 
     /// <summary>
@@ -72,33 +72,33 @@ namespace SeltaVel.Ftd.Overworld.Objects.Types {
     }
 
     public float CalculateForceToApply() {
-      float num1 = 0f;
-      float num2 = 0f;
+      float tiltAngle = 0f;
+      float pushSign = 0f;
       if (blockOrientation == enumBlockOrientations.left) {
-        num1 = this.MainConstruct.SafeEulerAngles.z;
-        num2 = -1f;
+        tiltAngle = this.MainConstruct.SafeEulerAngles.z;
+        pushSign = -1f;
       }
       else if (blockOrientation == enumBlockOrientations.right) {
-        num1 = this.MainConstruct.SafeEulerAngles.z;
-        num2 = 1f;
+        tiltAngle = this.MainConstruct.SafeEulerAngles.z;
+        pushSign = 1f;
       }
       else if (blockOrientation == enumBlockOrientations.backwards) {
-        num1 = this.MainConstruct.SafeEulerAngles.x;
-        num2 = 1f;
+        tiltAngle = this.MainConstruct.SafeEulerAngles.x;
+        pushSign = 1f;
       }
       else if (blockOrientation == enumBlockOrientations.forwards) {
-        num1 = this.MainConstruct.SafeEulerAngles.x;
-        num2 = -1f;
+        tiltAngle = this.MainConstruct.SafeEulerAngles.x;
+        pushSign = -1f;
       }
       else
-        num1 = 0.0f;
+        tiltAngle = 0.0f;
       // Euler angles arrive in 0..360; values from 180 up to 360 are folded to negatives, so 350
       // becomes -10.
-      if ( (double) num1 >= 180.0 && (  double) num1 <= 360.0)
-        num1 -= 360f;
+      if ( (double) tiltAngle >= 180.0 && (  double) tiltAngle <= 360.0)
+        tiltAngle -= 360f;
       // Tilt is capped at ±30 degrees, which also caps force and power at their 30-degree values.
-      float num3 = Mathf.Clamp(num1, -30f, 30f);
-      return num3 * num2 * this.thrustPerAngle;
+      float clampedTilt = Mathf.Clamp(tiltAngle, -30f, 30f);
+      return clampedTilt * pushSign * this.thrustPerAngle;
     }
 
     public override void StateChanged(IBlockStateChange change) {
