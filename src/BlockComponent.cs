@@ -171,17 +171,17 @@ public abstract class BlockComponent<TNode, TFeeler, TConnectedType> : BlockComp
 			return;
 		}
 		BlockComponent<TNode, TFeeler, TConnectedType> blockComponent = B as BlockComponent<TNode, TFeeler, TConnectedType>;
-		BlockComponent<TNode, TFeeler, TConnectedType> blockComponent2 = blockComponent;
-		if (blockComponent != null && blockComponent2.Node != null)
+		BlockComponent<TNode, TFeeler, TConnectedType> castComponent = blockComponent;
+		if (blockComponent != null && castComponent.Node != null)
 		{
-			blockComponent2.Node.RecalculationNeeded = true;
+			castComponent.Node.RecalculationNeeded = true;
 			return;
 		}
 		IGoverningBlock<TNode> governingBlock = B as IGoverningBlock<TNode>;
-		IGoverningBlock<TNode> governingBlock2 = governingBlock;
-		if (governingBlock != null && governingBlock2.Node != null)
+		IGoverningBlock<TNode> castGoverningBlock = governingBlock;
+		if (governingBlock != null && castGoverningBlock.Node != null)
 		{
-			governingBlock2.Node.RecalculationNeeded = true;
+			castGoverningBlock.Node.RecalculationNeeded = true;
 		}
 	}
 
@@ -484,52 +484,52 @@ public abstract class BlockComponent<TNode, TFeeler, TConnectedType> : BlockComp
 		stack.AddToStack(new AfterCall<TNode, TFeeler, TConnectedType>(this, feeler, connectedTypeInfo));
 		if (this.item.Code.GroupConnectionInfo.SendDirections.Forwards)
 		{
-			int num = 1;
+			int forwardPointCount = 1;
 			// The XConnectionPoint call may raise the loop bound through its out value, so a large
 			// face can check several neighbouring points.
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < forwardPointCount; i++)
 			{
-				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.ForwardConnectionPoint(i, out num), connectedTypeInfo, Vector3i.forward, this.LocalForward, this.item.SizeInfo.ForwardJumpToNextBlock, 0, i);
+				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.ForwardConnectionPoint(i, out forwardPointCount), connectedTypeInfo, Vector3i.forward, this.LocalForward, this.item.SizeInfo.ForwardJumpToNextBlock, 0, i);
 			}
 		}
 		if (this.item.Code.GroupConnectionInfo.SendDirections.Back)
 		{
-			int num2 = 1;
-			for (int j = 0; j < num2; j++)
+			int backPointCount = 1;
+			for (int j = 0; j < backPointCount; j++)
 			{
-				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.BackConnectionPoint(j, out num2), connectedTypeInfo, Vector3i.back, -this.LocalForward, this.item.SizeInfo.BackJumpToNextBlock, 1, j);
+				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.BackConnectionPoint(j, out backPointCount), connectedTypeInfo, Vector3i.back, -this.LocalForward, this.item.SizeInfo.BackJumpToNextBlock, 1, j);
 			}
 		}
 		if (this.item.Code.GroupConnectionInfo.SendDirections.Up)
 		{
-			int num3 = 1;
-			for (int k = 0; k < num3; k++)
+			int upPointCount = 1;
+			for (int k = 0; k < upPointCount; k++)
 			{
-				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.UpConnectionPoint(k, out num3), connectedTypeInfo, Vector3i.up, this.LocalUp, this.item.SizeInfo.UpJumpToNextBlock, 2, k);
+				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.UpConnectionPoint(k, out upPointCount), connectedTypeInfo, Vector3i.up, this.LocalUp, this.item.SizeInfo.UpJumpToNextBlock, 2, k);
 			}
 		}
 		if (this.item.Code.GroupConnectionInfo.SendDirections.Down)
 		{
-			int num4 = 1;
-			for (int l = 0; l < num4; l++)
+			int downPointCount = 1;
+			for (int l = 0; l < downPointCount; l++)
 			{
-				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.DownConnectionPoint(l, out num4), connectedTypeInfo, Vector3i.down, -this.LocalUp, this.item.SizeInfo.DownJumpToNextBlock, 3, l);
+				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.DownConnectionPoint(l, out downPointCount), connectedTypeInfo, Vector3i.down, -this.LocalUp, this.item.SizeInfo.DownJumpToNextBlock, 3, l);
 			}
 		}
 		if (this.item.Code.GroupConnectionInfo.SendDirections.Right)
 		{
-			int num5 = 1;
-			for (int m = 0; m < num5; m++)
+			int rightPointCount = 1;
+			for (int m = 0; m < rightPointCount; m++)
 			{
-				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.RightConnectionPoint(m, out num5), connectedTypeInfo, Vector3i.right, this.LocalRight, this.item.SizeInfo.RightJumpToNextBlock, 4, m);
+				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.RightConnectionPoint(m, out rightPointCount), connectedTypeInfo, Vector3i.right, this.LocalRight, this.item.SizeInfo.RightJumpToNextBlock, 4, m);
 			}
 		}
 		if (this.item.Code.GroupConnectionInfo.SendDirections.Left)
 		{
-			int num6 = 1;
-			for (int n = 0; n < num6; n++)
+			int leftPointCount = 1;
+			for (int n = 0; n < leftPointCount; n++)
 			{
-				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.LeftConnectionPoint(n, out num6), connectedTypeInfo, Vector3i.left, -this.LocalRight, this.item.SizeInfo.LeftJumpToNextBlock, 5, n);
+				this.Direction(stack, allBasicsRestricted, blockComponent, block, feeler, this.LeftConnectionPoint(n, out leftPointCount), connectedTypeInfo, Vector3i.left, -this.LocalRight, this.item.SizeInfo.LeftJumpToNextBlock, 5, n);
 			}
 		}
 	}
@@ -660,23 +660,23 @@ public abstract class BlockComponent<TNode, TFeeler, TConnectedType> : BlockComp
 		{
 			return;
 		}
-		Vector3i vector3i = new Vector3i(0, -1, 0);
-		Vector3i localPosition = this.LocalPosition + vector3i;
-		Block blockViaLocalPosition = ((IAllConstructBlock)this.SubConstruct).AllBasicsRestricted.GetBlockViaLocalPosition(localPosition);
-		if (blockViaLocalPosition == null)
+		Vector3i down = new Vector3i(0, -1, 0);
+		Vector3i localPosition = this.LocalPosition + down;
+		Block blockBelow = ((IAllConstructBlock)this.SubConstruct).AllBasicsRestricted.GetBlockViaLocalPosition(localPosition);
+		if (blockBelow == null)
 		{
 			return;
 		}
-		if (blockViaLocalPosition.item.ItemType != enumItemType.subconstructableActiveBlock)
+		if (blockBelow.item.ItemType != enumItemType.subconstructableActiveBlock)
 		{
 			return;
 		}
-		Vector3i pointToCheck = (Vector3i)Transforms.LocalToGlobal((Vector3)(this.LocalPosition + vector3i + vector3i), (Vector3)this.SubConstruct.SpawnedLocalPosition, this.SubConstruct.SpawnedLocalRotation);
-		Block blockViaLocalPosition2 = this.ParentConstruct.AllBasicsRestricted.GetBlockViaLocalPosition(pointToCheck);
+		Vector3i pointToCheck = (Vector3i)Transforms.LocalToGlobal((Vector3)(this.LocalPosition + down + down), (Vector3)this.SubConstruct.SpawnedLocalPosition, this.SubConstruct.SpawnedLocalRotation);
+		Block parentBlock = this.ParentConstruct.AllBasicsRestricted.GetBlockViaLocalPosition(pointToCheck);
 		// The direction is re-expressed in the parent's frame so that SpreadFeelers there computes
 		// LocalInDirection correctly.
 		feeler.ArrayDirection = this.SubConstruct.SpawnedLocalRotation * Vector3i.down;
-		BlockComponent<TNode, TFeeler, TConnectedType> blockComponent = blockViaLocalPosition2 as BlockComponent<TNode, TFeeler, TConnectedType>;
+		BlockComponent<TNode, TFeeler, TConnectedType> blockComponent = parentBlock as BlockComponent<TNode, TFeeler, TConnectedType>;
 		if (blockComponent == null)
 		{
 			return;
