@@ -85,13 +85,13 @@ public class RailwayGunStats
 
 	public float GetMuzzleVelocity()
 	{
-		float num = _muzzleVelocity * _weaponSpeedFactor.Value;
+		float muzzleVelocity = _muzzleVelocity * _weaponSpeedFactor.Value;
 		// The cap applies only when the maximum muzzle velocity is not set to its max flag.
 		if (!(bool)CramData.MaxMuzzleVelocity.IsMax)
 		{
-			return Mathf.Min(num, CramData.MaxMuzzleVelocity);
+			return Mathf.Min(muzzleVelocity, CramData.MaxMuzzleVelocity);
 		}
-		return num;
+		return muzzleVelocity;
 	}
 
 	public float GetMuzzleVelocityUnscaled()
@@ -133,8 +133,8 @@ public class RailwayGunStats
 		}
 		// Divides by barrel mass, so it needs at least one barrel with mass; for example 2 motor
 		// barrels and mass 5 give 5/5 = 1.
-		float num = (float)(1 + 2 * MotorBarrels) / BarrelMass;
-		BarrelMoveSpeed = CramConstants.BaseBarrelSpeed * num / Mathf.Sqrt(ShellDiameter);
+		float barrelSpeedFactor = (float)(1 + 2 * MotorBarrels) / BarrelMass;
+		BarrelMoveSpeed = CramConstants.BaseBarrelSpeed * barrelSpeedFactor / Mathf.Sqrt(ShellDiameter);
 		PrepareTime = Interp.TwoPoints(CramConstants.MinGauge, CramConstants.MaxGauge, CramConstants.MinGaugePackDelay, CramConstants.MaxGaugePackDelay, ShellDiameter);
 		BaseCapacity = Interp.TwoPoints(CramConstants.MinGauge, CramConstants.MaxGauge, CramConstants.MinGaugeBaseCapacity, CramConstants.MaxGaugeBaseCapacity, ShellDiameter);
 		MaxCapacity = BaseCapacity * (1f + CramConstants.BoxCapacityFactor * (float)Compactors);
@@ -152,36 +152,36 @@ public class RailwayGunStats
 		float ammoCost = CramConstants.AmmoPerPayload * packingTime * (float)TotalPerSec;
 		// Hardener pellets use their own health rate; all other pellet kinds share one rate.
 		float health = packingTime * (CramConstants.HealthPerPayload * (float)(ExpPerSec + FragPerSec + EmpPerSec) + CramConstants.HardenerHealthPerPayload * (float)HardPerSec);
-		float num = CramConstants.ShellPowerPerPayload * (float)ExpPerSec * packingTime * 120f;
-		float num2 = CramConstants.ShellPowerPerPayload * (float)FragPerSec * packingTime * 3000f;
+		float explosiveDamage = CramConstants.ShellPowerPerPayload * (float)ExpPerSec * packingTime * 120f;
+		float fragDamage = CramConstants.ShellPowerPerPayload * (float)FragPerSec * packingTime * 3000f;
 		float empDamage = CramConstants.ShellPowerPerPayload * (float)EmpPerSec * packingTime * 75f;
-		int fragmentCount = PayloadDerivedValues.GetFragmentCount(num2);
+		int fragmentCount = PayloadDerivedValues.GetFragmentCount(fragDamage);
 		float kineticDamage = packingTime * (CramConstants.KineticPerPayload * (float)(ExpPerSec + FragPerSec + EmpPerSec) + CramConstants.HardenerKineticPerPayload * (float)HardPerSec);
 		// With no hardener, armour piercing falls back to 0.1; otherwise it is scaled by the
 		// hardener share of the total fill rate.
-		float num3 = ((HardPerSec == 0) ? 0.1f : (CramConstants.KineticMaxAp * (float)HardPerSec / (float)TotalPerSec));
+		float armourPiercing = ((HardPerSec == 0) ? 0.1f : (CramConstants.KineticMaxAp * (float)HardPerSec / (float)TotalPerSec));
 		// Explosive power is scaled only after the raw value has been used to count fragments, so
 		// this order matters.
-		num = PayloadDerivedValues.GetScaledExplosionDamage(num);
+		explosiveDamage = PayloadDerivedValues.GetScaledExplosionDamage(explosiveDamage);
 		// Fragment damage is spread across the fragments, and is zero when there are none.
-		num2 = ((fragmentCount > 0) ? (num2 / (float)fragmentCount) : 0f);
+		fragDamage = ((fragmentCount > 0) ? (fragDamage / (float)fragmentCount) : 0f);
 		if (Node.FusingBox != null)
 		{
 			health *= Node.FusingBox.FusingData.FuseHealthFactor;
 		}
-		float value = Node.GoverningBlock.CramData.FragAngle.Us;
+		float fragAngle = Node.GoverningBlock.CramData.FragAngle.Us;
 		return new RailwayGunShellStats
 		{
 			TotalPayload = (float)TotalPerSec * packingTime,
 			AmmoCost = ammoCost,
 			Health = health,
 			KineticDamage = kineticDamage,
-			ArmourPiercing = num3,
-			ExplosiveDamage = num,
-			ExplosiveRadius = PayloadDerivedValues.GetExplosionRadius(num),
+			ArmourPiercing = armourPiercing,
+			ExplosiveDamage = explosiveDamage,
+			ExplosiveRadius = PayloadDerivedValues.GetExplosionRadius(explosiveDamage),
 			FragCount = fragmentCount,
-			FragDamage = num2,
-			FragAngle = value,
+			FragDamage = fragDamage,
+			FragAngle = fragAngle,
 			EmpDamage = empDamage
 		};
 	}
