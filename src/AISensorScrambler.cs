@@ -77,9 +77,9 @@ public class AISensorScrambler : Block
 		}
 		// Strength is full-power fraction times a linear falloff to zero at the radius; e.g. 20000
 		// power at half the radius gives 0.5.
-		float num = CurrentPower / 20000f;
-		float num2 = Mathf.Max(0f, radius - distance) / radius;
-		return num * num2;
+		float powerFraction = CurrentPower / 20000f;
+		float falloff = Mathf.Max(0f, radius - distance) / radius;
+		return powerFraction * falloff;
 	}
 
 	protected void UsePower(IPowerRequestRecurring request)
@@ -132,19 +132,19 @@ public class AISensorScrambler : Block
 
 	protected override void AppendToolTip(ProTip tip)
 	{
-		int num = 500;
+		int tipWidth = 500;
 		// Divides by the target power, which can be zero given the slider minimum.
-		float obj = CurrentPower / Data.TargetPower;
+		float powerFraction = CurrentPower / Data.TargetPower;
 		tip.SetSpecial(UniqueTipType.DescribeComponent, new ProTipSegment_TitleSubTitle(_locFile.Get("SpecialName", "Sensor scrambler ECM"), _locFile.Get("SpecialDescription", "Interferes with enemy wireless connections to missiles and between vehicles")));
-		tip.Add(Position.MiddleRight, new ProTipSegment_BarWithTextOnIt(num, _locFile.Format("Tip_TargetPowerUse", "Target power use: {0}, current power: {1}", Data.TargetPower, CurrentPower.R0()), obj));
-		tip.Add(Position.MiddleRight, new ProTipSegment_Text(num, _locFile.Format("Tip_MissileRadius", "Radius of effect on missiles: {0}m", Radius.R0())));
-		tip.Add(Position.MiddleRight, new ProTipSegment_Text(num, _locFile.Format("Tip_MissileEffectStrength50", "Missile error at 50m:  {0}", MissileWirelessGuidanceComponent.ErrorForInterference(MissileStrengthAtDistance(50f)).R1())));
-		tip.Add(Position.MiddleRight, new ProTipSegment_Text(num, _locFile.Format("Tip_MissileEffectStrength300", "Missile error at 300m: {0}", MissileWirelessGuidanceComponent.ErrorForInterference(MissileStrengthAtDistance(300f)).R1())));
-		tip.Add(Position.MiddleRight, new ProTipSegment_Text(num, _locFile.Format("Tip_EffectStrength500", "Effect strength at 500m:   <<{0}>>, jamming chance <<{1}%>>", StrengthAtDistance(500f).R0(), (100f * JamChanceForStrength(StrengthAtDistance(500f))).R0())));
-		tip.Add(Position.MiddleRight, new ProTipSegment_Text(num, _locFile.Format("Tip_EffectStrength1000", "Effect strength at 1000m: <<{0}>>, jamming chance <<{1}%>>", StrengthAtDistance(1000f).R0(), (100f * JamChanceForStrength(StrengthAtDistance(1000f))).R0())));
-		tip.Add(Position.MiddleRight, new ProTipSegment_Text(num, _locFile.Format("Tip_EffectStrength2000", "Effect strength at 2000m: <<{0}>>, jamming chance <<{1}%>>", StrengthAtDistance(2000f).R0(), (100f * JamChanceForStrength(StrengthAtDistance(2000f))).R0())));
-		tip.Add(Position.MiddleRight, new ProTipSegment_Text(num, _locFile.Format("Tip_EffectStrength5000", "Effect strength at 5000m: <<{0}>>, jamming chance <<{1}%>>", StrengthAtDistance(5000f).R0(), (100f * JamChanceForStrength(StrengthAtDistance(5000f))).R0())));
-		tip.Add(Position.MiddleRight, new ProTipSegment_Text(num, _locFile.Get("Tip_PressQToChange", "Press <b>Q</b> to change strength")));
+		tip.Add(Position.MiddleRight, new ProTipSegment_BarWithTextOnIt(tipWidth, _locFile.Format("Tip_TargetPowerUse", "Target power use: {0}, current power: {1}", Data.TargetPower, CurrentPower.R0()), powerFraction));
+		tip.Add(Position.MiddleRight, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_MissileRadius", "Radius of effect on missiles: {0}m", Radius.R0())));
+		tip.Add(Position.MiddleRight, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_MissileEffectStrength50", "Missile error at 50m:  {0}", MissileWirelessGuidanceComponent.ErrorForInterference(MissileStrengthAtDistance(50f)).R1())));
+		tip.Add(Position.MiddleRight, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_MissileEffectStrength300", "Missile error at 300m: {0}", MissileWirelessGuidanceComponent.ErrorForInterference(MissileStrengthAtDistance(300f)).R1())));
+		tip.Add(Position.MiddleRight, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_EffectStrength500", "Effect strength at 500m:   <<{0}>>, jamming chance <<{1}%>>", StrengthAtDistance(500f).R0(), (100f * JamChanceForStrength(StrengthAtDistance(500f))).R0())));
+		tip.Add(Position.MiddleRight, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_EffectStrength1000", "Effect strength at 1000m: <<{0}>>, jamming chance <<{1}%>>", StrengthAtDistance(1000f).R0(), (100f * JamChanceForStrength(StrengthAtDistance(1000f))).R0())));
+		tip.Add(Position.MiddleRight, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_EffectStrength2000", "Effect strength at 2000m: <<{0}>>, jamming chance <<{1}%>>", StrengthAtDistance(2000f).R0(), (100f * JamChanceForStrength(StrengthAtDistance(2000f))).R0())));
+		tip.Add(Position.MiddleRight, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_EffectStrength5000", "Effect strength at 5000m: <<{0}>>, jamming chance <<{1}%>>", StrengthAtDistance(5000f).R0(), (100f * JamChanceForStrength(StrengthAtDistance(5000f))).R0())));
+		tip.Add(Position.MiddleRight, new ProTipSegment_Text(tipWidth, _locFile.Get("Tip_PressQToChange", "Press <b>Q</b> to change strength")));
 	}
 
 	public override void Secondary(Transform T)
