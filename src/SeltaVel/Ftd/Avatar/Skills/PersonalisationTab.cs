@@ -39,21 +39,21 @@ namespace SeltaVel.Ftd.Avatar.Skills
         /// </summary>
         public override void LateUpdateWhenActive()
         {
-            bool flag = false;
+            bool artChanged = false;
 
             if (_focus.CustomisationModule.Flags.UseOwnFlags)
             {
-                flag = FactionSpecifications.i.GetFaction(GAME_STATE.MyTeam).OverrideArt(_focus.CustomisationModule.Flags.EmblemSmall, _focus.CustomisationModule.Flags.EmblemLarge);
+                artChanged = FactionSpecifications.i.GetFaction(GAME_STATE.MyTeam).OverrideArt(_focus.CustomisationModule.Flags.EmblemSmall, _focus.CustomisationModule.Flags.EmblemLarge);
 
             }
             else
             {
-                flag = FactionSpecifications.i.GetFaction(GAME_STATE.MyTeam).ResetArt();
+                artChanged = FactionSpecifications.i.GetFaction(GAME_STATE.MyTeam).ResetArt();
             }
 
             // Flag posts are refreshed only when override or reset reports a change, so an
             // unchanged frame costs no art update.
-            if (flag)
+            if (artChanged)
             {
                 AIFlagPost.UpdateAllArt();
             }
@@ -62,29 +62,29 @@ namespace SeltaVel.Ftd.Avatar.Skills
 
         public override void Build()
         {
-            ScreenSegmentStandard standard = CreateStandardSegment();
-            standard.SpaceAbove = 30f;
-            standard.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_HashtagSystem", "Flags, like projector images, can be defined using either web URL or the \"hashtag system\". If you place an image file in {0} called #MyImage.jpg you can then use it as a flag by entering \"#MyImage\" into the fields below. You may need to restart the game after adding a file to this directory in order for the game to recognize it.", Constants.Get.PermanentPaths.PlayerImageryDir())));
+            ScreenSegmentStandard flagSourceSegment = CreateStandardSegment();
+            flagSourceSegment.SpaceAbove = 30f;
+            flagSourceSegment.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_HashtagSystem", "Flags, like projector images, can be defined using either web URL or the \"hashtag system\". If you place an image file in {0} called #MyImage.jpg you can then use it as a flag by entering \"#MyImage\" into the fields below. You may need to restart the game after adding a file to this directory in order for the game to recognize it.", Constants.Get.PermanentPaths.PlayerImageryDir())));
             // Small source feeds the map marker, the large source feeds in-game flags and
             // diplomacy screens.
-            standard.AddInterpretter(TextInput<CharacterSheet>.Quick(_focus, M.m((CharacterSheet I) => I.CustomisationModule.Flags.WebSourceSmall), _locFile.Get("Input_MapMarker","Map marker"), new ToolTip(_locFile.Get("Input_MapMarker_Tip", "Define your small flag image. This is used on the map to mark your fleet locations.")), (I, s) => I.CustomisationModule.Flags.SetWebSourceSmall(s)));
-            standard.AddInterpretter(TextInput<CharacterSheet>.Quick(_focus, M.m((CharacterSheet I) => I.CustomisationModule.Flags.WebSourceLarge), _locFile.Get("Input_Flag","Flag"), new ToolTip(_locFile.Get("Input_Flags_Tip", "Define your large flag image. This is used on in game flags, as well as in the diplomacy screens.")), (I, s) => I.CustomisationModule.Flags.SetWebSourceLarge(s)));
-            standard.AddInterpretter(SubjectiveToggle<CharacterSheet>.Quick(_focus, _locFile.Get("Toggle_CustomFlag","Enable your custom flag (when applicable)"), null, (I, b) => I.CustomisationModule.Flags.UseOwnFlags = b, (I) => I.CustomisationModule.Flags.UseOwnFlags));
+            flagSourceSegment.AddInterpretter(TextInput<CharacterSheet>.Quick(_focus, M.m((CharacterSheet I) => I.CustomisationModule.Flags.WebSourceSmall), _locFile.Get("Input_MapMarker","Map marker"), new ToolTip(_locFile.Get("Input_MapMarker_Tip", "Define your small flag image. This is used on the map to mark your fleet locations.")), (I, s) => I.CustomisationModule.Flags.SetWebSourceSmall(s)));
+            flagSourceSegment.AddInterpretter(TextInput<CharacterSheet>.Quick(_focus, M.m((CharacterSheet I) => I.CustomisationModule.Flags.WebSourceLarge), _locFile.Get("Input_Flag","Flag"), new ToolTip(_locFile.Get("Input_Flags_Tip", "Define your large flag image. This is used on in game flags, as well as in the diplomacy screens.")), (I, s) => I.CustomisationModule.Flags.SetWebSourceLarge(s)));
+            flagSourceSegment.AddInterpretter(SubjectiveToggle<CharacterSheet>.Quick(_focus, _locFile.Get("Toggle_CustomFlag","Enable your custom flag (when applicable)"), null, (I, b) => I.CustomisationModule.Flags.UseOwnFlags = b, (I) => I.CustomisationModule.Flags.UseOwnFlags));
            
-            ScreenSegmentStandard standard2 = CreateStandardSegment();
-            standard2.SpaceAbove = 30f;
-            standard2.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_Signature", "Define your signature. Your signature is saved into your blueprints so that other people who receive your blueprints will know who made it. You can view a vehicle's author details by pressing V to bring up the construct info UI.")));
+            ScreenSegmentStandard signatureSegment = CreateStandardSegment();
+            signatureSegment.SpaceAbove = 30f;
+            signatureSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_Signature", "Define your signature. Your signature is saved into your blueprints so that other people who receive your blueprints will know who made it. You can view a vehicle's author details by pressing V to bring up the construct info UI.")));
             // Creator name is cleaned for filename use (no full stops) and cut to 32 characters
             // before being stored, since it is stamped into saved blueprints.
-            standard2.AddInterpretter(TextInput<CharacterSheet>.Quick(_focus, M.m((CharacterSheet I) => I.ProgressionModule.CreatorName), _locFile.Get("Input_Signature","Signature"), new ToolTip(_locFile.Get("Input_Signature_Tip", "Select a creator name to stamp into the blueprints you create. If you leave this empty your profile name will be used.")), (I, s) => I.ProgressionModule.CreatorName = s.CleanStringFilenameNoFullStop().ShortenString(32, "")));
+            signatureSegment.AddInterpretter(TextInput<CharacterSheet>.Quick(_focus, M.m((CharacterSheet I) => I.ProgressionModule.CreatorName), _locFile.Get("Input_Signature","Signature"), new ToolTip(_locFile.Get("Input_Signature_Tip", "Select a creator name to stamp into the blueprints you create. If you leave this empty your profile name will be used.")), (I, s) => I.ProgressionModule.CreatorName = s.CleanStringFilenameNoFullStop().ShortenString(32, "")));
            
-            ScreenSegmentStandardHorizontal standard3 = CreateStandardHorizontalSegment();
-            standard3.SqueezeSides = true;
-            standard3.SpaceAbove = 50f;
+            ScreenSegmentStandardHorizontal previewSegment = CreateStandardHorizontalSegment();
+            previewSegment.SqueezeSides = true;
+            previewSegment.SpaceAbove = 50f;
             // Previews use live getters, so they update as sources change; the marker takes a
             // quarter width and the flag half, and both are dimmed when custom flags are off.
-            standard3.AddInterpretter(new TextureDisplayScaled(M.m(() => _focus.CustomisationModule.Flags.EmblemSmall), M.m(new ToolTip(_locFile.Get("Texture_Marker_Tip", "The map marker")))) { WidthFactor = 0.25f }).Color = M.m(() => _focus.CustomisationModule.Flags.UseOwnFlags ? Color.white : _dullFlag);
-            standard3.AddInterpretter(new TextureDisplayScaled(M.m(() => _focus.CustomisationModule.Flags.EmblemLarge), M.m(new ToolTip(_locFile.Get("Texture_Flag_Tip", "The flag")))) { WidthFactor = 0.5f }).Color = M.m(() => _focus.CustomisationModule.Flags.UseOwnFlags ? Color.white : _dullFlag);
+            previewSegment.AddInterpretter(new TextureDisplayScaled(M.m(() => _focus.CustomisationModule.Flags.EmblemSmall), M.m(new ToolTip(_locFile.Get("Texture_Marker_Tip", "The map marker")))) { WidthFactor = 0.25f }).Color = M.m(() => _focus.CustomisationModule.Flags.UseOwnFlags ? Color.white : _dullFlag);
+            previewSegment.AddInterpretter(new TextureDisplayScaled(M.m(() => _focus.CustomisationModule.Flags.EmblemLarge), M.m(new ToolTip(_locFile.Get("Texture_Flag_Tip", "The flag")))) { WidthFactor = 0.5f }).Color = M.m(() => _focus.CustomisationModule.Flags.UseOwnFlags ? Color.white : _dullFlag);
         }
 
     }
