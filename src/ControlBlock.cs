@@ -122,20 +122,20 @@ public class ControlBlock : BlockWithControl, IOrderedBlock
                     theString += _locFile.Get("Description_If", "if ", true);
             }
 
-            // The flag separates pressed stimuli with "or". The " is pressed" suffix is added only
+            // anyStimulusListed separates pressed stimuli with "or". The " is pressed" suffix is added only
             // if at least one stimulus is listed.
-            bool flag = false;
+            bool anyStimulusListed = false;
 
             foreach (enumStimulus stimulus in AdvStimuliiModule.ALL_STIMULUS)
             {
                 if (Control.HasPositiveStimulus(stimulus))
                 {
-                    theString = theString + (flag ? _locFile.Get("Description_Or", " or ", true) : "") + "'" + stimulus + "'";
-                    flag = true;
+                    theString = theString + (anyStimulusListed ? _locFile.Get("Description_Or", " or ", true) : "") + "'" + stimulus + "'";
+                    anyStimulusListed = true;
                 }
             }
 
-            if (flag)
+            if (anyStimulusListed)
                 theString += _locFile.Get("Description_Pressed", " is pressed", true);
 
             // The colour reflects the cached result for this frame, so green or red only means
@@ -505,12 +505,12 @@ public class ControlBlock : BlockWithControl, IOrderedBlock
 
         // Removal is refused while the ACB is disabled or has no action. Such a block's list is
         // emptied at the next regeneration anyway.
-        bool flag = AllBlocksToActivate.Remove(TheBlockToRemove);
+        bool removed = AllBlocksToActivate.Remove(TheBlockToRemove);
 
-        if (flag)
+        if (removed)
             m_IsDesignToUpdate = true;
 
-        return flag;
+        return removed;
     }
 
     public void OnSetRange(int newValue, int oldValue, ChangeFunctionCallType type)
