@@ -67,15 +67,15 @@ namespace SeltaVel.Blocks.Weapons.Uis
 			// Melee shows 3 base stats plus beam length and the length damage multiplier, so 4
 			// rows leave one short of the 5 added; the table may grow past this count.
 			int squares = 4;
-			bool flag = this._focus.HorizontalFieldOfFire == this._focus.VerticalFieldOfFire;
-			bool flag2 = this._focus.HorizontalFocusFactor == this._focus.VerticalFocusFactor;
+			bool equalFieldsOfFire = this._focus.HorizontalFieldOfFire == this._focus.VerticalFieldOfFire;
+			bool equalFocus = this._focus.HorizontalFocusFactor == this._focus.VerticalFocusFactor;
 			if (!this._focus.IsMelee)
 			{
 				// Non-melee rows: 3 base stats, 2 per-shot stats and 1 field of fire make 6, so 7
 				// leaves one spare row. Split field of fire needs one more row (two rows instead
 				// of one) and split focus adds two. For example, differing horizontal and vertical
 				// focus with equal fields of fire gives 7 + 0 + 2 = 9 rows.
-				squares = 7 + (flag ? 0 : 1) + (flag2 ? 0 : 2);
+				squares = 7 + (equalFieldsOfFire ? 0 : 1) + (equalFocus ? 0 : 2);
 			}
 			// Four columns because every AddDataRow adds exactly four cells: padding, label,
 			// value, padding.
@@ -83,56 +83,56 @@ namespace SeltaVel.Blocks.Weapons.Uis
 			screenSegmentTable.SqueezeTable = true;
 			// Per-energy efficiency is scaled by the Impact type's damage per energy, so the
 			// figure is always expressed as impact damage whatever particle type is selected.
-			SubjectiveDisplay<ParticleCannon> subject = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R2(I.DamagePerEnergy() * ParticleCannonConstants.GetDamagePerEnergy(ParticleType.Impact)))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_DamagePerEnergy_Tip", "Impact damage/energy used, averaged across all arms", true), 200f)));
-			SubjectiveDisplay<ParticleCannon> subject2 = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R1(I.GetPowerUsed()))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_EnergyPerSecond_Tip", "Sustained energy use/second", true), 200f)));
-			SubjectiveDisplay<ParticleCannon> subject3 = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R2(I.GetFirePower()))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_Firepower_Tip", "Firepower of the particle cannon", true), 200f)));
-			this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_Firepower", "Firepower", true), subject3);
-			this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_EnergyPerSecond", "Energy/sec", true), subject2);
-			this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_DamagePerEnergy", "Impact damage/energy", true), subject);
+			SubjectiveDisplay<ParticleCannon> damagePerEnergyDisplay = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R2(I.DamagePerEnergy() * ParticleCannonConstants.GetDamagePerEnergy(ParticleType.Impact)))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_DamagePerEnergy_Tip", "Impact damage/energy used, averaged across all arms", true), 200f)));
+			SubjectiveDisplay<ParticleCannon> energyPerSecondDisplay = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R1(I.GetPowerUsed()))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_EnergyPerSecond_Tip", "Sustained energy use/second", true), 200f)));
+			SubjectiveDisplay<ParticleCannon> firepowerDisplay = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R2(I.GetFirePower()))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_Firepower_Tip", "Firepower of the particle cannon", true), 200f)));
+			this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_Firepower", "Firepower", true), firepowerDisplay);
+			this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_EnergyPerSecond", "Energy/sec", true), energyPerSecondDisplay);
+			this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_DamagePerEnergy", "Impact damage/energy", true), damagePerEnergyDisplay);
 			if (this._focus.IsMelee)
 			{
 				// Cast with "as": the melee rows assume a melee cannon is always a
 				// ParticleCannonMeleeLens; if it were not, meleeLens would be null and the
 				// displays would have no subject.
 				ParticleCannonMeleeLens meleeLens = this._focus as ParticleCannonMeleeLens;
-				SubjectiveDisplay<ParticleCannonMeleeLens> subject4 = new SubjectiveDisplay<ParticleCannonMeleeLens>(meleeLens, M.m<ParticleCannonMeleeLens>((ParticleCannonMeleeLens I) => PacTab._locFile.Format("Display_BeamLengthMetres", "<<{0}m>>", new object[]
+				SubjectiveDisplay<ParticleCannonMeleeLens> beamLengthDisplay = new SubjectiveDisplay<ParticleCannonMeleeLens>(meleeLens, M.m<ParticleCannonMeleeLens>((ParticleCannonMeleeLens I) => PacTab._locFile.Format("Display_BeamLengthMetres", "<<{0}m>>", new object[]
 				{
 					Rounding.R0(I.BeamLength)
 				})), M.m<ParticleCannonMeleeLens>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_Melee_Length", "Length of the melee beam", true), 200f)));
-				SubjectiveDisplay<ParticleCannonMeleeLens> subject5 = new SubjectiveDisplay<ParticleCannonMeleeLens>(meleeLens, M.m<ParticleCannonMeleeLens>((ParticleCannonMeleeLens I) => string.Format("<<x{0}>>", Rounding.R2(ParticleCannonConstants.MeleeBeamLengthDamageFactor(I.BeamLength)))), M.m<ParticleCannonMeleeLens>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_BeamLengthDamageFactor_Tip", "Damage of the melee beam is reduced to this value, based on its length", true), 200f)));
-				this.AddDataRow<ParticleCannonMeleeLens>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_BeamLength", "Beam length", true), subject4);
-				this.AddDataRow<ParticleCannonMeleeLens>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_BeamLengthDamageFactor", "Beam length damage multiplier", true), subject5);
+				SubjectiveDisplay<ParticleCannonMeleeLens> beamLengthFactorDisplay = new SubjectiveDisplay<ParticleCannonMeleeLens>(meleeLens, M.m<ParticleCannonMeleeLens>((ParticleCannonMeleeLens I) => string.Format("<<x{0}>>", Rounding.R2(ParticleCannonConstants.MeleeBeamLengthDamageFactor(I.BeamLength)))), M.m<ParticleCannonMeleeLens>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_BeamLengthDamageFactor_Tip", "Damage of the melee beam is reduced to this value, based on its length", true), 200f)));
+				this.AddDataRow<ParticleCannonMeleeLens>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_BeamLength", "Beam length", true), beamLengthDisplay);
+				this.AddDataRow<ParticleCannonMeleeLens>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_BeamLengthDamageFactor", "Beam length damage multiplier", true), beamLengthFactorDisplay);
 			}
 			else
 			{
 				// Damage per shot is also converted to impact damage, matching the label, so the
 				// choice of particle type does not change this number.
-				SubjectiveDisplay<ParticleCannon> subject6 = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R0(I.TotalDamagePerShot(true) * ParticleCannonConstants.GetDamagePerEnergy(ParticleType.Impact)))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_DamagePerShot_Tip", "Sum of the damage done by all arms, if the cannon uses the impact type", true), 200f)));
-				SubjectiveDisplay<ParticleCannon> subject7 = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R0(I.TotalEnergyPerShot()))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_EnergyPerShot_Tip", "Sum of the energy used by all arms", true), 200f)));
-				this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_DamagePerShot", "Impact damage/shot", true), subject6);
-				this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_EnergyPerShot", "Total energy/shot", true), subject7);
+				SubjectiveDisplay<ParticleCannon> damagePerShotDisplay = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R0(I.TotalDamagePerShot(true) * ParticleCannonConstants.GetDamagePerEnergy(ParticleType.Impact)))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_DamagePerShot_Tip", "Sum of the damage done by all arms, if the cannon uses the impact type", true), 200f)));
+				SubjectiveDisplay<ParticleCannon> energyPerShotDisplay = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R0(I.TotalEnergyPerShot()))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_EnergyPerShot_Tip", "Sum of the energy used by all arms", true), 200f)));
+				this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_DamagePerShot", "Impact damage/shot", true), damagePerShotDisplay);
+				this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_EnergyPerShot", "Total energy/shot", true), energyPerShotDisplay);
 				// Focus is shown per axis only when the horizontal and vertical factors differ;
 				// when they are equal no focus row is shown at all.
-				if (!flag2)
+				if (!equalFocus)
 				{
-					SubjectiveDisplay<ParticleCannon> subject8 = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R1(I.ParticleData.Focus.Us * I.HorizontalFocusFactor))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_HorizontalFocus_Tip", "How coherent the beams are. Higher value means lower average side deviation", true), 200f)));
-					SubjectiveDisplay<ParticleCannon> subject9 = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R1(I.ParticleData.Focus.Us * I.VerticalFocusFactor))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_VerticalFocus_Tip", "How coherent the beams are. Higher value means lower average up/down deviation", true), 200f)));
-					this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_HorizontalFocus", "Horizontal focus", true), subject8);
-					this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_VerticalFocus", "Vertical focus", true), subject9);
+					SubjectiveDisplay<ParticleCannon> horizontalFocusDisplay = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R1(I.ParticleData.Focus.Us * I.HorizontalFocusFactor))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_HorizontalFocus_Tip", "How coherent the beams are. Higher value means lower average side deviation", true), 200f)));
+					SubjectiveDisplay<ParticleCannon> verticalFocusDisplay = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}>>", Rounding.R1(I.ParticleData.Focus.Us * I.VerticalFocusFactor))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_VerticalFocus_Tip", "How coherent the beams are. Higher value means lower average up/down deviation", true), 200f)));
+					this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_HorizontalFocus", "Horizontal focus", true), horizontalFocusDisplay);
+					this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_VerticalFocus", "Vertical focus", true), verticalFocusDisplay);
 				}
-				if (!flag)
+				if (!equalFieldsOfFire)
 				{
-					SubjectiveDisplay<ParticleCannon> subject10 = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}°>>", Rounding.R1(I.HorizontalFieldOfFire))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_HorizontalFieldOfFire_Tip", "The maximum possible angle the cannon can fire at, horizontally measured from straight forward", true), 200f)));
-					SubjectiveDisplay<ParticleCannon> subject11 = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}°>>", Rounding.R1(I.VerticalFieldOfFire))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_VerticalFieldOfFire_Tip", "The maximum possible angle the cannon can fire at, vertically measured from straight forward", true), 200f)));
-					this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_HorizontalFieldOfFire", "Horizontal FoF", true), subject10);
-					this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_VerticalFieldOfFire", "Vertical FoF", true), subject11);
+					SubjectiveDisplay<ParticleCannon> horizontalFieldOfFireDisplay = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}°>>", Rounding.R1(I.HorizontalFieldOfFire))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_HorizontalFieldOfFire_Tip", "The maximum possible angle the cannon can fire at, horizontally measured from straight forward", true), 200f)));
+					SubjectiveDisplay<ParticleCannon> verticalFieldOfFireDisplay = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}°>>", Rounding.R1(I.VerticalFieldOfFire))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_VerticalFieldOfFire_Tip", "The maximum possible angle the cannon can fire at, vertically measured from straight forward", true), 200f)));
+					this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_HorizontalFieldOfFire", "Horizontal FoF", true), horizontalFieldOfFireDisplay);
+					this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_VerticalFieldOfFire", "Vertical FoF", true), verticalFieldOfFireDisplay);
 					// Returning here skips the combined field-of-fire row, which is only for the
 					// case where both axes are equal.
 					return;
 				}
 				// Both angles are equal on this path, so the vertical value stands for either.
-				SubjectiveDisplay<ParticleCannon> subject12 = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}°>>", Rounding.R1(I.VerticalFieldOfFire))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_FieldOfFire_Tip", "The maximum possible angle the cannon can fire at, measured from straight forward", true), 200f)));
-				this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_FieldOfFire", "Field of fire", true), subject12);
+				SubjectiveDisplay<ParticleCannon> fieldOfFireDisplay = new SubjectiveDisplay<ParticleCannon>(this._focus, M.m<ParticleCannon>((ParticleCannon I) => string.Format("<<{0}°>>", Rounding.R1(I.VerticalFieldOfFire))), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_FieldOfFire_Tip", "The maximum possible angle the cannon can fire at, measured from straight forward", true), 200f)));
+				this.AddDataRow<ParticleCannon>(screenSegmentTable, PacTab._locFile.Get("Tab_Statistics_FieldOfFire", "Field of fire", true), fieldOfFireDisplay);
 			}
 		}
 
@@ -172,15 +172,15 @@ namespace SeltaVel.Blocks.Weapons.Uis
 			// Arms are labelled by a running count of valid arms starting at 1, so labels stay
 			// consecutive when invalid arms are skipped, while the real index i is still passed on
 			// for the data lookups.
-			int num = 0;
+			int armLabelNumber = 0;
 			for (int i = 0; i < this._focus.Node.Arms.ArmCount; i++)
 			{
 				if (this._focus.Node.Arms.Arms[i].IsValid)
 				{
-					num++;
+					armLabelNumber++;
 					screenSegmentTable.AddInterpretter<StringDisplay>(StringDisplay.Quick(PacTab._locFile.Format("Display_Arm", "Arm {0}", new object[]
 					{
-						num
+						armLabelNumber
 					}))).WrapText = new bool?(false);
 					this.AddArmTableRow(screenSegmentTable, i);
 				}
@@ -213,11 +213,11 @@ namespace SeltaVel.Blocks.Weapons.Uis
 					float attenuation = I.Attenuation * I.Node.Arms.Arms[armNumber].AttenuationFactor;
 					// Damage at range is shown as a whole percentage; a result of 0.75 becomes 75.
 					// Only the last value carries the % sign, as in "90 / 80 / 65 / 40%".
-					float num = Rounding.R0(100f * ParticleCannonConstants.DamageAtRange(attenuation, 500f));
-					float num2 = Rounding.R0(100f * ParticleCannonConstants.DamageAtRange(attenuation, 1000f));
-					float num3 = Rounding.R0(100f * ParticleCannonConstants.DamageAtRange(attenuation, 2000f));
-					float num4 = Rounding.R0(100f * ParticleCannonConstants.DamageAtRange(attenuation, 4000f));
-					return string.Format("<<{0}>>", num) + string.Format(" / <<{0}>>", num2) + string.Format(" / <<{0}>>", num3) + string.Format(" / <<{0}%>>", num4);
+					float percentAt500 = Rounding.R0(100f * ParticleCannonConstants.DamageAtRange(attenuation, 500f));
+					float percentAt1000 = Rounding.R0(100f * ParticleCannonConstants.DamageAtRange(attenuation, 1000f));
+					float percentAt2000 = Rounding.R0(100f * ParticleCannonConstants.DamageAtRange(attenuation, 2000f));
+					float percentAt4000 = Rounding.R0(100f * ParticleCannonConstants.DamageAtRange(attenuation, 4000f));
+					return string.Format("<<{0}>>", percentAt500) + string.Format(" / <<{0}>>", percentAt1000) + string.Format(" / <<{0}>>", percentAt2000) + string.Format(" / <<{0}%>>", percentAt4000);
 				}), M.m<ParticleCannon>(new ToolTip(PacTab._locFile.Get("Tab_Statistics_DamageAtRanges_Tip", "Damage reduced to this value at the given distances", true), 200f)))).WrapText = new bool?(false);
 			}
 		}
