@@ -18,10 +18,10 @@ public static class PropulsionModuleHelpers
         float result = 0f;
         if (!isOnSubConstruct && (orientation == Orientations.RightDown || orientation == Orientations.LeftDown))
         {
-            Vector3 vector = localCenterOfMass - localPropulsionPosition;
-            vector.z = 0f;
-            float magnitude = vector.magnitude;
-            result = Interp.TwoPoints(new Vector2(1f, 1f), new Vector2(2f, 0f), magnitude);
+            Vector3 offsetFromCom = localCenterOfMass - localPropulsionPosition;
+            offsetFromCom.z = 0f;
+            float distanceFromCom = offsetFromCom.magnitude;
+            result = Interp.TwoPoints(new Vector2(1f, 1f), new Vector2(2f, 0f), distanceFromCom);
             result = Mathf.Clamp01(result);
         }
         return result;
@@ -42,27 +42,27 @@ public static class PropulsionModuleHelpers
         {
             return 1f;
         }
-        Vector3i vector = B.LocalPropulsionForwards;
+        Vector3i checkDirection = B.LocalPropulsionForwards;
         if (checkBackwards)
         {
-            vector *= -1;
+            checkDirection *= -1;
         }
         IAllConstructBlock allConstructBlock = B.GetConstructableOrSubConstructable();
         if (allConstructBlock?.AllBasicsRestricted == null)
         {
             return 0f;
         }
-        float num = (float)(2 * radius + 1) * (2 * radius + 1);
-        float num2 = 0f;
+        float laneCount = (float)(2 * radius + 1) * (2 * radius + 1);
+        float clearFraction = 0f;
         for (int i = -radius; i <= radius; i++)
         {
             for (int j = -radius; j <= radius; j++)
             {
-                Vector3i vector2 = B.LocalRotation * new Vector3i(i, j, 0) + B.LocalPosition;
-                int num3;
-                for (num3 = 1; num3 <= spaceRequired; num3++)
+                Vector3i laneStart = B.LocalRotation * new Vector3i(i, j, 0) + B.LocalPosition;
+                int cell;
+                for (cell = 1; cell <= spaceRequired; cell++)
                 {
-                    Block blockViaLocalPosition = allConstructBlock.AllBasicsRestricted.GetBlockViaLocalPosition(vector2 + vector * num3);
+                    Block blockViaLocalPosition = allConstructBlock.AllBasicsRestricted.GetBlockViaLocalPosition(laneStart + checkDirection * cell);
                     if (blockViaLocalPosition == B)
                     {
                         AdvLogger.LogError("The propulsion block is obstructed by itself ?!", LogOptions.MainInterface | LogOptions.DeveloperFacing);
@@ -75,22 +75,22 @@ public static class PropulsionModuleHelpers
                 // After the loop this counts the clear cells before the first blocker, or
                 // spaceRequired cells for an open lane. With spaceRequired 4 and a blocker at cell
                 // 3, two cells are clear and the lane scores 0.5.
-                num3--;
-                float num4 = Interp.TwoPoints(new Vector2(0f, 0f), new Vector2(spaceRequired, 1f), num3);
-                num4 = Mathf.Clamp01(num4);
-                num2 += num4;
+                cell--;
+                float laneFraction = Interp.TwoPoints(new Vector2(0f, 0f), new Vector2(spaceRequired, 1f), cell);
+                laneFraction = Mathf.Clamp01(laneFraction);
+                clearFraction += laneFraction;
             }
         }
-        num2 /= num;
+        clearFraction /= laneCount;
         // Water propulsion on a vehicle gives nothing when the cell just ahead is dry.
         if (allConstructBlock.GetConstructableType() == enumConstructableTypes.vehicle && typeOfPropulsion == PropulsionBlockType.Water)
         {
             IWaterRestricted pumps = (allConstructBlock as Vehicle).Pumps;
-            if (pumps.IsDry(B.LocalPosition + vector))
+            if (pumps.IsDry(B.LocalPosition + checkDirection))
             {
                 return 0f;
             }
         }
-        return num2;
+        return clearFraction;
     }
 }
