@@ -117,10 +117,10 @@ public class ForceMothershipAndDrone
 		                              select t).FirstOrDefault<DronePositioning>();
 		if (duplicate != null)
 		{
-			int num = duplicate.ForceId.Us;
+			int droneForceId = duplicate.ForceId.Us;
 			this.DronePorts.Remove(duplicate);
 			this.DronePorts.Add(port);
-			Force forceByID = ForceManager.Instance.GetForceByID(new ObjectId(num));
+			Force forceByID = ForceManager.Instance.GetForceByID(new ObjectId(droneForceId));
 			if (forceByID != null)
 			{
 				port.DroneLatch.LatchToThis(forceByID.MothershipAndDrone);
@@ -130,7 +130,7 @@ public class ForceMothershipAndDrone
 				AdvLogger.LogWarning("Could not find the force so assigning the force ID instead- does this matter?", LogOptions.None);
 				// When the drone force does not exist yet, only its ID is kept so that it can be
 				// resolved later.
-				port.ForceId.Us = num;
+				port.ForceId.Us = droneForceId;
 			}
 		}
 		else
@@ -167,28 +167,28 @@ public class ForceMothershipAndDrone
 		{
 			foreach (MainConstruct mainConstruct in drones)
 			{
-				float num = 1E+18f;
-				float num2 = 0f;
-				DronePositioning dronePositioning = null;
-				foreach (DronePositioning dronePositioning2 in this.DronePorts)
+				float nearestDistance = 1E+18f;
+				float distance = 0f;
+				DronePositioning nearestPort = null;
+				foreach (DronePositioning candidatePort in this.DronePorts)
 				{
 					// A port is a candidate if it is empty, or if its drone is in a different
 					// fleet from the mothership. Each loaded drone takes the nearest candidate in
 					// mothership-local space.
-					if (dronePositioning2.ForceId.Force == null || dronePositioning2.ForceId.Force.Fleet != this.OurForce.Fleet)
+					if (candidatePort.ForceId.Force == null || candidatePort.ForceId.Force.Fleet != this.OurForce.Fleet)
 					{
-						num2 = (this.OurForce.C.SafeGlobalToLocal(mainConstruct.SafePosition) - dronePositioning2.GetLocalPosition()).magnitude;
-						if (num2 < num)
+						distance = (this.OurForce.C.SafeGlobalToLocal(mainConstruct.SafePosition) - candidatePort.GetLocalPosition()).magnitude;
+						if (distance < nearestDistance)
 						{
-							num = num2;
-							dronePositioning = dronePositioning2;
+							nearestDistance = distance;
+							nearestPort = candidatePort;
 						}
 					}
 				}
-				if (dronePositioning != null)
+				if (nearestPort != null)
 				{
-					dronePositioning.DroneLatch.LatchToThis(mainConstruct.GetForce().MothershipAndDrone);
-					AdvLogger.LogInfo(string.Format("Linked {0} to {1} with distance {2}m", mainConstruct.GetForce().Name, this.OurForce.Name, num), LogOptions.None);
+					nearestPort.DroneLatch.LatchToThis(mainConstruct.GetForce().MothershipAndDrone);
+					AdvLogger.LogInfo(string.Format("Linked {0} to {1} with distance {2}m", mainConstruct.GetForce().Name, this.OurForce.Name, nearestDistance), LogOptions.None);
 				}
 				else
 				{
@@ -205,13 +205,13 @@ public class ForceMothershipAndDrone
 		}
 		// Latches each drone back to its port by ID, including drones that were linked before this
 		// call.
-		foreach (DronePositioning dronePositioning3 in this.DronePorts)
+		foreach (DronePositioning port in this.DronePorts)
 		{
-			if (!dronePositioning3.ForceId.IsMinusOne)
+			if (!port.ForceId.IsMinusOne)
 			{
-				if (dronePositioning3.Force != null)
+				if (port.Force != null)
 				{
-					dronePositioning3.Force.MothershipAndDrone.MothershipLatch.LatchToThis(dronePositioning3);
+					port.Force.MothershipAndDrone.MothershipLatch.LatchToThis(port);
 				}
 				else
 				{
@@ -219,10 +219,10 @@ public class ForceMothershipAndDrone
 				}
 			}
 		}
-		int num3 = this.DronePorts.RemoveAll((DronePositioning t) => t.LinkedCorrectly == null);
-		if (num3 > 0)
+		int removedCount = this.DronePorts.RemoveAll((DronePositioning t) => t.LinkedCorrectly == null);
+		if (removedCount > 0)
 		{
-			AdvLogger.LogWarning(string.Format("We have removed {0} drone ports as they were not correctly linked", num3), LogOptions.WriteToServerConsole);
+			AdvLogger.LogWarning(string.Format("We have removed {0} drone ports as they were not correctly linked", removedCount), LogOptions.WriteToServerConsole);
 		}
 	}
 
@@ -245,14 +245,14 @@ public class ForceMothershipAndDrone
 		{
 			Vector3 gamePositionOfForce = this.OurForce.GetGamePositionOfForce();
 			Quaternion gameRotationOfForce = this.OurForce.GetGameRotationOfForce();
-			foreach (DronePositioning dronePositioning2 in this.DronePorts)
+			foreach (DronePositioning port in this.DronePorts)
 			{
-				if (dronePositioning2.Force != null)
+				if (port.Force != null)
 				{
-					Vector3 pos = Transforms.LocalToGlobal(dronePositioning2.GetLocalPosition(), gamePositionOfForce, gameRotationOfForce);
-					Quaternion quaternion = Transforms.LocalRotationToGlobalRotation(dronePositioning2.GetLocalRotation(), gameRotationOfForce);
-					dronePositioning2.ForceId.Force.SetPositionInFleetViaGlobalPosition(pos, quaternion);
-					dronePositioning2.ForceId.Force.SetIdealPositionAndRotationInFleetViaGlobalPositionAnRotation(pos, quaternion);
+					Vector3 pos = Transforms.LocalToGlobal(port.GetLocalPosition(), gamePositionOfForce, gameRotationOfForce);
+					Quaternion rotation = Transforms.LocalRotationToGlobalRotation(port.GetLocalRotation(), gameRotationOfForce);
+					port.ForceId.Force.SetPositionInFleetViaGlobalPosition(pos, rotation);
+					port.ForceId.Force.SetIdealPositionAndRotationInFleetViaGlobalPositionAnRotation(pos, rotation);
 				}
 			}
 		}
@@ -273,9 +273,9 @@ public class ForceMothershipAndDrone
 				if (dronePositioning.Force != null)
 				{
 					Vector3 pos = Transforms.LocalToGlobal(dronePositioning.GetLocalPosition(), mainThreadPosition, mainThreadRotation);
-					Quaternion quaternion = Transforms.LocalRotationToGlobalRotation(dronePositioning.GetLocalRotation(), mainThreadRotation);
-					dronePositioning.ForceId.Force.SetPositionInFleetViaGlobalPosition(pos, quaternion);
-					dronePositioning.ForceId.Force.SetIdealPositionAndRotationInFleetViaGlobalPositionAnRotation(pos, quaternion);
+					Quaternion rotation = Transforms.LocalRotationToGlobalRotation(dronePositioning.GetLocalRotation(), mainThreadRotation);
+					dronePositioning.ForceId.Force.SetPositionInFleetViaGlobalPosition(pos, rotation);
+					dronePositioning.ForceId.Force.SetIdealPositionAndRotationInFleetViaGlobalPositionAnRotation(pos, rotation);
 				}
 			}
 		}
