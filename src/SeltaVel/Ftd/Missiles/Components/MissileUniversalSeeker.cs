@@ -124,7 +124,7 @@ namespace SeltaVel.Ftd.Missiles.Components
 			SignalData signal;
 			SignalData bestSignal = SignalData.InvalidSignal;
 			I_Targetable iT = null;
-			I_Targetable iT2 = null;
+			I_Targetable candidate = null;
 			// While a target is held, only that target is rescored on four of every five passes;
 			// the fifth pass, and any pass where its score drops, rescans every potential target.
 			if (_currentTarget != null && _searchAllCounter++ % 5 != 0)
@@ -143,14 +143,14 @@ namespace SeltaVel.Ftd.Missiles.Components
 				List<I_Targetable> potentialTargets = Missile.TargetManager.GetPotentialTargets();
 				for (int i = 0; i < potentialTargets.Count; i++)
 				{
-					iT2 = potentialTargets[i];
-					signal = GetSignalData(iT2);
+					candidate = potentialTargets[i];
+					signal = GetSignalData(candidate);
 					// A strict greater-than keeps the earlier of two equal scores; with
 					// InvalidSignal as the start, zero-score targets outside the angle limits are
 					// never picked.
 					if (signal.Score > bestSignal.Score && signal.SignalStrength > BaseSignalStrengthThreshold)
 					{
-						iT = iT2;
+						iT = candidate;
 						bestSignal = signal;
 					}
 				}
@@ -357,18 +357,18 @@ namespace SeltaVel.Ftd.Missiles.Components
 
 		protected virtual Pdet PdetRadar(I_Targetable iT, Vector3 dirNorm, float range)
 		{
-			Pdet pdet = iT.AssessActiveRadar(dirNorm, range, 1f);
-			Pdet pdet2 = iT.AssessPassiveRadar(dirNorm, range, 1f);
+			Pdet active = iT.AssessActiveRadar(dirNorm, range, 1f);
+			Pdet passive = iT.AssessPassiveRadar(dirNorm, range, 1f);
 			// Radar and sonar use whichever of active or passive returns the larger R50; ties go
 			// to passive.
-			return (!(pdet.R50 > pdet2.R50)) ? pdet2 : pdet;
+			return (!(active.R50 > passive.R50)) ? passive : active;
 		}
 
 		protected virtual Pdet PdetSonar(I_Targetable iT, Vector3 dirNorm, float range)
 		{
-			Pdet pdet = iT.AssessActiveSonar(dirNorm, range, 1f);
-			Pdet pdet2 = iT.AssessPassiveSonar(dirNorm, range, 1f);
-			return (!(pdet.R50 > pdet2.R50)) ? pdet2 : pdet;
+			Pdet active = iT.AssessActiveSonar(dirNorm, range, 1f);
+			Pdet passive = iT.AssessPassiveSonar(dirNorm, range, 1f);
+			return (!(active.R50 > passive.R50)) ? passive : active;
 		}
 
 		public virtual void FindAimPoint(I_Targetable iT, float signalStrength)
@@ -406,25 +406,25 @@ namespace SeltaVel.Ftd.Missiles.Components
 		protected virtual void FindRadarTarget(MainConstruct C, float signalStrength)
 		{
 			Block block = null;
-			float num = 0f;
+			float bestDrawChance = 0f;
 			// Chaff error is read through this function so the aim point re-evaluates it later;
 			// the first value only chooses the label.
 			Func<float> validationFunction = () => C.ChaffRestricted.GetChaffError();
-			float num2 = validationFunction();
-			foreach (RadarDecoy block2 in C.iBlockTypeStorage.RadarDecoyStore.Blocks)
+			float chaffError = validationFunction();
+			foreach (RadarDecoy decoy in C.iBlockTypeStorage.RadarDecoyStore.Blocks)
 			{
-				float num3 = block2.DrawChance(signalStrength);
+				float drawChance = decoy.DrawChance(signalStrength);
 				// Each live decoy wins only if its draw chance beats a fresh random roll and every
 				// earlier winner, so stronger decoys are preferred.
-				if (num3 > num && block2.IsAlive && num3 >= Aux.Rnd.NextFloat(0f, 1f))
+				if (drawChance > bestDrawChance && decoy.IsAlive && drawChance >= Aux.Rnd.NextFloat(0f, 1f))
 				{
-					block = block2;
-					num = num3;
+					block = decoy;
+					bestDrawChance = drawChance;
 				}
 			}
 			if (block != null)
 			{
-				SendTargetToMissile(new PositionReturnBlock(block, PositionReturnBlockValidRequirement.Existance, ErrorSeed, validationFunction), (num2 > 0f) ? _locFile.Format("Target_ComponentOfName_chaff", "{0} of {1} (chaff error: {2})", block.Name, C.GetName(), Rounding.R1(num2)) : _locFile.Format("Target_ComponentOfName", "{0} of {1}", block.Name, C.GetName()));
+				SendTargetToMissile(new PositionReturnBlock(block, PositionReturnBlockValidRequirement.Existance, ErrorSeed, validationFunction), (chaffError > 0f) ? _locFile.Format("Target_ComponentOfName_chaff", "{0} of {1} (chaff error: {2})", block.Name, C.GetName(), Rounding.R1(chaffError)) : _locFile.Format("Target_ComponentOfName", "{0} of {1}", block.Name, C.GetName()));
 				return;
 			}
 			// Up to 10 random live blocks are tried for one above water before falling back to any
@@ -444,21 +444,21 @@ namespace SeltaVel.Ftd.Missiles.Components
 			}
 			if (block != null)
 			{
-				SendTargetToMissile(new PositionReturnBlock(block, PositionReturnBlockValidRequirement.Existance, ErrorSeed, validationFunction), (num2 > 0f) ? _locFile.Format("Target_ComponentOfName_chaff", "{0} of {1} (chaff error: {2})", block.Name, C.GetName(), Rounding.R1(num2)) : _locFile.Format("Target_ComponentOfName_2", "{0} of {1}", block.Name, C.GetName()));
+				SendTargetToMissile(new PositionReturnBlock(block, PositionReturnBlockValidRequirement.Existance, ErrorSeed, validationFunction), (chaffError > 0f) ? _locFile.Format("Target_ComponentOfName_chaff", "{0} of {1} (chaff error: {2})", block.Name, C.GetName(), Rounding.R1(chaffError)) : _locFile.Format("Target_ComponentOfName_2", "{0} of {1}", block.Name, C.GetName()));
 			}
 		}
 
 		protected virtual void FindSonarTarget(MainConstruct C, float signalStrength)
 		{
 			Block block = null;
-			float num = 0f;
-			foreach (SonarDecoy block2 in C.iBlockTypeStorage.SonarDecoyStore.Blocks)
+			float bestDrawChance = 0f;
+			foreach (SonarDecoy decoy in C.iBlockTypeStorage.SonarDecoyStore.Blocks)
 			{
-				float num2 = block2.DrawChance(signalStrength);
-				if (num2 >= Aux.Rnd.NextFloat(0f, 1f) && num2 > num && block2.IsAlive)
+				float drawChance = decoy.DrawChance(signalStrength);
+				if (drawChance >= Aux.Rnd.NextFloat(0f, 1f) && drawChance > bestDrawChance && decoy.IsAlive)
 				{
-					block = block2;
-					num = num2;
+					block = decoy;
+					bestDrawChance = drawChance;
 				}
 			}
 			if (block != null)
