@@ -132,16 +132,16 @@ namespace SeltaVel.FromTheDepths.Planets.Map
                 return;
             }
             IVectorLineWrapper current = VectorLines.i.VL2DScreen;
-            Vector2 vector2 = _dragStartPoint;
-            Vector2 vector21 = _mouseCurrentPoint;
-            Vector2 vector22 = new Vector2(vector2.x, vector2.y);
-            Vector2 vector23 = new Vector2(vector21.x, vector2.y);
-            Vector2 vector24 = new Vector2(vector21.x, vector21.y);
-            Vector2 vector25 = new Vector2(vector2.x, vector21.y);
-            current.Line(vector22, vector23, Color.cyan, 2f, true);
-            current.Line(vector23, vector24, Color.cyan, 2f, true);
-            current.Line(vector24, vector25, Color.cyan, 2f, true);
-            current.Line(vector25, vector22, Color.cyan, 2f, true);
+            Vector2 dragStart = _dragStartPoint;
+            Vector2 dragEnd = _mouseCurrentPoint;
+            Vector2 startCorner = new Vector2(dragStart.x, dragStart.y);
+            Vector2 endXCorner = new Vector2(dragEnd.x, dragStart.y);
+            Vector2 endCorner = new Vector2(dragEnd.x, dragEnd.y);
+            Vector2 endYCorner = new Vector2(dragStart.x, dragEnd.y);
+            current.Line(startCorner, endXCorner, Color.cyan, 2f, true);
+            current.Line(endXCorner, endCorner, Color.cyan, 2f, true);
+            current.Line(endCorner, endYCorner, Color.cyan, 2f, true);
+            current.Line(endYCorner, startCorner, Color.cyan, 2f, true);
         }
 
         /// <summary>
