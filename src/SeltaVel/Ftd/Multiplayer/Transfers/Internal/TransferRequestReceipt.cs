@@ -59,25 +59,25 @@ namespace SeltaVel.Ftd.Multiplayer.Transfers.Internal
 
         public bool TransferredToAllConnections()
         {
-            var num = MultiplayerManager.Instance.Players.PlayerCount - 1;
-            if (Net.IsClient) num = 1;
-            var num2 = Receipts.Count(t => t.FullyReceived);
-            return num2 == num;
+            var recipientCount = MultiplayerManager.Instance.Players.PlayerCount - 1;
+            if (Net.IsClient) recipientCount = 1;
+            var fullyReceivedCount = Receipts.Count(t => t.FullyReceived);
+            return fullyReceivedCount == recipientCount;
         }
 
         public bool IsAPlayerMissingThisEntirely(bool wipeThemIfTheyAre = false)
         {
-            var flag = Receipts.Count(t => t.NotIssuedToPlayer) > 0;
+            var anyMissing = Receipts.Count(t => t.NotIssuedToPlayer) > 0;
             if (wipeThemIfTheyAre) Receipts = Receipts.Where(t => !t.NotIssuedToPlayer).ToList();
-            return flag;
+            return anyMissing;
         }
 
         public float TransferredFractionToAllConnections()
         {
-            var num = MultiplayerManager.Instance.Players.PlayerCount - 1;
-            if (Net.IsClient) num = 1;
-            var num2 = Receipts.Sum(t => t.FractionReceived);
-            return num > 0 ? num2 / num : 1f;
+            var recipientCount = MultiplayerManager.Instance.Players.PlayerCount - 1;
+            if (Net.IsClient) recipientCount = 1;
+            var receivedFractionSum = Receipts.Sum(t => t.FractionReceived);
+            return recipientCount > 0 ? receivedFractionSum / recipientCount : 1f;
         }
     }
 }
