@@ -123,9 +123,9 @@ public class ParticleCannonEffect : MonoBehaviour
 		_secondaryEffectRenderer.positionCount = 100;
 		// Jitter grows by 0.04 per segment from a base of 0.1 and reaches full strength at segment
 		// 23 (0.1 + 23 × 0.04 ≈ 1).
-		float num = 0.04f;
-		Vector3[] array = new Vector3[100];
-		Vector3 vector = Vector3.zero;
+		float jitterGrowthPerSegment = 0.04f;
+		Vector3[] worldPoints = new Vector3[100];
+		Vector3 localPoint = Vector3.zero;
 		for (int i = 0; i < 100; i++)
 		{
 			// These ranges are checked as a chain, so at most one deviation is recorded per
@@ -136,40 +136,40 @@ public class ParticleCannonEffect : MonoBehaviour
 				{
 					// Deviation is the sideways distance from the bore axis, and the forward (z)
 					// part is ignored.
-					DeviationAt500 = new Vector3(vector.x, vector.y, 0f).magnitude;
+					DeviationAt500 = new Vector3(localPoint.x, localPoint.y, 0f).magnitude;
 				}
 			}
 			else if (DeviationAt1000 < 0f)
 			{
 				if ((float)i * DistancePerSegment > 1000f)
 				{
-					DeviationAt1000 = new Vector3(vector.x, vector.y, 0f).magnitude;
+					DeviationAt1000 = new Vector3(localPoint.x, localPoint.y, 0f).magnitude;
 				}
 			}
 			else if (DeviationAt2000 < 0f)
 			{
 				if ((float)i * DistancePerSegment > 2000f)
 				{
-					DeviationAt2000 = new Vector3(vector.x, vector.y, 0f).magnitude;
+					DeviationAt2000 = new Vector3(localPoint.x, localPoint.y, 0f).magnitude;
 				}
 			}
 			else if (DeviationAt4000 < 0f && (float)i * DistancePerSegment > 4000f)
 			{
-				DeviationAt4000 = new Vector3(vector.x, vector.y, 0f).magnitude;
+				DeviationAt4000 = new Vector3(localPoint.x, localPoint.y, 0f).magnitude;
 			}
-			_lineRenderer.SetPosition(i, vector);
-			_secondaryEffectRenderer.SetPosition(i, vector);
+			_lineRenderer.SetPosition(i, localPoint);
+			_secondaryEffectRenderer.SetPosition(i, localPoint);
 			// World positions are stored for the damage pass, while the renderers take local
 			// points.
-			array[i] = base.transform.TransformPoint(vector);
-			vector += new Vector3(0f, 0f, DistancePerSegment);
-			vector += _positionOffsets.GetNextOffset() * DistancePerSegment * Mathf.Clamp01(0.1f + (float)i * num);
+			worldPoints[i] = base.transform.TransformPoint(localPoint);
+			localPoint += new Vector3(0f, 0f, DistancePerSegment);
+			localPoint += _positionOffsets.GetNextOffset() * DistancePerSegment * Mathf.Clamp01(0.1f + (float)i * jitterGrowthPerSegment);
 		}
 		// Damage is worked out only on the server or in single player, and clients just draw the
 		// beam.
 		if (!Net.IsClient)
 		{
-			ApplyDamage(GR, array);
+			ApplyDamage(GR, worldPoints);
 		}
 	}
 
@@ -177,11 +177,11 @@ public class ParticleCannonEffect : MonoBehaviour
 	{
 		// Impact beams cast with a thickness of one plus the segment length, and other types use
 		// 2.
-		int num = 1 + ((ParticleType != ParticleType.Impact) ? 1 : ((int)DistancePerSegment));
+		int castThickness = 1 + ((ParticleType != ParticleType.Impact) ? 1 : ((int)DistancePerSegment));
 		// The loop starts at 1 because each cast runs from the previous point to the current one.
 		for (int i = 1; i < 100; i++)
 		{
-			_ourReturn.Setup(worldPositions[i - 1], worldPositions[i] - worldPositions[i - 1], (worldPositions[i] - worldPositions[i - 1]).magnitude, num, countStartingPoint: true);
+			_ourReturn.Setup(worldPositions[i - 1], worldPositions[i] - worldPositions[i - 1], (worldPositions[i] - worldPositions[i - 1]).magnitude, castThickness, countStartingPoint: true);
 			_ourCaster.AllConstructs(StaticConstructablesManager.constructables);
 			if (!_ourReturn.HitSomething || _ourReturn.FirstHit.BlockHit == null)
 			{
@@ -192,23 +192,23 @@ public class ParticleCannonEffect : MonoBehaviour
 			{
 				HasHit = true;
 				// Damage falls off with the distance reached by the end of this segment.
-				float num2 = ParticleCannonConstants.DamageAtRange(Attenuation, (float)i * DistancePerSegment);
-				float num3 = Range0Damage * num2;
+				float rangeFactor = ParticleCannonConstants.DamageAtRange(Attenuation, (float)i * DistancePerSegment);
+				float damage = Range0Damage * rangeFactor;
 				switch (ParticleType)
 				{
 				case ParticleType.Impact:
-					ParticleCannonDamageHelper.ApplyThumpDamage(GR, _ourReturn.FirstHit, num3);
+					ParticleCannonDamageHelper.ApplyThumpDamage(GR, _ourReturn.FirstHit, damage);
 					break;
 				case ParticleType.Emp:
-					ParticleCannonDamageHelper.ApplyEmpDamage(GR, _ourReturn.FirstHit, num3);
+					ParticleCannonDamageHelper.ApplyEmpDamage(GR, _ourReturn.FirstHit, damage);
 					break;
 				case ParticleType.Explosive:
-					ParticleCannonDamageHelper.ApplyExplosiveDamage(GR, _ourReturn.FirstHit, num3);
+					ParticleCannonDamageHelper.ApplyExplosiveDamage(GR, _ourReturn.FirstHit, damage);
 					break;
 				case ParticleType.Piercing:
 					// A piercing hit that returns more than 1 carries on to the next segment
 					// without ending the beam.
-					if (ParticleCannonDamageHelper.ApplyPiercingDamage(GR, _ourReturn.SortedHits, num3) > 1f)
+					if (ParticleCannonDamageHelper.ApplyPiercingDamage(GR, _ourReturn.SortedHits, damage) > 1f)
 					{
 						_ourReturn.FinishedWithForNow();
 						continue;
