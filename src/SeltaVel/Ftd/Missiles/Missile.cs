@@ -419,10 +419,10 @@ namespace SeltaVel.Ftd.Missiles
 
         protected override void WrapTrail()
         {
-            TrailRenderer component = ((Component) this.transform.Find("trail")).GetComponent<TrailRenderer>();
-            if (!(component != null))
+            TrailRenderer trail = ((Component) this.transform.Find("trail")).GetComponent<TrailRenderer>();
+            if (!(trail != null))
                 return;
-            this.TrailWrapper = new TrailWrapperAlwaysOn(component);
+            this.TrailWrapper = new TrailWrapperAlwaysOn(trail);
             this.TrailWrapper.On = false;
         }
 
@@ -434,19 +434,19 @@ namespace SeltaVel.Ftd.Missiles
 
         public void ThrusterSound()
         {
-            float num = 0.0f;
+            float targetVolume = 0.0f;
             if (this.Thrust > 0.0)
             {
                 // Volume grows with the square root of thrust and reaches full at a thrust of
                 // 10000. For example, a thrust of 2500 gives 0.5.
-                num = Mathf.Sqrt(this.Thrust) * 0.01f;
-                num = Clamping.Clamp01(num);
+                targetVolume = Mathf.Sqrt(this.Thrust) * 0.01f;
+                targetVolume = Clamping.Clamp01(targetVolume);
             }
             // A volume of -1 marks the first update, which takes the target directly. After that
             // the volume eases toward the target at 5% per step, scaled by time scale.
             this._soundVolume = this._soundVolume != -1f
-                ? Mathf.Lerp(this._soundVolume, num, Time.timeScale * 0.05f)
-                : num;
+                ? Mathf.Lerp(this._soundVolume, targetVolume, Time.timeScale * 0.05f)
+                : targetVolume;
             if (this._soundVolume <= 0.01f)
                 return;
             if (!MissileSound.me.NoiseHere(this.transform.position, 90f * this._soundVolume, 1f))
@@ -456,99 +456,99 @@ namespace SeltaVel.Ftd.Missiles
 
         public override IToolTip GetInfo()
         {
-            int size1 = 450;
-            int size2 = 350;
+            int barWidth = 450;
+            int textWidth = 350;
             ProTip proTip = new ProTip();
             Vector3 positionOfTarget = this.TargetManager.GetPositionOfTarget();
             Vector3 toolTipTarget = positionOfTarget - this.NosePosition;
-            float num1 = Rounding.R0(Vector3.Distance(this.NosePosition, this.LaunchPosition));
-            float num2 = Rounding.R0(Vector3.Distance(this.NosePosition, positionOfTarget));
+            float travelled = Rounding.R0(Vector3.Distance(this.NosePosition, this.LaunchPosition));
+            float distanceToTarget = Rounding.R0(Vector3.Distance(this.NosePosition, positionOfTarget));
             // The bar shows the share of the path already flown. For example, 300 m travelled with
             // 100 m to go gives 0.75.
-            float barValue = num1 / (num2 + num1);
+            float travelledFraction = travelled / (distanceToTarget + travelled);
             string empty = string.Empty;
             proTip.Add(SeltaVel.Ui.Tips.Position.Left, new ProTipSegment_TitleSubTitle(_locFile.Format("Tip_NameTarget", "{0} {1}", empty, this.TargetManager.Target.TargetingSourceName), _locFile.Format("Tip_XYZ", "X: <color=white>{0}</color>, Y: <color=white>{1}</color>, Z: <color=white>{2}</color>", 
                 Rounding.R0(toolTipTarget.x).ToString((IFormatProvider) CultureInfo.InvariantCulture).PadLeft(6), Rounding.R0(toolTipTarget.y).ToString((IFormatProvider) CultureInfo.InvariantCulture).PadLeft(6), 
                 Rounding.R0(toolTipTarget.z).ToString((IFormatProvider) CultureInfo.InvariantCulture).PadLeft(6))));
-            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_TargetDistanceTravelled", "Target distance: {0}m, travelled: {1}m", num2, num1), barValue));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(barWidth, _locFile.Format("Tip_TargetDistanceTravelled", "Target distance: {0}m, travelled: {1}m", distanceToTarget, travelled), travelledFraction));
             // Speed, fuel and thrust bars show only for a missile above water or a torpedo at or
             // below it. Other states skip them.
             if (this.Position.y > 0.0 && this.Blueprint.IsMissile)
             {
-                float barValue1 = this.VelocityForward / this.Blueprint.MovementInfo.MaxSpeedEstimate(this.Position.y);
-                float barValue2 = this.Thrust / this.Blueprint.Thrust;
-                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Speed", "Speed:      {0}m/s", Rounding.R1(this.Velocity.magnitude)), barValue1));
-                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Fuel", "Fuel:          {0}", Rounding.R0(this.Fuel)), this.Fuel / this.Blueprint.Fuel));
-                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Thrust", "Thrust:      {0}", Rounding.R0(this.Thrust)), barValue2));
+                float speedFraction = this.VelocityForward / this.Blueprint.MovementInfo.MaxSpeedEstimate(this.Position.y);
+                float thrustFraction = this.Thrust / this.Blueprint.Thrust;
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(barWidth, _locFile.Format("Tip_Speed", "Speed:      {0}m/s", Rounding.R1(this.Velocity.magnitude)), speedFraction));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(barWidth, _locFile.Format("Tip_Fuel", "Fuel:          {0}", Rounding.R0(this.Fuel)), this.Fuel / this.Blueprint.Fuel));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(barWidth, _locFile.Format("Tip_Thrust", "Thrust:      {0}", Rounding.R0(this.Thrust)), thrustFraction));
             }
             else if (this.Position.y <= 0.0 && this.Blueprint.IsTorpedo)
             {
-                float barValue3 = this.VelocityForward / this.Blueprint.MovementInfo.MaxWaterSpeedEstimate;
-                float barValue4 = this.Thrust / this.Blueprint.ThrustWater;
-                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Speed_Torpedo", "Speed:      {0}m/s", Rounding.R1(this.VelocityForward)), barValue3));
-                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Fuel_Torpedo", "Fuel:          {0}", Rounding.R0(this.Fuel)), this.Fuel / this.Blueprint.Fuel));
-                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Thrust_Torpedo", "Thrust:      {0}", Rounding.R0(this.Thrust)), barValue4));
+                float waterSpeedFraction = this.VelocityForward / this.Blueprint.MovementInfo.MaxWaterSpeedEstimate;
+                float waterThrustFraction = this.Thrust / this.Blueprint.ThrustWater;
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(barWidth, _locFile.Format("Tip_Speed_Torpedo", "Speed:      {0}m/s", Rounding.R1(this.VelocityForward)), waterSpeedFraction));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(barWidth, _locFile.Format("Tip_Fuel_Torpedo", "Fuel:          {0}", Rounding.R0(this.Fuel)), this.Fuel / this.Blueprint.Fuel));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(barWidth, _locFile.Format("Tip_Thrust_Torpedo", "Thrust:      {0}", Rounding.R0(this.Thrust)), waterThrustFraction));
             }
-            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(size1, _locFile.Format("Tip_Health", "Health:     {0} ({1} armor)", Rounding.R0(this.Health), this.Armor), this.Health / this.Blueprint.GetHealth()));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_BarWithTextOnIt(barWidth, _locFile.Format("Tip_Health", "Health:     {0} ({1} armor)", Rounding.R0(this.Health), this.Armor), this.Health / this.Blueprint.GetHealth()));
             if (this.Blueprint.IsBomb)
             {
-                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_Speed_Bomb", "Speed:         {0}m/s", Rounding.R1(this.Velocity.magnitude))));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_Speed_Bomb", "Speed:         {0}m/s", Rounding.R1(this.Velocity.magnitude))));
             }
-            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_Turnrate", "Turning rate:        {0}°/s", Rounding.R1(this.LastTurnRate))));
-            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_Alt", "Altitude:               {0}m", Rounding.R1(this.Position.y))));
-            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DetectAtActive", "Detectable by active sensors at:  {0}m", Rounding.R1(this.ActiveDetectionRange))));
-            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DetectAtPassive", "Detectable by passive sensors at: {0}m", Rounding.R1(this.PassiveDetectionRange))));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_Turnrate", "Turning rate:        {0}°/s", Rounding.R1(this.LastTurnRate))));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_Alt", "Altitude:               {0}m", Rounding.R1(this.Position.y))));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_DetectAtActive", "Detectable by active sensors at:  {0}m", Rounding.R1(this.ActiveDetectionRange))));
+            proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_DetectAtPassive", "Detectable by passive sensors at: {0}m", Rounding.R1(this.PassiveDetectionRange))));
             MissileRemoteGuidance remoteGuidance = this.Blueprint.RemoteGuidance;
             if (remoteGuidance != null)
             {
-                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_RemoteFinalError", "Max guidance error:             {0}m", Rounding.R1(remoteGuidance.FinalError))));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_RemoteFinalError", "Max guidance error:             {0}m", Rounding.R1(remoteGuidance.FinalError))));
                 if (remoteGuidance.HasCable())
-                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Get("Tip_CableConnection", "Has a cable connection, immune to ECM", true)));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Get("Tip_CableConnection", "Has a cable connection, immune to ECM", true)));
                 else if ((double) remoteGuidance.Interference != 0.0)
-                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_RemoteJammerError", "Being jammed, max error:        {0}m", Rounding.R1(remoteGuidance.InterferenceError))));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_RemoteJammerError", "Being jammed, max error:        {0}m", Rounding.R1(remoteGuidance.InterferenceError))));
                 if ((double) remoteGuidance.GPPError != 0.0)
-                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Error_NotEnoughGPP", "Not enough GPP, max error:     <color=red>{0}m</color>", Rounding.R1(remoteGuidance.GPPError))));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Error_NotEnoughGPP", "Not enough GPP, max error:     <color=red>{0}m</color>", Rounding.R1(remoteGuidance.GPPError))));
             }
             MissileDesignatorReceiver laserReceiver = this.Blueprint.LaserReceiver;
             if (laserReceiver != null && (double) laserReceiver.ErrorMagnitude > 0.0)
-                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_InaccBySmoke", "Inaccuracy added by smoke:       {0}m", Rounding.R1(laserReceiver.ErrorMagnitude))));
+                proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_InaccBySmoke", "Inaccuracy added by smoke:       {0}m", Rounding.R1(laserReceiver.ErrorMagnitude))));
             if (this._decoys != null)
             {
                 if ((double) this._decoys.Signals.HeatSignalStrength > 0.0)
-                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DecoyHeatSigStrength", "Heat signal strength:               {0}", Rounding.R0(this._decoys.Signals.HeatSignalStrength))));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_DecoyHeatSigStrength", "Heat signal strength:               {0}", Rounding.R0(this._decoys.Signals.HeatSignalStrength))));
                 if ((double) this._decoys.Signals.RadarSignalStrength > 0.0)
-                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DecoyRadarSigStrength", "Radar signal strength:             {0}", Rounding.R0(this._decoys.Signals.RadarSignalStrength))));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_DecoyRadarSigStrength", "Radar signal strength:             {0}", Rounding.R0(this._decoys.Signals.RadarSignalStrength))));
                 if ((double) this._decoys.Signals.SonarSignalStrength > 0.0)
-                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(size2, _locFile.Format("Tip_DecoySonarSigStrength", "Sonar signal strength:              {0}", Rounding.R0(this._decoys.Signals.SonarSignalStrength))));
+                    proTip.Add(SeltaVel.Ui.Tips.Position.Right, new ProTipSegment_Text(textWidth, _locFile.Format("Tip_DecoySonarSigStrength", "Sonar signal strength:              {0}", Rounding.R0(this._decoys.Signals.SonarSignalStrength))));
             }
             return (IToolTip) proTip;
         }
 
         public void OnSerializeNetworkView(BitStream stream, NetworkMessageInfo info)
         {
-            Vector3 vector3_1 = new Vector3();
-            Vector3 vector3_2 = new Vector3();
-            Quaternion quaternion = new Quaternion();
+            Vector3 position = new Vector3();
+            Vector3 velocity = new Vector3();
+            Quaternion rotation = new Quaternion();
             // The write and read branches must serialize position, rotation and velocity in the
             // same order.
             if (stream.isWriting)
             {
-                vector3_1 = this.transform.position;
-                quaternion = this.transform.rotation;
-                vector3_2 = this.Rigidbody.velocity;
-                stream.Serialize(ref vector3_1);
-                stream.Serialize(ref quaternion);
-                stream.Serialize(ref vector3_2);
+                position = this.transform.position;
+                rotation = this.transform.rotation;
+                velocity = this.Rigidbody.velocity;
+                stream.Serialize(ref position);
+                stream.Serialize(ref rotation);
+                stream.Serialize(ref velocity);
             }
             else
             {
-                stream.Serialize(ref vector3_1);
-                stream.Serialize(ref quaternion);
-                stream.Serialize(ref vector3_2);
+                stream.Serialize(ref position);
+                stream.Serialize(ref rotation);
+                stream.Serialize(ref velocity);
                 // Received states store position then velocity, and InterpolateExtrapolate reads
                 // them back by those same indices.
-                State state1 = new State(new []{vector3_1, vector3_2}, new []{quaternion}, new float[0], (double)(float) info.timestamp);
-                this.NI.NewState(state1);
+                State receivedState = new State(new []{position, velocity}, new []{rotation}, new float[0], (double)(float) info.timestamp);
+                this.NI.NewState(receivedState);
             }
         }
 
@@ -558,12 +558,12 @@ namespace SeltaVel.Ftd.Missiles
             // which leaves the local physics result in place.
             if (!this.NI.WorthRunning)
                 return;
-            State state1 = new State(new[]{this.Position, this.GetComponent<Rigidbody>().velocity},
+            State currentState = new State(new[]{this.Position, this.GetComponent<Rigidbody>().velocity},
                 new[] { this.transform.rotation}, Network.time);
-            State state2 = this.NI.CalculateStateNow(state1);
-            this.Rigidbody.position = state2.v[0];
-            this.Rigidbody.velocity = state2.v[1];
-            this.Rigidbody.rotation = state2.r[0];
+            State estimatedState = this.NI.CalculateStateNow(currentState);
+            this.Rigidbody.position = estimatedState.v[0];
+            this.Rigidbody.velocity = estimatedState.v[1];
+            this.Rigidbody.rotation = estimatedState.r[0];
         }
 
         [RPC]
