@@ -18,17 +18,17 @@ namespace SeltaVel.Ftd.Rz.Transfer.SupplyGroups
 			}
 			if (onMap)
 			{
-				bool flag;
+				bool onGui;
 				// On the map, screen position and visibility both come from the map projection;
 				// distance is not checked.
-				screenXy = SeltaVel.FromTheDepths.Planets.Map.MapToWorld.GamePositionToGui(thing, out flag);
-				return flag;
+				screenXy = SeltaVel.FromTheDepths.Planets.Map.MapToWorld.GamePositionToGui(thing, out onGui);
+				return onGui;
 			}
 			if ((cam - thing).sqrMagnitude < GameConstants.InGameDrawDistanceForMarkers_Squared)
 			{
-				bool flag2;
-				screenXy = Get.CamData.CameraTransformer.GameToScreen(thing, out flag2, true);
-				// Within range this returns true whatever GameToScreen reports through flag2.
+				bool onScreen;
+				screenXy = Get.CamData.CameraTransformer.GameToScreen(thing, out onScreen, true);
+				// Within range this returns true whatever GameToScreen reports through onScreen.
 				return true;
 			}
 			screenXy = Vector2.zero;
@@ -53,9 +53,9 @@ namespace SeltaVel.Ftd.Rz.Transfer.SupplyGroups
 			}
 			if (onMap)
 			{
-				bool flag = global::SeltaVel.FromTheDepths.Planets.Map.MapToWorld.IsGamePositionOnGui(thing, 0f);
+				bool onGui = global::SeltaVel.FromTheDepths.Planets.Map.MapToWorld.IsGamePositionOnGui(thing, 0f);
 				thing = global::SeltaVel.FromTheDepths.Planets.Map.MapToWorld.GameToGameOnMap(thing);
-				return flag;
+				return onGui;
 			}
 			return (cam - thing).sqrMagnitude < GameConstants.InGameDrawDistanceForMarkers_Squared;
 		}
