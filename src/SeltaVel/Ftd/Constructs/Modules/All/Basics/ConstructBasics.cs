@@ -564,17 +564,17 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Basics
 			// dummy game object's child list is used.
 			if (Constants.Get.IsInGame)
 			{
-				foreach (Transform var in _construct.GameObject.SubconstructableParent)
+				foreach (Transform childTransform in _construct.GameObject.SubconstructableParent)
 				{
-					AllConstructGameObject component = var.GetComponent<AllConstructGameObject>();
-					if (component.AllConstruct is SubConstruct)
+					AllConstructGameObject constructObject = childTransform.GetComponent<AllConstructGameObject>();
+					if (constructObject.AllConstruct is SubConstruct)
 					{
 						// The flag is raised only around each sub construct initialisation and
 						// then lowered again. Code that reads it can then tell load-time setup
 						// apart from live placement.
 						Block.IsLoadingBlueprint = true;
-						this.InitialiseSubConstructable((component.AllConstruct as SubConstruct), (Vector3i) var.localPosition,
-							var.localRotation, (component.AllConstruct as SubConstruct).SerialisedDataCache, linker,
+						this.InitialiseSubConstructable((constructObject.AllConstruct as SubConstruct), (Vector3i) childTransform.localPosition,
+							childTransform.localRotation, (constructObject.AllConstruct as SubConstruct).SerialisedDataCache, linker,
 							false, 0);
 						Block.IsLoadingBlueprint = false;
 					}
@@ -919,24 +919,24 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Basics
 		public Block GetClosestBlockToLocalPoint(Vector3i cellPosition, bool allowNull = false, float maxDistance = 100f)
 		{
 			// Distances are compared squared, so maxDistance 100 becomes a limit of 10000.
-			float num = maxDistance * maxDistance;
+			float closestSqrDistance = maxDistance * maxDistance;
 			Block result = null;
 			// Only an 11x11x11 cube around the cell is searched, so no hit beyond 5 cells per axis
 			// is found whatever maxDistance is.
-			int num2 = 5;
-			for (int x = cellPosition.x - num2; x <= cellPosition.x + num2; x++)
+			int searchRadius = 5;
+			for (int x = cellPosition.x - searchRadius; x <= cellPosition.x + searchRadius; x++)
 			{
-				for (int y = cellPosition.y - num2; y <= cellPosition.y + num2; y++)
+				for (int y = cellPosition.y - searchRadius; y <= cellPosition.y + searchRadius; y++)
 				{
-					for (int z = cellPosition.z - num2; z <= cellPosition.z + num2; z++)
+					for (int z = cellPosition.z - searchRadius; z <= cellPosition.z + searchRadius; z++)
 					{
 						Block block = ElementStorage.Read(x, y, z);
 						if (null != block && block.IsAlive)
 						{
 							float sqrMagnitude = (new Vector3i(x, y, z) - cellPosition).sqrMagnitude;
-							if (sqrMagnitude < num)
+							if (sqrMagnitude < closestSqrDistance)
 							{
-								num = sqrMagnitude;
+								closestSqrDistance = sqrMagnitude;
 								result = block;
 							}
 						}
