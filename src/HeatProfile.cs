@@ -83,34 +83,34 @@ public class HeatProfile
     public float HeatSeenFromThisLocalDirection(Vector3 dir)
     {
         dir = -dir;
-        float num = 0f;
+        float faceHeat = 0f;
         if (dir.x < 0f)
         {
-            num += (0f - LeftDownBack.x) * dir.x;
+            faceHeat += (0f - LeftDownBack.x) * dir.x;
         }
         else if (dir.x > 0f)
         {
-            num += RightUpFront.x * dir.x;
+            faceHeat += RightUpFront.x * dir.x;
         }
 
         if (dir.y < 0f)
         {
-            num += (0f - LeftDownBack.y) * dir.y;
+            faceHeat += (0f - LeftDownBack.y) * dir.y;
         }
         else if (dir.y > 0f)
         {
-            num += RightUpFront.y * dir.y;
+            faceHeat += RightUpFront.y * dir.y;
         }
 
         if (dir.z < 0f)
         {
-            num += (0f - LeftDownBack.z) * dir.z;
+            faceHeat += (0f - LeftDownBack.z) * dir.z;
         }
         else if (dir.z > 0f)
         {
-            num += RightUpFront.z * dir.z;
+            faceHeat += RightUpFront.z * dir.z;
         }
 
-        return num + BodyHeat * GameConstants.IRDetectionRangePerKelvinBodyTemperature;
+        return faceHeat + BodyHeat * GameConstants.IRDetectionRangePerKelvinBodyTemperature;
     }
 }
