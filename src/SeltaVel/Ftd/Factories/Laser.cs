@@ -97,10 +97,10 @@ namespace SeltaVel.Ftd.Factories {
     {
         base.SetExtraInfo(v);
         v.FindDelimiterAndSpoolToIt(DelimiterType.Block, false);
-        int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Block, false);
+        int elementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Block, false);
         // Colour is read only when at least four floats (r, g, b, a) follow the block delimiter;
         // otherwise the saved colour is kept.
-        if (num < 4)
+        if (elementCount < 4)
         {
             return;
         }
@@ -110,14 +110,14 @@ namespace SeltaVel.Ftd.Factories {
     protected override void AppendToolTip(ProTip tip)
     {
         base.AppendToolTip(tip);
-        int num = 400;
+        int tipWidth = 400;
         tip.Add(new ProTipSegment_TitleSubTitle(string.Concat(_locFile.Get("SpecialName", "Simple laser"), base.GetIdForName(true)), string.Format(_locFile.Get("SpecialDescription", "Uses some ammunition to fire a continuous short range ({0}m) beam for a period of 5 seconds."), _maxRange)), Position.Title);
-        tip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_Firepower", "Firepower:      <<{0}>>", Rounding.R2(this.GetFirePower()))));
+        tip.Add(Position.Middle, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_Firepower", "Firepower:      <<{0}>>", Rounding.R2(this.GetFirePower()))));
         // Sustained DPS averages the 5 s beam over the reload time: with a 10 s reload it is 1000
         // × 5 / 10 = 500.
-        tip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_Dps", "DPS:                <<{0}>> (<<{1}>> sustained)", Rounding.R0(this._damagePerSecond), this._damagePerSecond*this._beamDuration/this.ReloadTime)));
-        tip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_ArmorPiercing", "Armor piercing: <<{0}>>", Rounding.R0(this._armourPierce))));
-        tip.Add(Position.Middle, new ProTipSegment_Text(num, _locFile.Format("Tip_AmmoUse", "Ammo use:       <<{0}>> (<<{1}/s>>)", Rounding.R1(this.MaterialUse), Rounding.R1(this.MaterialUse / this.ReloadTime))));
+        tip.Add(Position.Middle, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_Dps", "DPS:                <<{0}>> (<<{1}>> sustained)", Rounding.R0(this._damagePerSecond), this._damagePerSecond*this._beamDuration/this.ReloadTime)));
+        tip.Add(Position.Middle, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_ArmorPiercing", "Armor piercing: <<{0}>>", Rounding.R0(this._armourPierce))));
+        tip.Add(Position.Middle, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_AmmoUse", "Ammo use:       <<{0}>> (<<{1}/s>>)", Rounding.R1(this.MaterialUse), Rounding.R1(this.MaterialUse / this.ReloadTime))));
     }
 
     public override void WeaponFire(FiredMunitionReturn fmr)
