@@ -32,10 +32,10 @@ public class LeaderboardList
 				float playerRanking = (float)leaderboardInfo.LeaderboardDownloader.GetPlayerRanking();
 				if (playerRanking != -1f)
 				{
-					float num = (float)leaderboardInfo.LeaderboardDownloader.EntryCount;
+					float entryCount = (float)leaderboardInfo.LeaderboardDownloader.EntryCount;
 					// Rank 1 maps to 0; for example rank 51 among 200 entries gives (51-1)/200 =
 					// 0.25.
-					float positionInScoreboard = (playerRanking - 1f) / num;
+					float positionInScoreboard = (playerRanking - 1f) / entryCount;
 					leaderboardFigureOfMerit.Adjustments.Add(new LeaderboardFigureOfMerit.LeaderboardFigureOfMeritEntry(positionInScoreboard, leaderboardInfo.ImportanceWeighting, leaderboardInfo.LeaderboardName));
 				}
 			}
