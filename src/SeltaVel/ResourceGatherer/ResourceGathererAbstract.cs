@@ -174,8 +174,8 @@ namespace SeltaVel.ResourceGatherer
             }
             // Tilt check runs after the other checks and can override them, so a tilt of 30
             // degrees or more always zeroes the request.
-            float num = Vector3.Angle(-GameWorldUp, Vector3.down);
-            if (num >= 30f)
+            float tiltAngle = Vector3.Angle(-GameWorldUp, Vector3.down);
+            if (tiltAngle >= 30f)
             {
                 request.InitialRequestLevel = 0f;
                 if (GetTeam() == GAME_STATE.MyTeam)
@@ -201,21 +201,21 @@ namespace SeltaVel.ResourceGatherer
             Active = true;
             // The rate never drops below 5% of full even with no power, and is 100% for the first
             // five seconds after spawn.
-            float num = 0.05f;
+            float minimumRateFraction = 0.05f;
             if (_spawnTime.Since < 5f)
             {
-                num = 1f;
+                minimumRateFraction = 1f;
             }
             // Example: with 40% power after start-up, 6 × max(0.05, 0.4) = 2.4 material per second
             // is asked of the zone.
-            float num2 = 6f * Mathf.Max(num, request.FractionOfPowerUsePerFixedStepThatWasProvided);
+            float gatherRate = 6f * Mathf.Max(minimumRateFraction, request.FractionOfPowerUsePerFixedStepThatWasProvided);
             // _inZone can turn false between the once-per-second check and here; this guard keeps
             // Gather off a stale zone.
             if (_inZone)
             {
                 // The zone returns how much it actually gave, which may be less than asked, and
                 // only that amount is added to the store.
-                float quantity = _resourceZone.Gather(num2, Core.Timing.GameTimer.Instance.FixedDeltaTimeCache);
+                float quantity = _resourceZone.Gather(gatherRate, Core.Timing.GameTimer.Instance.FixedDeltaTimeCache);
                 _materialStore.Give(quantity);
             }
         }
