@@ -15,21 +15,21 @@ namespace SeltaVel.Ftd.Game.Progression.AiInterface
 		{
 			// The buffer is created only when something is removed, so a pass with nothing to
 			// remove allocates nothing.
-			List<T> list2 = null;
+			List<T> unneeded = null;
 			foreach (T item in list)
 			{
 				if (this.NotNeeded(item))
 				{
-					if (list2 == null)
+					if (unneeded == null)
 					{
-						list2 = new List<T>();
+						unneeded = new List<T>();
 					}
-					list2.Add(item);
+					unneeded.Add(item);
 				}
 			}
-			if (list2 != null)
+			if (unneeded != null)
 			{
-				foreach (T t in list2)
+				foreach (T t in unneeded)
 				{
 					this.Remove(t, handler);
 				}
