@@ -177,14 +177,14 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Repairs
 		/// </summary>
 		private static void CheckAConstructableForRepairs(AllConstruct construct, RepairStub stub)
 		{
-			int num = construct.AllBasicsRestricted.Dead.Count;
-			if (num == 0)
+			int deadCount = construct.AllBasicsRestricted.Dead.Count;
+			if (deadCount == 0)
 			{
 				return;
 			}
 			bool noAliveBlocksWholeShip = construct.AllBasics.GetNumberAliveBlocks() == 0;
 			bool isFasterOption = stub.RE.IsFasterOption();
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < deadCount; i++)
 			{
 				Block block = construct.AllBasicsRestricted.Dead[i];
 				// Destroyed entries are taken out in place, and the index and count are stepped
@@ -193,7 +193,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Repairs
 				{
 					AdvLogger.LogWarning("B found in Damage lst that shouldn't be there");
 					construct.AllBasicsRestricted.Dead.Blocks.RemoveAt(i);
-					num--;
+					deadCount--;
 					i--;
 					continue;
 				}
@@ -237,7 +237,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Repairs
 			if (count > 0)
 			{
 				// Each update asks at most five repair bots whether one is ready to spawn.
-				int num = Mathf.Min(count, 5);
+				int botsToCheck = Mathf.Min(count, 5);
 				if (this._construct.AllBasics.IsDamaged())
 				{
 					IResourceStore resourceStore = this._construct.GetForce().ResourceStore;
@@ -254,7 +254,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Repairs
 						// The mock search only checks that work exists, so the block is
 						// unscheduled again and left for a real bot to claim.
 						repairStub.blockToRepair.SetScheduledForRepair(null);
-						for (int i = 0; i < num; i++)
+						for (int i = 0; i < botsToCheck; i++)
 						{
 							// Carries on round-robin from the last bot checked, wrapping at count,
 							// so each bot gets a turn.
