@@ -55,12 +55,12 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			table.SqueezeTable = true;
 			// Cost and volume are rounded with Rounding.R0 and weight with Rounding.R1. The
 			// "<<{0}>>" wrapper is used on every value in this tab.
-			StringDisplay value = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(this._focus.TotalCost)));
-			StringDisplay value2 = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(this._focus.TotalVolume)));
-			StringDisplay value3 = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(this._focus.TotalWeight)));
-			this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_Cost", "Material cost", true), value);
-			this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_Volume", "Volume (cells occupied)", true), value2);
-			this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_Weight", "Weight", true), value3);
+			StringDisplay costDisplay = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(this._focus.TotalCost)));
+			StringDisplay volumeDisplay = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(this._focus.TotalVolume)));
+			StringDisplay weightDisplay = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(this._focus.TotalWeight)));
+			this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_Cost", "Material cost", true), costDisplay);
+			this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_Volume", "Volume (cells occupied)", true), volumeDisplay);
+			this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_Weight", "Weight", true), weightDisplay);
 		}
 
 		protected void AddComponentCountsTable()
@@ -69,64 +69,64 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			// Each row is counted only if its index has a non-zero count, so the table is sized to
 			// exactly the rows added below. This sum and the if-conditions further down must test
 			// the same indices, or the table will have too few or too many rows.
-			int num = ((this._focus.PartCounts[0] > 0) ? 1 : 0) + ((this._focus.PartCounts[12] > 0) ? 1 : 0) + ((this._focus.PartCounts[8] > 0) ? 1 : 0) + ((this._focus.PartCounts[6] > 0) ? 1 : 0) + ((this._focus.PartCounts[10] > 0) ? 1 : 0) + ((this._focus.PartCounts[7] > 0) ? 1 : 0) + ((this._focus.PartCounts[16] > 0) ? 1 : 0) + ((this._focus.PartCounts[13] > 0) ? 1 : 0) + ((this._focus.PartCounts[14] > 0) ? 1 : 0);
+			int rowCount = ((this._focus.PartCounts[0] > 0) ? 1 : 0) + ((this._focus.PartCounts[12] > 0) ? 1 : 0) + ((this._focus.PartCounts[8] > 0) ? 1 : 0) + ((this._focus.PartCounts[6] > 0) ? 1 : 0) + ((this._focus.PartCounts[10] > 0) ? 1 : 0) + ((this._focus.PartCounts[7] > 0) ? 1 : 0) + ((this._focus.PartCounts[16] > 0) ? 1 : 0) + ((this._focus.PartCounts[13] > 0) ? 1 : 0) + ((this._focus.PartCounts[14] > 0) ? 1 : 0);
 			// If no counted part is present, the header stays but the table is skipped, so a
 			// zero-row table is never created.
-			if (num == 0)
+			if (rowCount == 0)
 			{
 				return;
 			}
 			// The first argument is 4 because AddDataRow always adds four cells per row.
-			ScreenSegmentTable table = base.CreateTableSegment(4, num);
+			ScreenSegmentTable table = base.CreateTableSegment(4, rowCount);
 			table.SqueezeTable = true;
 			// All nine displays are built up front, but only those whose count is positive are
 			// added as rows.
-			StringDisplay value = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[0]));
-			StringDisplay value2 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[12]));
-			StringDisplay value3 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[8]));
-			StringDisplay value4 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[6]));
-			StringDisplay value5 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[10]));
-			StringDisplay value6 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[7]));
-			StringDisplay value7 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[16]));
-			StringDisplay value8 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[13]));
-			StringDisplay value9 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[14]));
+			StringDisplay boilerCountDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[0]));
+			StringDisplay turbineCountDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[12]));
+			StringDisplay gearboxCountDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[8]));
+			StringDisplay pistonCountDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[6]));
+			StringDisplay propellerCountDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[10]));
+			StringDisplay crankGeneratorCountDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[7]));
+			StringDisplay jetCountDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[16]));
+			StringDisplay valveCountDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[13]));
+			StringDisplay ventCountDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartCounts[14]));
 			// The rows are added in this order, which need not follow index order. The same
 			// indices must be used in the sum above.
 			if (this._focus.PartCounts[0] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerCount", "Boilers", true), value);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerCount", "Boilers", true), boilerCountDisplay);
 			}
 			if (this._focus.PartCounts[12] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineCont", "Turbines", true), value2);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineCont", "Turbines", true), turbineCountDisplay);
 			}
 			if (this._focus.PartCounts[8] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_GearboxCount", "Gearboxes", true), value3);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_GearboxCount", "Gearboxes", true), gearboxCountDisplay);
 			}
 			if (this._focus.PartCounts[6] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonCount", "Pistons", true), value4);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonCount", "Pistons", true), pistonCountDisplay);
 			}
 			if (this._focus.PartCounts[10] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerCount", "Propellers", true), value5);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerCount", "Propellers", true), propellerCountDisplay);
 			}
 			if (this._focus.PartCounts[7] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankGeneratorCount", "Crank generators", true), value6);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankGeneratorCount", "Crank generators", true), crankGeneratorCountDisplay);
 			}
 			if (this._focus.PartCounts[16] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_JetCount", "Jets", true), value7);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_JetCount", "Jets", true), jetCountDisplay);
 			}
 			if (this._focus.PartCounts[13] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_ValveCount", "Valves", true), value8);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_ValveCount", "Valves", true), valveCountDisplay);
 			}
 			if (this._focus.PartCounts[14] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_VentCount", "Vents", true), value9);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_VentCount", "Vents", true), ventCountDisplay);
 			}
 		}
 
@@ -136,47 +136,47 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			// Indices 4 and 5 are summed into a single crankshaft row, so together they add at
 			// most one to the row count. The check here and the one before the crankshaft row
 			// below must stay identical.
-			int num = ((this._focus.PartVolumes[1] > 0) ? 1 : 0) + ((this._focus.PartVolumes[3] > 0) ? 1 : 0) + ((this._focus.PartVolumes[11] > 0) ? 1 : 0) + ((this._focus.PartVolumes[4] + this._focus.PartVolumes[5] > 0) ? 1 : 0) + ((this._focus.PartVolumes[2] > 0) ? 1 : 0) + ((this._focus.PartVolumes[6] > 0) ? 1 : 0);
+			int rowCount = ((this._focus.PartVolumes[1] > 0) ? 1 : 0) + ((this._focus.PartVolumes[3] > 0) ? 1 : 0) + ((this._focus.PartVolumes[11] > 0) ? 1 : 0) + ((this._focus.PartVolumes[4] + this._focus.PartVolumes[5] > 0) ? 1 : 0) + ((this._focus.PartVolumes[2] > 0) ? 1 : 0) + ((this._focus.PartVolumes[6] > 0) ? 1 : 0);
 			// If no listed volume is positive, only the header is shown and no table is created.
-			if (num == 0)
+			if (rowCount == 0)
 			{
 				return;
 			}
-			ScreenSegmentTable table = base.CreateTableSegment(4, num);
+			ScreenSegmentTable table = base.CreateTableSegment(4, rowCount);
 			table.SqueezeTable = true;
 			// Volumes are formatted directly, with no rounding, unlike the totals in the cost
 			// table.
-			StringDisplay value = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[1]));
-			StringDisplay value2 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[3]));
-			StringDisplay value3 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[11]));
-			StringDisplay value4 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[2]));
+			StringDisplay boilerVolumeDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[1]));
+			StringDisplay tankVolumeDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[3]));
+			StringDisplay turbineVolumeDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[11]));
+			StringDisplay pipeVolumeDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[2]));
 			// This uses the same summed value as the condition below. With volumes of 3 and 2 at
 			// indices 4 and 5, one row shows 5.
-			StringDisplay value5 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[4] + this._focus.PartVolumes[5]));
-			StringDisplay value6 = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[6]));
+			StringDisplay crankshaftVolumeDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[4] + this._focus.PartVolumes[5]));
+			StringDisplay pistonVolumeDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.PartVolumes[6]));
 			if (this._focus.PartVolumes[1] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerVolume", "Boiler volume", true), value);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerVolume", "Boiler volume", true), boilerVolumeDisplay);
 			}
 			if (this._focus.PartVolumes[3] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TankVolume", "Tank volume", true), value2);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TankVolume", "Tank volume", true), tankVolumeDisplay);
 			}
 			if (this._focus.PartVolumes[11] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineVolume", "Turbine volume", true), value3);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineVolume", "Turbine volume", true), turbineVolumeDisplay);
 			}
 			if (this._focus.PartVolumes[2] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PipeVolume", "Pipe volume", true), value4);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PipeVolume", "Pipe volume", true), pipeVolumeDisplay);
 			}
 			if (this._focus.PartVolumes[4] + this._focus.PartVolumes[5] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankshaftVolume", "Crankshaft volume", true), value5);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankshaftVolume", "Crankshaft volume", true), crankshaftVolumeDisplay);
 			}
 			if (this._focus.PartVolumes[6] > 0)
 			{
-				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonVolume", "Piston volume", true), value6);
+				this.AddDataRow(table, SteamStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonVolume", "Piston volume", true), pistonVolumeDisplay);
 			}
 		}
 
