@@ -42,18 +42,18 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 		{
 			get
 			{
-				float num = 0f;
+				float totalGpp = 0f;
 				if (this.Weapons != null)
 				{
 					for (int i = 0; i < this.Weapons.Count; i++)
 					{
 						if (this.Weapons[i]?.IsNotDeleted ?? false)
 						{
-							num += this.Weapons[i].GPPUsed;
+							totalGpp += this.Weapons[i].GPPUsed;
 						}
 					}
 				}
-				return num;
+				return totalGpp;
 			}
 		}
 
@@ -157,14 +157,14 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 			{
 				return;
 			}
-			float num = 0f;
+			float minimumInterval = 0f;
 			// At the maximum setting the interval stays 0, so firing is unlimited. Otherwise it is
 			// 1/rate seconds; for example, a rate of 4 gives 0.25 s between volleys.
 			if (this.Data.MaximumFireRate.LessThanMax)
 			{
-				num = 1f / this.Data.MaximumFireRate;
+				minimumInterval = 1f / this.Data.MaximumFireRate;
 			}
-			if (this.LastFireTime.Since < num)
+			if (this.LastFireTime.Since < minimumInterval)
 			{
 				return;
 			}
