@@ -300,14 +300,14 @@ public abstract class SubConstruct : AllConstruct, ISubConstruct, ISubConstructB
 	private void RefundBlocksAndMoveToDebris_Recursive(bool maintainDesign)
 	{
 		if (Destroyed) return;
-		int num = maintainDesign ? 20 : 5;
+		int debrisValue = maintainDesign ? 20 : 5;
 		if (AllBasics.GetNumberAliveBlocks() > 0)
 		{
 			// Works on a copy because separating blocks changes the live list.
 			List<Block> deepCopyOfList = AllBasicsRestricted.AliveAndDead.GetDeepCopyOfList();
 			if (deepCopyOfList.Count > 0)
 			{
-				Debris debris = CreateDebrisForMultipleBlocks(deepCopyOfList[0].GameWorldPosition, deepCopyOfList[0].GameWorldRotation, (float)num);
+				Debris debris = CreateDebrisForMultipleBlocks(deepCopyOfList[0].GameWorldPosition, deepCopyOfList[0].GameWorldRotation, (float)debrisValue);
 				foreach (Block block in deepCopyOfList)
 				{
 					// Stops filling debris once the pool reports too many, but still separates
@@ -318,11 +318,11 @@ public abstract class SubConstruct : AllConstruct, ISubConstruct, ISubConstructB
 					}
 				}
 				FinaliseDebris(debris);
-				foreach (Block block2 in deepCopyOfList)
+				foreach (Block separatedBlock in deepCopyOfList)
 				{
-					if (block2.IsAlive)
+					if (separatedBlock.IsAlive)
 					{
-						block2.SeparateBlock(Main.GunnerReward, maintainDesign, true);
+						separatedBlock.SeparateBlock(Main.GunnerReward, maintainDesign, true);
 					}
 				}
 			}
@@ -420,16 +420,16 @@ public abstract class SubConstruct : AllConstruct, ISubConstruct, ISubConstructB
 		Vector3i finalPosition = spawnedLocalPosition;
 		if (Item.SizeInfo.ArrayPositionsUsed > 1)
 		{
-			Vector3i a = (Vector3i)(SpawnedLocalRotation * Vector3.up);
-			Vector3i a2 = (Vector3i)(SpawnedLocalRotation * Vector3.right);
-			Vector3i a3 = (Vector3i)(SpawnedLocalRotation * Vector3.forward);
+			Vector3i upAxis = (Vector3i)(SpawnedLocalRotation * Vector3.up);
+			Vector3i rightAxis = (Vector3i)(SpawnedLocalRotation * Vector3.right);
+			Vector3i forwardAxis = (Vector3i)(SpawnedLocalRotation * Vector3.forward);
 			max = Item.SizeInfo.ArrayPositionsUsed;
 			Vector3i dimensions = Item.SizeInfo.Dimensions;
 			// With dimensions (x 2, y 3, z 4), ii 13 gives z 1, y 0, x 1 before the swap.
-			Vector3i vector3i = new Vector3i(ii % dimensions.z, ii / dimensions.z % dimensions.y, ii / (dimensions.y * dimensions.z));
-			vector3i = new Vector3i(vector3i.z, vector3i.y, vector3i.x);
-			vector3i -= Item.SizeInfo.SizeNeg;
-			finalPosition += a * vector3i.y + a2 * vector3i.x + a3 * vector3i.z;
+			Vector3i cellOffset = new Vector3i(ii % dimensions.z, ii / dimensions.z % dimensions.y, ii / (dimensions.y * dimensions.z));
+			cellOffset = new Vector3i(cellOffset.z, cellOffset.y, cellOffset.x);
+			cellOffset -= Item.SizeInfo.SizeNeg;
+			finalPosition += upAxis * cellOffset.y + rightAxis * cellOffset.x + forwardAxis * cellOffset.z;
 		}
 		else
 		{
