@@ -78,20 +78,20 @@ namespace SeltaVel.BlueprintDesign
 			// invalidated.
 			if (!this.m_bDesignViewAlreadyInitialized)
 			{
-				GameObject gameObject = R_Vehicles.DesignViewer.InstantiateACopy();
-				GameObject gameObject2 = R_Vehicles.DesignViewer.InstantiateACopy();
-				GameObject gameObject3 = R_Vehicles.DesignViewer.InstantiateACopy();
-				GameObject[] array = new GameObject[this.m_NbBlocksLists];
+				GameObject componentsViewObject = R_Vehicles.DesignViewer.InstantiateACopy();
+				GameObject currentAcbHighlightObject = R_Vehicles.DesignViewer.InstantiateACopy();
+				GameObject closestBlockHighlightObject = R_Vehicles.DesignViewer.InstantiateACopy();
+				GameObject[] listHighlightObjects = new GameObject[this.m_NbBlocksLists];
 				for (int i = 0; i < this.m_NbBlocksLists; i++)
 				{
-					array[i] = R_Vehicles.DesignViewer.InstantiateACopy();
+					listHighlightObjects[i] = R_Vehicles.DesignViewer.InstantiateACopy();
 				}
-				this.m_ComponentsView = gameObject.AddComponent<BlueprintDesignViewer>();
-				this.m_HighlightACB = gameObject2.AddComponent<DesignHighlightBlock>();
-				this.m_HighlightClosestBlock = gameObject3.AddComponent<DesignHighlightBlock>();
+				this.m_ComponentsView = componentsViewObject.AddComponent<BlueprintDesignViewer>();
+				this.m_HighlightACB = currentAcbHighlightObject.AddComponent<DesignHighlightBlock>();
+				this.m_HighlightClosestBlock = closestBlockHighlightObject.AddComponent<DesignHighlightBlock>();
 				for (int j = 0; j < this.m_NbBlocksLists; j++)
 				{
-					this.m_AllHighlightBlocks[j] = array[j].AddComponent<DesignHighlightBlocks>();
+					this.m_AllHighlightBlocks[j] = listHighlightObjects[j].AddComponent<DesignHighlightBlocks>();
 				}
 				if (null != this.m_FullDesignView)
 				{
@@ -111,15 +111,15 @@ namespace SeltaVel.BlueprintDesign
 			}
 			if (this.m_IsInvalid)
 			{
-				Vector3 vector;
-				float distanceCoef = this.m_ComponentsView.CreateView(TheMainConstruct.GetForce().Source.GetBlueprint(), out vector);
+				Vector3 center;
+				float distanceCoef = this.m_ComponentsView.CreateView(TheMainConstruct.GetForce().Source.GetBlueprint(), out center);
 				// Sorting orders: current block 50, closest 49, lists 2 and up, so single
 				// highlights draw over list highlights, which draw over the base design.
-				this.m_HighlightACB.Init(distanceCoef, vector, new Color(1f, 0f, 0f, 1f), 50);
-				this.m_HighlightClosestBlock.Init(distanceCoef, vector, new Color(0f, 0f, 1f, 1f), 49);
+				this.m_HighlightACB.Init(distanceCoef, center, new Color(1f, 0f, 0f, 1f), 50);
+				this.m_HighlightClosestBlock.Init(distanceCoef, center, new Color(0f, 0f, 1f, 1f), 49);
 				for (int i = 0; i < this.m_NbBlocksLists; i++)
 				{
-					this.m_AllHighlightBlocks[i].Init(distanceCoef, vector, this.m_BlocksListsColors[i], i + 2);
+					this.m_AllHighlightBlocks[i].Init(distanceCoef, center, this.m_BlocksListsColors[i], i + 2);
 				}
 				this.m_HighlightACB.HighlightBlock(this.a_CurrentACB);
 				ControlBlock controlBlock = this.a_CurrentACB as ControlBlock;
