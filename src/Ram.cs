@@ -28,17 +28,17 @@ public class Ram : Block
 
     public override Vector2 ExtraCollisionDamage(Vector3 vel)
     {
-        Vector3 vector = base.GetConstructableOrSubConstructable().VibrationRestricted.GetLinearRate(this.LocalPosition);
-        float num = 0f;
+        Vector3 subConstructLinearRate = base.GetConstructableOrSubConstructable().VibrationRestricted.GetLinearRate(this.LocalPosition);
+        float damage = 0f;
         // With scale 2, speed 5 and mass 100, this gives 1000 damage before the clamp.
-        num = this._damageScale * vel.magnitude * (float)base.MainConstruct.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass;
+        damage = this._damageScale * vel.magnitude * (float)base.MainConstruct.PartPhysicsRestricted.TotalMassInterface.TotalMass.UnitySimulationMass;
         if (this.IsOnSubConstructable)
         {
-            num += this._damageScale * vector.magnitude * (float)base.GetSubConstruct().PartPhysicsRestricted.MassInterface.TotalMass.UnitySimulationMass;
+            damage += this._damageScale * subConstructLinearRate.magnitude * (float)base.GetSubConstruct().PartPhysicsRestricted.MassInterface.TotalMass.UnitySimulationMass;
         }
         // Damage is held to 0..10000; the y component carries the armour pierce value unchanged.
-        num = Mathf.Clamp(num, 0f, 10000f);
-        return new Vector2(num, this._armourPierce);
+        damage = Mathf.Clamp(damage, 0f, 10000f);
+        return new Vector2(damage, this._armourPierce);
     }
 
     public override BlockTechInfo GetTechInfo()
