@@ -55,8 +55,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.RepairMarking
                     return;
                 }
                 // Nothing to do when there are no dead blocks.
-                var num = this._construct.AllBasicsRestricted.Dead.Count;
-                if (num == 0)
+                var deadCount = this._construct.AllBasicsRestricted.Dead.Count;
+                if (deadCount == 0)
                 {
                     return;
                 }
@@ -74,8 +74,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.RepairMarking
         private void RoutineWhenPartiallyAlive()
         {
             var markedForRepairCount = 0;
-            var num = this._construct.AllBasicsRestricted.Dead.Count;
-            for (var i = 0; i < num; i++)
+            var deadCount = this._construct.AllBasicsRestricted.Dead.Count;
+            for (var i = 0; i < deadCount; i++)
             {
                 var block = this._construct.AllBasicsRestricted.Dead[i];
                 // Entries that are destroyed, alive again or deleted are removed; the count and
@@ -85,7 +85,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.RepairMarking
                     AdvLogger.LogError($"Block found in Damage list that shouldn't be there| name: {block?.Name}, alive: {block?.IsAlive}, deleted: {block?.IsDeleted}.",
                         LogOptions.AsyncLogging);
                     this._construct.AllBasicsRestricted.Dead.Blocks.RemoveAt(i);
-                    num--;
+                    deadCount--;
                     i--;
                     continue;
                 }
