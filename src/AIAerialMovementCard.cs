@@ -122,12 +122,12 @@ public class AIAerialMovementCard : AiCardDepreciated
 		base.SetExtraInfo(v);
 		// Skips ahead to the delimiter first, so only the elements after it are read.
 		v.FindDelimiterAndSpoolToIt(DelimiterType.THE_ONE, false);
-		int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.THE_ONE, false);
-		if (num >= 1)
+		int elementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.THE_ONE, false);
+		if (elementCount >= 1)
 		{
-			bool flag = v.GetNextBool();
-			this.manoeuvre.IsUsingVelocityInsteadOfForward.Us = flag;
-			this.manoeuvre.IsUsingVelocityInsteadOfForward.Us = flag;
+			bool useVelocity = v.GetNextBool();
+			this.manoeuvre.IsUsingVelocityInsteadOfForward.Us = useVelocity;
+			this.manoeuvre.IsUsingVelocityInsteadOfForward.Us = useVelocity;
 		}
 	}
 
