@@ -202,20 +202,20 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
         /// </summary>
         private string GetButtonText (TheLobby I)
         {
-            bool flag = !BlueprintTransfer.Instance.Outgoing.FullyTransferred;
+            bool transfersPending = !BlueprintTransfer.Instance.Outgoing.FullyTransferred;
             // Overspent means a spend fraction above 1 for any faction not run by the AI general.
-            bool flag2 = MultiplayerManager.Instance.GameDetails.Instance.Factions.Factions.Any (t =>
+            bool anyFactionOverspent = MultiplayerManager.Instance.GameDetails.Instance.Factions.Factions.Any (t =>
                                               t.eController != FactionController.AI_General &&
                                               this._focus.Resources.FractionalSpend (t, 0f) > 1f);
             // NeverSet marks the countdown as not running.
             if (I.HostingCountdownStartedAt.NeverSet ())
             {
-                if (flag)
+                if (transfersPending)
                 {
                     return HostLobby._locFile.Get ("Button_TransfersToFinish",
                                                    "Waiting for transfers to finish");
                 }
-                if (flag2)
+                if (anyFactionOverspent)
                 {
                     return HostLobby._locFile.Get ("Button_StartGame",
                                                    "Start Game <color=cyan>[factions have overspent]</color>");
