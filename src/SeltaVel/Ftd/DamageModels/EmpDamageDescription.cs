@@ -32,13 +32,13 @@ namespace SeltaVel.Ftd.DamageModels
 
             if (empSusceptibility > 0f)
             {
-                float num2 = DamagePotential * empSusceptibility;
+                float possibleDamage = DamagePotential * empSusceptibility;
                 // Fraction of the possible damage the remaining health can absorb. For example,
                 // health 50, factor 1 and a possible 100 give 0.5.
-                float num3 = Mathf.Clamp01(currentHealth / damageFactor / num2);
+                float absorbedFraction = Mathf.Clamp01(currentHealth / damageFactor / possibleDamage);
                 // Uses up only the part that was absorbed, plus resistivity on every hit.
-                DamagePotential -= num2 * num3 + empResistivity;
-                t = num2 * Mathf.Min(1f, num3) * damageFactor;
+                DamagePotential -= possibleDamage * absorbedFraction + empResistivity;
+                t = possibleDamage * Mathf.Min(1f, absorbedFraction) * damageFactor;
             }
             else
             {
