@@ -103,14 +103,14 @@ namespace SeltaVel.Blocks.RingShields
             this.Node.EnergyUsed = 0.0f;
             var laserDamageHelper = new LaserDamageHelper();
             laserDamageHelper.SetTypes(true, false, false);
-            var vector3 = this.GetConstructableOrSubConstructable().SafeLocalDirectionToGlobalDirection(this._explodeVehicleLocalDirection);
-            laserDamageHelper.Fire(GameWorldPosition, vector3, new LaserRequestReturn(energyUsed, 6, false), MainConstruct.GunnerReward);
+            var beamDirection = this.GetConstructableOrSubConstructable().SafeLocalDirectionToGlobalDirection(this._explodeVehicleLocalDirection);
+            laserDamageHelper.Fire(GameWorldPosition, beamDirection, new LaserRequestReturn(energyUsed, 6, false), MainConstruct.GunnerReward);
             // Placed half a unit back along the beam so the effect starts behind the pipe; it is
             // destroyed after 2 seconds.
-            var gameObject = R_Blocks.IonBeam.InstantiateACopy(GameWorldPosition - (vector3 * 0.5f), Quaternion.LookRotation(vector3));
-            UnityEngine.Object.Destroy(gameObject, 2f);
+            var beamEffect = R_Blocks.IonBeam.InstantiateACopy(GameWorldPosition - (beamDirection * 0.5f), Quaternion.LookRotation(beamDirection));
+            UnityEngine.Object.Destroy(beamEffect, 2f);
             // Parenting to the vehicle keeps the short-lived effect moving with it.
-            gameObject.transform.parent = this.MainConstruct.myTransform;
+            beamEffect.transform.parent = this.MainConstruct.myTransform;
         }
 
         private ChangeEffect Changed(ChangeType type)
