@@ -12,11 +12,11 @@ public class BlueprintChecker
 		// from the block positions.
 		if (BP.MaxCords == Vector3.zero && BP.MinCords == Vector3.zero)
 		{
-			var m2 = Vector3i.zero;
-			var m3 = Vector3i.zero;
-			CalculateLocalMinMax(BP, ref m2, ref m3);
-			BP.MinCords = m2;
-			BP.MaxCords = m3;
+			var min = Vector3i.zero;
+			var max = Vector3i.zero;
+			CalculateLocalMinMax(BP, ref min, ref max);
+			BP.MinCords = min;
+			BP.MaxCords = max;
 			recalced = true;
 			AdvLogger.LogInfo("Recalculated min and max");
 		}
@@ -47,12 +47,12 @@ public class BlueprintChecker
 	/// </summary>
 	public static int CalculateTotalBlockCount(Blueprint BP)
 	{
-		var num = 0;
-		num += BP.BlockIds.Length;
+		var blockCount = 0;
+		blockCount += BP.BlockIds.Length;
 		foreach (var blueprint in BP.SCs)
 		{
-			num += CalculateTotalBlockCount(blueprint);
+			blockCount += CalculateTotalBlockCount(blueprint);
 		}
-		return num;
+		return blockCount;
 	}
 }
