@@ -27,9 +27,9 @@ public abstract class SteamCrankPistonLarge : SteamCrankPiston
 	/// </summary>
 	protected bool IsLinedUp(SteamCrankPistonLarge piston, Vector3i direction)
 	{
-		bool flag = this.IsMirror == piston.IsMirror;
-		Vector3i v = flag ? piston.LocalUp : (-piston.LocalUp);
-		Vector3i v2 = flag ? piston.LocalRight : (-piston.LocalRight);
-		return this.LocalUp == v && this.LocalRight == v2 && this.LocalPosition == piston.LocalPosition + direction * 3;
+		bool sameMirroring = this.IsMirror == piston.IsMirror;
+		Vector3i expectedUp = sameMirroring ? piston.LocalUp : (-piston.LocalUp);
+		Vector3i expectedRight = sameMirroring ? piston.LocalRight : (-piston.LocalRight);
+		return this.LocalUp == expectedUp && this.LocalRight == expectedRight && this.LocalPosition == piston.LocalPosition + direction * 3;
 	}
 }
