@@ -33,15 +33,15 @@ namespace SeltaVel.Modding.Types
         /// </summary>
         public VariableDefinition AddVariable()
         {
-            int num = 0;
+            int nextId = 0;
             if (Variables.Count > 0)
             {
-                num = Variables.Max(t => t.Id) + 1;
+                nextId = Variables.Max(t => t.Id) + 1;
             }
 
             Variables.Add(new VariableDefinition
             {
-                Id = num,
+                Id = nextId,
                 Value = 0f,
                 Name = "New variable"
             });
