@@ -69,10 +69,10 @@ namespace SeltaVel.Ftd.Planets.World.Unlocks
 			}
 
 			ModificationComponentContainerItem c = Configured.i.Get<ModificationComponentContainerItem>();
-			foreach (ItemDefinition i1 in c.Components)
+			foreach (ItemDefinition component in c.Components)
 			{
-				if (i1 != null)
-					i1.Unlock = null;
+				if (component != null)
+					component.Unlock = null;
 			}
 
 			// When two unlocks name the same block, the later one in the list wins, since each
@@ -87,7 +87,7 @@ namespace SeltaVel.Ftd.Planets.World.Unlocks
 					// pass.
 					if (t.TargetType == UnlockTargetType.Block)
 					{
-						bool flag2;
+						bool isFound;
 						// FirstString must parse as a Guid, or this target is skipped and the
 						// remaining unlocks are still applied.
 						Guid targetGuid;
@@ -107,8 +107,8 @@ namespace SeltaVel.Ftd.Planets.World.Unlocks
 						{
 							continue;
 						}
-						ItemDefinition found = c.Find(targetGuid, out flag2);
-						if (flag2)
+						ItemDefinition found = c.Find(targetGuid, out isFound);
+						if (isFound)
 						{
 							if (found != null)
 							{
