@@ -325,22 +325,22 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 		public static void OpenInMacFileBrowser(string path)
 		{
 			bool fileExists = false;
-			string text = path.Replace("\\", "/");
-			if (Directory.Exists(text))
+			string macPath = path.Replace("\\", "/");
+			if (Directory.Exists(macPath))
 			{
 				fileExists = true;
 			}
 			// The quote checks are separate, so a path already quoted at one end only gets the
 			// missing quote.
-			if (!text.StartsWith("\""))
+			if (!macPath.StartsWith("\""))
 			{
-				text = "\"" + text;
+				macPath = "\"" + macPath;
 			}
-			if (!text.EndsWith("\""))
+			if (!macPath.EndsWith("\""))
 			{
-				text += "\"";
+				macPath += "\"";
 			}
-			string arguments = ((!fileExists) ? "-R " : "") + text;
+			string arguments = ((!fileExists) ? "-R " : "") + macPath;
 			// Launch failures are swallowed, so a missing "open" command never reaches the menu.
 			try
 			{
@@ -356,14 +356,14 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			bool fileExists = false;
 			// Backslashes are used for Explorer. A directory is opened as the root; anything else
 			// is opened with the file selected in its folder.
-			string text = path.Replace("/", "\\");
-			if (Directory.Exists(text))
+			string windowsPath = path.Replace("/", "\\");
+			if (Directory.Exists(windowsPath))
 			{
 				fileExists = true;
 			}
 			try
 			{
-				Process.Start("explorer.exe", ((!fileExists) ? "/select," : "/root,") + text);
+				Process.Start("explorer.exe", ((!fileExists) ? "/select," : "/root,") + windowsPath);
 			}
 			catch
 			{
@@ -518,9 +518,9 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 				TestConnection.Instance.StartTest();
 				return true;
 			}
-			catch (Exception e2)
+			catch (Exception testException)
 			{
-				AdvLogger.LogException("An exception was caught whilst trying to start the connection test. This should not affect your multiplayer experience too much.", e2);
+				AdvLogger.LogException("An exception was caught whilst trying to start the connection test. This should not affect your multiplayer experience too much.", testException);
 				return true;
 			}
 		}
@@ -656,8 +656,8 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
             {
                 // The selection is copied to a list before deleting, so the force collection is
                 // not changed while it is being enumerated.
-                List<Force> obj = ForceManager.Instance.forces.Where(fnSelect).ToList();
-                obj.ForEach(t => ForceManager.Instance.DeleteForce(t));
+                List<Force> forcesToDelete = ForceManager.Instance.forces.Where(fnSelect).ToList();
+                forcesToDelete.ForEach(t => ForceManager.Instance.DeleteForce(t));
             }
             else
             {
@@ -690,20 +690,20 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 						pool.PoolArray[i].Deactivate(false);
 					}
 				}
-				CramProjectilePool pool2 = Pooler.GetPool<CramProjectilePool>();
-				for (int j = 0; j < pool2.PoolSize; j++)
+				CramProjectilePool cramPool = Pooler.GetPool<CramProjectilePool>();
+				for (int j = 0; j < cramPool.PoolSize; j++)
 				{
-					if (pool2.PoolArray[j].Active && (includingMine || pool2.PoolArray[j].Gunner?.FactionId != GAME_STATE.MyTeam))
+					if (cramPool.PoolArray[j].Active && (includingMine || cramPool.PoolArray[j].Gunner?.FactionId != GAME_STATE.MyTeam))
 					{
-						pool2.PoolArray[j].Deactivate(false);
+						cramPool.PoolArray[j].Deactivate(false);
 					}
 				}
-				ProjectilePool pool3 = Pooler.GetPool<ProjectilePool>();
-				for (int k = 0; k < pool3.PoolSize; k++)
+				ProjectilePool projectilePool = Pooler.GetPool<ProjectilePool>();
+				for (int k = 0; k < projectilePool.PoolSize; k++)
 				{
-					if (pool3.PoolArray[k].Active && (includingMine || pool3.PoolArray[k].Gunner?.FactionId != GAME_STATE.MyTeam))
+					if (projectilePool.PoolArray[k].Active && (includingMine || projectilePool.PoolArray[k].Gunner?.FactionId != GAME_STATE.MyTeam))
 					{
-						pool3.PoolArray[k].Deactivate(false);
+						projectilePool.PoolArray[k].Deactivate(false);
 					}
 				}
 			}
