@@ -19,9 +19,9 @@ namespace SeltaVel.Ftd.Game.Progression.AiInterface.Returns
 
 		protected void AdjustPosition(float maxAltitude, float desiredAltitude, ref Vector3d position)
 		{
-			float num = StaticTerrainAltitude.AltitudeForUniversalPosition(position);
+			float terrainAltitude = StaticTerrainAltitude.AltitudeForUniversalPosition(position);
 			// The floor is two units above terrain, but never below the water level.
-			float num2 = Math.Max(num + 2f, WorldSpecification.i.Physics.WaterLevel);
+			float floor = Math.Max(terrainAltitude + 2f, WorldSpecification.i.Physics.WaterLevel);
 			// -1 is the sentinel for "no preferred altitude", keeping the suggested height before
 			// clamping.
 			if (desiredAltitude != -1f)
@@ -31,7 +31,7 @@ namespace SeltaVel.Ftd.Game.Progression.AiInterface.Returns
 
 			// Clamps into [floor, floor + maxAltitude], so maxAltitude is measured from the floor,
 			// not from zero.
-			position.y = Clamping.Clamp(position.y, num2, num2 + maxAltitude);
+			position.y = Clamping.Clamp(position.y, floor, floor + maxAltitude);
 		}
 	}
 }
