@@ -128,23 +128,23 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 			{
 				return;
 			}
-			HashSet<Vector3i> hashSet = new HashSet<Vector3i>();
+			HashSet<Vector3i> clearedPoints = new HashSet<Vector3i>();
 			cBuild singleton = cBuild.GetSingleton();
 			foreach (Decoration decoration in Decorations)
 			{
-				Vector3i vector3i = (Vector3i)singleton.buildMarker.mirror.GetMirroredLocalPos((Vector3)decoration.TetherPoint.Us);
+				Vector3i mirroredPoint = (Vector3i)singleton.buildMarker.mirror.GetMirroredLocalPos((Vector3)decoration.TetherPoint.Us);
 				// Clears each mirrored point only the first time it is seen. Clearing it again
 				// would delete mirrors already made there in this pass.
-				if (hashSet.Add(vector3i))
+				if (clearedPoints.Add(mirroredPoint))
 				{
-					ConstructDecorations.RemoveDecorationsHere(vector3i);
+					ConstructDecorations.RemoveDecorationsHere(mirroredPoint);
 				}
-				Decoration decoration2 = ConstructDecorations.NewDecoration(vector3i);
-				if (decoration2 != null)
+				Decoration mirroredDecoration = ConstructDecorations.NewDecoration(mirroredPoint);
+				if (mirroredDecoration != null)
 				{
 					decoration.Copy();
-					decoration2.Paste();
-					decoration2.Flip();
+					mirroredDecoration.Paste();
+					mirroredDecoration.Flip();
 				}
 			}
 		}
@@ -157,11 +157,11 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 		public void RemoveUntethered()
 		{
 			List<Decoration> toDelete = new List<Decoration>();
-			foreach (Decoration item in ConstructDecorations.DecorationList)
+			foreach (Decoration decoration in ConstructDecorations.DecorationList)
 			{
-				if (!item.GetBlock(out Block _))
+				if (!decoration.GetBlock(out Block _))
 				{
-					toDelete.Add(item);
+					toDelete.Add(decoration);
 				}
 			}
 			if (toDelete.Count > 0)
@@ -170,12 +170,12 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 				{
 					if (b)
 					{
-						foreach (Decoration item2 in toDelete)
+						foreach (Decoration untethered in toDelete)
 						{
-							item2.Delete();
+							untethered.Delete();
 							// Only entries that are in this subject's list leave it. Untethered
 							// decorations from other points are still deleted from the construct.
-							Decorations.Remove(item2);
+							Decorations.Remove(untethered);
 						}
 					}
 				}, _locFile.Get("Popup_ConfirmDelete_Delete", "Delete them all", true), _locFile.Get("Popup_ConfirmDelete_Cancel", "Cancel", true)));
