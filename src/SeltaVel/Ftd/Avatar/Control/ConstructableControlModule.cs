@@ -85,25 +85,25 @@ namespace SeltaVel.Ftd.Avatar.Control
 			}
 			else
 			{
-				ConstructableController constructableController = null;
+				ConstructableController closestController = null;
 				// Squared-distance limit, so only controllers within 100 units can win; with none
 				// in range the active controller is swapped to null.
-				float num = 10000f;
-				foreach (ConstructableController constructableController2 in this.otherControllers)
+				float closestSqrDistance = 10000f;
+				foreach (ConstructableController candidate in this.otherControllers)
 				{
-					if (constructableController2 != null && constructableController2.IsAlive)
+					if (candidate != null && candidate.IsAlive)
 					{
-						float sqrMagnitude = (constructableController2.GameWorldPosition - this.myTransform.position).sqrMagnitude;
-						if (sqrMagnitude < num)
+						float sqrMagnitude = (candidate.GameWorldPosition - this.myTransform.position).sqrMagnitude;
+						if (sqrMagnitude < closestSqrDistance)
 						{
-							constructableController = constructableController2;
-							num = sqrMagnitude;
+							closestController = candidate;
+							closestSqrDistance = sqrMagnitude;
 						}
 					}
 				}
-				if (this.ActiveController != constructableController)
+				if (this.ActiveController != closestController)
 				{
-					this.SwapController(constructableController);
+					this.SwapController(closestController);
 				}
 			}
 		}
