@@ -63,24 +63,24 @@ public class MainConstructSubConstructsProjection : MainConstructModule
     this.AllSubConstructs.Clear();
     this._construct.AllBasicsRestricted.GetSubConstructsBelowUs(this.AllSubConstructs);
     this.AllMovedSubConstructs.Clear();
-    int index1 = 0;
-    while (index1 < this.AllSubConstructs.Count)
+    int candidateIndex = 0;
+    while (candidateIndex < this.AllSubConstructs.Count)
     {
-      if (this.AllSubConstructs[index1].Projection.CheckIfToProject())
-        this.AllMovedSubConstructs.Add(this.AllSubConstructs[index1]);
-      ++index1;
+      if (this.AllSubConstructs[candidateIndex].Projection.CheckIfToProject())
+        this.AllMovedSubConstructs.Add(this.AllSubConstructs[candidateIndex]);
+      ++candidateIndex;
     }
-    int num = 0;
-    int index2 = 0;
-    while (index2 < this.AllMovedSubConstructs.Count)
-      num += this.AllMovedSubConstructs[index2++].AllBasicsRestricted.AliveAndDead.Count;
-    if (num < 800)
+    int movedBlockCount = 0;
+    int countedIndex = 0;
+    while (countedIndex < this.AllMovedSubConstructs.Count)
+      movedBlockCount += this.AllMovedSubConstructs[countedIndex++].AllBasicsRestricted.AliveAndDead.Count;
+    if (movedBlockCount < 800)
     {
       try
       {
-        int index3 = 0;
-        while (index3 < this.AllMovedSubConstructs.Count)
-          this.AllMovedSubConstructs[index3++].Projection.ProjectToMainArray();
+        int movedIndex = 0;
+        while (movedIndex < this.AllMovedSubConstructs.Count)
+          this.AllMovedSubConstructs[movedIndex++].Projection.ProjectToMainArray();
       }
       catch (Exception ex)
       {
@@ -93,12 +93,12 @@ public class MainConstructSubConstructsProjection : MainConstructModule
       // weight after sorting, so blocks spread greedily. For example, 500, 400, 300 and 200 blocks
       // give 500, 400, and 300+200.
       this.AllMovedSubConstructs.Sort((IComparer<SubConstruct>) MainConstructSubConstructsProjection.m_StandardComparer);
-      int index3 = 0;
-      while (index3 < this.AllMovedSubConstructs.Count)
+      int movedIndex = 0;
+      while (movedIndex < this.AllMovedSubConstructs.Count)
       {
-        MainConstructSubConstructsProjection.m_ProjectionThreads[0].AddSubConstruct(this.AllMovedSubConstructs[index3]);
+        MainConstructSubConstructsProjection.m_ProjectionThreads[0].AddSubConstruct(this.AllMovedSubConstructs[movedIndex]);
         Array.Sort<MainConstructSubConstructsProjection.ProjectionThread>(MainConstructSubConstructsProjection.m_ProjectionThreads);
-        ++index3;
+        ++movedIndex;
       }
       foreach (MainConstructSubConstructsProjection.ProjectionThread projectionThread in MainConstructSubConstructsProjection.m_ProjectionThreads)
         projectionThread.StartProjection();
