@@ -62,14 +62,14 @@ public class ConnectionInfo : PrototypeSystem
 			}
 			else
 			{
-				int num = 0;
+				int connectionLevel = 0;
 				// A controller without a subconstruct, seen from a non-main construct, sits on the
 				// main construct, so level 1 is used.
 				if (!_construct.IsMain && value.SubConstruct == null)
 				{
-					num = 1;
+					connectionLevel = 1;
 				}
-				ConnectionLevel.Us = num;
+				ConnectionLevel.Us = connectionLevel;
 				LocalPosition.Us = value.LocalPosition;
 			}
 		}
