@@ -113,28 +113,28 @@ public abstract class AiTrackerComponent : AiDetectionComponent
 		base.AppendToolTip(tip);
 		if (TO != null && !TO.IsNull())
 		{
-			bool flag = CheckTrack(TO);
+			bool handoverAccepted = CheckTrack(TO);
 			ILocFile locFile = AiTrackerComponent._locFile;
 			string tag = "Tip_Tracking";
 			string defaultLine = "Tracking {0} (and is currently {1})";
-			object[] objArray = new object[] { TO.C.GetName(), (!flag ? AiTrackerComponent._locFile.Get("Tip_Struggling", "Struggling to accept the target handover", true) : AiTrackerComponent._locFile.Get("Tip_Locked", "Locked on!", true)) };
-			tip.Add<ProTipSegment_TextAdjustable>(new ProTipSegment_TextAdjustable(500, locFile.Format(tag, defaultLine, objArray)), Position.Bottom);
+			object[] formatArgs = new object[] { TO.C.GetName(), (!handoverAccepted ? AiTrackerComponent._locFile.Get("Tip_Struggling", "Struggling to accept the target handover", true) : AiTrackerComponent._locFile.Get("Tip_Locked", "Locked on!", true)) };
+			tip.Add<ProTipSegment_TextAdjustable>(new ProTipSegment_TextAdjustable(500, locFile.Format(tag, defaultLine, formatArgs)), Position.Bottom);
 			if (_hitSmokeLastTime)
 			{
-				ILocFile locFile1 = AiTrackerComponent._locFile;
-				string tag1 = "Tip_BeamWasObscured";
-				string defaultLine1 = "<!The laser beam was obscurred by smoke the last time it was fired!>";
+				ILocFile smokeLocFile = AiTrackerComponent._locFile;
+				string smokeTag = "Tip_BeamWasObscured";
+				string smokeDefaultLine = "<!The laser beam was obscurred by smoke the last time it was fired!>";
 				bool report = true;
-				tip.Add<ProTipSegment_TextAdjustable>(new ProTipSegment_TextAdjustable(500, locFile1.Get(tag1, defaultLine1, report)), Position.Bottom);
+				tip.Add<ProTipSegment_TextAdjustable>(new ProTipSegment_TextAdjustable(500, smokeLocFile.Get(smokeTag, smokeDefaultLine, report)), Position.Bottom);
 			}
 		}
 		else
 		{
-			ILocFile locFile2 = AiTrackerComponent._locFile;
-			string tag2 = "Tip_TrackingNothing";
-			string defaultLine2 = "Tracking nothing";
-			bool report1 = true;
-			tip.Add<ProTipSegment_TextAdjustable>(new ProTipSegment_TextAdjustable(500, locFile2.Get(tag2, defaultLine2, report1)), Position.Bottom);
+			ILocFile locFile = AiTrackerComponent._locFile;
+			string tag = "Tip_TrackingNothing";
+			string defaultLine = "Tracking nothing";
+			bool report = true;
+			tip.Add<ProTipSegment_TextAdjustable>(new ProTipSegment_TextAdjustable(500, locFile.Get(tag, defaultLine, report)), Position.Bottom);
 		}
 	}
 
@@ -156,28 +156,28 @@ public abstract class AiTrackerComponent : AiDetectionComponent
 		if (IsLaser)
 		{
 			BlockTechInfo blockTechInfo = techInfo;
-			ILocFile locFile1 = AiTrackerComponent._locFile;
-			string tag1 = "TechInfo_CanBeObscured";
-			string defaultLine1 = "Because it is a laser product it is obscured by smoke with a total strength of at least {0}";
+			ILocFile smokeLocFile = AiTrackerComponent._locFile;
+			string smokeTag = "TechInfo_CanBeObscured";
+			string smokeDefaultLine = "Because it is a laser product it is obscured by smoke with a total strength of at least {0}";
 			object[] detectionSmokeThreshold = new object[] { LaserConstants.DetectionSmokeThreshold };
-			blockTechInfo.AddStatement(locFile1.Format(tag1, defaultLine1, detectionSmokeThreshold));
+			blockTechInfo.AddStatement(smokeLocFile.Format(smokeTag, smokeDefaultLine, detectionSmokeThreshold));
 		}
 
 		if (Focus == TrackerFocus.Bearing)
 		{
-			ILocFile locFile3 = AiTrackerComponent._locFile;
-			string tag3 = "TechInfo_BearingFocus";
-			string defaultLine3 = "Counts as a bearing-focused tracker in tracker assignment.";
-			bool report3 = true;
-			techInfo.AddStatement(locFile3.Get(tag3, defaultLine3, report3));
+			ILocFile focusLocFile = AiTrackerComponent._locFile;
+			string focusTag = "TechInfo_BearingFocus";
+			string focusDefaultLine = "Counts as a bearing-focused tracker in tracker assignment.";
+			bool focusReport = true;
+			techInfo.AddStatement(focusLocFile.Get(focusTag, focusDefaultLine, focusReport));
 		}
 		else
 		{
-			ILocFile locFile3 = AiTrackerComponent._locFile;
-			string tag3 = "TechInfo_RangeFocus";
-			string defaultLine3 = "Counts as a range-focused tracker in tracker assignment.";
-			bool report3 = true;
-			techInfo.AddStatement(locFile3.Get(tag3, defaultLine3, report3));
+			ILocFile focusLocFile = AiTrackerComponent._locFile;
+			string focusTag = "TechInfo_RangeFocus";
+			string focusDefaultLine = "Counts as a range-focused tracker in tracker assignment.";
+			bool focusReport = true;
+			techInfo.AddStatement(focusLocFile.Get(focusTag, focusDefaultLine, focusReport));
 		}
 
 		return techInfo;
