@@ -27,7 +27,7 @@ public abstract class TargetObjectJustEnoughToFireUpon : ITargetObjectJustEnough
   public virtual Vector3 GetAimPointPosition()
   {
     Vector3 position = this.aimPoint.Position;
-    Vector3 vector3 = Transforms.GlobalToLocal(position, this.C.CentreOfMass, this.C.Rotation);
-    return this.TargetPosition + this.C.Rotation * vector3;
+    Vector3 localOffset = Transforms.GlobalToLocal(position, this.C.CentreOfMass, this.C.Rotation);
+    return this.TargetPosition + this.C.Rotation * localOffset;
   }
 }
