@@ -94,16 +94,16 @@ namespace SeltaVel.Ftd.Planets.Factions.GenericFleets
         {
             if (this.NameGenerationStrings.Count > 0)
             {
-                int num = GAME_STATE.SysRandomUnseeded.Next(this.NameGenerationStrings.Count);
-                string loc = this.NameGenerationStrings[num];
+                int patternIndex = GAME_STATE.SysRandomUnseeded.Next(this.NameGenerationStrings.Count);
+                string loc = this.NameGenerationStrings[patternIndex];
                 string fleetPrefix = Aux.GetFleetPrefix();
                 // Each {0} in the chosen pattern is replaced by the fleet prefix.
                 return loc.Replace("{0}", fleetPrefix);
             }
             else
             {
-                string fleetPrefix2 = Aux.GetFleetPrefix();
-                return _locFile.Format("String_ExpeditionaryForce", "{0} Expeditionary Force", fleetPrefix2 );
+                string fleetPrefix = Aux.GetFleetPrefix();
+                return _locFile.Format("String_ExpeditionaryForce", "{0} Expeditionary Force", fleetPrefix );
             }
         }
 	
