@@ -18,8 +18,8 @@ namespace SeltaVel.Ftd.Maps
 			bool result;
 			if (loopIndex != -1)
 			{
-				bool flag = loopIndex > orderIndex;
-				result = !flag;
+				bool pastOrder = loopIndex > orderIndex;
+				result = !pastOrder;
 			}
 			else
 			{
