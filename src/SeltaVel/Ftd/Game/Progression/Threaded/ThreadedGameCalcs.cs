@@ -32,7 +32,7 @@ namespace SeltaVel.Ftd.Game.Progression.Threaded
 			{
 				// The start value is only taken when profiling is active and is passed back to
 				// Finish below.
-				float num = P.Active ? AbstractModule<GameProgressionProfiler>.Instance.ThreadedWork.Start() : 0f;
+				float profileStart = P.Active ? AbstractModule<GameProgressionProfiler>.Instance.ThreadedWork.Start() : 0f;
 				ForceManager.Instance.UpdateEveryFrame(dt);
 				FleetManager.Instance.FixedUpdate(dt);
 				// Resources always advance by a fixed 0.25 step, not by the elapsed time, so a
@@ -67,7 +67,7 @@ namespace SeltaVel.Ftd.Game.Progression.Threaded
 				}
 				if (P.Active)
 				{
-					AbstractModule<GameProgressionProfiler>.Instance.ThreadedWork.Finish(num);
+					AbstractModule<GameProgressionProfiler>.Instance.ThreadedWork.Finish(profileStart);
 				}
 			}
 			finally
