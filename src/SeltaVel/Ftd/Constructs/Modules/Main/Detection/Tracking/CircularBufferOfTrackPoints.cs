@@ -30,9 +30,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Detection.Tracking
         {
             // Scans at most the number of points written so far, capped at the buffer size, so
             // unwritten slots are not read.
-            int num = Math.Min(Size, CurrentRecord);
+            int recordCount = Math.Min(Size, CurrentRecord);
 
-            for (var i = 0; i < num; i++)
+            for (var i = 0; i < recordCount; i++)
             {
                 var position = bufferPosition + i;
 
