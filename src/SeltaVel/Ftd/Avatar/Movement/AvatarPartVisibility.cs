@@ -25,17 +25,17 @@ namespace SeltaVel.Ftd.Avatar.Movement
 			{
 				CameraManager.GetSingleton().CameraExternalised();
 			}
-			foreach (GameObject gameObject in this._parts)
+			foreach (GameObject part in this._parts)
 			{
-				Renderer component = gameObject.GetComponent<Renderer>();
-				if (component)
+				Renderer partRenderer = part.GetComponent<Renderer>();
+				if (partRenderer)
 				{
-					component.enabled = enabled;
+					partRenderer.enabled = enabled;
 				}
-				ParticleSystem component2 = gameObject.GetComponent<ParticleSystem>();
-				if (component2)
+				ParticleSystem particles = part.GetComponent<ParticleSystem>();
+				if (particles)
 				{
-					component.enabled = enabled;
+					partRenderer.enabled = enabled;
 				}
 			}
 		}
