@@ -16,11 +16,11 @@ namespace SeltaVel.FromTheDepths.Multiplayer
                 _unityDefaultServer = new ServerSettings(UnityEngine.MasterServer.ipAddress, UnityEngine.MasterServer.port, UnityEngine.Network.natFacilitatorIP, UnityEngine.Network.natFacilitatorPort, UnityEngine.Network.connectionTesterIP, UnityEngine.Network.connectionTesterPort, "", -1);
                 // DNS lookups block and throw on failure; only the first address of each lookup is
                 // used.
-                IPHostEntry hostEntry = Dns.GetHostEntry(ServerHost);
-                string text = hostEntry.AddressList[0].ToString();
-                IPHostEntry hostEntry2 = Dns.GetHostEntry(ProxyHost);
-                string text2 = hostEntry2.AddressList[0].ToString();
-                _ourServer = new ServerSettings(text, 23466, text, 50005, text, 10737, text2, 10746);
+                IPHostEntry serverHostEntry = Dns.GetHostEntry(ServerHost);
+                string serverAddress = serverHostEntry.AddressList[0].ToString();
+                IPHostEntry proxyHostEntry = Dns.GetHostEntry(ProxyHost);
+                string proxyAddress = proxyHostEntry.AddressList[0].ToString();
+                _ourServer = new ServerSettings(serverAddress, 23466, serverAddress, 50005, serverAddress, 10737, proxyAddress, 10746);
                 _ourServer.Apply();
                 // Set only after Apply succeeds, so a failed lookup lets a later call try again.
                 _serverConfigured = true;
