@@ -111,11 +111,11 @@ namespace SeltaVel.Blocks.Lasers.Weaponry
 		{
 			// The hit point is turned into a local point because the renderer is switched to local
 			// space just below, with the start at the block origin.
-			Vector3 vector2 = GlobalPointToLocalPoint(hitPoint);
+			Vector3 localHitPoint = GlobalPointToLocalPoint(hitPoint);
 			LR.useWorldSpace = false;
 			LR.positionCount = 2;
 			LR.SetPosition(0, Vector3.zero);
-			LR.SetPosition(1, vector2);
+			LR.SetPosition(1, localHitPoint);
 		}
 
 		protected override Vector3 GetLaserExitPoint()
