@@ -116,8 +116,8 @@ public static class RetrofitConstruct
     {
       // Sub-objects with no blueprint counterpart at the same position are refunded whole,
       // contents included.
-      bool flag = BP.SCs.Count > 0 && BP.SCs.Any<Blueprint>((Func<Blueprint, bool>) (t => t.LocalPosition == (Vector3) SC.SpawnedLocalPosition));
-      if (!flag)
+      bool hasCounterpart = BP.SCs.Count > 0 && BP.SCs.Any<Blueprint>((Func<Blueprint, bool>) (t => t.LocalPosition == (Vector3) SC.SpawnedLocalPosition));
+      if (!hasCounterpart)
       {
         cashBack.Add(((IAllBasicsRestricted) SC.AllBasics).GetResourceCost(ValueQueryType.IncludeContents | ValueQueryType.AliveOnly | ValueQueryType.IncludeSubObjects));
         AdvLogger.LogWarning("Sub object not found on new blueprint, whole cost refunded");
