@@ -100,7 +100,7 @@ public class InteractionReturn {
     }
 
     public void Display() {
-        int num = Count();
+        int entryCount = Count();
         int offset = 60;
         var hud = SeltaVel.FromTheDepths.Game.LazyLoader.HUD.Get();
         UnityEngine.Rect R_interaction = hud.R_interaction;
@@ -141,7 +141,7 @@ public class InteractionReturn {
             UnityEngine.GUILayout.FlexibleSpace();
             UnityEngine.GUILayout.EndHorizontal();
         }
-        for(int i = 0; i < num; i++) {
+        for(int i = 0; i < entryCount; i++) {
             // Empty and null lines take no row.
             if(!string.IsNullOrEmpty(GetString(i))) {
                 UnityEngine.GUILayout.BeginHorizontal();
