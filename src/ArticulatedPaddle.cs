@@ -12,8 +12,8 @@ public class ArticulatedPaddle : Paddle
 			// Only the velocity along the construct's forward axis is resisted, so sideways and
 			// vertical motion meet no paddle drag.
 			velocity = Vector3.Project(velocity, ((IAllConstructBlock)MainConstruct).SafeForward);
-			float num = (IsOnSubConstructable ? SubConstruct.SubConstructableMotorBuff : 1f);
-			MainConstruct.PlatformPhysicsRestricted.RequestForce(SeltaVel.Common.Forces.ForcePools.Global.Acquire().Initialise(-velocity * forcePerVel * num, gameWorldPosition, SeltaVel.Common.Forces.enumForceType.resistance));
+			float motorBuff = (IsOnSubConstructable ? SubConstruct.SubConstructableMotorBuff : 1f);
+			MainConstruct.PlatformPhysicsRestricted.RequestForce(SeltaVel.Common.Forces.ForcePools.Global.Acquire().Initialise(-velocity * forcePerVel * motorBuff, gameWorldPosition, SeltaVel.Common.Forces.enumForceType.resistance));
 		}
 	}
 }
