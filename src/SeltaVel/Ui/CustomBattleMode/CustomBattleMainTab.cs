@@ -38,9 +38,9 @@ namespace SeltaVel.Ui.CustomBattleMode
         public override void Build()
         {
             CreateHeader(_locFile.Get("Header_Main", "Main", true), new ToolTip(_locFile.Get("Header_Main_Tip", "Start the battle or save or load all battle settings", true), 200));
-            var base0 = CreateStandardSegment();
+            var startSegment = CreateStandardSegment();
             // The popup and every open UI are closed before the battle starts.
-            base0.AddInterpretter(SubjectiveButton<CustomBattleSettings>.Quick(_focus, _locFile.Get("Button_Start", "Start", true), new ToolTip(_locFile.Get("Button_Start_Tip", "Start the battle", true),200), settings =>
+            startSegment.AddInterpretter(SubjectiveButton<CustomBattleSettings>.Quick(_focus, _locFile.Get("Button_Start", "Start", true), new ToolTip(_locFile.Get("Button_Start_Tip", "Start the battle", true),200), settings =>
             {
                 DeactivatePopup();
                 GuiDisplayer.GetSingleton().CloseAllUis();
@@ -49,8 +49,8 @@ namespace SeltaVel.Ui.CustomBattleMode
             
             CustomBattleSettingsFolder folder = GameFolders.GetCustomBattleSettingsFolder();
             
-            var base1 = CreateStandardHorizontalSegment();
-            base1.AddInterpretter(SubjectiveButton<CustomBattleSettings>.Quick(_focus, _locFile.Get("Button_Save", "Save", true), new ToolTip(_locFile.Get("Button_Save_Tip", "Save the current custom battle settings to a file", true), 200), settings =>
+            var saveLoadSegment = CreateStandardHorizontalSegment();
+            saveLoadSegment.AddInterpretter(SubjectiveButton<CustomBattleSettings>.Quick(_focus, _locFile.Get("Button_Save", "Save", true), new ToolTip(_locFile.Get("Button_Save_Tip", "Save the current custom battle settings to a file", true), 200), settings =>
             {
 
                 // The save popup writes _focus as it is when the button is clicked; nothing is
@@ -60,7 +60,7 @@ namespace SeltaVel.Ui.CustomBattleMode
 
             
 
-            base1.AddInterpretter(SubjectiveButton<CustomBattleSettings>.Quick(_focus, _locFile.Get("Button_Load", "Load", true), new ToolTip(_locFile.Get("Button_Load_Tip", "Load the settings from a file", true), 200), settings =>
+            saveLoadSegment.AddInterpretter(SubjectiveButton<CustomBattleSettings>.Quick(_focus, _locFile.Get("Button_Load", "Load", true), new ToolTip(_locFile.Get("Button_Load_Tip", "Load the settings from a file", true), 200), settings =>
             {
                 GuiPopUp.Instance.Add(new PopupTreeView(_locFile.Get("Popup_LoadSettings", "Load settings", true),
                     FtdGuiUtils.GetFileBrowserFor<CustomBattleSettingsFile, CustomBattleSettingsFolder>(folder),
@@ -88,27 +88,27 @@ namespace SeltaVel.Ui.CustomBattleMode
             }));
             CreateHeader(_locFile.Get("Header_BattleLocation", "Battle location", true), new ToolTip(_locFile.Get("Header_BattleLocation_Tip", "General settings for the spawn location of all vehicles", true),200));
             
-            var base3 = CreateStandardHorizontalSegment();
+            var spawnDistanceSegment = CreateStandardHorizontalSegment();
             // Range 1 to 10000 m in 1 m steps. This is the diameter of the spawn circle that
             // SetTeamGlobalPositions uses.
-            base3.AddInterpretter(SubjectiveFloatClampedWithBar<CustomBattleSettings>.Quick(_focus, 1, 10000, 1, M.m<CustomBattleSettings>(settings => settings.SpawnDistanceBetweenTeams), _locFile.Get("Bar_OpposingTeamsSpawnMeters", "Opposing teams spawn {0} meters apart", true),
+            spawnDistanceSegment.AddInterpretter(SubjectiveFloatClampedWithBar<CustomBattleSettings>.Quick(_focus, 1, 10000, 1, M.m<CustomBattleSettings>(settings => settings.SpawnDistanceBetweenTeams), _locFile.Get("Bar_OpposingTeamsSpawnMeters", "Opposing teams spawn {0} meters apart", true),
                 (settings, f) => settings.SpawnDistanceBetweenTeams = f, new ToolTip(_locFile.Get("Bar_OpposingTeamsSpawnMeters_Tip", "Teams spawn evenly spaced on a circle with this diameter", true), 200)));
 
-            var base4 = CreateStandardHorizontalSegment();
-            base4.AddInterpretter(
+            var locationSegment = CreateStandardHorizontalSegment();
+            locationSegment.AddInterpretter(
                 SubjectiveFloatClampedWithBar<CustomBattleSettings>.Quick(_focus, 0,
                     WorldSpecification.i.BoardLayout.EastWestBoardSectionCount, 0.1f, 
                     M.m<CustomBattleSettings>(settings => settings.BoardSectionEast), _locFile.Get("Bar_TilesEast", "{0} tiles east", true),
                     (settings, f) => { settings.BoardSectionEast = f; }
                     , new ToolTip(_locFile.Get("Bar_TilesEast_Tip", "Choose where on the planet the vehicles spawn", true), 200)));
-            base4.AddInterpretter(
+            locationSegment.AddInterpretter(
                 SubjectiveFloatClampedWithBar<CustomBattleSettings>.Quick(_focus, 0,
                     WorldSpecification.i.BoardLayout.NorthSouthBoardSectionCount, 0.1f, 
                     M.m<CustomBattleSettings>(settings => settings.BoardSectionNorth), _locFile.Get("Bar_TilesNorth", "{0} tiles north", true),
                     (settings, f) => { settings.BoardSectionNorth = f; }
                     , new ToolTip(_locFile.Get("Bar_TilesNorth_Tip", "Choose where on the planet the vehicles spawn", true), 200)));
 
-            base4.AddInterpretter(SubjectiveButton<CustomBattleSettings>.Quick(_focus,_locFile.Get("Button_PreviewLocation", "Preview location", true), new ToolTip(_locFile.Get("Button_PreviewLocation_Tip", "Move the camera to the selected position on the planet", true),200),
+            locationSegment.AddInterpretter(SubjectiveButton<CustomBattleSettings>.Quick(_focus,_locFile.Get("Button_PreviewLocation", "Preview location", true), new ToolTip(_locFile.Get("Button_PreviewLocation_Tip", "Move the camera to the selected position on the planet", true),200),
                 s =>
                 {
                     //set the current position to this
@@ -119,8 +119,8 @@ namespace SeltaVel.Ui.CustomBattleMode
             
             CreateHeader(_locFile.Get("Header_Resources", "Resources", true), new ToolTip(_locFile.Get("Header_Resources_Tip", "Settings for the resources that the teams spawn with", true), 200));
 
-            var base6 = CreateStandardHorizontalSegment();
-            base6.AddInterpretter(SubjectiveToggle<CustomBattleSettings>
+            var materialsSegment = CreateStandardHorizontalSegment();
+            materialsSegment.AddInterpretter(SubjectiveToggle<CustomBattleSettings>
                 .Quick(_focus, _locFile.Get("Toggle_SymmetricMaterials", "Symmetric materials", true), new ToolTip(_locFile.Get("Toggle_SymmetricMaterials_Tip", "If enabled, all teams get the same number of materials to start with", true),200), (s, b) =>
                 {
                     s.SymmetricMaterial = b;
@@ -129,14 +129,14 @@ namespace SeltaVel.Ui.CustomBattleMode
                     RebuildPopup();
                 }, (s) => s.SymmetricMaterial));
 
-            base6.AddInterpretter(SubjectiveFloatClampedWithBar<CustomBattleSettings>
+            materialsSegment.AddInterpretter(SubjectiveFloatClampedWithBar<CustomBattleSettings>
                 .Quick(_focus, 0f, 1e+06f, 1f, M.m<CustomBattleSettings>(s => s.MaterialsPerTeam),
                     _locFile.Get("Bar_MaterialPerTeam", "{0} material per team", true), (s, f) => s.MaterialsPerTeam = f, new ToolTip(_locFile.Get("Bar_MaterialPerTeam_Tip", "The material available to each team to use during the battle", true),200)))
                 .FadeOut = M.m<CustomBattleSettings>(s => !s.SymmetricMaterial);
 
-            var base5 = CreateStandardSegment();
+            var salvageSegment = CreateStandardSegment();
 
-            base5.AddInterpretter(
+            salvageSegment.AddInterpretter(
                 SubjectiveFloatClampedWithBar<CustomBattleSettings>.Quick(_focus, 0, 1, 0.01f, M.m<CustomBattleSettings>(s => s.ResourceDrop),
                     _locFile.Get("Bar_SalvagePerDestroyedMaterial", "{0} salvage per destroyed material", true), 
                     (s, f)=>s.ResourceDrop = f, 
