@@ -152,16 +152,16 @@ namespace SeltaVel.Ftd.Multiplayer.Host {
             MultiplayerManager.Instance.CommentMaker = new MultiplayerCommentsCoder(MultiplayerManager.Instance.GameDetails.Comments, ProfileManager.Instance.GetDisplayName(), Planet.i.File.Header.Name.ScrapableEnglish, Planet.i.File.Header.PlanetIdentifier, Planet.i.File.Header.VersionIdentifier, this._selectedMapInstance.Header.Name.ToString(), this._selectedMapInstance.Header.Id.Id, ProfileManager.Instance.GetModule<MAdvGraphics>().ForceCpuOcean ? 0 : 1, ProxyIp, ProxyPort, ProxyGuid);
             // The socket is set up for the constant maximum. Right after, maxConnections drops it
             // to the chosen limit minus the host's slot, so a limit of 4 allows 3 clients.
-            NetworkConnectionError value = Network.InitializeServer(MultiplayerManager.Instance.Constants.MaximumPlayers, this.Options.Port, useNatActual && !this.Options.DisableNat);
-            if (value == NetworkConnectionError.NoError) {
+            NetworkConnectionError initResult = Network.InitializeServer(MultiplayerManager.Instance.Constants.MaximumPlayers, this.Options.Port, useNatActual && !this.Options.DisableNat);
+            if (initResult == NetworkConnectionError.NoError) {
                 this.HostingState = eHostState.registering;
                 Network.maxConnections = this.Options.PlayerLimit - 1;
                 this.ErrorString = "";
             } else {
-                this.ErrorString = "<!" + value + "!>";
+                this.ErrorString = "<!" + initResult + "!>";
             }
 
-            AdvLogger.LogEvent(string.Format("Server initialized with result {0} (LaunchServer)", value));
+            AdvLogger.LogEvent(string.Format("Server initialized with result {0} (LaunchServer)", initResult));
         }
 
         /// <summary>
