@@ -92,8 +92,8 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.StrategicControls
 			var openFleetInterface = AddStep(_locFile.Format("Snippet_OpenFleetInterface", "Many strategic controls can be given in the <<Fleet interface>> which is accessed by pressing <<{0}>>. Tap this key now.", KeyDesc(PlayerProfiles.KeyInputsFtd.FleetInterface)), _locFile.Format("Snippet_OpenFleetInterface_Completed", "Well done, you tapped <<{0}>> to enter the Fleet interface", KeyDesc(PlayerProfiles.KeyInputsFtd.FleetInterface)), () => { return FleetControlGUI.Instance.MenuActive; }, () => { FleetControlGUI.Instance.ActivateGui(Ui.Displayer.GuiActivateType.Direct); });
 			openFleetInterface.VoiceOver = new VoiceOver(track, "fleet interface");
 			AddInfo(_locFile.Get("Info_CombineForces", "The first thing we will do is combine all of these three <<forces>> into the same <<fleet>>..."), new VoiceOver(track, "same fleet"));
-			var ap = AddSelectForceSnippet(gamma, _locFile.Get("Snippet_SelectGamma", "Let's select <<Gamma>> by clicking it on the list on the left... or literally left clicking on the boat"), _locFile.Get("Snippet_SelectGamma_Completed", "Well done, you selected <<Gamma>>."));
-			ap.VoiceOver = new VoiceOver(track, "select gamma");
+			var selectGamma = AddSelectForceSnippet(gamma, _locFile.Get("Snippet_SelectGamma", "Let's select <<Gamma>> by clicking it on the list on the left... or literally left clicking on the boat"), _locFile.Get("Snippet_SelectGamma_Completed", "Well done, you selected <<Gamma>>."));
+			selectGamma.VoiceOver = new VoiceOver(track, "select gamma");
 			// The fourth lambda performs the merge on the player's behalf, for example when the
 			// step is skipped. It passes "ifempty" so that Alpha stays flagship of the non-empty
 			// Alpha Fleet.
@@ -101,8 +101,8 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.StrategicControls
 			mergeGamma.OnStart = () => { TutorialSettings.Flag.ThisObject(force1.Fleet); };
 			mergeGamma.OnFinish = () => { TutorialSettings.Flag.None(); };
 			mergeGamma.VoiceOver = new VoiceOver(track, "gamma in alpha");
-			var bp = AddSelectForceSnippet(beta, _locFile.Get("Snippet_SelectBeta", "Let's select <<Beta>> by clicking it on the list on the left... or literally left clicking on the boat"), _locFile.Get("Snippet_SelectBeta_Completed", "Well done, you selected <<Beta>>."));
-			bp.VoiceOver = new VoiceOver(track, "select beta");
+			var selectBeta = AddSelectForceSnippet(beta, _locFile.Get("Snippet_SelectBeta", "Let's select <<Beta>> by clicking it on the list on the left... or literally left clicking on the boat"), _locFile.Get("Snippet_SelectBeta_Completed", "Well done, you selected <<Beta>>."));
+			selectBeta.VoiceOver = new VoiceOver(track, "select beta");
 			// Completion compares Alpha's fleet with Beta's. Gamma already sits in Alpha's fleet
 			// from the previous step, so at this point all three share one fleet.
 			var mergeBeta = AddStep(_locFile.Format("Snippet_MergeBetaAndOthers", "Let's put <<Beta>> into the same fleet as <<Alpha>> and <<Gamma>> by clicking the {0} merge button (next to Alpha's name in the fleet list).", FlasingRed), _locFile.Get("Snippet_MergeBetaAndOthers_Completed", "Well done, you added <<Beta>> to the same fleet as <<Alpha>> and <<Gamma>>."), () => { return force1.Fleet == force2.Fleet; }, () => { force1.Fleet.AddForce(force2, enumFlagshipCreationChoice.ifempty); });
@@ -110,8 +110,8 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.StrategicControls
 			mergeBeta.OnFinish = () => { TutorialSettings.Flag.None(); };
 			mergeBeta.VoiceOver = new VoiceOver(track, "beta in gamma");
 			AddInfo(_locFile.Get("Info_SelectAlpha", "Now we will give a fleet movement order to <<Alpha Fleet>>... we'll start by selecting <<Alpha>>."), new VoiceOver(track, "select alpha"));
-			var ap2 = AddSelectForceSnippet(alpha, _locFile.Get("Snippet_SelectAlpha", "Select the flagship (<<Alpha>>) by clicking on the vehicle, on it's name in the list or on the fleet name (<<Alpha Fleet>>)"), _locFile.Get("Snippet_SelectAlpha_Completed", "Well done, the flagship is selected"));
-			ap2.VoiceOver = new VoiceOver(track, "click alpha");
+			var selectAlpha = AddSelectForceSnippet(alpha, _locFile.Get("Snippet_SelectAlpha", "Select the flagship (<<Alpha>>) by clicking on the vehicle, on it's name in the list or on the fleet name (<<Alpha Fleet>>)"), _locFile.Get("Snippet_SelectAlpha_Completed", "Well done, the flagship is selected"));
+			selectAlpha.VoiceOver = new VoiceOver(track, "click alpha");
 			var alphaFm = CheckMovementMode(alpha, _locFile.Get("Snippet_AlphaFleetMove", "Now put <<Alpha>> into <<Fleet Move>> mode"), _locFile.Get("Snippet_AlphaFleetMove_Completed", "Well done, <<Alpha>> is in fleet move mode"), SeltaVel.Ai.MovementType.move, FtdUiDefs._movementFleet);
 			alphaFm.VoiceOver = new VoiceOver(track, "alpha move mode");
 			// Only checks that the fleet holding Alpha has any order at all. Alpha must be in
@@ -119,12 +119,12 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.StrategicControls
 			var giveOrder = AddStep(_locFile.Get("Snippet_OrderWithRightClick", "With the flagship selected we can give an order with <<right click and drag>>."), _locFile.Get("Snippet_OrderWithRightClick_Completed", "Well done, an order has been provided"), () => { return force1.Fleet.Get_I_fleetOrders().Orders.HasOrder; });
 			giveOrder.VoiceOver = new VoiceOver(track, "can give order");
 			AddInfo(_locFile.Get("Info_EnsureFleetMove", "It's likely that <<Beta>> and <<Gamma>> are now moving with the flagship but to make sure let's put them into Fleet Move mode"), new VoiceOver(track, "likely"));
-			var ap3 = AddSelectForceSnippet(beta, _locFile.Get("Snippet_SelectBetaAgain", "Select <<Beta>>..."), _locFile.Get("Snippet_SelectBetaAgain_Completed", "Well done. <<Beta>> selected..."));
-			ap3.VoiceOver = new VoiceOver(track, "sb");
+			var selectBetaAgain = AddSelectForceSnippet(beta, _locFile.Get("Snippet_SelectBetaAgain", "Select <<Beta>>..."), _locFile.Get("Snippet_SelectBetaAgain_Completed", "Well done. <<Beta>> selected..."));
+			selectBetaAgain.VoiceOver = new VoiceOver(track, "sb");
 			var betaFm = CheckMovementMode(beta, _locFile.Get("Snippet_BetaFleetMove", "Now put <<Beta>> into <<Fleet Move>> mode"), _locFile.Get("Snippet_BetaFleetMove_Completed", "Well done, <<Beta>> is in fleet move mode"), SeltaVel.Ai.MovementType.move, FtdUiDefs._movementFleet);
 			betaFm.VoiceOver = new VoiceOver(track, "bfmm");
-			var ap4 = AddSelectForceSnippet(gamma, _locFile.Get("Snippet_SelectGammaAgain", "Select <<Gamma>>..."), _locFile.Get("Snippet_SelectGammaAgain_Completed", "Well done. <<Gamma>> selected..."));
-			ap4.VoiceOver = new VoiceOver(track, "sg");
+			var selectGammaAgain = AddSelectForceSnippet(gamma, _locFile.Get("Snippet_SelectGammaAgain", "Select <<Gamma>>..."), _locFile.Get("Snippet_SelectGammaAgain_Completed", "Well done. <<Gamma>> selected..."));
+			selectGammaAgain.VoiceOver = new VoiceOver(track, "sg");
 			// Kept in a field because its completion marks the start of the window in which
 			// RunUpdate keeps Gamma selected.
 			_gammaSelectedStart = CheckMovementMode(gamma, _locFile.Get("Snippet_GammaFleetMove", "Now put <<Gamma>> into <<Fleet Move>> mode"), _locFile.Get("Snippet_GammaFleetMove_Completed", "Well done, <<Gamma>> is in fleet move mode"), SeltaVel.Ai.MovementType.move, FtdUiDefs._movementFleet);
