@@ -100,32 +100,32 @@ namespace SeltaVel.Blocks.Lasers.MunitionDefences
 			}));
 			// Controls are bound by field name, so renaming a field in LmdData breaks the binding.
 			screenSegmentStandardHorizontal.AddInterpretter<SubjectiveToggle<Var<bool>>>(Quick.Toggle<LmdData>(this._focus.Data, (LmdData I) => "FireUnderSmoke"));
-			ScreenSegmentStandard screenSegmentStandard = consoleWindow.Screen.CreateStandardSegment(InsertPosition.LeftMargin);
-			screenSegmentStandard.SpaceAbove = 20f;
+			ScreenSegmentStandard engagementSegment = consoleWindow.Screen.CreateStandardSegment(InsertPosition.LeftMargin);
+			engagementSegment.SpaceAbove = 20f;
 			// Diameter limits are compared against rounded millimetres in LamsJob.
-			screenSegmentStandard.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<LmdData>(this._focus.Data, (LmdData I) => "MinDiameterToEngage", null));
-			screenSegmentStandard.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<LmdData>(this._focus.Data, (LmdData I) => "MaxDiameterToEngage", null));
-			screenSegmentStandard.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<LmdData>(this._focus.Data, (LmdData I) => "DiameterMultiplier", null));
-			screenSegmentStandard.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<LmdData>(this._focus.Data, (LmdData I) => "RangeToEngage", null));
-			screenSegmentStandard.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<LmdData>(this._focus.Data, (LmdData I) => "AngleToEngage", null));
-			ScreenSegmentStandard screenSegmentStandard2 = consoleWindow.Screen.CreateStandardSegment(InsertPosition.LeftMargin);
-			screenSegmentStandard2.SpaceAbove = 20f;
-			ColorBuilder colorBuilder = new ColorBuilder(screenSegmentStandard2);
+			engagementSegment.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<LmdData>(this._focus.Data, (LmdData I) => "MinDiameterToEngage", null));
+			engagementSegment.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<LmdData>(this._focus.Data, (LmdData I) => "MaxDiameterToEngage", null));
+			engagementSegment.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<LmdData>(this._focus.Data, (LmdData I) => "DiameterMultiplier", null));
+			engagementSegment.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<LmdData>(this._focus.Data, (LmdData I) => "RangeToEngage", null));
+			engagementSegment.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<LmdData>(this._focus.Data, (LmdData I) => "AngleToEngage", null));
+			ScreenSegmentStandard colourSegment = consoleWindow.Screen.CreateStandardSegment(InsertPosition.LeftMargin);
+			colourSegment.SpaceAbove = 20f;
+			ColorBuilder colorBuilder = new ColorBuilder(colourSegment);
 			colorBuilder.RgbAdjust(this._focus.Data.Color, false);
-			screenSegmentStandard2.AddInterpretter<SubjectiveColorDisplay<LaserMissileDefence>>(new SubjectiveColorDisplay<LaserMissileDefence>(this._focus, M.m<LaserMissileDefence>(LmdUi._locFile.Get("Popup_ColorPreview", "Color preview", true)), M.m<LaserMissileDefence>(new ToolTip(LmdUi._locFile.Get("Popup_ColorPreview_Tip", "The color of the light", true), 200f)), M.m<LaserMissileDefence>((LaserMissileDefence I) => I.Data.Color.Us))
+			colourSegment.AddInterpretter<SubjectiveColorDisplay<LaserMissileDefence>>(new SubjectiveColorDisplay<LaserMissileDefence>(this._focus, M.m<LaserMissileDefence>(LmdUi._locFile.Get("Popup_ColorPreview", "Color preview", true)), M.m<LaserMissileDefence>(new ToolTip(LmdUi._locFile.Get("Popup_ColorPreview_Tip", "The color of the light", true), 200f)), M.m<LaserMissileDefence>((LaserMissileDefence I) => I.Data.Color.Us))
 			{
 				PrescribedHeight = new PixelSizing(60f, Dimension.Y)
 			});
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal2 = consoleWindow.Screen.CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal2.SqueezeSides = true;
-			screenSegmentStandardHorizontal2.SpaceAbove = 20f;
+			ScreenSegmentStandardHorizontal copyButtonsSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
+			copyButtonsSegment.SqueezeSides = true;
+			copyButtonsSegment.SpaceAbove = 20f;
 			// Passing true copies all settings. The next button passes false to copy the colour
 			// only.
-			screenSegmentStandardHorizontal2.AddInterpretter<SubjectiveButton<LaserMissileDefence>>(SubjectiveButton<LaserMissileDefence>.Quick(this._focus, LmdUi._locFile.Get("Button_CopyToAllOnVic", "Copy to all on vehicle", true), new ToolTip(LmdUi._locFile.Get("Button_CopyToAllOnVic_Tip", "Copy these settings to all Laser Munition Defences on the vehicle", true), 200f), delegate(LaserMissileDefence I)
+			copyButtonsSegment.AddInterpretter<SubjectiveButton<LaserMissileDefence>>(SubjectiveButton<LaserMissileDefence>.Quick(this._focus, LmdUi._locFile.Get("Button_CopyToAllOnVic", "Copy to all on vehicle", true), new ToolTip(LmdUi._locFile.Get("Button_CopyToAllOnVic_Tip", "Copy these settings to all Laser Munition Defences on the vehicle", true), 200f), delegate(LaserMissileDefence I)
 			{
 				I.CopyToAll(true);
 			}));
-			screenSegmentStandardHorizontal2.AddInterpretter<SubjectiveButton<LaserMissileDefence>>(SubjectiveButton<LaserMissileDefence>.Quick(this._focus, LmdUi._locFile.Get("Button_CopyColorToAllOnVic", "Copy color only to all on vehicle", true), new ToolTip(LmdUi._locFile.Get("Button_CopyColorToAllOnVic_Tip", "Copy these settings to all Laser Munition Defences on the vehicle", true), 200f), delegate(LaserMissileDefence I)
+			copyButtonsSegment.AddInterpretter<SubjectiveButton<LaserMissileDefence>>(SubjectiveButton<LaserMissileDefence>.Quick(this._focus, LmdUi._locFile.Get("Button_CopyColorToAllOnVic", "Copy color only to all on vehicle", true), new ToolTip(LmdUi._locFile.Get("Button_CopyColorToAllOnVic_Tip", "Copy these settings to all Laser Munition Defences on the vehicle", true), 200f), delegate(LaserMissileDefence I)
 			{
 				I.CopyToAll(false);
 			}));
