@@ -215,8 +215,8 @@ public static class ListGUI
 	/// </summary>
 	public static ListBoxReturn StringListboxReturn(Rect dimensions, string[] listContents, int selectedIndex)
 	{
-		List<string> listContents2 = new List<string>(listContents);
-		return StringListboxReturn(dimensions, listContents2, selectedIndex);
+		List<string> contentList = new List<string>(listContents);
+		return StringListboxReturn(dimensions, contentList, selectedIndex);
 	}
 	public static ListBoxReturn StringListboxReturn(Rect dimensions, List<string> listContents, int selectedIndex)
 	{
@@ -645,8 +645,8 @@ public static class ListGUI
 				GUILayout.BeginArea(new Rect(5f, 10f, dimensions.width - 5f, dimensions.height - 20f), string.Empty, "boxoverflow");
 			}
 			GUILayout.BeginArea(new Rect(0f, dimensions.height - 10f - ListGUI.scrollbarValueClientList, dimensions.width - 10f, (float)data.Length * itemHeight + 10f), string.Empty, "boxoverflow");
-			Rect position = default(Rect);
-			Rect position2 = default(Rect);
+			Rect nameButtonRect = default(Rect);
+			Rect sizeButtonRect = default(Rect);
 			for (int i = 0; i < data.Length; i++)
 			{
 				string style;
@@ -658,9 +658,9 @@ public static class ListGUI
 				{
 					style = "button";
 				}
-				position = new Rect(20f, (float)i * itemHeight, (dimensions.width - 50f) * 0.7f, itemHeight - 3f);
-				position2 = new Rect(20f + (dimensions.width - 50f) * 0.7f, (float)i * itemHeight, (dimensions.width - 50f) * 0.3f, itemHeight - 3f);
-				if (GUI.Button(position, data[i].Name, style))
+				nameButtonRect = new Rect(20f, (float)i * itemHeight, (dimensions.width - 50f) * 0.7f, itemHeight - 3f);
+				sizeButtonRect = new Rect(20f + (dimensions.width - 50f) * 0.7f, (float)i * itemHeight, (dimensions.width - 50f) * 0.3f, itemHeight - 3f);
+				if (GUI.Button(nameButtonRect, data[i].Name, style))
 				{
 					if (selected == i)
 					{
@@ -671,7 +671,7 @@ public static class ListGUI
 						selected = i;
 					}
 				}
-				if (GUI.Button(position2, ListGUI._locFile.Format("Button_Bytes", "{0} bytes", new object[] { data[i].Size.ToString() }), style))
+				if (GUI.Button(sizeButtonRect, ListGUI._locFile.Format("Button_Bytes", "{0} bytes", new object[] { data[i].Size.ToString() }), style))
 				{
 					if (selected == i)
 					{
