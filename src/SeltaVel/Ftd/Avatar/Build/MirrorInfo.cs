@@ -114,14 +114,14 @@ namespace SeltaVel.Ftd.Avatar.Build {
         /// </summary>
         private MirrorInfo(int a, int b)
         {
-            this.pos.y = (float)((a & 65535) - 32767) / 2f;
-            a >>= 16;
-            this.pos.x = (float)((a & 65535) - 32767) / 2f;
-            this.mode = (MirrorMode)(b & 255);
-            b >>= 8;
-            this.plane = (MirrorPlane)(b & 255);
-            b >>= 8;
-            this.pos.z = (float)((b & 65535) - 32767) / 2f;
+            this.pos.y = (float)((a & dimMask) - dimOffset) / 2f;
+            a >>= dimLength;
+            this.pos.x = (float)((a & dimMask) - dimOffset) / 2f;
+            this.mode = (MirrorMode)(b & enumMask);
+            b >>= enumLength;
+            this.plane = (MirrorPlane)(b & enumMask);
+            b >>= enumLength;
+            this.pos.z = (float)((b & dimMask) - dimOffset) / 2f;
         }
 
         [Pure]
@@ -129,13 +129,13 @@ namespace SeltaVel.Ftd.Avatar.Build {
         {
             var xyWord = 0;
             var zPlaneModeWord = 0;
-            xyWord |= (Mathf.RoundToInt(this.pos.x * 2f) + 32767 & 65535);
-            xyWord <<= 16;
-            xyWord |= (Mathf.RoundToInt(this.pos.y * 2f) + 32767 & 65535);
-            zPlaneModeWord |= (Mathf.RoundToInt(this.pos.z * 2f) + 32767 & 65535);
-            zPlaneModeWord <<= 8;
+            xyWord |= (Mathf.RoundToInt(this.pos.x * 2f) + dimOffset & dimMask);
+            xyWord <<= dimLength;
+            xyWord |= (Mathf.RoundToInt(this.pos.y * 2f) + dimOffset & dimMask);
+            zPlaneModeWord |= (Mathf.RoundToInt(this.pos.z * 2f) + dimOffset & dimMask);
+            zPlaneModeWord <<= enumLength;
             zPlaneModeWord |= (int)this.plane;
-            zPlaneModeWord <<= 8;
+            zPlaneModeWord <<= enumLength;
             zPlaneModeWord |= (int)this.mode;
             return new int[] { xyWord, zPlaneModeWord };
         }
