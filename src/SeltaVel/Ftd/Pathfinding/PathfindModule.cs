@@ -247,7 +247,7 @@ namespace SeltaVel.Ftd.Pathfinding
 				int x = 0;
 				int z = 0;
 				int y = (int) this._currentRequest.AuxPacket.MaximumAltitude;
-				List<MapNode> list = new List<MapNode>(128);
+				List<MapNode> keyNodes = new List<MapNode>(128);
 				// Walks parent links from the end back to the start, keeping only turning points.
 				for (; N != null; N = N.parent)
 				{
@@ -257,15 +257,15 @@ namespace SeltaVel.Ftd.Pathfinding
 					{
 						pos = MapToWorld.MapArrayToUniversalPositionn(x, y, z);
 						N.SetUniversalPosition(pos, this._currentRequest.AuxPacket.GroundLocked);
-						list.Add(N);
+						keyNodes.Add(N);
 					}
 				}
-				this.TidyUp(list, completed);
+				this.TidyUp(keyNodes, completed);
 				// The node manager is shared with other threads, so the hand-over is done under
 				// its lock.
 				lock (this._currentRequest.AuxPacket.NodeManager)
 				{
-					this._currentRequest.AuxPacket.NodeManager.AllNodesGiven(list);
+					this._currentRequest.AuxPacket.NodeManager.AllNodesGiven(keyNodes);
 					this._currentRequest.AuxPacket.NodeManager.WasCompleted = completed;
 				}
 				this.IsRunning = false;
