@@ -133,9 +133,9 @@ namespace SeltaVel.Ftd.Game.Pools
             {
                 // The list is copied because UnlatchAll empties the live list that would otherwise
                 // be enumerated while each block is deactivated.
-                List<Damage> list = new List<Damage>(this._damageObjects);
+                List<Damage> damageCopy = new List<Damage>(this._damageObjects);
                 this.DamageObjects.UnlatchAll();
-                foreach (Damage item in list)
+                foreach (Damage item in damageCopy)
                 {
                     item.Deactivate();
                 }
