@@ -211,7 +211,7 @@ namespace SeltaVel.Ftd.Missiles
                 case HealthDependency.Thrust:
                     return 0.05f + 0.95f * fractionOfHealth;
                 default:
-                    throw new ArgumentOutOfRangeException(nameof(dependencyType), (object) dependencyType, (string) null);
+                    throw new ArgumentOutOfRangeException(nameof(dependencyType), dependencyType, (string) null);
             }
         }
 
