@@ -165,10 +165,10 @@ public class MainConstructSubConstructsProjection : MainConstructModule
       this.m_WakeUpEvent.Set();
       // Waits for the woken thread to leave: this runtime cannot abort a thread (Abort throws).
       this.m_Thread.Join();
-      GC.ReRegisterForFinalize((object) this.m_WakeUpEvent);
+      GC.ReRegisterForFinalize(this.m_WakeUpEvent);
       this.m_WakeUpEvent.Close();
       this.m_WakeUpEvent = (EventWaitHandle) null;
-      GC.ReRegisterForFinalize((object) this.m_FinishEvent);
+      GC.ReRegisterForFinalize(this.m_FinishEvent);
       this.m_FinishEvent.Close();
       this.m_FinishEvent = (EventWaitHandle) null;
     }
