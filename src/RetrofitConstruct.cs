@@ -78,7 +78,7 @@ public static class RetrofitConstruct
     // zero.
     if ((double) resourceCost.Material < -0.001)
     {
-      AdvLogger.LogError(string.Format("Refunded material should not be less than zero (was {0}) in {1}.Clamping to 0.", (object) resourceCost.Material, (object) "RetrofitConstruct"));
+      AdvLogger.LogError(string.Format("Refunded material should not be less than zero (was {0}) in {1}.Clamping to 0.", resourceCost.Material, "RetrofitConstruct"));
       resourceCost.Material = 0.0f;
     }
     cashBack.Add(resourceCost);
