@@ -566,9 +566,9 @@ public class ACB_ConditionDesc : ACB_DataDesc<ACB_ConditionDesc, ACB_ConditionsC
         {
             return false;
         }
-        Vector3 vector = targetedEnemy.GetTargetCom() - TheACB.GameWorldPosition;
-        Vector3 normalized = vector.normalized;
-        float magnitude = vector.magnitude;
+        Vector3 toTarget = targetedEnemy.GetTargetCom() - TheACB.GameWorldPosition;
+        Vector3 normalized = toTarget.normalized;
+        float magnitude = toTarget.magnitude;
         float value = 0f;
         switch ((DetectionSignatureType)(int)TheACB.ExtraConditionValue)
         {
