@@ -72,10 +72,10 @@ public class AITracker : AiTrackerComponent
 		{
 			return new Pdet(0f);
 		}
-		Vector3 vector = target.CentreOfMass - GameWorldPosition;
+		Vector3 toTarget = target.CentreOfMass - GameWorldPosition;
 		// Computed but not used; the raw offset vector is passed below instead.
-		float magnitude = vector.magnitude;
-		if (target.AssessVisibleBandRange(vector, false) > 0f)
+		float magnitude = toTarget.magnitude;
+		if (target.AssessVisibleBandRange(toTarget, false) > 0f)
 		{
 			return new Pdet(1f);
 		}
