@@ -62,9 +62,9 @@ public class AiRadarGimbal : AiTrackerWithAzAndElDrive
 		}
 		// A target whose centre of mass sits exactly at the sensor gives zero magnitude, and the
 		// division below then yields NaN components.
-		Vector3 vector = target.CentreOfMass - GameWorldPosition;
-		float magnitude = vector.magnitude;
-		return target.AssessActiveRadar(vector / magnitude, magnitude, ParametersAndMaths.InstrumentProbabilityFactor);
+		Vector3 toTarget = target.CentreOfMass - GameWorldPosition;
+		float magnitude = toTarget.magnitude;
+		return target.AssessActiveRadar(toTarget / magnitude, magnitude, ParametersAndMaths.InstrumentProbabilityFactor);
 	}
 
 	protected override void AppendToolTip(ProTip tip)
