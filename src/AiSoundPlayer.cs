@@ -42,22 +42,22 @@ public static class AiSoundPlayer
     {
         // Any other travel mode uses the Sea prefix; it is capitalised unlike the others, and the
         // lookup uses the text exactly as written.
-        var text = "Sea";
+        var clipPrefix = "Sea";
         if (mode == ForceTravelRestrictions.Land)
         {
-            text = "land";
+            clipPrefix = "land";
         }
         else if (mode == ForceTravelRestrictions.AllTerrain)
         {
-            text = "allterrain";
+            clipPrefix = "allterrain";
         }
         else if (mode == ForceTravelRestrictions.Air)
         {
-            text = "air";
+            clipPrefix = "air";
         }
 
         var value =
-            Configured.i.AudioClips.Find(text + clipName, out var contains);
+            Configured.i.AudioClips.Find(clipPrefix + clipName, out var contains);
         // A clip that is not found plays nothing.
         if (contains)
             GUISoundManager.GetSingleton().PlayThis(value.AudioClip, 1f);
