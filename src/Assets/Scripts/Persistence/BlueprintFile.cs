@@ -27,10 +27,10 @@ namespace Assets.Scripts.Persistence
             // name and no summary.
             if (_fileSource.FileName == "con.blueprint")
                 return; // Windows doesn't like console.blueprint apparently and will cause an unhandled exception.
-            var array = _fileSource.FileName.Split('.').ToArray();
-            if (array.Length != 1)
-                array = array.NotLast().ToArray();
-            Name = string.Join(".", array);
+            var nameParts = _fileSource.FileName.Split('.').ToArray();
+            if (nameParts.Length != 1)
+                nameParts = nameParts.NotLast().ToArray();
+            Name = string.Join(".", nameParts);
             try
             {
                 // Set before reading so that an exception partway through leaves the file marked
