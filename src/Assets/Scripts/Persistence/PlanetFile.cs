@@ -55,10 +55,10 @@ namespace Assets.Scripts.Persistence
             // read later.
             if (_fileSource.Exists)
             {
-                var array = _fileSource.FileName.Split('.').ToArray();
-                if (array.Length != 1)
-                    array = array.NotLast().ToArray();
-                Name = string.Join(".", array);
+                var nameParts = _fileSource.FileName.Split('.').ToArray();
+                if (nameParts.Length != 1)
+                    nameParts = nameParts.NotLast().ToArray();
+                Name = string.Join(".", nameParts);
                 Header = _fileSource.LoadData<PlanetHeader>(Newtonsoft.Json.PreserveReferencesHandling.None);
             }
          
