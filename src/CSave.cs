@@ -147,19 +147,19 @@ public class CSave
         BP.MaxCords = (Vector3)C.AllBasicsRestricted.GetMax();
         BP.MinCords = (Vector3)C.AllBasicsRestricted.GetMin();
         BP.GameVersion = Get.Game.VersionStringWithBuild;
-        uint offset2 = 0u;
-        C.Save(BP.SerialisedInfo, ref offset2);
-        BP.VehicleData = ByteStore.Truncate(offset2);
-        int count2 = C.AllBasicsRestricted.SubConstructList.Count;
+        uint vehicleDataOffset = 0u;
+        C.Save(BP.SerialisedInfo, ref vehicleDataOffset);
+        BP.VehicleData = ByteStore.Truncate(vehicleDataOffset);
+        int subConstructCount = C.AllBasicsRestricted.SubConstructList.Count;
         // Null entries in the sub-construct list are skipped.
-        for (int i = 0; i < count2; i++)
+        for (int i = 0; i < subConstructCount; i++)
         {
-            SubConstruct subConstruct2 = C.AllBasicsRestricted.SubConstructList[i];
-            if (subConstruct2 != null)
+            SubConstruct childSubConstruct = C.AllBasicsRestricted.SubConstructList[i];
+            if (childSubConstruct != null)
             {
-                Blueprint bp = BP.AddSubConstructable(subConstruct2.CreatorDetails);
+                Blueprint bp = BP.AddSubConstructable(childSubConstruct.CreatorDetails);
                 // Sub-constructs are saved without drones, so only the top call adds them.
-                CSave.SaveConstructablePieceByPieceToBlueprint(subConstruct2, bp);
+                CSave.SaveConstructablePieceByPieceToBlueprint(childSubConstruct, bp);
             }
         }
         if (saveDronesInWithBlueprint)
