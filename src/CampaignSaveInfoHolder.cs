@@ -146,21 +146,21 @@ public class CampaignSaveInfoHolder
 
 	public string[] GetAsStringArray(Func<CampaignSaveInfo, string> fnToString)
 	{
-		string[] array = new string[MaxCount];
+		string[] slotLabels = new string[MaxCount];
 		for (int i = 0; i < MaxCount; i++)
 		{
 			if (IsValid(i))
 			{
-				array[i] = fnToString(Saves[i]);
+				slotLabels[i] = fnToString(Saves[i]);
 			}
 			else
 			{
 				// Broken and out-of-date saves are also labelled empty here, because only Valid
 				// slots are passed to fnToString.
-				array[i] = string.Format(_locFile.Get("String_Slot", "Slot {0}: Empty", true), i);
+				slotLabels[i] = string.Format(_locFile.Get("String_Slot", "Slot {0}: Empty", true), i);
 			}
 		}
-		return array;
+		return slotLabels;
 	}
 
 	public void GetSaveNames(PlanetFile file, SaveFileType type)
@@ -208,10 +208,10 @@ public class CampaignSaveInfoHolder
 						}
 						if (version != null)
 						{
-							Version version2 = VersionConversion.ConvertToVersion(Saves[i].GameVersion);
+							Version saveVersion = VersionConversion.ConvertToVersion(Saves[i].GameVersion);
 							// A save whose version cannot be parsed is treated as too old, for
 							// example "abc" against a minimum of 2.1.
-							if (version2 == null || version2 < version)
+							if (saveVersion == null || saveVersion < version)
 							{
 								Saves[i].SetBroken(CampaignSaveInfo.Validity.OutOfDate, _locFile.Format("String_StartANewCampaign", "{0} has been changed- please start a new campaign", new object[]
 								{
