@@ -42,9 +42,9 @@ public class CoincidenceRangefinder : AiDetectionComponentCheckForwards
 		Vector3 gameWorldForwards = GameWorldForwards;
 		// Sight is tested from both horizontal ends of the block, so either end being blocked
 		// marks the whole view obstructed.
-		Vector3 vector = gameWorldPosition + gameWorldRight * (float)base.item.SizeInfo.SizePos.x;
+		Vector3 rightEnd = gameWorldPosition + gameWorldRight * (float)base.item.SizeInfo.SizePos.x;
 		Vector3 start = gameWorldPosition - gameWorldRight * (float)base.item.SizeInfo.SizeNeg.x;
-		viewObstructed = LineOfSightObstructed(vector, gameWorldForwards) || LineOfSightObstructed(start, gameWorldForwards);
+		viewObstructed = LineOfSightObstructed(rightEnd, gameWorldForwards) || LineOfSightObstructed(start, gameWorldForwards);
 	}
 
 	public override DetectionFieldOfRegard GetFieldOfRegardInfo()
