@@ -103,9 +103,9 @@ public class FleetCurrentPositionalInfo : I_fleetCurrentPosition, I_fleetPositio
 
     public Vector3 GetPositionAtSeaLevel()
     {
-        Vector3 vector = this._globalPosition.Position;
-        vector.y = WorldSpecification.i.Physics.WaterLevel;
-        return vector;
+        Vector3 seaLevelPosition = this._globalPosition.Position;
+        seaLevelPosition.y = WorldSpecification.i.Physics.WaterLevel;
+        return seaLevelPosition;
     }
 
     public Quaternion GetRotation()
