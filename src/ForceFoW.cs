@@ -46,13 +46,13 @@ public class ForceFoW : I_FoWPlayerUnit
         {
             if (!Deleted)
             {
-                var vector = MapToWorld.GameWorldToLocalOnMap(_f.GetGamePositionOfForce());
+                var mapPosition = MapToWorld.GameWorldToLocalOnMap(_f.GetGamePositionOfForce());
                 // (-1,-1,-1) is treated as "no map position"; in that case, and once deleted, the
                 // last known position is used.
-                if (vector != new Vector3(-1f, -1f, -1f))
+                if (mapPosition != new Vector3(-1f, -1f, -1f))
                 {
-                    _lastMapPosition = vector;
-                    return vector;
+                    _lastMapPosition = mapPosition;
+                    return mapPosition;
                 }
 
                 return _lastMapPosition;
