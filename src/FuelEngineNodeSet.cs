@@ -281,10 +281,10 @@ public class FuelEngineNodeSet : GovernedSetManager<FuelEngineNode, FuelEngineFe
         }
         for (int m = 0; m < C.NodeSetsRestricted.ExhaustNodes.Nodes.Count; m++)
         {
-            ExhaustNode exhaustNode2 = C.NodeSetsRestricted.ExhaustNodes.Nodes[m];
-            for (int n = 0; n < exhaustNode2.ExhaustsOutputting.Count; n++)
+            ExhaustNode exhaustNode = C.NodeSetsRestricted.ExhaustNodes.Nodes[m];
+            for (int n = 0; n < exhaustNode.ExhaustsOutputting.Count; n++)
             {
-                exhaustNode2.ExhaustsOutputting[n].GasAmount = exhaustNode2.ExhaustsOutputting[n].NewGasAmount;
+                exhaustNode.ExhaustsOutputting[n].GasAmount = exhaustNode.ExhaustsOutputting[n].NewGasAmount;
             }
         }
     }
