@@ -59,11 +59,11 @@ internal class JetGeneratorUi : ConsoleUi<JetGenerator>
 		// battery-charging mode and re-evaluated on each display.
 		subjectiveFloatClampedWithBar.SetConditionalDisplayFunction(() => _focus.Data.Mode == JetGeneratorMode.Power);
 		screenSegmentStandard.AddInterpretter<SubjectiveFloatClampedWithBar<Var<int>>>(subjectiveFloatClampedWithBar);
-		ScreenSegmentStandard screenSegmentStandard2 = consoleWindow.Screen.CreateStandardSegment(InsertPosition.Footer);
-		screenSegmentStandard2.SpaceAbove = 30f;
+		ScreenSegmentStandard applyToAllSegment = consoleWindow.Screen.CreateStandardSegment(InsertPosition.Footer);
+		applyToAllSegment.SpaceAbove = 30f;
 		// Copies this generator's settings to every jet generator on the vehicle; the tip width is
 		// fixed at 200.
-		screenSegmentStandard2.AddInterpretter<Button>(Button.Quick(JetGeneratorUi._locFile.Get("Button_ApplyToAll", "Apply to all"), new ToolTip(JetGeneratorUi._locFile.Get("Button_ApplyToAll_Tip", "Apply current settings to all jet generators on the vehicle"), 200f), delegate()
+		applyToAllSegment.AddInterpretter<Button>(Button.Quick(JetGeneratorUi._locFile.Get("Button_ApplyToAll", "Apply to all"), new ToolTip(JetGeneratorUi._locFile.Get("Button_ApplyToAll_Tip", "Apply current settings to all jet generators on the vehicle"), 200f), delegate()
 		{
 			this._focus.ApplyToAll();
 		}));
