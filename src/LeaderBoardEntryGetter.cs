@@ -75,10 +75,10 @@ public class LeaderBoardEntryGetter
 			this._leaderboardHandle = pCallback.m_hSteamLeaderboard;
 			// Two downloads, each with its own CallResult; both report back through this callback.
 			this._pendingDownloads = 2;
-			SteamAPICall_t handle = SteamUserStats.DownloadLeaderboardEntries(this._leaderboardHandle, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -100, 100);
-			this._leaderboardAroundUserDownloaded.Set(handle, null);
-			SteamAPICall_t handle2 = SteamUserStats.DownloadLeaderboardEntries(this._leaderboardHandle, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 1, 200);
-			this._leaderboardScoresDownloaded.Set(handle2, null);
+			SteamAPICall_t aroundUserCall = SteamUserStats.DownloadLeaderboardEntries(this._leaderboardHandle, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -100, 100);
+			this._leaderboardAroundUserDownloaded.Set(aroundUserCall, null);
+			SteamAPICall_t topEntriesCall = SteamUserStats.DownloadLeaderboardEntries(this._leaderboardHandle, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 1, 200);
+			this._leaderboardScoresDownloaded.Set(topEntriesCall, null);
 			// Total entry count on the board, used later to turn a rank into a fraction of the
 			// field.
 			this.EntryCount = SteamUserStats.GetLeaderboardEntryCount(this._leaderboardHandle);
@@ -103,8 +103,8 @@ public class LeaderBoardEntryGetter
 		for (int index = 0; index < pCallback.m_cEntryCount; ++index)
 		{
 			LeaderboardEntry_t leaderboardEntry_t;
-			int[] array = new int[3];
-			SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, index, out leaderboardEntry_t, array, 3);
+			int[] entryDetails = new int[3];
+			SteamUserStats.GetDownloadedLeaderboardEntry(pCallback.m_hSteamLeaderboardEntries, index, out leaderboardEntry_t, entryDetails, 3);
 			this.Scores.AddScore(leaderboardEntry_t.m_steamIDUser, leaderboardEntry_t.m_nGlobalRank, leaderboardEntry_t.m_nScore);
 		}
 		this.CalculatePlayerRanking();
