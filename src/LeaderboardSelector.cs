@@ -35,11 +35,11 @@ public class LeaderboardSelector
 			return;
 		}
 		// A new tab is registered with the window and shown before being built.
-		LeaderboardTab leaderboardTab2 = new LeaderboardTab(this.Window, new LeaderboardTabSubject(leaderboardInfo), HeadingType.Abbreviated);
-		this.Tabs.Add(leaderboardTab2);
-		this.Window.EnsureThisScreen(leaderboardTab2);
-		this.Window.Screen = leaderboardTab2;
-		leaderboardTab2.Build();
+		LeaderboardTab newTab = new LeaderboardTab(this.Window, new LeaderboardTabSubject(leaderboardInfo), HeadingType.Abbreviated);
+		this.Tabs.Add(newTab);
+		this.Window.EnsureThisScreen(newTab);
+		this.Window.Screen = newTab;
+		newTab.Build();
 	}
 
 	public bool IsOpen(LeaderboardInfo leaderboardInfo)
