@@ -68,10 +68,10 @@ public class PrecisionSpinBlockSubConstructable : SubConstruct
 			{
 				position.y = 0f - position.y;
 			}
-			Vector3 vector = SafeLocalDirectionToGlobalDirection(position);
-			angularRateX = vector.x;
-			angularRateY = vector.y;
-			angularRateZ = vector.z;
+			Vector3 globalRate = SafeLocalDirectionToGlobalDirection(position);
+			angularRateX = globalRate.x;
+			angularRateY = globalRate.y;
+			angularRateZ = globalRate.z;
 		}
 		else
 		{
