@@ -181,8 +181,8 @@ namespace SeltaVel.Blocks.ACB
             base.CreateSpace(space);
             base.CreateHeader(_locFile.Get("Header_FilterAffectedComponents", "Filter affected components"), new ToolTip(_locFile.Get("Header_FilterAffectedComponents_Tip", "Customise some filters based on distance from the Automatic Control Block and name")), InsertPosition.End);
             
-            ScreenSegmentStandard screenSegmentStandard2 = base.CreateStandardSegment(InsertPosition.End);
-            screenSegmentStandard2.AddInterpretter<SubjectiveFloatClampedWithBar<Var<int>>>(Quick.SliderInt<ControlBlockData>(this._focus.Data, (ControlBlockData I) => "AffectRange", delegate   (float f)
+            ScreenSegmentStandard filterSegment = base.CreateStandardSegment(InsertPosition.End);
+            filterSegment.AddInterpretter<SubjectiveFloatClampedWithBar<Var<int>>>(Quick.SliderInt<ControlBlockData>(this._focus.Data, (ControlBlockData I) => "AffectRange", delegate   (float f)
             {
                 // 51 is the slider value displayed as "no limit". Any other value shows as a plain
                 // number.
@@ -191,14 +191,14 @@ namespace SeltaVel.Blocks.ACB
                 else
                     return _locFile.Get("String_NoLimit", "[no limit]");
             }));
-            screenSegmentStandard2.AddInterpretter<TextInput<ControlBlockData>>(new TextInput<ControlBlockData>(this._focus.Data, (ControlBlockData I) => I.SearchPattern.Us, (ControlBlockData I) => _locFile.Get("Input_SearchPattern", "Search pattern"), (ControlBlockData I) => new ToolTip(_locFile.Get("Input_SearchPattern_Tip", "Will select all blocks in range whose name contains this 'Search Pattern'. Leave blank if you don't want to use it.")),
+            filterSegment.AddInterpretter<TextInput<ControlBlockData>>(new TextInput<ControlBlockData>(this._focus.Data, (ControlBlockData I) => I.SearchPattern.Us, (ControlBlockData I) => _locFile.Get("Input_SearchPattern", "Search pattern"), (ControlBlockData I) => new ToolTip(_locFile.Get("Input_SearchPattern_Tip", "Will select all blocks in range whose name contains this 'Search Pattern'. Leave blank if you don't want to use it.")),
                 delegate (ControlBlockData I, string s)
                 {
                     I.SearchPattern.Us = s;
                 },
                 null, (string s) => s, (ControlBlockData I, string s) => null, new string[0]));
             // The label adds an "s" for every count except exactly 1, so 0 reads "blocks".
-            screenSegmentStandard2.AddInterpretter<SubjectiveDisplay<ControlBlock>>(new SubjectiveDisplay<ControlBlock>(this._focus, (ControlBlock I) => _locFile.Format("Display_BlockControlled", "{0} block{1} controlled", I.AllBlocksToActivate.Count.ToString(), (1 == I.AllBlocksToActivate.Count ? "" : "s")), (ControlBlock I) => new ToolTip(_locFile.Get("Display_BlockControlled_Tip", "The number of blocks controlled by this ACB"))));
+            filterSegment.AddInterpretter<SubjectiveDisplay<ControlBlock>>(new SubjectiveDisplay<ControlBlock>(this._focus, (ControlBlock I) => _locFile.Format("Display_BlockControlled", "{0} block{1} controlled", I.AllBlocksToActivate.Count.ToString(), (1 == I.AllBlocksToActivate.Count ? "" : "s")), (ControlBlock I) => new ToolTip(_locFile.Get("Display_BlockControlled_Tip", "The number of blocks controlled by this ACB"))));
         }
 
         /// <summary>
