@@ -76,11 +76,11 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 			// A 40-unit gap separates the priority settings from the diameter multiplier and
 			// target type controls.
 			result.Screen.CreateSpace(40);
-			ScreenSegmentStandard screenSegmentStandard2 = result.Screen.CreateStandardSegment(InsertPosition.AfterTextPrompt);
-			screenSegmentStandard2.AddInterpretter(Quick.SliderNub<AntiMissileData>(this._focus.AmData, (AntiMissileData x) => "DiameterMultiplier", null));
+			ScreenSegmentStandard targetTypeSegment = result.Screen.CreateStandardSegment(InsertPosition.AfterTextPrompt);
+			targetTypeSegment.AddInterpretter(Quick.SliderNub<AntiMissileData>(this._focus.AmData, (AntiMissileData x) => "DiameterMultiplier", null));
 			// The first delegate marks the item whose value equals the current TargetType as
 			// selected; the second stores the chosen value into TargetType.Us.
-			screenSegmentStandard2.AddInterpretter(new DropDown<AntiMissileData, int>(this._focus.AmData, this._targetTypeDropdown, (AntiMissileData I, int b) => (int)I.TargetType == b, delegate(AntiMissileData I, int b)
+			targetTypeSegment.AddInterpretter(new DropDown<AntiMissileData, int>(this._focus.AmData, this._targetTypeDropdown, (AntiMissileData I, int b) => (int)I.TargetType == b, delegate(AntiMissileData I, int b)
 			{
 				I.TargetType.Us = b;
 			}));
