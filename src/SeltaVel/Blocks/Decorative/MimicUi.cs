@@ -49,25 +49,25 @@ namespace SeltaVel.Blocks.Decorative
             // Position sliders
             window.Screen.CreateHeader(_locFile.Get("Header_AdjustPosition", "Adjust position, scale and orientation"), new ToolTip(_locFile.Get("Header_AdjustPosition_Tip", "Adjusts the position, scale and orientatation of the mesh that will be rendered")));
 
-            var sliders1 = window.Screen.CreateStandardSegment();
+            var transformSliders = window.Screen.CreateStandardSegment();
 
             // Each slider is centred on its default. Position is clamped to plus or minus 10 in
             // steps of 0.05, with 0 meaning no offset.
-            var leftRight = sliders1.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
+            var leftRight = transformSliders.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
                 _focus, -10, +10, 0.05f,
                 0, M.m<Mimic>(I => I.Data.Positioning.x),
                 _locFile.Get("Bar_LeftRightPositioning", "Left right positioning {0}"),
                 (I, f) => { I.Data.Positioning.x = f; },
                 new ToolTip(_locFile.Get("Bar_LeftRightPositioning_Tip", "Adjust the left right positioning of the mesh"))));
 
-            var upDown = sliders1.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
+            var upDown = transformSliders.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
                 _focus, -10, +10, 0.05f,
                 0, M.m<Mimic>(I => I.Data.Positioning.y),
                 _locFile.Get("Bar_UpDownPositioning", "Up down positioning {0}"),
                 (I, f) => { I.Data.Positioning.y = f; },
                 new ToolTip(_locFile.Get("Bar_UpDownPositioning_Tip", "Adjust the up down positioning of the mesh"))));
 
-            var forwardBack = sliders1.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
+            var forwardBack = transformSliders.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
                 _focus, -10, +10, 0.05f,
                 0, M.m<Mimic>(I => I.Data.Positioning.z),
                 _locFile.Get("Bar_ForwardBackwardPositioning", "Forward backward positioning {0}"),
@@ -81,21 +81,21 @@ namespace SeltaVel.Blocks.Decorative
             forwardBack.TextBox.ForceRounding = false;
 
             // Scale sliders
-            var leftRightScale = sliders1.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
+            var leftRightScale = transformSliders.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
                 _focus, 0.05f, 10f, 0.05f,
                 1, M.m<Mimic>(I => I.Data.Scaling.x),
                 _locFile.Get("Bar_LeftRightScaling", "Left right scaling {0}"),
                 (I, f) => { I.Data.Scaling.x = f; },
                 new ToolTip(_locFile.Get("Bar_LeftRightScaling_Tip", "Adjust the left right scaling of the mesh"))));
 
-            var upDownScale = sliders1.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
+            var upDownScale = transformSliders.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
                 _focus, 0.05f, 10f, 0.05f,
                 1, M.m<Mimic>(I => I.Data.Scaling.y),
                 _locFile.Get("Bar_UpDownScaling", "Up down scaling {0}"),
                 (I, f) => { I.Data.Scaling.y = f; },
                 new ToolTip(_locFile.Get("Bar_UpDownScaling_Tip", "Adjust the up down scaling of the mesh"))));
 
-            var forwardBackScale = sliders1.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
+            var forwardBackScale = transformSliders.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
                 _focus, 0.05f, 10f, 0.05f,
                 1,M.m<Mimic>(I => I.Data.Scaling.z),
                 _locFile.Get("Bar_ForwardBackwardScaling", "Forward backward scaling {0}"),
@@ -107,7 +107,7 @@ namespace SeltaVel.Blocks.Decorative
             forwardBackScale.TextBox.ForceRounding = false;
 
             // Orientation sliders
-            var yaw = sliders1.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
+            var yaw = transformSliders.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
                 _focus, -180, +180, 0.1f,
                 0, M.m<Mimic>(I => Rounding.R1(Angles.FixRot180To180(I.Data.Orientation.y))),
                 _locFile.Get("Bar_Yaw", "Yaw {0}"),
@@ -116,14 +116,14 @@ namespace SeltaVel.Blocks.Decorative
 
             // Pitch is limited to plus or minus 90 and its sign is flipped both when read and when
             // written. A bar value of 30 stores -30 in Orientation.x and reads back as 30.
-            var pitch = sliders1.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
+            var pitch = transformSliders.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
                 _focus, -90, +90, 0.1f,
                 0, M.m<Mimic>(I => -Rounding.R1(Angles.FixRot180To180(I.Data.Orientation.x))),
                 _locFile.Get("Bar_Pitch", "Pitch {0}"),
                 (I, f) => { I.Data.Orientation.x = -f; },
                 new ToolTip(_locFile.Get("Bar_Pitch_Tip", "Adjust the pitch of the mesh"))));
 
-            var roll = sliders1.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
+            var roll = transformSliders.AddInterpretter(SubjectiveFloatClampedWithBarFromMiddle<Mimic>.Quick(
                 _focus, -180, +180, 0.1f,
                 0, M.m<Mimic>(I => Rounding.R1(Angles.FixRot180To180(I.Data.Orientation.z))),
                 _locFile.Get("Bar_Roll", "Roll {0}"),
