@@ -30,12 +30,12 @@ namespace SeltaVel.Blocks.Feet
 
         public override void Build()
         {
-            var seg1 = CreateStandardSegment(0);
-            seg1.SpaceAbove = 20;
-            seg1.SpaceBelow = 20;
+            var sliderSegment = CreateStandardSegment(0);
+            sliderSegment.SpaceAbove = 20;
+            sliderSegment.SpaceBelow = 20;
 
-            seg1.AddInterpretter(Quick.Slider<StickyFootData>(_focus.Data, I => "Clearance", null));
-            seg1.AddInterpretter(Quick.Slider<StickyFootData>(_focus.Data, I => "Stickiness", null));
+            sliderSegment.AddInterpretter(Quick.Slider<StickyFootData>(_focus.Data, I => "Clearance", null));
+            sliderSegment.AddInterpretter(Quick.Slider<StickyFootData>(_focus.Data, I => "Stickiness", null));
 
             var buttonRow = CreateTableSegment(2, 1);
             buttonRow.SpaceBelow = 20;
