@@ -65,8 +65,8 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
             screenSegmentTable.SpaceBelow = 20f;
             // Passing -1 as the rpm argument asks for the current setting rather than a fixed RPM
             // point, unlike the graph sampling, which passes explicit steps.
-            SubjectiveDisplay<EngineModelBlock> subjectiveDisplay = new SubjectiveDisplay<EngineModelBlock>(_focus, M.m<EngineModelBlock>((EngineModelBlock I) => string.Format("<<{0}>>", Rounding.R1(I.Node.MaxStablePower(out var _, out var _, out var _, -1, true, true)))), null);
-            SubjectiveDisplay<EngineModelBlock> subjectiveDisplay2 = new SubjectiveDisplay<EngineModelBlock>(_focus, M.m<EngineModelBlock>(delegate (EngineModelBlock I)
+            SubjectiveDisplay<EngineModelBlock> stablePowerDisplay = new SubjectiveDisplay<EngineModelBlock>(_focus, M.m<EngineModelBlock>((EngineModelBlock I) => string.Format("<<{0}>>", Rounding.R1(I.Node.MaxStablePower(out var _, out var _, out var _, -1, true, true)))), null);
+            SubjectiveDisplay<EngineModelBlock> powerPerMaterialDisplay = new SubjectiveDisplay<EngineModelBlock>(_focus, M.m<EngineModelBlock>(delegate (EngineModelBlock I)
             {
                 var maxStablePower_ = I.Node.MaxStablePower(out _, out _, out var materialUse_, -1, true, true);
                 var powerPerMat = 0f;
@@ -80,8 +80,8 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
                 }
                 return string.Format("<<{0}>>", Rounding.R1(powerPerMat));
             }), null);
-            AddDataRow(screenSegmentTable, _locFile.Get("String_StablePower", "Stable power", true), subjectiveDisplay);
-            AddDataRow(screenSegmentTable, _locFile.Get("String_StablePowerPerMat", "Stable power/material", true), subjectiveDisplay2);
+            AddDataRow(screenSegmentTable, _locFile.Get("String_StablePower", "Stable power", true), stablePowerDisplay);
+            AddDataRow(screenSegmentTable, _locFile.Get("String_StablePowerPerMat", "Stable power/material", true), powerPerMaterialDisplay);
         }
 
         protected void AddGraph()
