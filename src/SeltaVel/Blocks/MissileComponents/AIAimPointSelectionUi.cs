@@ -57,9 +57,9 @@ namespace SeltaVel.Blocks.MissileComponents
 		{
 			ConsoleWindow window = NewWindow(0, _locFile.Get("WindowTitle", "Aimpoint selection config"), WindowSizing.GetSizeCentral(0.35f, 0.25f));
 			window.DisplayTextPrompt = false;
-			Ui.Consoles.Segments.ScreenSegmentStandard fullSegment = window.Screen.CreateStandardSegment();
-			fullSegment.SpaceAbove = 30f;
-			fullSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_TargetAboveWater", "Try to target blocks above water")), M.m(new ToolTip(_locFile.Get("Toggle_TargetAboveWater_Tip", "Retarget until a block above water is found, or looked 20 times."), 200f)), delegate
+			Ui.Consoles.Segments.ScreenSegmentStandard waterToggleSegment = window.Screen.CreateStandardSegment();
+			waterToggleSegment.SpaceAbove = 30f;
+			waterToggleSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_TargetAboveWater", "Try to target blocks above water")), M.m(new ToolTip(_locFile.Get("Toggle_TargetAboveWater_Tip", "Retarget until a block above water is found, or looked 20 times."), 200f)), delegate
 				{
 					// Above and below water exclude each other: turning one on turns the other
 					// off, while turning one off leaves the other alone, so both can be off but
@@ -70,7 +70,7 @@ namespace SeltaVel.Blocks.MissileComponents
 						_focus.BelowWater.Us = false;
 					}
 				}, null, () => _focus.AboveWater.Us, new string[0]));
-			fullSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_TargetBelowWater", "Try to target blocks below water")), M.m(new ToolTip(_locFile.Get("Toggle_TargetBelowWater_Tip", "Retarget until a block below water is found, or looked 20 times."), 200f)), delegate
+			waterToggleSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_TargetBelowWater", "Try to target blocks below water")), M.m(new ToolTip(_locFile.Get("Toggle_TargetBelowWater_Tip", "Retarget until a block below water is found, or looked 20 times."), 200f)), delegate
 				{
 					// Mirrors the above water toggle so the two flags stay mutually exclusive.
 					_focus.BelowWater.Us = !_focus.BelowWater.Us;
@@ -79,17 +79,17 @@ namespace SeltaVel.Blocks.MissileComponents
 						_focus.AboveWater.Us = false;
 					}
 				}, null, () => _focus.BelowWater.Us, new string[0]));
-			Ui.Consoles.Segments.ScreenSegmentStandard fullSegment2 = window.Screen.CreateStandardSegment();
-			fullSegment2.SpaceAbove = 20f;
+			Ui.Consoles.Segments.ScreenSegmentStandard retargetSegment = window.Screen.CreateStandardSegment();
+			retargetSegment.SpaceAbove = 20f;
 			// The bar's range comes from the setting's own Min and Max, and changes snap to steps
 			// of 0.1 seconds.
-			fullSegment2.AddInterpretter(new SubjectiveFloatClampedWithBar<AimPointData>(M.m<AimPointData>((AimPointData I) => I.MaxTimeBeforeReTargeting.Min), M.m<AimPointData>((AimPointData I) => I.MaxTimeBeforeReTargeting.Max), M.m<AimPointData>((AimPointData I) => I.MaxTimeBeforeReTargeting.Us), M.m<AimPointData>(0.1f), _focus, M.m<AimPointData>((AimPointData I) => _locFile.Format("Option_ChangingTargetedBlock", "Max time before changing targeted block : {0}s", I.MaxTimeBeforeReTargeting)), delegate (AimPointData I, float f)
+			retargetSegment.AddInterpretter(new SubjectiveFloatClampedWithBar<AimPointData>(M.m<AimPointData>((AimPointData I) => I.MaxTimeBeforeReTargeting.Min), M.m<AimPointData>((AimPointData I) => I.MaxTimeBeforeReTargeting.Max), M.m<AimPointData>((AimPointData I) => I.MaxTimeBeforeReTargeting.Us), M.m<AimPointData>(0.1f), _focus, M.m<AimPointData>((AimPointData I) => _locFile.Format("Option_ChangingTargetedBlock", "Max time before changing targeted block : {0}s", I.MaxTimeBeforeReTargeting)), delegate (AimPointData I, float f)
 				{
 					I.MaxTimeBeforeReTargeting.Us = f;
 				}, (AimPointData I, float f) => _locFile.Format("Option_ChangingTargetedBlock_Change", "Max lock time from {0}s to {1}s", I.MaxTimeBeforeReTargeting, f), M.m<AimPointData>(new ToolTip(_locFile.Get("Option_ChangingTargetedBlock_Tip", "No new block will be targeted until the current one is destroyed or the given time is up."), 200f)), "locktime"));
 			// An option counts as selected when it equals the stored aimpoint type, and picking
 			// one writes it back straight away.
-			fullSegment2.AddInterpretter(new DropDown<AimPointData, enumAimpointSelection>(_focus, _targetingOptions, (AimPointData I, enumAimpointSelection f) => I.AimPointType.Us == f, delegate (AimPointData I, enumAimpointSelection f)
+			retargetSegment.AddInterpretter(new DropDown<AimPointData, enumAimpointSelection>(_focus, _targetingOptions, (AimPointData I, enumAimpointSelection f) => I.AimPointType.Us == f, delegate (AimPointData I, enumAimpointSelection f)
 				{
 					I.AimPointType.Us = f;
 				}));
