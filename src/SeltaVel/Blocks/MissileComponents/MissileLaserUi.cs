@@ -64,9 +64,9 @@ namespace SeltaVel.Blocks.MissileComponents
 			ConsoleWindow window = NewWindow(0, _locFile.Get("WindowTitle", "Missile laser options"), WindowSizing.GetCentralSmall());
 			window.DisplayTextPrompt = false;
 			Ui.Consoles.Segments.ScreenSegmentStandard screenSegmentStandard = window.Screen.CreateStandardSegment();
-			Ui.Consoles.Interpretters.Simple.StringDisplay interpretter2 = screenSegmentStandard.AddInterpretter<Ui.Consoles.Interpretters.Simple.StringDisplay>(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(_locFile.Get("WindowTitle_Tip", "Use the drop down menu below to pick which missiles (with laser designator receivers and laser beam rider receivers) will respond to this laser. You can control missiles fired from this missile controller, missiles fired from this vehicle, or missiles fired from any vehicle.")));
-			interpretter2.WrapText = true;
-			interpretter2.Justify = UnityEngine.TextAnchor.UpperLeft;
+			Ui.Consoles.Interpretters.Simple.StringDisplay helpDisplay = screenSegmentStandard.AddInterpretter<Ui.Consoles.Interpretters.Simple.StringDisplay>(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(_locFile.Get("WindowTitle_Tip", "Use the drop down menu below to pick which missiles (with laser designator receivers and laser beam rider receivers) will respond to this laser. You can control missiles fired from this missile controller, missiles fired from this vehicle, or missiles fired from any vehicle.")));
+			helpDisplay.WrapText = true;
+			helpDisplay.Justify = UnityEngine.TextAnchor.UpperLeft;
 			// Binds to the laser's data instead of the block, so an option counts as selected when
 			// it matches the stored encoding, and choosing one writes it back.
 			screenSegmentStandard.AddInterpretter(new DropDown<MissileLaserData, LaserEncoding>(_focus.Data, LaserTypeDropDown, (MissileLaserData I, LaserEncoding t) => I.Encoding.Us == t, delegate (MissileLaserData I, LaserEncoding t)
