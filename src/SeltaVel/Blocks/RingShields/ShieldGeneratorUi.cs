@@ -43,12 +43,12 @@ namespace SeltaVel.Blocks.RingShields
             
             window.AllScreens[0].CreateHeader(_locFile.Get("Header_ShieldDrive", "Shield drive"),  new ToolTip( _locFile.Get("Header_ShieldDrive_Tip", "Adjust the intensity of the shielding from this ring")));
             
-            var screenSegmentTable2 = window.AllScreens[0].CreateTableSegment();
-            screenSegmentTable2.SqueezeTable = false;
+            var driveTable = window.AllScreens[0].CreateTableSegment();
+            driveTable.SqueezeTable = false;
             // Slider runs between the governer's _min and _max in steps of 0.05, with the bar
             // drawn from the middle. It writes the resting drive into GovernedValue.Us, and the
             // label also shows the drive in use right now.
-            screenSegmentTable2.AddInterpretter<SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>>(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(M.m<AdvRespondingModuleVariableGoverner>(I => I._min), M.m<AdvRespondingModuleVariableGoverner>(I => I._max), M.m<AdvRespondingModuleVariableGoverner>(I => (float)I.GovernedValue), M.m<AdvRespondingModuleVariableGoverner>(0.05f), M.m<AdvRespondingModuleVariableGoverner>(0.0f), this._focus.DriveGoverner, M.m<AdvRespondingModuleVariableGoverner>(I => _locFile.Format("Option_RestingDrive", "Resting drive {0}, current drive {1}", Rounding.R3((float)I.GovernedValue), Rounding.R3(I.ControlValueNow))), (I, f) => I.GovernedValue.Us = f, (I, f) => _locFile.Format("Option_RestingDrive_Change", "Set drive from {0} to {1}", I.GovernedValue, f), toolTip: M.m<AdvRespondingModuleVariableGoverner>(new ToolTip(_locFile.Get("Option_RestingDrive_Tip", "Set drive for pulling the vehicle forwards between 0 and 1"))), options: new string[1]{"drive"}));
+            driveTable.AddInterpretter<SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>>(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(M.m<AdvRespondingModuleVariableGoverner>(I => I._min), M.m<AdvRespondingModuleVariableGoverner>(I => I._max), M.m<AdvRespondingModuleVariableGoverner>(I => (float)I.GovernedValue), M.m<AdvRespondingModuleVariableGoverner>(0.05f), M.m<AdvRespondingModuleVariableGoverner>(0.0f), this._focus.DriveGoverner, M.m<AdvRespondingModuleVariableGoverner>(I => _locFile.Format("Option_RestingDrive", "Resting drive {0}, current drive {1}", Rounding.R3((float)I.GovernedValue), Rounding.R3(I.ControlValueNow))), (I, f) => I.GovernedValue.Us = f, (I, f) => _locFile.Format("Option_RestingDrive_Change", "Set drive from {0} to {1}", I.GovernedValue, f), toolTip: M.m<AdvRespondingModuleVariableGoverner>(new ToolTip(_locFile.Get("Option_RestingDrive_Tip", "Set drive for pulling the vehicle forwards between 0 and 1"))), options: new string[1]{"drive"}));
             
             return window;
         }
