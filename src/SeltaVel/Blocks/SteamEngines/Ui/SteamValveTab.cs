@@ -47,11 +47,11 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			this.AddSliderRow(screenSegmentTable, Quick.DoubleNubBar<SteamValveData>(this._focus.ValveData, (SteamValveData v) => "FrontPressureRange", (float f) => (Rounding.R1(f * 10f)).ToString()));
 			// A separate table with extra space above keeps the toggle apart from the pressure
 			// bars.
-			ScreenSegmentTable screenSegmentTable2 = this.CreateTableSegment(3, 1);
-			screenSegmentTable2.SpaceAbove = 20f;
+			ScreenSegmentTable toggleTable = this.CreateTableSegment(3, 1);
+			toggleTable.SpaceAbove = 20f;
 			// As with the bars, the toggle binds by property name, so the string must match the
 			// data property.
-			this.AddSliderRow(screenSegmentTable2, Quick.Toggle<SteamValveData>(this._focus.ValveData, (SteamValveData I) => "CloseOnBreach"));
+			this.AddSliderRow(toggleTable, Quick.Toggle<SteamValveData>(this._focus.ValveData, (SteamValveData I) => "CloseOnBreach"));
 		}
 
 		protected void AddSliderRow(ScreenSegmentTable table, IInterpretter interpretter)
