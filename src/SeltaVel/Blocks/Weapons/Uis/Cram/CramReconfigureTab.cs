@@ -121,7 +121,7 @@ namespace SeltaVel.Blocks.Weapons.Uis.Cram
                 {
                     CramPackerRefitter.ApplyPackerRatiosToAll(I.CramPackerData, I);
                 }) );
-            ScreenSegmentStandard screenSegmentStandard2 = CreateStandardSegment();
+            ScreenSegmentStandard connectionsSegment = CreateStandardSegment();
             // Connection counts are read once when the tab is built, so the totals below do not
             // change until the tab is rebuilt.
             int totalConnections = _focus.Node.Stats.Compactors + _focus.Node.Stats.TotalPerSec;
@@ -139,12 +139,12 @@ namespace SeltaVel.Blocks.Weapons.Uis.Cram
             // Shared count is the total minus own, e.g. 12 total with 9 own gives 3 shared from
             // another cannon.
             int sharedConnections = totalConnections - ownConnections;
-            screenSegmentStandard2.AddInterpretter(SubjectiveDisplay <CannonFiringPiece>
+            connectionsSegment.AddInterpretter(SubjectiveDisplay <CannonFiringPiece>
                 .Quick(_focus, M.m <CannonFiringPiece>(delegate(CannonFiringPiece I)
                 {
                     return CramReconfigureTab._locFile.Format("Segment_PackerConfig_TotalConnections", "Total packer connections: <<{0}>> (<<{1}>> shared from another cannon)", totalConnections, sharedConnections);
                 })) );
-            screenSegmentStandard2.AddInterpretter(SubjectiveDisplay <CannonFiringPiece>
+            connectionsSegment.AddInterpretter(SubjectiveDisplay <CannonFiringPiece>
                 .Quick(_focus, M.m <CannonFiringPiece>(delegate(CannonFiringPiece I)
                 {
                     // Shot interval at full packing is reload time plus the node's maximum pack
