@@ -32,12 +32,12 @@ namespace SeltaVel.Blocks.Weapons.Uis
             window.DisplayTextPrompt = false;
             window.AllScreens.Clear();
             window.AllScreens.Add(new CorePanel(this, window, (ConstructableWeapon) _focus) );
-            var list = window.AllScreens;
+            var screens = window.AllScreens;
             // Turrets get only the core panel; every other weapon also gets sync and stats tabs.
             if (!(_focus is Turrets ))
             {
-                list.Add(new SyncTab(window, (ConstructableWeapon) _focus) );
-                list.Add(new StatsTab(window, (IBlockWithFirepowerStats) _focus, null) );
+                screens.Add(new SyncTab(window, (ConstructableWeapon) _focus) );
+                screens.Add(new StatsTab(window, (IBlockWithFirepowerStats) _focus, null) );
             }
             // The first screen shown is the core panel, since it is always added at index zero.
             window.Screen = window.AllScreens[0];
