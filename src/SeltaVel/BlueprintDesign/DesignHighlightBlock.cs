@@ -54,7 +54,7 @@ namespace SeltaVel.BlueprintDesign
 			}
 			else
 			{
-				Vector3 vector = BlockToHighlight.LocalPosition;
+				Vector3 blockPosition = BlockToHighlight.LocalPosition;
 				if (BlockToHighlight.IsOnSubConstructable)
 				{
 					ISubConstructBlock subConstruct = BlockToHighlight.GetSubConstruct();
@@ -62,11 +62,11 @@ namespace SeltaVel.BlueprintDesign
 					// to bring the position into main-construct space.
 					while (subConstruct != null && !subConstruct.IsMain)
 					{
-						vector = subConstruct.SpawnedLocalRotation * vector + subConstruct.SpawnedLocalPosition;
+						blockPosition = subConstruct.SpawnedLocalRotation * blockPosition + subConstruct.SpawnedLocalPosition;
 						subConstruct = (subConstruct.Parent as ISubConstructBlock);
 					}
 				}
-				this.m_HighlightedParticlesArray[0].position = (vector - this.m_Center) * this.m_DistanceCoef;
+				this.m_HighlightedParticlesArray[0].position = (blockPosition - this.m_Center) * this.m_DistanceCoef;
 				this.m_HighlightedParticlesArray[0].startColor = this.m_HighlightedColor;
 				this.m_HighlightedParticlesArray[0].startSize = this.m_ParticleStandardSize * 3f;
 			}
