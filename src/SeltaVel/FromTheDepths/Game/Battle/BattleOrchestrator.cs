@@ -225,9 +225,9 @@ namespace SeltaVel.FromTheDepths.Game.Battle
                 {
                     // Only the player's forces can be suppressed, and only when the battle ended
                     // early.
-                    for (var index1 = 0; index1 < BattleForceManager.PlayerTeam.OrderedForces.Count; index1++)
+                    for (var forceIndex = 0; forceIndex < BattleForceManager.PlayerTeam.OrderedForces.Count; forceIndex++)
                     {
-                        var f = BattleForceManager.PlayerTeam.OrderedForces[index1];
+                        var f = BattleForceManager.PlayerTeam.OrderedForces[forceIndex];
                         if (f.Deleted) continue;
                         if (f.IsSupressed)
                         {
