@@ -214,10 +214,10 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
                 }
             }
 
-            var holder2 = window.Screen.CreateStandardHorizontalSegment();
-            holder2.SpaceBelow = height;
-            holder2.SpaceAbove = height;
-            var loadButton = holder2.AddInterpretter(new Button(
+            var loadDeleteRow = window.Screen.CreateStandardHorizontalSegment();
+            loadDeleteRow.SpaceBelow = height;
+            loadDeleteRow.SpaceAbove = height;
+            var loadButton = loadDeleteRow.AddInterpretter(new Button(
                     M.m<string>(() => _locFile.Format("Button_Load", "Load \"{0}\"", _focus.SelectionName)),
                 M.m(new ToolTip(_locFile.Get("Button_Load_Tip", "Load selected save"), 200f)),
                 null, LoadSelected));
@@ -227,7 +227,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
             loadButton.SetConditionalDisplayFunction(() =>
                 _focus.SelectionValid && InstanceAllowed(_focus.SelectedSave.InstanceId));
 
-            var deleteButton = holder2.AddInterpretter(new Button(
+            var deleteButton = loadDeleteRow.AddInterpretter(new Button(
                     M.m<string>(() => _locFile.Format("Button_Delete", "Delete \"{0}\"", _focus.SelectionName)),
                 M.m(new ToolTip(_locFile.Get("Button_Delete_Tip", "Delete selected save"), 200f)),
                 null, DeleteSelected));
