@@ -114,16 +114,16 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
 		{
 			if (_focus.Node != null && _focus.Node.IsOk())
 			{
-				Vector2 vector = CameraManager.GetSingleton().WorldToGUI_DontNormaliseGuiCoords(_focus.Node.GetFocusPosition());
+				Vector2 guiPosition = CameraManager.GetSingleton().WorldToGUI_DontNormaliseGuiCoords(_focus.Node.GetFocusPosition());
 				// Reset the depth counters each frame: maxlevel takes the depth measured on the
 				// previous frame, then counting starts again from zero.
 				OverlayNode.level = 0;
 				OverlayNode.maxlevel = OverlayNode.maxlevelcalc;
 				OverlayNode.maxlevelcalc = 0;
-				_focus.Node.GuiEntry(vector.x, vector.y);
+				_focus.Node.GuiEntry(guiPosition.x, guiPosition.y);
 				// The close box sits on the focus point and is drawn after the tree, so it is
 				// layered above any nodes beneath it.
-				if (GUI.Button(new Rect(vector.x - 10f, vector.y - 10f, 20f, 20f), string.Empty, LazyLoader.InteractiveOverlay.Get().STYLE_CloseBox))
+				if (GUI.Button(new Rect(guiPosition.x - 10f, guiPosition.y - 10f, 20f, 20f), string.Empty, LazyLoader.InteractiveOverlay.Get().STYLE_CloseBox))
 				{
 					GUISoundManager.GetSingleton().PlayBeep();
 					DeactivateGui();
