@@ -185,8 +185,8 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
 			// Button 100x30 centred at (x + 50·xOffset, y + 50·yOffset); with xOffset = -1 the
 			// centre is at x - 50.
 			Rect rect = new Rect(x + _halfWidth * xOffset - _halfWidth, y + _halfWidth * yOffset - 15f, _halfWidth * 2f, 30f);
-			Vector2 vector = new Vector2(rect.x + rect.width / 2f, rect.y + rect.height / 2f);
-			GUIUtility.RotateAroundPivot(angle, vector);
+			Vector2 pivot = new Vector2(rect.x + rect.width / 2f, rect.y + rect.height / 2f);
+			GUIUtility.RotateAroundPivot(angle, pivot);
 			// Only the three deepest levels from the previous frame are drawn, so shallower
 			// ancestors hide while their subtrees are still walked.
 			if (level > maxlevel - 3)
@@ -224,7 +224,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
 				GUI.contentColor = Color.white;
 			}
 			// Undo the rotation before any child is drawn, so children are not rotated twice.
-			GUIUtility.RotateAroundPivot(0f - angle, vector);
+			GUIUtility.RotateAroundPivot(0f - angle, pivot);
 			bool tooltipShown = GUI.tooltip == "t" + ToolTipIdentifier;
 			if (Open || tooltipShown)
 			{
