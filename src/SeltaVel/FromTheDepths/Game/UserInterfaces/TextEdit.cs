@@ -99,11 +99,11 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
             // show characters
             if (_focus.CharacterCount < float.PositiveInfinity)
             {
-                ScreenSegmentStandardHorizontal horizontalSegment2 = consoleWindow.Screen.CreateStandardHorizontalSegment();
-                horizontalSegment2.AddInterpretter(new Blank(0f));
+                ScreenSegmentStandardHorizontal charactersRemainingRow = consoleWindow.Screen.CreateStandardHorizontalSegment();
+                charactersRemainingRow.AddInterpretter(new Blank(0f));
                 // Recomputed on every draw from the current string; for example, with the default
                 // limit of 30 and 12 characters typed, it shows 18.
-                horizontalSegment2.AddInterpretter(new SubjectiveDisplay<TextEdit>(_focus, M.m((TextEdit I) => _locFile.Format("String_CharactersRemaining", "...{0} characters remaining", (I.CharacterCount - I._fnToGetString().Length)))));
+                charactersRemainingRow.AddInterpretter(new SubjectiveDisplay<TextEdit>(_focus, M.m((TextEdit I) => _locFile.Format("String_CharactersRemaining", "...{0} characters remaining", (I.CharacterCount - I._fnToGetString().Length)))));
             }
 
             return consoleWindow;
