@@ -117,8 +117,8 @@ namespace SeltaVel.FromTheDepths.Multiplayer
         /// </summary>
         public void _Client_SpawnYourPlayer(NetworkViewID scNVID, NetworkViewID rpcNVID, Vector3d universePosition, Quaternion r)
         {
-            Vector3 vector = PlanetList.MainFrame.UniversalPositionToFramePosition(universePosition);
-            AdvLogger.LogEvent(string.Format("Received request to spawn my own player at universe coord {0} (which is game position {1})", universePosition.ToStringInteger(), vector));
+            Vector3 gamePosition = PlanetList.MainFrame.UniversalPositionToFramePosition(universePosition);
+            AdvLogger.LogEvent(string.Format("Received request to spawn my own player at universe coord {0} (which is game position {1})", universePosition.ToStringInteger(), gamePosition));
             ClientData clientDataForNetworkPlayer = MultiplayerManager.Instance.Players.GetClientDataForNetworkPlayer(Network.player);
             if (!clientDataForNetworkPlayer.IsMe)
             {
@@ -127,7 +127,7 @@ namespace SeltaVel.FromTheDepths.Multiplayer
             DeleteJustCameraIfFound();
             // The avatar comes from the local profile, not from the preferences the server holds
             // for this client.
-            PlayerSetupBase playerModel = R_Avatars.GetPlayerModel(ProfileManager.Instance.GetModule<MGameplay_Ftd>().AvatarModel, vector, r, AvatarUsage.Mine);
+            PlayerSetupBase playerModel = R_Avatars.GetPlayerModel(ProfileManager.Instance.GetModule<MGameplay_Ftd>().AvatarModel, gamePosition, r, AvatarUsage.Mine);
             GameObject gameObject = playerModel.gameObject;
             gameObject.name += "(my player)";
             NetworkView networkView = playerModel.gameObject.AddComponent<NetworkView>();
