@@ -80,12 +80,12 @@ namespace SeltaVel.FromTheDepths.Planets
 
                 for (int i = 0; i < 4; i++)
                 {
-                    MapBoardSection section2 = StaticWorld.GetBoardSection(boardCoord.BoardEast + offset[i].x, boardCoord.BoardNorth + offset[i].y);
-                    if (section2 != null)
+                    MapBoardSection neighbour = StaticWorld.GetBoardSection(boardCoord.BoardEast + offset[i].x, boardCoord.BoardNorth + offset[i].y);
+                    if (neighbour != null)
                     {
-                        if (section2.FactionOwnedBy.AppearsValid)
+                        if (neighbour.FactionOwnedBy.AppearsValid)
                         {
-                            BoarderDictionary[section2.FactionOwnedBy]++;
+                            BoarderDictionary[neighbour.FactionOwnedBy]++;
                         }
                     }
                 }
@@ -235,9 +235,9 @@ namespace SeltaVel.FromTheDepths.Planets
             // none within 19 tiles does.
             for (int i = 0; i < 20; i++)
             {
-                int numMerg2 = TotalMergableZones(tiles + i);
+                int mergeableWithExtraTiles = TotalMergableZones(tiles + i);
 
-                if (numMerg2 > numMerg)
+                if (mergeableWithExtraTiles > mergeableNow)
                     return i;
             }
 
