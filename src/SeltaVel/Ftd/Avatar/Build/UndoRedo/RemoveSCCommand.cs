@@ -73,11 +73,11 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
             var local = c.AllBasicsRestricted.GetSubConstructableViaLocalPosition(pos);
             if (local == null)
             {
-                var local1 = c.AllBasicsRestricted.GetBlockViaLocalPosition(pos);
-                if (local1 == null) return;
+                var clickedBlock = c.AllBasicsRestricted.GetBlockViaLocalPosition(pos);
+                if (clickedBlock == null) return;
                 // A click on the active block that carries a sub-assembly resolves to that
                 // sub-assembly; a click on any other block captures nothing.
-                if (local1.item.ItemType == enumItemType.subconstructableActiveBlock && local1.SubConstruct != null) local = (SubConstruct)local1.SubConstruct;
+                if (clickedBlock.item.ItemType == enumItemType.subconstructableActiveBlock && clickedBlock.SubConstruct != null) local = (SubConstruct)clickedBlock.SubConstruct;
                 else return;
             }
 
