@@ -69,19 +69,19 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
         public int[] Serialize()
         {
             int l = positions.Count*3 + 1;
-            var array = new int[l];
+            var serialized = new int[l];
             // Throws if main is null, for example when Set was given a chain that does not end in
             // a main construct.
-            array[l - 1] = main.GetForceID().Id;
+            serialized[l - 1] = main.GetForceID().Id;
             for (int i = 0; i < positions.Count; i++)
             {
                 Vector3i v = positions[i];
-                array[i*3] = v.x;
-                array[i*3+1] = v.y;
-                array[i*3+2] = v.z;
+                serialized[i*3] = v.x;
+                serialized[i*3+1] = v.y;
+                serialized[i*3+2] = v.z;
             }
 
-            return array;
+            return serialized;
         }
 
         public static SafeConstruct Deserialize(IList<int> data)
