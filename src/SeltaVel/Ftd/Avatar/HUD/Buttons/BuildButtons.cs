@@ -66,12 +66,12 @@ namespace SeltaVel.Ftd.Avatar.HUD.Buttons
                 case InputType.Right:
                     // The new entry is added to the construct's lore package before its editor
                     // opens.
-                    var lore1 = mainConstruct.Lore.Lore.NewPackage<Lore>(new Lore());
+                    var newLore = mainConstruct.Lore.Lore.NewPackage<Lore>(new Lore());
                     var blockMarkerLocalPosition = _build.GetBuildMarkerLocalPosition();
-                    lore1.X.Us = (float)blockMarkerLocalPosition.x;
-                    lore1.Y.Us = (float)blockMarkerLocalPosition.y;
-                    lore1.Z.Us = (float)blockMarkerLocalPosition.z;
-                    new SingleLoreUi(lore1, mainConstruct.AllBasicsRestricted.GetMin(), mainConstruct.AllBasicsRestricted.GetMax()).
+                    newLore.X.Us = (float)blockMarkerLocalPosition.x;
+                    newLore.Y.Us = (float)blockMarkerLocalPosition.y;
+                    newLore.Z.Us = (float)blockMarkerLocalPosition.z;
+                    new SingleLoreUi(newLore, mainConstruct.AllBasicsRestricted.GetMin(), mainConstruct.AllBasicsRestricted.GetMax()).
                         ActivateGui();
                     break;
             }
