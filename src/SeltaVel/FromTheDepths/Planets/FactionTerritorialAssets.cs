@@ -228,7 +228,7 @@ namespace SeltaVel.FromTheDepths.Planets
 
         public int HowManyTilesTillNextZone()
         {
-            int numMerg = TotalMergableZones();
+            int mergeableNow = TotalMergableZones();
             float tiles = TerritorySize();
 
             // Finds the fewest extra tiles that raise the mergeable count; 20 is returned when
