@@ -474,10 +474,10 @@ namespace SeltaVel.Ftd.Avatar.Movement
 
 		public virtual void unnetworked_Server_RequestTeleport(Block B)
 		{
-			Vector3 vector = Vector3.zero;
+			Vector3 teleportPosition = Vector3.zero;
 			try
 			{
-				vector = B.LocalPointToGlobalPoint(new Vector3(0f, 1.5f, 0f));
+				teleportPosition = B.LocalPointToGlobalPoint(new Vector3(0f, 1.5f, 0f));
 			}
 			catch (Exception ex)
 			{
@@ -491,12 +491,12 @@ namespace SeltaVel.Ftd.Avatar.Movement
 			{
 				this.unnetworked_Server_RequestToLeaveForce();
 			}
-			this.ALL_ActuallyFuckingTeleport(vector);
+			this.ALL_ActuallyFuckingTeleport(teleportPosition);
 			if (Net.IsServer)
 			{
 				base.GetComponent<NetworkView>().RPC("Client_Teleported", RPCMode.Others, new object[]
 				{
-					vector
+					teleportPosition
 				});
 			}
 		}
