@@ -99,8 +99,8 @@ namespace SeltaVel.Ftd.Avatar.Respawning
 			// The pod starts 400 units above the target, or above 0 if the target is below it,
 			// e.g. y = -30 gives 400 and y = 50 gives 450.
 			universePosition.y = Math.Max(universePosition.y, 0) + 400;
-			Vector3 pos2 = PlanetList.MainFrame.UniversalPositionToFramePosition(universePosition);
-			var p = R_Avatars.Pod.InstantiateACopy(pos2, Quaternion.identity);
+			Vector3 framePosition = PlanetList.MainFrame.UniversalPositionToFramePosition(universePosition);
+			var p = R_Avatars.Pod.InstantiateACopy(framePosition, Quaternion.identity);
 			p.SetGuidance(linkedId1, linkedId2);
 			p.SetNetworkPlayer(NP);
 		}
