@@ -45,9 +45,9 @@ namespace SeltaVel.Ftd.Avatar.Respawning
 				.Where(t => t.Reuse != SpawnReuse.InitialSpawn))
 			{
 
-				SeltaVel.Core.Types.Vector3d vector = SeltaVel.Core.Types.Vector3d.Zero;
+				SeltaVel.Core.Types.Vector3d universePosition = SeltaVel.Core.Types.Vector3d.Zero;
 
-				if (point.GetUniversePosition(InstanceSpecification.i, ref vector))
+				if (point.GetUniversePosition(InstanceSpecification.i, ref universePosition))
 				{
 					// Mission spawn points, forces and flagships carry -1 as the second id, unlike
 					// beacons.
