@@ -101,19 +101,19 @@ namespace SeltaVel.Ftd.Avatar.Respawning
 
 			CreateSpace();
 			CreateHeader(_locFile.Get("Header_AbandonGame", "Abandon game", true));
-			ScreenSegmentStandardHorizontal segment2 = CreateStandardHorizontalSegment();
-			segment2.SpaceBelow = 30;
+			ScreenSegmentStandardHorizontal abandonGameRow = CreateStandardHorizontalSegment();
+			abandonGameRow.SpaceBelow = 30;
 
 			// Each mode adds only the leave-game options that apply to it, so a session can show
 			// several buttons or just one.
 			if (InstanceSpecification.i.Header.IsSinglePlayerCampaign)
 			{
-				segment2.AddInterpretter(Button.Quick(_locFile.Get("Button_LoadMenu", "Load Menu", true), null, () => new CampaignLoadUi().ActivateGui(GuiActivateType.HoldThis)));
+				abandonGameRow.AddInterpretter(Button.Quick(_locFile.Get("Button_LoadMenu", "Load Menu", true), null, () => new CampaignLoadUi().ActivateGui(GuiActivateType.HoldThis)));
 			}
 
 			if (InstanceSpecification.i.Header.IsSinglePlayerMission)
 			{
-				segment2.AddInterpretter(Button.Quick(_locFile.Get("Button_RestartMission", "Restart Mission", true), null, () =>
+				abandonGameRow.AddInterpretter(Button.Quick(_locFile.Get("Button_RestartMission", "Restart Mission", true), null, () =>
 				{
 					// Saves the matching profile data before the mission reloads.
 					ProfileManager.Instance.Save((IProfileModule t) => t.ModuleType == ModuleType.CorrectionPriority);
@@ -125,7 +125,7 @@ namespace SeltaVel.Ftd.Avatar.Respawning
 			// two get different buttons and confirmation prompts.
 			if (Net.IsServer)
 			{
-				segment2.AddInterpretter(Button.Quick(_locFile.Get("Button_ReturnToLobby", "[End match] Return to Lobby", true), null, () =>
+				abandonGameRow.AddInterpretter(Button.Quick(_locFile.Get("Button_ReturnToLobby", "[End match] Return to Lobby", true), null, () =>
 				{
 					GuiPopUp.Instance.Add(new PopupConfirmation(_locFile.Get("Popup_ReturnToLobby", "End the match and return to the Lobby?", true), _locFile.Get("Popup_ReturnToLobby_Desc", "Make sure you've saved anything you want to keep! Hit YES to end the match and return to the Lobby.", true), (bool b) =>
 					{
@@ -140,7 +140,7 @@ namespace SeltaVel.Ftd.Avatar.Respawning
 			}
 			else if (Net.IsClient)
 			{
-				segment2.AddInterpretter(Button.Quick(_locFile.Get("Button_ReturnToMainMenu", "[Disconnect] Return to main menu", true), null, () =>
+				abandonGameRow.AddInterpretter(Button.Quick(_locFile.Get("Button_ReturnToMainMenu", "[Disconnect] Return to main menu", true), null, () =>
 				{
 					GuiPopUp.Instance.Add(new PopupConfirmation(_locFile.Get("Popup_ReturnToMainMenu", "Disconnect and return to Main menu?", true), _locFile.Get("Popup_ReturnToMainMenu_Desc", "Make sure you've saved anything you want to keep! Hit YES to disconnect and go the Main menu.", true), (bool b) =>
 					{
@@ -159,7 +159,7 @@ namespace SeltaVel.Ftd.Avatar.Respawning
 			}
 			else
 			{
-				segment2.AddInterpretter(Button.Quick(_locFile.Get("Button_QuitToMainMenu", "Quit to main menu", true), null,
+				abandonGameRow.AddInterpretter(Button.Quick(_locFile.Get("Button_QuitToMainMenu", "Quit to main menu", true), null,
 			() =>
 			{
 				GuiPopUp.Instance.Add(new PopupConfirmation(_locFile.Get("Popup_QuitToMainMenu", "Quit to Main menu?", true), _locFile.Get("Popup_QuitToMainMenu_Desc", "Make sure you've saved anything you want to keep! Hit YES to quit the Main menu.", true), (bool b) =>
