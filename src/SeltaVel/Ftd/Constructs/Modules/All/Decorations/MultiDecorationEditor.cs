@@ -41,20 +41,20 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
                 _window.DisplayTextPrompt = false;   
             }
 
-            var array = new System.Collections.Generic.List<SuperScreen>();
+            var tabs = new System.Collections.Generic.List<SuperScreen>();
 
 
-            array.Add(new MultiDecorationEditorTab(_window, _focus));
+            tabs.Add(new MultiDecorationEditorTab(_window, _focus));
 
             for (int i = 0; i < _focus.Decorations.Count; i++)
             {
                 Decoration dec = _focus.Decorations[i];
                 // The index passed is the decoration's position in the list when the tab is built,
                 // and it is not updated afterwards.
-                array.Add(new DecorationTab(_window, dec, i));
+                tabs.Add(new DecorationTab(_window, dec, i));
             }
 
-            _window.SetMultipleTabs(array.ToArray());
+            _window.SetMultipleTabs(tabs.ToArray());
 
             return _window;
         }
