@@ -67,7 +67,7 @@ public class CSave
                 // must use the same block order.
                 superSaverBytesWithId.Serialise(ByteStore.MegaBytes, ref offset, (ulong)j, 3);
             }
-            if (!saveWithoutDamage && !(bool)block.IsAlive)
+            if (!saveWithoutDamage && !block.IsAlive)
             {
                 bd[j] = SeltaVel.Core.JsonPlus.Converters.DeadState.PermanentlyDead;
                 aliveCount--;
