@@ -179,34 +179,34 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			}
 			int layer = 21;
 			SeltaVel.Core.Drawing.IVectorLineWrapper current = VectorLines.i.Current;
-			float num = MapToWorld.ScaleGameToGameOnMap();
+			float mapScale = MapToWorld.ScaleGameToGameOnMap();
 			MapBoardSection boardSection = boardCoord.BoardSection;
 			Color red = Color.red;
 			// Defaults to the attacker radius in red. Own sections switch to the cyan defender
 			// radius, and sections that cannot be captured draw nothing.
-			float num2 = num * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers;
+			float ringRadius = mapScale * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers;
 			if (boardSection.FactionOwnedBy == GAME_STATE.MyTeam)
 			{
 				red = Color.cyan;
-				num2 = num * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders;
+				ringRadius = mapScale * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders;
 			}
 			else if (!boardSection.CanBeCaptureBy(GAME_STATE.MyTeam, null))
 			{
 				return;
 			}
 			red.a = 0.5f;
-			Vector3 vector = MapToWorld.UniversalToGameOnMap(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords));
-			current.Circle(vector, num2, red, Vector3.up, 1f, layer);
+			Vector3 garrisonPosition = MapToWorld.UniversalToGameOnMap(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords));
+			current.Circle(garrisonPosition, ringRadius, red, Vector3.up, 1f, layer);
 			// Leader line from the ring edge on the 45° diagonal out to 1.2× the defender
 			// distance, then a horizontal underscore for the label from Gui_HowToCapture.
-			current.Line(vector + _captureLabelUnity * num2, vector + _captureLabelOffset * num, red, 1f, false);
-			current.Line(vector + _captureLabelOffset * num, vector + (_captureLabelOffset + _captureLabelUnderscore) * num, red, 1f, false);
+			current.Line(garrisonPosition + _captureLabelUnity * ringRadius, garrisonPosition + _captureLabelOffset * mapScale, red, 1f, false);
+			current.Line(garrisonPosition + _captureLabelOffset * mapScale, garrisonPosition + (_captureLabelOffset + _captureLabelUnderscore) * mapScale, red, 1f, false);
 			if (boardSection.LandGarrisonLocation.HasValue)
 			{
-				vector = MapToWorld.UniversalToGameOnMap(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords));
-				current.Circle(vector, num2, red, Vector3.up, 1f, layer);
-				current.Line(vector + _captureLabelUnity * num2, vector + _captureLabelOffset * num, red, 1f, false);
-				current.Line(vector + _captureLabelOffset * num, vector + _captureLabelOffset * num + _captureLabelUnderscore * num, red, 1f, false);
+				garrisonPosition = MapToWorld.UniversalToGameOnMap(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords));
+				current.Circle(garrisonPosition, ringRadius, red, Vector3.up, 1f, layer);
+				current.Line(garrisonPosition + _captureLabelUnity * ringRadius, garrisonPosition + _captureLabelOffset * mapScale, red, 1f, false);
+				current.Line(garrisonPosition + _captureLabelOffset * mapScale, garrisonPosition + _captureLabelOffset * mapScale + _captureLabelUnderscore * mapScale, red, 1f, false);
 			}
 		}
 
@@ -229,29 +229,29 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			MapBoardSection boardSection = boardCoord.BoardSection;
 			// "zzcaptureinstruct" is a tooltip key, not shown text. It lets the hover check below
 			// find these labels.
-			GUIContent gUIContent = new GUIContent(_locFile.Get("Section_Capture", "Capture here"), "zzcaptureinstruct");
-			bool flag = false;
+			GUIContent captureLabel = new GUIContent(_locFile.Get("Section_Capture", "Capture here"), "zzcaptureinstruct");
+			bool cannotCapture = false;
 			if (boardSection.FactionOwnedBy == GAME_STATE.MyTeam)
 			{
-				gUIContent.text = _locFile.Get("String_Defend", "Defend here");
+				captureLabel.text = _locFile.Get("String_Defend", "Defend here");
 			}
 			else if (!boardSection.CanBeCaptureBy(GAME_STATE.MyTeam, null))
 			{
-				flag = true;
-				gUIContent.text = _locFile.Get("String_CannotCapture", "Cannot capture");
+				cannotCapture = true;
+				captureLabel.text = _locFile.Get("String_CannotCapture", "Cannot capture");
 			}
-			bool flag2;
+			bool onGui;
 			// The label anchor is the garrison plus _captureLabelOffset, the end of the leader
 			// line drawn in Draw_HowToCapture. Rect is raised by 40 px so the text sits above the
 			// underscore.
-			Vector2i vector2i = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords) + _captureLabelOffset, out flag2);
+			Vector2i labelPosition = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords) + _captureLabelOffset, out onGui);
 			GUI.color = new Color(1f, 1f, 1f, 0.5f);
-			GUI.Label(new Rect(vector2i.x, vector2i.y - 40, 300f, 40f), gUIContent, SO.STYLE_CaptureProcess);
+			GUI.Label(new Rect(labelPosition.x, labelPosition.y - 40, 300f, 40f), captureLabel, SO.STYLE_CaptureProcess);
 			// When capture is impossible, only the sea garrison gets the "Cannot capture" label.
-			if (boardSection.LandGarrisonLocation.HasValue && !flag)
+			if (boardSection.LandGarrisonLocation.HasValue && !cannotCapture)
 			{
-				vector2i = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords) + _captureLabelOffset, out flag2);
-				GUI.Label(new Rect(vector2i.x, vector2i.y - 40, 300f, 40f), gUIContent, SO.STYLE_CaptureProcess);
+				labelPosition = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords) + _captureLabelOffset, out onGui);
+				GUI.Label(new Rect(labelPosition.x, labelPosition.y - 40, 300f, 40f), captureLabel, SO.STYLE_CaptureProcess);
 			}
 			GUI.color = Color.white;
 			if (!(GUI.tooltip == "zzcaptureinstruct"))
@@ -262,7 +262,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			{
 				TipDisplayer.Instance.SetTip(new SeltaVel.Ui.Tips.ToolTip(_locFile.Get("Tip_MoveUnitsToDefend", "Move units here to keep this location defended- if enemy units get too far inside this ring and it is undefended they will try and capture it."), 200f));
 			}
-			else if (flag)
+			else if (cannotCapture)
 			{
 				TipDisplayer.Instance.SetTip(new SeltaVel.Ui.Tips.ToolTip(_locFile.Get("Tip_OnlyCaptureEnemyBoardsAdjacent", "You can only capture <<enemy>> boards <<adjacent>> to your own territory."), 200f));
 			}
@@ -282,27 +282,27 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			{
 				return;
 			}
-			int num = 0;
+			int captureIndex = 0;
 			foreach (AreaCaptureCountdown enumerateCapture in InstanceSpecification.i.Progression.AreaCapture.EnumerateCaptures)
 			{
 				MapBoardSection boardSection = enumerateCapture.BoardSection.BoardSection;
-				Vector3d vector3d = StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords);
+				Vector3d labelAnchor = StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords);
 				if (boardSection.LandGarrisonLocation.HasValue)
 				{
 					// With a land garrison the label is anchored midway between the two garrisons,
 					// as in Draw_CaptureEvents.
-					vector3d = (vector3d + StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords)) / 2.0;
+					labelAnchor = (labelAnchor + StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords)) / 2.0;
 				}
-				bool flag;
+				bool onGui;
 				// The label sits past the attacker ring along the 45° diagonal, then moves by the
 				// defender distance on both x and z. This roughly matches the leader line that
 				// Draw_CaptureEvents draws.
-				Vector2i vector2i = MapToWorld.UniversePositionToGui(vector3d + new Vector3(1f, 0f, 1f).normalized * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers + new Vector3(CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders, 0f, CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders), out flag);
-				Rect position = new Rect(vector2i.x, vector2i.y - 40, 300f, 40f);
+				Vector2i labelPosition = MapToWorld.UniversePositionToGui(labelAnchor + new Vector3(1f, 0f, 1f).normalized * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers + new Vector3(CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders, 0f, CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders), out onGui);
+				Rect position = new Rect(labelPosition.x, labelPosition.y - 40, 300f, 40f);
 				// Each capture gets its own tooltip key ("zzcapture" plus index), so hovering one
 				// label shows only that capture's tip. The index must advance on every loop pass
 				// for the keys to stay unique.
-				string value = _composerInt.Make("zzcapture", num);
+				string value = _composerInt.Make("zzcapture", captureIndex);
 				if (enumerateCapture.InProgress)
 				{
 					string text = _composerInt.Make(_locFile.Get("String_CaptureInProgress%", "Capture in progress {0}%"), enumerateCapture.PercentageComplete);
@@ -310,18 +310,18 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				}
 				else
 				{
-					string text2 = _composerInt.Make(_locFile.Get("String_LocationDefended%", "Location defended ({0}%)"), enumerateCapture.PercentageComplete);
-					GUI.Label(position, new GUIContent(text2, value), SO.STYLE_CaptureProcess);
+					string defendedText = _composerInt.Make(_locFile.Get("String_LocationDefended%", "Location defended ({0}%)"), enumerateCapture.PercentageComplete);
+					GUI.Label(position, new GUIContent(defendedText, value), SO.STYLE_CaptureProcess);
 				}
 				// GUI.tooltip holds the hovered control's tooltip key, so the tip text is chosen
 				// by matching the key set above.
 				if (value == GUI.tooltip)
 				{
-					string text3 = "";
-					text3 = ((!enumerateCapture.InProgress) ? _locFile.Get("String_BlueRing", "The capture of this board section has been stalled by defending units within the blue ring") : _locFile.Get("String_RedRing", "The capture of this board section is in progress (attacking units within the red ring). It can be defended by placing fleets within the blue ring."));
-					TipDisplayer.Instance.SetTip(new SeltaVel.Ui.Tips.ToolTip(text3, 200f));
+					string tipText = "";
+					tipText = ((!enumerateCapture.InProgress) ? _locFile.Get("String_BlueRing", "The capture of this board section has been stalled by defending units within the blue ring") : _locFile.Get("String_RedRing", "The capture of this board section is in progress (attacking units within the red ring). It can be defended by placing fleets within the blue ring."));
+					TipDisplayer.Instance.SetTip(new SeltaVel.Ui.Tips.ToolTip(tipText, 200f));
 				}
-				num++;
+				captureIndex++;
 			}
 		}
 
@@ -338,23 +338,23 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				{
 					MapBoardSection boardSection = enumerateCapture.BoardSection.BoardSection;
 					SeltaVel.Core.Drawing.IVectorLineWrapper current = VectorLines.i.Current;
-					float num = MapToWorld.ScaleGameToGameOnMap();
-					Vector3d vector3d = StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords);
-					Vector3 vector = MapToWorld.UniversalToGameOnMap(vector3d);
-					current.Circle(vector, num * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers, Color.red, Vector3.up, 2f, layer);
-					current.Circle(vector, num * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders, Color.blue, Vector3.up, 1f, layer);
-					Vector3 vector2 = vector + new Vector3(1f, 0f, 1f).normalized * num * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers;
+					float mapScale = MapToWorld.ScaleGameToGameOnMap();
+					Vector3d garrisonUniversal = StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords);
+					Vector3 garrisonPosition = MapToWorld.UniversalToGameOnMap(garrisonUniversal);
+					current.Circle(garrisonPosition, mapScale * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers, Color.red, Vector3.up, 2f, layer);
+					current.Circle(garrisonPosition, mapScale * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders, Color.blue, Vector3.up, 1f, layer);
+					Vector3 leaderLineStart = garrisonPosition + new Vector3(1f, 0f, 1f).normalized * mapScale * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers;
 					if (boardSection.LandGarrisonLocation.HasValue)
 					{
-						Vector3d vector3d2 = StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords);
-						Vector3 vector3 = MapToWorld.UniversalToGameOnMap(vector3d2);
-						vector2 = (vector + vector3) / 2f;
-						current.Circle(vector3, num * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers, Color.red, Vector3.up, 2f, layer);
-						current.Circle(vector3, num * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders, Color.blue, Vector3.up, 1f, layer);
+						Vector3d landGarrisonUniversal = StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords);
+						Vector3 landGarrisonPosition = MapToWorld.UniversalToGameOnMap(landGarrisonUniversal);
+						leaderLineStart = (garrisonPosition + landGarrisonPosition) / 2f;
+						current.Circle(landGarrisonPosition, mapScale * CampaignConstants.AreaCaptureDistanceFromGarrisonForAttackers, Color.red, Vector3.up, 2f, layer);
+						current.Circle(landGarrisonPosition, mapScale * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders, Color.blue, Vector3.up, 1f, layer);
 					}
-					Vector3 vector4 = vector2 + new Vector3(num * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders, 0f, num * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders);
-					current.Line(vector2, vector4, Color.red, 1f, false);
-					current.Line(vector4, vector4 + new Vector3(10f, 0f, 0f), Color.red, 1f, false);
+					Vector3 leaderLineCorner = leaderLineStart + new Vector3(mapScale * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders, 0f, mapScale * CampaignConstants.AreaCapureDistanceFromGarrisonForDefenders);
+					current.Line(leaderLineStart, leaderLineCorner, Color.red, 1f, false);
+					current.Line(leaderLineCorner, leaderLineCorner + new Vector3(10f, 0f, 0f), Color.red, 1f, false);
 				}
 			}
 		}
@@ -377,43 +377,43 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			// The overlay list is rebuilt every update, so each circle stands for a fleet's
 			// current position and blockade state.
 			_circleOverlayer.Circles.Clear();
-			foreach (Fleet item in fleets)
+			foreach (Fleet fleet in fleets)
 			{
-				if (item.IsDeadBlueprintFleet())
+				if (fleet.IsDeadBlueprintFleet())
 				{
 					continue;
 				}
-				if (!item.Visible)
+				if (!fleet.Visible)
 				{
 					continue;
 				}
 				// Own fleets get a ring only while blockaded. Visible fleets of other factions
 				// always get one, at full size unless they are blockaded too.
-				if (item.FactionId == GAME_STATE.MyTeam)
+				if (fleet.FactionId == GAME_STATE.MyTeam)
 				{
-					if (!item.BlockadeInfo.IsBlockaded)
+					if (!fleet.BlockadeInfo.IsBlockaded)
 					{
 						continue;
 					}
 				}
-				float num = 1f;
-				Color cyan = Color.cyan;
-				if (item.BlockadeInfo.IsBlockaded)
+				float ringSizeFactor = 1f;
+				Color ringColor = Color.cyan;
+				if (fleet.BlockadeInfo.IsBlockaded)
 				{
-					num = _blockadeRingSizeModifier;
+					ringSizeFactor = _blockadeRingSizeModifier;
 				}
-				cyan = FactionSpecifications.i.GetColor(item.FactionId);
-				float radius = MapToWorld.WorldScaleToGlobalScale(CampaignConstants.blockadeStartDistance * num);
-				Vector3 currentPosition = item.CurrentPosition;
+				ringColor = FactionSpecifications.i.GetColor(fleet.FactionId);
+				float radius = MapToWorld.WorldScaleToGlobalScale(CampaignConstants.blockadeStartDistance * ringSizeFactor);
+				Vector3 currentPosition = fleet.CurrentPosition;
 				currentPosition.y = 0f;
 				currentPosition = MapToWorld.GameToGameOnMap(currentPosition);
 				// The fleet's own Circ instance is filled in and reused, so each fleet adds
 				// exactly one circle per update.
-				Circ circle = item.Circle;
+				Circ circle = fleet.Circle;
 				circle.P = currentPosition;
 				circle.R = radius;
-				circle.Color = cyan;
-				circle.Team = item.FactionId.Id;
+				circle.Color = ringColor;
+				circle.Team = fleet.FactionId.Id;
 				circle.TipType = TipType.Blockade;
 				_circleOverlayer.Circles.Add(circle);
 				current.AddUiFeedbackForShape(circle);
@@ -436,23 +436,23 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				{
 					radius = 100f;
 				}
-				Color blue = Color.blue;
+				Color ringColor = Color.blue;
 				float width = 1f;
 				if (force.FactionId != GAME_STATE.MyTeam)
 				{
-					blue = Color.red;
+					ringColor = Color.red;
 				}
 				Vector3 gamePositionOfForce = force.GetGamePositionOfForce();
 				if (force.State == enumForceState.Blueprint)
 				{
-					blue = LineColors.DeadBlueprintForce(blue);
+					ringColor = LineColors.DeadBlueprintForce(ringColor);
 					width = LineColors.DeadBlueprintForceWidth;
 					// Blueprint forces are jittered by up to 5 units on each axis every frame,
 					// which makes their rings shimmer.
 					gamePositionOfForce += new Vector3(UnityEngine.Random.Range(-5f, 5f), UnityEngine.Random.Range(-5f, 5f), UnityEngine.Random.Range(-5f, 5f));
 				}
 				gamePositionOfForce = MapToWorld.GameToGameOnMap(gamePositionOfForce);
-				current.Circle(gamePositionOfForce, MapToWorld.WorldScaleToGlobalScale(radius), blue, Vector3.up, width, 15);
+				current.Circle(gamePositionOfForce, MapToWorld.WorldScaleToGlobalScale(radius), ringColor, Vector3.up, width, 15);
 			}
 		}
 
@@ -467,13 +467,13 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 					continue;
 				}
 				Vector2 centreOfMass = area.CentreOfMass;
-				string text = _composer.Make("zz", area.Name.ToString());
-				bool flag;
-				Vector2i vector2i = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionToUniversalPosition(centreOfMass.x, centreOfMass.y), out flag);
-				if (flag)
+				string tooltipKey = _composer.Make("zz", area.Name.ToString());
+				bool onGui;
+				Vector2i labelPosition = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionToUniversalPosition(centreOfMass.x, centreOfMass.y), out onGui);
+				if (onGui)
 				{
-					GuiCommon.DisplayCenteredMap(new GUIContent(area.Name.ToString().ColorThisString(area.Color), text), LazyLoader.Map.Get().STYLE_AreaNames, (Vector2)vector2i, MapCameraControl.Instance.GetHeight());
-					if (GUI.tooltip == text)
+					GuiCommon.DisplayCenteredMap(new GUIContent(area.Name.ToString().ColorThisString(area.Color), tooltipKey), LazyLoader.Map.Get().STYLE_AreaNames, (Vector2)labelPosition, MapCameraControl.Instance.GetHeight());
+					if (GUI.tooltip == tooltipKey)
 					{
 						TipDisplayer.Instance.SetTip(string.Format("{0}\n{1}", area.Name.ToString().ColorThisString(area.Color), area.Description));
 					}
@@ -507,51 +507,51 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			{
 				// Row -1 and row northSouthBoardSectionCount lie just outside the board, so column
 				// labels are drawn on both the north and south edges.
-				Vector3d vector3d = StaticCoordTransforms.BoardSectionToUniversalPosition(i, -1);
-				Vector3 vector = PlanetList.MainFrame.UniversalPositionToFramePosition(vector3d);
-				bool flag;
-				Vector2i vector2i = MapToWorld.GamePositionToGui(vector, out flag);
-				if (flag)
+				Vector3d labelUniversal = StaticCoordTransforms.BoardSectionToUniversalPosition(i, -1);
+				Vector3 labelPosition = PlanetList.MainFrame.UniversalPositionToFramePosition(labelUniversal);
+				bool onScreen;
+				Vector2i guiPosition = MapToWorld.GamePositionToGui(labelPosition, out onScreen);
+				if (onScreen)
 				{
 					// Box is 80×30 px centred on the point (−40, −15) and moved by the map's
 					// CoordOffset.
-					GUI.Box(new Rect((float)vector2i.x - x - 40f, (float)vector2i.y - y - 15f, 80f, 30f), "[" + i + ",?]", map.STYLE_Coords);
+					GUI.Box(new Rect((float)guiPosition.x - x - 40f, (float)guiPosition.y - y - 15f, 80f, 30f), "[" + i + ",?]", map.STYLE_Coords);
 				}
-				vector3d = StaticCoordTransforms.BoardSectionToUniversalPosition(i, northSouthBoardSectionCount);
-				vector = PlanetList.MainFrame.UniversalPositionToFramePosition(vector3d);
-				vector2i = MapToWorld.GamePositionToGui(vector, out flag);
-				if (flag)
+				labelUniversal = StaticCoordTransforms.BoardSectionToUniversalPosition(i, northSouthBoardSectionCount);
+				labelPosition = PlanetList.MainFrame.UniversalPositionToFramePosition(labelUniversal);
+				guiPosition = MapToWorld.GamePositionToGui(labelPosition, out onScreen);
+				if (onScreen)
 				{
-					GUI.Box(new Rect((float)vector2i.x - x - 40f, (float)vector2i.y - y - 15f, 80f, 30f), "[" + i + ",?]", map.STYLE_Coords);
+					GUI.Box(new Rect((float)guiPosition.x - x - 40f, (float)guiPosition.y - y - 15f, 80f, 30f), "[" + i + ",?]", map.STYLE_Coords);
 				}
 			}
 			for (int j = 0; j < northSouthBoardSectionCount; j++)
 			{
 				// Column -1 and column eastWestBoardSectionCount lie just outside the board, so
 				// row labels sit on both the west and east edges.
-				Vector3d vector3d = StaticCoordTransforms.BoardSectionToUniversalPosition(-1, j);
-				Vector3 vector = PlanetList.MainFrame.UniversalPositionToFramePosition(vector3d);
-				bool flag;
-				Vector2i vector2i = MapToWorld.GamePositionToGui(vector, out flag);
-				if (flag)
+				Vector3d labelUniversal = StaticCoordTransforms.BoardSectionToUniversalPosition(-1, j);
+				Vector3 labelPosition = PlanetList.MainFrame.UniversalPositionToFramePosition(labelUniversal);
+				bool onScreen;
+				Vector2i guiPosition = MapToWorld.GamePositionToGui(labelPosition, out onScreen);
+				if (onScreen)
 				{
-					GUI.Box(new Rect((float)vector2i.x - x - 40f, (float)vector2i.y - y - 15f, 80f, 30f), "[?," + j + "]", map.STYLE_Coords);
+					GUI.Box(new Rect((float)guiPosition.x - x - 40f, (float)guiPosition.y - y - 15f, 80f, 30f), "[?," + j + "]", map.STYLE_Coords);
 				}
-				vector3d = StaticCoordTransforms.BoardSectionToUniversalPosition(eastWestBoardSectionCount, j);
-				vector = PlanetList.MainFrame.UniversalPositionToFramePosition(vector3d);
-				vector2i = MapToWorld.GamePositionToGui(vector, out flag);
-				if (flag)
+				labelUniversal = StaticCoordTransforms.BoardSectionToUniversalPosition(eastWestBoardSectionCount, j);
+				labelPosition = PlanetList.MainFrame.UniversalPositionToFramePosition(labelUniversal);
+				guiPosition = MapToWorld.GamePositionToGui(labelPosition, out onScreen);
+				if (onScreen)
 				{
-					GUI.Box(new Rect((float)vector2i.x - x - 40f, (float)vector2i.y - y - 15f, 80f, 30f), "[?," + j + "]", map.STYLE_Coords);
+					GUI.Box(new Rect((float)guiPosition.x - x - 40f, (float)guiPosition.y - y - 15f, 80f, 30f), "[?," + j + "]", map.STYLE_Coords);
 				}
 			}
 		}
 
 		public static void GUI_BoardSectionMarkers(Func<MapBoardSection, bool> fnSelect, bool useTooltips = true)
 		{
-			SeltaVel.ScriptableObjects.SO_Map sO = LazyLoader.Map.Get();
-			int boardMarkerSize = sO.BoardMarkerSize;
-			int num = boardMarkerSize / 2;
+			SeltaVel.ScriptableObjects.SO_Map map = LazyLoader.Map.Get();
+			int boardMarkerSize = map.BoardMarkerSize;
+			int halfMarkerSize = boardMarkerSize / 2;
 			int eastWestBoardSectionCount = WorldSpecification.i.BoardLayout.EastWestBoardSectionCount;
 			int northSouthBoardSectionCount = WorldSpecification.i.BoardLayout.NorthSouthBoardSectionCount;
 			for (int i = 0; i < eastWestBoardSectionCount; i++)
@@ -561,9 +561,9 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 					MapBoardSection boardSection = StaticWorld.GetBoardSection(i, j);
 					if (fnSelect(boardSection))
 					{
-						bool flag;
-						Vector2i vector2i = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords), out flag);
-						if (flag)
+						bool onGui;
+						Vector2i markerPosition = MapToWorld.UniversePositionToGui(StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords), out onGui);
+						if (onGui)
 						{
 							GUI.backgroundColor = FactionSpecifications.i.GetColor(boardSection.FactionOwnedBy);
 							GUI.contentColor = FactionSpecifications.i.GetContrastingColor(boardSection.FactionOwnedBy);
@@ -573,11 +573,11 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 								// The marker is twice as wide as it is tall and centred on the
 								// garrison. For example, a size of 20 gives a 40×20 box spanning
 								// x−20..x+20 and y−10..y+10.
-								GUI.Box(new Rect((float)vector2i.x - (float)boardMarkerSize * 1f, vector2i.y - num, (float)boardMarkerSize * 2f * 1f, boardMarkerSize), new GUIContent(text, null, i + " " + j), sO.STYLE_Ownership);
+								GUI.Box(new Rect((float)markerPosition.x - (float)boardMarkerSize * 1f, markerPosition.y - halfMarkerSize, (float)boardMarkerSize * 2f * 1f, boardMarkerSize), new GUIContent(text, null, i + " " + j), map.STYLE_Ownership);
 							}
 							else
 							{
-								GUI.Box(new Rect((float)vector2i.x - (float)boardMarkerSize * 1f, vector2i.y - num, (float)boardMarkerSize * 2f * 1f, boardMarkerSize), text, sO.STYLE_Ownership);
+								GUI.Box(new Rect((float)markerPosition.x - (float)boardMarkerSize * 1f, markerPosition.y - halfMarkerSize, (float)boardMarkerSize * 2f * 1f, boardMarkerSize), text, map.STYLE_Ownership);
 							}
 						}
 					}
@@ -614,8 +614,8 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 		{
 			SeltaVel.Core.Drawing.IVectorLineWrapper current = VectorLines.i.Current;
 			int numberOfFleets = FleetManager.Instance.GetNumberOfFleets();
-			List<MapPathDisplayNode> list = new List<MapPathDisplayNode>();
-			List<Order<IUniversalTransformReturn, UniversalTransform, AuxPacket>> list2 = new List<Order<IUniversalTransformReturn, UniversalTransform, AuxPacket>>();
+			List<MapPathDisplayNode> pathNodes = new List<MapPathDisplayNode>();
+			List<Order<IUniversalTransformReturn, UniversalTransform, AuxPacket>> orders = new List<Order<IUniversalTransformReturn, UniversalTransform, AuxPacket>>();
 			for (int i = 0; i < numberOfFleets; i++)
 			{
 				Fleet fleet = FleetManager.Instance.GetFleet(i);
@@ -632,36 +632,36 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 						continue;
 					}
 				}
-				list2.Clear();
-				fleet.Get_I_fleetOrders().Orders.GetFullChainOfOrders(list2);
-				list.Add(new MapPathDisplayNode(MapToWorld.GameToGameOnMap(fleet.CurrentPosition)));
-				foreach (Order<IUniversalTransformReturn, UniversalTransform, AuxPacket> item in list2.Where((Order<IUniversalTransformReturn, UniversalTransform, AuxPacket> t) => t.AuxPacket != null))
+				orders.Clear();
+				fleet.Get_I_fleetOrders().Orders.GetFullChainOfOrders(orders);
+				pathNodes.Add(new MapPathDisplayNode(MapToWorld.GameToGameOnMap(fleet.CurrentPosition)));
+				foreach (Order<IUniversalTransformReturn, UniversalTransform, AuxPacket> order in orders.Where((Order<IUniversalTransformReturn, UniversalTransform, AuxPacket> t) => t.AuxPacket != null))
 				{
 					// The node manager is locked while its nodes are read, so other code that
 					// locks the same object cannot change it while this frame copies it.
-					lock (item.AuxPacket.NodeManager)
+					lock (order.AuxPacket.NodeManager)
 					{
-						item.AuxPacket.NodeManager.GetAsMapCoords(list, fleet.FactionId);
+						order.AuxPacket.NodeManager.GetAsMapCoords(pathNodes, fleet.FactionId);
 					}
 				}
 				// Separator node that breaks the path between this fleet and the next one in the
-				// shared list.
-				list.Add(new MapPathDisplayNode());
+				// shared pathNodes.
+				pathNodes.Add(new MapPathDisplayNode());
 			}
 			// Each fleet's run of nodes ends with a default MapPathDisplayNode, which counts as
 			// non-drawing here, so no segment is drawn from one fleet's last waypoint to the next
 			// fleet's position. A segment is drawn only when both ends have draw set, and it takes
 			// the colour and width of its end node.
-			for (int j = 1; j < list.Count; j++)
+			for (int j = 1; j < pathNodes.Count; j++)
 			{
-				if (!list[j - 1].draw)
+				if (!pathNodes[j - 1].draw)
 				{
 					continue;
 				}
-				if (list[j].draw)
+				if (pathNodes[j].draw)
 				{
-					Color color = FactionSpecifications.i.GetColor(list[j].team);
-					current.Line(list[j - 1].mapGlobalPosition, list[j].mapGlobalPosition, color, list[j].width, lighting: true);
+					Color color = FactionSpecifications.i.GetColor(pathNodes[j].team);
+					current.Line(pathNodes[j - 1].mapGlobalPosition, pathNodes[j].mapGlobalPosition, color, pathNodes[j].width, lighting: true);
 				}
 			}
 		}
