@@ -112,33 +112,33 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 		/// </summary>
 		public void SpawnDefault()
 		{
-			bool flag = !this.IsAlive;
-			if (!flag)
+			bool isDead = !this.IsAlive;
+			if (!isDead)
 			{
 				bool isClient = Net.IsClient;
 				if (!isClient)
 				{
-					bool flag2 = this.MainConstruct is MainConstruct;
-					if (flag2)
+					bool onMainConstruct = this.MainConstruct is MainConstruct;
+					if (onMainConstruct)
 					{
 						MainConstruct mainConstruct = this.MainConstruct as MainConstruct;
 						// Only a MainConstruct is checked against board-section ownership. A
 						// spawner on any other construct type skips this check.
-						bool flag3 = !mainConstruct.GetBoardSection().CanBuildBlocks(mainConstruct.GetTeam(), null);
-						if (flag3)
+						bool inEnemyTerritory = !mainConstruct.GetBoardSection().CanBuildBlocks(mainConstruct.GetTeam(), null);
+						if (inEnemyTerritory)
 						{
 							InfoStore.Add(Spawner._locFile.Get("Info_AFriendlyBoardSection", "Attempted to spawn a blueprint with spawner, blocked in enemy territory not adjacent to a friendly board section", true));
 							return;
 						}
 					}
-					bool flag4 = this._lastSpawn.Since < this._timeBetweenDefaultSpawns;
-					if (!flag4)
+					bool onCooldown = this._lastSpawn.Since < this._timeBetweenDefaultSpawns;
+					if (!onCooldown)
 					{
-						bool flag5 = this.SpawnedBlueprintCount >= this.Data.MaxNumberOfBlueprintsToPreserve.Us;
-						if (!flag5)
+						bool atPreserveLimit = this.SpawnedBlueprintCount >= this.Data.MaxNumberOfBlueprintsToPreserve.Us;
+						if (!atPreserveLimit)
 						{
-							bool flag6 = this.Data.LifetimeSpawnCounter >= this.Data.MaxNumberOfBlueprintsToSpawnInLifeTime.Us;
-							if (!flag6)
+							bool atLifetimeLimit = this.Data.LifetimeSpawnCounter >= this.Data.MaxNumberOfBlueprintsToSpawnInLifeTime.Us;
+							if (!atLifetimeLimit)
 							{
 								UniversalTransform coordOfGamePoint = this.MainConstruct.GameObject.GlobalPosition.GetCoordOfGamePoint(this.SpawnPoint, base.GameWorldRotation);
 								bool isDisconnected = Net.IsDisconnected;
@@ -160,8 +160,8 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 									{
 										this.RecordSpawnRequest();
 										Blueprint blueprint = file.Load(true);
-										bool flag7 = blueprint != null;
-										if (flag7)
+										bool loaded = blueprint != null;
+										if (loaded)
 										{
 											this.ThisConstructableHasJustBeenSpawned(blueprint);
 										}
@@ -176,8 +176,8 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 										// transferred, its transfer id is reused instead of
 										// sending the file again.
 										TransferRequestOutgoing transferRequestOutgoing = BlueprintTransfer.Instance.Outgoing.Requests.FirstOrDefault((TransferRequestOutgoing t) => t.Blueprint.blueprintName == this.Data.DefaultSpawnName.Us);
-										bool flag8 = transferRequestOutgoing != null;
-										if (flag8)
+										bool alreadyTransferring = transferRequestOutgoing != null;
+										if (alreadyTransferring)
 										{
 											this.RecordSpawnRequest();
 											SpawnRequest spawnRequest = SpawnRequest.CreateBlueprintRequest(transferRequestOutgoing.Id, coordOfGamePoint.UniversalPosition, coordOfGamePoint.UniversalRotation, this.MainConstruct.GetTeam(), this.SpawnInstructionToUse);
@@ -185,26 +185,26 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 										}
 										else
 										{
-											Assets.Scripts.Persistence.BlueprintFile file2;
+											Assets.Scripts.Persistence.BlueprintFile file;
 											if (this.Data.SpawnFromBuiltInSelection)
 											{
-												file2 = GameFolders.GetBuiltInBlueprintFolder().GetFile(this.Data.DefaultSpawnName.Us + ".blueprint", false);
+												file = GameFolders.GetBuiltInBlueprintFolder().GetFile(this.Data.DefaultSpawnName.Us + ".blueprint", false);
 											}
 											else
 											{
-												file2 = GameFolders.GetPlayerBlueprintFolder().GetFile(this.Data.DefaultSpawnName.Us + ".blueprint", false);
+												file = GameFolders.GetPlayerBlueprintFolder().GetFile(this.Data.DefaultSpawnName.Us + ".blueprint", false);
 											}
-											bool exists2 = file2.Exists;
-											if (exists2)
+											bool exists = file.Exists;
+											if (exists)
 											{
 												this.RecordSpawnRequest();
-												Blueprint blueprint2 = file2.Load(true);
+												Blueprint blueprint = file.Load(true);
 												// Sends the loaded blueprint to every player. The
 												// returned transfer id is what the spawn request
 												// refers to.
-												int num = BlueprintTransfer.Instance.SendBlueprint(blueprint2, Network.player, TransferUsage.Everyone, -1);
-												SpawnRequest spawnRequest2 = SpawnRequest.CreateBlueprintRequest(num, coordOfGamePoint.UniversalPosition, coordOfGamePoint.UniversalRotation, base.GetTeam(), this.SpawnInstructionToUse);
-												this.LogMultiplayerRequest(spawnRequest2);
+												int transferId = BlueprintTransfer.Instance.SendBlueprint(blueprint, Network.player, TransferUsage.Everyone, -1);
+												SpawnRequest spawnRequest = SpawnRequest.CreateBlueprintRequest(transferId, coordOfGamePoint.UniversalPosition, coordOfGamePoint.UniversalRotation, base.GetTeam(), this.SpawnInstructionToUse);
+												this.LogMultiplayerRequest(spawnRequest);
 											}
 										}
 									}
@@ -222,11 +222,11 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 			tip.SetSpecial_Name(Spawner._locFile.Get("SpecialName", "Vehicle blueprint spawner", true), Spawner._locFile.Get("SpecialDescription", "Allows you to spawn in new blueprints which can then be repaired to full function", true));
 			// With nothing held, Q opens the spawn UI. That only works when the game mode allows
 			// new vehicles, the same test Secondary makes.
-			bool flag = this.Data.HeldForce.Construct == null;
-			if (flag)
+			bool holdingNothing = this.Data.HeldForce.Construct == null;
+			if (holdingNothing)
 			{
-				bool flag2 = InstanceSpecification.i.Header.CommonSettings.BlueprintSpawningOptions != BlueprintSpawningOptions.None && InstanceSpecification.i.Header.CommonSettings.BlueprintSpawningOptions != BlueprintSpawningOptions.NoNewVehicles;
-				if (flag2)
+				bool spawningAllowed = InstanceSpecification.i.Header.CommonSettings.BlueprintSpawningOptions != BlueprintSpawningOptions.None && InstanceSpecification.i.Header.CommonSettings.BlueprintSpawningOptions != BlueprintSpawningOptions.NoNewVehicles;
+				if (spawningAllowed)
 				{
 					tip.SetSpecial_Interaction(Spawner._locFile.Get("Return_PressQToSpawn", "Press <<Q>> to spawn new vehicles and fortresses!", true));
 				}
@@ -266,17 +266,17 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 			else
 			{
 				UniversalTransform coordOfGamePoint = this.MainConstruct.GameObject.GlobalPosition.GetCoordOfGamePoint(this.SpawnPoint, base.GameWorldRotation);
-				bool flag = alternativeSourceId >= 0;
-				if (flag)
+				bool existingTransfer = alternativeSourceId >= 0;
+				if (existingTransfer)
 				{
 					SpawnRequest spawnRequest = SpawnRequest.CreateBlueprintRequest(alternativeSourceId, coordOfGamePoint.UniversalPosition, coordOfGamePoint.UniversalRotation, base.GetTeam(), this.SpawnInstructionToUse);
 					this.LogMultiplayerRequest(spawnRequest);
 				}
 				else
 				{
-					int num = BlueprintTransfer.Instance.SendBlueprint(blueprint, Network.player, TransferUsage.Everyone, -1);
-					SpawnRequest spawnRequest2 = SpawnRequest.CreateBlueprintRequest(num, coordOfGamePoint.UniversalPosition, coordOfGamePoint.UniversalRotation, base.GetTeam(), this.SpawnInstructionToUse);
-					this.LogMultiplayerRequest(spawnRequest2);
+					int transferId = BlueprintTransfer.Instance.SendBlueprint(blueprint, Network.player, TransferUsage.Everyone, -1);
+					SpawnRequest spawnRequest = SpawnRequest.CreateBlueprintRequest(transferId, coordOfGamePoint.UniversalPosition, coordOfGamePoint.UniversalRotation, base.GetTeam(), this.SpawnInstructionToUse);
+					this.LogMultiplayerRequest(spawnRequest);
 				}
 			}
 		}
@@ -314,15 +314,15 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 			MainConstruct mainConstruct = new BlueprintInitialisation().Run(pos, blueprint2Construct, this.MainConstruct.GetTeam());
 			// The Contains check stops duplicates. OnHeldForceChanged can add the same construct
 			// again.
-			bool flag = !this._spawnedBlueprints.Contains(mainConstruct);
-			if (flag)
+			bool notYetTracked = !this._spawnedBlueprints.Contains(mainConstruct);
+			if (notYetTracked)
 			{
 				this._spawnedBlueprints.Add(mainConstruct);
 			}
 			// Structures are never held. Any other construct is tracked in HeldForce, which starts
 			// the hold coroutine.
-			bool flag2 = mainConstruct.GetConstructableType() != enumConstructableTypes.structure;
-			if (flag2)
+			bool notStructure = mainConstruct.GetConstructableType() != enumConstructableTypes.structure;
+			if (notStructure)
 			{
 				this.Data.HeldForce.Force = mainConstruct.GetForce();
 				CoroutineLaunch.StartThisCoroutine(this.HoldThis(base.GlobalPointToLocalPoint(mainConstruct.SafePosition)));
@@ -353,20 +353,20 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 			{
 				float timeLeft = startOfHold + this.Data.MaxHoldTime.Us - Time.time;
 				this._timeLeftForDisplay = timeLeft;
-				bool flag = timeLeft < 0f;
-				if (flag)
+				bool holdTimeOver = timeLeft < 0f;
+				if (holdTimeOver)
 				{
 					// Once the hold time has passed, release waits until the alive-block fraction
 					// reaches HoldUntilCompleteFraction. Before that time, nothing is released.
-					bool flag2 = C_cache.AllBasicsRestricted.GetFractionAliveBlocksIncludingSubConstructables() >= this.Data.HoldUntilCompleteFraction.Us;
-					if (flag2)
+					bool repairedEnough = C_cache.AllBasicsRestricted.GetFractionAliveBlocksIncludingSubConstructables() >= this.Data.HoldUntilCompleteFraction.Us;
+					if (repairedEnough)
 					{
 						break;
 					}
 				}
 				enumConstructableTypes constructableType = this.Data.HeldForce.Construct.GetConstructableType();
-				bool flag3 = constructableType == enumConstructableTypes.fortress;
-				if (flag3)
+				bool isFortress = constructableType == enumConstructableTypes.fortress;
+				if (isFortress)
 				{
 					// A fortress is set level, with only the spawner's yaw, and released right
 					// away rather than held.
@@ -436,16 +436,16 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 		private void MultiplayerChecker(ITimeStep obj)
 		{
 			// Only the server resolves pending requests. -1 means there is nothing to look for.
-			bool flag = Net.IsServer && this.Data.MultiplayerRequestIdToLookOutFor.Us != -1;
-			if (flag)
+			bool awaitingRequest = Net.IsServer && this.Data.MultiplayerRequestIdToLookOutFor.Us != -1;
+			if (awaitingRequest)
 			{
 				int forceId;
-				bool flag2 = SpawnRequestManager.Instance.GetForceIdForSpawnId(this.Data.MultiplayerRequestIdToLookOutFor.Us, out forceId);
-				if (flag2)
+				bool foundForce = SpawnRequestManager.Instance.GetForceIdForSpawnId(this.Data.MultiplayerRequestIdToLookOutFor.Us, out forceId);
+				if (foundForce)
 				{
 					Force forceByID = ForceManager.Instance.GetForceByID(new ObjectId(forceId));
-					bool flag3 = forceByID != null;
-					if (flag3)
+					bool forceExists = forceByID != null;
+					if (forceExists)
 					{
 						// The pending id is cleared once the force exists, even if it is not in
 						// play yet. That means it is only ever handed over once.
@@ -483,8 +483,8 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 		public override string SetText(string text)
 		{
 			// A null or empty text keeps the previous name, but the input text is still returned.
-			bool flag = !string.IsNullOrEmpty(text);
-			if (flag)
+			bool hasText = !string.IsNullOrEmpty(text);
+			if (hasText)
 			{
 				this.Data.DefaultSpawnName.Us = text;
 			}
@@ -516,19 +516,19 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 		private void OnHeldForceChanged(int newForce, int oldForce, ChangeFunctionCallType changeType)
 		{
 			Force forceByID = ForceManager.Instance.GetForceByID(new ObjectId(newForce));
-			bool flag = forceByID != null;
-			if (flag)
+			bool forceExists = forceByID != null;
+			if (forceExists)
 			{
 				bool isInPlay = forceByID.IsInPlay;
 				if (isInPlay)
 				{
-					bool flag2 = !this._spawnedBlueprints.Contains(forceByID.C);
-					if (flag2)
+					bool notYetTracked = !this._spawnedBlueprints.Contains(forceByID.C);
+					if (notYetTracked)
 					{
 						this._spawnedBlueprints.Add(forceByID.C);
 					}
-					bool flag3 = forceByID.C.GetConstructableType() != enumConstructableTypes.structure;
-					if (flag3)
+					bool notStructure = forceByID.C.GetConstructableType() != enumConstructableTypes.structure;
+					if (notStructure)
 					{
 						// Holds at the spawn point rather than at the construct's own position,
 						// because the construct may not be placed yet on this machine.
@@ -540,8 +540,8 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 
 		private void EnableMarker()
 		{
-			bool flag = !Constants.Get.IsUnitTesting;
-			if (flag)
+			bool notUnitTesting = !Constants.Get.IsUnitTesting;
+			if (notUnitTesting)
 			{
 				this._spawnPointMarker.SetActive(true);
 			}
@@ -549,8 +549,8 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 
 		private void DisableMarker()
 		{
-			bool flag = !Constants.Get.IsUnitTesting;
-			if (flag)
+			bool notUnitTesting = !Constants.Get.IsUnitTesting;
+			if (notUnitTesting)
 			{
 				this._spawnPointMarker.SetActive(false);
 			}
@@ -560,8 +560,8 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 		{
 			// The lifetime counter resets unless the load keeps state, so pasted copies start with
 			// a full lifetime allowance.
-			bool flag = !spawnInstructions.HasAFlagNoGarbage(SpawnInstructions.MaintainState);
-			if (flag)
+			bool resetLifetimeCounter = !spawnInstructions.HasAFlagNoGarbage(SpawnInstructions.MaintainState);
+			if (resetLifetimeCounter)
 			{
 				this.Data.LifetimeSpawnCounter.Us = 0;
 			}
@@ -575,15 +575,15 @@ namespace SeltaVel.Blocks.BlueprintSpawner
 		public override void Secondary(Transform T)
 		{
 			// Q releases a held vehicle first. It opens the spawn UI only when nothing is held.
-			bool flag = this.Data.HeldForce.Construct != null;
-			if (flag)
+			bool holdingVehicle = this.Data.HeldForce.Construct != null;
+			if (holdingVehicle)
 			{
 				this.Release();
 			}
 			else
 			{
-				bool flag2 = InstanceSpecification.i.Header.CommonSettings.BlueprintSpawningOptions != BlueprintSpawningOptions.None && InstanceSpecification.i.Header.CommonSettings.BlueprintSpawningOptions != BlueprintSpawningOptions.NoNewVehicles;
-				if (flag2)
+				bool spawningAllowed = InstanceSpecification.i.Header.CommonSettings.BlueprintSpawningOptions != BlueprintSpawningOptions.None && InstanceSpecification.i.Header.CommonSettings.BlueprintSpawningOptions != BlueprintSpawningOptions.NoNewVehicles;
+				if (spawningAllowed)
 				{
 					new SpawnerUi(this).ActivateGui(GuiActivateType.Primary);
 				}
