@@ -78,20 +78,20 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Projections
 
 		private void ComputeFrameMoving()
 		{
-			Quaternion quaternion = this.m_SubConstruct.SafeLocalRotation;
+			Quaternion rotationToMain = this.m_SubConstruct.SafeLocalRotation;
 			this.LocalToMainLocalPosition = this.m_SubConstruct.SafeLocalPosition;
 			// Walks up through nested sub-structures, composing each parent's local rotation and
 			// position, so the result is relative to the main vessel.
 			SubConstruct subConstruct = this.m_SubConstruct.Parent as SubConstruct;
 			while (subConstruct != null)
 			{
-				quaternion = subConstruct.GameObject.SafeLocalRotation * quaternion;
+				rotationToMain = subConstruct.GameObject.SafeLocalRotation * rotationToMain;
 				this.LocalToMainLocalPosition = subConstruct.GameObject.SafeLocalRotation * this.LocalToMainLocalPosition + subConstruct.GameObject.SafeLocalPosition;
 				subConstruct = (subConstruct.Parent as SubConstruct);
 			}
-			this.fDirLocal = quaternion * Vector3.forward;
-			this.rDirLocal = quaternion * Vector3.right;
-			this.uDirLocal = quaternion * Vector3.up;
+			this.fDirLocal = rotationToMain * Vector3.forward;
+			this.rDirLocal = rotationToMain * Vector3.right;
+			this.uDirLocal = rotationToMain * Vector3.up;
 			// Components are cached as plain floats for the per-block arithmetic in AddBlock.
 			this.fDirLocalX = this.fDirLocal.x;
 			this.fDirLocalY = this.fDirLocal.y;
@@ -143,46 +143,46 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Projections
 			this.m_MaxBoundingBoxInMainArray.x = int.MinValue;
 			this.m_MaxBoundingBoxInMainArray.y = int.MinValue;
 			this.m_MaxBoundingBoxInMainArray.z = int.MinValue;
-			bool flag = false;
-			for (int num = 0; num < this.AllCorners.Length; num++)
+			bool anyCornerMoved = false;
+			for (int cornerIndex = 0; cornerIndex < this.AllCorners.Length; cornerIndex++)
 			{
-				Vector3 vector = this.AllCorners[num];
-				Vector3i vector3i = this.LocalToMainLocalPosition + vector.y * this.uDirLocal + vector.z * this.fDirLocal + vector.x * this.rDirLocal;
+				Vector3 corner = this.AllCorners[cornerIndex];
+				Vector3i projectedCorner = this.LocalToMainLocalPosition + corner.y * this.uDirLocal + corner.z * this.fDirLocal + corner.x * this.rDirLocal;
 				// A moved corner means the projection is stale, and the storage is grown so that
 				// cell can be recorded.
-				if (this.AllProjectedCorners[num] != vector3i)
+				if (this.AllProjectedCorners[cornerIndex] != projectedCorner)
 				{
-					flag = true;
-					this.AllProjectedCorners[num] = vector3i;
-					this.m_MultiBlocksArray.EnsureThatBlockCanBeRecordedInArray(vector3i);
+					anyCornerMoved = true;
+					this.AllProjectedCorners[cornerIndex] = projectedCorner;
+					this.m_MultiBlocksArray.EnsureThatBlockCanBeRecordedInArray(projectedCorner);
 				}
-				if (this.m_MinBoundingBoxInMainArray.x > vector3i.x)
+				if (this.m_MinBoundingBoxInMainArray.x > projectedCorner.x)
 				{
-					this.m_MinBoundingBoxInMainArray.x = vector3i.x;
+					this.m_MinBoundingBoxInMainArray.x = projectedCorner.x;
 				}
-				if (this.m_MinBoundingBoxInMainArray.y > vector3i.y)
+				if (this.m_MinBoundingBoxInMainArray.y > projectedCorner.y)
 				{
-					this.m_MinBoundingBoxInMainArray.y = vector3i.y;
+					this.m_MinBoundingBoxInMainArray.y = projectedCorner.y;
 				}
-				if (this.m_MinBoundingBoxInMainArray.z > vector3i.z)
+				if (this.m_MinBoundingBoxInMainArray.z > projectedCorner.z)
 				{
-					this.m_MinBoundingBoxInMainArray.z = vector3i.z;
+					this.m_MinBoundingBoxInMainArray.z = projectedCorner.z;
 				}
-				if (this.m_MaxBoundingBoxInMainArray.x < vector3i.x)
+				if (this.m_MaxBoundingBoxInMainArray.x < projectedCorner.x)
 				{
-					this.m_MaxBoundingBoxInMainArray.x = vector3i.x;
+					this.m_MaxBoundingBoxInMainArray.x = projectedCorner.x;
 				}
-				if (this.m_MaxBoundingBoxInMainArray.y < vector3i.y)
+				if (this.m_MaxBoundingBoxInMainArray.y < projectedCorner.y)
 				{
-					this.m_MaxBoundingBoxInMainArray.y = vector3i.y;
+					this.m_MaxBoundingBoxInMainArray.y = projectedCorner.y;
 				}
-				if (this.m_MaxBoundingBoxInMainArray.z < vector3i.z)
+				if (this.m_MaxBoundingBoxInMainArray.z < projectedCorner.z)
 				{
-					this.m_MaxBoundingBoxInMainArray.z = vector3i.z;
+					this.m_MaxBoundingBoxInMainArray.z = projectedCorner.z;
 				}
 			}
 			// True when any corner moved or blocks changed since the last projection.
-			return flag || this.m_IsModified;
+			return anyCornerMoved || this.m_IsModified;
 		}
 
 		public void ProjectToMainArray()
@@ -199,14 +199,14 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Projections
 				// separately.
 				if (block.IsAlive)
 				{
-					int num = block.item.SizeInfo.ArrayPositionsUsed;
-					if (1 == num)
+					int cellCount = block.item.SizeInfo.ArrayPositionsUsed;
+					if (1 == cellCount)
 					{
 						this.AddBlock(block.LocalPosition, block);
 					}
 					else
 					{
-						for (int j = 0; j < num; j++)
+						for (int j = 0; j < cellCount; j++)
 						{
 							this.AddBlock(block.LocalPositions[j], block);
 						}
@@ -219,61 +219,61 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Projections
 
 		private void AddBlock(Vector3i LP, Block CurrentBlock)
 		{
-			float num = (float)LP.x;
-			float num2 = (float)LP.y;
-			float num3 = (float)LP.z;
+			float localX = (float)LP.x;
+			float localY = (float)LP.y;
+			float localZ = (float)LP.z;
 			Vector3 ul;
-			ul.x = this.LocalToMainLocalPositionX + num2 * this.uDirLocalX + num3 * this.fDirLocalX + num * this.rDirLocalX;
-			ul.y = this.LocalToMainLocalPositionY + num2 * this.uDirLocalY + num3 * this.fDirLocalY + num * this.rDirLocalY;
-			ul.z = this.LocalToMainLocalPositionZ + num2 * this.uDirLocalZ + num3 * this.fDirLocalZ + num * this.rDirLocalZ;
-			int num4 = Mathf.RoundToInt(ul.x);
-			int num5 = Mathf.RoundToInt(ul.y);
-			int num6 = Mathf.RoundToInt(ul.z);
+			ul.x = this.LocalToMainLocalPositionX + localY * this.uDirLocalX + localZ * this.fDirLocalX + localX * this.rDirLocalX;
+			ul.y = this.LocalToMainLocalPositionY + localY * this.uDirLocalY + localZ * this.fDirLocalY + localX * this.rDirLocalY;
+			ul.z = this.LocalToMainLocalPositionZ + localY * this.uDirLocalZ + localZ * this.fDirLocalZ + localX * this.rDirLocalZ;
+			int cellX = Mathf.RoundToInt(ul.x);
+			int cellY = Mathf.RoundToInt(ul.y);
+			int cellZ = Mathf.RoundToInt(ul.z);
 			// A block whose projected centre is more than 0.3 off the rounded cell on an axis is
 			// also added to the neighbour cell on that side; 2.4 rounds to 2 and adds cell 3,
 			// while 2.2 adds only cell 2.
-			int num7 = (ul.x - (float)num4 > SubConstructableProjection.MARGIN) ? 1 : ((ul.x - (float)num4 < -0.3f) ? -1 : 0);
-			int num8 = (ul.y - (float)num5 > SubConstructableProjection.MARGIN) ? 1 : ((ul.y - (float)num5 < -0.3f) ? -1 : 0);
-			int num9 = (ul.z - (float)num6 > SubConstructableProjection.MARGIN) ? 1 : ((ul.z - (float)num6 < -0.3f) ? -1 : 0);
+			int offsetX = (ul.x - (float)cellX > SubConstructableProjection.MARGIN) ? 1 : ((ul.x - (float)cellX < -0.3f) ? -1 : 0);
+			int offsetY = (ul.y - (float)cellY > SubConstructableProjection.MARGIN) ? 1 : ((ul.y - (float)cellY < -0.3f) ? -1 : 0);
+			int offsetZ = (ul.z - (float)cellZ > SubConstructableProjection.MARGIN) ? 1 : ((ul.z - (float)cellZ < -0.3f) ? -1 : 0);
 			// The block is always recorded in its nearest cell, then in the combinations of the
 			// offset neighbours found above.
-			this.m_MultiBlocksArray.AddBlock(num4, num5, num6, CurrentBlock, ul);
-			if (num7 != 0)
+			this.m_MultiBlocksArray.AddBlock(cellX, cellY, cellZ, CurrentBlock, ul);
+			if (offsetX != 0)
 			{
-				this.m_MultiBlocksArray.AddBlock(num4 + num7, num5, num6, CurrentBlock, ul);
-				if (num8 != 0)
+				this.m_MultiBlocksArray.AddBlock(cellX + offsetX, cellY, cellZ, CurrentBlock, ul);
+				if (offsetY != 0)
 				{
-					this.m_MultiBlocksArray.AddBlock(num4, num5 + num8, num6, CurrentBlock, ul);
-					this.m_MultiBlocksArray.AddBlock(num4 + num7, num5 + num8, num6, CurrentBlock, ul);
-					if (num9 != 0)
+					this.m_MultiBlocksArray.AddBlock(cellX, cellY + offsetY, cellZ, CurrentBlock, ul);
+					this.m_MultiBlocksArray.AddBlock(cellX + offsetX, cellY + offsetY, cellZ, CurrentBlock, ul);
+					if (offsetZ != 0)
 					{
-						this.m_MultiBlocksArray.AddBlock(num4, num5, num6 + num9, CurrentBlock, ul);
-						this.m_MultiBlocksArray.AddBlock(num4, num5 + num8, num6 + num9, CurrentBlock, ul);
-						this.m_MultiBlocksArray.AddBlock(num4 + num7, num5, num6 + num9, CurrentBlock, ul);
-						this.m_MultiBlocksArray.AddBlock(num4 + num7, num5 + num8, num6 + num9, CurrentBlock, ul);
+						this.m_MultiBlocksArray.AddBlock(cellX, cellY, cellZ + offsetZ, CurrentBlock, ul);
+						this.m_MultiBlocksArray.AddBlock(cellX, cellY + offsetY, cellZ + offsetZ, CurrentBlock, ul);
+						this.m_MultiBlocksArray.AddBlock(cellX + offsetX, cellY, cellZ + offsetZ, CurrentBlock, ul);
+						this.m_MultiBlocksArray.AddBlock(cellX + offsetX, cellY + offsetY, cellZ + offsetZ, CurrentBlock, ul);
 						return;
 					}
 				}
-				else if (num9 != 0)
+				else if (offsetZ != 0)
 				{
-					this.m_MultiBlocksArray.AddBlock(num4, num5, num6 + num9, CurrentBlock, ul);
-					this.m_MultiBlocksArray.AddBlock(num4 + num7, num5, num6 + num9, CurrentBlock, ul);
+					this.m_MultiBlocksArray.AddBlock(cellX, cellY, cellZ + offsetZ, CurrentBlock, ul);
+					this.m_MultiBlocksArray.AddBlock(cellX + offsetX, cellY, cellZ + offsetZ, CurrentBlock, ul);
 					return;
 				}
 			}
-			else if (num8 != 0)
+			else if (offsetY != 0)
 			{
-				this.m_MultiBlocksArray.AddBlock(num4, num5 + num8, num6, CurrentBlock, ul);
-				if (num9 != 0)
+				this.m_MultiBlocksArray.AddBlock(cellX, cellY + offsetY, cellZ, CurrentBlock, ul);
+				if (offsetZ != 0)
 				{
-					this.m_MultiBlocksArray.AddBlock(num4, num5, num6 + num9, CurrentBlock, ul);
-					this.m_MultiBlocksArray.AddBlock(num4, num5 + num8, num6 + num9, CurrentBlock, ul);
+					this.m_MultiBlocksArray.AddBlock(cellX, cellY, cellZ + offsetZ, CurrentBlock, ul);
+					this.m_MultiBlocksArray.AddBlock(cellX, cellY + offsetY, cellZ + offsetZ, CurrentBlock, ul);
 					return;
 				}
 			}
-			else if (num9 != 0)
+			else if (offsetZ != 0)
 			{
-				this.m_MultiBlocksArray.AddBlock(num4, num5, num6 + num9, CurrentBlock, ul);
+				this.m_MultiBlocksArray.AddBlock(cellX, cellY, cellZ + offsetZ, CurrentBlock, ul);
 			}
 		}
 
