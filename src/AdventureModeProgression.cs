@@ -43,9 +43,9 @@ public static class AdventureModeProgression
 		}
 		Force primaryForce = InstanceSpecification.i.Adventure.PrimaryForce;
 		// Only horizontal distance counts, so climbing or diving never advances spawn rolls.
-		Vector3 vector = primaryForce.C.PartPhysicsRestricted.iVelocities.VelocityVector * dt.DeltaTime;
-		vector.y = 0f;
-		float magnitude = vector.magnitude;
+		Vector3 horizontalStep = primaryForce.C.PartPhysicsRestricted.iVelocities.VelocityVector * dt.DeltaTime;
+		horizontalStep.y = 0f;
+		float magnitude = horizontalStep.magnitude;
 		InstanceSpecification.i.Adventure.DistanceTravelledSinceForcesSpawned += magnitude;
 		InstanceSpecification.i.Adventure.DistanceTravelledSinceResourceSpawned += magnitude;
 		InstanceSpecification.i.Adventure.DistanceTravelledSinceWarpGateSpawned += magnitude;
@@ -85,24 +85,24 @@ public static class AdventureModeProgression
 	public static void Common_DoWarp(WarpGateType gateType, Vector3d warpGatePosition)
 	{
 		GUISoundManager.GetSingleton().PlayExplodingTextSound();
-		float num = InstanceSpecification.i.Adventure.WarpPlaneDifficulty;
+		float difficulty = InstanceSpecification.i.Adventure.WarpPlaneDifficulty;
 		if (gateType == WarpGateType.Easier)
 		{
 			// Steps of 5 from the current difficulty, e.g. 37 easier gives 30 and harder gives 40;
 			// Alone adds 15, e.g. 37 gives 50.
-			num = Rounding.RoundToNearestMultipleOf(Mathf.Min(num, 100f) - 5f, 5f);
+			difficulty = Rounding.RoundToNearestMultipleOf(Mathf.Min(difficulty, 100f) - 5f, 5f);
 		}
 		else if (gateType == WarpGateType.Harder)
 		{
-			num = Rounding.RoundToNearestMultipleOf(Mathf.Max(num, 0f) + 5f, 5f);
+			difficulty = Rounding.RoundToNearestMultipleOf(Mathf.Max(difficulty, 0f) + 5f, 5f);
 		}
 		else if (gateType == WarpGateType.Alone)
 		{
-			num = Rounding.RoundToNearestMultipleOf(num + 15f, 5f);
+			difficulty = Rounding.RoundToNearestMultipleOf(difficulty + 15f, 5f);
 		}
 		// Floor of 0.1 rather than 0 keeps difficulty positive after repeated Easier warps.
-		num = Mathf.Clamp(num, 0.1f, 100f);
-		SeltaVel.Ftd.AchievementsAndStats.FtdAchievementAndStatListener.Instance.AdventureModeDifficultyReached(num);
+		difficulty = Mathf.Clamp(difficulty, 0.1f, 100f);
+		SeltaVel.Ftd.AchievementsAndStats.FtdAchievementAndStatListener.Instance.AdventureModeDifficultyReached(difficulty);
 		InstanceSpecification.i.Adventure.WarpGates.ForEach((t) => UnityEngine.Object.Destroy(t.WarpGate.gameObject));
 		InstanceSpecification.i.Adventure.WarpGates.Clear();
 		InstanceSpecification.i.ResourceZones.Zones.Clear();
@@ -110,18 +110,18 @@ public static class AdventureModeProgression
 		InstanceSpecification.i.ResourceZones.Dumps.Clear();
 		// Removing a construct shifts the list, so the index and count step back to revisit the
 		// slot; only the player's team survives.
-		int num2 = StaticConstructablesManager.constructables.Count;
-		for (int i = 0; i < num2; i++)
+		int constructCount = StaticConstructablesManager.constructables.Count;
+		for (int i = 0; i < constructCount; i++)
 		{
 			if (StaticConstructablesManager.constructables[i].GetTeam() != GAME_STATE.MyTeam)
 			{
 				StaticConstructablesManager.constructables[i].DestroyCompletely(DestroyReason.Wiped, true);
 				i--;
-				num2--;
+				constructCount--;
 			}
 		}
 		// Counters reset after the wipe so the new plane starts spawning from zero.
-		InstanceSpecification.i.Adventure.WarpPlaneDifficulty = num;
+		InstanceSpecification.i.Adventure.WarpPlaneDifficulty = difficulty;
 		InstanceSpecification.i.Adventure.TimeInWarpPlane = 0f;
 		InstanceSpecification.i.Adventure.DistanceTravelledSinceForcesSpawned = 0f;
 		InstanceSpecification.i.Adventure.DistanceTravelledSinceResourceSpawned = 0f;
@@ -139,8 +139,8 @@ public static class AdventureModeProgression
 		}
 		// Gate x maps to weather poorness: x of -5000 or less gives 0, 0 gives 0.5, 5000 or more
 		// gives 1.
-		float warpGatePosition2 = Mathf.Clamp01(0.5f + Mathf.Clamp((float)(warpGatePosition.x / 10000.0), -0.5f, 0.5f));
-		InstanceSpecification.i.Adventure.InstanceWeatherPoorness = warpGatePosition2;
+		float weatherPoorness = Mathf.Clamp01(0.5f + Mathf.Clamp((float)(warpGatePosition.x / 10000.0), -0.5f, 0.5f));
+		InstanceSpecification.i.Adventure.InstanceWeatherPoorness = weatherPoorness;
 		var currentWeather = SeltaVel.Environments.FtdEnvironmentManager.Instance.CurrentWeather;
 		if ((currentWeather) != null)
 		{
@@ -157,14 +157,14 @@ public static class AdventureModeProgression
 	/// </summary>
 	private static void PotentiallySpawnAWarpGate(ITimeStep dt)
 	{
-		float num = 100f;
-		if (InstanceSpecification.i.Adventure.DistanceTravelledSinceWarpGateSpawned > num)
+		float distancePerRoll = 100f;
+		if (InstanceSpecification.i.Adventure.DistanceTravelledSinceWarpGateSpawned > distancePerRoll)
 		{
 			if (UnityEngine.Random.value > 0.98f)
 			{
 				AdventureModeProgression.SpawnAWarpGate(AdventureModeProgression.ChoseWarpGateType());
 			}
-			InstanceSpecification.i.Adventure.DistanceTravelledSinceWarpGateSpawned -= num;
+			InstanceSpecification.i.Adventure.DistanceTravelledSinceWarpGateSpawned -= distancePerRoll;
 		}
 	}
 
@@ -174,16 +174,16 @@ public static class AdventureModeProgression
 	/// </summary>
 	private static WarpGateType ChoseWarpGateType()
 	{
-		float num = UnityEngine.Random.Range(0f, 1f);
+		float roll = UnityEngine.Random.Range(0f, 1f);
 		WarpGateType result = WarpGateType.Harder;
-		float num2 = 1f + (InstanceSpecification.i.Adventure.InstanceWeatherPoorness - 0.5f) * 0.5f;
-		float num3 = 0.25f * num2;
-		float num4 = 0.05f * num2;
-		if (num < num3)
+		float poornessFactor = 1f + (InstanceSpecification.i.Adventure.InstanceWeatherPoorness - 0.5f) * 0.5f;
+		float easierChance = 0.25f * poornessFactor;
+		float aloneChance = 0.05f * poornessFactor;
+		if (roll < easierChance)
 		{
 			result = WarpGateType.Easier;
 		}
-		if (num < num4)
+		if (roll < aloneChance)
 		{
 			result = WarpGateType.Alone;
 		}
@@ -219,9 +219,9 @@ public static class AdventureModeProgression
 	/// </summary>
 	private static Quaternion RotationToLookAtPrimaryForce(Vector3 p)
 	{
-		Vector3 a = p - InstanceSpecification.i.Adventure.PrimaryForcePosition;
-		a.y = 0f;
-		return Quaternion.LookRotation(a);
+		Vector3 flatDirection = p - InstanceSpecification.i.Adventure.PrimaryForcePosition;
+		flatDirection.y = 0f;
+		return Quaternion.LookRotation(flatDirection);
 	}
 
 	/// <summary>
@@ -229,14 +229,14 @@ public static class AdventureModeProgression
 	/// </summary>
 	private static void PotentiallySpawnForce(ITimeStep dt)
 	{
-		float num = 500f;
-		if (InstanceSpecification.i.Adventure.DistanceTravelledSinceForcesSpawned > num)
+		float distancePerRoll = 500f;
+		if (InstanceSpecification.i.Adventure.DistanceTravelledSinceForcesSpawned > distancePerRoll)
 		{
 			if (UnityEngine.Random.value > 0.95f)
 			{
 				AdventureModeProgression.SpawnAForce();
 			}
-			InstanceSpecification.i.Adventure.DistanceTravelledSinceForcesSpawned -= num;
+			InstanceSpecification.i.Adventure.DistanceTravelledSinceForcesSpawned -= distancePerRoll;
 		}
 	}
 
@@ -251,14 +251,14 @@ public static class AdventureModeProgression
 	/// </summary>
 	private static void PotentiallySpawnRz(ITimeStep dt)
 	{
-		float num = 100f;
-		if (InstanceSpecification.i.Adventure.DistanceTravelledSinceResourceSpawned > num)
+		float distancePerRoll = 100f;
+		if (InstanceSpecification.i.Adventure.DistanceTravelledSinceResourceSpawned > distancePerRoll)
 		{
 			if (UnityEngine.Random.value > 0.99f)
 			{
 				AdventureModeProgression.SpawnAnRz();
 			}
-			InstanceSpecification.i.Adventure.DistanceTravelledSinceResourceSpawned -= num;
+			InstanceSpecification.i.Adventure.DistanceTravelledSinceResourceSpawned -= distancePerRoll;
 		}
 	}
 
@@ -280,12 +280,12 @@ public static class AdventureModeProgression
 	/// </summary>
 	public static void Common_SpawnRz(Vector3d universalPosition, float materialAmount)
 	{
-		SeltaVel.Ftd.Planets.Instances.Resources.ResourceZone component = R_Gameplay.ResourceZone.InstantiateACopy(PlanetList.MainFrame.UniversalPositionToFramePosition(universalPosition), Quaternion.identity);
-		component.MakeAResourceZoneIfWeDontHaveOne();
-		component.MapResourceZone.Material.ReserveAmount = materialAmount;
-		component.MapResourceZone.Material.Growth = 25f;
-		component.MapResourceZone.Radius = 175f;
-		component.Radius = 175f;
+		SeltaVel.Ftd.Planets.Instances.Resources.ResourceZone resourceZone = R_Gameplay.ResourceZone.InstantiateACopy(PlanetList.MainFrame.UniversalPositionToFramePosition(universalPosition), Quaternion.identity);
+		resourceZone.MakeAResourceZoneIfWeDontHaveOne();
+		resourceZone.MapResourceZone.Material.ReserveAmount = materialAmount;
+		resourceZone.MapResourceZone.Material.Growth = 25f;
+		resourceZone.MapResourceZone.Radius = 175f;
+		resourceZone.Radius = 175f;
 	}
 
 	/// <summary>
@@ -297,9 +297,9 @@ public static class AdventureModeProgression
 		float y = EngineSplines.Instance.AdventureAngleCurve.Evaluate(UnityEngine.Random.Range(-1f, 1f));
 		Quaternion rotation = InstanceSpecification.i.Adventure.PrimaryForce.C.myTransform.rotation;
 		rotation = Angles.RemoveRollAndPitch(rotation);
-		Vector3d vector3d = InstanceSpecification.i.Adventure.PrimaryForceUniversePosition + Quaternion.Euler(0f, y, 0f) * rotation * new Vector3(0f, 0f, range);
-		vector3d.y = 0.0;
-		return vector3d;
+		Vector3d point = InstanceSpecification.i.Adventure.PrimaryForceUniversePosition + Quaternion.Euler(0f, y, 0f) * rotation * new Vector3(0f, 0f, range);
+		point.y = 0.0;
+		return point;
 	}
 
 	/// <summary>
@@ -320,9 +320,9 @@ public static class AdventureModeProgression
 		for (int i = 0; i < Mathf.Min(primaryForcePositions.CurrentRecord, primaryForcePositions.Size); i++)
 		{
 			Vector3 byOffsetFromCurrent = primaryForcePositions.GetByOffsetFromCurrent(i);
-			float num = Vector3.Distance(byOffsetFromCurrent, positionForForce);
-			float num2 = i / Mathf.Max(10f, num);
-			InstanceSpecification.i.Adventure.HunterFleetBuildUp += num2 * fac * dt.DeltaTime;
+			float distance = Vector3.Distance(byOffsetFromCurrent, positionForForce);
+			float weight = i / Mathf.Max(10f, distance);
+			InstanceSpecification.i.Adventure.HunterFleetBuildUp += weight * fac * dt.DeltaTime;
 		}
 		// At 600 the hunter fleet spawns and the build-up goes back to zero.
 		if (InstanceSpecification.i.Adventure.HunterFleetBuildUp > 600f)
@@ -337,9 +337,9 @@ public static class AdventureModeProgression
 	private static void SpawnHunterFleet()
 	{
 		InstanceSpecification.i.Adventure.HunterFleetBuildUp = 0f;
-		int num = UnityEngine.Random.Range(0, 360);
+		int bearing = UnityEngine.Random.Range(0, 360);
 		float distance = 5000f;
-		Vector3d pos = InstanceSpecification.i.Adventure.PrimaryForceUniversePosition + Quaternion.Euler(0f, (float)num, 0f) * new Vector3(0f, 0f, distance);
+		Vector3d pos = InstanceSpecification.i.Adventure.PrimaryForceUniversePosition + Quaternion.Euler(0f, (float)bearing, 0f) * new Vector3(0f, 0f, distance);
 		pos.y = 0.0;
 		AdventureModeProgression._SpawnForce(pos, Quaternion.identity);
 	}
@@ -349,58 +349,58 @@ public static class AdventureModeProgression
 	/// </summary>
 	private static void _SpawnForce(Vector3d pos, Quaternion r)
 	{
-		int num2 = 0;
-		float num3 = 0f;
+		int enemyCount = 0;
+		float enemyVolume = 0f;
 		for (int i = 0; i < StaticConstructablesManager.constructables.Count; i++)
 		{
 			MainConstruct mainConstruct = StaticConstructablesManager.constructables[i];
 			if (mainConstruct != null && mainConstruct.GetTeam() != GAME_STATE.MyTeam)
 			{
-				num2++;
-				num3 += mainConstruct.AllBasics.VolumeAliveUsed;
+				enemyCount++;
+				enemyVolume += mainConstruct.AllBasics.VolumeAliveUsed;
 			}
 		}
-		if (num2 > 10 || num3 > 80000f)
+		if (enemyCount > 10 || enemyVolume > 80000f)
 		{
 			return;
 		}
 		RandomSelection<SeltaVel.Ftd.Planets.Factions.Designs.WorldSpecificationFactionDesign> randomSelection = new RandomSelection<SeltaVel.Ftd.Planets.Factions.Designs.WorldSpecificationFactionDesign>();
-		IEnumerable<SeltaVel.Ftd.Planets.Factions.Designs.WorldSpecificationFactionDesign> enumerable = from t in SeltaVel.Ftd.Planets.Factions.FactionSpecifications.i.Factions
+		IEnumerable<SeltaVel.Ftd.Planets.Factions.Designs.WorldSpecificationFactionDesign> aiDesigns = from t in SeltaVel.Ftd.Planets.Factions.FactionSpecifications.i.Factions
 			where t.InstanceOfFaction.eController == SeltaVel.Ftd.Planets.Instances.Factions.FactionController.AI_General
 			from design in t.Designs.Designs
 			select design;
-		foreach (SeltaVel.Ftd.Planets.Factions.Designs.WorldSpecificationFactionDesign worldSpecificationFactionDesign in enumerable)
+		foreach (SeltaVel.Ftd.Planets.Factions.Designs.WorldSpecificationFactionDesign factionDesign in aiDesigns)
 		{
-			if (enumerable != null)
+			if (aiDesigns != null)
 			{
 				// These blueprint types are excluded from adventure spawns.
-				if (worldSpecificationFactionDesign.BlueprintType != SeltaVel.Ftd.Planets.Factions.Designs.enumBlueprintType.BlockadeRunner && worldSpecificationFactionDesign.BlueprintType != SeltaVel.Ftd.Planets.Factions.Designs.enumBlueprintType.MainBattlefleetOffshore && worldSpecificationFactionDesign.BlueprintType != SeltaVel.Ftd.Planets.Factions.Designs.enumBlueprintType.SupportBattlefleetOffshore && worldSpecificationFactionDesign.BlueprintType != SeltaVel.Ftd.Planets.Factions.Designs.enumBlueprintType.MainBattlefleetRings)
+				if (factionDesign.BlueprintType != SeltaVel.Ftd.Planets.Factions.Designs.enumBlueprintType.BlockadeRunner && factionDesign.BlueprintType != SeltaVel.Ftd.Planets.Factions.Designs.enumBlueprintType.MainBattlefleetOffshore && factionDesign.BlueprintType != SeltaVel.Ftd.Planets.Factions.Designs.enumBlueprintType.SupportBattlefleetOffshore && factionDesign.BlueprintType != SeltaVel.Ftd.Planets.Factions.Designs.enumBlueprintType.MainBattlefleetRings)
 				{
-					randomSelection.Add(worldSpecificationFactionDesign);
+					randomSelection.Add(factionDesign);
 				}
 			}
 		}
 		// Weight follows a normal curve around each design's difficulty mean, times its adventure
 		// chance.
-		SeltaVel.Ftd.Planets.Factions.Designs.WorldSpecificationFactionDesign worldSpecificationFactionDesign2 = randomSelection.Select((SeltaVel.Ftd.Planets.Factions.Designs.WorldSpecificationFactionDesign t) => {
-			float num6 = Maths.NormalProbability(InstanceSpecification.i.Adventure.WarpPlaneDifficulty, t.AdventureModeDifficultyMean, t.AdventureModeDifficultySigma) * t.AdventureModeChance;
-			return num6;
+		SeltaVel.Ftd.Planets.Factions.Designs.WorldSpecificationFactionDesign chosenDesign = randomSelection.Select((SeltaVel.Ftd.Planets.Factions.Designs.WorldSpecificationFactionDesign t) => {
+			float weight = Maths.NormalProbability(InstanceSpecification.i.Adventure.WarpPlaneDifficulty, t.AdventureModeDifficultyMean, t.AdventureModeDifficultySigma) * t.AdventureModeChance;
+			return weight;
 		});
-		if (worldSpecificationFactionDesign2 != null)
+		if (chosenDesign != null)
 		{
-			pos.y = worldSpecificationFactionDesign2.GetRandomSpawnPointOffset().y;
+			pos.y = chosenDesign.GetRandomSpawnPointOffset().y;
 			SpawnInstructions spawnInstructions = SpawnInstructions.IgnoreDamage | SpawnInstructions.Creative;
 			// Connected games go through a spawn request; offline spawns are direct.
 			if (Net.IsConnected)
 			{
-				SeltaVel.Ftd.Multiplayer.Requests.SpawnRequest spawnRequest = SeltaVel.Ftd.Multiplayer.Requests.SpawnRequest.CreatePlanetRequest(worldSpecificationFactionDesign2.Id, pos, r, worldSpecificationFactionDesign2.Id.FactionId, SpawnInstructions.None);
+				SeltaVel.Ftd.Multiplayer.Requests.SpawnRequest spawnRequest = SeltaVel.Ftd.Multiplayer.Requests.SpawnRequest.CreatePlanetRequest(chosenDesign.Id, pos, r, chosenDesign.Id.FactionId, SpawnInstructions.None);
 				spawnRequest.SpawningInstructions = spawnInstructions;
 				spawnRequest.SetSilent(true);
 				SeltaVel.Ftd.Multiplayer.Requests.SpawnRequestManager.Instance.NewSpawnRequest(spawnRequest);
 			}
 			else
 			{
-				LoadHelper.SpawnAndInitialiseResourcesBlueprint(worldSpecificationFactionDesign2.Id, pos, r, worldSpecificationFactionDesign2.Id.FactionId, NetworkViewID.unassigned, spawnInstructions, null, null);
+				LoadHelper.SpawnAndInitialiseResourcesBlueprint(chosenDesign.Id, pos, r, chosenDesign.Id.FactionId, NetworkViewID.unassigned, spawnInstructions, null, null);
 			}
 		}
 	}
