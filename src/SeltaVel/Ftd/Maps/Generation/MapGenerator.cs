@@ -68,7 +68,7 @@ namespace SeltaVel.Ftd.Maps.Generation
 		public void GenerateMap()
 		{
 			this.PrepForFullChange();
-			List<Task> list = new List<Task>();
+			List<Task> tasks = new List<Task>();
 			for (int i = 0; i < WorldSpecification.i.BoardLayout.EastWestTerrainCount; i++)
 			{
 				for (int j = 0; j < WorldSpecification.i.BoardLayout.NorthSouthTerrainCount; j++)
@@ -76,13 +76,13 @@ namespace SeltaVel.Ftd.Maps.Generation
 					// Copies the loop variables so each task captures its own tile coordinates.
 					int xx = i;
 					int yy = j;
-					list.Add(new Task(delegate()
+					tasks.Add(new Task(delegate()
 					{
 						this.GenerateHeightMapForTerrain(xx, yy, true);
 					}));
 				}
 			}
-			new TaskThreadPool(list, true);
+			new TaskThreadPool(tasks, true);
 			// Gridlines are drawn after all tiles, because tile splats would overwrite them.
 			this.MarkAlphaMapGridlines();
 			this.FlushChangesHeight(true);
@@ -130,30 +130,30 @@ namespace SeltaVel.Ftd.Maps.Generation
 			int heightMapResolutionPerTerrain = MapConstants.HeightMapResolutionPerTerrain;
 			// Tile origin inside the full heightmap: the margin plus the tile index times the tile
 			// resolution.
-			int num = MapConstants.MarginEastWest + xTerrainCoord * heightMapResolutionPerTerrain;
-			int num2 = MapConstants.MarginNorthSouth + yTerrainCoord * heightMapResolutionPerTerrain;
+			int tileOriginX = MapConstants.MarginEastWest + xTerrainCoord * heightMapResolutionPerTerrain;
+			int tileOriginY = MapConstants.MarginNorthSouth + yTerrainCoord * heightMapResolutionPerTerrain;
 			WorldTerrainCoord worldTerrainCoord = new WorldTerrainCoord(xTerrainCoord, yTerrainCoord);
 			BoardAndTerrainCoord boardAndTerrainCoord = worldTerrainCoord.ToBoardAndTerrain_FromAZeroReference();
 			MapTerrainInfo terrainInfo = boardAndTerrainCoord.TerrainInfo;
 			enumBiome biome = terrainInfo.Biome;
-			float[,] array = new float[heightMapResolutionPerTerrain, heightMapResolutionPerTerrain];
+			float[,] noise = new float[heightMapResolutionPerTerrain, heightMapResolutionPerTerrain];
 			// Octaves are capped at 4 whatever the terrain info asks for.
-			new PerlinNoise(terrainInfo.PerlinFrequency, 1f, Mathf.Min(terrainInfo.PerlinOctaves, 4), terrainInfo.Seed).Run2D(array);
+			new PerlinNoise(terrainInfo.PerlinFrequency, 1f, Mathf.Min(terrainInfo.PerlinOctaves, 4), terrainInfo.Seed).Run2D(noise);
 			// Scales the local sample index to board-layout heightmap units for the edge effect.
-			float num3 = 1f / (float)heightMapResolutionPerTerrain * (float)WorldSpecification.i.BoardLayout.HeightMapResolution;
+			float edgeScale = 1f / (float)heightMapResolutionPerTerrain * (float)WorldSpecification.i.BoardLayout.HeightMapResolution;
 			for (int i = 0; i < heightMapResolutionPerTerrain; i++)
 			{
 				for (int j = 0; j < heightMapResolutionPerTerrain; j++)
 				{
-					int num4 = num + i;
-					int num5 = num2 + j;
-					// The noise array is read as [j, i] and the heightmap is written as [row=y,
+					int mapX = tileOriginX + i;
+					int mapY = tileOriginY + j;
+					// The noise noise is read as [j, i] and the heightmap is written as [row=y,
 					// col=x].
-					float height = terrainInfo.ApplyEdgeEffect(array[j, i], (int)((float)j * num3), (int)((float)i * num3));
-					this.heightMap[num5, num4] = height;
+					float height = terrainInfo.ApplyEdgeEffect(noise[j, i], (int)((float)j * edgeScale), (int)((float)i * edgeScale));
+					this.heightMap[mapY, mapX] = height;
 					if (updateSplatsToo)
 					{
-						this.HeightAndBiomeToAlpha(num5, num4, height, biome);
+						this.HeightAndBiomeToAlpha(mapY, mapX, height, biome);
 					}
 				}
 			}
@@ -183,8 +183,8 @@ namespace SeltaVel.Ftd.Maps.Generation
 		{
 			// Base layer weight falls from 1 at height 0.25 to 0 at 0.75; for example, height 0.5
 			// gives 0.5. Lerp clamps the result outside that range.
-			float num = Mathf.Lerp(1f, 0f, (height - 0.25f) * 2f);
-			this.alphaMaps[splatX, splatY, 0] = num;
+			float baseWeight = Mathf.Lerp(1f, 0f, (height - 0.25f) * 2f);
+			this.alphaMaps[splatX, splatY, 0] = baseWeight;
 			this.alphaMaps[splatX, splatY, 1] = 0f;
 			this.alphaMaps[splatX, splatY, 2] = 0f;
 			this.alphaMaps[splatX, splatY, 3] = 0f;
@@ -195,16 +195,16 @@ namespace SeltaVel.Ftd.Maps.Generation
 				this.alphaMaps[splatX, splatY, 0] = 1f;
 				break;
 			case enumBiome.grassland:
-				this.alphaMaps[splatX, splatY, 1] = 1f - num;
+				this.alphaMaps[splatX, splatY, 1] = 1f - baseWeight;
 				break;
 			case enumBiome.sand:
-				this.alphaMaps[splatX, splatY, 3] = 1f - num;
+				this.alphaMaps[splatX, splatY, 3] = 1f - baseWeight;
 				break;
 			case enumBiome.snow:
-				this.alphaMaps[splatX, splatY, 2] = 1f - num;
+				this.alphaMaps[splatX, splatY, 2] = 1f - baseWeight;
 				break;
 			case enumBiome.lava:
-				this.alphaMaps[splatX, splatY, 4] = 1f - num;
+				this.alphaMaps[splatX, splatY, 4] = 1f - baseWeight;
 				break;
 			}
 		}
@@ -215,34 +215,34 @@ namespace SeltaVel.Ftd.Maps.Generation
 		/// </summary>
 		public void MarkAlphaMapGridlines()
 		{
-			int num = MapConstants.MarginNorthSouth;
-			int num2 = MapConstants.MarginEastWest;
-			int num3 = num2;
+			int marginNorthSouth = MapConstants.MarginNorthSouth;
+			int marginEastWest = MapConstants.MarginEastWest;
+			int boardEdge = marginEastWest;
 			for (int i = 0; i < WorldSpecification.i.BoardLayout.EastWestBoardSectionCount; i++)
 			{
-				int j = num;
-				while (j < MapConstants.HeightMapResolution - num)
+				int j = marginNorthSouth;
+				while (j < MapConstants.HeightMapResolution - marginNorthSouth)
 				{
-					int num4 = Mathf.FloorToInt((float)num3);
-					int num5 = Mathf.FloorToInt((float)j);
-					this.alphaMaps[num5, num4, 0] = 0f;
+					int edgeColumn = Mathf.FloorToInt((float)boardEdge);
+					int row = Mathf.FloorToInt((float)j);
+					this.alphaMaps[row, edgeColumn, 0] = 0f;
 					j++;
 				}
-				num3 += MapConstants.HeightMapResolutionPerTerrain * WorldSpecification.i.BoardLayout.TerrainsPerBoard;
+				boardEdge += MapConstants.HeightMapResolutionPerTerrain * WorldSpecification.i.BoardLayout.TerrainsPerBoard;
 			}
 			// The north-south pass starts from the north-south margin, not from the east-west one.
-			num3 = num;
+			boardEdge = marginNorthSouth;
 			for (int k = 0; k < WorldSpecification.i.BoardLayout.NorthSouthBoardSectionCount; k++)
 			{
-				int num4 = num2;
-				while (num4 < MapConstants.HeightMapResolution - num2)
+				int column = marginEastWest;
+				while (column < MapConstants.HeightMapResolution - marginEastWest)
 				{
-					int num5 = Mathf.FloorToInt((float)num3);
-					int num6 = Mathf.FloorToInt((float)num4);
-					this.alphaMaps[num5, num6, 0] = 0f;
-					num4++;
+					int edgeRow = Mathf.FloorToInt((float)boardEdge);
+					int columnIndex = Mathf.FloorToInt((float)column);
+					this.alphaMaps[edgeRow, columnIndex, 0] = 0f;
+					column++;
 				}
-				num3 += MapConstants.HeightMapResolutionPerTerrain * WorldSpecification.i.BoardLayout.TerrainsPerBoard;
+				boardEdge += MapConstants.HeightMapResolutionPerTerrain * WorldSpecification.i.BoardLayout.TerrainsPerBoard;
 			}
 		}
 
