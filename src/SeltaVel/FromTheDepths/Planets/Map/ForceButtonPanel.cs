@@ -328,9 +328,9 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				return !t.ControlLimitations.HasAFlagNoGarbage(ControlLimitations.ResourceIsSeparate);
 			});
 			// The gap between resource rows is 6 units (30 * 0.2).
-			var num = 30f * 0.2f;
+			var rowGap = 30f * 0.2f;
 			var defScale = 0.6666667f;
-			GUILayout.Space(num);
+			GUILayout.Space(rowGap);
 			GUILayout.BeginHorizontal(new GUILayoutOption[]
 			{
 
@@ -428,7 +428,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				FleetForceChangeSync.Instance.ChangeSupplyZenlelixValue(f, enumConstructableSpecialInfo.MaterialProcurement, ResourceProcurement.Full);
 			}, defScale, defScale, null);
 			GUILayout.EndHorizontal();
-			GUILayout.Space(num);
+			GUILayout.Space(rowGap);
 			GUILayout.BeginHorizontal(new GUILayoutOption[]
 			{
 				});
@@ -523,7 +523,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				FleetForceChangeSync.Instance.ChangeSupplyZenlelixValue(f, enumConstructableSpecialInfo.EnergyProcurement, ResourceProcurement.Full);
 			}, defScale, defScale, null);
 			GUILayout.EndHorizontal();
-			GUILayout.Space(num);
+			GUILayout.Space(rowGap);
 		}
 
 		/// <summary>
@@ -533,13 +533,13 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 		private void GatherAI()
 		{
 			_AI.Clear();
-			foreach (var item in _forces)
+			foreach (var force in _forces)
 			{
-				if ((item.C == null) || (!item.C.Exists))
+				if ((force.C == null) || (!force.C.Exists))
 				{
 					continue;
 				}
-				foreach (var block in item.C.iBlockTypeStorage.MainframeStore.Blocks)
+				foreach (var block in force.C.iBlockTypeStorage.MainframeStore.Blocks)
 				{
 					if ((block != null))
 					{
@@ -1047,10 +1047,10 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			var d = new StringBuilder(_locFile.Get("Tip_NearbyRepairTentacles", "Start repairs on selected vehicles. Needs repair bots or nearby (1km) repair tentacles. Repair costs are:\n", true));
 			foreach (var force2 in _forces)
 			{
-				var num = RepairNeeded(force2);
-				if (num > 0)
+				var materialNeeded = RepairNeeded(force2);
+				if (materialNeeded > 0)
 				{
-					var text = Strings.ColorThisString(_locFile.Format("String_Material2", "{0} material", num), ResourceParameters.GetColor(enumResourceType.material));
+					var text = Strings.ColorThisString(_locFile.Format("String_Material2", "{0} material", materialNeeded), ResourceParameters.GetColor(enumResourceType.material));
 					d.AppendLine(_locFile.Format("Tip_NeededToRepair", "{0}: {1} needed to repair", force2.Name, text));
 				}
 				else
@@ -1072,11 +1072,11 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			{
 				return 0;
 			}
-			var num = f.Source.GetResourceCost(ValueQueryType.IncludeSubObjects).Material;
-			var num2 = f.Source.GetResourceCost(ValueQueryType.AliveSub).Material;
-			num -= num2;
-			num = Rounding.R0(num);
-			return (int) num;
+			var repairCost = f.Source.GetResourceCost(ValueQueryType.IncludeSubObjects).Material;
+			var aliveCost = f.Source.GetResourceCost(ValueQueryType.AliveSub).Material;
+			repairCost -= aliveCost;
+			repairCost = Rounding.R0(repairCost);
+			return (int) repairCost;
 		}
 
 		/// <summary>
@@ -1197,14 +1197,14 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 		{
 			var all = true;
 			var none = true;
-			foreach (var obj in things)
+			foreach (var thing in things)
 			{
-				var flag = fnHas(obj);
-				if (flag)
+				var has = fnHas(thing);
+				if (has)
 				{
 					none = false;
 				}
-				if (!flag)
+				if (!has)
 				{
 					all = false;
 				}
@@ -1222,12 +1222,12 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			var none = true;
 			foreach (var node in _AI)
 			{
-				var flag = node.IsInMode(mode);
-				if (flag)
+				var inMode = node.IsInMode(mode);
+				if (inMode)
 				{
 					none = false;
 				}
-				if (!flag)
+				if (!inMode)
 				{
 					all = false;
 				}
@@ -1241,12 +1241,12 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			var none = true;
 			foreach (var node in _AI)
 			{
-				var flag = node.HasMode(mode);
-				if (flag)
+				var hasMode = node.HasMode(mode);
+				if (hasMode)
 				{
 					none = false;
 				}
-				if (!flag)
+				if (!hasMode)
 				{
 					all = false;
 				}
@@ -1260,12 +1260,12 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			var none = true;
 			foreach (var node in _AI)
 			{
-				var flag = node.Master.FiringType == mode;
-				if (flag)
+				var inFiringMode = node.Master.FiringType == mode;
+				if (inFiringMode)
 				{
 					none = false;
 				}
-				if (!flag)
+				if (!inFiringMode)
 				{
 					all = false;
 				}
@@ -1274,7 +1274,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 		}
 
 		/// <summary>
-		/// The flag is always true here. The result is All whenever _AI is non-empty, and also All
+		/// hasFiringMode is always true here. The result is All whenever _AI is non-empty, and also All
 		/// when it is empty, because both flags start true. Firing buttons are therefore never
 		/// hidden by this check.
 		/// </summary>
@@ -1284,12 +1284,12 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 			var none = true;
 			foreach (var node in _AI)
 			{
-				var flag = true;
-				if (flag)
+				var hasFiringMode = true;
+				if (hasFiringMode)
 				{
 					none = false;
 				}
-				if (!flag)
+				if (!hasFiringMode)
 				{
 					all = false;
 				}
