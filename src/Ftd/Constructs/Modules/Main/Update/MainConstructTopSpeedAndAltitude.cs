@@ -89,7 +89,7 @@ namespace Ftd.Constructs.Modules.Main.Update
 			}
 			if (!tractored && stateIsOkay)
 			{
-				double num = UpdateFilteredSpeed(universePosition);
+				double verticalSpeed = UpdateFilteredSpeed(universePosition);
 				// Records are held back for 10 seconds after a manual stop or a map teleport.
 				if (ExternalTriggerTimeToStopMeasurement.Since > 10f && MapTeleporter.Instance.TeleportTime.Since > 10f)
 				{
@@ -116,7 +116,7 @@ namespace Ftd.Constructs.Modules.Main.Update
 							SyncData.CruiseSpeedCapacity.Us = 1f;
 						}
 					}
-					MeasureAltitude(recentlyCollidedWith, timeSinceSpawn, timeSinceDamaged, fractionAliveBlocks, type, universePosition, num);
+					MeasureAltitude(recentlyCollidedWith, timeSinceSpawn, timeSinceDamaged, fractionAliveBlocks, type, universePosition, verticalSpeed);
 				}
 			}
 			// The reference position is updated even when not measuring, so the next delta covers
@@ -152,14 +152,14 @@ namespace Ftd.Constructs.Modules.Main.Update
 		{
 			Vector3d delta = universePosition - _lastUniversePosition;
 			// The divisor has a floor of 0.0001 so a zero time step cannot divide by zero.
-			Vector3d vec = delta / Mathf.Max(0.0001f, GameTimer.Instance.FixedDeltaTimeCache);
-			double y = vec.y;
+			Vector3d velocity = delta / Mathf.Max(0.0001f, GameTimer.Instance.FixedDeltaTimeCache);
+			double verticalSpeed = velocity.y;
 			// Speed is horizontal only. The vertical part is returned so altitude measuring can
 			// check for climbing.
-			vec.y = 0.0;
-			double magnitude = vec.magnitude;
+			velocity.y = 0.0;
+			double magnitude = velocity.magnitude;
 			FilteredSpeed = FilteredSpeed * (1f - c) + c * (float)magnitude;
-			return y;
+			return verticalSpeed;
 		}
 
 		private void MeasureAltitude(bool recentlyCollidedWith, float timeSinceSpawn, float timeSinceDamaged, float fractionAliveBlocks, enumConstructableTypes type, Vector3d universePosition, double vertVel)
@@ -193,9 +193,9 @@ namespace Ftd.Constructs.Modules.Main.Update
 		{
 			ulong frameCounter = GameTimer.Instance.FrameCounter;
 			List<SteamBoilerController> blocks = _construct.iBlockTypeStorage.SteamBoilerControllerStore.Blocks;
-			float num = 0f;
-			float num2 = 0f;
-			float num3 = 0f;
+			float propellerEnergy = 0f;
+			float netPistonEnergy = 0f;
+			float steamUsed = 0f;
 			for (int i = 0; i < blocks.Count; i++)
 			{
 				SteamStats stats = blocks[i].Stats;
@@ -206,66 +206,66 @@ namespace Ftd.Constructs.Modules.Main.Update
 					continue;
 				}
 				stats.MeasurementsLastVisited = frameCounter;
-				num += stats.PropellerEnergyUsed.LastSecondAverage;
-				num2 += stats.PistonEnergyAdded.LastSecondAverage - stats.CrankFrictionLoss.LastSecondAverage;
-				num3 += stats.PistonSteamUsed.LastSecondAverage + stats.SteamVented.LastSecondAverage;
+				propellerEnergy += stats.PropellerEnergyUsed.LastSecondAverage;
+				netPistonEnergy += stats.PistonEnergyAdded.LastSecondAverage - stats.CrankFrictionLoss.LastSecondAverage;
+				steamUsed += stats.PistonSteamUsed.LastSecondAverage + stats.SteamVented.LastSecondAverage;
 			}
-			if (num == 0f)
+			if (propellerEnergy == 0f)
 			{
 				return 0f;
 			}
-			float num4 = 0f;
-			if (num2 > 0f && num3 > 0f)
+			float steamEfficiency = 0f;
+			if (netPistonEnergy > 0f && steamUsed > 0f)
 			{
-				num4 = num2 / num3;
+				steamEfficiency = netPistonEnergy / steamUsed;
 			}
 			// Efficiency outside 0.1 to 0.8, or not measurable, falls back to 0.5. For example,
 			// 100 energy used at 0.5 needs 200 steam, then divided by SteamPerMaterial.
-			if (num4 < 0.1f || num4 > 0.8)
+			if (steamEfficiency < 0.1f || steamEfficiency > 0.8)
 			{
-				num4 = 0.5f;
+				steamEfficiency = 0.5f;
 			}
-			float result = num / num4 / SteamConstants.SteamPerMaterial;
+			float result = propellerEnergy / steamEfficiency / SteamConstants.SteamPerMaterial;
 			return result;
 		}
 
 		private float PropulsionPowerFractionNow()
 		{
 			SortedList<IPowerRequestRecurring> users = _construct.PowerUsageCreationAndFuel.Users;
-			float num = 0f;
-			foreach (IPowerRequestRecurring item in users)
+			float propulsionPower = 0f;
+			foreach (IPowerRequestRecurring user in users)
 			{
-				if (item.Type == PowerRequestType.Propulsion)
+				if (user.Type == PowerRequestType.Propulsion)
 				{
-					num += item.PowerAllocated;
+					propulsionPower += user.PowerAllocated;
 				}
 			}
-			return num / _construct.PowerUsageCreationAndFuel.MaxPower;
+			return propulsionPower / _construct.PowerUsageCreationAndFuel.MaxPower;
 		}
 
 		private float FuelPerStepNow()
 		{
-			float num = 0f;
+			float fuelPerStep = 0f;
 			for (int i = 0; i < _construct.iBlockTypeStorage.JetControllers.Blocks.Count; i++)
 			{
 				JetController jetController = _construct.iBlockTypeStorage.JetControllers.Blocks[i];
-				num += jetController.GetFuelUsagePerStepForThrustAtTheMoment();
+				fuelPerStep += jetController.GetFuelUsagePerStepForThrustAtTheMoment();
 			}
-			return num;
+			return fuelPerStep;
 		}
 
 		private static float PowerPerStepNow(IList<IPowerRequestRecurring> powerUsers)
 		{
-			float num = 0f;
+			float propulsionPower = 0f;
 			for (int i = 0; i < powerUsers.Count; i++)
 			{
-				IPowerRequestRecurring powerRequestRecurring = powerUsers[i];
-				if (powerRequestRecurring.Type == PowerRequestType.Propulsion)
+				IPowerRequestRecurring powerUser = powerUsers[i];
+				if (powerUser.Type == PowerRequestType.Propulsion)
 				{
-					num += powerRequestRecurring.PowerAllocated;
+					propulsionPower += powerUser.PowerAllocated;
 				}
 			}
-			return num;
+			return propulsionPower;
 		}
 
 		/// <summary>
