@@ -32,24 +32,24 @@ public static class StaticPhysics
     {
         if ((RB != null) && (!RB.isKinematic))
         {
-            var vector7 = new Vector3();
-            var vector8 = new Vector3();
-            var vector2 = rotationAxis;
+            var perpendicular = new Vector3();
+            var force = new Vector3();
+            var axis = rotationAxis;
             // Uses a different helper vector when the axis is exactly +X, since orthonormalizing
             // against a parallel vector gives no perpendicular.
-            if (vector2 != new Vector3(1f, 0f, 0f))
+            if (axis != new Vector3(1f, 0f, 0f))
             {
-                vector7 = new Vector3(1f, 0f, 0f);
-                Vector3.OrthoNormalize(ref vector2, ref vector7);
+                perpendicular = new Vector3(1f, 0f, 0f);
+                Vector3.OrthoNormalize(ref axis, ref perpendicular);
             }
             else
             {
-                vector7 = new Vector3(0f, 1f, 0f);
-                Vector3.OrthoNormalize(ref vector2, ref vector7);
+                perpendicular = new Vector3(0f, 1f, 0f);
+                Vector3.OrthoNormalize(ref axis, ref perpendicular);
             }
-            vector8 = Vector3.Cross((rotationAxis * 0.5f), vector7);
-            RB.AddForceAtPosition(vector8, point + vector7);
-            RB.AddForceAtPosition(-vector8, point - vector7);
+            force = Vector3.Cross((rotationAxis * 0.5f), perpendicular);
+            RB.AddForceAtPosition(force, point + perpendicular);
+            RB.AddForceAtPosition(-force, point - perpendicular);
         }
     }
 
@@ -62,28 +62,28 @@ public static class StaticPhysics
         if (!Csmall.Parent.IsMain) return true; //Overlaps will overlap and work, as long as they are the same construct.
 
         int count = Csmall.AllBasicsRestricted.AliveAndDead.Count;
-        var vector2 = Csmall.SafeLocalRotation * Vector3.forward;
-        var vector3 = Csmall.SafeLocalRotation * Vector3.right;
-        var vector4 = Csmall.SafeLocalRotation * Vector3.up;
+        var forward = Csmall.SafeLocalRotation * Vector3.forward;
+        var right = Csmall.SafeLocalRotation * Vector3.right;
+        var up = Csmall.SafeLocalRotation * Vector3.up;
 
-        var vector5 = Vector3.zero;
+        var mainPosition = Vector3.zero;
         var localPosition = Csmall.SafeLocalPosition;
         for (var i = 0; i < count; i++)
         {
             var block_to_check = Csmall.AllBasicsRestricted.AliveAndDead[i];
-            var val = (Vector3)block_to_check.LocalPosition;
+            var blockPosition = (Vector3)block_to_check.LocalPosition;
 
             // The block at the local origin and blocks that ignore overlap are skipped.
-            if (val == Vector3.zero || block_to_check.IgnoreOverlapCheck())
+            if (blockPosition == Vector3.zero || block_to_check.IgnoreOverlapCheck())
             {
                 continue;
             }
 
             // The translation is added in the sub construct's local axes before rotating, not in
             // the main construct's axes.
-            vector5 = localPosition + ((val.y + subConstructLocalTranslation.y)*vector4) + ((val.z + subConstructLocalTranslation.z)*vector2) + ((val.x + subConstructLocalTranslation.x)*vector3);
+            mainPosition = localPosition + ((blockPosition.y + subConstructLocalTranslation.y)*up) + ((blockPosition.z + subConstructLocalTranslation.z)*forward) + ((blockPosition.x + subConstructLocalTranslation.x)*right);
 
-            if (!Cmain.AllBasicsRestricted.IsLocalPositionEmptyOrDeadOrIgnoringCollisions((Vector3i)vector5))
+            if (!Cmain.AllBasicsRestricted.IsLocalPositionEmptyOrDeadOrIgnoringCollisions((Vector3i)mainPosition))
             {
                 return false;
             }
@@ -100,30 +100,30 @@ public static class StaticPhysics
         if (!Csmall.Parent.IsMain) return true; //Overlaps will overlap and work, as long as they are the same construct.
 
         int count = Csmall.AllBasicsRestricted.AliveAndDead.Count;
-        var vector2 = subConstructLocalRotation*Vector3.forward;
-        var vector3 = subConstructLocalRotation*Vector3.right;
-        var vector4 = subConstructLocalRotation*Vector3.up;
+        var forward = subConstructLocalRotation*Vector3.forward;
+        var right = subConstructLocalRotation*Vector3.right;
+        var up = subConstructLocalRotation*Vector3.up;
 
-        Vector3 val;
+        Vector3 blockPosition;
 
-        Vector3 vector5;
+        Vector3 mainPosition;
 
         var localPosition = Csmall.SafeLocalPosition;
         for (var i = 0; i < count; i++)
         {
             var block_to_check = Csmall.AllBasicsRestricted.AliveAndDead[i];
-            val = (Vector3)block_to_check.LocalPosition;
+            blockPosition = (Vector3)block_to_check.LocalPosition;
 
-            if (val == Vector3.zero || block_to_check.IgnoreOverlapCheck())
+            if (blockPosition == Vector3.zero || block_to_check.IgnoreOverlapCheck())
             {
                 continue;
             }
 
             // The float result is cast to Vector3i, so the block is tested against one whole grid
             // cell.
-            vector5 = localPosition + (val.y*vector4) + (val.z*vector2) + (val.x*vector3);
+            mainPosition = localPosition + (blockPosition.y*up) + (blockPosition.z*forward) + (blockPosition.x*right);
 
-            if (!Cmain.AllBasicsRestricted.IsLocalPositionEmptyOrDeadOrIgnoringCollisions((Vector3i)vector5))
+            if (!Cmain.AllBasicsRestricted.IsLocalPositionEmptyOrDeadOrIgnoringCollisions((Vector3i)mainPosition))
             {
                 return false;
             }
@@ -164,16 +164,16 @@ public static class StaticPhysics
     /// </summary>
     public static Vector3 GetGravityForAltitude(float alt)
     {
-        Vector3 val = new Vector3(0f, -9.81f, 0f);
+        Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         // At exactly SpaceBegins gravity is not scaled here, while ApplyGravity does scale it
         // there.
         if (alt > WorldSpecification.i.Physics.SpaceBegins)
         {
-            val.y *= GetGravityFactorForAltitde(alt);
+            gravity.y *= GetGravityFactorForAltitde(alt);
         }
 
-        return val;
+        return gravity;
     }
 
     /// <summary>
