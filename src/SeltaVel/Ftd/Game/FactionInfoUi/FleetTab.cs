@@ -83,14 +83,14 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 			// between.
 			if (_focus.Fleet.ForceCount > 1)
 			{
-				ScreenSegmentTable screenSegmentTable2 = CreateTableSegment(3, 10);
-				screenSegmentTable2.SqueezeTable = false;
-				screenSegmentTable2.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackgroundWithHeader.Style;
-				screenSegmentTable2.NameWhereApplicable = FleetTab._locFile.Get("Table_ForcesIn", "Forces in the fleet", true);
+				ScreenSegmentTable forcesTable = CreateTableSegment(3, 10);
+				forcesTable.SqueezeTable = false;
+				forcesTable.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackgroundWithHeader.Style;
+				forcesTable.NameWhereApplicable = FleetTab._locFile.Get("Table_ForcesIn", "Forces in the fleet", true);
 				for (int i = 0; i < _focus.Fleet.ForceCount; i++)
 				{
 					Force force = _focus.Fleet.forces[i];
-					SubjectiveToggle<Force> subjectiveToggle = screenSegmentTable2.AddInterpretter<SubjectiveToggle<Force>>(SubjectiveToggle<Force>.Quick(force, force.GetNameWithStatusColored(false), new ToolTip(FleetTab._locFile.Get("Toggle_NameWithStatus_Tip", "See more data on this force. Right click to add to the selection.", true), 200f), delegate(Force I, bool b)
+					SubjectiveToggle<Force> subjectiveToggle = forcesTable.AddInterpretter<SubjectiveToggle<Force>>(SubjectiveToggle<Force>.Quick(force, force.GetNameWithStatusColored(false), new ToolTip(FleetTab._locFile.Get("Toggle_NameWithStatus_Tip", "See more data on this force. Right click to add to the selection.", true), 200f), delegate(Force I, bool b)
 					{
 						// Left click inspects only this force (the final true argument); right
 						// click below passes false and toggles it within the current selection
@@ -100,13 +100,13 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 					subjectiveToggle.fnEffectRightClick = ((Force I, bool b) => _focus.SetForceInspected(I, b, false));
 				}
 			}
-			int num = 0;
+			int forceCounter = 0;
 			for (int j = 0; j < _focus.Fleet.ForceCount; j++)
 			{
 				// The counter and the loop index advance together, so odd is true for the first,
 				// third, fifth force and so on (indices 0, 2, 4); it only picks the background
 				// style passed to the force tables.
-				DisplayForce(_focus.Fleet.forces[j], num++ % 2 == 0);
+				DisplayForce(_focus.Fleet.forces[j], forceCounter++ % 2 == 0);
 			}
 		}
 
@@ -211,9 +211,9 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 					// Percentage is the force's value over the starting world material balance,
 					// for example 2,000 of 50,000 gives 4%; a zero starting balance would divide
 					// by zero in this double arithmetic.
-					double num = InstanceSpecification.i.MaterialReplenishment.ValueForce(I, out double num2, out double num3);
-					double num4 = InstanceSpecification.i.MaterialReplenishment.CaptureOrReturnStartingMaterialBalance();
-					return FleetTab._locFile.Format("Display_TotalWorldMaterialBudgetOf", "Force contains {0}% of the total world material budget ({2} of {1})", Rounding.R2(num / num4 * 100.0), num4.ToLargeReadable(), num.ToLargeReadable());
+					double forceValue = InstanceSpecification.i.MaterialReplenishment.ValueForce(I, out double hardware, out double cargo);
+					double startingBalance = InstanceSpecification.i.MaterialReplenishment.CaptureOrReturnStartingMaterialBalance();
+					return FleetTab._locFile.Format("Display_TotalWorldMaterialBudgetOf", "Force contains {0}% of the total world material budget ({2} of {1})", Rounding.R2(forceValue / startingBalance * 100.0), startingBalance.ToLargeReadable(), forceValue.ToLargeReadable());
 				}), string.Format(FleetTab._locFile.Get("_TotalValueOfThisUnit", "The total value of this unit, in proportion to the {0} material cap of the planet", true), InstanceSpecification.i.MaterialReplenishment.CaptureOrReturnStartingMaterialBalance())));
 			}
 			// Only the player's own forces get the speed setting dropdown.
@@ -227,31 +227,31 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 		{
 			ScreenSegmentTable screenSegmentTable = CreateForceSimpleTable(3, 10, odd);
 			screenSegmentTable.SetConditionalDisplay(() => _focus.IsForceInspected(force));
-			SubjectiveDisplay<Force> subjectiveDisplay = screenSegmentTable.AddInterpretter<SubjectiveDisplay<Force>>(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force I) => ProcessEngineUiHelp.HarvestingDescription(I.ZENLELIX, I.OutOfPlayProcessEngine, 1f))));
+			SubjectiveDisplay<Force> harvestingDisplay = screenSegmentTable.AddInterpretter<SubjectiveDisplay<Force>>(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force I) => ProcessEngineUiHelp.HarvestingDescription(I.ZENLELIX, I.OutOfPlayProcessEngine, 1f))));
 			// Each ability line is shown only while the damaged value is positive, so these rows
 			// appear and disappear as the force takes damage.
-			subjectiveDisplay.SetConditionalDisplayFunction(() => force.ZENLELIX.HarvestingCapacityWithDamage > 0f);
-			SubjectiveDisplay<Force> subjectiveDisplay2 = screenSegmentTable.AddInterpretter<SubjectiveDisplay<Force>>(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force I) => ProcessEngineUiHelp.FuelGenerationDescription(I.ZENLELIX, I.OutOfPlayProcessEngine))));
-			subjectiveDisplay2.SetConditionalDisplayFunction(() => force.ZENLELIX.CommodityProductionPerSecondWithDamage > 0f);
-			SubjectiveDisplay<Force> subjectiveDisplay3 = screenSegmentTable.AddInterpretter<SubjectiveDisplay<Force>>(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force I) => ProcessEngineUiHelp.RtgGenerationDescription(I.ZENLELIX, I.OutOfPlayProcessEngine))));
-			subjectiveDisplay3.SetConditionalDisplayFunction(() => force.ZENLELIX.RTGVolumeWithDamage > 0f);
-			SubjectiveDisplay<Force> subjectiveDisplay4 = screenSegmentTable.AddInterpretter<SubjectiveDisplay<Force>>(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.TurbinePowerDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))));
-			subjectiveDisplay4.SetConditionalDisplayFunction(() => force.ZENLELIX.SteamTurbinePowerWithDamage > 0f);
-			SubjectiveDisplay<Force> subjectiveDisplay5 = screenSegmentTable.AddInterpretter<SubjectiveDisplay<Force>>(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.CjeGeneratorDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))));
-			subjectiveDisplay5.SetConditionalDisplayFunction(() => force.ZENLELIX.CjeGeneratorEnergyOutput > 0f);
+			harvestingDisplay.SetConditionalDisplayFunction(() => force.ZENLELIX.HarvestingCapacityWithDamage > 0f);
+			SubjectiveDisplay<Force> fuelGenerationDisplay = screenSegmentTable.AddInterpretter<SubjectiveDisplay<Force>>(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force I) => ProcessEngineUiHelp.FuelGenerationDescription(I.ZENLELIX, I.OutOfPlayProcessEngine))));
+			fuelGenerationDisplay.SetConditionalDisplayFunction(() => force.ZENLELIX.CommodityProductionPerSecondWithDamage > 0f);
+			SubjectiveDisplay<Force> rtgDisplay = screenSegmentTable.AddInterpretter<SubjectiveDisplay<Force>>(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force I) => ProcessEngineUiHelp.RtgGenerationDescription(I.ZENLELIX, I.OutOfPlayProcessEngine))));
+			rtgDisplay.SetConditionalDisplayFunction(() => force.ZENLELIX.RTGVolumeWithDamage > 0f);
+			SubjectiveDisplay<Force> turbineDisplay = screenSegmentTable.AddInterpretter<SubjectiveDisplay<Force>>(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.TurbinePowerDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))));
+			turbineDisplay.SetConditionalDisplayFunction(() => force.ZENLELIX.SteamTurbinePowerWithDamage > 0f);
+			SubjectiveDisplay<Force> cjeGeneratorDisplay = screenSegmentTable.AddInterpretter<SubjectiveDisplay<Force>>(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.CjeGeneratorDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))));
+			cjeGeneratorDisplay.SetConditionalDisplayFunction(() => force.ZENLELIX.CjeGeneratorEnergyOutput > 0f);
 			// The turbine and CJE battery bars use the undamaged values and are decided once at
 			// build time, unlike the live conditions above.
 			if (force.ZENLELIX.SteamTurbinePower > 0f && force.FactionId == GAME_STATE.MyTeam)
 			{
-				ScreenSegmentStandard screenSegmentStandard = CreateStandardSegment(InsertPosition.BelowPreviousSegment);
-				screenSegmentStandard.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
-				screenSegmentStandard.AddInterpretter<SubjectiveFloatClampedWithNub<Force>>(ProcessEngineUiHelp.GetBarForTurbineBatteryCharge(force));
+				ScreenSegmentStandard turbineBatterySegment = CreateStandardSegment(InsertPosition.BelowPreviousSegment);
+				turbineBatterySegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
+				turbineBatterySegment.AddInterpretter<SubjectiveFloatClampedWithNub<Force>>(ProcessEngineUiHelp.GetBarForTurbineBatteryCharge(force));
 			}
 			if (force.ZENLELIX.CjeGeneratorEnergyOutput > 0f && force.FactionId == GAME_STATE.MyTeam)
 			{
-				ScreenSegmentStandard screenSegmentStandard2 = CreateStandardSegment(InsertPosition.BelowPreviousSegment);
-				screenSegmentStandard2.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
-				screenSegmentStandard2.AddInterpretter<SubjectiveFloatClampedWithNub<Force>>(ProcessEngineUiHelp.GetBarForCjeGeneratorBatteryCharge(force));
+				ScreenSegmentStandard cjeBatterySegment = CreateStandardSegment(InsertPosition.BelowPreviousSegment);
+				cjeBatterySegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
+				cjeBatterySegment.AddInterpretter<SubjectiveFloatClampedWithNub<Force>>(ProcessEngineUiHelp.GetBarForCjeGeneratorBatteryCharge(force));
 			}
 			return screenSegmentTable;
 		}
@@ -268,50 +268,50 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 				// description, priority dropdown and battery bar side by side for each engine
 				// kind.
 				screenSegmentTable.eTableOrder = ScreenSegmentTable.TableOrder.RightThenDown;
-				int num = 0;
+				int nextRow = 0;
 				if (force.ZENLELIX.EnginePowerWithDamage > 0f)
 				{
-					// Rows are packed by num, so each present engine kind takes the next free row
+					// Rows are packed by nextRow, so each present engine kind takes the next free row
 					// instead of leaving empty rows for engine kinds the force lacks; the table is
 					// sized for three rows.
-					screenSegmentTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.FuelEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), num, 0).Justify = new TextAnchor?(TextAnchor.UpperLeft);
-					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetDropDownFuelEnginePriorityWidget(force), num, 1);
-					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetBarForFuelEngineBatteryCharge(force), num, 2);
-					num++;
+					screenSegmentTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.FuelEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), nextRow, 0).Justify = new TextAnchor?(TextAnchor.UpperLeft);
+					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetDropDownFuelEnginePriorityWidget(force), nextRow, 1);
+					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetBarForFuelEngineBatteryCharge(force), nextRow, 2);
+					nextRow++;
 				}
 				if (force.ZENLELIX.SteamPowerWithDamage > 0f)
 				{
-					screenSegmentTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.SteamEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), num, 0).Justify = new TextAnchor?(TextAnchor.UpperLeft);
-					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetDropDownSteamEnginePriorityWidget(force), num, 1);
-					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetBarForSteamEngineBatteryCharge(force), num, 2);
-					num++;
+					screenSegmentTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.SteamEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), nextRow, 0).Justify = new TextAnchor?(TextAnchor.UpperLeft);
+					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetDropDownSteamEnginePriorityWidget(force), nextRow, 1);
+					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetBarForSteamEngineBatteryCharge(force), nextRow, 2);
+					nextRow++;
 				}
 				if (force.ZENLELIX.ElectricPower > 0f)
 				{
-					screenSegmentTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.ElectricEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), num, 0).Justify = new TextAnchor?(TextAnchor.UpperLeft);
-					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetDropDownElectricEnginePriorityWidget(force), num, 1);
-					// Electric and CJE rows do not advance num, so when several of the four engine
+					screenSegmentTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.ElectricEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), nextRow, 0).Justify = new TextAnchor?(TextAnchor.UpperLeft);
+					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetDropDownElectricEnginePriorityWidget(force), nextRow, 1);
+					// Electric and CJE rows do not advance nextRow, so when several of the four engine
 					// kinds are present, rows after the first unadvanced one are added at the same
 					// row index as the previous row.
-					screenSegmentTable.AddInterpretter(new Blank(0f), num, 2);
+					screenSegmentTable.AddInterpretter(new Blank(0f), nextRow, 2);
 				}
 				if (force.ZENLELIX.CjeGeneratorPowerOutput > 0f)
 				{
-					screenSegmentTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.CjeGeneratorEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), num, 0).Justify = new TextAnchor?(TextAnchor.UpperLeft);
-					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetDropDownCjeGeneratorWidget(force), num, 1);
-					screenSegmentTable.AddInterpretter(new Blank(0f), num, 2);
+					screenSegmentTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.CjeGeneratorEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), nextRow, 0).Justify = new TextAnchor?(TextAnchor.UpperLeft);
+					screenSegmentTable.AddInterpretter(ProcessEngineUiHelp.GetDropDownCjeGeneratorWidget(force), nextRow, 1);
+					screenSegmentTable.AddInterpretter(new Blank(0f), nextRow, 2);
 				}
 				return screenSegmentTable;
 			}
-			ScreenSegmentTable screenSegmentTable2 = CreateForceSimpleTable(3, 1, odd);
-			screenSegmentTable2.SetConditionalDisplay(() => _focus.IsForceInspected(force));
-			screenSegmentTable2.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.FuelEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), 0, 0);
-			screenSegmentTable2.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.SteamEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), 0, 1);
-			screenSegmentTable2.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.ElectricEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), 0, 2);
+			ScreenSegmentTable readOnlyTable = CreateForceSimpleTable(3, 1, odd);
+			readOnlyTable.SetConditionalDisplay(() => _focus.IsForceInspected(force));
+			readOnlyTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.FuelEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), 0, 0);
+			readOnlyTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.SteamEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), 0, 1);
+			readOnlyTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.ElectricEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), 0, 2);
 			// This shares cell 0,2 with the electric engine description above in a 3 by 1 table,
 			// so both are added to the same cell.
-			screenSegmentTable2.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.CjeGeneratorEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), 0, 2);
-			return screenSegmentTable2;
+			readOnlyTable.AddInterpretter(SubjectiveDisplay<Force>.Quick(force, M.m<Force>((Force f) => ProcessEngineUiHelp.CjeGeneratorEngineDescription(f.ZENLELIX, f.OutOfPlayProcessEngine))), 0, 2);
+			return readOnlyTable;
 		}
 		private ScreenSegmentTable Force_Movement(Force force, bool odd)
 		{
