@@ -15,12 +15,12 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 			SpallingGenerator._ourCaster.Setup(position, direction, totalDamage, 50, true);
 			GridCastReturn gridCastReturn = SpallingGenerator._ourCaster.OneConstruct(C);
 			int hitCount = gridCastReturn.HitCount;
-			// num is the piercing value given to the spall, num2 the sum of depth times armour
-			// class, and num3 the total depth.
-			float num = SharedWeaponConstants.BaseSquashAp;
-			float num2 = 0f;
-			float num3 = 0f;
-			bool flag = false;
+			// spallPiercing is the piercing value given to the spall, armourDepthSum the sum of depth times armour
+			// class, and totalDepth the total depth.
+			float spallPiercing = SharedWeaponConstants.BaseSquashAp;
+			float armourDepthSum = 0f;
+			float totalDepth = 0f;
+			bool passedArmour = false;
 			for (int i = 0; i < hitCount; i++)
 			{
 				GridCastHit gridCastHit = gridCastReturn.SortedHits[i];
@@ -28,28 +28,28 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 				if (structuralComponent)
 				{
 					float meters = (float)gridCastHit.PenetrationLengthIntoBlock.Meters;
-					num3 += meters;
-					num2 += meters * gridCastHit.BlockHit.item.ArmourClass;
+					totalDepth += meters;
+					armourDepthSum += meters * gridCastHit.BlockHit.item.ArmourClass;
 					// The weighted average counts the newest block's depth three times, so the
 					// latest armour matters most; 1 m at class 10 then 1 m at class 20 gives
 					// (10+40)/(1+2) ≈ 16.7.
-					num = (num2 + 2f * meters * gridCastHit.BlockHit.item.ArmourClass) / (num3 + 2f * meters);
-					flag = true;
+					spallPiercing = (armourDepthSum + 2f * meters * gridCastHit.BlockHit.item.ArmourClass) / (totalDepth + 2f * meters);
+					passedArmour = true;
 				}
 				else
 				{
-					float spallingDamage = SpallingGenerator.GetSpallingDamage(totalDamage, num2);
+					float spallingDamage = SpallingGenerator.GetSpallingDamage(totalDamage, armourDepthSum);
 					if (spallingDamage < 3f)
 					{
 						break;
 					}
-					float armourDamageReduction = DamageHelp.ArmourDamageReduction(gridCastHit.BlockHit.GetArmourClass(), num);
-					float num4 = (gridCastHit.BlockHit.GetCurrentHealth() * SharedWeaponConstants.HeatHeshDirectDamagePenaltyFactor + 1f) / armourDamageReduction;
-					ProjectileDamageDescription damageMessage = new ProjectileDamageDescription(gunner, Mathf.Min(num4, spallingDamage) / SharedWeaponConstants.HeatHeshDirectDamagePenaltyFactor, num);
+					float armourDamageReduction = DamageHelp.ArmourDamageReduction(gridCastHit.BlockHit.GetArmourClass(), spallPiercing);
+					float damageToDestroy = (gridCastHit.BlockHit.GetCurrentHealth() * SharedWeaponConstants.HeatHeshDirectDamagePenaltyFactor + 1f) / armourDamageReduction;
+					ProjectileDamageDescription damageMessage = new ProjectileDamageDescription(gunner, Mathf.Min(damageToDestroy, spallingDamage) / SharedWeaponConstants.HeatHeshDirectDamagePenaltyFactor, spallPiercing);
 					gridCastHit.BlockHit.ApplyDamage(damageMessage);
 					// Damage is reduced by the share used on this block; when that share is the
 					// whole amount, the factor goes to zero and the checks below stop the loop.
-					totalDamage *= Mathf.Max(0f, 1f - num4 / spallingDamage);
+					totalDamage *= Mathf.Max(0f, 1f - damageToDestroy / spallingDamage);
 					if (totalDamage < 3f)
 					{
 						break;
@@ -57,24 +57,24 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 				}
 				if (gridCastHit.Into == BarrierCondition.OutsideGrid || !gridCastHit.BlockHit.IsAlive)
 				{
-					float spallingDamage2 = SpallingGenerator.GetSpallingDamage(totalDamage, num2);
-					if (spallingDamage2 < 3f)
+					float exitSpallingDamage = SpallingGenerator.GetSpallingDamage(totalDamage, armourDepthSum);
+					if (exitSpallingDamage < 3f)
 					{
 						gridCastReturn.FinishedWithForNow();
 						return;
 					}
 					// If no armour was passed, the spall pierces at the armour class of the block
 					// where it leaves.
-					if (!flag)
+					if (!passedArmour)
 					{
-						num = gridCastHit.BlockHit.item.ArmourClass;
+						spallPiercing = gridCastHit.BlockHit.item.ArmourClass;
 					}
-					int fragmentCount = PayloadDerivedValues.GetFragmentCount(spallingDamage2);
+					int fragmentCount = PayloadDerivedValues.GetFragmentCount(exitSpallingDamage);
 					// This config is not copied, so both writes below change the shared spall
 					// particle.
 					WeaponConfig spallParticle = WeaponConfigurations.SpallParticle;
-					spallParticle.ArmourPiercing = num;
-					spallParticle.KineticDamage = spallingDamage2 / (float)fragmentCount;
+					spallParticle.ArmourPiercing = spallPiercing;
+					spallParticle.KineticDamage = exitSpallingDamage / (float)fragmentCount;
 					Vector3 begincast = (gridCastHit.Into == BarrierCondition.OutsideGrid) ? gridCastHit.OutPointGlobal : gridCastHit.InPointGlobal;
 					begincast += direction * 0.05f;
 					FragGenerator fragGenerator = new FragGenerator(begincast, Quaternion.LookRotation(direction), Vector3.zero, gunner, null);
@@ -82,7 +82,7 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 					fragGenerator.CreateFrags(spallParticle, fragmentCount, SharedWeaponConstants.SquashFragAngle, 0f, int.MaxValue);
 					break;
 				}
-				if (SpallingGenerator.GetSpallingDamage(totalDamage, num2) < 3f)
+				if (SpallingGenerator.GetSpallingDamage(totalDamage, armourDepthSum) < 3f)
 				{
 					break;
 				}
