@@ -106,27 +106,27 @@ public class LaserDamageHelper
 	/// </summary>
 	public static float TotalSmokeBetweenPoints(Vector3 A, Vector3 B, ObjectId TeamDoingLasing)
 	{
-		bool flag = false;
-		float num = 0f;
+		bool hitsOwnSmoke = false;
+		float totalSmoke = 0f;
 		for (int i = 0; i < SmokeVolume.Smokes.Count; i++)
 		{
 			SmokeVolume smokeVolume = SmokeVolume.Smokes[i];
 			if (PointLineIntersections.DistancePointLine(smokeVolume.SafePosition, A, B) < smokeVolume.Radius)
 			{
-				num += smokeVolume.Amount;
+				totalSmoke += smokeVolume.Amount;
 				// The warning is raised only when both the smoke and the lasing team are the local
 				// player's team, so enemy smoke never shows it.
 				if (smokeVolume.DeployingTeam == GAME_STATE.MyTeam && TeamDoingLasing == GAME_STATE.MyTeam)
 				{
-					flag = true;
+					hitsOwnSmoke = true;
 				}
 			}
 		}
-		if (flag)
+		if (hitsOwnSmoke)
 		{
 			InfoStore.Add(_locFile.Get("Info_HittingOwnSmoke", "One of your lasers or cameras is hitting your own smoke!"));
 		}
-		return num;
+		return totalSmoke;
 	}
 
 	public static float ShieldEffectStrength(float shieldDrive)
@@ -149,8 +149,8 @@ public class LaserDamageHelper
 	/// </summary>
 	public static float SmokeStrengthSpeedMultiplier(float speed)
 	{
-		float num = Mathf.Max(0f, speed - LaserConstants.SmokeStrengthSpeedThreshold);
-		return LaserConstants.BaseSmokeSpeedReduction / (LaserConstants.BaseSmokeSpeedReduction + num);
+		float excessSpeed = Mathf.Max(0f, speed - LaserConstants.SmokeStrengthSpeedThreshold);
+		return LaserConstants.BaseSmokeSpeedReduction / (LaserConstants.BaseSmokeSpeedReduction + excessSpeed);
 	}
 
 	/// <summary>
@@ -206,16 +206,16 @@ public class LaserDamageHelper
 		}
 		else if (_hitTerrain)
 		{
-			TerrainHit terrainHit2 = TerrainCast.CheckPath(p1, dir, gridCastReturn.FirstHit.TotalLengthOfRay);
-			if (terrainHit2.Hit)
+			TerrainHit terrainHit = TerrainCast.CheckPath(p1, dir, gridCastReturn.FirstHit.TotalLengthOfRay);
+			if (terrainHit.Hit)
 			{
 				gridCastReturn.FinishedWithForNow();
-				return ProcessTerrainHit(terrainHit2);
+				return ProcessTerrainHit(terrainHit);
 			}
 		}
 		Vector3 from = p1;
-		float num = 0f;
-		bool flag = true;
+		float maxSmoke = 0f;
+		bool isFirstHit = true;
 		foreach (GridCastHit sortedHit in gridCastReturn.SortedHits)
 		{
 			Vector3 inPointGlobal = sortedHit.InPointGlobal;
@@ -224,14 +224,14 @@ public class LaserDamageHelper
 			ObjectId factionId = gunner?.FactionId ?? ObjectId.AnIdWithNoLinkage;
 			// Smoke is measured from the muzzle to each hit and only the largest value so far is
 			// passed to info.
-			float num2 = TotalSmokeBetweenPoints(pointA, pointB, factionId);
-			if (num2 > num)
+			float smoke = TotalSmokeBetweenPoints(pointA, pointB, factionId);
+			if (smoke > maxSmoke)
 			{
-				info.SetSmoke(num2);
-				num = num2;
+				info.SetSmoke(smoke);
+				maxSmoke = smoke;
 			}
 			// Sound and flash play once per section, at the first hit.
-			if (flag)
+			if (isFirstHit)
 			{
 				if (_audioDefinition != null)
 				{
@@ -242,7 +242,7 @@ public class LaserDamageHelper
 					});
 				}
 				FlashPool.ActivateLaserPulseHere(inPointGlobal, 3f);
-				flag = false;
+				isFirstHit = false;
 			}
 			point = sortedHit.InPointGlobal;
 			// Clients only track the end point and never apply damage or change info.
@@ -257,10 +257,10 @@ public class LaserDamageHelper
 			{
 				// Shields take no damage here; the strongest shield met so far is stored on info
 				// and weakens later hits.
-				float num3 = ShieldEffectStrength(((ShieldProjector)sortedHit.BlockHit).CurrentStrength);
-				if (num3 > info.ShieldStrength)
+				float shieldStrength = ShieldEffectStrength(((ShieldProjector)sortedHit.BlockHit).CurrentStrength);
+				if (shieldStrength > info.ShieldStrength)
 				{
-					info.SetShield(num3);
+					info.SetShield(shieldStrength);
 				}
 			}
 			else
