@@ -52,10 +52,10 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 		/// </summary>
 		public AiControlUi(AiControl focus) : base(focus)
 		{
-			float num = Mathf.Max(ConsoleStyles.Instance.HudKeyDimension, ConsoleStyles.Instance.HeightOfCommonStyles);
-			this.h = new PixelSizing(num, Dimension.Height);
-			this.w = new PixelSizing(num, Dimension.Width);
-			this.w3 = new PixelSizing(num * 3f, Dimension.Width);
+			float iconSize = Mathf.Max(ConsoleStyles.Instance.HudKeyDimension, ConsoleStyles.Instance.HeightOfCommonStyles);
+			this.h = new PixelSizing(iconSize, Dimension.Height);
+			this.w = new PixelSizing(iconSize, Dimension.Width);
+			this.w3 = new PixelSizing(iconSize * 3f, Dimension.Width);
 		}
 
 		public override void SetGuiSettings()
@@ -84,20 +84,20 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			Transform cameraTransform = Constants.Get.CamData.Main.transform;
 			// True in either designer mode. This widens the list to other teams' vehicles, which
 			// are then drawn on a red background.
-			bool flag = InstanceSpecification.i.Header.CommonSettings.DesignerOptions == DesignerOptions.MultiplayerDesigner || InstanceSpecification.i.Header.CommonSettings.DesignerOptions == DesignerOptions.FullDesigner;
-			int num = 0;
-			while (num < Objects.Instance.AIEntities.Count)
+			bool designerMode = InstanceSpecification.i.Header.CommonSettings.DesignerOptions == DesignerOptions.MultiplayerDesigner || InstanceSpecification.i.Header.CommonSettings.DesignerOptions == DesignerOptions.FullDesigner;
+			int entityIndex = 0;
+			while (entityIndex < Objects.Instance.AIEntities.Count)
 			{
-				AiNode AICE = Objects.Instance.AIEntities.Objects[num];
+				AiNode AICE = Objects.Instance.AIEntities.Objects[entityIndex];
 				MainConstruct C = AICE.MainConstruct;
-				bool flag2 = AICE.GetTeam() == GAME_STATE.MyTeam;
+				bool isOwnTeam = AICE.GetTeam() == GAME_STATE.MyTeam;
 				// Vehicles without a main construct or no longer alive are skipped. The index
 				// still advances, so tooltip codes keep the position in AIEntities, not the
 				// visible row number.
-				if ((flag2 || flag) && C != null && AICE.IsAlive)
+				if ((isOwnTeam || designerMode) && C != null && AICE.IsAlive)
 				{
 					ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = window.Screen.CreateStandardHorizontalSegment();
-					if (!flag2)
+					if (!isOwnTeam)
 					{
 						screenSegmentStandardHorizontal.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentRedBackground.Style;
 					}
@@ -123,7 +123,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 					nameButton.PrescribedHeight = this.h;
 					// Gives each row a stable tooltip key ("AI0", "AI1", ...) that other code can
 					// refer to.
-					nameButton.ToolTipCode = "AI" + num;
+					nameButton.ToolTipCode = "AI" + entityIndex;
 					// God mode is only offered in single-player designer or multiplayer designer.
 					// Full designer alone is not enough. The extra 20 px blank keeps the following
 					// icons aligned after it.
@@ -293,7 +293,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 					}
 					// Build is offered only for the player's own vehicles, when the instance
 					// allows build mode and the tutorial permits building.
-					if (flag2 && InstanceSpecification.i.Header.CommonSettings.BuildModeRules == BuildModeRules.Enabled && TutorialSettings.AvailabilityOf.This(Operation.Build))
+					if (isOwnTeam && InstanceSpecification.i.Header.CommonSettings.BuildModeRules == BuildModeRules.Enabled && TutorialSettings.AvailabilityOf.This(Operation.Build))
 					{
 						screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButtonSpecialUiDefinition<MainConstruct>>(new SubjectiveButtonSpecialUiDefinition<MainConstruct>(C, M.m<MainConstruct>(new ToolTip(AiControlUi._locFile.Get("Button_BuildOnThisVehicle_Tip", "Build on this vehicle", true), 200f)), null, delegate(MainConstruct I)
 						{
@@ -309,7 +309,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 						});
 					}
 				}
-				num++;
+				entityIndex++;
 			}
 			return window;
 		}
