@@ -63,7 +63,7 @@ namespace SeltaVel.Blocks.RingShields
 
 		private void CalcImprovement(ITimeStep dt)
 		{
-			Vector3 zero = Vector3.zero;
+			Vector3 ringAreaTotals = Vector3.zero;
 			for (int i = 0; i < this.NodeCount; i++)
 			{
 				RingShieldNode ringShieldNode = this.Nodes[i];
@@ -71,23 +71,23 @@ namespace SeltaVel.Blocks.RingShields
 				{
 					// The Direction enum value is the vector index: x is right/left, y is up/down,
 					// z is forwards/backwards.
-					zero[(int)ringShieldNode.Direction] += ringShieldNode.ScaledRingAreaPower;
+					ringAreaTotals[(int)ringShieldNode.Direction] += ringShieldNode.ScaledRingAreaPower;
 				}
 			}
-			this.RingAreas = zero;
-			float num = this.C.Shell.FrontArea();
-			float num2 = this.C.Shell.RightArea();
-			float num3 = this.C.Shell.TopArea();
-			int num4 = this.C.AllBasics.GetVolumeOfFullAliveBlocksUsedIncludingSubConstructable();
+			this.RingAreas = ringAreaTotals;
+			float frontArea = this.C.Shell.FrontArea();
+			float rightArea = this.C.Shell.RightArea();
+			float topArea = this.C.Shell.TopArea();
+			int aliveVolume = this.C.AllBasics.GetVolumeOfFullAliveBlocksUsedIncludingSubConstructable();
 			Vector3 sizeOfUsedSpace = this.C.AllBasics.GetSizeOfUsedSpace();
 			// Each axis is scaled by the vehicle's cross-section facing that axis. The value is
 			// held at 1 or more to avoid dividing by zero.
-			this.AreaVolumeScalingTerms = new Vector3(Mathf.Max(1f, num2), Mathf.Max(1f, num3), Mathf.Max(1f, num));
-			float num5 = 0.3f;
-			float num6 = 12f;
+			this.AreaVolumeScalingTerms = new Vector3(Mathf.Max(1f, rightArea), Mathf.Max(1f, topArea), Mathf.Max(1f, frontArea));
+			float strengthExponent = 0.3f;
+			float strengthScale = 12f;
 			// Strength is (ring area ÷ vehicle area)^0.3 × 12. Example: 100 ÷ 100 gives 12. 800 ÷
 			// 100 gives about 22.
-			this.RingStrengths = new Vector3(Mathf.Pow(this.RingAreas.x / this.AreaVolumeScalingTerms.x, num5) * num6, Mathf.Pow(this.RingAreas.y / this.AreaVolumeScalingTerms.y, num5) * num6, Mathf.Pow(this.RingAreas.z / this.AreaVolumeScalingTerms.z, num5) * num6);
+			this.RingStrengths = new Vector3(Mathf.Pow(this.RingAreas.x / this.AreaVolumeScalingTerms.x, strengthExponent) * strengthScale, Mathf.Pow(this.RingAreas.y / this.AreaVolumeScalingTerms.y, strengthExponent) * strengthScale, Mathf.Pow(this.RingAreas.z / this.AreaVolumeScalingTerms.z, strengthExponent) * strengthScale);
 		}
 
 		public void AppendToolTip(ProTip tip, RingDirection direction)
@@ -126,41 +126,41 @@ namespace SeltaVel.Blocks.RingShields
 		/// </summary>
 		public float GetArmourClassImprovement(ShellFlags shellFlag)
 		{
-			float num = 0f;
+			float strongest = 0f;
 			if (this.RingStrengths.y > 0f)
 			{
 				if (ShellFlagsExtension.HasAFlagNoGarbage(shellFlag, ShellFlags.Top))
 				{
-					num = Mathf.Max(num, this.RingStrengths.y);
+					strongest = Mathf.Max(strongest, this.RingStrengths.y);
 				}
 				else if (ShellFlagsExtension.HasAFlagNoGarbage(shellFlag, ShellFlags.Bottom))
 				{
-					num = Mathf.Max(num, this.RingStrengths.y);
+					strongest = Mathf.Max(strongest, this.RingStrengths.y);
 				}
 			}
 			if (this.RingStrengths.x > 0f)
 			{
 				if (ShellFlagsExtension.HasAFlagNoGarbage(shellFlag, ShellFlags.Right))
 				{
-					num = Mathf.Max(num, this.RingStrengths.x);
+					strongest = Mathf.Max(strongest, this.RingStrengths.x);
 				}
 				else if (ShellFlagsExtension.HasAFlagNoGarbage(shellFlag, ShellFlags.Left))
 				{
-					num = Mathf.Max(num, this.RingStrengths.x);
+					strongest = Mathf.Max(strongest, this.RingStrengths.x);
 				}
 			}
 			if (this.RingStrengths.z > 0f)
 			{
 				if (ShellFlagsExtension.HasAFlagNoGarbage(shellFlag, ShellFlags.Front))
 				{
-					num = Mathf.Max(num, this.RingStrengths.z);
+					strongest = Mathf.Max(strongest, this.RingStrengths.z);
 				}
 				else if (ShellFlagsExtension.HasAFlagNoGarbage(shellFlag, ShellFlags.Back))
 				{
-					num = Mathf.Max(num, this.RingStrengths.z);
+					strongest = Mathf.Max(strongest, this.RingStrengths.z);
 				}
 			}
-			return num;
+			return strongest;
 		}
 	}
 }
