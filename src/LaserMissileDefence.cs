@@ -99,13 +99,13 @@ public class LaserMissileDefence : LaserComponent, IMissileDefence
 
 	public void DrawBeam(LineRenderer LR, Vector3 exitPoint, Vector3 direction, Vector3 hitPoint)
 	{
-		Vector3 vector = GlobalPointToLocalPoint(hitPoint);
+		Vector3 localHitPoint = GlobalPointToLocalPoint(hitPoint);
 		// Drawing in local space from the block origin keeps the beam fixed to the turret as it
 		// moves.
 		LR.useWorldSpace = false;
 		LR.positionCount = 2;
 		LR.SetPosition(0, Vector3.zero);
-		LR.SetPosition(1, vector);
+		LR.SetPosition(1, localHitPoint);
 	}
 
 	public override void StateChanged(IBlockStateChange change)
@@ -138,17 +138,17 @@ public class LaserMissileDefence : LaserComponent, IMissileDefence
 		if (Node != null)
 		{
 			float maximumEnergy = Node.GetMaximumEnergy();
-			float num = Node.GoverningBlock.PumpEnergyPerSec();
+			float pumpEnergyPerSecond = Node.GoverningBlock.PumpEnergyPerSec();
 			// Seconds for the pumps to fill the full store; below 10 is shown red and below 20
 			// orange.
-			float num2 = maximumEnergy / num;
-			if (num2 < 10f)
+			float secondsToFill = maximumEnergy / pumpEnergyPerSecond;
+			if (secondsToFill < 10f)
 			{
-				tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_PumpsFillCavsQuickly", "<color=red>Pumps can fill cavities in only {0} seconds! Add more storage or single input cavities to avoid pumps idling between salvos.</color>", num2.R1())));
+				tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_PumpsFillCavsQuickly", "<color=red>Pumps can fill cavities in only {0} seconds! Add more storage or single input cavities to avoid pumps idling between salvos.</color>", secondsToFill.R1())));
 			}
-			else if (num2 < 20f)
+			else if (secondsToFill < 20f)
 			{
-				tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_PumpsFillCavs", "<color=orange>Pumps can fill cavities in only {0} seconds, consider adding more storage or single input cavities.</color>", num2.R1())));
+				tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_PumpsFillCavs", "<color=orange>Pumps can fill cavities in only {0} seconds, consider adding more storage or single input cavities.</color>", secondsToFill.R1())));
 			}
 		}
 		if (IsUnderSmoke && !Data.FireUnderSmoke)
@@ -156,16 +156,16 @@ public class LaserMissileDefence : LaserComponent, IMissileDefence
 			tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Get("Tip_ObscuredBySmoke", "<color=red>Obscured by smoke</color>, holding fire")));
 		}
 		Node?.GoverningBlock.AppendCavityStats(tip, limit);
-		float num3 = LaserConstants.LamsAttenuation;
+		float attenuation = LaserConstants.LamsAttenuation;
 		// Per-step keep factor; the tip treats 500m as 50 steps and 1000m as 100, so with
 		// attenuation a the 500m value is (1-a)^50.
-		float num4 = Math.Max(0f, 1f - num3);
+		float keepPerStep = Math.Max(0f, 1f - attenuation);
 		// Water attenuation is 20 times stronger, floored at 0, over 5 steps for 50m.
-		float num5 = Math.Max(0f, 1f - num3 * 20f);
+		float waterKeepPerStep = Math.Max(0f, 1f - attenuation * 20f);
 		tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_RangeInacc", "Range <<{0}m>>, inaccuracy <<{1}{2}>>", Data.RangeToEngage.Us, LamsJob.Accuracy, "°")));
-		tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_DamageAt500", "Damage at 500m: <<{0}%>>", (100f * Mathf.Pow(num4, 50f)).R2())));
-		tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_DamageAt1000", "Damage at 1000m: <<{0}%>>", (100f * Mathf.Pow(num4, 100f)).R2())));
-		tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_WaterDamageAt50", "Damage in water, at 50m: <<{0}%>>", (100f * Mathf.Pow(num5, 5f)).R2())));
+		tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_DamageAt500", "Damage at 500m: <<{0}%>>", (100f * Mathf.Pow(keepPerStep, 50f)).R2())));
+		tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_DamageAt1000", "Damage at 1000m: <<{0}%>>", (100f * Mathf.Pow(keepPerStep, 100f)).R2())));
+		tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Format("Tip_WaterDamageAt50", "Damage in water, at 50m: <<{0}%>>", (100f * Mathf.Pow(waterKeepPerStep, 5f)).R2())));
 		if ((int)Data.AltitudeFlag > 0)
 		{
 			tip.Add(Position.UnderDescription, new ProTipSegment_Text(limit, _locFile.Get("Tip_OnlyTargetOutOfWater", "Only targets projectiles out of the water")));
@@ -210,13 +210,13 @@ public class LaserMissileDefence : LaserComponent, IMissileDefence
 		v.FindDelimiterAndSpoolToIt(DelimiterType.ExtraInfoComponent);
 		// Older saves hold 2 values (range, angle); newer ones hold 6 in a fixed order, and more
 		// than 6 adds the projectile type.
-		int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.ExtraInfoComponent);
-		if (num == 2)
+		int valueCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.ExtraInfoComponent);
+		if (valueCount == 2)
 		{
 			Data.RangeToEngage.Us = v.GetNextFloat();
 			Data.AngleToEngage.Us = v.GetNextFloat();
 		}
-		if (num >= 6)
+		if (valueCount >= 6)
 		{
 			SetAltitudeToEngage(v.GetNextFloat(), sync: false);
 			Data.MinDiameterToEngage.Us = v.GetNextFloat();
@@ -226,7 +226,7 @@ public class LaserMissileDefence : LaserComponent, IMissileDefence
 			// Smoke firing is stored as a float and counts as on only when it is exactly 1.
 			Data.FireUnderSmoke.Us = v.GetNextFloat() == 1f;
 		}
-		if (num > 6)
+		if (valueCount > 6)
 		{
 			SetProjectileTypeToEngage(v.GetNextFloat(), sync: false);
 		}
@@ -288,9 +288,9 @@ public class LaserMissileDefence : LaserComponent, IMissileDefence
 				return;
 			}
 		}
-		foreach (LaserMissileDefence block2 in GetConstructable().iBlockTypeStorage.LaserMissileDefenceStore.Blocks)
+		foreach (LaserMissileDefence block in GetConstructable().iBlockTypeStorage.LaserMissileDefenceStore.Blocks)
 		{
-			block2.Data.Color.Us = Data.Color.Us;
+			block.Data.Color.Us = Data.Color.Us;
 		}
 	}
 }
