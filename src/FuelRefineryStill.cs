@@ -91,12 +91,12 @@ public class FuelRefineryStill : Block, IGoverningBlock<FuelRefineryNode>
     private void BurnGases(ITimeStep dt)
     {
         float gasAmount = Node.GasAmount;
-        float num = Node.GasDissipatedPerSecond * dt.DeltaTime;
-        Node.GasAmount -= num;
+        float burnBudget = Node.GasDissipatedPerSecond * dt.DeltaTime;
+        Node.GasAmount -= burnBudget;
         Node.GasAmount = Mathf.Max(Node.GasAmount, 0f);
         // Fraction of this step's burn budget actually used; e.g. 3 gas left with a budget of 5
         // gives 0.6.
-        Node.LastGasBurnedFraction = (gasAmount - Node.GasAmount) / num;
+        Node.LastGasBurnedFraction = (gasAmount - Node.GasAmount) / burnBudget;
     }
 
     private void RunRefining(ITimeStep dt)
@@ -117,14 +117,14 @@ public class FuelRefineryStill : Block, IGoverningBlock<FuelRefineryNode>
         {
             return;
         }
-        float num = Node.MaterialsProcessedPerSec * dt.DeltaTime;
+        float materialDemand = Node.MaterialsProcessedPerSec * dt.DeltaTime;
         float fQuantity = _materials.fQuantity;
         // Load is the share of this step's demand that stock can cover, at most 1; e.g. demand 10
         // with 4 in stock gives 0.4.
-        LastLoad = Mathf.Min(1f, Mathf.Min(num, fQuantity) / num);
+        LastLoad = Mathf.Min(1f, Mathf.Min(materialDemand, fQuantity) / materialDemand);
         if (LastLoad > 0f)
         {
-            float amount = LastLoad * num;
+            float amount = LastLoad * materialDemand;
             _materials.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(amount);
             // Commodities are given at the full per-second rate regardless of LastLoad, and this
             // ignores dt, which relies on the once-per-second schedule.
@@ -152,15 +152,15 @@ public class FuelRefineryStill : Block, IGoverningBlock<FuelRefineryNode>
     {
         // Having any desalters scales the stored-gas part of the damage; the per-second gas rate
         // adds damage even with an empty tank.
-        float num = ((Node.Desalters > 0) ? FuelRefineryConstants.DesalterBuildupHeMultiplier : 1f);
-        float num2 = Node.GasAmount * FuelRefineryConstants.ExplosionDamagePerGas * num;
-        return PayloadDerivedValues.GetScaledExplosionDamage(num2 + Node.GasPerSecond * FuelRefineryConstants.ExplosionDamagePerGasPerSec);
+        float desalterMultiplier = ((Node.Desalters > 0) ? FuelRefineryConstants.DesalterBuildupHeMultiplier : 1f);
+        float storedGasDamage = Node.GasAmount * FuelRefineryConstants.ExplosionDamagePerGas * desalterMultiplier;
+        return PayloadDerivedValues.GetScaledExplosionDamage(storedGasDamage + Node.GasPerSecond * FuelRefineryConstants.ExplosionDamagePerGasPerSec);
     }
 
     private void GasExplosion()
     {
-        float num = GasExplosionDamage();
-        if (num > 0f)
+        float damage = GasExplosionDamage();
+        if (damage > 0f)
         {
             ExplosionCreator.Explosion(MainConstruct, new ExplosionDamageDescription(MainConstruct.GunnerReward, GasExplosionDamage(), PayloadDerivedValues.GetExplosionRadius(GasExplosionDamage()), GameWorldPosition));
         }
@@ -193,20 +193,20 @@ public class FuelRefineryStill : Block, IGoverningBlock<FuelRefineryNode>
     public void AppendCommonTooltip(ProTip tip)
     {
         int width = 400;
-        string text = _locFile.Format("Tip_DangerousGasBuildup", "Dangerous gas buildup: {0}/{1}", Rounding.R1(Node.GasAmount), Rounding.R1(Node.GasCapacity));
+        string buildupText = _locFile.Format("Tip_DangerousGasBuildup", "Dangerous gas buildup: {0}/{1}", Rounding.R1(Node.GasAmount), Rounding.R1(Node.GasCapacity));
         // Used as the bar fill; the gas tank capacity is assumed non-zero here.
         float gasFraction = Node.GasAmount / Node.GasCapacity;
-        string text2 = "";
+        string cokerRatioText = "";
         // The ratio is only shown when both counts are positive, which also avoids dividing by
         // zero crackers.
         if (Node.Cokers > 0 && Node.Crackers > 0)
         {
-            text2 = _locFile.Format("String_Cokers/Cracker", " (<<{0}>> cokers/cracker)", Rounding.R1((float)Node.Cokers / (float)Node.Crackers));
+            cokerRatioText = _locFile.Format("String_Cokers/Cracker", " (<<{0}>> cokers/cracker)", Rounding.R1((float)Node.Cokers / (float)Node.Crackers));
         }
-        tip.Add(Position.DownStats_Left, new ProTipSegment_BarWithTextOnIt(width + 100, text, gasFraction));
+        tip.Add(Position.DownStats_Left, new ProTipSegment_BarWithTextOnIt(width + 100, buildupText, gasFraction));
         tip.Add(Position.DownStats_Left, new ProTipSegment_Text(width, _locFile.Format("Tip_FuelGenerated", "Commodities created:  <<{0}/s>>", Rounding.R1(Node.MaxComoditiesCreatedPerSecond))));
         tip.Add(Position.DownStats_Left, new ProTipSegment_Text(width, _locFile.Format("Tip_Materials", "Materials used:   <<{0}/s>>", Rounding.R1(Node.MaterialsProcessedPerSec))));
-        tip.Add(Position.DownStats_Left, new ProTipSegment_Text(width, _locFile.Format("Tip_Fuel/Material", "Efficiency:     <<{0}%>>{1}", Rounding.R1(Node.Efficiency * 100f), text2)));
+        tip.Add(Position.DownStats_Left, new ProTipSegment_Text(width, _locFile.Format("Tip_Fuel/Material", "Efficiency:     <<{0}%>>{1}", Rounding.R1(Node.Efficiency * 100f), cokerRatioText)));
         tip.Add(Position.DownStats_Left, new ProTipSegment_Text(width, _locFile.Format("Tip_Working", "Working at:        <<{0}%>>", Rounding.R0(100f * LastLoad))));
         tip.Add(Position.DownStats_Left, new ProTipSegment_Text(width, _locFile.Format("Tip_DangerousGasesCreated", "Dangerous gases created: <<{0}/s>>", Rounding.R0(Node.GasPerSecond))));
         tip.Add(Position.DownStats_Left, new ProTipSegment_Text(width, _locFile.Format("Tip_DangerousGasesBurned", "Dangerous gases burned: <<{0}/s>>", Rounding.R0(Node.GasDissipatedPerSecond))));
