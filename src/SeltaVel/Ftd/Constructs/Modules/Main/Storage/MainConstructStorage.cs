@@ -46,41 +46,41 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Storage
 
             // Distinct multipliers give ammo and fuel separate message ids per construct, so one
             // warning does not overwrite the other.
-            int num = _construct.UniqueId * 19214;
+            int ammoMessageId = _construct.UniqueId * 19214;
             float capacityFraction = Ammo.Cap.CapacityFraction;
             // At 5% or less it is reported as exhausted; at 30% or less as low, shown as a
             // percentage, e.g. 0.27 rounds to 0.3 and shows 30%.
             if (capacityFraction <= 0.05)
             {
-                InfoStore.Add(num, _locFile.Get("Info_ExhaustedAddMoreAmmoBarrels",
+                InfoStore.Add(ammoMessageId, _locFile.Get("Info_ExhaustedAddMoreAmmoBarrels",
                     "{0}'s ammunition access has been exhausted. <color=red>Add more ammo barrels!</color>", true), _construct.GetName());
             }
             else if (capacityFraction <= 0.3)
             {
-                float num2 = Rounding.R1(capacityFraction) * 100f;
-                InfoStore.Add(num, _locFile.Format("Info_LowAddMoreAmmoBarrels", "{0}'s ammunition access is running low ({1}%). Add more ammo barrels!", new object[]
+                float ammoPercent = Rounding.R1(capacityFraction) * 100f;
+                InfoStore.Add(ammoMessageId, _locFile.Format("Info_LowAddMoreAmmoBarrels", "{0}'s ammunition access is running low ({1}%). Add more ammo barrels!", new object[]
                 {
                     _construct.GetName(),
-                    num2
+                    ammoPercent
                 }));
             }
 
-            int num3 = _construct.UniqueId * 1911;
-            float capacityFraction2 = Fuel.Cap.CapacityFraction;
-            if (capacityFraction2 <= 0.05)
+            int fuelMessageId = _construct.UniqueId * 1911;
+            float fuelCapacityFraction = Fuel.Cap.CapacityFraction;
+            if (fuelCapacityFraction <= 0.05)
             {
-                InfoStore.Add(num3, _locFile.Get("Info_ExhaustedAddMoreFuelTanks",
+                InfoStore.Add(fuelMessageId, _locFile.Get("Info_ExhaustedAddMoreFuelTanks",
                     "{0}'s fuel access has been exhausted. <color=red>Add more fuel tanks!</color>", true), _construct.GetName());
                 return;
             }
 
-            if (capacityFraction2 <= 0.3)
+            if (fuelCapacityFraction <= 0.3)
             {
-                float num4 = Rounding.R1(capacityFraction2) * 100f;
-                InfoStore.Add(num3, _locFile.Format("Info_LowAddMoreFuelTanks", "{0}'s fuel access is running low ({1}%). Add more fuel tanks!", new object[]
+                float fuelPercent = Rounding.R1(fuelCapacityFraction) * 100f;
+                InfoStore.Add(fuelMessageId, _locFile.Format("Info_LowAddMoreFuelTanks", "{0}'s fuel access is running low ({1}%). Add more fuel tanks!", new object[]
                 {
                     _construct.GetName(),
-                    num4
+                    fuelPercent
                 }));
             }
         }
