@@ -123,34 +123,34 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 				{
 					Weapons.Add(constructableWeapon);
 				}
-				bool flag = false;
-				List<SubConstruct> list = new List<SubConstruct>();
-				List<SubConstruct> list2 = new List<SubConstruct>();
-				list.Add(SC);
-				// Breadth-first walk of the subconstruct tree, one level per pass. The flag is
+				bool foundWeapons = false;
+				List<SubConstruct> currentLevel = new List<SubConstruct>();
+				List<SubConstruct> nextLevel = new List<SubConstruct>();
+				currentLevel.Add(SC);
+				// Breadth-first walk of the subconstruct tree, one level per pass. foundWeapons is
 				// only checked between levels, so the walk always finishes the level where weapons
 				// were first found and then stops descending.
-				while (!flag && list.Count > 0)
+				while (!foundWeapons && currentLevel.Count > 0)
 				{
-					list2.Clear();
-					foreach (SubConstruct item in list)
+					nextLevel.Clear();
+					foreach (SubConstruct subConstruct in currentLevel)
 					{
-						constructableWeapon = (item.ActiveBlock as ConstructableWeapon);
+						constructableWeapon = (subConstruct.ActiveBlock as ConstructableWeapon);
 						if (null != constructableWeapon)
 						{
 							CheckAndAddWeapon(constructableWeapon);
 						}
-						if (item.WeaponryRestricted.Weapons.Count > 0)
+						if (subConstruct.WeaponryRestricted.Weapons.Count > 0)
 						{
-							flag = true;
+							foundWeapons = true;
 						}
-						list2.AddRange(item.AllBasicsRestricted.SubConstructList);
+						nextLevel.AddRange(subConstruct.AllBasicsRestricted.SubConstructList);
 					}
 					// The two lists are swapped instead of reallocated, so the cleared list is
 					// reused for the next level.
-					List<SubConstruct> list3 = list;
-					list = list2;
-					list2 = list3;
+					List<SubConstruct> previousLevel = currentLevel;
+					currentLevel = nextLevel;
+					nextLevel = previousLevel;
 				}
 			}
 		}
@@ -169,10 +169,10 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 			base.SetExtraInfo(v);
 			if (v.FindDelimiterAndSpoolToIt(DelimiterType.Group1, false))
 			{
-				int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Group1, false);
+				int elementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Group1, false);
 				// Priority is read only when the Group1 section holds at least one element;
 				// otherwise the current value is kept.
-				if (num >= 1)
+				if (elementCount >= 1)
 				{
 					Data.Priority.Us = v.GetNextInt();
 				}
