@@ -48,25 +48,25 @@ public class GUI_Resources
         GUIStyle style = GUI.skin.GetStyle("resource");
         // The shared "resource" style is changed in place. Padding is restored at the end, but the
         // background stays metalT for any later user of the style.
-        int num = style.padding.left;
+        int savedPaddingLeft = style.padding.left;
         style.padding.left = this._s.bPadding;
         style.normal.background = this.metalT;
         GUI.Label(this._s.bR_natural, Rounding.R0(cost).ToString(), style);
         ResourceStoreGroup resourceStoreGroup = new ResourceStoreGroup().CalculateForGameWorldPosition(GAME_STATE.MyTeam, CameraManager.GetSingleton().Position, false);
-        float num2 = resourceStoreGroup.Afford(cost);
+        float affordCount = resourceStoreGroup.Afford(cost);
         string text = "";
         // Only values above 1 use the normal text; exactly 1 already shows red.
-        if (num2 > 1f)
+        if (affordCount > 1f)
         {
-            text = _locFile.Format("String_Afford", "Afford: {0}", Rounding.R1(num2));
+            text = _locFile.Format("String_Afford", "Afford: {0}", Rounding.R1(affordCount));
         }
         else
         {
-            text = _locFile.Format("String_AffordRed", "<color=red> Afford: {0}</color>", Rounding.R1(num2));
+            text = _locFile.Format("String_AffordRed", "<color=red> Afford: {0}</color>", Rounding.R1(affordCount));
         }
         GUI.Box(this._s.bR_afford, text);
         GUILayout.EndArea();
-        style.padding.left = num;
+        style.padding.left = savedPaddingLeft;
     }
 
     /// <summary>
@@ -75,15 +75,15 @@ public class GUI_Resources
     public static string CostsAndAffordString(float cost)
     {
         ResourceStoreGroup resourceStoreGroup = new ResourceStoreGroup().CalculateForGameWorldPosition(GAME_STATE.MyTeam, CameraManager.GetSingleton().Position, false);
-        float num = resourceStoreGroup.Afford(cost);
+        float affordCount = resourceStoreGroup.Afford(cost);
         string result = "";
-        if (num > 1f)
+        if (affordCount > 1f)
         {
-            result = _locFile.Format("String_Afford2", "{0}. Afford: {1}", Rounding.R0(cost), Rounding.R1(num));
+            result = _locFile.Format("String_Afford2", "{0}. Afford: {1}", Rounding.R0(cost), Rounding.R1(affordCount));
         }
         else
         {
-            result = _locFile.Format("String_AffordRed2", "{0}. <color=red> Afford: {1}</color>", Rounding.R0(cost), Rounding.R1(num));
+            result = _locFile.Format("String_AffordRed2", "{0}. <color=red> Afford: {1}</color>", Rounding.R0(cost), Rounding.R1(affordCount));
         }
         return result;
     }
@@ -102,11 +102,11 @@ public class GUI_Resources
         }
         GUILayout.BeginArea(screenRect, "", GUI.skin.box);
         GUIStyle style = GUI.skin.GetStyle("resource");
-        int num = style.padding.left;
+        int savedPaddingLeft = style.padding.left;
         style.padding.left = this._s.aPadding;
         style.normal.background = this.metalT;
         GUI.Label(this._s.R_natural, Rounding.R0(cost).ToString(), style);
-        style.padding.left = num;
+        style.padding.left = savedPaddingLeft;
         GUILayout.EndArea();
     }
 
