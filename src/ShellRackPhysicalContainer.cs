@@ -58,8 +58,8 @@ public class ShellRackPhysicalContainer
     {
         // Small tolerance so a shell whose length equals the capacity is not rejected by float
         // rounding.
-        double length2 = 0.00001;
-        if (length > LengthCapacity + length2)
+        double tolerance = 0.00001;
+        if (length > LengthCapacity + tolerance)
         {
             InfoStore.Add(_locFile.Get("Error_ShellTooLong", "Shell is too long for the shell rack- and cannot be accepted!", true));
             return false;
@@ -123,21 +123,21 @@ public class ShellRackPhysicalContainer
     {
         float diameter = Rack.Diameter;
         // Centre along the length, e.g. a capacity of 3 gives z = 1.
-        float num = 0f + (LengthCapacity - 1f) / 2f;
+        float centreZ = 0f + (LengthCapacity - 1f) / 2f;
 
         // Same 0.25 m threshold as the 250 mm rule in MaximumRoundCountForDiameter, so rendering
         // matches the doubled capacity.
         if(diameter <= 0.25f)
         {
             // Thin shells alternate between two columns to simulate double stacked racks.
-            int num1 = Mathf.FloorToInt((float)(shellIndex / 2));
-            int num2 = shellIndex % 2;
-            float num3 = num2 == 0 ? -0.125f : 0.125f;
-            return new Vector3(num3, -0.5f + diameter / 2f + diameter * num1, num);
+            int stackLevel = Mathf.FloorToInt((float)(shellIndex / 2));
+            int column = shellIndex % 2;
+            float columnOffset = column == 0 ? -0.125f : 0.125f;
+            return new Vector3(columnOffset, -0.5f + diameter / 2f + diameter * stackLevel, centreZ);
         }
         else
         {
-            return new Vector3(0f, -0.5f + diameter / 2f + diameter * shellIndex, num);
+            return new Vector3(0f, -0.5f + diameter / 2f + diameter * shellIndex, centreZ);
         }
     }
 
@@ -197,10 +197,10 @@ public class ShellRackPhysicalContainer
     {
         if (reloadType == ReloadType.UseMaterial)
         {
-            float num = shell.AmmoCost.GetAmmoCost()/GameConstants.MaterialToAmmoRatio;
+            float materialCost = shell.AmmoCost.GetAmmoCost()/GameConstants.MaterialToAmmoRatio;
             // Only proceeds when the store hands over exactly the full amount; otherwise nothing
             // is added.
-            if (num != resourceStores.TakeMaterialsWithTotalCheck(num, true))
+            if (materialCost != resourceStores.TakeMaterialsWithTotalCheck(materialCost, true))
             {
                 return false;
             }
@@ -219,16 +219,16 @@ public class ShellRackPhysicalContainer
         float fraction = ShellConstants.GetDiameterClipExplosionFactor(shells.First().Diameter);
 
 
-        float val = ShellConstants.GetClippedShellExplosiveDamage(shells,fraction);
-        float val2 = ShellConstants.GetClippedShellEmpDamage(shells,fraction);
-        int val3 = ShellConstants.GetClippedShellFragCount(shells);
+        float explosiveDamage = ShellConstants.GetClippedShellExplosiveDamage(shells,fraction);
+        float empDamage = ShellConstants.GetClippedShellEmpDamage(shells,fraction);
+        int fragmentCount = ShellConstants.GetClippedShellFragCount(shells);
         // At most 10 fragments are shown and used for damage, though the full count is passed too.
-        int num = Mathf.Min(10, val3);
-        float val4 = ShellConstants.GetClippedShellFragDamage(val3, num, shells,fraction);
+        int shownFragmentCount = Mathf.Min(10, fragmentCount);
+        float fragmentDamage = ShellConstants.GetClippedShellFragDamage(fragmentCount, shownFragmentCount, shells,fraction);
 
         // The header reflects all three damage kinds; the per-kind lines follow only for nonzero
         // values.
-        if (val == 0f && val2 == 0f && val3 == 0)
+        if (explosiveDamage == 0f && empDamage == 0f && fragmentCount == 0)
         {
             tip.Add(Position.LeftArea, new ProTipSegment_Text(width, _locFile.Get("Tip_DoesNoDamageWhenDestroyed", "Does no damage when destroyed", true)));
         }
@@ -236,30 +236,30 @@ public class ShellRackPhysicalContainer
         {
             tip.Add(Position.LeftArea, new ProTipSegment_Text(width, _locFile.Get("Tip_DamageDoneWhenDestroyed", "Damage done when destroyed", true)));
         }
-        if (val > 0f)
+        if (explosiveDamage > 0f)
         {
             tip.Add(Position.LeftArea, new ProTipSegment_Text(width, _locFile.Format("Tip_Explosive", "Explosive: <<{0}>> ({1}m radius)", new object[]
             {
-                Rounding.R0(val),
-                Rounding.R1(PayloadDerivedValues.GetExplosionRadius(val))
+                Rounding.R0(explosiveDamage),
+                Rounding.R1(PayloadDerivedValues.GetExplosionRadius(explosiveDamage))
             })));
         }
-        if (val2 > 0f)
+        if (empDamage > 0f)
         {
             tip.Add(Position.LeftArea, new ProTipSegment_Text(width, _locFile.Format("Tip_EMP", "EMP: <<{0}>>", new object[]
             {
-                Rounding.R0(val2)
+                Rounding.R0(empDamage)
             })));
         }
-        if (val3 > 0)
+        if (fragmentCount > 0)
         {
             tip.Add(Position.LeftArea, new ProTipSegment_Text(width, _locFile.Format("Tip_Fragments", "Fragment count: <<{0}>>", new object[]
             {
-                num
+                shownFragmentCount
             })));
             tip.Add(Position.LeftArea, new ProTipSegment_Text(width, _locFile.Format("Tip_FragmentDamage", "Fragment damage: <<{0}>> ({1} AP)", new object[]
             {
-                Rounding.R0(val4),
+                Rounding.R0(fragmentDamage),
                 SharedWeaponConstants.FragAP
             })));
         }
