@@ -257,7 +257,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.MeshChoice
             // The jitter adds up to ±0.01 on each jittered axis. That is enough to stop coplanar
             // faces of neighbouring end and corner pieces from fighting, while staying invisible.
             // Only end, corner and wall meshes get it.
-            float num = meshJitter;
+            float jitter = meshJitter;
 
             
 
@@ -345,46 +345,46 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.MeshChoice
                     B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWoodFACorner.Get(), false);
                     // A fresh random offset is drawn on every call, so rebuilding the same block
                     // shifts its mesh slightly each time.
-                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-num, num), Random.Range(-num, num), Random.Range(-num, num)), Quaternion.identity, false);
+                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-jitter, jitter), Random.Range(-jitter, jitter), Random.Range(-jitter, jitter)), Quaternion.identity, false);
                     break;
                 case enumBlockPositions.rearCorner_SP:
                     B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWoodFACorner.Get(), false);
-                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-num, num), Random.Range(-num, num), Random.Range(-num, num)), Quaternion.identity, false);
+                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-jitter, jitter), Random.Range(-jitter, jitter), Random.Range(-jitter, jitter)), Quaternion.identity, false);
                     break;
                 case enumBlockPositions.forwardCorner_PS:
                     B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWoodFACorner.Get(), false);
-                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-num, num), Random.Range(-num, num), Random.Range(-num, num)), Quaternion.Euler(0f, 180f, 0f), false);
+                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-jitter, jitter), Random.Range(-jitter, jitter), Random.Range(-jitter, jitter)), Quaternion.Euler(0f, 180f, 0f), false);
                     break;
                 case enumBlockPositions.forwardCorner_SP:
                     B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWoodFACorner.Get(), false);
-                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-num, num), Random.Range(-num, num), Random.Range(-num, num)), Quaternion.Euler(0f, 180f, 0f), false);
+                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-jitter, jitter), Random.Range(-jitter, jitter), Random.Range(-jitter, jitter)), Quaternion.Euler(0f, 180f, 0f), false);
                     break;
                 case enumBlockPositions.rearEndStop_PS:
                     B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWoodEndStop.Get(), false);
-                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-num, num), Random.Range(-num, num), Random.Range(-num, num)), Quaternion.identity, false);
+                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-jitter, jitter), Random.Range(-jitter, jitter), Random.Range(-jitter, jitter)), Quaternion.identity, false);
                     break;
                 case enumBlockPositions.rearEndStop_SP:
                     B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWoodEndStop.Get(), false);
-                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-num, num), Random.Range(-num, num), Random.Range(-num, num)), Quaternion.identity, false);
+                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-jitter, jitter), Random.Range(-jitter, jitter), Random.Range(-jitter, jitter)), Quaternion.identity, false);
                     break;
                 case enumBlockPositions.forwardEndStop_PS:
                     B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWoodEndStop.Get(), false);
-                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-num, num), Random.Range(-num, num), Random.Range(-num, num)), Quaternion.Euler(0f, 180f, 0f), false);
+                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-jitter, jitter), Random.Range(-jitter, jitter), Random.Range(-jitter, jitter)), Quaternion.Euler(0f, 180f, 0f), false);
                     break;
                 case enumBlockPositions.forwardEndStop_SP:
                     B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWoodEndStop.Get(), false);
-                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-num, num), Random.Range(-num, num), Random.Range(-num, num)), Quaternion.Euler(0f, 180f, 0f), false);
+                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-jitter, jitter), Random.Range(-jitter, jitter), Random.Range(-jitter, jitter)), Quaternion.Euler(0f, 180f, 0f), false);
                     break;
                 case enumBlockPositions.verticalWallMiddle_AF_FA:
                     B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWoodFAMiddle.Get(), false);
                     // The jitter is left out on z, the fore/aft axis the wall runs along, so
                     // consecutive pieces stay butted together. The PS wall case below jitters only
                     // z for the same reason.
-                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-num, num),Random.Range(-num, num), 0f), Quaternion.identity, false);
+                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(Random.Range(-jitter, jitter),Random.Range(-jitter, jitter), 0f), Quaternion.identity, false);
                     break;
                 case enumBlockPositions.verticalWallMiddle_PS_SP:
                     B.ChunkStuff.SetMesh(StaticAlternateMeshes.meshWoodPSMiddle.Get(), false);
-                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(0f, 0f, Random.Range(-num, num)), Quaternion.identity, false);
+                    B.ChunkStuff.SetMeshLocalOffsetAndWorldRotation(new Vector3(0f, 0f, Random.Range(-jitter, jitter)), Quaternion.identity, false);
                     break;
                 // No mesh is set here, so whatever mesh the block already had is kept, and only
                 // its offset and rotation are reset.
