@@ -24,7 +24,7 @@ public class VehicleGameObject : MainConstructGameObject
 			angularVelocity = MainConstruct.PartPhysics.iVelocities.AngularVelocity;
 			force = MainConstruct.PlatformPhysics.Forces.CalculatedForce.Force;
 			torque = MainConstruct.PlatformPhysics.Forces.CalculatedForce.Torque;
-			float[] array = MainConstruct.Controls.Serialize();
+			float[] controls = MainConstruct.Controls.Serialize();
 			stream.Serialize(ref position);
 			stream.Serialize(ref velocity);
 			stream.Serialize(ref rot);
@@ -32,11 +32,11 @@ public class VehicleGameObject : MainConstructGameObject
 			stream.Serialize(ref force);
 			stream.Serialize(ref torque);
 			// The length is sent first so the reader knows how many controls follow.
-			int num = array.Length;
-			stream.Serialize(ref num);
-			for (int i = 0; i < num; i++)
+			int controlCount = controls.Length;
+			stream.Serialize(ref controlCount);
+			for (int i = 0; i < controlCount; i++)
 			{
-				stream.Serialize(ref array[i]);
+				stream.Serialize(ref controls[i]);
 			}
 			return;
 		}
@@ -46,19 +46,19 @@ public class VehicleGameObject : MainConstructGameObject
 		stream.Serialize(ref angularVelocity);
 		stream.Serialize(ref force);
 		stream.Serialize(ref torque);
-		int num2 = 0;
-		stream.Serialize(ref num2);
+		int receivedCount = 0;
+		stream.Serialize(ref receivedCount);
 		// A negative count or one above the local control count drops the rest of the update.
-		if (num2 < 0 || num2 > MainConstruct.Controls.Serialize().Length)
+		if (receivedCount < 0 || receivedCount > MainConstruct.Controls.Serialize().Length)
 		{
 			return;
 		}
-		float[] array2 = new float[num2];
-		for (int j = 0; j < num2; j++)
+		float[] receivedControls = new float[receivedCount];
+		for (int j = 0; j < receivedCount; j++)
 		{
-			stream.Serialize(ref array2[j]);
+			stream.Serialize(ref receivedControls[j]);
 		}
-		MainConstruct.Controls.Deserialise(array2);
+		MainConstruct.Controls.Deserialise(receivedControls);
 		// Received forces are kept as server values, then the full state goes to interpolation
 		// with its timestamp.
 		MainConstruct.PlatformPhysics.Forces.ServerProvidedForce.Force = force;
