@@ -106,37 +106,37 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			this._ddmPartialObjectiveSelect = new DropDownMenuAlt<ObjectId>(TextAnchor.MiddleCenter);
 			// With no partial conditions both arrays are empty, so the objective selectors offer
 			// nothing to pick.
-			DropDownMenuAltItem<ObjectId>[] array = new DropDownMenuAltItem<ObjectId>[InstanceSpecification.i.VictoryConditions.PartialConditions.Count];
-			for (int i = 0; i < array.Length; i++)
+			DropDownMenuAltItem<ObjectId>[] appearItems = new DropDownMenuAltItem<ObjectId>[InstanceSpecification.i.VictoryConditions.PartialConditions.Count];
+			for (int i = 0; i < appearItems.Length; i++)
 			{
 				PartialCondition partialCondition = InstanceSpecification.i.VictoryConditions.PartialConditions[i];
 				// The condition is assessed against the live instance only to get a readable
 				// description for the list entry; nothing from the assessment is kept.
 				ConditionAssessment conditionAssessment = ConditionAssesser.AssessCondition(partialCondition.Settings, InstanceSpecification.i, AssessmentType.ActiveInstance);
-				array[i] = new DropDownMenuAltItem<ObjectId>
+				appearItems[i] = new DropDownMenuAltItem<ObjectId>
 				{
 					Name = conditionAssessment.GetDescription(),
 					ToolTip = conditionAssessment.GetDescription(),
 					ObjectForAction = partialCondition.Id
 				};
 			}
-			this._ddmPartialObjectiveSelect.SetItems(array);
+			this._ddmPartialObjectiveSelect.SetItems(appearItems);
 			// A second, separate menu backs the disappear selector, so its state is not shared
 			// with the appear selector even though both list the same items.
 			this._ddmPartialObjectiveSelect2 = new DropDownMenuAlt<ObjectId>(TextAnchor.MiddleCenter);
-			DropDownMenuAltItem<ObjectId>[] array2 = new DropDownMenuAltItem<ObjectId>[InstanceSpecification.i.VictoryConditions.PartialConditions.Count];
-			for (int j = 0; j < array2.Length; j++)
+			DropDownMenuAltItem<ObjectId>[] disappearItems = new DropDownMenuAltItem<ObjectId>[InstanceSpecification.i.VictoryConditions.PartialConditions.Count];
+			for (int j = 0; j < disappearItems.Length; j++)
 			{
-				PartialCondition partialCondition2 = InstanceSpecification.i.VictoryConditions.PartialConditions[j];
-				ConditionAssessment conditionAssessment2 = ConditionAssesser.AssessCondition(partialCondition2.Settings, InstanceSpecification.i, AssessmentType.ActiveInstance);
-				array2[j] = new DropDownMenuAltItem<ObjectId>
+				PartialCondition partialCondition = InstanceSpecification.i.VictoryConditions.PartialConditions[j];
+				ConditionAssessment conditionAssessment = ConditionAssesser.AssessCondition(partialCondition.Settings, InstanceSpecification.i, AssessmentType.ActiveInstance);
+				disappearItems[j] = new DropDownMenuAltItem<ObjectId>
 				{
-					Name = conditionAssessment2.GetDescription(),
-					ToolTip = conditionAssessment2.GetDescription(),
-					ObjectForAction = partialCondition2.Id
+					Name = conditionAssessment.GetDescription(),
+					ToolTip = conditionAssessment.GetDescription(),
+					ObjectForAction = partialCondition.Id
 				};
 			}
-			this._ddmPartialObjectiveSelect2.SetItems(array2);
+			this._ddmPartialObjectiveSelect2.SetItems(disappearItems);
 		}
 
 		public override void GUIEntry()
@@ -229,13 +229,13 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			{
 				// Markers are matched by reference, not by name, so duplicate names still select
 				// separate markers.
-				bool flag = instanceMarker == this._selectedMarker;
-				if (MapEditorGuiCommon.ObjectForSelection(instanceMarker.Name, new ToolTip(instanceMarker.Description, 200f), flag, false, false))
+				bool isSelected = instanceMarker == this._selectedMarker;
+				if (MapEditorGuiCommon.ObjectForSelection(instanceMarker.Name, new ToolTip(instanceMarker.Description, 200f), isSelected, false, false))
 				{
 					// Clicking the marker that is already selected deselects it. Any marker click
 					// also clears the location selection, so only one object takes positions from
 					// map clicks.
-					this._selectedMarker = (flag ? null : instanceMarker);
+					this._selectedMarker = (isSelected ? null : instanceMarker);
 					this._selectedLocation = null;
 				}
 			}
@@ -251,12 +251,12 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			GUILayout.Space(50f);
 			foreach (InstanceLocation instanceLocation in InstanceSpecification.i.MarkerSystem.Locations)
 			{
-				bool flag2 = instanceLocation == this._selectedLocation;
-				if (MapEditorGuiCommon.ObjectForSelection(instanceLocation.Name, new ToolTip(instanceLocation.Description, 200f), flag2, false, false))
+				bool isSelected = instanceLocation == this._selectedLocation;
+				if (MapEditorGuiCommon.ObjectForSelection(instanceLocation.Name, new ToolTip(instanceLocation.Description, 200f), isSelected, false, false))
 				{
 					// Same toggle rule as markers: clicking the selected location deselects it,
 					// and a location click clears the marker selection.
-					this._selectedLocation = (flag2 ? null : instanceLocation);
+					this._selectedLocation = (isSelected ? null : instanceLocation);
 					this._selectedMarker = null;
 				}
 			}
@@ -293,8 +293,8 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 					}
 					else if (this._selectedLocation != null)
 					{
-						Vector3d worldPosition2 = PlanetList.MainFrame.FramePositionToUniversalPosition(orderPositionAndRotation.Position);
-						this._selectedLocation.WorldPosition = worldPosition2;
+						Vector3d worldPosition = PlanetList.MainFrame.FramePositionToUniversalPosition(orderPositionAndRotation.Position);
+						this._selectedLocation.WorldPosition = worldPosition;
 						this._selectedLocation.WorldRotation = orderPositionAndRotation.Rotation;
 					}
 				}
@@ -309,9 +309,9 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 			}
 			foreach (InstanceLocation instanceLocation in InstanceSpecification.i.MarkerSystem.Locations)
 			{
-				Vector3 position2 = PlanetList.MainFrame.UniversalPositionToFramePosition(instanceLocation.WorldPosition);
-				this._symbol.AddVerticalStand(position2, Color.red, 2f);
-				this._symbol.AddArrow(position2, position2 + instanceLocation.WorldRotation * (Vector3.forward * 50f), Color.red, 2f);
+				Vector3 position = PlanetList.MainFrame.UniversalPositionToFramePosition(instanceLocation.WorldPosition);
+				this._symbol.AddVerticalStand(position, Color.red, 2f);
+				this._symbol.AddArrow(position, position + instanceLocation.WorldRotation * (Vector3.forward * 50f), Color.red, 2f);
 			}
 			this._symbol.Render();
 		}
