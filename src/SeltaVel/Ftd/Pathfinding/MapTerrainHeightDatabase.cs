@@ -18,8 +18,8 @@ namespace SeltaVel.Ftd.Pathfinding
 			lock (_lock)
 			{
 				// A missing heightmap reads as height 0 everywhere.
-				float[,] numArray = terrainHeightMap;
-				return numArray == null ? 0.0f : numArray[x, z];
+				float[,] heights = terrainHeightMap;
+				return heights == null ? 0.0f : heights[x, z];
 			}
 		}
 
@@ -28,10 +28,10 @@ namespace SeltaVel.Ftd.Pathfinding
 			lock (_lock)
 			{
 				terrainHeightMap = new float[MapConstants.HeightmapResolutionUsedEastWest, MapConstants.HeightmapResolutionUsedNorthSouth];
-				for (int index1 = 0; index1 < MapConstants.HeightmapResolutionUsedEastWest; ++index1)
+				for (int x = 0; x < MapConstants.HeightmapResolutionUsedEastWest; ++x)
 				{
-					for (int index2 = 0; index2 < MapConstants.HeightmapResolutionUsedNorthSouth; ++index2)
-						terrainHeightMap[index1, index2] = mapHeights[MapConstants.MarginNorthSouth + index2, MapConstants.MarginEastWest + index1] * WorldSpecification.i.BoardLayout.TerrainHeight + WorldSpecification.i.BoardLayout.SeaBed;
+					for (int z = 0; z < MapConstants.HeightmapResolutionUsedNorthSouth; ++z)
+						terrainHeightMap[x, z] = mapHeights[MapConstants.MarginNorthSouth + z, MapConstants.MarginEastWest + x] * WorldSpecification.i.BoardLayout.TerrainHeight + WorldSpecification.i.BoardLayout.SeaBed;
 				}
 				// Two dilation passes spread each peak two cells, keeping paths away from slopes.
 				terrainHeightMap = MapTerrainHeightDatabase.Dilate(terrainHeightMap);
@@ -58,25 +58,25 @@ namespace SeltaVel.Ftd.Pathfinding
 		/// </summary>
 		private static float[,] Dilate(float[,] H)
 		{
-			int length1 = H.GetLength(0);
-			int length2 = H.GetLength(1);
-			float[,] numArray = new float[length1, length2];
-			int num1 = 1;
-			int num2 = -1;
-			int num3 = 1;
-			int num4 = -1;
-			for (int index1 = 0; index1 < length1; ++index1)
+			int countX = H.GetLength(0);
+			int countZ = H.GetLength(1);
+			float[,] dilated = new float[countX, countZ];
+			int nextXOffset = 1;
+			int previousXOffset = -1;
+			int nextZOffset = 1;
+			int previousZOffset = -1;
+			for (int x = 0; x < countX; ++x)
 			{
-				for (int index2 = 0; index2 < length2; ++index2)
+				for (int z = 0; z < countZ; ++z)
 				{
-					num1 = index1 >= length1 - 1 ? 0 : 1;
-					num2 = index1 == 0 ? 0 : -1;
-					num3 = index2 >= length2 - 1 ? 0 : 1;
-					num4 = index2 == 0 ? 0 : -1;
-					numArray[index1, index2] = Mathf.Max(Mathf.Max(Mathf.Max(Mathf.Max(H[index1, index2], H[index1 + num1, index2]), H[index1 + num2, index2]), H[index1, index2 + num3]), H[index1, index2 + num4]);
+					nextXOffset = x >= countX - 1 ? 0 : 1;
+					previousXOffset = x == 0 ? 0 : -1;
+					nextZOffset = z >= countZ - 1 ? 0 : 1;
+					previousZOffset = z == 0 ? 0 : -1;
+					dilated[x, z] = Mathf.Max(Mathf.Max(Mathf.Max(Mathf.Max(H[x, z], H[x + nextXOffset, z]), H[x + previousXOffset, z]), H[x, z + nextZOffset]), H[x, z + previousZOffset]);
 				}
 			}
-			return numArray;
+			return dilated;
 		}
 
 		public static void Reset() => terrainHeightMap = (float[,]) null;
