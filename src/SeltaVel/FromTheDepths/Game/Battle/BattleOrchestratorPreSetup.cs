@@ -33,20 +33,20 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 		protected override void BeginBattle(List<Fleet> ourSelectedFleetsAtTheTime, List<Fleet> enemyFleets)
 		{
 			BattleOrchestratorSync.Instance.BeginSetupPhase(GAME_STATE.MyTeam, ourSelectedFleetsAtTheTime[0].CurrentPosition);
-			using (List<Fleet>.Enumerator enumerator = ourSelectedFleetsAtTheTime.GetEnumerator())
+			using (List<Fleet>.Enumerator ourEnumerator = ourSelectedFleetsAtTheTime.GetEnumerator())
 			{
-				while (enumerator.MoveNext())
+				while (ourEnumerator.MoveNext())
 				{
-					Fleet f = enumerator.Current;
-					BattleOrchestratorSync.Instance.AddFleetToBattle(f);
+					Fleet ourFleet = ourEnumerator.Current;
+					BattleOrchestratorSync.Instance.AddFleetToBattle(ourFleet);
 				}
 			}
-			using (List<Fleet>.Enumerator enumerator2 = enemyFleets.GetEnumerator())
+			using (List<Fleet>.Enumerator enemyEnumerator = enemyFleets.GetEnumerator())
 			{
-				while (enumerator2.MoveNext())
+				while (enemyEnumerator.MoveNext())
 				{
-					Fleet f2 = enumerator2.Current;
-					BattleOrchestratorSync.Instance.AddFleetToBattle(f2);
+					Fleet enemyFleet = enemyEnumerator.Current;
+					BattleOrchestratorSync.Instance.AddFleetToBattle(enemyFleet);
 				}
 			}
 		}
@@ -72,12 +72,12 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 			{
 				if (!force.Deleted)
 				{
-					Fleet fleet2 = force.Fleet;
-					if (!ourFleetList.Contains(fleet2))
+					Fleet parentFleet = force.Fleet;
+					if (!ourFleetList.Contains(parentFleet))
 					{
-						if (!fleet2.Deleted && !fleet2.IsDeadBlueprintFleet())
+						if (!parentFleet.Deleted && !parentFleet.IsDeadBlueprintFleet())
 						{
-							ourFleetList.Add(fleet2);
+							ourFleetList.Add(parentFleet);
 						}
 					}
 				}
@@ -108,21 +108,21 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 				{
 					if (fleet.FactionId != GAME_STATE.MyTeam && GAME_STATE.AttackLogic(GAME_STATE.MyTeam, fleet.FactionId))
 					{
-						Vector2i vector2i = default(Vector2i);
+						Vector2i buttonPosition = default(Vector2i);
 						if (onMap)
 						{
-							bool flag;
-							vector2i = MapToWorld.GamePositionToGui(fleet.CurrentPosition, out flag);
-							if (!flag)
+							bool onGui;
+							buttonPosition = MapToWorld.GamePositionToGui(fleet.CurrentPosition, out onGui);
+							if (!onGui)
 							{
 								continue;
 							}
 						}
 						else
 						{
-							bool flag2;
-							vector2i = (Vector2i)Constants.Get.CamData.CameraTransformer.GameToScreen(fleet.CurrentPosition, out flag2, true);
-							if (!flag2)
+							bool onScreen;
+							buttonPosition = (Vector2i)Constants.Get.CamData.CameraTransformer.GameToScreen(fleet.CurrentPosition, out onScreen, true);
+							if (!onScreen)
 							{
 								continue;
 							}
@@ -130,7 +130,7 @@ namespace SeltaVel.FromTheDepths.Game.Battle
 						OkayToClick okayToClick = this.IsFleetOkayToClick(fleet);
 						if (okayToClick != OkayToClick.None)
 						{
-							Rect position = new Rect((float)vector2i.x + mapStyles.battleOffset, (float)vector2i.y - mapStyles.battleOffset, mapStyles.battleSize, mapStyles.battleSize);
+							Rect position = new Rect((float)buttonPosition.x + mapStyles.battleOffset, (float)buttonPosition.y - mapStyles.battleOffset, mapStyles.battleSize, mapStyles.battleSize);
 							if (GUI.Button(position, new GUIContent(this.BattleSelection.TimeString(fleet), "b" + fleet.Id.ToString()), this.BattleSelection.Fleets.Contains(fleet) ? mapStyles.STYLE_BattleButtonSelected : mapStyles.STYLE_BattleButton))
 							{
 								UiSounds.GUISoundManager.GetSingleton().PlayBeep(null);
