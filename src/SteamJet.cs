@@ -169,13 +169,13 @@ public class SteamJet : SteamPipe, IExtraCommonPropulsionBlock, IHasPropulsion, 
 		AddSteam((0f - SteamUsed) * deltaTime, false);
 		if (ActualThrust > 0f)
 		{
-			Vector3 vector = -GetYawedPitchedBackwards();
+			Vector3 thrustDirection = -GetYawedPitchedBackwards();
 			// The direct fraction is applied at the centre of mass with no turning moment; the
 			// rest acts at the block's position.
-			base.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.MainHullLocal.Acquire().Initialise((1f - Propulsion.DirectForceFraction) * ActualThrust * vector, LocalPositionInMainConstruct));
+			base.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.MainHullLocal.Acquire().Initialise((1f - Propulsion.DirectForceFraction) * ActualThrust * thrustDirection, LocalPositionInMainConstruct));
 			if (Propulsion.DirectForceFraction > 0f)
 			{
-				base.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.ComForcePool.Acquire().Initialise(Propulsion.DirectForceFraction * ActualThrust * vector));
+				base.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.ComForcePool.Acquire().Initialise(Propulsion.DirectForceFraction * ActualThrust * thrustDirection));
 			}
 			// Heat grows with thrust relative to the MaxSteam setting; a MaxSteam of zero would
 			// divide by zero here.
@@ -195,14 +195,14 @@ public class SteamJet : SteamPipe, IExtraCommonPropulsionBlock, IHasPropulsion, 
 		ParticleSystemWrapper steamVentParticles = SteamExhaust.SteamVentParticles;
 		// Size factor reaches 1 at half of ExhaustMaxSizeAt; the clamped interpolations then hold
 		// at 5x emission and size and 10x speed.
-		float num = 2f * steamUsed / SteamConstants.ExhaustMaxSizeAt;
+		float sizeFactor = 2f * steamUsed / SteamConstants.ExhaustMaxSizeAt;
 		// Exhaust appears one block behind, pointing rearward along the unrotated forward axis,
 		// not the yawed or pitched one.
 		steamVentParticles.Transform.position = ParentConstruct.SafeLocalToGlobal(LocalPosition - LocalForward);
 		steamVentParticles.Transform.forward = ParentConstruct.SafeLocalDirectionToGlobalDirection(-LocalForward);
-		steamVentParticles.EmissionRate = Interp.TwoPointsClamped(0f, 1f, 1f, 5f, num);
-		steamVentParticles.StartSize = Interp.TwoPointsClamped(0f, 1f, 1f, 5f, num);
-		steamVentParticles.StartSpeed = Interp.TwoPointsClamped(0f, 1f, 1f, 10f, num);
+		steamVentParticles.EmissionRate = Interp.TwoPointsClamped(0f, 1f, 1f, 5f, sizeFactor);
+		steamVentParticles.StartSize = Interp.TwoPointsClamped(0f, 1f, 1f, 5f, sizeFactor);
+		steamVentParticles.StartSpeed = Interp.TwoPointsClamped(0f, 1f, 1f, 10f, sizeFactor);
 		steamVentParticles.Emit();
 	}
 
@@ -246,9 +246,9 @@ public class SteamJet : SteamPipe, IExtraCommonPropulsionBlock, IHasPropulsion, 
 			segment.SqueezeSides = false;
 			segment.AddInterpretter(SeltaVel.Ui.Consoles.Interpretters.Subjective.Numbers.Quick.Slider<SteamJetData>(Data, (SteamJetData x) => "MaxSteam"));
 
-			ScreenSegmentStandardHorizontal segment2 = window.AllScreens[0].CreateStandardHorizontalSegment();
-			segment2.SqueezeSides = false;
-			segment2.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(-1f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(1f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => I.GovernedValue), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(0.05f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(0f), Propulsion, SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingDrive", "Resting <<drive>> {0}, current <<drive>> {1}", Rounding.R3(I.GovernedValue), Rounding.R3(I.ControlValueNow))), delegate(AdvRespondingModuleVariableGoverner I, float f)
+			ScreenSegmentStandardHorizontal driveSegment = window.AllScreens[0].CreateStandardHorizontalSegment();
+			driveSegment.SqueezeSides = false;
+			driveSegment.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(-1f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(1f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => I.GovernedValue), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(0.05f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(0f), Propulsion, SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingDrive", "Resting <<drive>> {0}, current <<drive>> {1}", Rounding.R3(I.GovernedValue), Rounding.R3(I.ControlValueNow))), delegate(AdvRespondingModuleVariableGoverner I, float f)
 			{
 				I.GovernedValue.Us = f;
 			}, (AdvRespondingModuleVariableGoverner I, float f) => _locFile.Format("Option_RestingDrive_Change", "Set drive from {0} to {1}", I.GovernedValue, f), SeltaVel.Ui.Consoles.Getters.M.m<AdvRespondingModuleVariableGoverner>(new ToolTip(_locFile.Get("Option_RestingDrive_Tip", "Set the drive of the propulsion module"))), "drive"));
@@ -266,8 +266,8 @@ public class SteamJet : SteamPipe, IExtraCommonPropulsionBlock, IHasPropulsion, 
         if (this.Node == null) return;
 		// Bar fill is current thrust over scaled maximum, clamped to 0..1, with zero when the
 		// maximum is zero so an empty jet never divides by zero.
-		float one = MaxScaledThrust == 0f ? 0f : Mathf.Clamp01(Propulsion.ControlValueNow * Propulsion.NominalMaxForce / MaxScaledThrust);
-		tip.Add(Position.Body_Bottom, new ProTipSegment_BarWithDoubleTextOnIt(SteamConstants.TooltipBarWidth, _locFile.Format("Tip_ThrustOutput", "Thrust: {0}/{1}", Rounding.R0(this.Propulsion.ControlValueNow * this.Propulsion.NominalMaxForce), Rounding.R0(MaxScaledThrust)), _locFile.Format("Tip_SteamUse", "Steam/s: {0}/{1}", Rounding.R0(this.SteamUsed), Rounding.R0(this.MaxSteamUsed)), one, 0.5f));
+		float thrustFraction = MaxScaledThrust == 0f ? 0f : Mathf.Clamp01(Propulsion.ControlValueNow * Propulsion.NominalMaxForce / MaxScaledThrust);
+		tip.Add(Position.Body_Bottom, new ProTipSegment_BarWithDoubleTextOnIt(SteamConstants.TooltipBarWidth, _locFile.Format("Tip_ThrustOutput", "Thrust: {0}/{1}", Rounding.R0(this.Propulsion.ControlValueNow * this.Propulsion.NominalMaxForce), Rounding.R0(MaxScaledThrust)), _locFile.Format("Tip_SteamUse", "Steam/s: {0}/{1}", Rounding.R0(this.SteamUsed), Rounding.R0(this.MaxSteamUsed)), thrustFraction, 0.5f));
 		SeltaVel.Blocks.SteamEngines.Ui.SteamSharedUiHelper.AppendPipePressureBar(tip, Node);
 		this.Propulsion.GetInteractionMessage(tip);
 	}
@@ -276,11 +276,11 @@ public class SteamJet : SteamPipe, IExtraCommonPropulsionBlock, IHasPropulsion, 
 	{
 		// Only speed along the thrust axis counts; anything below 1, including reversing, is
 		// raised to 1 so the power below stays at or under 1.
-		float num = mainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(normalDirection);
-		num = Mathf.Max(num, 1f);
+		float axialSpeed = mainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(normalDirection);
+		axialSpeed = Mathf.Max(axialSpeed, 1f);
 		// Factor is 1 / v^((v / 2T)^2). At v = 2T it equals 1/v, and it falls quickly beyond, so
 		// top speed acts as a soft limit.
-		return Mathf.Clamp01(1f / Mathf.Pow(num, Mathf.Pow(num / (topSpeed * 2f), 2f)));
+		return Mathf.Clamp01(1f / Mathf.Pow(axialSpeed, Mathf.Pow(axialSpeed / (topSpeed * 2f), 2f)));
 	}
 
 	public float ThrustFactorDueToVehicleSpeed()
