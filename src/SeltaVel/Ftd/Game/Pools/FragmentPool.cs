@@ -90,11 +90,11 @@ namespace SeltaVel.Ftd.Game.Pools
                  AdvLogger.LogError("Client should not be spawning fragmentation");
                 return null;
             }
-            int num = 0;
+            int tries = 0;
             int index = 0;
             // Searches for an idle slot; if none is found, the last index tried is reactivated and
             // overwrites the fragment in it.
-            while (Indexor.CycleInactiveIndex(ref num, ref index))
+            while (Indexor.CycleInactiveIndex(ref tries, ref index))
             {
                 if (!PoolArray[index].IsActive)
                 {
@@ -112,20 +112,20 @@ namespace SeltaVel.Ftd.Game.Pools
         {
             // Only the first 1023 slots are drawn, so active fragments beyond that index are not
             // rendered.
-            int num = Math.Min(1023, Indexor.PoolSize);
-            int num2 = 0;
-            Vector3 one = Vector3.one;
-            for (int i = 0; i < num; i++)
+            int slotsToDraw = Math.Min(1023, Indexor.PoolSize);
+            int drawCount = 0;
+            Vector3 scale = Vector3.one;
+            for (int i = 0; i < slotsToDraw; i++)
             {
                 PooledFragment pooledFragment = this.PoolArray[i];
                 if (pooledFragment.IsActive)
                 {
-                    this._matrices[num2++] = Matrix4x4.TRS(pooledFragment.Position, pooledFragment.Rotation, one);
+                    this._matrices[drawCount++] = Matrix4x4.TRS(pooledFragment.Position, pooledFragment.Rotation, scale);
                 }
             }
-            if (num2 > 0)
+            if (drawCount > 0)
             {
-                FragmentHelp.RenderAll(this._matrices, num2);
+                FragmentHelp.RenderAll(this._matrices, drawCount);
             }
         }
     }
