@@ -110,22 +110,22 @@ public class Propeller : BlockWithPropulsion
             // amount * PowerScale has now lost the negative scale's sign, and the multiplier
             // re-applies the direction of amount. With amount -0.5 and scale 2, the thrust of -1
             // is made negative.
-            var num = ThrustWithAvailablePower(amount * Propulsion.PowerScale) * (amount >= 0 ? 1 : -1);
-            var num2 = num * Propulsion.PlacementForceFraction * ThrustFactorDueToVehicleSpeed();
+            var thrust = ThrustWithAvailablePower(amount * Propulsion.PowerScale) * (amount >= 0 ? 1 : -1);
+            var force = thrust * Propulsion.PlacementForceFraction * ThrustFactorDueToVehicleSpeed();
 
             // Zero force adds no sonar signature and requests no force.
-            if (num2 == 0f)
+            if (force == 0f)
             {
                 return;
             }
 
             // Signature uses the magnitude, so reverse thrust is detected the same as forward
             // thrust.
-            MainConstruct.PassiveSignatureRestricted.AddSonarSignature(Math.Abs(num2));
+            MainConstruct.PassiveSignatureRestricted.AddSonarSignature(Math.Abs(force));
             Vector3 yawedPitchedForwards = GetYawedPitchedForwards();
             // The force is applied at the block's world position in the global pool.
             MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(
-                yawedPitchedForwards * num2, GameWorldPosition, enumForceType.Powered));
+                yawedPitchedForwards * force, GameWorldPosition, enumForceType.Powered));
         }
     }
 
@@ -180,8 +180,8 @@ public class Propeller : BlockWithPropulsion
     {
         // Spin follows the eased control and delivered power. With full control, full power and
         // scale 6, it is 1 per call, scaled by timeScale, so pausing stops it.
-        var num = LerpController.Current * Power.FractionOfPowerRequestedThatWasProvided * (Mathf.Abs(Propulsion.PowerScale)) / 6f;
-        obj.RotateAroundLocalAxis(Vector3.back, Time.timeScale * num);
+        var spinSpeed = LerpController.Current * Power.FractionOfPowerRequestedThatWasProvided * (Mathf.Abs(Propulsion.PowerScale)) / 6f;
+        obj.RotateAroundLocalAxis(Vector3.back, Time.timeScale * spinSpeed);
     }
 
     /// <summary>
