@@ -40,14 +40,14 @@ namespace SeltaVel.Ftd.Planets.World.Distances
 		/// </summary>
 		public bool CalculateAllDistanceAndAddToWorld()
 		{
-			bool flag = CalculateAllDistanceMaps(out PathfindingConnectionSerializable[,][] array, out PathfindingConnectionSerializable[,][] array2, out PathfindingConnectionSerializable[,][] array3);
-			if (flag)
+			bool allCalculated = CalculateAllDistanceMaps(out PathfindingConnectionSerializable[,][] land, out PathfindingConnectionSerializable[,][] water, out PathfindingConnectionSerializable[,][] air);
+			if (allCalculated)
 			{
-				_world.Distances.LandLockedConnections = array;
-				_world.Distances.WaterLockedConnections = array2;
-				_world.Distances.Air300Connections = array3;
+				_world.Distances.LandLockedConnections = land;
+				_world.Distances.WaterLockedConnections = water;
+				_world.Distances.Air300Connections = air;
 			}
-			return flag;
+			return allCalculated;
 		}
 
 		/// <summary>
@@ -137,23 +137,23 @@ namespace SeltaVel.Ftd.Planets.World.Distances
 			int northboard = WorldSpecification.i.BoardLayout.TerrainsPerBoard *
 			                 StaticWorld.GetBoardSectionOffset(GridMapSections.North) +
 			                 StaticWorld.GetTerrainOffset();
-			WorldTerrainCoord worldTerrainCoord1 = new WorldTerrainCoord(x1 - southboard, y1 - northboard);
-			WorldTerrainCoord b2 = new WorldTerrainCoord(x2 - southboard, y2 - northboard);
-			Vector3d point1 =
-				StaticCoordTransforms.WorldTerrainCoordToUniversalPositionOfTerrainParent(worldTerrainCoord1);
+			WorldTerrainCoord fromCoord = new WorldTerrainCoord(x1 - southboard, y1 - northboard);
+			WorldTerrainCoord toCoord = new WorldTerrainCoord(x2 - southboard, y2 - northboard);
+			Vector3d universalPositionFrom =
+				StaticCoordTransforms.WorldTerrainCoordToUniversalPositionOfTerrainParent(fromCoord);
 			// Heights are flattened to zero so both ends sit at sea level.
-			point1.y = 0;
+			universalPositionFrom.y = 0;
 			Vector3d universalPositionTo =
-				StaticCoordTransforms.WorldTerrainCoordToUniversalPositionOfTerrainParent(b2);
+				StaticCoordTransforms.WorldTerrainCoordToUniversalPositionOfTerrainParent(toCoord);
 			universalPositionTo.y = 0;
-			PathfindingConnectionSerializable c = Request(point1, universalPositionTo, locks, module);
-			if (c != null)
+			PathfindingConnectionSerializable connection = Request(universalPositionFrom, universalPositionTo, locks, module);
+			if (connection != null)
 			{
 				// Records the array index of the target, not the shifted coordinate, because
 				// lookups use indices.
-				c.TargetSection = new Vector2i(x2, y2);
+				connection.TargetSection = new Vector2i(x2, y2);
 			}
-			return c;
+			return connection;
 		}
 
 		private Vector3d GetUniversePointForGarrison(MapBoardSection mbs, Locks locks)
@@ -217,7 +217,7 @@ namespace SeltaVel.Ftd.Planets.World.Distances
 				PathfindingConnectionSerializable connection = new PathfindingConnectionSerializable();
 				connection.Distance = totalDistance;
 
-				Dictionary<Vector2i, double> dictionary = new Dictionary<Vector2i, double>();
+				Dictionary<Vector2i, double> sectionLengths = new Dictionary<Vector2i, double>();
 
 				//Add node weights
 	            if(fromTask.Count > 0)
@@ -226,10 +226,10 @@ namespace SeltaVel.Ftd.Planets.World.Distances
 						var from = fromTask[i - 1].universalPosition;
 						var to = fromTask[i].universalPosition;
 
-						double distance2 = Vector3d.Distance(from, to);
+						double legLength = Vector3d.Distance(from, to);
 						// Splits each leg into 10 m steps; for example 25 m gives 25/10+1 = 3
 						// steps of about 8.3 m.
-						int segments = ((int)distance2 / 10) + 1; //Every 10m
+						int segments = ((int)legLength / 10) + 1; //Every 10m
 
 						Vector3d step = (to - from) / segments;
 						var sm = step.magnitude;
@@ -241,15 +241,15 @@ namespace SeltaVel.Ftd.Planets.World.Distances
 							Vector3d position = from + step * j;
 							Vector2i bcoord = (Vector2i)StaticCoordTransforms.UniversalPositionToMapBoardSectionCoord(position);
 
-							if (!dictionary.TryGetValue(bcoord, out double previous))
+							if (!sectionLengths.TryGetValue(bcoord, out double previous))
 								previous = 0;
 
-							dictionary[bcoord] = previous + sm;
+							sectionLengths[bcoord] = previous + sm;
 						}
 					}
 
 				// Per-section lengths are rounded, so their sum can differ a little from Distance.
-				connection.BoardSectionsIntersected = dictionary.Select(pair => new Tuple<Vector2i, double>(pair.Key, Rounding.R0(pair.Value))).ToArray();
+				connection.BoardSectionsIntersected = sectionLengths.Select(pair => new Tuple<Vector2i, double>(pair.Key, Rounding.R0(pair.Value))).ToArray();
 
 				return connection;
 			}
