@@ -38,16 +38,16 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
             // Only factions present in the instance take part; with fewer than two, the loops add
             // nothing and the table is all blanks.
             var instances = InstanceSpecification.i.Factions.Factions.Where(t => t.Role == FactionRoleInInstance.Present).ToList();
-            var num = instances.Count;
+            var factionCount = instances.Count;
 
             var size = 120;
 
-            var table = CreateTableSegment(num, num + 1);
+            var table = CreateTableSegment(factionCount, factionCount + 1);
 
-            // Emblems of factions 0..num-2 head the columns and 1..num-1 head the rows, so a
+            // Emblems of factions 0..factionCount-2 head the columns and 1..factionCount-1 head the rows, so a
             // faction is never paired with itself. With 4 factions, columns 1-3 show factions 0-2
             // and rows 1-3 show factions 1-3.
-            for (var q = 0; q < num - 1; q++)
+            for (var q = 0; q < factionCount - 1; q++)
             {
                 var mInstanceFaction = instances[q];
 
@@ -55,7 +55,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                         m(new ToolTip(mInstanceFaction.FactionSpec.Name, 200f))), 0, q + 1);
             }
 
-            for (var w = 1; w < num; w++)
+            for (var w = 1; w < factionCount; w++)
             {
                 var mInstanceFaction = instances[w];
 
@@ -64,9 +64,9 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
             }
 
 
-            for (var c = 0; c < num - 1; c++)
+            for (var c = 0; c < factionCount - 1; c++)
             {
-                for (var r = 1; r < num; r++)
+                for (var r = 1; r < factionCount; r++)
                 {
                     var q = c + 1;
 
