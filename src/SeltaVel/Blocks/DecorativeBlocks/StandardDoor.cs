@@ -85,12 +85,12 @@ namespace SeltaVel.Blocks.DecorativeBlocks
                 ChunkStuff.SetMeshLocalOffsetAndAdditionalLocalRotation(new Vector3(-0.5f, -0.5f, 0f), QuaternionExtensions.Euler(0f, 0f, 0f), true);
                 if (vehicle != null)
                 {
-                    int num = 1;
-                    // GetPosition can raise num through its ref parameter, so the loop runs over
+                    int positionCount = 1;
+                    // GetPosition can raise positionCount through its ref parameter, so the loop runs over
                     // every position it reports.
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < positionCount; i++)
                     {
-                        vehicle.PumpsRestricted.PositionFilled(this, GetPosition(i, ref num));
+                        vehicle.PumpsRestricted.PositionFilled(this, GetPosition(i, ref positionCount));
                     }
                 }
             }
@@ -99,10 +99,10 @@ namespace SeltaVel.Blocks.DecorativeBlocks
                 ChunkStuff.SetMeshLocalOffsetAndAdditionalLocalRotation(new Vector3(-0.5f, -0.5f, 0f), QuaternionExtensions.Euler(0f, -90f, 0f), true);
                 if (vehicle != null)
                 {
-                    int num = 1;
-                    for (int i = 0; i < num; i++)
+                    int positionCount = 1;
+                    for (int i = 0; i < positionCount; i++)
                     {
-                        vehicle.PumpsRestricted.PositionFreed(GetPosition(i, ref num));
+                        vehicle.PumpsRestricted.PositionFreed(GetPosition(i, ref positionCount));
                     }
                 }
             }
