@@ -100,8 +100,8 @@ namespace SeltaVel.Ui.CustomBattleMode
 			protected override bool BreaksRule(CustomBattleVehicle vehicle, CustomBattleModeState state)
 			{
 				Vector3 position = vehicle.Position;
-				CustomBattleVehicle customBattleVehicle = null;
-				float num = float.PositiveInfinity;
+				CustomBattleVehicle nearestEnemy = null;
+				float nearestDistance = float.PositiveInfinity;
 				foreach (CustomBattleTeam team in state.Teams)
 				{
 					// Own team is skipped, so only enemies count toward the distance.
@@ -111,28 +111,28 @@ namespace SeltaVel.Ui.CustomBattleMode
 					}
 					foreach (CustomBattleVehicle existingVehicle in team.ExistingVehicles)
 					{
-						float num2 = HorizontalDistance(position, existingVehicle.Position);
-						if (num2 < num)
+						float distance = HorizontalDistance(position, existingVehicle.Position);
+						if (distance < nearestDistance)
 						{
-							customBattleVehicle = existingVehicle;
-							num = num2;
+							nearestEnemy = existingVehicle;
+							nearestDistance = distance;
 						}
 					}
 				}
 				// No enemy vehicles left means there is nothing to be far from, so the rule is
 				// never broken.
-				if (customBattleVehicle == null)
+				if (nearestEnemy == null)
 				{
 					return false;
 				}
-				if (num < Value)
+				if (nearestDistance < Value)
 				{
 					return false;
 				}
 				// A positive dot product means the velocity points toward the nearest enemy, so a
 				// far vehicle that is heading back is not penalised. A stationary vehicle gives
 				// zero and is penalised.
-				if (Vector3.Dot(customBattleVehicle.Position - position, vehicle.Velocity) > 0f)
+				if (Vector3.Dot(nearestEnemy.Position - position, vehicle.Velocity) > 0f)
 				{
 					return false;
 				}
@@ -144,9 +144,9 @@ namespace SeltaVel.Ui.CustomBattleMode
 			/// </summary>
 			private float HorizontalDistance(Vector3 v, Vector3 w)
 			{
-				Vector3 vector = v - w;
-				vector.y = 0f;
-				return vector.magnitude;
+				Vector3 offset = v - w;
+				offset.y = 0f;
+				return offset.magnitude;
 			}
 		}
 
