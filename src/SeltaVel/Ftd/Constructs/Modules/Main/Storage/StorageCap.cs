@@ -111,10 +111,10 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Storage
 			}
 			if (this.Capacity > 0f)
 			{
-				float num = Math.Min(amountInMats, this.Capacity);
-				stillNeeded = amountInMats - num;
-				this.Capacity -= num;
-				return num;
+				float taken = Math.Min(amountInMats, this.Capacity);
+				stillNeeded = amountInMats - taken;
+				this.Capacity -= taken;
+				return taken;
 			}
 			stillNeeded = amountInMats;
 			return 0f;
@@ -131,8 +131,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Storage
 		/// </summary>
 		public void GrowCapacity(float dt)
 		{
-			float num = this.MaxCapacity * dt / 60f;
-			this.Capacity += num;
+			float growth = this.MaxCapacity * dt / 60f;
+			this.Capacity += growth;
 			this.Capacity = Math.Min(this.Capacity, this.MaxCapacity);
 		}
 	}
