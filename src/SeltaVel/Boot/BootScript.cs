@@ -22,17 +22,17 @@ namespace SeltaVel.Boot
 		}
 		public void ApplySettings(SettingTime time)
 		{
-			int i = this.Settings.Count;
-			int num = 0;
-			while (num < i)
+			int settingCount = this.Settings.Count;
+			int index = 0;
+			while (index < settingCount)
 			{
-				if (this.Settings[num].Apply(time))
+				if (this.Settings[index].Apply(time))
 				{
-					this.Settings.RemoveAt(num);
-					num--;
-					i--;
+					this.Settings.RemoveAt(index);
+					index--;
+					settingCount--;
 				}
-				num++;
+				index++;
 			}
 		}
 	}
