@@ -15,25 +15,25 @@ namespace SeltaVel.Blocks.BaseClasses
 		/// </summary>
 		public static void Migrate(Vector4 loadedData, AdvRespondingModuleVariableGoverner responder)
 		{
-			int num = (int)loadedData.w;
+			int savedMode = (int)loadedData.w;
 			// Up or Down facing blocks always become main thrusters, whatever mode was saved.
-			if (num == 2 || responder.OrientationWithRespectToConstruct == Orientations.Up || responder.OrientationWithRespectToConstruct == Orientations.Down)
+			if (savedMode == 2 || responder.OrientationWithRespectToConstruct == Orientations.Up || responder.OrientationWithRespectToConstruct == Orientations.Down)
 			{
 				Preset.AdvSetAsMainThruster(responder);
 			}
-			else if (num == 1)
+			else if (savedMode == 1)
 			{
 				Preset.AdvSetAsThrusterOrThrusterReverse(responder, false);
 			}
-			else if (num == 3)
+			else if (savedMode == 3)
 			{
 				Preset.AdvSetAsThrusterOrThrusterReverse(responder, true);
 			}
-			else if (num == 4)
+			else if (savedMode == 4)
 			{
 				Preset.AdvSetAsRollOrRollReverse(responder, false);
 			}
-			else if (num == 5)
+			else if (savedMode == 5)
 			{
 				Preset.AdvSetAsRollOrRollReverse(responder, true);
 			}
