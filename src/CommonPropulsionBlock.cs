@@ -266,12 +266,12 @@ public abstract class CommonPropulsionBlock : BlockWithControl, IExtraCommonProp
         UI.AddExtraBuilder(delegate (ConsoleWindow window)
         {
             window.AllScreens[0].CreateHeader(_locFile.Get("Header_Drive", "Drive"), new ToolTip(_locFile.Get("Header_Drive_Tip", "Adjust the desired drive of the propulsion.")), InsertPosition.OnlySuitableForMultiWindowScreens);
-            ScreenSegmentStandardHorizontal obj = window.AllScreens[0].CreateStandardHorizontalSegment();
-            obj.SqueezeSides = false;
+            ScreenSegmentStandardHorizontal driveSegment = window.AllScreens[0].CreateStandardHorizontalSegment();
+            driveSegment.SqueezeSides = false;
             // The drive bar runs from -1 to 1 in steps of 0.05 with 0 at the middle; the shown
             // current drive divides by the power scale and clamps to the same range the module
             // allows.
-            obj.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(M.m<AdvRespondingModuleVariableGoverner>(-1f), M.m<AdvRespondingModuleVariableGoverner>(1f), M.m((AdvRespondingModuleVariableGoverner I) => I.GovernedValue.Us), M.m<AdvRespondingModuleVariableGoverner>(0.05f), M.m<AdvRespondingModuleVariableGoverner>(0f), Propulsion, M.m((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingDrive", "Resting <<drive>> {0}, current <<drive>> {1}", Rounding.R3(I.GovernedValue.Us), Rounding.R3(Mathf.Clamp(I.ControlValueNow / I.PowerScale.Us, (CanRunInReverse ? -1 : 0), 1f)))), delegate (AdvRespondingModuleVariableGoverner I, float f)
+            driveSegment.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(M.m<AdvRespondingModuleVariableGoverner>(-1f), M.m<AdvRespondingModuleVariableGoverner>(1f), M.m((AdvRespondingModuleVariableGoverner I) => I.GovernedValue.Us), M.m<AdvRespondingModuleVariableGoverner>(0.05f), M.m<AdvRespondingModuleVariableGoverner>(0f), Propulsion, M.m((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingDrive", "Resting <<drive>> {0}, current <<drive>> {1}", Rounding.R3(I.GovernedValue.Us), Rounding.R3(Mathf.Clamp(I.ControlValueNow / I.PowerScale.Us, (CanRunInReverse ? -1 : 0), 1f)))), delegate (AdvRespondingModuleVariableGoverner I, float f)
             {
                 I.GovernedValue.Us = f;
             }, (AdvRespondingModuleVariableGoverner I, float f) => _locFile.Format("Option_RestingDrive_Change", "Set drive from {0} to {1}", I.GovernedValue, f), M.m<AdvRespondingModuleVariableGoverner>(new ToolTip(_locFile.Get("Option_RestingDrive_Tip", "Set the drive of the propulsion module"))), new string[1]
@@ -301,11 +301,11 @@ public abstract class CommonPropulsionBlock : BlockWithControl, IExtraCommonProp
 
     public static float GetThrustScaleForSpeed(IMainConstructBlock mainConstruct, Vector3 normalDirection, float topSpeed)
     {
-        float num = mainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(normalDirection);
+        float axialSpeed = mainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(normalDirection);
         // Speed along the given direction is floored at 1, so standing still or moving backwards
         // is treated as moving at 1 before the speed limit factor is taken.
-        num = Mathf.Max(num, 1f);
-        return PropulsionConstants.GetSpeedLimitForceFactor(num, topSpeed);
+        axialSpeed = Mathf.Max(axialSpeed, 1f);
+        return PropulsionConstants.GetSpeedLimitForceFactor(axialSpeed, topSpeed);
     }
 
     public override void StateChanged(IBlockStateChange change)
