@@ -134,10 +134,10 @@ namespace SeltaVel.Ftd.Game.FactionBattleStarting
         /// </summary>
         public static void OnKilled(IOffscreenBattleForce target)
         {
-            float num = target.MaterialCostPlusMaterials;
-            if (num > 0f)
+            float materials = target.MaterialCostPlusMaterials;
+            if (materials > 0f)
             {
-                ResourceDumpSync.CreateNewDump(target.GetUniversalPositionOfForce(false), target.FactionId, num);
+                ResourceDumpSync.CreateNewDump(target.GetUniversalPositionOfForce(false), target.FactionId, materials);
             }
             // Forces are only deleted on the main thread; calls from elsewhere log an error and
             // keep the force.
