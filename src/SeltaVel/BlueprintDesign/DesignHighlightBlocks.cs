@@ -59,28 +59,28 @@ namespace SeltaVel.BlueprintDesign
 					this.m_ParticleStandardSize = this.m_HighlightedParticlesArray[0].startSize;
 				}
 			}
-			int num = 0;
+			int particleIndex = 0;
 			using (IEnumerator<Block> enumerator = BlocksToHighlight.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					Block block = enumerator.Current;
-					Vector3 vector = block.LocalPosition;
+					Vector3 position = block.LocalPosition;
 					if (block.IsOnSubConstructable)
 					{
 						ISubConstructBlock subConstruct = block.GetSubConstruct();
 						while (subConstruct != null && !subConstruct.IsMain)
 						{
-							vector = subConstruct.SpawnedLocalRotation * vector + subConstruct.SpawnedLocalPosition;
+							position = subConstruct.SpawnedLocalRotation * position + subConstruct.SpawnedLocalPosition;
 							subConstruct = (subConstruct.Parent as ISubConstructBlock);
 						}
 					}
-					this.m_HighlightedParticlesArray[num].position = (vector - this.m_Center) * this.m_DistanceCoef;
-					this.m_HighlightedParticlesArray[num].startColor = this.m_HighlightedColor;
+					this.m_HighlightedParticlesArray[particleIndex].position = (position - this.m_Center) * this.m_DistanceCoef;
+					this.m_HighlightedParticlesArray[particleIndex].startColor = this.m_HighlightedColor;
 					// Enlarged 3× the default particle size so highlights stand out above the base
 					// design.
-					this.m_HighlightedParticlesArray[num].startSize = this.m_ParticleStandardSize * 3f;
-					num++;
+					this.m_HighlightedParticlesArray[particleIndex].startSize = this.m_ParticleStandardSize * 3f;
+					particleIndex++;
 				}
 			}
 			this.m_HighlightedBlockPS.SetParticles(this.m_HighlightedParticlesArray, this.m_HighlightedParticlesArray.Length);
