@@ -45,19 +45,19 @@ namespace SeltaVel.Blocks.AdvCannonComponents
 				return false;
 			}
 			float timeCache = GameTimer.Instance.TimeCache;
-			float num = timeCache - this._burstStartTime;
-			float num2 = 60f / maxFireRatePerMinute;
+			float elapsed = timeCache - this._burstStartTime;
+			float shotInterval = 60f / maxFireRatePerMinute;
 			// This is the number of shots the grid allows so far. For example, at 600 rounds per
 			// minute (0.1 s) and 0.35 s elapsed, it is 3.
-			int num3 = Mathf.FloorToInt(num / num2);
+			int shotsAllowed = Mathf.FloorToInt(elapsed / shotInterval);
 			// A negative elapsed time, or drift of more than 5 shots either way, restarts the
 			// burst from now.
-			if (num < 0f || num3 > this._burstShotsFired + 5 || num3 < this._burstShotsFired - 5)
+			if (elapsed < 0f || shotsAllowed > this._burstShotsFired + 5 || shotsAllowed < this._burstShotsFired - 5)
 			{
 				this._burstStartTime = timeCache;
 				this._burstShotsFired = 0;
 			}
-			else if (num3 < this._burstShotsFired)
+			else if (shotsAllowed < this._burstShotsFired)
 			{
 				return false;
 			}
