@@ -154,18 +154,18 @@ public class BeltFeedShellRackModel : ShellRackModelAbstract
         int count = this.Intakes.Count;
         if (count == 0)
             return 0.0f;
-        float num = shell.Propellant.IntakeTime * (this.Intakes.FirstOrDefault<AdvCannonAmmoIntake>()?.LoadingTimeFactor ?? 1f);
+        float intakeTime = shell.Propellant.IntakeTime * (this.Intakes.FirstOrDefault<AdvCannonAmmoIntake>()?.LoadingTimeFactor ?? 1f);
         // Intakes fill the rack in parallel. For example, capacity 10, 2 intakes and intake time 3
         // give (10-2)×3/2 = 12 s.
-        return Mathf.Max(0.0f, (float)(this.ShellCapacity - count) * num / (float)count);
+        return Mathf.Max(0.0f, (float)(this.ShellCapacity - count) * intakeTime / (float)count);
     }
 
     public float UptimeFraction(ShellModel shell)
     {
-        float num1 = this.FiringCycleLength(shell);
-        float num2 = this.LoadingCycleLength(shell);
+        float firingLength = this.FiringCycleLength(shell);
+        float loadingLength = this.LoadingCycleLength(shell);
         // Fraction of time spent firing. NaN if both lengths are 0.
-        return num1 / (num1 + num2);
+        return firingLength / (firingLength + loadingLength);
     }
 
     protected override bool LoadContainers(ReloadType reloadType, ResourceStoreCollection resourceStores)
