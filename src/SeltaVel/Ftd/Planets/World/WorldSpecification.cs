@@ -81,8 +81,8 @@ namespace SeltaVel.Ftd.Planets.World
             set
             {
                 this._distances = value;
-                bool flag = this._loadDistancesTask != null;
-                if (flag)
+                bool loadPending = this._loadDistancesTask != null;
+                if (loadPending)
                 {
                     this._loadDistancesTask.Wait();
                     this._loadingDistances = false;
@@ -98,8 +98,8 @@ namespace SeltaVel.Ftd.Planets.World
         /// </summary>
         public void LoadDistances(Task<WorldSpecificationDistances> loadTask)
         {
-            bool flag = this._loadDistancesTask != null;
-            if (flag)
+            bool loadPending = this._loadDistancesTask != null;
+            if (loadPending)
             {
                 this._loadDistancesTask.Wait();
                 this._loadDistancesTask.Dispose();
