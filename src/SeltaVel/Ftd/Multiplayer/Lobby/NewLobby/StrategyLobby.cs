@@ -129,9 +129,9 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
                             // With a zero or negative allowance the bar shows full rather than
                             // dividing by zero. Example: cost 750 against allowance 1000 gives
                             // 0.75.
-                            var num = allowance > 0 ? cost / allowance : 1;
+                            var spentFraction = allowance > 0 ? cost / allowance : 1;
 
-                            return num;
+                            return spentFraction;
                         }),
                         M.m<Ftd.Planets.Instances.Factions.InstanceFaction>(1.0f),
                         faction,
@@ -155,8 +155,8 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
                                 // percentage. Example: cost 750 of 1000 shows 75% with 250
                                 // remaining, and spending past the allowance makes the remainder
                                 // negative.
-                                var num = allowance > 0 ? cost / allowance : 1;
-                                say = _locFile.Format("String_%OfRp", "{0} {1}% of {2} materials. <b>{3} remains as commodities for munitions/materials</b>", faction.FactionSpec.AbreviatedName, (num * 100.0f).R1(), allowance.ToLargeReadable(), (allowance - cost).ToLargeReadable());
+                                var spentFraction = allowance > 0 ? cost / allowance : 1;
+                                say = _locFile.Format("String_%OfRp", "{0} {1}% of {2} materials. <b>{3} remains as commodities for munitions/materials</b>", faction.FactionSpec.AbreviatedName, (spentFraction * 100.0f).R1(), allowance.ToLargeReadable(), (allowance - cost).ToLargeReadable());
                             }
 
                             // Bolding marks the local player's own faction among the other teams.
@@ -191,8 +191,8 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
             segmentHeader.SetConditionalDisplay(() => Data.MyInstanceFaction.Fleets.Fleets.Count > 0);
             var outerTable = CreateTableSegment(2, 100);
 
-            var segmentHeader2 = CreateHeader(_locFile.Get("Area_Forces", "Forces"));
-            segmentHeader2.SetConditionalDisplay(() => Selections.SelectedFleet != null);
+            var forcesHeader = CreateHeader(_locFile.Get("Area_Forces", "Forces"));
+            forcesHeader.SetConditionalDisplay(() => Selections.SelectedFleet != null);
 
             for (int u = 0; u < Data.MyInstanceFaction.Fleets.Fleets.Count; u++)
             {
