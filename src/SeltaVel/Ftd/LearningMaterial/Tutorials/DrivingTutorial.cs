@@ -234,14 +234,14 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
                 // The pirate spawns 700 m ahead of the boat at sea level. The forward vector loses
                 // its y before scaling, so pitch does not push the spawn up or down. It is not
                 // renormalised either, so a bow pitched 60° up gives only cos 60° × 700 = 350 m.
-                Vector3 vector = ConstructOfInterest.MainThreadPosition;
-                Vector3 vector2 = ConstructOfInterest.MainThreadForward;
-                vector2.y = 0f;
-                vector += vector2 * 700f;
-                vector.y = 0f;
+                Vector3 spawnPosition = ConstructOfInterest.MainThreadPosition;
+                Vector3 flatForward = ConstructOfInterest.MainThreadForward;
+                flatForward.y = 0f;
+                spawnPosition += flatForward * 700f;
+                spawnPosition.y = 0f;
                 // The Vanguard belongs to the faction at index 1, so it is hostile to the player's
                 // team. Its fixed -90° yaw ignores the boat's heading.
-                MainConstruct mainConstruct = SpawnFromBuiltInFolder("Neter/DWG/Vanguard", vector, Quaternion.Euler(0f, -90f, 0f), FactionSpecifications.i.GetFactionByIndex(1).Id);
+                MainConstruct mainConstruct = SpawnFromBuiltInFolder("Neter/DWG/Vanguard", spawnPosition, Quaternion.Euler(0f, -90f, 0f), FactionSpecifications.i.GetFactionByIndex(1).Id);
                 // nessieWrap is created empty at build time and only filled when this info starts.
                 // The kill snippet below holds the wrapper, not the construct, so it sees the ship
                 // spawned here.
@@ -269,8 +269,8 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
             takeControlSnippet.VoiceOver = new VoiceOver(voiceOverTrack, "Take control");
             // The kill counts as done at the 0.8 threshold passed here, or once the target's
             // centre of mass sinks below y = -15.
-            TutorialSnippet item = MakeSnippetForKillingConstruct(_locFile.Format("Snippet_KillVanguard", "Kill the <<Vanguard>> by pressing <<{0}>> to fire your missiles. Looking at the target is always a good idea when firing.!", KeyDesc(KeyInputsFtd.Fire)), _locFile.Get("Snippet_KillVanguard_Completed", "Well done, one less pirate to worry about!"), nessieWrap, 0.8f, (MainConstruct c) => c.CentreOfMass.y < -15f);
-            item.VoiceOver = new VoiceOver(voiceOverTrack, "Kill the vanguard");
+            TutorialSnippet killVanguardSnippet = MakeSnippetForKillingConstruct(_locFile.Format("Snippet_KillVanguard", "Kill the <<Vanguard>> by pressing <<{0}>> to fire your missiles. Looking at the target is always a good idea when firing.!", KeyDesc(KeyInputsFtd.Fire)), _locFile.Get("Snippet_KillVanguard_Completed", "Well done, one less pirate to worry about!"), nessieWrap, 0.8f, (MainConstruct c) => c.CentreOfMass.y < -15f);
+            killVanguardSnippet.VoiceOver = new VoiceOver(voiceOverTrack, "Kill the vanguard");
             AddInfo(_locFile.Format("Completed", "Well done! This tutorial is over (you can scroll back through the tutorial instructions by pressing <<{0}>> to give you a mouse cursor and using the scroll bar on the right of this window).", KeyDesc(KeyInputsFtd.ForceCursor)), new VoiceOver(voiceOverTrack, "Tutorial is over"));
         }
 
