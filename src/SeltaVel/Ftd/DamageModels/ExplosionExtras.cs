@@ -181,16 +181,16 @@ namespace SeltaVel.Ftd.DamageModels
       Vector3 position = explosionPosition + normalized * 0.2f;
       // Reaches 30% past the target, so a block sitting just behind it also counts as cover.
       float magnitude = direction.magnitude * 1.3f;
-      bool flag = false;
+      bool clearPath = false;
       GridCasting gridCasting = new GridCasting();
       gridCasting.Setup(position, normalized, magnitude, 1, false);
       // Light blocks also count as cover.
       gridCasting.ReturnLightBlocks = true;
       GridCastReturn gridCastReturn = gridCasting.AllConstructs(StaticConstructablesManager.constructables);
       if (!gridCastReturn.HitSomething)
-        flag = true;
+        clearPath = true;
       gridCastReturn.FinishedWithForNow();
-      return flag;
+      return clearPath;
     }
   }
 }
