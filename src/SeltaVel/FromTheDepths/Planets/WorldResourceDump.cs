@@ -95,16 +95,16 @@ namespace SeltaVel.FromTheDepths.Planets
 		/// </summary>
 		public string ParseResourceLevelsForDisplay()
 		{
-			float num = 1f;
+			float dropFactor = 1f;
 			if (this.TeamId == GAME_STATE.MyTeam)
 			{
-				num = 1f;
+				dropFactor = 1f;
 			}
 			else
 			{
-				num = InstanceSpecification.i.Header.CommonSettings.EnemyBlockDestroyedResourceDrop;
+				dropFactor = InstanceSpecification.i.Header.CommonSettings.EnemyBlockDestroyedResourceDrop;
 			}
-			string text = GameConstants.ParseResourceLevelsForDisplay(this.Material.fQuantity * num, this.Energy.fQuantity * num);
+			string text = GameConstants.ParseResourceLevelsForDisplay(this.Material.fQuantity * dropFactor, this.Energy.fQuantity * dropFactor);
 			if (this.TeamId == GAME_STATE.MyTeam)
 			{
 				text = string.Format(WorldResourceDump._locFile.Get("String_FriendlySalvage", "Friendly salvage (you get 100%):\n\t{0}", true), text);
