@@ -13,15 +13,15 @@ public class ParticlePositionOffsets
 	public ParticlePositionOffsets(int size, int seed, Vector3 scale)
 	{
 		Perlin perlin = new Perlin(seed);
-		float num = 0.1f;
+		float sampleStep = 0.1f;
 		_positions = new Vector3[size];
 		for (int i = 0; i < size; i++)
 		{
-			float num2 = (float)(i + 1) * num;
-			float num3 = 0f - num2;
-			Vector3 vector = new Vector3(perlin.Noise(num2, num2, num2), perlin.Noise(num3, num3, num3));
-			vector.Scale(scale);
-			_positions[i] = vector;
+			float sample = (float)(i + 1) * sampleStep;
+			float negatedSample = 0f - sample;
+			Vector3 offset = new Vector3(perlin.Noise(sample, sample, sample), perlin.Noise(negatedSample, negatedSample, negatedSample));
+			offset.Scale(scale);
+			_positions[i] = offset;
 		}
 	}
 
