@@ -59,14 +59,14 @@ public class TeleportPad : Block
         int index = 0;
         int count = Objects.Instance.TeleportPads.Count;
 
-        TeleportPad teleportPad1;
+        TeleportPad pad;
 
         for (; index < count; ++index)
         {
-            teleportPad1 = Objects.Instance.TeleportPads.Objects[index];
+            pad = Objects.Instance.TeleportPads.Objects[index];
             // Lists other live pads on the player's own team and skips this pad.
-            if ((Block)teleportPad1 != (Block)this && teleportPad1.IsAlive && teleportPad1.GetTeam() == GAME_STATE.MyTeam)
-                this.TPs.Add(teleportPad1);
+            if ((Block)pad != (Block)this && pad.IsAlive && pad.GetTeam() == GAME_STATE.MyTeam)
+                this.TPs.Add(pad);
         }
     }
 
@@ -86,8 +86,8 @@ public class TeleportPad : Block
 
     public string[] TeleporterListToNameArray()
     {
-        string[] strArray = new string[TPs.Count];
-        float num = 0.0f;
+        string[] names = new string[TPs.Count];
+        float distance = 0.0f;
 
         for (int i = 0; i < TPs.Count; ++i)
         {
@@ -97,15 +97,15 @@ public class TeleportPad : Block
             // being removed, so indexes stay aligned.
             if (tp != null && tp.IsAlive)
             {
-                num = Vector3.Distance(tp.GameWorldPosition, this.GameWorldPosition);
+                distance = Vector3.Distance(tp.GameWorldPosition, this.GameWorldPosition);
                 // The distance is rounded to whole metres for the label.
-                strArray[i] = TeleportPad._locFile.Format("String_Getforce", "{0} on {1} ({2}m)", new object[] { tp.IdSet.ParseName(false), tp.MainConstruct.GetForce().Name, Rounding.R0((float)num).ToString() });
+                names[i] = TeleportPad._locFile.Format("String_Getforce", "{0} on {1} ({2}m)", new object[] { tp.IdSet.ParseName(false), tp.MainConstruct.GetForce().Name, Rounding.R0((float)distance).ToString() });
             }
             else
-                strArray[i] = TeleportPad._locFile.Get("String_Destroyed", "Destroyed!", true);
+                names[i] = TeleportPad._locFile.Get("String_Destroyed", "Destroyed!", true);
         }
 
-        return strArray;
+        return names;
     }
 
     public override void StateChanged(IBlockStateChange change)
