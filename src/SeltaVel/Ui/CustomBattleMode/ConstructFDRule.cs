@@ -9,7 +9,7 @@ namespace SeltaVel.Ui.CustomBattleMode
 		{
 			// Converts the per-second rate into points for this step. For example, 1 point per
 			// second over a 0.02 s step adds 0.02 points.
-			float num = PenaltyPointsPerSecond * dt.DeltaTime;
+			float penaltyThisStep = PenaltyPointsPerSecond * dt.DeltaTime;
 			foreach (CustomBattleTeam team in state.Teams)
 			{
 				foreach (CustomBattleVehicle existingVehicle in team.ExistingVehicles)
@@ -21,12 +21,12 @@ namespace SeltaVel.Ui.CustomBattleMode
 						// team's rate.
 						if (state.Settings.Rules.PointsCountType == CustomBattleRules.PenaltyPointsCountType.PerForce)
 						{
-							existingVehicle.PenaltyPoints += num;
+							existingVehicle.PenaltyPoints += penaltyThisStep;
 							TryDisqualify(existingVehicle, state);
 						}
 						else
 						{
-							team.PenaltyPoints += num;
+							team.PenaltyPoints += penaltyThisStep;
 							TryDisqualify(team, state);
 						}
 					}
