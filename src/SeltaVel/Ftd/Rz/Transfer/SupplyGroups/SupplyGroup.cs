@@ -28,15 +28,15 @@ namespace SeltaVel.Ftd.Rz.Transfer.SupplyGroups
             if (forces.Count <= 0)
                 return;
 			Team = forces[0].FactionId;
-			Vector3 vector = Vector3.zero;
+			Vector3 positionSum = Vector3.zero;
 			foreach (IMemberOfSupplyGroup memberOfSupplyGroup in forces)
 			{
 				SupplyForces.Add(new SupplyForce(memberOfSupplyGroup));
-				vector += memberOfSupplyGroup.GetGamePositionOfForce();
+				positionSum += memberOfSupplyGroup.GetGamePositionOfForce();
 			}
 			// The centre of mass is an unweighted mean of member positions; the empty-list return
 			// above keeps this from dividing by zero.
-			GameworldCom = vector / forces.Count;
+			GameworldCom = positionSum / forces.Count;
 		}
 
 		/// <summary>
@@ -45,14 +45,14 @@ namespace SeltaVel.Ftd.Rz.Transfer.SupplyGroups
 		/// </summary>
 		public int WorthTransfering()
 		{
-			int num = 0;
+			int worthCount = 0;
 			for (int index = 0; index < SupplyForces.Count; ++index)
 			{
 				if (SupplyForces[index].WorthTransfering())
-					++num;
+					++worthCount;
 			}
 
-			return num;
+			return worthCount;
 		}
     }
 }
