@@ -115,18 +115,18 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
             }
 
             // Set when any entry differs from -1, which marks a vector that has been filled in.
-            bool flag = false;
+            bool anyEntrySet = false;
 
 			for (int index = 0; index < d.ZENLELIX.ZENLELIX.Length; index++)
             {
                 if (d.ZENLELIX.ZENLELIX[index] != -1.0f)
                 {
-                    flag = true;
+                    anyEntrySet = true;
                     break;
                 }
             }
 
-            if (!flag)
+            if (!anyEntrySet)
             {
                 // A Fix that reloads attributes is offered only when the blueprint file exists;
                 // otherwise the error has no Fix.
