@@ -63,10 +63,10 @@ namespace SeltaVel.Ftd.Game.Progression.FileDragsAndDrops
 				Blueprint blueprint = blueprintFile.Load(true);
 				// Spawns 100 units along the ray, facing the camera with roll and pitch removed so
 				// the vehicle sits level.
-				Vector3 vector = ray.origin + ray.direction * 100f;
-				Quaternion quaternion = Quaternion.LookRotation(-ray.direction);
-				quaternion = quaternion.RemoveRollAndPitch();
-				BlueprintPositioning blueprintPositioning = new BlueprintPositioning(PlanetList.MainFrame.FramePositionToUniversalPosition(vector), quaternion);
+				Vector3 spawnPosition = ray.origin + ray.direction * 100f;
+				Quaternion spawnRotation = Quaternion.LookRotation(-ray.direction);
+				spawnRotation = spawnRotation.RemoveRollAndPitch();
+				BlueprintPositioning blueprintPositioning = new BlueprintPositioning(PlanetList.MainFrame.FramePositionToUniversalPosition(spawnPosition), spawnRotation);
 				// Spawned on the local team, ignoring damage and in creative mode, with its name
 				// given to the force.
 				new BlueprintInitialisation().Run(blueprintPositioning, new Blueprint2Construct(blueprint, SpawnInstructions.IgnoreDamage | SpawnInstructions.Creative)
