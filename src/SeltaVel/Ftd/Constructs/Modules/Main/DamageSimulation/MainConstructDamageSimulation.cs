@@ -65,8 +65,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.DamageSimulation
         {
             // Progress is measured by destroyed material reported back through the damage logger,
             // not by explosion count.
-            float num = _materialDamageToDo - _damageLogger.TotalDestroyedMaterials;
-            if (num <= 0f)
+            float damageRemaining = _materialDamageToDo - _damageLogger.TotalDestroyedMaterials;
+            if (damageRemaining <= 0f)
             {
                 _construct.Scheduler.UnregisterForFixedUpdate(DoDamage);
                 return;
@@ -90,7 +90,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.DamageSimulation
                 float materialLimit = 1000f;
                 // Larger explosions are used while more than 10000 material remains, so big debts
                 // finish in fewer updates.
-                if (num > 10000f)
+                if (damageRemaining > 10000f)
                 {
                     materialLimit = 10000f;
                 }
