@@ -615,15 +615,15 @@ namespace SeltaVel.Ftd.Avatar.HUD
 				{
 					return;
 				}
-				SavedSubObject loadPrefab2 = singleton.BuildingWith.Prefab;
+				SavedSubObject placingPrefab = singleton.BuildingWith.Prefab;
 				// Placing needs a prefab that holds content; capture mode, by contrast, also draws
 				// when the prefab is not valid so that an area can be captured.
-				if (loadPrefab2 != null && loadPrefab2.IsValid)
+				if (placingPrefab != null && placingPrefab.IsValid)
 				{
 					GUILayout.BeginArea(screenRect);
 					GUILayout.BeginVertical((GUIStyle)ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style);
 					DisplayMessage();
-					DisplayPrefabOptions(loadPrefab2, displayCapture: false);
+					DisplayPrefabOptions(placingPrefab, displayCapture: false);
 					GUILayout.EndVertical();
 					GUILayout.FlexibleSpace();
 					GUILayout.EndArea();
@@ -692,11 +692,11 @@ namespace SeltaVel.Ftd.Avatar.HUD
 					{
 						cBuild singleton = cBuild.GetSingleton();
 						Blueprint saveData = folder.GetFile(s, true).Load(true);
-						SavedSubObject prefab2 = new SavedSubObject(saveData)
+						SavedSubObject loadedPrefab = new SavedSubObject(saveData)
 						{
 							Name = s
 						};
-						singleton.SetLoadPrefab(prefab2);
+						singleton.SetLoadPrefab(loadedPrefab);
 					}
 				}));
 			}
