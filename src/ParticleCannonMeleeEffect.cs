@@ -128,9 +128,9 @@ public class ParticleCannonMeleeEffect : MonoBehaviour
         _secondaryEffectRenderer.endColor = color;
         // When inactive, the beam is thin, green and at 0.2 width, and the secondary effect is
         // hidden.
-        float num = nowActive ? 1f : 0.2f;
-        _lineRenderer.widthMultiplier = num;
-        _secondaryEffectRenderer.widthMultiplier = num;
+        float beamWidth = nowActive ? 1f : 0.2f;
+        _lineRenderer.widthMultiplier = beamWidth;
+        _secondaryEffectRenderer.widthMultiplier = beamWidth;
         _secondaryEffectRenderer.enabled = nowActive;
     }
 }
