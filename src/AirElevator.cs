@@ -105,11 +105,11 @@ public class AirElevator : BlockWithControlAndGovernedVariable, IControlSurface,
         responderUi.AddExtraBuilder(delegate (ConsoleWindow window)
         {
             window.AllScreens[0].CreateHeader(_locFile.Get("Section_ElevatorSetting", "Elevator setting"), new ToolTip(_locFile.Get("Section_ElevatorSetting_Tip", "Adjust the elevator setting  from -1 (down force) to 1 (up force).")));
-            ScreenSegmentTable obj = window.AllScreens[0].CreateTableSegment(1, 1);
-            obj.SqueezeTable = false;
+            ScreenSegmentTable settingTable = window.AllScreens[0].CreateTableSegment(1, 1);
+            settingTable.SqueezeTable = false;
             // The resting value is clamped to the range -1 to 1 and changes in steps of 0.05. The
             // bar is drawn out from the middle, at 0.
-            obj.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(M.m<AdvRespondingModuleVariableGoverner>(-1f), M.m<AdvRespondingModuleVariableGoverner>(1f), M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => (float)I.GovernedValue), M.m<AdvRespondingModuleVariableGoverner>(0.05f), M.m<AdvRespondingModuleVariableGoverner>(0f), Responder, M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingCurrent", "Resting <<elevator>> {0}, current <<elevator>> {1}", Rounding.R3((float)I.GovernedValue), Rounding.R3(I.ControlValueNow))), delegate (AdvRespondingModuleVariableGoverner I, float f)
+            settingTable.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(M.m<AdvRespondingModuleVariableGoverner>(-1f), M.m<AdvRespondingModuleVariableGoverner>(1f), M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => (float)I.GovernedValue), M.m<AdvRespondingModuleVariableGoverner>(0.05f), M.m<AdvRespondingModuleVariableGoverner>(0f), Responder, M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingCurrent", "Resting <<elevator>> {0}, current <<elevator>> {1}", Rounding.R3((float)I.GovernedValue), Rounding.R3(I.ControlValueNow))), delegate (AdvRespondingModuleVariableGoverner I, float f)
             {
                 I.GovernedValue.Us = f;
             }, (AdvRespondingModuleVariableGoverner I, float f) => _locFile.Format("Option_RestingCurrent_Change", "Set elevator from {0} to {1}", I.GovernedValue, f), M.m<AdvRespondingModuleVariableGoverner>(new ToolTip(_locFile.Get("Option_RestingCurrent_Tip", "Set the elevator (-1 = down force) (1 = up force)"))), new string[] { "elevator" }));
