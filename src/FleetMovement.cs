@@ -280,10 +280,10 @@ public class FleetMovement
 
     public Vector3 GetGlobalPositionAtSeaLevel()
     {
-        Vector3 vector3 = this.currentPositionalInfo.GetPosition();
+        Vector3 seaLevelPosition = this.currentPositionalInfo.GetPosition();
         // This uses y = 0, not the world water level used by the positional info.
-        vector3.y = 0f;
-        return vector3;
+        seaLevelPosition.y = 0f;
+        return seaLevelPosition;
     }
         
 
