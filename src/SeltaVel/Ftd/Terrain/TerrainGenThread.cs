@@ -32,12 +32,12 @@ namespace SeltaVel.Ftd.Terrain
             TerrainParent = terrainParent;
             // Alphamaps use about half the heightmap resolution: resolution 513 gives 256 per
             // side.
-            var num = (WorldSpecification.i.BoardLayout.HeightMapResolution - 1) / 2;
+            var alphamapResolution = (WorldSpecification.i.BoardLayout.HeightMapResolution - 1) / 2;
             Size = new Vector3(WorldSpecification.i.BoardLayout.TerrainSizeToGiveOverlap,
                 WorldSpecification.i.BoardLayout.TerrainHeight,
                 WorldSpecification.i.BoardLayout.TerrainSizeToGiveOverlap);
             // The last dimension holds one weight per splat layer, six in all.
-            Alphamaps = new float[num, num, 6];
+            Alphamaps = new float[alphamapResolution, alphamapResolution, 6];
         }
 
         public void Apply()
