@@ -43,8 +43,8 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions
 		{
 			if (f.eController != FactionController.None)
 			{
-				bool flag = f.Players.SpawnPointCount > 0;
-				if (flag)
+				bool hasSpawnPoints = f.Players.SpawnPointCount > 0;
+				if (hasSpawnPoints)
 				{
 					e.AddError(new ErrorReturn
 					{
