@@ -88,12 +88,12 @@ namespace SeltaVel.Ftd.Missiles.Components
 			: base(size, bag)
 		{
 			base.MaxThrust = MissileConstants.BaseThrustLimit * base.Size.EfficiencyModifier;
-			float num = 1000f * base.Size.EfficiencyModifier;
+			float defaultThrust = 1000f * base.Size.EfficiencyModifier;
 			// The minimum is a tenth of the maximum, so the thrust slider spans a factor of ten.
 			base.MinThrust = base.MaxThrust / 10f;
 			base.parameters.Add(_locFile.Get("Param_RampTime", "Ramp time"), _locFile.Get("Param_RampTime_Desc", "Thrust will gradually increase from 0 over this period"), 0f, 20f, 1f, 0.1f, _locFile.Get("Param_RampTime_Format", "{0}s"));
 			// Parameter order fixes the indices read above: 0 ramp time, 1 thrust, 2 start delay.
-			base.parameters.Add(_locFile.Get("Param_ThrustPerSecond", "Thrust output"), _locFile.Get("Param_ThrustPerSecond_Desc", "Thrust output"), base.MinThrust, base.MaxThrust, num, 1f, _locFile.Get("Param_ThrustPerSecond_Format", "{0}"));
+			base.parameters.Add(_locFile.Get("Param_ThrustPerSecond", "Thrust output"), _locFile.Get("Param_ThrustPerSecond_Desc", "Thrust output"), base.MinThrust, base.MaxThrust, defaultThrust, 1f, _locFile.Get("Param_ThrustPerSecond_Format", "{0}"));
 			base.parameters.Add(_locFile.Get("Param_StartDelay", "Start delay"), _locFile.Get("Param_StartDelay_Desc", "Thruster will activate this much time after launch"), 0f, 10f, 0f, 0.1f, _locFile.Get("Param_StartDelay_Format", "{0}s"));
 		}
 
