@@ -50,8 +50,8 @@ namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
 
             segment.SpaceBelow = 20f;
 
-            var text = segment.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_FairlyComplexGameMechanics", "FTD has some fairly complex game mechanics. Before embarking on {0} we strongly recommend you complete the following tutorials.", _focus.NameOfContentWeAreGoingTo)));
-            text.WrapText = true;
+            var introText = segment.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_FairlyComplexGameMechanics", "FTD has some fairly complex game mechanics. Before embarking on {0} we strongly recommend you complete the following tutorials.", _focus.NameOfContentWeAreGoingTo)));
+            introText.WrapText = true;
 
             // A 3 by 4 table, so the cards fill a grid in the order Essentials.Segments yields
             // them.
