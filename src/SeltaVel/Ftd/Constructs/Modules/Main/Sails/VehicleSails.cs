@@ -54,8 +54,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Sails
 			// The list is rebuilt every fixed step, so sails added or destroyed since the last
 			// step are picked up without any add or remove bookkeeping.
 			sails.Clear();
-			IList<SailBlock> list = _construct.iBlockTypeStorageSpecific.SailStore.Blocks;
-			using (IEnumerator<SailBlock> enumerator = list.GetEnumerator())
+			IList<SailBlock> sailBlocks = _construct.iBlockTypeStorageSpecific.SailStore.Blocks;
+			using (IEnumerator<SailBlock> enumerator = sailBlocks.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -70,15 +70,15 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Sails
 			// forces are requested against the main construct's physics.
 			foreach (SubConstruct sc in _construct.AllBasics.AllSubconstructsBelowUs)
 			{
-				IList<SailBlock> list2 = sc.iBlockTypeStorageSpecific.SailStore.Blocks;
-				using (IEnumerator<SailBlock> enumerator = list2.GetEnumerator())
+				IList<SailBlock> subConstructSailBlocks = sc.iBlockTypeStorageSpecific.SailStore.Blocks;
+				using (IEnumerator<SailBlock> enumerator = subConstructSailBlocks.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
-						SailBlock senstTransmitterRadar = enumerator.Current;
-						if (senstTransmitterRadar.sail)
+						SailBlock sailBlock = enumerator.Current;
+						if (sailBlock.sail)
 						{
-							sails.Add(senstTransmitterRadar.sail);
+							sails.Add(sailBlock.sail);
 						}
 					}
 				}
@@ -92,7 +92,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Sails
 			float turningFactor = 15f;
 			float minWindFrac = 0.4f;
 			Vector3 windVector = WorldSpecification.i.Physics.WindDirectionAndMagnitude;
-			Vector3 vector = _construct.SafeForward;
+			Vector3 forward = _construct.SafeForward;
 			float speedFreefactor = PropulsionConstants.GetSpeedLimitForceFactor((float) _construct.Velocity.magnitude, PropulsionConstants.SailTopSpeed);
 			float altitudeFactor = _construct.PlatformPhysicsRestricted.AltitudeThrustModifier;
 			foreach (Sail sail in sails)
@@ -127,14 +127,14 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Sails
 					// The projection onto the vehicle's forward axis is floored at 0.1, so a sail
 					// always gives at least a little forward push, even with the wind from behind
 					// the force.
-					float forwardmax = Mathf.Max(0.1f, Vector3.Dot(vector, totalForce.normalized)) * totalForce.magnitude;
-					Vector3 finalForwardForce = vector * forwardmax * forwardForceCoff;
+					float forwardmax = Mathf.Max(0.1f, Vector3.Dot(forward, totalForce.normalized)) * totalForce.magnitude;
+					Vector3 finalForwardForce = forward * forwardmax * forwardForceCoff;
 					// Only the sideways part makes torque, and it is applied at the sail's centre
 					// so that it turns the vehicle.
 					Vector3 finalTorqueForce = sidewardForce / turningFactor;
 					Vector3 position = sail.GetCentralPosition();
 					sail.SailForce(totalForce.magnitude / sail.area);
-					sail.SetGoodBadWind(vector * forwardmax, sidewardForce / 5f, windVector);
+					sail.SetGoodBadWind(forward * forwardmax, sidewardForce / 5f, windVector);
 					// Both forces are scaled down near the sail top speed and by altitude, after
 					// the sail's display values have been set from the unscaled forces.
 					finalForwardForce *= speedFreefactor * altitudeFactor;
@@ -151,12 +151,12 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Sails
 					Vector3 forwardForcex = sidewardForceDirection * (minWindFrac + (1f - minWindFrac) * Mathf.Abs(Mathf.Cos(anglex * 0.0174532924f))) * windfactor * sail.area;
 					Vector3 sidewardForcex = windVector * Mathf.Abs(Mathf.Cos(anglex * 0.0174532924f)) * windfactor * sail.area;
 					Vector3 totalForcex = sidewardForcex + forwardForcex;
-					float forwardmaxx = Mathf.Max(0.1f, Vector3.Dot(vector, totalForcex.normalized)) * totalForcex.magnitude;
-					Vector3 finalForwardForcex = vector * forwardmaxx * forwardForceCoff;
+					float forwardmaxx = Mathf.Max(0.1f, Vector3.Dot(forward, totalForcex.normalized)) * totalForcex.magnitude;
+					Vector3 finalForwardForcex = forward * forwardmaxx * forwardForceCoff;
 					Vector3 finalTorqueForcex = sidewardForcex / turningFactor;
 					Vector3 positionx = sail.GetCentralPosition();
 					sail.SailForce(totalForcex.magnitude / sail.area);
-					sail.SetGoodBadWind(vector * forwardmaxx, sidewardForcex / 5f, windVector);
+					sail.SetGoodBadWind(forward * forwardmaxx, sidewardForcex / 5f, windVector);
 					finalForwardForcex *= speedFreefactor * altitudeFactor;
 					finalTorqueForcex *= speedFreefactor * altitudeFactor;
 					_construct.PlatformPhysicsRestricted.RequestForce(ComForcePool.Acquire().Initialise(finalForwardForcex, enumForceType.Sail));
