@@ -305,10 +305,10 @@ namespace SeltaVel.Core.UserInterfaces
         /// </summary>
         public string GetStateInfo(bool fresh, out bool b)
         {
-            if (!this.CanIUploadNewSubmission(out var text))
+            if (!this.CanIUploadNewSubmission(out var reason))
             {
                 b = false;
-                return text;
+                return reason;
             }
 
             if (this.State == WorkshopUploadState.Idle)
@@ -355,18 +355,18 @@ namespace SeltaVel.Core.UserInterfaces
 
         public void GetInstallInfo()
         {
-            string value = "";
-            ulong num;
+            string folderPath = "";
+            ulong sizeOnDisk;
             // Buffer length passed to Steam for the install folder path.
             uint cchFolderSize = (uint) 260;
             uint punTimeStamp;
-            if (SteamUGC.GetItemInstallInfo(_pushlishedFileId, out num, out value, cchFolderSize,
+            if (SteamUGC.GetItemInstallInfo(_pushlishedFileId, out sizeOnDisk, out folderPath, cchFolderSize,
                 out punTimeStamp))
             {
                 ContentDownloaded = true;
 
-                if (Directory.Exists(value))
-                    Incoming.SetFolderPath(value);
+                if (Directory.Exists(folderPath))
+                    Incoming.SetFolderPath(folderPath);
 
             }
             else
@@ -374,8 +374,8 @@ namespace SeltaVel.Core.UserInterfaces
                 ContentDownloaded = false;
             }
 
-            // Set from the folder check even when install info failed, where value stays empty.
-            IsPlanetOrMod = Directory.Exists(value);
+            // Set from the folder check even when install info failed, where folderPath stays empty.
+            IsPlanetOrMod = Directory.Exists(folderPath);
         }
 
         public void SetTags(string t)
