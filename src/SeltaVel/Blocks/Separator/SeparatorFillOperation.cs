@@ -32,11 +32,11 @@ namespace SeltaVel.Blocks.Separator
 			for (int i = 0; i < 6; i++)
 			{
 				Vector3i point = _point + Aux.SixDirections[i];
-				int num = separatorFill.SeparatorStorage.Read(point);
+				int cellValue = separatorFill.SeparatorStorage.Read(point);
 				// Cells holding the fill value act as walls. Cells holding the visited value were
 				// already queued. A cell from an earlier pass holds neither, so it can be entered
 				// again without clearing the storage.
-				if (num != fillIteration && num != visitedIteration)
+				if (cellValue != fillIteration && cellValue != visitedIteration)
 				{
 					// The cell is marked before it is pushed, so each cell is queued at most once
 					// per pass, even if several neighbours reach it.
