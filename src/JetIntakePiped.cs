@@ -31,8 +31,8 @@ public class JetIntakePiped : JetIntakeBase
 	public override void ItemSet()
 	{
 		base.ItemSet();
-		int num = this.item.Code.Variables.GetBool("IsSmallVersion", false) ? 1 : 2;
-		this.IntakePipeOpenings = new JetIntakePipe[num];
+		int openingCount = this.item.Code.Variables.GetBool("IsSmallVersion", false) ? 1 : 2;
+		this.IntakePipeOpenings = new JetIntakePipe[openingCount];
 	}
 
 	public override void InspectFeelerBeforeDirection(JetFeeler feeler, Vector3i localDirection, int index, int positionIndex)
