@@ -41,7 +41,7 @@ public class CalculationData
 	public List<Force> GetFor(Force repairer)
 	{
 		// An infinite volume allowance means there is no size limit on what can be repaired.
-		var num = repairer.FactionId.FactionInst().VolumeAllowance;
+		var volumeAllowance = repairer.FactionId.FactionInst().VolumeAllowance;
 		_canBeRepaired.Clear();
 		var gamePositionOfForce = repairer.GetGamePositionOfForce();
 		// Reads the repairees from the last GetData call, so GetData must be run first.
@@ -52,7 +52,7 @@ public class CalculationData
 			    (force.GetGamePositionOfForce() - gamePositionOfForce).magnitude <
 			    CampaignConstants.OutOfPlayRepairRange)
 			{
-				if (float.IsInfinity(num) || force.ZENLELIX.AliveVolume < num)
+				if (float.IsInfinity(volumeAllowance) || force.ZENLELIX.AliveVolume < volumeAllowance)
 				{
 					_canBeRepaired.Add(force);
 				}
