@@ -217,14 +217,14 @@ public class LobbyConnectionAndBasicInfoManager
 	public void _Client_SetLoadedState(byte[] b)
 	{
 		BlueprintTransfer.Instance.ClearOutSaveTransfers(); //Flushes the saving systems.
-		InstanceSpecification i = TransferSaves.Deserialise(b);
+		InstanceSpecification loadedInstance = TransferSaves.Deserialise(b);
 
 		// For adventures, the header id is remapped to a local save slot. The slot chosen is the
 		// valid save whose name holds the same GUID. If none matches, the first empty slot is
 		// used, and a negative FirstEmptySlot is clamped to 0.
-		if (i.Header.Type == InstanceType.Adventure)
+		if (loadedInstance.Header.Type == InstanceType.Adventure)
 		{
-			if (AdventureNaming.SpecialMapCodeToGuidString(i.Header.Name.ScrapableEnglish, out Guid guid))
+			if (AdventureNaming.SpecialMapCodeToGuidString(loadedInstance.Header.Name.ScrapableEnglish, out Guid guid))
 			{
 				bool found = false;
 
@@ -236,7 +236,7 @@ public class LobbyConnectionAndBasicInfoManager
 						{
 							if (saveGuid == guid)
 							{
-								i.Header.Id.Id = saveInfo.Slot;
+								loadedInstance.Header.Id.Id = saveInfo.Slot;
 								found = true;
 								break;
 							}
@@ -247,20 +247,20 @@ public class LobbyConnectionAndBasicInfoManager
 				if (!found)
 				{
 					//Whilst we have a guid, we may not actually have a save of it.
-					i.Header.Id.Id = Math.Max(0, Lobby.AdventureSaves.FirstEmptySlot);
+					loadedInstance.Header.Id.Id = Math.Max(0, Lobby.AdventureSaves.FirstEmptySlot);
 				}
 			}
 			else
 			{
 				//It still might not exist as a save, in which case 0 it is.
-				i.Header.Id.Id = Math.Max(0, Lobby.AdventureSaves.FirstEmptySlot);
+				loadedInstance.Header.Id.Id = Math.Max(0, Lobby.AdventureSaves.FirstEmptySlot);
 			}
 
-			AdvLogger.LogEvent("Sent adventure with ref frame " + i.Header.CommonSettings.ReferenceFrame.ToStringInteger() + ".");
+			AdvLogger.LogEvent("Sent adventure with ref frame " + loadedInstance.Header.CommonSettings.ReferenceFrame.ToStringInteger() + ".");
 		}
 
-		i.PostLoadInitiate(Planet.i, PostLoadInitiateType.LoadedSave);
-		MultiplayerManager.Instance.GameDetails.Instance = i;
+		loadedInstance.PostLoadInitiate(Planet.i, PostLoadInitiateType.LoadedSave);
+		MultiplayerManager.Instance.GameDetails.Instance = loadedInstance;
 		LoadedMap.SetLoaded();
 
 		Lobby.TriggerAReDraw();
