@@ -68,28 +68,28 @@ namespace SeltaVel.Blocks.ACB
 			tableSegment.eTableOrder = ScreenSegmentTable.TableOrder.LeftToRightTopToBottom;
 			// The label displays are kept in variables only so they can be left-justified after
 			// the table is filled.
-			StringDisplay stringDisplay = tableSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_Trigger", "TRIGGER:")));
+			StringDisplay triggerLabel = tableSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_Trigger", "TRIGGER:")));
 			tableSegment.AddInterpretter(SubjectiveDisplay.Quick(_focus, M.m<ControlBlock>(I => I.ConditionDescription), _locFile.Get("Display_Trigger_Tip", "Summary of the trigger condition")));
-			StringDisplay stringDisplay2 = tableSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_Effect", "EFFECT:")));
+			StringDisplay effectLabel = tableSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_Effect", "EFFECT:")));
 			tableSegment.AddInterpretter(SubjectiveDisplay.Quick(_focus, M.m<ControlBlock>(I => I.ActionDescription), _locFile.Get("Display_Effect_Tip", "Summary of the effect")));
-			StringDisplay stringDisplay3 = tableSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_Status", "STATUS:")));
+			StringDisplay statusLabel = tableSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_Status", "STATUS:")));
 			// Status is read through GetStatus() each time the display is evaluated, so it
 			// reflects the block's current state.
 			tableSegment.AddInterpretter(new SubjectiveDisplay(_focus, M.m<ControlBlock>(I => I.GetStatus()), M.m<ControlBlock>(new ToolTip(_locFile.Get("Display_Status_Tip", "The current status of the Automatic Control Block"), 200f))));
-			stringDisplay.Justify = TextAnchor.MiddleLeft;
-			stringDisplay2.Justify = TextAnchor.MiddleLeft;
-			stringDisplay3.Justify = TextAnchor.MiddleLeft;
-			ScreenSegmentTable tableSegment2 = CreateTableSegment(3, 3);
-			tableSegment2.SqueezeTable = false;
-			tableSegment2.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_Test", "Test"), new ToolTip(_locFile.Get("Button_Test_Tip", "Test the Automatic Control Block's effect by triggering it manually now."), 200f), delegate (ControlBlock I)
+			triggerLabel.Justify = TextAnchor.MiddleLeft;
+			effectLabel.Justify = TextAnchor.MiddleLeft;
+			statusLabel.Justify = TextAnchor.MiddleLeft;
+			ScreenSegmentTable buttonTable = CreateTableSegment(3, 3);
+			buttonTable.SqueezeTable = false;
+			buttonTable.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_Test", "Test"), new ToolTip(_locFile.Get("Button_Test_Tip", "Test the Automatic Control Block's effect by triggering it manually now."), 200f), delegate (ControlBlock I)
 			{
 				I.Execute();
 			}));
-			tableSegment2.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_Copy", "Copy"), new ToolTip(_locFile.Get("Button_Copy_Tip", "Copy all the data associated with this Automatic Control Block"), 200f), delegate (ControlBlock I)
+			buttonTable.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_Copy", "Copy"), new ToolTip(_locFile.Get("Button_Copy_Tip", "Copy all the data associated with this Automatic Control Block"), 200f), delegate (ControlBlock I)
 			{
 				RootCopyPaster.Copy<ControlBlock>(I);
 			}));
-			SubjectiveButton<ControlBlock> subjectiveButton = tableSegment2.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_Paste", "Paste"), new ToolTip(_locFile.Get("Button_Paste_Tip", "Paste all the data associated with this Automatic Control Block"), 200f), delegate (ControlBlock I)
+			SubjectiveButton<ControlBlock> pasteButton = buttonTable.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_Paste", "Paste"), new ToolTip(_locFile.Get("Button_Paste_Tip", "Paste all the data associated with this Automatic Control Block"), 200f), delegate (ControlBlock I)
 			{
 				RootCopyPaster.Paste<ControlBlock>(I);
 				// Pasting can change any of the block's data, so the whole screen is rebuilt to
@@ -98,27 +98,27 @@ namespace SeltaVel.Blocks.ACB
 			}));
 			// The paste button is greyed while RootCopyPaster reports nothing ready to paste for
 			// this block; the colour is cosmetic and clicking still calls Paste.
-			subjectiveButton.TextColor = M.m<ControlBlock>(I => RootCopyPaster.ReadyToPaste(I) ? Color.white : Color.grey);
-			subjectiveButton.Color = M.m<ControlBlock>(I => RootCopyPaster.ReadyToPaste(I) ? Color.white : Color.grey);
-			tableSegment2.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_OpenDesignViewer", "Open design viewer"), new ToolTip(_locFile.Get("Button_OpenDesignViewer_Tip", "Open up a special viewer that shows all the controlled blocks"), 200f), delegate (ControlBlock I)
+			pasteButton.TextColor = M.m<ControlBlock>(I => RootCopyPaster.ReadyToPaste(I) ? Color.white : Color.grey);
+			pasteButton.Color = M.m<ControlBlock>(I => RootCopyPaster.ReadyToPaste(I) ? Color.white : Color.grey);
+			buttonTable.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_OpenDesignViewer", "Open design viewer"), new ToolTip(_locFile.Get("Button_OpenDesignViewer_Tip", "Open up a special viewer that shows all the controlled blocks"), 200f), delegate (ControlBlock I)
 			{
 				// The viewer is stacked on top of this window rather than replacing it.
 				new AcbBlueprintViewUi(I).ActivateGui(GuiActivateType.Stack);
 			}));
-			SubjectiveButton<ControlBlock> subjectiveButton2 = tableSegment2.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_ViewNextACB", "View next ACB"), new ToolTip(_locFile.Get("Button_ViewNextACB_Tip", "Open this UI on the next ACB"), 200f), delegate (ControlBlock I)
+			SubjectiveButton<ControlBlock> nextAcbButton = buttonTable.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_ViewNextACB", "View next ACB"), new ToolTip(_locFile.Get("Button_ViewNextACB_Tip", "Open this UI on the next ACB"), 200f), delegate (ControlBlock I)
 			{
 				AcbUiHelper.NextAcb(I, _partOBlueprintViewer);
 			}));
-			SubjectiveButton<ControlBlock> subjectiveButton3 = tableSegment2.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_ViewPreviousAcb", "View previous ACB"), new ToolTip(_locFile.Get("Button_ViewPreviousAcb_Tip", "Open this UI on the previous ACB"), 200f), delegate (ControlBlock I)
+			SubjectiveButton<ControlBlock> previousAcbButton = buttonTable.AddInterpretter(SubjectiveButton<ControlBlock>.Quick(_focus, _locFile.Get("Button_ViewPreviousAcb", "View previous ACB"), new ToolTip(_locFile.Get("Button_ViewPreviousAcb_Tip", "Open this UI on the previous ACB"), 200f), delegate (ControlBlock I)
 			{
 				AcbUiHelper.PreviousAcb(I, _partOBlueprintViewer);
 			}));
 			// With one ACB or none in the construct's AcbStore there is nowhere to move, so the
 			// next and previous buttons are greyed; they stay clickable.
-			subjectiveButton2.Color = M.m<ControlBlock>(I => (I.MainConstruct.iBlockTypeStorage.AcbStore.Count > 1) ? Color.white : Color.grey);
-			subjectiveButton2.TextColor = M.m<ControlBlock>(I => (I.MainConstruct.iBlockTypeStorage.AcbStore.Count > 1) ? Color.white : Color.grey);
-			subjectiveButton3.Color = M.m<ControlBlock>(I => (I.MainConstruct.iBlockTypeStorage.AcbStore.Count > 1) ? Color.white : Color.grey);
-			subjectiveButton3.TextColor = M.m<ControlBlock>(I => (I.MainConstruct.iBlockTypeStorage.AcbStore.Count > 1) ? Color.white : Color.grey);
+			nextAcbButton.Color = M.m<ControlBlock>(I => (I.MainConstruct.iBlockTypeStorage.AcbStore.Count > 1) ? Color.white : Color.grey);
+			nextAcbButton.TextColor = M.m<ControlBlock>(I => (I.MainConstruct.iBlockTypeStorage.AcbStore.Count > 1) ? Color.white : Color.grey);
+			previousAcbButton.Color = M.m<ControlBlock>(I => (I.MainConstruct.iBlockTypeStorage.AcbStore.Count > 1) ? Color.white : Color.grey);
+			previousAcbButton.TextColor = M.m<ControlBlock>(I => (I.MainConstruct.iBlockTypeStorage.AcbStore.Count > 1) ? Color.white : Color.grey);
 		}
 
         public static ILocFile _locFile;
