@@ -91,8 +91,8 @@ namespace SeltaVel.Ui.CustomBattleMode
             
             CreateSpace(10);
             
-            var base0 = CreateStandardSegment();
-            base0.AddInterpretter(SubjectiveButton<CustomBattleSettings>.Quick(_focus, _locFile.Get("Button_AddTeam", "Add team", true), new ToolTip(_locFile.Get("Button_AddTeam_Tip", "Add an extra team", true),200), (settings) => AddTeam()));
+            var addTeamSegment = CreateStandardSegment();
+            addTeamSegment.AddInterpretter(SubjectiveButton<CustomBattleSettings>.Quick(_focus, _locFile.Get("Button_AddTeam", "Add team", true), new ToolTip(_locFile.Get("Button_AddTeam_Tip", "Add an extra team", true),200), (settings) => AddTeam()));
         }
 
 
