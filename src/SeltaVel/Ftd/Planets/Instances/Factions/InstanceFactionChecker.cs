@@ -106,20 +106,20 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions
 								// treated as after the start of the game.
 								if (fleet.SpawnTime != 0f)
 								{
-									ErrorReturnHolder errorReturnHolder2 = e;
-									ErrorReturn errorReturn2 = new ErrorReturn();
-									errorReturn2.Description = InstanceFactionChecker._locFile.Format( "Error_LateSpawnPoint", "There is a spawn point ({0}) that points to a force ({1}) that spawns after the start of the game (in fleet {2}). This is not allowed. The automatic fix is to remove the spawn point entirely but you can fix it yourself by pointing to another force or spawning the force's fleet at time 0. ", new object[]
+									ErrorReturnHolder errorReturnHolder = e;
+									ErrorReturn errorReturn = new ErrorReturn();
+									errorReturn.Description = InstanceFactionChecker._locFile.Format( "Error_LateSpawnPoint", "There is a spawn point ({0}) that points to a force ({1}) that spawns after the start of the game (in fleet {2}). This is not allowed. The automatic fix is to remove the spawn point entirely but you can fix it yourself by pointing to another force or spawning the force's fleet at time 0. ", new object[]
 							{
 								spawn.Name,
 								matchingForce.Name,
 								fleet.Name
 							} );
-							errorReturn2.Fix = delegate
+							errorReturn.Fix = delegate
 							{
 								f.Players.SpawnPoints.Remove( spawn );
 							};
-							errorReturn2.FixDescription = InstanceFactionChecker._locFile.Get( "Error_LateSpawnPoint_Desc", "Remove the spawn point entirely.", true );
-							errorReturnHolder2.AddError( errorReturn2 );
+							errorReturn.FixDescription = InstanceFactionChecker._locFile.Get( "Error_LateSpawnPoint_Desc", "Remove the spawn point entirely.", true );
+							errorReturnHolder.AddError( errorReturn );
 							}
 							}
 						}
