@@ -1045,17 +1045,17 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 				return new ToolTip(_locFile.Get("Tip_HasFullHealth", "Start repairs on the selected vehicle. Needs repair bots or nearby (1km) repair tentacles. The selected vehicle already has full health.", true), 400f);
 			}
 			var d = new StringBuilder(_locFile.Get("Tip_NearbyRepairTentacles", "Start repairs on selected vehicles. Needs repair bots or nearby (1km) repair tentacles. Repair costs are:\n", true));
-			foreach (var force2 in _forces)
+			foreach (var selectedForce in _forces)
 			{
-				var materialNeeded = RepairNeeded(force2);
+				var materialNeeded = RepairNeeded(selectedForce);
 				if (materialNeeded > 0)
 				{
 					var text = Strings.ColorThisString(_locFile.Format("String_Material2", "{0} material", materialNeeded), ResourceParameters.GetColor(enumResourceType.material));
-					d.AppendLine(_locFile.Format("Tip_NeededToRepair", "{0}: {1} needed to repair", force2.Name, text));
+					d.AppendLine(_locFile.Format("Tip_NeededToRepair", "{0}: {1} needed to repair", selectedForce.Name, text));
 				}
 				else
 				{
-					d.AppendLine(_locFile.Format("Tip_None", "{0}: <i>none</i>", force2.Name));
+					d.AppendLine(_locFile.Format("Tip_None", "{0}: <i>none</i>", selectedForce.Name));
 				}
 			}
 			return new ToolTip(d.ToString(), 400f);
