@@ -392,15 +392,15 @@ namespace SeltaVel.Core.UserInterfaces
 
         public string GetTags()
         {
-            string str = "";
+            string joinedTags = "";
             foreach (string tag in this.Tags)
             {
-                if (str != "")
-                    str += ",";
-                str += tag;
+                if (joinedTags != "")
+                    joinedTags += ",";
+                joinedTags += tag;
             }
 
-            return str;
+            return joinedTags;
         }
 
         
