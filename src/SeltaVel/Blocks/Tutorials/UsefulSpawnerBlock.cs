@@ -207,16 +207,16 @@ namespace SeltaVel.Blocks.Tutorials
 					TractorBeam tractorBeam = this.AvailableDock();
 					// Default spot is 100 units straight ahead of the block, with the block's own
 					// rotation.
-					Vector3 v = this.GameWorldPosition + this.GameWorldForwards * 100f;
-					Quaternion quaternion = this.GameWorldRotation;
+					Vector3 spawnPosition = this.GameWorldPosition + this.GameWorldForwards * 100f;
+					Quaternion spawnRotation = this.GameWorldRotation;
 					if ( tractorBeam != null )
 					{
 						// With a free beam, the spawn point is its hold distance plus 20 along the
 						// beam's forward axis. A hold distance of 30 puts it 50 units out.
-						v = tractorBeam.GameWorldPosition + tractorBeam.GameWorldForwards * ( tractorBeam.Data.HoldDistance.Us + 20f );
-						quaternion = tractorBeam.GameWorldRotation;
+						spawnPosition = tractorBeam.GameWorldPosition + tractorBeam.GameWorldForwards * ( tractorBeam.Data.HoldDistance.Us + 20f );
+						spawnRotation = tractorBeam.GameWorldRotation;
 					}
-					BlueprintPositioning blueprintPositioning = new BlueprintPositioning(PlanetList.MainFrame.FramePositionToUniversalPosition( v ), quaternion);
+					BlueprintPositioning blueprintPositioning = new BlueprintPositioning(PlanetList.MainFrame.FramePositionToUniversalPosition( spawnPosition ), spawnRotation);
 					MainConstruct mainConstruct = new BlueprintInitialisation().Run( blueprintPositioning, new Blueprint2Construct( bp, SpawnInstructions.Creative ), GAME_STATE.MyTeam );
 					if ( mainConstruct != null )
 					{
@@ -240,8 +240,8 @@ namespace SeltaVel.Blocks.Tutorials
 							mainConstruct.Lore.Lore.RemoveAllPackages();
 							// The signposts are copied into a list first, since separating a block
 							// changes the store being enumerated.
-							List<SignPost> list = new List<SignPost>( mainConstruct.BlockTypeStorage.SignPostStore.Blocks );
-							using ( List<SignPost>.Enumerator enumerator = list.GetEnumerator() )
+							List<SignPost> signPosts = new List<SignPost>( mainConstruct.BlockTypeStorage.SignPostStore.Blocks );
+							using ( List<SignPost>.Enumerator enumerator = signPosts.GetEnumerator() )
 							{
 								while ( enumerator.MoveNext() )
 								{
