@@ -39,7 +39,7 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 				else
 				{
 					float spallingDamage = SpallingGenerator.GetSpallingDamage(totalDamage, armourDepthSum);
-					if (spallingDamage < 3f)
+					if (spallingDamage < SpallingGenerator.MinDamage)
 					{
 						break;
 					}
@@ -50,7 +50,7 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 					// Damage is reduced by the share used on this block; when that share is the
 					// whole amount, the factor goes to zero and the checks below stop the loop.
 					totalDamage *= Mathf.Max(0f, 1f - damageToDestroy / spallingDamage);
-					if (totalDamage < 3f)
+					if (totalDamage < SpallingGenerator.MinDamage)
 					{
 						break;
 					}
@@ -58,7 +58,7 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 				if (gridCastHit.Into == BarrierCondition.OutsideGrid || !gridCastHit.BlockHit.IsAlive)
 				{
 					float exitSpallingDamage = SpallingGenerator.GetSpallingDamage(totalDamage, armourDepthSum);
-					if (exitSpallingDamage < 3f)
+					if (exitSpallingDamage < SpallingGenerator.MinDamage)
 					{
 						gridCastReturn.FinishedWithForNow();
 						return;
@@ -82,7 +82,7 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 					fragGenerator.CreateFrags(spallParticle, fragmentCount, SharedWeaponConstants.SquashFragAngle, 0f, int.MaxValue);
 					break;
 				}
-				if (SpallingGenerator.GetSpallingDamage(totalDamage, armourDepthSum) < 3f)
+				if (SpallingGenerator.GetSpallingDamage(totalDamage, armourDepthSum) < SpallingGenerator.MinDamage)
 				{
 					break;
 				}
