@@ -73,7 +73,7 @@ public class LaserDamageHelper
 	{
 		// The cast is limited to 10 surfaces and checked against our own construct first, so a
 		// beam blocked by our own blocks stops at the muzzle and deals nothing.
-		_ourCaster.Setup(p1, dir, info.Range, 10, countStartingPoint: false);
+		_ourCaster.Setup(p1, dir, info.Range, SURFACES_TO_CHECK, countStartingPoint: false);
 		GridCastReturn gridCastReturn = _ourCaster.OneConstruct((ICastableParent)myC);
 		if (gridCastReturn.HitSomething)
 		{
@@ -162,7 +162,7 @@ public class LaserDamageHelper
 		Vector3 result = Vector3.zero;
 		for (int i = 1; i < 5; i++)
 		{
-			result = DamageSection(p1, dir, info, gunner, i * 10, out var shouldContinue);
+			result = DamageSection(p1, dir, info, gunner, i * SURFACES_TO_CHECK, out var shouldContinue);
 			if (!shouldContinue)
 			{
 				break;
