@@ -645,7 +645,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 					}
 				}
 				// Separator node that breaks the path between this fleet and the next one in the
-				// shared pathNodes.
+				// shared list.
 				pathNodes.Add(new MapPathDisplayNode());
 			}
 			// Each fleet's run of nodes ends with a default MapPathDisplayNode, which counts as
