@@ -147,7 +147,7 @@ namespace SeltaVel.Ftd.Maps.Generation
 				{
 					int mapX = tileOriginX + i;
 					int mapY = tileOriginY + j;
-					// The noise noise is read as [j, i] and the heightmap is written as [row=y,
+					// The noise array is read as [j, i] and the heightmap is written as [row=y,
 					// col=x].
 					float height = terrainInfo.ApplyEdgeEffect(noise[j, i], (int)((float)j * edgeScale), (int)((float)i * edgeScale));
 					this.heightMap[mapY, mapX] = height;
