@@ -48,7 +48,7 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving.Uis
     public string GetLoadResult()
     {
       if (this.TreeSelector.CurrentData != null)
-        return PlanetLoad._locFile.Format("Return_Load", "Load <color=cyan>{0}</color>", (object) this.TreeSelector.CurrentData.Name);
+        return PlanetLoad._locFile.Format("Return_Load", "Load <color=cyan>{0}</color>", this.TreeSelector.CurrentData.Name);
       return PlanetLoad._locFile.Get("Return_SelectAPlanet", "Select a planet", true);
     }
 
@@ -74,13 +74,13 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving.Uis
         Planet thePlanet = file.LoadPlanetWithHeader();
         thePlanet.Load(ThingsToLoad.All);
         PlanetLoader.UseThisPlanet(thePlanet, false);
-        GuiPopUp.Instance.Add((IPopup) new PopupInfo(PlanetLoad._locFile.Get("Popup_PlanetLoadedSuccessfully", "Planet loaded successfully", true), PlanetLoad._locFile.Format("Popup_PlanetLoadedSuccessfully_Tip", "Your planet ({0}) was successfully loaded.", (object) thePlanet.File.Header.Name)));
+        GuiPopUp.Instance.Add((IPopup) new PopupInfo(PlanetLoad._locFile.Get("Popup_PlanetLoadedSuccessfully", "Planet loaded successfully", true), PlanetLoad._locFile.Format("Popup_PlanetLoadedSuccessfully_Tip", "Your planet ({0}) was successfully loaded.", thePlanet.File.Header.Name)));
         AdvLogger.LogInfo(" -------------------------------------- planet load profiler results -------------------------------------- \n" + BootProfiler.ListAll(), LogOptions.None);
       }
       catch (Exception ex)
       {
         AdvLogger.LogInfo("Planet load failed: " + ex, LogOptions.None);
-        GuiPopUp.Instance.Add((IPopup) new PopupInfo(PlanetLoad._locFile.Get("Popup_PlanetLoadFailed", "Planet load failed", true), PlanetLoad._locFile.Format("Popup_PlanetLoadFailed_Tip", "Your planet ({0}) could not be loaded.", (object) file.Name)));
+        GuiPopUp.Instance.Add((IPopup) new PopupInfo(PlanetLoad._locFile.Get("Popup_PlanetLoadFailed", "Planet load failed", true), PlanetLoad._locFile.Format("Popup_PlanetLoadFailed_Tip", "Your planet ({0}) could not be loaded.", file.Name)));
       }
     }
   }
