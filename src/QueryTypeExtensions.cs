@@ -5,6 +5,6 @@ public static class QueryTypeExtensions
 	/// </summary>
 	public static bool HasAFlagNoGarbage(this ValueQueryType value, ValueQueryType flags)
 	{
-		return (value & flags) != (ValueQueryType)0;
+		return (value & flags) != ValueQueryType.None;
 	}
 }
