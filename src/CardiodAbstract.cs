@@ -39,14 +39,14 @@ public abstract class CardiodAbstract : ICardiodView
 
     private void _GuiSample(SO_HUD _s, float az, float el)
     {
-        Vector3 vector = default(Vector3);
+        Vector3 samplePosition = default(Vector3);
         // The label shows the distance rounded to whole metres.
-        float num = Mathf.Round(GetForLocalDirectionAndReturnGlobalPosition(az, el, out vector));
+        float roundedDistance = Mathf.Round(GetForLocalDirectionAndReturnGlobalPosition(az, el, out samplePosition));
         bool onScreen;
-        Vector2 xY = SeltaVel.Core.Constants.Get.CamData.CameraTransformer.GameToScreen(vector, out onScreen, true);
+        Vector2 xY = SeltaVel.Core.Constants.Get.CamData.CameraTransformer.GameToScreen(samplePosition, out onScreen, true);
         if (onScreen)
         {
-            GUI.Label(new Rect(xY.x, xY.y, 100f, 30f), num.ToString() + "m", _s.rotationCommands);
+            GUI.Label(new Rect(xY.x, xY.y, 100f, 30f), roundedDistance.ToString() + "m", _s.rotationCommands);
         }
     }
 
@@ -56,10 +56,10 @@ public abstract class CardiodAbstract : ICardiodView
         // The direction is negated here and negated again when the point is placed, so the point
         // ends up along the rotated forward axis from the centre of mass.
         Vector3 v = -(Quaternion.Euler(elevation, azimuth, 0f) * Vector3.forward);
-        float num = ActuallyPerformCalculation(v, C.SafeLocalDirectionToGlobalDirection(v));
-        Vector3 v2 = LCOM + -v * num;
-        globalPosition = C.AllBasicsRestricted.LocalToGlobal(v2);
-        return num;
+        float distance = ActuallyPerformCalculation(v, C.SafeLocalDirectionToGlobalDirection(v));
+        Vector3 localPosition = LCOM + -v * distance;
+        globalPosition = C.AllBasicsRestricted.LocalToGlobal(localPosition);
+        return distance;
     }
 
     protected abstract Vector3 LimitGlobalPosition(Vector3 GP);
@@ -68,42 +68,42 @@ public abstract class CardiodAbstract : ICardiodView
 
     public virtual void DrawCardiod()
     {
-        Vector3 zero = Vector3.zero;
+        Vector3 previousPosition = Vector3.zero;
         // The loop runs one step past 360 so the last segment closes the loop. With a step of 10
         // it samples 0 to 360, which is 37 points.
         for (int i = 0; i < 360 + AngularStep; i += AngularStep)
         {
-            Vector3 globalPosition2 = default(Vector3);
-            GetForLocalDirectionAndReturnGlobalPosition(i, 0f, out globalPosition2);
+            Vector3 samplePosition = default(Vector3);
+            GetForLocalDirectionAndReturnGlobalPosition(i, 0f, out samplePosition);
             // The zero vector marks that there is no previous point yet. A sample that lands
             // exactly on the world origin would also break the line at that point.
-            if (zero != Vector3.zero)
+            if (previousPosition != Vector3.zero)
             {
-                VectorLines.i.Current.Line(zero, globalPosition2, Color, 3f);
+                VectorLines.i.Current.Line(previousPosition, samplePosition, Color, 3f);
             }
-            zero = globalPosition2;
+            previousPosition = samplePosition;
         }
-        zero = Vector3.zero;
+        previousPosition = Vector3.zero;
         for (int j = 0; j < 360 + AngularStep; j += AngularStep)
         {
-            Vector3 globalPosition3 = default(Vector3);
-            GetForLocalDirectionAndReturnGlobalPosition(0f, j, out globalPosition3);
-            if (zero != Vector3.zero)
+            Vector3 samplePosition = default(Vector3);
+            GetForLocalDirectionAndReturnGlobalPosition(0f, j, out samplePosition);
+            if (previousPosition != Vector3.zero)
             {
-                VectorLines.i.Current.Line(zero, globalPosition3, Color, 2f);
+                VectorLines.i.Current.Line(previousPosition, samplePosition, Color, 2f);
             }
-            zero = globalPosition3;
+            previousPosition = samplePosition;
         }
-        zero = Vector3.zero;
+        previousPosition = Vector3.zero;
         for (int k = 0; k < 360 + AngularStep; k += AngularStep)
         {
-            Vector3 globalPosition4 = default(Vector3);
-            GetForLocalDirectionAndReturnGlobalPosition(90f, k, out globalPosition4);
-            if (zero != Vector3.zero)
+            Vector3 samplePosition = default(Vector3);
+            GetForLocalDirectionAndReturnGlobalPosition(90f, k, out samplePosition);
+            if (previousPosition != Vector3.zero)
             {
-                VectorLines.i.Current.Line(zero, globalPosition4, Color, 2f);
+                VectorLines.i.Current.Line(previousPosition, samplePosition, Color, 2f);
             }
-            zero = globalPosition4;
+            previousPosition = samplePosition;
         }
     }
 }
