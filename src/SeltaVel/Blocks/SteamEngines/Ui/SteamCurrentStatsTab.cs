@@ -81,29 +81,29 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 		protected void AddSummaryTable()
 		{
 			this.CreateHeader(SteamCurrentStatsTab._locFile.Get("Header_CurrentEfficiencyStats", "Efficiency", true), new ToolTip(SteamCurrentStatsTab._locFile.Get("Header_CurrentEfficiencyStats_Tip", "Current material-efficiency of the steam system", true), 200f), InsertPosition.FromStart);
-			bool flag = this._focus.PartCounts[(int)SteamPartType.Gearbox] > 0;
-			bool flag2 = this._focus.PartCounts[(int)SteamPartType.Boiler] > 0;
-			bool flag3 = this._focus.PartCounts[(int)SteamPartType.Propeller] > 0;
+			bool hasGearbox = this._focus.PartCounts[(int)SteamPartType.Gearbox] > 0;
+			bool hasBoiler = this._focus.PartCounts[(int)SteamPartType.Boiler] > 0;
+			bool hasPropeller = this._focus.PartCounts[(int)SteamPartType.Propeller] > 0;
 			// Example: a gearbox and a propeller but no boiler gives 1 + 0 + 1 = 2 rows.
-			int tableSize = (flag ? 1 : 0) + (flag2 ? 1 : 0) + (flag3 ? 1 : 0);
+			int tableSize = (hasGearbox ? 1 : 0) + (hasBoiler ? 1 : 0) + (hasPropeller ? 1 : 0);
 			ScreenSegmentTable screenSegmentTable = this.CreateTableSegment(4, tableSize);
 			screenSegmentTable.SqueezeTable = true;
-			if (flag)
+			if (hasGearbox)
 			{
-				SubjectiveDisplay<SteamStats> subject = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.CurrentCrankEfficiency))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankEfficiency_Tip", "Crank power and energy/material", true), 200f)));
-				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankEfficiency", "Crank power and energy/material", true), subject);
+				SubjectiveDisplay<SteamStats> crankEfficiency = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.CurrentCrankEfficiency))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankEfficiency_Tip", "Crank power and energy/material", true), 200f)));
+				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankEfficiency", "Crank power and energy/material", true), crankEfficiency);
 			}
-			if (flag2)
+			if (hasBoiler)
 			{
-				SubjectiveDisplay<SteamStats> subject2 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.CurrentTurbineEfficiency))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineEfficiency_Tip", "Turbine energy/material", true), 200f)));
-				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineEfficiency", "Turbine energy/material", true), subject2);
+				SubjectiveDisplay<SteamStats> turbineEfficiency = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.CurrentTurbineEfficiency))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineEfficiency_Tip", "Turbine energy/material", true), 200f)));
+				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineEfficiency", "Turbine energy/material", true), turbineEfficiency);
 			}
-			if (flag3)
+			if (hasPropeller)
 			{
 				// Shown to the nearest ten. If R0 rounds to a whole number, 1234 becomes 123.4,
 				// then 123, then 1230.
-				SubjectiveDisplay<SteamStats> subject3 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.CurrentThrustPerMat / 10f) * 10f)), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_ThrustEfficiency_Tip", "Thrust/material", true), 200f)));
-				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_ThrustEfficiency", "Thrust/material", true), subject3);
+				SubjectiveDisplay<SteamStats> thrustPerMaterial = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.CurrentThrustPerMat / 10f) * 10f)), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_ThrustEfficiency_Tip", "Thrust/material", true), 200f)));
+				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_ThrustEfficiency", "Thrust/material", true), thrustPerMaterial);
 			}
 		}
 
@@ -114,17 +114,17 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			// which must match the four cells that AddDataRow adds.
 			ScreenSegmentTable screenSegmentTable = this.CreateTableSegment(4, 6);
 			screenSegmentTable.SqueezeTable = true;
-			SubjectiveDisplay<SteamStats> subject = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.BoilerSteamCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerSteamOutput_Tip", "Boiler steam created/s", true), 200f)));
+			SubjectiveDisplay<SteamStats> steamCreated = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.BoilerSteamCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerSteamOutput_Tip", "Boiler steam created/s", true), 200f)));
 			// Small burn rates keep two decimals and larger ones keep one. For example, 3.456
 			// shows as 3.46 and 12.34 shows as 12.3.
-			SubjectiveDisplay<SteamStats> subject2 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", (!(I.BoilerMatsBurned.LastSecondAverage > 10f)) ? Rounding.R2(I.BoilerMatsBurned.LastSecondAverage) : Rounding.R1(I.BoilerMatsBurned.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerMatUse_Tip", "Boiler material used/s", true), 200f)));
+			SubjectiveDisplay<SteamStats> materialBurned = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", (!(I.BoilerMatsBurned.LastSecondAverage > 10f)) ? Rounding.R2(I.BoilerMatsBurned.LastSecondAverage) : Rounding.R1(I.BoilerMatsBurned.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerMatUse_Tip", "Boiler material used/s", true), 200f)));
 			// When nothing was burned in the last second, 0 is shown instead of dividing by zero.
-			SubjectiveDisplay<SteamStats> subject3 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1((!(I.BoilerMatsBurned.LastSecondAverage == 0f)) ? (I.BoilerSteamCreated.LastSecondAverage / I.BoilerMatsBurned.LastSecondAverage) : 0f))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerEfficiency_Tip", "Boiler steam/material", true), 200f)));
-			SubjectiveDisplay<SteamStats> subject4 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.SteamVented.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_SteamVentedPerSec_Tip", "Steam vented/s", true), 200f)));
-			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerSteamOutput", "Boiler steam created/s", true), subject);
-			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerMatUse", "Boiler material used/s", true), subject2);
-			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerEfficiency", "Boiler steam/material", true), subject3);
-			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_SteamLossPerSec", "Steam vented and dissipated/s", true), subject4);
+			SubjectiveDisplay<SteamStats> steamPerMaterial = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1((!(I.BoilerMatsBurned.LastSecondAverage == 0f)) ? (I.BoilerSteamCreated.LastSecondAverage / I.BoilerMatsBurned.LastSecondAverage) : 0f))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerEfficiency_Tip", "Boiler steam/material", true), 200f)));
+			SubjectiveDisplay<SteamStats> steamVented = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.SteamVented.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_SteamVentedPerSec_Tip", "Steam vented/s", true), 200f)));
+			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerSteamOutput", "Boiler steam created/s", true), steamCreated);
+			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerMatUse", "Boiler material used/s", true), materialBurned);
+			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_BoilerEfficiency", "Boiler steam/material", true), steamPerMaterial);
+			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_SteamLossPerSec", "Steam vented and dissipated/s", true), steamVented);
 		}
 
 		/// <summary>
@@ -134,31 +134,31 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 		protected void AddKineticStatTable()
 		{
 			this.CreateHeader(SteamCurrentStatsTab._locFile.Get("Header_CurrentKineticStats", "Kinetic energy", true), new ToolTip(SteamCurrentStatsTab._locFile.Get("Header_CurrentKineticStats_Tip", "Crankshaft and turbine kinetic energy output", true), 200f), InsertPosition.FromStart);
-			bool flag = this._focus.PartCounts[(int)SteamPartType.Crank] > 0;
-			bool flag2 = this._focus.PartCounts[(int)SteamPartType.Boiler] > 0;
-			bool flag3 = this._focus.PartCounts[(int)SteamPartType.Transmission] > 0;
+			bool hasCrank = this._focus.PartCounts[(int)SteamPartType.Crank] > 0;
+			bool hasBoiler = this._focus.PartCounts[(int)SteamPartType.Boiler] > 0;
+			bool hasTransmission = this._focus.PartCounts[(int)SteamPartType.Transmission] > 0;
 			// Example: a crank and a transmission but no boiler gives 2 + 0 + 1 = 3 rows.
-			int tableSize = (flag ? 2 : 0) + (flag2 ? 2 : 0) + (flag3 ? 1 : 0);
+			int tableSize = (hasCrank ? 2 : 0) + (hasBoiler ? 2 : 0) + (hasTransmission ? 1 : 0);
 			ScreenSegmentTable screenSegmentTable = this.CreateTableSegment(4, tableSize);
 			screenSegmentTable.SqueezeTable = true;
-			if (flag)
+			if (hasCrank)
 			{
-				SubjectiveDisplay<SteamStats> subject = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.PistonEnergyAdded.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonSteamToEnergy_Tip", "Piston steam to kinetic energy/s", true), 200f)));
-				SubjectiveDisplay<SteamStats> subject2 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.CrankFrictionLoss.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankKineticLoss_Tip", "Crankshaft loss/s", true), 200f)));
-				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonSteamToEnergy", "Piston steam to kinetic energy/s", true), subject);
-				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankKineticLoss", "Crankshaft loss/s", true), subject2);
+				SubjectiveDisplay<SteamStats> pistonEnergy = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.PistonEnergyAdded.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonSteamToEnergy_Tip", "Piston steam to kinetic energy/s", true), 200f)));
+				SubjectiveDisplay<SteamStats> crankLoss = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.CrankFrictionLoss.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankKineticLoss_Tip", "Crankshaft loss/s", true), 200f)));
+				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonSteamToEnergy", "Piston steam to kinetic energy/s", true), pistonEnergy);
+				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_CrankKineticLoss", "Crankshaft loss/s", true), crankLoss);
 			}
-			if (flag2)
+			if (hasBoiler)
 			{
-				SubjectiveDisplay<SteamStats> subject3 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.TurbineKineticCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineSteamToEnergy_Tip", "Turbine steam to kinetic energy/s", true), 200f)));
-				SubjectiveDisplay<SteamStats> subject4 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.TurbineFrictionLoss.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineKineticLoss_Tip", "Turbine loss/s", true), 200f)));
-				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineSteamToEnergy", "Turbine steam to kinetic energy/s", true), subject3);
-				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineKineticLoss", "Turbine loss/s", true), subject4);
+				SubjectiveDisplay<SteamStats> turbineEnergy = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.TurbineKineticCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineSteamToEnergy_Tip", "Turbine steam to kinetic energy/s", true), 200f)));
+				SubjectiveDisplay<SteamStats> turbineLoss = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.TurbineFrictionLoss.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineKineticLoss_Tip", "Turbine loss/s", true), 200f)));
+				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineSteamToEnergy", "Turbine steam to kinetic energy/s", true), turbineEnergy);
+				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineKineticLoss", "Turbine loss/s", true), turbineLoss);
 			}
-			if (flag3)
+			if (hasTransmission)
 			{
-				SubjectiveDisplay<SteamStats> subject5 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.TransmissionBrakingLoss.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonEfficiency_Tip", "Transmission braking loss/s", true), 200f)));
-				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonEfficiency", "Transmission braking loss/s", true), subject5);
+				SubjectiveDisplay<SteamStats> transmissionLoss = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.TransmissionBrakingLoss.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonEfficiency_Tip", "Transmission braking loss/s", true), 200f)));
+				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PistonEfficiency", "Transmission braking loss/s", true), transmissionLoss);
 			}
 		}
 
@@ -169,22 +169,22 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 		protected void AddPowerAndEnergyTable(Func<bool> displayCondition)
 		{
 			ScreenSegmentHeader screenSegmentHeader = this.CreateHeader(SteamCurrentStatsTab._locFile.Get("Header_CurrentPowerStats", "Power and battery energy", true), new ToolTip(SteamCurrentStatsTab._locFile.Get("Header_CurrentPowerStats_Tip", "Output of gearboxes, crankshaft generators and turbine generators", true), 200f), InsertPosition.FromStart);
-			bool flag = this._focus.PartCounts[(int)SteamPartType.CrankGenerator] > 0;
-			bool flag2 = this._focus.PartCounts[(int)SteamPartType.Boiler] > 0;
-			int tableSize = 1 + (flag ? 1 : 0) + (flag2 ? 1 : 0);
+			bool hasCrankGenerator = this._focus.PartCounts[(int)SteamPartType.CrankGenerator] > 0;
+			bool hasBoiler = this._focus.PartCounts[(int)SteamPartType.Boiler] > 0;
+			int tableSize = 1 + (hasCrankGenerator ? 1 : 0) + (hasBoiler ? 1 : 0);
 			ScreenSegmentTable screenSegmentTable = this.CreateTableSegment(4, tableSize);
 			screenSegmentTable.SqueezeTable = true;
-			SubjectiveDisplay<SteamStats> subject = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.GearboxPowerCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_GearboxPower_Tip", "Gearbox kinetic energy to power", true), 200f)));
-			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_GearboxPower", "Gearbox kinetic energy to power", true), subject);
-			if (flag)
+			SubjectiveDisplay<SteamStats> gearboxPower = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.GearboxPowerCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_GearboxPower_Tip", "Gearbox kinetic energy to power", true), 200f)));
+			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_GearboxPower", "Gearbox kinetic energy to power", true), gearboxPower);
+			if (hasCrankGenerator)
 			{
-				SubjectiveDisplay<SteamStats> subject2 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.GeneratorEnergyCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_GeneratorEnergy_Tip", "Generator kinetic to battery energy/s", true), 200f)));
-				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_GeneratorEnergy", "Generator kinetic to battery energy/s", true), subject2);
+				SubjectiveDisplay<SteamStats> generatorEnergy = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.GeneratorEnergyCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_GeneratorEnergy_Tip", "Generator kinetic to battery energy/s", true), 200f)));
+				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_GeneratorEnergy", "Generator kinetic to battery energy/s", true), generatorEnergy);
 			}
-			if (flag2)
+			if (hasBoiler)
 			{
-				SubjectiveDisplay<SteamStats> subject3 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.TurbineEnergyCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineEnergy_Tip", "Turbine battery energy/s", true), 200f)));
-				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineEnergy", "Turbine battery energy/s", true), subject3);
+				SubjectiveDisplay<SteamStats> turbineEnergy = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R0(I.TurbineEnergyCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineEnergy_Tip", "Turbine battery energy/s", true), 200f)));
+				this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_TurbineEnergy", "Turbine battery energy/s", true), turbineEnergy);
 			}
 			// The header and the table get the same condition, so they always appear and disappear
 			// together. Setting it on only one would leave a lone header or an untitled table.
@@ -198,13 +198,13 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			// Three fixed rows: thrust, energy used, and their ratio.
 			ScreenSegmentTable screenSegmentTable = this.CreateTableSegment(4, 3);
 			screenSegmentTable.SqueezeTable = true;
-			SubjectiveDisplay<SteamStats> subject = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.PropellerThrustCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerThrust_Tip", "Propeller thrust", true), 200f)));
-			SubjectiveDisplay<SteamStats> subject2 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.PropellerEnergyUsed.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerEnergyIn_Tip", "Propeller kinetic energy used/s", true), 200f)));
+			SubjectiveDisplay<SteamStats> thrust = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.PropellerThrustCreated.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerThrust_Tip", "Propeller thrust", true), 200f)));
+			SubjectiveDisplay<SteamStats> energyUsed = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1(I.PropellerEnergyUsed.LastSecondAverage))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerEnergyIn_Tip", "Propeller kinetic energy used/s", true), 200f)));
 			// When no kinetic energy was used, 0 is shown instead of dividing by zero.
-			SubjectiveDisplay<SteamStats> subject3 = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1((!(I.PropellerEnergyUsed.LastSecondAverage == 0f)) ? (I.PropellerThrustCreated.LastSecondAverage / I.PropellerEnergyUsed.LastSecondAverage) : 0f))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerEfficiency_Tip", "Propeller thrust/kinetic energy", true), 200f)));
-			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerThrust", "Propeller thrust", true), subject);
-			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerEnergyIn", "Propeller kinetic energy used/s", true), subject2);
-			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerEfficiency", "Propeller thrust/kinetic energy", true), subject3);
+			SubjectiveDisplay<SteamStats> thrustPerEnergy = new SubjectiveDisplay<SteamStats>(this._focus, M.m<SteamStats>((SteamStats I) => string.Format("<<{0}>>", Rounding.R1((!(I.PropellerEnergyUsed.LastSecondAverage == 0f)) ? (I.PropellerThrustCreated.LastSecondAverage / I.PropellerEnergyUsed.LastSecondAverage) : 0f))), M.m<SteamStats>(new ToolTip(SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerEfficiency_Tip", "Propeller thrust/kinetic energy", true), 200f)));
+			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerThrust", "Propeller thrust", true), thrust);
+			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerEnergyIn", "Propeller kinetic energy used/s", true), energyUsed);
+			this.AddDataRow(screenSegmentTable, SteamCurrentStatsTab._locFile.Get("Tab_SteamSystemStatsTab_PropellerEfficiency", "Propeller thrust/kinetic energy", true), thrustPerEnergy);
 			// The header and the table share the condition so the whole section hides as one.
 			screenSegmentHeader.SetConditionalDisplay(displayCondition);
 			screenSegmentTable.SetConditionalDisplay(displayCondition);
