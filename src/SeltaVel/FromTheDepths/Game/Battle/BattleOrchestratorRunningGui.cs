@@ -68,22 +68,22 @@ namespace SeltaVel.FromTheDepths.Game.Battle
         /// </summary>
         private void Gui_Settings()
         {
-            float num;
-            float num2;
-            _sizer.FindSizes(out num, out num2);
+            float panelWidth;
+            float labelHeight;
+            _sizer.FindSizes(out panelWidth, out labelHeight);
             // The panel height is 5.5 times the measured label height, enough for two labels, the
             // slider and the button.
-            Rect rect = ConsoleStyles.Instance.GetRect(RectPosition.TopRight, num, num2 * 5.5f);
+            Rect rect = ConsoleStyles.Instance.GetRect(RectPosition.TopRight, panelWidth, labelHeight * 5.5f);
             GUILayout.BeginArea(rect, new GUIContent(string.Empty, "settings"), this._s.STYLE_ForceOrderedListPanel);
-            float num3 = this._battleOrchestrator.BattleForceManager.TotalForcePoints();
+            float maxBattlePoints = this._battleOrchestrator.BattleForceManager.TotalForcePoints();
             // Capping at 200000 keeps the slider's upper bound bounded however large the total
             // force points are.
-            num3 = Mathf.Min(num3, 200000f);
+            maxBattlePoints = Mathf.Min(maxBattlePoints, 200000f);
             GUILayout.Label(_locFile.Get("Label_BattleSize", "Battle size (adjust using slider)", true), this._s.STYLE_BattleScaleText, new GUILayoutOption[0]);
             // The slider's lower bound is half the capped total, but never more than 10000. For
             // example, a total of 8000 gives a range of 4000 to 8000, and a total of 50000 gives
             // 10000 to 50000.
-            SettingsChangeSync.ChangeAllowableBattlePoints(GUILayout.HorizontalSlider(InstanceSpecification.i.Header.CommonSettings.AllowableBattlePoints, Mathf.Min(10000f, num3 / 2f), num3, new GUILayoutOption[0]));
+            SettingsChangeSync.ChangeAllowableBattlePoints(GUILayout.HorizontalSlider(InstanceSpecification.i.Header.CommonSettings.AllowableBattlePoints, Mathf.Min(10000f, maxBattlePoints / 2f), maxBattlePoints, new GUILayoutOption[0]));
             // Shows the allowable points in thousands, so 25400 displays as 25.4k by way of
             // Rounding.R1.
             GUILayout.Label(_locFile.Format("Label_M3", "{0}k m³", new object[]{
@@ -124,7 +124,7 @@ namespace SeltaVel.FromTheDepths.Game.Battle
             this._endSummaryScroll = GUILayout.BeginScrollView(this._endSummaryScroll, new GUILayoutOption[0]);
             GUILayout.Label(_locFile.Get("Label_FleetsLost", "Fleets lost to the enemy during the retreat", true), this._s.STYLE_SummaryHeader, new GUILayoutOption[0]);
             // Collects every force that would be lost, from both causes, for the casualties line.
-            List<IBattleForce> list = new List<IBattleForce>();
+            List<IBattleForce> forcesLost = new List<IBattleForce>();
             if (I.ToRetreat.Count == 0)
             {
                 GUILayout.Label(_locFile.Get("Label_NoFleets", "No fleets are blockaded and all will be able to escape the enemy's clutches", true), this._s.STYLE_SummaryText, new GUILayoutOption[0]);
@@ -154,7 +154,7 @@ namespace SeltaVel.FromTheDepths.Game.Battle
                         }
                         foreach (IBattleForce item in info.F.BattleForces)
                         {
-                            list.Add(item);
+                            forcesLost.Add(item);
                         }
                     }
                 }
@@ -169,21 +169,21 @@ namespace SeltaVel.FromTheDepths.Game.Battle
                 foreach (SupressionInfo k in I.ToLoseToSupression)
                 {
                     GUILayout.Label(_locFile.Format("Label_OfFleetIsSuppressed", "<color=cyan>{0}</color> of fleet {1} is suppressed and cannot escape combat. It will be destroyed. The blueprint will remain for rebuilding.", new object[]{k.f.GetNameWithStatusColored(false), k.f.BattleFleet.Name}), this._s.STYLE_SummaryTextWarning, new GUILayoutOption[0]);
-                    list.Add(k.f);
+                    forcesLost.Add(k.f);
                 }
             }
             GUILayout.Label(_locFile.Get("Label_ExpectedCasualties", "Expected casualties", true), this._s.STYLE_SummaryHeader, new GUILayoutOption[0]);
             // A suppressed force can also belong to a blockaded fleet, so duplicates are removed
             // here to list it only once.
-            list = list.Distinct<IBattleForce>().ToList<IBattleForce>();
-            if (list.Count == 0)
+            forcesLost = forcesLost.Distinct<IBattleForce>().ToList<IBattleForce>();
+            if (forcesLost.Count == 0)
             {
                 GUILayout.Label(_locFile.Get("Label_NoForcesWillBeDestroyed", "No forces will be destroyed if you leave battle now", true), this._s.STYLE_SummaryText, new GUILayoutOption[0]);
             }
             else
             {
                 GUILayout.Label(_locFile.Format("Label_YoullLose", "You'll lose: {0}", new object[]{
-                Strings.CommaSeparate<IBattleForce>(list, (IBattleForce f) => f.GetNameWithStatusColored(false), true)
+                Strings.CommaSeparate<IBattleForce>(forcesLost, (IBattleForce f) => f.GetNameWithStatusColored(false), true)
             }), this._s.STYLE_SummaryTextWarning, new GUILayoutOption[0]);
             }
             GUILayout.FlexibleSpace();
