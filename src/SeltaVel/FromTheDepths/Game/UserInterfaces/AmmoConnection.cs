@@ -176,16 +176,16 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
         public void NextIntake()
         {
             List<AdvCannonAmmoIntake> intakes = this._focus.Node.intakes;
-            int num = intakes.FindIndex(delegate (AdvCannonAmmoIntake t)
+            int intakeIndex = intakes.FindIndex(delegate (AdvCannonAmmoIntake t)
             {
                 return t == this._focus;
             });
-            num++;
-            if (num >= intakes.Count)
+            intakeIndex++;
+            if (intakeIndex >= intakes.Count)
             {
-                num = 0;
+                intakeIndex = 0;
             }
-            this.SwapFocus(intakes[num]);
+            this.SwapFocus(intakes[intakeIndex]);
         }
 
         /// <summary>
@@ -212,21 +212,21 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
         public void NextUnassignedIntake()
         {
             List<AdvCannonAmmoIntake> intakes = this._focus.Node.intakes;
-            int num = intakes.FindIndex(delegate (AdvCannonAmmoIntake t)
+            int intakeIndex = intakes.FindIndex(delegate (AdvCannonAmmoIntake t)
             {
                 return t == this._focus;
             });
             AdvCannonAmmoIntake advCannonAmmoIntake = null;
             for (int i = 0; i < intakes.Count; i++)
             {
-                num++;
-                if (num >= intakes.Count)
+                intakeIndex++;
+                if (intakeIndex >= intakes.Count)
                 {
-                    num = 0;
+                    intakeIndex = 0;
                 }
-                if (intakes[num].Info.Controller == null || intakes[num].Info.Controller.IsDeleted)
+                if (intakes[intakeIndex].Info.Controller == null || intakes[intakeIndex].Info.Controller.IsDeleted)
                 {
-                    advCannonAmmoIntake = intakes[num];
+                    advCannonAmmoIntake = intakes[intakeIndex];
                     break;
                 }
             }
