@@ -50,87 +50,87 @@ namespace SeltaVel.Ftd.Modes.Common.Debriefing
 			{
 				base.CreateSpace(0);
 				base.CreateHeader(DebriefTab._locFile.Get("Area_Stats", "Stats", true), null, InsertPosition.Standard);
-				ScreenSegmentStandard screenSegmentStandard = base.CreateStandardSegment(InsertPosition.Standard);
+				ScreenSegmentStandard statsSegment = base.CreateStandardSegment(InsertPosition.Standard);
 				// The display texts are lambdas evaluated by the interpreter, so the figures
 				// reflect the values when drawn, not when Build ran.
-				screenSegmentStandard.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_TimeMultiplier", "Time Multiplier", true), M.m<Debrief>((Debrief I) => "x" + Rounding.R2(I._p.GetTimeScoreFactor())), DebriefTab._locFile.Get("Display_TimeMultiplier_Tip", "Score multiplier based on the time taken", true)));
+				statsSegment.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_TimeMultiplier", "Time Multiplier", true), M.m<Debrief>((Debrief I) => "x" + Rounding.R2(I._p.GetTimeScoreFactor())), DebriefTab._locFile.Get("Display_TimeMultiplier_Tip", "Score multiplier based on the time taken", true)));
 				// Time taken reads the global instance's game time rather than a value held on the
 				// focus.
-				SubjectiveDisplayLeftRightAlign<Debrief> subjectiveDisplayLeftRightAlign = screenSegmentStandard.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_Time", "Time taken", true), M.m<Debrief>((Debrief I) => Conversions.FloatToTimeStringMinimal(InstanceSpecification.i.Progression.GameTime)), DebriefTab._locFile.Get("Display_Time_Tip", "Duration of the mission", true)));
-				SubjectiveDisplayLeftRightAlign<Debrief> subjectiveDisplayLeftRightAlign2 = screenSegmentStandard.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_ParTime", "Par time", true), M.m<Debrief>((Debrief I) => Conversions.FloatToTimeStringMinimal(I._p.ParTime)), DebriefTab._locFile.Get("Display_ParTime_Tip", "Par time for the mission", true)));
+				SubjectiveDisplayLeftRightAlign<Debrief> timeTakenDisplay = statsSegment.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_Time", "Time taken", true), M.m<Debrief>((Debrief I) => Conversions.FloatToTimeStringMinimal(InstanceSpecification.i.Progression.GameTime)), DebriefTab._locFile.Get("Display_Time_Tip", "Duration of the mission", true)));
+				SubjectiveDisplayLeftRightAlign<Debrief> parTimeDisplay = statsSegment.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_ParTime", "Par time", true), M.m<Debrief>((Debrief I) => Conversions.FloatToTimeStringMinimal(I._p.ParTime)), DebriefTab._locFile.Get("Display_ParTime_Tip", "Par time for the mission", true)));
 				// Time and par time are the raw inputs behind the time multiplier, so they are
 				// greyed to set them apart from the multipliers and score.
-				subjectiveDisplayLeftRightAlign.TextColor = M.m<Debrief>(Color.grey);
-				subjectiveDisplayLeftRightAlign2.TextColor = M.m<Debrief>(Color.grey);
+				timeTakenDisplay.TextColor = M.m<Debrief>(Color.grey);
+				parTimeDisplay.TextColor = M.m<Debrief>(Color.grey);
 				// Material multiplier and spending lines are left out for any campaign; there the
 				// score row follows straight after the time rows.
 				if (!this._focus._p.Instance.Header.IsAnyCampaign)
 				{
-					SubjectiveDisplayLeftRightAlign<Debrief> subjectiveDisplayLeftRightAlign3 = screenSegmentStandard.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_MaterialMultiplier", "Material Multiplier", true), M.m<Debrief>((Debrief I) => "x" + Rounding.R2(this._focus._p.GetResourceScoreFactor())), DebriefTab._locFile.Get("Display_MaterialMultiplier_Tip", "Score multiplier for the material you spent in the loadout phase", true)));
-					SubjectiveDisplayLeftRightAlign<Debrief> subjectiveDisplayLeftRightAlign4 = screenSegmentStandard.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_MaterialSpentOnFleets", "Material spent on fleets", true), M.m<Debrief>((Debrief I) => I._p.GetResourcePointCostOfForces().ToLargeReadable()), DebriefTab._locFile.Get("Display_MaterialSpentOnFleets_Tip", "How much material you spent on your vehicles", true)));
-					SubjectiveDisplayLeftRightAlign<Debrief> subjectiveDisplayLeftRightAlign5 = screenSegmentStandard.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_MaterialSpentOnStocks", "Material spent on stocks", true), M.m<Debrief>((Debrief I) => I._p.GetResourcePointCostOfBoughtResource().ToLargeReadable()), DebriefTab._locFile.Get("Display_MaterialSpentOnStocks_Tip", "How much material you spent on your initial supplies", true)));
-					subjectiveDisplayLeftRightAlign4.TextColor = M.m<Debrief>(Color.grey);
-					subjectiveDisplayLeftRightAlign5.TextColor = M.m<Debrief>(Color.grey);
+					SubjectiveDisplayLeftRightAlign<Debrief> materialMultiplierDisplay = statsSegment.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_MaterialMultiplier", "Material Multiplier", true), M.m<Debrief>((Debrief I) => "x" + Rounding.R2(this._focus._p.GetResourceScoreFactor())), DebriefTab._locFile.Get("Display_MaterialMultiplier_Tip", "Score multiplier for the material you spent in the loadout phase", true)));
+					SubjectiveDisplayLeftRightAlign<Debrief> fleetSpendingDisplay = statsSegment.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_MaterialSpentOnFleets", "Material spent on fleets", true), M.m<Debrief>((Debrief I) => I._p.GetResourcePointCostOfForces().ToLargeReadable()), DebriefTab._locFile.Get("Display_MaterialSpentOnFleets_Tip", "How much material you spent on your vehicles", true)));
+					SubjectiveDisplayLeftRightAlign<Debrief> stockSpendingDisplay = statsSegment.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_MaterialSpentOnStocks", "Material spent on stocks", true), M.m<Debrief>((Debrief I) => I._p.GetResourcePointCostOfBoughtResource().ToLargeReadable()), DebriefTab._locFile.Get("Display_MaterialSpentOnStocks_Tip", "How much material you spent on your initial supplies", true)));
+					fleetSpendingDisplay.TextColor = M.m<Debrief>(Color.grey);
+					stockSpendingDisplay.TextColor = M.m<Debrief>(Color.grey);
 				}
 				// The score is shown bold and is the figure left after both multipliers are
 				// applied.
-				SubjectiveDisplayLeftRightAlign<Debrief> subjectiveDisplayLeftRightAlign6 = screenSegmentStandard.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_Score", "<b>Score!</b>", true), M.m<Debrief>((Debrief I) => "<b>" + I._p.GetScoreAfterFactoring().ToLargeReadable() + "</b>"), DebriefTab._locFile.Get("Display_Score_Tip", "Your score!", true)));
+				SubjectiveDisplayLeftRightAlign<Debrief> scoreDisplay = statsSegment.AddInterpretter<SubjectiveDisplayLeftRightAlign<Debrief>>(SubjectiveDisplayLeftRightAlign<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Display_Score", "<b>Score!</b>", true), M.m<Debrief>((Debrief I) => "<b>" + I._p.GetScoreAfterFactoring().ToLargeReadable() + "</b>"), DebriefTab._locFile.Get("Display_Score_Tip", "Your score!", true)));
 			}
 			base.CreateSpace(0);
 			base.CreateHeader(DebriefTab._locFile.Get("Area_Controls", "Controls", true), null, InsertPosition.Standard);
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = base.CreateStandardHorizontalSegment();
+			ScreenSegmentStandardHorizontal controlsSegment = base.CreateStandardHorizontalSegment();
 			// Extra space below the button row so it does not sit flush against the window edge.
-			screenSegmentStandardHorizontal.SpaceBelow = 30f;
-			SubjectiveButton<Debrief> subjectiveButton = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_ContinueMission", "Continue mission", true), null, delegate (Debrief I)
+			controlsSegment.SpaceBelow = 30f;
+			SubjectiveButton<Debrief> continueButton = controlsSegment.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_ContinueMission", "Continue mission", true), null, delegate (Debrief I)
 			{
 				I.Continue();
 			}));
 			// Continue is offered to a host on either outcome, but to a disconnected (single
 			// player) game only after a win.
-			subjectiveButton.SetConditionalDisplayFunction(() => Net.IsServer || this._focus.WeWon && Net.IsDisconnected);
-			SubjectiveButton<Debrief> subjectiveButton2 = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_RestartMission", "Restart mission", true), null, delegate (Debrief I)
+			continueButton.SetConditionalDisplayFunction(() => Net.IsServer || this._focus.WeWon && Net.IsDisconnected);
+			SubjectiveButton<Debrief> restartButton = controlsSegment.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_RestartMission", "Restart mission", true), null, delegate (Debrief I)
 			{
 				I.RestartMission();
 			}));
 			// Restart appears only after a loss in a mission-type instance; it does not check the
 			// network role.
-			subjectiveButton2.SetConditionalDisplayFunction(() => this._focus.WeLost && InstanceSpecification.i.Header.Type == InstanceType.Mission);
-			SubjectiveButton<Debrief> subjectiveButton3 = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_MainMenuDisconnect", "<color=red>[Disconnect] Main menu</color>", true), null, delegate (Debrief I)
+			restartButton.SetConditionalDisplayFunction(() => this._focus.WeLost && InstanceSpecification.i.Header.Type == InstanceType.Mission);
+			SubjectiveButton<Debrief> disconnectButton = controlsSegment.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_MainMenuDisconnect", "<color=red>[Disconnect] Main menu</color>", true), null, delegate (Debrief I)
 			{
 				I.ClientDropOut();
 			}));
 			// A client gets both the disconnect button and the wait notice; the notice is built as
 			// a button but only calls ClientWait.
-			subjectiveButton3.SetConditionalDisplayFunction(() => Net.IsClient);
-			SubjectiveButton<Debrief> subjectiveButton4 = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_ClientWait", "Please wait for the host to return you to the lobby.", true), null, delegate (Debrief I)
+			disconnectButton.SetConditionalDisplayFunction(() => Net.IsClient);
+			SubjectiveButton<Debrief> clientWaitNotice = controlsSegment.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_ClientWait", "Please wait for the host to return you to the lobby.", true), null, delegate (Debrief I)
 			{
 				I.ClientWait();
 			}));
-			subjectiveButton4.SetConditionalDisplayFunction(() => Net.IsClient);
-			SubjectiveButton<Debrief> subjectiveButton5 = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_MainMenu", "Main menu", true), null, delegate (Debrief I)
+			clientWaitNotice.SetConditionalDisplayFunction(() => Net.IsClient);
+			SubjectiveButton<Debrief> mainMenuButton = controlsSegment.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_MainMenu", "Main menu", true), null, delegate (Debrief I)
 			{
 				I.DisconnectedReturnToMainMenu();
 			}));
 			// Main menu without disconnecting is only for games that are not networked.
-			subjectiveButton5.SetConditionalDisplayFunction(() => Net.IsDisconnected);
-			SubjectiveButton<Debrief> subjectiveButton6 = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_ReturnToLobby", "Return to Lobby", true), null, delegate (Debrief I)
+			mainMenuButton.SetConditionalDisplayFunction(() => Net.IsDisconnected);
+			SubjectiveButton<Debrief> returnToLobbyButton = controlsSegment.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_ReturnToLobby", "Return to Lobby", true), null, delegate (Debrief I)
 			{
 				I.ReturnToLobby();
 			}));
 			// Only the host of a multiplayer instance can send everyone back to the lobby.
-			subjectiveButton6.SetConditionalDisplayFunction(() => Net.IsServer && InstanceSpecification.i.Header.IsAnyMultiplayer);
-			SubjectiveButton<Debrief> subjectiveButton7 = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_SelectAnotherMission", "Edit loadout and retry", true), null, delegate (Debrief I)
+			returnToLobbyButton.SetConditionalDisplayFunction(() => Net.IsServer && InstanceSpecification.i.Header.IsAnyMultiplayer);
+			SubjectiveButton<Debrief> editLoadoutButton = controlsSegment.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_SelectAnotherMission", "Edit loadout and retry", true), null, delegate (Debrief I)
 			{
 				I.EditLoadoutAndRetryMission();
 			}));
 			// Edit loadout and next mission are mutually exclusive: the first needs a loss, the
 			// second a win, both only offline in a mission.
-			subjectiveButton7.SetConditionalDisplayFunction(() => Net.IsDisconnected && InstanceSpecification.i.Header.Type == InstanceType.Mission && this._focus.WeLost);
-			SubjectiveButton<Debrief> subjectiveButton8 = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_NextMission", "Proceed to next mission", true), null, delegate (Debrief I)
+			editLoadoutButton.SetConditionalDisplayFunction(() => Net.IsDisconnected && InstanceSpecification.i.Header.Type == InstanceType.Mission && this._focus.WeLost);
+			SubjectiveButton<Debrief> nextMissionButton = controlsSegment.AddInterpretter<SubjectiveButton<Debrief>>(SubjectiveButton<Debrief>.Quick(this._focus, DebriefTab._locFile.Get("Button_NextMission", "Proceed to next mission", true), null, delegate (Debrief I)
 			{
 				I.NextMission();
 			}));
-			subjectiveButton8.SetConditionalDisplayFunction(() => Net.IsDisconnected && InstanceSpecification.i.Header.Type == InstanceType.Mission && this._focus.WeWon);
+			nextMissionButton.SetConditionalDisplayFunction(() => Net.IsDisconnected && InstanceSpecification.i.Header.Type == InstanceType.Mission && this._focus.WeWon);
 		}
 
 		public static ILocFile _locFile = Loc.GetFile("Common_StoryMissionDebriefTab");
