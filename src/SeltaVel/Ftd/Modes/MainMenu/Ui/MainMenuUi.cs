@@ -127,20 +127,20 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			{
 				Constants.Get.Game.VersionStringWithBuild
 			});
-			IRectangle rectangle = new ScaledRectangle(10f, 10f, 400f, 770f);
+			IRectangle mainRectangle = new ScaledRectangle(10f, 10f, 400f, 770f);
 			// Windows are created once and reused. On a rebuild they are cleared, and only moved
 			// back to the default rectangle after a resize, so a window the player dragged stays
 			// where it is.
 			if (this._mainWindow == null)
 			{
-				this._mainWindow = base.NewWindow(0, text, rectangle);
+				this._mainWindow = base.NewWindow(0, text, mainRectangle);
 			}
 			else
 			{
 				this._mainWindow.Screen.ClearAndReset();
 				if (this._screenResized)
 				{
-					this._mainWindow.SetSizeAndPosition(rectangle, false);
+					this._mainWindow.SetSizeAndPosition(mainRectangle, false);
 				}
 			}
 			this._mainWindow.DisplayTextPrompt = false;
@@ -161,17 +161,17 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			{
 				return this._mainWindow;
 			}
-			IRectangle rectangle2 = new ScaledRectangle(870f, 590f, 400f, 190f);
+			IRectangle alertsRectangle = new ScaledRectangle(870f, 590f, 400f, 190f);
 			if (this._alertsWindow == null)
 			{
-				this._alertsWindow = base.NewWindow(1, MainMenuUi._locFile.Get("WindowTitle_Alerts", "Alerts", true), rectangle2);
+				this._alertsWindow = base.NewWindow(1, MainMenuUi._locFile.Get("WindowTitle_Alerts", "Alerts", true), alertsRectangle);
 			}
 			else
 			{
 				this._alertsWindow.Screen.ClearAndReset();
 				if (this._screenResized)
 				{
-					this._alertsWindow.SetSizeAndPosition(rectangle2, false);
+					this._alertsWindow.SetSizeAndPosition(alertsRectangle, false);
 				}
 			}
 			this._alertsWindow.DisplayStoreForLaterButton = false;
@@ -180,12 +180,12 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			{
 				foreach (KeyValuePair<string, ModProblem> keyValuePair in ModProblems.AllModProblems)
 				{
-					ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = this._alertsWindow.Screen.CreateStandardHorizontalSegment();
-					((StringDisplay)screenSegmentStandardHorizontal.AddInterpretter<StringDisplay>(StringDisplay.Quick(keyValuePair.Value.ToString(), MainMenuUi._locFile.Get("Prompt_ModHasIssue", "One of your mods has an issue- that issue is listed here", true)))).WrapText = new bool?(true);
+					ScreenSegmentStandardHorizontal modProblemSegment = this._alertsWindow.Screen.CreateStandardHorizontalSegment();
+					((StringDisplay)modProblemSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(keyValuePair.Value.ToString(), MainMenuUi._locFile.Get("Prompt_ModHasIssue", "One of your mods has an issue- that issue is listed here", true)))).WrapText = new bool?(true);
 					// A per-iteration copy for the lambda below, so each condition tests its own
 					// problem.
 					ModProblem probCache = keyValuePair.Value;
-					((InterpretterAbstract)screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<ModProblem>>(new SubjectiveButton<ModProblem>(keyValuePair.Value, M.m<ModProblem>((ModProblem I) => (!I.IsEnabled()) ? MainMenuUi._locFile.Get("Button_ModDisabledInFuture", "Mod disabled in future", true) : MainMenuUi._locFile.Get("Button_DisableMod", "Disable mod", true)), M.m<ModProblem>(new ToolTip(MainMenuUi._locFile.Get("Prompt_ModHasIssue_Tip", "You can disable this mod from loading in future by pressing this button. The mod can be re-enabled from the Create Mods button in the content tab", true), 200f)), null, delegate(ModProblem I)
+					((InterpretterAbstract)modProblemSegment.AddInterpretter<SubjectiveButton<ModProblem>>(new SubjectiveButton<ModProblem>(keyValuePair.Value, M.m<ModProblem>((ModProblem I) => (!I.IsEnabled()) ? MainMenuUi._locFile.Get("Button_ModDisabledInFuture", "Mod disabled in future", true) : MainMenuUi._locFile.Get("Button_DisableMod", "Disable mod", true)), M.m<ModProblem>(new ToolTip(MainMenuUi._locFile.Get("Prompt_ModHasIssue_Tip", "You can disable this mod from loading in future by pressing this button. The mod can be re-enabled from the Create Mods button in the content tab", true), 200f)), null, delegate(ModProblem I)
 					{
 						// This toggles the setting, and the button label follows IsEnabled. A
 						// problem with an empty Guid hides its button.
@@ -195,20 +195,20 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			}
 			if (!this._permissionChecker.ReadAccess || !this._permissionChecker.WriteAccess)
 			{
-				ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal2 = this._alertsWindow.Screen.CreateStandardHorizontalSegment();
-				screenSegmentStandardHorizontal2.SpaceAbove = 30f;
-				screenSegmentStandardHorizontal2.SpaceBelow = 30f;
-				string text2 = MainMenuUi._locFile.Get("Error_NoRW", "You don't have READ/WRITE access to Documents/From the Depths. This is a serious and uncommon problem usually associated with an antivirus program blocking access. You won't be able to load your profile or designs until this is fixed. To change the save location create a file called SaveLocation.txt and place it next to the FTD executable (inside the Steam installation folder). Inside that text file (edit with Notepad) write the path you'd like to save at instead. For example, make C:/FTD and inside the file write C:/FTD and then save the file.", true);
+				ScreenSegmentStandardHorizontal accessProblemSegment = this._alertsWindow.Screen.CreateStandardHorizontalSegment();
+				accessProblemSegment.SpaceAbove = 30f;
+				accessProblemSegment.SpaceBelow = 30f;
+				string accessProblemExplanation = MainMenuUi._locFile.Get("Error_NoRW", "You don't have READ/WRITE access to Documents/From the Depths. This is a serious and uncommon problem usually associated with an antivirus program blocking access. You won't be able to load your profile or designs until this is fixed. To change the save location create a file called SaveLocation.txt and place it next to the FTD executable (inside the Steam installation folder). Inside that text file (edit with Notepad) write the path you'd like to save at instead. For example, make C:/FTD and inside the file write C:/FTD and then save the file.", true);
 				// Both labels are always added with the same explanation, even when only one of
 				// the two accesses is missing.
-				screenSegmentStandardHorizontal2.AddInterpretter<StringDisplay>(StringDisplay.Quick(MainMenuUi._locFile.Get("Error_NoR", "<b>Read Access Denied</b>", true), text2));
-				screenSegmentStandardHorizontal2.AddInterpretter<StringDisplay>(StringDisplay.Quick(MainMenuUi._locFile.Get("Error_NoW", "<b>Write Access Denied</b>", true), text2));
+				accessProblemSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(MainMenuUi._locFile.Get("Error_NoR", "<b>Read Access Denied</b>", true), accessProblemExplanation));
+				accessProblemSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(MainMenuUi._locFile.Get("Error_NoW", "<b>Write Access Denied</b>", true), accessProblemExplanation));
 			}
 			if (SteamWrapper.Instance.steamErorrString != "")
 			{
 				// The Steam error is inserted at the cursor and shown in red.
-				ScreenSegmentStandard screenSegmentStandard = this._alertsWindow.Screen.CreateStandardSegment(InsertPosition.OnCursor);
-				StringDisplay stringDisplay = screenSegmentStandard.AddInterpretter<StringDisplay>(StringDisplay.Quick(SteamWrapper.Instance.steamErorrString));
+				ScreenSegmentStandard steamErrorSegment = this._alertsWindow.Screen.CreateStandardSegment(InsertPosition.OnCursor);
+				StringDisplay stringDisplay = steamErrorSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(SteamWrapper.Instance.steamErorrString));
 				stringDisplay.TextColor = M.m<Color>(Color.red);
 			}
 			return this._mainWindow;
