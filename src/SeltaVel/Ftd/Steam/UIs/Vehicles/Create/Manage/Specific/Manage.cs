@@ -76,9 +76,9 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.Manage.Specific
             this.Description = this.PublishedInfo.Description;
             // The workshop tag string is comma separated; "a,b" becomes ["a", "b"] before
             // sanitising.
-            System.Collections.Generic.List<string> list = System.Linq.Enumerable.ToList<string>(this.PublishedInfo.SteamInfo.m_rgchTags.Split(new char[] { ',' }));
-            WorkshopTags.SanitiseTagsListForBlueprints(ref list);
-            this.Tags = list;
+            System.Collections.Generic.List<string> tags = System.Linq.Enumerable.ToList<string>(this.PublishedInfo.SteamInfo.m_rgchTags.Split(new char[] { ',' }));
+            WorkshopTags.SanitiseTagsListForBlueprints(ref tags);
+            this.Tags = tags;
         }
 
         /// <summary>
@@ -94,9 +94,9 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.Manage.Specific
 
             if (modNumber == 1)
             {
-                bool flag = global::Steamworks.SteamUGC.GetQueryUGCResult(handle, 0U, out details);
+                bool resultRead = global::Steamworks.SteamUGC.GetQueryUGCResult(handle, 0U, out details);
 
-                if (flag)
+                if (resultRead)
                 {
                     SubscriptionInfo singleResponse = new SubscriptionInfo(details);
                     singleResponse.CreatorName = new global::SeltaVel.Ftd.Steam.UIs.Routines.RetrieveUser().GetName(details.m_ulSteamIDOwner);
