@@ -58,12 +58,12 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific
 
         public override void Build()
         {
-            var standardSegment = CreateStandardSegment();
-            standardSegment.SpaceAbove = 30;
+            var inputSegment = CreateStandardSegment();
+            inputSegment.SpaceAbove = 30;
 
             // The filename is cleaned of characters not allowed in file names, full stops
             // included, so the user cannot type an extension, then cut to 260 characters.
-            var pinput1 = standardSegment.AddInterpretter(TextInput<BlueprintUpload>.Quick(_focus, M.m<BlueprintUpload>(I => (I).WorkshopSubmission.FileName),
+            var fileNameInput = inputSegment.AddInterpretter(TextInput<BlueprintUpload>.Quick(_focus, M.m<BlueprintUpload>(I => (I).WorkshopSubmission.FileName),
                 _locFile.Get("Input_CloudFilenameNoExtension", "Cloud filename (no extension)", true),
                 new ToolTip(_locFile.Get("Input_CloudFilenameNoExtension_Tip", "The filename used on the Steam workshop. Doesn't need to be the same as the title of your workshop entry", true), 200),
                 (I, s) =>
@@ -75,9 +75,9 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific
 
                     I.WorkshopSubmission.FileName = (Strings.ShortenString(Strings.CleanStringFilenameNoFullStop(s), 260, ""));
                 }));
-            pinput1.FadeOut = M.m<BlueprintUpload>((I) => I.PublishingLocked);
+            fileNameInput.FadeOut = M.m<BlueprintUpload>((I) => I.PublishingLocked);
 
-            var pinput2 = standardSegment.AddInterpretter(TextInput<BlueprintUpload>.Quick(_focus, M.m<BlueprintUpload>(I => (I).WorkshopSubmission.Title),
+            var titleInput = inputSegment.AddInterpretter(TextInput<BlueprintUpload>.Quick(_focus, M.m<BlueprintUpload>(I => (I).WorkshopSubmission.Title),
                 _locFile.Get("Input_ItemTitle", "Item title", true),
                 new ToolTip(_locFile.Get("Input_ItemTitle_Tip", "The title you want to use for your entry", true), 200),
                 (I, s) =>
@@ -91,9 +91,9 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific
                     // rejected.
                     I.WorkshopSubmission.Title = (Strings.ShortenString(s, 129, ""));
                 }));
-            pinput2.FadeOut = M.m<BlueprintUpload>((I) => I.PublishingLocked);
+            titleInput.FadeOut = M.m<BlueprintUpload>((I) => I.PublishingLocked);
 
-            var pinput3 = standardSegment.AddInterpretter(TextInput<BlueprintUpload>.Quick(_focus, M.m<BlueprintUpload>(I => (I).WorkshopSubmission.Description),
+            var descriptionInput = inputSegment.AddInterpretter(TextInput<BlueprintUpload>.Quick(_focus, M.m<BlueprintUpload>(I => (I).WorkshopSubmission.Description),
                 _locFile.Get("Input_ItemDescription", "Item description", true),
                 new ToolTip(_locFile.Get("Input_ItemDescription_Tip", "The description you want to use for your entry.", true), 200),
                 (I, s) =>
@@ -107,20 +107,20 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific
                     // breaks survive.
                     I.WorkshopSubmission.Description = Strings.ShortenString(s, 8000, "");
                 }));
-            pinput3.UseTextArea = true;
-            pinput3.FadeOut = M.m<BlueprintUpload>((I) => I.PublishingLocked);
+            descriptionInput.UseTextArea = true;
+            descriptionInput.FadeOut = M.m<BlueprintUpload>((I) => I.PublishingLocked);
 
 
-            var segment1 = CreateTableSegment(5, 30);
-            segment1.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackgroundWithHeader.Style;
-            segment1.NameWhereApplicable = _locFile.Get("Table_Tags", "Tags", true);
+            var tagsTable = CreateTableSegment(5, 30);
+            tagsTable.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackgroundWithHeader.Style;
+            tagsTable.NameWhereApplicable = _locFile.Get("Table_Tags", "Tags", true);
 
-            segment1.SqueezeTable = false;
+            tagsTable.SqueezeTable = false;
             // One toggle per available tag; the toggle reads its state from TagsList, so tags
             // already present show as ticked.
             foreach (var tag in WorkshopTags.AvailableBlueprintTags)
             {
-                var toggle = segment1.AddInterpretter(SubjectiveToggle<string>.Quick(tag, tag,
+                var toggle = tagsTable.AddInterpretter(SubjectiveToggle<string>.Quick(tag, tag,
                     new ToolTip(_locFile.Get("Table_Tags_Tip", "Add or remove this tag from your item", true), 200),
                     (s, b) =>
                     {
@@ -150,16 +150,16 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific
                 toggle.FadeOut = M.m<string>((I) => _focus.PublishingLocked);
             }
 
-            var standardSegment2 = CreateStandardSegment();
-            standardSegment2.AddInterpretter(SubjectiveDisplay<BlueprintUpload>.Quick(_focus, M.m<BlueprintUpload>(I => "<i>" + (I).WorkshopSubmission.GetTags() + "</i>"),
+            var tagListSegment = CreateStandardSegment();
+            tagListSegment.AddInterpretter(SubjectiveDisplay<BlueprintUpload>.Quick(_focus, M.m<BlueprintUpload>(I => "<i>" + (I).WorkshopSubmission.GetTags() + "</i>"),
                 _locFile.Get("Display_Tags_Tip", "The list of tags you're using", true)));
 
             CreateSpace();
             CreateHeader(_locFile.Get("Header_PreviewImage", "Preview image", true));
-            var segment2 = CreateStandardHorizontalSegment();
-            segment2.SqueezeSides = true;
+            var screenshotButtonSegment = CreateStandardHorizontalSegment();
+            screenshotButtonSegment.SqueezeSides = true;
 
-            var button = segment2.AddInterpretter(SubjectiveButton<BlueprintUpload>.Quick(_focus, _locFile.Get("Button_PickAScreenshot", "Pick a screenshot to use as a preview image", true),
+            var pickScreenshotButton = screenshotButtonSegment.AddInterpretter(SubjectiveButton<BlueprintUpload>.Quick(_focus, _locFile.Get("Button_PickAScreenshot", "Pick a screenshot to use as a preview image", true),
                 new ToolTip(_locFile.Get("Button_PickAScreenshot_Tip", "You must pick a preview image for your upload", true), 200),
                 (I) =>
                 {
@@ -172,9 +172,9 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific
                 }));
             // Both screenshot buttons fade once a screenshot exists, but stay clickable unless
             // publishing is locked, so the user can still replace it.
-            button.FadeOut = M.m<BlueprintUpload>((I) => I.WorkshopSubmission.Screenshot != null || I.PublishingLocked);
+            pickScreenshotButton.FadeOut = M.m<BlueprintUpload>((I) => I.WorkshopSubmission.Screenshot != null || I.PublishingLocked);
 
-            var button1 = segment2.AddInterpretter(SubjectiveButton<BlueprintUpload>.Quick(_focus, _locFile.Get("Button_SpawnInDesigner", "Spawn in designer to take a picture", true),
+            var spawnInDesignerButton = screenshotButtonSegment.AddInterpretter(SubjectiveButton<BlueprintUpload>.Quick(_focus, _locFile.Get("Button_SpawnInDesigner", "Spawn in designer to take a picture", true),
                 new ToolTip(_locFile.Get("Button_SpawnInDesigner_Tip", "Spawn this design in designer mode. Press F12 to take a screenshot. Then navigate back to this menu. Your current inputs will be preserved.", true), 200),
                 (I) =>
                 {
@@ -185,20 +185,20 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific
 
                     I.LaunchDesignerToTakeScreenshot();
                 }));
-            button1.FadeOut = M.m<BlueprintUpload>((I) => I.WorkshopSubmission.Screenshot != null || I.PublishingLocked);
+            spawnInDesignerButton.FadeOut = M.m<BlueprintUpload>((I) => I.WorkshopSubmission.Screenshot != null || I.PublishingLocked);
 
-            var standardSegment1 = CreateStandardSegment();
-            standardSegment1.SqueezeSides = true;
+            var previewImageSegment = CreateStandardSegment();
+            previewImageSegment.SqueezeSides = true;
 
             // Screenshot may be null until one is picked; the null-conditional keeps the getter
             // from throwing, and the display is hidden until an image exists.
-            var pdisplayer = standardSegment1.AddInterpretter(new TextureDisplayScaled(M.m<Texture2D>
+            var previewImageDisplay = previewImageSegment.AddInterpretter(new TextureDisplayScaled(M.m<Texture2D>
                    (() => _focus.WorkshopSubmission.Screenshot?.Image),
                 null)
             {
                 WidthFactor = 0.5f
             });
-            pdisplayer.SetConditionalDisplayFunction(() => _focus.WorkshopSubmission.Screenshot?.Image != null);
+            previewImageDisplay.SetConditionalDisplayFunction(() => _focus.WorkshopSubmission.Screenshot?.Image != null);
 
             CreateSpace();
 
@@ -207,12 +207,12 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific
 
 
             CreateSpace();
-            var segment = CreateStandardHorizontalSegment();
-            segment.SpaceBelow = 30;
+            var publishSegment = CreateStandardHorizontalSegment();
+            publishSegment.SpaceBelow = 30;
             // Label priority: in-progress, then already-published, then the first validation
             // error, else "Publish!". The error text doubles as the button label so the user sees
             // why it is disabled.
-            var button2 = segment.AddInterpretter(new SubjectiveButton<BlueprintUpload>(_focus, M.m<BlueprintUpload>((I) =>
+            var publishButton = publishSegment.AddInterpretter(new SubjectiveButton<BlueprintUpload>(_focus, M.m<BlueprintUpload>((I) =>
                     {
                         if (I.PublishInProgress)
                         {
@@ -245,7 +245,7 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Create.New.Specific
                     I.Publish();
                 })
             );
-            button2.FadeOut = M.m<BlueprintUpload>((I) =>
+            publishButton.FadeOut = M.m<BlueprintUpload>((I) =>
                 {
                     return I.PublishingLocked || _hasErrors;
                 });
