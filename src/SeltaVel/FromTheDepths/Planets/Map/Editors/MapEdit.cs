@@ -424,16 +424,16 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
             Vector3d             pos    = MapCameraControl.GetUniverseMousePosition();
             WorldTerrainCoord wtc  = StaticCoordTransforms.UniversalPositionToTerrainCoord( pos );
 
-            for( int v = wtc.EastWest - Mathf.FloorToInt( brush.MaxRadius.Value ); v < wtc.EastWest + Mathf.CeilToInt( brush.MaxRadius.Value ); v++ )
+            for( int eastWest = wtc.EastWest - Mathf.FloorToInt( brush.MaxRadius.Value ); eastWest < wtc.EastWest + Mathf.CeilToInt( brush.MaxRadius.Value ); eastWest++ )
             {
-                for( int v2 = wtc.NorthSouth - Mathf.FloorToInt( brush.MaxRadius.Value ); v2 < wtc.NorthSouth + Mathf.CeilToInt( brush.MaxRadius.Value ); v2++ )
+                for( int northSouth = wtc.NorthSouth - Mathf.FloorToInt( brush.MaxRadius.Value ); northSouth < wtc.NorthSouth + Mathf.CeilToInt( brush.MaxRadius.Value ); northSouth++ )
                 {
-                    WorldTerrainCoord wtc2 = new WorldTerrainCoord( v, v2 );
-                    BoardAndTerrainCoord bat    = wtc2.ToBoardAndTerrain();
+                    WorldTerrainCoord tileCoord = new WorldTerrainCoord( eastWest, northSouth );
+                    BoardAndTerrainCoord bat    = tileCoord.ToBoardAndTerrain();
 
                     if( bat.IsValid )
                     {
-                        Vector3d terrainPos = StaticCoordTransforms.WorldTerrainCoordToUniversalPositionOfTerrainParent( wtc2 );
+                        Vector3d terrainPos = StaticCoordTransforms.WorldTerrainCoordToUniversalPositionOfTerrainParent( tileCoord );
                         Vector3d delta      = terrainPos - pos;
                         float distance      = (float)delta.magnitude;
                         float brushDelta    = brush.GetBrushStrengthForRangeInMetres( distance );
@@ -515,35 +515,35 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
                     // applied only to the tile under the mouse.
                     if( cC == CompassPoint.East )
                     {
-                        WorldTerrainCoord wtc2 =  wtc.GetCopy( 1, 0 );
-                        BoardAndTerrainCoord  bat2  =  wtc2.ToBoardAndTerrain();
+                        WorldTerrainCoord neighbourCoord =  wtc.GetCopy( 1, 0 );
+                        BoardAndTerrainCoord  neighbourTile  =  neighbourCoord.ToBoardAndTerrain();
 
-                        if( bat2.IsValid )
-                            fn( bat2, pos, edge, CompassPoint.West );
+                        if( neighbourTile.IsValid )
+                            fn( neighbourTile, pos, edge, CompassPoint.West );
                     }
                     else if( cC == CompassPoint.West )
                     {
-                        WorldTerrainCoord wtc2 =  wtc.GetCopy( -1, 0 );
-                        BoardAndTerrainCoord  bat2  =  wtc2.ToBoardAndTerrain();
+                        WorldTerrainCoord neighbourCoord =  wtc.GetCopy( -1, 0 );
+                        BoardAndTerrainCoord  neighbourTile  =  neighbourCoord.ToBoardAndTerrain();
 
-                        if( bat2.IsValid )
-                            fn( bat2, pos, edge, CompassPoint.East );
+                        if( neighbourTile.IsValid )
+                            fn( neighbourTile, pos, edge, CompassPoint.East );
                     }
                     else if( cC == CompassPoint.North )
                     {
-                        WorldTerrainCoord wtc2 =  wtc.GetCopy( 0, 1 );
-                        BoardAndTerrainCoord  bat2 = wtc2.ToBoardAndTerrain();
+                        WorldTerrainCoord neighbourCoord =  wtc.GetCopy( 0, 1 );
+                        BoardAndTerrainCoord  neighbourTile = neighbourCoord.ToBoardAndTerrain();
 
-                        if( bat2.IsValid )
-                            fn( bat2, pos, edge, CompassPoint.South );
+                        if( neighbourTile.IsValid )
+                            fn( neighbourTile, pos, edge, CompassPoint.South );
                     }
                     else if( cC == CompassPoint.South )
                     {
-                        WorldTerrainCoord wtc2 =  wtc.GetCopy( 0, -1 );
-                        BoardAndTerrainCoord  bat2 = wtc2.ToBoardAndTerrain();
+                        WorldTerrainCoord neighbourCoord =  wtc.GetCopy( 0, -1 );
+                        BoardAndTerrainCoord  neighbourTile = neighbourCoord.ToBoardAndTerrain();
 
-                        if( bat2.IsValid )
-                            fn( bat2, pos, edge, CompassPoint.North );
+                        if( neighbourTile.IsValid )
+                            fn( neighbourTile, pos, edge, CompassPoint.North );
                     }
                 }
             }
