@@ -32,20 +32,20 @@ namespace SeltaVel.Ftd.Terrain
 
             int n, m;
             int s = WorldSpecification.i.BoardLayout.StitchWidth;
-            int minus1 = WorldSpecification.i.BoardLayout.HeightMapResolution;
+            int resolution = WorldSpecification.i.BoardLayout.HeightMapResolution;
 
 
                 var p = new TerrainPointNoAltitude(0, 0);
 
-                for (n = 0; n < minus1; n++)
+                for (n = 0; n < resolution; n++)
                 {
-                    for (m = 0; m < minus1; m++)
+                    for (m = 0; m < resolution; m++)
                     {
                         _heightMap[m, n] = T.ApplyEdgeEffect(_heightMap[m, n], m, n);
 
                         // Interior cells skip stitching; the bound is inclusive, so the cells at
-                        // index s and minus1 - s also count as interior.
-                        if (n >= s && n <= minus1 - s && m >= s && m <= minus1 - s) continue;
+                        // index s and resolution - s also count as interior.
+                        if (n >= s && n <= resolution - s && m >= s && m <= resolution - s) continue;
 
                         // One point is reused for every cell; only its coordinates change per
                         // iteration.
@@ -96,44 +96,44 @@ namespace SeltaVel.Ftd.Terrain
                             if (tmpCoord.CheckCoordinates())
                             {
                                 var pNorth = p.GetStitchComposite(CompassPoint.North);
-                                float height2 = 0;
+                                float neighbourHeight = 0;
 
                                 if (p.InStitchZoneEast)
                                 {
-                                    var stitch4 = new StitchSlot(tmpCoord.TerrainInfo, pNorth);
-                                    BoardAndTerrainCoord tmpCoord2 = tmpCoord.GetCopy();
-                                    tmpCoord2.TerrainArrayEast++;
+                                    var cornerStitch = new StitchSlot(tmpCoord.TerrainInfo, pNorth);
+                                    BoardAndTerrainCoord cornerCoord = tmpCoord.GetCopy();
+                                    cornerCoord.TerrainArrayEast++;
 
-                                    if (tmpCoord2.CheckCoordinates())
+                                    if (cornerCoord.CheckCoordinates())
                                     {
-                                        stitch4.StitchWith(
-                                            OtherStitchSlot.Height(tmpCoord2.TerrainInfo,
+                                        cornerStitch.StitchWith(
+                                            OtherStitchSlot.Height(cornerCoord.TerrainInfo,
                                                 pNorth.GetStitchComposite(CompassPoint.East)), CompassPoint.East);
                                     }
 
-                                    height2 = stitch4.Height;
+                                    neighbourHeight = cornerStitch.Height;
                                 }
                                 else if (p.InStitchZoneWest)
                                 {
-                                    var stitch4 = new StitchSlot(tmpCoord.TerrainInfo, pNorth);
-                                    BoardAndTerrainCoord tmpCoord2 = tmpCoord.GetCopy();
-                                    tmpCoord2.TerrainArrayEast--;
+                                    var cornerStitch = new StitchSlot(tmpCoord.TerrainInfo, pNorth);
+                                    BoardAndTerrainCoord cornerCoord = tmpCoord.GetCopy();
+                                    cornerCoord.TerrainArrayEast--;
 
-                                    if (tmpCoord2.CheckCoordinates())
+                                    if (cornerCoord.CheckCoordinates())
                                     {
-                                        stitch4.StitchWith(
-                                            OtherStitchSlot.Height(tmpCoord2.TerrainInfo,
+                                        cornerStitch.StitchWith(
+                                            OtherStitchSlot.Height(cornerCoord.TerrainInfo,
                                                 pNorth.GetStitchComposite(CompassPoint.West)), CompassPoint.West);
                                     }
 
-                                    height2 = stitch4.Height;
+                                    neighbourHeight = cornerStitch.Height;
                                 }
                                 else
                                 {
-                                    height2 = OtherStitchSlot.Height(tmpCoord.TerrainInfo, pNorth);
+                                    neighbourHeight = OtherStitchSlot.Height(tmpCoord.TerrainInfo, pNorth);
                                 }
 
-                                stitch.StitchWith(height2, CompassPoint.North);
+                                stitch.StitchWith(neighbourHeight, CompassPoint.North);
                             }
                         }
 
@@ -145,44 +145,44 @@ namespace SeltaVel.Ftd.Terrain
                             if (tmpCoord.CheckCoordinates())
                             {
                                 var pSouth = p.GetStitchComposite(CompassPoint.South);
-                                float height2 = 0;
+                                float neighbourHeight = 0;
 
                                 if (p.InStitchZoneEast)
                                 {
-                                    var stitch4 = new StitchSlot(tmpCoord.TerrainInfo, pSouth);
-                                    BoardAndTerrainCoord tmpCoord2 = tmpCoord.GetCopy();
-                                    tmpCoord2.TerrainArrayEast++;
+                                    var cornerStitch = new StitchSlot(tmpCoord.TerrainInfo, pSouth);
+                                    BoardAndTerrainCoord cornerCoord = tmpCoord.GetCopy();
+                                    cornerCoord.TerrainArrayEast++;
 
-                                    if (tmpCoord2.CheckCoordinates())
+                                    if (cornerCoord.CheckCoordinates())
                                     {
-                                        stitch4.StitchWith(
-                                            OtherStitchSlot.Height(tmpCoord2.TerrainInfo,
+                                        cornerStitch.StitchWith(
+                                            OtherStitchSlot.Height(cornerCoord.TerrainInfo,
                                                 pSouth.GetStitchComposite(CompassPoint.East)), CompassPoint.East);
                                     }
 
-                                    height2 = stitch4.Height;
+                                    neighbourHeight = cornerStitch.Height;
                                 }
                                 else if (p.InStitchZoneWest)
                                 {
-                                    var stitch4 = new StitchSlot(tmpCoord.TerrainInfo, pSouth);
-                                    BoardAndTerrainCoord tmpCoord2 = tmpCoord.GetCopy();
-                                    tmpCoord2.TerrainArrayEast--;
+                                    var cornerStitch = new StitchSlot(tmpCoord.TerrainInfo, pSouth);
+                                    BoardAndTerrainCoord cornerCoord = tmpCoord.GetCopy();
+                                    cornerCoord.TerrainArrayEast--;
 
-                                    if (tmpCoord2.CheckCoordinates())
+                                    if (cornerCoord.CheckCoordinates())
                                     {
-                                        stitch4.StitchWith(
-                                            OtherStitchSlot.Height(tmpCoord2.TerrainInfo,
+                                        cornerStitch.StitchWith(
+                                            OtherStitchSlot.Height(cornerCoord.TerrainInfo,
                                                 pSouth.GetStitchComposite(CompassPoint.West)), CompassPoint.West);
                                     }
 
-                                    height2 = stitch4.Height;
+                                    neighbourHeight = cornerStitch.Height;
                                 }
                                 else
                                 {
-                                    height2 = OtherStitchSlot.Height(tmpCoord.TerrainInfo, pSouth);
+                                    neighbourHeight = OtherStitchSlot.Height(tmpCoord.TerrainInfo, pSouth);
                                 }
 
-                                stitch.StitchWith(height2, CompassPoint.South);
+                                stitch.StitchWith(neighbourHeight, CompassPoint.South);
                             }
                         }
 
