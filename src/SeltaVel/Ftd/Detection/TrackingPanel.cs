@@ -100,25 +100,25 @@ namespace SeltaVel.Ftd.Detection
 
 		public void BuildTrackingOptions()
 		{
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
-			screenSegmentStandardHorizontal.SpaceAbove = 10f;
-			screenSegmentStandardHorizontal.AddInterpretter(new StringDisplay(M.m<string>(() => (Mainframe != null) ? _locFile.Format("Display_Mainframe", "Mainframe <<{0}>>", Mainframe.IdSet.Name) : _locFile.Get("Return_NoMainframe", "No mainframe", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Display_Mainframe_Tip", "Change selected mainframe with the Mainframe index slider", returnWhenStringUnTranslatable: true), 200f)))).WrapText = false;
-			screenSegmentStandardHorizontal.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "SpeedWeighting", null)).SetConditionalDisplayFunction(() => Mainframe != null);
-			screenSegmentStandardHorizontal.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "BearingWeighting", null)).SetConditionalDisplayFunction(() => Mainframe != null);
-			screenSegmentStandardHorizontal.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "RangeWeighting", null)).SetConditionalDisplayFunction(() => Mainframe != null);
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal2 = CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal2.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
-			screenSegmentStandardHorizontal2.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "MinimumDetectionPoints", null)).SetConditionalDisplayFunction(() => Mainframe != null);
-			screenSegmentStandardHorizontal2.AddInterpretter(new StringDisplay(M.m<string>(() => _locFile.Get("Display_TrackerMode", "Tracker assignment mode:", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Display_TrackerMode_Tip", "Determines how the mainframe allocates trackers. Regardless of setting, trackers will only be assigned to targets to which they have line-of-sight and a nonzero detection chance.", returnWhenStringUnTranslatable: true), 200f)))).WrapText = false;
+			ScreenSegmentStandardHorizontal weightingSegment = CreateStandardHorizontalSegment();
+			weightingSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
+			weightingSegment.SpaceAbove = 10f;
+			weightingSegment.AddInterpretter(new StringDisplay(M.m<string>(() => (Mainframe != null) ? _locFile.Format("Display_Mainframe", "Mainframe <<{0}>>", Mainframe.IdSet.Name) : _locFile.Get("Return_NoMainframe", "No mainframe", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Display_Mainframe_Tip", "Change selected mainframe with the Mainframe index slider", returnWhenStringUnTranslatable: true), 200f)))).WrapText = false;
+			weightingSegment.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "SpeedWeighting", null)).SetConditionalDisplayFunction(() => Mainframe != null);
+			weightingSegment.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "BearingWeighting", null)).SetConditionalDisplayFunction(() => Mainframe != null);
+			weightingSegment.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "RangeWeighting", null)).SetConditionalDisplayFunction(() => Mainframe != null);
+			ScreenSegmentStandardHorizontal trackerSegment = CreateStandardHorizontalSegment();
+			trackerSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
+			trackerSegment.AddInterpretter(Quick.SliderFromMiddleVariableSubject(M.m<TrackCollection>(() => (Mainframe != null) ? Mainframe.TrackCollection : null), (TrackCollection x) => "MinimumDetectionPoints", null)).SetConditionalDisplayFunction(() => Mainframe != null);
+			trackerSegment.AddInterpretter(new StringDisplay(M.m<string>(() => _locFile.Get("Display_TrackerMode", "Tracker assignment mode:", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Display_TrackerMode_Tip", "Determines how the mainframe allocates trackers. Regardless of setting, trackers will only be assigned to targets to which they have line-of-sight and a nonzero detection chance.", returnWhenStringUnTranslatable: true), 200f)))).WrapText = false;
 			// Both toggles write the same mode field. Selecting one deselects the other through
 			// its "is on" getter, so exactly one reads as active.
-			screenSegmentStandardHorizontal2.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_TwoPerTarget", "Two per target", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_TwoPerTarget_Tip", "Assigns one bearing and one range-focused tracker to each target in descending order of priority (skipping targets no tracker can see), and repeats until all trackers have been assigned.", returnWhenStringUnTranslatable: true), 200f)), delegate
+			trackerSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_TwoPerTarget", "Two per target", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_TwoPerTarget_Tip", "Assigns one bearing and one range-focused tracker to each target in descending order of priority (skipping targets no tracker can see), and repeats until all trackers have been assigned.", returnWhenStringUnTranslatable: true), 200f)), delegate
 			{
 				AIMainframe mainframe = Mainframe;
 				mainframe.TrackerManagement.Mode.Us = TrackerAssignmentMode.TwoPerTarget;
 			}, null, () => Mainframe.TrackerManagement.Mode.Us == TrackerAssignmentMode.TwoPerTarget)).SetConditionalDisplayFunction(() => Mainframe != null);
-			screenSegmentStandardHorizontal2.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_PrimaryTarget", "Primary Target", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_PrimaryTarget_Tip", "Assigns all trackers to the highest-priority target they can see.", returnWhenStringUnTranslatable: true), 200f)), delegate
+			trackerSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_PrimaryTarget", "Primary Target", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_PrimaryTarget_Tip", "Assigns all trackers to the highest-priority target they can see.", returnWhenStringUnTranslatable: true), 200f)), delegate
 			{
 				AIMainframe mainframe = Mainframe;
 				mainframe.TrackerManagement.Mode.Us = TrackerAssignmentMode.PrimaryTarget;
@@ -127,42 +127,42 @@ namespace SeltaVel.Ftd.Detection
 
 		public void BuildViewOptions()
 		{
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
-			screenSegmentStandardHorizontal.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_BearingError", "Bearing error", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_BearingError_Tip", "View the error in degrees between the actual bearing of the target and what has been detected. You can also check how your mainframe's bearing filter is improving the accuracy.", returnWhenStringUnTranslatable: true), 200f)), delegate
+			ScreenSegmentStandardHorizontal graphModeSegment = CreateStandardHorizontalSegment();
+			graphModeSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
+			graphModeSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_BearingError", "Bearing error", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_BearingError_Tip", "View the error in degrees between the actual bearing of the target and what has been detected. You can also check how your mainframe's bearing filter is improving the accuracy.", returnWhenStringUnTranslatable: true), 200f)), delegate
 			{
 				currentMode = GraphMode.BearingAngularError;
 			}, null, () => currentMode == GraphMode.BearingAngularError));
-			screenSegmentStandardHorizontal.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_Range", "Range", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_Range_Tip", "View the range output from the detection components. You can also check how your mainframe's range filter is improving the accuracy.", returnWhenStringUnTranslatable: true), 200f)), delegate
+			graphModeSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_Range", "Range", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_Range_Tip", "View the range output from the detection components. You can also check how your mainframe's range filter is improving the accuracy.", returnWhenStringUnTranslatable: true), 200f)), delegate
 			{
 				currentMode = GraphMode.Range;
 			}, null, () => currentMode == GraphMode.Range));
-			screenSegmentStandardHorizontal.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_VelocityVectorError", "Velocity vector error", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_VelocityVectorError_Tip", "View the angular error in degrees between the mainframe's velocity filter direction of target movement and the actual direction of target movement", returnWhenStringUnTranslatable: true), 200f)), delegate
+			graphModeSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_VelocityVectorError", "Velocity vector error", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_VelocityVectorError_Tip", "View the angular error in degrees between the mainframe's velocity filter direction of target movement and the actual direction of target movement", returnWhenStringUnTranslatable: true), 200f)), delegate
 			{
 				currentMode = GraphMode.VelocityVectorAngularError;
 			}, null, () => currentMode == GraphMode.VelocityVectorAngularError));
-			screenSegmentStandardHorizontal.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_Speed", "Speed", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_Speed_Tip", "View target speed as calculated by your mainframe's velocity filter and compare it to the target's true speed.", returnWhenStringUnTranslatable: true), 200f)), delegate
+			graphModeSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_Speed", "Speed", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_Speed_Tip", "View target speed as calculated by your mainframe's velocity filter and compare it to the target's true speed.", returnWhenStringUnTranslatable: true), 200f)), delegate
 			{
 				currentMode = GraphMode.Speed;
 			}, null, () => currentMode == GraphMode.Speed));
-			screenSegmentStandardHorizontal.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_PositionError", "Position error", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_PositionError_Tip", "See the error (in meters) of your position estimate. This is based on your bearing and range estimate.", returnWhenStringUnTranslatable: true), 200f)), delegate
+			graphModeSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_PositionError", "Position error", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_PositionError_Tip", "See the error (in meters) of your position estimate. This is based on your bearing and range estimate.", returnWhenStringUnTranslatable: true), 200f)), delegate
 			{
 				currentMode = GraphMode.PositionError;
 			}, null, () => currentMode == GraphMode.PositionError));
-			screenSegmentStandardHorizontal.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_FuturePositionError", "Future position error", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_FuturePositionError_Tip", "See the error (in meters) of your position estimate 5 seconds in the future. This is based on your bearing and range estimate and how accurate they are over time.", returnWhenStringUnTranslatable: true), 200f)), delegate
+			graphModeSegment.AddInterpretter(new Toggle(M.m(_locFile.Get("Toggle_FuturePositionError", "Future position error", returnWhenStringUnTranslatable: true)), M.m(new ToolTip(_locFile.Get("Toggle_FuturePositionError_Tip", "See the error (in meters) of your position estimate 5 seconds in the future. This is based on your bearing and range estimate and how accurate they are over time.", returnWhenStringUnTranslatable: true), 200f)), delegate
 			{
 				currentMode = GraphMode.FuturePositionError;
 			}, null, () => currentMode == GraphMode.FuturePositionError));
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal2 = CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal2.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
-			screenSegmentStandardHorizontal2.AddInterpretter(Quick.SliderNubInt(this, (TrackingPanel x) => "TrackIndex", null));
-			screenSegmentStandardHorizontal2.AddInterpretter(Quick.SliderNubInt(this, (TrackingPanel x) => "MainframeIndex", null));
-			screenSegmentStandardHorizontal2.AddInterpretter(Quick.SliderNubInt(this, (TrackingPanel x) => "MaxDetectionsToShow", null));
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal3 = CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal3.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
-			screenSegmentStandardHorizontal3.SpaceBelow = 10f;
-			screenSegmentStandardHorizontal3.SqueezeSides = true;
-			screenSegmentStandardHorizontal3.AddInterpretter(new StringDisplay(M.m<string>(delegate ()
+			ScreenSegmentStandardHorizontal indexSliderSegment = CreateStandardHorizontalSegment();
+			indexSliderSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
+			indexSliderSegment.AddInterpretter(Quick.SliderNubInt(this, (TrackingPanel x) => "TrackIndex", null));
+			indexSliderSegment.AddInterpretter(Quick.SliderNubInt(this, (TrackingPanel x) => "MainframeIndex", null));
+			indexSliderSegment.AddInterpretter(Quick.SliderNubInt(this, (TrackingPanel x) => "MaxDetectionsToShow", null));
+			ScreenSegmentStandardHorizontal infoSegment = CreateStandardHorizontalSegment();
+			infoSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Windows.ConsoleWindow.Style;
+			infoSegment.SpaceBelow = 10f;
+			infoSegment.SqueezeSides = true;
+			infoSegment.AddInterpretter(new StringDisplay(M.m<string>(delegate ()
 			{
 				// Checks both that a target exists and that it has not been destroyed. A destroyed
 				// target falls through to the "no target" text.
@@ -172,7 +172,7 @@ namespace SeltaVel.Ftd.Detection
 				}
 				return (!(Mainframe != null)) ? _locFile.Get("Return_ViewMainframeInformation", "No target. You need a target before you can view mainframe information.", returnWhenStringUnTranslatable: true) : _locFile.Format("Return_NoTarget", "No target. Mainframe {0}", Mainframe.IdSet.Name);
 			}), M.m(new ToolTip(_locFile.Get("Tip_MainframeInformation", "Target and mainframe information", returnWhenStringUnTranslatable: true), 200f))));
-			StringDisplay positionErrorDisplay = screenSegmentStandardHorizontal3.AddInterpretter(new StringDisplay(M.m<string>(delegate ()
+			StringDisplay positionErrorDisplay = infoSegment.AddInterpretter(new StringDisplay(M.m<string>(delegate ()
 			{
 				Track filterInfo = FilterInfo;
 				IMainConstructBlock target = Target;
@@ -193,7 +193,7 @@ namespace SeltaVel.Ftd.Detection
 			// Evaluated each frame, so the readout appears and disappears as the target and track
 			// come and go.
 			positionErrorDisplay.SetConditionalDisplayFunction(() => Target != null && FilterInfo != null);
-			StringDisplay futurePositionErrorDisplay = screenSegmentStandardHorizontal3.AddInterpretter(new StringDisplay(M.m<string>(delegate ()
+			StringDisplay futurePositionErrorDisplay = infoSegment.AddInterpretter(new StringDisplay(M.m<string>(delegate ()
 			{
 				Track filterInfo = FilterInfo;
 				IMainConstructBlock target = Target;
@@ -345,9 +345,9 @@ namespace SeltaVel.Ftd.Detection
 			float[] trueWidths = new float[count];
 			for (int i = 0; i < count; i++)
 			{
-				TrackPoint byOffsetFromCurrent = filterInfo.History.GetByOffsetFromCurrent(i);
-				trueTimes[i] = byOffsetFromCurrent.Time;
-				trueSpeeds[i] = byOffsetFromCurrent.GT_Velocity.magnitude;
+				TrackPoint trackPoint = filterInfo.History.GetByOffsetFromCurrent(i);
+				trueTimes[i] = trackPoint.Time;
+				trueSpeeds[i] = trackPoint.GT_Velocity.magnitude;
 				trueColors[i] = Color.white;
 				trueWidths[i] = 1f;
 			}
@@ -357,9 +357,9 @@ namespace SeltaVel.Ftd.Detection
 			float[] filteredWidths = new float[count];
 			for (int j = 0; j < count; j++)
 			{
-				TrackPoint byOffsetFromCurrent2 = filterInfo.History.GetByOffsetFromCurrent(j);
-				filteredTimes[j] = byOffsetFromCurrent2.Time;
-				filteredSpeeds[j] = byOffsetFromCurrent2.Velocity.magnitude;
+				TrackPoint trackPoint = filterInfo.History.GetByOffsetFromCurrent(j);
+				filteredTimes[j] = trackPoint.Time;
+				filteredSpeeds[j] = trackPoint.Velocity.magnitude;
 				filteredColors[j] = Color.cyan;
 				filteredWidths[j] = 3f;
 			}
@@ -392,11 +392,11 @@ namespace SeltaVel.Ftd.Detection
 			float[] measuredWidths = new float[count];
 			for (int i = 0; i < count; i++)
 			{
-				DetectionPoint byOffsetFromCurrent = trackCollectionsAndDetections.DetectionBuffer.GetByOffsetFromCurrent(i);
-				measuredTimes[i] = byOffsetFromCurrent.T_m;
-				measuredRanges[i] = byOffsetFromCurrent.R_usthem_m;
-				measuredColors[i] = byOffsetFromCurrent.Color;
-				measuredWidths[i] = byOffsetFromCurrent.Width;
+				DetectionPoint detection = trackCollectionsAndDetections.DetectionBuffer.GetByOffsetFromCurrent(i);
+				measuredTimes[i] = detection.T_m;
+				measuredRanges[i] = detection.R_usthem_m;
+				measuredColors[i] = detection.Color;
+				measuredWidths[i] = detection.Width;
 			}
 			float[] trueRanges = new float[count];
 			float[] trueTimes = new float[count];
@@ -404,12 +404,12 @@ namespace SeltaVel.Ftd.Detection
 			float[] trueWidths = new float[count];
 			for (int j = 0; j < count; j++)
 			{
-				DetectionPoint byOffsetFromCurrent2 = trackCollectionsAndDetections.DetectionBuffer.GetByOffsetFromCurrent(j);
-				trueTimes[j] = byOffsetFromCurrent2.T_m;
+				DetectionPoint detection = trackCollectionsAndDetections.DetectionBuffer.GetByOffsetFromCurrent(j);
+				trueTimes[j] = detection.T_m;
 				// True range is measured from our recorded position to the target's true position
 				// at the same detection. The white line therefore lines up sample for sample with
 				// the measured crosses.
-				trueRanges[j] = (byOffsetFromCurrent2.GT_P_them_m - byOffsetFromCurrent2.P_us_m).magnitude;
+				trueRanges[j] = (detection.GT_P_them_m - detection.P_us_m).magnitude;
 				trueColors[j] = Color.white;
 				trueWidths[j] = 1f;
 			}
@@ -431,9 +431,9 @@ namespace SeltaVel.Ftd.Detection
 			float[] filteredWidths = new float[count];
 			for (int k = 0; k < count; k++)
 			{
-				TrackPoint byOffsetFromCurrent3 = filterInfo.History.GetByOffsetFromCurrent(k);
-				filteredTimes[k] = byOffsetFromCurrent3.Time;
-				filteredRanges[k] = byOffsetFromCurrent3.Range;
+				TrackPoint trackPoint = filterInfo.History.GetByOffsetFromCurrent(k);
+				filteredTimes[k] = trackPoint.Time;
+				filteredRanges[k] = trackPoint.Range;
 				filteredColors[k] = Color.cyan;
 				filteredWidths[k] = 3f;
 			}
@@ -467,11 +467,11 @@ namespace SeltaVel.Ftd.Detection
 			float[] widths = new float[count];
 			for (int i = 0; i < count; i++)
 			{
-				TrackPoint byOffsetFromCurrent = filterInfo.History.GetByOffsetFromCurrent(i);
-				times[i] = byOffsetFromCurrent.Time;
+				TrackPoint trackPoint = filterInfo.History.GetByOffsetFromCurrent(i);
+				times[i] = trackPoint.Time;
 				// Angle between the filtered and the true velocity directions, in degrees. Speed
 				// differences do not affect it, and only direction is compared.
-				errors[i] = Vector3.Angle(byOffsetFromCurrent.Velocity, byOffsetFromCurrent.GT_Velocity);
+				errors[i] = Vector3.Angle(trackPoint.Velocity, trackPoint.GT_Velocity);
 				colors[i] = Color.cyan;
 				widths[i] = 3f;
 			}
@@ -499,12 +499,12 @@ namespace SeltaVel.Ftd.Detection
 			float[] widths = new float[count];
 			for (int i = 0; i < count; i++)
 			{
-				TrackPoint byOffsetFromCurrent = filterInfo.History.GetByOffsetFromCurrent(i);
-				times[i] = byOffsetFromCurrent.Time;
+				TrackPoint trackPoint = filterInfo.History.GetByOffsetFromCurrent(i);
+				times[i] = trackPoint.Time;
 				// Both the estimate and the truth are projected 5 seconds ahead at constant
 				// velocity, and the gap between them is the error. Example: with zero position
 				// error and a velocity error of 2 m/s, the result is 10 m.
-				errors[i] = Vector3.Distance(byOffsetFromCurrent.Position + byOffsetFromCurrent.Velocity * 5f, byOffsetFromCurrent.GT_Position + byOffsetFromCurrent.GT_Velocity * 5f);
+				errors[i] = Vector3.Distance(trackPoint.Position + trackPoint.Velocity * 5f, trackPoint.GT_Position + trackPoint.GT_Velocity * 5f);
 				colors[i] = Color.cyan;
 				widths[i] = 3f;
 			}
@@ -529,11 +529,11 @@ namespace SeltaVel.Ftd.Detection
 			float[] measuredWidths = new float[count];
 			for (int i = 0; i < count; i++)
 			{
-				DetectionPoint byOffsetFromCurrent = trackCollectionsAndDetections.DetectionBuffer.GetByOffsetFromCurrent(i);
-				measuredTimes[i] = byOffsetFromCurrent.T_m;
-				measuredErrors[i] = Vector3.Distance(byOffsetFromCurrent.P_them_m, byOffsetFromCurrent.GT_P_them_m);
-				measuredColors[i] = byOffsetFromCurrent.Color;
-				measuredWidths[i] = byOffsetFromCurrent.Width;
+				DetectionPoint detection = trackCollectionsAndDetections.DetectionBuffer.GetByOffsetFromCurrent(i);
+				measuredTimes[i] = detection.T_m;
+				measuredErrors[i] = Vector3.Distance(detection.P_them_m, detection.GT_P_them_m);
+				measuredColors[i] = detection.Color;
+				measuredWidths[i] = detection.Width;
 			}
 			Track filterInfo = FilterInfo;
 			if (filterInfo == null)
@@ -547,11 +547,11 @@ namespace SeltaVel.Ftd.Detection
 			float[] filteredWidths = new float[count];
 			for (int j = 0; j < count; j++)
 			{
-				TrackPoint byOffsetFromCurrent2 = filterInfo.History.GetByOffsetFromCurrent(j);
-				filteredTimes[j] = byOffsetFromCurrent2.Time;
+				TrackPoint trackPoint = filterInfo.History.GetByOffsetFromCurrent(j);
+				filteredTimes[j] = trackPoint.Time;
 				// Filtered error is the distance between the track's estimated position and the
 				// true position, stored with that track point.
-				filteredErrors[j] = Vector3.Distance(byOffsetFromCurrent2.Position, byOffsetFromCurrent2.GT_Position);
+				filteredErrors[j] = Vector3.Distance(trackPoint.Position, trackPoint.GT_Position);
 				filteredColors[j] = Color.cyan;
 				filteredWidths[j] = 3f;
 			}
@@ -577,14 +577,14 @@ namespace SeltaVel.Ftd.Detection
 			float[] measuredWidths = new float[count];
 			for (int i = 0; i < count; i++)
 			{
-				DetectionPoint byOffsetFromCurrent = trackCollectionsAndDetections.DetectionBuffer.GetByOffsetFromCurrent(i);
-				measuredTimes[i] = byOffsetFromCurrent.T_m;
+				DetectionPoint detection = trackCollectionsAndDetections.DetectionBuffer.GetByOffsetFromCurrent(i);
+				measuredTimes[i] = detection.T_m;
 				// Measured error is the angle between the detected pointing vector and the true
 				// direction from our position to theirs. Vector3.Angle gives unsigned degrees from
 				// 0 to 180.
-				measuredErrors[i] = Vector3.Angle(byOffsetFromCurrent.PV_usthem_m, (byOffsetFromCurrent.GT_P_them_m - byOffsetFromCurrent.P_us_m).normalized);
-				measuredColors[i] = byOffsetFromCurrent.Color;
-				measuredWidths[i] = byOffsetFromCurrent.Width;
+				measuredErrors[i] = Vector3.Angle(detection.PV_usthem_m, (detection.GT_P_them_m - detection.P_us_m).normalized);
+				measuredColors[i] = detection.Color;
+				measuredWidths[i] = detection.Width;
 			}
 			Track filterInfo = FilterInfo;
 			if (filterInfo == null)
@@ -598,12 +598,12 @@ namespace SeltaVel.Ftd.Detection
 			float[] filteredWidths = new float[count];
 			for (int j = 0; j < count; j++)
 			{
-				TrackPoint byOffsetFromCurrent2 = filterInfo.History.GetByOffsetFromCurrent(j);
-				filteredTimes[j] = byOffsetFromCurrent2.Time;
+				TrackPoint trackPoint = filterInfo.History.GetByOffsetFromCurrent(j);
+				filteredTimes[j] = trackPoint.Time;
 				// Filtered error compares the track's pointing vector with the true offset from
 				// our position at that sample. It does not use our current position, so each point
 				// reflects the geometry at its own time.
-				filteredErrors[j] = Vector3.Angle(byOffsetFromCurrent2.PointingVector, byOffsetFromCurrent2.GT_Position - byOffsetFromCurrent2.OurPosition);
+				filteredErrors[j] = Vector3.Angle(trackPoint.PointingVector, trackPoint.GT_Position - trackPoint.OurPosition);
 				filteredColors[j] = Color.cyan;
 				filteredWidths[j] = 3f;
 			}
