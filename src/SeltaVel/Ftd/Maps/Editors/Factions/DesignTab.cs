@@ -251,9 +251,9 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 			// Slot 0 is kept for the no-corporation entry, so the array is one longer than the
 			// corporation list. With 3 corporations there are 4 items, and corporation i sits at i
 			// + 1.
-			var array = new DropDownMenuAltItem<FactionObjectId>[_focus.Faction.Corporations.Corporations.Count + 1];
+			var corporationItems = new DropDownMenuAltItem<FactionObjectId>[_focus.Faction.Corporations.Corporations.Count + 1];
 
-			array[0] = new DropDownMenuAltItem<FactionObjectId>
+			corporationItems[0] = new DropDownMenuAltItem<FactionObjectId>
 			{
 				Name = _locFile.Get("DropDown_NoCorporation", "No corporation"),
 				ToolTip = _locFile.Get("DropDown_NoCorporation_Tip", "This vehicle is not created by a corporation"),
@@ -266,7 +266,7 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 			{
 				var corporation = _focus.Faction.Corporations.Corporations[i];
 
-				array[i + 1] = new DropDownMenuAltItem<FactionObjectId>
+				corporationItems[i + 1] = new DropDownMenuAltItem<FactionObjectId>
 				{
 					Name = corporation.Name.ToString(),
 					ToolTip = corporation.Description.ToString(),
@@ -274,7 +274,7 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 				};
 			}
 
-			DDM_CorporationSelection.SetItems(array);
+			DDM_CorporationSelection.SetItems(corporationItems);
 		}
 
 		/// <summary>
@@ -319,7 +319,7 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 				I.CopyScuttling();
 			}));
 
-			var subjectiveButton = segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_PasteScuttleSettings", "Paste scuttle settings"), new ToolTip(_locFile.Get("Button_PasteScuttleSettings_Tip", "The vehicle will be automatically spawned, your copied Scuttling settings pasted in. After 2 seconds the design will be saved and then unspawned."),200), I =>
+			var pasteScuttlingButton = segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_PasteScuttleSettings", "Paste scuttle settings"), new ToolTip(_locFile.Get("Button_PasteScuttleSettings_Tip", "The vehicle will be automatically spawned, your copied Scuttling settings pasted in. After 2 seconds the design will be saved and then unspawned."),200), I =>
 			{
 				// Pasting is only started when the clipboard holds scuttling data. Otherwise the
 				// failure sound plays and the design is left as it is.
@@ -331,7 +331,7 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 
 			// The button is greyed out while there is nothing of the right type to paste, which
 			// matches the check inside its action.
-			subjectiveButton.FadeOut = M.m<DesignEditor>(I => !CopyPaster.ReadyToPaste(typeof(ScuttlingData)));
+			pasteScuttlingButton.FadeOut = M.m<DesignEditor>(I => !CopyPaster.ReadyToPaste(typeof(ScuttlingData)));
 		}
 
 		private void OutOfPlayStuff()
@@ -679,14 +679,14 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 			var segment = CreateStandardHorizontalSegment();
 			segment.SpaceBelow = 30f;
 
-			var subjectiveButton = segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_ReloadAttributes", "Reload attributes from blueprint file"),
+			var reloadAttributesButton = segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_ReloadAttributes", "Reload attributes from blueprint file"),
 				new ToolTip(_locFile.Get("Button_ReloadAttributes_Tip", "After changing your blueprint you may want to click this to reload the design attributes from the blueprint file. This operation may be done automatically when the integrity of your Planet is checked.")),
 				I => I.LoadAttributesFromFile()));
 
 			// While a spawn-and-save is running, the reload button is greyed out, but it can still
 			// be clicked.
-			subjectiveButton.Color = M.m<DesignEditor>(I => I.IsSpawningAndSaving ? Color.grey : Color.white);
-			subjectiveButton.TextColor = M.m<DesignEditor>(I => I.IsSpawningAndSaving ? Color.grey : Color.white);
+			reloadAttributesButton.Color = M.m<DesignEditor>(I => I.IsSpawningAndSaving ? Color.grey : Color.white);
+			reloadAttributesButton.TextColor = M.m<DesignEditor>(I => I.IsSpawningAndSaving ? Color.grey : Color.white);
 
 			segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_LoadDesign", "Load design into world to inspect (destroyed after 120 seconds)"),
 				new ToolTip(_locFile.Get("Button_LoadDesign_Tip", "Load the design into the world to inspect it. It will be automatically destroyed after 120 seconds. It will spawn at the position of your camera and your player will be placed in it's chair if possible.")),
@@ -722,15 +722,15 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 				I.Design.FileSource = t;
 			}));
 
-			var interpretter2 = segment.AddInterpretter(TextInput<DesignEditor>.Quick(_focus, M.m<DesignEditor>(I => I.Design.Filename),
+			var filenameInput = segment.AddInterpretter(TextInput<DesignEditor>.Quick(_focus, M.m<DesignEditor>(I => I.Design.Filename),
 				_locFile.Get("Input_Filename", "Filename:"), new ToolTip(_locFile.Get("Input_Filename_Tip", "Enter the filename")),
 				(I, s) => I.Design.UpdateFilenameAndChangeFileFoundStatus(s.CleanStringDirectoryFileName())));
 
 			// The filename shows green only when the file has been found, so both Unchecked and
 			// NotFound show red.
-			interpretter2.TextColor = M.m<DesignEditor>(I => I.Design.FileFound == FactionDesignFileFoundState.Found ? Color.green : Color.red);
+			filenameInput.TextColor = M.m<DesignEditor>(I => I.Design.FileFound == FactionDesignFileFoundState.Found ? Color.green : Color.red);
 
-			var subjectiveButton = segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_BrowsePlayer", "Browse"), 
+			var browsePlayerButton = segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_BrowsePlayer", "Browse"), 
 				new ToolTip(_locFile.Get("Button_BrowsePlayer_Tip", "Browse for a design")), I =>
 				{
 					GuiPopUp.Instance.Add(new PopupTreeView(_locFile.Get("Popup_PlayercreatedDesign", "Browse for a player-created design"), FtdGuiUtils.GetFileBrowserFor(GameFolders.GetPlayerBlueprintFolderOnly()),
@@ -745,9 +745,9 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 						}));
 				}));
 
-			subjectiveButton.SetConditionalDisplayFunction(()=> _focus.Design.FileSource == FactionDesignFileSource.PlayerFolder);
+			browsePlayerButton.SetConditionalDisplayFunction(()=> _focus.Design.FileSource == FactionDesignFileSource.PlayerFolder);
 
-			var subjectiveButton2 = segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_BrowseBuiltIn", "Browse"), new ToolTip(_locFile.Get("Button_BrowseBuiltIn_Tip", "Browse for a design")),
+			var browseBuiltInButton = segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_BrowseBuiltIn", "Browse"), new ToolTip(_locFile.Get("Button_BrowseBuiltIn_Tip", "Browse for a design")),
 				I =>
 				{
 					GuiPopUp.Instance.Add(new PopupTreeView(_locFile.Get("Popup_BuiltinDesign", "Browse for a built-in design"), FtdGuiUtils.GetFileBrowserFor(GameFolders.GetBuiltInBlueprintFolder()),
@@ -760,9 +760,9 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 						}));
 				}));
 
-			subjectiveButton2.SetConditionalDisplayFunction(() => _focus.Design.FileSource == FactionDesignFileSource.BuiltIn);
+			browseBuiltInButton.SetConditionalDisplayFunction(() => _focus.Design.FileSource == FactionDesignFileSource.BuiltIn);
 
-			var subjectiveButton3 = segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_BrowseTransferred", "Browse"), 
+			var browseTransferredButton = segment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_BrowseTransferred", "Browse"), 
 				new ToolTip(_locFile.Get("Button_BrowseTransferred_Tip", "Browse for a design")), I =>
 				{
 					// Browsing for transferred designs starts from the player blueprint folder and
@@ -777,16 +777,16 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 						}));
 				}));
 
-			subjectiveButton3.SetConditionalDisplayFunction(() => _focus.Design.FileSource == FactionDesignFileSource.TransferedWithPlanet);
+			browseTransferredButton.SetConditionalDisplayFunction(() => _focus.Design.FileSource == FactionDesignFileSource.TransferedWithPlanet);
 
-			var segment2 = CreateStandardSegment();
-			segment2.SetConditionalDisplay(() => _focus.Design.FileSource == FactionDesignFileSource.SteamWorkshop);
+			var workshopSegment = CreateStandardSegment();
+			workshopSegment.SetConditionalDisplay(() => _focus.Design.FileSource == FactionDesignFileSource.SteamWorkshop);
 
 			// Unparseable input is stored as "0", so the field always holds a whole number. "0" is
 			// used as the fallback id, never the raw text. For example, typing "abc" stores "0",
 			// and typing "406158367" stores that same number.
-			var interpretter3 = segment2.AddInterpretter(TextInput<DesignEditor>.Quick(_focus, M.m<DesignEditor>(I => I.Design.ExternalSourceIdentifier), _locFile.Get("Input_WorkshopId", "Workshop ID:"), new ToolTip(_locFile.Get("Input_WorkshopId_Tip", "Set the workshop ID here")), (I, s) => I.Design.UpdateExternalIdentifierAndChangeExternalFileFoundStatus(s.StringToULong().ReturnIfSuccess(0).ToString("0"))));
-			interpretter3.Color = M.m<DesignEditor>(I =>
+			var workshopIdInput = workshopSegment.AddInterpretter(TextInput<DesignEditor>.Quick(_focus, M.m<DesignEditor>(I => I.Design.ExternalSourceIdentifier), _locFile.Get("Input_WorkshopId", "Workshop ID:"), new ToolTip(_locFile.Get("Input_WorkshopId_Tip", "Set the workshop ID here")), (I, s) => I.Design.UpdateExternalIdentifierAndChangeExternalFileFoundStatus(s.StringToULong().ReturnIfSuccess(0).ToString("0"))));
+			workshopIdInput.Color = M.m<DesignEditor>(I =>
 			{
 				// This throws if FileFoundExternal holds any value besides the three handled here.
 				// A new state added to FactionDesignFileFoundState needs a case in this switch.
@@ -803,7 +803,7 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 				}
 			});
 
-			var subjectiveButton4 = segment2.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus,_locFile.Get("Button_CheckExistence", "Check it exists"),new ToolTip(_locFile.Get("Button_CheckExistence_Tip", "Checks that the file exists on the steam workshop.")),I =>
+			var checkExistsButton = workshopSegment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus,_locFile.Get("Button_CheckExistence", "Check it exists"),new ToolTip(_locFile.Get("Button_CheckExistence_Tip", "Checks that the file exists on the steam workshop.")),I =>
 			{
 				// The request is kept on the editor so the status line at the bottom can report on
 				// it. A new click replaces any earlier request held there.
@@ -829,9 +829,9 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 
 			// Check shows only until the item is confirmed, and Download shows only after, so a
 			// download is offered only for an id the workshop has confirmed.
-			subjectiveButton4.SetConditionalDisplayFunction(() => _focus.Design.FileFoundExternal != FactionDesignFileFoundState.Found);
+			checkExistsButton.SetConditionalDisplayFunction(() => _focus.Design.FileFoundExternal != FactionDesignFileFoundState.Found);
 
-			var subjectiveButton5 = segment2.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_Download","Download"), new ToolTip(_locFile.Get("Button_Download_Tip", "Download the file from the workshop. It will write the file to the \"file name\" path")), I =>
+			var downloadButton = workshopSegment.AddInterpretter(SubjectiveButton<DesignEditor>.Quick(_focus, _locFile.Get("Button_Download","Download"), new ToolTip(_locFile.Get("Button_Download_Tip", "Download the file from the workshop. It will write the file to the \"file name\" path")), I =>
 			{
 				I.WorkshopRequest = new WorkshopItemRequest
 				{
@@ -844,11 +844,11 @@ namespace SeltaVel.Ftd.Maps.Editors.Factions
 				WorkshopItemGetter.Instance.AddRequest(I.WorkshopRequest);
 			}));
 
-			subjectiveButton5.SetConditionalDisplayFunction(() => _focus.Design.FileFoundExternal == FactionDesignFileFoundState.Found);
+			downloadButton.SetConditionalDisplayFunction(() => _focus.Design.FileFoundExternal == FactionDesignFileFoundState.Found);
 
 			// This is null until a check or download has been started, and the ?. lets the status
 			// line show nothing until then.
-			segment2.AddInterpretter(SubjectiveDisplay<DesignEditor>.Quick(_focus, M.m<DesignEditor>(I => I.WorkshopRequest?.GetStatusString()), _locFile.Get("Display_WorkshopRequest", "Status of the workshop request")));
+			workshopSegment.AddInterpretter(SubjectiveDisplay<DesignEditor>.Quick(_focus, M.m<DesignEditor>(I => I.WorkshopRequest?.GetStatusString()), _locFile.Get("Display_WorkshopRequest", "Status of the workshop request")));
 		}
 	}
 }
