@@ -206,13 +206,13 @@ public class FleetManager
 	{
 		var selectedBoards = new List<Fleet>();
 		// The squared range is compared, so maxRange is assumed to be non-negative.
-		var maxRange2 = maxRange * maxRange;
+		var maxRangeSquared = maxRange * maxRange;
 		var cameraPos = ClientInterface.GetInterface().Get_I_All_Movement().GetCamTransform().position;
 		foreach (var F in fleets)
 		{
 			if (F.FactionId == GAME_STATE.MyTeam)
 			{
-				if ((cameraPos - F.Get_I_fleetCurrentPosition().GetPosition()).sqrMagnitude < maxRange2)
+				if ((cameraPos - F.Get_I_fleetCurrentPosition().GetPosition()).sqrMagnitude < maxRangeSquared)
 				{
 					selectedBoards.Add(F);
 				}
@@ -231,7 +231,7 @@ public class FleetManager
 	public List<Fleet> GetClientFleetsInRange(float maxRange)
 	{
 		var ret = new List<Fleet>();
-		var maxRange2 = maxRange * maxRange;
+		var maxRangeSquared = maxRange * maxRange;
 		float range;
 		var camPos = CameraManager.GetSingleton().Position;
 		foreach (var F in fleets)
@@ -244,7 +244,7 @@ public class FleetManager
                 // The comparison is horizontal only, so camera height does not count.
                 offset.y = 0f;
                 range = offset.sqrMagnitude;
-				if (range < maxRange2)
+				if (range < maxRangeSquared)
 				{
 					ret.Add(F);
 				}
@@ -256,14 +256,14 @@ public class FleetManager
     public List<Fleet> GetFleetsInRange(Vector3 gp, float maxRange)
     {
         var ret = new List<Fleet>();
-        var maxRange2 = maxRange * maxRange;
+        var maxRangeSquared = maxRange * maxRange;
         foreach (var current in fleets)
         {
             if (!current.Deleted)
             {
                 var offset = gp - current.CurrentPosition;
                 offset.y = 0f;
-                if (offset.sqrMagnitude < maxRange2)
+                if (offset.sqrMagnitude < maxRangeSquared)
                 {
                     ret.Add(current);
                 }
@@ -369,12 +369,12 @@ public class FleetManager
     public float RangeToClosestFleet(Vector3 GP, Func<Fleet, bool> fnLookingFor)
     {
         // Returns PositiveInfinity when no fleet matches, including when the list is empty.
-        var range2 = 0f;
+        var rangeSquared = 0f;
         var closest = float.PositiveInfinity;
-        foreach (var F1 in fleets.Where(F => fnLookingFor(F)))
+        foreach (var fleet in fleets.Where(F => fnLookingFor(F)))
         {
-            range2 = (F1.CurrentPosition - GP).sqrMagnitude;
-            closest = Mathf.Min(closest, range2);
+            rangeSquared = (fleet.CurrentPosition - GP).sqrMagnitude;
+            closest = Mathf.Min(closest, rangeSquared);
         }
         if (closest != float.PositiveInfinity)
         {
@@ -390,21 +390,21 @@ public class FleetManager
 
     public float RangeToClosestEnemyFleet(Vector3 GP, ObjectId myTeam)
     {
-        var range2 = 0f;
+        var rangeSquared = 0f;
         var closest = float.PositiveInfinity;
-        foreach (var F1 in fleets)
+        foreach (var fleet in fleets)
         {
-            if (GAME_STATE.AttackLogic(myTeam, F1.FactionId))
+            if (GAME_STATE.AttackLogic(myTeam, fleet.FactionId))
             {
                 // Fleets for which IsDeadBlueprintFleet returns true are ignored, so they are
                 // never counted as the closest enemy.
-                if (F1.IsDeadBlueprintFleet())
+                if (fleet.IsDeadBlueprintFleet())
                 {
                     continue;
                 }
 
-                range2 = (F1.CurrentPosition - GP).sqrMagnitude;
-                closest = Mathf.Min(closest, range2);
+                rangeSquared = (fleet.CurrentPosition - GP).sqrMagnitude;
+                closest = Mathf.Min(closest, rangeSquared);
             }
         }
         if (closest != float.PositiveInfinity)
@@ -418,20 +418,20 @@ public class FleetManager
     // returns the range to the closest fleet
     public Fleet GetClosestFleet(Vector3 GP, Func<Fleet, bool> fnSelect, out float range)
     {
-        var range2 = 0f;
+        var rangeSquared = 0f;
         var closest = float.PositiveInfinity;
         Fleet closestFleet = null;
-        foreach (var F1 in fleets)
+        foreach (var fleet in fleets)
         {
-            if (fnSelect(F1))
+            if (fnSelect(fleet))
             {
-                range2 = (F1.CurrentPosition - GP).sqrMagnitude;
+                rangeSquared = (fleet.CurrentPosition - GP).sqrMagnitude;
                 // A strict less-than means that on equal ranges the earlier fleet in the list is
                 // kept.
-                if (range2 < closest)
+                if (rangeSquared < closest)
                 {
-                    closest = range2;
-                    closestFleet = F1;
+                    closest = rangeSquared;
+                    closestFleet = fleet;
                 }
             }
         }
@@ -447,20 +447,20 @@ public class FleetManager
     // same as GetClosestFleet but the y axis is not taken into account.
     public Fleet GetClosestFleetNoY(Vector3 GP, Func<Fleet, bool> fnSelect, out float range)
     {
-        var range2 = 0f;
+        var rangeSquared = 0f;
         var closest = float.PositiveInfinity;
         Fleet closestFleet = null;
-        foreach (var F1 in fleets)
+        foreach (var fleet in fleets)
         {
-            if (fnSelect(F1))
+            if (fnSelect(fleet))
             {
-                var offset = F1.CurrentPosition - GP;
+                var offset = fleet.CurrentPosition - GP;
                 offset.y = 0f;
-                range2 = offset.sqrMagnitude;
-                if (range2 < closest)
+                rangeSquared = offset.sqrMagnitude;
+                if (rangeSquared < closest)
                 {
-                    closest = range2;
-                    closestFleet = F1;
+                    closest = rangeSquared;
+                    closestFleet = fleet;
                 }
             }
         }
@@ -485,15 +485,15 @@ public class FleetManager
 
     public bool IsThereEnemyFleetInThisBoardSection(int x, int y, ObjectId team)
     {
-        foreach (var F1 in fleets)
+        foreach (var fleet in fleets)
         {
             // Fleets for which IsDeadBlueprintFleet returns true are skipped here as well.
-            if (F1.IsDeadBlueprintFleet()) continue;
+            if (fleet.IsDeadBlueprintFleet()) continue;
             
-            var fbc = F1.Get_I_fleetCurrentPosition().GetBoardSectionCoords();
+            var fbc = fleet.Get_I_fleetCurrentPosition().GetBoardSectionCoords();
             if (fbc.BoardEast == x && fbc.BoardNorth == y)
             {
-                if (GAME_STATE.AttackLogic(team, F1.FactionId))
+                if (GAME_STATE.AttackLogic(team, fleet.FactionId))
                 {
                     return true;
                 }
