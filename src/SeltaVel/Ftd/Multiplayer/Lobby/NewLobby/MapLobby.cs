@@ -67,60 +67,60 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
         }
         public override void Build()
         {
-            List<InstanceSpecification> list = Planet.i.MultiplayerMaps.Instances.Where((InstanceSpecification t) => t.Header.Status == InstanceStatus.Visible).ToList();
-            ScreenSegmentHeader screenSegmentHeader;
-            ScreenSegmentTable screenSegmentTable;
-            if (list.Count > 0)
+            List<InstanceSpecification> visibleInstances = Planet.i.MultiplayerMaps.Instances.Where((InstanceSpecification t) => t.Header.Status == InstanceStatus.Visible).ToList();
+            ScreenSegmentHeader mapsHeader;
+            ScreenSegmentTable mapsTable;
+            if (visibleInstances.Count > 0)
             {
-                screenSegmentHeader = CreateHeader(_locFile.Get("Header_MultiplayerMaps", "Multiplayer maps"), new ToolTip(_locFile.Get("Header_MultiplayerMaps_Tip", "Browse the multiplayer maps of the planet")));
-                screenSegmentTable = CreateTableSegment(2, 40);
-                screenSegmentTable.SpaceBelow = 30;
-                DisplayCollectionOfMaps(screenSegmentTable, list, OnSelectNormalMap);
+                mapsHeader = CreateHeader(_locFile.Get("Header_MultiplayerMaps", "Multiplayer maps"), new ToolTip(_locFile.Get("Header_MultiplayerMaps_Tip", "Browse the multiplayer maps of the planet")));
+                mapsTable = CreateTableSegment(2, 40);
+                mapsTable.SpaceBelow = 30;
+                DisplayCollectionOfMaps(mapsTable, visibleInstances, OnSelectNormalMap);
             }
             // Only visible campaigns whose saving option is NotInCombat are offered here. The
             // campaign saves section below is shown only for that same saving option.
-            list = Planet.i.Campaigns.Instances.Where((InstanceSpecification t) => t.Header.Status == InstanceStatus.Visible && t.Header.CommonSettings.SavingOptions == SavingOptions.NotInCombat).ToList();
-            ScreenSegmentHeader screenSegmentHeader2;
-            ScreenSegmentStandard screenSegmentStandard;
-            ScreenSegmentTable screenSegmentTable2;
-            if (list.Count > 0)
+            visibleInstances = Planet.i.Campaigns.Instances.Where((InstanceSpecification t) => t.Header.Status == InstanceStatus.Visible && t.Header.CommonSettings.SavingOptions == SavingOptions.NotInCombat).ToList();
+            ScreenSegmentHeader campaignHeader;
+            ScreenSegmentStandard campaignIntroSegment;
+            ScreenSegmentTable campaignsTable;
+            if (visibleInstances.Count > 0)
             {
-                screenSegmentHeader2 = CreateHeader(_locFile.Get("Header_Campaigns", "Campaigns"), new ToolTip(_locFile.Get("Header_Campaigns_Tip", "Browse the campaigns of the planet, you can play these cooperatively.")));
-                screenSegmentStandard = CreateStandardSegment();
-                screenSegmentStandard.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_LoadACampaignFirstPick", "Start a new campaign. To <<load a campaign>> first pick the campaign, then the load option will appear")));
-                screenSegmentTable2 = CreateTableSegment(2, 40);
-                screenSegmentTable2.SpaceBelow = 30;
-                DisplayCollectionOfMaps(screenSegmentTable2, list, OnSelectCampaignMap);
+                campaignHeader = CreateHeader(_locFile.Get("Header_Campaigns", "Campaigns"), new ToolTip(_locFile.Get("Header_Campaigns_Tip", "Browse the campaigns of the planet, you can play these cooperatively.")));
+                campaignIntroSegment = CreateStandardSegment();
+                campaignIntroSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_LoadACampaignFirstPick", "Start a new campaign. To <<load a campaign>> first pick the campaign, then the load option will appear")));
+                campaignsTable = CreateTableSegment(2, 40);
+                campaignsTable.SpaceBelow = 30;
+                DisplayCollectionOfMaps(campaignsTable, visibleInstances, OnSelectCampaignMap);
             }
-            ScreenSegmentHeader screenSegmentHeader3 = CreateHeader(_locFile.Get("Header_CampaignSaves", "Campaign saves"), new ToolTip(_locFile.Get("Header_CampaignSaves_Tip", "Load a campaign save")));
-            ScreenSegmentStandard screenSegmentStandard2 = CreateStandardSegment();
+            ScreenSegmentHeader savesHeader = CreateHeader(_locFile.Get("Header_CampaignSaves", "Campaign saves"), new ToolTip(_locFile.Get("Header_CampaignSaves_Tip", "Load a campaign save")));
+            ScreenSegmentStandard savesSegment = CreateStandardSegment();
             // The header and its segment read the saving option of the instance currently in the
             // game details on every check, so they show or hide as the selected instance changes,
             // not only when the screen is built.
-            screenSegmentHeader3.SetConditionalDisplay(() => MultiplayerManager.Instance.GameDetails.Instance.Header.CommonSettings.SavingOptions == SavingOptions.NotInCombat);
-            screenSegmentStandard2.SetConditionalDisplay(() => MultiplayerManager.Instance.GameDetails.Instance.Header.CommonSettings.SavingOptions == SavingOptions.NotInCombat);
-            screenSegmentStandard2.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
-            SubjectiveButton<TheLobby> subjectiveButton = screenSegmentStandard2.AddInterpretter(SubjectiveButton<TheLobby>.Quick(_focus, _locFile.Get("Button_LoadASave", "Load a save"), null, delegate (TheLobby I)
+            savesHeader.SetConditionalDisplay(() => MultiplayerManager.Instance.GameDetails.Instance.Header.CommonSettings.SavingOptions == SavingOptions.NotInCombat);
+            savesSegment.SetConditionalDisplay(() => MultiplayerManager.Instance.GameDetails.Instance.Header.CommonSettings.SavingOptions == SavingOptions.NotInCombat);
+            savesSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
+            SubjectiveButton<TheLobby> loadSaveButton = savesSegment.AddInterpretter(SubjectiveButton<TheLobby>.Quick(_focus, _locFile.Get("Button_LoadASave", "Load a save"), null, delegate (TheLobby I)
             {
                 if (!I.IsCountingDown)
                 {
                     // I.CampaignSaves is the lobby's own save list, so this button needs no local
                     // copy; the GameSaves field is not read here.
-                    GuiAbstractBase guiAbstractBase = new MultiplayerCampaignLoadUi(I.CampaignSaves, I);
-                    ((MultiplayerCampaignLoadUi)guiAbstractBase).OnlyShowForThisInstance = MultiplayerManager.Instance.GameDetails.Instance.Header.Id.Id;
-                    guiAbstractBase.ActivateGui();
+                    GuiAbstractBase loadUi = new MultiplayerCampaignLoadUi(I.CampaignSaves, I);
+                    ((MultiplayerCampaignLoadUi)loadUi).OnlyShowForThisInstance = MultiplayerManager.Instance.GameDetails.Instance.Header.Id.Id;
+                    loadUi.ActivateGui();
                 }
             }));
-            subjectiveButton.FadeOut = M.m((TheLobby I) => I.IsCountingDown);
+            loadSaveButton.FadeOut = M.m((TheLobby I) => I.IsCountingDown);
             // The adventure section is built only when the planet allows adventures. It reuses the
             // campaign header and segment variables, which no later code reads.
             if (Planet.i.File.Header.AllowAdventures)
             {
-                screenSegmentHeader2 = CreateHeader(_locFile.Get("Header_Adventure", "Adventure"), new ToolTip(_locFile.Get("Header_Adventure_Tip", "Launch a co-op adventure")));
-                screenSegmentStandard = CreateStandardSegment();
-                screenSegmentStandard.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_ExistingOne", "Start a fresh adventure mode play-through, or load an existing one.")));
-                ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = CreateStandardHorizontalSegment();
-                SubjectiveButton<TheLobby> subjectiveButton2 = screenSegmentStandardHorizontal.AddInterpretter(SubjectiveButton<TheLobby>.Quick(_focus, _locFile.Get("Button_NewAdventure", "New adventure"), new ToolTip(_locFile.Get("Button_NewAdventure_Tip", "Create a new adventure")), delegate (TheLobby I)
+                campaignHeader = CreateHeader(_locFile.Get("Header_Adventure", "Adventure"), new ToolTip(_locFile.Get("Header_Adventure_Tip", "Launch a co-op adventure")));
+                campaignIntroSegment = CreateStandardSegment();
+                campaignIntroSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_ExistingOne", "Start a fresh adventure mode play-through, or load an existing one.")));
+                ScreenSegmentStandardHorizontal adventureButtonSegment = CreateStandardHorizontalSegment();
+                SubjectiveButton<TheLobby> newAdventureButton = adventureButtonSegment.AddInterpretter(SubjectiveButton<TheLobby>.Quick(_focus, _locFile.Get("Button_NewAdventure", "New adventure"), new ToolTip(_locFile.Get("Button_NewAdventure_Tip", "Create a new adventure")), delegate (TheLobby I)
                 {
                     if (!I.IsCountingDown)
                     {
@@ -144,8 +144,8 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
                         });
                     }
                 }));
-                subjectiveButton2.FadeOut = M.m((TheLobby I) => I.IsCountingDown);
-                SubjectiveButton<TheLobby> subjectiveButton3 = screenSegmentStandardHorizontal.AddInterpretter(SubjectiveButton<TheLobby>.Quick(_focus, _locFile.Get("Button_LoadAdventure", "Load adventure"), new ToolTip(_locFile.Get("Button_LoadAdventure_Tip", "Load a previous adventure")), delegate (TheLobby I)
+                newAdventureButton.FadeOut = M.m((TheLobby I) => I.IsCountingDown);
+                SubjectiveButton<TheLobby> loadAdventureButton = adventureButtonSegment.AddInterpretter(SubjectiveButton<TheLobby>.Quick(_focus, _locFile.Get("Button_LoadAdventure", "Load adventure"), new ToolTip(_locFile.Get("Button_LoadAdventure_Tip", "Load a previous adventure")), delegate (TheLobby I)
                 {
                     if (!I.IsCountingDown)
                     {
@@ -155,7 +155,7 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
                         new MultiplayerAdventureLoadUi(_focus.AdventureSaves, _focus).ActivateGui();
                     }
                 }));
-                subjectiveButton3.FadeOut = M.m((TheLobby I) => I.IsCountingDown);
+                loadAdventureButton.FadeOut = M.m((TheLobby I) => I.IsCountingDown);
             }
         }
         private void OnSelectCampaignMap(InstanceSpecification campaignInstance)
