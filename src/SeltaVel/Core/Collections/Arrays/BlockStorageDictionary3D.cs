@@ -99,10 +99,10 @@ namespace SeltaVel.Core.Collections.Arrays
             {
                 for (position.z = -sizeNeg.z; position.z <= sizePos.z; position.z += 1)
                 {
-                    Block block2 = this.Read(LP + (LR * position));
-                    if (block2 != null && (def || block2.AccessibleFromArrayDirection(direction, checkingDisconnection)))
+                    Block block = this.Read(LP + (LR * position));
+                    if (block != null && (def || block.AccessibleFromArrayDirection(direction, checkingDisconnection)))
                     {
-                        if ((action(block2, direction))) return true;
+                        if ((action(block, direction))) return true;
                     }
                 }
             }
@@ -114,10 +114,10 @@ namespace SeltaVel.Core.Collections.Arrays
             {
                 for (position.z = -sizeNeg.z; position.z <= sizePos.z; position.z += 1)
                 {
-                    Block block3 = this.Read(LP + (LR * position));
-                    if (block3 != null && (def || block3.AccessibleFromArrayDirection(direction, checkingDisconnection)))
+                    Block block = this.Read(LP + (LR * position));
+                    if (block != null && (def || block.AccessibleFromArrayDirection(direction, checkingDisconnection)))
                     {
-                        if ((action(block3, direction))) return true;
+                        if ((action(block, direction))) return true;
                     }
                 }
             }
@@ -129,10 +129,10 @@ namespace SeltaVel.Core.Collections.Arrays
             {
                 for (position.z = -sizeNeg.z; position.z <= sizePos.z; position.z += 1)
                 {
-                    Block block4 = this.Read(LP + (LR * position));
-                    if (block4 != null && (def || block4.AccessibleFromArrayDirection(direction, checkingDisconnection)))
+                    Block block = this.Read(LP + (LR * position));
+                    if (block != null && (def || block.AccessibleFromArrayDirection(direction, checkingDisconnection)))
                     {
-                        if ((action(block4, direction))) return true;
+                        if ((action(block, direction))) return true;
                     }
                 }
             }
@@ -146,10 +146,10 @@ namespace SeltaVel.Core.Collections.Arrays
             {
                 for (position.y = -sizeNeg.y; position.y <= sizePos.y; position.y += 1)
                 {
-                    Block block5 = this.Read(LP + (LR * position));
-                    if (block5 != null && (def || block5.AccessibleFromArrayDirection(direction, checkingDisconnection)))
+                    Block block = this.Read(LP + (LR * position));
+                    if (block != null && (def || block.AccessibleFromArrayDirection(direction, checkingDisconnection)))
                     {
-                        if ((action(block5, direction))) return true;
+                        if ((action(block, direction))) return true;
                     }
                 }
             }
@@ -161,10 +161,10 @@ namespace SeltaVel.Core.Collections.Arrays
             {
                 for (position.y = -sizeNeg.y; position.y <= sizePos.y; position.y += 1)
                 {
-                    Block block6 = this.Read(LP + (LR * position));
-                    if (block6 != null && (def || block6.AccessibleFromArrayDirection(direction, checkingDisconnection)))
+                    Block block = this.Read(LP + (LR * position));
+                    if (block != null && (def || block.AccessibleFromArrayDirection(direction, checkingDisconnection)))
                     {
-                        if ((action(block6, direction))) return true;
+                        if ((action(block, direction))) return true;
                     }
                 }
             }
