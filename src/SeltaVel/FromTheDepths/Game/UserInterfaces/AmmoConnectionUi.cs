@@ -73,37 +73,37 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
             }
             
             window.Screen.CreateSpace();
-            var buttonHorizontal1 = window.Screen.CreateStandardHorizontalSegment();
+            var intakeButtons = window.Screen.CreateStandardHorizontalSegment();
 
-            buttonHorizontal1.AddInterpretter(SubjectiveButton<AmmoConnection>.Quick(_focus, _locFile.Get("Button_NextIntake", "Next intake"), null, I =>
+            intakeButtons.AddInterpretter(SubjectiveButton<AmmoConnection>.Quick(_focus, _locFile.Get("Button_NextIntake", "Next intake"), null, I =>
             {
                 I.NextIntake();
             }));
 
-            buttonHorizontal1.AddInterpretter(SubjectiveButton<AmmoConnection>.Quick(_focus, _locFile.Get("Button_NextUnassignedIntake", "Select unassigned intake"), null, I =>
+            intakeButtons.AddInterpretter(SubjectiveButton<AmmoConnection>.Quick(_focus, _locFile.Get("Button_NextUnassignedIntake", "Select unassigned intake"), null, I =>
             {
                 I.NextUnassignedIntake();
             }));
             
             window.Screen.CreateSpace();
-            var buttonHorizontal2 = window.Screen.CreateStandardHorizontalSegment();
-            buttonHorizontal2.SpaceBelow = 30;
+            var assignButtons = window.Screen.CreateStandardHorizontalSegment();
+            assignButtons.SpaceBelow = 30;
 
-            var option2 = buttonHorizontal2.AddInterpretter(SubjectiveButton<AmmoConnection>.Quick(_focus, _locFile.Get("Button_AssignAll", "Assign <b>unassigned</b> intakes to this ammo controller"), null,
+            var assignUnassignedButton = assignButtons.AddInterpretter(SubjectiveButton<AmmoConnection>.Quick(_focus, _locFile.Get("Button_AssignAll", "Assign <b>unassigned</b> intakes to this ammo controller"), null,
                 I => I.ForceUnassignedToThis()));
             
             // The "assign unassigned" and "assign all" buttons need a target, so they are hidden
             // while no controller is selected. "Disconnect all" has no target and is always shown.
-            option2.SetConditionalDisplayFunction(() => _focus.CurrentlySelectedController != null);
+            assignUnassignedButton.SetConditionalDisplayFunction(() => _focus.CurrentlySelectedController != null);
             
 
-            var option3 = buttonHorizontal2.AddInterpretter(SubjectiveButton<AmmoConnection>.Quick(_focus, _locFile.Get("Button_ForceAssign", "Assign <b>all</b> intakes to this ammo controller"), null,
+            var assignAllButton = assignButtons.AddInterpretter(SubjectiveButton<AmmoConnection>.Quick(_focus, _locFile.Get("Button_ForceAssign", "Assign <b>all</b> intakes to this ammo controller"), null,
                 I => I.ForceAllToThis()));
             
-            option3.SetConditionalDisplayFunction(() => _focus.CurrentlySelectedController != null);
+            assignAllButton.SetConditionalDisplayFunction(() => _focus.CurrentlySelectedController != null);
             
 
-            var option4 = buttonHorizontal2.AddInterpretter(SubjectiveButton<AmmoConnection>.Quick(_focus, _locFile.Get("Button_DisconnectAll", "Disconnect all intakes from their ammo controller"), null,
+            var disconnectAllButton = assignButtons.AddInterpretter(SubjectiveButton<AmmoConnection>.Quick(_focus, _locFile.Get("Button_DisconnectAll", "Disconnect all intakes from their ammo controller"), null,
                 I => I.DisconnectAll()));
 
             return window;
@@ -128,11 +128,11 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
                     table.AddInterpretter(_focus.GetControllerData(controller));
                 }
 
-                var option1 = table.AddInterpretter(SubjectiveToggle<AmmoConnection>.Quick(_focus, _locFile.Get("Unlink", "<i>Unlink</i>"), null,
+                var unlinkToggle = table.AddInterpretter(SubjectiveToggle<AmmoConnection>.Quick(_focus, _locFile.Get("Unlink", "<i>Unlink</i>"), null,
                     (I, b) => I.CurrentlySelectedController = null, I => I.CurrentlySelectedController == null));
                 // Hovering Unlink is reported to the focus, so it can react while the pointer is
                 // over the toggle.
-                option1.MouseOverFunction = I => _focus.UnlinkHovered();
+                unlinkToggle.MouseOverFunction = I => _focus.UnlinkHovered();
             }
             else
             {
