@@ -35,37 +35,37 @@ namespace SeltaVel.Ftd.Constructs.UI
         {
             CreateHeader(_locFile.Get("Header_CamouflageExplanation", "Camouflage explanation"),
                 (IToolTip) new SeltaVel.Ui.Tips.ToolTip(_locFile.Get("Header_CamouflageExplanation_Tip", "Learn about the system and how to configure your camouflage textures")));
-            ScreenSegmentStandard screenSegmentStandard1 = CreateStandardSegment();
+            ScreenSegmentStandard explanationSegment = CreateStandardSegment();
             // The text shows the player imagery directory where custom hashtag images are placed.
-            screenSegmentStandard1.AddInterpretter<StringDisplay>(StringDisplay.Quick(_locFile.Format("Display_DefineACamouflageTexture", "For alloy, metal and heavy armour you can define a camouflage texture. You can reference a URL or use the 'hashtag system' to pick a texture. Add images with your own hash tag file names (e.g. #woodland.jpg) to {0} to use your own. You may need to restart the game for these files to be recognised.", Constants.Get.PermanentPaths.PlayerImageryDir().ToString())));
-            screenSegmentStandard1.AddInterpretter<StringDisplay>(StringDisplay.Quick(_locFile.Get("Display_HashtagSelectableCamos", "We've added some hashtag selectable camos for you:\n#Camo (pick one of 96 random camos)\n#Camo[1-96] (specifically reference a camo file by index)\n#CamoArctic (pick one of 6 arctic camos)\n#CamoArctic[1-6] (select the arctic camo you want by index)\n<i>as for arctic but use...</i>\n#CamoDesert (14)\n#CamoDigital (15)\n#CamoForest (16)\n#CamoMisc (14)\n#CamoNaval (8)\n#CamoNight (3)\n#CamoRed (2)\n#CamoTiger (21)")));
+            explanationSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(_locFile.Format("Display_DefineACamouflageTexture", "For alloy, metal and heavy armour you can define a camouflage texture. You can reference a URL or use the 'hashtag system' to pick a texture. Add images with your own hash tag file names (e.g. #woodland.jpg) to {0} to use your own. You may need to restart the game for these files to be recognised.", Constants.Get.PermanentPaths.PlayerImageryDir().ToString())));
+            explanationSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(_locFile.Get("Display_HashtagSelectableCamos", "We've added some hashtag selectable camos for you:\n#Camo (pick one of 96 random camos)\n#Camo[1-96] (specifically reference a camo file by index)\n#CamoArctic (pick one of 6 arctic camos)\n#CamoArctic[1-6] (select the arctic camo you want by index)\n<i>as for arctic but use...</i>\n#CamoDesert (14)\n#CamoDigital (15)\n#CamoForest (16)\n#CamoMisc (14)\n#CamoNaval (8)\n#CamoNight (3)\n#CamoRed (2)\n#CamoTiger (21)")));
             
             (CreateHeader(_locFile.Get("Header_LightWeightAlloy", "Light weight alloy"),
                 (IToolTip) new SeltaVel.Ui.Tips.ToolTip(_locFile.Get("Header_LightWeightAlloy_Tip", "Configure your alloy"))) as ScreenSegmentAbstract).SpaceAbove = 30f;
-            ScreenSegmentStandard screenSegmentStandard2 = CreateStandardSegment();
+            ScreenSegmentStandard alloySegment = CreateStandardSegment();
             // Assumes ChunkControls is a MainConstructableMeshMerger; when it is not, the cast
             // gives null.
-            screenSegmentStandard2.AddInterpretter<TextInput<Var<string>>>(Quick.TextInput((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.Alloy)));
-            screenSegmentStandard2.AddInterpretter<SubjectiveFloatClampedWithNub<Var<float>>>(Quick.SliderNub((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.AlloySize)));
+            alloySegment.AddInterpretter<TextInput<Var<string>>>(Quick.TextInput((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.Alloy)));
+            alloySegment.AddInterpretter<SubjectiveFloatClampedWithNub<Var<float>>>(Quick.SliderNub((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.AlloySize)));
             
             (CreateHeader(_locFile.Get("Header_Metal", "Metal"),
                 (IToolTip) new SeltaVel.Ui.Tips.ToolTip(_locFile.Get("Header_Metal_Tip", "Configure your metal"))) as ScreenSegmentAbstract).SpaceAbove = 30f;
-            ScreenSegmentStandard screenSegmentStandard3 = CreateStandardSegment();
-            screenSegmentStandard3.AddInterpretter<TextInput<Var<string>>>(Quick.TextInput((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.Metal)));
-            screenSegmentStandard3.AddInterpretter<SubjectiveFloatClampedWithNub<Var<float>>>(Quick.SliderNub((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.MetalSize)));
+            ScreenSegmentStandard metalSegment = CreateStandardSegment();
+            metalSegment.AddInterpretter<TextInput<Var<string>>>(Quick.TextInput((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.Metal)));
+            metalSegment.AddInterpretter<SubjectiveFloatClampedWithNub<Var<float>>>(Quick.SliderNub((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.MetalSize)));
             
             (CreateHeader(_locFile.Get("Header_HeavyArmour", "Heavy armour"),
                 (IToolTip) new SeltaVel.Ui.Tips.ToolTip(_locFile.Get("Header_HeavyArmour_Tip", "Configure your heavy armour"))) as ScreenSegmentAbstract).SpaceAbove = 30f;
-            ScreenSegmentStandard screenSegmentStandard4 = CreateStandardSegment();
-            screenSegmentStandard4.AddInterpretter<TextInput<Var<string>>>(Quick.TextInput((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.HeavyArmour)));
-            screenSegmentStandard4.AddInterpretter<SubjectiveFloatClampedWithNub<Var<float>>>(Quick.SliderNub((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.HeavyArmourSize)));
+            ScreenSegmentStandard heavyArmourSegment = CreateStandardSegment();
+            heavyArmourSegment.AddInterpretter<TextInput<Var<string>>>(Quick.TextInput((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.HeavyArmour)));
+            heavyArmourSegment.AddInterpretter<SubjectiveFloatClampedWithNub<Var<float>>>(Quick.SliderNub((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.HeavyArmourSize)));
 
             (CreateHeader(_locFile.Get("Header_WingsArmour", "Wings armour"),
                 (IToolTip) new SeltaVel.Ui.Tips.ToolTip(_locFile.Get("Header_WingsArmour_Tip", "Configure your wings armour"))) as ScreenSegmentAbstract).SpaceAbove = 30f;
-            ScreenSegmentStandard screenSegmentStandard5 = CreateStandardSegment();
+            ScreenSegmentStandard wingSegment = CreateStandardSegment();
             // Wings use the same text-and-slider pair as the armour sections above.
-            screenSegmentStandard5.AddInterpretter<TextInput<Var<string>>>(Quick.TextInput((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.Wing)));
-            screenSegmentStandard5.AddInterpretter<SubjectiveFloatClampedWithNub<Var<float>>>(Quick.SliderNub((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.WingSize)));
+            wingSegment.AddInterpretter<TextInput<Var<string>>>(Quick.TextInput((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.Wing)));
+            wingSegment.AddInterpretter<SubjectiveFloatClampedWithNub<Var<float>>>(Quick.SliderNub((_focus.Construct.ChunkControls as MainConstructableMeshMerger).Data, (CustomMapData t) => nameof(t.WingSize)));
         }
     }
 }
