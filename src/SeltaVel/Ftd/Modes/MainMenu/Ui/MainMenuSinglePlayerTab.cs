@@ -27,47 +27,47 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
         public override void Build()
         {
             base.CreateSpace(0);
-            ScreenSegmentStandard segment = base.CreateStandardSegment(InsertPosition.CurrentPosition);
+            ScreenSegmentStandard storyDescriptionSegment = base.CreateStandardSegment(InsertPosition.CurrentPosition);
             // The description comes from the focus on each draw, so it follows the currently
             // loaded planet.
-            segment.AddInterpretter<SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>.Quick(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.StoryMissionDescription())));
+            storyDescriptionSegment.AddInterpretter<SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>.Quick(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.StoryMissionDescription())));
             // Conditions are checked on each display rather than at build time, so switching
             // planet hides or shows sections without rebuilding the tab.
-            segment.SetConditionalDisplay(() => Planet.i.File.Header.AllowStories);
-            segment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
-            ScreenSegmentStandard standard2 = base.CreateStandardSegment(InsertPosition.CurrentPosition);
-            standard2.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_Story", "Story missions", true), _locFile.Get("Button_Story_Tip", "Play story missions", true), R_Icons.MenuMissionSetup.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.StoryMissions())));
+            storyDescriptionSegment.SetConditionalDisplay(() => Planet.i.File.Header.AllowStories);
+            storyDescriptionSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
+            ScreenSegmentStandard storyButtonSegment = base.CreateStandardSegment(InsertPosition.CurrentPosition);
+            storyButtonSegment.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_Story", "Story missions", true), _locFile.Get("Button_Story_Tip", "Play story missions", true), R_Icons.MenuMissionSetup.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.StoryMissions())));
             // Story description and button share one condition so that neither shows without the
             // other.
-            standard2.SetConditionalDisplay(() => Planet.i.File.Header.AllowStories);
+            storyButtonSegment.SetConditionalDisplay(() => Planet.i.File.Header.AllowStories);
             base.CreateSpace(0);
-            ScreenSegmentStandard standard3 = base.CreateStandardSegment(InsertPosition.CurrentPosition);
-            standard3.AddInterpretter<SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>.Quick(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.CampaignDescription())));
-            standard3.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
-            ScreenSegmentStandardHorizontal horizontal = base.CreateStandardHorizontalSegment();
-            horizontal.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_NewCampaign", "New Campaign", true), _locFile.Get("Button_NewCampaign_Tip", "Start a new campaign", true), R_Icons.MenuNewCampaign.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.NewCampaign())));
-            horizontal.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_LoadCampaign", "Load Campaign", true), _locFile.Get("Button_LoadCampaign_Tip", "Load an existing campaign", true), R_Icons.MenuLoadCampaign.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.LoadCampaign())));
+            ScreenSegmentStandard campaignDescriptionSegment = base.CreateStandardSegment(InsertPosition.CurrentPosition);
+            campaignDescriptionSegment.AddInterpretter<SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(SubjectiveDisplay<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>.Quick(this._focus, M.m<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.CampaignDescription())));
+            campaignDescriptionSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
+            ScreenSegmentStandardHorizontal campaignButtons = base.CreateStandardHorizontalSegment();
+            campaignButtons.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_NewCampaign", "New Campaign", true), _locFile.Get("Button_NewCampaign_Tip", "Start a new campaign", true), R_Icons.MenuNewCampaign.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.NewCampaign())));
+            campaignButtons.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_LoadCampaign", "Load Campaign", true), _locFile.Get("Button_LoadCampaign_Tip", "Load an existing campaign", true), R_Icons.MenuLoadCampaign.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.LoadCampaign())));
             // Both conditions are set after the buttons are added; order does not matter, since
             // they are evaluated only when drawn. A planet with no campaigns hides the whole
             // campaign block.
-            standard3.SetConditionalDisplay(() => Planet.i.Campaigns.InstanceCount > 0);
-            horizontal.SetConditionalDisplay(() => Planet.i.Campaigns.InstanceCount > 0);
+            campaignDescriptionSegment.SetConditionalDisplay(() => Planet.i.Campaigns.InstanceCount > 0);
+            campaignButtons.SetConditionalDisplay(() => Planet.i.Campaigns.InstanceCount > 0);
             base.CreateSpace(0);
-            ScreenSegmentStandard standard4 = base.CreateStandardSegment(InsertPosition.CurrentPosition);
-            standard4.AddInterpretter<StringDisplay>(StringDisplay.Quick(_locFile.Get("Adventure_Desc", "Fight the ships of Neter in an endless adventure.", true)));
-            standard4.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
-            ScreenSegmentStandardHorizontal horizontal2 = base.CreateStandardHorizontalSegment();
-            horizontal2.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_NewAdventure", "New Adventure", true), _locFile.Get("Button_NewAdventure_Tip", "Start a new adventure", true), R_Icons.MenuNewAdventure.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.NewAdventure())));
-            horizontal2.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_LoadAdventure", "Load Adventure", true), _locFile.Get("Button_LoadAdventure_Tip", "Load an existing adventure", true), R_Icons.MenuLoadAdventure.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.LoadAdventure())));
+            ScreenSegmentStandard adventureDescriptionSegment = base.CreateStandardSegment(InsertPosition.CurrentPosition);
+            adventureDescriptionSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(_locFile.Get("Adventure_Desc", "Fight the ships of Neter in an endless adventure.", true)));
+            adventureDescriptionSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
+            ScreenSegmentStandardHorizontal adventureButtons = base.CreateStandardHorizontalSegment();
+            adventureButtons.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_NewAdventure", "New Adventure", true), _locFile.Get("Button_NewAdventure_Tip", "Start a new adventure", true), R_Icons.MenuNewAdventure.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.NewAdventure())));
+            adventureButtons.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_LoadAdventure", "Load Adventure", true), _locFile.Get("Button_LoadAdventure_Tip", "Load an existing adventure", true), R_Icons.MenuLoadAdventure.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.LoadAdventure())));
             // Adventure text and buttons are hidden together when the planet header forbids
             // adventures.
-            standard4.SetConditionalDisplay(() => Planet.i.File.Header.AllowAdventures);
-            horizontal2.SetConditionalDisplay(() => Planet.i.File.Header.AllowAdventures);
+            adventureDescriptionSegment.SetConditionalDisplay(() => Planet.i.File.Header.AllowAdventures);
+            adventureButtons.SetConditionalDisplay(() => Planet.i.File.Header.AllowAdventures);
             base.CreateSpace(0);
-            ScreenSegmentStandard standard5 = base.CreateStandardSegment(InsertPosition.CurrentPosition);
+            ScreenSegmentStandard battleButtonSegment = base.CreateStandardSegment(InsertPosition.CurrentPosition);
             // Custom battle has no condition and is offered on every planet.
-            standard5.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_CustomBattle", "Custom battle", true), _locFile.Get("Button_CustomBattle_Tip", "Configure and simulate a battle", true), R_Icons.MenuCustomBattle.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.CustomBattleMode())));
-            standard5.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_Qualification", "Qualification", true), _locFile.Get("Button_Qualification_Tip", "Test the combat performance of vehicles", true), R_Icons.MenuCustomBattle.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.QualificationMode())));
+            battleButtonSegment.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_CustomBattle", "Custom battle", true), _locFile.Get("Button_CustomBattle_Tip", "Configure and simulate a battle", true), R_Icons.MenuCustomBattle.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.CustomBattleMode())));
+            battleButtonSegment.AddInterpretter<SubjectiveButtonWithSeparateIcon<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(B(_locFile.Get("Button_Qualification", "Qualification", true), _locFile.Get("Button_Qualification_Tip", "Test the combat performance of vehicles", true), R_Icons.MenuCustomBattle.Get(), new Action<SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>(I => I.QualificationMode())));
             // Leaderboards and stats come from Steam, so the row is skipped entirely without it;
             // both buttons reuse the leaderboard icon.
             if (SteamWrapper.Initialized)
