@@ -59,10 +59,10 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
 
                 // This line is shown only while the header file is missing. The line above it
                 // reads the header's name, GUID, authors and version only when the mod file is present.
-                SubjectiveDisplay<WorkshopModUpload> interpretter1 = segment.AddInterpretter<SubjectiveDisplay<WorkshopModUpload>>(SubjectiveDisplay<WorkshopModUpload>.Quick(this._focus.Subscription, M.m<WorkshopModUpload>(SpecificModConsumeUi._locFile.Get("Display_HeaderNotPresent", "<color=red>Header not present</color>", true))));
-                interpretter1.SetConditionalDisplayFunction((Func<bool>) (() => !this._focus.Subscription.Incoming.HeaderFileExists));
+                SubjectiveDisplay<WorkshopModUpload> headerMissingLine = segment.AddInterpretter<SubjectiveDisplay<WorkshopModUpload>>(SubjectiveDisplay<WorkshopModUpload>.Quick(this._focus.Subscription, M.m<WorkshopModUpload>(SpecificModConsumeUi._locFile.Get("Display_HeaderNotPresent", "<color=red>Header not present</color>", true))));
+                headerMissingLine.SetConditionalDisplayFunction((Func<bool>) (() => !this._focus.Subscription.Incoming.HeaderFileExists));
                 
-                SubjectiveDisplay<WorkshopModUpload> interpretter2 = segment.AddInterpretter<SubjectiveDisplay<WorkshopModUpload>>(SubjectiveDisplay<WorkshopModUpload>.Quick(this._focus.Subscription, M.m<WorkshopModUpload>((Func<WorkshopModUpload, string>)(I =>
+                SubjectiveDisplay<WorkshopModUpload> installStatusLine = segment.AddInterpretter<SubjectiveDisplay<WorkshopModUpload>>(SubjectiveDisplay<WorkshopModUpload>.Quick(this._focus.Subscription, M.m<WorkshopModUpload>((Func<WorkshopModUpload, string>)(I =>
                 {
                     // A file at the exact version is checked first, so when both exist the screen
                     // reports "already installed" rather than "previous version".
@@ -97,14 +97,14 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
                 });
             }
             
-            ScreenSegmentStandard segment1 = window.Screen.CreateStandardSegment(InsertPosition.OnCursor);
-            segment1.AddInterpretter<StringDisplay>(StringDisplay.Quick(this._focus.Subscription.Description));
+            ScreenSegmentStandard descriptionSegment = window.Screen.CreateStandardSegment(InsertPosition.OnCursor);
+            descriptionSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(this._focus.Subscription.Description));
             window.Screen.CreateSpace(0);
-            ScreenSegmentStandardHorizontal segment2 = window.Screen.CreateStandardHorizontalSegment();
+            ScreenSegmentStandardHorizontal linkButtonSegment = window.Screen.CreateStandardHorizontalSegment();
             // The published file id is appended to the workshop page address. This button stays
             // usable before download because it needs only the subscription.
-            segment2.AddInterpretter<SubjectiveButton<WorkshopModUpload>>(SubjectiveButton<WorkshopModUpload>.Quick(this._focus.Subscription, SpecificModConsumeUi._locFile.Get("Button_ViewInBrowser", "View in browser", true), new ToolTip(SpecificModConsumeUi._locFile.Get("Button_ViewInBrowser_Tip", "Open a web browser and navigates to the content on the steam workshop.", true), 200f), (Action<WorkshopModUpload>)(I => OpenUrl.Open("http://steamcommunity.com/sharedfiles/filedetails/?id=" + I._pushlishedFileId.m_PublishedFileId, false))));
-            segment2.AddInterpretter<SubjectiveButton<SpecificModConsumeSubject>>(SubjectiveButton<SpecificModConsumeSubject>.Quick(this._focus, SpecificModConsumeUi._locFile.Get("Button_Unsubscribe", "Unsubscribe", true), new ToolTip(SpecificModConsumeUi._locFile.Get("Button_Unsubscribe_Tip", "Unsubscribe from this item and close the UI", true), 200f), (Action<SpecificModConsumeSubject>)(I =>
+            linkButtonSegment.AddInterpretter<SubjectiveButton<WorkshopModUpload>>(SubjectiveButton<WorkshopModUpload>.Quick(this._focus.Subscription, SpecificModConsumeUi._locFile.Get("Button_ViewInBrowser", "View in browser", true), new ToolTip(SpecificModConsumeUi._locFile.Get("Button_ViewInBrowser_Tip", "Open a web browser and navigates to the content on the steam workshop.", true), 200f), (Action<WorkshopModUpload>)(I => OpenUrl.Open("http://steamcommunity.com/sharedfiles/filedetails/?id=" + I._pushlishedFileId.m_PublishedFileId, false))));
+            linkButtonSegment.AddInterpretter<SubjectiveButton<SpecificModConsumeSubject>>(SubjectiveButton<SpecificModConsumeSubject>.Quick(this._focus, SpecificModConsumeUi._locFile.Get("Button_Unsubscribe", "Unsubscribe", true), new ToolTip(SpecificModConsumeUi._locFile.Get("Button_Unsubscribe_Tip", "Unsubscribe from this item and close the UI", true), 200f), (Action<SpecificModConsumeSubject>)(I =>
             {
                 // The unsubscribe call runs before the window closes. After it, this screen's
                 // subject no longer matches a live subscription.
@@ -116,16 +116,16 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
             if (this._focus.Subscription.ContentDownloaded)
             {
                 window.Screen.CreateSpace(0);
-                ScreenSegmentStandardHorizontal segment3 = window.Screen.CreateStandardHorizontalSegment();
-                segment3.SpaceBelow = 30f;
+                ScreenSegmentStandardHorizontal saveSegment = window.Screen.CreateStandardHorizontalSegment();
+                saveSegment.SpaceBelow = 30f;
                 // Typed text keeps only letters and digits and is cut to at most 32 characters. A
                 // name made only of symbols therefore becomes empty and leaves the button in its
                 // "provide a name" state.
-                segment3.AddInterpretter<TextInput<SpecificModConsumeSubject>>(TextInput<SpecificModConsumeSubject>.Quick(this._focus, M.m<SpecificModConsumeSubject>((Func<SpecificModConsumeSubject, string>)(I => I._subscriptionModSaveName)), SpecificModConsumeUi._locFile.Get("Input_SaveFolder", "Save folder:", true), new ToolTip(SpecificModConsumeUi._locFile.Format("Input_SaveFolder_Tip", "Your mod will be saved into a subfolder in {0}. Chose the name of that sub folder here.", new object[1]
+                saveSegment.AddInterpretter<TextInput<SpecificModConsumeSubject>>(TextInput<SpecificModConsumeSubject>.Quick(this._focus, M.m<SpecificModConsumeSubject>((Func<SpecificModConsumeSubject, string>)(I => I._subscriptionModSaveName)), SpecificModConsumeUi._locFile.Get("Input_SaveFolder", "Save folder:", true), new ToolTip(SpecificModConsumeUi._locFile.Format("Input_SaveFolder_Tip", "Your mod will be saved into a subfolder in {0}. Chose the name of that sub folder here.", new object[1]
                 {
                     Get.PermanentPaths.RootModDir()
                 }), 200f), (Action<SpecificModConsumeSubject, string>)((I, s) => I._subscriptionModSaveName = Strings.ShortenString(Strings.CleanStringLettersNumbersOnly(s), 32, ""))));
-                SubjectiveButton<SpecificModConsumeSubject> interpretter = segment3.AddInterpretter<SubjectiveButton<SpecificModConsumeSubject>>(new SubjectiveButton<SpecificModConsumeSubject>(this._focus, M.m<SpecificModConsumeSubject>((Func<SpecificModConsumeSubject, string>)(I =>
+                SubjectiveButton<SpecificModConsumeSubject> saveButton = saveSegment.AddInterpretter<SubjectiveButton<SpecificModConsumeSubject>>(new SubjectiveButton<SpecificModConsumeSubject>(this._focus, M.m<SpecificModConsumeSubject>((Func<SpecificModConsumeSubject, string>)(I =>
                 {
                     // The button text gives priority to the missing-name message, then to the
                     // overwrite warning for an existing folder, then to the plain save message.
@@ -152,7 +152,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
                       return;
                     I.InstallMod();
                 }), Array.Empty<string>()));
-                interpretter.FadeOut = M.m<SpecificModConsumeSubject>((Func<SpecificModConsumeSubject, bool>)(I => !I.ReadyToSave));
+                saveButton.FadeOut = M.m<SpecificModConsumeSubject>((Func<SpecificModConsumeSubject, bool>)(I => !I.ReadyToSave));
             }
             return window;
         }
