@@ -60,26 +60,26 @@ namespace SeltaVel.Blocks.Decorative.Display
             base.BlockStart();
             // Each gauge is spawned at its own offset from the block and tilted -40° about X. The
             // first sits centred and pushed back, the other two sit 0.25 to the left and right.
-            CarriedObjectReference orientation = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject<CarriedObjectReference>(new CarriedObjectReference(this, R_Blocks.Gauge.InstantiateACopy(base.GameWorldPosition, base.GameWorldRotation, new Vector3(0f, 0f, -0.2f), Quaternion.Euler(-40f, 0f, 0f)).gameObject, base.LocalPosition, base.LocalRotation, LevelOfDetail.AllyConstructLow));
-            CarriedObjectReference orientation2 = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject<CarriedObjectReference>(new CarriedObjectReference(this, R_Blocks.Gauge.InstantiateACopy(base.GameWorldPosition, base.GameWorldRotation, new Vector3(-0.25f, 0.2f, 0.05f), Quaternion.Euler(-40f, 0f, 0f)).gameObject, base.LocalPosition, base.LocalRotation, LevelOfDetail.AllyConstructLow));
-            CarriedObjectReference orientation3 = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject<CarriedObjectReference>(new CarriedObjectReference(this, R_Blocks.Gauge.InstantiateACopy(base.GameWorldPosition, base.GameWorldRotation, new Vector3(0.25f, 0.2f, 0.05f), Quaternion.Euler(-40f, 0f, 0f)).gameObject, base.LocalPosition, base.LocalRotation, LevelOfDetail.AllyConstructLow));
+            CarriedObjectReference middleGauge = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject<CarriedObjectReference>(new CarriedObjectReference(this, R_Blocks.Gauge.InstantiateACopy(base.GameWorldPosition, base.GameWorldRotation, new Vector3(0f, 0f, -0.2f), Quaternion.Euler(-40f, 0f, 0f)).gameObject, base.LocalPosition, base.LocalRotation, LevelOfDetail.AllyConstructLow));
+            CarriedObjectReference leftGauge = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject<CarriedObjectReference>(new CarriedObjectReference(this, R_Blocks.Gauge.InstantiateACopy(base.GameWorldPosition, base.GameWorldRotation, new Vector3(-0.25f, 0.2f, 0.05f), Quaternion.Euler(-40f, 0f, 0f)).gameObject, base.LocalPosition, base.LocalRotation, LevelOfDetail.AllyConstructLow));
+            CarriedObjectReference rightGauge = GetConstructableOrSubConstructable().CarriedObjectsRestricted.AddObject<CarriedObjectReference>(new CarriedObjectReference(this, R_Blocks.Gauge.InstantiateACopy(base.GameWorldPosition, base.GameWorldRotation, new Vector3(0.25f, 0.2f, 0.05f), Quaternion.Euler(-40f, 0f, 0f)).gameObject, base.LocalPosition, base.LocalRotation, LevelOfDetail.AllyConstructLow));
 
-            orientation.SetMaterialOnAllLevels(item.MaterialReference, 5);
-            orientation2.SetMaterialOnAllLevels(item.MaterialReference, 5);
-            orientation3.SetMaterialOnAllLevels(item.MaterialReference, 5);
+            middleGauge.SetMaterialOnAllLevels(item.MaterialReference, 5);
+            leftGauge.SetMaterialOnAllLevels(item.MaterialReference, 5);
+            rightGauge.SetMaterialOnAllLevels(item.MaterialReference, 5);
 
-            gauge1 = orientation.ObjectItself.GetComponent<Gauge>();
+            gauge1 = middleGauge.ObjectItself.GetComponent<Gauge>();
             gauge1.Initialise(this.MainConstruct, Data1);
-            gauge2 = orientation2.ObjectItself.GetComponent<Gauge>();
+            gauge2 = leftGauge.ObjectItself.GetComponent<Gauge>();
             gauge2.Initialise(this.MainConstruct, Data2);
-            gauge3 = orientation3.ObjectItself.GetComponent<Gauge>();
+            gauge3 = rightGauge.ObjectItself.GetComponent<Gauge>();
             gauge3.Initialise(this.MainConstruct, Data3);
 
             // MeshFilter.mesh gives this object its own mesh instance. That is why these meshes
             // can be painted separately and are destroyed in PrepForDelete.
-            m_One = orientation.ObjectItself.GetComponent<MeshFilter>().mesh;
-            m_Two = orientation2.ObjectItself.GetComponent<MeshFilter>().mesh;
-            m_Three = orientation3.ObjectItself.GetComponent<MeshFilter>().mesh;
+            m_One = middleGauge.ObjectItself.GetComponent<MeshFilter>().mesh;
+            m_Two = leftGauge.ObjectItself.GetComponent<MeshFilter>().mesh;
+            m_Three = rightGauge.ObjectItself.GetComponent<MeshFilter>().mesh;
 
             m_NeedleOne = gauge1.pointer.GetComponent<MeshFilter>().mesh;
             m_NeedleTwo = gauge2.pointer.GetComponent<MeshFilter>().mesh;
