@@ -64,12 +64,12 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			// Four columns match AddDataRow, which adds four cells per row; three rows follow.
 			ScreenSegmentTable screenSegmentTable = base.CreateTableSegment(4, 3);
 			screenSegmentTable.SqueezeTable = true;
-			StringDisplay display = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(stats.Cost)));
-			StringDisplay display2 = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(stats.Volume)));
-			StringDisplay display3 = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(stats.Weight)));
-			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_Cost", "Material cost", true), display);
-			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_Volume", "Volume (cells occupied)", true), display2);
-			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_Weight", "Weight", true), display3);
+			StringDisplay costDisplay = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(stats.Cost)));
+			StringDisplay volumeDisplay = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(stats.Volume)));
+			StringDisplay weightDisplay = StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(stats.Weight)));
+			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_Cost", "Material cost", true), costDisplay);
+			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_Volume", "Volume (cells occupied)", true), volumeDisplay);
+			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_Weight", "Weight", true), weightDisplay);
 		}
 
 		protected void AddBurnStatTable()
@@ -79,14 +79,14 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			// unlike the cost table.
 			ScreenSegmentTable screenSegmentTable = base.CreateTableSegment(4, 5);
 			screenSegmentTable.SqueezeTable = true;
-			SubjectiveDisplay<SteamBoilerController> display = new SubjectiveDisplay<SteamBoilerController>(this._focus, M.m<SteamBoilerController>((SteamBoilerController I) => string.Format("<<{0}>>", Rounding.R1(I.Node.StorageModule.Capacity))), null);
-			SubjectiveDisplay<SteamBoilerController> display2 = new SubjectiveDisplay<SteamBoilerController>(this._focus, M.m<SteamBoilerController>((SteamBoilerController I) => string.Format("<<{0}>>", Rounding.R1(I.Node.MaxPressure))), null);
-			SubjectiveDisplay<SteamBoilerController> display3 = new SubjectiveDisplay<SteamBoilerController>(this._focus, M.m<SteamBoilerController>((SteamBoilerController I) => string.Format("<<{0}>>", Rounding.R1(I.Node.MatPerSec))), null);
-			SubjectiveDisplay<SteamBoilerController> display4 = new SubjectiveDisplay<SteamBoilerController>(this._focus, M.m<SteamBoilerController>((SteamBoilerController I) => string.Format("<<{0}>>", Rounding.R1(I.Node.SteamOutput))), null);
-			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_Capacity", "Steam capacity", true), display);
-			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_MaxPressure", "Maximum pressure", true), display2);
-			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_MatsPerSec", "Materials/sec", true), display3);
-			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_SteamPerSec", "Steam/sec", true), display4);
+			SubjectiveDisplay<SteamBoilerController> capacityDisplay = new SubjectiveDisplay<SteamBoilerController>(this._focus, M.m<SteamBoilerController>((SteamBoilerController I) => string.Format("<<{0}>>", Rounding.R1(I.Node.StorageModule.Capacity))), null);
+			SubjectiveDisplay<SteamBoilerController> maxPressureDisplay = new SubjectiveDisplay<SteamBoilerController>(this._focus, M.m<SteamBoilerController>((SteamBoilerController I) => string.Format("<<{0}>>", Rounding.R1(I.Node.MaxPressure))), null);
+			SubjectiveDisplay<SteamBoilerController> materialRateDisplay = new SubjectiveDisplay<SteamBoilerController>(this._focus, M.m<SteamBoilerController>((SteamBoilerController I) => string.Format("<<{0}>>", Rounding.R1(I.Node.MatPerSec))), null);
+			SubjectiveDisplay<SteamBoilerController> steamRateDisplay = new SubjectiveDisplay<SteamBoilerController>(this._focus, M.m<SteamBoilerController>((SteamBoilerController I) => string.Format("<<{0}>>", Rounding.R1(I.Node.SteamOutput))), null);
+			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_Capacity", "Steam capacity", true), capacityDisplay);
+			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_MaxPressure", "Maximum pressure", true), maxPressureDisplay);
+			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_MatsPerSec", "Materials/sec", true), materialRateDisplay);
+			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_SteamPerSec", "Steam/sec", true), steamRateDisplay);
 			this.AddDataRow(screenSegmentTable, SteamBoilerTab._locFile.Get("Tab_SteamBoiler_SteamPerMaterial", "Steam/material", true), StringDisplay.Quick(string.Format("<<{0}>>", SteamConstants.SteamPerMaterial)));
 		}
 
