@@ -54,20 +54,20 @@ namespace SeltaVel.Blocks.SubvehicleSpawning
 			// so a mothership chain cannot be built from this window.
 			if (this._focus.AmIASubvehicleAndNeedToDisable())
 			{
-				ScreenSegmentStandard screenSegmentStandard = consoleWindow.Screen.CreateStandardSegment(0);
-				screenSegmentStandard.AddInterpretter<StringDisplay>(StringDisplay.Quick(SvsUi._locFile.Get("Display_MothershipCannot", "A vehicle with a mothership cannot be a mothership to other vehicles!", true), SvsUi._locFile.Get("Display_MothershipCannot_Tip", "You cannot become a mothership to other vehicles if you are the drone of another vehicle. The UI will display correctly once you are no longer the target of a Subvehicle Spawner", true)));
+				ScreenSegmentStandard mothershipWarningSegment = consoleWindow.Screen.CreateStandardSegment(0);
+				mothershipWarningSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(SvsUi._locFile.Get("Display_MothershipCannot", "A vehicle with a mothership cannot be a mothership to other vehicles!", true), SvsUi._locFile.Get("Display_MothershipCannot_Tip", "You cannot become a mothership to other vehicles if you are the drone of another vehicle. The UI will display correctly once you are no longer the target of a Subvehicle Spawner", true)));
 			}
 			else
 			{
-				ScreenSegmentStandard screenSegmentStandard2 = consoleWindow.Screen.CreateStandardSegment(0);
+				ScreenSegmentStandard spawnPositionSegment = consoleWindow.Screen.CreateStandardSegment(0);
 				// The sliders bind to the spawner's positioning data by member name, so renaming
 				// SpawnDistance, SpawnAzimuth or SpawnElevation breaks these bindings.
-				screenSegmentStandard2.AddInterpretter(Quick.Slider<DronePositioning>(this._focus.Positioning, (DronePositioning t) => "SpawnDistance", null));
-				screenSegmentStandard2.AddInterpretter(Quick.SliderFromMiddle<DronePositioning>(this._focus.Positioning, (DronePositioning t) => "SpawnAzimuth", null));
-				screenSegmentStandard2.AddInterpretter(Quick.SliderFromMiddle<DronePositioning>(this._focus.Positioning, (DronePositioning t) => "SpawnElevation", null));
+				spawnPositionSegment.AddInterpretter(Quick.Slider<DronePositioning>(this._focus.Positioning, (DronePositioning t) => "SpawnDistance", null));
+				spawnPositionSegment.AddInterpretter(Quick.SliderFromMiddle<DronePositioning>(this._focus.Positioning, (DronePositioning t) => "SpawnAzimuth", null));
+				spawnPositionSegment.AddInterpretter(Quick.SliderFromMiddle<DronePositioning>(this._focus.Positioning, (DronePositioning t) => "SpawnElevation", null));
 				consoleWindow.Screen.CreateHeader(SvsUi._locFile.Get("Header_Select", "Select a vehicle to be your drone", true), new ToolTip(SvsUi._locFile.Get("Header_Select_Tip", "Select a candidate drone. Only vehicles in your fleet, that are not the flagship, and are not already the drone of another sub-vehicle spawner will appear in this list.", true), 200f), 0).SpaceAbove = 20f;
-				ScreenSegmentStandard screenSegmentStandard3 = consoleWindow.Screen.CreateStandardSegment(0);
-				screenSegmentStandard3.AddInterpretter<StringDisplay>(StringDisplay.Quick(SvsUi._locFile.Get("Display_SelectCandidateDrone", "Select a candidate drone. Only vehicles in your fleet, that are not the flagship, and are not already the drone of another sub-vehicle spawner will appear in this list.", true)));
+				ScreenSegmentStandard candidateSegment = consoleWindow.Screen.CreateStandardSegment(0);
+				candidateSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(SvsUi._locFile.Get("Display_SelectCandidateDrone", "Select a candidate drone. Only vehicles in your fleet, that are not the flagship, and are not already the drone of another sub-vehicle spawner will appear in this list.", true)));
 				// The candidate list is fixed when the window is built; vehicles that become
 				// eligible later appear only after a rebuild.
 				List<Force> candidateList = this.GetCandidateList();
@@ -78,7 +78,7 @@ namespace SeltaVel.Blocks.SubvehicleSpawning
 						// Copying the current item into a local gives each button's display
 						// condition its own force to test.
 						Force c = enumerator.Current;
-						SubjectiveButton<Force> subjectiveButton = screenSegmentStandard3.AddInterpretter(new SubjectiveButton<Force>(c, M.m<Force>((Force I) => this.GetForceNameString(I)), M.m<Force>(new ToolTip(SvsUi._locFile.Get("Display_SelectCandidateDrone_Tip", "Select this force as a candidate for a drone (you will be able to confirm later)", true), 200f)), null, delegate(Force f)
+						SubjectiveButton<Force> candidateButton = candidateSegment.AddInterpretter(new SubjectiveButton<Force>(c, M.m<Force>((Force I) => this.GetForceNameString(I)), M.m<Force>(new ToolTip(SvsUi._locFile.Get("Display_SelectCandidateDrone_Tip", "Select this force as a candidate for a drone (you will be able to confirm later)", true), 200f)), null, delegate(Force f)
 						{
 							if (this._candidate == f)
 							{
@@ -89,24 +89,24 @@ namespace SeltaVel.Blocks.SubvehicleSpawning
 						}, Array.Empty<string>()));
 						// Each button hides itself once its force stops passing IsOkay, for
 						// example by moving 1000 units or more away.
-						subjectiveButton.SetConditionalDisplayFunction(() => this.IsOkay(c));
-						subjectiveButton.Color = M.m<Force>((Force I) => (this._candidate == I) ? Color.green : Color.white);
-						subjectiveButton.TextColor = M.m<Force>((Force I) => (this._candidate == I) ? Color.green : Color.white);
+						candidateButton.SetConditionalDisplayFunction(() => this.IsOkay(c));
+						candidateButton.Color = M.m<Force>((Force I) => (this._candidate == I) ? Color.green : Color.white);
+						candidateButton.TextColor = M.m<Force>((Force I) => (this._candidate == I) ? Color.green : Color.white);
 					}
 				}
 				consoleWindow.Screen.CreateSpace(0);
-				ScreenSegmentStandard screenSegmentStandard4 = consoleWindow.Screen.CreateStandardSegment(0);
-				screenSegmentStandard4.SpaceAbove = 20f;
-				Button button = screenSegmentStandard4.AddInterpretter(new Button(M.m(SvsUi._locFile.Get("Button_RemoveSelectionOfSubvehicle", "Remove selection of sub-vehicle", true)), M.m(new ToolTip(SvsUi._locFile.Get("Button_RemoveSelectionOfSubvehicle_Tip", "Pressing this will make the current drone no longer your drone", true), 200f)), null, delegate()
+				ScreenSegmentStandard latchButtonSegment = consoleWindow.Screen.CreateStandardSegment(0);
+				latchButtonSegment.SpaceAbove = 20f;
+				Button removeSelectionButton = latchButtonSegment.AddInterpretter(new Button(M.m(SvsUi._locFile.Get("Button_RemoveSelectionOfSubvehicle", "Remove selection of sub-vehicle", true)), M.m(new ToolTip(SvsUi._locFile.Get("Button_RemoveSelectionOfSubvehicle_Tip", "Pressing this will make the current drone no longer your drone", true), 200f)), null, delegate()
 				{
 					this._focus.Positioning.DroneLatch.Unlatch();
 				}, Array.Empty<string>()));
 				// Shown when the selected candidate is already this port's drone, or when nothing
 				// is selected but the spawner has a target.
-				button.SetConditionalDisplayFunction(() => (this._candidate != null && this._candidate == this._focus.Positioning.ForceId.Force) || (this._candidate == null && this._focus.HasTarget));
+				removeSelectionButton.SetConditionalDisplayFunction(() => (this._candidate != null && this._candidate == this._focus.Positioning.ForceId.Force) || (this._candidate == null && this._focus.HasTarget));
 				// The tooltip text is formatted once at build time, while the candidate is usually
 				// still null, so the name comes out empty.
-				Button button2 = screenSegmentStandard4.AddInterpretter(new Button(M.m(SvsUi._locFile.Get("Button_ConfirmSelectionOfSubvehicle", "Confirm selection of sub-vehicle", true)), M.m(new ToolTip(SvsUi._locFile.Format("Button_ConfirmSelectionOfSubvehicle_Tip", "Pressing this will make {0} your drone", new object[]
+				Button confirmSelectionButton = latchButtonSegment.AddInterpretter(new Button(M.m(SvsUi._locFile.Get("Button_ConfirmSelectionOfSubvehicle", "Confirm selection of sub-vehicle", true)), M.m(new ToolTip(SvsUi._locFile.Format("Button_ConfirmSelectionOfSubvehicle_Tip", "Pressing this will make {0} your drone", new object[]
 				{
 					this._candidate?.Name ?? ""
 				}), 200f)), null, delegate()
@@ -115,14 +115,14 @@ namespace SeltaVel.Blocks.SubvehicleSpawning
 				}, Array.Empty<string>()));
 				// Confirm appears only for a candidate that is not already this port's drone and
 				// is not a drone of anything else.
-				button2.SetConditionalDisplayFunction(() => this._candidate != null && this._focus.Positioning.ForceId.Force != this._candidate && !this._candidate.MothershipAndDrone.IsDrone);
-				Button button3 = screenSegmentStandard4.AddInterpretter(new Button(M.m(SvsUi._locFile.Get("Button_FreeUp", "Free up the selected drone (it's already a drone of someone else)", true)), M.m(new ToolTip(string.Format(SvsUi._locFile.Get("Button_FreeUp_Tip", "Pressing this will make {0} no longer the drone of it's existing mothership", true), this._candidate?.Name ?? ""), 200f)), null, delegate()
+				confirmSelectionButton.SetConditionalDisplayFunction(() => this._candidate != null && this._focus.Positioning.ForceId.Force != this._candidate && !this._candidate.MothershipAndDrone.IsDrone);
+				Button freeUpButton = latchButtonSegment.AddInterpretter(new Button(M.m(SvsUi._locFile.Get("Button_FreeUp", "Free up the selected drone (it's already a drone of someone else)", true)), M.m(new ToolTip(string.Format(SvsUi._locFile.Get("Button_FreeUp_Tip", "Pressing this will make {0} no longer the drone of it's existing mothership", true), this._candidate?.Name ?? ""), 200f)), null, delegate()
 				{
 					this._candidate.MothershipAndDrone.MothershipLatch.Unlatch();
 				}, Array.Empty<string>()));
 				// A candidate held by another mothership must be freed first; this button and
 				// Confirm are never shown together.
-				button3.SetConditionalDisplayFunction(() => this._candidate != null && this._candidate.MothershipAndDrone.IsDrone && this._candidate != this._focus.Positioning.ForceId.Force);
+				freeUpButton.SetConditionalDisplayFunction(() => this._candidate != null && this._candidate.MothershipAndDrone.IsDrone && this._candidate != this._focus.Positioning.ForceId.Force);
 				consoleWindow.Screen.CreateSpace(20);
 			}
 			return consoleWindow;
