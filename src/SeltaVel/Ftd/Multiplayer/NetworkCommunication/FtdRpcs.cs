@@ -346,37 +346,37 @@ namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
 			}
 			else if (spawnSource == SpawnSource.TransferDatabase)
 			{
-				SpawnRequest spawnRequest2 = SpawnRequest.CreateBlueprintRequest(InternalId1, new Vector3d(WorldPosition), WorldRotation, new ObjectId(TeamToSpawnOn_int), spawningInstructions);
-				spawnRequest2.Identifier = Identifier;
-				spawnRequest2.FleetIdToUse = new FactionObjectId(fleetFactionId, fleetObjectId);
-				spawnRequest2.ForceIdToUse = new ObjectId(forceId);
-				spawnRequest2.SetSilent(silent);
-				ClientsideLogic._Client_SpawnThisBlueprintIn(spawnRequest2, NVID);
+				SpawnRequest spawnRequest = SpawnRequest.CreateBlueprintRequest(InternalId1, new Vector3d(WorldPosition), WorldRotation, new ObjectId(TeamToSpawnOn_int), spawningInstructions);
+				spawnRequest.Identifier = Identifier;
+				spawnRequest.FleetIdToUse = new FactionObjectId(fleetFactionId, fleetObjectId);
+				spawnRequest.ForceIdToUse = new ObjectId(forceId);
+				spawnRequest.SetSilent(silent);
+				ClientsideLogic._Client_SpawnThisBlueprintIn(spawnRequest, NVID);
 			}
 			else if (spawnSource == SpawnSource.TransferDatabaseSubObject)
 			{
-				SpawnRequest spawnRequest3 = SpawnRequest.CreateSubObjectRequest(InternalId1, new Vector3d(WorldPosition), WorldRotation, new ObjectId(TeamToSpawnOn_int), refFrameViewId);
-				spawnRequest3.Identifier = Identifier;
-				spawnRequest3.FleetIdToUse = new FactionObjectId(fleetFactionId, fleetObjectId);
-				spawnRequest3.ForceIdToUse = new ObjectId(forceId);
-				spawnRequest3.SetSilent(silent);
-				ClientsideLogic._Client_SpawnThisBlueprintIn(spawnRequest3, NVID);
+				SpawnRequest spawnRequest = SpawnRequest.CreateSubObjectRequest(InternalId1, new Vector3d(WorldPosition), WorldRotation, new ObjectId(TeamToSpawnOn_int), refFrameViewId);
+				spawnRequest.Identifier = Identifier;
+				spawnRequest.FleetIdToUse = new FactionObjectId(fleetFactionId, fleetObjectId);
+				spawnRequest.ForceIdToUse = new ObjectId(forceId);
+				spawnRequest.SetSilent(silent);
+				ClientsideLogic._Client_SpawnThisBlueprintIn(spawnRequest, NVID);
 			}
 			else if (spawnSource == SpawnSource.TransferDatabasePrefab)
 			{
-				SpawnRequest spawnRequest4 = SpawnRequest.CreatePrefabRequest(InternalId1, new Vector3d(WorldPosition), WorldRotation, new ObjectId(TeamToSpawnOn_int), refFrameViewId, MirrorInfo.Deserialize(mirror), null);
-				spawnRequest4.Identifier = Identifier;
-				spawnRequest4.FleetIdToUse = new FactionObjectId(fleetFactionId, fleetObjectId);
-				spawnRequest4.ForceIdToUse = new ObjectId(forceId);
-				spawnRequest4.SetSilent(silent);
-				ClientsideLogic._Client_SpawnThisBlueprintIn(spawnRequest4, NVID);
+				SpawnRequest spawnRequest = SpawnRequest.CreatePrefabRequest(InternalId1, new Vector3d(WorldPosition), WorldRotation, new ObjectId(TeamToSpawnOn_int), refFrameViewId, MirrorInfo.Deserialize(mirror), null);
+				spawnRequest.Identifier = Identifier;
+				spawnRequest.FleetIdToUse = new FactionObjectId(fleetFactionId, fleetObjectId);
+				spawnRequest.ForceIdToUse = new ObjectId(forceId);
+				spawnRequest.SetSilent(silent);
+				ClientsideLogic._Client_SpawnThisBlueprintIn(spawnRequest, NVID);
 			}
 			else if (spawnSource == SpawnSource.TransferDatabaseRetrofit)
 			{
-				SpawnRequest spawnRequest5 = SpawnRequest.CreateRetrofitRequest(InternalId1, new ObjectId(forceId));
-				spawnRequest5.Identifier = Identifier;
-				spawnRequest5.SetSilent(silent);
-				ClientsideLogic._Client_RetrofitThisBlueprint(spawnRequest5, NVID);
+				SpawnRequest spawnRequest = SpawnRequest.CreateRetrofitRequest(InternalId1, new ObjectId(forceId));
+				spawnRequest.Identifier = Identifier;
+				spawnRequest.SetSilent(silent);
+				ClientsideLogic._Client_RetrofitThisBlueprint(spawnRequest, NVID);
 			}
 		}
 
