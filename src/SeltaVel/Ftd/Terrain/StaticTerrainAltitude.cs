@@ -272,33 +272,33 @@ namespace SeltaVel.Ftd.Terrain
 
                         if (P.InStitchZoneEast)
                         {
-                            var stitch4 = new StitchSlot(copy.TerrainInfo, pNorth);
+                            var cornerStitch = new StitchSlot(copy.TerrainInfo, pNorth);
                             copy.GetCopy(diagonalCopy);
                             diagonalCopy.TerrainArrayEast++;
 
                             if (diagonalCopy.CheckCoordinates())
                             {
-                                stitch4.StitchWith(
+                                cornerStitch.StitchWith(
                                     OtherStitchSlot.Height(diagonalCopy.TerrainInfo,
                                         pNorth.GetStitchComposite(CompassPoint.East)),
                                     CompassPoint.East);
                             }
 
-                            height = stitch4.Height;
+                            height = cornerStitch.Height;
                         }
                         else if (P.InStitchZoneWest)
                         {
-                            var stitch4 = new StitchSlot(copy.TerrainInfo, pNorth);
+                            var cornerStitch = new StitchSlot(copy.TerrainInfo, pNorth);
                             copy.GetCopy(diagonalCopy);
                             diagonalCopy.TerrainArrayEast--;
                             TerrainPointNoAltitude pNorthWest = pNorth.GetStitchComposite(CompassPoint.West);
 
                             if (diagonalCopy.CheckCoordinates())
                             {
-                                stitch4.StitchWith(OtherStitchSlot.Height(diagonalCopy.TerrainInfo, pNorthWest), CompassPoint.West);
+                                cornerStitch.StitchWith(OtherStitchSlot.Height(diagonalCopy.TerrainInfo, pNorthWest), CompassPoint.West);
                             }
 
-                            height = stitch4.Height;
+                            height = cornerStitch.Height;
                         }
                         else
                         {
@@ -323,30 +323,30 @@ namespace SeltaVel.Ftd.Terrain
 
                         if (P.InStitchZoneEast)
                         {
-                            var stitch4 = new StitchSlot(copy.TerrainInfo, pSouth);
+                            var cornerStitch = new StitchSlot(copy.TerrainInfo, pSouth);
                             copy.GetCopy(diagonalCopy);
                             diagonalCopy.TerrainArrayEast++;
 
                             if (diagonalCopy.CheckCoordinates())
                             {
-                                stitch4.StitchWith(OtherStitchSlot.Height(diagonalCopy.TerrainInfo, pSouth.GetStitchComposite(CompassPoint.East)), CompassPoint.East);
+                                cornerStitch.StitchWith(OtherStitchSlot.Height(diagonalCopy.TerrainInfo, pSouth.GetStitchComposite(CompassPoint.East)), CompassPoint.East);
                             }
 
-                            height = stitch4.Height;
+                            height = cornerStitch.Height;
                         }
                         else if (P.InStitchZoneWest)
                         {
-                            var stitch4 = new StitchSlot(copy.TerrainInfo, pSouth);
+                            var cornerStitch = new StitchSlot(copy.TerrainInfo, pSouth);
                             copy.GetCopy(diagonalCopy);
                             diagonalCopy.TerrainArrayEast--;
                             TerrainPointNoAltitude pSouthWest = pSouth.GetStitchComposite(CompassPoint.West);
 
                             if (diagonalCopy.CheckCoordinates())
                             {
-                                stitch4.StitchWith(OtherStitchSlot.Height(diagonalCopy.TerrainInfo, pSouthWest), CompassPoint.West);
+                                cornerStitch.StitchWith(OtherStitchSlot.Height(diagonalCopy.TerrainInfo, pSouthWest), CompassPoint.West);
                             }
 
-                            height = stitch4.Height;
+                            height = cornerStitch.Height;
                         }
                         else
                         {
