@@ -37,19 +37,19 @@ namespace SeltaVel.PlayerProfiles.BuildingBarStuff
 			screenSegmentStandard.AddInterpretter<StringDisplay>(StringDisplay.Quick(_locFile.Get("Display_OneLiner", "Provide a name, one liner (optional) and description (optional) for the design")));
 			// The setter writes straight into the favourite. There is no cancel step, and the
 			// value persists on close through OnDeactivateGui.
-			TextInput<FavouriteDesign> textInput = screenSegmentStandard.AddInterpretter<TextInput<FavouriteDesign>>(TextInput<FavouriteDesign>.Quick(_focus.Favourite, M.m<FavouriteDesign>((FavouriteDesign I) => I.AbrevName), _locFile.Get("Input_ShortName", "Short name"), new ToolTip(_locFile.Get("Input_ShortName_Tip", "Enter the short name here- this will be displayed on the favourites bar"), 200f), (FavouriteDesign I, string s) => I.AbrevName = s));
-			TextInput<FavouriteDesign> textInput2 = screenSegmentStandard.AddInterpretter<TextInput<FavouriteDesign>>(TextInput<FavouriteDesign>.Quick(_focus.Favourite, M.m<FavouriteDesign>((FavouriteDesign I) => I.OneLiner), _locFile.Get("Input_OneLiner", "One liner"), new ToolTip(_locFile.Get("Input_OneLiner_Tip", "A very short description of the unit- will be display prominently in the tooltip."), 200f), (FavouriteDesign I, string s) => I.OneLiner = s));
-			TextInput<FavouriteDesign> textInput3 = screenSegmentStandard.AddInterpretter<TextInput<FavouriteDesign>>(TextInput<FavouriteDesign>.Quick(_focus.Favourite, M.m<FavouriteDesign>((FavouriteDesign I) => I.FullDescription), _locFile.Get("Input_FullDescription", "Full description"), new ToolTip(_locFile.Get("Input_FullDescription_Tip", "A full description of the unit- will be displayed after the one liner."), 200f), (FavouriteDesign I, string s) => I.FullDescription = s));
+			TextInput<FavouriteDesign> nameInput = screenSegmentStandard.AddInterpretter<TextInput<FavouriteDesign>>(TextInput<FavouriteDesign>.Quick(_focus.Favourite, M.m<FavouriteDesign>((FavouriteDesign I) => I.AbrevName), _locFile.Get("Input_ShortName", "Short name"), new ToolTip(_locFile.Get("Input_ShortName_Tip", "Enter the short name here- this will be displayed on the favourites bar"), 200f), (FavouriteDesign I, string s) => I.AbrevName = s));
+			TextInput<FavouriteDesign> oneLinerInput = screenSegmentStandard.AddInterpretter<TextInput<FavouriteDesign>>(TextInput<FavouriteDesign>.Quick(_focus.Favourite, M.m<FavouriteDesign>((FavouriteDesign I) => I.OneLiner), _locFile.Get("Input_OneLiner", "One liner"), new ToolTip(_locFile.Get("Input_OneLiner_Tip", "A very short description of the unit- will be display prominently in the tooltip."), 200f), (FavouriteDesign I, string s) => I.OneLiner = s));
+			TextInput<FavouriteDesign> descriptionInput = screenSegmentStandard.AddInterpretter<TextInput<FavouriteDesign>>(TextInput<FavouriteDesign>.Quick(_focus.Favourite, M.m<FavouriteDesign>((FavouriteDesign I) => I.FullDescription), _locFile.Get("Input_FullDescription", "Full description"), new ToolTip(_locFile.Get("Input_FullDescription_Tip", "A full description of the unit- will be displayed after the one liner."), 200f), (FavouriteDesign I, string s) => I.FullDescription = s));
 			// The full description stays a single input box but wraps, so long text is still
 			// readable without a text area.
-			textInput3.UseTextArea = false;
-			textInput3.WrapText = new bool?(true);
+			descriptionInput.UseTextArea = false;
+			descriptionInput.WrapText = new bool?(true);
 			// One shared label width, 300 scaled to the font size, lines up the three input fields
 			// under each other.
 			PixelSizingScaledToFontSize widthForLabel = new PixelSizingScaledToFontSize(300f, Dimension.Width);
-			textInput.PrescribedWidthForLabel = widthForLabel;
-			textInput2.PrescribedWidthForLabel = widthForLabel;
-			textInput3.PrescribedWidthForLabel = widthForLabel;
+			nameInput.PrescribedWidthForLabel = widthForLabel;
+			oneLinerInput.PrescribedWidthForLabel = widthForLabel;
+			descriptionInput.PrescribedWidthForLabel = widthForLabel;
 			screenSegmentStandard.AddInterpretter<Blank>(new Blank(0f));
 			screenSegmentStandard.AddInterpretter<StringDisplay>(StringDisplay.Quick(_locFile.Get("DIsplay_SelectACategory", "Select a category for the design to be stored under")));
 			// The predicate marks the entry matching the current Type as selected. Picking an
@@ -68,17 +68,17 @@ namespace SeltaVel.PlayerProfiles.BuildingBarStuff
 			// Three columns and one row, one cell per action button.
 			ScreenSegmentTable screenSegmentTable = consoleWindow.Screen.CreateTableSegment(3, 1);
 			screenSegmentTable.SqueezeTable = false;
-			Button button = screenSegmentTable.AddInterpretter<Button>(Button.Quick(_locFile.Get("Button_RemapBlueprint", "Remap blueprint"), new ToolTip(_locFile.Get("Button_RemapBlueprint_Tip", "Change the file location of the blueprint this design loads from."), 200f), delegate
+			Button remapButton = screenSegmentTable.AddInterpretter<Button>(Button.Quick(_locFile.Get("Button_RemapBlueprint", "Remap blueprint"), new ToolTip(_locFile.Get("Button_RemapBlueprint_Tip", "Change the file location of the blueprint this design loads from."), 200f), delegate
 			{
 				_focus.Remap();
 			}));
-			Button button2 = screenSegmentTable.AddInterpretter<Button>(Button.Quick(_locFile.Get("Button_DefaultDesignerSpawn", "Set as default designer spawn"), new ToolTip(_locFile.Get("Button_DefaultDesignerSpawn_Tip", "Make this design the default spawn in the designer from now on"), 200f), delegate
+			Button setDefaultButton = screenSegmentTable.AddInterpretter<Button>(Button.Quick(_locFile.Get("Button_DefaultDesignerSpawn", "Set as default designer spawn"), new ToolTip(_locFile.Get("Button_DefaultDesignerSpawn_Tip", "Make this design the default spawn in the designer from now on"), 200f), delegate
 			{
 				_focus.SetDefault();
 			}));
 			// Remove runs before the window closes, so the profile save in OnDeactivateGui already
 			// includes the removal.
-			Button button3 = screenSegmentTable.AddInterpretter<Button>(Button.Quick(_locFile.Get("Button_RemoveFromFavourites", "Remove from favourites"), new ToolTip(_locFile.Get("Button_RemoveFromFavourites_Tip", "Remove this design from your favourites selection. This will not remove the file from your computer"), 200f), delegate
+			Button removeButton = screenSegmentTable.AddInterpretter<Button>(Button.Quick(_locFile.Get("Button_RemoveFromFavourites", "Remove from favourites"), new ToolTip(_locFile.Get("Button_RemoveFromFavourites_Tip", "Remove this design from your favourites selection. This will not remove the file from your computer"), 200f), delegate
 			{
 				_focus.Remove();
 				this.DeactivateGui(GuiDeactivateType.Code);
@@ -86,10 +86,10 @@ namespace SeltaVel.PlayerProfiles.BuildingBarStuff
 			screenSegmentTable.SpaceBelow = 20f;
 			// Remapping and removing are hidden when the instance restricts the build bar to
 			// InstanceOnly.
-			button.SetConditionalDisplayFunction(() => SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.Header.CommonSettings.BuildBarRules != SeltaVel.Ftd.Planets.Instances.Headers.BuildBarRules.InstanceOnly);
+			remapButton.SetConditionalDisplayFunction(() => SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.Header.CommonSettings.BuildBarRules != SeltaVel.Ftd.Planets.Instances.Headers.BuildBarRules.InstanceOnly);
 			// Only player-sourced favourites can become the default designer spawn.
-			button2.SetConditionalDisplayFunction(() => _focus.Favourite.FileSource == FavouriteDesignFileSource.Player);
-			button3.SetConditionalDisplayFunction(() => SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.Header.CommonSettings.BuildBarRules != SeltaVel.Ftd.Planets.Instances.Headers.BuildBarRules.InstanceOnly);
+			setDefaultButton.SetConditionalDisplayFunction(() => _focus.Favourite.FileSource == FavouriteDesignFileSource.Player);
+			removeButton.SetConditionalDisplayFunction(() => SeltaVel.Ftd.Planets.Instances.InstanceSpecification.i.Header.CommonSettings.BuildBarRules != SeltaVel.Ftd.Planets.Instances.Headers.BuildBarRules.InstanceOnly);
 			return consoleWindow;
 		}
 
