@@ -50,7 +50,7 @@ namespace SeltaVel.Ftd.Avatar.Build
 
             LastRect = new Rect(vXPos[x], vYPos[y], SO.xSize, SO.ySize);
 
-            GUIContent content2 = new GUIContent(content);
+            GUIContent buttonContent = new GUIContent(content);
 
             Texture2D thumbnail = item.GetThumbnail();
 
@@ -58,13 +58,13 @@ namespace SeltaVel.Ftd.Avatar.Build
             {
                 // With a thumbnail the button shows no text; DrawIcon later draws the icon with
                 // the label on top.
-                content2.text = string.Empty;
+                buttonContent.text = string.Empty;
             }
 
             int result = 0;
-            int result2 = 0;
+            int hoveredControl = 0;
 
-            if (GoodButton.Draw(LastRect, content2, style))
+            if (GoodButton.Draw(LastRect, buttonContent, style))
             {
                 result = 1;
                 GUISoundManager.GetSingleton().PlayBeep();
@@ -75,25 +75,25 @@ namespace SeltaVel.Ftd.Avatar.Build
             if (GoodButton.mouseOver)
             {
                 mouseIsOverItem = true;
-                result2 = 1;
+                hoveredControl = 1;
             }
 
-            // Later buttons overwrite result and result2, so the back button or manual link takes
+            // Later buttons overwrite result and hoveredControl, so the back button or manual link takes
             // priority over the main button when both respond.
             if (drawBackButton)
             {
                 Rect startRect = new Rect(vXPos[x], vYPos[y], 20f, 20f);
-                GUIContent content3 = new GUIContent(string.Empty);
-                GUIStyle style2 = "close";
+                GUIContent backContent = new GUIContent(string.Empty);
+                GUIStyle backStyle = "close";
 
-                if (GoodButton.Draw(startRect, content3, style2))
+                if (GoodButton.Draw(startRect, backContent, backStyle))
                 {
                     result = 2;
                 }
 
                 if (GoodButton.mouseOver)
                 {
-                    result2 = 2;
+                    hoveredControl = 2;
                 }
             }
             else if (isMouseOver && item.HelpPageIdentifierReference.IsValidReference)
@@ -104,9 +104,9 @@ namespace SeltaVel.Ftd.Avatar.Build
 
                 Rect showHelpRect = new Rect(vXPos[x],  vYPos[y], smallSize, smallSize   );
 
-                GUIContent content4 = new GUIContent(string.Empty);
+                GUIContent manualLinkContent = new GUIContent(string.Empty);
 
-                if (GoodButton.Draw( showHelpRect ,  content4               , SO.STYLE_ManualLink))
+                if (GoodButton.Draw( showHelpRect ,  manualLinkContent               , SO.STYLE_ManualLink))
                 {
                     result = 3;
                     var ui = new ManWithIndexUi(new ManSubject());
@@ -116,12 +116,12 @@ namespace SeltaVel.Ftd.Avatar.Build
 
                 if (GoodButton.mouseOver)
                 {
-                    result2 = 3;
+                    hoveredControl = 3;
                 }
             }
 
             // Only one tooltip is forced per frame, chosen by the last control the mouse was over.
-            switch (result2)
+            switch (hoveredControl)
             {
                 case 1:
                     TipDisplayer.Instance.ForceTip(item.GetToolTip(), "blockTip", true);
