@@ -49,15 +49,15 @@ namespace SeltaVel.Ftd.Modes.Campaign.LaunchingUi
             browse.Style = ConsoleStyles.Instance.Styles.Display.Hotlink;
 
             // --------------------------SMALLER TOP SEGMENT
-            var screen2 = window.Screen.CreateStandardSegment();
-            screen2.AddInterpretter(SubjectiveDisplay<AbstractInstanceLaunch>.Quick(_focus, I => I.SelectedPlanet.File.Header.Summary.ToString()));
+            var summarySegment = window.Screen.CreateStandardSegment();
+            summarySegment.AddInterpretter(SubjectiveDisplay<AbstractInstanceLaunch>.Quick(_focus, I => I.SelectedPlanet.File.Header.Summary.ToString()));
 
             // --------------------------TEXT SEGMENT
-            var screen3 = window.Screen.CreateTableSegment(2, 15);
+            var instanceTable = window.Screen.CreateTableSegment(2, 15);
             // One toggle per instance, laid out in a two-column table.
             for (int i = 0; i < _focus.Packet.InstanceCount; ++i)
             {
-                screen3.AddInterpretter(new SubjectiveToggle<InstanceSpecification>(_focus.Packet.Instances[i],
+                instanceTable.AddInterpretter(new SubjectiveToggle<InstanceSpecification>(_focus.Packet.Instances[i],
                     I => I.Header.Name.ToString(),
                     I => new ToolTip(I.Header.Summary.ToString(), 200),
                     (I, b) => _focus.SelectedInstance = I,
@@ -67,14 +67,14 @@ namespace SeltaVel.Ftd.Modes.Campaign.LaunchingUi
             }
             // The list is hidden when there is at most one instance, as there is nothing to choose
             // between.
-            screen3.SetConditionalDisplay(() => _focus.Packet.InstanceCount > 1);
-            screen3.SpaceAbove = 40f;
-            screen3.SpaceBelow = 40f;
+            instanceTable.SetConditionalDisplay(() => _focus.Packet.InstanceCount > 1);
+            instanceTable.SpaceAbove = 40f;
+            instanceTable.SpaceBelow = 40f;
 
-            var screen4 = window.Screen.CreateStandardSegment();
+            var instanceInfoSegment = window.Screen.CreateStandardSegment();
             // This text dereferences SelectedInstance, so it must only be shown while one is
             // selected, as the condition below ensures.
-            var instanceInfo = screen4.AddInterpretter(SubjectiveDisplay<AbstractInstanceLaunch>.Quick(_focus, I => {
+            var instanceInfo = instanceInfoSegment.AddInterpretter(SubjectiveDisplay<AbstractInstanceLaunch>.Quick(_focus, I => {
                 string tip = $"<b>{I.SelectedInstance.Header.Name}:</b> " + I.SelectedInstance.Header.Summary;
                 // Adds one blank line between the summary and the first paragraph, only when
                 // paragraphs exist.
@@ -88,18 +88,18 @@ namespace SeltaVel.Ftd.Modes.Campaign.LaunchingUi
                 }
                 return tip;
             }));
-            screen4.SetConditionalDisplay(() => _focus.SelectedInstance != null);
+            instanceInfoSegment.SetConditionalDisplay(() => _focus.SelectedInstance != null);
             instanceInfo.Justify = TextAnchor.UpperLeft;
 
             window.Screen.CreateSpace(0);
 
             // --------------------------BOTTOM CONFIRM BUTTON SEGMENT
-            var screen5 = window.Screen.CreateStandardHorizontalSegment();
-            screen5.SpaceBelow = 40f;
-            var confirm = screen5.AddInterpretter(new SubjectiveButton<AbstractInstanceLaunch>(_focus, I => I.GetCallToAction(), new ToolTip(_locFile.Get("Button_ClickingThisButton", "Clicking this button will launch the instance"), 200), null, I => I.ClickedConfirm()));
+            var confirmSegment = window.Screen.CreateStandardHorizontalSegment();
+            confirmSegment.SpaceBelow = 40f;
+            var confirm = confirmSegment.AddInterpretter(new SubjectiveButton<AbstractInstanceLaunch>(_focus, I => I.GetCallToAction(), new ToolTip(_locFile.Get("Button_ClickingThisButton", "Clicking this button will launch the instance"), 200), null, I => I.ClickedConfirm()));
             // Confirm is faded out until an instance is chosen.
             confirm.FadeOut = M.m<AbstractInstanceLaunch>(I => I.SelectedInstance == null);
-            FinalButton(screen5);
+            FinalButton(confirmSegment);
             return window;
         }
 
