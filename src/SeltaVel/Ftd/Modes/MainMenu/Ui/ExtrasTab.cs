@@ -59,7 +59,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 				this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Strategic", "[E] Strategic Control", true), _locFile.Get("Button_Strategic_Tip", "Open the strategic control interface", true), (I) => FleetControlGUI.Instance.ActivateGui()));
 			}
 
-			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_VehicleInfo", "[V] Vehicle info", true), _locFile.Get("Button_VehicleInfo_Tip", "View information about the vehicle you are looking at", true), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
+			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> vehicleInfoButton = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_VehicleInfo", "[V] Vehicle info", true), _locFile.Get("Button_VehicleInfo_Tip", "View information about the vehicle you are looking at", true), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				if (CI != null)
 				{
@@ -71,38 +71,38 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			}));
 			// The button is greyed out when there is no client interface. The handler also returns
 			// early in that case.
-			subjectiveButton.FadeOut = M.m(CI == null);
+			vehicleInfoButton.FadeOut = M.m(CI == null);
 
 			this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_CharSheet", "[Z] Character sheet", true), _locFile.Get("Button_CharSheet_Tip", "Open the character sheet to adjust items / paint colors / flags / skills", true), (I) => new CharacterSheetUi(new CharacterSheet()).ActivateGui()));
 
 			this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_AI", "[C] AI control", true), _locFile.Get("Button_AI_Tip", "Edit and control AI", true), (I) => new AiControlUi(new AiControl()).ActivateGui()));
 
-			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton2 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Enemy", "[X] Enemy Spawn GUI", true), _locFile.Get("Button_Enemy_Tip", "Spawn friends and enemies in designer", true), delegate (global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
+			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> enemySpawnButton = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Enemy", "[X] Enemy Spawn GUI", true), _locFile.Get("Button_Enemy_Tip", "Spawn friends and enemies in designer", true), delegate (global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				// Same test as the FadeOut below, so a greyed-out button does nothing when
 				// clicked.
 				if (EnemySpawnUi.EnabledInThisMode(InstanceSpecification.i.Header))
 					new EnemySpawnUi(new EnemySpawn()).ActivateGui();
             }));
-			subjectiveButton2.FadeOut = M.m(!EnemySpawnUi.EnabledInThisMode(InstanceSpecification.i.Header));
+			enemySpawnButton.FadeOut = M.m(!EnemySpawnUi.EnabledInThisMode(InstanceSpecification.i.Header));
 
 			// Objectives and diplomacy open the same faction screen and share the F1 key. Only
 			// their fade conditions differ.
-			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton3 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Objectives", "[F1] Mission Objectives", true), _locFile.Get("Button_Objectives_Tip", "View mission / campaign objectives", true), (I) => new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGui(GuiActivateType.Exclusive)));
+			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> objectivesButton = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Objectives", "[F1] Mission Objectives", true), _locFile.Get("Button_Objectives_Tip", "View mission / campaign objectives", true), (I) => new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGui(GuiActivateType.Exclusive)));
 			// Greyed out in the single-player designer, where there are no objectives.
-			subjectiveButton3.FadeOut = M.m(InstanceSpecification.i.Header.IsSinglePlayerDesigner);
+			objectivesButton.FadeOut = M.m(InstanceSpecification.i.Header.IsSinglePlayerDesigner);
 
-			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton4 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Diplomacy", "[F1] Diplomacy", true), _locFile.Get("Button_Diplomacy_Tip", "View diplomacy", true), (I) => new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGui(GuiActivateType.Exclusive)));
-			subjectiveButton4.FadeOut = M.m(!InstanceSpecification.i.Header.CommonSettings.DisplayRelationshipMatrix);
+			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> diplomacyButton = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Diplomacy", "[F1] Diplomacy", true), _locFile.Get("Button_Diplomacy_Tip", "View diplomacy", true), (I) => new ForceFleetFactionInfoUi(new ForceFleetFaction()).ActivateGui(GuiActivateType.Exclusive)));
+			diplomacyButton.FadeOut = M.m(!InstanceSpecification.i.Header.CommonSettings.DisplayRelationshipMatrix);
 
-			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> subjectiveButton5 = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Connections", "[F2] Multiplayer connections", true), _locFile.Get("Button_Connections_Tip", "View multiplayer connections", true), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
+			SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu> connectionsButton = this.Button<SubjectiveButton<global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu>>(this.B(_locFile.Get("Button_Connections", "[F2] Multiplayer connections", true), _locFile.Get("Button_Connections_Tip", "View multiplayer connections", true), delegate(global::SeltaVel.Ftd.Modes.MainMenu.Ui.MainMenu I)
 			{
 				// The click checks IsConnected while the fade checks IsDisconnected. The screen
 				// opens only when connected.
 				if (Net.IsConnected)
 					new MultiplayerComsUi(new MultiComs()).ActivateGui();
 			}));
-			subjectiveButton5.FadeOut = M.m(Net.IsDisconnected);
+			connectionsButton.FadeOut = M.m(Net.IsDisconnected);
 			this.Done(true);
 		}
 	}
