@@ -112,22 +112,22 @@ namespace SeltaVel.Ai.Interfaces
 		{
 			// The AI control type converts to the construct's control type through an implicit
 			// conversion.
-			ControlType type2 = type;
-			this._construct.ControlsRestricted.MakeRequest(type2, magnitude);
+			ControlType controlType = type;
+			this._construct.ControlsRestricted.MakeRequest(controlType, magnitude);
 		}
 
 		public float GetRequest(AiControlType type)
 		{
-			ControlType type2 = type;
+			ControlType controlType = type;
 			// Reads back the input recorded in the last control frame, not the request pending for
 			// this frame.
-			return this._construct.ControlsRestricted.Last.GetInput(type2);
+			return this._construct.ControlsRestricted.Last.GetInput(controlType);
 		}
 
 		public void SetRequest(AiControlType type, float f = 1f)
 		{
-			ControlType type2 = type;
-			this._construct.ControlsRestricted.SetRequest(type2, f);
+			ControlType controlType = type;
+			this._construct.ControlsRestricted.SetRequest(controlType, f);
 		}
 
 		public void GetOrderPosAndRot(IUniversalTransformReturn order, MovementType type, out Vector3 pointToAimFor, out Quaternion rotationToAimFor)
@@ -167,15 +167,15 @@ namespace SeltaVel.Ai.Interfaces
 
 		public TeamRelationship GetTeamRelationship(ObjectId team)
 		{
-			ObjectId team2 = this._construct.GetTeam();
+			ObjectId ourTeam = this._construct.GetTeam();
 			TeamRelationship result;
 			// Matching team is friendly before the attack rules are asked, so a team never counts
 			// as hostile to itself.
-			if (team == team2)
+			if (team == ourTeam)
 			{
 				result = TeamRelationship.Friendly;
 			}
-			else if (GAME_STATE.AttackLogic(team2, team))
+			else if (GAME_STATE.AttackLogic(ourTeam, team))
 			{
 				result = TeamRelationship.Hostile;
 			}
