@@ -136,9 +136,9 @@ namespace SeltaVel.Blocks.Wheels
 
             CreateHeader(_locFile.Get("Header_Tracks", "Tracks", true), new ToolTip(_locFile.Get("Header_Tracks_Tip", "The tracks on this construct", true), 200f), default(InsertPosition));
 
-            var screenSegmentStandard2 = CreateStandardSegment();
+            var newTrackSegment = CreateStandardSegment();
 
-            screenSegmentStandard2.AddInterpretter<SubjectiveButton<IWheel>>(SubjectiveButton<IWheel>.Quick(_focus, _locFile.Get("Button_CreateNewTrack", "Create new track", true), new ToolTip(_locFile.Get("Button_CreateNewTrack_Tip", "Create a new track containing the selected wheel", true), 200f), wh =>
+            newTrackSegment.AddInterpretter<SubjectiveButton<IWheel>>(SubjectiveButton<IWheel>.Quick(_focus, _locFile.Get("Button_CreateNewTrack", "Create new track", true), new ToolTip(_locFile.Get("Button_CreateNewTrack_Tip", "Create a new track containing the selected wheel", true), 200f), wh =>
             {
                 // A wheel belongs to at most one track, so it is taken out of its current track
                 // before the new track is created around it.
@@ -151,20 +151,20 @@ namespace SeltaVel.Blocks.Wheels
 
             // Tracks flagged as deleted can still be returned by GetTracks, so they are filtered
             // out before listing.
-            var list = _wheelModule.GetTracks().Where(t => !t.IsDeleted).ToList();
+            var liveTracks = _wheelModule.GetTracks().Where(t => !t.IsDeleted).ToList();
 
             // Tracks the focused wheel could join come first, then ascending Id. For example, with
             // joinable Ids 5 and 2 and non-joinable Id 1, the order is 2, 5, 1. Equal Ids give 0,
             // so the comparison stays consistent for List.Sort.
-            list.Sort((t1, t2) =>
+            liveTracks.Sort((t1, t2) =>
             {
-                var doesMatch1 = _wheelModule.CanWheelBeAdded(t1, _focus);
-                var doesMatch2 = _wheelModule.CanWheelBeAdded(t2, _focus);
+                var firstCanJoin = _wheelModule.CanWheelBeAdded(t1, _focus);
+                var secondCanJoin = _wheelModule.CanWheelBeAdded(t2, _focus);
 
-                if (doesMatch1 && !doesMatch2)
+                if (firstCanJoin && !secondCanJoin)
                     return -1;
 
-                if (doesMatch2 && !doesMatch1)
+                if (secondCanJoin && !firstCanJoin)
                     return  1;
 
                 if (t1.Id < t2.Id)
@@ -176,7 +176,7 @@ namespace SeltaVel.Blocks.Wheels
                 return 0;
             });
 
-            foreach (var track in list)
+            foreach (var track in liveTracks)
             {
                 var creator = CreateStandardHorizontalSegment();
                 // Square buttons use the larger of the key and text heights, so the delete icon
