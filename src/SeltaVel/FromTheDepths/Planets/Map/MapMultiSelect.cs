@@ -146,14 +146,14 @@ namespace SeltaVel.FromTheDepths.Planets.Map
             Vector3 endPositionMap = EndPositionMap;
             // The rectangle is built in the horizontal plane at the start point's y, so the
             // outline stays flat even if the end point has a different height.
-            Vector3 startPositionMap1 = new Vector3(startPositionMap.x, startPositionMap.y, startPositionMap.z);
-            Vector3 startPositionMap2 = new Vector3(endPositionMap.x, startPositionMap.y, startPositionMap.z);
-            Vector3 startPositionMap3 = new Vector3(endPositionMap.x, startPositionMap.y, endPositionMap.z);
-            Vector3 endPositionMap3 = new Vector3(startPositionMap.x, startPositionMap.y, endPositionMap.z);
-            current.Line(startPositionMap1, startPositionMap2, Color.cyan, 2f);
-            current.Line(startPositionMap2, startPositionMap3, Color.cyan, 2f);
-            current.Line(startPositionMap3, endPositionMap3, Color.cyan, 2f);
-            current.Line(endPositionMap3, startPositionMap1, Color.cyan, 2f);
+            Vector3 startCorner = new Vector3(startPositionMap.x, startPositionMap.y, startPositionMap.z);
+            Vector3 endXCorner = new Vector3(endPositionMap.x, startPositionMap.y, startPositionMap.z);
+            Vector3 endCorner = new Vector3(endPositionMap.x, startPositionMap.y, endPositionMap.z);
+            Vector3 endZCorner = new Vector3(startPositionMap.x, startPositionMap.y, endPositionMap.z);
+            current.Line(startCorner, endXCorner, Color.cyan, 2f);
+            current.Line(endXCorner, endCorner, Color.cyan, 2f);
+            current.Line(endCorner, endZCorner, Color.cyan, 2f);
+            current.Line(endZCorner, startCorner, Color.cyan, 2f);
         }
 
         public void OnGui()
