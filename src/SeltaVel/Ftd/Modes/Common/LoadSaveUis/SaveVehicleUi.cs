@@ -74,54 +74,54 @@ namespace SeltaVel.Ftd.Modes.Common.LoadSaveUis
 			// The folder tree is hidden both when nothing can be saved and while the block-limit
 			// guard is up, so a target cannot be picked before overriding.
 			screenSegmentTreeViewPopUp.SetConditionalDisplay(() => _focus.ConstructableToSave != null && !_focus.BlockLimit);
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = consoleWindow.Screen.CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal.SpaceAbove = 40f;
-			screenSegmentStandardHorizontal.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_NoConstructableToSave", "No constructable to save!")));
-			screenSegmentStandardHorizontal.AddInterpretter(Button.Quick(_locFile.Get("Button_CloseMenu", "Close menu"), new ToolTip(_locFile.Get("Button_CloseMenu_Tip", "With no construct to save there is nothing to do here")), () => DeactivateGui()));
+			ScreenSegmentStandardHorizontal nothingToSaveSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
+			nothingToSaveSegment.SpaceAbove = 40f;
+			nothingToSaveSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_NoConstructableToSave", "No constructable to save!")));
+			nothingToSaveSegment.AddInterpretter(Button.Quick(_locFile.Get("Button_CloseMenu", "Close menu"), new ToolTip(_locFile.Get("Button_CloseMenu_Tip", "With no construct to save there is nothing to do here")), () => DeactivateGui()));
 			// Shown only when there is nothing to save, offering just a way out.
-			screenSegmentStandardHorizontal.SetConditionalDisplay(() => _focus.ConstructableToSave == null);
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal2 = consoleWindow.Screen.CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal2.SpaceAbove = 40f;
-			screenSegmentStandardHorizontal2.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_AccidentallySaving", "There is a 30 block minimum on saving to avoid you accidentally saving over your larger creations.")));
+			nothingToSaveSegment.SetConditionalDisplay(() => _focus.ConstructableToSave == null);
+			ScreenSegmentStandardHorizontal blockLimitSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
+			blockLimitSegment.SpaceAbove = 40f;
+			blockLimitSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_AccidentallySaving", "There is a 30 block minimum on saving to avoid you accidentally saving over your larger creations.")));
 			// Clearing BlockLimit is the only override here; it makes every segment gated on
 			// !BlockLimit appear.
-			screenSegmentStandardHorizontal2.AddInterpretter(Button.Quick(_locFile.Get("Button_Override", "Override and allow save"), new ToolTip(_locFile.Get("Button_Override_Tip", "If you're sure you're saving on the right thing then click here to allow saving.")), () => _focus.BlockLimit = false));
-			screenSegmentStandardHorizontal2.SetConditionalDisplay(() => _focus.BlockLimit);
-			ScreenSegmentStandard screenSegmentStandard = consoleWindow.Screen.CreateStandardSegment();
-			screenSegmentStandard.SpaceAbove = 40f;
+			blockLimitSegment.AddInterpretter(Button.Quick(_locFile.Get("Button_Override", "Override and allow save"), new ToolTip(_locFile.Get("Button_Override_Tip", "If you're sure you're saving on the right thing then click here to allow saving.")), () => _focus.BlockLimit = false));
+			blockLimitSegment.SetConditionalDisplay(() => _focus.BlockLimit);
+			ScreenSegmentStandard nameSegment = consoleWindow.Screen.CreateStandardSegment();
+			nameSegment.SpaceAbove = 40f;
 			// The typed name is cleaned for use as a filename (full stops removed) before being
 			// stored, so the stored name can differ from what was typed.
-			TextInput<VehicleSaveOptions> textInput = screenSegmentStandard.AddInterpretter(TextInput<VehicleSaveOptions>.Quick(_focus, M.m((VehicleSaveOptions I) => I.NewVehicleName), _locFile.Get("Input_Vehicle", "<i>Name your vehicle:</i>"), new ToolTip(_locFile.Get("Input_Vehicle_Tip", "Type the name here- if it matches an existing file you'll overwrite it.")), (VehicleSaveOptions I, string s) => I.SetNewName(Strings.CleanStringFilenameNoFullStop(s))));
-			screenSegmentStandard.SetConditionalDisplay(() => !_focus.BlockLimit && _focus.ConstructableToSave != null);
+			TextInput<VehicleSaveOptions> textInput = nameSegment.AddInterpretter(TextInput<VehicleSaveOptions>.Quick(_focus, M.m((VehicleSaveOptions I) => I.NewVehicleName), _locFile.Get("Input_Vehicle", "<i>Name your vehicle:</i>"), new ToolTip(_locFile.Get("Input_Vehicle_Tip", "Type the name here- if it matches an existing file you'll overwrite it.")), (VehicleSaveOptions I, string s) => I.SetNewName(Strings.CleanStringFilenameNoFullStop(s))));
+			nameSegment.SetConditionalDisplay(() => !_focus.BlockLimit && _focus.ConstructableToSave != null);
 			// Ties this input to the "Naming" id that OnGui checks for the Return key.
 			textInput.FocusUs("Naming");
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal3 = consoleWindow.Screen.CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal3.SpaceAbove = 40f;
-			SubjectiveButton<VehicleSaveOptions> subjectiveButton = screenSegmentStandardHorizontal3.AddInterpretter(SubjectiveButton<VehicleSaveOptions>.Quick(_focus, _locFile.Get("Button_BumpVersion", "Bump version"), _locFile.Get("Button_BumpVersion_Tip", "Manually mark the construct as changed. By default, the blueprint is only marked as changed if you remove or place blocks."), delegate(VehicleSaveOptions x)
+			ScreenSegmentStandardHorizontal versionSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
+			versionSegment.SpaceAbove = 40f;
+			SubjectiveButton<VehicleSaveOptions> bumpVersionButton = versionSegment.AddInterpretter(SubjectiveButton<VehicleSaveOptions>.Quick(_focus, _locFile.Get("Button_BumpVersion", "Bump version"), _locFile.Get("Button_BumpVersion_Tip", "Manually mark the construct as changed. By default, the blueprint is only marked as changed if you remove or place blocks."), delegate(VehicleSaveOptions x)
 			{
 				x.ConstructableToSave.designChanged = true;
 			}));
 			// Width is the measured label width plus 10%, so the text fits without clipping.
-			subjectiveButton.PrescribedWidth = new PixelSizing(subjectiveButton.Style.GetFromSubject(_focus).Style.CalcSize(new GUIContent(_locFile.Get("GUI_BumpVersion", "Bump version"))).x*1.1f);
+			bumpVersionButton.PrescribedWidth = new PixelSizing(bumpVersionButton.Style.GetFromSubject(_focus).Style.CalcSize(new GUIContent(_locFile.Get("GUI_BumpVersion", "Bump version"))).x*1.1f);
 			// Once the design is marked changed the button hides, as bumping again has no further
 			// effect. This reads ConstructableToSave without a null check, so it relies on the
 			// segment's own condition.
-			subjectiveButton.SetConditionalDisplayFunction(() => !_focus.ConstructableToSave.designChanged);
-			screenSegmentStandardHorizontal3.AddInterpretter(SubjectiveDisplay<VehicleSaveOptions>.Quick(_focus, M.m(delegate(VehicleSaveOptions I)
+			bumpVersionButton.SetConditionalDisplayFunction(() => !_focus.ConstructableToSave.designChanged);
+			versionSegment.AddInterpretter(SubjectiveDisplay<VehicleSaveOptions>.Quick(_focus, M.m(delegate(VehicleSaveOptions I)
 			{
 				// Chooses the suffix telling whether the next save raises the version.
-				string text = I.ConstructableToSave.designChanged ? _locFile.Get("String_HasChange", " [has changed since last saved, and version will increase.]") : _locFile.Get("String_HasNotChanged", " [has not changed since last saved.]");
-				string result = _locFile.Format("String_ChangedStatus", "<color=cyan>{0}</color> <color=green>v{1}</color> {2}", I.ConstructableToSave.GetBlueprintName(), I.ConstructableToSave.GetBlueprintVersion(), text);
+				string changeSuffix = I.ConstructableToSave.designChanged ? _locFile.Get("String_HasChange", " [has changed since last saved, and version will increase.]") : _locFile.Get("String_HasNotChanged", " [has not changed since last saved.]");
+				string result = _locFile.Format("String_ChangedStatus", "<color=cyan>{0}</color> <color=green>v{1}</color> {2}", I.ConstructableToSave.GetBlueprintName(), I.ConstructableToSave.GetBlueprintVersion(), changeSuffix);
 				return result;
 			}), _locFile.Get("Tip_SavingHasRecorded", "A description of the version of the blueprint and whether the vehicle you're saving has recorded changes since it was last loaded")));
-			screenSegmentStandardHorizontal3.SetConditionalDisplay(() => !_focus.BlockLimit && _focus.ConstructableToSave != null);
+			versionSegment.SetConditionalDisplay(() => !_focus.BlockLimit && _focus.ConstructableToSave != null);
 			consoleWindow.Screen.CreateSpace(0);
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal4 = consoleWindow.Screen.CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal4.SpaceBelow = 40f;
+			ScreenSegmentStandardHorizontal saveButtonSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
+			saveButtonSegment.SpaceBelow = 40f;
 			// Save buttons are hidden for read-only sources as well as when the guard is up or
 			// nothing is loaded.
-			screenSegmentStandardHorizontal4.SetConditionalDisplay(() => !_focus.TreeSelector.CurrentSource.IsReadOnly && !_focus.BlockLimit && _focus.ConstructableToSave != null);
-			screenSegmentStandardHorizontal4.AddInterpretter(new SubjectiveButton<VehicleSaveOptions>(_focus, M.m(delegate(VehicleSaveOptions I)
+			saveButtonSegment.SetConditionalDisplay(() => !_focus.TreeSelector.CurrentSource.IsReadOnly && !_focus.BlockLimit && _focus.ConstructableToSave != null);
+			saveButtonSegment.AddInterpretter(new SubjectiveButton<VehicleSaveOptions>(_focus, M.m(delegate(VehicleSaveOptions I)
 			{
 				BlueprintFile file;
 				SaveType saveType;
@@ -136,7 +136,7 @@ namespace SeltaVel.Ftd.Modes.Common.LoadSaveUis
 					DeactivateGui();
 				}
 			}, new string[]{ }));
-			SubjectiveButtonDefaultProject<VehicleSaveOptions> subjectiveButtonDefaultProject = screenSegmentStandardHorizontal4.AddInterpretter(new SubjectiveButtonDefaultProject<VehicleSaveOptions>(_focus, M.m(new ToolTip(_locFile.Get("Tip_DefaultSpawnInVanillaDesigner", "Save the vehicle and then make it the default spawn in vanilla designer"))), null, delegate(VehicleSaveOptions I)
+			SubjectiveButtonDefaultProject<VehicleSaveOptions> defaultProjectButton = saveButtonSegment.AddInterpretter(new SubjectiveButtonDefaultProject<VehicleSaveOptions>(_focus, M.m(new ToolTip(_locFile.Get("Tip_DefaultSpawnInVanillaDesigner", "Save the vehicle and then make it the default spawn in vanilla designer"))), null, delegate(VehicleSaveOptions I)
 			{
 				if (I.SavePressed(VehicleSaveOptions.SavePressedAction.DefaultProject, out BlueprintFile _))
 				{
@@ -144,15 +144,15 @@ namespace SeltaVel.Ftd.Modes.Common.LoadSaveUis
 				}
 			}, new string[]{ }));
 			// Icon buttons are sized square, as wide as a common style is high.
-			subjectiveButtonDefaultProject.PrescribedWidth = new PixelSizing(ConsoleStyles.Instance.HeightOfCommonStyles);
-			SubjectiveButtonSpecialFavourite<VehicleSaveOptions> subjectiveButtonSpecialFavourite = screenSegmentStandardHorizontal4.AddInterpretter(new SubjectiveButtonSpecialFavourite<VehicleSaveOptions>(_focus, M.m(new ToolTip(_locFile.Get("Tip_Favourites", "Save the vehicle and then add it to your favourites bar"))), null, delegate(VehicleSaveOptions I)
+			defaultProjectButton.PrescribedWidth = new PixelSizing(ConsoleStyles.Instance.HeightOfCommonStyles);
+			SubjectiveButtonSpecialFavourite<VehicleSaveOptions> favouriteButton = saveButtonSegment.AddInterpretter(new SubjectiveButtonSpecialFavourite<VehicleSaveOptions>(_focus, M.m(new ToolTip(_locFile.Get("Tip_Favourites", "Save the vehicle and then add it to your favourites bar"))), null, delegate(VehicleSaveOptions I)
 			{
 				if (I.SavePressed(VehicleSaveOptions.SavePressedAction.Favourites, out BlueprintFile _))
 				{
 					DeactivateGui();
 				}
 			}, new string[]{ }));
-			subjectiveButtonSpecialFavourite.PrescribedWidth = new PixelSizing(ConsoleStyles.Instance.HeightOfCommonStyles);
+			favouriteButton.PrescribedWidth = new PixelSizing(ConsoleStyles.Instance.HeightOfCommonStyles);
 			return consoleWindow;
 		}
 
