@@ -47,11 +47,11 @@ namespace SeltaVel.Ftd.Multiplayer.Host
 		protected override ConsoleWindow BuildInterface(string suggestedName = "")
 		{
 			const float spaceBetweenEntries = 30f;
-			ConsoleWindow screen1 = NewWindow(0, _locFile.Get("Area_MultiplayerHostingCommonOptions", "Hosting options", true), WindowSizing.GetCentralNarrowTall());
-			screen1.DisplayTextPrompt = false;
-			screen1.DisplayStoreForLaterButton = false;
+			ConsoleWindow hostWindow = NewWindow(0, _locFile.Get("Area_MultiplayerHostingCommonOptions", "Hosting options", true), WindowSizing.GetCentralNarrowTall());
+			hostWindow.DisplayTextPrompt = false;
+			hostWindow.DisplayStoreForLaterButton = false;
 
-			ScreenSegmentStandard labelAndTextBoxForOptions = screen1.Screen.CreateStandardSegment();
+			ScreenSegmentStandard labelAndTextBoxForOptions = hostWindow.Screen.CreateStandardSegment();
 			labelAndTextBoxForOptions.SpaceAbove = spaceBetweenEntries;
 
 			labelAndTextBoxForOptions.AddInterpretter(TextInput<MMultiplayer>.Quick(_focus.Options, M.m<MMultiplayer>(I => I.GameName), _locFile.Get("Label_GameName", "Game Name:", true), null,
@@ -100,56 +100,56 @@ namespace SeltaVel.Ftd.Multiplayer.Host
 					I.PlayerLimit = (int)f;
 				}, null));
 
-			screen1.Screen.CreateSpace();
+			hostWindow.Screen.CreateSpace();
 
-			ScreenSegmentStandard segmentStandard = screen1.Screen.CreateStandardSegment();
+			ScreenSegmentStandard hostStateSegment = hostWindow.Screen.CreateStandardSegment();
 			// Equal padding above and below keeps the button row evenly separated from the options
 			// above and the results header below.
-			segmentStandard.SpaceBelow = (segmentStandard.SpaceAbove = spaceBetweenEntries);
-			segmentStandard.SqueezeSides = true;
+			hostStateSegment.SpaceBelow = (hostStateSegment.SpaceAbove = spaceBetweenEntries);
+			hostStateSegment.SqueezeSides = true;
 			// All three state buttons share this sizing, so the row keeps a width of 30% of the
 			// window whichever button is showing.
 			FractionalSizing fractionalSizing = new FractionalSizing(0.3f, Dimension.W);
-			segmentStandard.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
-			SubjectiveButton<HostMenu> subjectiveButton = segmentStandard.AddInterpretter(new SubjectiveButton<HostMenu>(_focus, M.m<HostMenu>(I => !I.CanHost ? _locFile.Get("Button_NoMapsCampaigns", "No valid multiplayer maps/campaigns!", true) : _locFile.Get("Button_HostGame", "Host Game!", true)), null, null, delegate(HostMenu I)
+			hostStateSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
+			SubjectiveButton<HostMenu> hostButton = hostStateSegment.AddInterpretter(new SubjectiveButton<HostMenu>(_focus, M.m<HostMenu>(I => !I.CanHost ? _locFile.Get("Button_NoMapsCampaigns", "No valid multiplayer maps/campaigns!", true) : _locFile.Get("Button_HostGame", "Host Game!", true)), null, null, delegate(HostMenu I)
 			{
 				I.HostGame();
 			}, Array.Empty<string>()));
 			// Greyed out when no multiplayer maps or campaigns are available; the label then
 			// switches to explain why.
-			subjectiveButton.FadeOut = M.m<HostMenu>(I => !I.CanHost);
+			hostButton.FadeOut = M.m<HostMenu>(I => !I.CanHost);
 			// The host button shows only when idle or after a failure, so a failed attempt can be
 			// retried. Registering and registered each have their own button below, so exactly one
 			// of the three is visible per state.
-			subjectiveButton.SetConditionalDisplayFunction(() => _focus.HostingState == eHostState.idle || _focus.HostingState == eHostState.failed);
-			subjectiveButton.PrescribedMinWidth = fractionalSizing;
-			SubjectiveButton<HostMenu> subjectiveButton2 = segmentStandard.AddInterpretter(SubjectiveButton<HostMenu>.Quick(_focus, _locFile.Get("Button_ContactingServer", "Contacting server!", true), null, delegate(HostMenu I)
+			hostButton.SetConditionalDisplayFunction(() => _focus.HostingState == eHostState.idle || _focus.HostingState == eHostState.failed);
+			hostButton.PrescribedMinWidth = fractionalSizing;
+			SubjectiveButton<HostMenu> contactingServerButton = hostStateSegment.AddInterpretter(SubjectiveButton<HostMenu>.Quick(_focus, _locFile.Get("Button_ContactingServer", "Contacting server!", true), null, delegate(HostMenu I)
 			{
 				HostMenu.CancelHost();
 			}));
-			subjectiveButton2.SetConditionalDisplayFunction(() => _focus.HostingState == eHostState.registering);
+			contactingServerButton.SetConditionalDisplayFunction(() => _focus.HostingState == eHostState.registering);
 			// Always faded, as a status indicator, but clicking it still cancels the pending
 			// registration.
-			subjectiveButton2.FadeOut = M.m<HostMenu>(true);
-			subjectiveButton2.PrescribedMinWidth = fractionalSizing;
-			SubjectiveButton<HostMenu> subjectiveButton3 = segmentStandard.AddInterpretter(SubjectiveButton<HostMenu>.Quick(_focus, _locFile.Get("Button_AlreadyHosting", "Already hosting a server.", true), null, delegate(HostMenu I)
+			contactingServerButton.FadeOut = M.m<HostMenu>(true);
+			contactingServerButton.PrescribedMinWidth = fractionalSizing;
+			SubjectiveButton<HostMenu> alreadyHostingButton = hostStateSegment.AddInterpretter(SubjectiveButton<HostMenu>.Quick(_focus, _locFile.Get("Button_AlreadyHosting", "Already hosting a server.", true), null, delegate(HostMenu I)
 			{
 				HostMenu.CancelHost();
 			}));
-			subjectiveButton3.SetConditionalDisplayFunction(() => _focus.HostingState == eHostState.registered);
+			alreadyHostingButton.SetConditionalDisplayFunction(() => _focus.HostingState == eHostState.registered);
 			// Also always faded; clicking it cancels the running host.
-			subjectiveButton3.FadeOut = M.m<HostMenu>(true);
-			subjectiveButton3.PrescribedMinWidth = fractionalSizing;
-			SubjectiveDisplay<HostMenu> errorStringDisplay = segmentStandard.AddInterpretter(SubjectiveDisplay<HostMenu>.Quick(_focus, M.m<HostMenu>(I => I.ErrorString)));
+			alreadyHostingButton.FadeOut = M.m<HostMenu>(true);
+			alreadyHostingButton.PrescribedMinWidth = fractionalSizing;
+			SubjectiveDisplay<HostMenu> errorStringDisplay = hostStateSegment.AddInterpretter(SubjectiveDisplay<HostMenu>.Quick(_focus, M.m<HostMenu>(I => I.ErrorString)));
 			// Hidden while the error string is null or empty, so it takes no space when there is
 			// no error.
 			errorStringDisplay.SetConditionalDisplayFunction(() => !string.IsNullOrEmpty(_focus.ErrorString));
 
-			screen1.Screen.CreateSpace();
+			hostWindow.Screen.CreateSpace();
 
-			screen1.Screen.CreateHeader(_locFile.Get("Area_NetworkSuitabilityResults", "Network suitability results", true), null);
+			hostWindow.Screen.CreateHeader(_locFile.Get("Area_NetworkSuitabilityResults", "Network suitability results", true), null);
 			TestConnection testConnection = TestConnection.Instance;
-			ScreenSegmentStandard messageScreen = screen1.Screen.CreateStandardSegment();
+			ScreenSegmentStandard messageScreen = hostWindow.Screen.CreateStandardSegment();
 			messageScreen.SpaceBelow = spaceBetweenEntries;
 			SubjectiveDisplay<TestConnection> displayTestingResult = messageScreen.AddInterpretter(SubjectiveDisplay<TestConnection>.Quick(testConnection, M.m<TestConnection>(I => _locFile.Format("Label_Status", "<<Status:>> {0}", new object[] { I.testStatus }))));
 			displayTestingResult.Justify = new TextAnchor?(TextAnchor.UpperLeft);
@@ -159,17 +159,17 @@ namespace SeltaVel.Ftd.Multiplayer.Host
 			displayTestMessage.Justify = new TextAnchor?(TextAnchor.UpperLeft);
 			SubjectiveDisplay<TestConnection> natRecommendation = messageScreen.AddInterpretter(SubjectiveDisplay<TestConnection>.Quick(testConnection, M.m<TestConnection>(I => "<b>" + testConnection.shouldEnableNatMessage + "</b>")));
 
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = screen1.Screen.CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal.SpaceBelow = (screenSegmentStandardHorizontal.SpaceAbove = spaceBetweenEntries);
-			screenSegmentStandardHorizontal.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
-			screenSegmentStandardHorizontal.SqueezeSides = true;
+			ScreenSegmentStandardHorizontal connectionOptionsSegment = hostWindow.Screen.CreateStandardHorizontalSegment();
+			connectionOptionsSegment.SpaceBelow = (connectionOptionsSegment.SpaceAbove = spaceBetweenEntries);
+			connectionOptionsSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
+			connectionOptionsSegment.SqueezeSides = true;
 
 			// Port is limited to 1..65535, the valid TCP/UDP port range; 0 is excluded.
-			screenSegmentStandardHorizontal.AddInterpretter(SubjectiveFloatClamped<MMultiplayer>.Quick(_focus.Options, 1f, 65535f, 1f, M.m<MMultiplayer>(I => (float)I.Port), _locFile.Get("Label_Port", "Port: <<{0}>>", true), delegate(MMultiplayer I, float f)
+			connectionOptionsSegment.AddInterpretter(SubjectiveFloatClamped<MMultiplayer>.Quick(_focus.Options, 1f, 65535f, 1f, M.m<MMultiplayer>(I => (float)I.Port), _locFile.Get("Label_Port", "Port: <<{0}>>", true), delegate(MMultiplayer I, float f)
 			{
 				I.Port = (int)f;
 			}, _locFile.Get("Label_Port_Tip", "Pick a port to host on.", true)));
-			var disableNat = screenSegmentStandardHorizontal.AddInterpretter(new SubjectiveToggle<MMultiplayer>(
+			var disableNat = connectionOptionsSegment.AddInterpretter(new SubjectiveToggle<MMultiplayer>(
 				_focus.Options, 
 				M.m<MMultiplayer>(I => TestConnection.Instance.doneTesting ? (TestConnection.Instance.UseNatActual ? _locFile.Get("Toggle_ManuallyDisableNat2", "Manually disable NAT", true) : "") : _locFile.Get("Toggle_ManuallyDisableNat", "Manually disable NAT (If applicable)", true)),
 				M.m<MMultiplayer>(new ToolTip(_locFile.Get("Tip_OptionToManuallyBypass", "If you've port forwarded or suspect the FtD NAT Facilitator is not working you can manually disable it's use. This will allow clients to try and connect directly to your server. Clients will also have the option to manually bypass the NAT Facilitator when they try to connect to your server", true), 200f)), 
@@ -191,7 +191,7 @@ namespace SeltaVel.Ftd.Multiplayer.Host
 			
 			if (!FeatureRelease.IsLocked("proxy"))
 			{
-				var forceProxy = screenSegmentStandardHorizontal.AddInterpretter(SubjectiveToggle<MMultiplayer>.Quick(_focus.Options, _locFile.Get("Toggle_HostOnProxyServer", "Host on proxy server", true), new ToolTip(_locFile.Get("Toggle_HostOnProxyServer_Tip", "Use a proxy server for hosting", true)), delegate(MMultiplayer I, bool b)
+				var forceProxy = connectionOptionsSegment.AddInterpretter(SubjectiveToggle<MMultiplayer>.Quick(_focus.Options, _locFile.Get("Toggle_HostOnProxyServer", "Host on proxy server", true), new ToolTip(_locFile.Get("Toggle_HostOnProxyServer_Tip", "Use a proxy server for hosting", true)), delegate(MMultiplayer I, bool b)
 				{
 					I.UseProxyServerToHost = b;
 				}, (MMultiplayer I) => I.UseProxyServerToHost));
@@ -204,7 +204,7 @@ namespace SeltaVel.Ftd.Multiplayer.Host
 				_focus.Options.UseProxyServerToHost = false;
 			}
 
-			return screen1;
+			return hostWindow;
 		}
 
 		#endregion
