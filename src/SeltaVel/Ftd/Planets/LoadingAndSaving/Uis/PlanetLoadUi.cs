@@ -32,30 +32,30 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving.Uis
     {
       ConsoleWindow cw = this.NewWindow(0, PlanetLoadUi._locFile.Get("WindowTitle", "Planet loader", true), new StandardFractional(0.05f, 0.05f, 0.35f, 0.9f));
       cw.DisplayTextPrompt = false;
-      ScreenSegmentTreeViewPopUp element1 = cw.Screen.AddSegment<ScreenSegmentTreeViewPopUp>(new ScreenSegmentTreeViewPopUp(cw.Screen, (ITreeSelectorGuiElement) this._focus.TreeSelector), InsertPosition.EndOfCurrentRow);
-      element1.SpaceAbove = 20f;
-      element1.SpaceBelow = 20f;
-      ScreenSegmentStandard element2 = cw.Screen.CreateStandardSegment(InsertPosition.EndOfCurrentRow);
-      element2.SpaceAbove = 20f;
+      ScreenSegmentTreeViewPopUp planetTree = cw.Screen.AddSegment<ScreenSegmentTreeViewPopUp>(new ScreenSegmentTreeViewPopUp(cw.Screen, (ITreeSelectorGuiElement) this._focus.TreeSelector), InsertPosition.EndOfCurrentRow);
+      planetTree.SpaceAbove = 20f;
+      planetTree.SpaceBelow = 20f;
+      ScreenSegmentStandard planetDetailsSegment = cw.Screen.CreateStandardSegment(InsertPosition.EndOfCurrentRow);
+      planetDetailsSegment.SpaceAbove = 20f;
       // Both display lines read CurrentData without a null check; they rely on the segment's
       // conditional display hiding them while nothing is selected.
-      element2.AddInterpretter<SubjectiveDisplay<PlanetLoad>>(SubjectiveDisplay<PlanetLoad>.Quick(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => string.Format("<b>{0}</b>", I.TreeSelector.CurrentData.Header.Name))))).Justify = new TextAnchor?(TextAnchor.MiddleCenter);
-      SubjectiveDisplay<PlanetLoad> interpretter = element2.AddInterpretter<SubjectiveDisplay<PlanetLoad>>(SubjectiveDisplay<PlanetLoad>.Quick(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => I.TreeSelector.CurrentData.Header.Summary.ToString()))));
-      element2.SetConditionalDisplay((Func<bool>) (() => this._focus.TreeSelector.CurrentData != null));
+      planetDetailsSegment.AddInterpretter<SubjectiveDisplay<PlanetLoad>>(SubjectiveDisplay<PlanetLoad>.Quick(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => string.Format("<b>{0}</b>", I.TreeSelector.CurrentData.Header.Name))))).Justify = new TextAnchor?(TextAnchor.MiddleCenter);
+      SubjectiveDisplay<PlanetLoad> summaryDisplay = planetDetailsSegment.AddInterpretter<SubjectiveDisplay<PlanetLoad>>(SubjectiveDisplay<PlanetLoad>.Quick(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => I.TreeSelector.CurrentData.Header.Summary.ToString()))));
+      planetDetailsSegment.SetConditionalDisplay((Func<bool>) (() => this._focus.TreeSelector.CurrentData != null));
       TextAnchor? nullable = new TextAnchor?(TextAnchor.UpperLeft);
-      interpretter.Justify = nullable;
+      summaryDisplay.Justify = nullable;
       cw.Screen.AddBackgroundImage();
-      ScreenSegmentStandard element3 = cw.Screen.CreateStandardSegment(InsertPosition.EndOfCurrentRow);
+      ScreenSegmentStandard loadSegment = cw.Screen.CreateStandardSegment(InsertPosition.EndOfCurrentRow);
       // The window closes after the button is pressed even when no planet was selected and the
       // load did not run.
-      SubjectiveButton<PlanetLoad> subjectiveButton = element3.AddInterpretter<SubjectiveButton<PlanetLoad>>(new SubjectiveButton<PlanetLoad>(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => I.GetLoadResult())), M.m<PlanetLoad>((IToolTip) new ToolTip(PlanetLoadUi._locFile.Get("Button_Load_Tip", "Click here to load the planet when once is selected", true), 200f)), (IVS<string, PlanetLoad>) null, (Action<PlanetLoad>) (I =>
+      SubjectiveButton<PlanetLoad> loadButton = loadSegment.AddInterpretter<SubjectiveButton<PlanetLoad>>(new SubjectiveButton<PlanetLoad>(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => I.GetLoadResult())), M.m<PlanetLoad>((IToolTip) new ToolTip(PlanetLoadUi._locFile.Get("Button_Load_Tip", "Click here to load the planet when once is selected", true), 200f)), (IVS<string, PlanetLoad>) null, (Action<PlanetLoad>) (I =>
       {
         I.LoadPressed();
         this.DeactivateGui();
       })));
       // The button is only dimmed without a selection; pressing it still runs the handler.
-      subjectiveButton.FadeOut = M.m<PlanetLoad>((Func<PlanetLoad, bool>) (I => !I.TreeSelector.HasSelection));
-      element3.SpaceBelow = 40f;
+      loadButton.FadeOut = M.m<PlanetLoad>((Func<PlanetLoad, bool>) (I => !I.TreeSelector.HasSelection));
+      loadSegment.SpaceBelow = 40f;
       return cw;
     }
   }
