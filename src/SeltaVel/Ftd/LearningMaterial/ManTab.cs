@@ -70,11 +70,11 @@ namespace SeltaVel.Ftd.LearningMaterial
                             // not follow the text order of the other entries.
                             AddSegment(new ScreenSegmentGif(this, resources), 0);
 
-                            ScreenSegmentStandardHorizontal segment2 = CreateStandardHorizontalSegment();
-                            ((StringDisplay)segment2.AddInterpretter(StringDisplay.Quick(contents.Paragraph.ToString())))
+                            ScreenSegmentStandardHorizontal captionSegment = CreateStandardHorizontalSegment();
+                            ((StringDisplay)captionSegment.AddInterpretter(StringDisplay.Quick(contents.Paragraph.ToString())))
                                 .Justify = TextAnchor.MiddleCenter;
 
-                            segment2.SpaceBelow = 20f;
+                            captionSegment.SpaceBelow = 20f;
                         }
                     }
                     else if (contents.Header.ScrapableEnglish.Contains("IMG"))
@@ -92,11 +92,11 @@ namespace SeltaVel.Ftd.LearningMaterial
                                 segment.SqueezeSides = true;
                                 segment.AddInterpretter(new TextureDisplayScaled(foregroundImage.m(), null));
 
-                                ScreenSegmentStandardHorizontal segment2 = CreateStandardHorizontalSegment();
-                                ((StringDisplay) segment2.AddInterpretter(StringDisplay.Quick(contents.Paragraph.ToString())))
+                                ScreenSegmentStandardHorizontal captionSegment = CreateStandardHorizontalSegment();
+                                ((StringDisplay) captionSegment.AddInterpretter(StringDisplay.Quick(contents.Paragraph.ToString())))
                                     .Justify = TextAnchor.MiddleCenter;
 
-                                segment2.SpaceBelow = 20f;
+                                captionSegment.SpaceBelow = 20f;
                             }
                         }
                     }
@@ -110,8 +110,8 @@ namespace SeltaVel.Ftd.LearningMaterial
                         }
                         else
                         {
-                            var segment1 = CreateStandardSegment();
-                            var h = (StringDisplay) segment1.AddInterpretter(StringDisplay.Quick(contents.Header.ToString()));
+                            var headerSegment = CreateStandardSegment();
+                            var h = (StringDisplay) headerSegment.AddInterpretter(StringDisplay.Quick(contents.Header.ToString()));
                             h.Justify = TextAnchor.MiddleLeft;
 
                             ScreenSegmentStandardHorizontal segment = CreateStandardHorizontalSegment();
