@@ -84,10 +84,10 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
             var arrayPosition = new Vector3i(0, 1, 3);
             
             //Move the build marker to appropriate place
-            var tutorialSnippet2 = AddStep("Move the build marker to the marked position, bridging the gap between mainframe and local weapon controller.", "Well done! You are in position and ready to place the connector.", () => PlayerInterface.Get_I_All_cBuild().GetBuildMarkerLocalPosition() == arrayPosition);
+            var weaponGapMarkerStep = AddStep("Move the build marker to the marked position, bridging the gap between mainframe and local weapon controller.", "Well done! You are in position and ready to place the connector.", () => PlayerInterface.Get_I_All_cBuild().GetBuildMarkerLocalPosition() == arrayPosition);
             // The marker appears at the same cell that the completion check compares against, so
             // the hint and the check stay in sync.
-            tutorialSnippet2.MarkerPosition = arrayPosition;
+            weaponGapMarkerStep.MarkerPosition = arrayPosition;
             
             //Place block
             AddStep("Now place the connector by pressing left mouse button.", "Well done! The connector has been placed and the mainframe and local weapon controller are connected.", () => ConstructOfInterest.BlockTypeStorage.LocalWeaponControllerStore.Blocks.FirstOrDefault()?.LinkedUp ?? false);
@@ -103,10 +103,10 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
 
             // The second gap, three cells behind the first along z. It has to stay aligned with
             // the card slot layout of the spawned design.
-            var tutorialSnippet3 = AddStep("Move the build marker to the marked position, bridging the gap between mainframe and the card slots.", "Well done! You are in position and ready to place the connector.", () => PlayerInterface.Get_I_All_cBuild().GetBuildMarkerLocalPosition() == arrayPosition2);
+            var cardSlotGapMarkerStep = AddStep("Move the build marker to the marked position, bridging the gap between mainframe and the card slots.", "Well done! You are in position and ready to place the connector.", () => PlayerInterface.Get_I_All_cBuild().GetBuildMarkerLocalPosition() == arrayPosition2);
             // The connector block is not reselected here. The step relies on the six way connector
             // still being selected from the earlier step.
-            tutorialSnippet3.MarkerPosition = arrayPosition2;
+            cardSlotGapMarkerStep.MarkerPosition = arrayPosition2;
             
             //Place block
             AddStep("Now place the connector by pressing left mouse button.", "Well done! The connector has been placed and the mainframe and AI cards are connected.", () => ConstructOfInterest.BlockTypeStorage.MainframeStore[0].Node.Master.Pack.Packages.Any(t => t.RoutineType == AiRoutineType.ShipMovement));
