@@ -141,8 +141,8 @@ namespace SeltaVel.BootMenu
                         // Anything after "/>" plus one more character is kept as a paragraph.
                         if (s.Length > indexOfEnder + 3)
                         {
-                            var substring2 = s.Substring(indexOfEnder + 3);
-                            data.AddParagraph(substring2);
+                            var remainder = s.Substring(indexOfEnder + 3);
+                            data.AddParagraph(remainder);
                         }
                     }
                 }
@@ -174,8 +174,8 @@ namespace SeltaVel.BootMenu
                             // if no header type matched.
                             if (s.Length > indexOfEnder + 6)
                             {
-                                var substring2 = s.Substring(indexOfEnder + 6);
-                                data.AddParagraph(substring2);
+                                var remainder = s.Substring(indexOfEnder + 6);
+                                data.AddParagraph(remainder);
                             }
                         }
                     }
@@ -195,8 +195,8 @@ namespace SeltaVel.BootMenu
 
                             if (s.Length > indexOfEnder + 8)
                             {
-                                var substring2 = s.Substring(indexOfEnder + 8);
-                                data.AddParagraph(substring2);
+                                var remainder = s.Substring(indexOfEnder + 8);
+                                data.AddParagraph(remainder);
                             }
                         }
                         else
