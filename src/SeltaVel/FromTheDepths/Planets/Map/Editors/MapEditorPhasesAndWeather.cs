@@ -136,24 +136,24 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
         /// </summary>
         private void PLOT(System.Func<float, float> fnY, System.Func<float, Color> fnColor, float width = 2f)
         {
-            // arr holds the y values, arr2 the hours, arr3 the colours and arr4 the line widths.
+            // yValues holds the y values, hours the hours, colours the colours and widths the line widths.
             // All four arrays share the same 49-entry index.
-            float[] arr = new float[49], arr2 = new float[49];
-            Color[] arr3 = new Color[49];
-            float[] arr4 = new float[49];
+            float[] yValues = new float[49], hours = new float[49];
+            Color[] colours = new Color[49];
+            float[] widths = new float[49];
 
             for (int i = 0; i < 49; i++)
             {
                 // The x values are 0, 0.5, 1 and so on up to 24, so 49 samples span the whole day
                 // with both midnights included (48 × 0.5 = 24).
-                arr2[i] = 0f + (i * 0.5f);
+                hours[i] = 0f + (i * 0.5f);
 
-                arr[i] = fnY(arr2[i]);
-                arr3[i] = fnColor(arr2[i]);
-                arr4[i] = width;
+                yValues[i] = fnY(hours[i]);
+                colours[i] = fnColor(hours[i]);
+                widths[i] = width;
             }
 
-            _plotter.Line(arr2, arr, arr3, arr4);
+            _plotter.Line(hours, yValues, colours, widths);
         }
 
         /// <summary>
@@ -165,10 +165,10 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
         {
             // The arrays are sized from the live phase count every rebuild. An empty phase list
             // gives zero-length arrays and no squares.
-            float[] arr = new float[WorldSpecification.i.Phases.Phases.Count], arr2 = new float[WorldSpecification.i.Phases.Phases.Count];
-            Color[] arr3 = new Color[WorldSpecification.i.Phases.Phases.Count];
-            float[] arr4 = new float[WorldSpecification.i.Phases.Phases.Count], arr5 = new float[WorldSpecification.i.Phases.Phases.Count];
-            System.Action[] arr6 = new System.Action[WorldSpecification.i.Phases.Phases.Count];
+            float[] yValues = new float[WorldSpecification.i.Phases.Phases.Count], endTimes = new float[WorldSpecification.i.Phases.Phases.Count];
+            Color[] colours = new Color[WorldSpecification.i.Phases.Phases.Count];
+            float[] widths = new float[WorldSpecification.i.Phases.Phases.Count], sizes = new float[WorldSpecification.i.Phases.Phases.Count];
+            System.Action[] clickActions = new System.Action[WorldSpecification.i.Phases.Phases.Count];
 
             for (int i = 0; i < WorldSpecification.i.Phases.Phases.Count; i++)
             {
@@ -176,20 +176,20 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
 
                 // A phase is placed on the x axis by its End timestamp. This is the same value
                 // that the Phase Timestamp editor clamps to 0..24.
-                arr2[i] = phase.End;
-                arr[i] = fnY(phase);
-                arr3[i] = fnColor(phase);
-                arr4[i] = width;
+                endTimes[i] = phase.End;
+                yValues[i] = fnY(phase);
+                colours[i] = fnColor(phase);
+                widths[i] = width;
                 // The selected phase is drawn at twice the normal size; for example, size 5
                 // becomes 10.
-                arr5[i] = _selectedPhase == phase ? size * 2 : size;
+                sizes[i] = _selectedPhase == phase ? size * 2 : size;
                 // Each closure captures its own phase, because `phase` is declared inside the loop
                 // body; clicking a square selects that phase and forces a graph rebuild so the
                 // selected square is redrawn at double size.
-                arr6[i] = () => { _selectedPhase = phase; _phaseDirty = true; };
+                clickActions[i] = () => { _selectedPhase = phase; _phaseDirty = true; };
             }
 
-            _plotter.Squares(arr2, arr, arr3, arr4, arr5, arr6);
+            _plotter.Squares(endTimes, yValues, colours, widths, sizes, clickActions);
         }
 
         public override void GUIEntry()
