@@ -54,8 +54,8 @@ namespace SeltaVel.Ftd.Game.FactionBattleStarting.FactionVsFaction
             {
                 for (var j = _battles[i].FleetsInvolved.Count - 1; j >= 0; j--)
                 {
-                    var fleet1 = _battles[i].FleetsInvolved[j];
-                    fleets.Remove(fleet1);
+                    var fleet = _battles[i].FleetsInvolved[j];
+                    fleets.Remove(fleet);
                 }
             }
         }
@@ -66,8 +66,8 @@ namespace SeltaVel.Ftd.Game.FactionBattleStarting.FactionVsFaction
             {
                 for (var j = _battles[i].FleetsInvolved.Count - 1; j >= 0; j--)
                 {
-                    var fleet1 = _battles[i].FleetsInvolved[j];
-                    if (fleet1 == battleFleet)
+                    var fleet = _battles[i].FleetsInvolved[j];
+                    if (fleet == battleFleet)
                     {
                         return true; 
                     }
@@ -86,10 +86,10 @@ namespace SeltaVel.Ftd.Game.FactionBattleStarting.FactionVsFaction
             {
                 for (var j = _battles[i].FleetsInvolved.Count - 1; j >= 0; j--)
                 {
-                    var fleet1 = _battles[i].FleetsInvolved[j];
-                    if (fleet1.Deleted)
+                    var fleet = _battles[i].FleetsInvolved[j];
+                    if (fleet.Deleted)
                     {
-                        if(_battles[i].RemoveFleet(fleet1))
+                        if(_battles[i].RemoveFleet(fleet))
                         {
                             _battles.RemoveAt(i);
                             break;
