@@ -56,31 +56,31 @@ namespace SeltaVel.Blocks.SoundBlocks
 			// these strings breaks the sliders.
 			screenSegmentTable.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<SoundBlockData>(this._focus.Data, (SoundBlockData I) => "DopplerLevel", null));
 			screenSegmentTable.AddInterpretter<SubjectiveFloatClampedWithBar<Var<float>>>(Quick.Slider<SoundBlockData>(this._focus.Data, (SoundBlockData I) => "VolumeMultiplier", null));
-			ScreenSegmentTable screenSegmentTable2 = consoleWindow.Screen.CreateTableSegment(1, 4);
-			screenSegmentTable2.SqueezeTable = false;
-			screenSegmentTable2.SpaceAbove = 20f;
+			ScreenSegmentTable urlTable = consoleWindow.Screen.CreateTableSegment(1, 4);
+			urlTable.SqueezeTable = false;
+			urlTable.SpaceAbove = 20f;
 			// One text field takes a GUID, a hashcode or a file URL. The value is stored exactly
 			// as typed: the formatter returns it unchanged and the validator always returns null.
-			screenSegmentTable2.AddInterpretter(new TextInput<SoundBlockData>(this._focus.Data, M.m<SoundBlockData>((SoundBlockData I) => I.Url.Us), M.m<SoundBlockData>(_locFile.Get("Input_Url/#Code/Guid", "GUID/#CODE/File URL")), M.m<SoundBlockData>(new ToolTip(_locFile.Get("Input_Url/#Code/Guid_Tip", "a) the GUID of an AudioclipDefinition.\nb) The hashcode of an AutioclipDefinition.\nc) the URL of a sound file. Should be in .wav file format (file (ex: file://C:\\MySounds\\Audio.wav) but others probably work fine too."), 200f)), delegate(SoundBlockData I, string s)
+			urlTable.AddInterpretter(new TextInput<SoundBlockData>(this._focus.Data, M.m<SoundBlockData>((SoundBlockData I) => I.Url.Us), M.m<SoundBlockData>(_locFile.Get("Input_Url/#Code/Guid", "GUID/#CODE/File URL")), M.m<SoundBlockData>(new ToolTip(_locFile.Get("Input_Url/#Code/Guid_Tip", "a) the GUID of an AudioclipDefinition.\nb) The hashcode of an AutioclipDefinition.\nc) the URL of a sound file. Should be in .wav file format (file (ex: file://C:\\MySounds\\Audio.wav) but others probably work fine too."), 200f)), delegate(SoundBlockData I, string s)
 			{
 				I.Url.Us = s;
 			}, null, (string s) => s, (SoundBlockData I, string s) => null));
 			// The play and stop buttons sit side by side in a two-column, one-row table.
-			ScreenSegmentTable screenSegmentTable3 = consoleWindow.Screen.CreateTableSegment(2, 1);
-			SubjectiveButton<SoundBlock> subjectiveButton = screenSegmentTable3.AddInterpretter(SubjectiveButton<SoundBlock>.Quick(this._focus, _locFile.Get("Button_PlaySound", "Play sound"), new ToolTip(_locFile.Get("Button_PlaySound_Tip", "Play sound"), 200f), delegate(SoundBlock I)
+			ScreenSegmentTable playbackTable = consoleWindow.Screen.CreateTableSegment(2, 1);
+			SubjectiveButton<SoundBlock> playButton = playbackTable.AddInterpretter(SubjectiveButton<SoundBlock>.Quick(this._focus, _locFile.Get("Button_PlaySound", "Play sound"), new ToolTip(_locFile.Get("Button_PlaySound_Tip", "Play sound"), 200f), delegate(SoundBlock I)
 			{
 				I.PlayNow();
 			}));
 			// Play is greyed while the block has no sound, and stop while nothing is playing. Only
 			// the colours change; the click handlers still run.
-			subjectiveButton.Color = M.m<SoundBlock>((SoundBlock I) => I.HasSound ? Color.white : Color.grey);
-			subjectiveButton.TextColor = M.m<SoundBlock>((SoundBlock I) => I.HasSound ? Color.white : Color.grey);
-			SubjectiveButton<SoundBlock> subjectiveButton2 = screenSegmentTable3.AddInterpretter(SubjectiveButton<SoundBlock>.Quick(this._focus, _locFile.Get("Button_StopSound", "Stop sound"), new ToolTip(_locFile.Get("Button_StopSound_Tip", "Stop sound"), 200f), delegate(SoundBlock I)
+			playButton.Color = M.m<SoundBlock>((SoundBlock I) => I.HasSound ? Color.white : Color.grey);
+			playButton.TextColor = M.m<SoundBlock>((SoundBlock I) => I.HasSound ? Color.white : Color.grey);
+			SubjectiveButton<SoundBlock> stopButton = playbackTable.AddInterpretter(SubjectiveButton<SoundBlock>.Quick(this._focus, _locFile.Get("Button_StopSound", "Stop sound"), new ToolTip(_locFile.Get("Button_StopSound_Tip", "Stop sound"), 200f), delegate(SoundBlock I)
 			{
 				I.Stop();
 			}));
-			subjectiveButton2.Color = M.m<SoundBlock>((SoundBlock I) => I.IsPlaying ? Color.white : Color.grey);
-			subjectiveButton2.TextColor = M.m<SoundBlock>((SoundBlock I) => I.IsPlaying ? Color.white : Color.grey);
+			stopButton.Color = M.m<SoundBlock>((SoundBlock I) => I.IsPlaying ? Color.white : Color.grey);
+			stopButton.TextColor = M.m<SoundBlock>((SoundBlock I) => I.IsPlaying ? Color.white : Color.grey);
 			return consoleWindow;
 		}
 	}
