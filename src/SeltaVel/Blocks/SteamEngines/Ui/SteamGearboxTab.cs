@@ -51,34 +51,34 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			screenSegmentTable.SpaceAbove = 10f;
 			screenSegmentTable.SpaceBelow = 20f;
 			// Converts Hz to RPM by multiplying by 60. For example, 4 Hz shows as 240.
-			SubjectiveDisplay<SteamCrankGearbox> subject = new SubjectiveDisplay<SteamCrankGearbox>(this._focus, M.m<SteamCrankGearbox>((SteamCrankGearbox I) => string.Format("<<{0}>>", Rounding.R1(60f * I.Node.MaxRotationHz))), M.m<SteamCrankGearbox>(new ToolTip(SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxRpm_Tip", "Maximum RPM with the current limit", true), 200f)));
-			SubjectiveDisplay<SteamCrankGearbox> subject2 = new SubjectiveDisplay<SteamCrankGearbox>(this._focus, M.m<SteamCrankGearbox>((SteamCrankGearbox I) => string.Format("<<{0}>>", Rounding.R0(I.Node.MaxKinetic))), M.m<SteamCrankGearbox>(new ToolTip(SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxKinetic_Tip", "Maximum kinetic energy of the shaft, at the current RPM limit", true), 200f)));
+			SubjectiveDisplay<SteamCrankGearbox> maxRpmDisplay = new SubjectiveDisplay<SteamCrankGearbox>(this._focus, M.m<SteamCrankGearbox>((SteamCrankGearbox I) => string.Format("<<{0}>>", Rounding.R1(60f * I.Node.MaxRotationHz))), M.m<SteamCrankGearbox>(new ToolTip(SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxRpm_Tip", "Maximum RPM with the current limit", true), 200f)));
+			SubjectiveDisplay<SteamCrankGearbox> maxKineticDisplay = new SubjectiveDisplay<SteamCrankGearbox>(this._focus, M.m<SteamCrankGearbox>((SteamCrankGearbox I) => string.Format("<<{0}>>", Rounding.R0(I.Node.MaxKinetic))), M.m<SteamCrankGearbox>(new ToolTip(SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxKinetic_Tip", "Maximum kinetic energy of the shaft, at the current RPM limit", true), 200f)));
 			// The false argument is passed straight to MaxGearboxPower. Keep it when copying this
 			// line.
-			SubjectiveDisplay<SteamCrankGearbox> subject3 = new SubjectiveDisplay<SteamCrankGearbox>(this._focus, M.m<SteamCrankGearbox>((SteamCrankGearbox I) => string.Format("<<{0}>>", Rounding.R0(I.Node.MaxGearboxPower(false)))), M.m<SteamCrankGearbox>(new ToolTip(SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxGearboxPower_Tip", "Maximum gearbox power generation, when the shaft rotates at the RPM limit", true), 200f)));
-			this.AddInfoRow(screenSegmentTable, SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxRpm", "Maximum RPM", true), subject);
-			this.AddInfoRow(screenSegmentTable, SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxKinetic", "Maximum RPM kinetic energy", true), subject2);
-			this.AddInfoRow(screenSegmentTable, SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxPower", "Maximum RPM gearbox power", true), subject3);
+			SubjectiveDisplay<SteamCrankGearbox> maxPowerDisplay = new SubjectiveDisplay<SteamCrankGearbox>(this._focus, M.m<SteamCrankGearbox>((SteamCrankGearbox I) => string.Format("<<{0}>>", Rounding.R0(I.Node.MaxGearboxPower(false)))), M.m<SteamCrankGearbox>(new ToolTip(SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxGearboxPower_Tip", "Maximum gearbox power generation, when the shaft rotates at the RPM limit", true), 200f)));
+			this.AddInfoRow(screenSegmentTable, SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxRpm", "Maximum RPM", true), maxRpmDisplay);
+			this.AddInfoRow(screenSegmentTable, SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxKinetic", "Maximum RPM kinetic energy", true), maxKineticDisplay);
+			this.AddInfoRow(screenSegmentTable, SteamGearboxTab._locFile.Get("Steam_GearboxTab_MaxPower", "Maximum RPM gearbox power", true), maxPowerDisplay);
 			this.CreateHeader(SteamGearboxTab._locFile.Get("Header_Configuration", "Configuration", true), new ToolTip(SteamGearboxTab._locFile.Get("Header_Configuration_Tip", "Configure the gearbox here", true), 200f), InsertPosition.NewLineEnd);
 			// The slider's range is taken from the clamp's own Min and Max.
 			VarFloatClamp powerLimit = this._focus.Data.PowerLimit;
 			// Three columns by three rows, matching the three cells each AddSliderRow adds and its
 			// three calls.
-			ScreenSegmentTable screenSegmentTable2 = this.CreateTableSegment(3, 3);
-			screenSegmentTable2.SpaceAbove = 10f;
-			screenSegmentTable2.SqueezeTable = true;
-			SubjectiveFloatClampedWithBar<VarFloatClamp> interpretter = SubjectiveFloatClampedWithBar<VarFloatClamp>.Quick(powerLimit, powerLimit.Min, powerLimit.Max, 1f, M.m<VarFloatClamp>((VarFloatClamp x) => x.Us), SteamGearboxTab._locFile.Get("Bar_MaximumPowerCreation", "Maximum power creation {0}", true), delegate(VarFloatClamp I, float f)
+			ScreenSegmentTable sliderTable = this.CreateTableSegment(3, 3);
+			sliderTable.SpaceAbove = 10f;
+			sliderTable.SqueezeTable = true;
+			SubjectiveFloatClampedWithBar<VarFloatClamp> powerLimitSlider = SubjectiveFloatClampedWithBar<VarFloatClamp>.Quick(powerLimit, powerLimit.Min, powerLimit.Max, 1f, M.m<VarFloatClamp>((VarFloatClamp x) => x.Us), SteamGearboxTab._locFile.Get("Bar_MaximumPowerCreation", "Maximum power creation {0}", true), delegate(VarFloatClamp I, float f)
 			{
 				I.Us = f;
 			}, new ToolTip(SteamGearboxTab._locFile.Get("Bar_MaximumPowerCreation_Tip", "Limit the power production", true), 200f));
 			// The RPM limit is stored as a fraction and shown as a percentage. For example, 0.425
 			// displays as 42.5%.
-			SubjectiveFloatClampedWithBar<Var<float>> interpretter2 = Quick.Slider<SteamCrankGearboxData>(this._focus.Data, (SteamCrankGearboxData D) => "RpmLimit", (float f) => string.Format("{0}%", Rounding.R1(f * 100f)));
-			this.AddSliderRow(screenSegmentTable2, interpretter);
-			this.AddSliderRow(screenSegmentTable2, interpretter2);
+			SubjectiveFloatClampedWithBar<Var<float>> rpmLimitSlider = Quick.Slider<SteamCrankGearboxData>(this._focus.Data, (SteamCrankGearboxData D) => "RpmLimit", (float f) => string.Format("{0}%", Rounding.R1(f * 100f)));
+			this.AddSliderRow(sliderTable, powerLimitSlider);
+			this.AddSliderRow(sliderTable, rpmLimitSlider);
 			// Priority is read from PriorityData, not Data. The slider is bound by the property
 			// name "Priority".
-			this.AddSliderRow(screenSegmentTable2, Quick.SliderInt<PowerCreatorData>(this._focus.PriorityData, (PowerCreatorData x) => "Priority", null));
+			this.AddSliderRow(sliderTable, Quick.SliderInt<PowerCreatorData>(this._focus.PriorityData, (PowerCreatorData x) => "Priority", null));
 		}
 
 		/// <summary>
