@@ -151,14 +151,14 @@ namespace SeltaVel.Ftd.Rz.Drawing
             var current = VectorLines.i.Current;
             var energyFraction = energy / energyMaximum;
             var radius = 0.001f;
-            var sizeScale = 1f;
-            var sizeScale2 = 1f;
+            var materialSizeScale = 1f;
+            var energySizeScale = 1f;
             // Length is 0.001 per unit of capacity; for example 50,000 material gives a length of
             // 50.
             var materialRadius = radius * materialMaximum;
             var energyRadius = radius * energyMaximum;
-            var widthMod = 1f;
-            var widthMod2 = 1f;
+            var materialWidthMod = 1f;
+            var energyWidthMod = 1f;
             const float height = 5f;
             // Above 100,000 capacity the length is halved and the width doubled, and above
             // 1,000,000 the length is quartered and the width quadrupled, so very large stores
@@ -166,33 +166,33 @@ namespace SeltaVel.Ftd.Rz.Drawing
             if (materialMaximum > 1000000f)
             {
                 materialRadius /= 4f;
-                sizeScale *= 4f;
-                widthMod *= 4;
+                materialSizeScale *= 4f;
+                materialWidthMod *= 4;
             }
             else if (materialMaximum > 100000f)
             {
                 materialRadius /= 2f;
-                sizeScale *= 2f;
-                widthMod *= 2;
+                materialSizeScale *= 2f;
+                materialWidthMod *= 2;
             }
 
             if (energyMaximum > 1000000.0)
             {
                 energyRadius /= 4f;
-                sizeScale2 *= 4f;
-                widthMod2 *= 4;
+                energySizeScale *= 4f;
+                energyWidthMod *= 4;
             }
             else if (energyMaximum > 100000.0)
             {
                 energyRadius /= 2f;
-                sizeScale2 *= 2f;
-                widthMod2 *= 2;
+                energySizeScale *= 2f;
+                energyWidthMod *= 2;
             }
 
             if (onMap)
             {
-                sizeScale = MapToWorld.WorldScaleToGlobalScale(sizeScale);
-                sizeScale2 = MapToWorld.WorldScaleToGlobalScale(sizeScale2);
+                materialSizeScale = MapToWorld.WorldScaleToGlobalScale(materialSizeScale);
+                energySizeScale = MapToWorld.WorldScaleToGlobalScale(energySizeScale);
                 materialRadius = MapToWorld.WorldScaleToGlobalScale(materialRadius);
                 p = MapToWorld.GameToGameOnMap(p);
                 energyRadius = MapToWorld.WorldScaleToGlobalScale(energyRadius);
@@ -211,7 +211,7 @@ namespace SeltaVel.Ftd.Rz.Drawing
             }
             if (materialMaximum > 0f)
             {
-                current.AddBar(p, materialRadius, sizeScale, materialFraction, Color.white, ResourceParameters.GetColor(enumResourceType.material), nP, heightScale, height, widthMod);
+                current.AddBar(p, materialRadius, materialSizeScale, materialFraction, Color.white, ResourceParameters.GetColor(enumResourceType.material), nP, heightScale, height, materialWidthMod);
                 // The tooltip is attached to the bar that was just plotted, so this call must come
                 // straight after AddBar.
                 if (instructions != null)
@@ -220,12 +220,12 @@ namespace SeltaVel.Ftd.Rz.Drawing
 
             // The energy bar is offset from the material bar by half of each bar's scaled size,
             // which keeps the vertical energy bar beside the material bar.
-            var energyOffsetX = sizeScale2 / 2f * heightScale;
-            var energyOffsetZ = -sizeScale / 2f * heightScale;
+            var energyOffsetX = energySizeScale / 2f * heightScale;
+            var energyOffsetZ = -materialSizeScale / 2f * heightScale;
             // With no energy capacity, only the material bar and its tooltip hook are drawn.
             if (!(energyMaximum > 0.0)) return;
             var offset = p + new Vector3(-energyOffsetX, 0f, energyOffsetZ);
-            current.AddBarVert(offset, energyRadius, sizeScale2, energyFraction, Color.white, ResourceParameters.GetColor(enumResourceType.energy), enP, heightScale, height, widthMod2);
+            current.AddBarVert(offset, energyRadius, energySizeScale, energyFraction, Color.white, ResourceParameters.GetColor(enumResourceType.energy), enP, heightScale, height, energyWidthMod);
             if (instructions != null)
                 current.AddUiFeedbackForTheLastPlot(instructions.EnergyUiInstruction);
         }
