@@ -101,10 +101,10 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificNew
             CreateHeader(_locFile.Get("Header_WorkshopSettings", "Workshop settings", true));
             // Unlike the mod tab, title and description get their own segment here instead of
             // sharing the file-info one.
-            var ss1 = CreateStandardSegment();
+            var titleSegment = CreateStandardSegment();
 
 
-            TagsPickerUi.TitleAndDescription(ss1, _focus, _focus.Upload);
+            TagsPickerUi.TitleAndDescription(titleSegment, _focus, _focus.Upload);
 
             // Planets draw from a separate tag set, but the toggles still edit the upload's own
             // Tags list in place.
@@ -116,11 +116,11 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificNew
 
             CreateSpace();
 
-            var ss2 = CreateStandardSegment();
-            ss2.SpaceBelow = 30;
+            var uploadSegment = CreateStandardSegment();
+            uploadSegment.SpaceBelow = 30;
             // Label and fade both come from the upload's state, so the button reads as disabled
             // whenever it can't submit.
-            ss2.AddInterpretter(new SubjectiveButton<UploadPlanetSubject>(_focus, M.m<UploadPlanetSubject>(I => I.Upload.GetStateInfo(true, out _)), M.m<UploadPlanetSubject>(new ToolTip(_locFile.Get("Button_Upload_Tip", "The upload button", true), 200f)), null, I => I.DoUpload()))
+            uploadSegment.AddInterpretter(new SubjectiveButton<UploadPlanetSubject>(_focus, M.m<UploadPlanetSubject>(I => I.Upload.GetStateInfo(true, out _)), M.m<UploadPlanetSubject>(new ToolTip(_locFile.Get("Button_Upload_Tip", "The upload button", true), 200f)), null, I => I.DoUpload()))
                 .FadeOut = M.m<UploadPlanetSubject>(I => !I.Upload.GetStateBool(true));
         }
     }
