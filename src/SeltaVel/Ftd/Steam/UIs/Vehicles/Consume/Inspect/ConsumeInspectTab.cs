@@ -48,8 +48,8 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Inspect
             var segment = CreateStandardSegment();
             // Evaluated once, so the description is fixed at build time and not re-read every
             // frame.
-            var text = segment.AddInterpretter(SubjectiveDisplay<SubscriptionInfo>.Quick(_focus.Subscription, M.mEvalOnce<SubscriptionInfo>(I => I.Description)));
-            text.Justify = TextAnchor.UpperLeft;
+            var descriptionDisplay = segment.AddInterpretter(SubjectiveDisplay<SubscriptionInfo>.Quick(_focus.Subscription, M.mEvalOnce<SubscriptionInfo>(I => I.Description)));
+            descriptionDisplay.Justify = TextAnchor.UpperLeft;
             segment.AddInterpretter(SubjectiveDisplay<SubscriptionInfo>.Quick(_focus.Subscription, M.mEvalOnce<SubscriptionInfo>(I => "<i>[" + I.SteamInfo.m_rgchTags + "]</i>") ));
             var texture=segment.AddInterpretter(new TextureDisplayScaled(M.m<Texture2D>(() => _focus.Subscription.Texture)));
             texture.SetConditionalDisplayFunction(() => _focus.Subscription.Texture != null);
@@ -58,20 +58,20 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Inspect
             // Download, view and unsubscribe buttons show only while Idle, so the row never offers
             // a new download during one in progress.
             CreateSpace();
-            var segment2 = CreateStandardHorizontalSegment();
-            segment2.SpaceBelow = 30f;
+            var buttonSegment = CreateStandardHorizontalSegment();
+            buttonSegment.SpaceBelow = 30f;
 
-            var setup = segment2.AddInterpretter(SubjectiveButton<ConsumeInspectSubject>.Quick(_focus, _locFile.Get("Button_Download", "Download"), 
+            var downloadButton = buttonSegment.AddInterpretter(SubjectiveButton<ConsumeInspectSubject>.Quick(_focus, _locFile.Get("Button_Download", "Download"), 
             new ToolTip(_locFile.Get("Button_Download_Tip", "Download the blueprint. You'll then be able to chose if/where to save it."))
                 , I => I.Download()));
-            setup.SetConditionalDisplayFunction(() => _focus.DownloadRoutine.State == ActionProgress.Idle);
+            downloadButton.SetConditionalDisplayFunction(() => _focus.DownloadRoutine.State == ActionProgress.Idle);
 
-            var ret = segment2.AddInterpretter(SubjectiveButton<ConsumeInspectSubject>.Quick(_focus, _locFile.Get("Button_ViewOnWorkshop", "View on workshop"),
+            var viewOnWorkshopButton = buttonSegment.AddInterpretter(SubjectiveButton<ConsumeInspectSubject>.Quick(_focus, _locFile.Get("Button_ViewOnWorkshop", "View on workshop"),
             new ToolTip(_locFile.Format("Button_ViewOnWorkshop_Tip", "Open a web browser to view on Steam Workshop ({0})", _focus.Subscription.WebAddress))
                 , I => I.ViewOnWorkshop()));
-            ret.SetConditionalDisplayFunction(() => _focus.DownloadRoutine.State == ActionProgress.Idle);
+            viewOnWorkshopButton.SetConditionalDisplayFunction(() => _focus.DownloadRoutine.State == ActionProgress.Idle);
 
-            var unsubscribeButton = segment2.AddInterpretter(SubjectiveButton<ConsumeInspectSubject>.Quick(_focus, _locFile.Get("Button_Unsubscribe", "Unsubscribe"),
+            var unsubscribeButton = buttonSegment.AddInterpretter(SubjectiveButton<ConsumeInspectSubject>.Quick(_focus, _locFile.Get("Button_Unsubscribe", "Unsubscribe"),
             new ToolTip(_locFile.Get("Button_Unsubscribe_Tip", "Unsubscribe from this item on the workshop" ))
                 , I =>
                 {
@@ -84,13 +84,13 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Inspect
 
             // Display-only progress button: the click does nothing. GetPercentageDownloaded is
             // scaled by 100, so 0.374 shows as "37% Completed".
-            var progressButton = segment2.AddInterpretter(new SubjectiveButton<ConsumeInspectSubject>(_focus, 
+            var progressButton = buttonSegment.AddInterpretter(new SubjectiveButton<ConsumeInspectSubject>(_focus, 
                M.m<ConsumeInspectSubject>(I => _locFile.Format("Button_%Completed", "{0}% Completed", Mathf.Round(I.DownloadRoutine.GetPercentageDownloaded()*100f))) , M.m<ConsumeInspectSubject>(new ToolTip(_locFile.Get("Button_%Completed_Tip", "Currently downloading the blueprint"))),
                null, I => { }, new string[0]));
             progressButton.SetConditionalDisplayFunction(() => _focus.DownloadRoutine.State == ActionProgress.Working);
             progressButton.FadeOut = M.m<ConsumeInspectSubject>(true);
 
-            var saveButton = segment2.AddInterpretter(new SubjectiveButton<ConsumeInspectSubject>(_focus, M.m<ConsumeInspectSubject>(_locFile.Get("Button_SaveBlueprint", "Save blueprint to disk")),
+            var saveButton = buttonSegment.AddInterpretter(new SubjectiveButton<ConsumeInspectSubject>(_focus, M.m<ConsumeInspectSubject>(_locFile.Get("Button_SaveBlueprint", "Save blueprint to disk")),
               M.m<ConsumeInspectSubject>(new ToolTip(_locFile.Get("Button_SaveBlueprint_Tip", "Pick where to save."))),
                 null,
                 I =>
@@ -120,7 +120,7 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Inspect
                 }));
             saveButton.SetConditionalDisplayFunction(() => _focus.DownloadRoutine.FileIsReady);
 
-            var designerButton = segment2.AddInterpretter(new SubjectiveButton<ConsumeInspectSubject>(_focus, M.m<ConsumeInspectSubject>(_locFile.Get("Button_LaunchDesigner", "Launch designer")),
+            var designerButton = buttonSegment.AddInterpretter(new SubjectiveButton<ConsumeInspectSubject>(_focus, M.m<ConsumeInspectSubject>(_locFile.Get("Button_LaunchDesigner", "Launch designer")),
                 M.m<ConsumeInspectSubject>(new ToolTip(_locFile.Get("Button_LaunchDesigner_Tip", "Spawn this in designer, without saving it anywhere. You can save it in designer."))),
                 null,
                 I =>
@@ -140,7 +140,7 @@ namespace SeltaVel.Ftd.Steam.UIs.Vehicles.Consume.Inspect
 
             // One button covers every non-Idle state; each click calls CancelDownload, which
             // resets to Idle whether the download is in progress, failed, done or corrupted.
-            var bteBtn = segment2.AddInterpretter(new SubjectiveButton<ConsumeInspectSubject>(_focus, M.m<ConsumeInspectSubject>(I =>
+            var bteBtn = buttonSegment.AddInterpretter(new SubjectiveButton<ConsumeInspectSubject>(_focus, M.m<ConsumeInspectSubject>(I =>
             {
                 var routine  = I.DownloadRoutine;
                 if (routine.State == ActionProgress.Working)
