@@ -205,7 +205,7 @@ namespace SeltaVel.Hash
 
         static byte[] DataAsByte(System.Collections.Generic.IList<int> array, int fromLeft, int fromRight)
         {
-            ModificationComponentContainerItem items1 = Configured.i.Get<ModificationComponentContainerItem>();
+            ModificationComponentContainerItem componentItems = Configured.i.Get<ModificationComponentContainerItem>();
             CheckSlice(array.Count, fromLeft, fromRight);
             int count = array.Count - fromLeft - fromRight;
             // Each Guid becomes four ints. For example, 3 ids give 12 ints, and id i fills slots
@@ -213,7 +213,7 @@ namespace SeltaVel.Hash
             int[] result = new int[count * 4];
             for (int i = 0; i < count; i++)
             {
-                int[] ints = Conversions.GuidToInts(items1.FindUsingTheRuntimeId(array[fromLeft + i]).ComponentId.Guid);
+                int[] ints = Conversions.GuidToInts(componentItems.FindUsingTheRuntimeId(array[fromLeft + i]).ComponentId.Guid);
                 ints.CopyTo(result, i * 4);
             }
 
