@@ -27,18 +27,18 @@ internal class SmokeDispenserUi : ConsoleUi<SmokeDispenser>
         // Window takes 0.35 by 0.25 of the screen.
         var consoleWindow = NewWindow(0, _locFile.Get("WindowTitle", "Smoke dispenser config"), WindowSizing.GetSizeCentral(0.35f, 0.25f));
         consoleWindow.DisplayTextPrompt = false;
-        var screenSegmentStandard1 = consoleWindow.Screen.CreateStandardSegment();
-        screenSegmentStandard1.SpaceAbove = 30f;
+        var sliderSegment = consoleWindow.Screen.CreateStandardSegment();
+        sliderSegment.SpaceAbove = 30f;
         // Each slider's setting on _focus.Data is identified by these name strings, so they must
         // match the data's member names.
-        screenSegmentStandard1.AddInterpretter(Quick.Slider(_focus.Data, t => "MaterialPerSec", null));
-        screenSegmentStandard1.AddInterpretter(Quick.Slider(_focus.Data, t => "TriggerDuration", null));
-        screenSegmentStandard1.AddInterpretter(Quick.Slider(_focus.Data, t => "FractionOfMaterialBelowWhichToStopDeployingSmoke", null));
+        sliderSegment.AddInterpretter(Quick.Slider(_focus.Data, t => "MaterialPerSec", null));
+        sliderSegment.AddInterpretter(Quick.Slider(_focus.Data, t => "TriggerDuration", null));
+        sliderSegment.AddInterpretter(Quick.Slider(_focus.Data, t => "FractionOfMaterialBelowWhichToStopDeployingSmoke", null));
         // The second segment takes the first free slot, with its own 30-unit gap above.
-        var screenSegmentStandard2 = consoleWindow.Screen.CreateStandardSegment(InsertPosition.FirstFree);
-        screenSegmentStandard2.SpaceAbove = 30f;
+        var applyToAllSegment = consoleWindow.Screen.CreateStandardSegment(InsertPosition.FirstFree);
+        applyToAllSegment.SpaceAbove = 30f;
         // Copies the current settings to every smoke dispenser.
-        screenSegmentStandard2.AddInterpretter(global::SeltaVel.Ui.Consoles.Interpretters.Simple.Button.Quick(_locFile.Get("Button_ApplyToAll", "Apply to all"), new ToolTip(_locFile.Get("Button_ApplyToAll_Tip", "Apply current settings to all smoke dispensers")), () => _focus.ApplyToAll()));
+        applyToAllSegment.AddInterpretter(global::SeltaVel.Ui.Consoles.Interpretters.Simple.Button.Quick(_locFile.Get("Button_ApplyToAll", "Apply to all"), new ToolTip(_locFile.Get("Button_ApplyToAll_Tip", "Apply current settings to all smoke dispensers")), () => _focus.ApplyToAll()));
         return consoleWindow;
     }
 }
