@@ -212,16 +212,16 @@ namespace SeltaVel.Ftd.Modes.Campaign.AreaCapturing
         /// </summary>
         private static bool AssessPositions(Vector3d universalPositionOfFleet,  MapBoardSection boardSection, float distance)
         {
-            var pos1 = Planets.StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords);
+            var seaGarrisonPosition = Planets.StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.GarrisonLocation, boardSection.BoardSectionCoords);
 
-            if ((universalPositionOfFleet - pos1).magnitudeNoY < distance)
+            if ((universalPositionOfFleet - seaGarrisonPosition).magnitudeNoY < distance)
             {
                 return true;
             }
             else if (boardSection.LandGarrisonLocation.HasValue)
             {
-                var pos2 = Planets.StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords);
-                if ((universalPositionOfFleet - pos2).magnitudeNoY < distance)
+                var landGarrisonPosition = Planets.StaticCoordTransforms.BoardSectionPositionToUniversalPosition(boardSection.LandGarrisonLocation.Value, boardSection.BoardSectionCoords);
+                if ((universalPositionOfFleet - landGarrisonPosition).magnitudeNoY < distance)
                 {
                     return true;
                 }
