@@ -132,36 +132,36 @@ namespace SeltaVel.Ftd.Modes.Campaign.Council
             int attempts = Aux.Rnd.Next(MaxRandomWarAttempts * _allUnassignedTeams.Count);
             for (int i = 0; i < attempts && _unassignedTeams.Count > 0; i++)
             {
-                var team1 = Aux.GetRandomFromList(_unassignedTeams);
-                // team2 may already be placed, which lets team1 join the enemies of an existing
+                var joiner = Aux.GetRandomFromList(_unassignedTeams);
+                // opponent may already be placed, which lets joiner join the enemies of an existing
                 // alliance.
-                var team2 = Aux.GetRandomFromList(_allUnassignedTeams);
+                var opponent = Aux.GetRandomFromList(_allUnassignedTeams);
                 
-                //we want team1 != team2, and neither of them may be the player
-                if (team1 == team2 || team1.IsPlayerTeam || team2.IsPlayerTeam)
+                //we want joiner != opponent, and neither of them may be the player
+                if (joiner == opponent || joiner.IsPlayerTeam || opponent.IsPlayerTeam)
                 {
                     continue;
                 }
                 
-                // _alliance2 is team2's side including team2, and _alliance1 is team2's enemies;
-                // team1 is checked as joining _alliance1.
-                result.GetAllies(team2, _alliance2);
-                result.GetEnemies(team2, _alliance1);
-                _alliance2.Add(team2);
+                // _alliance2 is opponent's side including opponent, and _alliance1 is opponent's enemies;
+                // joiner is checked as joining _alliance1.
+                result.GetAllies(opponent, _alliance2);
+                result.GetEnemies(opponent, _alliance1);
+                _alliance2.Add(opponent);
 
-                if (WarPossibilityChecker.CanAddToAlliance(team1, _alliance1, _alliance2))
+                if (WarPossibilityChecker.CanAddToAlliance(joiner, _alliance1, _alliance2))
                 {
-                    if (result.TryGetAlliance(team2, out var alliance))
+                    if (result.TryGetAlliance(opponent, out var alliance))
                     {
-                        result.AddToAlliance(team1, alliance.Enemies);
+                        result.AddToAlliance(joiner, alliance.Enemies);
                     }
                     else
                     {
-                        result.CreateWar(team1, team2);
-                        // A new war places team2 as well, so it can no longer be picked as team1.
-                        _unassignedTeams.Remove(team2);
+                        result.CreateWar(joiner, opponent);
+                        // A new war places opponent as well, so it can no longer be picked as joiner.
+                        _unassignedTeams.Remove(opponent);
                     }
-                    _unassignedTeams.Remove(team1);
+                    _unassignedTeams.Remove(joiner);
                 }
             }
         }
