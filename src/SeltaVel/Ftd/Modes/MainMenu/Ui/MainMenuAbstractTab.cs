@@ -35,7 +35,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 				Blank blank = this._currentStandard.AddInterpretter<Blank>(new Blank(0f));
 				this._currentStandard = null;
 			}
-			ScreenSegmentHeader screenSegmentHeader1 = this.CreateHeader(header, new ToolTip(tip, 200f), InsertPosition.Normal);
+			ScreenSegmentHeader sectionHeader = this.CreateHeader(header, new ToolTip(tip, 200f), InsertPosition.Normal);
 		}
 
 		protected void ModeDescription(string description)
@@ -77,7 +77,7 @@ namespace SeltaVel.Ftd.Modes.MainMenu.Ui
 			else
 			{
 				// A zero-height Blank is placed between buttons that share a segment.
-				Blank blank1 = this._currentStandard.AddInterpretter<Blank>(new Blank(0f));
+				Blank blank = this._currentStandard.AddInterpretter<Blank>(new Blank(0f));
 			}
 			this._currentStandard.AddInterpretter<T>(interpretter);
 			this._first = false;
