@@ -84,7 +84,7 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby
 			// delegates never see a null selection from this row.
 			screenSegmentStandardHorizontal.SetConditionalDisplay(() => this._selectedBlueprint != null);
 			screenSegmentStandardHorizontal.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
-			SubjectiveButton<TheLobby> subjectiveButton = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<TheLobby>>(new SubjectiveButton<TheLobby>(_focus, M.m<TheLobby>(delegate(TheLobby I)
+			SubjectiveButton<TheLobby> uploadForTeamButton = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<TheLobby>>(new SubjectiveButton<TheLobby>(_focus, M.m<TheLobby>(delegate(TheLobby I)
 			{
 				ILocFile locFile = CommonTransferBlueprintWidget._locFile;
 				string name = "Button_UploadBlueprintForFaction";
@@ -99,13 +99,13 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby
 				// A final argument of -1 is passed for both upload targets.
 				BlueprintTransfer.Instance.SendBlueprint(this._selectedBlueprint, Network.player, TransferUsage.OurTeam, -1);
 			}, new string[0]));
-			SubjectiveButton<TheLobby> subjectiveButton2 = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<TheLobby>>(new SubjectiveButton<TheLobby>(_focus, M.m<TheLobby>((TheLobby I) => CommonTransferBlueprintWidget._locFile.Get("Button_UploadBlueprintForAnyone", "Upload Blueprint For Anyone To Use", true)), null, null, delegate(TheLobby I)
+			SubjectiveButton<TheLobby> uploadForEveryoneButton = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<TheLobby>>(new SubjectiveButton<TheLobby>(_focus, M.m<TheLobby>((TheLobby I) => CommonTransferBlueprintWidget._locFile.Get("Button_UploadBlueprintForAnyone", "Upload Blueprint For Anyone To Use", true)), null, null, delegate(TheLobby I)
 			{
 				BlueprintTransfer.Instance.SendBlueprint(this._selectedBlueprint, Network.player, TransferUsage.Everyone, -1);
 			}, new string[0]));
 			// A greyed button with an empty action stands in for the two upload buttons; its
 			// conditions are the exact negation of theirs, so exactly one state shows.
-			SubjectiveButton<TheLobby> subjectiveButton3 = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<TheLobby>>(new SubjectiveButton<TheLobby>(_focus, M.m<TheLobby>(delegate(TheLobby I)
+			SubjectiveButton<TheLobby> alreadyUploadedButton = screenSegmentStandardHorizontal.AddInterpretter<SubjectiveButton<TheLobby>>(new SubjectiveButton<TheLobby>(_focus, M.m<TheLobby>(delegate(TheLobby I)
 			{
 				if (I.IsCountingDown)
 				{
@@ -115,11 +115,11 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby
 			}), null, null, delegate(TheLobby I)
 			{
 			}, new string[0]));
-			subjectiveButton3.Color = M.m<TheLobby>(Color.grey);
-			subjectiveButton3.TextColor = M.m<TheLobby>(Color.grey);
-			subjectiveButton.SetConditionalDisplayFunction(() => !BlueprintTransfer.Instance.HasThisBeenSent(this._selectedBlueprint) && !_focus.IsCountingDown);
-			subjectiveButton2.SetConditionalDisplayFunction(() => !BlueprintTransfer.Instance.HasThisBeenSent(this._selectedBlueprint) && !_focus.IsCountingDown);
-			subjectiveButton3.SetConditionalDisplayFunction(() => BlueprintTransfer.Instance.HasThisBeenSent(this._selectedBlueprint) || _focus.IsCountingDown);
+			alreadyUploadedButton.Color = M.m<TheLobby>(Color.grey);
+			alreadyUploadedButton.TextColor = M.m<TheLobby>(Color.grey);
+			uploadForTeamButton.SetConditionalDisplayFunction(() => !BlueprintTransfer.Instance.HasThisBeenSent(this._selectedBlueprint) && !_focus.IsCountingDown);
+			uploadForEveryoneButton.SetConditionalDisplayFunction(() => !BlueprintTransfer.Instance.HasThisBeenSent(this._selectedBlueprint) && !_focus.IsCountingDown);
+			alreadyUploadedButton.SetConditionalDisplayFunction(() => BlueprintTransfer.Instance.HasThisBeenSent(this._selectedBlueprint) || _focus.IsCountingDown);
 		}
 
 		public static ILocFile _locFile = Loc.GetFile("Multiplayer_GameLobbyGUI_TransferInterface");
