@@ -76,9 +76,9 @@ namespace SeltaVel.Ftd.Planets.Instances.SpawnPoints
 					}
 					else
 					{
-						var fp2 = Transforms.LocalToGlobal(worldStateForce.PositionInFleet, fleet.Position, fleet.Rotation);
-						var fr2 = Transforms.LocalRotationToGlobalRotation(worldStateForce.RotationInFleet, fleet.Rotation);
-						P = Transforms.LocalToGlobal(Position, fp2, fr2);
+						var forcePosition = Transforms.LocalToGlobal(worldStateForce.PositionInFleet, fleet.Position, fleet.Rotation);
+						var forceRotation = Transforms.LocalRotationToGlobalRotation(worldStateForce.RotationInFleet, fleet.Rotation);
+						P = Transforms.LocalToGlobal(Position, forcePosition, forceRotation);
 					}
 
 					return true;
