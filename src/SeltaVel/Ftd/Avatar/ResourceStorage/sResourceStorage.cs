@@ -41,19 +41,19 @@ namespace SeltaVel.Ftd.Avatar.ResourceStorage
                 // The rate cap is the larger of 100 times the time scale and 1/20 of the target's
                 // maximum per second. For example, with a maximum of 100000 and a step of 0.02,
                 // that gives max(100, 100) = 100 per step.
-                var factor1 = Mathf.Max(100*Time.timeScale, targetStore.iMaterial.Maximum*Time.deltaTime/20);
+                var maxGiftPerStep = Mathf.Max(100*Time.timeScale, targetStore.iMaterial.Maximum*Time.deltaTime/20);
 
                 // Never gives more than the team holds or the target has room for; the clamp keeps
                 // the amount from going negative.
-                var factor2 = Mathf.Min((float)store.iMaterial.Quantity, targetStore.iMaterial.HeadRoom);
+                var giftAmount = Mathf.Min((float)store.iMaterial.Quantity, targetStore.iMaterial.HeadRoom);
 
-                factor2 = Mathf.Clamp(factor2, 0, factor1);
+                giftAmount = Mathf.Clamp(giftAmount, 0, maxGiftPerStep);
 
-                if (factor2 > 0)
+                if (giftAmount > 0)
                 {
-                    store.iMaterial.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(factor2);
-                    targetStore.iMaterial.Give(factor2);
-                    FtdAchievementAndStatListener.Instance.CommoditiesGifted(factor2);
+                    store.iMaterial.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(giftAmount);
+                    targetStore.iMaterial.Give(giftAmount);
+                    FtdAchievementAndStatListener.Instance.CommoditiesGifted(giftAmount);
                 }
             }
         }
