@@ -111,18 +111,18 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Scuttling
 
             CreateSpace(0);
 
-            ScreenSegmentTable alternative2 = CreateTableSegment(2, 2);
-            alternative2.SpaceBelow = 30f;
-            alternative2.AddInterpretter(SubjectiveButton<IMainConstructScuttling>.Quick(_focus, _locFile.Get("Button_CopySettings", "Copy settings", true), new ToolTip(_locFile.Get("Button_CopySettings_Tip", "Copy settings to clipboard", true), 200f),
+            ScreenSegmentTable copyPasteTable = CreateTableSegment(2, 2);
+            copyPasteTable.SpaceBelow = 30f;
+            copyPasteTable.AddInterpretter(SubjectiveButton<IMainConstructScuttling>.Quick(_focus, _locFile.Get("Button_CopySettings", "Copy settings", true), new ToolTip(_locFile.Get("Button_CopySettings_Tip", "Copy settings to clipboard", true), 200f),
                 z => CopyPaster.Copy(z.Data)));
             
-            SubjectiveButton<IMainConstructScuttling> subjectiveButton2 =
-                alternative2.AddInterpretter(SubjectiveButton<IMainConstructScuttling>.Quick(_focus, _locFile.Get("Button_PasteSettings", "Paste settings", true), new ToolTip(_locFile.Get("Button_PasteSettings_Tip", "Paste settings to clipboard", true), 200f),
+            SubjectiveButton<IMainConstructScuttling> pasteButton =
+                copyPasteTable.AddInterpretter(SubjectiveButton<IMainConstructScuttling>.Quick(_focus, _locFile.Get("Button_PasteSettings", "Paste settings", true), new ToolTip(_locFile.Get("Button_PasteSettings_Tip", "Paste settings to clipboard", true), 200f),
                     z => { if (z.IsPlayerTeam()) CopyPaster.Paste(z.Data); }));
 
             // Paste is faded while the clipboard holds nothing pasteable for this data type;
             // fading does not stop the click itself.
-            subjectiveButton2.FadeOut = M.m<IMainConstructScuttling>(I => !CopyPaster.ReadyToPaste(I.Data));
+            pasteButton.FadeOut = M.m<IMainConstructScuttling>(I => !CopyPaster.ReadyToPaste(I.Data));
         }
     }
 }
