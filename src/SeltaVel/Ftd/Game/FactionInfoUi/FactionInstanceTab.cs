@@ -126,7 +126,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 
                     // The action uses the lambda parameter I, the focus passed in, and always acts
                     // from the player's team.
-                    var button = standards.AddInterpretter<SubjectiveButton<ForceFleetFaction>>
+                    var declareWarButton = standards.AddInterpretter<SubjectiveButton<ForceFleetFaction>>
                     (
                         SubjectiveButton<ForceFleetFaction>.Quick
                         (
@@ -142,12 +142,12 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 
                     // The two display conditions are exact opposites, so only one of Declare war
                     // and Insult shows at a time. Insult appears only once at war.
-                    button.SetConditionalDisplayFunction( () =>
+                    declareWarButton.SetConditionalDisplayFunction( () =>
                     {
                         return !InstanceSpecification.i.Factions.Relationships.IsAtWar( GAME_STATE.MyTeam, _focus.FactionInstance.Id );
                     } );
 
-                    var button2 = standards.AddInterpretter<SubjectiveButton<ForceFleetFaction>>
+                    var insultButton = standards.AddInterpretter<SubjectiveButton<ForceFleetFaction>>
                     (
                         SubjectiveButton<ForceFleetFaction>.Quick
                         (
@@ -161,7 +161,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                         )
                     );
 
-                    button2.SetConditionalDisplayFunction( () =>
+                    insultButton.SetConditionalDisplayFunction( () =>
                     {
                         return InstanceSpecification.i.Factions.Relationships.IsAtWar( GAME_STATE.MyTeam, _focus.FactionInstance.Id );
                     } );
@@ -173,9 +173,9 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 
                 // The relationship cards are laid out three across. The 9 is the second size
                 // argument given here.
-                var table2 = CreateTableSegment( 3, 9 );
-                table2.SqueezeTable = true;
-                table2.SpaceBelow = 30;
+                var relationshipTable = CreateTableSegment( 3, 9 );
+                relationshipTable.SqueezeTable = true;
+                relationshipTable.SpaceBelow = 30;
 
                 foreach (InstanceFaction i in InstanceSpecification.i.Factions.Factions)
                 {
@@ -183,7 +183,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                     // is skipped so no card pairs it with itself.
                     if (i.Role == FactionRoleInInstance.Present)
                         if (i!=_focus.FactionInstance)
-                            table2.AddInterpretter<FactionRelationshipCard>( new FactionRelationshipCard( new Relationship( _focus.FactionInstance, i ) ) );
+                            relationshipTable.AddInterpretter<FactionRelationshipCard>( new FactionRelationshipCard( new Relationship( _focus.FactionInstance, i ) ) );
                 }
             }
         }
