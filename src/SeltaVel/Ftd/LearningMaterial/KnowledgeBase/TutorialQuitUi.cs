@@ -40,21 +40,21 @@ namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
 			consoleWindow.DisplayTextPrompt = false;
 			consoleWindow.DisplayStoreForLaterButton = false;
 			consoleWindow.DisplayCloseButton = true;
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = consoleWindow.Screen.CreateStandardHorizontalSegment();
+			ScreenSegmentStandardHorizontal iconSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
 			// Icon side is a quarter of the screen height in pixels, e.g. 1080 high gives a 270 by
 			// 270 square; it is read when the window is built, not on resize.
-			int f = (int)((float)UnityEngine.Screen.height*0.25f);
-			screenSegmentStandardHorizontal.AddInterpretter<TextureDisplay>(new TextureDisplay(M.m(TutorialQuitUi._wellDone.Get()), f, f, M.m(new ToolTip(TutorialQuitUi._locFile.Get("Display_SadFace", "Sad face", true), 200f))));
-			screenSegmentStandardHorizontal.SqueezeSides = true;
+			int iconSize = (int)((float)UnityEngine.Screen.height*0.25f);
+			iconSegment.AddInterpretter<TextureDisplay>(new TextureDisplay(M.m(TutorialQuitUi._wellDone.Get()), iconSize, iconSize, M.m(new ToolTip(TutorialQuitUi._locFile.Get("Display_SadFace", "Sad face", true), 200f))));
+			iconSegment.SqueezeSides = true;
 			ScreenSegmentStandard screenSegmentStandard = consoleWindow.Screen.CreateStandardSegment(0);
 			screenSegmentStandard.AddInterpretter<StringDisplay>(StringDisplay.Quick(TutorialQuitUi._locFile.Get("Display_LeftEarly", "You left the tutorial early. Do the tutorial again and finish it to progress. I've got some other tutorial suggestions for you below...", true)));
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal2 = consoleWindow.Screen.CreateStandardHorizontalSegment();
-			screenSegmentStandardHorizontal2.SqueezeSides = true;
+			ScreenSegmentStandardHorizontal cardSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
+			cardSegment.SqueezeSides = true;
 			// One card per suggestion; an empty NextOptions leaves this row empty and only the
 			// return button remains.
 			foreach (KnowledgeSegment seg in base._focus.NextOptions)
 			{
-				screenSegmentStandardHorizontal2.AddInterpretter<KnowledgeCard>(new KnowledgeCard(seg, delegate(KnowledgeSegment k)
+				cardSegment.AddInterpretter<KnowledgeCard>(new KnowledgeCard(seg, delegate(KnowledgeSegment k)
 				{
 					// The choice is reported to the focus before the dialog closes, so the
 					// confirmation runs even though the window is going away.
@@ -62,10 +62,10 @@ namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
 					this.DeactivateGui(0);
 				}, true));
 			}
-			ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal3 = consoleWindow.Screen.CreateStandardHorizontalSegment();
+			ScreenSegmentStandardHorizontal returnSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
 			// A zero-width blank goes first in the row, ahead of the return button.
-			screenSegmentStandardHorizontal3.AddInterpretter<Blank>(new Blank(0f));
-			Button button = screenSegmentStandardHorizontal3.AddInterpretter<Button>(Button.Quick(TutorialQuitUi._locFile.Get("Button_MaybeLater", "...maybe later", true), new ToolTip(TutorialQuitUi._locFile.Get("Button_MaybeLater_Tip", "Cancel tutorial content and return to game", true), 200f), delegate
+			returnSegment.AddInterpretter<Blank>(new Blank(0f));
+			Button button = returnSegment.AddInterpretter<Button>(Button.Quick(TutorialQuitUi._locFile.Get("Button_MaybeLater", "...maybe later", true), new ToolTip(TutorialQuitUi._locFile.Get("Button_MaybeLater_Tip", "Cancel tutorial content and return to game", true), 200f), delegate
 			{
 				// Closing here reports nothing to the focus; only picking a card calls Confirmed.
 				this.DeactivateGui(0);
