@@ -40,26 +40,26 @@ namespace SeltaVel.Ftd.LearningMaterial.KnowledgeBase
             consoleWindow.DisplayTextPrompt = false;
             consoleWindow.DisplayStoreForLaterButton = false;
             consoleWindow.DisplayCloseButton = true;
-            ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal = consoleWindow.Screen.CreateStandardHorizontalSegment();
+            ScreenSegmentStandardHorizontal iconSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
             // Quarter of screen height, e.g. 1080 gives a 270 pixel square icon.
-            int f = (int)((float)UnityEngine.Screen.height*0.25f);
-            screenSegmentStandardHorizontal.AddInterpretter<TextureDisplay>(new TextureDisplay(M.m(WellDoneUi._wellDone.Get()), f, f, M.m(new ToolTip(WellDoneUi._locFile.Get("Display_WellDone", "Well done, you've completed a tutorial segment and earned some experience points", true), 200f))));
-            screenSegmentStandardHorizontal.SqueezeSides = true;
-            ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal2 = consoleWindow.Screen.CreateStandardHorizontalSegment();
-            screenSegmentStandardHorizontal2.SqueezeSides = true;
+            int iconSize = (int)((float)UnityEngine.Screen.height*0.25f);
+            iconSegment.AddInterpretter<TextureDisplay>(new TextureDisplay(M.m(WellDoneUi._wellDone.Get()), iconSize, iconSize, M.m(new ToolTip(WellDoneUi._locFile.Get("Display_WellDone", "Well done, you've completed a tutorial segment and earned some experience points", true), 200f))));
+            iconSegment.SqueezeSides = true;
+            ScreenSegmentStandardHorizontal cardSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
+            cardSegment.SqueezeSides = true;
             // An empty NextOptions produces no cards, leaving just the return button.
             foreach (KnowledgeSegment seg in base._focus.NextOptions)
             {
-                screenSegmentStandardHorizontal2.AddInterpretter<KnowledgeCard>(new KnowledgeCard(seg, delegate(KnowledgeSegment k)
+                cardSegment.AddInterpretter<KnowledgeCard>(new KnowledgeCard(seg, delegate(KnowledgeSegment k)
                 {
                     // Confirm the picked segment first, then close the dialog.
                     base._focus.Confirmed(k);
                     this.DeactivateGui(0);
                 }, true));
             }
-            ScreenSegmentStandardHorizontal screenSegmentStandardHorizontal3 = consoleWindow.Screen.CreateStandardHorizontalSegment();
-            screenSegmentStandardHorizontal3.AddInterpretter<Blank>(new Blank(0f));
-            Button button = screenSegmentStandardHorizontal3.AddInterpretter<Button>(Button.Quick(WellDoneUi._locFile.Get("Button_MaybeLater", "...maybe later", true), new ToolTip(WellDoneUi._locFile.Get("Button_MaybeLater_Tip", "Cancel tutorial content and return to game", true), 200f), delegate
+            ScreenSegmentStandardHorizontal returnSegment = consoleWindow.Screen.CreateStandardHorizontalSegment();
+            returnSegment.AddInterpretter<Blank>(new Blank(0f));
+            Button button = returnSegment.AddInterpretter<Button>(Button.Quick(WellDoneUi._locFile.Get("Button_MaybeLater", "...maybe later", true), new ToolTip(WellDoneUi._locFile.Get("Button_MaybeLater_Tip", "Cancel tutorial content and return to game", true), 200f), delegate
             {
                 // Returning to the game tells the focus nothing.
                 this.DeactivateGui(0);
