@@ -185,9 +185,9 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 
 		public override void Build()
 		{
-			ScreenSegmentStandard screenSegmentStandard1 = this.CreateStandardSegment();
+			ScreenSegmentStandard infoSegment = this.CreateStandardSegment();
 			
-			screenSegmentStandard1.AddInterpretter(StringDisplay.Quick(_locFile.Get("InfoText", "Each AI has 6 control modules. Each of those control modules <b>can</b> use PID logic if you assign an <<AI PID Block>> (and leave the control module with PID type selected). Each  manoeuvre can use these 6 control modules in slightly different ways (or not at all). The control module can be turned off in it's editor by setting its type to \"None\". Do this if you want a general purpose PID, breadboard or lua script to take over that function. ")));
+			infoSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("InfoText", "Each AI has 6 control modules. Each of those control modules <b>can</b> use PID logic if you assign an <<AI PID Block>> (and leave the control module with PID type selected). Each  manoeuvre can use these 6 control modules in slightly different ways (or not at all). The control module can be turned off in it's editor by setting its type to \"None\". Do this if you want a general purpose PID, breadboard or lua script to take over that function. ")));
 
 			this.CreateHeader(_locFile.Get("Header_PidControllers", "Control modules and PID enable"), new ToolTip(_locFile.Get("Header_PidControllers_Tip", "Enable/disable the use of PID control for the control modules, and edit each control module."), 200f));
 
@@ -295,9 +295,9 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			subjectiveBoolChoice.FadeOut = M.m<AiNode>(new Func<AiNode, bool>((AiNode I ) => ( CountFreePids( I ) == 0 && !HasPidOfType( I, PidType.Hover ) )));
 
 			// Separate segment after the table, so the connected count shows below the axis rows.
-			ScreenSegmentStandard screenSegmentStandard2 = this.CreateStandardSegment();
+			ScreenSegmentStandard connectedCountSegment = this.CreateStandardSegment();
 
-			screenSegmentStandard2.AddInterpretter(new SubjectiveDisplay<AiNode>(_focus, M.m<AiNode>(new Func<AiNode, string>((AiNode I) => FirstDescriptionString( I ))), M.m<AiNode>(new ToolTip(_locFile.Get("Display_AiPidControllerBlocksConnected","The number of AI PID controller blocks connected to this mainframe. Each connected PID block allows one more PID to be enabled."), 200f))));
+			connectedCountSegment.AddInterpretter(new SubjectiveDisplay<AiNode>(_focus, M.m<AiNode>(new Func<AiNode, string>((AiNode I) => FirstDescriptionString( I ))), M.m<AiNode>(new ToolTip(_locFile.Get("Display_AiPidControllerBlocksConnected","The number of AI PID controller blocks connected to this mainframe. Each connected PID block allows one more PID to be enabled."), 200f))));
 		}
 
 
