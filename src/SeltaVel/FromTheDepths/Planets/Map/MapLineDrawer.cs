@@ -56,17 +56,17 @@ namespace SeltaVel.FromTheDepths.Planets.Map
             var vl = VectorLines.i.Current;
         
             // Both ends are stored in game space and converted to map space only for drawing.
-            var map1 = (MapToWorld.GameToGameOnMap(orderPosition));
-            var map2 = (MapToWorld.GameToGameOnMap(mousePosition));
+            var orderOnMap = (MapToWorld.GameToGameOnMap(orderPosition));
+            var mouseOnMap = (MapToWorld.GameToGameOnMap(mousePosition));
             
-            vl.Line(map1, map2, Color.cyan, 1f);
+            vl.Line(orderOnMap, mouseOnMap, Color.cyan, 1f);
             
             // CrossSizeInWorld is in world units and converted with the map scale, so the markers
             // keep their world size on the map.
             var crossSize = MapToWorld.WorldScaleToGlobalScale(CrossSizeInWorld);
             
-            vl.Cross(map1, Quaternion.identity, crossSize, Color.green, 2f);
-            vl.Cross(map2, Quaternion.identity, crossSize, Color.green, 2f);
+            vl.Cross(orderOnMap, Quaternion.identity, crossSize, Color.green, 2f);
+            vl.Cross(mouseOnMap, Quaternion.identity, crossSize, Color.green, 2f);
         }
     }
 }
