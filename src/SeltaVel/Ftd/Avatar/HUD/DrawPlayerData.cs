@@ -146,9 +146,9 @@ namespace SeltaVel.Ftd.Avatar.HUD
 
             _energyBar = new UiComposite<Data>(name, tip, ui);
 
-            string name2 = "pmatz";
-            var tip2 = new ToolTip(DrawPlayerData._locFile.Get("UI_Material_Tip", "The material available to the player. In some modes you'll see a message about giving materials. This refers to the dump of material from your team store into local vehicles around your player avatar. This mainly applies to designer mode where you can use this feature to refill vehicles with materials from your infinite team store.", true), 200f);
-            var ui2 = new UiBar<TeamMatData>(M.m((TeamMatData I) =>
+            string materialName = "pmatz";
+            var materialTip = new ToolTip(DrawPlayerData._locFile.Get("UI_Material_Tip", "The material available to the player. In some modes you'll see a message about giving materials. This refers to the dump of material from your team store into local vehicles around your player avatar. This mainly applies to designer mode where you can use this feature to refill vehicles with materials from your infinite team store.", true), 200f);
+            var materialUi = new UiBar<TeamMatData>(M.m((TeamMatData I) =>
             {
                 StringBuilder    Dstr = new StringBuilder(_locFile.Format("num_nearby", "{0} nearby", new object[] { I.Material.ToLargeReadable() }));
 
@@ -189,7 +189,7 @@ namespace SeltaVel.Ftd.Avatar.HUD
                 EnsureHeight = Height.Standard
             };
 
-            _materialBar = new UiComposite<TeamMatData>(name2, tip2, ui2);
+            _materialBar = new UiComposite<TeamMatData>(materialName, materialTip, materialUi);
 
             // One store group is reused across every DrawResource call instead of being allocated
             // per frame.
