@@ -208,16 +208,16 @@ namespace SeltaVel.Ftd.Avatar.Interact
 
             if (!success)
             {
-                SubConstruct blket2 = i_All_cBuild.GetC().AllBasicsRestricted.GetSubConstructableViaLocalPosition(i_All_cBuild.GetBuildMarkerLocalPosition());
-                if (blket2 != null && blket2.ActiveBlock != null && blket2.ActiveBlock.IsAlive)
+                SubConstruct subConstruct = i_All_cBuild.GetC().AllBasicsRestricted.GetSubConstructableViaLocalPosition(i_All_cBuild.GetBuildMarkerLocalPosition());
+                if (subConstruct != null && subConstruct.ActiveBlock != null && subConstruct.ActiveBlock.IsAlive)
                 {
-                    Block blket3 = blket2.ActiveBlock;
+                    Block subConstructBlock = subConstruct.ActiveBlock;
 
-                    success = ObserveBlock(blket3, true);
+                    success = ObserveBlock(subConstructBlock, true);
                 }
 
                 // The old selection is cleared only when there is no subconstruct block either.
-                if (blket2 == null || null == blket2.ActiveBlock) ObservingNothing();
+                if (subConstruct == null || null == subConstruct.ActiveBlock) ObservingNothing();
             }
 
             return success;
