@@ -117,37 +117,37 @@ namespace SeltaVel.Ftd.Avatar.Items
 					transform.position = state.v[0];
 					return;
 				}
-				State state2 = NI.CalculateStateNow(new State(new Vector3[]
+				State interpolatedState = NI.CalculateStateNow(new State(new Vector3[]
 				{
 					transform.position,
 					Rigidbody.velocity
 				}, Network.time));
-				transform.position = state2.v[0];
-				Rigidbody.velocity = state2.v[1];
+				transform.position = interpolatedState.v[0];
+				Rigidbody.velocity = interpolatedState.v[1];
 			}
 		}
 
 		public void OnSerialiseNetworkView(BitStream S, NetworkMessageInfo info)
 		{
-			Vector3 vector = Vector3.zero;
-			Vector3 b = Vector3.zero;
+			Vector3 velocity = Vector3.zero;
+			Vector3 position = Vector3.zero;
 			// The writer sends position, then velocity, and the reader must deserialise them in
 			// the same order. The received state is stamped with the sender's timestamp for
 			// interpolation.
 			if (S.isWriting)
 			{
-				b = base.transform.position;
-				vector = Rigidbody.velocity;
-				S.Serialize(ref b);
-				S.Serialize(ref vector);
+				position = base.transform.position;
+				velocity = Rigidbody.velocity;
+				S.Serialize(ref position);
+				S.Serialize(ref velocity);
 				return;
 			}
-			S.Serialize(ref b);
-			S.Serialize(ref vector);
+			S.Serialize(ref position);
+			S.Serialize(ref velocity);
 			NI.NewState(new State(new Vector3[]
 			{
-				b,
-				vector
+				position,
+				velocity
 			}, info.timestamp));
 		}
 	}
