@@ -47,13 +47,13 @@ public static class AdventureNaming
     /// </summary>
     public static bool IsAMatch(string headerName, string specialMapCode)
     {
-        Guid guid1;
-        if (SpecialMapCodeToGuidString(headerName, out guid1))
+        Guid headerGuid;
+        if (SpecialMapCodeToGuidString(headerName, out headerGuid))
         {
-            Guid guid2;
-            if (SpecialMapCodeToGuidString(specialMapCode, out guid2))
+            Guid mapCodeGuid;
+            if (SpecialMapCodeToGuidString(specialMapCode, out mapCodeGuid))
             {
-                return guid1 == guid2;
+                return headerGuid == mapCodeGuid;
             }
         }
         return false;
