@@ -163,24 +163,24 @@ public class NewAdventureStuff : ModeChangeSequence
         mapResourceZone.Material.ReserveAmount = 10000.0;
         mapResourceZone.Name.ScrapableEnglish = "Starting zone";
         mapResourceZone.Description.ScrapableEnglish = "God speed to you";
-        FullCondition fullCondition1 = new FullCondition();
-        i.VictoryConditions.AddFullCondition(fullCondition1);
-        fullCondition1.Settings.ConditionType = enumConditionType.playerdead;
-        fullCondition1.Header.FactionAffected = faction.Id;
-        fullCondition1.Header.PassFail = SeltaVel.Core.Enumerations.enumPassFail.Fail;
-        fullCondition1.Header.OneLiner.ScrapableEnglish = "You died and your adventure came to an end";
-        fullCondition1.Header.PassFailDescription.ScrapableEnglish = "You died and your adventure came to an end";
+        FullCondition playerDeadCondition = new FullCondition();
+        i.VictoryConditions.AddFullCondition(playerDeadCondition);
+        playerDeadCondition.Settings.ConditionType = enumConditionType.playerdead;
+        playerDeadCondition.Header.FactionAffected = faction.Id;
+        playerDeadCondition.Header.PassFail = SeltaVel.Core.Enumerations.enumPassFail.Fail;
+        playerDeadCondition.Header.OneLiner.ScrapableEnglish = "You died and your adventure came to an end";
+        playerDeadCondition.Header.PassFailDescription.ScrapableEnglish = "You died and your adventure came to an end";
         // Second loss path: the raft's health falling below 0 fails the adventure even while the
         // player is alive.
-        FullCondition fullCondition2 = new FullCondition();
-        i.VictoryConditions.AddFullCondition(fullCondition2);
-        fullCondition2.Settings.ConditionType = enumConditionType.forcehealthbelow;
-        fullCondition2.Settings.FirstArguement = 0.0f;
-        fullCondition2.Settings.ForceId = PrimaryForceId;
-        fullCondition2.Header.FactionAffected = faction.Id;
-        fullCondition2.Header.PassFail = SeltaVel.Core.Enumerations.enumPassFail.Fail;
-        fullCondition2.Header.OneLiner.ScrapableEnglish = "Your adventure craft was destroyed and your adventure came to an end";
-        fullCondition2.Header.PassFailDescription.ScrapableEnglish = "Your adventure craft was destroyed and your adventure came to an end";
+        FullCondition craftDestroyedCondition = new FullCondition();
+        i.VictoryConditions.AddFullCondition(craftDestroyedCondition);
+        craftDestroyedCondition.Settings.ConditionType = enumConditionType.forcehealthbelow;
+        craftDestroyedCondition.Settings.FirstArguement = 0.0f;
+        craftDestroyedCondition.Settings.ForceId = PrimaryForceId;
+        craftDestroyedCondition.Header.FactionAffected = faction.Id;
+        craftDestroyedCondition.Header.PassFail = SeltaVel.Core.Enumerations.enumPassFail.Fail;
+        craftDestroyedCondition.Header.OneLiner.ScrapableEnglish = "Your adventure craft was destroyed and your adventure came to an end";
+        craftDestroyedCondition.Header.PassFailDescription.ScrapableEnglish = "Your adventure craft was destroyed and your adventure came to an end";
     }
 
     /// <summary>
