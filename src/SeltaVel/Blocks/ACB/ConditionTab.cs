@@ -124,19 +124,19 @@ namespace SeltaVel.Blocks.ACB
 
             CreateHeader(_locFile.Get("Header_Settings", "Settings"),
                 new Ui.Tips.ToolTip(_locFile.Get("Header_Settings_Tip", "Control the activation delay and maximum activation frequency here.")));
-            ScreenSegmentTable screenSegmentTable1 = CreateTableSegment(2, 4);
-            screenSegmentTable1.SqueezeTable = false;
+            ScreenSegmentTable settingsTable = CreateTableSegment(2, 4);
+            settingsTable.SqueezeTable = false;
             // The delay and minimum interval sliders are bound by property name on the block's
             // data, so these strings must match those property names.
-            screenSegmentTable1.AddInterpretter(Slider(_focus.Data, I => "AffectDelay", null));
-            screenSegmentTable1.AddInterpretter(Slider(_focus.Data, I => "MinActivationInterval", null));
+            settingsTable.AddInterpretter(Slider(_focus.Data, I => "AffectDelay", null));
+            settingsTable.AddInterpretter(Slider(_focus.Data, I => "MinActivationInterval", null));
 
             CreateHeader(_locFile.Get("Header_SummaryAndStatus", "Summary and status"),
                 new Ui.Tips.ToolTip(_locFile.Get("Header_SummaryAndStatus_Tip", "The summary is shown below")));
-            ScreenSegmentTable screenSegmentTable2 = CreateTableSegment(1, 1);
-            screenSegmentTable2.SqueezeTable = false;
-            screenSegmentTable2.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentBrightBackground.Style;
-            SubjectiveDisplay<ControlBlock> subjectiveDisplay = screenSegmentTable2.AddInterpretter(SubjectiveDisplay<ControlBlock>.Quick(_focus, M.m<ControlBlock>(I => I.ConditionDescription), _locFile.Get("Display_IsNotCurrentlyTriggering", "The status of the condition is displayed here. Red means it is not currently triggering the ACB, green means it is.")));
+            ScreenSegmentTable summaryTable = CreateTableSegment(1, 1);
+            summaryTable.SqueezeTable = false;
+            summaryTable.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentBrightBackground.Style;
+            SubjectiveDisplay<ControlBlock> subjectiveDisplay = summaryTable.AddInterpretter(SubjectiveDisplay<ControlBlock>.Quick(_focus, M.m<ControlBlock>(I => I.ConditionDescription), _locFile.Get("Display_IsNotCurrentlyTriggering", "The status of the condition is displayed here. Red means it is not currently triggering the ACB, green means it is.")));
             // The summary is shown only while the condition is valid.
             subjectiveDisplay.SetConditionalDisplayFunction(() => _focus.IsConditionValid);
             subjectiveDisplay.WrapText = true;
