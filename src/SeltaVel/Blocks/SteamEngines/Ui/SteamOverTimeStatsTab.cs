@@ -234,97 +234,97 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			};
 			// One label column plus one column per interval, so adding an interval widens the
 			// table with no other change.
-			ScreenSegmentTable screenSegmentTable2 = base.CreateTableSegment(intervals.Count + 1, 3 + intervalRows);
-			screenSegmentTable2.SqueezeTable = true;
-			screenSegmentTable2.AddInterpretter(new Empty());
+			ScreenSegmentTable averagesTable = base.CreateTableSegment(intervals.Count + 1, 3 + intervalRows);
+			averagesTable.SqueezeTable = true;
+			averagesTable.AddInterpretter(new Empty());
 			foreach (int interval in intervals)
 			{
-				screenSegmentTable2.AddInterpretter(StringDisplay.Quick(interval.ToString()));
+				averagesTable.AddInterpretter(StringDisplay.Quick(interval.ToString()));
 			}
 			if (this._powerOutput > 0f)
 			{
-				string tip = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_PowerPerMaterial_Tip", "Power output, divided by the summed cost of the engine parts and materials burned over X minutes", true);
-				string tip2 = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_PowerPerVolume_Tip", "Power output, divided by the summed volume of the engine parts and materials burned over X minutes", true);
-				screenSegmentTable2.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_PowerPerMaterial", "Power/material", true), tip));
+				string powerPerMaterialTip = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_PowerPerMaterial_Tip", "Power output, divided by the summed cost of the engine parts and materials burned over X minutes", true);
+				string powerPerVolumeTip = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_PowerPerVolume_Tip", "Power output, divided by the summed volume of the engine parts and materials burned over X minutes", true);
+				averagesTable.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_PowerPerMaterial", "Power/material", true), powerPerMaterialTip));
 				foreach (int minutes in intervals)
 				{
 					// Projected total outlay after this many minutes is the output's share of part
 					// cost plus its share of material burned per minute times the minutes. For
 					// example, 200 cost plus 5 minutes at 10 per minute gives 250.
 					float cost = powerCost + minutes * powerMaterialPerMinute;
-					screenSegmentTable2.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R2(this._powerOutput / cost)), tip));
+					averagesTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R2(this._powerOutput / cost)), powerPerMaterialTip));
 				}
-				screenSegmentTable2.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_PowerPerVolume", "Power/volume", true), tip2));
+				averagesTable.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_PowerPerVolume", "Power/volume", true), powerPerVolumeTip));
 				foreach (int minutes in intervals)
 				{
 					float volume = powerVolume + minutes * powerVolumePerMinute;
-					screenSegmentTable2.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(this._powerOutput / volume)), tip2));
+					averagesTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(this._powerOutput / volume)), powerPerVolumeTip));
 				}
 			}
 			if (this._energyOutput > 0f)
 			{
-				string tip3 = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_EnergyPerMaterial_Tip", "Energy output, divided by the summed cost of the engine parts and materials burned over X minutes", true);
-				string tip4 = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_EnergyPerVolume_Tip", "Energy output, divided by the summed volume of the engine parts and materials burned over X minutes", true);
-				screenSegmentTable2.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_EnergyPerMaterial", "Energy/material", true), tip3));
+				string energyPerMaterialTip = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_EnergyPerMaterial_Tip", "Energy output, divided by the summed cost of the engine parts and materials burned over X minutes", true);
+				string energyPerVolumeTip = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_EnergyPerVolume_Tip", "Energy output, divided by the summed volume of the engine parts and materials burned over X minutes", true);
+				averagesTable.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_EnergyPerMaterial", "Energy/material", true), energyPerMaterialTip));
 				foreach (int minutes in intervals)
 				{
 					float cost = energyCost + minutes * energyMaterialPerMinute;
-					screenSegmentTable2.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R2(this._energyOutput / cost)), tip3));
+					averagesTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R2(this._energyOutput / cost)), energyPerMaterialTip));
 				}
-				screenSegmentTable2.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_EnergyPerVolume", "Energy/volume", true), tip4));
+				averagesTable.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_EnergyPerVolume", "Energy/volume", true), energyPerVolumeTip));
 				foreach (int minutes in intervals)
 				{
 					float volume = energyVolume + minutes * energyVolumePerMinute;
-					screenSegmentTable2.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(this._energyOutput / volume)), tip4));
+					averagesTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(this._energyOutput / volume)), energyPerVolumeTip));
 				}
 			}
 			if (this._thrustOutput > 0f)
 			{
-				string tip5 = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_ThrustPerMaterial_Tip", "Thrust output, divided by the summed cost of the engine parts and materials burned over X minutes", true);
-				string tip6 = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_ThrustPerVolume_Tip", "Thrust output, divided by the summed volume of the engine parts and materials burned over X minutes", true);
-				screenSegmentTable2.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_ThrustPerMaterial", "Thrust/material", true), tip5));
+				string thrustPerMaterialTip = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_ThrustPerMaterial_Tip", "Thrust output, divided by the summed cost of the engine parts and materials burned over X minutes", true);
+				string thrustPerVolumeTip = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_ThrustPerVolume_Tip", "Thrust output, divided by the summed volume of the engine parts and materials burned over X minutes", true);
+				averagesTable.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_ThrustPerMaterial", "Thrust/material", true), thrustPerMaterialTip));
 				foreach (int minutes in intervals)
 				{
 					float cost = thrustCost + minutes * thrustMaterialPerMinute;
-					screenSegmentTable2.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R2(this._thrustOutput / cost)), tip5));
+					averagesTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R2(this._thrustOutput / cost)), thrustPerMaterialTip));
 				}
-				screenSegmentTable2.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_ThrustPerVolume", "Thrust/volume", true), tip6));
+				averagesTable.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_ThrustPerVolume", "Thrust/volume", true), thrustPerVolumeTip));
 				foreach (int minutes in intervals)
 				{
 					float volume = thrustVolume + minutes * thrustVolumePerMinute;
-					screenSegmentTable2.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(this._thrustOutput / volume)), tip6));
+					averagesTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R1(this._thrustOutput / volume)), thrustPerVolumeTip));
 				}
 			}
-			string tip7 = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_Materials_Tip", "Total cost of the engine parts and materials burned over X minutes", true);
-			string tip8 = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_Volume_Tip", "Total volume occupied by the engine parts and materials burned over X minutes", true);
-			screenSegmentTable2.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_Materials", "Material cost", true), tip7));
+			string materialCostTip = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_Materials_Tip", "Total cost of the engine parts and materials burned over X minutes", true);
+			string volumeTip = SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_Volume_Tip", "Total volume occupied by the engine parts and materials burned over X minutes", true);
+			averagesTable.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_Materials", "Material cost", true), materialCostTip));
 			foreach (int minutes in intervals)
 			{
 				float cost = totalCost + minutes * materialPerMinute;
-				screenSegmentTable2.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(cost)), tip7));
+				averagesTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(cost)), materialCostTip));
 			}
-			screenSegmentTable2.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_Volume", "Volume", true), tip8));
+			averagesTable.AddInterpretter(StringDisplay.Quick(SteamOverTimeStatsTab._locFile.Get("Header_SteamAverages_Volume", "Volume", true), volumeTip));
 			foreach (int minutes in intervals)
 			{
 				float volume = totalVolume + minutes * volumePerMinute;
-				screenSegmentTable2.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(volume)), tip8));
+				averagesTable.AddInterpretter(StringDisplay.Quick(string.Format("<<{0}>>", Rounding.R0(volume)), volumeTip));
 			}
 			// Reset is offered only in the all-time mode, since the last-5-seconds view does not
 			// keep accumulated totals.
 			if (this.DataType == 1)
 			{
-				ScreenSegmentTable screenSegmentTable3 = base.CreateTableSegment(3, 1);
-				screenSegmentTable3.SpaceAbove = 30f;
-				screenSegmentTable3.SpaceBelow = 0f;
-				screenSegmentTable3.SqueezeTable = false;
-				screenSegmentTable3.AddInterpretter(new Empty());
-				screenSegmentTable3.AddInterpretter(Button.Quick(SteamOverTimeStatsTab._locFile.Get("Button_ResetStats", "Reset stats", true), new ToolTip(SteamOverTimeStatsTab._locFile.Get("Button_ResetStats_Tip", "Reset all stats gathered so far on this system", true), 200f), delegate()
+				ScreenSegmentTable resetTable = base.CreateTableSegment(3, 1);
+				resetTable.SpaceAbove = 30f;
+				resetTable.SpaceBelow = 0f;
+				resetTable.SqueezeTable = false;
+				resetTable.AddInterpretter(new Empty());
+				resetTable.AddInterpretter(Button.Quick(SteamOverTimeStatsTab._locFile.Get("Button_ResetStats", "Reset stats", true), new ToolTip(SteamOverTimeStatsTab._locFile.Get("Button_ResetStats_Tip", "Reset all stats gathered so far on this system", true), 200f), delegate()
 				{
 					// The reset is requested from the stats object rather than done here, and the
 					// next rebuild shows the result.
 					this._focus.RequestReset();
 				}));
-				screenSegmentTable3.AddInterpretter(new Empty());
+				resetTable.AddInterpretter(new Empty());
 			}
 		}
 
