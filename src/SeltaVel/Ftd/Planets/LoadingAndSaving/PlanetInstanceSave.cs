@@ -34,15 +34,15 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving
                 {
                     continue;
                 }
-                FactionSpecificationFaction faction2 = FactionSpecifications.i.GetFaction(fleet.FactionId);
-                if (faction2 == null)
+                FactionSpecificationFaction fleetFaction = FactionSpecifications.i.GetFaction(fleet.FactionId);
+                if (fleetFaction == null)
                 {
                     // The fleet is skipped, so it is missing from the save.
                     AdvLogger.LogError("A fleet with no team cannot be saved under the current system");
                     continue;
                 }
                 //add to specific faction
-                faction2.InstanceFleets.AddFleetToSave(FleetForceSaveSynch.ConstructWorldStateFleet(fleet, FleetForceSaveSynch.ConstructionReason.Saving));
+                fleetFaction.InstanceFleets.AddFleetToSave(FleetForceSaveSynch.ConstructWorldStateFleet(fleet, FleetForceSaveSynch.ConstructionReason.Saving));
             }
 
             if (InstanceSpecification.i.Header.IsAdventure)
