@@ -390,40 +390,40 @@ namespace SeltaVel.Ftd.Planets.World.Layouts
 			float maximumBiomeEdge          = -0.25f;
 			float edge            = 0f;
 			BoardAndTerrainCoord boardAndTerrainCoord    = BoardAndTerrainCoordinates;
-			BoardAndTerrainCoord boardAndTerrainCoord2   = boardAndTerrainCoord.GetCopy();
-			boardAndTerrainCoord2.TerrainArrayNorth++;
-			if (boardAndTerrainCoord2.CheckCoordinates() && boardAndTerrainCoord2.TerrainInfo.Biome != Biome)
+			BoardAndTerrainCoord neighbourCoord   = boardAndTerrainCoord.GetCopy();
+			neighbourCoord.TerrainArrayNorth++;
+			if (neighbourCoord.CheckCoordinates() && neighbourCoord.TerrainInfo.Biome != Biome)
 			{
-				edge = Mathf.Min((boardAndTerrainCoord2.TerrainInfo.BaseHeight + BaseHeight) / 2f, maximumBiomeEdge);
+				edge = Mathf.Min((neighbourCoord.TerrainInfo.BaseHeight + BaseHeight) / 2f, maximumBiomeEdge);
 				EdgeNorth = edge;
-				boardAndTerrainCoord2.TerrainInfo.EdgeSouth = edge;
+				neighbourCoord.TerrainInfo.EdgeSouth = edge;
 			}
 
-			boardAndTerrainCoord2 = boardAndTerrainCoord.GetCopy();
-			boardAndTerrainCoord2.TerrainArrayNorth--;
-			if (boardAndTerrainCoord2.CheckCoordinates() && boardAndTerrainCoord2.TerrainInfo.Biome != Biome)
+			neighbourCoord = boardAndTerrainCoord.GetCopy();
+			neighbourCoord.TerrainArrayNorth--;
+			if (neighbourCoord.CheckCoordinates() && neighbourCoord.TerrainInfo.Biome != Biome)
 			{
-				edge = Mathf.Min((boardAndTerrainCoord2.TerrainInfo.BaseHeight + BaseHeight) / 2f, maximumBiomeEdge);
+				edge = Mathf.Min((neighbourCoord.TerrainInfo.BaseHeight + BaseHeight) / 2f, maximumBiomeEdge);
 				EdgeSouth = edge;
-				boardAndTerrainCoord2.TerrainInfo.EdgeNorth = edge;
+				neighbourCoord.TerrainInfo.EdgeNorth = edge;
 			}
 
-			boardAndTerrainCoord2 = boardAndTerrainCoord.GetCopy();
-			boardAndTerrainCoord2.TerrainArrayEast++;
-			if (boardAndTerrainCoord2.CheckCoordinates() && boardAndTerrainCoord2.TerrainInfo.Biome != Biome)
+			neighbourCoord = boardAndTerrainCoord.GetCopy();
+			neighbourCoord.TerrainArrayEast++;
+			if (neighbourCoord.CheckCoordinates() && neighbourCoord.TerrainInfo.Biome != Biome)
 			{
-				edge = Mathf.Min((boardAndTerrainCoord2.TerrainInfo.BaseHeight + BaseHeight) / 2f, maximumBiomeEdge);
+				edge = Mathf.Min((neighbourCoord.TerrainInfo.BaseHeight + BaseHeight) / 2f, maximumBiomeEdge);
 				EdgeEast = edge;
-				boardAndTerrainCoord2.TerrainInfo.EdgeWest = edge;
+				neighbourCoord.TerrainInfo.EdgeWest = edge;
 			}
 
-			boardAndTerrainCoord2 = boardAndTerrainCoord.GetCopy();
-			boardAndTerrainCoord2.TerrainArrayEast--;
-			if (boardAndTerrainCoord2.CheckCoordinates() && boardAndTerrainCoord2.TerrainInfo.Biome != Biome)
+			neighbourCoord = boardAndTerrainCoord.GetCopy();
+			neighbourCoord.TerrainArrayEast--;
+			if (neighbourCoord.CheckCoordinates() && neighbourCoord.TerrainInfo.Biome != Biome)
 			{
-				edge = Mathf.Min((boardAndTerrainCoord2.TerrainInfo.BaseHeight + BaseHeight) / 2f, maximumBiomeEdge);
+				edge = Mathf.Min((neighbourCoord.TerrainInfo.BaseHeight + BaseHeight) / 2f, maximumBiomeEdge);
 				EdgeWest = edge;
-				boardAndTerrainCoord2.TerrainInfo.EdgeEast = edge;
+				neighbourCoord.TerrainInfo.EdgeEast = edge;
 			}
 		}
 	}
