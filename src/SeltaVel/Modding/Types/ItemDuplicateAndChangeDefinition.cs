@@ -242,10 +242,10 @@ namespace SeltaVel.Modding.Types
 			{
 				if (this.DragSettings == null)
 				{
-					ItemDefinition itemDefinition2 = modificationComponentContainerItem.Find(this.IdToDuplicate, out bool found2);
-					if (found2)
+					ItemDefinition sourceItem = modificationComponentContainerItem.Find(this.IdToDuplicate, out bool sourceFound);
+					if (sourceFound)
 					{
-						this.DragSettings = itemDefinition2.DeepCopy<ItemDefinition>().DragSettings;
+						this.DragSettings = sourceItem.DeepCopy<ItemDefinition>().DragSettings;
 					}
 					else
 					{
