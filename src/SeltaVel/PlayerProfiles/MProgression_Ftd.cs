@@ -116,9 +116,9 @@ public class MProgression_Ftd : ProfileModule<MProgression_Ftd.InternalData>
     {
         MakeItOurs(construct.CreatorDetails);
         var objectId = construct.CreatorDetails.ObjectId;
-        var list = new List<SubConstruct>();
-        construct.AllBasics.GetSubConstructsBelowUs(list);
-        foreach (var subConstruct in list)
+        var subConstructs = new List<SubConstruct>();
+        construct.AllBasics.GetSubConstructsBelowUs(subConstructs);
+        foreach (var subConstruct in subConstructs)
         {
             MakeItOurs(subConstruct.CreatorDetails);
             subConstruct.CreatorDetails.ObjectId = objectId;
