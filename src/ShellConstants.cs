@@ -174,11 +174,11 @@ public static class ShellConstants
         var revertedExplosives = reduceByFactor * shells.Sum(t => PayloadDerivedValues.GetRevertedExplosionDamage(t.ExplosiveCharges.GetExplosionDamage()));
         var squashHeFrags = reduceByFactor * shells.Sum(t => t.ExplosiveCharges.SquashFragEquivalent * fragToHe);
         var shapedChargeFrags = reduceByFactor * shells.Sum(t => t.ExplosiveCharges.ShapedChargeFragEquivalent * fragToHe);
-        var shapedChargeFrags2 = reduceByFactor * shells.Sum(t => t.ExplosiveCharges.ShapedChargeSecondaryFragEquivalent * fragToHe);
+        var shapedChargeSecondaryFrags = reduceByFactor * shells.Sum(t => t.ExplosiveCharges.ShapedChargeSecondaryFragEquivalent * fragToHe);
         var flakExplosives = shells.Sum(t => t.ExplosiveCharges.GetFlakExplosionDamage());
         var powderExplosives = shells.Sum(t => t.ExplosiveCharges.GetPowderExplosionDamage());
         var damage = PayloadDerivedValues.GetScaledExplosionDamage(diameterFactor *
-                                                                   (revertedExplosives + flakExplosives + powderExplosives + squashHeFrags + shapedChargeFrags + shapedChargeFrags2));
+                                                                   (revertedExplosives + flakExplosives + powderExplosives + squashHeFrags + shapedChargeFrags + shapedChargeSecondaryFrags));
         return damage;
     }
 
