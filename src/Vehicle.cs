@@ -193,30 +193,30 @@ public class Vehicle : MainConstruct
 		if (NI.IsActive)
 		{
 			AbstractModule<SchedulerProfile>.Instance.NetworkSynchApplyClient.Start();
-			Rigidbody component = GameObject.GetComponent<Rigidbody>();
+			Rigidbody body = GameObject.GetComponent<Rigidbody>();
 			// The order here sets the indices read back below: v[0] position, v[1] velocity, v[2]
 			// angular velocity, v[3] force, v[4] torque, r[0] rotation.
 			State old = new State(new[]
 			{
-				component.position,
-				component.velocity,
-				component.angularVelocity,
+				body.position,
+				body.velocity,
+				body.angularVelocity,
 				PlatformPhysics.Forces.CalculatedForce.Force,
 				PlatformPhysics.Forces.CalculatedForce.Torque
 			}, new[]
 			{
-				component.rotation
+				body.rotation
 			}, Network.time);
 			State state = NI.CalculateStateNow(old);
-			component.MovePosition(state.v[0]);
-			component.MoveRotation(state.r[0]);
+			body.MovePosition(state.v[0]);
+			body.MoveRotation(state.r[0]);
 			// Adding the velocity difference as a VelocityChange brings the body to the network
 			// velocity.
-			component.AddForce(state.v[1] - component.velocity, ForceMode.VelocityChange);
+			body.AddForce(state.v[1] - body.velocity, ForceMode.VelocityChange);
 			// Angular velocity is only written while the body is non-kinematic.
-			if (!component.isKinematic)
+			if (!body.isKinematic)
 			{
-				component.angularVelocity = state.v[2];
+				body.angularVelocity = state.v[2];
 			}
 			PlatformPhysics.Forces.ClientInterpolatedForce = new VehicleTotalForceSet
 			{
@@ -277,9 +277,9 @@ public class Vehicle : MainConstruct
                     // while below water level.
                     if (MainThreadAltitude < WorldSpecification.i.Physics.WaterLevel)
                     {
-                        Vector3 pos2 = MainThreadPosition;
-                        pos2.y += 0.05f;
-                        MainGameObject.MainThreadMoveRigidbody(pos2);
+                        Vector3 raisedPosition = MainThreadPosition;
+                        raisedPosition.y += 0.05f;
+                        MainGameObject.MainThreadMoveRigidbody(raisedPosition);
                     }
                 }
                 else if (State == enumConstructableState.normal || State == enumConstructableState.scrapping)
@@ -416,8 +416,8 @@ public class Vehicle : MainConstruct
                 totalMagnitude += magnitude;
             }
         }
-        List<SeltaVel.Common.Forces.IVehicleForce> list = Buoyancy.CreateVehicleForces();
-        foreach (SeltaVel.Common.Forces.IVehicleForce buoyancyForce in list)
+        List<SeltaVel.Common.Forces.IVehicleForce> buoyancyForces = Buoyancy.CreateVehicleForces();
+        foreach (SeltaVel.Common.Forces.IVehicleForce buoyancyForce in buoyancyForces)
         {
             if (buoyancyForce != null)
             {
