@@ -469,17 +469,17 @@ namespace SeltaVel.Ftd.Fleets.Forces.Management.Extrapolation
 
                         if (kvp.Value.MaxFractionForBatteryCharge > 0)
                         {
-                            var give2 =
+                            var batteryChargePower =
                                 kvp.Value.MaxFractionForBatteryCharge * kvp.Value.MaximumPowerOutputConsideringCombustables * give;
 
-                            var energy = give2;
+                            var energy = batteryChargePower;
                             // Overwritten rather than added; a creator has only one priority, so
                             // it is set at most once per tick.
                             kvp.Value.FractionUsedForBatteryCharge = kvp.Value.MaxFractionForBatteryCharge * give;
                             // The energy goes into the store right away, so headroom read at the
                             // next priority level already includes this charge.
                             store.iEnergy.Give(energy * dt);
-                            kvp.Value.PowerDemand += give2;
+                            kvp.Value.PowerDemand += batteryChargePower;
                         }
                     }
                 }
