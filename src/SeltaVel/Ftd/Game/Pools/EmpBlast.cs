@@ -21,11 +21,11 @@ namespace SeltaVel.Ftd.Game.Pools
 			transform.localPosition = localPosition;
 
 			ParticleSystem.MainModule main = PS.main;
-			ParticleSystem.MainModule main2 = PSSub.main;
+			ParticleSystem.MainModule subMain = PSSub.main;
 
 			// Magnitude is capped at 400, so start size ranges up to 8; magnitude 100 gives 2.
 			main.startSize = Mathf.Min(magnitude, 400) / 50f;
-			main2.startSize = Mathf.Min(magnitude, 400) / 50f;
+			subMain.startSize = Mathf.Min(magnitude, 400) / 50f;
 
 			// Parenting happens now, but playback waits pause seconds.
 			Invoke("ActivateNow", pause);
