@@ -29,10 +29,10 @@ namespace SeltaVel.Ftd.LearningMaterial.Wiki
 
             // A second window to the right of the browser holds the entry tab, which is given the
             // browser window so it can act on it.
-            var window2 = NewWindow(1, _locFile.Get("WindowTitle_Entry", "Entry points"), new ScaledRectangle(850, 10, 300, 760));
+            var entryWindow = NewWindow(1, _locFile.Get("WindowTitle_Entry", "Entry points"), new ScaledRectangle(850, 10, 300, 760));
 
-            window2.SetMultipleTabs(new EntryTab(window2, window, _focus));
-            window2.DisplayTextPrompt = false;
+            entryWindow.SetMultipleTabs(new EntryTab(entryWindow, window, _focus));
+            entryWindow.DisplayTextPrompt = false;
 
             return window;
 		}
