@@ -116,9 +116,9 @@ namespace SeltaVel.Ftd.Missiles.Editor
             window.DisplayTextPrompt = false;
             window.SetMultipleTabs(new EditPanel(window, _focus, this), new SavePanel(window, _focus));
 
-            var window2 = NewWindow(1, _locFile.Get("WindowTitle2", "Stats"), new ScaledRectangle(770f, 10f, 500f, 770f));
-            window2.DisplayTextPrompt = false;
-            window2.SetMultipleTabs(new StatPanel(window2, _focus));
+            var statsWindow = NewWindow(1, _locFile.Get("WindowTitle2", "Stats"), new ScaledRectangle(770f, 10f, 500f, 770f));
+            statsWindow.DisplayTextPrompt = false;
+            statsWindow.SetMultipleTabs(new StatPanel(statsWindow, _focus));
 
             return window;
         }
