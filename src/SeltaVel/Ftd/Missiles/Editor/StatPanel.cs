@@ -253,7 +253,7 @@ namespace SeltaVel.Ftd.Missiles.Editor
 		{
 			// Tooltips here are given a width of 500, wider than the 200 used for the window
 			// title, to fit the longer multi-line explanations.
-			StringDisplay name1 = new StringDisplay(M.m(_locFile.Format("Cell1Display", "<b>{0}:</b>", name)), M.m(new ToolTip(toolTip, 500f)));
+			StringDisplay label = new StringDisplay(M.m(_locFile.Format("Cell1Display", "<b>{0}:</b>", name)), M.m(new ToolTip(toolTip, 500f)));
 			// The value cell is bound to the blueprint instance held by the editor at the moment
 			// this row is created, and the getter receives that instance. Row conditions, by
 			// contrast, read _blueprint again each time they are evaluated.
@@ -262,14 +262,14 @@ namespace SeltaVel.Ftd.Missiles.Editor
 			// reverse. A null condition leaves the row always visible.
 			if (condition != null)
 			{
-				name1.SetConditionalDisplayFunction(condition);
+				label.SetConditionalDisplayFunction(condition);
 				value.SetConditionalDisplayFunction(condition);
 			}
 
 			// Column 0 holds the label and column 1 the value. The row index must stay below the
 			// row count given to GetNewTableSegment, and each index is used once per table. When
 			// adding a row, raise that count along with it.
-			table.AddInterpretter(name1, row, 0);
+			table.AddInterpretter(label, row, 0);
 			table.AddInterpretter(value, row, 1);
 		}
 
