@@ -32,15 +32,15 @@ namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
         public void CreateGrenade(int ammoType, Vector3 p, Quaternion r, IDamageLogger gunner, Vector3 playerVelocity, float launchVelocity)
         {
             LauncherGrenade grendate = R_Avatars.GetGrendate(ammoType, p, r);
-            Rigidbody component = grendate.GetComponent<Rigidbody>();
+            Rigidbody body = grendate.GetComponent<Rigidbody>();
             // Launch velocity is the facing direction scaled by launch speed plus the thrower's
             // own velocity, e.g. 20 forward plus 5 forward gives 25.
-            Vector3 vector = (r * Vector3.forward) * launchVelocity;
-            vector += playerVelocity;
-            component.velocity = vector;
+            Vector3 velocity = (r * Vector3.forward) * launchVelocity;
+            velocity += playerVelocity;
+            body.velocity = velocity;
             // The spin is random per peer and never sent, so clients may tumble the grenade
             // differently.
-            component.angularVelocity = new Vector3(UnityEngine.Random.Range((float) -2f, (float) 2f), UnityEngine.Random.Range((float) -2f, (float) 2f), UnityEngine.Random.Range((float) -2f, (float) 2f));
+            body.angularVelocity = new Vector3(UnityEngine.Random.Range((float) -2f, (float) 2f), UnityEngine.Random.Range((float) -2f, (float) 2f), UnityEngine.Random.Range((float) -2f, (float) 2f));
             grendate.SetGunner(gunner);
             if (Net.IsServer)
             {
@@ -48,7 +48,7 @@ namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
                 grendate.GetComponent<NetworkView>().viewID = aid;
                 // Clients get the final velocity rather than the player velocity and launch speed,
                 // so they need not rebuild it.
-                this._netView.RPC("Client_CreateGrenade", RPCMode.Others, new object[] { ammoType, p, r, component.velocity, aid });
+                this._netView.RPC("Client_CreateGrenade", RPCMode.Others, new object[] { ammoType, p, r, body.velocity, aid });
             }
         }
 
@@ -56,8 +56,8 @@ namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
         public void Client_CreateGrenade(int ammoType, Vector3 p, Quaternion r, Vector3 v, NetworkViewID NVID)
         {
             LauncherGrenade grendate = R_Avatars.GetGrendate(ammoType, p, r);
-            Rigidbody component = grendate.GetComponent<Rigidbody>();
-            component.velocity = v;
+            Rigidbody body = grendate.GetComponent<Rigidbody>();
+            body.velocity = v;
             grendate.GetComponent<NetworkView>().viewID = NVID;
         }
     }
