@@ -77,12 +77,12 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
 					return outState;
 				}
 		            
-				var outState2 = new AssessmentReturn(false)
+				var playersAliveState = new AssessmentReturn(false)
 				{
 					DescriptionOfState = _locFile.Format("Return_PlayersAliveSpecific", "{0} players alive and well!",FactionName)
 				};
 
-				return outState2;
+				return playersAliveState;
 			}
 			else
 			{
