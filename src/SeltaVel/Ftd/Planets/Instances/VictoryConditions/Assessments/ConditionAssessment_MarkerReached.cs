@@ -41,8 +41,8 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
 			{
 				return _locFile.Format("Return_MarkerMustBeReachedAnyFaction2", "Marker {0} must be reached by any faction", marker.Name);
 			}
-			FactionSpecificationFaction faction2 = FactionSpecifications.i.GetFaction(Condition.FactionId);
-			return _locFile.Format("Return_MarkerMustBeReached2", "Marker {0} must be reached by {1}", marker.Name, faction2.Name);
+			FactionSpecificationFaction targetFaction = FactionSpecifications.i.GetFaction(Condition.FactionId);
+			return _locFile.Format("Return_MarkerMustBeReached2", "Marker {0} must be reached by {1}", marker.Name, targetFaction.Name);
 		}
 
 		protected override AssessmentReturn GetCurrentStatus()
