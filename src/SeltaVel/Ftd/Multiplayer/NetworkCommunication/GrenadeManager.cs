@@ -40,7 +40,7 @@ namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
             body.velocity = velocity;
             // The spin is random per peer and never sent, so clients may tumble the grenade
             // differently.
-            body.angularVelocity = new Vector3(UnityEngine.Random.Range((float) -2f, (float) 2f), UnityEngine.Random.Range((float) -2f, (float) 2f), UnityEngine.Random.Range((float) -2f, (float) 2f));
+            body.angularVelocity = new Vector3(UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(-2f, 2f), UnityEngine.Random.Range(-2f, 2f));
             grendate.SetGunner(gunner);
             if (Net.IsServer)
             {
