@@ -27,8 +27,7 @@ namespace SeltaVel.Ftd
             // the game.
             Core.Constants.Get.IsUnitTesting = true;
             var gameFolderLocation = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            var streamingAssetsPath2 = streamingAssetsPath;
-            Core.Constants.Get.Initialise("From The Depths", gameFolderLocation, streamingAssetsPath2);
+            Core.Constants.Get.Initialise("From The Depths", gameFolderLocation, streamingAssetsPath);
             Core.Constants.Get.Game.SetVersion(FtdVersion.Major, FtdVersion.Minor, FtdVersion.Subordinate, 2, 2, 0);
             // The build number is read from the log for the version without its build number, and
             // must be set before localisation and planet loading.
