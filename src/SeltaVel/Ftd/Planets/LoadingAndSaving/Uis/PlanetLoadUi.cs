@@ -42,8 +42,7 @@ namespace SeltaVel.Ftd.Planets.LoadingAndSaving.Uis
       planetDetailsSegment.AddInterpretter<SubjectiveDisplay<PlanetLoad>>(SubjectiveDisplay<PlanetLoad>.Quick(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => string.Format("<b>{0}</b>", I.TreeSelector.CurrentData.Header.Name))))).Justify = new TextAnchor?(TextAnchor.MiddleCenter);
       SubjectiveDisplay<PlanetLoad> summaryDisplay = planetDetailsSegment.AddInterpretter<SubjectiveDisplay<PlanetLoad>>(SubjectiveDisplay<PlanetLoad>.Quick(this._focus, M.m<PlanetLoad>((Func<PlanetLoad, string>) (I => I.TreeSelector.CurrentData.Header.Summary.ToString()))));
       planetDetailsSegment.SetConditionalDisplay((Func<bool>) (() => this._focus.TreeSelector.CurrentData != null));
-      TextAnchor? nullable = new TextAnchor?(TextAnchor.UpperLeft);
-      summaryDisplay.Justify = nullable;
+      summaryDisplay.Justify = new TextAnchor?(TextAnchor.UpperLeft);
       cw.Screen.AddBackgroundImage();
       ScreenSegmentStandard loadSegment = cw.Screen.CreateStandardSegment(InsertPosition.EndOfCurrentRow);
       // The window closes after the button is pressed even when no planet was selected and the
