@@ -102,10 +102,10 @@ namespace SeltaVel.Ftd.Planets.Instances.SpawnPoints
 			{
 				foreach (var item in fleet.Forces.Where(force => force.Id == ForceId))
 				{
-					var r2 = Transforms.LocalRotationToGlobalRotation(item.RotationInFleet, fleet.Rotation);
+					var forceRotation = Transforms.LocalRotationToGlobalRotation(item.RotationInFleet, fleet.Rotation);
 					if (item.Spawned && item.SpawnedForce != null && !item.SpawnedForce.Deleted)
-						r2 = item.SpawnedForce.GetGameRotationOfForceYOnly();
-					R = Transforms.LocalRotationToGlobalRotation(QuaternionExtensions.Euler(0f, RotationYaw, 0f), r2);
+						forceRotation = item.SpawnedForce.GetGameRotationOfForceYOnly();
+					R = Transforms.LocalRotationToGlobalRotation(QuaternionExtensions.Euler(0f, RotationYaw, 0f), forceRotation);
 					return true;
 				}
 			}
