@@ -39,8 +39,8 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection.Specific
             window.DisplayStoreForLaterButton = false;
             window.Screen.CreateHeader(SpecificModConsumeUi._locFile.Get("Header_Explanation", "Explanation", true), (ToolTip)null, InsertPosition.OnCursor);
             
-            ScreenSegmentStandard s1 = window.Screen.CreateStandardSegment(InsertPosition.OnCursor);
-            s1.AddInterpretter<StringDisplay>(StringDisplay.Quick(SpecificModConsumeUi._locFile.Get("Display_AlreadyInstalledThisMod", "This tab lets you install the mod. The GUI will prompt you if you have already installed this mod at the current version, or if you have an old version (or no version) installed.", true)));
+            ScreenSegmentStandard explanationSegment = window.Screen.CreateStandardSegment(InsertPosition.OnCursor);
+            explanationSegment.AddInterpretter<StringDisplay>(StringDisplay.Quick(SpecificModConsumeUi._locFile.Get("Display_AlreadyInstalledThisMod", "This tab lets you install the mod. The GUI will prompt you if you have already installed this mod at the current version, or if you have an old version (or no version) installed.", true)));
             
             // Everything that reads Incoming is built only when the content has downloaded, since
             // before then there is no local folder or mod file to read.
