@@ -161,10 +161,10 @@ namespace SeltaVel.Ftd.Terrain
             _cache = _cache ?? new AltCheckResult[WorldSpecification.i.BoardLayout.HeightMapResolution,
                          WorldSpecification.i.BoardLayout.HeightMapResolution];
             var terrainCoord = StaticCoordTransforms.UniversalPositionToTerrainCoord(universalPosition);
-            var v4 = terrainCoord.ToBoardAndTerrain();
+            var boardCoord = terrainCoord.ToBoardAndTerrain();
 
             // Points outside any valid board get the same deep value as the disabled case.
-            if (!v4.IsValid)
+            if (!boardCoord.IsValid)
             {
                 return -WorldSpecification.i.BoardLayout.WorldHeightAndDepth;
             }
@@ -182,7 +182,7 @@ namespace SeltaVel.Ftd.Terrain
 
                 // Relative height is scaled by TerrainHeight then offset by SeaBed, e.g. 0.5 * 200
                 // + (-50) = 50.
-                var result = (TerrainRelativeHeightForBoardAndTerrainPoint(v4, terrainPointNoAltitude) *
+                var result = (TerrainRelativeHeightForBoardAndTerrainPoint(boardCoord, terrainPointNoAltitude) *
                               WorldSpecification.i.BoardLayout.TerrainHeight) +
                              WorldSpecification.i.BoardLayout.SeaBed;
                 _cache[terrainPointNoAltitude.TerrainX, terrainPointNoAltitude.TerrainY] =
