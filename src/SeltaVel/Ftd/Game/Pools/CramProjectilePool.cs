@@ -133,9 +133,9 @@ namespace SeltaVel.Ftd.Game.Pools
 
 		public PooledCramProjectile ActivateHere(Vector3 p, Vector3 v, float kineticDamage, float armourPiercing, float diameter, float health, bool trackForQual = true)
 		{
-			int num = 0;
+			int tries = 0;
 			int slotIndex = 0;
-			while (Indexor.CycleInactiveIndex(ref num, ref slotIndex) && PoolArray[slotIndex].IsActive)
+			while (Indexor.CycleInactiveIndex(ref tries, ref slotIndex) && PoolArray[slotIndex].IsActive)
 			{
 			}
 			PooledCramProjectile pooledCramProjectile = PoolArray[slotIndex];
@@ -151,23 +151,23 @@ namespace SeltaVel.Ftd.Game.Pools
 
 		public PooledCramProjectile ActivateHereMP(Vector3 p, Vector3 v, float kineticDamage, float armourPiercing, float diameter, float health, float trailTime, Vector3 trailColor, NetworkViewID CNVID)
 		{
-			int num = 0;
-			int num2 = 0;
-			while (Indexor.CycleInactiveIndex(ref num, ref num2) && PoolArray[num2].IsActive)
+			int tries = 0;
+			int slotIndex = 0;
+			while (Indexor.CycleInactiveIndex(ref tries, ref slotIndex) && PoolArray[slotIndex].IsActive)
 			{
 			}
-			PooledCramProjectile pooledCramProjectile = PoolArray[num2];
+			PooledCramProjectile pooledCramProjectile = PoolArray[slotIndex];
 			// If every slot is busy, the reused shell is cleared without the flag that Reset and
 			// clients pass.
 			if (pooledCramProjectile.IsActive)
 			{
 				pooledCramProjectile.Deactivate(false);
 			}
-			// The RPC is queued before the local shell starts; clients rebuild it in slot num2
+			// The RPC is queued before the local shell starts; clients rebuild it in slot slotIndex
 			// with the same values.
 			Coms.AddRpc(new RpcRequest(delegate (NetworkView n)
 			{
-				ServerOutgoingRpcs.FireCramPool(n, num2, p, v, kineticDamage, armourPiercing, diameter, health, trailTime, trailColor, CNVID);
+				ServerOutgoingRpcs.FireCramPool(n, slotIndex, p, v, kineticDamage, armourPiercing, diameter, health, trailTime, trailColor, CNVID);
 			}));
 			pooledCramProjectile.ActivateHere(p, v, kineticDamage, armourPiercing, diameter, health);
 			return pooledCramProjectile;
