@@ -200,12 +200,12 @@ public static class AdventureModeProgression
 	/// </summary>
 	private static void SpawnAWarpGate(WarpGateType type)
 	{
-		Vector3d vector3d = AdventureModeProgression.FindAPointInFrontOfPrimaryForce(5000f);
-		vector3d.y = EngineSplines.Instance.AdventureWarpAltitude.Evaluate(UnityEngine.Random.value);
-		AdventureModeProgression.Common_SpawnWarpGate(vector3d, type);
+		Vector3d gatePosition = AdventureModeProgression.FindAPointInFrontOfPrimaryForce(5000f);
+		gatePosition.y = EngineSplines.Instance.AdventureWarpAltitude.Evaluate(UnityEngine.Random.value);
+		AdventureModeProgression.Common_SpawnWarpGate(gatePosition, type);
 		if (Net.IsServer)
 		{
-			InstantComs.GetSingleton().SendRpc(new RpcRequest((n) => SeltaVel.Ftd.Multiplayer.NetworkCommunication.ServerOutgoingRpcs.SpawnWarpGate(n, vector3d, type)));
+			InstantComs.GetSingleton().SendRpc(new RpcRequest((n) => SeltaVel.Ftd.Multiplayer.NetworkCommunication.ServerOutgoingRpcs.SpawnWarpGate(n, gatePosition, type)));
 		}
 	}
 
