@@ -144,8 +144,8 @@ namespace SeltaVel.Hash
         /// </summary>
         static int Hash(System.Collections.Generic.IList<int> array, int start, int end, bool reverse)
         {
-            ModificationComponentContainerItem items1 = Configured.i.Get<ModificationComponentContainerItem>();
-            return Hashing.Hash(array, start, end, x => items1.FindUsingTheRuntimeId(x).ComponentId.Guid.GetHashCode(), reverse);
+            ModificationComponentContainerItem componentItems = Configured.i.Get<ModificationComponentContainerItem>();
+            return Hashing.Hash(array, start, end, x => componentItems.FindUsingTheRuntimeId(x).ComponentId.Guid.GetHashCode(), reverse);
         }
         
         /// <summary>
