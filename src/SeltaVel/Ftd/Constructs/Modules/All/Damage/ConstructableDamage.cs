@@ -285,32 +285,32 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 					}
 					for (int index = 0; index < 6; ++index)
 					{
-						Vector3i vector3i1 = ConstructableDamage._dirs[index];
-						Vector3i v = local_position + vector3i1;
-						if (!this.IsVisited(v))
+						Vector3i direction = ConstructableDamage._dirs[index];
+						Vector3i neighbourPosition = local_position + direction;
+						if (!this.IsVisited(neighbourPosition))
 						{
-							Block B1;
-							if (this._elementStorage.TryRead(v.x, v.y, v.z, out B1))
+							Block neighbour;
+							if (this._elementStorage.TryRead(neighbourPosition.x, neighbourPosition.y, neighbourPosition.z, out neighbour))
 							{
 								// Cells of the same block always join. Across blocks both sides
 								// must support the shared face, unless either side reports a
 								// degenerate case, which also joins them.
-								if (B1 != B)
+								if (neighbour != B)
 								{
 									bool isDegenerate;
-									bool flag1 = B.AccessibleSupportedFromArrayDirection(-vector3i1, out isDegenerate, true);
-									bool isDegenerate1;
-									bool flag2 = B1.AccessibleSupportedFromArrayDirection(vector3i1, out isDegenerate1, true);
+									bool blockSupportsFace = B.AccessibleSupportedFromArrayDirection(-direction, out isDegenerate, true);
+									bool neighbourIsDegenerate;
+									bool neighbourSupportsFace = neighbour.AccessibleSupportedFromArrayDirection(direction, out neighbourIsDegenerate, true);
 									// Both flags use the non-short-circuit &, so both calls always
 									// run and both isDegenerate outputs are always set.
-									if (!(flag1 & flag2) && !(isDegenerate | isDegenerate1))
+									if (!(blockSupportsFace & neighbourSupportsFace) && !(isDegenerate | neighbourIsDegenerate))
 										continue;
 								}
-								this.Visit(v);
-								if (B1.IsAlive)
-									component.size += this.FindAliveComponent(B1, deque);
+								this.Visit(neighbourPosition);
+								if (neighbour.IsAlive)
+									component.size += this.FindAliveComponent(neighbour, deque);
 								else
-									deque.PushBack(new SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.QueueItem(v, B1));
+									deque.PushBack(new SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.QueueItem(neighbourPosition, neighbour));
 							}
 						}
 					}
@@ -336,13 +336,13 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 			};
 			Vector3i local_position = B.LocalPosition;
 			deque.PushFront(new SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.QueueItem(local_position, B));
-			// num counts only the alive items pushed to the front, so this loop ends once the
+			// alivePending counts only the alive items pushed to the front, so this loop ends once the
 			// alive sub-flood is exhausted and leaves the dead items at the back for
 			// FindComponent.
-			int num = 1;
-			while (num > 0)
+			int alivePending = 1;
+			while (alivePending > 0)
 			{
-				--num;
+				--alivePending;
 				SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.QueueItem queueItem = deque.PopFront();
 				local_position = queueItem.v;
 				B = queueItem.B;
@@ -353,30 +353,30 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 				}
 				for (int index = 0; index < 6; ++index)
 				{
-					Vector3i vector3i1 = ConstructableDamage._dirs[index];
-					Vector3i v = local_position + vector3i1;
-					if (!this.IsVisited(v))
+					Vector3i direction = ConstructableDamage._dirs[index];
+					Vector3i neighbourPosition = local_position + direction;
+					if (!this.IsVisited(neighbourPosition))
 					{
-						Block B1;
-						if (this._elementStorage.TryRead(v.x, v.y, v.z, out B1))
+						Block neighbour;
+						if (this._elementStorage.TryRead(neighbourPosition.x, neighbourPosition.y, neighbourPosition.z, out neighbour))
 						{
-							if (B1 != B)
+							if (neighbour != B)
 							{
 								bool isDegenerate;
-								bool flag1 = B.AccessibleSupportedFromArrayDirection(-vector3i1, out isDegenerate, true);
-								bool isDegenerate1;
-								bool flag2 = B1.AccessibleSupportedFromArrayDirection(vector3i1, out isDegenerate1, true);
-								if (!(flag1 & flag2) && !(isDegenerate | isDegenerate1))
+								bool blockSupportsFace = B.AccessibleSupportedFromArrayDirection(-direction, out isDegenerate, true);
+								bool neighbourIsDegenerate;
+								bool neighbourSupportsFace = neighbour.AccessibleSupportedFromArrayDirection(direction, out neighbourIsDegenerate, true);
+								if (!(blockSupportsFace & neighbourSupportsFace) && !(isDegenerate | neighbourIsDegenerate))
 									continue;
 							}
-							this.Visit(v);
-							if (B1.IsAlive)
+							this.Visit(neighbourPosition);
+							if (neighbour.IsAlive)
 							{
-								deque.PushFront(new SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.QueueItem(v, B1));
-								++num;
+								deque.PushFront(new SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.QueueItem(neighbourPosition, neighbour));
+								++alivePending;
 							}
 							else
-								deque.PushBack(new SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.QueueItem(v, B1));
+								deque.PushBack(new SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.QueueItem(neighbourPosition, neighbour));
 						}
 					}
 				}
@@ -412,18 +412,18 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 		{
 			if (this._components.Count == 0)
 				return;
-			SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Component component = this._components[0];
+			SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Component keptComponent = this._components[0];
 			if (!this._hasKeyStone)
 			{
-				foreach (SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Component component1 in this._components)
+				foreach (SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Component candidate in this._components)
 				{
 					// Strictly greater keeps the earliest component when sizes tie.
-					if (component1.size > component.size)
-						component = component1;
+					if (candidate.size > keptComponent.size)
+						keptComponent = candidate;
 				}
 			}
-			int startIndex = component.startIndex;
-			int num = component.startIndex + component.size;
+			int startIndex = keptComponent.startIndex;
+			int keptEndIndex = keptComponent.startIndex + keptComponent.size;
 			foreach (SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Component c in this._components)
 			{
 				// Components are identified by startIndex, which is unique because each one starts
@@ -433,7 +433,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 			}
 			if (this._aliveComponents.Count == 0)
 				return;
-			SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Component component2 = new SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Component()
+			SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Component mainAliveComponent = new SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Component()
 			{
 				size = -1
 			};
@@ -441,7 +441,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 			{
 				// The keystone is alive and is flooded first, so its alive run is always
 				// _aliveComponents[0].
-				component2 = this._aliveComponents[0];
+				mainAliveComponent = this._aliveComponents[0];
 			}
 			else
 			{
@@ -449,15 +449,15 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 				{
 					// Only alive runs whose start lies inside the kept component's range are
 					// considered. A size of -1 in the seed marks that none was found.
-					if (aliveComponent.startIndex >= startIndex && aliveComponent.startIndex < num && aliveComponent.size > component2.size)
-						component2 = aliveComponent;
+					if (aliveComponent.startIndex >= startIndex && aliveComponent.startIndex < keptEndIndex && aliveComponent.size > mainAliveComponent.size)
+						mainAliveComponent = aliveComponent;
 				}
 			}
-			if (component2.size == -1)
+			if (mainAliveComponent.size == -1)
 				return;
 			foreach (SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Component c in this._aliveComponents)
 			{
-				if (c.startIndex >= startIndex && c.startIndex < num && c.startIndex != component2.startIndex)
+				if (c.startIndex >= startIndex && c.startIndex < keptEndIndex && c.startIndex != mainAliveComponent.startIndex)
 					this.AddDisconnection(c, true);
 			}
 		}
@@ -473,42 +473,42 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 		/// <summary>
 		/// Pops chunks from the end until the next one would take the removed count past
 		/// maxBlocksRemovedThisIteration. A first chunk that is already too big still runs, because
-		/// num1 starts at 0. Any remainder is retried a tenth of a second later.
+		/// blocksRemoved starts at 0. Any remainder is retried a tenth of a second later.
 		/// </summary>
 		public int ProcessDisconnections(int iteration)
 		{
 			if (P.Active) AbstractModule<DamageProfile>.Instance.Separation.Start();
-			int num1 = 0;
+			int blocksRemoved = 0;
 			try
 			{
 				if (this._disconnections == null)
-					return num1;
+					return blocksRemoved;
 				// Even with nothing to process, the flag pass still runs so that blocks flagged
 				// earlier are cleared.
 				if (this._disconnections.Count == 0)
 				{
 					this._flagManager.BeforeWeStart();
 					this._flagManager.Done();
-					return num1;
+					return blocksRemoved;
 				}
 				this._flagManager.BeforeWeStart();
 				while (this._disconnections.Count > 0)
 				{
 					SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.Disconnection disconnection = this._disconnections[this._disconnections.Count - 1];
 					int count = disconnection.count;
-					if (this.DisconnectionHasEffects(iteration) && count + num1 > ConstructableDamage.maxBlocksRemovedThisIteration)
+					if (this.DisconnectionHasEffects(iteration) && count + blocksRemoved > ConstructableDamage.maxBlocksRemovedThisIteration)
 						break;
 					this.ProcessDisconnection(disconnection, iteration);
 					this._disconnections.RemoveAt(this._disconnections.Count - 1);
-					num1 += count;
+					blocksRemoved += count;
 				}
-				int num3 = this._flagManager.Done();
+				int unsafeBlockCount = this._flagManager.Done();
 				// Only on the first two iterations, for the local team: unsafe blocks make it
 				// switch connection rules off instead of dropping them.
-				if (this._construct.Main.ConnectionRules.RulesAreRequested && num3 > 0 && iteration <= 2 && this._construct.GetTeam() == GAME_STATE.MyTeam)
+				if (this._construct.Main.ConnectionRules.RulesAreRequested && unsafeBlockCount > 0 && iteration <= 2 && this._construct.GetTeam() == GAME_STATE.MyTeam)
 				{
 					if (Constants.Get.IsInGame)
-						GuiPopUp.Instance.Add((IPopup)new PopupInfo(ConstructableDamage._locFile.Get("Popup_Warning", "Warning", true), ConstructableDamage._locFile.Format("Popup_Warning_Tip", "<color=magenta>{0} blocks are not properly connected. Connection rules have been turned off to give you a chance to fix the improperly connected blocks before they fall off.</color>", (object)num3)));
+						GuiPopUp.Instance.Add((IPopup)new PopupInfo(ConstructableDamage._locFile.Get("Popup_Warning", "Warning", true), ConstructableDamage._locFile.Format("Popup_Warning_Tip", "<color=magenta>{0} blocks are not properly connected. Connection rules have been turned off to give you a chance to fix the improperly connected blocks before they fall off.</color>", (object)unsafeBlockCount)));
 					this._construct.Main.ConnectionRules.RequestRuleDeactivation();
 				}
 			}
@@ -518,7 +518,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 			}
 			if (this._disconnections != null && this._disconnections.Count > 0)
 				CoroutineLaunch.Invoke((System.Action)(() => this.ProcessDisconnections(iteration)), 1f / 10f);
-			return num1;
+			return blocksRemoved;
 		}
 
 		public void ResetEverythingInCaseOfCorruption()
@@ -550,32 +550,32 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 		{
 			int count = disconnection.count;
 			int startIndex = disconnection.startIndex;
-			int num1 = startIndex + count;
+			int endIndex = startIndex + count;
 			try
 			{
 				// Leading blocks already deleted are skipped. If every block in the range is
 				// deleted, nothing is flagged.
-				while (startIndex < num1 && this._blocks[startIndex].IsDeleted)
+				while (startIndex < endIndex && this._blocks[startIndex].IsDeleted)
 					++startIndex;
 			}
 			catch (Exception ex)
 			{
-				AdvLogger.LogException(string.Format("Position 1 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)num1, (object)disconnection.count, (object)disconnection.startIndex), ex);
+				AdvLogger.LogException(string.Format("Position 1 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)endIndex, (object)disconnection.count, (object)disconnection.startIndex), ex);
 				this.ResetEverythingInCaseOfCorruption();
 				// The lists are cleared before rethrowing, because indices into _blocks can no
 				// longer be trusted.
 				throw;
 			}
-			if (startIndex >= num1)
+			if (startIndex >= endIndex)
 				return;
 			try
 			{
-				for (int index = startIndex; index < num1; ++index)
+				for (int index = startIndex; index < endIndex; ++index)
 					this._flagManager.FlagThis(this._blocks[index]);
 			}
 			catch (Exception ex)
 			{
-				AdvLogger.LogException(string.Format("Position 2 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)num1, (object)disconnection.count, (object)disconnection.startIndex), ex);
+				AdvLogger.LogException(string.Format("Position 2 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)endIndex, (object)disconnection.count, (object)disconnection.startIndex), ex);
 				this.ResetEverythingInCaseOfCorruption();
 				throw;
 			}
@@ -591,24 +591,24 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 			SeltaVel.Ftd.DamageLogging.IDamageLogger reward = debris;
 			int count = disconnection.count;
 			int startIndex = disconnection.startIndex;
-			int num1 = startIndex + count;
+			int endIndex = startIndex + count;
 			try
 			{
-				while (startIndex < num1 && this._blocks[startIndex].IsDeleted)
+				while (startIndex < endIndex && this._blocks[startIndex].IsDeleted)
 					++startIndex;
 			}
 			catch (Exception ex)
 			{
-				AdvLogger.LogException(string.Format("Position 1 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)num1, (object)disconnection.count, (object)disconnection.startIndex), ex);
+				AdvLogger.LogException(string.Format("Position 1 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)endIndex, (object)disconnection.count, (object)disconnection.startIndex), ex);
 				this.ResetEverythingInCaseOfCorruption();
 				throw;
 			}
-			if (startIndex >= num1)
+			if (startIndex >= endIndex)
 				return;
 			if (!disconnection.maintainDesign && Constants.Get.IsInGame && !Net.IsClient)
 			{
-				// GetRange covers the trimmed range, from the first non-deleted block up to num1.
-				new DisconnectionCommand(this._construct, this._blocks.GetRange(startIndex, num1 - startIndex), this._lastCheckTime).Apply();
+				// GetRange covers the trimmed range, from the first non-deleted block up to endIndex.
+				new DisconnectionCommand(this._construct, this._blocks.GetRange(startIndex, endIndex - startIndex), this._lastCheckTime).Apply();
 			}
 			// Two blocks or fewer are separated one by one without building a shared debris
 			// object.
@@ -616,13 +616,13 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 			{
 				try
 				{
-					int num3 = startIndex;
-					for (; num3 < num1; ++num3)
-						this._blocks[num3].SeparateBlock(reward, disconnection.maintainDesign, false);
+					int blockIndex = startIndex;
+					for (; blockIndex < endIndex; ++blockIndex)
+						this._blocks[blockIndex].SeparateBlock(reward, disconnection.maintainDesign, false);
 				}
 				catch (Exception ex)
 				{
-					AdvLogger.LogException(string.Format("Position 2 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)num1, (object)disconnection.count, (object)disconnection.startIndex), ex);
+					AdvLogger.LogException(string.Format("Position 2 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)endIndex, (object)disconnection.count, (object)disconnection.startIndex), ex);
 					this.ResetEverythingInCaseOfCorruption();
 					throw;
 				}
@@ -637,13 +637,13 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 						int index = startIndex;
 						// Filling stops when the debris reports that it is full; the rest are
 						// still separated below.
-						while (index < num1 && this._blocks[index].GenOnDebris(debrisForMultipleBlocks) != DamagePoolReturnCode.TooManyOnDebris)
+						while (index < endIndex && this._blocks[index].GenOnDebris(debrisForMultipleBlocks) != DamagePoolReturnCode.TooManyOnDebris)
 							++index;
 						this._construct.FinaliseDebris(debrisForMultipleBlocks);
 					}
 					catch (Exception ex)
 					{
-						AdvLogger.LogException(string.Format("Position 3 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)num1, (object)disconnection.count, (object)disconnection.startIndex), ex);
+						AdvLogger.LogException(string.Format("Position 3 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)endIndex, (object)disconnection.count, (object)disconnection.startIndex), ex);
 						this.ResetEverythingInCaseOfCorruption();
 						throw;
 					}
@@ -651,12 +651,12 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 				try
 				{
 					int index = startIndex;
-					for (; index < num1; ++index)
+					for (; index < endIndex; ++index)
 						this._blocks[index].SeparateBlock(reward, disconnection.maintainDesign, true);
 				}
 				catch (Exception ex)
 				{
-					AdvLogger.LogException(string.Format("Position 4 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)num1, (object)disconnection.count, (object)disconnection.startIndex), ex);
+					AdvLogger.LogException(string.Format("Position 4 _blocks.Count={0} begin={1} end={2} disconnection.count={3} disconnection.startIndex={4}", (object)this._blocks.Count, (object)startIndex, (object)endIndex, (object)disconnection.count, (object)disconnection.startIndex), ex);
 					this.ResetEverythingInCaseOfCorruption();
 					throw;
 				}
