@@ -292,26 +292,26 @@ namespace SeltaVel.Ftd.Terrain
 		{
 			// Terrain X and Z map to the heightmap's second and first index, which is why row and
 			// column are swapped below.
-			Vector3 vector3 = globalPosition - myTerrain.transform.position;
-			vector3.x /= WorldSpecification.i.BoardLayout.TerrainSize;
-			vector3.z /= WorldSpecification.i.BoardLayout.TerrainSize;
+			Vector3 gridPosition = globalPosition - myTerrain.transform.position;
+			gridPosition.x /= WorldSpecification.i.BoardLayout.TerrainSize;
+			gridPosition.z /= WorldSpecification.i.BoardLayout.TerrainSize;
 			if (splat)
 			{
-				vector3.x *= myTerrain.terrainData.alphamapResolution;
-				vector3.z *= myTerrain.terrainData.alphamapResolution;
+				gridPosition.x *= myTerrain.terrainData.alphamapResolution;
+				gridPosition.z *= myTerrain.terrainData.alphamapResolution;
 			}
 			else
 			{
-				vector3.x *= WorldSpecification.i.BoardLayout.HeightMapResolution;
-				vector3.z *= WorldSpecification.i.BoardLayout.HeightMapResolution;
+				gridPosition.x *= WorldSpecification.i.BoardLayout.HeightMapResolution;
+				gridPosition.z *= WorldSpecification.i.BoardLayout.HeightMapResolution;
 			}
 
-			int num = Mathf.RoundToInt(vector3.z);
-			int num2 = Mathf.RoundToInt(vector3.x);
-			float heightValueFromTerrain = GetHeightValueFromTerrain(num, num2);
+			int terrainX = Mathf.RoundToInt(gridPosition.z);
+			int terrainY = Mathf.RoundToInt(gridPosition.x);
+			float heightValueFromTerrain = GetHeightValueFromTerrain(terrainX, terrainY);
 			// Altitude is the 0..1 heightmap value scaled by terrain height and raised by the sea
 			// bed offset.
-			return new TerrainPoint(num, num2, heightValueFromTerrain, heightValueFromTerrain * WorldSpecification.i.BoardLayout.TerrainHeight + WorldSpecification.i.BoardLayout.SeaBed);
+			return new TerrainPoint(terrainX, terrainY, heightValueFromTerrain, heightValueFromTerrain * WorldSpecification.i.BoardLayout.TerrainHeight + WorldSpecification.i.BoardLayout.SeaBed);
 		}
 
 // ReSharper disable once InconsistentNaming
@@ -330,32 +330,32 @@ namespace SeltaVel.Ftd.Terrain
 // ReSharper disable once InconsistentNaming
 		public Vector3 TerrainToGlobalPos(TerrainPoint P)
 		{
-			Vector3 vector;
-			vector.x = P.TerrainY/(float) WorldSpecification.i.BoardLayout.HeightMapResolution*WorldSpecification.i.BoardLayout.TerrainSize + myTerrain.transform.position.x;
-			vector.z = P.TerrainX/(float) WorldSpecification.i.BoardLayout.HeightMapResolution*WorldSpecification.i.BoardLayout.TerrainSize + myTerrain.transform.position.z;
+			Vector3 globalPosition;
+			globalPosition.x = P.TerrainY/(float) WorldSpecification.i.BoardLayout.HeightMapResolution*WorldSpecification.i.BoardLayout.TerrainSize + myTerrain.transform.position.x;
+			globalPosition.z = P.TerrainX/(float) WorldSpecification.i.BoardLayout.HeightMapResolution*WorldSpecification.i.BoardLayout.TerrainSize + myTerrain.transform.position.z;
 			// Out-of-bounds points are placed at water level instead of sampling a height.
 			if (P.InBounds)
 			{
-				vector.y = GetHeightValueFromTerrain(P.TerrainX, P.TerrainY)*WorldSpecification.i.BoardLayout.TerrainHeight + WorldSpecification.i.BoardLayout.SeaBed;
+				globalPosition.y = GetHeightValueFromTerrain(P.TerrainX, P.TerrainY)*WorldSpecification.i.BoardLayout.TerrainHeight + WorldSpecification.i.BoardLayout.SeaBed;
 			}
 			else
 			{
-				vector.y = WorldSpecification.i.Physics.WaterLevel;
+				globalPosition.y = WorldSpecification.i.Physics.WaterLevel;
 			}
-			return vector;
+			return globalPosition;
 		}
 
 // ReSharper disable once InconsistentNaming
 		private bool GetGradient(int x, int z)
 		{
-			float[] array = new[]
+			float[] cornerHeights = new[]
 			{
 				GetHeightValueFromTerrain(x, z),
 				GetHeightValueFromTerrain(x - 1, z - 1),
 				GetHeightValueFromTerrain(x - 1, z),
 				GetHeightValueFromTerrain(x, z - 1)
 			};
-			return !Core.Help.Maths.AllEqual(array);
+			return !Core.Help.Maths.AllEqual(cornerHeights);
 		}
 
 		public float[,,] RetrieveSplat()
@@ -367,29 +367,29 @@ namespace SeltaVel.Ftd.Terrain
 		public void PaveTerrain(Vector3 position, int sx, int sz, Structure building)
 		{
 			GetBuildingSplat();
-			float[,,] array = RetrieveSplat();
+			float[,,] splatMap = RetrieveSplat();
 			TerrainPoint terrainPoint = GlobalPosToTerrain(position, true);
 			Vector3 heightmapScale = this.myTerrain.terrainData.heightmapScale; 
 				
 			// Building size in world units is turned into a half-width in cells; sx and sz are
 			// ints, so (sx - 1) / 2 truncates before the division.
-			int num = Mathf.CeilToInt((sx - 1) / 2 / heightmapScale.x);
-			int num2 = Mathf.CeilToInt((sz - 1) / 2 / heightmapScale.z);
+			int halfCellsX = Mathf.CeilToInt((sx - 1) / 2 / heightmapScale.x);
+			int halfCellsZ = Mathf.CeilToInt((sz - 1) / 2 / heightmapScale.z);
 			int alphamapResolution = myTerrain.terrainData.alphamapResolution;
 			// The paved rectangle is clamped to the alphamap so buildings near an edge never index
 			// outside it.
-			int num3 = (int)Mathf.Max(0f, (float)terrainPoint.TerrainX - (float)num2);
-			int num4 = (int)Mathf.Max(0f, (float)terrainPoint.TerrainY - (float)num);
-			float num5 = Mathf.Min((float)terrainPoint.TerrainX + (float)num2, (float)(alphamapResolution - 1));
-			float num6 = Mathf.Min((float)terrainPoint.TerrainY + (float)num, (float)(alphamapResolution - 1));
-			for (int i = num3; i <= num5; i++)
+			int firstTerrainX = (int)Mathf.Max(0f, (float)terrainPoint.TerrainX - (float)halfCellsZ);
+			int firstTerrainY = (int)Mathf.Max(0f, (float)terrainPoint.TerrainY - (float)halfCellsX);
+			float lastTerrainX = Mathf.Min((float)terrainPoint.TerrainX + (float)halfCellsZ, (float)(alphamapResolution - 1));
+			float lastTerrainY = Mathf.Min((float)terrainPoint.TerrainY + (float)halfCellsX, (float)(alphamapResolution - 1));
+			for (int i = firstTerrainX; i <= lastTerrainX; i++)
 			{
-				for (int j = num4; j <= num6; j++)
+				for (int j = firstTerrainY; j <= lastTerrainY; j++)
 				{
-					SplatToIndex(array, i, j, buildingSplatIndex);
+					SplatToIndex(splatMap, i, j, buildingSplatIndex);
 				}
 			}
-			FlushSplat(array);
+			FlushSplat(splatMap);
 		}
 
 		public void SplatToIndex(float[,,] splatMapTemp, int X, int Z, int index)
@@ -435,25 +435,25 @@ namespace SeltaVel.Ftd.Terrain
 
 		private SplatPrototype[] AddSplatPrototype(SplatPrototype[] splatPrototypes, Texture2D newTex)
 		{
-			int num = splatPrototypes.Length;
-			SplatPrototype[] array = new SplatPrototype[num + 1];
-			// Loops to num inclusive, so the extra slot takes the new texture at a fixed 15 by 15
+			int oldCount = splatPrototypes.Length;
+			SplatPrototype[] extended = new SplatPrototype[oldCount + 1];
+			// Loops to oldCount inclusive, so the extra slot takes the new texture at a fixed 15 by 15
 			// tile size.
-			for (int i = 0; i <= num; i++)
+			for (int i = 0; i <= oldCount; i++)
 			{
-				array[i] = new SplatPrototype();
-				if (i == num)
+				extended[i] = new SplatPrototype();
+				if (i == oldCount)
 				{
-					array[i].texture = newTex;
-					array[i].tileSize = new Vector2(15f, 15f);
+					extended[i].texture = newTex;
+					extended[i].tileSize = new Vector2(15f, 15f);
 				}
 				else
 				{
-					array[i].texture = splatPrototypes[i].texture;
-					array[i].tileSize = splatPrototypes[i].tileSize;
+					extended[i].texture = splatPrototypes[i].texture;
+					extended[i].tileSize = splatPrototypes[i].tileSize;
 				}
 			}
-			return array;
+			return extended;
 		}
 
 		public bool CheckBuildability(Vector3 globalPosition)
@@ -478,26 +478,26 @@ namespace SeltaVel.Ftd.Terrain
 		public void LowerTerrain(Vector3 globalPosition)
 		{
 			TerrainPoint terrainPoint = GlobalPosToTerrain(globalPosition);
-			float[,] array = new float[1, 1];
-			int num = -1;
+			float[,] newHeight = new float[1, 1];
+			int neighbourOffset = -1;
 			// At a zero edge the neighbour offset becomes 0, so all four writes hit the same cell
 			// and never index -1.
 			if (terrainPoint.TerrainX == 0f || terrainPoint.TerrainY == 0f)
 			{
-				num = 0;
+				neighbourOffset = 0;
 			}
-			float b = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY) - 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
-			float b2 = GetHeightValueFromTerrain(terrainPoint.TerrainX + num, terrainPoint.TerrainY) - 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
-			float b3 = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY + num) - 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
-			float b4 = GetHeightValueFromTerrain(terrainPoint.TerrainX + num, terrainPoint.TerrainY + num) - 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float heightHere = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY) - 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float heightNextX = GetHeightValueFromTerrain(terrainPoint.TerrainX + neighbourOffset, terrainPoint.TerrainY) - 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float heightNextY = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY + neighbourOffset) - 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float heightDiagonal = GetHeightValueFromTerrain(terrainPoint.TerrainX + neighbourOffset, terrainPoint.TerrainY + neighbourOffset) - 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
 			// Takes the highest of the four lowered values so no corner drops more than one unit;
 			// the result is then snapped to whole units of terrain height.
-			array[0, 0] = Mathf.Max(Mathf.Max(b, b2), Mathf.Max(b4, b3));
-			array[0, 0] = Mathf.Round(array[0, 0] * WorldSpecification.i.BoardLayout.TerrainHeight) / WorldSpecification.i.BoardLayout.TerrainHeight;
-			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY, terrainPoint.TerrainX, array);
-			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY + num, terrainPoint.TerrainX, array);
-			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY, terrainPoint.TerrainX + num, array);
-			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY + num, terrainPoint.TerrainX + num, array);
+			newHeight[0, 0] = Mathf.Max(Mathf.Max(heightHere, heightNextX), Mathf.Max(heightDiagonal, heightNextY));
+			newHeight[0, 0] = Mathf.Round(newHeight[0, 0] * WorldSpecification.i.BoardLayout.TerrainHeight) / WorldSpecification.i.BoardLayout.TerrainHeight;
+			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY, terrainPoint.TerrainX, newHeight);
+			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY + neighbourOffset, terrainPoint.TerrainX, newHeight);
+			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY, terrainPoint.TerrainX + neighbourOffset, newHeight);
+			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY + neighbourOffset, terrainPoint.TerrainX + neighbourOffset, newHeight);
 			myTerrain.Flush();
 
 		}
@@ -505,24 +505,24 @@ namespace SeltaVel.Ftd.Terrain
 		public void RaiseTerrain(Vector3 globalPosition)
 		{
 			TerrainPoint terrainPoint = GlobalPosToTerrain(globalPosition);
-			float[,] array = new float[1, 1];
-			int num = -1;
+			float[,] newHeight = new float[1, 1];
+			int neighbourOffset = -1;
 			if (terrainPoint.TerrainX == 0f || terrainPoint.TerrainY == 0f)
 			{
-				num = 0;
+				neighbourOffset = 0;
 			}
-			float b = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
-			float b2 = GetHeightValueFromTerrain(terrainPoint.TerrainX + num, terrainPoint.TerrainY) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
-			float b3 = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY + num) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
-			float b4 = GetHeightValueFromTerrain(terrainPoint.TerrainX + num, terrainPoint.TerrainY + num) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float heightHere = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float heightNextX = GetHeightValueFromTerrain(terrainPoint.TerrainX + neighbourOffset, terrainPoint.TerrainY) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float heightNextY = GetHeightValueFromTerrain(terrainPoint.TerrainX, terrainPoint.TerrainY + neighbourOffset) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
+			float heightDiagonal = GetHeightValueFromTerrain(terrainPoint.TerrainX + neighbourOffset, terrainPoint.TerrainY + neighbourOffset) + 1f / WorldSpecification.i.BoardLayout.TerrainHeight;
 			// Takes the lowest of the four raised values so no corner rises more than one unit;
 			// at a zero edge the neighbour offset becomes 0, as in LowerTerrain.
-			array[0, 0] = Mathf.Min(Mathf.Min(b, b2), Mathf.Min(b4, b3));
-			array[0, 0] = Mathf.Round(array[0, 0] * WorldSpecification.i.BoardLayout.TerrainHeight) / WorldSpecification.i.BoardLayout.TerrainHeight;
-			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY, terrainPoint.TerrainX, array);
-			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY + num, terrainPoint.TerrainX, array);
-			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY, terrainPoint.TerrainX + num, array);
-			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY + num, terrainPoint.TerrainX + num, array);
+			newHeight[0, 0] = Mathf.Min(Mathf.Min(heightHere, heightNextX), Mathf.Min(heightDiagonal, heightNextY));
+			newHeight[0, 0] = Mathf.Round(newHeight[0, 0] * WorldSpecification.i.BoardLayout.TerrainHeight) / WorldSpecification.i.BoardLayout.TerrainHeight;
+			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY, terrainPoint.TerrainX, newHeight);
+			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY + neighbourOffset, terrainPoint.TerrainX, newHeight);
+			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY, terrainPoint.TerrainX + neighbourOffset, newHeight);
+			myTerrain.terrainData.SetHeights(terrainPoint.TerrainY + neighbourOffset, terrainPoint.TerrainX + neighbourOffset, newHeight);
 			myTerrain.Flush();
 		}
 
