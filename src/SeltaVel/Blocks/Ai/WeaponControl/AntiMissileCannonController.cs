@@ -53,10 +53,10 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 		{
 			base.SetExtraInfo(v);
 			v.FindDelimiterAndSpoolToIt(DelimiterType.Component, false);
-			int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Component, false);
+			int elementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Component, false);
 			// The 13 values are read only as one block; if fewer are present, all of these
 			// settings keep their current values.
-			if (num >= 13)
+			if (elementCount >= 13)
 			{
 				this.Data.RangeBracket.Lower = v.GetNextFloat();
 				this.Data.RangeBracket.Upper = v.GetNextFloat();
@@ -125,34 +125,34 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 			List<MissileWarning> warnings = this.MainConstruct.MWM.Warnings;
 			if (warnings.Count > 0)
 			{
-				Vector3 vector = base.GameWorldPosition;
+				Vector3 ourPosition = base.GameWorldPosition;
 				Vector3 fireDirection = this._weapon.GetFireDirection();
 				MissileWarning result = null;
-				float num = float.PositiveInfinity;
+				float bestPriority = float.PositiveInfinity;
 				// The current target is scored first at half its cost (lower is better), which
 				// keeps the controller from switching between threats of similar priority.
 				if (this.m_CurrentWarning != null && this.m_CurrentWarning.IsValid)
 				{
-					float num2 = 0.5f * this.PrioritisationFunction(this.m_CurrentWarning, num, ref vector, ref fireDirection);
-					if (num2 < num)
+					float currentTargetPriority = 0.5f * this.PrioritisationFunction(this.m_CurrentWarning, bestPriority, ref ourPosition, ref fireDirection);
+					if (currentTargetPriority < bestPriority)
 					{
-						num = num2;
+						bestPriority = currentTargetPriority;
 						result = this.m_CurrentWarning;
 					}
 				}
 				// TargetType 1 allows only missiles, 2 only shells, and any other value allows
 				// both.
-				bool flag = this.AmData.TargetType.Us != 2;
-				bool flag2 = this.AmData.TargetType.Us != 1;
+				bool allowMissiles = this.AmData.TargetType.Us != 2;
+				bool allowShells = this.AmData.TargetType.Us != 1;
 				for (int i = 0; i < warnings.Count; i++)
 				{
 					MissileWarning missileWarning = warnings[i];
-					if (missileWarning != null && missileWarning.IsValid && missileWarning != this.m_CurrentWarning && ((flag && missileWarning.P.ProjectileType == enumProjectileType.missile) || (flag2 && missileWarning.P.ProjectileType == enumProjectileType.cram)))
+					if (missileWarning != null && missileWarning.IsValid && missileWarning != this.m_CurrentWarning && ((allowMissiles && missileWarning.P.ProjectileType == enumProjectileType.missile) || (allowShells && missileWarning.P.ProjectileType == enumProjectileType.cram)))
 					{
-						float num3 = this.PrioritisationFunction(missileWarning, num, ref vector, ref fireDirection);
-						if (num3 < num)
+						float priority = this.PrioritisationFunction(missileWarning, bestPriority, ref ourPosition, ref fireDirection);
+						if (priority < bestPriority)
 						{
-							num = num3;
+							bestPriority = priority;
 							result = warnings[i];
 						}
 					}
@@ -173,9 +173,9 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 				return float.PositiveInfinity;
 			}
 
-			Vector3 vector = ourPosition - warning.Position;
-			float magnitude = vector.magnitude;
-			if (!this.Data.RangeBracket.InBounds(magnitude))
+			Vector3 toUs = ourPosition - warning.Position;
+			float distance = toUs.magnitude;
+			if (!this.Data.RangeBracket.InBounds(distance))
 			{
 				return float.PositiveInfinity;
 			}
@@ -184,36 +184,36 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 				return float.PositiveInfinity;
 			}
 			// Diameter is converted to thousandths and rounded, so 0.3 becomes 300.
-			float num = Mathf.Round(warning.Diameter * 1000f);
-			if (!this.AmData.DiameterBracket.InBounds(num))
+			float diameterThousandths = Mathf.Round(warning.Diameter * 1000f);
+			if (!this.AmData.DiameterBracket.InBounds(diameterThousandths))
 			{
 				return float.PositiveInfinity;
 			}
 			// The weight falls from 1 at the lower range to 0.5 at twice that range and beyond.
 			// For example, with a lower range of 100 and a distance of 150, the weight is 0.75. A
 			// lower bound of 0 makes this division undefined.
-			float num2 = 1f - 0.5f * Mathf.Min(1f, (magnitude - this.Data.RangeBracket.Lower) / this.Data.RangeBracket.Lower);
-			float magnitude2 = warning.VelocityMagnitude;
-			float num3 = Vector3.Angle(vector, warning.Velocity);
-			float num4 = Vector3.Angle(vector, weaponForwards);
+			float rangeWeight = 1f - 0.5f * Mathf.Min(1f, (distance - this.Data.RangeBracket.Lower) / this.Data.RangeBracket.Lower);
+			float threatSpeed = warning.VelocityMagnitude;
+			float angleOfEngagement = Vector3.Angle(toUs, warning.Velocity);
+			float angleToEngage = Vector3.Angle(toUs, weaponForwards);
 			int shellsFiredAtThreat = warning.ShellsFiredAtThreat;
-			float num5;
+			float diameterMultiplier;
 			// Above 550 the multiplier is inverted, below 450 it is used as is, and between those
 			// values it is neutral.
-			if (num > 550f)
+			if (diameterThousandths > 550f)
 			{
-				num5 = 1f / this.AmData.DiameterMultiplier.Us;
+				diameterMultiplier = 1f / this.AmData.DiameterMultiplier.Us;
 			}
-			else if (num < 450f)
+			else if (diameterThousandths < 450f)
 			{
-				num5 = this.AmData.DiameterMultiplier.Us;
+				diameterMultiplier = this.AmData.DiameterMultiplier.Us;
 			}
 			else
 			{
-				num5 = 1f;
+				diameterMultiplier = 1f;
 			}
-			float num7 = num2 * (num5 * this.AmData.CalcPriority(shellsFiredAtThreat, num4, num3, magnitude, magnitude2));
-			if (!(num7 < bestPriority))
+			float priority = rangeWeight * (diameterMultiplier * this.AmData.CalcPriority(shellsFiredAtThreat, angleToEngage, angleOfEngagement, distance, threatSpeed));
+			if (!(priority < bestPriority))
 			{
 				return float.PositiveInfinity;
 			}
@@ -223,13 +223,13 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 			this._aimingModule.TargetVelocity = warning.Velocity;
 			this._aimingModule.ProjectileVelocity = this._weapon.GetSpeed();
 			this._aimingModule.UseGravity = this._weapon.UseGravity();
-			Vector3 vector2 = this._aimingModule.CalculateAimDirection(Planet.i.World.Physics, true, true);
+			Vector3 aimDirection = this._aimingModule.CalculateAimDirection(Planet.i.World.Physics, true, true);
 			// A zero vector means there is no intercept solution.
-			if (!(vector2 != Vector3.zero))
+			if (!(aimDirection != Vector3.zero))
 			{
 				return float.PositiveInfinity;
 			}
-			this._wsr.Setup(enumAimType.point, vector2, warning.Position, 0);
+			this._wsr.Setup(enumAimType.point, aimDirection, warning.Position, 0);
 			this._weapon.CheckDirection(this._wsr);
 			if ((AmccTurretControlTypes)this.AmData.ControlTypes == AmccTurretControlTypes.FullStack)
 			{
@@ -264,9 +264,9 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 			warning.AntiMissileCannonControllerSolution = new AimingInfo(this._aimingModule.DirectionSolved, this._aimingModule.TargetPositionSolved.y, this._aimingModule.FlightTimeSolved);
 			// The score is recalculated with the angle to the solved aim direction instead of the
 			// angle to the raw target position.
-			num4 = Vector3.Angle(vector2, weaponForwards);
-			num7 = num5 * this.AmData.CalcPriority(shellsFiredAtThreat, num4, num3, magnitude, magnitude2);
-			return num2 * num7;
+			angleToEngage = Vector3.Angle(aimDirection, weaponForwards);
+			priority = diameterMultiplier * this.AmData.CalcPriority(shellsFiredAtThreat, angleToEngage, angleOfEngagement, distance, threatSpeed);
+			return rangeWeight * priority;
 		}
 
 		public override void GiveAllAimOrders()
@@ -331,11 +331,11 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 							return;
 						}
 					}
-					float num = Vector3.Distance(base.GameWorldPosition, this.m_CurrentWarning.Position);
-					float num2 = Mathf.Round(this.m_CurrentWarning.Diameter * 1000f);
+					float distance = Vector3.Distance(base.GameWorldPosition, this.m_CurrentWarning.Position);
+					float diameterThousandths = Mathf.Round(this.m_CurrentWarning.Diameter * 1000f);
 					// The brackets are checked again against the current position before firing is
 					// allowed.
-					if (!this.Data.RangeBracket.InBounds(num) || !this.AmData.AltitudeBracket.InBounds(this.m_CurrentWarning.Position.y) || !this.AmData.DiameterBracket.InBounds(num2))
+					if (!this.Data.RangeBracket.InBounds(distance) || !this.AmData.AltitudeBracket.InBounds(this.m_CurrentWarning.Position.y) || !this.AmData.DiameterBracket.InBounds(diameterThousandths))
 					{
 						return;
 					}
@@ -357,12 +357,12 @@ namespace SeltaVel.Blocks.Ai.WeaponControl
 			{
 				return;
 			}
-			float num = 0f;
+			float minimumInterval = 0f;
 			if (this.Data.MaximumFireRate.LessThanMax)
 			{
-				num = 1f / this.Data.MaximumFireRate;
+				minimumInterval = 1f / this.Data.MaximumFireRate;
 			}
-			if (this.LastFireTime.Since < num)
+			if (this.LastFireTime.Since < minimumInterval)
 			{
 				return;
 			}
