@@ -21,46 +21,46 @@ public class WarpSharedUiHelper
     /// </summary>
     public static void AppendRodTip(ProTip tip, WarpDriveController controller)
     {
-        float info;
+        float groupMaxDistance;
         float maxStabilizationTime;
         // Runs first so the "other controllers" bar sits above this drive's own rows; it also
         // yields the summed distance and the longest stabilization time.
-        AppendLongestDriveTooltip(tip, controller, out info, out maxStabilizationTime);
-        float total;
-        var carefulRod = GetRodDirection(controller, out total);
+        AppendLongestDriveTooltip(tip, controller, out groupMaxDistance, out maxStabilizationTime);
+        float vehicleLength;
+        var directionLabel = GetRodDirection(controller, out vehicleLength);
         // Only shows this drive's own stabilization bar when no other drive facing the same way
         // takes longer; otherwise the group bar already covers the wait.
         if (maxStabilizationTime == controller.StabilizationTime)
         {
-            float num3 = controller.LastWarpTime.Since;
+            float sinceLastWarp = controller.LastWarpTime.Since;
             float stabilizationTime = controller.StabilizationTime;
-            var tip2 = _locFile.Get("Tip_WarpReady", "Ready to warp");
-            if (num3 < stabilizationTime)
+            var stabilizationText = _locFile.Get("Tip_WarpReady", "Ready to warp");
+            if (sinceLastWarp < stabilizationTime)
             {
-                tip2 = _locFile.Format("Tip_WarpStabilizationTime", "Stabilizing: {0}/{1}s", Rounding.R1(num3), Rounding.R1(stabilizationTime));
+                stabilizationText = _locFile.Format("Tip_WarpStabilizationTime", "Stabilizing: {0}/{1}s", Rounding.R1(sinceLastWarp), Rounding.R1(stabilizationTime));
             }
             // With a zero StabilizationTime the ratio is not finite; Clamp01 keeps the bar fill
             // inside 0..1 for positive infinity.
-            tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithTextOnIt(WarpDriveConstants.TooltipBarWidth, tip2, UnityEngine.Mathf.Clamp01(num3 / stabilizationTime)));
+            tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithTextOnIt(WarpDriveConstants.TooltipBarWidth, stabilizationText, UnityEngine.Mathf.Clamp01(sinceLastWarp / stabilizationTime)));
         }
         tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithTextOnIt(WarpDriveConstants.TooltipBarWidth, _locFile.Format("Tip_WarpEnergy", "Warp energy: {0}/{1}", Rounding.R0(controller.Energy).ToLargeReadable(), Rounding.R0(controller.MaxEnergy).ToLargeReadable()), UnityEngine.Mathf.Clamp01(controller.Energy / controller.MaxEnergy)));
         // The 0.55f splits the bar between the two texts. The rod length is shown against the
         // vehicle length along the warp direction.
-        tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithDoubleTextOnIt(WarpDriveConstants.TooltipBarWidth, _locFile.Format("Tip_WarpEfficiency", "Efficiency: {0}%", Rounding.R0(controller.Efficiency * 100f)), _locFile.Format("Tip_RodLength", "(Rod/vehicle: {0}m/{1}m)", Rounding.R0(controller.RodLength), Rounding.R0(total)), UnityEngine.Mathf.Clamp01(controller.Efficiency), 0.55f));
+        tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithDoubleTextOnIt(WarpDriveConstants.TooltipBarWidth, _locFile.Format("Tip_WarpEfficiency", "Efficiency: {0}%", Rounding.R0(controller.Efficiency * 100f)), _locFile.Format("Tip_RodLength", "(Rod/vehicle: {0}m/{1}m)", Rounding.R0(controller.RodLength), Rounding.R0(vehicleLength)), UnityEngine.Mathf.Clamp01(controller.Efficiency), 0.55f));
         // Effective charge rate. Charge time = mass * distance / (DistancePerEnergy * rate); for
         // example mass 1000, distance 2000 and rate 400 gives 2,000,000 / 80,000 = 25s.
-        float num5 = controller.EnergyPerSec * controller.Efficiency;
+        float chargeRate = controller.EnergyPerSec * controller.Efficiency;
         // Skipped at zero or negative rate so the charge time never divides by zero.
-        if (num5 > 0f)
+        if (chargeRate > 0f)
         {
             // Charging only ever targets as far as the drive can reach, so the shown distance is
             // capped at MaxDistance.
-            float num6 = UnityEngine.Mathf.Min(controller.MaxDistance, controller.Data.TargetDistance);
-            float num7 = (controller.TotalMass * num6) / (WarpDriveConstants.DistancePerEnergy * num5);
+            float targetDistance = UnityEngine.Mathf.Min(controller.MaxDistance, controller.Data.TargetDistance);
+            float chargeTime = (controller.TotalMass * targetDistance) / (WarpDriveConstants.DistancePerEnergy * chargeRate);
             string tipTitle = _locFile.Get("Tip_TargetDistance", "Target distance:");
-            tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_WarpPerSec", "Warp energy/s:"), $"{Rounding.R0(num5)}"));
-            tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, tipTitle, $"{Rounding.R0(num6)}m"));
-            tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_FullChargeTime", "Charge time:"), $"{Rounding.R1(num7)}s"));
+            tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_WarpPerSec", "Warp energy/s:"), $"{Rounding.R0(chargeRate)}"));
+            tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, tipTitle, $"{Rounding.R0(targetDistance)}m"));
+            tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_FullChargeTime", "Charge time:"), $"{Rounding.R1(chargeTime)}s"));
         }
         tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_StabilizationTime", "Stabilization time:"), $"{Rounding.R1(controller.StabilizationTime)}s"));
         if (controller.TotalMass != float.MaxValue) // Hack to determine whether our mass query has not been answered yet
@@ -69,12 +69,12 @@ public class WarpSharedUiHelper
         }
         // The group total is shown only when it differs from this drive's own distance, which
         // happens when another drive faces the same way.
-        if (info != controller.CurrentMaxDistance)
+        if (groupMaxDistance != controller.CurrentMaxDistance)
         {
-            tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_MaxDistanceAllControllers", "Maximum distance (all warp drives):"), $"{Rounding.R0(info)}m"));
+            tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_MaxDistanceAllControllers", "Maximum distance (all warp drives):"), $"{Rounding.R0(groupMaxDistance)}m"));
         }
         tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_MaxDistance", "Maximum distance:"), $"{Rounding.R0(controller.CurrentMaxDistance)}m"));
-        tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_WarpDirection", "Warp direction:"), carefulRod));
+        tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_WarpDirection", "Warp direction:"), directionLabel));
         // Signatures of 10m or less are not worth listing.
         if (controller.DetectionSignature > 10f)
         {
@@ -110,16 +110,16 @@ public class WarpSharedUiHelper
         // Done so that selectedController is not shown twice!
         if (longestStabilizingController != selectedController)
         {
-            float num;
-            var carefulRod = GetRodDirection(longestStabilizingController, out num);
-            float num2 = longestStabilizingController.LastWarpTime.Since;
+            float vehicleLength;
+            var directionLabel = GetRodDirection(longestStabilizingController, out vehicleLength);
+            float sinceLastWarp = longestStabilizingController.LastWarpTime.Since;
             float stabilizationTime = longestStabilizingController.StabilizationTime;
-            var str = _locFile.Format("Tip_AllWarpReady", "All {0} controllers ready to warp", carefulRod);
-            if (num2 < stabilizationTime)
+            var barText = _locFile.Format("Tip_AllWarpReady", "All {0} controllers ready to warp", directionLabel);
+            if (sinceLastWarp < stabilizationTime)
             {
-                str = _locFile.Format("Tip_OtherControllerWarpStabilizationTime", "Waiting for other controllers: {0}/{1}s", Rounding.R1(num2), Rounding.R1(stabilizationTime));
+                barText = _locFile.Format("Tip_OtherControllerWarpStabilizationTime", "Waiting for other controllers: {0}/{1}s", Rounding.R1(sinceLastWarp), Rounding.R1(stabilizationTime));
             }
-            tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithTextOnIt(WarpDriveConstants.TooltipBarWidth, str, UnityEngine.Mathf.Clamp01(num2 / stabilizationTime)));
+            tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithTextOnIt(WarpDriveConstants.TooltipBarWidth, barText, UnityEngine.Mathf.Clamp01(sinceLastWarp / stabilizationTime)));
         }
     }
 
@@ -129,28 +129,28 @@ public class WarpSharedUiHelper
     /// </summary>
     public static void AppendStabilizationTip(ProTip tip, WarpDriveController controller)
     {
-        float num;
-        var carefulRod = GetRodDirection(controller, out num);
-        float num2;
-        float num3;
-        var sideStabilization = GetSideStabilization(controller, out num2, out num3);
-        float num4;
-        float num5;
-        var str4 = GetUpDownStabilization(controller, out num4, out num5);
-        tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithDoubleTextOnIt(WarpDriveConstants.TooltipBarWidth, sideStabilization + _locFile.Format("Tip_Stabilization", " stab: {0}%", Rounding.R1(100f * UnityEngine.Mathf.Clamp01(num3 / num2))), _locFile.Format("Tip_StabWidth", "width: {0}/{1}m", Rounding.R0(num3), Rounding.R0(num2)), UnityEngine.Mathf.Clamp01(num3 / num2), 0.5f));
-        tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithDoubleTextOnIt(WarpDriveConstants.TooltipBarWidth, str4 + _locFile.Format("Tip_Stabilization", " stab: {0}%", Rounding.R1(100f * UnityEngine.Mathf.Clamp01(num5 / num4))), _locFile.Format("Tip_StabHeight", "height: {0}/{1}m", Rounding.R0(num5), Rounding.R0(num4)), UnityEngine.Mathf.Clamp01(num5 / num4), 0.5f));
+        float vehicleLength;
+        var directionLabel = GetRodDirection(controller, out vehicleLength);
+        float width;
+        float sideStabilizers;
+        var sideStabilization = GetSideStabilization(controller, out width, out sideStabilizers);
+        float height;
+        float upDownStabilizers;
+        var upDownStabilization = GetUpDownStabilization(controller, out height, out upDownStabilizers);
+        tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithDoubleTextOnIt(WarpDriveConstants.TooltipBarWidth, sideStabilization + _locFile.Format("Tip_Stabilization", " stab: {0}%", Rounding.R1(100f * UnityEngine.Mathf.Clamp01(sideStabilizers / width))), _locFile.Format("Tip_StabWidth", "width: {0}/{1}m", Rounding.R0(sideStabilizers), Rounding.R0(width)), UnityEngine.Mathf.Clamp01(sideStabilizers / width), 0.5f));
+        tip.Add(Position.LeftHandSide, new ProTipSegment_BarWithDoubleTextOnIt(WarpDriveConstants.TooltipBarWidth, upDownStabilization + _locFile.Format("Tip_Stabilization", " stab: {0}%", Rounding.R1(100f * UnityEngine.Mathf.Clamp01(upDownStabilizers / height))), _locFile.Format("Tip_StabHeight", "height: {0}/{1}m", Rounding.R0(upDownStabilizers), Rounding.R0(height)), UnityEngine.Mathf.Clamp01(upDownStabilizers / height), 0.5f));
         tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_StabilizationTime", "Stabilization time:"), $"{Rounding.R1(controller.StabilizationTime)}s"));
         tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_BaseStabilizationTime", "Base stabilizations time:"), $"{Rounding.R0(WarpDriveConstants.MaxStabilizationTime)}s"));
         string tipTitle = _locFile.Get("Tip_StabilizationTimeReduction", " stabilizer reduction:");
-        string str = sideStabilization + tipTitle;
-        string str2 = str4 + tipTitle;
+        string sideReductionTitle = sideStabilization + tipTitle;
+        string upDownReductionTitle = upDownStabilization + tipTitle;
         // For example 30m of stabilizers on a 60m width gives 0.5 * 15 = 7.5s reduction. The ratio
         // is clamped, so stabilizers longer than the width still cap at 15s.
-        float num6 = WarpDriveConstants.StabilizationTimeDiff * UnityEngine.Mathf.Clamp01(num3 / num2);
-        float num7 = WarpDriveConstants.StabilizationTimeDiff * UnityEngine.Mathf.Clamp01(num5 / num4);
-        tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, str, $"-{Rounding.R1(num6)}s"));
-        tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, str2, $"-{Rounding.R1(num7)}s"));
-        tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_WarpDirection", "Warp direction:"), carefulRod));
+        float sideReduction = WarpDriveConstants.StabilizationTimeDiff * UnityEngine.Mathf.Clamp01(sideStabilizers / width);
+        float upDownReduction = WarpDriveConstants.StabilizationTimeDiff * UnityEngine.Mathf.Clamp01(upDownStabilizers / height);
+        tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, sideReductionTitle, $"-{Rounding.R1(sideReduction)}s"));
+        tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, upDownReductionTitle, $"-{Rounding.R1(upDownReduction)}s"));
+        tip.Add(Position.LeftHandSide, new ProTipSegment_TextWithValue(WarpDriveConstants.TooltipWidth, _locFile.Get("Tip_WarpDirection", "Warp direction:"), directionLabel));
         AppendQMenuTip(tip);
     }
 
