@@ -201,20 +201,20 @@ namespace SeltaVel.Ftd.Game.Pools
 			}
 			this._pState.Gunner = this.Gunner;
 			this.MoveProjectile();
-			Vector3 vector = this._pState.VelocityVector;
+			Vector3 velocity = this._pState.VelocityVector;
 			// When the water changes the velocity, a large enough angle change can set off the
 			// inertial fuse and end the shell. Otherwise the new skim velocity is sent to clients.
-			if (this.WaterInteraction.OtherStuff(base.SafePosition, ref vector))
+			if (this.WaterInteraction.OtherStuff(base.SafePosition, ref velocity))
 			{
-				if (this.InertialFuse(() => base.SafePosition, this._pState.VelocityVector.normalized, vector.normalized, null))
+				if (this.InertialFuse(() => base.SafePosition, this._pState.VelocityVector.normalized, velocity.normalized, null))
 				{
 					this.Deactivate(false);
 					return;
 				}
-				this._pState.VelocityVector = vector;
+				this._pState.VelocityVector = velocity;
 				this.UpdateClientsWithStateAfterCollision(ProjectileUpdateType.WaterSkim);
 			}
-			this._pState.VelocityVector = vector;
+			this._pState.VelocityVector = velocity;
 			if (Net.IsClient)
 			{
 				return;
@@ -256,16 +256,16 @@ namespace SeltaVel.Ftd.Game.Pools
 		/// </summary>
 		public void AddTrailColour(Color color)
 		{
-			Color color2 = this.TrailWrapper.Color;
-			if (color2 != Color.white)
+			Color trailColour = this.TrailWrapper.Color;
+			if (trailColour != Color.white)
 			{
-				color2 += color;
+				trailColour += color;
 			}
 			else
 			{
-				color2 = color;
+				trailColour = color;
 			}
-			this.TrailWrapper.Color = color2;
+			this.TrailWrapper.Color = trailColour;
 		}
 
 		public void InitiateGuidance(IPositionReturn positionReturn, IVelocityReturn velocityReturn, float expectedHitTime, float maxTurnRate)
@@ -286,24 +286,24 @@ namespace SeltaVel.Ftd.Game.Pools
 			{
 				return;
 			}
-			Vector3 vector = this._pState.VelocityVector;
-			Vector3 vector2 = base.SafePosition;
+			Vector3 currentVelocity = this._pState.VelocityVector;
+			Vector3 shellPosition = base.SafePosition;
 			Vector3 position = this.positionReturn.Position;
 			Vector3 velocity = this.velocityReturn.Velocity;
 			Vector3 interceptPosition = position + this.hitTime * velocity;
-			Vector3 vector3 = this.CalculateNewDirection(interceptPosition - vector2, vector, gravityForAltitude, this.hitTime, out this.hitTime);
+			Vector3 newVelocity = this.CalculateNewDirection(interceptPosition - shellPosition, currentVelocity, gravityForAltitude, this.hitTime, out this.hitTime);
 			// A solution pointing behind the current velocity is ignored rather than turning the
 			// shell around.
-			float num = Vector3.Dot(vector3, vector);
-			if (num <= 0f)
+			float alignment = Vector3.Dot(newVelocity, currentVelocity);
+			if (alignment <= 0f)
 			{
 				return;
 			}
 			// The turn budget is degrees per second times dt, converted to radians for
 			// RotateTowards. A max magnitude delta of 0 keeps the speed.
 			float maxRadiansDelta = this.maxCourseCorrectionDegreesPerSecond * dt;
-			vector3 = Vector3.RotateTowards(vector, vector3, maxRadiansDelta / 180f * 3.1415927f, 0f);
-			this._pState.VelocityVector = vector3;
+			newVelocity = Vector3.RotateTowards(currentVelocity, newVelocity, maxRadiansDelta / 180f * 3.1415927f, 0f);
+			this._pState.VelocityVector = newVelocity;
 			this.hitTime -= dt;
 		}
 
@@ -323,18 +323,18 @@ namespace SeltaVel.Ftd.Game.Pools
 			newHitTime = currentHitTime;
 			if (!float.IsNaN(roots.x) && roots.x > 0f)
 			{
-				float num = Mathf.Sqrt(roots.x);
-				result = (relativeInterceptPosition - num * num / 2f * gravity) / num;
-				newHitTime = num;
+				float firstFlightTime = Mathf.Sqrt(roots.x);
+				result = (relativeInterceptPosition - firstFlightTime * firstFlightTime / 2f * gravity) / firstFlightTime;
+				newHitTime = firstFlightTime;
 			}
 			if (!float.IsNaN(roots.y) && roots.y > 0f)
 			{
-				float num2 = Mathf.Sqrt(roots.y);
-				Vector3 vector = (relativeInterceptPosition - num2 * num2 / 2f * gravity) / num2;
-				if (Vector3.Dot(vector, currentVelocity) > Vector3.Dot(result, currentVelocity))
+				float secondFlightTime = Mathf.Sqrt(roots.y);
+				Vector3 secondVelocity = (relativeInterceptPosition - secondFlightTime * secondFlightTime / 2f * gravity) / secondFlightTime;
+				if (Vector3.Dot(secondVelocity, currentVelocity) > Vector3.Dot(result, currentVelocity))
 				{
-					result = vector;
-					newHitTime = num2;
+					result = secondVelocity;
+					newHitTime = secondFlightTime;
 				}
 			}
 			return result;
@@ -344,33 +344,33 @@ namespace SeltaVel.Ftd.Game.Pools
 		{
 			Vector3 safePosition = base.SafePosition;
 			float fixedDeltaTimeCache = GameTimer.Instance.FixedDeltaTimeCache;
-			Vector3 vector = StaticPhysics.GetGravityForAltitude(safePosition.y);
+			Vector3 gravity = StaticPhysics.GetGravityForAltitude(safePosition.y);
 			// Gravity's y can be capped by MinimumGravity, which is 0 by default, so downward
 			// gravity is kept and any upward component is dropped.
-			vector.y = Mathf.Min(vector.y, this.MinimumGravity);
-			this._pState.VelocityVector += vector * fixedDeltaTimeCache;
-			this.RunGuidance(vector, fixedDeltaTimeCache);
+			gravity.y = Mathf.Min(gravity.y, this.MinimumGravity);
+			this._pState.VelocityVector += gravity * fixedDeltaTimeCache;
+			this.RunGuidance(gravity, fixedDeltaTimeCache);
 			// Frame-start velocity is stored after gravity and guidance, so fragments spawned this
 			// frame use the steered direction.
 			this._pState.FrameStartVelocity = this._pState.VelocityVector;
-			Vector3 vector2 = this._pState.FrameStartVelocity * fixedDeltaTimeCache;
-			Vector3 vector3 = safePosition + vector2;
-			float magnitude = vector2.magnitude;
+			Vector3 step = this._pState.FrameStartVelocity * fixedDeltaTimeCache;
+			Vector3 newPosition = safePosition + step;
+			float stepLength = step.magnitude;
 			// The full step length is added to the ground check distance even when the shell is
 			// then deactivated for not moving.
-			this._groundHitChecker.DistanceSinceGroundCheck += magnitude;
+			this._groundHitChecker.DistanceSinceGroundCheck += stepLength;
 			// A zero-length step would divide by zero when normalising the direction.
-			if (magnitude <= 0f)
+			if (stepLength <= 0f)
 			{
 				this.Deactivate(false);
 				return;
 			}
-			Vector3 vector4 = vector2 / magnitude;
+			Vector3 direction = step / stepLength;
 			// On the server or host the casting system both moves the shell and resolves hits, so
 			// the early return skips the plain position update that clients use.
 			if (Net.NotClient)
 			{
-				ProjectileUpdateType projectileUpdateType = this._casting.CastMe(this._pState, this, vector3, safePosition, vector4, magnitude, this._pState.VelocityVector);
+				ProjectileUpdateType projectileUpdateType = this._casting.CastMe(this._pState, this, newPosition, safePosition, direction, stepLength, this._pState.VelocityVector);
 				if (projectileUpdateType == ProjectileUpdateType.Deactivate)
 				{
 					this.Deactivate(false);
@@ -388,8 +388,8 @@ namespace SeltaVel.Ftd.Game.Pools
 				}
 				return;
 			}
-			base.RequestPositionShift(vector3, safePosition);
-			base.AnyThreadRotationSet(Quaternion.LookRotation(vector4, Vector3.up));
+			base.RequestPositionShift(newPosition, safePosition);
+			base.AnyThreadRotationSet(Quaternion.LookRotation(direction, Vector3.up));
 		}
 
 		public void UpdateClientsWithStateAfterCollision(ProjectileUpdateType type)
@@ -518,12 +518,12 @@ namespace SeltaVel.Ftd.Game.Pools
 			bool result = false;
 			if (this._pState.ExplosiveDamage > 0f)
 			{
-				Vector3i vector3i = (C != null && hit != null) ? hit.FindLocalCellForExplosion() : Vector3i.zero;
-				ExplosionDamageDescription explosionDamageDescription = new ExplosionDamageDescription(this._pState.Gunner, this._pState.ExplosiveDamage, this._pState.ExplosiveRadius, (C != null) ? C.SafeLocalToGlobal(vector3i) : dynamicPoint(), true, true);
+				Vector3i localCell = (C != null && hit != null) ? hit.FindLocalCellForExplosion() : Vector3i.zero;
+				ExplosionDamageDescription explosionDamageDescription = new ExplosionDamageDescription(this._pState.Gunner, this._pState.ExplosiveDamage, this._pState.ExplosiveRadius, (C != null) ? C.SafeLocalToGlobal(localCell) : dynamicPoint(), true, true);
 				if (hit != null && hit.ConstructInvolved != null && hit.ConstructInvolved.IsMain)
 				{
 					explosionDamageDescription.MainConstruct = hit.ConstructInvolved;
-					explosionDamageDescription.MainConstructCell = vector3i;
+					explosionDamageDescription.MainConstructCell = localCell;
 				}
 				ExplosionCreator.Explosion(C, explosionDamageDescription);
 				result = true;
@@ -573,20 +573,20 @@ namespace SeltaVel.Ftd.Game.Pools
 		/// </summary>
 		private bool PenetrationDepthIsNow(Length depth, GridCastHit hit, bool finished, bool ricochet)
 		{
-			bool flag = false;
+			bool detonate = false;
 			if (finished)
 			{
-				flag = true;
+				detonate = true;
 			}
 			else if (this._pState.Fusing.UsePenetrationDepth && depth.Meters > this._pState.Fusing.PenetrationDepth)
 			{
-				flag = true;
+				detonate = true;
 			}
 			else if (!this._pState.Fusing.UseTimeFromFirstSurface && !this._pState.Fusing.UsePenetrationDepth && !ricochet)
 			{
-				flag = true;
+				detonate = true;
 			}
-			return flag && this.Explode(hit.DamageableObject.GetC(), hit.BlockHit, () => hit.DynamicJustPriorToCellInPointGlobal, hit);
+			return detonate && this.Explode(hit.DamageableObject.GetC(), hit.BlockHit, () => hit.DynamicJustPriorToCellInPointGlobal, hit);
 		}
 
 		public override void ApplyDamage(IDamageDescription DD)
