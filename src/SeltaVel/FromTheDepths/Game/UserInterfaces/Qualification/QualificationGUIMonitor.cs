@@ -24,22 +24,22 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 		/// </summary>
 		public void ShowOverlay()
 		{
-			int num = 0;
+			int testIndex = 0;
 			int testCount = this.iTestManager.TestCount;
 			GUILayout.BeginArea(this.SO.R_inProgressOverlay, "");
 			// When nothing is running, the area is still begun and ended, so the overlay draws an
 			// empty panel rather than nothing.
 			if (this.iTestManager.GetRunningTestCount() > 0)
 			{
-				num = 0;
-				while (num < testCount)
+				testIndex = 0;
+				while (testIndex < testCount)
 				{
-					QualTestInstance testInstance = this.iTestManager.GetTestInstance(num);
+					QualTestInstance testInstance = this.iTestManager.GetTestInstance(testIndex);
 					if (testInstance.Running)
 					{
-						this.ShowRunning(testInstance, num, false);
+						this.ShowRunning(testInstance, testIndex, false);
 					}
-					num++;
+					testIndex++;
 				}
 			}
 			GUILayout.EndArea();
@@ -51,7 +51,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 		/// </summary>
 		public void Show()
 		{
-			int num = 0;
+			int testIndex = 0;
 			int testCount = this.iTestManager.TestCount;
 			// With no running tests, the running list becomes a button back to Test Setup. The
 			// finished list and total score below are still drawn.
@@ -76,30 +76,30 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 			{
 				GUILayout.BeginArea(this.SO.R_inProgress);
 				this._scrollPosition = GUILayout.BeginScrollView(this._scrollPosition, new GUILayoutOption[0]);
-				num = 0;
-				while (num < testCount)
+				testIndex = 0;
+				while (testIndex < testCount)
 				{
-					QualTestInstance testInstance = this.iTestManager.GetTestInstance(num);
+					QualTestInstance testInstance = this.iTestManager.GetTestInstance(testIndex);
 					if (testInstance.Running)
 					{
-						this.ShowRunning(testInstance, num, true);
+						this.ShowRunning(testInstance, testIndex, true);
 					}
-					num++;
+					testIndex++;
 				}
 				GUILayout.EndScrollView();
 				GUILayout.EndArea();
 			}
 			GUILayout.BeginArea(this.SO.R_finished);
 			this._scrollPosition2 = GUILayout.BeginScrollView(this._scrollPosition2, new GUILayoutOption[0]);
-			num = 0;
-			while (num < testCount)
+			testIndex = 0;
+			while (testIndex < testCount)
 			{
-				QualTestInstance testInstance = this.iTestManager.GetTestInstance(num);
+				QualTestInstance testInstance = this.iTestManager.GetTestInstance(testIndex);
 				if (!testInstance.Running)
 				{
-					this.ShowFinished(testInstance, num);
+					this.ShowFinished(testInstance, testIndex);
 				}
-				num++;
+				testIndex++;
 			}
 			GUILayout.EndScrollView();
 			GUILayout.EndArea();
@@ -113,11 +113,11 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 		private void ShowTotalScore()
 		{
 			float averageScore = this.iTestManager.GetAverageScore(false);
-			float averageScore2 = this.iTestManager.GetAverageScore(true);
+			float overallAverageScore = this.iTestManager.GetAverageScore(true);
 			int completedTestCount = this.iTestManager.GetCompletedTestCount();
 			int runningTestCount = this.iTestManager.GetRunningTestCount();
-			int num = completedTestCount + runningTestCount;
-			if (num == 0)
+			int startedTestCount = completedTestCount + runningTestCount;
+			if (startedTestCount == 0)
 			{
 				return;
 			}
@@ -127,25 +127,25 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.Qualification
 				// The cost-efficiency figure is score per unit of total resource cost of all
 				// vehicles under test. For example, an average of 5000 against a cost of 25000
 				// gives 0.20. Nothing here guards a zero cost.
-				float num2 = averageScore / this.iTestManager.GetTestSpecificationGUIInterface().GetVUTManagerGUIInterface().GetTotalResourceCostOfAllVUTs();
+				float completedCostEfficiency = averageScore / this.iTestManager.GetTestSpecificationGUIInterface().GetVUTManagerGUIInterface().GetTotalResourceCostOfAllVUTs();
 				GUILayout.Box(QualificationGUIMonitor._locFile.Format("Box_AverageScoreFinished", "Average score of {0} across {1} completed tests (Standard deviation of {2}). This gives a <i>Combat Efficiency Score</i> (based on resource cost) of {3}", new object[]
 				{
 					Rounding.R0(averageScore),
 					completedTestCount,
 					this.iTestManager.GetSTDScore(),
-					Rounding.R2(num2)
+					Rounding.R2(completedCostEfficiency)
 				}), new GUILayoutOption[0]);
 			}
 			// The second box averages running and completed tests together, while the first uses
 			// completed tests only.
 			if (runningTestCount > 0)
 			{
-				float num3 = averageScore2 / this.iTestManager.GetTestSpecificationGUIInterface().GetVUTManagerGUIInterface().GetTotalResourceCostOfAllVUTs();
+				float overallCostEfficiency = overallAverageScore / this.iTestManager.GetTestSpecificationGUIInterface().GetVUTManagerGUIInterface().GetTotalResourceCostOfAllVUTs();
 				GUILayout.Box(QualificationGUIMonitor._locFile.Format("Box_AverageScore", "Average score of {0} across {1} tests (running and completed). This gives a <i>Combat Efficiency Score</i> (based on resource cost) of {2}", new object[]
 				{
-					Rounding.R0(averageScore2),
-					num,
-					Rounding.R2(num3)
+					Rounding.R0(overallAverageScore),
+					startedTestCount,
+					Rounding.R2(overallCostEfficiency)
 				}), new GUILayoutOption[0]);
 			}
 			if (completedTestCount > 0)
