@@ -217,7 +217,7 @@ public class TractorBeam : Block
 
 	public string[] ConstructableListToNameArray()
 	{
-		string[] array = new string[Cs.Count];
+		string[] names = new string[Cs.Count];
 		string text = string.Empty;
 		for (int i = 0; i < Cs.Count; i++)
 		{
@@ -239,19 +239,19 @@ public class TractorBeam : Block
 					text = string.Empty;
 				}
 				// Health is shown as a whole percentage, e.g. 0.734 alive becomes "73%".
-				array[i] = text + Cs[i].GetForce().Name + ": " + Rounding.R0(Cs[i].AllBasicsRestricted.GetFractionAliveBlocksIncludingSubConstructables() * 100f) + "%";
+				names[i] = text + Cs[i].GetForce().Name + ": " + Rounding.R0(Cs[i].AllBasicsRestricted.GetFractionAliveBlocksIncludingSubConstructables() * 100f) + "%";
 			}
 			else
 			{
-				array[i] = _locFile.Get("String_Destroyed", "Destroyed!", true);
+				names[i] = _locFile.Get("String_Destroyed", "Destroyed!", true);
 			}
 		}
-		return array;
+		return names;
 	}
 
 	private void FixedRemoveBounding(ITimeStep dt)
 	{
-		bool flag = false;
+		bool beamShown = false;
 		if (Data.Mode)
 		{
 			if (AmIBeingTractoredAndNeedToDisable())
@@ -262,12 +262,12 @@ public class TractorBeam : Block
 			{
 				if (Data.EnabledEffects)
 				{
-					flag = true;
+					beamShown = true;
 				}
 				RunTractorBeam(dt);
 			}
 		}
-		if (!flag)
+		if (!beamShown)
 		{
 			// The beam effect is cleared whenever the beam did not run with effects enabled this
 			// step.
@@ -286,33 +286,33 @@ public class TractorBeam : Block
 		MainConstruct dockableConstruct = Data.Target.Construct;
 		_beamEffect.SetTarget(new PositionReturnConstruct(dockableConstruct));
 		// Aims at the origin block if there is one, otherwise at the centre of mass.
-		Vector3 vector = ((!dockableConstruct.OriginRestricted.OriginBlockExists()) ? dockableConstruct.PartPhysicsRestricted.TotalMassInterface.GCOM : dockableConstruct.OriginRestricted.GetOriginBlockGlobalPosition());
-		Vector3 vector2 = vector - gameWorldPosition;
-		Quaternion quaternion = Quaternion.LookRotation(GlobalDirectionToLocalDirection(vector2), Vector3.up);
-		float y = quaternion.eulerAngles.y;
-		float x = quaternion.eulerAngles.x;
+		Vector3 aimPoint = ((!dockableConstruct.OriginRestricted.OriginBlockExists()) ? dockableConstruct.PartPhysicsRestricted.TotalMassInterface.GCOM : dockableConstruct.OriginRestricted.GetOriginBlockGlobalPosition());
+		Vector3 toTarget = aimPoint - gameWorldPosition;
+		Quaternion rotationToTarget = Quaternion.LookRotation(GlobalDirectionToLocalDirection(toTarget), Vector3.up);
+		float y = rotationToTarget.eulerAngles.y;
+		float x = rotationToTarget.eulerAngles.x;
 		y = Angles.FixRot180To180(y);
 		x = Angles.FixRot180To180(x);
 		Quaternion gameWorldRotation = base.GameWorldRotation;
-		Vector3 vector4;
+		Vector3 waypoint;
 		// Inside the approach cone the target goes straight to the hold point; outside it is
 		// steered around toward the safe distance.
 		if (Mathf.Abs(y) < Data.ApproachAzimuthAngle && Mathf.Abs(x) < Data.ApproachElevationAngle)
 		{
-			vector4 = gameWorldPosition + gameWorldForwards * Data.HoldDistance;
+			waypoint = gameWorldPosition + gameWorldForwards * Data.HoldDistance;
 		}
 		else
 		{
 			// Shrinking the angles by 2% pulls the waypoint a little toward the axis each step.
 			y *= 0.98f;
 			x *= 0.98f;
-			Quaternion quaternion2 = Quaternion.Euler(x, y, 0f);
-			float distance = vector2.magnitude;
-			// num is the off-axis angle relative to the cone: 0 on the axis, 1 at the cone edge.
+			Quaternion waypointRotation = Quaternion.Euler(x, y, 0f);
+			float distance = toTarget.magnitude;
+			// coneFraction is the off-axis angle relative to the cone: 0 on the axis, 1 at the cone edge.
 			// It maps to t from -1 to 1, so range blends toward hold distance inside the cone and
 			// toward safe distance beyond it.
-			float num = new Vector2(y, x).magnitude / new Vector2(Data.ApproachAzimuthAngle, Data.ApproachElevationAngle).magnitude;
-			float t = Interp.TwoPoints(0f, 2f, -1f, 1f, num);
+			float coneFraction = new Vector2(y, x).magnitude / new Vector2(Data.ApproachAzimuthAngle, Data.ApproachElevationAngle).magnitude;
+			float t = Interp.TwoPoints(0f, 2f, -1f, 1f, coneFraction);
 			float range;
 			if (t < 0f)
 			{
@@ -322,30 +322,30 @@ public class TractorBeam : Block
 			{
 				range = Mathf.Lerp(distance, Data.SafeDistance, t);
 			}
-			vector4 = gameWorldPosition + quaternion2 * gameWorldRotation * Vector3.forward * range;
+			waypoint = gameWorldPosition + waypointRotation * gameWorldRotation * Vector3.forward * range;
 		}
 		Vector3 position = dockableConstruct.PlatformPhysicsRestricted.GetRigidbody().position;
-		Vector3 p = vector - position;
-		Vector3 vector5 = vector4 - vector;
-		float magnitude = vector5.magnitude;
-		float num2 = 10f;
+		Vector3 aimOffset = aimPoint - position;
+		Vector3 move = waypoint - aimPoint;
+		float moveLength = move.magnitude;
+		float speedFactor = 10f;
 		// Limits how far the target may move per step: 10 * dt * 10, e.g. 2 units at dt = 0.02.
-		float num3 = 10f * dt.DeltaTime * num2;
-		if (magnitude > num3)
+		float maxMove = 10f * dt.DeltaTime * speedFactor;
+		if (moveLength > maxMove)
 		{
-			vector5 /= magnitude;
-			vector5 *= num3;
+			move /= moveLength;
+			move *= maxMove;
 		}
-		Vector3 vector6 = vector + vector5;
+		Vector3 goal = aimPoint + move;
 		// Moves the goal from the aim point to the rigidbody position, since the two can differ.
-		vector6 -= p;
+		goal -= aimOffset;
 		Rigidbody rigidbody = dockableConstruct.PlatformPhysicsRestricted.GetRigidbody();
-		Vector3 force = (vector6 - rigidbody.position) / dt.DeltaTime;
+		Vector3 force = (goal - rigidbody.position) / dt.DeltaTime;
 		// The velocity change sets velocity to exactly what reaches the goal this step, replacing
 		// the current velocity.
 		rigidbody.AddForce(force - rigidbody.velocity, ForceMode.VelocityChange);
-		Quaternion a = Quaternion.Euler(Data.HoldElevation, Data.HoldAzimuth, Data.HoldRoll);
-		Quaternion rotation = gameWorldRotation * a;
+		Quaternion holdRotation = Quaternion.Euler(Data.HoldElevation, Data.HoldAzimuth, Data.HoldRoll);
+		Quaternion rotation = gameWorldRotation * holdRotation;
 		RotateTheDockedUnit(rigidbody, rotation, dt);
 		if (P.Active)
 		{
