@@ -54,8 +54,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
 
         public void RemoveDesign(WorldSpecificationFactionDesign designToRemove)
         {
-            bool flag = this.Designs.Contains(designToRemove);
-            if (flag)
+            bool isPresent = this.Designs.Contains(designToRemove);
+            if (isPresent)
             {
                 // Marks the id invalid in place so any reference still holding it no longer
                 // matches.
@@ -72,8 +72,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         {
             foreach (WorldSpecificationFactionDesign worldSpecificationFactionDesign in this.Designs)
             {
-                bool flag = worldSpecificationFactionDesign.Id.ObjectId == i;
-                if (flag)
+                bool idMatches = worldSpecificationFactionDesign.Id.ObjectId == i;
+                if (idMatches)
                 {
                     return worldSpecificationFactionDesign;
                 }
@@ -85,8 +85,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         {
             foreach (WorldSpecificationFactionDesign worldSpecificationFactionDesign in this.Designs)
             {
-                bool flag = worldSpecificationFactionDesign.Id == i;
-                if (flag)
+                bool idMatches = worldSpecificationFactionDesign.Id == i;
+                if (idMatches)
                 {
                     return worldSpecificationFactionDesign;
                 }
@@ -117,8 +117,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
                     // becomes NoLinkage.
                     worldSpecificationFactionDesign.CorporationID = faction.Corporations.GetId(worldSpecificationFactionDesign.CorporationID);
                 }
-                bool flag = worldSpecificationFactionDesign.ZENLELIX == null || worldSpecificationFactionDesign.ZENLELIX.ZENLELIX == null;
-                if (flag)
+                bool specialInfoMissing = worldSpecificationFactionDesign.ZENLELIX == null || worldSpecificationFactionDesign.ZENLELIX.ZENLELIX == null;
+                if (specialInfoMissing)
                 {
                     worldSpecificationFactionDesign.ZENLELIX = new ConstructableSpecialInfo();
                     worldSpecificationFactionDesign.ZENLELIX.UpdateToLatestVersion();
@@ -135,11 +135,11 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
             for (int i = 0; i < this.DesignCount; i++)
             {
                 WorldSpecificationFactionDesign design = this.Designs[i];
-                bool flag = !design.CalcFileFoundStatus();
-                if (flag)
+                bool fileMissing = !design.CalcFileFoundStatus();
+                if (fileMissing)
                 {
-                    bool flag2 = design.FileSource == FactionDesignFileSource.SteamWorkshop;
-                    if (flag2)
+                    bool fromWorkshop = design.FileSource == FactionDesignFileSource.SteamWorkshop;
+                    if (fromWorkshop)
                     {
                         bool initialized = SteamWrapper.Initialized;
                         if (initialized)
@@ -185,15 +185,15 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
                     }
                     else
                     {
-                        bool flag3 = design.FileSource == FactionDesignFileSource.BuiltIn;
-                        if (flag3)
+                        bool builtIn = design.FileSource == FactionDesignFileSource.BuiltIn;
+                        if (builtIn)
                         {
                             // A missing built-in file is retried from the player folder; if that
                             // also fails, the source is set back to BuiltIn so the saved source
                             // does not change.
                             design.FileSource = FactionDesignFileSource.PlayerFolder;
-                            bool flag4 = design.CalcFileFoundStatus();
-                            if (flag4)
+                            bool foundInPlayerFolder = design.CalcFileFoundStatus();
+                            if (foundInPlayerFolder)
                             {
                                 GuiPopUp.Instance.Add(new PopupInfo(_locFile.Get("Error_NoBuiltInFilePlayerProfile", "No built in file", true), _locFile.Format("Error_NoBuiltInFilePlayerProfile_Desc", "Design (name: {0}) expects a file of name {1} to be shipped with game but no file exists. A file of that name does exist in your player profile constructables folder so we'll use that instead.", new object[]
                                 {
@@ -214,8 +214,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
                         }
                         else
                         {
-                            bool flag5 = design.FileSource == FactionDesignFileSource.PlayerFolder;
-                            if (flag5)
+                            bool fromPlayerFolder = design.FileSource == FactionDesignFileSource.PlayerFolder;
+                            if (fromPlayerFolder)
                             {
                                 AdvLogger.LogError(string.Format(_locFile.Get("Error_NoPlayerProfileConstructableFile_Desc", "Design (name: {0}) expects a file of name {1} to be in your player profile constructables folder.. but no file of that name exists there. If you placed a file of name {1} there then this error could be avoided.", true),
                                     design.Name,
@@ -241,8 +241,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
                 WorldSpecificationFactionDesign worldSpecificationFactionDesign = (from f in this.Designs
                                                                                    where f.Id == id
                                                                                    select f).FirstOrDefault<WorldSpecificationFactionDesign>();
-                bool flag = worldSpecificationFactionDesign != null;
-                if (flag)
+                bool found = worldSpecificationFactionDesign != null;
+                if (found)
                 {
                     result = worldSpecificationFactionDesign.Id;
                 }
@@ -260,9 +260,9 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
 
         public static WorldSpecificationFactionDesign GetDesignOfFaction(FactionObjectId id)
         {
-            bool flag = id == null || !id.AppearsValid;
+            bool idInvalid = id == null || !id.AppearsValid;
             WorldSpecificationFactionDesign result;
-            if (flag)
+            if (idInvalid)
             {
                 result = null;
             }
