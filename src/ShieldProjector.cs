@@ -76,11 +76,11 @@ public class ShieldProjector : BlockWithControl {
     /// </summary>
     protected override void RunControl(StimulusDirection stimDirection) {
         if (stimDirection == StimulusDirection.Scroll_Up) {
-            float us = Mathf.Clamp((float)ShieldData.ExcessDrive + 2f * Time.timeScale, 0f, 10f);
-            ShieldData.ExcessDrive.Us = us;
+            float raisedDrive = Mathf.Clamp((float)ShieldData.ExcessDrive + 2f * Time.timeScale, 0f, 10f);
+            ShieldData.ExcessDrive.Us = raisedDrive;
         } else if (stimDirection == StimulusDirection.Scroll_Down) {
-            float us2 = Mathf.Clamp((float)ShieldData.ExcessDrive - 2f * Time.timeScale, 0f, 10f);
-            ShieldData.ExcessDrive.Us = us2;
+            float loweredDrive = Mathf.Clamp((float)ShieldData.ExcessDrive - 2f * Time.timeScale, 0f, 10f);
+            ShieldData.ExcessDrive.Us = loweredDrive;
         }
     }
 
@@ -135,14 +135,14 @@ public class ShieldProjector : BlockWithControl {
     /// disrupted shield reflects less. The probability is also passed on as the hit flash duration.
     /// </summary>
     public bool Reflect(Angle angleOfIncidence, float piercingRoll) {
-        float num = ProbabilityOfReflection(CurrentStrength, angleOfIncidence.FDeg);
-        bool num2 = piercingRoll < num;
-        if (num2) {
-            ShieldClass.HitByProjectile(num);
+        float reflectChance = ProbabilityOfReflection(CurrentStrength, angleOfIncidence.FDeg);
+        bool reflected = piercingRoll < reflectChance;
+        if (reflected) {
+            ShieldClass.HitByProjectile(reflectChance);
         } else {
             CriticalCalculator.IsCriticalScored(GetTeam(), CriticalType.Maneuvering);
         }
-        return num2;
+        return reflected;
     }
 
     /// <summary>
@@ -151,19 +151,19 @@ public class ShieldProjector : BlockWithControl {
     /// it. The result is not clamped to 0..1.
     /// </summary>
     public static float ProbabilityOfReflection(float excessDrive, float angleOfIncidence) {
-        float num = angleOfIncidence / 90f * AdvCannonConstants.ShieldAngleVariance;
-        float num2 = AdvCannonConstants.ShieldMinReflect + num;
-        float num3 = AdvCannonConstants.ShieldStrengthRange * (excessDrive - 1f) / 9f;
-        return num2 * (1f + num3);
+        float angleBonus = angleOfIncidence / 90f * AdvCannonConstants.ShieldAngleVariance;
+        float baseChance = AdvCannonConstants.ShieldMinReflect + angleBonus;
+        float driveBonus = AdvCannonConstants.ShieldStrengthRange * (excessDrive - 1f) / 9f;
+        return baseChance * (1f + driveBonus);
     }
 
     public override void SetExtraInfo(ExtraInfoArrayReadPackage v) {
         base.SetExtraInfo(v);
         v.FindDelimiterAndSpoolToIt(DelimiterType.Custom);
-        int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Custom);
+        int elementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.Custom);
         // Fewer than 7 values after the delimiter leave all settings untouched. The read order
         // must match the saved order.
-        if (num >= 7) {
+        if (elementCount >= 7) {
             ShieldData.Range.Us = v.GetNextFloat();
             ShieldData.Height.Us = v.GetNextFloat();
             ShieldData.Width.Us = v.GetNextFloat();
@@ -172,7 +172,7 @@ public class ShieldProjector : BlockWithControl {
             ShieldData.Elevation.Us = v.GetNextFloat();
             ShieldData.Type.Us = (enumShieldType)v.GetNextInt();
             // Colour is optional: 11 or more values add RGBA.
-            if (num >= 11) {
+            if (elementCount >= 11) {
                 ShieldData.Color.Us = new Color(v.GetNextFloat(), v.GetNextFloat(), v.GetNextFloat(), v.GetNextFloat());
             }
         }
