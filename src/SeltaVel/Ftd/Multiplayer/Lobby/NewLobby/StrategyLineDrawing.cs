@@ -91,7 +91,7 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 			// Assumes ui.Data was filled by a successful GetOurStuff; a null MyInstanceFaction
 			// throws here.
 			InstanceFactionPlayers players = ui.Data.MyInstanceFaction.Players;
-			int num = 0;
+			int labelIndex = 0;
 			foreach (ClientData clientData in MultiplayerManager.Instance.Players.ClientData)
 			{
 				if (clientData != null)
@@ -112,14 +112,14 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 					InstanceSpawnPoint spawnPoint = players.GetSpawnPoint (clientData.Preferences.SpawnPointId, true);
 					if (spawnPoint != null)
 					{
-						Vector3d vector3d = Vector3d.Zero;
-						bool flag =
+						Vector3d spawnPosition = Vector3d.Zero;
+						bool hasPosition =
 							spawnPoint.GetUniversePosition (MultiplayerManager.Instance.GameDetails.Instance,
-															ref vector3d);
-						if (flag)
+															ref spawnPosition);
+						if (hasPosition)
 						{
-							SeltaVel.Ftd.Maps.PlayerMarking.LabelUniversePosition (vector3d, label, true,
-																						 20 * num++);
+							SeltaVel.Ftd.Maps.PlayerMarking.LabelUniversePosition (spawnPosition, label, true,
+																						 20 * labelIndex++);
 						}
 					}
 				}
@@ -195,7 +195,7 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 			for (int i = 0; i < ui.Data.MyInstanceFaction.Fleets.Fleets.Count; i++)
 			{
 				WorldStateFleet worldStateFleet = ui.Data.MyInstanceFaction.Fleets.Fleets[i];
-				bool flag = ui.Selections.SelectedFleet == worldStateFleet;
+				bool fleetSelected = ui.Selections.SelectedFleet == worldStateFleet;
 				Vector3d position = worldStateFleet.Position;
 				this._drawer.AddFleetMarker (position, worldStateFleet.Rotation,
 											 worldStateFleet.Forces.Any (
@@ -204,21 +204,21 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 																			 t.DesignId.AppearsValid)
 												 ? Color.green
 												 : Color.grey, 0.2f,
-											 flag
+											 fleetSelected
 												 ? SymbolDrawerExtraMarkings.LabelIdIfInMouseStealingMode
 												 : SymbolDrawerExtraMarkings.None, 2f);
 				for (int j = 0; j < worldStateFleet.Forces.Count; j++)
 				{
 					WorldStateForce worldStateForce = worldStateFleet.Forces[j];
-					bool flag2 = worldStateForce == ui.Selections.SelectedForce;
-					Vector3d p = Transforms.LocalToGlobal (worldStateForce.PositionInFleet, position,
+					bool forceSelected = worldStateForce == ui.Selections.SelectedForce;
+					Vector3d forcePosition = Transforms.LocalToGlobal (worldStateForce.PositionInFleet, position,
 														   worldStateFleet.Rotation);
-					Quaternion r = Transforms.LocalRotationToGlobalRotation (worldStateForce.RotationInFleet,
+					Quaternion forceRotation = Transforms.LocalRotationToGlobalRotation (worldStateForce.RotationInFleet,
 																			 worldStateFleet.Rotation);
 					ForceMarkerType forceMarkerType = ForceMarkerType.NoExtraInformation;
 					// Forces higher than 20 units get an elevated marker. Combined with the
 					// flagship flag, this gives FlagshipAndElevated.
-					if (p.y > 20.0)
+					if (forcePosition.y > 20.0)
 					{
 						forceMarkerType = ForceMarkerType.Elevated;
 					}
@@ -233,10 +233,10 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 					{
 						color = Color.gray;
 					}
-					SymbolRequest symbolRequest = this._drawer.AddForceMarker (p, r, forceMarkerType, color,
+					SymbolRequest symbolRequest = this._drawer.AddForceMarker (forcePosition, forceRotation, forceMarkerType, color,
 																				(Vector3)(worldStateForce.MaximumDimensions -
 																				worldStateForce.MinimumDimensions),
-																				flag2
+																				forceSelected
 																					? SymbolDrawerExtraMarkings
 																						  .LabelIdIfInMouseStealingMode
 																					: SymbolDrawerExtraMarkings.None,
@@ -254,22 +254,22 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 						ui.Selections.SelectedFleet = worldStateFleet;
 						ui.Selections.SelectedForce = worldStateForce;
 					};
-					this._drawer.AddVerticalStand (p, color, 1f);
+					this._drawer.AddVerticalStand (forcePosition, color, 1f);
 				}
 			}
 			// Spawn rings grow outward by 40 per ring. Each other player on the point adds a blue
 			// ring, then mine is green. Example: two others plus me gives rings of 40 and 80 in
 			// blue and 120 in green.
-			float num = 40f;
+			float ringSpacing = 40f;
 			foreach (InstanceSpawnPoint instanceSpawnPoint in ui.Data.MyInstanceFaction.Players.SpawnPoints)
 			{
 				Vector3d center = Vector3d.Zero;
-				bool flag3 =
+				bool hasPosition =
 					instanceSpawnPoint.GetUniversePosition (MultiplayerManager.Instance.GameDetails.Instance,
 															ref center);
-				if (flag3)
+				if (hasPosition)
 				{
-					int num2 =
+					int otherPlayerCount =
 						MultiplayerManager.Instance.Players.ClientData.Count (
 																			  (ClientData t) =>
 																				  t != null &&
@@ -278,20 +278,20 @@ namespace SeltaVel.Ftd.Multiplayer.Lobby.NewLobby
 																				  t.Preferences
 																				   .SpawnPointId ==
 																				  instanceSpawnPoint.Id);
-					int num3 = 1;
-					for (int k = 0; k < num2; k++)
+					int ringIndex = 1;
+					for (int k = 0; k < otherPlayerCount; k++)
 					{
-						this._drawer.AddCircle (center, Quaternion.identity, num * (float)(num3++), 10, Color.blue, 2f);
+						this._drawer.AddCircle (center, Quaternion.identity, ringSpacing * (float)(ringIndex++), 10, Color.blue, 2f);
 					}
 					if (ui.Data.MyClientData.Preferences.SpawnPointId == instanceSpawnPoint.Id)
 					{
-						this._drawer.AddCircle (center, Quaternion.identity, num * (float)(num3++), 10, Color.green, 3f);
+						this._drawer.AddCircle (center, Quaternion.identity, ringSpacing * (float)(ringIndex++), 10, Color.green, 3f);
 					}
 					else
 					{
-						if (num2 == 0)
+						if (otherPlayerCount == 0)
 						{
-							this._drawer.AddCircle (center, Quaternion.identity, num * (float)(num3++), 10, Color.grey, 2f);
+							this._drawer.AddCircle (center, Quaternion.identity, ringSpacing * (float)(ringIndex++), 10, Color.grey, 2f);
 						}
 					}
 				}
