@@ -48,40 +48,40 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			}
 			GUILayout.BeginArea(r, PartListingGuiModule<T>._locFile.Get("AreaTitle_CurrentParts", "Current Parts", true), this._s.STYLE_PartListingPanel);
 			this._currentPartScroll = GUILayout.BeginScrollView(this._currentPartScroll, new GUILayoutOption[0]);
-			int num = 0;
+			int partIndex = 0;
 			foreach (T t in parts)
 			{
 				// The tooltip string "c" plus the index only tags the button, so the hover check
 				// below can tell which row the mouse is over.
-				if (GUILayout.Button(new GUIContent(this.FnGetName(t), "c" + num.ToString()), (this.SelectedCurrentPartIndex == num) ? this._s.STYLE_PartButtonSelected : this._s.STYLE_PartButton, new GUILayoutOption[0]))
+				if (GUILayout.Button(new GUIContent(this.FnGetName(t), "c" + partIndex.ToString()), (this.SelectedCurrentPartIndex == partIndex) ? this._s.STYLE_PartButtonSelected : this._s.STYLE_PartButton, new GUILayoutOption[0]))
 				{
 					// A second click on the row that is already selected applies the selected
 					// choice to that slot. A first click only selects the row.
-					if (this.SelectedCurrentPartIndex == num)
+					if (this.SelectedCurrentPartIndex == partIndex)
 					{
 						// If the choice is not allowed for this slot, the failure sound plays and
 						// nothing changes.
-						if (this.FnPartAllowed != null && this.SelectedSelectablePart != null && !this.FnPartAllowed(this.SelectedSelectablePart, num))
+						if (this.FnPartAllowed != null && this.SelectedSelectablePart != null && !this.FnPartAllowed(this.SelectedSelectablePart, partIndex))
 						{
 							GUISoundManager.GetSingleton().PlayFailure();
 						}
 						else
 						{
-							this.ChangePart(num, this.SelectedSelectablePart);
+							this.ChangePart(partIndex, this.SelectedSelectablePart);
 						}
 					}
-					this.SelectedCurrentPartIndex = num;
+					this.SelectedCurrentPartIndex = partIndex;
 					this.SelectedCurrentPart = t;
 				}
 				// GUI.tooltip holds the tag of the control under the mouse. Hovering one list
 				// clears the hover target of the other list, so only one is ever set.
-				if (this.FnGetToolTip != null && GUI.tooltip == "c" + num.ToString())
+				if (this.FnGetToolTip != null && GUI.tooltip == "c" + partIndex.ToString())
 				{
 					TipDisplayer.Instance.SetTip(new ToolTip(this.FnGetToolTip(t), 200f));
 					this.MouseOverCurrentPart = t;
 					this.MouseOverSelectablePart = default(T);
 				}
-				num++;
+				partIndex++;
 			}
 			GUILayout.EndScrollView();
 			GUILayout.EndArea();
@@ -99,12 +99,12 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			foreach (PartCategory<T> partCategory in this.CategoryManager.Categories)
 			{
-				bool flag = partCategory == this.CategoryManager.SelectedCategoy;
-				if (GUILayout.Button(new GUIContent(partCategory.Name, partCategory.Name), flag ? this._s.STYLE_CategorySelected : this._s.STYLE_Category, new GUILayoutOption[0]))
+				bool isSelectedCategory = partCategory == this.CategoryManager.SelectedCategoy;
+				if (GUILayout.Button(new GUIContent(partCategory.Name, partCategory.Name), isSelectedCategory ? this._s.STYLE_CategorySelected : this._s.STYLE_Category, new GUILayoutOption[0]))
 				{
 					// Clicking the selected tab again sets the category to null, and a null
 					// category lets every part through the filter.
-					this.CategoryManager.SelectedCategoy = (flag ? null : partCategory);
+					this.CategoryManager.SelectedCategoy = (isSelectedCategory ? null : partCategory);
 				}
 				if (GUI.tooltip == partCategory.Name)
 				{
@@ -113,16 +113,16 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			}
 			GUILayout.EndHorizontal();
 			this._selectablePartScroll = GUILayout.BeginScrollView(this._selectablePartScroll, new GUILayoutOption[0]);
-			// num counts every part, including filtered ones, so a part's tag matches its position
+			// partIndex counts every part, including filtered ones, so a part's tag matches its position
 			// in the full list.
-			int num = 0;
+			int partIndex = 0;
 			foreach (T t in parts)
 			{
 				if (this.CategoryManager.IsOk(t))
 				{
 					if (!this.FnPartAllowed(t, this.SelectedCurrentPartIndex))
 					{
-						if (GUILayout.Button(new GUIContent(this.FnGetName(t), "s" + num.ToString()), this._s.STYLE_PartButtonLocked, new GUILayoutOption[0]))
+						if (GUILayout.Button(new GUIContent(this.FnGetName(t), "s" + partIndex.ToString()), this._s.STYLE_PartButtonLocked, new GUILayoutOption[0]))
 						{
 							GUISoundManager.GetSingleton().PlayFailure();
 						}
@@ -135,7 +135,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 					}
 					else
 					{
-						if (GUILayout.Button(new GUIContent(this.FnGetName(t), "s" + num.ToString()), (this.SelectedSelectablePart == t) ? this._s.STYLE_PartButtonSelected : this._s.STYLE_PartButton, new GUILayoutOption[0]))
+						if (GUILayout.Button(new GUIContent(this.FnGetName(t), "s" + partIndex.ToString()), (this.SelectedSelectablePart == t) ? this._s.STYLE_PartButtonSelected : this._s.STYLE_PartButton, new GUILayoutOption[0]))
 						{
 							// A second click on the same choice applies it to the selected slot. A
 							// first click only selects it.
@@ -148,7 +148,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 								this.SelectedSelectablePart = t;
 							}
 						}
-						if (GUI.tooltip == "s" + num.ToString() && this.FnGetToolTip != null)
+						if (GUI.tooltip == "s" + partIndex.ToString() && this.FnGetToolTip != null)
 						{
 							TipDisplayer.Instance.SetTip(new ToolTip(this.FnGetToolTip(t), 200f));
 							this.MouseOverSelectablePart = t;
@@ -156,7 +156,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 						}
 					}
 				}
-				num++;
+				partIndex++;
 			}
 			GUILayout.EndScrollView();
 			GUILayout.EndArea();
