@@ -11,24 +11,24 @@ namespace SeltaVel.Ftd.Maps.EngagementOpportunityCalculations
 		/// </summary>
 		public static bool CheckFor(int x, int y, float elementsBlockade, bool[,] checkGrid, int xMinLimit, int xMaxLimit, int yMinLimit, int yMaxLimit)
 		{
-			int num = x - Mathf.CeilToInt(elementsBlockade);
-			int num2 = x + Mathf.CeilToInt(elementsBlockade);
-			int num3 = y - Mathf.CeilToInt(elementsBlockade);
-			int num4 = y + Mathf.CeilToInt(elementsBlockade);
-			num = Mathf.Max(0, num);
-			num3 = Mathf.Max(0, num3);
-			num2 = Mathf.Min(MapConstants.HeightMapResolution - 1, num2);
-			num4 = Mathf.Min(MapConstants.HeightMapResolution - 1, num4);
-			num = Mathf.Clamp(num, xMinLimit, xMaxLimit);
-			num2 = Mathf.Clamp(num2, xMinLimit, xMaxLimit);
-			num3 = Mathf.Clamp(num3, yMinLimit, yMaxLimit);
-			num4 = Mathf.Clamp(num4, yMinLimit, yMaxLimit);
-			float num5 = elementsBlockade * elementsBlockade;
-			for (int i = num; i <= num2; i++)
+			int xMin = x - Mathf.CeilToInt(elementsBlockade);
+			int xMax = x + Mathf.CeilToInt(elementsBlockade);
+			int yMin = y - Mathf.CeilToInt(elementsBlockade);
+			int yMax = y + Mathf.CeilToInt(elementsBlockade);
+			xMin = Mathf.Max(0, xMin);
+			yMin = Mathf.Max(0, yMin);
+			xMax = Mathf.Min(MapConstants.HeightMapResolution - 1, xMax);
+			yMax = Mathf.Min(MapConstants.HeightMapResolution - 1, yMax);
+			xMin = Mathf.Clamp(xMin, xMinLimit, xMaxLimit);
+			xMax = Mathf.Clamp(xMax, xMinLimit, xMaxLimit);
+			yMin = Mathf.Clamp(yMin, yMinLimit, yMaxLimit);
+			yMax = Mathf.Clamp(yMax, yMinLimit, yMaxLimit);
+			float radiusSquared = elementsBlockade * elementsBlockade;
+			for (int i = xMin; i <= xMax; i++)
 			{
-				for (int j = num3; j <= num4; j++)
+				for (int j = yMin; j <= yMax; j++)
 				{
-					if ((float)((i - x) * (i - x) + (j - y) * (j - y)) < num5)
+					if ((float)((i - x) * (i - x) + (j - y) * (j - y)) < radiusSquared)
 					{
 						if (checkGrid[i, j])
 						{
