@@ -75,8 +75,8 @@ public class MultiBlocksArray : IMultiBlocksStorage
   {
     if (!this.IsInBoundsWithMargin(x, y, z))
       return 0;
-    int num = (x - this.m_MinX) * this.SizeY * this.SizeZ + (y - this.m_MinY) * this.SizeZ + (z - this.m_MinZ);
-    int nbBlocks = (int) this.m_NbBlocks[num];
+    int cellIndex = (x - this.m_MinX) * this.SizeY * this.SizeZ + (y - this.m_MinY) * this.SizeZ + (z - this.m_MinZ);
+    int nbBlocks = (int) this.m_NbBlocks[cellIndex];
     // Blocks must hold at least 20 entries, because the count is reset to 20 here.
     if (nbBlocks > Blocks.Length)
     {
@@ -84,7 +84,7 @@ public class MultiBlocksArray : IMultiBlocksStorage
       nbBlocks = 20;
     }
     for (int index = 0; index < nbBlocks; ++index)
-      Blocks[index] = this.m_Blocks[num * 20 + index];
+      Blocks[index] = this.m_Blocks[cellIndex * 20 + index];
     return nbBlocks;
   }
 
@@ -93,38 +93,38 @@ public class MultiBlocksArray : IMultiBlocksStorage
   /// </summary>
   public void EnsureThatBlockCanBeRecordedInArray(Vector3i LocalPosition)
   {
-    bool flag = false;
+    bool boundsGrew = false;
     if (LocalPosition.x < this.m_MinX + 16)
     {
       this.m_MinX = LocalPosition.x - 16;
-      flag = true;
+      boundsGrew = true;
     }
     if (LocalPosition.x > this.m_MaxX - 16)
     {
       this.m_MaxX = LocalPosition.x + 16;
-      flag = true;
+      boundsGrew = true;
     }
     if (LocalPosition.y < this.m_MinY + 16)
     {
       this.m_MinY = LocalPosition.y - 16;
-      flag = true;
+      boundsGrew = true;
     }
     if (LocalPosition.y > this.m_MaxY - 16)
     {
       this.m_MaxY = LocalPosition.y + 16;
-      flag = true;
+      boundsGrew = true;
     }
     if (LocalPosition.z < this.m_MinZ + 16)
     {
       this.m_MinZ = LocalPosition.z - 16;
-      flag = true;
+      boundsGrew = true;
     }
     if (LocalPosition.z > this.m_MaxZ - 16)
     {
       this.m_MaxZ = LocalPosition.z + 16;
-      flag = true;
+      boundsGrew = true;
     }
-    if (!flag)
+    if (!boundsGrew)
       return;
     this.RegenerateArray();
   }
@@ -145,14 +145,14 @@ public class MultiBlocksArray : IMultiBlocksStorage
     Block TheBlockToAdd,
     Vector3 MainContructCoordinates)
   {
-    int num = (x - this.m_MinX) * this.SizeY * this.SizeZ + (y - this.m_MinY) * this.SizeZ + (z - this.m_MinZ);
-    if ((int) this.m_NbBlocks[num] >= 20)
+    int cellIndex = (x - this.m_MinX) * this.SizeY * this.SizeZ + (y - this.m_MinY) * this.SizeZ + (z - this.m_MinZ);
+    if ((int) this.m_NbBlocks[cellIndex] >= 20)
     {
       AdvLogger.LogError("Too many blocks projected in the same cell");
       return;
     }
-    this.m_Blocks[num * 20 + (int) this.m_NbBlocks[num]].theBlock = TheBlockToAdd;
-    this.m_Blocks[num * 20 + (int) this.m_NbBlocks[num]].mainConstructCoordinates = MainContructCoordinates;
-    ++this.m_NbBlocks[num];
+    this.m_Blocks[cellIndex * 20 + (int) this.m_NbBlocks[cellIndex]].theBlock = TheBlockToAdd;
+    this.m_Blocks[cellIndex * 20 + (int) this.m_NbBlocks[cellIndex]].mainConstructCoordinates = MainContructCoordinates;
+    ++this.m_NbBlocks[cellIndex];
   }
 }
