@@ -129,10 +129,10 @@ namespace SeltaVel.Ftd.Missiles.Components
             }
             // Within Range the main target takes damage, then the area burst also hits others
             // nearby.
-            float num = Vector3.Distance(Missile.Position, _target.Position);
-            if (num < Range)
+            float distance = Vector3.Distance(Missile.Position, _target.Position);
+            if (distance < Range)
             {
-                DamageTarget(_target, num);
+                DamageTarget(_target, distance);
                 Explode();
             }
         }
@@ -167,8 +167,8 @@ namespace SeltaVel.Ftd.Missiles.Components
             {
                 return;
             }
-            Vector3 value = projectile.Position - ourPosition;
-            float sqrMagnitude = value.sqrMagnitude;
+            Vector3 offset = projectile.Position - ourPosition;
+            float sqrMagnitude = offset.sqrMagnitude;
             if (sqrMagnitude < _sqrRange)
             {
                 DamageTarget(projectile, Mathf.Sqrt(sqrMagnitude));
@@ -193,7 +193,7 @@ namespace SeltaVel.Ftd.Missiles.Components
                 _target.DefenseDamageLocked = Math.Max(_target.DefenseDamageLocked - DamageDoneToTarget(_target), 0f);
                 _target = null;
             }
-            float num = 0f;
+            float bestScore = 0f;
             for (int i = 0; i < _construct.MWM.Warnings.Count; i++)
             {
                 MissileWarning missileWarning = _construct.MWM.Warnings[i];
@@ -217,34 +217,34 @@ namespace SeltaVel.Ftd.Missiles.Components
                 {
                     continue;
                 }
-                Vector3 vector = p.Position - Missile.Position;
-                float magnitude = vector.magnitude;
-                vector /= magnitude;
-                float num2;
+                Vector3 toTarget = p.Position - Missile.Position;
+                float distance = toTarget.magnitude;
+                toTarget /= distance;
+                float claimWeight;
                 // Weight for targets others already claim: unclaimed 1, claimed but under 1.5×
                 // health 3, heavily overclaimed scaled down below 0.5.
                 if (p.DefenseDamageLocked == 0f)
                 {
-                    num2 = 1f;
+                    claimWeight = 1f;
                 }
                 else if (p.Health * 1.5f > p.DefenseDamageLocked)
                 {
-                    num2 = 3f;
+                    claimWeight = 3f;
                 }
                 else
                 {
-                    num2 = 0.5f * p.Health / p.DefenseDamageLocked;
+                    claimWeight = 0.5f * p.Health / p.DefenseDamageLocked;
                 }
-                float num3 = p.InterceptorDamageTaken * p.InterceptorDamageTaken;
+                float damageTakenSquared = p.InterceptorDamageTaken * p.InterceptorDamageTaken;
                 // From 1.2 dead ahead down to 0.2 directly behind.
-                float num4 = 1.2f - Vector3.Angle(vector, Missile.Forward) / 180f;
+                float facingWeight = 1.2f - Vector3.Angle(toTarget, Missile.Forward) / 180f;
                 // Distance is floored at 300, so all targets closer than that score alike.
-                float num5 = Mathf.Max(300f, magnitude);
-                float num6 = 10000f * num3 * num4 * num2 / num5;
-                if (num6 > num)
+                float flooredDistance = Mathf.Max(300f, distance);
+                float score = 10000f * damageTakenSquared * facingWeight * claimWeight / flooredDistance;
+                if (score > bestScore)
                 {
                     _target = p;
-                    num = num6;
+                    bestScore = score;
                 }
             }
             if (_target == null)
