@@ -231,15 +231,15 @@ public class LaserTransceiver : LaserComponent
         // Only the first subconstruct entered on a branch is kept, so the beam can be drawn back
         // toward the emitter side.
         if (m_FirstSubconstructHit == null) m_FirstSubconstructHit = TheSubconstructHit;
-        int formula = 0;
+        int hopDistance = 0;
 
         // First we look for any transceiver on the pointed-to construct
         foreach (LaserTransceiver NewlyConnectedLaserTransceiver in SenderConstruct.iBlockTypeStorageSpecific.LaserTransceiverStore.Blocks)
         {
-            formula = GetDistanceIfBlocksLinked(SenderLocalForward, SenderLocalPosition, NewlyConnectedLaserTransceiver.LocalPosition);
+            hopDistance = GetDistanceIfBlocksLinked(SenderLocalForward, SenderLocalPosition, NewlyConnectedLaserTransceiver.LocalPosition);
             // The running distance accumulates across hops, so the closest transceiver is chosen
             // by total path length and not by the last segment alone.
-            if (formula > 0) UpdateConnectedTransceiver(NewlyConnectedLaserTransceiver, CurrentDistance + formula, TheSubconstructHit);
+            if (hopDistance > 0) UpdateConnectedTransceiver(NewlyConnectedLaserTransceiver, CurrentDistance + hopDistance, TheSubconstructHit);
         }
 
         SubConstruct SenderSubConstruct;
@@ -250,8 +250,8 @@ public class LaserTransceiver : LaserComponent
             Block NewTurretBlock;
             if (null != (NewTurretBlock = SenderSubConstruct.ActiveBlock))
             {
-                formula = GetDistanceIfBlocksLinked(SenderLocalForward, SenderLocalPosition, NewTurretBlock.LocalPosition);
-                if (formula > 0)
+                hopDistance = GetDistanceIfBlocksLinked(SenderLocalForward, SenderLocalPosition, NewTurretBlock.LocalPosition);
+                if (hopDistance > 0)
                 {
                     // Leaving a subconstruct upward requires the sender to point at its active
                     // block from the block's up side, within the 0.95 dot tolerance of
@@ -266,7 +266,7 @@ public class LaserTransceiver : LaserComponent
                         // first-hit marker is reset so that the exit path does not keep a stale
                         // entry.
                         if (TheSubconstructHit == null) m_FirstSubconstructHit = null;
-                        FindOtherTransceiversOnConstruct(-TransposedUP, SenderSubConstruct.SpawnedLocalPosition, SenderSubConstruct.Parent, CurrentDistance + formula, SenderConstruct as SubConstruct);
+                        FindOtherTransceiversOnConstruct(-TransposedUP, SenderSubConstruct.SpawnedLocalPosition, SenderSubConstruct.Parent, CurrentDistance + hopDistance, SenderConstruct as SubConstruct);
                     }
                 }
             }
@@ -292,8 +292,8 @@ public class LaserTransceiver : LaserComponent
         {
             if (NewSubConstruct != null)
             {
-                formula = GetDistanceIfBlocksLinked(SenderLocalForward, SenderLocalPosition, NewSubConstruct.SpawnedLocalPosition);
-                if (formula > 0)
+                hopDistance = GetDistanceIfBlocksLinked(SenderLocalForward, SenderLocalPosition, NewSubConstruct.SpawnedLocalPosition);
+                if (hopDistance > 0)
                 {
                     Block NewTurretBlock;
                     if (null != (NewTurretBlock = NewSubConstruct.ActiveBlock))
@@ -305,7 +305,7 @@ public class LaserTransceiver : LaserComponent
                             if (TheSubconstructHit == null) m_FirstSubconstructHit = null;
                             // The search inside the child starts from its active block, facing
                             // that block's up, with the hop distance added to the running total.
-                            FindOtherTransceiversOnConstruct(NewTurretBlock.LocalUp, NewTurretBlock.LocalPosition, NewSubConstruct, CurrentDistance + formula, NewSubConstruct);
+                            FindOtherTransceiversOnConstruct(NewTurretBlock.LocalUp, NewTurretBlock.LocalPosition, NewSubConstruct, CurrentDistance + hopDistance, NewSubConstruct);
                         }
                     }
                     else
@@ -366,7 +366,7 @@ public class LaserTransceiver : LaserComponent
             if (SenderLocalForward == Vector3i.zero)
                 AdvLogger.LogError("Local forward not set in 'AreTheseBlocksLinked()'", LogOptions.LogToAll);
             // Any forward that is not one of the six unit axes cannot be aligned and yields -1,
-            // the same "not linked" value callers test with formula > 0.
+            // the same "not linked" value callers test with hopDistance > 0.
             return -1;
         }
 
