@@ -29,16 +29,16 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Storage
 				AdvLogger.LogError("NaN found in amount requested to take", LogOptions.LogToFile);
 				return StoresAvailability.Yes;
 			}
-			float num = amount * this._valueInMaterials;
-			if (this._materials.Quantity < num)
+			float materialAmount = amount * this._valueInMaterials;
+			if (this._materials.Quantity < materialAmount)
 			{
 				return StoresAvailability.NotEnoughMaterial;
 			}
-			if (this.Cap.TakeIfPossible(num, doTheTake))
+			if (this.Cap.TakeIfPossible(materialAmount, doTheTake))
 			{
 				if (doTheTake)
 				{
-					this._materials.Take(num);
+					this._materials.Take(materialAmount);
 				}
 				return StoresAvailability.Yes;
 			}
@@ -55,9 +55,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Storage
 				return 0f;
 			}
 			limitingFactor = StoresAvailability.Yes;
-			float num = amount * this._valueInMaterials;
+			float materialAmount = amount * this._valueInMaterials;
 			float stillNeededForAccess;
-			num = this.Cap.TakeAsMuchAsWeCanAndReturnWhatWeTook(num, out stillNeededForAccess);
+			materialAmount = this.Cap.TakeAsMuchAsWeCanAndReturnWhatWeTook(materialAmount, out stillNeededForAccess);
 			// Converts back to caller units. Example: value 2 and 6 materials short gives 3.
 			stillNeededForAccess /= this._valueInMaterials;
 			if (stillNeededForAccess > 0f)
@@ -66,7 +66,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Storage
 			}
 			// The materials shortfall is reported over the access shortfall, because it is set
 			// last.
-			stillNeeded = this._materials.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(num) / this._valueInMaterials;
+			stillNeeded = this._materials.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(materialAmount) / this._valueInMaterials;
 			if (stillNeeded > 0f)
 			{
 				limitingFactor = StoresAvailability.NotEnoughMaterial;
@@ -85,9 +85,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Storage
 			}
 			// Both the limit and the packet get the amount back, but the limit is clamped at
 			// MaxCapacity.
-			float num = cost * this._valueInMaterials;
-			this.Cap.GiveBack(num);
-			this._materials.Give(num);
+			float materialAmount = cost * this._valueInMaterials;
+			this.Cap.GiveBack(materialAmount);
+			this._materials.Give(materialAmount);
 		}
 
 		public StoresAvailability IsThereAccessibleStorageAtAll()
@@ -101,9 +101,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Storage
 		/// </summary>
 		public float CheckQuantity()
 		{
-			float num = this._materials.fQuantity;
-			num = Mathf.Min(this.Cap.Capacity, num);
-			return num / this._valueInMaterials;
+			float usableMaterials = this._materials.fQuantity;
+			usableMaterials = Mathf.Min(this.Cap.Capacity, usableMaterials);
+			return usableMaterials / this._valueInMaterials;
 		}
 
 		public float TheMaterialLevel()
