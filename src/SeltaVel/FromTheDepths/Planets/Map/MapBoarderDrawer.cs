@@ -34,11 +34,11 @@ namespace SeltaVel.FromTheDepths.Planets.Map
         public void Regenerate()
         {
             _symbol.ClearLines();
-            // num is the half-size along a border; num2 is the inset offset. For a section size of
-            // 1000 and Inset 35: num = 500 and num2 = 465.
-            float num =
+            // halfSize is the half-size along a border; insetOffset is the inset offset. For a section size of
+            // 1000 and Inset 35: halfSize = 500 and insetOffset = 465.
+            float halfSize =
                 WorldSpecification.i.BoardLayout.BoardSectionSize/2f;
-            float num2 =
+            float insetOffset =
                 WorldSpecification.i.BoardLayout.BoardSectionSize/2f - Inset;
             for (var i = 0;
                 i < WorldSpecification.i.BoardLayout.EastWestBoardSectionCount;
@@ -53,46 +53,46 @@ namespace SeltaVel.FromTheDepths.Planets.Map
                         StaticWorld.GetBoardSection(i, j);
                     if (!OkayToProcessFn(boardSection))
                         continue;
-                    Vector3d vector3d =
+                    Vector3d sectionCentre =
                         StaticCoordTransforms
                             .BoardSectionToUniversalPosition(boardSection);
                     Color color = ColorFn(boardSection);
                     // Neighbours off the board edge are taken as null here and get no line, so the
                     // outer map edge stays unbordered.
-                    MapBoardSection boardSection2 =
+                    MapBoardSection eastNeighbour =
                         StaticWorld.GetBoardSection(i + 1, j);
-                    MapBoardSection boardSection3 =
+                    MapBoardSection westNeighbour =
                         StaticWorld.GetBoardSection(i - 1, j);
-                    MapBoardSection boardSection4 =
+                    MapBoardSection southNeighbour =
                         StaticWorld.GetBoardSection(i, j - 1);
-                    MapBoardSection boardSection5 =
+                    MapBoardSection northNeighbour =
                         StaticWorld.GetBoardSection(i, j + 1);
                     // Each line is drawn in this section's own colour, on this section's side of
                     // the shared edge.
-                    if (boardSection2 != null &&
-                        !ComparisonFn(boardSection2, boardSection))
+                    if (eastNeighbour != null &&
+                        !ComparisonFn(eastNeighbour, boardSection))
                     {
-                        _symbol.AddLine(vector3d + new Vector3(num2, 0, num),
-                            vector3d + new Vector3(num2, 0, -num), color, Width);
+                        _symbol.AddLine(sectionCentre + new Vector3(insetOffset, 0, halfSize),
+                            sectionCentre + new Vector3(insetOffset, 0, -halfSize), color, Width);
                     }
-                    if (boardSection3 != null &&
-                        !ComparisonFn(boardSection3, boardSection))
+                    if (westNeighbour != null &&
+                        !ComparisonFn(westNeighbour, boardSection))
                     {
-                        _symbol.AddLine(vector3d + new Vector3(-num2, 0, num),
-                            vector3d + new Vector3(-num2, 0, -num), color,
+                        _symbol.AddLine(sectionCentre + new Vector3(-insetOffset, 0, halfSize),
+                            sectionCentre + new Vector3(-insetOffset, 0, -halfSize), color,
                             Width);
                     }
-                    if (boardSection5 != null &&
-                        !ComparisonFn(boardSection5, boardSection))
+                    if (northNeighbour != null &&
+                        !ComparisonFn(northNeighbour, boardSection))
                     {
-                        _symbol.AddLine(vector3d + new Vector3(-num, 0, num2),
-                            vector3d + new Vector3(num, 0, num2), color, Width);
+                        _symbol.AddLine(sectionCentre + new Vector3(-halfSize, 0, insetOffset),
+                            sectionCentre + new Vector3(halfSize, 0, insetOffset), color, Width);
                     }
-                    if (boardSection4 != null &&
-                        !ComparisonFn(boardSection4, boardSection))
+                    if (southNeighbour != null &&
+                        !ComparisonFn(southNeighbour, boardSection))
                     {
-                        _symbol.AddLine(vector3d + new Vector3(-num, 0, -num2),
-                            vector3d + new Vector3(num, 0, -num2), color, Width);
+                        _symbol.AddLine(sectionCentre + new Vector3(-halfSize, 0, -insetOffset),
+                            sectionCentre + new Vector3(halfSize, 0, -insetOffset), color, Width);
                     }
                 }
                 UpToDate = true;
