@@ -45,10 +45,10 @@ public class HelicopterBladeAlwaysRelative : Block
         Vector3 blockVector = GetConstructableOrSubConstructable().SafeGlobalDirectionToLocalDirection(GameWorldForwards);
         // Takes the local offset with y zeroed, so only the horizontal position around the axis
         // counts.
-        Vector3 lhs = (Vector3)(LocalPosition - new Vector3i(0, LocalPosition.y, 0));
-        float num = Vector3.Cross(blockVector, lhs).y;
+        Vector3 horizontalOffset = (Vector3)(LocalPosition - new Vector3i(0, LocalPosition.y, 0));
+        float sideOfAxis = Vector3.Cross(blockVector, horizontalOffset).y;
         // Mathf.Sign returns 1 for zero, so a blade whose cross product is exactly 0 gets sign -1.
-        sign = -Mathf.Sign(num);
+        sign = -Mathf.Sign(sideOfAxis);
         // One pooled task is shared by every blade instance; the first blade to start creates it.
         if (HelicopterBladeAlwaysRelative._task == null)
         {
