@@ -21,23 +21,23 @@ public class ThreePointSail : Sail {
     /// degrees and anything above 1 gives the full 40.
     /// </summary>
     public override void SailForce(float force) {
-        float num = 1f;
-        float num2 = 40f;
-        float num3 = Mathf.Clamp01(force / num) * num2;
+        float fullForce = 1f;
+        float maxBend = 40f;
+        float bend = Mathf.Clamp01(force / fullForce) * maxBend;
         // The side of the wind in local x picks the bend direction. Wind exactly along the sail (x
         // of 0) counts as the positive side.
         if (myTransform.InverseTransformDirection(SeltaVel.Ftd.Planets.World.WorldSpecification.i.Physics.WindDirectionAndMagnitude).x >= 0f) {
-            one.localRotation = Quaternion.Euler(num3, Mathf.Sin(Time.time + 0f) * 10f, 90f + Mathf.Cos(Time.time) * num3 / 4f);
-            two.localRotation = Quaternion.Euler(num3 * 1f, Mathf.Sin(Time.time + 1f) * 10f, 90f + Mathf.Cos(Time.time + 0.5f) * num3 / 4f);
-            three.localRotation = Quaternion.Euler(num3 * 1f, Mathf.Sin(Time.time + 2f) * 10f, 90f + Mathf.Cos(Time.time + 1f) * num3 / 4f);
+            one.localRotation = Quaternion.Euler(bend, Mathf.Sin(Time.time + 0f) * 10f, 90f + Mathf.Cos(Time.time) * bend / 4f);
+            two.localRotation = Quaternion.Euler(bend * 1f, Mathf.Sin(Time.time + 1f) * 10f, 90f + Mathf.Cos(Time.time + 0.5f) * bend / 4f);
+            three.localRotation = Quaternion.Euler(bend * 1f, Mathf.Sin(Time.time + 2f) * 10f, 90f + Mathf.Cos(Time.time + 1f) * bend / 4f);
             // The last bone rolls from 45 degrees rather than 90. Each bone's sway is offset by
             // one more second of phase so the bones move out of step.
-            four.localRotation = Quaternion.Euler(num3 * 1f, Mathf.Sin(Time.time + 3f) * 10f, 45f + Mathf.Cos(Time.time + 1.5f) * num3 / 4f);
+            four.localRotation = Quaternion.Euler(bend * 1f, Mathf.Sin(Time.time + 3f) * 10f, 45f + Mathf.Cos(Time.time + 1.5f) * bend / 4f);
         } else {
-            one.localRotation = Quaternion.Euler(0f - num3, Mathf.Sin(Time.time + 0f) * 10f, 90f + Mathf.Cos(Time.time) * num3 / 4f);
-            two.localRotation = Quaternion.Euler((0f - num3) * 1f, Mathf.Sin(Time.time + 1f) * 10f, 90f + Mathf.Cos(Time.time + 0.5f) * num3 / 4f);
-            three.localRotation = Quaternion.Euler((0f - num3) * 1f, Mathf.Sin(Time.time + 2f) * 10f, 90f + Mathf.Cos(Time.time + 1f) * num3 / 4f);
-            four.localRotation = Quaternion.Euler((0f - num3) * 1f, Mathf.Sin(Time.time + 3f) * 10f, 45f + Mathf.Cos(Time.time + 1.5f) * num3 / 4f);
+            one.localRotation = Quaternion.Euler(0f - bend, Mathf.Sin(Time.time + 0f) * 10f, 90f + Mathf.Cos(Time.time) * bend / 4f);
+            two.localRotation = Quaternion.Euler((0f - bend) * 1f, Mathf.Sin(Time.time + 1f) * 10f, 90f + Mathf.Cos(Time.time + 0.5f) * bend / 4f);
+            three.localRotation = Quaternion.Euler((0f - bend) * 1f, Mathf.Sin(Time.time + 2f) * 10f, 90f + Mathf.Cos(Time.time + 1f) * bend / 4f);
+            four.localRotation = Quaternion.Euler((0f - bend) * 1f, Mathf.Sin(Time.time + 3f) * 10f, 45f + Mathf.Cos(Time.time + 1.5f) * bend / 4f);
         }
     }
 }
