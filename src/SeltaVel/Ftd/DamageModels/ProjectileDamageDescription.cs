@@ -46,8 +46,8 @@ namespace SeltaVel.Ftd.DamageModels
                 // Higher armour pierce against armour class raises the exponent, which lowers the
                 // chance. For example, at sixty degrees t is 0.5, and with pierce equal to armour
                 // the chance is 0.5 to the power 4, about 6%.
-                float num = Mathf.Pow(Math.Abs(t), 4f * Mathf.Pow(this.ArmourPierce / armourClass, 0.5f));
-                Ricochet = Aux.Rnd.NextFloat(0f, 1f) < num;
+                float ricochetProbability = Mathf.Pow(Math.Abs(t), 4f * Mathf.Pow(this.ArmourPierce / armourClass, 0.5f));
+                Ricochet = Aux.Rnd.NextFloat(0f, 1f) < ricochetProbability;
             }
         }
 
@@ -67,16 +67,16 @@ namespace SeltaVel.Ftd.DamageModels
 
             // Surrounding components add to the effective armour class before the reduction factor
             // is worked out.
-            float num = DamageHelp.ArmourDamageReduction(armourClass + ArmourClassModifierBasedOnSurroundingComponents, ArmourPierce);
-            float num2 = Mathf.Cos(this.AngleOfIncidenceRadians);
-            RicochetChance(DamagePotential * num * num2, currentHealth, armourClass);
-            float num3 = DamagePotential * num2;
+            float armourFactor = DamageHelp.ArmourDamageReduction(armourClass + ArmourClassModifierBasedOnSurroundingComponents, ArmourPierce);
+            float angleFactor = Mathf.Cos(this.AngleOfIncidenceRadians);
+            RicochetChance(DamagePotential * armourFactor * angleFactor, currentHealth, armourClass);
+            float angledDamage = DamagePotential * angleFactor;
             // Caps the damage used so that no more than the block's remaining health is paid for.
             // The floor on the reduction factor avoids dividing by zero.
-            float num4 = Mathf.Min(num3, currentHealth / Mathf.Max(0.0001f, num));
+            float damageUsed = Mathf.Min(angledDamage, currentHealth / Mathf.Max(0.0001f, armourFactor));
             // This mutates DamagePotential, leaving what remains for later blocks. A ricochet
             // keeps 75% of the remainder; otherwise the spent part is scaled back up by the angle.
-            DamagePotential = (!Ricochet) ? (DamagePotential - num4 / Mathf.Max(num2, 0.0001f)) : ((DamagePotential - num4) * 0.75f);
+            DamagePotential = (!Ricochet) ? (DamagePotential - damageUsed / Mathf.Max(angleFactor, 0.0001f)) : ((DamagePotential - damageUsed) * 0.75f);
             // Remainders below 1 are dropped so that tiny leftovers stop travelling.
             if (DamagePotential < 1f)
             {
@@ -85,9 +85,9 @@ namespace SeltaVel.Ftd.DamageModels
 
             // Ricochets deal 75% of their damage. The returned damage is not capped at the current
             // health; only the marker is.
-            float num5 = num3 * num * ((!Ricochet) ? 1f : 0.75f);
-            DamageHelp.DisplayDamageMarker(Rounding.FloatToInt(Mathf.Min(num5, currentHealth)), DamageType.Kinetic, DamageLogger.FactionId);
-            return DamageHelp.AdjustDamage(num5, DamageLogger.FactionId);
+            float damageDealt = angledDamage * armourFactor * ((!Ricochet) ? 1f : 0.75f);
+            DamageHelp.DisplayDamageMarker(Rounding.FloatToInt(Mathf.Min(damageDealt, currentHealth)), DamageType.Kinetic, DamageLogger.FactionId);
+            return DamageHelp.AdjustDamage(damageDealt, DamageLogger.FactionId);
         }
     }
 }
