@@ -58,26 +58,26 @@ public static class StaticPlayers
 	/// </summary>
 	public static float GetBoardLengthsFromClosestCamera(Vector2 mapCoords)
 	{
-		float num = 0f;
-		float num2 = float.PositiveInfinity;
-		foreach (PlayerSetupBase @object in Objects.Instance.Players.Objects)
+		float sqrDistance = 0f;
+		float closestSqrDistance = float.PositiveInfinity;
+		foreach (PlayerSetupBase player in Objects.Instance.Players.Objects)
 		{
 			// Uses the unrounded section coordinate, so the distance is measured in fractions of a
 			// section length, not whole sections.
-			num = (mapCoords - StaticCoordTransforms.UniversalPositionToMapBoardSectionCoordUnrounded(@object.GlobalPosition.GetCoord().UniversalPosition)).sqrMagnitude;
-			if (num < num2)
+			sqrDistance = (mapCoords - StaticCoordTransforms.UniversalPositionToMapBoardSectionCoordUnrounded(player.GlobalPosition.GetCoord().UniversalPosition)).sqrMagnitude;
+			if (sqrDistance < closestSqrDistance)
 			{
-				num2 = num;
+				closestSqrDistance = sqrDistance;
 			}
 		}
-		return Mathf.Sqrt(num2);
+		return Mathf.Sqrt(closestSqrDistance);
 	}
 
 	public static bool IsThereAPlayerInThisBoardSection(BoardCoord mapCoords)
 	{
-		foreach (PlayerSetupBase @object in Objects.Instance.Players.Objects)
+		foreach (PlayerSetupBase player in Objects.Instance.Players.Objects)
 		{
-			BoardCoord boardCoord = StaticCoordTransforms.UniversalPositionToMapBoardSectionCoord(@object.GlobalPosition.GetCoord().UniversalPosition);
+			BoardCoord boardCoord = StaticCoordTransforms.UniversalPositionToMapBoardSectionCoord(player.GlobalPosition.GetCoord().UniversalPosition);
 			if (boardCoord == mapCoords)
 			{
 				return true;
@@ -103,9 +103,9 @@ public static class StaticPlayers
 	/// </summary>
 	public static bool IsThereAPlayerInResourceZone()
 	{
-		foreach (PlayerSetupBase @object in Objects.Instance.Players.Objects)
+		foreach (PlayerSetupBase player in Objects.Instance.Players.Objects)
 		{
-			MapBoardSection boardSection = StaticWorld.GetBoardSection(StaticCoordTransforms.UniversalPositionToMapBoardSectionCoord(@object.GlobalPosition.GetCoord().UniversalPosition));
+			MapBoardSection boardSection = StaticWorld.GetBoardSection(StaticCoordTransforms.UniversalPositionToMapBoardSectionCoord(player.GlobalPosition.GetCoord().UniversalPosition));
 			if (boardSection != null && boardSection.IsResourceZone)
 			{
 				return true;
@@ -116,9 +116,9 @@ public static class StaticPlayers
 
 	public static BoardCoord GetCoordinatesOfPlayerInResourceZone()
 	{
-		foreach (PlayerSetupBase @object in Objects.Instance.Players.Objects)
+		foreach (PlayerSetupBase player in Objects.Instance.Players.Objects)
 		{
-			BoardCoord boardCoord = StaticCoordTransforms.UniversalPositionToMapBoardSectionCoord(@object.GlobalPosition.GetCoord().UniversalPosition);
+			BoardCoord boardCoord = StaticCoordTransforms.UniversalPositionToMapBoardSectionCoord(player.GlobalPosition.GetCoord().UniversalPosition);
 			// Reads BoardSection from the coordinate itself, which is not the same lookup as
 			// StaticWorld.GetBoardSection in the method above.
 			if (boardCoord.BoardSection != null && boardCoord.BoardSection.IsResourceZone)
@@ -167,9 +167,9 @@ public static class StaticPlayers
 	/// </summary>
 	public static Vector3 GetFriendlyPlayerPosition(ObjectId team)
 	{
-		foreach (PlayerSetupBase @object in Objects.Instance.Players.Objects.Where((PlayerSetupBase PS) => PS != null && PS.team == team))
+		foreach (PlayerSetupBase player in Objects.Instance.Players.Objects.Where((PlayerSetupBase PS) => PS != null && PS.team == team))
 		{
-			return @object.transform.position;
+			return player.transform.position;
 		}
 		return Vector3.zero;
 	}
@@ -212,15 +212,15 @@ public static class StaticPlayers
 	/// </summary>
 	public static float GetMinimumDistanceFromAllPlayers(Vector3 gp)
 	{
-		float num = float.PositiveInfinity;
-		foreach (PlayerSetupBase @object in Objects.Instance.Players.Objects)
+		float minimumDistance = float.PositiveInfinity;
+		foreach (PlayerSetupBase player in Objects.Instance.Players.Objects)
 		{
-			if (@object != null)
+			if (player != null)
 			{
-				num = Mathf.Min(num, Vector3.Distance(@object.transform.position, gp));
+				minimumDistance = Mathf.Min(minimumDistance, Vector3.Distance(player.transform.position, gp));
 			}
 		}
-		return num;
+		return minimumDistance;
 	}
 
 	public static Transform GetLocalPlayer_Transform()
