@@ -19,9 +19,9 @@ namespace SeltaVel.Modding.Types
 		{
 			// Half of the gap between cells pads each side, so neighbouring regions meet in the
 			// middle of the gap. For example, xSep 70 with xSize 60 gives 5.
-			int num = (so.xSep - so.xSize) / 2;
-			int num2 = (so.ySep - so.ySize) / 2;
-			Rect position = new Rect(vXPos[xm] - (float)num, vYPos[0] - 30f, vXPos[xM] - vXPos[xm] + (float)so.xSize + (float)(2 * num), vYPos[yM] - vYPos[0] + (float)so.ySize + 30f + (float)num2);
+			int xPadding = (so.xSep - so.xSize) / 2;
+			int yPadding = (so.ySep - so.ySize) / 2;
+			Rect position = new Rect(vXPos[xm] - (float)xPadding, vYPos[0] - 30f, vXPos[xM] - vXPos[xm] + (float)so.xSize + (float)(2 * xPadding), vYPos[yM] - vYPos[0] + (float)so.ySize + 30f + (float)yPadding);
 			// The background colour is reset to white afterwards so later GUI calls are not
 			// tinted.
 			GUI.backgroundColor = color;
@@ -35,9 +35,9 @@ namespace SeltaVel.Modding.Types
 		/// </summary>
 		protected void ColorCoding(float[] vXPos, float[] vYPos, ScriptableObjects.SO_Inventory so, int xm, int xM, int ym, int yM, Color color, float alphaMultiply)
 		{
-			int num = (so.xSep - so.xSize) / 2;
-			int num2 = (so.ySep - so.ySize) / 2;
-			Rect position = new Rect(vXPos[xm] - (float)num, vYPos[ym] - (float)num2, vXPos[xM] - vXPos[xm] + (float)so.xSize + (float)(2 * num), vYPos[yM] - vYPos[ym] + (float)so.ySize + (float)(2 * num2));
+			int xPadding = (so.xSep - so.xSize) / 2;
+			int yPadding = (so.ySep - so.ySize) / 2;
+			Rect position = new Rect(vXPos[xm] - (float)xPadding, vYPos[ym] - (float)yPadding, vXPos[xM] - vXPos[xm] + (float)so.xSize + (float)(2 * xPadding), vYPos[yM] - vYPos[ym] + (float)so.ySize + (float)(2 * yPadding));
 			GUI.backgroundColor = new Color(color.r, color.g, color.b, color.a * alphaMultiply);
 			GUI.Label(position, "", so.STYLE_ColorCoord);
 			GUI.backgroundColor = Color.white;
@@ -45,9 +45,9 @@ namespace SeltaVel.Modding.Types
 
 		public void TextBlock(float[] vXPos, float[] vYPos, ScriptableObjects.SO_Inventory so, string message, int xm, int xM, int ym, int yM)
 		{
-			int num = (so.xSep - so.xSize) / 2;
-			int num2 = (so.ySep - so.ySize) / 2;
-			Rect position = new Rect(vXPos[xm] - (float)num, vYPos[ym] - (float)num2, vXPos[xM] - vXPos[xm] + (float)so.xSize + (float)(2 * num), vYPos[yM] - vYPos[ym] + (float)so.ySize + (float)(2 * num2));
+			int xPadding = (so.xSep - so.xSize) / 2;
+			int yPadding = (so.ySep - so.ySize) / 2;
+			Rect position = new Rect(vXPos[xm] - (float)xPadding, vYPos[ym] - (float)yPadding, vXPos[xM] - vXPos[xm] + (float)so.xSize + (float)(2 * xPadding), vYPos[yM] - vYPos[ym] + (float)so.ySize + (float)(2 * yPadding));
 			// The font size is fitted to the rectangle before the label is drawn with that same
 			// style.
 			new FontSizeFinder(so.STYLE_InventoryText).FindSize(new GUIContent(message), position.width, position.height);
