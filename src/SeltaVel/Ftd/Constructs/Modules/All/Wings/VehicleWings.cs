@@ -85,8 +85,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Wings
     {
       for (int index = 0; index < 6; ++index)
         this.CurrentLiftSum[index] = 0.0f;
-      Vector3d[] vector3dArray = new Vector3d[6];
-      Vector3[] vector3Array1 = new Vector3[6];
+      Vector3d[] weightedPositionSums = new Vector3d[6];
+      Vector3[] liftForceSums = new Vector3[6];
       // A zero altitude modifier or construct lift factor skips all work. Sums were already zeroed
       // above, so they read zero.
       var factor = this._construct.Main.PlatformPhysics.AltitudeThrustModifier *
@@ -96,7 +96,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Wings
       foreach (var wing in this.List)
       {
         var lift = wing.Common.Lift;
-        var v1 = Vector3i.Abs( wing.LocalUp );
+        var liftAxis = Vector3i.Abs( wing.LocalUp );
         if (lift == 0.0)
         {
           wing.Common.CurrentLift = 0.0f;
@@ -108,27 +108,27 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Wings
           if (lift < 0.0)
           {
             lift = -lift;
-            v1 = -v1;
+            liftAxis = -liftAxis;
           }
 
-          Vector3 vector2_1 = this._construct.SafeLocalDirectionToGlobalDirection( v1 );
-          int index = Vector3i.DirectionToIndex( v1 );
+          Vector3 globalLiftAxis = this._construct.SafeLocalDirectionToGlobalDirection( liftAxis );
+          int index = Vector3i.DirectionToIndex( liftAxis );
           Vector3 wingCenterOfLift = wing.CenterOfLiftInGameWorldSpace;
-          Vector3 vector2_2 = this._construct.VibrationRestricted.GetLinearRate( wing.LocalPosition );
+          Vector3 linearVelocity = this._construct.VibrationRestricted.GetLinearRate( wing.LocalPosition );
           if (wingCenterOfLift.y <= WorldSpecification.i.Physics.WaterLevel)
             lift *= wing.Common.WaterModifier;
           // Only the part of the wing's linear velocity perpendicular to its lift axis makes lift.
           // Motion along the axis adds nothing.
-          Vector3 vector = Vector3.Project( vector2_2, vector2_1 );
-          var num = (vector2_2 - vector).magnitude * lift * factor;
-          var vector2_3 = num * vector2_1;
-          wing.Common.CurrentLift = vector2_3.magnitude;
+          Vector3 velocityAlongAxis = Vector3.Project( linearVelocity, globalLiftAxis );
+          var liftAmount = (linearVelocity - velocityAlongAxis).magnitude * lift * factor;
+          var liftForce = liftAmount * globalLiftAxis;
+          wing.Common.CurrentLift = liftForce.magnitude;
           // The floor keeps every active wing's weight positive, so the centre-of-lift average
           // stays defined when speed is near zero.
-          num = Mathf.Max( num, 1E-05f );
-          this.CurrentLiftSum[index] += num;
-          vector3dArray[index] += wingCenterOfLift * num;
-          vector3Array1[index] += vector2_3;
+          liftAmount = Mathf.Max( liftAmount, 1E-05f );
+          this.CurrentLiftSum[index] += liftAmount;
+          weightedPositionSums[index] += wingCenterOfLift * liftAmount;
+          liftForceSums[index] += liftForce;
         }
       }
 
@@ -144,11 +144,11 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Wings
         {
           // The centre of lift is the lift-weighted average of the wing positions, summed in
           // double precision.
-          var vector3 = (vector3dArray[index] / (double) this.CurrentLiftSum[index]).ToSingle();
-          this.CurrentLiftCom[index] = vector3;
-          this.GlobalLiftCom[index] = vector3;
+          var centreOfLift = (weightedPositionSums[index] / (double) this.CurrentLiftSum[index]).ToSingle();
+          this.CurrentLiftCom[index] = centreOfLift;
+          this.GlobalLiftCom[index] = centreOfLift;
           this._construct.Main.PlatformPhysics.RequestForce(
-            ForcePools.Global.Acquire().Initialise( vector3Array1[index], vector3, enumForceType.Adjusting ) );
+            ForcePools.Global.Acquire().Initialise( liftForceSums[index], centreOfLift, enumForceType.Adjusting ) );
         }
       }
     }
