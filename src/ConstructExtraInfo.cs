@@ -110,34 +110,34 @@ public class ConstructExtraInfo : AllConstructModule, IExtraInfo, IExtraInfoRest
     if (this.bEI == null || this.bEI.Length == 0)
       return;
     int length = this.bEI.Length;
-    int index1 = 0;
+    int readIndex = 0;
     try
     {
       // Layout is repeated [block id, count n, n values]. For example 5,2,a,b sets block 5 with
       // values a and b. The values go into the shared static ExtraInfoArrayReadPackage.DataArray,
       // so each block must read them before the next record overwrites them.
-      while (index1 < length)
+      while (readIndex < length)
       {
-        int num1 = (int) this.bEI[index1++];
-        int num2 = (int) this.bEI[index1++];
-        for (int index2 = 0; index2 < num2; ++index2)
-          ExtraInfoArrayReadPackage.DataArray[index2] = this.bEI[index1 + index2];
-        int num3 = index1 + num2;
-        if (num1 < this._construct.AllBasics.AliveAndDead.Count)
+        int blockId = (int) this.bEI[readIndex++];
+        int valueCount = (int) this.bEI[readIndex++];
+        for (int valueIndex = 0; valueIndex < valueCount; ++valueIndex)
+          ExtraInfoArrayReadPackage.DataArray[valueIndex] = this.bEI[readIndex + valueIndex];
+        int nextRecordIndex = readIndex + valueCount;
+        if (blockId < this._construct.AllBasics.AliveAndDead.Count)
         {
-          if (this._construct.AllBasics.AliveAndDead[num1] != null)
-            this._construct.AllBasics.AliveAndDead[num1].SetExtraInfo(new ExtraInfoArrayReadPackage(num2));
+          if (this._construct.AllBasics.AliveAndDead[blockId] != null)
+            this._construct.AllBasics.AliveAndDead[blockId].SetExtraInfo(new ExtraInfoArrayReadPackage(valueCount));
         }
         else
-          AdvLogger.LogError(string.Format("Cannot give extra info for block |{0} because only contains {1} blocks. Probably because some blocks were not loaded correctly (duplicate positions) so things were thrown out of order.", (object) num1, (object) this._construct.AllBasics.AliveAndDead.Count), LogOptions.All);
-        index1 = num3;
+          AdvLogger.LogError(string.Format("Cannot give extra info for block |{0} because only contains {1} blocks. Probably because some blocks were not loaded correctly (duplicate positions) so things were thrown out of order.", (object) blockId, (object) this._construct.AllBasics.AliveAndDead.Count), LogOptions.All);
+        readIndex = nextRecordIndex;
       }
     }
     catch (Exception ex)
     {
       // A count that runs past the array end throws here. Records already applied stay applied and
       // the rest are dropped.
-      AdvLogger.LogException("The legacy data format loader (probably) ran over the ends of the array with i " + index1.ToString() + " and length " + length.ToString() + ". Some blocks might not have properly loaded their saved configuration.", ex, LogOptions.All);
+      AdvLogger.LogException("The legacy data format loader (probably) ran over the ends of the array with i " + readIndex.ToString() + " and length " + length.ToString() + ". Some blocks might not have properly loaded their saved configuration.", ex, LogOptions.All);
     }
   }
 }
