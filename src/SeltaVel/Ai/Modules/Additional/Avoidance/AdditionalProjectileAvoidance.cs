@@ -52,28 +52,28 @@ namespace SeltaVel.Ai.Modules.Additional.Avoidance
                 Vector3 velocityVector = this.C.iVelocities.VelocityVector;
                 // Sentinel lower than any realistic priority, so the first valid warning always
                 // wins unless its formula returns something even lower.
-                double num = -1E+13;
-                IProjectileWarning projectileWarning = null;
-                foreach (IProjectileWarning projectileWarning2 in knownProjectileWarnings)
+                double bestPriority = -1E+13;
+                IProjectileWarning chosenWarning = null;
+                foreach (IProjectileWarning warning in knownProjectileWarnings)
                 {
-                    if (!projectileWarning2.IsValid)
+                    if (!warning.IsValid)
                     {
                         continue;
                     }
 
-                    Vector3 lhs = projectileWarning2.Position - centreOfMass;
-                    this.PriorityChalkboard.Distance = lhs.magnitude;
-                    this.PriorityChalkboard.Altitude = projectileWarning2.Position.y;
-                    Vector3 rhs = projectileWarning2.Velocity - this.C.iVelocities.VelocityVector;
+                    Vector3 toProjectile = warning.Position - centreOfMass;
+                    this.PriorityChalkboard.Distance = toProjectile.magnitude;
+                    this.PriorityChalkboard.Altitude = warning.Position.y;
+                    Vector3 relativeVelocity = warning.Velocity - this.C.iVelocities.VelocityVector;
 
                     // The closing value is a signed square root of the dot product, negated so
                     // that approaching projectiles give positive values. A dot of -400 gives 20,
                     // and a dot of 400 gives -20.
-                    if (rhs.magnitude > 0f)
+                    if (relativeVelocity.magnitude > 0f)
                     {
-                        float f = Vector3.Dot(rhs, lhs);
-                        this.PriorityChalkboard.ClosingVelocity = -Mathf.Sqrt(Mathf.Abs(f)) * Mathf.Sign(f);
-                        this.PriorityChalkboard.AngleFromIntercept = Vector3.Angle(-lhs, rhs);
+                        float closingDot = Vector3.Dot(relativeVelocity, toProjectile);
+                        this.PriorityChalkboard.ClosingVelocity = -Mathf.Sqrt(Mathf.Abs(closingDot)) * Mathf.Sign(closingDot);
+                        this.PriorityChalkboard.AngleFromIntercept = Vector3.Angle(-toProjectile, relativeVelocity);
                     }
                     else
                     {
@@ -86,16 +86,16 @@ namespace SeltaVel.Ai.Modules.Additional.Avoidance
                     this.PriorityChalkboard.Evaluate();
                     double evaluatedResult = this.PriorityChalkboard.Priority.EvaluatedResult;
 
-                    if (evaluatedResult > num)
+                    if (evaluatedResult > bestPriority)
                     {
-                        num = evaluatedResult;
-                        projectileWarning = projectileWarning2;
+                        bestPriority = evaluatedResult;
+                        chosenWarning = warning;
                     }
                 }
 
                 // Test missiles are scored only when no real warning won. ClosingVelocity keeps
                 // whatever value the last real warning left, or its earlier value.
-                if (projectileWarning == null)
+                if (chosenWarning == null)
                 {
                     if (this.TestMissile1.IsActive)
                     {
@@ -104,12 +104,12 @@ namespace SeltaVel.Ai.Modules.Additional.Avoidance
                         this.PriorityChalkboard.Altitude = this.TestMissile1.Position.y;
                         this.PriorityChalkboard.AngleFromIntercept = 180f;
                         this.PriorityChalkboard.Evaluate();
-                        double evaluatedResult2 = this.PriorityChalkboard.Priority.EvaluatedResult;
+                        double testMissile1Priority = this.PriorityChalkboard.Priority.EvaluatedResult;
 
-                        if (evaluatedResult2 > num)
+                        if (testMissile1Priority > bestPriority)
                         {
-                            num = evaluatedResult2;
-                            projectileWarning = this.TestMissile1;
+                            bestPriority = testMissile1Priority;
+                            chosenWarning = this.TestMissile1;
                         }
                     }
 
@@ -120,38 +120,38 @@ namespace SeltaVel.Ai.Modules.Additional.Avoidance
                         this.PriorityChalkboard.Altitude = this.TestMissile2.Position.y;
                         this.PriorityChalkboard.AngleFromIntercept = 180f;
                         this.PriorityChalkboard.Evaluate();
-                        double evaluatedResult3 = this.PriorityChalkboard.Priority.EvaluatedResult;
+                        double testMissile2Priority = this.PriorityChalkboard.Priority.EvaluatedResult;
 
-                        if (evaluatedResult3 > num)
+                        if (testMissile2Priority > bestPriority)
                         {
-                            num = evaluatedResult3;
-                            projectileWarning = this.TestMissile2;
+                            bestPriority = testMissile2Priority;
+                            chosenWarning = this.TestMissile2;
                         }
                     }
                 }
 
                 // The action inputs are computed for the chosen target only. Nothing is evaluated
                 // when there is none, so the axes keep their previous signals.
-                if (projectileWarning != null)
+                if (chosenWarning != null)
                 {
-                    Vector3 b = projectileWarning.Position - centreOfMass;
-                    this.ActionChalkboard.d = b.magnitude;
-                    this.ActionChalkboard.p = (float)num;
-                    this.ActionChalkboard.v = projectileWarning.VelocityMagnitude;
-                    this.ActionChalkboard.a = projectileWarning.Position.y;
-                    this.ActionChalkboard.r = projectileWarning.Position.y - centreOfMass.y;
-                    this.ActionChalkboard.b = Angles.Azimuth(this.C.Forward, projectileWarning.Position - centreOfMass);
-                    Vector3 v = projectileWarning.Velocity - this.C.iVelocities.VelocityVector;
-                    float f2 = Vector3.Dot(v, b);
-                    this.ActionChalkboard.c = -Mathf.Sqrt(Mathf.Abs(f2)) * Mathf.Sign(f2);
+                    Vector3 toTarget = chosenWarning.Position - centreOfMass;
+                    this.ActionChalkboard.d = toTarget.magnitude;
+                    this.ActionChalkboard.p = (float)bestPriority;
+                    this.ActionChalkboard.v = chosenWarning.VelocityMagnitude;
+                    this.ActionChalkboard.a = chosenWarning.Position.y;
+                    this.ActionChalkboard.r = chosenWarning.Position.y - centreOfMass.y;
+                    this.ActionChalkboard.b = Angles.Azimuth(this.C.Forward, chosenWarning.Position - centreOfMass);
+                    Vector3 targetRelativeVelocity = chosenWarning.Velocity - this.C.iVelocities.VelocityVector;
+                    float targetClosingDot = Vector3.Dot(targetRelativeVelocity, toTarget);
+                    this.ActionChalkboard.c = -Mathf.Sqrt(Mathf.Abs(targetClosingDot)) * Mathf.Sign(targetClosingDot);
                     // Only for an approaching projectile is the point of closest approach
                     // projected along its relative velocity. Otherwise the current position is
                     // used.
                     if (this.ActionChalkboard.c > 0f)
                     {
-                        Vector3 a = projectileWarning.Position + Vector3.Project(-b, v);
-                        this.ActionChalkboard.ia = a.y - centreOfMass.y;
-                        this.ActionChalkboard.ib = Angles.Azimuth(this.C.Forward, a - centreOfMass);
+                        Vector3 closestApproachPoint = chosenWarning.Position + Vector3.Project(-toTarget, targetRelativeVelocity);
+                        this.ActionChalkboard.ia = closestApproachPoint.y - centreOfMass.y;
+                        this.ActionChalkboard.ib = Angles.Azimuth(this.C.Forward, closestApproachPoint - centreOfMass);
                     }
                     else
                     {
