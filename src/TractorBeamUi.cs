@@ -26,10 +26,10 @@ public class TractorBeamUi : ConsoleUi<TractorBeam>
 
 	protected override ConsoleWindow BuildInterface(string suggestedName = "")
 	{
-		var num = this.NewWindow(0, TractorBeamUi._locFile.Get("WindowTitle", "Tractor Beam UI", true),
+		var window = this.NewWindow(0, TractorBeamUi._locFile.Get("WindowTitle", "Tractor Beam UI", true),
 			new CentralRectangle(0.5f, 0.4f));
-		num.DisplayTextPrompt = false;
-		var screenSegmentAbstract = num.Screen.CreateStandardSegment();
+		window.DisplayTextPrompt = false;
+		var screenSegmentAbstract = window.Screen.CreateStandardSegment();
 		screenSegmentAbstract.SpaceAbove = 30f;
 		// This predicate has a side effect. While the beam is itself being tractored, every
 		// display check switches it off, and the warning below shows only in that state.
@@ -46,7 +46,7 @@ public class TractorBeamUi : ConsoleUi<TractorBeam>
 		screenSegmentAbstract.AddInterpretter(StringDisplay.Quick(TractorBeamUi._locFile.Get(
 			"Display_TractorBeamCannotDock",
 			"A vehicle that is the target of a tractor beam cannot dock other vehicles", true)));
-		screenSegmentAbstract = num.Screen.CreateStandardHorizontalSegment();
+		screenSegmentAbstract = window.Screen.CreateStandardHorizontalSegment();
 		screenSegmentAbstract.SpaceAbove = 30f;
 		// The selection, activation and tuning segments use the opposite condition, so they are
 		// hidden exactly when the warning is shown.
@@ -131,8 +131,8 @@ public class TractorBeamUi : ConsoleUi<TractorBeam>
 				}, (TractorBeamData x, bool val) => "", (TractorBeamData x) => x.Mode, Array.Empty<string>()))).FadeOut =
 				M.m((TractorBeamData x) => this._focus.Data.Target.Construct == null);
 		}
-		num.Screen.CreateSpace(0);
-		screenSegmentAbstract = num.Screen.CreateStandardSegment();
+		window.Screen.CreateSpace(0);
+		screenSegmentAbstract = window.Screen.CreateStandardSegment();
 		screenSegmentAbstract.SetConditionalDisplay(() => !this._focus.AmIBeingTractoredAndNeedToDisable());
 		// Sliders bind by parameter name, so each string must match a parameter on
 		// TractorBeamData.
@@ -153,7 +153,7 @@ public class TractorBeamUi : ConsoleUi<TractorBeam>
 		screenSegmentAbstract.AddInterpretter(Quick.Toggle(this._focus.Data,
 			(TractorBeamData x) => "EnabledEffects"));
 		screenSegmentAbstract.SpaceBelow = 30f;
-		return num;
+		return window;
 	}
 
 	public override void OnGui()
