@@ -61,11 +61,11 @@ namespace SeltaVel.Ftd.Rz.Transfer
 				force = ForceManager.Instance.GetClosestForceToThisUniversePoint(worldPosition, (Force t) => t.State != enumForceState.Blueprint && t.ZENLELIX.DumpPickupOnOff && !t.IsBeingScrapped && t.Data.HasRoomForOneOrMoreResources(item));
 				if (force != null)
 				{
-					Vector3d vector3D = force.GetUniversalPositionOfForce(false) - worldPosition;
+					Vector3d horizontalOffset = force.GetUniversalPositionOfForce(false) - worldPosition;
 					// Height is dropped, so only horizontal distance counts against the pickup
 					// range.
-					vector3D.y = 0;
-					if (vector3D.magnitude < CampaignConstants.DumpPickupDistance)
+					horizontalOffset.y = 0;
+					if (horizontalOffset.magnitude < CampaignConstants.DumpPickupDistance)
 					{
 						IResourceStore resourceStore = force.GetResourceStore();
 						float enemyBlockDestroyedResourceDrop = InstanceSpecification.i.Header.CommonSettings.EnemyBlockDestroyedResourceDrop;
@@ -80,12 +80,12 @@ namespace SeltaVel.Ftd.Rz.Transfer
 						// Headroom is divided by the rate because only that fraction of what is
 						// taken reaches the store: at rate 0.5 with 100 headroom, up to 200 can be
 						// taken.
-						float num = Mathf.Min(item.iMaterial.fQuantity, resourceStore.iMaterial.HeadRoom / enemyBlockDestroyedResourceDrop);
-						float single = Mathf.Min(item.iEnergy.fQuantity, resourceStore.iEnergy.HeadRoom / enemyBlockDestroyedResourceDrop);
-						if (num > 0f || single > 0f)
+						float materialTaken = Mathf.Min(item.iMaterial.fQuantity, resourceStore.iMaterial.HeadRoom / enemyBlockDestroyedResourceDrop);
+						float energyTaken = Mathf.Min(item.iEnergy.fQuantity, resourceStore.iEnergy.HeadRoom / enemyBlockDestroyedResourceDrop);
+						if (materialTaken > 0f || energyTaken > 0f)
 						{
-							item.iMaterial.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(num);
-							item.iEnergy.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(single);
+							item.iMaterial.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(materialTaken);
+							item.iEnergy.TakeAsMuchAsPossibleAndReturnWhatYouStillNeed(energyTaken);
 							// A dump with at most 0.25 left is removed rather than kept as a
 							// near-empty leftover.
 							if (item.IsEmpty(0.25f))
@@ -104,10 +104,10 @@ namespace SeltaVel.Ftd.Rz.Transfer
 							}
 							// The store receives the raw taken amounts with the dump's team, so
 							// the rate is presumably applied inside.
-							resourceStore.GiveResourceAndExp(num, single, item.TeamId, item.WorldPosition);
+							resourceStore.GiveResourceAndExp(materialTaken, energyTaken, item.TeamId, item.WorldPosition);
 							if (force.IsInPlay)
 							{
-								force.C.EventsRestricted.MaterialDumpFound.Happened(num);
+								force.C.EventsRestricted.MaterialDumpFound.Happened(materialTaken);
 							}
 							if (force.FactionId == GAME_STATE.MyTeam)
 							{
@@ -116,15 +116,15 @@ namespace SeltaVel.Ftd.Rz.Transfer
 								int id = force.Id.Id * 112;
 								if (item.TeamId != GAME_STATE.MyTeam)
 								{
-									float enemyBlockDestroyedResourceDrop1 = InstanceSpecification.i.Header.CommonSettings.EnemyBlockDestroyedResourceDrop;
+									float enemyDropRate = InstanceSpecification.i.Header.CommonSettings.EnemyBlockDestroyedResourceDrop;
 									// The reported figure is amount taken times drop rate, i.e.
 									// what the store gained.
-									InfoStore.Add(id, DumpPickupManager._locFile.Format("Info_SalvagedMaterial", "{0} salvaged {1} material from enemy ships!", new object[] { force.Name, Mathf.Round(num * enemyBlockDestroyedResourceDrop1) }));
+									InfoStore.Add(id, DumpPickupManager._locFile.Format("Info_SalvagedMaterial", "{0} salvaged {1} material from enemy ships!", new object[] { force.Name, Mathf.Round(materialTaken * enemyDropRate) }));
 								}
 								else
 								{
-									float single1 = 1f;
-									InfoStore.Add(id, DumpPickupManager._locFile.Format("Info_OurShips", "{0} reclaimed {1} from our ships!", new object[] { force.Name, Mathf.Round(num * single1) }));
+									float ownDropRate = 1f;
+									InfoStore.Add(id, DumpPickupManager._locFile.Format("Info_OurShips", "{0} reclaimed {1} from our ships!", new object[] { force.Name, Mathf.Round(materialTaken * ownDropRate) }));
 								}
 							}
 						}
