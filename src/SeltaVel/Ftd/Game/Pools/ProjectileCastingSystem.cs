@@ -106,7 +106,7 @@ namespace SeltaVel.Ftd.Game.Pools
 		/// </summary>
 		private ProjectileUpdateType CastTest(Vector3 newPosition, Vector3 currentPosition, Vector3 normalisedDirection, float distance, Vector3 velocity)
 		{
-			bool flag = false;
+			bool needsCast = false;
 			if (InteractWithMissilesAndCrams)
 			{
 				// Missiles and CRAMs are not checked here, so this mode always casts in full.
@@ -114,14 +114,14 @@ namespace SeltaVel.Ftd.Game.Pools
 			}
 			if (Net.NotClient && ActivePlayAreaCalculator.Instance.MovesThroughAreaOfPlay(currentPosition, newPosition) && ActivePlayAreaCalculator.Instance.DoINeedToRaycast(currentPosition, normalisedDirection, distance))
 			{
-				flag = true;
+				needsCast = true;
 			}
-			if (flag)
+			if (needsCast)
 			{
-				float start = ProjectileProfiler.Instance.CastingConstructs.Start();
+				float constructsCastStart = ProjectileProfiler.Instance.CastingConstructs.Start();
 				_ourGridCaster.Setup(currentPosition, normalisedDirection, distance, 1, countStartingPoint: true, velocity);
 				GridCastReturn gridCastReturn = _ourGridCaster.AllConstructs(StaticConstructablesManager.constructables);
-				ProjectileProfiler.Instance.CastingConstructs.Finish(start);
+				ProjectileProfiler.Instance.CastingConstructs.Finish(constructsCastStart);
 				// Constructs are checked first and the object casts are skipped once one is hit.
 				if (gridCastReturn.HitSomething)
 				{
@@ -130,14 +130,14 @@ namespace SeltaVel.Ftd.Game.Pools
 				}
 				// Balloons, shields and avatars are only tested from the ray's start point onward.
 				gridCastReturn.CountStartingPoint = false;
-				float start2 = (P.Active ? ProjectileProfiler.Instance.CastingObjects.Start() : 0f);
+				float objectsCastStart = (P.Active ? ProjectileProfiler.Instance.CastingObjects.Start() : 0f);
 				ObjectCasting.Balloons(gridCastReturn);
 				// Shields whose type is 0 are not cast against.
 				ObjectCasting.ShieldsQuick(gridCastReturn, (ShieldProjector t) => t.ShieldData.Type != enumShieldType.none);
 				ObjectCasting.Avatars(gridCastReturn);
 				if (P.Active)
 				{
-					ProjectileProfiler.Instance.CastingObjects.Finish(start2);
+					ProjectileProfiler.Instance.CastingObjects.Finish(objectsCastStart);
 				}
 				if (gridCastReturn.HitSomething)
 				{
@@ -155,18 +155,18 @@ namespace SeltaVel.Ftd.Game.Pools
 		/// </summary>
 		private ProjectileUpdateType Cast(ProjectileImpactState pState, ISettablePositionAndRotation myTransform, Vector3 newPosition, Vector3 currentPosition, Vector3 normalisedDirection, float distance, Vector3 velocity)
 		{
-			bool flag = false;
+			bool needsCast = false;
 			if (InteractWithMissilesAndCrams)
 			{
-				flag = true;
+				needsCast = true;
 			}
 			else if (Net.NotClient && ActivePlayAreaCalculator.Instance.MovesThroughAreaOfPlay(currentPosition, newPosition) && ActivePlayAreaCalculator.Instance.DoINeedToRaycast(currentPosition, normalisedDirection, distance + 4f))
 			{
-				flag = true;
+				needsCast = true;
 			}
-			if (flag)
+			if (needsCast)
 			{
-				float start = (P.Active ? ProjectileProfiler.Instance.CastingConstructs.Start() : 0f);
+				float constructsCastStart = (P.Active ? ProjectileProfiler.Instance.CastingConstructs.Start() : 0f);
 				_ourGridCaster.Setup(currentPosition, normalisedDirection, distance + 2f, 15, countStartingPoint: true, velocity);
 				// Carries the barrier state across ticks; it is written back once the casts
 				// finish.
@@ -174,10 +174,10 @@ namespace SeltaVel.Ftd.Game.Pools
 				GridCastReturn gridCastReturn = _ourGridCaster.AllConstructs(StaticConstructablesManager.constructables);
 				if (P.Active)
 				{
-					ProjectileProfiler.Instance.CastingConstructs.Finish(start);
+					ProjectileProfiler.Instance.CastingConstructs.Finish(constructsCastStart);
 				}
 				gridCastReturn.CountStartingPoint = false;
-				float start2 = (P.Active ? ProjectileProfiler.Instance.CastingObjects.Start() : 0f);
+				float objectsCastStart = (P.Active ? ProjectileProfiler.Instance.CastingObjects.Start() : 0f);
 				ObjectCasting.Balloons(gridCastReturn);
 				ObjectCasting.ShieldsQuick(gridCastReturn, (ShieldProjector t) => t.ShieldData.Type != enumShieldType.none);
 				ObjectCasting.Avatars(gridCastReturn);
@@ -188,7 +188,7 @@ namespace SeltaVel.Ftd.Game.Pools
 				}
 				if (P.Active)
 				{
-					ProjectileProfiler.Instance.CastingObjects.Finish(start2);
+					ProjectileProfiler.Instance.CastingObjects.Finish(objectsCastStart);
 				}
 				if (gridCastReturn.HitSomething)
 				{
