@@ -48,9 +48,9 @@ namespace SeltaVel.Blocks.Weapons.Uis
         var ilocFile = file;
         var parameterName = id;
         var defaultText = defaultValue;
-        var obj = ilocFile.Get(parameterName, defaultText, true);
+        var tabTitle = ilocFile.Get(parameterName, defaultText, true);
         var toolTip = new ToolTip(_locFile.Get("Tab_Sync_Tip", "Tie the firing of the weapon to another weapon on the craft", true), 200f);
-        return new Content(obj, toolTip, "sync");
+        return new Content(tabTitle, toolTip, "sync");
       }
     }
 
@@ -82,21 +82,21 @@ namespace SeltaVel.Blocks.Weapons.Uis
       var ilocFile = file;
       var parameterName = id;
       var defaultText = defaultValue;
-      var obj = ilocFile.Get(parameterName, defaultText, true);
+      var headerText = ilocFile.Get(parameterName, defaultText, true);
       var tooltip = new ToolTip(_locFile.Get("Tab_Sync_Settings_Tip", "Configure how your weapon behaves, compared to the synced weapon", true), 200f);
-      CreateHeader(obj, tooltip);
+      CreateHeader(headerText, tooltip);
       var screenSegmentStandard = CreateStandardSegment();
       // Delay and wait sliders stay visible but fade out while no weapon is synced.
-      var subjectiveFloatBar1 = screenSegmentStandard.AddInterpretter(Quick.Slider(_focus.WeaponSyncData, I => "MinDelay", null));
-      var subjectiveFloatBar2 = screenSegmentStandard.AddInterpretter(Quick.Slider(_focus.WeaponSyncData, I => "MaxDelay", null));
+      var minDelayBar = screenSegmentStandard.AddInterpretter(Quick.Slider(_focus.WeaponSyncData, I => "MinDelay", null));
+      var maxDelayBar = screenSegmentStandard.AddInterpretter(Quick.Slider(_focus.WeaponSyncData, I => "MaxDelay", null));
       // A wait of exactly 100 reads as "unlimited"; any other value shows with up to two decimals
       // and an "s" suffix, e.g. 2.5 shows as "2.5s".
-      var subjectiveFloatBar3 = screenSegmentStandard.AddInterpretter(Quick.Slider(_focus.WeaponSyncData, I => "MaxWaitTime", I => I == 100f ? _locFile.Get("String_Unlimited", "unlimited", true) : I.ToString("0.##") + "s"));
+      var maxWaitBar = screenSegmentStandard.AddInterpretter(Quick.Slider(_focus.WeaponSyncData, I => "MaxWaitTime", I => I == 100f ? _locFile.Get("String_Unlimited", "unlimited", true) : I.ToString("0.##") + "s"));
       // Fades whenever the synced ID is zero or negative; the "-" entry stores -1, which counts as
       // not synced.
-      subjectiveFloatBar1.FadeOut = M.m<Var<float>>(I => _focus.WeaponSyncData.SyncedWeaponId.Us <= 0);
-      subjectiveFloatBar2.FadeOut = M.m<Var<float>>(I => _focus.WeaponSyncData.SyncedWeaponId.Us <= 0);
-      subjectiveFloatBar3.FadeOut = M.m<Var<float>>(I => _focus.WeaponSyncData.SyncedWeaponId.Us <= 0);
+      minDelayBar.FadeOut = M.m<Var<float>>(I => _focus.WeaponSyncData.SyncedWeaponId.Us <= 0);
+      maxDelayBar.FadeOut = M.m<Var<float>>(I => _focus.WeaponSyncData.SyncedWeaponId.Us <= 0);
+      maxWaitBar.FadeOut = M.m<Var<float>>(I => _focus.WeaponSyncData.SyncedWeaponId.Us <= 0);
     }
 
     private void BuildInfoSection()
@@ -118,9 +118,9 @@ namespace SeltaVel.Blocks.Weapons.Uis
       var ilocFile = file;
       var parameterName = id;
       var defaultText = defaultValue;
-      var obj = ilocFile.Get(parameterName, defaultText, true);
+      var headerText = ilocFile.Get(parameterName, defaultText, true);
       var tooltip = new ToolTip(_locFile.Get("Tab_Sync_TargetHeader_Tip", "Weapon this one will adjust firing rate to", true), 200f);
-      CreateHeader(obj, tooltip);
+      CreateHeader(headerText, tooltip);
       // The same-turret row is shown only for weapons on a subconstruct, and only when that list
       // holds more than its "-" entry.
       var sameTurret = _focus.SubConstruct != null && _turretDropDown.ItemCount > 1;
