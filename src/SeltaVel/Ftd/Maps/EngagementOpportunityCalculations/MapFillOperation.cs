@@ -34,17 +34,17 @@ namespace SeltaVel.Ftd.Maps.EngagementOpportunityCalculations
 			this.MarkAsOkay(castedStack);
 			for (int i = 0; i < 4; i++)
 			{
-				int num = this._one + MapFillOperation._dirs[i].x;
-				int num2 = this._two + MapFillOperation._dirs[i].y;
-				if (castedStack.CheckBounds(num, num2))
+				int neighbourOne = this._one + MapFillOperation._dirs[i].x;
+				int neighbourTwo = this._two + MapFillOperation._dirs[i].y;
+				if (castedStack.CheckBounds(neighbourOne, neighbourTwo))
 				{
 					// A neighbour is marked visited before the accessibility test, so an
 					// inaccessible cell is tested only once.
-					if (this.UpdateVisited(castedStack, num, num2))
+					if (this.UpdateVisited(castedStack, neighbourOne, neighbourTwo))
 					{
-						if (this.IsAccessible(castedStack, num, num2))
+						if (this.IsAccessible(castedStack, neighbourOne, neighbourTwo))
 						{
-							castedStack.AddToStack(this.CreateNew(num, num2));
+							castedStack.AddToStack(this.CreateNew(neighbourOne, neighbourTwo));
 						}
 					}
 				}
