@@ -52,17 +52,17 @@ namespace SeltaVel.Ftd.DamageModels
         {
             float reduction = DamageHelp.ArmourDamageReduction(armourClass, this.ArmourPierce);
             // Potential used up is capped at what is needed to destroy the block.
-            float num = Mathf.Min(currentHealth / reduction, this.DamagePotential);
-            float value = DamageHelp.AdjustDamage(num, this.DamageLogger.FactionId) * reduction;
-            float num2 = System.Math.Min(value, currentHealth);
+            float potentialUsed = Mathf.Min(currentHealth / reduction, this.DamagePotential);
+            float adjustedDamage = DamageHelp.AdjustDamage(potentialUsed, this.DamageLogger.FactionId) * reduction;
+            float damageDealt = System.Math.Min(adjustedDamage, currentHealth);
             // Leftover potential carries on to the next block.
-            this.DamagePotential -= num;
+            this.DamagePotential -= potentialUsed;
             if (type != DamageType.Nothing)
             {
-                DamageHelp.DisplayDamageMarker(num2.FloatToInt(), type, this.DamageLogger.FactionId);
+                DamageHelp.DisplayDamageMarker(damageDealt.FloatToInt(), type, this.DamageLogger.FactionId);
             }
 
-            return num2;
+            return damageDealt;
         }
 
         /// <summary>
