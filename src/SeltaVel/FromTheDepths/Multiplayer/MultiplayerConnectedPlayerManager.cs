@@ -192,16 +192,16 @@ namespace SeltaVel.FromTheDepths.Multiplayer
 		/// </summary>
 		public bool AreAllPlayersDead(ObjectId factionId)
 		{
-			bool flag = true;
+			bool allDead = true;
 			for (int i = 0; i < MultiplayerConnectedPlayerManager.MaximumPossiblePlayers; i++)
 			{
 				ClientData clientData = MultiplayerManager.Instance.Players.ClientData[i];
 				if (clientData != null && (!factionId.AppearsValid || clientData.TeamInfo.FactionId == factionId) && clientData.RuntimeInfo.Deaths == 0)
 				{
-					flag = false;
+					allDead = false;
 				}
 			}
-			return flag;
+			return allDead;
 		}
 
 		/// <summary>
@@ -209,16 +209,16 @@ namespace SeltaVel.FromTheDepths.Multiplayer
 		/// </summary>
 		public bool AreAllPlayersDeadIgnoring(ObjectId factionId)
 		{
-			bool flag = true;
+			bool allDead = true;
 			for (int i = 0; i < MultiplayerConnectedPlayerManager.MaximumPossiblePlayers; i++)
 			{
 				ClientData clientData = MultiplayerManager.Instance.Players.ClientData[i];
 				if (clientData != null && (!factionId.AppearsValid || clientData.TeamInfo.FactionId != factionId) && clientData.RuntimeInfo.Deaths == 0)
 				{
-					flag = false;
+					allDead = false;
 				}
 			}
-			return flag;
+			return allDead;
 		}
 
 		/// <summary>
