@@ -14,15 +14,15 @@ namespace SeltaVel.Blocks.Decorative
         {
             // The mesh placement and rotation are stored in the block's local space, so they are
             // converted to world space before drawing.
-            Vector3 position1 = C.SafeLocalToGlobal(ChunkStuff.CMPos);
-            Quaternion q2 = C.SafeLocalRotationToGlobalRotation(ChunkStuff.CMRot);
+            Vector3 meshPosition = C.SafeLocalToGlobal(ChunkStuff.CMPos);
+            Quaternion meshRotation = C.SafeLocalRotationToGlobalRotation(ChunkStuff.CMRot);
             // The dashed line runs from the block to the mesh, so a mesh moved far from its block
             // can still be traced back to it. Offsetting by time makes the dashes crawl.
-            VectorLines.i.Current.MovingDashedLine(GameWorldPosition, position1, Color.magenta, 1f, 0.05f, 3f, Time.time * 0.5f);
+            VectorLines.i.Current.MovingDashedLine(GameWorldPosition, meshPosition, Color.magenta, 1f, 0.05f, 3f, Time.time * 0.5f);
             // The box spans -0.5 to 0.5 on each axis, a single block's volume centred on the
             // block.
             VectorLines.i.Current.BoxCorners(new BoundingBox(GameWorldPosition, GameWorldRotation, -0.5f, -0.5f, -0.5f, 0.5f, 0.5f, 0.5f), Color.blue, 2f, 0.1f);
-            VectorLines.i.Current.DrawMesh(ChunkStuff.Mesh.GetMesh(), position1, q2, ChunkStuff.CMScale);
+            VectorLines.i.Current.DrawMesh(ChunkStuff.Mesh.GetMesh(), meshPosition, meshRotation, ChunkStuff.CMScale);
         }
 
         /// <summary>
@@ -38,10 +38,10 @@ namespace SeltaVel.Blocks.Decorative
                 return true;
             }
 
-            var obj = Configured.i.Objects.Find(guid, out bool objFound);
-            if (objFound)
+            var objectDefinition = Configured.i.Objects.Find(guid, out bool objectFound);
+            if (objectFound)
             {
-                thing = obj;
+                thing = objectDefinition;
                 return true;
             }
 
@@ -59,9 +59,9 @@ namespace SeltaVel.Blocks.Decorative
             {
                 result = item.GetMeshDefinition();
             }
-            else if (thing is ObjectDefinition obj)
+            else if (thing is ObjectDefinition objectDefinition)
             {
-                Configured.i.Meshes.Find(obj.MeshReference, out result);
+                Configured.i.Meshes.Find(objectDefinition.MeshReference, out result);
             }
             else
             {
@@ -82,9 +82,9 @@ namespace SeltaVel.Blocks.Decorative
             {
                 materialRef = item.MaterialReference;
             }
-            else if (thing is ObjectDefinition obj)
+            else if (thing is ObjectDefinition objectDefinition)
             {
-                materialRef = obj.MaterialReference;
+                materialRef = objectDefinition.MaterialReference;
             }
 
             if (materialRef != null && materialRef.IsValidReference)
