@@ -157,28 +157,28 @@ public class ConstructableColors : MainConstructModule, IColors, IColorsRestrict
 	/// </summary>
 	public void SetFleetColors(Color[] fleetColors)
 	{
-		bool flag = false;
+		bool anyChanged = false;
 		if (this.Colors[31] != fleetColors[0])
 		{
 			this.Colors[31] = fleetColors[0];
-			flag = true;
+			anyChanged = true;
 		}
 		if (this.Colors[30] != fleetColors[1])
 		{
 			this.Colors[30] = fleetColors[1];
-			flag = true;
+			anyChanged = true;
 		}
 		if (this.Colors[29] != fleetColors[2])
 		{
 			this.Colors[29] = fleetColors[2];
-			flag = true;
+			anyChanged = true;
 		}
 		if (this.Colors[28] != fleetColors[3])
 		{
 			this.Colors[28] = fleetColors[3];
-			flag = true;
+			anyChanged = true;
 		}
-		if (flag)
+		if (anyChanged)
 		{
 			this._construct.ReapplyAllColours();
 		}
