@@ -20,7 +20,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 
         public bool Check(StillToDo toDo)
         {
-            var flag = true;
+            var allDone = true;
             for (var i = 0; i < Sets.Count; i++)
             {
                 var instructionSet = Sets[i];
@@ -39,7 +39,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
                             toDo.WhatWeAreDoing = $"<b>{instructionSet.Title}</b>\n{instructionSet.Description}";
                             toDo.SectionVoiceOver = instructionSet.VoiceOver;
                         }
-                        flag = false;
+                        allDone = false;
                         break;
                     }
                 }
@@ -47,18 +47,18 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 
             // With every set done, the step still fails while build mode is active if
             // LeaveBuildModeOnceDone is set.
-            if (flag)
+            if (allDone)
             {
                 if (LeaveBuildModeOnceDone)
                 {
                     if (!cBuild.GetSingleton().IsInactive())
                     {
-                        flag = false;
+                        allDone = false;
                     }
                 }
             }
 
-            return flag;
+            return allDone;
         }
 
         public void Draw()
