@@ -135,9 +135,9 @@ namespace SeltaVel.FromTheDepths.Planets.Map {
             foreach (var fleet in FFSelection.data.SelectedFleets) {
                 foreach (var force in fleet.forces) {
                     // Ring radius: 100 for a flagship and 50 for other forces, in world scale.
-                    var width2 = 50f;
+                    var ringRadius = 50f;
                     if (force.IsFlagship)
-                        width2 = 100f;
+                        ringRadius = 100f;
 
                     var color = Color.blue;
                     // Colour priority: an enemy force is red whatever its state, and a blueprint
@@ -147,37 +147,37 @@ namespace SeltaVel.FromTheDepths.Planets.Map {
                     if (force.FactionId != GAME_STATE.MyTeam)
                         color = Color.red;
 
-                    var vector = force.GetGamePositionOfForce();
+                    var forcePosition = force.GetGamePositionOfForce();
                     var lineWidth = 2f;
                     if (force.State == enumForceState.Blueprint) {
                         color = LineColors.DeadBlueprintForce(color);
                         lineWidth = LineColors.DeadBlueprintForceWidth;
                     }
 
-                    VectorLines.i.Current.Circle(MapToWorld.GameToGameOnMap(vector),
-                        MapToWorld.WorldScaleToGlobalScale(width2), color, Vector3.up, lineWidth);
+                    VectorLines.i.Current.Circle(MapToWorld.GameToGameOnMap(forcePosition),
+                        MapToWorld.WorldScaleToGlobalScale(ringRadius), color, Vector3.up, lineWidth);
                 }
 
 
                 var loopIndex = fleet.Get_I_fleetOrders().LoopIndex();
                 var orders = fleet.Get_I_fleetOrders().Orders;
                 foreach (var point in orders.EnumeratePoints()) {
-                    var vector2 = MapToWorld.UniversalToGameOnMap(point.Next.UniversalPosition);
+                    var waypointPosition = MapToWorld.UniversalToGameOnMap(point.Next.UniversalPosition);
                     // Waypoints inside the order loop get circles; the others get crosses.
                     if (OrderDrawingHelper.IsInTheLoop(loopIndex, point.Index)) {
-                        VectorLines.i.Current.Circle(vector2, width, OrderDrawingHelper.OrderColor, Vector3.up,
+                        VectorLines.i.Current.Circle(waypointPosition, width, OrderDrawingHelper.OrderColor, Vector3.up,
                             OrderDrawingHelper.MarkerWidth, OrderDrawingHelper.CircleSegments);
                     } else {
-                        VectorLines.i.Current.Cross(vector2, Quaternion.identity, width, OrderDrawingHelper.OrderColor,
+                        VectorLines.i.Current.Cross(waypointPosition, Quaternion.identity, width, OrderDrawingHelper.OrderColor,
                             OrderDrawingHelper.MarkerWidth);
                     }
 
-                    VectorLines.i.Current.AltitudeStick(vector2, OrderDrawingHelper.SemitransparentColor,
+                    VectorLines.i.Current.AltitudeStick(waypointPosition, OrderDrawingHelper.SemitransparentColor,
                         OrderDrawingHelper.LineWidth, worldWidth, y);
                     // Draws the radius within which ending a route closes it into a loop, with a
                     // tooltip on how to make loops.
                     if (OrderDrawingHelper.ShouldShowLoopConnectionRadius(loopIndex, point.IsLast)) {
-                        var plotRawPositionForLines = vector2;
+                        var plotRawPositionForLines = waypointPosition;
                         plotRawPositionForLines.y = y;
                         VectorLines.i.Current.Circle(plotRawPositionForLines,
                             MapToWorld.WorldScaleToGlobalScale(OrderDrawingHelper.MakeLoopDistance),
