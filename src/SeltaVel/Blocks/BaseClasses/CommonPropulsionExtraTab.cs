@@ -31,23 +31,23 @@ namespace SeltaVel.Blocks.BaseClasses
 		/// </summary>
 		public static void SpreadEffects(IAllConstructBlock C, bool allowEffects)
 		{
-			bool flag = C == null;
-			if (!flag)
+			bool noConstruct = C == null;
+			if (!noConstruct)
 			{
 				// Walks the list backwards. Blocks without IHasEffects are skipped, not counted as
 				// errors.
 				for (int i = C.AllBasicsRestricted.AliveAndDead.Blocks.Count - 1; i >= 0; i--)
 				{
 					IHasEffects hasEffects;
-					bool flag2 = (hasEffects = (C.AllBasicsRestricted.AliveAndDead.Blocks[i] as IHasEffects)) != null;
-					if (flag2)
+					bool blockHasEffects = (hasEffects = (C.AllBasicsRestricted.AliveAndDead.Blocks[i] as IHasEffects)) != null;
+					if (blockHasEffects)
 					{
 						hasEffects.EffectToggle.AllowEfects.Us = allowEffects;
 					}
 				}
-				foreach (SubConstruct C2 in C.AllBasicsRestricted.SubConstructList)
+				foreach (SubConstruct subConstruct in C.AllBasicsRestricted.SubConstructList)
 				{
-					CommonPropulsionExtraTab.SpreadEffects(C2, allowEffects);
+					CommonPropulsionExtraTab.SpreadEffects(subConstruct, allowEffects);
 				}
 			}
 		}
