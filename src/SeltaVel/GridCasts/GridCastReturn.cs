@@ -36,13 +36,13 @@ namespace SeltaVel.GridCasts
 			{
 				return 0f;
 			}
-			float num = (float)gridCastHit.PenetrationLengthIntoBlock.Meters;
+			float penetration = (float)gridCastHit.PenetrationLengthIntoBlock.Meters;
 			// An entered block with penetration under 0.99 is treated as a full 1.
-			if (num < 0.99f && gridCastHit.Into != BarrierCondition.None)
+			if (penetration < 0.99f && gridCastHit.Into != BarrierCondition.None)
 			{
-				num = 1f;
+				penetration = 1f;
 			}
-			return gridCastHit.ArmourClass * Mathf.Clamp01(num) * 0.2f;
+			return gridCastHit.ArmourClass * Mathf.Clamp01(penetration) * 0.2f;
         }
     }
 }
