@@ -107,16 +107,16 @@ namespace SeltaVel.Ftd.Planets.Instances.Factions
 		{
 			Relationships.PostLoadInitiate(factions);
 			int i = 0;
-			int num = this.FactionCount;
-			for (i = 0; i < num; i++)
+			int listCount = this.FactionCount;
+			for (i = 0; i < listCount; i++)
 			{
 				if (!this.Factions[i].PostLoadInitiate(factions, loadedState))
 				{
-					// Stepping i and num back after RemoveAt keeps the next element from being
+					// Stepping i and listCount back after RemoveAt keeps the next element from being
 					// skipped and the loop within the list.
 					this.Factions.RemoveAt(i);
 					i--;
-					num--;
+					listCount--;
 				}
 			}
 			// Missing factions are added only when the count is short; a wrong set of the same
