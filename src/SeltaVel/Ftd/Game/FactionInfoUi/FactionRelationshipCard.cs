@@ -56,11 +56,11 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 		{
 			// Scale factor against a 1920-pixel-wide reference, so a 1920-wide screen gives 1 and
 			// a 3840-wide screen gives 2.
-			float num = (float)Screen.width / 1920f;
+			float screenScale = (float)Screen.width / 1920f;
 			// Emblem size and left padding share this value, e.g. 100 pixels at 1920 wide and 200
 			// at 3840, so the name text starts just right of the emblem.
-			float num2 = 100f * num;
-			this._style.Style.padding.left = (int)num2;
+			float emblemSize = 100f * screenScale;
+			this._style.Style.padding.left = (int)emblemSize;
 			this._style.Style.padding.right = 5;
 			this._style.Style.padding.top = 5;
 			this._style.Style.padding.bottom = 5;
@@ -84,7 +84,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 			// This must come after LayoutButton so the last rect is the button's, which places the
 			// emblem over its left edge.
 			Rect lastRect = GUILayoutUtility.GetLastRect();
-			Rect position = new Rect(lastRect.x, lastRect.y, num2, num2);
+			Rect position = new Rect(lastRect.x, lastRect.y, emblemSize, emblemSize);
 			// Drawn after the button so the emblem sits on top of the tinted background.
 			GUI.DrawTexture(position, this._relationship.Them.FactionSpec.Art.EmblemLarge);
 		}
