@@ -31,20 +31,20 @@ public class FleetDistributionChangeSync
 		{
 			// Drones are dropped because they follow their mothership through its drone ports.
 			forces = forces.Where((Force t) => !t.MothershipAndDrone.IsDrone).ToList<Force>();
-			bool flag = forces.Count > 0;
-			if (flag)
+			bool anyForces = forces.Count > 0;
+			if (anyForces)
 			{
-				Force force = forces[0];
-				Fleet f = this.MoveForceIntoNewFleetAndTakeDrones(force);
+				Force firstForce = forces[0];
+				Fleet newFleet = this.MoveForceIntoNewFleetAndTakeDrones(firstForce);
 				using (List<Force>.Enumerator enumerator = forces.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
-						Force force2 = enumerator.Current;
-						bool flag2 = force2 == force;
-						if (!flag2)
+						Force listedForce = enumerator.Current;
+						bool isFirstForce = listedForce == firstForce;
+						if (!isFirstForce)
 						{
-							this.MergeForceIntoFleetAndTakeDrones(force2, f);
+							this.MergeForceIntoFleetAndTakeDrones(listedForce, newFleet);
 						}
 					}
 				}
