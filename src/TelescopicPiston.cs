@@ -87,13 +87,13 @@ public class TelescopicPiston : BlockWithControlAndGovernedVariable
                 // not, they use the block's own mesh and material.
                 if (item.SubObjects.SubObjects.Count > 1)
                 {
-                    ObjectDefinition? obj = Configured.i.Objects.Find(item.SubObjects.SubObjects[1].ObjectReference.Reference, out var found2);
-                    if (found2)
+                    ObjectDefinition? subObject = Configured.i.Objects.Find(item.SubObjects.SubObjects[1].ObjectReference.Reference, out var objectFound);
+                    if (objectFound)
                     {
-                        MeshDefinition? meshesaaa = Configured.i.Meshes.Find(obj.MeshReference.Reference, out var found3);
-                        if (found3) mesh = meshesaaa.SafeMesh.GetMesh();
-                        var mat2 = Configured.i.Materials.Find(obj.MaterialReference.Reference, out var found4);
-                        if (found4) mat = mat2.Material;
+                        MeshDefinition? meshDefinition = Configured.i.Meshes.Find(subObject.MeshReference.Reference, out var meshFound);
+                        if (meshFound) mesh = meshDefinition.SafeMesh.GetMesh();
+                        var materialDefinition = Configured.i.Materials.Find(subObject.MaterialReference.Reference, out var materialFound);
+                        if (materialFound) mat = materialDefinition.Material;
                     }
                 }
                 else
