@@ -104,12 +104,12 @@ namespace SeltaVel.Ui.CustomBattleMode
             _previousWindowName = (consoleWindow.Name = string.Format("{0}", _team.Name));
             consoleWindow.DisplayTextPrompt = false;
             consoleWindow.Screen.CreateHeader(_locFile.Get("Header_TeamStatistics", "Team statistics"), new ToolTip(_locFile.Get("Header_TeamStatistics_Tip", "Statistics of this team")), InsertPosition.ExistingElementAggregate);
-            ScreenSegmentTable screenSegmentTable = consoleWindow.Screen.CreateTableSegment(4);
-            screenSegmentTable.SqueezeTable = false;
-            screenSegmentTable.AddInterpretter<SubjectiveDisplay<CustomBattleSetupTeam>>(SubjectiveDisplay<CustomBattleSetupTeam>.Quick(_team, M.m<CustomBattleSetupTeam>(_locFile.Format("Display_Blueprints", "{0} blueprints", _team.Blueprints.Count))));
-            screenSegmentTable.AddInterpretter<SubjectiveDisplay<CustomBattleSetupTeam>>(SubjectiveDisplay<CustomBattleSetupTeam>.Quick(_team, M.m<CustomBattleSetupTeam>(_locFile.Format("Display_Vehicles", "{0} vehicles", _team.Blueprints.Sum((CustomBattleBlueprint bp) => bp.VehicleCount)))));
-            screenSegmentTable.AddInterpretter<SubjectiveDisplay<CustomBattleSetupTeam>>(SubjectiveDisplay<CustomBattleSetupTeam>.Quick(_team, M.m<CustomBattleSetupTeam>(_locFile.Format("Display_Materials", "{0} materials", _team.TotalMaterialCost))));
-            screenSegmentTable.AddInterpretter<SubjectiveDisplay<CustomBattleSetupTeam>>(SubjectiveDisplay<CustomBattleSetupTeam>.Quick(_team, M.m<CustomBattleSetupTeam>(_locFile.Format("Display_Blocks", "{0} blocks", _team.TotalBlocksCount))));
+            ScreenSegmentTable summaryTable = consoleWindow.Screen.CreateTableSegment(4);
+            summaryTable.SqueezeTable = false;
+            summaryTable.AddInterpretter<SubjectiveDisplay<CustomBattleSetupTeam>>(SubjectiveDisplay<CustomBattleSetupTeam>.Quick(_team, M.m<CustomBattleSetupTeam>(_locFile.Format("Display_Blueprints", "{0} blueprints", _team.Blueprints.Count))));
+            summaryTable.AddInterpretter<SubjectiveDisplay<CustomBattleSetupTeam>>(SubjectiveDisplay<CustomBattleSetupTeam>.Quick(_team, M.m<CustomBattleSetupTeam>(_locFile.Format("Display_Vehicles", "{0} vehicles", _team.Blueprints.Sum((CustomBattleBlueprint bp) => bp.VehicleCount)))));
+            summaryTable.AddInterpretter<SubjectiveDisplay<CustomBattleSetupTeam>>(SubjectiveDisplay<CustomBattleSetupTeam>.Quick(_team, M.m<CustomBattleSetupTeam>(_locFile.Format("Display_Materials", "{0} materials", _team.TotalMaterialCost))));
+            summaryTable.AddInterpretter<SubjectiveDisplay<CustomBattleSetupTeam>>(SubjectiveDisplay<CustomBattleSetupTeam>.Quick(_team, M.m<CustomBattleSetupTeam>(_locFile.Format("Display_Blocks", "{0} blocks", _team.TotalBlocksCount))));
             ScreenSegmentStandard screenSegmentStandard = consoleWindow.Screen.CreateStandardSegment();
             screenSegmentStandard.AddInterpretter<SubjectiveFloatClampedWithBar<CustomBattleSetupTeam>>(SubjectiveFloatClampedWithBar<CustomBattleSetupTeam>.Quick(_team, 1f, 100f, 1f, M.m((CustomBattleSetupTeam team) => team.MaxBlueprintsPerRow), _locFile.Get("Bar_BlueprintsPerRow", "{0} blueprints per row"), delegate(CustomBattleSetupTeam team, float f)
             {
@@ -131,24 +131,24 @@ namespace SeltaVel.Ui.CustomBattleMode
             // this loop.
             foreach(var bp in _team.Blueprints)
             {
-                ScreenSegmentTable screenSegmentTable2 = consoleWindow.Screen.CreateTableSegment(2);
-                screenSegmentTable2.eTableOrder = ScreenSegmentTable.TableOrder.Horizontal;
-                screenSegmentTable2.SqueezeTable = false;
+                ScreenSegmentTable blueprintRow = consoleWindow.Screen.CreateTableSegment(2);
+                blueprintRow.eTableOrder = ScreenSegmentTable.TableOrder.Horizontal;
+                blueprintRow.SqueezeTable = false;
                 // Uses the larger of the two style sizes so the square delete button and the name
                 // button line up, e.g. a 24 px key size and a 20 px common height give 24 px for
                 // both.
-                float num = Mathf.Max(global::SeltaVel.Ui.Consoles.Styles.ConsoleStyles.Instance.HudKeyDimension, global::SeltaVel.Ui.Consoles.Styles.ConsoleStyles.Instance.HeightOfCommonStyles);
-                global::SeltaVel.Ui.Consoles.PixelSizing pixelSizing = new global::SeltaVel.Ui.Consoles.PixelSizing(num, global::SeltaVel.Ui.Consoles.Dimension.Height);
-                global::SeltaVel.Ui.Consoles.PixelSizing pixelSizing2 = new global::SeltaVel.Ui.Consoles.PixelSizing(num, global::SeltaVel.Ui.Consoles.Dimension.Width);
-                screenSegmentTable2.AddInterpretter<SubjectiveButtonSpecialDelete<CustomBattleBlueprint>>(new SubjectiveButtonSpecialDelete<CustomBattleBlueprint>(bp, M.m<CustomBattleBlueprint>(new ToolTip(_locFile.Get("Button_RemoveThisBlueprint", "Remove this blueprint from the team"))), M.m<CustomBattleBlueprint>(""), delegate (CustomBattleBlueprint I)
+                float buttonSize = Mathf.Max(global::SeltaVel.Ui.Consoles.Styles.ConsoleStyles.Instance.HudKeyDimension, global::SeltaVel.Ui.Consoles.Styles.ConsoleStyles.Instance.HeightOfCommonStyles);
+                global::SeltaVel.Ui.Consoles.PixelSizing pixelSizing = new global::SeltaVel.Ui.Consoles.PixelSizing(buttonSize, global::SeltaVel.Ui.Consoles.Dimension.Height);
+                global::SeltaVel.Ui.Consoles.PixelSizing widthSizing = new global::SeltaVel.Ui.Consoles.PixelSizing(buttonSize, global::SeltaVel.Ui.Consoles.Dimension.Width);
+                blueprintRow.AddInterpretter<SubjectiveButtonSpecialDelete<CustomBattleBlueprint>>(new SubjectiveButtonSpecialDelete<CustomBattleBlueprint>(bp, M.m<CustomBattleBlueprint>(new ToolTip(_locFile.Get("Button_RemoveThisBlueprint", "Remove this blueprint from the team"))), M.m<CustomBattleBlueprint>(""), delegate (CustomBattleBlueprint I)
                 {
                     RemoveBlueprint(I);
                 }, new string[0])
                 {
                     PrescribedHeight = pixelSizing,
-                    PrescribedWidth = pixelSizing2
+                    PrescribedWidth = widthSizing
                 });
-                screenSegmentTable2.AddInterpretter<SubjectiveButton<CustomBattleBlueprint>>(SubjectiveButton<CustomBattleBlueprint>.Quick(bp, $"{bp.Name}", new ToolTip(_locFile.Get("Button_Select_Tip", "Select this blueprint. Right click to replace the blueprint but keep the settings")), delegate (CustomBattleBlueprint blueprint)
+                blueprintRow.AddInterpretter<SubjectiveButton<CustomBattleBlueprint>>(SubjectiveButton<CustomBattleBlueprint>.Quick(bp, $"{bp.Name}", new ToolTip(_locFile.Get("Button_Select_Tip", "Select this blueprint. Right click to replace the blueprint but keep the settings")), delegate (CustomBattleBlueprint blueprint)
                 {
                     SelectBlueprint(blueprint);
                 }).With(x => x.TextColor = M.m((CustomBattleBlueprint I) => IsSelected(I) ? Color.cyan : Color.white)).With(x => x.PrescribedHeight = pixelSizing).With(x => x.fnEffectRightClick = delegate (CustomBattleBlueprint blueprint)
@@ -165,20 +165,20 @@ namespace SeltaVel.Ui.CustomBattleMode
                 }));
                 // Three columns: vehicle name, materials, blocks. One row is reserved beyond the
                 // vehicle count for the total line.
-                ScreenSegmentTable screenSegmentTable3 = consoleWindow.Screen.CreateTableSegment(3, bp.VehicleCount + 1);
+                ScreenSegmentTable vehicleTable = consoleWindow.Screen.CreateTableSegment(3, bp.VehicleCount + 1);
                 foreach(CustomBattleSetupVehicle customBattleSetupVehicle in bp.Vehicles)
                 {
-                    screenSegmentTable3.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(string.Format("{0}", customBattleSetupVehicle.Name)))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
-                    screenSegmentTable3.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(_locFile.Format("Display_Materials", "{0} materials", customBattleSetupVehicle.MaterialCost)))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
-                    screenSegmentTable3.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(_locFile.Format("Display_Blocks", "{0} blocks", customBattleSetupVehicle.BlockCount)))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
+                    vehicleTable.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(string.Format("{0}", customBattleSetupVehicle.Name)))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
+                    vehicleTable.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(_locFile.Format("Display_Materials", "{0} materials", customBattleSetupVehicle.MaterialCost)))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
+                    vehicleTable.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(_locFile.Format("Display_Blocks", "{0} blocks", customBattleSetupVehicle.BlockCount)))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
                 }
                 // A total row only appears for multi-vehicle blueprints; with a single vehicle it
                 // would repeat the same numbers.
                 if(bp.VehicleCount > 1)
                 {
-                    screenSegmentTable3.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(_locFile.Get("Display_Total", "Total:")))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
-                    screenSegmentTable3.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(_locFile.Format("Display_Materials", "{0} materials", bp.MaterialCost)))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
-                    screenSegmentTable3.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(_locFile.Format("Display_Blocks", "{0} blocks", bp.BlockCount)))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
+                    vehicleTable.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(_locFile.Get("Display_Total", "Total:")))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
+                    vehicleTable.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(_locFile.Format("Display_Materials", "{0} materials", bp.MaterialCost)))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
+                    vehicleTable.AddInterpretter<SubjectiveDisplay<CustomBattleBlueprint>>(SubjectiveDisplay<CustomBattleBlueprint>.Quick(bp, M.m<CustomBattleBlueprint>(_locFile.Format("Display_Blocks", "{0} blocks", bp.BlockCount)))).Justify = new TextAnchor?(TextAnchor.MiddleLeft);
                 }
                 // Spawn bars are shown only under the selected blueprint to keep the list short.
                 // Both bars start from the middle at 0.
@@ -214,46 +214,46 @@ namespace SeltaVel.Ui.CustomBattleMode
             // Four columns, two rows: each row is a value bar followed by its Set as default,
             // Apply to team and Apply to all buttons. The Add calls below must keep that order or
             // the cells shift into the wrong row.
-            ScreenSegmentTable screenSegmentTable4 = consoleWindow.Screen.CreateTableSegment(4, 2);
-            screenSegmentTable4.SqueezeTable = false;
+            ScreenSegmentTable defaultsTable = consoleWindow.Screen.CreateTableSegment(4, 2);
+            defaultsTable.SqueezeTable = false;
             // This bar edits the window's own _angleDefault field, not _focus. Nothing is stored
             // in the settings until "Set as default" is pressed, and the field is reset from the
             // settings each time a new TeamSetupUi is built.
-            screenSegmentTable4.AddInterpretter<SubjectiveFloatClampedWithBarFromMiddle<CustomBattleSettings>>(SubjectiveFloatClampedWithBarFromMiddle<CustomBattleSettings>.Quick(_focus, -180f, 180f, 0.1f, 0f, M.m((CustomBattleSettings settings) => _angleDefault), _locFile.Get("Bar_SpawnAngle", "{0}° spawn angle"), delegate(CustomBattleSettings settings, float f)
+            defaultsTable.AddInterpretter<SubjectiveFloatClampedWithBarFromMiddle<CustomBattleSettings>>(SubjectiveFloatClampedWithBarFromMiddle<CustomBattleSettings>.Quick(_focus, -180f, 180f, 0.1f, 0f, M.m((CustomBattleSettings settings) => _angleDefault), _locFile.Get("Bar_SpawnAngle", "{0}° spawn angle"), delegate(CustomBattleSettings settings, float f)
             {
                 _angleDefault = f;
             }, new ToolTip(_locFile.Get("Bar_SpawnAngle_Tip2", "Select the spawn angle to apply to all blueprints or set as default"))));
             // Only changes the default used for blueprints added later. Existing blueprints keep
             // their angle.
-            AddSetDefault(screenSegmentTable4, delegate
+            AddSetDefault(defaultsTable, delegate
             {
                 _focus.BlueprintSpawnAngleDefault = _angleDefault;
             });
             // Writes the value held in this window at click time to every blueprint of this team
             // only.
-            AddApplyToTeam(screenSegmentTable4, delegate (CustomBattleBlueprint bp)
+            AddApplyToTeam(defaultsTable, delegate (CustomBattleBlueprint bp)
             {
                 bp.SpawnAngle = _angleDefault;
             });
             // Overwrites the spawn angle of every blueprint in every team of _focus, including
             // teams whose own setup windows may show stale values until they rebuild.
-            AddApplyToAll(screenSegmentTable4, delegate (CustomBattleBlueprint bp)
+            AddApplyToAll(defaultsTable, delegate (CustomBattleBlueprint bp)
             {
                 bp.SpawnAngle = _angleDefault;
             });
-            screenSegmentTable4.AddInterpretter<SubjectiveFloatClampedWithBarFromMiddle<CustomBattleSettings>>(SubjectiveFloatClampedWithBarFromMiddle<CustomBattleSettings>.Quick(_focus, -5000f, 5000f, 0.1f, 0f, M.m((CustomBattleSettings settings) => _altitudeDefault), _locFile.Get("Bar_SpawnAltitude", "{0}m spawn altitude"), delegate(CustomBattleSettings settings, float f)
+            defaultsTable.AddInterpretter<SubjectiveFloatClampedWithBarFromMiddle<CustomBattleSettings>>(SubjectiveFloatClampedWithBarFromMiddle<CustomBattleSettings>.Quick(_focus, -5000f, 5000f, 0.1f, 0f, M.m((CustomBattleSettings settings) => _altitudeDefault), _locFile.Get("Bar_SpawnAltitude", "{0}m spawn altitude"), delegate(CustomBattleSettings settings, float f)
             {
                 _altitudeDefault = f;
             }, new ToolTip(_locFile.Get("Bar_SpawnAltitude_Tip2", "Select the spawn altitude to apply to all blueprints or set as default"))));
-            AddSetDefault(screenSegmentTable4, delegate
+            AddSetDefault(defaultsTable, delegate
             {
                 _focus.BlueprintSpawnAltitudeDefault = _altitudeDefault;
             });
-            AddApplyToTeam(screenSegmentTable4, delegate (CustomBattleBlueprint bp)
+            AddApplyToTeam(defaultsTable, delegate (CustomBattleBlueprint bp)
             {
                 bp.SpawnAltitude = _altitudeDefault;
             });
-            AddApplyToAll(screenSegmentTable4, delegate (CustomBattleBlueprint bp)
+            AddApplyToAll(defaultsTable, delegate (CustomBattleBlueprint bp)
             {
                 bp.SpawnAltitude = _altitudeDefault;
             });
@@ -269,12 +269,12 @@ namespace SeltaVel.Ui.CustomBattleMode
             };
             consoleWindow.Screen.CreateHeader(_locFile.Get("Header_FleetColors", "Fleet colors"), new ToolTip(_locFile.Get("Header_FleetColors_Tip", "Select the fleet colors for this team")), InsertPosition.ExistingElementAggregate);
             // One column per fleet colour keeps all colour buttons on a single row.
-            ScreenSegmentTable screenSegmentTable5 = consoleWindow.Screen.CreateTableSegment(_team.FleetColors.Length);
-            screenSegmentTable5.SqueezeTable = true;
-            screenSegmentTable5.BackgroundStyleWhereApplicable = global::SeltaVel.Ui.Consoles.Styles.ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
+            ScreenSegmentTable fleetColorTable = consoleWindow.Screen.CreateTableSegment(_team.FleetColors.Length);
+            fleetColorTable.SqueezeTable = true;
+            fleetColorTable.BackgroundStyleWhereApplicable = global::SeltaVel.Ui.Consoles.Styles.ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackground.Style;
             for(int i = 0; i < _team.FleetColors.Length; i++)
             {
-                ScreenSegmentTable screenSegmentTable6 = screenSegmentTable5;
+                ScreenSegmentTable colorButtonTable = fleetColorTable;
                 // The button's subject is the index i rather than a colour. Text, tint and popup
                 // all read _team.FleetColors at draw or click time, so a faction preset applied
                 // below shows up without rebuilding.
@@ -293,14 +293,14 @@ namespace SeltaVel.Ui.CustomBattleMode
                 }, new string[0]);
                 subjective.Color = M.m((int I) => _team.FleetColors[I]);
                 subjective.Style = M.m<int>(global::SeltaVel.Ui.Consoles.Styles.ConsoleStyles.Instance.Styles.Display.ColorDisplayer);
-                screenSegmentTable6.AddInterpretter<SubjectiveButton<int>>(subjective);
+                colorButtonTable.AddInterpretter<SubjectiveButton<int>>(subjective);
             }
             // One button per known faction, laid out four per row, each copying that faction's
             // fleet colours to this team.
-            ScreenSegmentTable screenSegmentTable7 = consoleWindow.Screen.CreateTableSegment(4, FactionSpecifications.i.FactionCount);
+            ScreenSegmentTable factionPresetTable = consoleWindow.Screen.CreateTableSegment(4, FactionSpecifications.i.FactionCount);
             foreach(FactionSpecificationFaction f in FactionSpecifications.i.Factions)
             {
-                screenSegmentTable7.AddInterpretter<SubjectiveButton<FactionSpecificationFaction>>(SubjectiveButton<FactionSpecificationFaction>.Quick(f, f.Name, new ToolTip(_locFile.Format("Button_FleetColorsOf_Tip", "Use the fleet colors of {0}", f.Name)), delegate (FactionSpecificationFaction faction)
+                factionPresetTable.AddInterpretter<SubjectiveButton<FactionSpecificationFaction>>(SubjectiveButton<FactionSpecificationFaction>.Quick(f, f.Name, new ToolTip(_locFile.Format("Button_FleetColorsOf_Tip", "Use the fleet colors of {0}", f.Name)), delegate (FactionSpecificationFaction faction)
                 {
                     // Copies element by element for as many slots as this team has. A faction
                     // whose FleetColors array is shorter than the team's throws
