@@ -75,7 +75,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection
 		public override void Build()
 		{
 			ScreenSegmentTable screenSegmentTable = base.CreateTableSegment(2, 100);
-			bool flag = false;
+			bool anyListed = false;
 			foreach (ISubscription subscription in this._focus.Retreiver.Subscriptions)
 			{
 				if (subscription != null)
@@ -84,7 +84,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection
 					{
 						if (!this._focus.MineOnly || subscription.Mine)
 						{
-							flag = true;
+							anyListed = true;
 							// Each toggle shows title and author, with the description in a
 							// 600-wide tooltip; toggling, on or off, calls Selected.
 							screenSegmentTable.AddInterpretter<SubjectiveToggle<ISubscription>>(new SubjectiveToggle<ISubscription>(subscription, M.m<ISubscription>((ISubscription I) => I.TitleAndAuthor), M.m<ISubscription>(delegate(ISubscription I)
@@ -102,7 +102,7 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection
 			}
 			// An empty list cannot tell a pending Steam reply from no matches, so one message
 			// covers both.
-			if (!flag)
+			if (!anyListed)
 			{
 				base.CreateStandardSegment(0).AddInterpretter<StringDisplay>(StringDisplay.Quick(SelectionTab._locFile.Get("Display_ReturnSearchResults", "Waiting for Steam to return search results, or no matching items were found", true)));
 			}
