@@ -115,7 +115,7 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 			List<InstanceSpecification> instances = Planet.i.GetInstancesByType(type).Instances;
 			// The starting value is below any real index, so the first match always wins and later
 			// ones must be higher.
-			int num = -100;
+			int bestMissionIndex = -100;
 			InstanceForceUsageSpec result = null;
 			foreach (InstanceSpecification instanceSpecification in instances)
 			{
@@ -123,7 +123,7 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 				if (missionIndex < ourMissionIndex)
 				{
 					WorldStateForce matchingForce = instanceSpecification.Factions.Factions.SelectMany((InstanceFaction t) => t.AllForces()).FirstOrDefault((WorldStateForce t) => string.Equals(t.Tag, tag, StringComparison.InvariantCultureIgnoreCase));
-					if (matchingForce != null && missionIndex > num)
+					if (matchingForce != null && missionIndex > bestMissionIndex)
 					{
 						if (Planet.i.InstancePersistenceStorage.IsCompleted(instanceSpecification.Header.Id))
 						{
@@ -132,7 +132,7 @@ namespace SeltaVel.Ftd.Planets.Instances.InstancePersistentSetups
 							if (instanceForceUsageSpec != null)
 							{
 								result = instanceForceUsageSpec;
-								num = missionIndex;
+								bestMissionIndex = missionIndex;
 							}
 						}
 					}
