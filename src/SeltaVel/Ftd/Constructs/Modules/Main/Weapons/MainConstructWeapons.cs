@@ -22,14 +22,14 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Weapons
 
 		public float GetWeaponScoreForEntireConstruct()
 		{
-			float num = _construct.WeaponryRestricted.GetWeaponScore();
+			float totalScore = _construct.WeaponryRestricted.GetWeaponScore();
 
 			foreach (var ac in _construct.AllBasicsRestricted.AllSubconstructsBelowUs)
 			{
-				num += ac.WeaponryRestricted.GetWeaponScore();
+				totalScore += ac.WeaponryRestricted.GetWeaponScore();
 			}
 
-			return num;
+			return totalScore;
 		}
 
 		public IEnumerable<ConstructableWeapon> GetAllWeapons()
