@@ -92,9 +92,9 @@ namespace SeltaVel.Ftd.Avatar.Items
 		{
 			if (effect == enumItemEffects.singleUse)
 			{
-				bool flag;
-				AudioClipDefinition audioClipDefinition = Configured.i.AudioClips.Find("shotgun fire", out flag);
-				if (flag)
+				bool clipFound;
+				AudioClipDefinition audioClipDefinition = Configured.i.AudioClips.Find("shotgun fire", out clipFound);
+				if (clipFound)
 				{
 					SoundRequest soundRequest = new SoundRequest(audioClipDefinition, base.transform.position)
 					{
