@@ -72,11 +72,11 @@ public class QualFiringPatternManager
 			text = CurrentFiringPattern.Description;
 			// Goes negative once the pattern has expired, which is why the suffix is only added
 			// when positive.
-			var num = _nextPopTime - _lastTestTime;
-			if (num > 0f)
+			var timeToGo = _nextPopTime - _lastTestTime;
+			if (timeToGo > 0f)
 				text += _locFile.Format("String_RemainingTime", "({0}s)", new object[]
 				{
-					Rounding.R0(num)
+					Rounding.R0(timeToGo)
 				});
 		}
 		return text;
