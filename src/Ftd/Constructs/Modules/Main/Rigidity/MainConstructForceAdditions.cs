@@ -54,9 +54,9 @@ namespace Ftd.Constructs.Modules.Main.Rigidity
 					// Force and extra torque fade linearly from full strength to RollOffTo as the
 					// entry nears completion. At RollOffTo 0 and half done, half the force is
 					// applied.
-					float num = Mathf.Lerp(1f, extraForce.RollOffTo, extraForce.FractionalCompletion);
-					ForceAtMainHullLocalPoint forceAtMainHullLocalPoint = ForcePools.MainHullLocal.Acquire().Initialise(extraForce.ForceGlobalDirection * num, extraForce.ForceLocalPosition, extraForce.Type);
-					forceAtMainHullLocalPoint.ExcessTorque = extraForce.ExtraGlobalTorque * num;
+					float strength = Mathf.Lerp(1f, extraForce.RollOffTo, extraForce.FractionalCompletion);
+					ForceAtMainHullLocalPoint forceAtMainHullLocalPoint = ForcePools.MainHullLocal.Acquire().Initialise(extraForce.ForceGlobalDirection * strength, extraForce.ForceLocalPosition, extraForce.Type);
+					forceAtMainHullLocalPoint.ExcessTorque = extraForce.ExtraGlobalTorque * strength;
 					V.Add(forceAtMainHullLocalPoint);
 				}
 			}
