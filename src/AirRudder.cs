@@ -99,11 +99,11 @@ public class AirRudder : BlockWithControlAndGovernedVariable, IControlSurface, I
         responderUi.AddExtraBuilder(delegate (ConsoleWindow window)
         {
             window.AllScreens[0].CreateHeader(_locFile.Get("Section_RudderSetting", "Rudder setting"), new ToolTip(_locFile.Get("Section_RudderSetting_Tip", "Adjust the rudder setting  from -1 (turn left) to 1 (turn right).")));
-            ScreenSegmentTable obj = window.AllScreens[0].CreateTableSegment(1, 1);
-            obj.SqueezeTable = false;
+            ScreenSegmentTable settingTable = window.AllScreens[0].CreateTableSegment(1, 1);
+            settingTable.SqueezeTable = false;
             // The resting rudder value is clamped to the range -1 to 1 and changes in steps of
             // 0.05.
-            obj.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(M.m<AdvRespondingModuleVariableGoverner>(-1f), M.m<AdvRespondingModuleVariableGoverner>(1f), M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => (float)I.GovernedValue), M.m<AdvRespondingModuleVariableGoverner>(0.05f), M.m<AdvRespondingModuleVariableGoverner>(0f), Responder, M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingCurrent", "Resting <<rudder>> {0}, current <<rudder>> {1}", Rounding.R3((float)I.GovernedValue), Rounding.R3(I.ControlValueNow))), delegate (AdvRespondingModuleVariableGoverner I, float f)
+            settingTable.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(M.m<AdvRespondingModuleVariableGoverner>(-1f), M.m<AdvRespondingModuleVariableGoverner>(1f), M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => (float)I.GovernedValue), M.m<AdvRespondingModuleVariableGoverner>(0.05f), M.m<AdvRespondingModuleVariableGoverner>(0f), Responder, M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => _locFile.Format("Option_RestingCurrent", "Resting <<rudder>> {0}, current <<rudder>> {1}", Rounding.R3((float)I.GovernedValue), Rounding.R3(I.ControlValueNow))), delegate (AdvRespondingModuleVariableGoverner I, float f)
             {
                 I.GovernedValue.Us = f;
             }, (AdvRespondingModuleVariableGoverner I, float f) => _locFile.Format("Option_RestingCurrent_Change", "Set rudder from {0} to {1}", I.GovernedValue, f), M.m<AdvRespondingModuleVariableGoverner>(new ToolTip(_locFile.Get("Option_RestingCurrent_Tip", "Set the rudder (-1 = down force) (1 = up force)"))), new string[] { "rudder" }));
