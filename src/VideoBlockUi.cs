@@ -87,15 +87,15 @@ public class VideoBlockUi : ConsoleUi<VideoBlock>
 
 	protected override ConsoleWindow BuildInterface(string suggestedName = "")
 	{
-		Dictionary<string, VideoChannel> options = new Dictionary<string, VideoChannel>();
+		Dictionary<string, VideoChannel> channelOptions = new Dictionary<string, VideoChannel>();
 		// One choice per channel, labelled from 1 while the enum value counts from 0. With 3
 		// channels: "Ch 1"→0, "Ch 2"→1, "Ch 3"→2. Dictionary.Add throws on a duplicate key, so
 		// each label must stay distinct.
-		for (int b = 0; b < _focus.Channels.Length; b++) options.Add(_locFile.Get("String_Ch", "Ch ") + (b + 1).ToString(), (VideoChannel)b);
+		for (int b = 0; b < _focus.Channels.Length; b++) channelOptions.Add(_locFile.Get("String_Ch", "Ch ") + (b + 1).ToString(), (VideoChannel)b);
 
 		// The same fraction is used for both the left and top offsets of the window.
-		float num = 0.01f;
-		ConsoleWindow consoleWindow = base.NewWindow(0, _locFile.Get("WindowTitle", "Video Block Configuration"), new StandardFractional(num, num, 0.5f, 0.95f));
+		float margin = 0.01f;
+		ConsoleWindow consoleWindow = base.NewWindow(0, _locFile.Get("WindowTitle", "Video Block Configuration"), new StandardFractional(margin, margin, 0.5f, 0.95f));
 		consoleWindow.DisplayTextPrompt = false;
 		ScreenSegmentTable screenSegmentTable = consoleWindow.Screen.CreateTableSegment(2, 1);
 		screenSegmentTable.AddInterpretter(SubjectiveToggle<VideoBlock>.Quick(_focus, _locFile.Get("Button_OnOff", "Turn On/Off"), new ToolTip(_locFile.Get("Button_OnOff_Tip", "Turn the screen On/Off (will automatically play or stop the video)")), (VideoBlock I, bool b) => { I.Data.IsOn.Us = b; }, (VideoBlock I) => (bool)I.Data.IsOn));
@@ -104,11 +104,11 @@ public class VideoBlockUi : ConsoleUi<VideoBlock>
 		// Every segment below is hidden while the screen is off. Only the power toggle and the
 		// width slider stay visible.
 		screenSegmentStandard.SetConditionalDisplay(() => _focus.IsOn);
-		screenSegmentStandard.AddInterpretter(new MultipleChoice<VideoBlock, VideoChannel>(_focus, M.m<VideoBlock>(_locFile.Get("Segment_Channel", "Channel:")), M.m<VideoBlock>(new ToolTip(_locFile.Get("Segment_Channel_Tip", "Select the channel you want to display on the screen"))), options, (VideoBlock I, VideoChannel t) => { I.Data.Channel.Us = t; }, delegate (VideoBlock I, VideoChannel t)
+		screenSegmentStandard.AddInterpretter(new MultipleChoice<VideoBlock, VideoChannel>(_focus, M.m<VideoBlock>(_locFile.Get("Segment_Channel", "Channel:")), M.m<VideoBlock>(new ToolTip(_locFile.Get("Segment_Channel_Tip", "Select the channel you want to display on the screen"))), channelOptions, (VideoBlock I, VideoChannel t) => { I.Data.Channel.Us = t; }, delegate (VideoBlock I, VideoChannel t)
 		{
 			return _locFile.Format("Segment_Channel_Desc", "Display the {0} channel", t);
 		}, (VideoBlock I) => (VideoChannel)I.Data.Channel, (VideoChannel t1, VideoChannel t2) => t1 == t2, new string[0]));
-		Dictionary<string, ChannelType> options2 = new Dictionary<string, ChannelType>
+		Dictionary<string, ChannelType> channelTypeOptions = new Dictionary<string, ChannelType>
 		{
 			{
 				_locFile.Get("Channel_Camera", "Camera"),
@@ -125,7 +125,7 @@ public class VideoBlockUi : ConsoleUi<VideoBlock>
 		};
 		screenSegmentStandard = consoleWindow.Screen.CreateStandardSegment(0);
 		screenSegmentStandard.SetConditionalDisplay(() => _focus.IsOn);
-		screenSegmentStandard.AddInterpretter(new MultipleChoice<VideoBlock, ChannelType>(_focus, M.m<VideoBlock>(_locFile.Get("Segment_ChannelType", "Channel type")), M.m<VideoBlock>(new ToolTip(_locFile.Get("Segment_ChannelType_Tip", "Select the type of the channel"))), options2, delegate (VideoBlock I, ChannelType t)
+		screenSegmentStandard.AddInterpretter(new MultipleChoice<VideoBlock, ChannelType>(_focus, M.m<VideoBlock>(_locFile.Get("Segment_ChannelType", "Channel type")), M.m<VideoBlock>(new ToolTip(_locFile.Get("Segment_ChannelType_Tip", "Select the type of the channel"))), channelTypeOptions, delegate (VideoBlock I, ChannelType t)
 		{
 			// The type is written to whichever channel is current at the time of the click, not to
 			// a fixed index.
