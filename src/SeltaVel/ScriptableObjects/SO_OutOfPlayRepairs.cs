@@ -27,8 +27,8 @@ namespace SeltaVel.ScriptableObjects
         {
             STYLE_Heart.fontSize = fontSize;
             STYLE_Natural.fontSize = fontSize;
-            var num = Math.Max(10, Rounding.FloatToInt(fontSize * 0.8f));
-            STYLE_Energy.fontSize = num;
+            var energyFontSize = Math.Max(10, Rounding.FloatToInt(fontSize * 0.8f));
+            STYLE_Energy.fontSize = energyFontSize;
             STYLE_Energy.normal.textColor = ResourceParameters.GetColor(enumResourceType.energy);
             STYLE_Natural.normal.textColor = ResourceParameters.GetColor(enumResourceType.material);
         }
