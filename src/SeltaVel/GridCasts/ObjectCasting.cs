@@ -55,8 +55,8 @@ namespace SeltaVel.GridCasts
             {
                 // The projectile is a box: the diameter (scaled) across and the length along the
                 // axis. A diameter of 0.4 with a multiplier of 2 gives a half-width of 0.4.
-                var num = targetDiameterMultiplier * target.Diameter / 2f;
-                if (intersectionChecker.CheckIntersection(new Vector3(-num, -num, -target.Length / 2f), new Vector3(num, num, target.Length / 2f), target.SafePosition, target.SafeRotation, results.Position, results.Direction, results.Range, false))
+                var halfWidth = targetDiameterMultiplier * target.Diameter / 2f;
+                if (intersectionChecker.CheckIntersection(new Vector3(-halfWidth, -halfWidth, -target.Length / 2f), new Vector3(halfWidth, halfWidth, target.Length / 2f), target.SafePosition, target.SafeRotation, results.Position, results.Direction, results.Range, false))
                 {
                     var gridCastHit = GridHitPool.Pool.Acquire();
                     gridCastHit.Setup(intersectionChecker.Point, target, intersectionChecker.Range, HitSource.MissileAndCram, results.Direction);
