@@ -158,19 +158,19 @@ namespace SeltaVel.Ftd.Missiles.Editor
             }
             // Slot 0 is always the "-" entry for None, so the array is one longer than the
             // filtered list; with no placeable components only "-" is offered.
-            DropDownMenuAltItem<enumMissileComponentType>[] array = new DropDownMenuAltItem<enumMissileComponentType>[components.Count + 1];
-            array[0] = new DropDownMenuAltItem<enumMissileComponentType>
+            DropDownMenuAltItem<enumMissileComponentType>[] items = new DropDownMenuAltItem<enumMissileComponentType>[components.Count + 1];
+            items[0] = new DropDownMenuAltItem<enumMissileComponentType>
             {
                 ObjectForAction = enumMissileComponentType.None,
                 Name = "-",
                 ToolTip = emptyTooltip,
                 TextTint = Color.grey
             };
-            for (int j = 1; j < array.Length; j++)
+            for (int j = 1; j < items.Length; j++)
             {
                 // Offset by one because array slot 0 holds the None entry.
                 MissileComponent missileComponent = components[j - 1];
-                array[j] = new DropDownMenuAltItem<enumMissileComponentType>
+                items[j] = new DropDownMenuAltItem<enumMissileComponentType>
                 {
                     ObjectForAction = missileComponent.componentType,
                     Name = missileComponent.Name,
@@ -181,7 +181,7 @@ namespace SeltaVel.Ftd.Missiles.Editor
                 };
             }
             DropDownMenuAlt<enumMissileComponentType> dropDownMenuAlt = new DropDownMenuAlt<enumMissileComponentType>(TextAnchor.MiddleCenter);
-            dropDownMenuAlt.SetItems(array);
+            dropDownMenuAlt.SetItems(items);
             return dropDownMenuAlt;
         }
 
@@ -298,11 +298,11 @@ namespace SeltaVel.Ftd.Missiles.Editor
             // Cost blends the component's modifier on its occupied volume with a plain factor of 1
             // on its free volume. Example: modifier 2 and 0.25 free gives 2*0.75+0.25 = 1.75 times
             // base cost times the size volume modifier.
-            float num = Rounding.R1(MissileConstants.BaseAmmoCost * _focus.MissileBlueprint.Size.VolumeModifier * (missileComponent.AmmoCostModifier * (1f - missileComponent.VolumeFractionFree) + missileComponent.VolumeFractionFree));
+            float ammoCost = Rounding.R1(MissileConstants.BaseAmmoCost * _focus.MissileBlueprint.Size.VolumeModifier * (missileComponent.AmmoCostModifier * (1f - missileComponent.VolumeFractionFree) + missileComponent.VolumeFractionFree));
             // The percentage suffix appears only when the modifier differs from 1, so 1.5 shows "
             // (150%)".
-            string text = (missileComponent.AmmoCostModifier == 1f) ? "" : string.Format(" ({0}%)", Rounding.R0(missileComponent.AmmoCostModifier * 100f));
-            _stringBuilder.AppendLine(_locFile.Format("Tip_AmmoCost", "Ammo cost: {0}{1}", num, text));
+            string modifierSuffix = (missileComponent.AmmoCostModifier == 1f) ? "" : string.Format(" ({0}%)", Rounding.R0(missileComponent.AmmoCostModifier * 100f));
+            _stringBuilder.AppendLine(_locFile.Format("Tip_AmmoCost", "Ammo cost: {0}{1}", ammoCost, modifierSuffix));
             if (missileComponent.VolumeFractionFree > 0f)
             {
                 _stringBuilder.AppendLine(_locFile.Format("Tip_FreeInternalVolume", "Free internal volume: {0}%", Rounding.R2(missileComponent.VolumeFractionFree * 100f)));
