@@ -41,8 +41,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
     {
       decoration.ChunkStuff?.CM?.RemoveBlock( ( IRenderableInChunk ) decoration );
 
-      Vector3i vector3i = decoration.TetherPoint.Us;
-      RemoveFromPositionList( decoration, vector3i );
+      Vector3i tetherPoint = decoration.TetherPoint.Us;
+      RemoveFromPositionList( decoration, tetherPoint );
     }
 
     private void OnMultiplayerChanges()
@@ -51,9 +51,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
       {
         if ( package.NotInitialised )
         {
-          Vector3i vector3i = package.TetherPoint.Us;
-          package.Initialise( _construct, vector3i );
-          AddToPositionList( package, vector3i );
+          Vector3i tetherPoint = package.TetherPoint.Us;
+          package.Initialise( _construct, tetherPoint );
+          AddToPositionList( package, tetherPoint );
         }
       }
     }
@@ -151,9 +151,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
       {
         if ( package.NotInitialised )
         {
-          Vector3i vector3i = package.TetherPoint.Us;
-          package.Initialise( _construct, vector3i );
-          AddToPositionList( package, vector3i );
+          Vector3i tetherPoint = package.TetherPoint.Us;
+          package.Initialise( _construct, tetherPoint );
+          AddToPositionList( package, tetherPoint );
         }
       }
     }
@@ -249,8 +249,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 
     public void DeleteDecoration( Decoration decoration )
     {
-      Vector3i vector3i = decoration.TetherPoint.Us;
-      RemoveFromPositionList( decoration, vector3i );
+      Vector3i tetherPoint = decoration.TetherPoint.Us;
+      RemoveFromPositionList( decoration, tetherPoint );
       Packets.RemovePackage( decoration );
     }
 
@@ -263,8 +263,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 
     public bool CanAddHere( Vector3i point )
     {
-      var num = CountInPosition( point );
-      return _construct.AllBasics.GetBlockViaLocalPosition( point ) != null && num < _limitPerVoxel &&
+      var countHere = CountInPosition( point );
+      return _construct.AllBasics.GetBlockViaLocalPosition( point ) != null && countHere < _limitPerVoxel &&
              DecorationCount < _limitPerPacketManager;
     }
 
@@ -281,8 +281,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
       if ( !_decorationArray.TryRead( localPosition.x, localPosition.y, localPosition.z, out List<Decoration> list ) )
         return;
       // Iterates a copy because Delete is expected to remove each decoration from this same list.
-      var List = new List<Decoration>( ( IEnumerable<Decoration> ) list );
-      foreach ( Decoration decoration in List )
+      var snapshot = new List<Decoration>( ( IEnumerable<Decoration> ) list );
+      foreach ( Decoration decoration in snapshot )
         decoration.Delete();
       if ( list.Count == 0 )
         return;
@@ -291,10 +291,10 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
 
     public bool ShiftDecoration( Decoration decoration, Vector3i shift )
     {
-      Vector3i vector = decoration.TetherPoint.Us + shift;
+      Vector3i newTetherPoint = decoration.TetherPoint.Us + shift;
       // Refuses the shift when the target voxel is full. Only the tether point moves here, not the
       // position map.
-      if ( decoration.OurManager.CountInPosition( vector ) >= AllConstructDecorations._limitPerVoxel )
+      if ( decoration.OurManager.CountInPosition( newTetherPoint ) >= AllConstructDecorations._limitPerVoxel )
         return false;
       decoration.TetherPoint.Us += shift;
       return true;
