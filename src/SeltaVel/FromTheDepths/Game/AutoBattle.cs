@@ -242,14 +242,14 @@ namespace SeltaVel.FromTheDepths.Game
                         Quaternion rotation = Quaternion.identity;
 
                         // See if we can move it into a safe position or not
-                        int num = 20;
+                        int maxIterations = 20;
                         // The adjustment may search up to 1000 units, using the values 60 and 20
                         // as given; these values are passed by reference and may come back
                         // changed.
                         float searchDistance = 1000;
 
                         // adjust the ship...
-                        var valid = adj.Adjust(ref position, ref rotation, ref searchDistance, 60f, ref num);
+                        var valid = adj.Adjust(ref position, ref rotation, ref searchDistance, 60f, ref maxIterations);
 
                         // Unless repositioning failed outright, the construct spawns ignoring
                         // damage, in creative mode, under the design's faction.
