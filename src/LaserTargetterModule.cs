@@ -125,14 +125,14 @@ public class LaserTargetterModule : PrototypeSystem
 		// 60 m/s that is 10 s, so the aimpoint shifts by 10 times its velocity. The fuse time is
 		// the flight time to that shifted point.
 		Vector3 velocity = Target.Target.Velocity;
-		float num = Vector3.Distance(fnPosition.Position, Target.Aimpoint.Position);
-		Vector3 vector = Target.Aimpoint.Position + velocity * (num / OurProjectileSpeed);
-		float time = Vector3.Distance(fnPosition.Position, vector) / OurProjectileSpeed;
+		float distanceToAimpoint = Vector3.Distance(fnPosition.Position, Target.Aimpoint.Position);
+		Vector3 shiftedAimpoint = Target.Aimpoint.Position + velocity * (distanceToAimpoint / OurProjectileSpeed);
+		float time = Vector3.Distance(fnPosition.Position, shiftedAimpoint) / OurProjectileSpeed;
 		FuseTimeQuote = new VariableQuote(time, 0.5f);
 		// Altitude is only re-quoted when neither altitude quote is still valid.
 		if ((HighAltitudeQuote == null || !HighAltitudeQuote.IsValid) && (LowAltitudeQuote == null || !LowAltitudeQuote.IsValid))
 		{
-			SetAltitude(vector.y);
+			SetAltitude(shiftedAimpoint.y);
 		}
 	}
 }
