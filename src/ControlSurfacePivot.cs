@@ -181,8 +181,8 @@ public class ControlSurfacePivot : BlockWithControlAndGovernedVariable, IGoverni
 			}
 			// Force grows linearly with forward speed and turns negative when the craft moves
 			// backward.
-			float num = ((IAllConstructBlock)base.MainConstruct).PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(GameWorldForwards);
-			base.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(GameWorldUp * num * _forceMultiplier * base.MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier * Node.ForcePerSpeed, GetConstructableOrSubConstructable().SafeLocalToGlobal(Node.LocalPositionToApplyForceTo), enumForceType.SimpleThruster));
+			float forwardSpeed = ((IAllConstructBlock)base.MainConstruct).PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(GameWorldForwards);
+			base.MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.Global.Acquire().Initialise(GameWorldUp * forwardSpeed * _forceMultiplier * base.MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier * Node.ForcePerSpeed, GetConstructableOrSubConstructable().SafeLocalToGlobal(Node.LocalPositionToApplyForceTo), enumForceType.SimpleThruster));
 		}
 	}
 
@@ -190,10 +190,10 @@ public class ControlSurfacePivot : BlockWithControlAndGovernedVariable, IGoverni
 	{
 		// Flap turns up to 45 degrees each way, about an axis moved forward or back by the axis
 		// offset.
-		Quaternion quaternion = QuaternionSafe.AngleAxis((0f - _lerpController.Current) * 45f, Vector3.right);
-		Vector3 localPosition = Angles.RotatePointAroundPivot(Vector3.zero, new Vector3(0f, 0f, Data.AxisOffset), quaternion);
+		Quaternion flapRotation = QuaternionSafe.AngleAxis((0f - _lerpController.Current) * 45f, Vector3.right);
+		Vector3 localPosition = Angles.RotatePointAroundPivot(Vector3.zero, new Vector3(0f, 0f, Data.AxisOffset), flapRotation);
 		FullControlSurfaceMesh.MeshTransform.localPosition = localPosition;
-		FullControlSurfaceMesh.MeshTransform.localRotation = quaternion;
+		FullControlSurfaceMesh.MeshTransform.localRotation = flapRotation;
 	}
 
 	public void UpdateColor(ITimeStep dt)
