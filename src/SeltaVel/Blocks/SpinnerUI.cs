@@ -55,28 +55,28 @@ namespace SeltaVel.Blocks
 				_focus.RateControl,
 				_locFile.Get("Tab_SpinRateControl", "Spin rate control", true)
 			);
-			RespondingModuleTab respondingModuleTab2 = null;
+			RespondingModuleTab angleControlTab = null;
 			// Only blocks that allow rotation get an angle tab, so the angle controls exist only
 			// for them.
-			bool flag = _focus.AllowRotation();
-			if (flag)
+			bool allowsRotation = _focus.AllowRotation();
+			if (allowsRotation)
 			{
-				respondingModuleTab2 = new RespondingModuleTab(
+				angleControlTab = new RespondingModuleTab(
 					consoleWindow,
 					_focus.MainConstruct.SettingsRestricted,
 					_focus.AngleControl,
 					_locFile.Get("Tab_AngleControl", "Angle control", true)
 				);
 			}
-			ConsoleWindow consoleWindow2 = consoleWindow;
+			ConsoleWindow tabbedWindow = consoleWindow;
 			// The array always has four slots. Slot 2 stays null when rotation is not allowed, so
 			// tab positions stay fixed.
-			SuperScreen[] array = new SuperScreen[4];
-			array[0] = new SpinnerTab(consoleWindow, _focus);
-			array[1] = respondingModuleTab;
-			array[2] = respondingModuleTab2;
-			array[3] = new ControlUiTab(consoleWindow, _focus.Control, _locFile.Get("Tab_AdvControlllerOptions", "Adv Controlller Options", true), null);
-			consoleWindow2.SetMultipleTabs(array);
+			SuperScreen[] tabs = new SuperScreen[4];
+			tabs[0] = new SpinnerTab(consoleWindow, _focus);
+			tabs[1] = respondingModuleTab;
+			tabs[2] = angleControlTab;
+			tabs[3] = new ControlUiTab(consoleWindow, _focus.Control, _locFile.Get("Tab_AdvControlllerOptions", "Adv Controlller Options", true), null);
+			tabbedWindow.SetMultipleTabs(tabs);
 
 			respondingModuleTab.CreateHeader(
 				_locFile.Get("Header_RotationRateController", "Rotation rate controller", true),
@@ -124,9 +124,9 @@ namespace SeltaVel.Blocks
 
 			// This matches the AllowRotation check above; the tab is null when rotation is not
 			// allowed.
-			if (respondingModuleTab2 != null)
+			if (angleControlTab != null)
 			{
-				respondingModuleTab2.CreateHeader(
+				angleControlTab.CreateHeader(
 					_locFile.Get("Header_AngleController", "Angle controller", true),
 					new ToolTip(_locFile.Get("Header_AngleController_Tip", "Adjust the angle the spin block points to in Rotation or Rotation (reverse) modes.", true), 200f),
 					InsertPosition.ZeroCursor
@@ -134,9 +134,9 @@ namespace SeltaVel.Blocks
 
 				// Unlike the rate table, this table has two rows: the angle slider and the toggle
 				// added after it.
-				ScreenSegmentTable screenSegmentTable2 = respondingModuleTab2.CreateTableSegment(1, 2);
-				screenSegmentTable2.SqueezeTable = false;
-				screenSegmentTable2.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(
+				ScreenSegmentTable angleTable = angleControlTab.CreateTableSegment(1, 2);
+				angleTable.SqueezeTable = false;
+				angleTable.AddInterpretter(new SubjectiveFloatClampedWithBarFromMiddle<AdvRespondingModuleVariableGoverner>(
 					M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => I._min),
 					M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => I._max),
 					M.m<AdvRespondingModuleVariableGoverner>((AdvRespondingModuleVariableGoverner I) => I.GovernedValue),
@@ -168,11 +168,11 @@ namespace SeltaVel.Blocks
 						"angle"
 					}
 				));
-				ScreenSegmentTable screenSegmentTable3 = screenSegmentTable2;
+				ScreenSegmentTable toggleTable = angleTable;
 				SpinnerParams focus = _focus.P;
 				// The toggle is bound by property name, so the string must match a member of
 				// SpinnerParams.
-				screenSegmentTable3.AddInterpretter(Quick.Toggle<SpinnerParams>(focus, (SpinnerParams t) => "RotateAtRateControllerSpeed"));
+				toggleTable.AddInterpretter(Quick.Toggle<SpinnerParams>(focus, (SpinnerParams t) => "RotateAtRateControllerSpeed"));
 			}
 
 			return consoleWindow;
