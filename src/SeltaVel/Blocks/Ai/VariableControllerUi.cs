@@ -175,14 +175,14 @@ namespace SeltaVel.Blocks.Ai
 				return consoleWindow;
 			}
 			PIDGP pidgp = base._focus as PIDGP;
-			ScreenSegmentStandard screenSegmentStandard2 = this._pidTab.CreateStandardSegment(InsertPosition.Right);
-			screenSegmentStandard2.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackgroundWithHeader.Style;
-			screenSegmentStandard2.NameWhereApplicable = _locFile.Get("Table_Input", "Input", true);
-			screenSegmentStandard2.SpaceBelow = 20f;
-			screenSegmentStandard2.SpaceAbove = 20f;
+			ScreenSegmentStandard inputSegment = this._pidTab.CreateStandardSegment(InsertPosition.Right);
+			inputSegment.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackgroundWithHeader.Style;
+			inputSegment.NameWhereApplicable = _locFile.Get("Table_Input", "Input", true);
+			inputSegment.SpaceBelow = 20f;
+			inputSegment.SpaceAbove = 20f;
 			// The getter compares the stored input with each item to mark the selection; the
 			// setter writes through Us so the change lands on the data object.
-			screenSegmentStandard2.AddInterpretter(new DropDown<PidGpData, GpPidInput>(pidgp.Data, this._dropDownMenuGeneralPurposeInput, (PidGpData I, GpPidInput f) => I.InputType == f, delegate(PidGpData I, GpPidInput f)
+			inputSegment.AddInterpretter(new DropDown<PidGpData, GpPidInput>(pidgp.Data, this._dropDownMenuGeneralPurposeInput, (PidGpData I, GpPidInput f) => I.InputType == f, delegate(PidGpData I, GpPidInput f)
 			{
 				I.InputType.Us = f;
 			}));
