@@ -50,11 +50,11 @@ public abstract class BuoyHolder : AiDetectionComponent
 			}
 			if (IsJammed())
 			{
-				ILocFile locFile1 = BuoyHolder._locFile;
-				string tag1 = "String_Jammed";
-				string defaultLine1 = "Jammed by ECM";
-				bool report1 = true;
-				return locFile1.Get(tag1, defaultLine1, report1);
+				ILocFile locFile = BuoyHolder._locFile;
+				string tag = "String_Jammed";
+				string defaultLine = "Jammed by ECM";
+				bool report = true;
+				return locFile.Get(tag, defaultLine, report);
 			}
 			return "";
 		}
@@ -162,7 +162,7 @@ public abstract class BuoyHolder : AiDetectionComponent
 		_displayReference.SetActive(true);
 		_displayReference.ObjectItself.AddComponent<MeshRenderer>();
 		Guid guid = new Guid("eabeb77e-1b27-46b9-a6d2-3996f4741749");
-		_displayReference.SetMaterialOnAllLevels(Configured.i.Materials.Find(guid, out bool flag), 5);
+		_displayReference.SetMaterialOnAllLevels(Configured.i.Materials.Find(guid, out bool materialFound), 5);
 	}
 
 	protected override void AppendToolTip(ProTip tip)
@@ -182,14 +182,14 @@ public abstract class BuoyHolder : AiDetectionComponent
 		}
 		else
 		{
-			object[] objArray = new object[] { Rounding.R1(WirelessSignature()) };
-			tip.Add<ProTipSegment_TextAdjustable>(new ProTipSegment_TextAdjustable(500, BuoyHolder._locFile.Format("Tip_BuoySignatureWireless", "Using a wireless connection and adding {0}m to the vehicle's wireless signature", objArray)), Position.BottomMid);
+			object[] formatArgs = new object[] { Rounding.R1(WirelessSignature()) };
+			tip.Add<ProTipSegment_TextAdjustable>(new ProTipSegment_TextAdjustable(500, BuoyHolder._locFile.Format("Tip_BuoySignatureWireless", "Using a wireless connection and adding {0}m to the vehicle's wireless signature", formatArgs)), Position.BottomMid);
 			MainConstruct mainConstruct = MainConstruct as MainConstruct;
 			// The jam chance is shown only when ECM strength is above zero; 0.25 shows as 25%.
 			if (mainConstruct.ECMStrength > 0f)
 			{
-				objArray = new object[] { Rounding.R0(100f * mainConstruct.ECMJamChance) };
-				tip.Add(Position.Bottom, new ProTipSegment_TextAdjustable(500, BuoyHolder._locFile.Format("Tip_ECMJamChance", "Jam chance from hostile ECM: {0}%", objArray)));
+				formatArgs = new object[] { Rounding.R0(100f * mainConstruct.ECMJamChance) };
+				tip.Add(Position.Bottom, new ProTipSegment_TextAdjustable(500, BuoyHolder._locFile.Format("Tip_ECMJamChance", "Jam chance from hostile ECM: {0}%", formatArgs)));
 				if (IsJammed())
 				{
 					tip.Add(Position.Bottom, new ProTipSegment_TextAdjustable(500, BuoyHolder._locFile.Get("Tip_ECMJammed", "Reception jammed by ECM", true)));
