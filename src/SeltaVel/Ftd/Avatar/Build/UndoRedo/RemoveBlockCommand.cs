@@ -58,20 +58,20 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
                                   colorIndex, true, c, IsOwnedByHost);
                     if (Success)
                     {
-                        var b = c.AllBasicsRestricted.GetBlockViaLocalPosition(pos);
-                        if (b != null)
+                        var restoredBlock = c.AllBasicsRestricted.GetBlockViaLocalPosition(pos);
+                        if (restoredBlock != null)
                         {
                             // Saved state is restored after placement, followed by the same
                             // initialisation steps used for a prefab-placed block.
-                            RootCopyPaster.Deserialize(b, data, SaveCriteria.ClipBoard);
-                            b.PlacedAsPrefab();
-                            b.LoadWithoutState(true, SpawnInstructions.WipeState);
-                            b.FinalOptionalInitialisationStage();
+                            RootCopyPaster.Deserialize(restoredBlock, data, SaveCriteria.ClipBoard);
+                            restoredBlock.PlacedAsPrefab();
+                            restoredBlock.LoadWithoutState(true, SpawnInstructions.WipeState);
+                            restoredBlock.FinalOptionalInitialisationStage();
                             // A block that was dead before removal is separated again, so undo
                             // does not bring it back alive.
                             if (!alive && !InstanceSpecification.i.Header.IsSinglePlayerDesigner)
                             {
-                                b.SeparateBlock(c.GetGunnerReward(), true, true);
+                                restoredBlock.SeparateBlock(c.GetGunnerReward(), true, true);
                             }
                         }
                     }
