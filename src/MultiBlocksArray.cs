@@ -51,7 +51,7 @@ public class MultiBlocksArray : IMultiBlocksStorage
     // Cell (x,y,z) flattens to ((x-minX)*SizeY + (y-minY))*SizeZ + (z-minZ); each cell owns 20
     // consecutive slots in m_Blocks.
     this.m_NbBlocks = new byte[this.ArraySize];
-    this.m_Blocks = new ProjectedBlock[this.ArraySize * 20];
+    this.m_Blocks = new ProjectedBlock[this.ArraySize * MultiBlocksArray.MAX_NB_BLOCKS_PER_CELL];
   }
 
   public void Clear(int Volume)
@@ -59,7 +59,7 @@ public class MultiBlocksArray : IMultiBlocksStorage
     if (this.m_NbBlocks == null)
       return;
     Array.Clear((Array) this.m_NbBlocks, 0, this.ArraySize);
-    Array.Clear((Array) this.m_Blocks, 0, 20 * this.ArraySize);
+    Array.Clear((Array) this.m_Blocks, 0, MultiBlocksArray.MAX_NB_BLOCKS_PER_CELL * this.ArraySize);
   }
 
   /// <summary>
@@ -68,7 +68,7 @@ public class MultiBlocksArray : IMultiBlocksStorage
   /// </summary>
   private bool IsInBoundsWithMargin(int x, int y, int z)
   {
-    return x >= this.m_MinX + 16 && x <= this.m_MaxX - 16 && y >= this.m_MinY + 16 && y <= this.m_MaxY - 16 && z >= this.m_MinZ + 16 && z <= this.m_MaxZ - 16;
+    return x >= this.m_MinX + MultiBlocksArray.MARGIN && x <= this.m_MaxX - MultiBlocksArray.MARGIN && y >= this.m_MinY + MultiBlocksArray.MARGIN && y <= this.m_MaxY - MultiBlocksArray.MARGIN && z >= this.m_MinZ + MultiBlocksArray.MARGIN && z <= this.m_MaxZ - MultiBlocksArray.MARGIN;
   }
 
   public int GetBlocks(int x, int y, int z, ref ProjectedBlock[] Blocks)
@@ -81,10 +81,10 @@ public class MultiBlocksArray : IMultiBlocksStorage
     if (nbBlocks > Blocks.Length)
     {
       AdvLogger.LogError("Too many blocks in the same cell");
-      nbBlocks = 20;
+      nbBlocks = MultiBlocksArray.MAX_NB_BLOCKS_PER_CELL;
     }
     for (int index = 0; index < nbBlocks; ++index)
-      Blocks[index] = this.m_Blocks[cellIndex * 20 + index];
+      Blocks[index] = this.m_Blocks[cellIndex * MultiBlocksArray.MAX_NB_BLOCKS_PER_CELL + index];
     return nbBlocks;
   }
 
@@ -94,34 +94,34 @@ public class MultiBlocksArray : IMultiBlocksStorage
   public void EnsureThatBlockCanBeRecordedInArray(Vector3i LocalPosition)
   {
     bool boundsGrew = false;
-    if (LocalPosition.x < this.m_MinX + 16)
+    if (LocalPosition.x < this.m_MinX + MultiBlocksArray.MARGIN)
     {
-      this.m_MinX = LocalPosition.x - 16;
+      this.m_MinX = LocalPosition.x - MultiBlocksArray.MARGIN;
       boundsGrew = true;
     }
-    if (LocalPosition.x > this.m_MaxX - 16)
+    if (LocalPosition.x > this.m_MaxX - MultiBlocksArray.MARGIN)
     {
-      this.m_MaxX = LocalPosition.x + 16;
+      this.m_MaxX = LocalPosition.x + MultiBlocksArray.MARGIN;
       boundsGrew = true;
     }
-    if (LocalPosition.y < this.m_MinY + 16)
+    if (LocalPosition.y < this.m_MinY + MultiBlocksArray.MARGIN)
     {
-      this.m_MinY = LocalPosition.y - 16;
+      this.m_MinY = LocalPosition.y - MultiBlocksArray.MARGIN;
       boundsGrew = true;
     }
-    if (LocalPosition.y > this.m_MaxY - 16)
+    if (LocalPosition.y > this.m_MaxY - MultiBlocksArray.MARGIN)
     {
-      this.m_MaxY = LocalPosition.y + 16;
+      this.m_MaxY = LocalPosition.y + MultiBlocksArray.MARGIN;
       boundsGrew = true;
     }
-    if (LocalPosition.z < this.m_MinZ + 16)
+    if (LocalPosition.z < this.m_MinZ + MultiBlocksArray.MARGIN)
     {
-      this.m_MinZ = LocalPosition.z - 16;
+      this.m_MinZ = LocalPosition.z - MultiBlocksArray.MARGIN;
       boundsGrew = true;
     }
-    if (LocalPosition.z > this.m_MaxZ - 16)
+    if (LocalPosition.z > this.m_MaxZ - MultiBlocksArray.MARGIN)
     {
-      this.m_MaxZ = LocalPosition.z + 16;
+      this.m_MaxZ = LocalPosition.z + MultiBlocksArray.MARGIN;
       boundsGrew = true;
     }
     if (!boundsGrew)
@@ -146,13 +146,13 @@ public class MultiBlocksArray : IMultiBlocksStorage
     Vector3 MainContructCoordinates)
   {
     int cellIndex = (x - this.m_MinX) * this.SizeY * this.SizeZ + (y - this.m_MinY) * this.SizeZ + (z - this.m_MinZ);
-    if ((int) this.m_NbBlocks[cellIndex] >= 20)
+    if ((int) this.m_NbBlocks[cellIndex] >= MultiBlocksArray.MAX_NB_BLOCKS_PER_CELL)
     {
       AdvLogger.LogError("Too many blocks projected in the same cell");
       return;
     }
-    this.m_Blocks[cellIndex * 20 + (int) this.m_NbBlocks[cellIndex]].theBlock = TheBlockToAdd;
-    this.m_Blocks[cellIndex * 20 + (int) this.m_NbBlocks[cellIndex]].mainConstructCoordinates = MainContructCoordinates;
+    this.m_Blocks[cellIndex * MultiBlocksArray.MAX_NB_BLOCKS_PER_CELL + (int) this.m_NbBlocks[cellIndex]].theBlock = TheBlockToAdd;
+    this.m_Blocks[cellIndex * MultiBlocksArray.MAX_NB_BLOCKS_PER_CELL + (int) this.m_NbBlocks[cellIndex]].mainConstructCoordinates = MainContructCoordinates;
     ++this.m_NbBlocks[cellIndex];
   }
 }
