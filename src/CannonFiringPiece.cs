@@ -1009,25 +1009,25 @@ public class CannonFiringPiece : ConstructableWeapon, IGoverningBlock<CramNode>,
         var shell = Node.Stats.GetStatsOfShell(PackTime);
         // Firepower, ammo and health rates assume each shot fires at the minimum pack percentage.
         // The cycle time is prepare time plus that pack time.
-        var f = GetShellPower(shell) / (Node.Stats.PrepareTime + PackTime);
+        var firePower = GetShellPower(shell) / (Node.Stats.PrepareTime + PackTime);
 
-        return f;
+        return firePower;
     }
 
     public override float GetAmmoPerSec()
     {
         var PackTime = MinimumPackTime();
         var shell = Node.Stats.GetStatsOfShell(PackTime);
-        var a = shell.AmmoCost / (Node.Stats.PrepareTime + PackTime);
-        return a;
+        var ammoPerSec = shell.AmmoCost / (Node.Stats.PrepareTime + PackTime);
+        return ammoPerSec;
     }
 
     public override float GetProjectileHealthPerSec()
     {
         var PackTime = MinimumPackTime();
         var shell = Node.Stats.GetStatsOfShell(PackTime);
-        var p = shell.Health / (Node.Stats.PrepareTime + PackTime);
-        return p;
+        var healthPerSec = shell.Health / (Node.Stats.PrepareTime + PackTime);
+        return healthPerSec;
     }
 
     public void AppendBoxStats(ProTip tip, int width = 500)
