@@ -209,10 +209,10 @@ namespace SeltaVel.FromTheDepths.Planets.Map {
                             continue;
                     }
 
-                    Vector2i v;
+                    Vector2i guiPosition;
                     bool inBounds;
 
-                    v = MapToWorld.GamePositionToGui(f.CurrentPosition, out inBounds);
+                    guiPosition = MapToWorld.GamePositionToGui(f.CurrentPosition, out inBounds);
 
                     if (inBounds) {
                         var fleetBrandData = FactionSpecifications.i.GetFaction(f.FactionId);
@@ -228,7 +228,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map {
                             width = 40;
                         }
 
-                        var rect = new Rect(v.x - width / 2, v.y - width / 2,
+                        var rect = new Rect(guiPosition.x - width / 2, guiPosition.y - width / 2,
                             width,
                             width);
 
