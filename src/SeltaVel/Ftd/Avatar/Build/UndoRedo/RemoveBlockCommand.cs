@@ -118,29 +118,29 @@ namespace SeltaVel.Ftd.Avatar.Build.UndoRedo
         public Command GetActualCommand(AllConstruct C)
         {
             Command com = null;
-            var b = C.AllBasicsRestricted.GetBlockViaLocalPosition(pos);
+            var blockThere = C.AllBasicsRestricted.GetBlockViaLocalPosition(pos);
             
             // A sub-assembly at the position, or the active block that carries one, is handed off
             // to RemoveSCCommand.
-            if (b == null && C.AllBasicsRestricted.GetSubConstructableViaLocalPosition(pos) != null
-                      || (b != null
-                          && b.item.ItemType == enumItemType.subconstructableActiveBlock
-                          && b.SubConstruct != null))
+            if (blockThere == null && C.AllBasicsRestricted.GetSubConstructableViaLocalPosition(pos) != null
+                      || (blockThere != null
+                          && blockThere.item.ItemType == enumItemType.subconstructableActiveBlock
+                          && blockThere.SubConstruct != null))
             {
                 com = new RemoveSCCommand(C, pos, null);
                 Success = true;
             }
-            else if (b != null)
+            else if (blockThere != null)
             {
                 com = this;
                 // The position is taken from the block, because a click on any cell of a larger
                 // block should target its origin.
-                pos = b.LocalPosition;
-                rot = b.LocalRotation;
-                item = b.item;
-                colorIndex = b.color;
-                data = RootCopyPaster.Serialize(b, SaveCriteria.ClipBoard);
-                alive = b.IsAlive;
+                pos = blockThere.LocalPosition;
+                rot = blockThere.LocalRotation;
+                item = blockThere.item;
+                colorIndex = blockThere.color;
+                data = RootCopyPaster.Serialize(blockThere, SaveCriteria.ClipBoard);
+                alive = blockThere.IsAlive;
             }
 
             if (com != null && mirror.On)
