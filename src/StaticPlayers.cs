@@ -287,7 +287,7 @@ public static class StaticPlayers
 		{
 			return;
 		}
-		Vector3d v = localPlayer_GlobalPositionObject.GetCoord().UniversalPosition;
+		Vector3d universalPosition = localPlayer_GlobalPositionObject.GetCoord().UniversalPosition;
 		Vector3 position = localPlayer_GlobalPositionObject.Position;
 		Chair closest = Objects.Instance.Chairs.GetClosest(position);
 		// A chair within range ends the search even when it belongs to another team. In that case
@@ -302,7 +302,7 @@ public static class StaticPlayers
 		}
 		// The force is searched by universal position, but its range is checked against the avatar
 		// hold location in local game-world space.
-		Force closestForceToThisUniversePoint = ForceManager.Instance.GetClosestForceToThisUniversePoint(v, (Force ff) => ff.FactionId == GAME_STATE.MyTeam && ff.State == enumForceState.OutOfPlay);
+		Force closestForceToThisUniversePoint = ForceManager.Instance.GetClosestForceToThisUniversePoint(universalPosition, (Force ff) => ff.FactionId == GAME_STATE.MyTeam && ff.State == enumForceState.OutOfPlay);
 		if (closestForceToThisUniversePoint != null && (closestForceToThisUniversePoint.GetAvatarHoldLocation() - position).magnitude < distance)
 		{
 			I_All_cInterface @interface = ClientInterface.GetInterface();
