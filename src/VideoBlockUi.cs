@@ -91,7 +91,7 @@ public class VideoBlockUi : ConsoleUi<VideoBlock>
 		// One choice per channel, labelled from 1 while the enum value counts from 0. With 3
 		// channels: "Ch 1"→0, "Ch 2"→1, "Ch 3"→2. Dictionary.Add throws on a duplicate key, so
 		// each label must stay distinct.
-		for (int b = 0; b < _focus.Channels.Length; b++) channelOptions.Add(_locFile.Get("String_Ch", "Ch ") + (b + 1).ToString(), (VideoChannel)b);
+		for (int channelIndex = 0; channelIndex < _focus.Channels.Length; channelIndex++) channelOptions.Add(_locFile.Get("String_Ch", "Ch ") + (channelIndex + 1).ToString(), (VideoChannel)channelIndex);
 
 		// The same fraction is used for both the left and top offsets of the window.
 		float margin = 0.01f;
