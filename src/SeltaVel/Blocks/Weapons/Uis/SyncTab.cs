@@ -278,7 +278,7 @@ namespace SeltaVel.Blocks.Weapons.Uis
       // entry is selected in the others.
       dropDown.RunSelectOnInvalidIndex = false;
       var stringDisplay = StringDisplay.Quick(label);
-      var dropDown1 = new SeltaVel.Ui.Consoles.Interpretters.Simple.DropDown<ConstructableWeapon, int>(_focus, dropDown, (I, f) => I.WeaponSyncData.SyncedWeaponId == f, (I, f) =>
+      var dropDownInterpretter = new SeltaVel.Ui.Consoles.Interpretters.Simple.DropDown<ConstructableWeapon, int>(_focus, dropDown, (I, f) => I.WeaponSyncData.SyncedWeaponId == f, (I, f) =>
       {
         I.WeaponSyncData.SyncedWeaponId.Us = f;
         // Clears the loaded flag after every change of target, so the new synced weapon is looked
@@ -286,9 +286,9 @@ namespace SeltaVel.Blocks.Weapons.Uis
         I.WeaponSyncData.SyncedWeaponLoaded = false;
       });
       stringDisplay.PrescribedMinWidth = new PixelSizing(400f);
-      dropDown1.PrescribedMinWidth = new PixelSizing(400f);
+      dropDownInterpretter.PrescribedMinWidth = new PixelSizing(400f);
       table.AddInterpretter(stringDisplay);
-      table.AddInterpretter(dropDown1);
+      table.AddInterpretter(dropDownInterpretter);
     }
   }
 }
