@@ -241,10 +241,10 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 			// Walks backwards and stops once the blocks collected reach the block count, since
 			// every block then belongs to some component. The inner bound check guards against the
 			// list shrinking during the walk.
-			for (int index1 = this._allBlocks.Count - 1; index1 >= 0 && index < this._allBlocks.Count; --index1)
+			for (int blockIndex = this._allBlocks.Count - 1; blockIndex >= 0 && index < this._allBlocks.Count; --blockIndex)
 			{
-				if (index1 < this._allBlocks.Count)
-					index += this.FindComponent(this._allBlocks[index1]);
+				if (blockIndex < this._allBlocks.Count)
+					index += this.FindComponent(this._allBlocks[blockIndex]);
 			}
 		}
 
