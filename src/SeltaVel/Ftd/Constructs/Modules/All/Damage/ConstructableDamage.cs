@@ -225,26 +225,26 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Damage
 			// compares stored values to the current iteration; the visited map never needs
 			// clearing between checks.
 			++this._iteration;
-			int index = 0;
+			int blocksCollected = 0;
 			if (this._hasKeyStone)
 			{
-				Block ks;
-				if (this.GetKeystone(out ks) == SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.KeyStoneType.None)
+				Block keystone;
+				if (this.GetKeystone(out keystone) == SeltaVel.Ftd.Constructs.Modules.All.Damage.ConstructableDamage.KeyStoneType.None)
 				{
 					AdvLogger.LogWarning(string.Format("Could not get keystone for |{0}", (object)this._construct.iMain.GetForce().Name));
 					return;
 				}
 				// With a keystone, its component is found first and so sits at _components[0],
 				// which FindWhichComponentsToDisconnect treats as the one to keep.
-				index += this.FindComponent(ks);
+				blocksCollected += this.FindComponent(keystone);
 			}
 			// Walks backwards and stops once the blocks collected reach the block count, since
 			// every block then belongs to some component. The inner bound check guards against the
 			// list shrinking during the walk.
-			for (int blockIndex = this._allBlocks.Count - 1; blockIndex >= 0 && index < this._allBlocks.Count; --blockIndex)
+			for (int blockIndex = this._allBlocks.Count - 1; blockIndex >= 0 && blocksCollected < this._allBlocks.Count; --blockIndex)
 			{
 				if (blockIndex < this._allBlocks.Count)
-					index += this.FindComponent(this._allBlocks[blockIndex]);
+					blocksCollected += this.FindComponent(this._allBlocks[blockIndex]);
 			}
 		}
 
