@@ -319,9 +319,9 @@ namespace SeltaVel.Ftd.Terrain
 		{
 			if (this.MapInfoLatch.IsLatched)
 			{
-				float f= StaticTerrainAltitude.TerrainRelativeHeightForBoardAndTerrainPoint(this.MapInfoLatch.Them.BoardAndTerrainCoordinates, new TerrainPointNoAltitude(x, y));
+				float relativeHeight= StaticTerrainAltitude.TerrainRelativeHeightForBoardAndTerrainPoint(this.MapInfoLatch.Them.BoardAndTerrainCoordinates, new TerrainPointNoAltitude(x, y));
 
-				return f;
+				return relativeHeight;
 			}
 			// With no section latched every point reads as height 0.
 			return 0;
