@@ -20,34 +20,34 @@ public class FirepowerHandler
 	public static float GetExplosivePowerFromScaledDamage(float scaledExplosiveDamage)
 	{
 		// The scaled explosive damage is reverted first, then divided by 120.
-		return PayloadDerivedValues.GetRevertedExplosionDamage(scaledExplosiveDamage) / 120f;
+		return PayloadDerivedValues.GetRevertedExplosionDamage(scaledExplosiveDamage) / FirepowerHandler.ExplosiveBaseline;
 	}
 
 	public static float GetFragPower(float totalDamage)
 	{
-		return totalDamage / 3000f;
+		return totalDamage / FirepowerHandler.FragBaseline;
 	}
 
 	public static float GetEmpPower(float empDamage)
 	{
-		return empDamage / 75f;
+		return empDamage / FirepowerHandler.EmpBaseline;
 	}
 
 	public static float GetThumpPower(float thumpDamage, float thumpAp)
 	{
 		// Damage times armour piercing over 4000, e.g. 2000 damage at 8 AP gives 4.
-		return thumpDamage * thumpAp / 4000f;
+		return thumpDamage * thumpAp / FirepowerHandler.ThumpBaseline;
 	}
 
 	public static float GetKineticPower(float kineticDamage, float kineticAp)
 	{
 		// Thump power divided by 1.6, e.g. 2000 damage at 8 AP gives 2.5.
-		return FirepowerHandler.GetThumpPower(kineticDamage, kineticAp) / 1.6f;
+		return FirepowerHandler.GetThumpPower(kineticDamage, kineticAp) / FirepowerHandler.ThumpToKineticPenalty;
 	}
 
 	public static float GetLaserPower(float laserDamage, float laserAp)
 	{
-		return laserDamage * laserAp / 10000f;
+		return laserDamage * laserAp / FirepowerHandler.LaserBaseline;
 	}
 
 	public static float GetParticlePower(float particleDamage, float particleAp)
