@@ -20,7 +20,7 @@ public class MultiBlocksMixed : IMultiBlocksStorage
   {
     if (this.m_IsArray)
     {
-      if (Volume > 10000)
+      if (Volume > MultiBlocksArray.MAX_ARRAY_VOLUME)
       {
         if (this.m_AlternateStorage == null)
           this.m_AlternateStorage = (IMultiBlocksStorage) new MultiBlocksThreeDDictionary();
@@ -31,7 +31,7 @@ public class MultiBlocksMixed : IMultiBlocksStorage
         this.m_IsArray = false;
       }
     }
-    else if (Volume < 10000)
+    else if (Volume < MultiBlocksArray.MAX_ARRAY_VOLUME)
     {
       if (this.m_AlternateStorage == null)
         this.m_AlternateStorage = (IMultiBlocksStorage) new MultiBlocksArray();
