@@ -227,7 +227,7 @@ public class CLoad
             {
                 // Recursion stops at stacking level 25, logging a warning so deeper sub-constructs
                 // are left out instead of loaded.
-                if (itemEntity.StackingLevel < 25)
+                if (itemEntity.StackingLevel < SubConstruct.MAX_STACKING_LEVEL)
                 {
                     AllConstruct construct = CLoad.LoadConstructableBlueprintToWorld(force, linker, subConstructableDirectlyOnThisBlueprint, itemEntity, isPlacingAsASubObject, instructions);
                 }
