@@ -2404,7 +2404,7 @@ namespace SeltaVel.Ftd.Avatar.Build
             {
                 // Sub-constructs may stack to 25 levels. At that limit the marker turns gray and
                 // nothing is placed.
-                if (C.StackingLevel < 25)
+                if (C.StackingLevel < SubConstruct.MAX_STACKING_LEVEL)
                 {
                     LoadSubConstructableWithMirror();
                 }
@@ -2433,7 +2433,7 @@ namespace SeltaVel.Ftd.Avatar.Build
             {
                 if (BuildingWith.Item.ItemType == enumItemType.subconstructable)
                 {
-                    if (C.StackingLevel < 25)
+                    if (C.StackingLevel < SubConstruct.MAX_STACKING_LEVEL)
                         new PlaceBlockCommand(C, _markerLocalPosition, _buildLocalRotation, BuildingWith.Item, _colorIndex, buildMarker.mirror.Info).Apply();
                     else
                     {
@@ -2772,7 +2772,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                     {
                         if (BuildingWith.Item != null)
                         {
-                            if (enumItemType.subconstructable == BuildingWith.Item.ItemType && (C.StackingLevel >= 25))
+                            if (enumItemType.subconstructable == BuildingWith.Item.ItemType && (C.StackingLevel >= SubConstruct.MAX_STACKING_LEVEL))
                             {
                                 ColorGray();
                             }
