@@ -80,7 +80,7 @@ namespace SeltaVel.Ftd.Fleets.Forces
             {
                 var taskFractionComplete = 1f;
 
-                var rate = harvestingCapacity * 6f * taskFractionComplete * gatherRateModifier;
+                var rate = harvestingCapacity * GameConstants.MaterialGathererMaterialsPerSec * taskFractionComplete * gatherRateModifier;
 
                 return new GatheringAndProcessingRates
                 {
@@ -101,7 +101,7 @@ namespace SeltaVel.Ftd.Fleets.Forces
 
             var fuelUsedPerSecond = fractionForResourceGathering * ZENLELIX.EngineFuelBurnPerPower * requiredPower;
 
-            var withFuelDeficitRate = harvestingCapacity * 6f * fractionForResourceGathering * gatherRateModifier;
+            var withFuelDeficitRate = harvestingCapacity * GameConstants.MaterialGathererMaterialsPerSec * fractionForResourceGathering * gatherRateModifier;
 
             return new GatheringAndProcessingRates
             {
