@@ -30,7 +30,7 @@ namespace SeltaVel.Ftd.Factories
         /// Discharge rate is the regulator's percentage as a fraction, or 0.1 when there is no
         /// regulator.
         /// </summary>
-        public float CavityDischargeRate => this.Regulator ? this.Regulator.Data.DischargeRate / 100f : 0.1f;
+        public float CavityDischargeRate => this.Regulator ? this.Regulator.Data.DischargeRate / 100f : LaserConstants.BaseCavityDischargeRate;
         /// <summary>
         /// Each destabiliser compounds the discharge: at rate 0.1 with 2 destabilisers the fraction
         /// is 1 − 0.9³ = 0.271.
