@@ -289,7 +289,7 @@ public class ShieldProjector : BlockWithControl {
             float excessDriveAfterFactoring = GetExcessDriveAfterFactoring();
             // Power grows with the square of drive. Range 10, a 4x4 shield and drive 5 give
             // 10*16*25*0.005 = 20.
-            request.IdealPower = (float)ShieldData.Range * (float)ShieldData.Width * (float)ShieldData.Height * excessDriveAfterFactoring * excessDriveAfterFactoring * 0.005f;
+            request.IdealPower = (float)ShieldData.Range * (float)ShieldData.Width * (float)ShieldData.Height * excessDriveAfterFactoring * excessDriveAfterFactoring * BasePowerCost;
         }
     }
 
