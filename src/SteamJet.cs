@@ -61,7 +61,7 @@ public class SteamJet : SteamPipe, IExtraCommonPropulsionBlock, IHasPropulsion, 
 	/// <summary>
 	/// Full-pressure thrust, the force reached when the 5000 steam/s maximum is spent.
 	/// </summary>
-	public float MaxThrust => 5000f * SteamConstants.JetThrustPerSteam;
+	public float MaxThrust => SteamConstants.JetSteamPerSec * SteamConstants.JetThrustPerSteam;
 
 	public float BaseThrust { get; protected set; }
 
@@ -82,7 +82,7 @@ public class SteamJet : SteamPipe, IExtraCommonPropulsionBlock, IHasPropulsion, 
 		// Capacity must be set before ComponentStart refills the saved steam cache, which is
 		// scaled by it.
 		Capacity = 5000f;
-		Data.MaxSteam.Max = 5000f;
+		Data.MaxSteam.Max = SteamConstants.JetSteamPerSec;
 		Control.Configure(this, RunControl, RunControlFromDrive);
 		base.ItemSet();
 		Propulsion.Name = Name;
@@ -155,7 +155,7 @@ public class SteamJet : SteamPipe, IExtraCommonPropulsionBlock, IHasPropulsion, 
 		// Steam per second is capped both by pressure (pressure 5 allows 2500) and by the MaxSteam
 		// slider, then scaled by the size of the power scale, so a negative power scale still
 		// draws steam.
-		MaxSteamUsed = Mathf.Abs(Propulsion.PowerScale) * Mathf.Min(5000f * Pressure / 10f, Data.MaxSteam);
+		MaxSteamUsed = Mathf.Abs(Propulsion.PowerScale) * Mathf.Min(SteamConstants.JetSteamPerSec * Pressure / 10f, Data.MaxSteam);
 		SteamUsed = MaxSteamUsed * Propulsion.ControlValueNow;
 		MaxScaledThrust = MaxSteamUsed * SteamConstants.JetThrustPerSteam;
 		Hot.TemperatureIncreaseUnderFullUsagePerSecond = PropulsionConstants.MaxJetHotObjectHeatPerSec(MaxScaledThrust);
