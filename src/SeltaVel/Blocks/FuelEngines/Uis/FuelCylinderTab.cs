@@ -127,8 +127,8 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
             subject3.WrapText = new bool?(false);
             subject2.WrapText = new bool?(false);
             subject2.PrescribedWidth = new PixelSizing(200f, Dimension.X);
-            subject3.PrescribedWidth = new PixelSizing(110f, Dimension.X);
-            subject4.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+            subject3.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+            subject4.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
             // The header order is power, power/mat, the optional part columns, temperature, then a
             // spacer. AddCylinderRow follows the same order.
             screenSegmentTable.AddInterpretter(subject3);
@@ -136,31 +136,31 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
             if (this._hasInjector)
             {
                 StringDisplay stringDisplay = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Injectors", "Inj", true));
-                stringDisplay.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+                stringDisplay.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
                 screenSegmentTable.AddInterpretter(stringDisplay);
             }
             if (this._hasCarb)
             {
                 StringDisplay stringDisplay2 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Carburettors", "Carb", true));
-                stringDisplay2.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+                stringDisplay2.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
                 screenSegmentTable.AddInterpretter(stringDisplay2);
             }
             if (this._hasTurbo)
             {
                 StringDisplay stringDisplay3 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Turbos", "Turbo", true));
-                stringDisplay3.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+                stringDisplay3.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
                 screenSegmentTable.AddInterpretter(stringDisplay3);
             }
             if (this._hasSuper)
             {
                 StringDisplay stringDisplay4 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Superchargers", "Super", true));
-                stringDisplay4.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+                stringDisplay4.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
                 screenSegmentTable.AddInterpretter(stringDisplay4);
             }
             if (this._hasExhaust)
             {
                 StringDisplay stringDisplay5 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Exhausts", "Exhaust", true));
-                stringDisplay5.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+                stringDisplay5.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
                 screenSegmentTable.AddInterpretter(stringDisplay5);
             }
             screenSegmentTable.AddInterpretter(subject2);
@@ -212,9 +212,9 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
                 return string.Format("<!{0}!>", num);
             }), null);
             subjectiveFloatClampedWithBar.DisplayTextBox = false;
-            subjectiveFloatClampedWithBar.PrescribedWidth = new PixelSizing(110f, Dimension.X);
-            subjectiveDisplay.PrescribedWidth = new PixelSizing(110f, Dimension.X);
-            subject.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+            subjectiveFloatClampedWithBar.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+            subjectiveDisplay.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+            subject.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
             // The cells must go in the same order as the header cells in AddCylinderTable, with
             // the same _has* checks, so each row lines up with its headings.
             table.AddInterpretter(subjectiveDisplay);
@@ -222,31 +222,31 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
             if (this._hasInjector)
             {
                 StringDisplay stringDisplay = StringDisplay.Quick("<<" + cylinder.Injectors.Count.ToString() + ">>");
-                stringDisplay.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+                stringDisplay.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
                 table.AddInterpretter(stringDisplay);
             }
             if (this._hasCarb)
             {
                 StringDisplay stringDisplay2 = StringDisplay.Quick("<<" + cylinder.Carbs.Count.ToString() + ">>");
-                stringDisplay2.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+                stringDisplay2.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
                 table.AddInterpretter(stringDisplay2);
             }
             if (this._hasTurbo)
             {
                 StringDisplay stringDisplay3 = StringDisplay.Quick("<<" + cylinder.Turbos.Count.ToString() + ">>");
-                stringDisplay3.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+                stringDisplay3.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
                 table.AddInterpretter(stringDisplay3);
             }
             if (this._hasSuper)
             {
                 StringDisplay stringDisplay4 = StringDisplay.Quick("<<" + cylinder.SuperChargerCount.ToString() + ">>");
-                stringDisplay4.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+                stringDisplay4.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
                 table.AddInterpretter(stringDisplay4);
             }
             if (this._hasExhaust)
             {
                 StringDisplay stringDisplay5 = StringDisplay.Quick("<<" + cylinder.Exhausts.Count.ToString() + ">>");
-                stringDisplay5.PrescribedWidth = new PixelSizing(110f, Dimension.X);
+                stringDisplay5.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
                 table.AddInterpretter(stringDisplay5);
             }
             table.AddInterpretter(subjectiveFloatClampedWithBar);
