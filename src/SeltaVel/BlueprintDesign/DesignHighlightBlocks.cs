@@ -23,7 +23,7 @@ namespace SeltaVel.BlueprintDesign
 
 		public void Init(float DistanceCoef, Vector3 Center)
 		{
-			this.Init(DistanceCoef, Center, this.DEFAULT_HIGHLIGHTED_COLOR, 5);
+			this.Init(DistanceCoef, Center, this.DEFAULT_HIGHLIGHTED_COLOR, DEFAULT_SORTING_ORDER);
 		}
 
 		public void Init(float DistanceCoef, Vector3 Center, Color HighLightColor, int SortingOrder)
