@@ -19,7 +19,7 @@ namespace SeltaVel.BlueprintDesign
 
 		public void Init(float DistanceCoef, Vector3 Center)
 		{
-			this.Init(DistanceCoef, Center, this.DEFAULT_HIGHLIGTHED_COLOR, 10);
+			this.Init(DistanceCoef, Center, this.DEFAULT_HIGHLIGTHED_COLOR, DEFAULT_SORTING_ORDER);
 		}
 
 		public void Init(float DistanceCoef, Vector3 Center, Color HighLightColor, int SortingOrder)
