@@ -49,7 +49,7 @@ namespace SeltaVel.BlueprintDesign
 		{
 			this.m_BlueprintWindowDimension = BlueprintWindowDimension;
 			// Capped at 5 because only five list colours exist in m_BlocksListsColors.
-			this.m_NbBlocksLists = Mathf.Clamp(NbBlocksLists, 0, 5);
+			this.m_NbBlocksLists = Mathf.Clamp(NbBlocksLists, 0, MAX_NB_BLOCKS_LISTS);
 			this.m_AllHighlightBlocks = new DesignHighlightBlocks[this.m_NbBlocksLists];
 			this.m_IsMenuActive = IsMenuActive;
 		}
