@@ -112,7 +112,7 @@ namespace SeltaVel.Ftd.Missiles.Components
 			// and it aims straight at the target.
 			float num2 = (this._targetOffset.sqrMagnitude >= 100f) ? (num * this._acceleration.magnitude) : 0f;
 			// The rotation off the line of sight is clamped to plus or minus 60 degrees.
-			Quaternion quaternion = Quaternion.AngleAxis(Mathf.Clamp(num2, -60f, 60f), axis);
+			Quaternion quaternion = Quaternion.AngleAxis(Mathf.Clamp(num2, -_maxAngleDeviation, _maxAngleDeviation), axis);
 			return this.Missile.transform.position + quaternion * this._targetOffset;
 		}
 
