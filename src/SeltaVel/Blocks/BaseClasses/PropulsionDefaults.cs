@@ -75,7 +75,7 @@ namespace SeltaVel.Blocks.BaseClasses
 			}
 			// The literal 1.5 matches _differentialEpsilon, so changing one without the other
 			// makes them disagree.
-			if (Mathf.Abs(x) > 1.5f)
+			if (Mathf.Abs(x) > _differentialEpsilon)
 			{
 				Preset.AdvSetAsTurningThruster(module, new DoneLatch(true, false), 0.5f);
 			}
