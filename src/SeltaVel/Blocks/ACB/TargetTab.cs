@@ -186,7 +186,7 @@ namespace SeltaVel.Blocks.ACB
             {
                 // 51 is the slider value displayed as "no limit". Any other value shows as a plain
                 // number.
-                if (f != 51)
+                if (f != ControlBlock.MAX_ACB_RANGE)
                     return f.ToString();
                 else
                     return _locFile.Get("String_NoLimit", "[no limit]");
