@@ -355,7 +355,7 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			this._thrustOutput = 0f;
 			this._thrustKineticUsed = 0f;
 			// Sums the five one-second buckets, then divides by 5, giving a per-second average.
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < SteamOverTimeStatsTab.SECOND_COUNT; i++)
 			{
 				this._materialPerSec += this._focus.BoilerMatsBurned.Last5Seconds[i];
 				this._powerOutput += this._focus.GearboxPowerCreated.Last5Seconds[i];
@@ -365,12 +365,12 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 				this._thrustOutput += this._focus.PropellerThrustCreated.Last5Seconds[i];
 				this._thrustKineticUsed += this._focus.PropellerEnergyUsed.Last5Seconds[i];
 			}
-			this._materialPerSec /= 5f;
-			this._powerOutput /= 5f;
-			this._energyOutput /= 5f;
-			this._thrustOutput /= 5f;
-			this._thrustKineticUsed /= 5f;
-			return 5;
+			this._materialPerSec /= SteamOverTimeStatsTab.SECOND_COUNT;
+			this._powerOutput /= SteamOverTimeStatsTab.SECOND_COUNT;
+			this._energyOutput /= SteamOverTimeStatsTab.SECOND_COUNT;
+			this._thrustOutput /= SteamOverTimeStatsTab.SECOND_COUNT;
+			this._thrustKineticUsed /= SteamOverTimeStatsTab.SECOND_COUNT;
+			return SteamOverTimeStatsTab.SECOND_COUNT;
 		}
 
 		/// <summary>
