@@ -105,7 +105,7 @@ public class SmokeDispenser : Block
   {
     // Draws the 20 m outline for 10 frames after the tooltip was last built.
     if (this._lastLookedAtFrame > GameTimer.Instance.FrameCounter - 10UL)
-      DrawingHelper.DrawCardoidAroundBlock(this, 20f);
+      DrawingHelper.DrawCardoidAroundBlock(this, SmokeVolume.SmokeRadius);
     if (!this.IsActive)
       return;
     float time = Time.time;
