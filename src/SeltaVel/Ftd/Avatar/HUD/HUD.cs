@@ -119,7 +119,7 @@ namespace SeltaVel.Ftd.Avatar.HUD
 
 		public float _energyFraction = 1f;
 
-		public float _health = 1500f;
+		public float _health = sHealth.MaxHealth;
 
 		private float _qHeldForFraction = 0f;
 
