@@ -217,7 +217,7 @@ namespace SeltaVel.Ftd.Avatar.HUD
                 {
                     EnergyFraction = energyFraction,
                     OnCharge = onCharge,
-                    HealthFraction = health / 1500f,
+                    HealthFraction = health / Health.sHealth.MaxHealth,
                     DamageType = optDamage,
                     HeartstoneRequired = InstanceSpecification.i.Header.CommonSettings.HeartStoneRequirement == HeartStoneRequirement.Standard
                 };
