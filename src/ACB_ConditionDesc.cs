@@ -991,7 +991,7 @@ public class ACB_ConditionDesc : ACB_DataDesc<ACB_ConditionDesc, ACB_ConditionsC
         List<OneToggleFtD> signatureToggles;
         // Channels 1..9 become the toggle values, and the targeted checks read them back from
         // ConditionValue.
-        for (int channel = 1; channel <= 9; channel++)
+        for (int channel = 1; channel <= AIConstants.WirelessChannelCount; channel++)
         {
             channelToggles.Add(new OneToggleFtD("channel " + channel.ToString(), channel, -1f));
         }
