@@ -160,11 +160,11 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 		private string DebugDirections(int TheDirections)
 		{
 			string text = string.Empty;
-			if ((TheDirections & 1) > 0)
+			if ((TheDirections & CustomExplosion.DIR_FORWARD) > 0)
 			{
 				text += "Forward";
 			}
-			if ((TheDirections & 2) > 0)
+			if ((TheDirections & CustomExplosion.DIR_BACK) > 0)
 			{
 				if (!string.IsNullOrEmpty(text))
 				{
@@ -172,7 +172,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				}
 				text += "Back";
 			}
-			if ((TheDirections & 4) > 0)
+			if ((TheDirections & CustomExplosion.DIR_LEFT) > 0)
 			{
 				if (!string.IsNullOrEmpty(text))
 				{
@@ -180,7 +180,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				}
 				text += "Left";
 			}
-			if ((TheDirections & 8) > 0)
+			if ((TheDirections & CustomExplosion.DIR_RIGHT) > 0)
 			{
 				if (!string.IsNullOrEmpty(text))
 				{
@@ -188,7 +188,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				}
 				text += "Right";
 			}
-			if ((TheDirections & 16) > 0)
+			if ((TheDirections & CustomExplosion.DIR_UP) > 0)
 			{
 				if (!string.IsNullOrEmpty(text))
 				{
@@ -196,7 +196,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				}
 				text += "Up";
 			}
-			if ((TheDirections & 32) > 0)
+			if ((TheDirections & CustomExplosion.DIR_DOWN) > 0)
 			{
 				if (!string.IsNullOrEmpty(text))
 				{
@@ -236,8 +236,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				this.m_VisitingCells = new Vector3i[64][];
 				// Mask 63 (all directions) only ever holds the origin cell, so it needs only the
 				// counter slot, one cell and one spare.
-				this.m_ToVisitCells[63] = new Vector3i[3];
-				this.m_VisitingCells[63] = new Vector3i[3];
+				this.m_ToVisitCells[CustomExplosion.ALL_DIRECTIONS] = new Vector3i[3];
+				this.m_VisitingCells[CustomExplosion.ALL_DIRECTIONS] = new Vector3i[3];
 				List<int> initializedMasks = new List<int>();
 				List<int> groupMasks = new List<int>();
 				for (int i = 0; i < 6; i++)
@@ -245,7 +245,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 					// An axis list allows every direction except one flag. A cell reached by a
 					// straight step keeps spreading forward and sideways but never back toward the
 					// centre.
-					int axisMask = 63 - this.m_DirectionsIntToFlag[i];
+					int axisMask = CustomExplosion.ALL_DIRECTIONS - this.m_DirectionsIntToFlag[i];
 					groupMasks.Add(axisMask);
 					this.m_ToVisitCells[axisMask] = new Vector3i[30];
 					this.m_VisitingCells[axisMask] = new Vector3i[30];
@@ -268,29 +268,29 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				for (int i = 0; i < 64; i++)
 				{
 					directionIndexes.Clear();
-					if ((1 & i) > 0)
+					if ((CustomExplosion.DIR_FORWARD & i) > 0)
 					{
-						directionIndexes.Add(this.m_AxisDirFlagToInt[1]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[CustomExplosion.DIR_FORWARD]);
 					}
-					if ((2 & i) > 0)
+					if ((CustomExplosion.DIR_BACK & i) > 0)
 					{
-						directionIndexes.Add(this.m_AxisDirFlagToInt[2]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[CustomExplosion.DIR_BACK]);
 					}
-					if ((4 & i) > 0)
+					if ((CustomExplosion.DIR_LEFT & i) > 0)
 					{
-						directionIndexes.Add(this.m_AxisDirFlagToInt[4]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[CustomExplosion.DIR_LEFT]);
 					}
-					if ((8 & i) > 0)
+					if ((CustomExplosion.DIR_RIGHT & i) > 0)
 					{
-						directionIndexes.Add(this.m_AxisDirFlagToInt[8]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[CustomExplosion.DIR_RIGHT]);
 					}
-					if ((16 & i) > 0)
+					if ((CustomExplosion.DIR_UP & i) > 0)
 					{
-						directionIndexes.Add(this.m_AxisDirFlagToInt[16]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[CustomExplosion.DIR_UP]);
 					}
-					if ((32 & i) > 0)
+					if ((CustomExplosion.DIR_DOWN & i) > 0)
 					{
-						directionIndexes.Add(this.m_AxisDirFlagToInt[32]);
+						directionIndexes.Add(this.m_AxisDirFlagToInt[CustomExplosion.DIR_DOWN]);
 					}
 					this.m_PropagationDirections[i] = directionIndexes.ToArray();
 				}
@@ -300,16 +300,16 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 					{
 						// A face list removes the flags opposite two perpendicular steps. Such a
 						// list can hold up to one row of the grid, so its size is 2R+1.
-						int faceMask = 63 - this.m_OppDir[i * 3] - this.m_OrthoDir[i * 3][j];
+						int faceMask = CustomExplosion.ALL_DIRECTIONS - this.m_OppDir[i * 3] - this.m_OrthoDir[i * 3][j];
 						groupMasks.Add(faceMask);
 						this.m_ToVisitCells[faceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
 						this.m_VisitingCells[faceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
 					}
-					int extraFaceMask = 63 - this.m_OppDir[1 + i * 3] - this.m_DirectionsIntToFlag[2 + i * 3];
+					int extraFaceMask = CustomExplosion.ALL_DIRECTIONS - this.m_OppDir[1 + i * 3] - this.m_DirectionsIntToFlag[2 + i * 3];
 					groupMasks.Add(extraFaceMask);
 					this.m_ToVisitCells[extraFaceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
 					this.m_VisitingCells[extraFaceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
-					extraFaceMask = 63 - this.m_OppDir[1 + i * 3] - this.m_OppDir[2 + i * 3];
+					extraFaceMask = CustomExplosion.ALL_DIRECTIONS - this.m_OppDir[1 + i * 3] - this.m_OppDir[2 + i * 3];
 					groupMasks.Add(extraFaceMask);
 					this.m_ToVisitCells[extraFaceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
 					this.m_VisitingCells[extraFaceMask] = new Vector3i[CustomExplosion.MAX_EXPLOSION_RADIUS_x2 + 1];
@@ -330,7 +330,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 					{
 						// An octant mask removes the flags opposite three mutually perpendicular
 						// steps. This leaves exactly three outward directions.
-						int octantMask = 63 - this.m_OppDir[i * 3] - this.m_OppDir[this.m_AxisDirFlagToInt[this.m_OrthoDir[i * 3][j]]] - this.m_OppDir[this.m_AxisDirFlagToInt[this.m_OrthoDir[i * 3][(j + 1) % 4]]];
+						int octantMask = CustomExplosion.ALL_DIRECTIONS - this.m_OppDir[i * 3] - this.m_OppDir[this.m_AxisDirFlagToInt[this.m_OrthoDir[i * 3][j]]] - this.m_OppDir[this.m_AxisDirFlagToInt[this.m_OrthoDir[i * 3][(j + 1) % 4]]];
 						groupMasks.Add(octantMask);
 						this.m_ToVisitCells[octantMask] = new Vector3i[octantListCapacity + 1];
 						this.m_VisitingCells[octantMask] = new Vector3i[octantListCapacity + 1];
@@ -347,27 +347,27 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				this.m_VectFlagDir = new Vector3i[64];
 				for (int k = 0; k < this.m_VectFlagDir.Length; k++)
 				{
-					if ((k & 1) > 0)
+					if ((k & CustomExplosion.DIR_FORWARD) > 0)
 					{
 						this.m_VectFlagDir[k].z = 1;
 					}
-					if ((k & 2) > 0)
+					if ((k & CustomExplosion.DIR_BACK) > 0)
 					{
 						this.m_VectFlagDir[k].z = -1;
 					}
-					if ((k & 4) > 0)
+					if ((k & CustomExplosion.DIR_LEFT) > 0)
 					{
 						this.m_VectFlagDir[k].x = -1;
 					}
-					if ((k & 8) > 0)
+					if ((k & CustomExplosion.DIR_RIGHT) > 0)
 					{
 						this.m_VectFlagDir[k].x = 1;
 					}
-					if ((k & 16) > 0)
+					if ((k & CustomExplosion.DIR_UP) > 0)
 					{
 						this.m_VectFlagDir[k].y = 1;
 					}
-					if ((k & 32) > 0)
+					if ((k & CustomExplosion.DIR_DOWN) > 0)
 					{
 						this.m_VectFlagDir[k].y = -1;
 					}
@@ -398,8 +398,8 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 			}
 			// Seeds the first iteration with the origin cell in the all-directions list. Setting
 			// the counter to 2 means one cell is stored.
-			this.m_ToVisitCells[63][1] = new Vector3i(CustomExplosion.MAX_EXPLOSION_RADIUS, CustomExplosion.MAX_EXPLOSION_RADIUS, CustomExplosion.MAX_EXPLOSION_RADIUS);
-			this.m_ToVisitCells[63][0].x = 2;
+			this.m_ToVisitCells[CustomExplosion.ALL_DIRECTIONS][1] = new Vector3i(CustomExplosion.MAX_EXPLOSION_RADIUS, CustomExplosion.MAX_EXPLOSION_RADIUS, CustomExplosion.MAX_EXPLOSION_RADIUS);
+			this.m_ToVisitCells[CustomExplosion.ALL_DIRECTIONS][0].x = 2;
 			this.m_BlockIndexes.Clear();
 			this.m_NbBlocksToDamageInThisIteration = 0;
 			this.m_NbBlocksAtPosition = 0;
@@ -458,7 +458,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 		/// </summary>
 		private bool PropagateExplosionInDirections(int PropagationDirections)
 		{
-			if (this.m_DD.DamagePotential < 5f)
+			if (this.m_DD.DamagePotential < CustomExplosion.MIN_EXPLOSION_POWER)
 			{
 				return true;
 			}
@@ -483,7 +483,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 					this.m_NbCellsVisitedInIteration++;
 					// Clearing the flag opposite the step keeps the new cell from spreading back.
 					// The result always matches one of the pre-built axis, face or octant masks.
-					int newPropagationDirections = PropagationDirections & 63 - this.m_OppDir[directionIndex];
+					int newPropagationDirections = PropagationDirections & CustomExplosion.ALL_DIRECTIONS - this.m_OppDir[directionIndex];
 					// Only the first arrival in this explosion processes the cell. Later arrivals
 					// from other directions only raise its visit count.
 					if (this.m_ExplosionGrid[nextCell.x, nextCell.y, nextCell.z] < this.m_ExplosionUniqueId)
@@ -549,7 +549,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 								// anything below 5 drops to zero. In Percent mode, a value of 10
 								// keeps 90% of the power.
 								this.m_DD.DamagePotential -= CustomExplosion.AirExplosionPowerReduction;
-								if (this.m_DD.DamagePotential < 5f)
+								if (this.m_DD.DamagePotential < CustomExplosion.MIN_EXPLOSION_POWER)
 								{
 									this.m_DD.DamagePotential = 0f;
 								}
@@ -589,7 +589,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 		/// </summary>
 		private bool PropagateExplosionInDirectionsWithDistanceCheck(int PropagationDirections)
 		{
-			if (this.m_DD.DamagePotential < 5f)
+			if (this.m_DD.DamagePotential < CustomExplosion.MIN_EXPLOSION_POWER)
 			{
 				return true;
 			}
@@ -622,7 +622,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 						if (position.sqrMagnitude <= this.m_Radius2)
 						{
 							this.m_NbCellsVisitedInIteration++;
-							int newPropagationDirections = PropagationDirections & 63 - this.m_OppDir[directionIndex];
+							int newPropagationDirections = PropagationDirections & CustomExplosion.ALL_DIRECTIONS - this.m_OppDir[directionIndex];
 							if (this.m_ExplosionGrid[nextCell.x, nextCell.y, nextCell.z] < this.m_ExplosionUniqueId)
 							{
 								this.m_ExplosionGrid[nextCell.x, nextCell.y, nextCell.z] = this.m_ExplosionUniqueId;
@@ -675,7 +675,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 									{
 									case AirBleed.Constant:
 										this.m_DD.DamagePotential -= CustomExplosion.AirExplosionPowerReduction;
-										if (this.m_DD.DamagePotential < 5f)
+										if (this.m_DD.DamagePotential < CustomExplosion.MIN_EXPLOSION_POWER)
 										{
 											this.m_DD.DamagePotential = 0f;
 										}
@@ -842,7 +842,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 								cellsToVisit[0].x++;
 							}
 						}
-						if (this.m_DD.DamagePotential < 5f)
+						if (this.m_DD.DamagePotential < CustomExplosion.MIN_EXPLOSION_POWER)
 						{
 							this.m_DD.DamagePotential = 0f;
 							return true;
@@ -877,7 +877,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 		{
 			if (CustomExplosion.m_ExplosionsPool == null)
 			{
-				CustomExplosion.m_ExplosionsPool = new ObjectsPool<CustomExplosion>(50);
+				CustomExplosion.m_ExplosionsPool = new ObjectsPool<CustomExplosion>(CustomExplosion.INITIAL_NB_CUSTOM_EXPLOSION_IN_POOL);
 				List<CustomExplosion> builtExplosions = new List<CustomExplosion>();
 				while (CustomExplosion.m_ExplosionsPool.AvailableObjectsInPool > 0)
 				{
@@ -966,7 +966,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 				// In the first iteration, only the origin spreads to its six neighbours.
 				if (this.m_CurrentIterationNb == 0)
 				{
-					finished = this.PropagateExplosionInDirections(63);
+					finished = this.PropagateExplosionInDirections(CustomExplosion.ALL_DIRECTIONS);
 				}
 				else if (this.m_CurrentIterationNb < this.m_MaxNbIterationsToDo)
 				{
@@ -1120,12 +1120,12 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 
 		private int[] m_DirectionsIntToFlag = new int[]
 		{
-			1,
-			16,
-			8,
-			2,
-			32,
-			4
+			CustomExplosion.DIR_FORWARD,
+			CustomExplosion.DIR_UP,
+			CustomExplosion.DIR_RIGHT,
+			CustomExplosion.DIR_BACK,
+			CustomExplosion.DIR_DOWN,
+			CustomExplosion.DIR_LEFT
 		};
 
 		private Vector3i[] m_VectIntDir = new Vector3i[]
@@ -1142,56 +1142,56 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.StandardExplosion
 		{
 			new int[]
 			{
-				8,
-				32,
-				4,
-				16
+				CustomExplosion.DIR_RIGHT,
+				CustomExplosion.DIR_DOWN,
+				CustomExplosion.DIR_LEFT,
+				CustomExplosion.DIR_UP
 			},
 			new int[]
 			{
-				8,
-				2,
-				4,
-				1
+				CustomExplosion.DIR_RIGHT,
+				CustomExplosion.DIR_BACK,
+				CustomExplosion.DIR_LEFT,
+				CustomExplosion.DIR_FORWARD
 			},
 			new int[]
 			{
-				2,
-				32,
-				1,
-				16
+				CustomExplosion.DIR_BACK,
+				CustomExplosion.DIR_DOWN,
+				CustomExplosion.DIR_FORWARD,
+				CustomExplosion.DIR_UP
 			},
 			new int[]
 			{
-				8,
-				32,
-				4,
-				16
+				CustomExplosion.DIR_RIGHT,
+				CustomExplosion.DIR_DOWN,
+				CustomExplosion.DIR_LEFT,
+				CustomExplosion.DIR_UP
 			},
 			new int[]
 			{
-				8,
-				2,
-				4,
-				1
+				CustomExplosion.DIR_RIGHT,
+				CustomExplosion.DIR_BACK,
+				CustomExplosion.DIR_LEFT,
+				CustomExplosion.DIR_FORWARD
 			},
 			new int[]
 			{
-				2,
-				32,
-				1,
-				16
+				CustomExplosion.DIR_BACK,
+				CustomExplosion.DIR_DOWN,
+				CustomExplosion.DIR_FORWARD,
+				CustomExplosion.DIR_UP
 			}
 		};
 
 		private int[] m_OppDir = new int[]
 		{
-			2,
-			32,
-			4,
-			1,
-			16,
-			8
+			CustomExplosion.DIR_BACK,
+			CustomExplosion.DIR_DOWN,
+			CustomExplosion.DIR_LEFT,
+			CustomExplosion.DIR_FORWARD,
+			CustomExplosion.DIR_UP,
+			CustomExplosion.DIR_RIGHT
 		};
 
 		private List<SubConstruct> m_AllSubConstructsToCheck = new List<SubConstruct>();
