@@ -208,7 +208,7 @@ namespace SeltaVel.ResourceGatherer
             }
             // Example: with 40% power after start-up, 6 × max(0.05, 0.4) = 2.4 material per second
             // is asked of the zone.
-            float gatherRate = 6f * Mathf.Max(minimumRateFraction, request.FractionOfPowerUsePerFixedStepThatWasProvided);
+            float gatherRate = GameConstants.MaterialGathererMaterialsPerSec * Mathf.Max(minimumRateFraction, request.FractionOfPowerUsePerFixedStepThatWasProvided);
             // _inZone can turn false between the once-per-second check and here; this guard keeps
             // Gather off a stale zone.
             if (_inZone)
