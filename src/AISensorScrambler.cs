@@ -77,7 +77,7 @@ public class AISensorScrambler : Block
 		}
 		// Strength is full-power fraction times a linear falloff to zero at the radius; e.g. 20000
 		// power at half the radius gives 0.5.
-		float powerFraction = CurrentPower / 20000f;
+		float powerFraction = CurrentPower / MAX_POWER;
 		float falloff = Mathf.Max(0f, radius - distance) / radius;
 		return powerFraction * falloff;
 	}
