@@ -117,13 +117,13 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 			screenSegmentTable.SetConditionalDisplay(() => this._focus.LinkedUp);
 			screenSegmentTable.SqueezeTable = true;
 			StringDisplay stringDisplay = StringDisplay.Quick(TargetPrioritisationGUI._locFile.Get("TP_Rank", "Rank", true));
-			stringDisplay.PrescribedWidth = new PixelSizing(80f, Dimension.Horizontal);
+			stringDisplay.PrescribedWidth = new PixelSizing(TargetPrioritisationGUI.RANK_WIDTH, Dimension.Horizontal);
 			screenSegmentTable.AddInterpretter(stringDisplay);
 			StringDisplay nameHeader = StringDisplay.Quick(TargetPrioritisationGUI._locFile.Get("TP_Name", "Vehicle's name", true));
-			nameHeader.PrescribedWidth = new PixelSizing(400f, Dimension.Horizontal);
+			nameHeader.PrescribedWidth = new PixelSizing(TargetPrioritisationGUI.VEHICLE_NAME_WIDTH, Dimension.Horizontal);
 			screenSegmentTable.AddInterpretter(nameHeader);
 			StringDisplay priorityHeader = StringDisplay.Quick(TargetPrioritisationGUI._locFile.Get("TP_Priority", "Priority", true));
-			priorityHeader.PrescribedWidth = new PixelSizing(150f, Dimension.Horizontal);
+			priorityHeader.PrescribedWidth = new PixelSizing(TargetPrioritisationGUI.PRIORITY_WIDTH, Dimension.Horizontal);
 			screenSegmentTable.AddInterpretter(priorityHeader);
 			// Ranks count only targets that are not null, so a skipped entry leaves no gap in the
 			// numbering.
@@ -134,17 +134,17 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces
 				{
 					int rank = nextRank++;
 					StringDisplay rankDisplay = StringDisplay.Quick(rank.ToString() ?? "");
-					rankDisplay.PrescribedWidth = new PixelSizing(80f, Dimension.Horizontal);
+					rankDisplay.PrescribedWidth = new PixelSizing(TargetPrioritisationGUI.RANK_WIDTH, Dimension.Horizontal);
 					screenSegmentTable.AddInterpretter(rankDisplay);
 					// The name is read again on every refresh, and "-" is shown if the target
 					// becomes null after the row was built.
 					SubjectiveDisplay<TargetObject> subjectiveDisplay = new SubjectiveDisplay<TargetObject>(targetObject, M.m<TargetObject>((TargetObject I) => (!I.IsNull()) ? I.C.GetName() : "-"), null);
-					subjectiveDisplay.PrescribedWidth = new PixelSizing(400f, Dimension.Horizontal);
+					subjectiveDisplay.PrescribedWidth = new PixelSizing(TargetPrioritisationGUI.VEHICLE_NAME_WIDTH, Dimension.Horizontal);
 					screenSegmentTable.AddInterpretter(subjectiveDisplay);
 					// The score is read live from the target. The rank number is fixed when the
 					// table is built and changes only on the next rebuild.
 					SubjectiveDisplay<TargetObject> scoreDisplay = new SubjectiveDisplay<TargetObject>(targetObject, M.m<TargetObject>((TargetObject I) => "<<" + I.Score.ToString() + ">>"), null);
-					scoreDisplay.PrescribedWidth = new PixelSizing(150f, Dimension.Horizontal);
+					scoreDisplay.PrescribedWidth = new PixelSizing(TargetPrioritisationGUI.PRIORITY_WIDTH, Dimension.Horizontal);
 					screenSegmentTable.AddInterpretter(scoreDisplay);
 				}
 			}
