@@ -232,9 +232,9 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Projections
 			// A block whose projected centre is more than 0.3 off the rounded cell on an axis is
 			// also added to the neighbour cell on that side; 2.4 rounds to 2 and adds cell 3,
 			// while 2.2 adds only cell 2.
-			int offsetX = (ul.x - (float)cellX > SubConstructableProjection.MARGIN) ? 1 : ((ul.x - (float)cellX < -0.3f) ? -1 : 0);
-			int offsetY = (ul.y - (float)cellY > SubConstructableProjection.MARGIN) ? 1 : ((ul.y - (float)cellY < -0.3f) ? -1 : 0);
-			int offsetZ = (ul.z - (float)cellZ > SubConstructableProjection.MARGIN) ? 1 : ((ul.z - (float)cellZ < -0.3f) ? -1 : 0);
+			int offsetX = (ul.x - (float)cellX > SubConstructableProjection.MARGIN) ? 1 : ((ul.x - (float)cellX < -SubConstructableProjection.MARGIN) ? -1 : 0);
+			int offsetY = (ul.y - (float)cellY > SubConstructableProjection.MARGIN) ? 1 : ((ul.y - (float)cellY < -SubConstructableProjection.MARGIN) ? -1 : 0);
+			int offsetZ = (ul.z - (float)cellZ > SubConstructableProjection.MARGIN) ? 1 : ((ul.z - (float)cellZ < -SubConstructableProjection.MARGIN) ? -1 : 0);
 			// The block is always recorded in its nearest cell, then in the combinations of the
 			// offset neighbours found above.
 			this.m_MultiBlocksArray.AddBlock(cellX, cellY, cellZ, CurrentBlock, ul);
