@@ -172,9 +172,9 @@ public class MissileWinch : MissileBlockComponent
 			// at half length to the full limit at full length. For example, cable 100 and current
 			// 75 give 1 - 25/100/0.5 = 0.5 of the limit. The first term adds damping on how fast
 			// the cable is paying out.
-			if (_harpoon.CurrentLength > 0.5f * _harpoon.CableLength)
+			if (_harpoon.CurrentLength > cablePullDistanceFraction * _harpoon.CableLength)
 			{
-				float dampingForce = 0.01f * (_harpoon.CurrentLength - _previousCableLength) / Time.fixedDeltaTime * baseStrength * efficiency;
+				float dampingForce = derivativeMultiplier * (_harpoon.CurrentLength - _previousCableLength) / Time.fixedDeltaTime * baseStrength * efficiency;
 				float springForce = (1f - (_harpoon.CableLength - _harpoon.CurrentLength) / _harpoon.CableLength / 0.5f) * baseStrength * efficiency;
 				float force = dampingForce + springForce;
 				// The clamp keeps the force from ever reversing and caps it at the harpoon
