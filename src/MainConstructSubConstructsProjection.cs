@@ -74,7 +74,7 @@ public class MainConstructSubConstructsProjection : MainConstructModule
     int countedIndex = 0;
     while (countedIndex < this.AllMovedSubConstructs.Count)
       movedBlockCount += this.AllMovedSubConstructs[countedIndex++].AllBasicsRestricted.AliveAndDead.Count;
-    if (movedBlockCount < 800)
+    if (movedBlockCount < MainConstructSubConstructsProjection.NB_BLOCKS_BEFORE_THREADING)
     {
       try
       {
