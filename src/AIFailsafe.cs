@@ -123,7 +123,7 @@ public class AIFailsafe : AIComponent
 	/// </summary>
 	public bool Check(ConstructableWeapon CW)
 	{
-		bool flag = true;
+		bool clearToFire = true;
 		if (CW.GetFireDirection() != Vector3.zero)
 		{
 			if (Data.CheckSelf.Us)
@@ -134,7 +134,7 @@ public class AIFailsafe : AIComponent
 				// last checked direction and that check is under a second old.
 				if (_cache.IsValid(worldDirection))
 				{
-					flag = _cache.OkayToProceed;
+					clearToFire = _cache.OkayToProceed;
 				}
 				else
 				{
@@ -146,21 +146,21 @@ public class AIFailsafe : AIComponent
 					{
 						_ourReturn.Setup(CW.GetFirePoint(0f) - gameWorldRight * Data.Radius.Us, CW.GetFireDirection(), Data.Range.Us, 1, false);
 						_ourCaster.OneConstruct((ICastableParent)MainConstruct);
-						flag = !_ourReturn.HitSomething;
+						clearToFire = !_ourReturn.HitSomething;
 						// The shared return object must be released before the next Setup reuses
 						// it.
 						_ourReturn.FinishedWithForNow();
-						if (flag)
+						if (clearToFire)
 						{
 							_ourReturn.Setup(CW.GetFirePoint(0f) + gameWorldRight * Data.Radius.Us, CW.GetFireDirection(), Data.Range.Us, 1, false);
 							_ourCaster.OneConstruct((ICastableParent)MainConstruct);
-							flag = !_ourReturn.HitSomething;
+							clearToFire = !_ourReturn.HitSomething;
 							_ourReturn.FinishedWithForNow();
-							if (flag)
+							if (clearToFire)
 							{
 								_ourReturn.Setup(CW.GetFirePoint(0f), CW.GetFireDirection(), Data.Range.Us, 1, false);
 								_ourCaster.OneConstruct((ICastableParent)MainConstruct);
-								flag = !_ourReturn.HitSomething;
+								clearToFire = !_ourReturn.HitSomething;
 								_ourReturn.FinishedWithForNow();
 							}
 						}
@@ -169,10 +169,10 @@ public class AIFailsafe : AIComponent
 					{
 						_ourReturn.Setup(CW.GetFirePoint(0f), CW.GetFireDirection(), Data.Range.Us, 1, false);
 						_ourCaster.OneConstruct((ICastableParent)MainConstruct);
-						flag = !_ourReturn.HitSomething;
+						clearToFire = !_ourReturn.HitSomething;
 						_ourReturn.FinishedWithForNow();
 					}
-					_cache.LogResult(worldDirection, flag);
+					_cache.LogResult(worldDirection, clearToFire);
 				}
 				if (P.Active) AbstractModule<AiProfiler>.Instance.LwcFailSafeSelf.Finish(start);
 			}
@@ -180,7 +180,7 @@ public class AIFailsafe : AIComponent
 			// nothing here.
 			if (Data.CheckFriendlies.Us && Data.HoldForFriendlies.Us)
 			{
-				float start2 = P.Active ? AbstractModule<AiProfiler>.Instance.LwcFailSafeFriendlies.Start() : 0f;
+				float friendliesStart = P.Active ? AbstractModule<AiProfiler>.Instance.LwcFailSafeFriendlies.Start() : 0f;
 				Vector3 gravity;
 				if (CW.UseGravity())
 				{
@@ -192,11 +192,11 @@ public class AIFailsafe : AIComponent
 				}
 				// ANDed with the self result, so a blocked self check cannot be cleared by this
 				// test.
-				flag = (flag && CheckForFriendlyVehicles(CW.GetFirePoint(0f), CW.GetVehicleVelocityToUseForAimingAndFiring(), CW.GetFireDirection(), CW.ExpectedHitPosition, gravity, CW.GetSpeed(), CW.ExpectedHitTime));
-				if (P.Active) AbstractModule<AiProfiler>.Instance.LwcFailSafeFriendlies.Finish(start2);
+				clearToFire = (clearToFire && CheckForFriendlyVehicles(CW.GetFirePoint(0f), CW.GetVehicleVelocityToUseForAimingAndFiring(), CW.GetFireDirection(), CW.ExpectedHitPosition, gravity, CW.GetSpeed(), CW.ExpectedHitTime));
+				if (P.Active) AbstractModule<AiProfiler>.Instance.LwcFailSafeFriendlies.Finish(friendliesStart);
 			}
 		}
-		return flag;
+		return clearToFire;
 	}
 
 	/// <summary>
@@ -223,15 +223,15 @@ public class AIFailsafe : AIComponent
 				}
 			}
 		}
-		Vector3 vector = firePostVelocity + aimDirection * projectileVelocity;
-		using (var enumerator2 = StaticConstructablesManager.constructables.GetEnumerator())
+		Vector3 launchVelocity = firePostVelocity + aimDirection * projectileVelocity;
+		using (var enumerator = StaticConstructablesManager.constructables.GetEnumerator())
 		{
-			while (enumerator2.MoveNext())
+			while (enumerator.MoveNext())
 			{
-				MainConstruct mainConstruct2 = enumerator2.Current;
-				if (!(mainConstruct2.GetTeam() != team) && !((object)mainConstruct2 == (object)MainConstruct))
+				MainConstruct friendlyConstruct = enumerator.Current;
+				if (!(friendlyConstruct.GetTeam() != team) && !((object)friendlyConstruct == (object)MainConstruct))
 				{
-					if (!CheckProjectileAgainstFriendlyVehicle(firePostPosition, vector, gravity, flightTime, mainConstruct2.AllBasicsRestricted.GetBoundingBox(), mainConstruct2.Velocity))
+					if (!CheckProjectileAgainstFriendlyVehicle(firePostPosition, launchVelocity, gravity, flightTime, friendlyConstruct.AllBasicsRestricted.GetBoundingBox(), friendlyConstruct.Velocity))
 					{
 						return false;
 					}
@@ -245,105 +245,105 @@ public class AIFailsafe : AIComponent
 	{
 		// Works in the target's frame, so only relative velocity matters.
 		initialProjectileVelocity -= velocity;
-		Vector3 vector = new Vector3(0.5f + Data.Margin.Us, 0.5f + Data.Margin.Us, 0.5f + Data.Margin.Us);
-		Vector3 vector2 = boundingBox.m - vector;
-		Vector3 vector3 = boundingBox.M + vector;
+		Vector3 padding = new Vector3(0.5f + Data.Margin.Us, 0.5f + Data.Margin.Us, 0.5f + Data.Margin.Us);
+		Vector3 paddedMin = boundingBox.m - padding;
+		Vector3 paddedMax = boundingBox.M + padding;
 		// Half the diagonal of the padded box, used as a bounding-sphere radius for the quick
 		// rejections below.
-		float num = Vector3.Distance(vector2, vector3) / 2f;
+		float sphereRadius = Vector3.Distance(paddedMin, paddedMax) / 2f;
 		Vector3 globalCentre = boundingBox.GlobalCentre;
 		// The horizontal velocity turned 90 degrees; projecting the centre offset onto it gives
 		// the sideways miss distance, and a path that passes wider than the radius is clear.
-		Vector2 vector4 = new Vector2(initialProjectileVelocity.z, -initialProjectileVelocity.x);
-		float sqrMagnitude = vector4.sqrMagnitude;
-		Vector3 vector5 = globalCentre - firePostPosition;
-		float num2 = vector4.x * vector5.x + vector4.y * vector5.z;
-		if (num2 * num2 / sqrMagnitude >= num * num)
+		Vector2 sidewaysDirection = new Vector2(initialProjectileVelocity.z, -initialProjectileVelocity.x);
+		float sqrMagnitude = sidewaysDirection.sqrMagnitude;
+		Vector3 centreOffset = globalCentre - firePostPosition;
+		float projection = sidewaysDirection.x * centreOffset.x + sidewaysDirection.y * centreOffset.z;
+		if (projection * projection / sqrMagnitude >= sphereRadius * sphereRadius)
 		{
 			return true;
 		}
-		Vector2 vector6 = new Vector2(initialProjectileVelocity.x, initialProjectileVelocity.z);
-		float num3 = Mathf.Sqrt(sqrMagnitude);
+		Vector2 horizontalVelocity = new Vector2(initialProjectileVelocity.x, initialProjectileVelocity.z);
+		float horizontalSpeed = Mathf.Sqrt(sqrMagnitude);
 		// Distance along the flight path; centres behind the muzzle or beyond the flight distance,
 		// each by more than the radius, are clear.
-		num2 = (vector6.x * vector5.x + vector6.y * vector5.z) / num3;
-		if (num2 <= -num || num2 >= flightTime * num3 + num)
+		projection = (horizontalVelocity.x * centreOffset.x + horizontalVelocity.y * centreOffset.z) / horizontalSpeed;
+		if (projection <= -sphereRadius || projection >= flightTime * horizontalSpeed + sphereRadius)
 		{
 			return true;
 		}
 		// Height range over the flight time; clear when the whole arc stays above or below the
 		// sphere.
 		Vector2 minMaxOnInterval = QuadraticEquation.GetMinMaxOnInterval(0.5f * gravity.y, initialProjectileVelocity.y, firePostPosition.y - globalCentre.y, 0f, flightTime);
-		if (minMaxOnInterval.y <= -num || minMaxOnInterval.x >= num)
+		if (minMaxOnInterval.y <= -sphereRadius || minMaxOnInterval.x >= sphereRadius)
 		{
 			return true;
 		}
 		firePostPosition -= boundingBox.P;
-		Quaternion quaternion = Quaternion.Inverse(boundingBox.R);
-		firePostPosition = quaternion * firePostPosition;
-		initialProjectileVelocity = quaternion * initialProjectileVelocity;
+		Quaternion inverseRotation = Quaternion.Inverse(boundingBox.R);
+		firePostPosition = inverseRotation * firePostPosition;
+		initialProjectileVelocity = inverseRotation * initialProjectileVelocity;
 		// Halved so the per-axis quadratic reads a*t^2 + v*t + p, with a = g/2.
-		gravity = 0.5f * (quaternion * gravity);
-		float num4 = 0f;
-		bool flag;
-		Vector4 orderedBoundIntersectTimes = GetOrderedBoundIntersectTimes(gravity.x, initialProjectileVelocity.x, firePostPosition.x, vector2.x, vector3.x, out flag);
-		bool flag2;
-		Vector4 orderedBoundIntersectTimes2 = GetOrderedBoundIntersectTimes(gravity.y, initialProjectileVelocity.y, firePostPosition.y, vector2.y, vector3.y, out flag2);
-		bool flag3;
-		Vector4 orderedBoundIntersectTimes3 = GetOrderedBoundIntersectTimes(gravity.z, initialProjectileVelocity.z, firePostPosition.z, vector2.z, vector3.z, out flag3);
-		if (flag && flag2 && flag3)
+		gravity = 0.5f * (inverseRotation * gravity);
+		float crossingTime = 0f;
+		bool insideX;
+		Vector4 crossingTimesX = GetOrderedBoundIntersectTimes(gravity.x, initialProjectileVelocity.x, firePostPosition.x, paddedMin.x, paddedMax.x, out insideX);
+		bool insideY;
+		Vector4 crossingTimesY = GetOrderedBoundIntersectTimes(gravity.y, initialProjectileVelocity.y, firePostPosition.y, paddedMin.y, paddedMax.y, out insideY);
+		bool insideZ;
+		Vector4 crossingTimesZ = GetOrderedBoundIntersectTimes(gravity.z, initialProjectileVelocity.z, firePostPosition.z, paddedMin.z, paddedMax.z, out insideZ);
+		if (insideX && insideY && insideZ)
 		{
 			return false;
 		}
-		int num5 = 0;
-		int num6 = 0;
-		int num7 = 0;
-		float num8 = orderedBoundIntersectTimes.x;
-		float num9 = orderedBoundIntersectTimes2.x;
-		float num10 = orderedBoundIntersectTimes3.x;
+		int crossingIndexX = 0;
+		int crossingIndexY = 0;
+		int crossingIndexZ = 0;
+		float nextCrossingX = crossingTimesX.x;
+		float nextCrossingY = crossingTimesY.x;
+		float nextCrossingZ = crossingTimesZ.x;
 		// Steps through the per-axis boundary crossings in time order, toggling that axis's inside
 		// flag. The shot hits only when all three axes are inside at the same time within the
 		// flight time.
 		for (int i = 0; i < 12; i++)
 		{
-			if (num8 <= num9 && num8 <= num10)
+			if (nextCrossingX <= nextCrossingY && nextCrossingX <= nextCrossingZ)
 			{
-				if (num5 == 3)
+				if (crossingIndexX == 3)
 				{
 					return true;
 				}
-				flag = !flag;
-				num4 = num8;
-				num5++;
-				num8 = orderedBoundIntersectTimes[num5];
+				insideX = !insideX;
+				crossingTime = nextCrossingX;
+				crossingIndexX++;
+				nextCrossingX = crossingTimesX[crossingIndexX];
 			}
-			else if (num9 <= num10 && num9 <= num8)
+			else if (nextCrossingY <= nextCrossingZ && nextCrossingY <= nextCrossingX)
 			{
-				if (num6 == 3)
+				if (crossingIndexY == 3)
 				{
 					return true;
 				}
-				flag2 = !flag2;
-				num4 = num9;
-				num6++;
-				num9 = orderedBoundIntersectTimes2[num6];
+				insideY = !insideY;
+				crossingTime = nextCrossingY;
+				crossingIndexY++;
+				nextCrossingY = crossingTimesY[crossingIndexY];
 			}
-			else if (num10 <= num8 && num10 <= num9)
+			else if (nextCrossingZ <= nextCrossingX && nextCrossingZ <= nextCrossingY)
 			{
-				if (num7 == 3)
+				if (crossingIndexZ == 3)
 				{
 					return true;
 				}
-				flag3 = !flag3;
-				num4 = num10;
-				num7++;
-				num10 = orderedBoundIntersectTimes3[num7];
+				insideZ = !insideZ;
+				crossingTime = nextCrossingZ;
+				crossingIndexZ++;
+				nextCrossingZ = crossingTimesZ[crossingIndexZ];
 			}
-			if (num4 > flightTime)
+			if (crossingTime > flightTime)
 			{
 				return true;
 			}
-			if (flag && flag2 && flag3)
+			if (insideX && insideY && insideZ)
 			{
 				return false;
 			}
@@ -357,87 +357,87 @@ public class AIFailsafe : AIComponent
 	/// </summary>
 	private Vector4 GetOrderedBoundIntersectTimes(float acceleration, float velocity, float position, float boundMin, float boundMax, out bool startInside)
 	{
-		Vector2 roots = QuadraticEquation.GetRoots(acceleration, velocity, position - boundMin, float.PositiveInfinity);
-		Vector2 roots2 = QuadraticEquation.GetRoots(acceleration, velocity, position - boundMax, float.PositiveInfinity);
+		Vector2 minRoots = QuadraticEquation.GetRoots(acceleration, velocity, position - boundMin, float.PositiveInfinity);
+		Vector2 maxRoots = QuadraticEquation.GetRoots(acceleration, velocity, position - boundMax, float.PositiveInfinity);
 		Vector4 result;
-		if (roots.x < roots2.x)
+		if (minRoots.x < maxRoots.x)
 		{
-			if (float.IsPositiveInfinity(roots2.x))
+			if (float.IsPositiveInfinity(maxRoots.x))
 			{
-				if (roots.x > 0f)
+				if (minRoots.x > 0f)
 				{
 					startInside = false;
-					result = new Vector4(roots.x, roots.y, float.PositiveInfinity, float.PositiveInfinity);
+					result = new Vector4(minRoots.x, minRoots.y, float.PositiveInfinity, float.PositiveInfinity);
 					return result;
 				}
 			}
 			else
 			{
-				if (roots.x > 0f)
+				if (minRoots.x > 0f)
 				{
 					startInside = false;
-					result = new Vector4(roots.x, roots2.x, roots2.y, roots.y);
+					result = new Vector4(minRoots.x, maxRoots.x, maxRoots.y, minRoots.y);
 					return result;
 				}
-				if (roots2.x > 0f)
+				if (maxRoots.x > 0f)
 				{
 					startInside = true;
-					result = new Vector4(roots2.x, roots2.y, roots.y, float.PositiveInfinity);
+					result = new Vector4(maxRoots.x, maxRoots.y, minRoots.y, float.PositiveInfinity);
 					return result;
 				}
-				if (roots2.y > 0f)
+				if (maxRoots.y > 0f)
 				{
 					startInside = false;
-					result = new Vector4(roots2.y, roots.y, float.PositiveInfinity, float.PositiveInfinity);
+					result = new Vector4(maxRoots.y, minRoots.y, float.PositiveInfinity, float.PositiveInfinity);
 					return result;
 				}
 			}
-			if (roots.y > 0f)
+			if (minRoots.y > 0f)
 			{
 				startInside = true;
-				result = new Vector4(roots.y, float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+				result = new Vector4(minRoots.y, float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
 				return result;
 			}
 			startInside = false;
 			result = new Vector4(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
 			return result;
 		}
-		else if (roots.x > roots2.x)
+		else if (minRoots.x > maxRoots.x)
 		{
-			if (float.IsPositiveInfinity(roots.x))
+			if (float.IsPositiveInfinity(minRoots.x))
 			{
-				if (roots2.x > 0f)
+				if (maxRoots.x > 0f)
 				{
 					startInside = false;
-					result = new Vector4(roots2.x, roots2.y, float.PositiveInfinity, float.PositiveInfinity);
+					result = new Vector4(maxRoots.x, maxRoots.y, float.PositiveInfinity, float.PositiveInfinity);
 					return result;
 				}
 			}
 			else
 			{
-				if (roots2.x > 0f)
+				if (maxRoots.x > 0f)
 				{
 					startInside = false;
-					result = new Vector4(roots2.x, roots.x, roots.y, roots2.y);
+					result = new Vector4(maxRoots.x, minRoots.x, minRoots.y, maxRoots.y);
 					return result;
 				}
-				if (roots.x > 0f)
+				if (minRoots.x > 0f)
 				{
 					startInside = true;
-					result = new Vector4(roots.x, roots.y, roots2.y, float.PositiveInfinity);
+					result = new Vector4(minRoots.x, minRoots.y, maxRoots.y, float.PositiveInfinity);
 					return result;
 				}
-				if (roots.y > 0f)
+				if (minRoots.y > 0f)
 				{
 					startInside = false;
-					result = new Vector4(roots.y, roots2.y, float.PositiveInfinity, float.PositiveInfinity);
+					result = new Vector4(minRoots.y, maxRoots.y, float.PositiveInfinity, float.PositiveInfinity);
 					return result;
 				}
 			}
-			if (roots2.y > 0f)
+			if (maxRoots.y > 0f)
 			{
 				startInside = true;
-				result = new Vector4(roots2.y, float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
+				result = new Vector4(maxRoots.y, float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
 				return result;
 			}
 			startInside = false;
@@ -461,37 +461,37 @@ public class AIFailsafe : AIComponent
 	/// </summary>
 	private bool CheckLineAgainstFriendlyVehicle(Vector3 firePostPosition, Vector3 hitPosition, BoundingBox boundingBox)
 	{
-		Quaternion quaternion = Quaternion.Inverse(boundingBox.R);
-		firePostPosition = quaternion * firePostPosition;
-		Vector3 vector = quaternion * boundingBox.P;
-		hitPosition = quaternion * hitPosition - firePostPosition;
-		Vector3 vector2 = new Vector3(0.5f + Data.Margin.Us, 0.5f + Data.Margin.Us, 0.5f + Data.Margin.Us);
-		Vector3 vector3 = vector + boundingBox.m - vector2 - firePostPosition;
-		Vector3 vector4 = vector + boundingBox.M + vector2 - firePostPosition;
-		float num = float.NegativeInfinity;
-		float num2 = float.PositiveInfinity;
+		Quaternion inverseRotation = Quaternion.Inverse(boundingBox.R);
+		firePostPosition = inverseRotation * firePostPosition;
+		Vector3 boxCentre = inverseRotation * boundingBox.P;
+		hitPosition = inverseRotation * hitPosition - firePostPosition;
+		Vector3 padding = new Vector3(0.5f + Data.Margin.Us, 0.5f + Data.Margin.Us, 0.5f + Data.Margin.Us);
+		Vector3 slabMin = boxCentre + boundingBox.m - padding - firePostPosition;
+		Vector3 slabMax = boxCentre + boundingBox.M + padding - firePostPosition;
+		float entryFraction = float.NegativeInfinity;
+		float exitFraction = float.PositiveInfinity;
 		for (int i = 0; i < 3; i++)
 		{
-			float num3 = hitPosition[i];
-			if (num3 > 0f)
+			float segmentComponent = hitPosition[i];
+			if (segmentComponent > 0f)
 			{
-				num = Mathf.Max(num, vector3[i] / num3);
-				num2 = Mathf.Min(num2, vector4[i] / num3);
+				entryFraction = Mathf.Max(entryFraction, slabMin[i] / segmentComponent);
+				exitFraction = Mathf.Min(exitFraction, slabMax[i] / segmentComponent);
 			}
-			else if (num3 < 0f)
+			else if (segmentComponent < 0f)
 			{
-				num = Mathf.Max(num, vector4[i] / num3);
-				num2 = Mathf.Min(num2, vector3[i] / num3);
+				entryFraction = Mathf.Max(entryFraction, slabMax[i] / segmentComponent);
+				exitFraction = Mathf.Min(exitFraction, slabMin[i] / segmentComponent);
 			}
 			else
 			{
 				// A zero component gives a signed infinity, so the segment is only inside this
 				// slab if the start lies between the bounds.
-				num = Mathf.Max(num, vector3[i] / 0f);
-				num2 = Mathf.Min(num2, vector4[i] / 0f);
+				entryFraction = Mathf.Max(entryFraction, slabMin[i] / 0f);
+				exitFraction = Mathf.Min(exitFraction, slabMax[i] / 0f);
 			}
 		}
-		return !(num < num2 && num <= 1f && num2 >= 0f);
+		return !(entryFraction < exitFraction && entryFraction <= 1f && exitFraction >= 0f);
 	}
 
 	public override void SetParameters1(Vector4 v)
