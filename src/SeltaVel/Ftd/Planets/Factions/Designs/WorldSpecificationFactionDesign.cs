@@ -360,23 +360,23 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         public DesignDifficulty DifficultyFromFirepowerToMaterialRatio()
         {
             float strength = this.Strength;
-            bool flag = strength < StrengthAssessment.MaximumStrength * 0.25f;
+            bool belowQuarter = strength < StrengthAssessment.MaximumStrength * 0.25f;
             DesignDifficulty result;
-            if (flag)
+            if (belowQuarter)
             {
                 result = DesignDifficulty.Easy;
             }
             else
             {
-                bool flag2 = strength < StrengthAssessment.MaximumStrength * 0.5f;
-                if (flag2)
+                bool belowHalf = strength < StrengthAssessment.MaximumStrength * 0.5f;
+                if (belowHalf)
                 {
                     result = DesignDifficulty.Regular;
                 }
                 else
                 {
-                    bool flag3 = strength < StrengthAssessment.MaximumStrength * 0.75f;
-                    if (flag3)
+                    bool belowThreeQuarters = strength < StrengthAssessment.MaximumStrength * 0.75f;
+                    if (belowThreeQuarters)
                     {
                         result = DesignDifficulty.Expert;
                     }
@@ -478,8 +478,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         {
             // Rechecks when the name is unchanged but never checked, so the first call always sets
             // FileFound.
-            bool flag = this.Filename != newFilename || this.FileFound == FactionDesignFileFoundState.Unchecked;
-            if (flag)
+            bool needsRecheck = this.Filename != newFilename || this.FileFound == FactionDesignFileFoundState.Unchecked;
+            if (needsRecheck)
             {
                 this.Filename = newFilename;
                 this.CalcFileFoundStatus();
@@ -492,11 +492,11 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         /// </summary>
         public bool CalcFileFoundStatus()
         {
-            bool flag = this.FileSource == FactionDesignFileSource.BuiltIn;
-            if (flag)
+            bool isBuiltIn = this.FileSource == FactionDesignFileSource.BuiltIn;
+            if (isBuiltIn)
             {
-                bool num = CLoad.DoesBuiltInConstructableExist_Name(this.Filename);
-                if (num)
+                bool builtInExists = CLoad.DoesBuiltInConstructableExist_Name(this.Filename);
+                if (builtInExists)
                 {
                     this.FileFound = FactionDesignFileFoundState.Found;
                 }
@@ -507,11 +507,11 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
             }
             else
             {
-                bool flag2 = this.FileSource == FactionDesignFileSource.PlayerFolder;
-                if (flag2)
+                bool isPlayerFolder = this.FileSource == FactionDesignFileSource.PlayerFolder;
+                if (isPlayerFolder)
                 {
-                    bool num2 = CLoad.DoesConstructableExist_Name(this.Filename);
-                    if (num2)
+                    bool playerFileExists = CLoad.DoesConstructableExist_Name(this.Filename);
+                    if (playerFileExists)
                     {
                         this.FileFound = FactionDesignFileFoundState.Found;
                     }
@@ -522,13 +522,13 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
                 }
                 else
                 {
-                    bool flag3 = this.FileSource == FactionDesignFileSource.SteamWorkshop;
-                    if (flag3)
+                    bool isSteamWorkshop = this.FileSource == FactionDesignFileSource.SteamWorkshop;
+                    if (isSteamWorkshop)
                     {
                         // Workshop and transferred designs are looked up by planet-scoped path,
                         // not by bare name.
-                        bool num3 = CLoad.DoesConstructableExist_NameAndPath(this.AutoDownloadFilename);
-                        if (num3)
+                        bool workshopFileExists = CLoad.DoesConstructableExist_NameAndPath(this.AutoDownloadFilename);
+                        if (workshopFileExists)
                         {
                             this.FileFound = FactionDesignFileFoundState.Found;
                         }
@@ -539,11 +539,11 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
                     }
                     else
                     {
-                        bool flag4 = this.FileSource == FactionDesignFileSource.TransferedWithPlanet;
-                        if (flag4)
+                        bool isTransferredWithPlanet = this.FileSource == FactionDesignFileSource.TransferedWithPlanet;
+                        if (isTransferredWithPlanet)
                         {
-                            bool num4 = CLoad.DoesConstructableExist_NameAndPath(this.AutoDownloadFilename);
-                            if (num4)
+                            bool transferredFileExists = CLoad.DoesConstructableExist_NameAndPath(this.AutoDownloadFilename);
+                            if (transferredFileExists)
                             {
                                 this.FileFound = FactionDesignFileFoundState.Found;
                             }
@@ -560,8 +560,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
 
         public void UpdateExternalIdentifierAndChangeExternalFileFoundStatus(string newId)
         {
-            bool flag = this.ExternalSourceIdentifier != newId;
-            if (flag)
+            bool identifierChanged = this.ExternalSourceIdentifier != newId;
+            if (identifierChanged)
             {
                 this.ExternalSourceIdentifier = newId;
                 this.FileFoundExternal = FactionDesignFileFoundState.Unchecked;
@@ -586,10 +586,10 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         /// </summary>
         public RawAndProcessedResourcePacket ResourceCostToBuildAndSupply()
         {
-            float num = this.MaterialCostToBuild();
+            float materialCost = this.MaterialCostToBuild();
             RawAndProcessedResourcePacket result = new RawAndProcessedResourcePacket
             {
-                m = num + this.ZENLELIX.MaterialProcurement0to1 * this.ZENLELIX.MaterialCapacity
+                m = materialCost + this.ZENLELIX.MaterialProcurement0to1 * this.ZENLELIX.MaterialCapacity
             };
             return result;
         }
@@ -601,10 +601,10 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
 
         public RawAndProcessedResourcePacket ResourceCostToBuildAndSupplyMax()
         {
-            float num = this.MaterialCostToBuild();
+            float materialCost = this.MaterialCostToBuild();
             RawAndProcessedResourcePacket result = new RawAndProcessedResourcePacket
             {
-                m = num + this.ZENLELIX.MaterialCapacity
+                m = materialCost + this.ZENLELIX.MaterialCapacity
             };
             return result;
         }
@@ -633,21 +633,21 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         public bool GetChecksum(bool useIt)
         {
             BlueprintFile blueprintFile = this.GetBlueprintFile(false);
-            bool flag = !blueprintFile.Exists;
+            bool fileMissing = !blueprintFile.Exists;
             bool result;
-            if (flag)
+            if (fileMissing)
             {
                 result = false;
             }
             else
             {
-                string text = blueprintFile.Md5Checksum();
-                bool flag2 = this.ChecksumOfFile == text;
+                string checksum = blueprintFile.Md5Checksum();
+                bool checksumMatched = this.ChecksumOfFile == checksum;
                 if (useIt)
                 {
-                    this.ChecksumOfFile = text;
+                    this.ChecksumOfFile = checksum;
                 }
-                result = flag2;
+                result = checksumMatched;
             }
             return result;
         }
@@ -655,29 +655,29 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         public BlueprintFile GetBlueprintFile(bool allow404 = true)
         {
             BlueprintFile blueprintFile = null;
-            bool flag = this.FileSource == FactionDesignFileSource.BuiltIn;
-            if (flag)
+            bool isBuiltIn = this.FileSource == FactionDesignFileSource.BuiltIn;
+            if (isBuiltIn)
             {
                 blueprintFile = GameFolders.GetBuiltInBlueprintFolder().GetFile(this.Filename + ".blueprint", false);
             }
             else
             {
-                bool flag2 = this.FileSource == FactionDesignFileSource.PlayerFolder;
-                if (flag2)
+                bool isPlayerFolder = this.FileSource == FactionDesignFileSource.PlayerFolder;
+                if (isPlayerFolder)
                 {
                     blueprintFile = GameFolders.GetPlayerBlueprintFolderOnly().GetFile(this.Filename + ".blueprint", false);
                 }
                 else
                 {
-                    bool flag3 = this.FileSource == FactionDesignFileSource.SteamWorkshop;
-                    if (flag3)
+                    bool isSteamWorkshop = this.FileSource == FactionDesignFileSource.SteamWorkshop;
+                    if (isSteamWorkshop)
                     {
                         blueprintFile = GameFolders.GetPlayerBlueprintFolderOnly().GetFile(this.AutoDownloadFilename, false);
                     }
                     else
                     {
-                        bool flag4 = this.FileSource == FactionDesignFileSource.TransferedWithPlanet;
-                        if (flag4)
+                        bool isTransferredWithPlanet = this.FileSource == FactionDesignFileSource.TransferedWithPlanet;
+                        if (isTransferredWithPlanet)
                         {
                             blueprintFile = GameFolders.GetPlayerBlueprintFolderOnly().GetFile(this.AutoDownloadFilename, false);
                         }
@@ -686,8 +686,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
             }
             // With allow404 a missing file is swapped for the built-in placeholder, so callers get
             // an existing file rather than a missing one.
-            bool flag5 = allow404 && !blueprintFile.Exists;
-            if (flag5)
+            bool usePlaceholder = allow404 && !blueprintFile.Exists;
+            if (usePlaceholder)
             {
                 blueprintFile = GameFolders.GetBuiltInBlueprintFolder().GetFile("404.blueprint", false);
             }
@@ -703,9 +703,9 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         {
             // Mirrors the broadside angle by which side of the centre line the spawn offset falls
             // on; x of zero counts as the negative side.
-            bool flag = p.x > 0f;
+            bool onPositiveSide = p.x > 0f;
             Quaternion result;
-            if (flag)
+            if (onPositiveSide)
             {
                 result = QuaternionExtensions.Euler(0f, this.SpawnBroadsideAngle, 0f);
             }
@@ -719,16 +719,16 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
         public bool CheckConstraints(float time_hours)
         {
             // Both time bounds are inclusive.
-            bool flag = time_hours >= this.SeenAfter_Hours && time_hours <= this.SeenBefore_Hours;
+            bool withinSeenWindow = time_hours >= this.SeenAfter_Hours && time_hours <= this.SeenBefore_Hours;
             bool result;
-            if (flag)
+            if (withinSeenWindow)
             {
-                bool flag2 = this.MaximumConcurrentInstances > 0;
-                if (flag2)
+                bool hasInstanceLimit = this.MaximumConcurrentInstances > 0;
+                if (hasInstanceLimit)
                 {
                     // Counts every live force built from this design, across all factions.
-                    int num = ForceManager.Instance.forces.Count((Force f) => f.Source.DesignId == this.Id);
-                    result = (num < this.MaximumConcurrentInstances);
+                    int liveInstanceCount = ForceManager.Instance.forces.Count((Force f) => f.Source.DesignId == this.Id);
+                    result = (liveInstanceCount < this.MaximumConcurrentInstances);
                 }
                 else
                 {
@@ -748,8 +748,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
             // of 0.
             foreach (DesignGenericFleetSubscription designGenericFleetSubscription in this.GenericFleetSubscriptions)
             {
-                bool flag = designGenericFleetSubscription.Id.ObjectId == GSpec.Id.ObjectId;
-                if (flag)
+                bool fleetMatches = designGenericFleetSubscription.Id.ObjectId == GSpec.Id.ObjectId;
+                if (fleetMatches)
                 {
                     float randomRelativeChanceOfSpawn = designGenericFleetSubscription.RandomRelativeChanceOfSpawn;
                     float spawnChance = SpawnChanceModifier.GetSpawnChance(randomRelativeChanceOfSpawn, 0f, InstanceSpecification.i.Header.CommonSettings.DesignDifficultyWeighting);
@@ -780,8 +780,8 @@ namespace SeltaVel.Ftd.Planets.Factions.Designs
             // True if any subscription has a positive chance; all others are still iterated.
             foreach (DesignGenericFleetSubscription designGenericFleetSubscription in this.GenericFleetSubscriptions)
             {
-                bool flag = designGenericFleetSubscription.RandomRelativeChanceOfSpawn > 0f;
-                if (flag)
+                bool hasSpawnChance = designGenericFleetSubscription.RandomRelativeChanceOfSpawn > 0f;
+                if (hasSpawnChance)
                 {
                     result = true;
                 }
