@@ -119,8 +119,8 @@ namespace SeltaVel.Blocks.Weapons.Uis
 		protected void AddAmmoPowerStatTable(CalculatedStats stats)
 		{
 			CreateHeader(_locFile.Get("Tab_Stats_AmmoPowerHeader", "Ammo, power and health stats"), new ToolTip(_locFile.Get("Tab_Stats_AmmoPowerHeader_Tip", "Ammo use, power use and projectile health output for sustained fire"), 200f));
-			int num = ((stats.AmmoPerSec > 0f) ? 1 : 0) + ((stats.AmmoPerSec > 0f) ? 1 : 0) + ((stats.PowerPerSec > 0f) ? 1 : 0) + ((stats.HealthPerSec > 0f) ? 1 : 0) + ((stats.AmmoPerFirepower > 0f) ? 1 : 0) + ((stats.PowerPerFirepower > 0f) ? 1 : 0) + ((stats.HealthPerMaterial > 0f) ? 1 : 0);
-			ScreenSegmentTable screenSegmentTable = CreateTableSegment(4, num);
+			int rowCount = ((stats.AmmoPerSec > 0f) ? 1 : 0) + ((stats.AmmoPerSec > 0f) ? 1 : 0) + ((stats.PowerPerSec > 0f) ? 1 : 0) + ((stats.HealthPerSec > 0f) ? 1 : 0) + ((stats.AmmoPerFirepower > 0f) ? 1 : 0) + ((stats.PowerPerFirepower > 0f) ? 1 : 0) + ((stats.HealthPerMaterial > 0f) ? 1 : 0);
+			ScreenSegmentTable screenSegmentTable = CreateTableSegment(4, rowCount);
 			screenSegmentTable.SpaceAbove = 5f;
 			// Both health rows share this test, since health per material is only worth showing
 			// when health is produced.
@@ -150,48 +150,48 @@ namespace SeltaVel.Blocks.Weapons.Uis
 		protected void AddOverTimeStatsTable(CalculatedStats stats)
 		{
 			CreateHeader(_locFile.Get("Header_OverTimeStatistics", "Total cost and volume, including ammo and energy used over X minutes"));
-			List<int> list = new List<int> { 3, 5, 10, 30, 60 };
+			List<int> minuteCounts = new List<int> { 3, 5, 10, 30, 60 };
 			// There is one label column plus one column per minute count. Cells fill row by row,
-			// so each row must add exactly list.Count + 1 interpretters, label first.
-			ScreenSegmentTable screenSegmentTable = CreateTableSegment(list.Count + 1, 5);
+			// so each row must add exactly minuteCounts.Count + 1 interpretters, label first.
+			ScreenSegmentTable screenSegmentTable = CreateTableSegment(minuteCounts.Count + 1, 5);
 			screenSegmentTable.SqueezeTable = true;
 			// This blank cell sits above the row labels so the minute headers line up with their
 			// values.
 			screenSegmentTable.AddInterpretter(new Empty());
-			foreach (int item in list)
+			foreach (int minutes in minuteCounts)
 			{
-				screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick($"{item}"));
+				screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick($"{minutes}"));
 			}
-			string toolTip = _locFile.Get("Header_OverTimeStatistics_MaterialPerFirepower_Tip", "Cost for 1 firepower including the weapon parts, engine parts and materials used over X minutes");
-			screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_MaterialPerFirepower", "Material/firepower"), toolTip));
-			foreach (int item2 in list)
+			string materialPerFirepowerTip = _locFile.Get("Header_OverTimeStatistics_MaterialPerFirepower_Tip", "Cost for 1 firepower including the weapon parts, engine parts and materials used over X minutes");
+			screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_MaterialPerFirepower", "Material/firepower"), materialPerFirepowerTip));
+			foreach (int minutes in minuteCounts)
 			{
 				// Total cost after X minutes is weapon parts, plus engine, plus X minutes of burn.
 				// For example, 300 parts, 40 engine and 12 per minute give 340 + 5 × 12 = 400 at 5
 				// minutes.
-				float num = stats.Materials + stats.EngineCost + (float)item2 * stats.Mat1Min;
-				screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick($"<<{Rounding.R1(num / stats.Firepower)}>>", toolTip));
+				float totalCost = stats.Materials + stats.EngineCost + (float)minutes * stats.Mat1Min;
+				screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick($"<<{Rounding.R1(totalCost / stats.Firepower)}>>", materialPerFirepowerTip));
 			}
-			string toolTip2 = _locFile.Get("Header_OverTimeStatistics_FirepowerPerVolume_Tip", "Volume for 1 firepower including the weapon parts, engine parts and materials used over X minutes");
-			screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_FirepowerPerVolume", "Volume/firepower"), toolTip2));
-			foreach (int item3 in list)
+			string volumePerFirepowerTip = _locFile.Get("Header_OverTimeStatistics_FirepowerPerVolume_Tip", "Volume for 1 firepower including the weapon parts, engine parts and materials used over X minutes");
+			screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_FirepowerPerVolume", "Volume/firepower"), volumePerFirepowerTip));
+			foreach (int minutes in minuteCounts)
 			{
-				float num2 = stats.Volume + stats.EngineVolume + (float)item3 * stats.Vol1Min;
-				screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick($"<<{Rounding.R1(num2 / stats.Firepower)}>>", toolTip2));
+				float totalVolume = stats.Volume + stats.EngineVolume + (float)minutes * stats.Vol1Min;
+				screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick($"<<{Rounding.R1(totalVolume / stats.Firepower)}>>", volumePerFirepowerTip));
 			}
-			string toolTip3 = _locFile.Get("Header_OverTimeStatistics_Materials_Tip", "Total cost of the weapon parts, engine parts and materials used over X minutes");
-			screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_Materials", "Material cost"), toolTip3));
-			foreach (int item4 in list)
+			string materialsTip = _locFile.Get("Header_OverTimeStatistics_Materials_Tip", "Total cost of the weapon parts, engine parts and materials used over X minutes");
+			screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_Materials", "Material cost"), materialsTip));
+			foreach (int minutes in minuteCounts)
 			{
-				float num3 = stats.Materials + stats.EngineCost + (float)item4 * stats.Mat1Min;
-				screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick($"<<{Rounding.R0(num3)}>>", toolTip3));
+				float totalCost = stats.Materials + stats.EngineCost + (float)minutes * stats.Mat1Min;
+				screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick($"<<{Rounding.R0(totalCost)}>>", materialsTip));
 			}
-			string toolTip4 = _locFile.Get("Header_OverTimeStatistics_Volume_Tip", "Total volume occupied by the weapon parts, engine parts and materials used over X minutes");
-			screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_Volume", "Volume"), toolTip4));
-			foreach (int item5 in list)
+			string volumeTip = _locFile.Get("Header_OverTimeStatistics_Volume_Tip", "Total volume occupied by the weapon parts, engine parts and materials used over X minutes");
+			screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick(_locFile.Get("Header_OverTimeStatistics_Volume", "Volume"), volumeTip));
+			foreach (int minutes in minuteCounts)
 			{
-				float num4 = stats.Volume + stats.EngineVolume + (float)item5 * stats.Vol1Min;
-				screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick($"<<{Rounding.R1(num4)}>>", toolTip4));
+				float totalVolume = stats.Volume + stats.EngineVolume + (float)minutes * stats.Vol1Min;
+				screenSegmentTable.AddInterpretter(Ui.Consoles.Interpretters.Simple.StringDisplay.Quick($"<<{Rounding.R1(totalVolume)}>>", volumeTip));
 			}
 		}
 
@@ -217,11 +217,11 @@ namespace SeltaVel.Blocks.Weapons.Uis
 
 		protected CalculatedStats CalculateStats()
 		{
-			float num = _focus.item.GetInventoryMaterialCostWithResources();
-			int num2 = _focus.item.SizeInfo.ArrayPositionsUsed;
-			float num3 = _focus.item.Weight;
-			float num4 = _focus.GetFirePower();
-			float num5 = _focus.GetPowerUsed();
+			float materials = _focus.item.GetInventoryMaterialCostWithResources();
+			int volume = _focus.item.SizeInfo.ArrayPositionsUsed;
+			float weight = _focus.item.Weight;
+			float firepower = _focus.GetFirePower();
+			float powerUsed = _focus.GetPowerUsed();
 			float ammoPerSec = _focus.GetAmmoPerSec();
 			float projectileHealthPerSec = _focus.GetProjectileHealthPerSec();
 			NodeAbstract node = null;
@@ -268,8 +268,8 @@ namespace SeltaVel.Blocks.Weapons.Uis
 								if ((laserCombiner = _focus as LaserCombiner) != null && laserCombiner.LaserPromisedTo != null && laserCombiner.LaserPromisedTo.GoverningBlock != null)
 								{
 									node = laserCombiner.LaserPromisedTo.GoverningBlock.Node;
-									num4 = laserCombiner.LaserPromisedTo.GoverningBlock.GetFirePower();
-									num5 = laserCombiner.LaserPromisedTo.GoverningBlock.GetPowerUsed();
+									firepower = laserCombiner.LaserPromisedTo.GoverningBlock.GetFirePower();
+									powerUsed = laserCombiner.LaserPromisedTo.GoverningBlock.GetPowerUsed();
 								}
 							}
 						}
@@ -282,40 +282,40 @@ namespace SeltaVel.Blocks.Weapons.Uis
 			{
 				for (int i = 0; i < node.ComponentList.CurrentComponentCount; i++)
 				{
-					num += node.ComponentList.Blocks[i].item.GetInventoryMaterialCostWithResources();
-					num2 += node.ComponentList.Blocks[i].item.SizeInfo.ArrayPositionsUsed;
-					num3 += node.ComponentList.Blocks[i].item.Weight;
+					materials += node.ComponentList.Blocks[i].item.GetInventoryMaterialCostWithResources();
+					volume += node.ComponentList.Blocks[i].item.SizeInfo.ArrayPositionsUsed;
+					weight += node.ComponentList.Blocks[i].item.Weight;
 				}
 			}
-			float value = ConfigurableConstantsNow.Instance.FinalConstants.GetAttribute<RawResourceStoragePerVolumeAttribute>().Value;
+			float storagePerVolume = ConfigurableConstantsNow.Instance.FinalConstants.GetAttribute<RawResourceStoragePerVolumeAttribute>().Value;
 			// Material burned per second: ammo converted back to material, plus power drawn
 			// divided by 600, the engine's power per material from the info text. For example,
 			// 1200 power/s adds 2 material/s.
-			float mat1s = ammoPerSec / GameConstants.MaterialToAmmoRatio + num5 / 600f;
+			float mat1s = ammoPerSec / GameConstants.MaterialToAmmoRatio + powerUsed / 600f;
 			CalculatedStats result = default(CalculatedStats);
-			result.Materials = num;
-			result.Volume = num2;
-			result.Weight = num3 * 100f;
-			result.Firepower = num4;
+			result.Materials = materials;
+			result.Volume = volume;
+			result.Weight = weight * 100f;
+			result.Firepower = firepower;
 			// With zero firepower the per-firepower ratios show 0 instead of dividing by zero.
-			result.MaterialPerFirepower = ((num4 == 0f) ? 0f : (num / num4));
-			result.VolumePerFirepower = ((num4 == 0f) ? 0f : ((float)num2 / num4));
-			result.WeightPerFirepower = ((num4 == 0f) ? 0f : (num3 / num4));
+			result.MaterialPerFirepower = ((firepower == 0f) ? 0f : (materials / firepower));
+			result.VolumePerFirepower = ((firepower == 0f) ? 0f : ((float)volume / firepower));
+			result.WeightPerFirepower = ((firepower == 0f) ? 0f : (weight / firepower));
 			result.AmmoPerSec = ammoPerSec;
-			result.PowerPerSec = num5;
+			result.PowerPerSec = powerUsed;
 			result.HealthPerSec = projectileHealthPerSec;
-			result.AmmoPerFirepower = ((num4 == 0f) ? 0f : (ammoPerSec / num4));
-			result.PowerPerFirepower = ((num4 == 0f) ? 0f : (num5 / num4));
-			result.HealthPerMaterial = projectileHealthPerSec / num;
+			result.AmmoPerFirepower = ((firepower == 0f) ? 0f : (ammoPerSec / firepower));
+			result.PowerPerFirepower = ((firepower == 0f) ? 0f : (powerUsed / firepower));
+			result.HealthPerMaterial = projectileHealthPerSec / materials;
 			// An up-front engine is sized to the weapon's power draw: 5 power per material of cost
 			// and 50 power per volume. These are the same figures AddInfoSection prints, so keep
 			// the two in step.
-			result.EngineCost = num5 / 5f;
-			result.EngineVolume = num5 / 50f;
+			result.EngineCost = powerUsed / 5f;
+			result.EngineVolume = powerUsed / 50f;
 			result.Mat1Min = mat1s * 60f;
 			// Material burned per minute becomes storage volume by dividing by the raw resource
 			// storage per volume constant.
-			result.Vol1Min = mat1s * 60f / value;
+			result.Vol1Min = mat1s * 60f / storagePerVolume;
 			return result;
 		}
 	}
