@@ -124,24 +124,24 @@ public abstract class SteamCrankPiston : SteamCrankRotatingComponent
 		}
 		// Each crank index shifts the throw by a quarter turn, so pistons on one crank fire out of
 		// phase. Angle 300 at index 1 gives 30.
-		float y = (rotationAngle + (float)this._crank.CrankIndex * 90f) % 360f;
-		Vector3 vector = this._crank.LocalPointToGlobalPoint(Quaternion.Euler(0f, 0f, y) * new Vector3(0f, -this._crank.CrankLength, 0f));
-		Vector3 vector2 = base.GlobalPointToLocalPoint(vector);
-		float z = vector2.z;
-		float y2 = vector2.y;
+		float crankAngle = (rotationAngle + (float)this._crank.CrankIndex * 90f) % 360f;
+		Vector3 pinPosition = this._crank.LocalPointToGlobalPoint(Quaternion.Euler(0f, 0f, crankAngle) * new Vector3(0f, -this._crank.CrankLength, 0f));
+		Vector3 localPin = base.GlobalPointToLocalPoint(pinPosition);
+		float pinZ = localPin.z;
+		float pinY = localPin.y;
 		// Slider-crank geometry: the piston sits one arm length behind the crank pin along local
 		// z. This takes the square root of armLength² - y², which is NaN if the pin's sideways
 		// offset exceeds the arm length.
-		float num = z - Mathf.Sqrt(this._armLength * this._armLength - y2 * y2);
-		this._carriedObjectCylinder.SetLocalPosition(new Vector3(0f, 0f, num));
-		this._carriedObjectArm.SetLocalPosition(new Vector3(0f, 0f, num));
-		Vector3 a = this.GameWorldPosition + this.GameWorldForwards * num;
-		Vector3 vector3 = vector - a;
+		float pistonOffset = pinZ - Mathf.Sqrt(this._armLength * this._armLength - pinY * pinY);
+		this._carriedObjectCylinder.SetLocalPosition(new Vector3(0f, 0f, pistonOffset));
+		this._carriedObjectArm.SetLocalPosition(new Vector3(0f, 0f, pistonOffset));
+		Vector3 pistonHead = this.GameWorldPosition + this.GameWorldForwards * pistonOffset;
+		Vector3 armDirection = pinPosition - pistonHead;
 		// LookRotation needs a non-zero direction, so the arm keeps its previous rotation when the
 		// pin lies exactly on the piston head.
-		if (vector3 != Vector3.zero)
+		if (armDirection != Vector3.zero)
 		{
-			this._carriedObjectArm.SetRotation(Quaternion.LookRotation(vector3, this.GameWorldUp));
+			this._carriedObjectArm.SetRotation(Quaternion.LookRotation(armDirection, this.GameWorldUp));
 		}
 	}
 
@@ -149,11 +149,11 @@ public abstract class SteamCrankPiston : SteamCrankRotatingComponent
 	{
 		// Steam only flows from input to output; a reversed difference yields zero, not negative
 		// flow.
-		float num = Mathf.Max(0f, this.InputStorageModule.Pressure - this.OutputStorageModule.Pressure);
-		float num2 = num / 10f;
+		float pressureDifference = Mathf.Max(0f, this.InputStorageModule.Pressure - this.OutputStorageModule.Pressure);
+		float flowFraction = pressureDifference / 10f;
 		// Flow scales with the pressure difference out of 10. A difference of 5 with throughput 40
 		// and deltaTime 0.02 gives 0.5 * 40 * 0.02 = 0.4.
-		this.SteamAvailable = num2 * this.Size.PistonThroughput * deltaTime;
+		this.SteamAvailable = flowFraction * this.Size.PistonThroughput * deltaTime;
 		return this.SteamAvailable;
 	}
 
@@ -161,32 +161,32 @@ public abstract class SteamCrankPiston : SteamCrankRotatingComponent
 	{
 		// UpdateSteamAvailable must run first this tick; outputFractionNeeded scales the draw down
 		// when the shaft needs less.
-		float num = this.InputStorageModule.TakeSteam(this.SteamAvailable * outputFractionNeeded);
+		float steamTaken = this.InputStorageModule.TakeSteam(this.SteamAvailable * outputFractionNeeded);
 		// The waste share goes to the output store and the remainder becomes kinetic energy, so
 		// taken steam is split with nothing lost.
-		this.SteamPassed = num * SteamConstants.PistonWasteFactor;
-		this.SteamConverted = num - this.SteamPassed;
+		this.SteamPassed = steamTaken * SteamConstants.PistonWasteFactor;
+		this.SteamConverted = steamTaken - this.SteamPassed;
 		this.OutputNeeded = outputFractionNeeded;
 		this.OutputStorageModule.AddSteam(this.SteamPassed);
-		float num2 = this.Node.AddKineticEnergy(this.SteamConverted);
+		float energyAdded = this.Node.AddKineticEnergy(this.SteamConverted);
 		if (this.Stats != null)
 		{
 			this.Stats.PistonSteamUsed.Add(this.SteamConverted);
-			this.Stats.PistonEnergyAdded.Add(num2);
+			this.Stats.PistonEnergyAdded.Add(energyAdded);
 		}
 		// Stats above are recorded per tick; from here the stored figures become per-second rates
 		// for the tooltip, and deltaTime must be non-zero.
-		this.SteamThroughPut = num / deltaTime;
+		this.SteamThroughPut = steamTaken / deltaTime;
 		this.SteamPassed /= deltaTime;
 		this.SteamConverted /= deltaTime;
 		if (this.Venting == SteamCrankPiston.PistonVenting.open)
 		{
 			// An open vent drains a fixed fraction of the output store each tick rather than
 			// emptying it.
-			float num3 = this.OutputStorageModule.TakeSteam(this.OutputStorageModule.Amount * SteamConstants.VentFactor);
+			float steamVented = this.OutputStorageModule.TakeSteam(this.OutputStorageModule.Amount * SteamConstants.VentFactor);
 			if (this.Stats != null)
 			{
-				this.Stats.SteamVented.Add(num3);
+				this.Stats.SteamVented.Add(steamVented);
 			}
 		}
 	}
@@ -367,10 +367,10 @@ public abstract class SteamCrankPiston : SteamCrankRotatingComponent
 			for (int k = 0; k < this.AttachedPistons.Count; k++)
 			{
 				SteamCrankPistonParallel steamCrankPistonParallel = this.AttachedPistons[k];
-				SteamStats stats2 = steamCrankPistonParallel.Stats;
+				SteamStats pistonStats = steamCrankPistonParallel.Stats;
 				// Frame check stops the recursion: a piston already given stats created this frame
 				// is skipped, so group members don't re-attach each other endlessly.
-				if (stats2 != null && stats2.FrameCreated != stats.FrameCreated)
+				if (pistonStats != null && pistonStats.FrameCreated != stats.FrameCreated)
 				{
 					steamCrankPistonParallel.AttachStats(stats);
 				}
@@ -405,34 +405,34 @@ public abstract class SteamCrankPiston : SteamCrankRotatingComponent
 		{
 			return;
 		}
-		string text = SteamCrankPiston._locFile.Format("Tip_InputCurrentAndMaxPressure", "Input pressure: {0}/{1}", new object[]
+		string inputPressureText = SteamCrankPiston._locFile.Format("Tip_InputCurrentAndMaxPressure", "Input pressure: {0}/{1}", new object[]
 		{
 			Rounding.R1(this.InputStorageModule.Pressure),
 			Rounding.R1(10f)
 		});
-		string text2 = SteamCrankPiston._locFile.Format("Tip_OutputCurrentAndMaxPressure", "Output pressure: {0}/{1}", new object[]
+		string outputPressureText = SteamCrankPiston._locFile.Format("Tip_OutputCurrentAndMaxPressure", "Output pressure: {0}/{1}", new object[]
 		{
 			Rounding.R1(this.OutputStorageModule.Pressure),
 			Rounding.R1(10f)
 		});
 		float barWidthScale = 0.5f;
-		SteamSharedUiHelper.AppendPressureAndCapacityBar(tip, this.InputStorageModule, text, barWidthScale);
-		SteamSharedUiHelper.AppendPressureAndCapacityBar(tip, this.OutputStorageModule, text2, barWidthScale);
-		float num = this.SteamThroughPut;
-		float num2 = (float)this.Size.PistonThroughput;
+		SteamSharedUiHelper.AppendPressureAndCapacityBar(tip, this.InputStorageModule, inputPressureText, barWidthScale);
+		SteamSharedUiHelper.AppendPressureAndCapacityBar(tip, this.OutputStorageModule, outputPressureText, barWidthScale);
+		float throughput = this.SteamThroughPut;
+		float maxThroughput = (float)this.Size.PistonThroughput;
 		// Utilisation fraction for the bar, clamped to 0..1 when drawn.
-		float num3 = num / num2;
-		float num4 = Mathf.Abs(this.InputStorageModule.Pressure - this.OutputStorageModule.Pressure);
-		float num5 = 10f;
+		float utilisation = throughput / maxThroughput;
+		float pressureDifference = Mathf.Abs(this.InputStorageModule.Pressure - this.OutputStorageModule.Pressure);
+		float maxPressureDifference = 10f;
 		tip.Add(Position.NextSegment, new ProTipSegment_BarWithDoubleTextOnIt(SteamConstants.TooltipBarWidth, SteamCrankPiston._locFile.Format("Tip_CurrentPistonUtilisation", "Steam used/s: {0}/{1}", new object[]
 		{
-			Rounding.R0(num),
-			Rounding.R0(num2)
+			Rounding.R0(throughput),
+			Rounding.R0(maxThroughput)
 		}), SteamCrankPiston._locFile.Format("Tip_PistonPressureDiff", "Pressure diff: {0}/{1}", new object[]
 		{
-			Rounding.R1(num4),
-			Rounding.R0(num5)
-		}), Mathf.Clamp01(num3), barWidthScale));
+			Rounding.R1(pressureDifference),
+			Rounding.R0(maxPressureDifference)
+		}), Mathf.Clamp01(utilisation), barWidthScale));
 		tip.Add(Position.NextSegment, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, SteamCrankPiston._locFile.Format("Tip_PistonSteamUsed", "Steam to kinetic energy/s:", Array.Empty<object>()), Rounding.R0(this.SteamConverted), true, 0.2f));
 		tip.Add(Position.NextSegment, new ProTipSegment_TextWithValue(SteamConstants.TooltipWidth, SteamCrankPiston._locFile.Format("Tip_PistonSteamPassed", "Steam to output/s:", Array.Empty<object>()), Rounding.R0(this.SteamPassed), true, 0.2f));
 		SteamSharedUiHelper.AppendFrictionNote(tip, this.Size.CrankFrictionPerPart * this.RpmLossFactor * (this.Node.MaxRotationHz / this.Size.MaxShaftRotationHz), 0f);
