@@ -32,16 +32,16 @@ public class CramPackerRefitter
         {
             Addons[i] = new System.Collections.Generic.List<CannonPackerAddon>();
         }
-        int runtimeId = Configured.i.Get<ModificationComponentContainerItem>().FindTheRuntimeId(new System.Guid("2ae437c8-afe6-4d6d-9562-0423227878b2"), out _);
-        int runtimeId2 = Configured.i.Get<ModificationComponentContainerItem>().FindTheRuntimeId(new System.Guid("47c8ddc8-9dca-4363-a39e-95dd28008e30"), out _);
-        int runtimeId3 = Configured.i.Get<ModificationComponentContainerItem>().FindTheRuntimeId(new System.Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), out _);
-        int runtimeId4 = Configured.i.Get<ModificationComponentContainerItem>().FindTheRuntimeId(new System.Guid("379c94e6-7f27-42ab-ab45-66e3533ecde8"), out _);
-        int runtimeId5 = Configured.i.Get<ModificationComponentContainerItem>().FindTheRuntimeId(new System.Guid("87142f81-71ce-4d60-9b81-4fe5674112db"), out _);
-        CompactorItem = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(runtimeId);
-        HardenerItem = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(runtimeId2);
-        ExplosiveItem = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(runtimeId3);
-        FragItem = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(runtimeId4);
-        EmpItem = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(runtimeId5);
+        int compactorId = Configured.i.Get<ModificationComponentContainerItem>().FindTheRuntimeId(new System.Guid("2ae437c8-afe6-4d6d-9562-0423227878b2"), out _);
+        int hardenerId = Configured.i.Get<ModificationComponentContainerItem>().FindTheRuntimeId(new System.Guid("47c8ddc8-9dca-4363-a39e-95dd28008e30"), out _);
+        int explosiveId = Configured.i.Get<ModificationComponentContainerItem>().FindTheRuntimeId(new System.Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), out _);
+        int fragId = Configured.i.Get<ModificationComponentContainerItem>().FindTheRuntimeId(new System.Guid("379c94e6-7f27-42ab-ab45-66e3533ecde8"), out _);
+        int empId = Configured.i.Get<ModificationComponentContainerItem>().FindTheRuntimeId(new System.Guid("87142f81-71ce-4d60-9b81-4fe5674112db"), out _);
+        CompactorItem = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(compactorId);
+        HardenerItem = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(hardenerId);
+        ExplosiveItem = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(explosiveId);
+        FragItem = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(fragId);
+        EmpItem = Configured.i.Get<ModificationComponentContainerItem>().FindUsingTheRuntimeId(empId);
     }
 
     public static void ApplyPackerRatios(CramPackerSliderData sliderData, CannonFiringPiece firingPiece)
@@ -50,7 +50,7 @@ public class CramPackerRefitter
         {
             I.Clear();
         });
-        int num = 0;
+        int totalConnections = 0;
         foreach (BlockComponentBase block in ((CramNode)firingPiece.Node).ComponentList.Blocks)
         {
             // Packers with no connections are skipped and add nothing to the total.
@@ -59,68 +59,68 @@ public class CramPackerRefitter
                 continue;
             }
             Addons[cannonPackerAddon.TotalConnections - 1].Add(cannonPackerAddon);
-            num += cannonPackerAddon.OwnNodeConnections;
+            totalConnections += cannonPackerAddon.OwnNodeConnections;
         }
-        int num2 = sliderData.Sum;
+        int ratioSum = sliderData.Sum;
         // Each type's target is the connection total split by its ratio; with 12 connections and
         // ratios 1:1:0:2:0 the targets are 3, 3, 0, 6 and 0.
-        float num3 = (float)num * sliderData.CompactorRatio / (float)num2;
-        float num4 = (float)num * sliderData.HardenerRatio / (float)num2;
-        float num5 = (float)num * sliderData.ExpRatio / (float)num2;
-        float num6 = (float)num * sliderData.FragRatio / (float)num2;
-        float num7 = (float)num * sliderData.EmpRatio / (float)num2;
+        float compactorTarget = (float)totalConnections * sliderData.CompactorRatio / (float)ratioSum;
+        float hardenerTarget = (float)totalConnections * sliderData.HardenerRatio / (float)ratioSum;
+        float explosiveTarget = (float)totalConnections * sliderData.ExpRatio / (float)ratioSum;
+        float fragTarget = (float)totalConnections * sliderData.FragRatio / (float)ratioSum;
+        float empTarget = (float)totalConnections * sliderData.EmpRatio / (float)ratioSum;
         // Targets are rounded separately, so they may not add up to the connection total.
-        num3 = UnityEngine.Mathf.Round(num3);
-        num4 = UnityEngine.Mathf.Round(num4);
-        num5 = UnityEngine.Mathf.Round(num5);
-        num6 = UnityEngine.Mathf.Round(num6);
-        num7 = UnityEngine.Mathf.Round(num7);
-        int num8 = 0;
-        int num9 = 0;
-        int num10 = 0;
-        int num11 = 0;
-        int num12 = 0;
+        compactorTarget = UnityEngine.Mathf.Round(compactorTarget);
+        hardenerTarget = UnityEngine.Mathf.Round(hardenerTarget);
+        explosiveTarget = UnityEngine.Mathf.Round(explosiveTarget);
+        fragTarget = UnityEngine.Mathf.Round(fragTarget);
+        empTarget = UnityEngine.Mathf.Round(empTarget);
+        int compactorConnections = 0;
+        int hardenerConnections = 0;
+        int explosiveConnections = 0;
+        int fragConnections = 0;
+        int empConnections = 0;
         for (int i = 0; i < 6; i++)
         {
-            foreach (CannonPackerAddon item in Addons[i])
+            foreach (CannonPackerAddon packer in Addons[i])
             {
                 ItemDefinition itemToUse;
                 // A packer's connections are added only after the choice is made, so a type can go
                 // past its target by up to one packer's connections.
-                if (num8 < num3)
+                if (compactorConnections < compactorTarget)
                 {
                     itemToUse = CompactorItem;
-                    num8 += item.OwnNodeConnections;
+                    compactorConnections += packer.OwnNodeConnections;
                 }
-                else if (num9 < num4)
+                else if (hardenerConnections < hardenerTarget)
                 {
                     itemToUse = HardenerItem;
-                    num9 += item.OwnNodeConnections;
+                    hardenerConnections += packer.OwnNodeConnections;
                 }
-                else if (num10 < num5)
+                else if (explosiveConnections < explosiveTarget)
                 {
                     itemToUse = ExplosiveItem;
-                    num10 += item.OwnNodeConnections;
+                    explosiveConnections += packer.OwnNodeConnections;
                 }
-                else if (num11 < num6)
+                else if (fragConnections < fragTarget)
                 {
                     itemToUse = FragItem;
-                    num11 += item.OwnNodeConnections;
+                    fragConnections += packer.OwnNodeConnections;
                 }
-                else if (num12 < num7)
+                else if (empConnections < empTarget)
                 {
                     itemToUse = EmpItem;
-                    num12 += item.OwnNodeConnections;
+                    empConnections += packer.OwnNodeConnections;
                 }
-                else if (num5 > 0f)
+                else if (explosiveTarget > 0f)
                 {
                     itemToUse = ExplosiveItem;
                 }
-                else if (num6 > 0f)
+                else if (fragTarget > 0f)
                 {
                     itemToUse = FragItem;
                 }
-                else if (num7 > 0f)
+                else if (empTarget > 0f)
                 {
                     itemToUse = EmpItem;
                 }
@@ -128,7 +128,7 @@ public class CramPackerRefitter
                 {
                     itemToUse = HardenerItem;
                 }
-                new ReplaceBlockCommand(item.GetC(), item.LocalPosition, item.LocalRotation, itemToUse, item.color, MirrorInfo.none).ApplyWithoutRegistering();
+                new ReplaceBlockCommand(packer.GetC(), packer.LocalPosition, packer.LocalRotation, itemToUse, packer.color, MirrorInfo.none).ApplyWithoutRegistering();
             }
         }
         // Resets PackTime on the firing piece after the packers are replaced.
@@ -139,9 +139,9 @@ public class CramPackerRefitter
     {
         foreach (ConstructableWeapon weapon in ((IAllConstructBlock)firingPiece.SubConstruct).WeaponryRestricted.Weapons)
         {
-            if (weapon is CannonFiringPiece firingPiece2)
+            if (weapon is CannonFiringPiece turretFiringPiece)
             {
-                ApplyPackerRatios(sliderData, firingPiece2);
+                ApplyPackerRatios(sliderData, turretFiringPiece);
             }
         }
     }
