@@ -89,9 +89,9 @@ public class CannonBarrelSystem
 		if (Contraction < 1f)
 		{
 			// The clamp keeps the divisor above zero and caps how slowly the barrel returns.
-			// Contraction rises from 0 to 1 over num seconds.
-			float num = Mathf.Clamp(CoolDownTime, 0.01f, AdvCannonConstants.MaxBarrelContractionSec);
-			Contraction += GameTimer.Instance.DeltaTimeCache / num;
+			// Contraction rises from 0 to 1 over returnTime seconds.
+			float returnTime = Mathf.Clamp(CoolDownTime, 0.01f, AdvCannonConstants.MaxBarrelContractionSec);
+			Contraction += GameTimer.Instance.DeltaTimeCache / returnTime;
 			// Snaps to exactly 1 near the end, so the Contraction < 1 check stops and no tiny
 			// residue remains.
 			if (Contraction > 0.99f)
@@ -130,14 +130,14 @@ public class CannonBarrelSystem
 	{
 		if (MeshMaker.MeshTransform != null)
 		{
-			Vector3 vector = MeshMaker.MeshTransform.localPosition + new Vector3(0f, 0f, _length);
+			Vector3 flashPosition = MeshMaker.MeshTransform.localPosition + new Vector3(0f, 0f, _length);
 			if (fancyFlasher != null)
 			{
-				fancyFlasher.transform.localPosition = vector;
+				fancyFlasher.transform.localPosition = flashPosition;
 			}
 			if (null != Flasher)
 			{
-				Flasher.transform.localPosition = vector;
+				Flasher.transform.localPosition = flashPosition;
 			}
 		}
 	}
@@ -161,22 +161,22 @@ public class CannonBarrelSystem
 			{
 				// Sets the particle count: a volume of 0.01 gives sqrt(10) of about 3.16, so
 				// ceil(18.97) = 19 flashes. The count is capped at 20.
-				float num = Mathf.Sqrt(volumeOfPropellant * 1000f);
+				float sizeFactor = Mathf.Sqrt(volumeOfPropellant * 1000f);
 				obj.Flasher.nominalScale = 0.1f * ShellConstants.MuzzleFlashLength(volumeOfPropellant) * 0.6f;
 				obj.Flasher.nominalLengthScale = 0.1f * ShellConstants.MuzzleFlashLength(volumeOfPropellant);
 				obj.Flasher.flashTime = 0.05f;
-				obj.Flasher.FireSeveral(Mathf.Min(20, Mathf.CeilToInt(6f * num)));
+				obj.Flasher.FireSeveral(Mathf.Min(20, Mathf.CeilToInt(6f * sizeFactor)));
 			}
 			else
 			{
 				FancyMuzzleFlashType fancyMuzzleFlashType = FancyMuzzleFlashType.Tiny;
 				// Volume thresholds for the flash type: above 0.02 is Small, above 0.04 is Medium.
-				double num2 = 2E-2;
-				if ((double)volumeOfPropellant > num2)
+				double smallThreshold = 2E-2;
+				if ((double)volumeOfPropellant > smallThreshold)
 				{
 					fancyMuzzleFlashType = FancyMuzzleFlashType.Small;
 				}
-				if ((double)volumeOfPropellant > 2.0 * num2)
+				if ((double)volumeOfPropellant > 2.0 * smallThreshold)
 				{
 					fancyMuzzleFlashType = FancyMuzzleFlashType.Medium;
 				}
@@ -200,16 +200,16 @@ public class CannonBarrelSystem
 					obj.PositionMuzzleFlash();
 					// Larger flash types are scaled down more, because MuzzleFlashLength grows
 					// with volume.
-					float num3 = 1f;
+					float scaleFactor = 1f;
 					if (obj.FlashType == FancyMuzzleFlashType.Small)
 					{
-						num3 = 0.4f;
+						scaleFactor = 0.4f;
 					}
 					if (obj.FlashType == FancyMuzzleFlashType.Medium)
 					{
-						num3 = 4f / 30f;
+						scaleFactor = 4f / 30f;
 					}
-					obj.fancyFlasher.transform.localScale = Vector3.one * ShellConstants.MuzzleFlashLength(volumeOfPropellant) * num3 * 0.65f;
+					obj.fancyFlasher.transform.localScale = Vector3.one * ShellConstants.MuzzleFlashLength(volumeOfPropellant) * scaleFactor * 0.65f;
 					obj.fancyFlasher.Fire(10f);
 				}
 			}
