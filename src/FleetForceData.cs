@@ -29,8 +29,8 @@ public class FleetForceData
         }
         else
         {
-            bool flag = this.SelectedForces.Any((Force t) => t.Fleet == theFleet);
-            if (flag)
+            bool forceOfFleetSelected = this.SelectedForces.Any((Force t) => t.Fleet == theFleet);
+            if (forceOfFleetSelected)
             {
                 result = true;
             }
@@ -121,9 +121,9 @@ public class FleetForceData
         bool result;
         if (newView != this.View)
         {
-            enumForceFleetView view = this.View;
+            enumForceFleetView previousView = this.View;
             this.View = newView;
-            if (view == enumForceFleetView.force && this.View == enumForceFleetView.fleet)
+            if (previousView == enumForceFleetView.force && this.View == enumForceFleetView.fleet)
             {
                 // Selected forces collapse to their distinct parent fleets, e.g. three forces
                 // spread over two fleets give two selected fleets.
@@ -148,17 +148,17 @@ public class FleetForceData
                     this.SelectedForces.Clear();
                 }
             }
-            else if (view == enumForceFleetView.fleet && this.View == enumForceFleetView.force)
+            else if (previousView == enumForceFleetView.fleet && this.View == enumForceFleetView.force)
             {
                 // Each selected fleet becomes its flagship force. Fleets without a flagship drop
                 // out of the selection.
                 if (change == ViewChange.FleetsToFlagshipsForcesToFleets)
                 {
-                    using (List<Fleet>.Enumerator enumerator2 = this.SelectedFleets.GetEnumerator())
+                    using (List<Fleet>.Enumerator enumerator = this.SelectedFleets.GetEnumerator())
                     {
-                        while (enumerator2.MoveNext())
+                        while (enumerator.MoveNext())
                         {
-                            Fleet fleet = enumerator2.Current;
+                            Fleet fleet = enumerator.Current;
                             if (fleet.HasFlagship)
                             {
                                 this.AddToSelectedForces(fleet.GetFlagship(), AdditionType.Add);
@@ -183,32 +183,32 @@ public class FleetForceData
 
     public void RemoveAnyFromSelectedThatAreNotInAll()
     {
-        int num = 0;
-        int num2 = this.SelectedFleets.Count;
-        num = 0;
+        int index = 0;
+        int selectedCount = this.SelectedFleets.Count;
+        index = 0;
         // After RemoveAt, the index and the count both step back so the element that slides into
         // the freed slot is still checked.
-        while (num < num2)
+        while (index < selectedCount)
         {
-            if (!this.AllFleets.Contains(this.SelectedFleets[num]))
+            if (!this.AllFleets.Contains(this.SelectedFleets[index]))
             {
-                this.SelectedFleets.RemoveAt(num);
-                num--;
-                num2--;
+                this.SelectedFleets.RemoveAt(index);
+                index--;
+                selectedCount--;
             }
-            num++;
+            index++;
         }
-        num2 = this.SelectedForces.Count;
-        num = 0;
-        while (num < num2)
+        selectedCount = this.SelectedForces.Count;
+        index = 0;
+        while (index < selectedCount)
         {
-            if (!this.AllForces.Contains(this.SelectedForces[num]))
+            if (!this.AllForces.Contains(this.SelectedForces[index]))
             {
-                this.SelectedForces.RemoveAt(num);
-                num--;
-                num2--;
+                this.SelectedForces.RemoveAt(index);
+                index--;
+                selectedCount--;
             }
-            num++;
+            index++;
         }
         // The setters ignore null, so a stale hover stays until its counter runs out in
         // WipeMouseOvers.
@@ -301,8 +301,8 @@ public class FleetForceData
         {
             while (enumerator.MoveNext())
             {
-                Fleet item = enumerator.Current;
-                this.AllFleets.Add(item);
+                Fleet fleet = enumerator.Current;
+                this.AllFleets.Add(fleet);
             }
         }
     }
@@ -314,8 +314,8 @@ public class FleetForceData
         {
             while (enumerator.MoveNext())
             {
-                Force item = enumerator.Current;
-                this.AllForces.Add(item);
+                Force force = enumerator.Current;
+                this.AllForces.Add(force);
             }
         }
     }
@@ -337,16 +337,16 @@ public class FleetForceData
         }
         else
         {
-            bool flag = false;
+            bool targetsF = false;
             foreach (Force force in this.SelectedForces)
             {
-                flag = force.AreYouTargettingThisForce(f);
-                if (flag)
+                targetsF = force.AreYouTargettingThisForce(f);
+                if (targetsF)
                 {
                     break;
                 }
             }
-            result = flag;
+            result = targetsF;
         }
         return result;
     }
