@@ -67,40 +67,40 @@ public class CameraManager : ThreadedGameObject, ICamParticles
             {
                 return null;
             }
-            var transform2 = t.parent;
-            if (transform2 == null)
+            var frameParent = t.parent;
+            if (frameParent == null)
             {
                 return t;
             }
-            if (transform2.parent != null)
+            if (frameParent.parent != null)
             {
-                transform2 = transform2.parent;
+                frameParent = frameParent.parent;
             }
             if (getset == GlobalPositionRelativeToTransform.GetSet.Set)
             {
-                if (transform2.name.Equals("headcam", StringComparison.InvariantCultureIgnoreCase))
+                if (frameParent.name.Equals("headcam", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    transform2 = null;
+                    frameParent = null;
                 }
-                else if (transform2.CompareTag("Constructable"))
+                else if (frameParent.CompareTag("Constructable"))
                 {
-                    transform2 = null;
+                    frameParent = null;
                 }
             }
-            return transform2;
+            return frameParent;
         }));
         Constants.Get.CamData.UpdateData(foregroundCamera, GlobalPosition);
         me = this;
         // One entry per Unity layer. Zero means the layer uses the far clip plane; only layers 4,
         // 16, 19 and 26 get their own cull distance.
-        var array = new float[32];
-        array[4] = 10000f;
-        array[16] = 10000f;
-        array[19] = 50f;
-        array[26] = 500f;
+        var cullDistances = new float[32];
+        cullDistances[4] = 10000f;
+        cullDistances[16] = 10000f;
+        cullDistances[19] = 50f;
+        cullDistances[26] = 500f;
         foregroundCamera.renderingPath = RenderingPath.DeferredShading;
         backgroundCamera.renderingPath = RenderingPath.DeferredShading;
-        foregroundCamera.layerCullDistances = array;
+        foregroundCamera.layerCullDistances = cullDistances;
         foregroundCamera.nearClipPlane = 0.1f;
         CamEffects = gameObject.EnsureComponent<CamImageEffects>();
         GameEvents.SceneChange.RegWithEvent(SceneChanged, false);
@@ -154,16 +154,16 @@ public class CameraManager : ThreadedGameObject, ICamParticles
     public void Update()
     {
         Constants.Get.CamData.UpdateData(foregroundCamera, GlobalPosition);
-        var num = _viewAndControl.GetFov();
+        var fov = _viewAndControl.GetFov();
         me = this;
         // Assigned only when the value differs.
-        if (foregroundCamera.fieldOfView != num)
+        if (foregroundCamera.fieldOfView != fov)
         {
-            foregroundCamera.fieldOfView = num;
+            foregroundCamera.fieldOfView = fov;
         }
-        if (backgroundCamera.fieldOfView != num)
+        if (backgroundCamera.fieldOfView != fov)
         {
-            backgroundCamera.fieldOfView = num;
+            backgroundCamera.fieldOfView = fov;
         }
         var soundVolume = _audio.SoundVolume;
         // Volume is the profile setting scaled by the muter. For example, 0.8 × 0.5 gives 0.4.
@@ -197,16 +197,16 @@ public class CameraManager : ThreadedGameObject, ICamParticles
             // with origin y 50, water level 0 and direction y -0.5, the point is 50 units along
             // that scaled direction, at y 0.
             var range = Mathf.Abs(ray.origin.y) - WorldSpecification.i.Physics.WaterLevel;
-            var vector = ray.origin + ray.direction / Mathf.Abs(ray.direction.y) * range;
+            var seaLevelPoint = ray.origin + ray.direction / Mathf.Abs(ray.direction.y) * range;
             // A point is kept only when the ray heads toward y = 0. Otherwise, and for horizontal
             // rays, the result is Vector3.zero.
             if (ray.direction.y < 0f && ray.origin.y > 0f)
             {
-                result = vector;
+                result = seaLevelPoint;
             }
             else if (ray.direction.y > 0f && ray.origin.y < 0f)
             {
-                result = vector;
+                result = seaLevelPoint;
             }
         }
         return result;
@@ -220,14 +220,14 @@ public class CameraManager : ThreadedGameObject, ICamParticles
         if (ray.direction.y != 0f)
         {
             var range = Mathf.Abs(ray.origin.y) - WorldSpecification.i.Physics.WaterLevel;
-            var vector = ray.origin + ray.direction / Mathf.Abs(ray.direction.y) * range;
+            var seaLevelPoint = ray.origin + ray.direction / Mathf.Abs(ray.direction.y) * range;
             if (ray.direction.y < 0f && ray.origin.y > 0f)
             {
-                result = vector;
+                result = seaLevelPoint;
             }
             else if (ray.direction.y > 0f && ray.origin.y < 0f)
             {
-                result = vector;
+                result = seaLevelPoint;
             }
         }
         else
@@ -262,11 +262,11 @@ public class CameraManager : ThreadedGameObject, ICamParticles
         // off-screen sentinel.
         if (Vector3.Dot(gp - foregroundCamera.transform.position, foregroundCamera.transform.forward) > 0f)
         {
-            var vector = foregroundCamera.WorldToScreenPoint(gp);
+            var screenPoint = foregroundCamera.WorldToScreenPoint(gp);
             // Screen y starts at the bottom and GUI y at the top. The result is scaled to
             // 1280×800, so x 960 of 1920 becomes 640.
-            vector.y = (float)foregroundCamera.pixelHeight - vector.y;
-            return new Vector2(vector.x / (float)foregroundCamera.pixelWidth * 1280f, vector.y / (float)foregroundCamera.pixelHeight * 800f);
+            screenPoint.y = (float)foregroundCamera.pixelHeight - screenPoint.y;
+            return new Vector2(screenPoint.x / (float)foregroundCamera.pixelWidth * 1280f, screenPoint.y / (float)foregroundCamera.pixelHeight * 800f);
         }
         // This sentinel is -10000; the other projections use -1000.
         return new Vector2(-10000f, -10000f);
@@ -276,9 +276,9 @@ public class CameraManager : ThreadedGameObject, ICamParticles
     {
         if (Vector3.Dot(gp - foregroundCamera.transform.position, foregroundCamera.transform.forward) > 0f)
         {
-            var vector = foregroundCamera.WorldToScreenPoint(gp);
-            vector.y = (float)foregroundCamera.pixelHeight - vector.y;
-            return new Vector2(vector.x, vector.y);
+            var screenPoint = foregroundCamera.WorldToScreenPoint(gp);
+            screenPoint.y = (float)foregroundCamera.pixelHeight - screenPoint.y;
+            return new Vector2(screenPoint.x, screenPoint.y);
         }
         return new Vector2(-1000f, -1000f);
     }
@@ -287,18 +287,18 @@ public class CameraManager : ThreadedGameObject, ICamParticles
     {
         if (Vector3.Dot(gp - foregroundCamera.transform.position, foregroundCamera.transform.forward) > 0f)
         {
-            var vector = foregroundCamera.WorldToScreenPoint(gp);
+            var screenPoint = foregroundCamera.WorldToScreenPoint(gp);
             // Keeps Unity's bottom-left screen origin.
-            return new Vector2(vector.x, vector.y);
+            return new Vector2(screenPoint.x, screenPoint.y);
         }
         return new Vector2(-1000f, -1000f);
     }
 
     public Vector2 MousePositionToGuiCoords_GuiOnly()
     {
-        var vector = Input.mousePosition;
-        vector.y = (float)Screen.height - vector.y;
-        var result = GUIUtility.ScreenToGUIPoint(new Vector2(vector.x, vector.y));
+        var mousePosition = Input.mousePosition;
+        mousePosition.y = (float)Screen.height - mousePosition.y;
+        var result = GUIUtility.ScreenToGUIPoint(new Vector2(mousePosition.x, mousePosition.y));
         return result;
     }
 
@@ -321,11 +321,11 @@ public class CameraManager : ThreadedGameObject, ICamParticles
         {
             float pixelWidth = camera.pixelWidth;
             float pixelHeight = camera.pixelHeight;
-            var vector = camera.WorldToScreenPoint(gp);
-            var x = (int)(vector.x / pixelWidth * 1280f);
+            var screenPoint = camera.WorldToScreenPoint(gp);
+            var x = (int)(screenPoint.x / pixelWidth * 1280f);
             // For example, with pixelHeight 1080 and screen y 270 this gives (1 - 0.25) × 800 =
             // 600. Casts truncate toward zero.
-            var y = (int)((1f - vector.y / pixelHeight) * 800f);
+            var y = (int)((1f - screenPoint.y / pixelHeight) * 800f);
             return new Vector2i(x, y);
         }
         return new Vector2i(-1000, -1000);
@@ -351,16 +351,16 @@ public class CameraManager : ThreadedGameObject, ICamParticles
     {
         // The container sits at the head's origin with no rotation, and the camera is reset to the
         // container's origin.
-        var transform2 = new GameObject("Cam container").transform;
-        transform2.parent = head;
-        transform2.localPosition = Vector3.zero;
-        transform2.localRotation = Quaternion.identity;
-        transform2.gameObject.AddComponent<OnDestroySaveChildren>();
-        transform.parent = transform2;
+        var container = new GameObject("Cam container").transform;
+        container.parent = head;
+        container.localPosition = Vector3.zero;
+        container.localRotation = Quaternion.identity;
+        container.gameObject.AddComponent<OnDestroySaveChildren>();
+        transform.parent = container;
         transform.localPosition = Vector3.zero;
         transform.localRotation = Quaternion.identity;
-        _containedCache = transform2;
-        return transform2;
+        _containedCache = container;
+        return container;
     }
 
     private Transform _particleTransform = null;
