@@ -96,31 +96,31 @@ public class FuelEngineTurboChargerBlock : ExhaustComponent
 			return;
 		
         List<ExhaustComponent> consumers = Section.Consumers;
-        float num = (!isPrecalc ? GasPressure : PrecalcPressure);
+        float pressure = (!isPrecalc ? GasPressure : PrecalcPressure);
         // Only pressure above the max-bonus threshold is passed on, never below zero. With a
         // threshold of 10 and pressure 16, 6 is split among consumers.
-        float num2 = Mathf.Max(0f, num - FuelConstants.TurboChargerGasForMaxBonus);
-        foreach (ExhaustComponent component in consumers)
+        float surplusPressure = Mathf.Max(0f, pressure - FuelConstants.TurboChargerGasForMaxBonus);
+        foreach (ExhaustComponent consumer in consumers)
         {
-            if (component != this)
+            if (consumer != this)
             {
                 // The split divides by the full consumer count, this block included, so its own
                 // share is never handed out.
-                float num3 = GasAmount / consumers.Count;
-                float num4 = num2 / consumers.Count;
+                float gasShare = GasAmount / consumers.Count;
+                float pressureShare = surplusPressure / consumers.Count;
                 if (isPrecalc)
                 {
                     FuelEngineTurboChargerBlock resolved;
-                    if ((resolved = (component as FuelEngineTurboChargerBlock)) != null)
+                    if ((resolved = (consumer as FuelEngineTurboChargerBlock)) != null)
                     {
-                        resolved.PrecalcPressure += num4;
+                        resolved.PrecalcPressure += pressureShare;
                     }
                     continue;
                 }
-                component.NewGasAmount += num3;
-                component.NewGasPressure += num4;
-                Section.NewGasAmount += num3;
-                Section.NewPressure += num4;
+                consumer.NewGasAmount += gasShare;
+                consumer.NewGasPressure += pressureShare;
+                Section.NewGasAmount += gasShare;
+                Section.NewPressure += pressureShare;
             }
         }
     }	
@@ -167,45 +167,45 @@ public class FuelEngineTurboChargerBlock : ExhaustComponent
 	
     protected override void AppendToolTip(ProTip tip)
     {
-        int num = 500;
+        int tipWidth = 500;
         AppendTitle(tip);
         if (this.Node == null)
         {
             return;
         }
 		
-		AppendInlineText(tip, num);
+		AppendInlineText(tip, tipWidth);
 
         if (_connectedToCarb)
         {
-            tip.Add(Position.Right, new ProTipSegment_Text(num, _locFile.Get("Tip_ConnectedToCarburettor", "<<Connected to carburettor>>, increasing efficiency", true)));
+            tip.Add(Position.Right, new ProTipSegment_Text(tipWidth, _locFile.Get("Tip_ConnectedToCarburettor", "<<Connected to carburettor>>, increasing efficiency", true)));
         }
         else
         {
-            tip.Add(Position.Right, new ProTipSegment_Text(num, _locFile.Get("Tip_NotConnectedToCarburettor", "<!Not connected to a carburettor!> Connect the white top half into a carburettor", true)));
+            tip.Add(Position.Right, new ProTipSegment_Text(tipWidth, _locFile.Get("Tip_NotConnectedToCarburettor", "<!Not connected to a carburettor!> Connect the white top half into a carburettor", true)));
         }
         // Cap uses the full bonus multiplier; the current value uses the factor at the present gas
         // pressure.
-        float num2 = FuelConstants.TurboChargerBonusMultiplier * FuelConstants.BaseFuelToPower * GameConstants.MaterialToFuelRatio;
-        float num3 = FuelConstants.TurboChargerBonusFactor(GasPressure) * FuelConstants.BaseFuelToPower * GameConstants.MaterialToFuelRatio;
-        float num4 = FuelConstants.TurboChargerGasForMaxBonus;
+        float boostCap = FuelConstants.TurboChargerBonusMultiplier * FuelConstants.BaseFuelToPower * GameConstants.MaterialToFuelRatio;
+        float currentBoost = FuelConstants.TurboChargerBonusFactor(GasPressure) * FuelConstants.BaseFuelToPower * GameConstants.MaterialToFuelRatio;
+        float maxBonusPressure = FuelConstants.TurboChargerGasForMaxBonus;
         // Bar fill is clamped to 1 once pressure reaches the max-bonus threshold.
-        tip.Add(Position.Right, new ProTipSegment_BarWithTextOnIt(num, _locFile.Format("Tip_ExhaustPressure", "Exhaust pressure used: {0}/{1}", Rounding.R2(Mathf.Min(GasPressure, num4)), Rounding.R1(num4)), Mathf.Min(GasPressure, num4) / num4, true));
-        tip.Add(Position.Right, new ProTipSegment_Text(num, _locFile.Format("Tip_Power/FuelBoost", "Power/material boost: <<{0}>>", Rounding.R2(num3))));
-        tip.Add(Position.Right, new ProTipSegment_Text(num, _locFile.Format("Tip_Power/FuelBoostCap", "Power/material boost cap: <<{0}>>", Rounding.R2(num2))));
+        tip.Add(Position.Right, new ProTipSegment_BarWithTextOnIt(tipWidth, _locFile.Format("Tip_ExhaustPressure", "Exhaust pressure used: {0}/{1}", Rounding.R2(Mathf.Min(GasPressure, maxBonusPressure)), Rounding.R1(maxBonusPressure)), Mathf.Min(GasPressure, maxBonusPressure) / maxBonusPressure, true));
+        tip.Add(Position.Right, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_Power/FuelBoost", "Power/material boost: <<{0}>>", Rounding.R2(currentBoost))));
+        tip.Add(Position.Right, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_Power/FuelBoostCap", "Power/material boost cap: <<{0}>>", Rounding.R2(boostCap))));
         // The passed-on pressure and consumer stats only show when this block is not an exit;
         // exits show exit stats instead.
         if (!IsOutputting)
         {
-            tip.Add(Position.Right, new ProTipSegment_Text(num, _locFile.Format("Tip_PressurePassedOn", "Pressure passed on: <<{0}>>", Rounding.R2(Mathf.Max(0f, GasPressure - num4)))));
+            tip.Add(Position.Right, new ProTipSegment_Text(tipWidth, _locFile.Format("Tip_PressurePassedOn", "Pressure passed on: <<{0}>>", Rounding.R2(Mathf.Max(0f, GasPressure - maxBonusPressure)))));
             if (Section != null)
             {
-                AppendConsumerStats(tip, num);
+                AppendConsumerStats(tip, tipWidth);
             }
         }
         else
         {
-            AppendExitStats(tip, num);
+            AppendExitStats(tip, tipWidth);
         }
     }
 }
