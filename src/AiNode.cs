@@ -252,19 +252,19 @@ public class AiNode : GovernedNode<AIMainframe>
 
     public TargetPositionInfo GetTargetPositionInfoForEngagementTarget()
     {
-        var flag = Master.Pack.GetSelectedManoeuvre(out var iManoeuvre);
+        var hasManoeuvre = Master.Pack.GetSelectedManoeuvre(out var iManoeuvre);
         // Velocity is used instead of forward when no manoeuvre is selected or the manoeuvre asks
         // for it.
-        return targetManager.GetTargetPositionInfoForEngagementTarget(!flag || iManoeuvre.IsUsingVelocityInsteadOfForward);
+        return targetManager.GetTargetPositionInfoForEngagementTarget(!hasManoeuvre || iManoeuvre.IsUsingVelocityInsteadOfForward);
     }
 
     public float WeaponGPPNeeded
     {
         get {
-            var num = 0f;
+            var gppNeeded = 0f;
             for (var i = 0; i < LocalWeaponControls.Count; i++)
-                num += LocalWeaponControls[i].GPPUsed;
-            return num;
+                gppNeeded += LocalWeaponControls[i].GPPUsed;
+            return gppNeeded;
         }
     }
 
@@ -272,21 +272,21 @@ public class AiNode : GovernedNode<AIMainframe>
 
     public float DetectionGPPNeeded()
     {
-        var num = 0f;
+        var gppNeeded = 0f;
         for (var i = 0; i < DetectionComponents.Count; i++)
             if (DetectionComponents[i].NeedsPower())
-                num += DetectionComponents[i].ParametersAndMaths.ProcessingRequired;
-        return num;
+                gppNeeded += DetectionComponents[i].ParametersAndMaths.ProcessingRequired;
+        return gppNeeded;
     }
 
     public float GetProcessingFractionAvailable()
     {
-        var num = TotalGPPNeeded;
+        var gppNeeded = TotalGPPNeeded;
         // With no demand the system counts as fully powered, which also avoids dividing by zero;
         // for example 2 GPP against 4 needed gives 0.5.
-        if (num == 0f)
+        if (gppNeeded == 0f)
             return 1f;
-        return Mathf.Clamp01(GppPower / num);
+        return Mathf.Clamp01(GppPower / gppNeeded);
     }
 
     public bool IsInMode(MovementType mode)
@@ -296,8 +296,8 @@ public class AiNode : GovernedNode<AIMainframe>
 
     public MovementType GetMovementMode()
     {
-        var num = Master.MovementType;
-        return num;
+        var movementMode = Master.MovementType;
+        return movementMode;
     }
 
     /// <summary>
@@ -325,8 +325,8 @@ public class AiNode : GovernedNode<AIMainframe>
 
     public FiringType GetFiringMode()
     {
-        var num = Master.FiringType;
-        return num;
+        var firingMode = Master.FiringType;
+        return firingMode;
     }
 
     public void SyncThis(Guid typeId)
@@ -339,18 +339,18 @@ public class AiNode : GovernedNode<AIMainframe>
     {
         tip.Add(Position.FullWidth, new ProTipSegment_Text(width, _locFile.Format("Tip_TotalProcessingPower",
             "Total processing power:               <<{0}>>", GppPower)));
-        var num = WeaponGPPNeeded;
-        if (num > 0f)
+        var weaponGpp = WeaponGPPNeeded;
+        if (weaponGpp > 0f)
             tip.Add(Position.FullWidth, new ProTipSegment_Text(width, _locFile.Format("Tip_WeaponGpppNeeded",
                 "Weapon GPPP needed:                 <<{0}>>", WeaponGPPNeeded)));
         if (DetectionComponents.Count > 0)
             tip.Add(Position.FullWidth, new ProTipSegment_Text(width, _locFile.Format("Tip_DetectorCount",
                 "Detector count:                             <<{0}>> (<<{1}>> are trackers)",
                 DetectionComponents.Count, GoverningBlock.TrackerManagement.TrackerCount)));
-        var num2 = DetectionGPPNeeded();
-        if (num2 > 0f)
+        var detectionGpp = DetectionGPPNeeded();
+        if (detectionGpp > 0f)
             tip.Add(Position.FullWidth, new ProTipSegment_Text(width, _locFile.Format("Tip_DetectionGpppNeeded",
-                "Detection GPPP needed:               <<{0}>>", Rounding.R2(num2))));
+                "Detection GPPP needed:               <<{0}>>", Rounding.R2(detectionGpp))));
         tip.Add(Position.FullWidth, new ProTipSegment_Text(width, _locFile.Format("Tip_GpppbasedSystemEfficiency",
             "GPPP-based system efficiency:   <<{0}%>>", Rounding.R2(100f * GetProcessingFractionAvailable()))));
     }
