@@ -57,7 +57,7 @@ public class CannonAutoLoader : CannonComponent
 		Block block = null;
 		// Counts connected sides. Each later direction is only tried while fewer than three sides
 		// have connected.
-		int num = 0;
+		int connectedSides = 0;
 		CramConnectedTypeInfo connectedTypeInfo = new CramConnectedTypeInfo();
 		IAllBasicsRestricted allBasicsRestricted = GetConstructableOrSubConstructable().AllBasicsRestricted;
 		_allPossibleOrientations[0] = true;
@@ -67,59 +67,59 @@ public class CannonAutoLoader : CannonComponent
 		// The after-call is pushed before any neighbour calls so that, on a stack, it is handled
 		// after them.
 		stack.AddToStack(new AfterCall<CramNode, CramFeeler, CramConnectedTypeInfo>(this, feeler, connectedTypeInfo));
-		if (num < 3)
+		if (connectedSides < 3)
 		{
 			// Starting at 1 makes the loop run at least once. The connection point call then
 			// overwrites the count through its out parameter, so the real loop length comes from
 			// the item's connection points.
-			int count = 1;
+			int upPointCount = 1;
 			int i = 0;
-			for (; i < count; i++)
+			for (; i < upPointCount; i++)
 			{
-				if (Direction(stack, allBasicsRestricted, blockComponent, block, feeler, UpConnectionPoint(i, out count), connectedTypeInfo, Vector3i.up, LocalUp, item.SizeInfo.UpJumpToNextBlock, 2, i))
+				if (Direction(stack, allBasicsRestricted, blockComponent, block, feeler, UpConnectionPoint(i, out upPointCount), connectedTypeInfo, Vector3i.up, LocalUp, item.SizeInfo.UpJumpToNextBlock, 2, i))
 				{
 					_allPossibleOrientations[1] = false;
-					num++;
+					connectedSides++;
 				}
 			}
 		}
-		if (num < 3)
+		if (connectedSides < 3)
 		{
-			int count3 = 1;
+			int downPointCount = 1;
 			int j = 0;
 
-			for (; j < count3; j++)
+			for (; j < downPointCount; j++)
 			{
-				if (Direction(stack, allBasicsRestricted, blockComponent, block, feeler, DownConnectionPoint(j, out count3), connectedTypeInfo, Vector3i.down, -LocalUp, item.SizeInfo.DownJumpToNextBlock, 3, j))
+				if (Direction(stack, allBasicsRestricted, blockComponent, block, feeler, DownConnectionPoint(j, out downPointCount), connectedTypeInfo, Vector3i.down, -LocalUp, item.SizeInfo.DownJumpToNextBlock, 3, j))
 				{
 					_allPossibleOrientations[0] = false;
-					num++;
+					connectedSides++;
 				}
 			}
 		}
-		if (num < 3)
+		if (connectedSides < 3)
 		{
-			int count4 = 1;
+			int rightPointCount = 1;
 			int k = 0;
-			for (; k < count4; k++)
+			for (; k < rightPointCount; k++)
 			{
-				if (Direction(stack, allBasicsRestricted, blockComponent, block, feeler, RightConnectionPoint(k, out count4), connectedTypeInfo, Vector3i.right, LocalRight, item.SizeInfo.RightJumpToNextBlock, 4, k))
+				if (Direction(stack, allBasicsRestricted, blockComponent, block, feeler, RightConnectionPoint(k, out rightPointCount), connectedTypeInfo, Vector3i.right, LocalRight, item.SizeInfo.RightJumpToNextBlock, 4, k))
 				{
 					_allPossibleOrientations[2] = false;
-					num++;
+					connectedSides++;
 				}
 			}
 		}
-		if (num < 3)
+		if (connectedSides < 3)
 		{
-			int count5 = 1;
+			int leftPointCount = 1;
 			int l = 0;
-			for (; l < count5; l++)
+			for (; l < leftPointCount; l++)
 			{
-				if (Direction(stack, allBasicsRestricted, blockComponent, block, feeler, LeftConnectionPoint(l, out count5), connectedTypeInfo, Vector3i.left, -LocalRight, item.SizeInfo.LeftJumpToNextBlock, 5, l))
+				if (Direction(stack, allBasicsRestricted, blockComponent, block, feeler, LeftConnectionPoint(l, out leftPointCount), connectedTypeInfo, Vector3i.left, -LocalRight, item.SizeInfo.LeftJumpToNextBlock, 5, l))
 				{
 					_allPossibleOrientations[3] = false;
-					num++;
+					connectedSides++;
 				}
 
 			}
@@ -169,26 +169,26 @@ public class CannonAutoLoader : CannonComponent
 			return;
 		}
 		int maxLines = 500;
-		int num = lastConnectedTypeInfo.hardenerMaterials + lastConnectedTypeInfo.expMaterials + lastConnectedTypeInfo.fragMaterials + lastConnectedTypeInfo.empMaterials;
+		int pelletCount = lastConnectedTypeInfo.hardenerMaterials + lastConnectedTypeInfo.expMaterials + lastConnectedTypeInfo.fragMaterials + lastConnectedTypeInfo.empMaterials;
 
 		// Pellets plus compactors out of three slots. For example, 1 hardener, 1 HE and 1
 		// compactor shows 3/3 with a full bar.
-		float num2 = (float)(num + lastConnectedTypeInfo.compactors);
-		string text = _locFile.Format("String_Attachments", "Attachments: {0}/3", num2);
-		float howFull = num2 / 3f;
-		tip.Add(Position.Header, new ProTipSegment_BarWithTextOnIt(maxLines, text, howFull, defaultsOnEmpty: true));
+		float attachmentCount = (float)(pelletCount + lastConnectedTypeInfo.compactors);
+		string attachmentsText = _locFile.Format("String_Attachments", "Attachments: {0}/3", attachmentCount);
+		float howFull = attachmentCount / 3f;
+		tip.Add(Position.Header, new ProTipSegment_BarWithTextOnIt(maxLines, attachmentsText, howFull, defaultsOnEmpty: true));
 
 		if (lastConnectedTypeInfo.compactors > 0)
 		{
 			// Extra capacity grows linearly with compactor count. Two compactors give twice the
 			// capacity of one.
-			float num3 = Node.Stats.BaseCapacity * CramConstants.BoxCapacityFactor * (float)lastConnectedTypeInfo.compactors;
-			tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ConnectedAmmoBoxes", "Compactors: <<{0}>> (<<+{1}>> capacity)", lastConnectedTypeInfo.compactors, Rounding.R0(num3))), Position.Header);
+			float extraCapacity = Node.Stats.BaseCapacity * CramConstants.BoxCapacityFactor * (float)lastConnectedTypeInfo.compactors;
+			tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_ConnectedAmmoBoxes", "Compactors: <<{0}>> (<<+{1}>> capacity)", lastConnectedTypeInfo.compactors, Rounding.R0(extraCapacity))), Position.Header);
 		}
-		if (num > 0)
+		if (pelletCount > 0)
 		{
 			// The packing rate shown is the pellet count alone, so compactors do not add to it.
-			tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_PackingPerSec", "Packing rate: <<+{0}/s>>", num)), Position.Header);
+			tip.Add(new ProTipSegment_Text((int)maxLines, _locFile.Format("Tip_PackingPerSec", "Packing rate: <<+{0}/s>>", pelletCount)), Position.Header);
 		}
 		if (lastConnectedTypeInfo.hardenerMaterials > 0)
 		{
