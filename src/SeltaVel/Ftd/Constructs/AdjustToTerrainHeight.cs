@@ -82,35 +82,35 @@ namespace SeltaVel.Ftd.Constructs
         /// </summary>
         private void FixOrientation(ref Vector3 position, ref Quaternion rotation, ILandHeights land, Vector3i sizeMin, Vector3i sizeMax)
         {
-            Vector3i localPosition = new Vector3i(sizeMin.x, sizeMin.y, sizeMax.z);
-            Vector3i localPosition2 = new Vector3i(sizeMin.x, sizeMin.y, sizeMin.z);
-            Vector3i localPosition3 = new Vector3i(sizeMax.x, sizeMin.y, sizeMin.z);
-            Vector3 vector = Transforms.LocalToGlobal(localPosition, position, rotation);
+            Vector3i cornerAlongZ = new Vector3i(sizeMin.x, sizeMin.y, sizeMax.z);
+            Vector3i sharedCorner = new Vector3i(sizeMin.x, sizeMin.y, sizeMin.z);
+            Vector3i cornerAlongX = new Vector3i(sizeMax.x, sizeMin.y, sizeMin.z);
+            Vector3 raisedCornerAlongZ = Transforms.LocalToGlobal(cornerAlongZ, position, rotation);
             // Only corners below ground are raised; the amounts are clamped to zero or more.
-            float num = Math.Max(0f, land.GetHeight(localPosition) - vector.y);
-            Vector3 vector2 = Transforms.LocalToGlobal(localPosition2, position, rotation);
-            float num2 = Math.Max(0f, land.GetHeight(localPosition2) - vector2.y);
-            Vector3 vector3 = Transforms.LocalToGlobal(localPosition3, position, rotation);
-            float num3 = Math.Max(0f, land.GetHeight(localPosition3) - vector3.y);
-            if (num3 <= 0f && num <= 0f && num2 <= 0f)
+            float liftAlongZ = Math.Max(0f, land.GetHeight(cornerAlongZ) - raisedCornerAlongZ.y);
+            Vector3 raisedSharedCorner = Transforms.LocalToGlobal(sharedCorner, position, rotation);
+            float liftShared = Math.Max(0f, land.GetHeight(sharedCorner) - raisedSharedCorner.y);
+            Vector3 raisedCornerAlongX = Transforms.LocalToGlobal(cornerAlongX, position, rotation);
+            float liftAlongX = Math.Max(0f, land.GetHeight(cornerAlongX) - raisedCornerAlongX.y);
+            if (liftAlongX <= 0f && liftAlongZ <= 0f && liftShared <= 0f)
             {
                 return;
             }
-            vector.y += num;
-            vector2.y += num2;
-            vector3.y += num3;
+            raisedCornerAlongZ.y += liftAlongZ;
+            raisedSharedCorner.y += liftShared;
+            raisedCornerAlongX.y += liftAlongX;
             // Vector along z and vector along x from the shared corner. Their cross product is the
             // new up direction.
-            Vector3 vector4 = vector - vector2;
-            Vector3 vector5 = vector3 - vector2;
-            Vector3 vector6 = Vector3.Cross(vector4, vector5);
-            rotation = QuaternionExtensions.LookRotation(vector4, vector6);
+            Vector3 edgeAlongZ = raisedCornerAlongZ - raisedSharedCorner;
+            Vector3 edgeAlongX = raisedCornerAlongX - raisedSharedCorner;
+            Vector3 upDirection = Vector3.Cross(edgeAlongZ, edgeAlongX);
+            rotation = QuaternionExtensions.LookRotation(edgeAlongZ, upDirection);
             // Each raised corner gives back an origin estimate; the average becomes the new
             // position.
-            Vector3 vector7 = Transforms.LocalToGlobal(-localPosition, vector, rotation);
-            Vector3 vector8 = Transforms.LocalToGlobal(-localPosition2, vector2, rotation);
-            Vector3 vector9 = Transforms.LocalToGlobal(-localPosition3, vector3, rotation);
-            position = (vector7 + vector8 + vector9) / 3f;
+            Vector3 originFromCornerZ = Transforms.LocalToGlobal(-cornerAlongZ, raisedCornerAlongZ, rotation);
+            Vector3 originFromSharedCorner = Transforms.LocalToGlobal(-sharedCorner, raisedSharedCorner, rotation);
+            Vector3 originFromCornerX = Transforms.LocalToGlobal(-cornerAlongX, raisedCornerAlongX, rotation);
+            position = (originFromCornerZ + originFromSharedCorner + originFromCornerX) / 3f;
         }
 
         /// <summary>
@@ -120,10 +120,10 @@ namespace SeltaVel.Ftd.Constructs
         private bool PlacementMethod1_OriginBlock(ref Vector3 position, Quaternion rotation, Vector3i originBlock, ILandHeights land, IEnumerable<Vector3i> localPositions)
         {
             float height = land.GetHeight(originBlock);
-            Vector3 vector = Transforms.LocalToGlobal(originBlock, position, rotation);
+            Vector3 originBlockPosition = Transforms.LocalToGlobal(originBlock, position, rotation);
             // Places the origin block's bottom face (its centre minus half a block) at the ground
             // height.
-            position = new Vector3(position.x, position.y + (height - (vector.y - 0.5f)), position.z);
+            position = new Vector3(position.x, position.y + (height - (originBlockPosition.y - 0.5f)), position.z);
             foreach (var localPosition in localPositions)
             {
                 float y = Transforms.LocalToGlobal(localPosition, position, rotation).y;
@@ -152,8 +152,8 @@ namespace SeltaVel.Ftd.Constructs
 
             foreach (var localPositionOfBlock in localPositions)
             {
-                var vector = Transforms.LocalToGlobal(localPositionOfBlock, position, rotation);
-                var landHeight = vector.y;
+                var blockPosition = Transforms.LocalToGlobal(localPositionOfBlock, position, rotation);
+                var landHeight = blockPosition.y;
                 var blockHeight = land.GetHeight(localPositionOfBlock);
                 var differenceInHeight = landHeight - blockHeight;
 
