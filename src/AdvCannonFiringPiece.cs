@@ -1101,53 +1101,53 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
     {
         base.SetExtraInfo(v);
         v.FindDelimiterAndSpoolToIt(DelimiterType.CarriageReturn);
-        int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.CarriageReturn);
+        int elementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.CarriageReturn);
 
         // Each field is read only if the saved record holds at least that many elements, so
         // records with fewer fields keep the defaults for the missing ones. The read order must
         // match the write order.
-        if (num >= 2)
+        if (elementCount >= 2)
         {
             Data.BarrelCount.Us = v.GetNextInt();
             Data.CooldownOverClock.Us = v.GetNextFloat();
         }
-        if (num >= 3)
+        if (elementCount >= 3)
         {
             Data.DesiredGauge.Us = v.GetNextFloat();
         }
-        if (num >= 4)
+        if (elementCount >= 4)
         {
             Data.ChargerOverclock.Us = v.GetNextFloat();
         }
-        if (num >= 5)
+        if (elementCount >= 5)
         {
             Data.MaxFireRatePerMinute.Us = v.GetNextFloat();
         }
-        if (num >= 7)
+        if (elementCount >= 7)
         {
             Data.UntouchableReserve.Us = v.GetNextFloat();
             Data.EnergyToUse.Us = v.GetNextFloat();
         }
-        if (num >= 8)
+        if (elementCount >= 8)
         {
             Data.AllowSemiChargedRailFiring.Us = v.GetNextBool();
         }
-        if (num >= 10)
+        if (elementCount >= 10)
         {
             Data.DontFireBelow.Us = v.GetNextFloat();
             Data.FractionForAccuracy.Us = v.GetNextFloat();
         }
-        if (num >= 11)
+        if (elementCount >= 11)
         {
             Data.AllowRailgunSpin.Us = v.GetNextBool();
         }
-        if (num >= 12)
+        if (elementCount >= 12)
         {
             Data.AllowBarrelSpin.Us = v.GetNextBool();
         }
-        if (num >= 13)
+        if (elementCount >= 13)
             Data.IdleElevation.Us = (float)v.GetNextFloat();
-        if (num >= 14)
+        if (elementCount >= 14)
             Data.AimingArcType.Us = (AimingArcType)v.GetNextInt();
     }
 
@@ -1443,14 +1443,14 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
         {
             set.Insert(intake);
         }
-        AdvCannonAmmoIntake intake1 = null;
-        while (set.Pop(ref intake1))
+        AdvCannonAmmoIntake nextIntake = null;
+        while (set.Pop(ref nextIntake))
         {
-            if (intake1.LoadNewShellFreeIgnoreTime())
-                set.Insert(intake1);
+            if (nextIntake.LoadNewShellFreeIgnoreTime())
+                set.Insert(nextIntake);
             else
             {
-                intake1.ResetTime();
+                nextIntake.ResetTime();
             }
         }
     }
@@ -1496,17 +1496,17 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
 
         if (rof > 0)
         {
-            string sustained = "", sustained2 = "";
+            string sustainedFirepowerText = "", sustainedAmmoText = "";
 
             if (rof != sustainedRof)
             {
-                sustained = _locFile.Format("Stats_SustainedFirepower", " (sustained: <<{0}>>)", (firePower * (sustainedRof / 60)).R2());
-                sustained2 = _locFile.Format("Stats_SustainedAmmo", " (sustained: <<{0}/s>>)", (sustainedRof / 60 * shell.AmmoCost.GetMaterialCost()).R1());
+                sustainedFirepowerText = _locFile.Format("Stats_SustainedFirepower", " (sustained: <<{0}>>)", (firePower * (sustainedRof / 60)).R2());
+                sustainedAmmoText = _locFile.Format("Stats_SustainedAmmo", " (sustained: <<{0}/s>>)", (sustainedRof / 60 * shell.AmmoCost.GetMaterialCost()).R1());
             }
 
-            tip.Add(Position.Body, new ProTipSegment_Text(width, _locFile.Format("Tip_SustainedFirepower", "Firepower: <<{0}>>{1}", (firePower * (rof / 60)).R2(), sustained)));
+            tip.Add(Position.Body, new ProTipSegment_Text(width, _locFile.Format("Tip_SustainedFirepower", "Firepower: <<{0}>>{1}", (firePower * (rof / 60)).R2(), sustainedFirepowerText)));
             tip.Add(Position.Body, new ProTipSegment_Text(width, _locFile.Format("Tip_ShellPower", "Shell power: <<{0}>>", firePower.R2())));
-            tip.Add(Position.Body, new ProTipSegment_Text(width, _locFile.Format("Tip_SustainedAmmo", "Material use: <<{0}/s>>{1}", ammoCost.R1(), sustained2)));
+            tip.Add(Position.Body, new ProTipSegment_Text(width, _locFile.Format("Tip_SustainedAmmo", "Material use: <<{0}/s>>{1}", ammoCost.R1(), sustainedAmmoText)));
             tip.Add(Position.Body, new ProTipSegment_Text(width, _locFile.Format("Tip_SustainedROF", "Rate of fire: <<{0} RPM>> ({1}s/shot)", rof.R1(), (60f / rof).R2())));
         }
 
