@@ -166,16 +166,16 @@ namespace SeltaVel.Ftd.Avatar.Build
 
 		private void RotationLine(Transform W, Vector3 r)
 		{
-			LineRenderer component = W.GetComponent<LineRenderer>();
+			LineRenderer lineRenderer = W.GetComponent<LineRenderer>();
 			// 37 points at 10-degree steps cover 0..360 degrees, so the last point meets the first
 			// and closes the ring.
-			component.positionCount = 37;
+			lineRenderer.positionCount = 37;
 			for (int i = 0; i < 37; i++)
 			{
 				// Each point is offset by 0.5 degrees so the ring's sample angles don't land
 				// exactly where Meh's fallback check triggers. The points are relative to the
 				// marker's own position, because the line is drawn in the marker's local space.
-				component.SetPosition(i, this.Meh(this.Bah(r, (float)i * 10f + 0.5f)) - W.localPosition);
+				lineRenderer.SetPosition(i, this.Meh(this.Bah(r, (float)i * 10f + 0.5f)) - W.localPosition);
 			}
 		}
 
@@ -208,13 +208,13 @@ namespace SeltaVel.Ftd.Avatar.Build
 		/// </summary>
 		private Vector3 Meh(Quaternion r)
 		{
-			float num = 2f;
-			Vector3 vector = r * Vector3.forward * num;
-			if (vector == Vector3.forward * num)
+			float distance = 2f;
+			Vector3 point = r * Vector3.forward * distance;
+			if (point == Vector3.forward * distance)
 			{
-				vector = r * Vector3.up * num;
+				point = r * Vector3.up * distance;
 			}
-			return vector;
+			return point;
 		}
 
 		public void SetVisibilityOfMainMarkerAndVehicleDirectionArrows(bool b)
@@ -288,11 +288,11 @@ namespace SeltaVel.Ftd.Avatar.Build
 					this.Drag.gameObject.SetActive(true);
 					this.Drag.position = this.C.Main.PlatformPhysics.GetWorldDragApplicationPosition();
 					this.Drag.forward = -this.C.GameObject.myTransform.forward;
-					Vector3 cob2 = (this.C.Main as Vehicle).GetCob();
-					if (cob2 != Vector3.zero)
+					Vector3 cob = (this.C.Main as Vehicle).GetCob();
+					if (cob != Vector3.zero)
 					{
 						this.COB.gameObject.SetActive(true);
-						this.COB.position = cob2;
+						this.COB.position = cob;
 						this.COB.forward = Vector3.up;
 					}
 					else
@@ -313,21 +313,21 @@ namespace SeltaVel.Ftd.Avatar.Build
 			Vector3i size = this.C.AllBasics.GetSize();
 			// Sign width term: size.x is clamped to 3..20, then divided by 25, so it ranges
 			// 0.12..0.8. Example: a block count of 10 on x gives 0.4.
-			float num = Clamping.Clamp((float)size.x, 3, 20) / 5f / 5f;
+			float widthTerm = Clamping.Clamp((float)size.x, 3, 20) / 5f / 5f;
 			// Sign height term: size.y is clamped to 3..10, then divided by 15, so it ranges
 			// 0.2..0.667. The larger of the width and height terms sets the base sign scale.
-			float num2 = Clamping.Clamp((float)size.y, 3, 10) / 1.5f / 5f / 2f;
+			float heightTerm = Clamping.Clamp((float)size.y, 3, 10) / 1.5f / 5f / 2f;
 			// Weight runs from 1 down to 0 between 5 and 20 seconds after Setup. A freshly
 			// assigned construct therefore shows the sign at full size before any shrink for block
 			// count applies.
-			float num3 = Interp.TwoPointsClamped(5f, 20f, 1f, 0f, this._constructAssignedTime.Since);
+			float timeWeight = Interp.TwoPointsClamped(5f, 20f, 1f, 0f, this._constructAssignedTime.Since);
 			// Large constructs get a smaller sign. At 100 blocks or fewer the factor is 1, and at
 			// 250 or more it is 0.2. Example: 175 blocks gives 0.6.
-			float num4 = Interp.TwoPointsClamped(100f, 250f, 1f, 0.2f, (float)this.C.AllBasics.AliveAndDead.Count);
+			float countFactor = Interp.TwoPointsClamped(100f, 250f, 1f, 0.2f, (float)this.C.AllBasics.AliveAndDead.Count);
 			// Blends the count factor back toward 1 by the time weight. At 10 s the weight is 2/3,
 			// so a factor of 0.2 becomes about 0.73.
-			num4 = Mathf.Lerp(num4, 1f, num3);
-			this.sign.localScale = Vector3.one * Mathf.Max(num, num2) * num4;
+			countFactor = Mathf.Lerp(countFactor, 1f, timeWeight);
+			this.sign.localScale = Vector3.one * Mathf.Max(widthTerm, heightTerm) * countFactor;
 			if (!GuiDisplayBase.displayGUIs)
 			{
 				this.sign.gameObject.SetActive(false);
@@ -410,19 +410,19 @@ namespace SeltaVel.Ftd.Avatar.Build
 		{
 			if (prefab != null)
 			{
-				int num = prefab.BlockIds.Length;
+				int blockCount = prefab.BlockIds.Length;
 				ModificationComponentContainerItem Container = Configured.i.Get<ModificationComponentContainerItem>();
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < blockCount; i++)
 				{
 					// Block positions and rotations are composed with the parent's relative
 					// transform. Nested subconstructs recurse below, each one accumulating its
 					// parent's offset and rotation.
 					Vector3 normalPosition = RelativeRotation * prefab.BLP[i] + RelativePosition;
-					bool flag;
-					ItemDefinition itemDefinition = Container.FindUsingTheRuntimeId(prefab.BlockIds[i], out flag);
+					bool found;
+					ItemDefinition itemDefinition = Container.FindUsingTheRuntimeId(prefab.BlockIds[i], out found);
 					// Block ids that cannot be resolved are skipped, so no visual is created for
 					// them.
-					if (flag)
+					if (found)
 					{
 						Quaternion localRotation = RelativeRotation * Quats.IndexToQuaternion(prefab.BLR[i]);
 						GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(StaticInstantiables.prefabVisual.Get());
@@ -444,9 +444,9 @@ namespace SeltaVel.Ftd.Avatar.Build
 						gameObject.transform.localPosition = normalPosition;
 					}
 				}
-				foreach (Blueprint prefab2 in prefab.SCs)
+				foreach (Blueprint subConstruct in prefab.SCs)
 				{
-					this.CreatePrefabVisuals(prefab2, RelativeRotation * prefab2.LocalPosition + RelativePosition, RelativeRotation * prefab2.LocalRotation);
+					this.CreatePrefabVisuals(subConstruct, RelativeRotation * subConstruct.LocalPosition + RelativePosition, RelativeRotation * subConstruct.LocalRotation);
 				}
 			}
 		}
