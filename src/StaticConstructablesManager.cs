@@ -113,17 +113,17 @@ public static class StaticConstructablesManager
 	{
 		lock (LOCK)
 		{
-			float num;
+			float sqrDistance;
 			// Squared distances are compared, which keeps the ordering and avoids a square root;
 			// an empty list returns null.
-			var num2 = float.PositiveInfinity;
+			var closestSqrDistance = float.PositiveInfinity;
 			MainConstruct result = null;
 			foreach (var c in constructables)
 			{
-				num = (c.SafePosition - globalPos).sqrMagnitude;
-				if (num < num2)
+				sqrDistance = (c.SafePosition - globalPos).sqrMagnitude;
+				if (sqrDistance < closestSqrDistance)
 				{
-					num2 = num;
+					closestSqrDistance = sqrDistance;
 					result = c;
 				}
 			}
@@ -135,18 +135,18 @@ public static class StaticConstructablesManager
 	{
 		lock (LOCK)
 		{
-			float num;
-			var num2 = float.PositiveInfinity;
+			float sqrDistance;
+			var closestSqrDistance = float.PositiveInfinity;
 			MainConstruct result = null;
 			foreach (var c in constructables)
 			{
 				// A null selector accepts every construct.
 				if (fnSelect != null && !fnSelect(c)) continue;
 				if (!c.AllBasicsRestricted.InBoundsGlobal(globalPos)) continue;
-				num = (c.SafePosition - globalPos).sqrMagnitude;
-				if (num < num2)
+				sqrDistance = (c.SafePosition - globalPos).sqrMagnitude;
+				if (sqrDistance < closestSqrDistance)
 				{
-					num2 = num;
+					closestSqrDistance = sqrDistance;
 					result = c;
 				}
 			}
@@ -158,18 +158,18 @@ public static class StaticConstructablesManager
 	{
 		lock (LOCK)
 		{
-			float num;
-			var a = float.PositiveInfinity;
+			float sqrDistance;
+			var closestSqrDistance = float.PositiveInfinity;
 			MainConstruct result = null;
 			foreach (var mainConstruct in constructables)
 			{
-				num = (mainConstruct.SafePosition - globalPos).sqrMagnitude;
+				sqrDistance = (mainConstruct.SafePosition - globalPos).sqrMagnitude;
 				// The distance test comes first so costlier type and pump checks run only on
 				// nearer candidates.
-				if (num >= a || mainConstruct.GetConstructableType() != enumConstructableTypes.vehicle ||
+				if (sqrDistance >= closestSqrDistance || mainConstruct.GetConstructableType() != enumConstructableTypes.vehicle ||
 				    mainConstruct.iBlockTypeStorage.AirPumpStore.Count == 0)
 					continue;
-				a = num;
+				closestSqrDistance = sqrDistance;
 				result = mainConstruct;
 			}
 			return result;
