@@ -235,9 +235,9 @@ namespace SeltaVel.FromTheDepths.Planets.Map
                 InitLines();
             }
 
-            // num is a shared write index across all three pools, so the combined active count
+            // pointCount is a shared write index across all three pools, so the combined active count
             // must stay within the 1000 slots made in InitLines.
-            int num = 0;
+            int pointCount = 0;
             ProjectilePool pool = Pooler.GetPool<ProjectilePool>();
 
             for (int i = 0; i < pool.PoolSize; i++)
@@ -250,39 +250,39 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 
                 if (pooledProjectile.Gunner != null)
                 {
-                    _pointsColors[num] = (pooledProjectile.Gunner.FactionId == GAME_STATE.MyTeam ? Color.green : Color.red);
+                    _pointsColors[pointCount] = (pooledProjectile.Gunner.FactionId == GAME_STATE.MyTeam ? Color.green : Color.red);
                 }
                 else
                 {
-                    _pointsColors[num] = Color.red;
+                    _pointsColors[pointCount] = Color.red;
                 }
-                _points.points3[num++] = MapToWorld.GameToGameOnMap(pooledProjectile.transform.position);
+                _points.points3[pointCount++] = MapToWorld.GameToGameOnMap(pooledProjectile.transform.position);
             }
 
-            AdvPooledProjectile[] poolArray = Pooler.GetPool<AdvProjectilePool>().PoolArray;
+            AdvPooledProjectile[] advPool = Pooler.GetPool<AdvProjectilePool>().PoolArray;
 
-            foreach (AdvPooledProjectile pooledProjectile2 in poolArray)
+            foreach (AdvPooledProjectile advProjectile in advPool)
             {
-                if (!pooledProjectile2.IsActive)
+                if (!advProjectile.IsActive)
                 {
                     continue;
                 }
 
-                if (pooledProjectile2.Gunner != null)
+                if (advProjectile.Gunner != null)
                 {
-                    _pointsColors[num] = (pooledProjectile2.Gunner.FactionId == GAME_STATE.MyTeam ? Color.green : Color.red);
+                    _pointsColors[pointCount] = (advProjectile.Gunner.FactionId == GAME_STATE.MyTeam ? Color.green : Color.red);
                 }
                 else
                 {
-                    _pointsColors[num] = Color.red;
+                    _pointsColors[pointCount] = Color.red;
                 }
 
-                _points.points3[num++] = MapToWorld.GameToGameOnMap(pooledProjectile2.transform.position);
+                _points.points3[pointCount++] = MapToWorld.GameToGameOnMap(advProjectile.transform.position);
             }
 
-            PooledCramProjectile[] poolArray2 = Pooler.GetPool<CramProjectilePool>().PoolArray;
+            PooledCramProjectile[] cramPool = Pooler.GetPool<CramProjectilePool>().PoolArray;
 
-            foreach (PooledCramProjectile pooledCramProjectile in poolArray2)
+            foreach (PooledCramProjectile pooledCramProjectile in cramPool)
             {
                 if (!pooledCramProjectile.IsActive)
                 {
@@ -291,23 +291,23 @@ namespace SeltaVel.FromTheDepths.Planets.Map
 
                 if (pooledCramProjectile.Gunner != null)
                 {
-                    _pointsColors[num] = (pooledCramProjectile.Gunner.FactionId == GAME_STATE.MyTeam ? Color.green : Color.red);
+                    _pointsColors[pointCount] = (pooledCramProjectile.Gunner.FactionId == GAME_STATE.MyTeam ? Color.green : Color.red);
                 }
                 else
                 {
-                    _pointsColors[num] = Color.red;
+                    _pointsColors[pointCount] = Color.red;
                 }
 
-                _points.points3[num++] = MapToWorld.GameToGameOnMap(pooledCramProjectile.transform.position);
+                _points.points3[pointCount++] = MapToWorld.GameToGameOnMap(pooledCramProjectile.transform.position);
             }
 
-            // drawEnd is inclusive, so with num = 5 points 0..4 are drawn; stale entries past it
+            // drawEnd is inclusive, so with pointCount = 5 points 0..4 are drawn; stale entries past it
             // are ignored. With no shells the line is hidden rather than drawn empty.
-            if (num > 0)
+            if (pointCount > 0)
             {
                 _points.SetColors(_pointsColors);
                 _points.active = true;
-                _points.drawEnd = num - 1;
+                _points.drawEnd = pointCount - 1;
                 _points.Draw();
             }
             else
