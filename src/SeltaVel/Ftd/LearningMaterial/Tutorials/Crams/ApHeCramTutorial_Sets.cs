@@ -23,14 +23,14 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Crams
             blankSet.AddInstruction(new Instruction(new Vector3i(0, 0, 0), new Guid("8f461b33-37cf-4049-b04c-4aa0d2292e2d"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
             sets.Sets.Add(blankSet);
 
-            var aSet = new InstructionSet(constructOfInterest, "Connectors", "Since we are building on a turret we will start with the \"spine\" of the CRAM cannon by setting up the connectors. " +
+            var connectors = new InstructionSet(constructOfInterest, "Connectors", "Since we are building on a turret we will start with the \"spine\" of the CRAM cannon by setting up the connectors. " +
                                                                                  "These will serve to connect the firing piece and autoloaders in the following steps.");
             // The connectors fill y=1..3 straight above the origin block. Their height sets where
             // the firing piece goes: the first free cell is (0,4,0).
-            aSet.AddInstruction(new Instruction(new Vector3i(0, 1, 0), new Guid("64109192-fd8e-422b-a9e8-74295d3d74ea"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            aSet.AddInstruction(new Instruction(new Vector3i(0, 2, 0), new Guid("64109192-fd8e-422b-a9e8-74295d3d74ea"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            aSet.AddInstruction(new Instruction(new Vector3i(0, 3, 0), new Guid("64109192-fd8e-422b-a9e8-74295d3d74ea"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            sets.Sets.Add(aSet);
+            connectors.AddInstruction(new Instruction(new Vector3i(0, 1, 0), new Guid("64109192-fd8e-422b-a9e8-74295d3d74ea"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            connectors.AddInstruction(new Instruction(new Vector3i(0, 2, 0), new Guid("64109192-fd8e-422b-a9e8-74295d3d74ea"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            connectors.AddInstruction(new Instruction(new Vector3i(0, 3, 0), new Guid("64109192-fd8e-422b-a9e8-74295d3d74ea"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            sets.Sets.Add(connectors);
 
             var firePiece = new InstructionSet(constructOfInterest, "Firing Piece", 
                 "Now that we've built the connectors high enough we can now add the firing piece. It's the main part of the CRAM cannon. " + 
@@ -60,15 +60,15 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Crams
             smallBarrels.AddInstruction(new Instruction(new Vector3i(0, 4, 5), new Guid("54836777-b634-4a21-ab1e-2b0e426b640f"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
             sets.Sets.Add(smallBarrels);
 
-            var regBarrls = new InstructionSet(constructOfInterest, "Even More Barrels!", 
+            var regularBarrels = new InstructionSet(constructOfInterest, "Even More Barrels!", 
                 "Finally we will add on four regular barrels to the end which will help improve the CRAM shell's speed and accuracy.");
             // Four regular barrels go at z=6..9, so the whole barrel line is nine blocks long
             // (z=1..9).
-            regBarrls.AddInstruction(new Instruction(new Vector3i(0, 4, 6), new Guid("543fd6c7-fcf3-4df0-a4b2-891a8574b434"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            regBarrls.AddInstruction(new Instruction(new Vector3i(0, 4, 7), new Guid("543fd6c7-fcf3-4df0-a4b2-891a8574b434"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            regBarrls.AddInstruction(new Instruction(new Vector3i(0, 4, 8), new Guid("543fd6c7-fcf3-4df0-a4b2-891a8574b434"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            regBarrls.AddInstruction(new Instruction(new Vector3i(0, 4, 9), new Guid("543fd6c7-fcf3-4df0-a4b2-891a8574b434"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            sets.Sets.Add(regBarrls);
+            regularBarrels.AddInstruction(new Instruction(new Vector3i(0, 4, 6), new Guid("543fd6c7-fcf3-4df0-a4b2-891a8574b434"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            regularBarrels.AddInstruction(new Instruction(new Vector3i(0, 4, 7), new Guid("543fd6c7-fcf3-4df0-a4b2-891a8574b434"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            regularBarrels.AddInstruction(new Instruction(new Vector3i(0, 4, 8), new Guid("543fd6c7-fcf3-4df0-a4b2-891a8574b434"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            regularBarrels.AddInstruction(new Instruction(new Vector3i(0, 4, 9), new Guid("543fd6c7-fcf3-4df0-a4b2-891a8574b434"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            sets.Sets.Add(regularBarrels);
 
             var gaugeIncreasers = new InstructionSet(constructOfInterest, "Increasing the Gauge",
                "Gauge Increasers are vital to make CRAM cannons have the big boom that they're known for. We'll add on ten gauge increasers for this size of cannon.");
@@ -141,22 +141,22 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Crams
             hardeners.AddInstruction(new Instruction(new Vector3i(1, 3, -1), new Guid("47c8ddc8-9dca-4363-a39e-95dd28008e30"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
             sets.Sets.Add(hardeners);
 
-            var high = new InstructionSet(constructOfInterest, "Time for the Boom!", 
+            var highExplosives = new InstructionSet(constructOfInterest, "Time for the Boom!", 
                 "Explosive pellets infuse the CRAM shell with explosive properties which can make them quite deadly. Let's add " + 
                 "some explosive pellets to the shell.");
             // The nine explosive pellets are the outermost cells: (-2,y,0), (2,y,0) and (0,y,-2)
             // for y=1..3. Each one lies beyond a packer column, on the side facing away from the
             // connectors.
-            high.AddInstruction(new Instruction(new Vector3i(-2, 1, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            high.AddInstruction(new Instruction(new Vector3i(-2, 2, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            high.AddInstruction(new Instruction(new Vector3i(-2, 3, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            high.AddInstruction(new Instruction(new Vector3i(2, 1, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            high.AddInstruction(new Instruction(new Vector3i(2, 2, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            high.AddInstruction(new Instruction(new Vector3i(2, 3, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            high.AddInstruction(new Instruction(new Vector3i(0, 3, -2), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            high.AddInstruction(new Instruction(new Vector3i(0, 2, -2), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            high.AddInstruction(new Instruction(new Vector3i(0, 1, -2), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            sets.Sets.Add(high);
+            highExplosives.AddInstruction(new Instruction(new Vector3i(-2, 1, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            highExplosives.AddInstruction(new Instruction(new Vector3i(-2, 2, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            highExplosives.AddInstruction(new Instruction(new Vector3i(-2, 3, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            highExplosives.AddInstruction(new Instruction(new Vector3i(2, 1, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            highExplosives.AddInstruction(new Instruction(new Vector3i(2, 2, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            highExplosives.AddInstruction(new Instruction(new Vector3i(2, 3, 0), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            highExplosives.AddInstruction(new Instruction(new Vector3i(0, 3, -2), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            highExplosives.AddInstruction(new Instruction(new Vector3i(0, 2, -2), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            highExplosives.AddInstruction(new Instruction(new Vector3i(0, 1, -2), new Guid("4bd38234-b485-4a94-bc2d-d3fc80d89955"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            sets.Sets.Add(highExplosives);
 
             var fuseBox = new InstructionSet(constructOfInterest, "Fusing the Shell",
                 "The Fusing Box is a vital asset if you wish to have more dynamic shells. They allow features such as penetration depth, intertial, " +
@@ -166,13 +166,13 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Crams
             fuseBox.AddInstruction(new Instruction(new Vector3i(0, 5, -1), new Guid("ec49b6a2-244f-4cfa-b49e-8dd19213b280"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
             sets.Sets.Add(fuseBox);
 
-            var pred = new InstructionSet(constructOfInterest, "Aim Properly!",
+            var predictor = new InstructionSet(constructOfInterest, "Aim Properly!",
                 "The Predictor will show the line that the shell will travel which makes manual aiming much easier. If the AI will be controlling the cannon, " +
                 "the Predictor is not required.");
             // The predictor goes directly above the firing piece at (0,5,0). It is added last and,
             // like the fuse box, the step text calls it optional.
-            pred.AddInstruction(new Instruction(new Vector3i(0, 5, 0), new Guid("e34ec225-dda1-47fc-b56a-746da1965349"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
-            sets.Sets.Add(pred);
+            predictor.AddInstruction(new Instruction(new Vector3i(0, 5, 0), new Guid("e34ec225-dda1-47fc-b56a-746da1965349"), new Vector3i(0, 0, 1), new Vector3i(0, 1, 0), RotationCheckType.Uncalculated));
+            sets.Sets.Add(predictor);
             // The caller receives every step, blank step included, in the order they were added.
             return sets;
         }
