@@ -113,26 +113,26 @@ public class Jet : BlockWithPropulsion
             // Full-usage heat follows the scaled maximum thrust. With scale 1 that is 500^0.8 /
             // 15, about 9.5 per second.
             Hot.TemperatureIncreaseUnderFullUsagePerSecond = PropulsionConstants.MaxJetHotObjectHeatPerSec(Mathf.Abs(MaxThrust * Propulsion.PowerScale));
-            var num = ThrustWithAvailablePower(amount * Propulsion.PowerScale);
+            var thrust = ThrustWithAvailablePower(amount * Propulsion.PowerScale);
             // Thrust is scaled by placement, by the speed falloff and by altitude, so a jet can
             // give zero force even with power, and then no force or heat is added.
-            var num2 = Propulsion.PlacementForceFraction * num * ThrustFactorDueToVehicleSpeed() *
+            var appliedForce = Propulsion.PlacementForceFraction * thrust * ThrustFactorDueToVehicleSpeed() *
                        MainConstruct.PlatformPhysicsRestricted.AltitudeThrustModifier;
-            if (num2 > 0f)
+            if (appliedForce > 0f)
             {
                 Vector3 yawedPitchedForwards = GetYawedPitchedForwards();
                 // The force is split by DirectForceFraction: this share acts at the block's
                 // position and can create torque, and the rest is added at the centre of mass.
                 MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.MainHullLocal.Acquire().Initialise(yawedPitchedForwards *
-                    num2 * (1f - Propulsion.DirectForceFraction), LocalPositionInMainConstruct, enumForceType.Powered));
+                    appliedForce * (1f - Propulsion.DirectForceFraction), LocalPositionInMainConstruct, enumForceType.Powered));
 
                 if (Propulsion.DirectForceFraction > 0f)
                 {
                     MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.ComForcePool.Acquire().Initialise(
-                        yawedPitchedForwards * num2 * Propulsion.DirectForceFraction, enumForceType.Powered));
+                        yawedPitchedForwards * appliedForce * Propulsion.DirectForceFraction, enumForceType.Powered));
                 }
 
-                float heatForce = PropulsionConstants.MaxJetHotObjectHeatPerSec(num);
+                float heatForce = PropulsionConstants.MaxJetHotObjectHeatPerSec(thrust);
                 // Heat from the actual thrust is divided by the full-usage heat and clamped to
                 // 0..1, so usage never goes past full even when power scale exceeds one.
                 Hot.AddUsage(Mathf.Clamp01(heatForce / Hot.TemperatureIncreaseUnderFullUsagePerSecond));
@@ -178,10 +178,10 @@ public class Jet : BlockWithPropulsion
             // Effect strength is the share of power actually supplied times the eased control
             // magnitude. For example, half the power at full control gives 0.5.
             float allowedNow = Power.FractionOfPowerUsePerFixedStepThatWasProvided * Mathf.Abs(LerpController.Current);
-            float num = MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(GameWorldForwards);
+            float forwardSpeed = MainConstruct.PartPhysicsRestricted.iVelocities.VelocityInParticularDirection(GameWorldForwards);
             // Above 8 along the block's forward direction, the effect runs in its fast-moving
             // mode.
-            bool drizzle = num > 8f;
+            bool drizzle = forwardSpeed > 8f;
             if (P.Active) AbstractModule<EffectsProfile>.Instance.ParticleEffectSystemUpdate.Start();
             Color us = Data.SmokeColor.Us;
             // Only the copy's alpha is replaced. The stored alpha still serves as the on/off flag
@@ -202,8 +202,8 @@ public class Jet : BlockWithPropulsion
     {
         base.ExtraBuild(screen);
 
-        ScreenSegmentStandard screenSegmentStandard = screen.CreateStandardSegment(InsertPosition.FitAfter);
-        screenSegmentStandard.AddInterpretter(new SubjectiveToggle<JetData>(
+        ScreenSegmentStandard smokeToggleSegment = screen.CreateStandardSegment(InsertPosition.FitAfter);
+        smokeToggleSegment.AddInterpretter(new SubjectiveToggle<JetData>(
            Data, M.m<JetData>(I => _locFile.Get("CustomSmokeColor", "Thruster custom smoke color")), M.m<JetData>(delegate (JetData I)
            {
                ProTip proTip = new ProTip();
@@ -215,15 +215,15 @@ public class Jet : BlockWithPropulsion
                I.SmokeColor.Us = new Color(I.SmokeColor.Us.r, I.SmokeColor.Us.g, I.SmokeColor.Us.b, b ? 1f : 0f);
            }, null, (JetData I) => I.SmokeColor.Us.a >= 0.2f));
 
-        ScreenSegmentStandard screenSegmentStandard2 = screen.CreateStandardSegment(InsertPosition.FitAfter);
+        ScreenSegmentStandard colourSegment = screen.CreateStandardSegment(InsertPosition.FitAfter);
         // The colour editor shows only while custom smoke is on, using the same 0.2 alpha
         // threshold.
-        screenSegmentStandard2.SetConditionalDisplay(() => Data.SmokeColor.Us.a > 0.2f);
+        colourSegment.SetConditionalDisplay(() => Data.SmokeColor.Us.a > 0.2f);
 
-        ColorBuilder colorBuilder = new ColorBuilder(screenSegmentStandard2);
+        ColorBuilder colorBuilder = new ColorBuilder(colourSegment);
         colorBuilder.RgbAdjust(Data.SmokeColor, useHsv: false);
         
-        screenSegmentStandard2.AddInterpretter(new SubjectiveColorDisplay<JetData>(
+        colourSegment.AddInterpretter(new SubjectiveColorDisplay<JetData>(
             Data, M.m<JetData>(_locFile.Get("Popup_ColorPreview", "Color preview")), M.m<JetData>(new ToolTip(_locFile.Get("Popup_SmokeColorPreview_Tip", "The color of the thruster smoke"))), M.m<JetData>(I => I.SmokeColor)) { PrescribedHeight = new PixelSizing(150f) }); 
     }
 
@@ -339,13 +339,13 @@ public class PropulsionConstants
     public static float PowerUseFactor(float powerScale)
     {
         powerScale = Mathf.Abs(powerScale);
-        float num = 1f;
+        float useFactor = 1f;
         if (powerScale > 1f)
         {
-            num = 1f + MaxPowerScalePowerUseIncrease * Mathf.Clamp01(
+            useFactor = 1f + MaxPowerScalePowerUseIncrease * Mathf.Clamp01(
                 (powerScale - 1f) / (MaxPowerScale - 1f));
         }
-        return powerScale * num;
+        return powerScale * useFactor;
     }
 
     public static float MaxJetHotObjectHeatPerSec(float maxThrust)
