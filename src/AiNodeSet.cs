@@ -31,17 +31,17 @@ public class AiNodeSet : GovernedSetManager<AiNode, AiFeeler, AiConnectedTypeInf
     {
         if (C.GetTeam() == GAME_STATE.MyTeam)
         {
-            float num;
-            if (OutOfControl(out num))
+            float outOfControlTime;
+            if (OutOfControl(out outOfControlTime))
             {
                 // Below 99 percent alive blocks, the warning blames damage; otherwise it points at
                 // settings.
-                var arg = 100f * C.AllBasicsRestricted.GetFractionAliveBlocksIncludingSubConstructables() < 99f
+                var reason = 100f * C.AllBasicsRestricted.GetFractionAliveBlocksIncludingSubConstructables() < 99f
                     ? _locFile.Get("String_PossiblyDueToDamage", "possibly due to damage!")
                     : _locFile.Get("String_CheckAISettings", "check AI settings and thruster/control configs.");
                 InfoStore.Add(_locFile.Format("Info_UnableToManeuver",
                     "<color=red>{0}</color>'s AI is <color=red>unable to maneuver correctly</color>, {1}", C.GetName(),
-                    arg));
+                    reason));
             }
         }
     }
@@ -69,28 +69,28 @@ public class AiNodeSet : GovernedSetManager<AiNode, AiFeeler, AiConnectedTypeInf
         }
 
         maxTime = 10000f;
-        var flag = false;
-        var flag2 = false;
+        var anyNodeSteering = false;
+        var anyNodeInControl = false;
         foreach (var aiNode in Nodes)
         {
             if (aiNode.Master.MovementType != MovementType.Off &&
                 aiNode.Master.Pack.GetSelectedManoeuvre(out _))
             {
-                flag = true;
-                float num2;
-                if (!aiNode.Master.Common.Compliance.OutOfControl(out num2))
+                anyNodeSteering = true;
+                float nodeTime;
+                if (!aiNode.Master.Common.Compliance.OutOfControl(out nodeTime))
                 {
-                    flag2 = true;
+                    anyNodeInControl = true;
                     maxTime = 0f;
                 }
                 else
                 {
-                    maxTime = Mathf.Min(maxTime, num2);
+                    maxTime = Mathf.Min(maxTime, nodeTime);
                 }
             }
         }
 
-        return !flag2 && flag;
+        return !anyNodeInControl && anyNodeSteering;
     }
 
     /// <summary>
