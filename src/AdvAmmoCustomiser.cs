@@ -165,47 +165,47 @@ public class AdvAmmoCustomiser : AdvAmmoComponent
 	public void RenderModules()
 	{
 		SafeMeshChunk safeMeshChunk = new SafeMeshChunk();
-		Vector3 s = new Vector3(1f, 1f, 1f);
+		Vector3 moduleScale = new Vector3(1f, 1f, 1f);
 		// Slots are spaced 0.25 apart along local z, centred on the block. Two slots sit at -0.25
 		// and +0.25; four sit at -0.375, -0.125, 0.125 and 0.375.
 		if (ModuleCapacity == 2)
 		{
-			List<CombinerInstance> list = new List<CombinerInstance>(3);
+			List<CombinerInstance> meshParts = new List<CombinerInstance>(3);
 			// In unit tests no meshes are loaded, so an empty list is combined and still set on
 			// the chunk.
 			if (!Get.IsUnitTesting)
 			{
 				// Only the base block mesh gets the block colour; module meshes keep their own.
-				list.Add(new CombinerInstance(item.GetSafeMesh(), Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one), GetColor()));
-				list.Add(new CombinerInstance(FirstModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, -0.25f), Quaternion.identity, s)));
-				list.Add(new CombinerInstance(SecondModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, 0.25f), Quaternion.identity, s)));
+				meshParts.Add(new CombinerInstance(item.GetSafeMesh(), Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one), GetColor()));
+				meshParts.Add(new CombinerInstance(FirstModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, -0.25f), Quaternion.identity, moduleScale)));
+				meshParts.Add(new CombinerInstance(SecondModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, 0.25f), Quaternion.identity, moduleScale)));
 			}
-			MeshCombiner.Combine(safeMeshChunk, list);
+			MeshCombiner.Combine(safeMeshChunk, meshParts);
 			ChunkStuff.SetMesh(safeMeshChunk, true);
 		}
 		if (ModuleCapacity == 1)
 		{
-			List<CombinerInstance> list2 = new List<CombinerInstance>(2);
+			List<CombinerInstance> meshParts = new List<CombinerInstance>(2);
 			if (!Get.IsUnitTesting)
 			{
-				list2.Add(new CombinerInstance(item.GetSafeMesh(), Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one), GetColor()));
-				list2.Add(new CombinerInstance(FirstModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, 0f), Quaternion.identity, s)));
+				meshParts.Add(new CombinerInstance(item.GetSafeMesh(), Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one), GetColor()));
+				meshParts.Add(new CombinerInstance(FirstModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, 0f), Quaternion.identity, moduleScale)));
 			}
-			MeshCombiner.Combine(safeMeshChunk, list2);
+			MeshCombiner.Combine(safeMeshChunk, meshParts);
 			ChunkStuff.SetMesh(safeMeshChunk, true);
 		}
 		if (ModuleCapacity == 4)
 		{
-			List<CombinerInstance> list3 = new List<CombinerInstance>(5);
+			List<CombinerInstance> meshParts = new List<CombinerInstance>(5);
 			if (!Get.IsUnitTesting)
 			{
-				list3.Add(new CombinerInstance(item.GetSafeMesh(), Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one), GetColor()));
-				list3.Add(new CombinerInstance(FirstModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, -0.375f), Quaternion.identity, s)));
-				list3.Add(new CombinerInstance(SecondModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, -0.125f), Quaternion.identity, s)));
-				list3.Add(new CombinerInstance(ThirdModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, 0.125f), Quaternion.identity, s)));
-				list3.Add(new CombinerInstance(FourthModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, 0.375f), Quaternion.identity, s)));
+				meshParts.Add(new CombinerInstance(item.GetSafeMesh(), Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one), GetColor()));
+				meshParts.Add(new CombinerInstance(FirstModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, -0.375f), Quaternion.identity, moduleScale)));
+				meshParts.Add(new CombinerInstance(SecondModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, -0.125f), Quaternion.identity, moduleScale)));
+				meshParts.Add(new CombinerInstance(ThirdModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, 0.125f), Quaternion.identity, moduleScale)));
+				meshParts.Add(new CombinerInstance(FourthModule.MeshLoader.Get(), Matrix4x4.TRS(new Vector3(0f, 0f, 0.375f), Quaternion.identity, moduleScale)));
 			}
-			MeshCombiner.Combine(safeMeshChunk, list3);
+			MeshCombiner.Combine(safeMeshChunk, meshParts);
 			ChunkStuff.SetMesh(safeMeshChunk, true);
 		}
 	}
