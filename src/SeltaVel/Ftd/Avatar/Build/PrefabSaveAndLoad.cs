@@ -47,7 +47,7 @@ namespace SeltaVel.Ftd.Avatar.Build
             int[] marker = new int[count];
             // Write cursor into the shared ByteStore.MegaBytes buffer. Each block that writes data
             // is tagged with its index j, and the loader matches on that tag.
-            uint num = 0u;
+            uint byteCursor = 0u;
             for (int j = 0; j < count; j++)
             {
                 Block block = Bs[j];
@@ -61,7 +61,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 // some indices, in ascending order.
                 if (superSaverBytesWithId.AnythingWritten)
                 {
-                    superSaverBytesWithId.Serialise(ByteStore.MegaBytes, ref num, (ulong)j);
+                    superSaverBytesWithId.Serialise(ByteStore.MegaBytes, ref byteCursor, (ulong)j);
                 }
             }
             Blueprint blueprint = new Blueprint(details)
@@ -71,7 +71,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 BLP = lp,
                 BCI = marker,
                 BlockIds = id,
-                BlockData = ByteStore.Truncate(num),
+                BlockData = ByteStore.Truncate(byteCursor),
                 GameVersion = Constants.Get.Game.VersionStringWithBuild
             };
             blueprint.SetBLR(lr);
@@ -114,10 +114,10 @@ namespace SeltaVel.Ftd.Avatar.Build
                 for (int i = 0, max = 1; i < max; i++)
                 {
                     var blockPos = block.GetPosition(i, ref max);
-                    List<Decoration> list;
-                    if (block.GetConstructableOrSubConstructable().DecorationsRestricted.GetDecorations(blockPos, out list))
+                    List<Decoration> decorationsInCell;
+                    if (block.GetConstructableOrSubConstructable().DecorationsRestricted.GetDecorations(blockPos, out decorationsInCell))
                     {
-                        foreach (var decoration in list)
+                        foreach (var decoration in decorationsInCell)
                         {
                             var uid = decoration.UniqueId;
                             // The saved ids are renumbered 0, 1, 2 and so on. The live id is kept
@@ -169,9 +169,9 @@ namespace SeltaVel.Ftd.Avatar.Build
             }
 
             var superSaverBytesWithId = new SuperSaverBytesWithId(false);
-            uint num = 0u;
+            uint byteCursor = 0u;
 
-            var startTokenTest = superSaverBytesWithId.Deserialise(data, ref num);
+            var startTokenTest = superSaverBytesWithId.Deserialise(data, ref byteCursor);
 
             if (startTokenTest != 7654321)
             {
