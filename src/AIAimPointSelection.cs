@@ -50,13 +50,13 @@ public class AIAimPointSelection : AICard
 		// The stored data runs up to a stage delimiter. The element count picks which of the
 		// fields below are present.
 		v.FindDelimiterAndSpoolToIt(DelimiterType.DelimiterStage);
-		int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.DelimiterStage);
-		if (num >= 1)
+		int elementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot(DelimiterType.DelimiterStage);
+		if (elementCount >= 1)
 		{
 			// The first stored element holds the aim point type.
 			Data.AimPointType.Us = (enumAimpointSelection)(int)v.GetNextFloat();
 		}
-		if (num >= 2)
+		if (elementCount >= 2)
 		{
 			// The lock time is read only when a second element exists, so shorter data keeps the
 			// default of 5 seconds.
@@ -92,29 +92,29 @@ public class AIAimPointSelection : AICard
 	{
 		base.AppendToolTip(tip);
 		tip.SetSpecial_Name(_locFile.Get("SpecialName", "Aimpoint selection card", true), _locFile.Get("SpecialDescription", "Allows configuration over which parts of the enemy vehicle the AI will target.", true));
-		int num = 400;
+		int tipWidth = 400;
 		string msg = _locFile.Format("Tip_MaximumLockTime", "Maximum lock time: \t{0}s", Data.MaxTimeBeforeReTargeting);
-		tip.Add(Position.Body, new ProTipSegment_Text(num, msg));
+		tip.Add(Position.Body, new ProTipSegment_Text(tipWidth, msg));
 		// Only one water line is shown: when both flags are set, the above water one wins.
 		if (Data.AboveWater)
 		{
-			tip.Add(Position.Body, new ProTipSegment_Text(num, _locFile.Get("Tip_BlocksAboveWater", "Tries to lock on to blocks above water", true)));
+			tip.Add(Position.Body, new ProTipSegment_Text(tipWidth, _locFile.Get("Tip_BlocksAboveWater", "Tries to lock on to blocks above water", true)));
 		}
 		else if (Data.BelowWater)
 		{
-			tip.Add(Position.Body, new ProTipSegment_Text(num, _locFile.Get("Tip_BlocksBelowWater", "Tries to lock on to blocks below water", true)));
+			tip.Add(Position.Body, new ProTipSegment_Text(tipWidth, _locFile.Get("Tip_BlocksBelowWater", "Tries to lock on to blocks below water", true)));
 		}
 		switch (Data.AimPointType.Us)
 		{
 		case enumAimpointSelection.hot:
-			tip.Add(Position.Body, new ProTipSegment_Text(num, _locFile.Get("Tip_TargetsHotBlocks", "Targets hot blocks", true)));
+			tip.Add(Position.Body, new ProTipSegment_Text(tipWidth, _locFile.Get("Tip_TargetsHotBlocks", "Targets hot blocks", true)));
 			break;
 		case enumAimpointSelection.cluster:
-			tip.Add(Position.Body, new ProTipSegment_Text(num, _locFile.Get("Tip_TargetsClusters", "Targets clusters of blocks", true)));
+			tip.Add(Position.Body, new ProTipSegment_Text(tipWidth, _locFile.Get("Tip_TargetsClusters", "Targets clusters of blocks", true)));
 			break;
 		// Any type other than hot or cluster is described as random.
 		default:
-			tip.Add(Position.Body, new ProTipSegment_Text(num, _locFile.Get("Tip_TargetsRandomBlocks", "Targets random blocks", true)));
+			tip.Add(Position.Body, new ProTipSegment_Text(tipWidth, _locFile.Get("Tip_TargetsRandomBlocks", "Targets random blocks", true)));
 			break;
 		}
 	}
