@@ -20,41 +20,41 @@ namespace SeltaVel.Ftd.Constructs.Modules.Main.Scuttling
 		/// </summary>
 		protected override bool CustomCheck(StringBuilder sb)
 		{
-			bool flag = false;
-			bool flag2 = false;
+			bool enemyInRange = false;
+			bool enemyExists = false;
 			bool isAdventure = InstanceSpecification.i.Header.IsAdventure;
 			Vector3 velocity = this._construct.Velocity;
 			Vector3 centreOfMass = this._construct.CentreOfMass;
-			foreach (MainConstruct mainConstruct in StaticConstructablesManager.constructables)
+			foreach (MainConstruct enemy in StaticConstructablesManager.constructables)
 			{
-				if (mainConstruct == null || mainConstruct.IsScrapping || mainConstruct.Destroyed || mainConstruct.GetTeam() == this._construct.GetTeam())
+				if (enemy == null || enemy.IsScrapping || enemy.Destroyed || enemy.GetTeam() == this._construct.GetTeam())
 				{
 					continue;
 				}
-				flag2 = true;
-				Vector3 centreOfMass2 = mainConstruct.CentreOfMass;
-				float num = HorizontalDistance(centreOfMass, centreOfMass2);
+				enemyExists = true;
+				Vector3 enemyCentreOfMass = enemy.CentreOfMass;
+				float distance = HorizontalDistance(centreOfMass, enemyCentreOfMass);
 				if (isAdventure)
 				{
 					// In adventure mode distances count as a third, so the range is three times
 					// larger.
-					num /= 3f;
+					distance /= 3f;
 				}
-				if (num < this._thresholdValue.Us)
+				if (distance < this._thresholdValue.Us)
 				{
-					flag = true;
+					enemyInRange = true;
 					break;
 				}
-				Vector3 normalized = (centreOfMass2 - centreOfMass).normalized;
+				Vector3 towardEnemy = (enemyCentreOfMass - centreOfMass).normalized;
 				// Closing speed toward the enemy, or moving away slower than 5, still counts as in
 				// range.
-				if (Vector3.Dot(velocity, normalized) > -5f)
+				if (Vector3.Dot(velocity, towardEnemy) > -5f)
 				{
-					flag = true;
+					enemyInRange = true;
 					break;
 				}
 			}
-			if (flag2 && !flag)
+			if (enemyExists && !enemyInRange)
 			{
 				sb.Append(_locFile.Get("String_OfRange", "Out of range. ", true));
 				return true;
