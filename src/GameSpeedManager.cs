@@ -223,13 +223,13 @@ public class GameSpeedManager : ISerialisedOverNetwork
 		{
 			// A slow factor of 2 means half speed; a speed factor of 2 halves it back, giving real
 			// time.
-			var num = GetSlowestDesiredSpeed() / gameSpeedFactor;
+			var targetSlowFactor = GetSlowestDesiredSpeed() / gameSpeedFactor;
 			// Eases toward the target by 10% per frame and snaps to it within 0.01, so it settles
 			// instead of approaching forever.
-			this._slowFactor = 0.9f * this._slowFactor + 0.1f * num;
-			if (Mathf.Abs(this._slowFactor - num) <= 0.01f)
+			this._slowFactor = 0.9f * this._slowFactor + 0.1f * targetSlowFactor;
+			if (Mathf.Abs(this._slowFactor - targetSlowFactor) <= 0.01f)
 			{
-				this._slowFactor = num;
+				this._slowFactor = targetSlowFactor;
 			}
 			if (this._slowFactor != this._slowFactorCurrently)
 			{
@@ -298,17 +298,17 @@ public class GameSpeedManager : ISerialisedOverNetwork
 	private List<SlowDownTime> _slowDownRequests = new List<SlowDownTime>();
 	public void WriteStream(BitStream stream)
 	{
-		float num = this._slowFactor;
-		stream.Serialize(ref num);
+		float slowFactor = this._slowFactor;
+		stream.Serialize(ref slowFactor);
 	}
 
 	public void ReadStream(BitStream stream, double timestamp)
 	{
-		float num = 0f;
-		stream.Serialize(ref num);
+		float slowFactor = 0f;
+		stream.Serialize(ref slowFactor);
 		this.NI.NewState(new State(new float[]
 		{
-			num
+			slowFactor
 		}, timestamp));
 
 	}
