@@ -60,7 +60,7 @@ namespace SeltaVel.Blocks.DedicatedHelicopter.Ui
 		protected void AddOverTimeStatsTable(DediStats stats)
 		{
 			this.CreateHeader(StatsTab._locFile.Get("Header_OverTimeStatistics", "Cost and volume for X minutes, including engine and fuel"), new ToolTip(StatsTab._locFile.Get("Header_OverTimeStatistics_Tip", "Shows the total cost and volume accounting for materials burned over different intervals"), 200f));
-			List<int> intList = new List<int>()
+			List<int> minuteCounts = new List<int>()
 			{
 				3,
 				5,
@@ -68,62 +68,62 @@ namespace SeltaVel.Blocks.DedicatedHelicopter.Ui
 				30,
 				60
 			};
-			ScreenSegmentTable segmentTable = this.CreateTableSegment(intList.Count + 1, 3 + (((double) stats.MaxThrust > 0.0 ? 2 : 0) + ((double) stats.MaxPower > 0.0 ? 2 : 0)));
+			ScreenSegmentTable segmentTable = this.CreateTableSegment(minuteCounts.Count + 1, 3 + (((double) stats.MaxThrust > 0.0 ? 2 : 0) + ((double) stats.MaxPower > 0.0 ? 2 : 0)));
 			segmentTable.SqueezeTable = true;
 			// The blank cell sits in the corner above the row labels. Every later row is one label
-			// followed by one cell per interval, matching intList.Count + 1 columns.
+			// followed by one cell per interval, matching minuteCounts.Count + 1 columns.
 			segmentTable.AddInterpretter(new Empty());
-			using (List<int>.Enumerator enumerator = intList.GetEnumerator())
+			using (List<int>.Enumerator enumerator = minuteCounts.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					int current = enumerator.Current;
-					segmentTable.AddInterpretter(StringDisplay.Quick(string.Format("{0}", (object) current)));
+					int minutes = enumerator.Current;
+					segmentTable.AddInterpretter(StringDisplay.Quick(string.Format("{0}", (object) minutes)));
 				}
 			}
 			segmentTable.AddInterpretter(StringDisplay.Quick(StatsTab._locFile.Get("Header_OverTimeStatistics_ThrustPerMaterial", "Thrust/material")));
-			using (List<int>.Enumerator enumerator = intList.GetEnumerator())
+			using (List<int>.Enumerator enumerator = minuteCounts.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					int current = enumerator.Current;
+					int minutes = enumerator.Current;
 					// Total material is the up-front cost of the blocks, plus engine cost, plus
 					// fuel burned over the interval. Example: MaxPower 600 gives PowerCost 120 and
 					// Mat1Min 60, so for 10 minutes the extra is 120 + 600.
-					float num = stats.Cost + stats.PowerCost + (float) current * stats.Mat1Min;
-					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R2(stats.MaxThrust / num)) + ">>"));
+					float totalCost = stats.Cost + stats.PowerCost + (float) minutes * stats.Mat1Min;
+					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R2(stats.MaxThrust / totalCost)) + ">>"));
 				}
 			}
 			segmentTable.AddInterpretter(StringDisplay.Quick(StatsTab._locFile.Get("Header_OverTimeStatistics_ThrustPerVolume", "Thrust/volume")));
-			using (List<int>.Enumerator enumerator = intList.GetEnumerator())
+			using (List<int>.Enumerator enumerator = minuteCounts.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					int current = enumerator.Current;
+					int minutes = enumerator.Current;
 					// Volume grows with fuel storage: the minutes are multiplied by the per-minute
 					// storage volume, added to the block volume and the engine volume.
-					float num = stats.Volume + stats.PowerVolume + (float) current * stats.Vol1Min;
-					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R1(stats.MaxThrust / num)) + ">>"));
+					float totalVolume = stats.Volume + stats.PowerVolume + (float) minutes * stats.Vol1Min;
+					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R1(stats.MaxThrust / totalVolume)) + ">>"));
 				}
 			}
 			segmentTable.AddInterpretter(StringDisplay.Quick(StatsTab._locFile.Get("Header_OverTimeStatistics_Materials", "Material cost")));
-			using (List<int>.Enumerator enumerator = intList.GetEnumerator())
+			using (List<int>.Enumerator enumerator = minuteCounts.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					int current = enumerator.Current;
-					float num = stats.Cost + stats.PowerCost + (float) current * stats.Mat1Min;
-					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R0(num)) + ">>"));
+					int minutes = enumerator.Current;
+					float totalCost = stats.Cost + stats.PowerCost + (float) minutes * stats.Mat1Min;
+					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R0(totalCost)) + ">>"));
 				}
 			}
 			segmentTable.AddInterpretter(StringDisplay.Quick(StatsTab._locFile.Get("Header_OverTimeStatistics_Volume", "Volume")));
-			using (List<int>.Enumerator enumerator = intList.GetEnumerator())
+			using (List<int>.Enumerator enumerator = minuteCounts.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					int current = enumerator.Current;
-					float num = stats.Volume + stats.PowerVolume + (float) current * stats.Vol1Min;
-					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R1(num)) + ">>"));
+					int minutes = enumerator.Current;
+					float totalVolume = stats.Volume + stats.PowerVolume + (float) minutes * stats.Vol1Min;
+					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R1(totalVolume)) + ">>"));
 				}
 			}
 		}
