@@ -92,11 +92,11 @@ public class AdvCannonAutoloader : AdvCannonComponent
 			{
 				ShellRackModel.LoadedShell
 			};
-		bool flag = ShellRackModel.Ejectors.Any((AdvAmmoEjector t) => t.IsAlive);
+		bool hasLivingEjector = ShellRackModel.Ejectors.Any((AdvAmmoEjector t) => t.IsAlive);
 		// The clear call receives true only when no ejector is alive, so the shell is either
 		// ejected or exploded, never both.
-		ShellRackModel.ClearLoadedShell(!flag);
-		if (flag)
+		ShellRackModel.ClearLoadedShell(!hasLivingEjector);
+		if (hasLivingEjector)
 		{
 			// Only the first living ejector is used; the others are ignored.
 			AdvAmmoEjector advAmmoEjector = ShellRackModel.Ejectors.First((AdvAmmoEjector t) => t.IsAlive);
@@ -210,10 +210,10 @@ public class AdvCannonAutoloader : AdvCannonComponent
 			return;
 		}
 		int count = shellRackModel.Intakes.Count;
-		int num = shellRackModel.UniqueDirections() + 1;
-		if (count != num)
+		int intakesNeeded = shellRackModel.UniqueDirections() + 1;
+		if (count != intakesNeeded)
 		{
-			updater.FlagWarning(this, _locFile.Format("Tip_IntakeWarning", "Loader needs {0} intakes for sustained fire, has {1}", num, count));
+			updater.FlagWarning(this, _locFile.Format("Tip_IntakeWarning", "Loader needs {0} intakes for sustained fire, has {1}", intakesNeeded, count));
 		}
 	}
 
@@ -230,8 +230,8 @@ public class AdvCannonAutoloader : AdvCannonComponent
 		tip.Add(Position.Follows, new ProTipSegment_Text(size, _locFile.Format("Tip_ShellsLoaded", "<color=cyan>{0}/{1}</color> shells loaded (<<{2}>> materials)", ShellRackModel.ShellCount, ShellRackModel.ShellCapacity, materialCost.R1())));
 		// A direct cast, so a rack model of any other type throws here.
 		ShellRackModel shellRackModel = (ShellRackModel)ShellRackModel;
-		int num = shellRackModel.UniqueDirections();
-		string arg = ((num == 0) ? "" : _locFile.Format("String_ClipsOnSides", "(clips on {0} sides)", num));
+		int clipSides = shellRackModel.UniqueDirections();
+		string clipSidesText = ((clipSides == 0) ? "" : _locFile.Format("String_ClipsOnSides", "(clips on {0} sides)", clipSides));
 		ShellModel shellModel = ShellRackModel.LoadedShell ?? ShellRackModel.PeekNextShell();
 		if (!ShellRackModel.ReadyToLoad)
 		{
@@ -249,16 +249,16 @@ public class AdvCannonAutoloader : AdvCannonComponent
 		{
 			tip.Add(Position.Follows, new ProTipSegment_Text(size, _locFile.Format("Tip_LoadingTime", "Loading time: <<{0}s>>", (shellModel.Propellant.ReloadTime * ShellRackModel.LoadingTimeFactor).R2())));
 		}
-		tip.Add(Position.Follows, new ProTipSegment_Text(size, _locFile.Format("Tip_LoadingTimeModifier", "Shell load time reduced to: <<{0}%>> {1}", (100f * shellRackModel.MultipleDirectionsSpeedUpFactor()).R0(), arg)));
+		tip.Add(Position.Follows, new ProTipSegment_Text(size, _locFile.Format("Tip_LoadingTimeModifier", "Shell load time reduced to: <<{0}%>> {1}", (100f * shellRackModel.MultipleDirectionsSpeedUpFactor()).R0(), clipSidesText)));
 		// The destruction warning is shown only when a shell is loaded and no living ejector
 		// exists, which is the case where WeveDiedSoExplodeOrEjectShells explodes it.
 		if (ShellRackModel != null && ShellRackModel.LoadedShell != null && (ShellRackModel.Ejectors.Count == 0 || !ShellRackModel.Ejectors.Any((AdvAmmoEjector t) => t.IsAlive)))
 		{
-			List<ShellModel> list = new List<ShellModel>
+			List<ShellModel> loadedShells = new List<ShellModel>
 			{
 				ShellRackModel.LoadedShell
 			};
-			ShellRackPhysicalContainer.AppendDestructionToolTip(tip, list, 400);
+			ShellRackPhysicalContainer.AppendDestructionToolTip(tip, loadedShells, 400);
 		}
 	}
 
