@@ -25,7 +25,7 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 			WeaponConfig weaponConfig = WeaponConfigurations.HeatParticle.DeepCopy();
 			int hitCount = gridCastReturn.HitCount;
 			weaponConfig.KineticDamage = damagePerFrag;
-			bool flag = false;
+			bool metLiveBlock = false;
 			for (int i = 0; i < hitCount; i++)
 			{
 				GridCastHit gridCastHit = gridCastReturn.SortedHits[i];
@@ -45,7 +45,7 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 				}
 				if (gridCastHit.BlockHit.IsAlive)
 				{
-					flag = true;
+					metLiveBlock = true;
 				}
 				// Structural blocks take no fragment damage here, but they still use up metric and
 				// can still end the loop.
@@ -54,13 +54,13 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 					float armourDamageReduction = DamageHelp.ArmourDamageReduction(gridCastHit.BlockHit.GetArmourClass(), weaponConfig.ArmourPiercing);
 					// This is the damage needed to destroy the block after armour reduction, with
 					// one extra point so the kill is certain.
-					float num = (gridCastHit.BlockHit.GetCurrentHealth() * SharedWeaponConstants.HeatHeshDirectDamagePenaltyFactor + 1f) / armourDamageReduction;
+					float damageToKill = (gridCastHit.BlockHit.GetCurrentHealth() * SharedWeaponConstants.HeatHeshDirectDamagePenaltyFactor + 1f) / armourDamageReduction;
 					// Only as many fragments as the kill needs are spent, capped at the number
 					// left; 25 needed with 10 per fragment spends 3.
-					int num2 = Convert.ToInt32(Mathf.Min((float)fragCount, Mathf.Ceil(num / weaponConfig.KineticDamage)));
-					ProjectileDamageDescription damageMessage = new ProjectileDamageDescription(gunner, (float)num2 * weaponConfig.KineticDamage / SharedWeaponConstants.HeatHeshDirectDamagePenaltyFactor, weaponConfig.ArmourPiercing);
+					int fragsSpent = Convert.ToInt32(Mathf.Min((float)fragCount, Mathf.Ceil(damageToKill / weaponConfig.KineticDamage)));
+					ProjectileDamageDescription damageMessage = new ProjectileDamageDescription(gunner, (float)fragsSpent * weaponConfig.KineticDamage / SharedWeaponConstants.HeatHeshDirectDamagePenaltyFactor, weaponConfig.ArmourPiercing);
 					gridCastHit.BlockHit.ApplyDamage(damageMessage);
-					fragCount -= num2;
+					fragCount -= fragsSpent;
 					if (fragCount <= 0)
 					{
 						break;
@@ -68,7 +68,7 @@ namespace SeltaVel.Ftd.Game.Pools.SpecialExplosionEffects
 				}
 				// Fragments are thrown only after a live block was met, either where the ray
 				// leaves the grid or where a block has just been destroyed.
-				if (flag && (gridCastHit.Into == BarrierCondition.OutsideGrid || (!gridCastHit.BlockHit.IsAlive && fragCount > 0)))
+				if (metLiveBlock && (gridCastHit.Into == BarrierCondition.OutsideGrid || (!gridCastHit.BlockHit.IsAlive && fragCount > 0)))
 				{
 					Vector3 begincast = (gridCastHit.Into == BarrierCondition.OutsideGrid) ? gridCastHit.OutPointGlobal : gridCastHit.InPointGlobal;
 					// The start is nudged forward a little so the fragments do not begin inside
