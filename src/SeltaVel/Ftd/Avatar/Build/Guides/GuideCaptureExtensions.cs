@@ -76,49 +76,49 @@ namespace SeltaVel.Ftd.Avatar.Build.Guides
                 return false;
             }
 
-            var ge = new GuideElement("Unnamed");
-            obj.GuideStages.Add(ge);
+            var stage = new GuideElement("Unnamed");
+            obj.GuideStages.Add(stage);
 
             uint dataLength = 0;
             ulong id = 0;
-            foreach (var b in connectedBlocks)
+            foreach (var block in connectedBlocks)
             {
                 // Text blocks are not placed as guide blocks; they only supply the stage's name
                 // and text.
-                if (b is TextBlock)
+                if (block is TextBlock)
                 {
                     continue;
                 }
 
-                var dss = new SuperSaverBytesWithId();
-                b.SaveLoad(dss, null);
+                var blockSaver = new SuperSaverBytesWithId();
+                block.SaveLoad(blockSaver, null);
                 // All block data is written one after another into a shared buffer. The running id
                 // and dataLength order each block's record, and the buffer is cut to dataLength
                 // below.
-                dss.Serialise(ByteStore.MegaBytes, ref dataLength, id++, 2);
+                blockSaver.Serialise(ByteStore.MegaBytes, ref dataLength, id++, 2);
 
-                ge.BlocksToPlace.Add(
+                stage.BlocksToPlace.Add(
                     new GuideElement.GE
                     {
-                        ItemReference = new ReferenceToComponentId(b.item.ComponentId),
-                        LocalRotation = b.LocalRotation,
-                        LocalPosition = b.LocalPosition,
+                        ItemReference = new ReferenceToComponentId(block.item.ComponentId),
+                        LocalRotation = block.LocalRotation,
+                        LocalPosition = block.LocalPosition,
                         ChangeType = GuideElement.GuideChangeType.Add
                     });
             }
 
-            ge.BlockData = ByteStore.Truncate(dataLength);
+            stage.BlockData = ByteStore.Truncate(dataLength);
 
             var textBlock = PickTextBlock(c);
 
             if (textBlock != null)
             {
-                ge.Name.ScrapableEnglish = textBlock.Data.Text0.Us;
-                ge.Description.ScrapableEnglish = textBlock.Data.GetSubTitle();
-                ge.ExtraNote.ScrapableEnglish = textBlock.Data.GetText();
+                stage.Name.ScrapableEnglish = textBlock.Data.Text0.Us;
+                stage.Description.ScrapableEnglish = textBlock.Data.GetSubTitle();
+                stage.ExtraNote.ScrapableEnglish = textBlock.Data.GetText();
             }
 
-            new GuideStageUi(ge, obj.GuideStages.Count).ActivateGui();
+            new GuideStageUi(stage, obj.GuideStages.Count).ActivateGui();
 
             return true;
         }
