@@ -93,8 +93,8 @@ public class BalloonDeployer : BlockWithControlAndGovernedVariable, ICallback
     {
         if (this._balloon)
         {
-            Vector3 vector = this._balloon.GetAttachmentPosition(0f);
-            Vector3 vector2 = this._balloon.GetAttachmentPosition(-2.5f);
+            Vector3 balloonAttachment = this._balloon.GetAttachmentPosition(0f);
+            Vector3 belowAttachment = this._balloon.GetAttachmentPosition(-2.5f);
             Vector3 gameWorldPosition = this.GameWorldPosition;
             Vector3 gameWorldUp = this.GameWorldUp;
             // The first two and last two points are doubled; the rope rises from 0.5 to 2.5 above
@@ -102,9 +102,9 @@ public class BalloonDeployer : BlockWithControlAndGovernedVariable, ICallback
             this._curve.ControlPoints[0] = gameWorldPosition + gameWorldUp * 0.5f;
             this._curve.ControlPoints[1] = gameWorldPosition + gameWorldUp * 0.5f;
             this._curve.ControlPoints[2] = gameWorldPosition + gameWorldUp * 2.5f;
-            this._curve.ControlPoints[3] = vector2;
-            this._curve.ControlPoints[4] = vector;
-            this._curve.ControlPoints[5] = vector;
+            this._curve.ControlPoints[3] = belowAttachment;
+            this._curve.ControlPoints[4] = balloonAttachment;
+            this._curve.ControlPoints[5] = balloonAttachment;
             this._curve.CreateSplineCurve();
             this._curve.UpdateLineRenderer(this._lineRenderer);
         }
@@ -195,15 +195,15 @@ public class BalloonDeployer : BlockWithControlAndGovernedVariable, ICallback
                 this._balloon.Scale = 10f * this._lerpingStrength;
                 // Altitude factor is 1 up to _maxAltitude, then shrinks, e.g. 150 / 300 = 0.5;
                 // Max(1, y) keeps y at or below 1 from dividing by zero or a negative.
-                float num = Mathf.Min(1f, this._maxAltitude / Mathf.Max(1f, this._balloon.transform.position.y));
+                float altitudeFactor = Mathf.Min(1f, this._maxAltitude / Mathf.Max(1f, this._balloon.transform.position.y));
                 // Lift is 6 × 50 × strength × factor, e.g. 300 at full strength below the ceiling.
-                this._balloon.Rigidbody.AddForceAtPosition(6f * Vector3.up * this._maxFloatForce * this._lerpingStrength * num, this.GameWorldPosition);
-                Vector3 b = this._balloon.transform.position - this.GameWorldPosition;
-                // The distance is capped at 50 only inside the scale term; the direction vector b
+                this._balloon.Rigidbody.AddForceAtPosition(6f * Vector3.up * this._maxFloatForce * this._lerpingStrength * altitudeFactor, this.GameWorldPosition);
+                Vector3 tetherOffset = this._balloon.transform.position - this.GameWorldPosition;
+                // The distance is capped at 50 only inside the scale term; the direction vector tetherOffset
                 // stays uncapped.
-                float num2 = Mathf.Min(b.magnitude, 50f);
-                // The pull grows with strength squared, e.g. strength 1 at 20 m gives -b × 50.
-                Vector3 force = -b * this._maxFloatForce * this._lerpingStrength * (num2 / this._maxDistance * this._lerpingStrength);
+                float cappedDistance = Mathf.Min(tetherOffset.magnitude, 50f);
+                // The pull grows with strength squared, e.g. strength 1 at 20 m gives -tetherOffset × 50.
+                Vector3 force = -tetherOffset * this._maxFloatForce * this._lerpingStrength * (cappedDistance / this._maxDistance * this._lerpingStrength);
                 this._balloon.Rigidbody.AddForce(force);
                 // The opposite force goes to the main construct at this block's position, so the
                 // tether pulls both ends.
