@@ -83,18 +83,18 @@ namespace SeltaVel.Ftd.Missiles.Components
 		{
 			Vector3 positionOfTarget = this.Missile.TargetManager.GetPositionOfTarget();
 			Vector3 velocityOfTarget = this.Missile.TargetManager.GetVelocityOfTarget();
-			Vector3 vector = velocityOfTarget - this.Missile.SafeVelocity;
+			Vector3 relativeVelocity = velocityOfTarget - this.Missile.SafeVelocity;
 			this._targetOffset = positionOfTarget - this.Missile.Position;
 			float magnitude = this._targetOffset.magnitude;
 			// If the missile sits exactly on the target, the magnitude is zero and this divides by
 			// zero.
-			Vector3 normalized = this._targetOffset / magnitude;
+			Vector3 lineOfSight = this._targetOffset / magnitude;
 			// The closing speed is positive while the distance is shrinking.
-			float num = -Vector3.Dot(vector, normalized);
+			float closingSpeed = -Vector3.Dot(relativeVelocity, lineOfSight);
 			// This is the part of the relative velocity across the line of sight, divided by
 			// range, which gives roughly the turn rate of the line of sight.
-			Vector3 normalized2 = (vector + num * normalized) / magnitude;
-			this._acceleration = num * normalized2 * this.Gain;
+			Vector3 lineOfSightRate = (relativeVelocity + closingSpeed * lineOfSight) / magnitude;
+			this._acceleration = closingSpeed * lineOfSightRate * this.Gain;
 		}
 
 
@@ -107,13 +107,13 @@ namespace SeltaVel.Ftd.Missiles.Components
 				return this.Missile.transform.position + this.Missile.transform.forward * 10f;
 			}
 			Vector3 axis = Vector3.Cross(this._targetOffset, this._acceleration);
-			float num = (float)((Vector3.Angle(this._acceleration, this._targetOffset) <= 0f) ? -1 : 1);
+			float turnSign = (float)((Vector3.Angle(this._acceleration, this._targetOffset) <= 0f) ? -1 : 1);
 			// Within 10 metres, where the squared distance is under 100, no correction is applied
 			// and it aims straight at the target.
-			float num2 = (this._targetOffset.sqrMagnitude >= 100f) ? (num * this._acceleration.magnitude) : 0f;
+			float turnAngle = (this._targetOffset.sqrMagnitude >= 100f) ? (turnSign * this._acceleration.magnitude) : 0f;
 			// The rotation off the line of sight is clamped to plus or minus 60 degrees.
-			Quaternion quaternion = Quaternion.AngleAxis(Mathf.Clamp(num2, -_maxAngleDeviation, _maxAngleDeviation), axis);
-			return this.Missile.transform.position + quaternion * this._targetOffset;
+			Quaternion turn = Quaternion.AngleAxis(Mathf.Clamp(turnAngle, -_maxAngleDeviation, _maxAngleDeviation), axis);
+			return this.Missile.transform.position + turn * this._targetOffset;
 		}
 
 
