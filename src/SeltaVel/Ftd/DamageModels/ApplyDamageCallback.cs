@@ -69,13 +69,13 @@ namespace SeltaVel.Ftd.DamageModels
         /// </summary>
         public float CalculateDamage(float armourClass, float currentHealth, Vector3 position)
         {
-            float num = ExplosionDamageDescription.ArmourClassExplosiveDamageReductionFactor(armourClass);
-            float num2 = this.DamagePotential * num;
-            num2 *= DamageHelp.DifficultyDamageModifier(this.DamageLogger.FactionId);
+            float reductionFactor = ExplosionDamageDescription.ArmourClassExplosiveDamageReductionFactor(armourClass);
+            float damage = this.DamagePotential * reductionFactor;
+            damage *= DamageHelp.DifficultyDamageModifier(this.DamageLogger.FactionId);
             // Capped so that a block never loses more than it has.
-            num2 = Mathf.Min(currentHealth, num2);
-            DamageHelp.DisplayDamageMarker((int)num2, DamageType.Explosive, this.DamageLogger.FactionId);
-            return num2;
+            damage = Mathf.Min(currentHealth, damage);
+            DamageHelp.DisplayDamageMarker((int)damage, DamageType.Explosive, this.DamageLogger.FactionId);
+            return damage;
         }
     }
 }
