@@ -162,11 +162,11 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
             this._selectScroll = GUILayout.BeginScrollView(this._selectScroll, this.SO.STYLE_ScrollView);
             foreach (WorldUnlock worldUnlock in WorldSpecification.i.Unlocks.Unlocks)
             {
-                bool flag = this._selectedUnlock == worldUnlock;
+                bool isSelected = this._selectedUnlock == worldUnlock;
                 // Clicking the row that is already selected deselects it.
-                if (MapEditorGuiCommon.ObjectForSelection(worldUnlock.Name, new ToolTip(worldUnlock.UnlockNotes), flag, false, false))
+                if (MapEditorGuiCommon.ObjectForSelection(worldUnlock.Name, new ToolTip(worldUnlock.UnlockNotes), isSelected, false, false))
                 {
-                    this._selectedUnlock = (flag ? null : worldUnlock);
+                    this._selectedUnlock = (isSelected ? null : worldUnlock);
                 }
             }
             if (MapEditorGuiCommon.NewButton(_locFile.Get("Button_NewUnlock", "Add a new unlock"), new ToolTip(_locFile.Get("Button_NewUnlock_Tip", "Adds a new unlock"))))
@@ -222,10 +222,10 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
             MapEditorGuiCommon.DisplayHeader(_locFile.Get("Header_WhatIsLocked", "What is locked?"), new ToolTip(_locFile.Get("Display_WhatIsLocked_Tip", "Below you will find the list of things that are locked by this unlock")));
             foreach (UnlockTarget unlockTarget in this._selectedUnlock.Targets)
             {
-                bool flag = this._selectedTarget == unlockTarget;
-                if (MapEditorGuiCommon.ObjectForSelection(unlockTarget.Name, new ToolTip(""), flag, false, false))
+                bool isSelected = this._selectedTarget == unlockTarget;
+                if (MapEditorGuiCommon.ObjectForSelection(unlockTarget.Name, new ToolTip(""), isSelected, false, false))
                 {
-                    this._selectedTarget = (flag ? null : unlockTarget);
+                    this._selectedTarget = (isSelected ? null : unlockTarget);
                 }
             }
             if (MapEditorGuiCommon.NewButton(_locFile.Get("Button_Add", "Add another target"), new ToolTip(_locFile.Get("Button_Add_Tip", "Targets allow you to define what is actually locked behind this unlock"))))
