@@ -49,7 +49,7 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
             // example, 150 of 200 gives 0.75. A zero estimate gives NaN or infinity before the
             // clamp. The label shows both values rounded to whole numbers. The setter does
             // nothing, so the bar is read-only.
-            SubjectiveFloatClampedWithBar<EngineModelBlock> subjectiveFloatClampedWithBar = new SubjectiveFloatClampedWithBar<EngineModelBlock>(M.m<EngineModelBlock>(0f), M.m<EngineModelBlock>(1f), M.m<EngineModelBlock>((EngineModelBlock I) => Mathf.Clamp01(I.Node.PowerCreator.PowerToCreate / I.Node.MaxPowerEstimate)), M.m<EngineModelBlock>(0f), this._focus, M.m<EngineModelBlock>((EngineModelBlock I) => FuelCylinderTab._locFile.Format("Bar_Cylinders_TotalOutput", "{0} / {1}", new object[]
+            SubjectiveFloatClampedWithBar<EngineModelBlock> powerBar = new SubjectiveFloatClampedWithBar<EngineModelBlock>(M.m<EngineModelBlock>(0f), M.m<EngineModelBlock>(1f), M.m<EngineModelBlock>((EngineModelBlock I) => Mathf.Clamp01(I.Node.PowerCreator.PowerToCreate / I.Node.MaxPowerEstimate)), M.m<EngineModelBlock>(0f), this._focus, M.m<EngineModelBlock>((EngineModelBlock I) => FuelCylinderTab._locFile.Format("Bar_Cylinders_TotalOutput", "{0} / {1}", new object[]
             {
                 Rounding.R0(I.Node.PowerCreator.PowerToCreate),
                 Rounding.R0(I.Node.MaxPowerEstimate)
@@ -58,7 +58,7 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
             }, null, null, new string[0]);
             // The bar range is 0..1 on the average heat fraction. The label multiplies by 100 to
             // show °C, so 0.453 reads as "45.3 °C".
-            SubjectiveFloatClampedWithBar<EngineModelBlock> subjectiveFloatClampedWithBar2 = new SubjectiveFloatClampedWithBar<EngineModelBlock>(M.m<EngineModelBlock>(0f), M.m<EngineModelBlock>((EngineModelBlock I) => 1f), M.m<EngineModelBlock>((EngineModelBlock I) => I.Node.GetAverageCylinderTemp(true)), M.m<EngineModelBlock>(0f), this._focus, M.m<EngineModelBlock>((EngineModelBlock I) => FuelCylinderTab._locFile.Format("Bar_Cylinders_AverageTemp", "{0} °C", new object[]
+            SubjectiveFloatClampedWithBar<EngineModelBlock> temperatureBar = new SubjectiveFloatClampedWithBar<EngineModelBlock>(M.m<EngineModelBlock>(0f), M.m<EngineModelBlock>((EngineModelBlock I) => 1f), M.m<EngineModelBlock>((EngineModelBlock I) => I.Node.GetAverageCylinderTemp(true)), M.m<EngineModelBlock>(0f), this._focus, M.m<EngineModelBlock>((EngineModelBlock I) => FuelCylinderTab._locFile.Format("Bar_Cylinders_AverageTemp", "{0} °C", new object[]
             {
                 Rounding.R1(100f * I.Node.GetAverageCylinderTemp(true))
             })), delegate (EngineModelBlock I, float f)
@@ -66,15 +66,15 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
             }, null, null, new string[0]);
             // The cylinder count is read once when the page is built, so it does not refresh until
             // the page is rebuilt.
-            StringDisplay subject = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.Node.Cylinders.Count));
-            subjectiveFloatClampedWithBar.DisplayTextBox = false;
-            subjectiveFloatClampedWithBar2.DisplayTextBox = false;
-            subject.PrescribedMinWidth = new PixelSizing(300f, Dimension.X);
-            subjectiveFloatClampedWithBar.PrescribedMinWidth = new PixelSizing(300f, Dimension.X);
-            subjectiveFloatClampedWithBar2.PrescribedMinWidth = new PixelSizing(300f, Dimension.X);
-            this.AddDataRow(screenSegmentTable, FuelCylinderTab._locFile.Get("Text_Cylinders_Count", "Cylinder count", true), subject);
-            this.AddDataRow(screenSegmentTable, FuelCylinderTab._locFile.Get("Bar_Cylinders_PowerOutput", "Total power output", true), subjectiveFloatClampedWithBar);
-            this.AddDataRow(screenSegmentTable, FuelCylinderTab._locFile.Get("Bar_Cylinders_AverageTemperature", "Average cylinder temperature", true), subjectiveFloatClampedWithBar2);
+            StringDisplay cylinderCountDisplay = StringDisplay.Quick(string.Format("<<{0}>>", this._focus.Node.Cylinders.Count));
+            powerBar.DisplayTextBox = false;
+            temperatureBar.DisplayTextBox = false;
+            cylinderCountDisplay.PrescribedMinWidth = new PixelSizing(300f, Dimension.X);
+            powerBar.PrescribedMinWidth = new PixelSizing(300f, Dimension.X);
+            temperatureBar.PrescribedMinWidth = new PixelSizing(300f, Dimension.X);
+            this.AddDataRow(screenSegmentTable, FuelCylinderTab._locFile.Get("Text_Cylinders_Count", "Cylinder count", true), cylinderCountDisplay);
+            this.AddDataRow(screenSegmentTable, FuelCylinderTab._locFile.Get("Bar_Cylinders_PowerOutput", "Total power output", true), powerBar);
+            this.AddDataRow(screenSegmentTable, FuelCylinderTab._locFile.Get("Bar_Cylinders_AverageTemperature", "Average cylinder temperature", true), temperatureBar);
         }
 
         protected void AddCylinderTable()
@@ -120,54 +120,54 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
             // order and the same flags, or the values end up under the wrong headings.
             ScreenSegmentTable screenSegmentTable = this.CreateTableSegment(numOfColumns, this._focus.Node.Cylinders.Count + 1);
             screenSegmentTable.SqueezeTable = true;
-            StringDisplay subject2 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Temperature", "Temperature", true));
-            StringDisplay subject3 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Output", "Power", true));
-            StringDisplay subject4 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Output/mat", "Power/mat", true));
-            subject4.WrapText = new bool?(false);
-            subject3.WrapText = new bool?(false);
-            subject2.WrapText = new bool?(false);
-            subject2.PrescribedWidth = new PixelSizing(200f, Dimension.X);
-            subject3.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-            subject4.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+            StringDisplay temperatureHeader = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Temperature", "Temperature", true));
+            StringDisplay powerHeader = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Output", "Power", true));
+            StringDisplay powerPerMaterialHeader = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Output/mat", "Power/mat", true));
+            powerPerMaterialHeader.WrapText = new bool?(false);
+            powerHeader.WrapText = new bool?(false);
+            temperatureHeader.WrapText = new bool?(false);
+            temperatureHeader.PrescribedWidth = new PixelSizing(200f, Dimension.X);
+            powerHeader.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+            powerPerMaterialHeader.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
             // The header order is power, power/mat, the optional part columns, temperature, then a
             // spacer. AddCylinderRow follows the same order.
-            screenSegmentTable.AddInterpretter(subject3);
-            screenSegmentTable.AddInterpretter(subject4);
+            screenSegmentTable.AddInterpretter(powerHeader);
+            screenSegmentTable.AddInterpretter(powerPerMaterialHeader);
             if (this._hasInjector)
             {
-                StringDisplay stringDisplay = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Injectors", "Inj", true));
-                stringDisplay.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-                screenSegmentTable.AddInterpretter(stringDisplay);
+                StringDisplay injectorHeader = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Injectors", "Inj", true));
+                injectorHeader.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+                screenSegmentTable.AddInterpretter(injectorHeader);
             }
             if (this._hasCarb)
             {
-                StringDisplay stringDisplay2 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Carburettors", "Carb", true));
-                stringDisplay2.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-                screenSegmentTable.AddInterpretter(stringDisplay2);
+                StringDisplay carbHeader = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Carburettors", "Carb", true));
+                carbHeader.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+                screenSegmentTable.AddInterpretter(carbHeader);
             }
             if (this._hasTurbo)
             {
-                StringDisplay stringDisplay3 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Turbos", "Turbo", true));
-                stringDisplay3.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-                screenSegmentTable.AddInterpretter(stringDisplay3);
+                StringDisplay turboHeader = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Turbos", "Turbo", true));
+                turboHeader.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+                screenSegmentTable.AddInterpretter(turboHeader);
             }
             if (this._hasSuper)
             {
-                StringDisplay stringDisplay4 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Superchargers", "Super", true));
-                stringDisplay4.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-                screenSegmentTable.AddInterpretter(stringDisplay4);
+                StringDisplay superHeader = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Superchargers", "Super", true));
+                superHeader.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+                screenSegmentTable.AddInterpretter(superHeader);
             }
             if (this._hasExhaust)
             {
-                StringDisplay stringDisplay5 = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Exhausts", "Exhaust", true));
-                stringDisplay5.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-                screenSegmentTable.AddInterpretter(stringDisplay5);
+                StringDisplay exhaustHeader = StringDisplay.Quick(FuelCylinderTab._locFile.Get("Header_Cylinders_Exhausts", "Exhaust", true));
+                exhaustHeader.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+                screenSegmentTable.AddInterpretter(exhaustHeader);
             }
-            screenSegmentTable.AddInterpretter(subject2);
+            screenSegmentTable.AddInterpretter(temperatureHeader);
             // This is a trailing 10px spacer column. It is counted in the fixed four columns.
-            Empty empty = new Empty();
-            empty.PrescribedWidth = new PixelSizing(10f, Dimension.X);
-            screenSegmentTable.AddInterpretter(empty);
+            Empty spacer = new Empty();
+            spacer.PrescribedWidth = new PixelSizing(10f, Dimension.X);
+            screenSegmentTable.AddInterpretter(spacer);
             for (int j = 0; j < this._focus.Node.Cylinders.Count; j++)
             {
                 this.AddCylinderRow(screenSegmentTable, j + 1, this._focus.Node.Cylinders[j]);
@@ -178,81 +178,81 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
         {
             // The per-cylinder temperature bar uses the same 0..1 heat fraction with a ×100 °C
             // label as the overview bar. Its setter does nothing, so the bar is display only.
-            SubjectiveFloatClampedWithBar<FuelEngineCylinderBlock> subjectiveFloatClampedWithBar = new SubjectiveFloatClampedWithBar<FuelEngineCylinderBlock>(M.m<FuelEngineCylinderBlock>(0f), M.m<FuelEngineCylinderBlock>((FuelEngineCylinderBlock I) => 1f), M.m<FuelEngineCylinderBlock>((FuelEngineCylinderBlock I) => I.HeatFraction), M.m<FuelEngineCylinderBlock>(0f), cylinder, M.m<FuelEngineCylinderBlock>((FuelEngineCylinderBlock I) => FuelCylinderTab._locFile.Format("Bar_Cylinders_Temperature", "{0} °C", new object[]
+            SubjectiveFloatClampedWithBar<FuelEngineCylinderBlock> temperatureBar = new SubjectiveFloatClampedWithBar<FuelEngineCylinderBlock>(M.m<FuelEngineCylinderBlock>(0f), M.m<FuelEngineCylinderBlock>((FuelEngineCylinderBlock I) => 1f), M.m<FuelEngineCylinderBlock>((FuelEngineCylinderBlock I) => I.HeatFraction), M.m<FuelEngineCylinderBlock>(0f), cylinder, M.m<FuelEngineCylinderBlock>((FuelEngineCylinderBlock I) => FuelCylinderTab._locFile.Format("Bar_Cylinders_Temperature", "{0} °C", new object[]
             {
                 Rounding.R1(100f * I.HeatFraction)
             })), delegate (FuelEngineCylinderBlock I, float f)
             {
             }, null, M.m<FuelEngineCylinderBlock>(new ToolTip(FuelCylinderTab._locFile.Get("Bar_Cylinders_Temperature_Tip", "Current temperature of the cylinder", true), 200f)), new string[0]);
-            SubjectiveDisplay<FuelEngineCylinderBlock> subjectiveDisplay = new SubjectiveDisplay<FuelEngineCylinderBlock>(cylinder, M.m<FuelEngineCylinderBlock>(delegate (FuelEngineCylinderBlock I)
+            SubjectiveDisplay<FuelEngineCylinderBlock> powerDisplay = new SubjectiveDisplay<FuelEngineCylinderBlock>(cylinder, M.m<FuelEngineCylinderBlock>(delegate (FuelEngineCylinderBlock I)
             {
                 // The shown power is the cylinder's power before heat, scaled by HeatPowerFactor
                 // of its current heat fraction, then rounded to one decimal. An overheated
                 // cylinder is wrapped in "<!...!>" rather than "<<...>>", which gives it a
                 // different console styling.
-                float num = Rounding.R1(I.CurrentNoHeatPower * FuelConstants.HeatPowerFactor(I.HeatFraction));
+                float power = Rounding.R1(I.CurrentNoHeatPower * FuelConstants.HeatPowerFactor(I.HeatFraction));
                 if (!I.Overheated)
                 {
-                    return string.Format("<<{0}>>", num);
+                    return string.Format("<<{0}>>", power);
                 }
-                return string.Format("<!{0}!>", num);
+                return string.Format("<!{0}!>", power);
             }), null);
-            SubjectiveDisplay<FuelEngineCylinderBlock> subject = new SubjectiveDisplay<FuelEngineCylinderBlock>(cylinder, M.m<FuelEngineCylinderBlock>(delegate (FuelEngineCylinderBlock I)
+            SubjectiveDisplay<FuelEngineCylinderBlock> powerPerMaterialDisplay = new SubjectiveDisplay<FuelEngineCylinderBlock>(cylinder, M.m<FuelEngineCylinderBlock>(delegate (FuelEngineCylinderBlock I)
             {
                 // Power per material is the heat-adjusted power times MaterialToFuelRatio, divided
                 // by the maximum fuel use scaled by the node's RelativeRpm. When
                 // CurrentNoHeatPower is exactly zero the divisor becomes 1, so an idle cylinder
                 // shows 0 instead of a 0/0 NaN. If fuel use times RelativeRpm is zero while power
                 // is not, the division gives infinity.
-                float num = Rounding.R1(I.CurrentNoHeatPower * FuelConstants.HeatPowerFactor(I.HeatFraction) * GameConstants.MaterialToFuelRatio / ((I.CurrentNoHeatPower == 0f) ? 1f : (I.GetMaximumFuelUse(true) * I.Node.RelativeRpm)));
+                float powerPerMaterial = Rounding.R1(I.CurrentNoHeatPower * FuelConstants.HeatPowerFactor(I.HeatFraction) * GameConstants.MaterialToFuelRatio / ((I.CurrentNoHeatPower == 0f) ? 1f : (I.GetMaximumFuelUse(true) * I.Node.RelativeRpm)));
                 if (!I.Overheated)
                 {
-                    return string.Format("<<{0}>>", num);
+                    return string.Format("<<{0}>>", powerPerMaterial);
                 }
-                return string.Format("<!{0}!>", num);
+                return string.Format("<!{0}!>", powerPerMaterial);
             }), null);
-            subjectiveFloatClampedWithBar.DisplayTextBox = false;
-            subjectiveFloatClampedWithBar.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-            subjectiveDisplay.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-            subject.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+            temperatureBar.DisplayTextBox = false;
+            temperatureBar.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+            powerDisplay.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+            powerPerMaterialDisplay.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
             // The cells must go in the same order as the header cells in AddCylinderTable, with
             // the same _has* checks, so each row lines up with its headings.
-            table.AddInterpretter(subjectiveDisplay);
-            table.AddInterpretter(subject);
+            table.AddInterpretter(powerDisplay);
+            table.AddInterpretter(powerPerMaterialDisplay);
             if (this._hasInjector)
             {
-                StringDisplay stringDisplay = StringDisplay.Quick("<<" + cylinder.Injectors.Count.ToString() + ">>");
-                stringDisplay.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-                table.AddInterpretter(stringDisplay);
+                StringDisplay injectorCell = StringDisplay.Quick("<<" + cylinder.Injectors.Count.ToString() + ">>");
+                injectorCell.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+                table.AddInterpretter(injectorCell);
             }
             if (this._hasCarb)
             {
-                StringDisplay stringDisplay2 = StringDisplay.Quick("<<" + cylinder.Carbs.Count.ToString() + ">>");
-                stringDisplay2.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-                table.AddInterpretter(stringDisplay2);
+                StringDisplay carbCell = StringDisplay.Quick("<<" + cylinder.Carbs.Count.ToString() + ">>");
+                carbCell.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+                table.AddInterpretter(carbCell);
             }
             if (this._hasTurbo)
             {
-                StringDisplay stringDisplay3 = StringDisplay.Quick("<<" + cylinder.Turbos.Count.ToString() + ">>");
-                stringDisplay3.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-                table.AddInterpretter(stringDisplay3);
+                StringDisplay turboCell = StringDisplay.Quick("<<" + cylinder.Turbos.Count.ToString() + ">>");
+                turboCell.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+                table.AddInterpretter(turboCell);
             }
             if (this._hasSuper)
             {
-                StringDisplay stringDisplay4 = StringDisplay.Quick("<<" + cylinder.SuperChargerCount.ToString() + ">>");
-                stringDisplay4.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-                table.AddInterpretter(stringDisplay4);
+                StringDisplay superCell = StringDisplay.Quick("<<" + cylinder.SuperChargerCount.ToString() + ">>");
+                superCell.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+                table.AddInterpretter(superCell);
             }
             if (this._hasExhaust)
             {
-                StringDisplay stringDisplay5 = StringDisplay.Quick("<<" + cylinder.Exhausts.Count.ToString() + ">>");
-                stringDisplay5.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
-                table.AddInterpretter(stringDisplay5);
+                StringDisplay exhaustCell = StringDisplay.Quick("<<" + cylinder.Exhausts.Count.ToString() + ">>");
+                exhaustCell.PrescribedWidth = new PixelSizing(FuelCylinderTab.COLUMN_WIDTH, Dimension.X);
+                table.AddInterpretter(exhaustCell);
             }
-            table.AddInterpretter(subjectiveFloatClampedWithBar);
-            Empty empty = new Empty();
-            empty.PrescribedWidth = new PixelSizing(10f, Dimension.X);
-            table.AddInterpretter(empty);
+            table.AddInterpretter(temperatureBar);
+            Empty spacer = new Empty();
+            spacer.PrescribedWidth = new PixelSizing(10f, Dimension.X);
+            table.AddInterpretter(spacer);
         }
 
         /// <summary>
@@ -261,10 +261,10 @@ namespace SeltaVel.Blocks.FuelEngines.Uis
         /// </summary>
         protected void AddDataRow(ScreenSegmentTable table, string text, IInterpretter subject)
         {
-            StringDisplay stringDisplay = StringDisplay.Quick(text);
-            stringDisplay.PrescribedWidth = new PixelSizing(300f, Dimension.X);
+            StringDisplay label = StringDisplay.Quick(text);
+            label.PrescribedWidth = new PixelSizing(300f, Dimension.X);
             table.AddInterpretter(new Empty());
-            table.AddInterpretter(stringDisplay);
+            table.AddInterpretter(label);
             table.AddInterpretter(subject);
             table.AddInterpretter(new Empty());
         }
