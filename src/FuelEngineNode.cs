@@ -314,12 +314,12 @@ public class FuelEngineNode : GovernedNode<EngineModelBlock>
 
     public float FuelUsed(float relativeRpm)
     {
-        float num = 0;
+        float totalFuelPerSec = 0;
         for (int i = 0; i < Cylinders.Count; i++)
         {
-            num += Cylinders[i].GetFuelPerSec(relativeRpm, true);
+            totalFuelPerSec += Cylinders[i].GetFuelPerSec(relativeRpm, true);
         }
-        return num;
+        return totalFuelPerSec;
     }
 
     public float GetAverageCylinderTemp(bool includeOverheated = true)
@@ -328,15 +328,15 @@ public class FuelEngineNode : GovernedNode<EngineModelBlock>
         {
             return 0;
         }
-        var num = 0f;
+        var heatSum = 0f;
         for (var i = 0; i < Cylinders.Count; i++)
         {
             if (!includeOverheated && Cylinders[i].Overheated) continue;
-            num += Cylinders[i].HeatFraction;
+            heatSum += Cylinders[i].HeatFraction;
         }
         // The divisor is the full cylinder count even when overheated cylinders are skipped, so
         // excluding them lowers the average.
-        return num / Cylinders.Count;
+        return heatSum / Cylinders.Count;
     }
 
 
