@@ -119,22 +119,22 @@ namespace SeltaVel.Ftd.Missiles.Components
 
         private void FindTargetsInRange()
         {
-            Vector3 v = Position;
+            Vector3 position = Position;
             this.BToAimAt = null;
             this.CToAimAt = null;
-            foreach (MainConstruct item in StaticConstructablesManager.constructables)
+            foreach (MainConstruct construct in StaticConstructablesManager.constructables)
             {
                 // A negative margin is passed, presumably widening the bounds test by the range so
                 // nearby constructs qualify.
-                if (item.AllBasicsRestricted.InBoundsGlobalMargin(v, -(int) Range))
+                if (construct.AllBasicsRestricted.InBoundsGlobalMargin(position, -(int) Range))
                 {
-                    Block block = this.GetBlock(item);
+                    Block block = this.GetBlock(construct);
                     // Every matching construct overwrites the previous pick, so the last one in
                     // the list wins, not the nearest.
                     if (block)
                     {
                         BToAimAt = block;
-                        CToAimAt = item;
+                        CToAimAt = construct;
                     }
                 }
             }
@@ -164,16 +164,16 @@ namespace SeltaVel.Ftd.Missiles.Components
             }
             if (BToAimAt != null && this.BToAimAt.IsNotDeleted)
             {
-                Vector3 vector = this.BToAimAt.GameWorldPosition-Position;
-                float num = vector.magnitude;
-                Vector3 vector2 = vector / num;
+                Vector3 toTarget = this.BToAimAt.GameWorldPosition-Position;
+                float distance = toTarget.magnitude;
+                Vector3 direction = toTarget / distance;
                 // Falloff is 1 at zero distance and 0 at the range edge; at half the range it is
                 // (1 - 0.25) = 0.75. It is then clamped to at least 0.1 so a target just past the
                 // range still gets a small pull.
-                float num2 = (this.Range * this.Range - num * num) / (this.Range * this.Range);
-                num2 = Mathf.Clamp(num2, 0.1f, 1f);
+                float falloff = (this.Range * this.Range - distance * distance) / (this.Range * this.Range);
+                falloff = Mathf.Clamp(falloff, 0.1f, 1f);
                 // Scaled by frame time so the pull per second does not depend on the frame rate.
-                this.Missile.Rigidbody.AddForceAtPosition(vector2 * this._forcePerSecond * Time.deltaTime * num2, Position);
+                this.Missile.Rigidbody.AddForceAtPosition(direction * this._forcePerSecond * Time.deltaTime * falloff, Position);
             }
         }
     }
