@@ -1153,8 +1153,8 @@ namespace SeltaVel.Ftd.Avatar.Build
                 return;
             }
 
-            bool step1 = false, step2 = false, step3 = false, step4 = false, step5 = false, step6 = false;
-            var check = 5;
+            bool stepForward = false, stepBack = false, stepRight = false, stepLeft = false, stepUp = false, stepDown = false;
+            var maxTapFrames = 5;
 
             if (processedVectorDirection.z > 0)
             {
@@ -1178,13 +1178,13 @@ namespace SeltaVel.Ftd.Avatar.Build
                 // one key while another is held produces no tap.
                 if (processedVectorDirection == Vector3.zero)
                 {
-                    if (holdDuration.z > 0 && holdDuration.z <= check)
+                    if (holdDuration.z > 0 && holdDuration.z <= maxTapFrames)
                     {
-                        step1 = true;
+                        stepForward = true;
                     }
-                    if (holdDuration.z < 0 && holdDuration.z >= -check)
+                    if (holdDuration.z < 0 && holdDuration.z >= -maxTapFrames)
                     {
-                        step2 = true;
+                        stepBack = true;
                     }
                 }
                 holdDuration.z = 0;
@@ -1210,13 +1210,13 @@ namespace SeltaVel.Ftd.Avatar.Build
             {
                 if (processedVectorDirection == Vector3.zero)
                 {
-                    if (holdDuration.y > 0 && holdDuration.y <= check)
+                    if (holdDuration.y > 0 && holdDuration.y <= maxTapFrames)
                     {
-                        step5 = true;
+                        stepUp = true;
                     }
-                    if (holdDuration.y < 0 && holdDuration.y >= -check)
+                    if (holdDuration.y < 0 && holdDuration.y >= -maxTapFrames)
                     {
-                        step6 = true;
+                        stepDown = true;
                     }
                 }
                 holdDuration.y = 0;
@@ -1240,13 +1240,13 @@ namespace SeltaVel.Ftd.Avatar.Build
             {
                 if (processedVectorDirection == Vector3.zero)
                 {
-                    if (holdDuration.x > 0 && holdDuration.x <= check)
+                    if (holdDuration.x > 0 && holdDuration.x <= maxTapFrames)
                     {
-                        step3 = true;
+                        stepRight = true;
                     }
-                    if (holdDuration.x < 0 && holdDuration.x >= -check)
+                    if (holdDuration.x < 0 && holdDuration.x >= -maxTapFrames)
                     {
-                        step4 = true;
+                        stepLeft = true;
                     }
                 }
                 holdDuration.x = 0;
@@ -1261,7 +1261,7 @@ namespace SeltaVel.Ftd.Avatar.Build
             // marker further.
             int offsetFromJump = 8;
 
-            if (step1)
+            if (stepForward)
             {
                 if (_options.BuildMarkerControlMode == enumBuildMarkerControlMode.CameraFacing)
                 {
@@ -1280,7 +1280,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 jumpedLastFrame = offsetFromJump;
                 
             }
-            else if (step2)
+            else if (stepBack)
             {
                 if (_options.BuildMarkerControlMode == enumBuildMarkerControlMode.CameraFacing)
                 {
@@ -1296,7 +1296,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 }
                 jumpedLastFrame = offsetFromJump;
             }
-            else if (step3)
+            else if (stepRight)
             {
                 if (_options.BuildMarkerControlMode == enumBuildMarkerControlMode.CameraFacing)
                 {
@@ -1312,7 +1312,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 }
                 jumpedLastFrame = offsetFromJump;
             }
-            else if (step4)
+            else if (stepLeft)
             {
                 if (_options.BuildMarkerControlMode == enumBuildMarkerControlMode.CameraFacing)
                 {
@@ -1329,7 +1329,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 jumpedLastFrame = offsetFromJump;
 
             }
-            else if (step5)
+            else if (stepUp)
             {
                 if (_options.BuildMarkerControlMode == enumBuildMarkerControlMode.CameraFacing)
                 {
@@ -1343,7 +1343,7 @@ namespace SeltaVel.Ftd.Avatar.Build
                 }
                 jumpedLastFrame = offsetFromJump;
             }
-            else if (step6)
+            else if (stepDown)
             {
                 if (_options.BuildMarkerControlMode == enumBuildMarkerControlMode.CameraFacing)
                 {
