@@ -38,18 +38,18 @@ public class IonThruster : BlockWithPropulsion
 
         if (!ddf)
         {
-            var num = ThrustWithAvailablePower(amount * Propulsion.PowerScale);
-            var num2 = Propulsion.PlacementForceFraction * num * ThrustFactorDueToVehicleSpeed();
-            if (num2 > 0f)
+            var thrust = ThrustWithAvailablePower(amount * Propulsion.PowerScale);
+            var appliedForce = Propulsion.PlacementForceFraction * thrust * ThrustFactorDueToVehicleSpeed();
+            if (appliedForce > 0f)
             {
                 Vector3 yawedPitchedForwards = GetYawedPitchedForwards();
                 MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.MainHullLocal.Acquire().Initialise(yawedPitchedForwards *
-                    num2 * (1f - Propulsion.DirectForceFraction), LocalPositionInMainConstruct, enumForceType.Powered));
+                    appliedForce * (1f - Propulsion.DirectForceFraction), LocalPositionInMainConstruct, enumForceType.Powered));
 
                 if (Propulsion.DirectForceFraction > 0f)
                 {
                     MainConstruct.PlatformPhysicsRestricted.RequestForce(ForcePools.ComForcePool.Acquire().Initialise(
-                        yawedPitchedForwards * num2 * Propulsion.DirectForceFraction, enumForceType.Powered));
+                        yawedPitchedForwards * appliedForce * Propulsion.DirectForceFraction, enumForceType.Powered));
                 }
             }
         }
