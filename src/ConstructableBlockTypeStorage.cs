@@ -849,23 +849,23 @@ public class ConstructableBlockTypeStorage
     /// </summary>
     public Vector2 GetAntennaAbility()
     {
-        float num = 0f;
-        float y = 0f;
+        float totalWeight = 0f;
+        float averageHeight = 0f;
         foreach (Antenna block in AntennaStore.Blocks)
         {
             // The plus one lets an antenna with no dishes still count, and keeps the total above
             // zero whenever any antenna exists.
             float weight = (float) block.Node.dishes.Count + 1f;
-            num += weight;
-            y += (float) block.GetPositionRelativeToCentreOfMassOfMainHull().y*weight;
+            totalWeight += weight;
+            averageHeight += (float) block.GetPositionRelativeToCentreOfMassOfMainHull().y*weight;
         }
         // With no antennas the total weight is zero, so the height is set to 0 instead of dividing
         // by zero.
-        if ((double) num > 0.0)
-            y /= num;
+        if ((double) totalWeight > 0.0)
+            averageHeight /= totalWeight;
         else
-            y = 0.0f;
-        return new Vector2(num, y);
+            averageHeight = 0.0f;
+        return new Vector2(totalWeight, averageHeight);
     }
 
     /// <summary>
