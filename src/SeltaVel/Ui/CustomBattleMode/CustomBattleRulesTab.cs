@@ -31,37 +31,37 @@ namespace SeltaVel.Ui.CustomBattleMode
 		{
 			// The row count for this general-rules table is taken from the number of
 			// disqualification rules, not from the number of general rules.
-			ScreenSegmentTable screenSegmentTable = base.CreateTableSegment(2, _focus.Rules.DisqualificationRules.Length);
+			ScreenSegmentTable generalRulesTable = base.CreateTableSegment(2, _focus.Rules.DisqualificationRules.Length);
 			IRule[] generalRules = _focus.Rules.GeneralRules;
-			foreach (IRule obj in generalRules)
+			foreach (IRule generalRule in generalRules)
 			{
-				obj.AddInterpretters(screenSegmentTable);
+				generalRule.AddInterpretters(generalRulesTable);
 			}
 			base.CreateHeader(_locFile.Get("Header_DisqualificationRules", "Disqualification rules", true), new ToolTip(_locFile.Get("Header_DisqualificationRules_Tip", "The settings that apply to all disqualification rules", true)));
-			ScreenSegmentStandard screenSegmentStandard = base.CreateStandardSegment();
-			screenSegmentStandard.AddInterpretter(new DropDown<CustomBattleRules, CustomBattleRules.PenaltyPointsCountType>(_focus.Rules, CountTypeDdm(), (CustomBattleRules rules, CustomBattleRules.PenaltyPointsCountType x) => rules.PointsCountType == x, delegate(CustomBattleRules rules, CustomBattleRules.PenaltyPointsCountType x)
+			ScreenSegmentStandard penaltySettingsSegment = base.CreateStandardSegment();
+			penaltySettingsSegment.AddInterpretter(new DropDown<CustomBattleRules, CustomBattleRules.PenaltyPointsCountType>(_focus.Rules, CountTypeDdm(), (CustomBattleRules rules, CustomBattleRules.PenaltyPointsCountType x) => rules.PointsCountType == x, delegate(CustomBattleRules rules, CustomBattleRules.PenaltyPointsCountType x)
 			{
 				rules.PointsCountType = x;
 			}));
-			screenSegmentStandard.AddInterpretter(SubjectiveFloatClampedWithBar<CustomBattleRules>.Quick(_focus.Rules, 0f, 1000f, 0.1f, M.m((CustomBattleRules rules) => rules.PenaltyPointsBeforeDisqualified), _locFile.Get("Bar_DisqualifiedAfterPoints", "Disqualified after {0} penalty points", true), delegate(CustomBattleRules rules, float f)
+			penaltySettingsSegment.AddInterpretter(SubjectiveFloatClampedWithBar<CustomBattleRules>.Quick(_focus.Rules, 0f, 1000f, 0.1f, M.m((CustomBattleRules rules) => rules.PenaltyPointsBeforeDisqualified), _locFile.Get("Bar_DisqualifiedAfterPoints", "Disqualified after {0} penalty points", true), delegate(CustomBattleRules rules, float f)
 			{
 				rules.PenaltyPointsBeforeDisqualified = f;
 			}, new ToolTip(_locFile.Get("Bar_DisqualifiedAfterPoints_Tip", "After accumulating this many penalty points the force, fleet or team is disqualified", true))));
 			base.CreateHeader(_locFile.Get("Header_IndividualRuleSettings", "Individual rule settings", true), new ToolTip(_locFile.Get("Header_IndividualRuleSettings_Tip", "Individual settings for each of the available rules", true)));
-			ScreenSegmentTable screenSegmentTable2 = base.CreateTableSegment(3, _focus.Rules.DisqualificationRules.Length);
+			ScreenSegmentTable disqualificationTable = base.CreateTableSegment(3, _focus.Rules.DisqualificationRules.Length);
 			IDisqualificationRule[] disqualificationRules = _focus.Rules.DisqualificationRules;
 			foreach (IDisqualificationRule disqualificationRule in disqualificationRules)
 			{
-				disqualificationRule.AddInterpretters(screenSegmentTable2);
+				disqualificationRule.AddInterpretters(disqualificationTable);
 			}
 			base.CreateHeader(_locFile.Get("Header_DespawnRules", "Despawn rules", true), new ToolTip(_locFile.Get("Header_DespawnRules_Tip", "Rules for despawning damaged vehicles", true)));
 			IRule[] cleanUpRules = _focus.Rules.CleanUpRules;
 			// Each clean-up rule gets its own two-column table, so its toggle and bar stay on one
 			// row.
-			foreach (IRule obj2 in cleanUpRules)
+			foreach (IRule cleanUpRule in cleanUpRules)
 			{
-				ScreenSegmentTable screenSegmentTable3 = base.CreateTableSegment(2, 1);
-				obj2.AddInterpretters(screenSegmentTable3);
+				ScreenSegmentTable cleanUpTable = base.CreateTableSegment(2, 1);
+				cleanUpRule.AddInterpretters(cleanUpTable);
 			}
 		}
 
