@@ -32,13 +32,13 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions.Assessments
 			{
 				// An empty block list sums to 0, which passes only when the rounded threshold is 0
 				// or below.
-				float num = forceAndState.Force.C.iBlockTypeStorage.LaserMultipurposeStore.Blocks.Sum((LaserMultipurpose t) => t.Node.GetTotalEnergyAvailable());
-				assessmentReturn = ((!(num >= f)) ? new AssessmentReturn(met: false)
+				float laserPower = forceAndState.Force.C.iBlockTypeStorage.LaserMultipurposeStore.Blocks.Sum((LaserMultipurpose t) => t.Node.GetTotalEnergyAvailable());
+				assessmentReturn = ((!(laserPower >= f)) ? new AssessmentReturn(met: false)
 				{
-					DescriptionOfState = _locFile.Format("Return_ForceLaserPower", "Force ({0}) laser power {1}.", forceAndState.Force.Name, num)
+					DescriptionOfState = _locFile.Format("Return_ForceLaserPower", "Force ({0}) laser power {1}.", forceAndState.Force.Name, laserPower)
 				} : new AssessmentReturn(met: true)
 				{
-					DescriptionOfState = _locFile.Format("Return_ForceLaserPower", "Force ({0}) laser power {1}.", forceAndState.Force.Name, num)
+					DescriptionOfState = _locFile.Format("Return_ForceLaserPower", "Force ({0}) laser power {1}.", forceAndState.Force.Name, laserPower)
 				});
 			}
 			else if (forceAndState.State == ForceLifecycleState.DoesntExist)
