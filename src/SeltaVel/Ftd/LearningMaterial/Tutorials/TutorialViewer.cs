@@ -111,10 +111,10 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
             {
                 return;
             }
-            bool flag = false;
+            bool shouldDisplay = false;
             if (!GuiDisplayer.GetSingleton().IsAnyGUIShowing())
             {
-                flag = true;
+                shouldDisplay = true;
             }
             else
             {
@@ -122,12 +122,12 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials
                 {
                     if (GuiDisplayer.GetSingleton().IsTypeShowing(type))
                     {
-                        flag = true;
+                        shouldDisplay = true;
                         break;
                     }
                 }
             }
-            if (flag)
+            if (shouldDisplay)
             {
                 this.DisplayTutorialScreenScrollView();
             }
