@@ -170,7 +170,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi {
         StringDisplay.Quick (string.Format ("<i><b>{0}</b>: {1}</i>", condition.Header.OneLiner,
           condition.Header.Summary)));
       display.Justify = TextAnchor.UpperLeft;
-      var num =
+      var statusDisplay =
         segment.AddInterpretter (SubjectiveDisplay<ConditionAssessment>.Quick (assessment, M.m<ConditionAssessment> (I => {
           var status = assessment.GetStatus ();
           // XOR picks the colour from whether this state is good for us: a met win condition is
@@ -179,7 +179,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi {
           var col = status.ConditionMet ^ isWinForUs ? Color.red : Color.green;
           return string.Format ("\t-{0}: {1}", assessment.GetDescription (), status.DescriptionOfState.ColorThisString (col));
         })));
-      num.Justify = TextAnchor.UpperLeft;
+      statusDisplay.Justify = TextAnchor.UpperLeft;
     }
 
     static void DisplayGroupCondition (ConsoleUiScreen screen, GroupCondition group, IEnumerable<PartialCondition> partials,
@@ -192,7 +192,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi {
       target.Justify = TextAnchor.UpperLeft;
       foreach (var partial in partials) {
         var assessment = ConditionAssesser.AssessCondition (partial.Settings, instance, type);
-        var num =
+        var statusDisplay =
           segment.AddInterpretter (SubjectiveDisplay<ConditionAssessment>.Quick (assessment, M.m<ConditionAssessment> (I => {
             var status = assessment.GetStatus ();
             // Same colour rule as for full conditions: met XOR isWinForUs gives red whenever the
@@ -200,7 +200,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi {
             var col = status.ConditionMet ^ isWinForUs ? Color.red : Color.green;
             return string.Format ("\t-{0}: {1}", assessment.GetDescription (), status.DescriptionOfState.ColorThisString (col));
           })));
-        num.Justify = TextAnchor.UpperLeft;
+        statusDisplay.Justify = TextAnchor.UpperLeft;
       }
     }
 
