@@ -27,10 +27,10 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.MeshChoice
 		/// </summary>
 		private int Add(System.Collections.Generic.Dictionary<int, Prox> D, string name, Prox P)
 		{
-			bool flag;
-			SeltaVel.Modding.Types.ItemDefinition itemDefinition = ((SeltaVel.Modding.AssetHolder)SeltaVel.Modding.Configured.i).Get<SeltaVel.Modding.Containers.ModificationComponentContainerItem>().Find(name, out flag);
+			bool found;
+			SeltaVel.Modding.Types.ItemDefinition itemDefinition = ((SeltaVel.Modding.AssetHolder)SeltaVel.Modding.Configured.i).Get<SeltaVel.Modding.Containers.ModificationComponentContainerItem>().Find(name, out found);
 			int result;
-			if (flag)
+			if (found)
 			{
 				D.Add(itemDefinition.ComponentId.RuntimeId, P);
 				result = itemDefinition.ComponentId.RuntimeId;
