@@ -40,9 +40,9 @@ namespace Ftd.Constructs.Modules.Main.Rigidity
 			}
 			else if (phase == CleanUpPhase.Late)
 			{
-				foreach (SizeChanger item in _list)
+				foreach (SizeChanger sizeChanger in _list)
 				{
-					item.CleanUp();
+					sizeChanger.CleanUp();
 				}
 				_list.Clear();
 			}
@@ -73,14 +73,14 @@ namespace Ftd.Constructs.Modules.Main.Rigidity
 			}
 			// Starts at 1, so changers can only shrink the scale. With no valid changers, the
 			// scale goes back to 1.
-			float num = 1f;
+			float smallestSize = 1f;
 			try
 			{
-				foreach (SizeChanger item in _list)
+				foreach (SizeChanger sizeChanger in _list)
 				{
-					if (item.fnIsValid())
+					if (sizeChanger.fnIsValid())
 					{
-						num = Mathf.Min(num, item.SizeToChangeTo);
+						smallestSize = Mathf.Min(smallestSize, sizeChanger.SizeToChangeTo);
 					}
 				}
 			}
@@ -88,9 +88,9 @@ namespace Ftd.Constructs.Modules.Main.Rigidity
 			{
 				// Any changer that throws falls back to full size for this step.
 				AdvLogger.LogException("Error calculating scale changes, using 1", exception, LogOptions.LogToDBAndSteamNetworking);
-				num = 1f;
+				smallestSize = 1f;
 			}
-			SizeFactor = num;
+			SizeFactor = smallestSize;
 		}
 
 		public float SizeFactor
@@ -107,11 +107,11 @@ namespace Ftd.Constructs.Modules.Main.Rigidity
 				{
 					_sizeFactor = value;
 					base._construct.CarriedObjects.Folder.localScale = new Vector3(_sizeFactor, _sizeFactor, _sizeFactor);
-					List<SubConstruct> list = new List<SubConstruct>();
-					base._construct.AllBasicsRestricted.GetSubConstructsBelowUs(list);
-					foreach (SubConstruct item in list)
+					List<SubConstruct> subConstructs = new List<SubConstruct>();
+					base._construct.AllBasicsRestricted.GetSubConstructsBelowUs(subConstructs);
+					foreach (SubConstruct subConstruct in subConstructs)
 					{
-						item.CarriedObjects.Folder.localScale = new Vector3(_sizeFactor, _sizeFactor, _sizeFactor);
+						subConstruct.CarriedObjects.Folder.localScale = new Vector3(_sizeFactor, _sizeFactor, _sizeFactor);
 					}
 				}
 			}
