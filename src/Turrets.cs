@@ -43,13 +43,13 @@ public class Turrets : ConstructableWeapon
     {
         get
         {
-            float num = 0f;
+            float gppUsed = 0f;
             for (int i = 0; i < this.weaponObj.Count; i++)
             {
-                ConstructableWeapon item = this.weaponObj[i];
-                num += item.GPPUsed;
+                ConstructableWeapon weapon = this.weaponObj[i];
+                gppUsed += weapon.GPPUsed;
             }
-            return num;
+            return gppUsed;
         }
     }
 
@@ -94,8 +94,8 @@ public class Turrets : ConstructableWeapon
         // The turret itself is always told low arc. Only the weapons mounted directly on it get
         // the real aimedWithHighArc.
         base.InformOfTarget(C, iPos, expectedHitPosition, expectedHitTime, false);
-        List<ConstructableWeapon> list = this.weaponObj;
-        for (int i = 0; i < list.Count; i++)
+        List<ConstructableWeapon> mountedWeapons = this.weaponObj;
+        for (int i = 0; i < mountedWeapons.Count; i++)
         {
             this.weaponObj[i].InformOfTarget(C, iPos, expectedHitPosition, expectedHitTime, aimedWithHighArc);
         }
@@ -111,8 +111,8 @@ public class Turrets : ConstructableWeapon
     public override void InformOfTargetAltitude(float altitude)
     {
         base.InformOfTargetAltitude(altitude);
-        List<ConstructableWeapon> list = this.weaponObj;
-        for (int i = 0; i < list.Count; i++)
+        List<ConstructableWeapon> mountedWeapons = this.weaponObj;
+        for (int i = 0; i < mountedWeapons.Count; i++)
         {
             this.weaponObj[i].InformOfTargetAltitude(altitude);
         }
@@ -127,8 +127,8 @@ public class Turrets : ConstructableWeapon
 
     public override void SetFuseTime(float time)
     {
-        List<ConstructableWeapon> list = this.weaponObj;
-        for (int i = 0; i < list.Count; i++)
+        List<ConstructableWeapon> mountedWeapons = this.weaponObj;
+        for (int i = 0; i < mountedWeapons.Count; i++)
         {
             this.weaponObj[i].SetFuseTime(time);
         }
@@ -323,13 +323,13 @@ public class Turrets : ConstructableWeapon
         if (!this.WeaponData.HasSlot(WSR.Slot))
             return;
         
-        Vector3 vector = WSR.GetDirectionNotFromAimPoint();
+        Vector3 aimDirection = WSR.GetDirectionNotFromAimPoint();
 
         lastDirCheck.Now();
 
         // Directions out of arc first hold the last good direction. After 1 s continuously out of
         // arc, the turret falls back to idle.
-        if (!FiringArc.CheckArc(vector, GetRotationForFofm((bool) FiringArc.IsRelativeToParent, true).Rotation))
+        if (!FiringArc.CheckArc(aimDirection, GetRotationForFofm((bool) FiringArc.IsRelativeToParent, true).Rotation))
         {
             canAim = false;
             canFire = false;
@@ -342,7 +342,7 @@ public class Turrets : ConstructableWeapon
         else
         {
             lastDirOutOfArc.Unset();
-            this.DesiredAimingDirection = vector;
+            this.DesiredAimingDirection = aimDirection;
             canAim = true;
 
             // Weapons below are only checked when this turret can aim, so weapons on a turret that
