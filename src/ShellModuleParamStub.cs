@@ -24,8 +24,8 @@ public class ShellModuleParamStub : PrototypeSystem
     {
         // Base load runs first so Type, P1 and P2 hold saved values before the remaps below read
         // them.
-        bool flag = base.Load(s, loadCriteria, version);
-        if (flag)
+        bool loaded = base.Load(s, loadCriteria, version);
+        if (loaded)
         {
             // Saved proximity fuses are turned into inertial fuses on load; the stored P1 and P2
             // are kept as they are.
@@ -43,7 +43,7 @@ public class ShellModuleParamStub : PrototypeSystem
                 }
             }
         }
-        return flag;
+        return loaded;
     }
 
     /// <summary>
