@@ -30,13 +30,13 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificManage
             CreateHeader(_locFile.Get("Header_Explanation", "Explanation", true));
             CreateStandardSegment().AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_UseThisTab", "You now have the opportunity to edit your mod. You can select a mod to upload (to replace the existing one). You can also use this tab to simply change the title, description or tags.", true)));
             CreateHeader(_locFile.Get("Header_FileInfo", "File info", true));
-            var screenSegmentStandard = CreateStandardSegment();
-            screenSegmentStandard.AddInterpretter(SubjectiveButton<ManageModSubject>.Quick(_focus,
+            var uploadInfoSegment = CreateStandardSegment();
+            uploadInfoSegment.AddInterpretter(SubjectiveButton<ManageModSubject>.Quick(_focus,
                 _locFile.Get("Button_PickAModFolder", "Pick a mod folder to upload as an update/replacement", true), new ToolTip(_locFile.Get("Button_PickAModFolder_Tip", "You can replace the entire mod on the steam workshop by selecting a replacement here and then using 'Upload changes' button", true)),
                 delegate(ManageModSubject I) { I.PickAReplacement(); }));
             // This getter rebuilds its text from the outgoing folder and image each time it is
             // read, so the display follows a new pick without a rebuild.
-            screenSegmentStandard.AddInterpretter(SubjectiveDisplay<ManageModSubject>.Quick(_focus, M.m(delegate(ManageModSubject I)
+            uploadInfoSegment.AddInterpretter(SubjectiveDisplay<ManageModSubject>.Quick(_focus, M.m(delegate(ManageModSubject I)
                 {
                     var stringBuilder = new StringBuilder();
                     CommonUiThings.GetFileInfoReplacement(stringBuilder, I.Upload.Outgoing.FolderExists,
@@ -44,12 +44,12 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificManage
                     return stringBuilder.ToString();
                 })));
             CreateHeader(_locFile.Get("Header_WorkshopSettings", "Workshop settings", true));
-            var screenSegmentStandard2 = CreateStandardSegment();
-            TagsPickerUi.TitleAndDescription(screenSegmentStandard2, _focus, _focus.Upload);
+            var workshopSegment = CreateStandardSegment();
+            TagsPickerUi.TitleAndDescription(workshopSegment, _focus, _focus.Upload);
             // The tag picker is given the mod tag set. The planet tab passes the planet tag set
             // instead.
             TagsPickerUi.PickTags(this, _focus, WorkshopTags.AvailableModTags, _focus.Upload.Tags);
-            var textInput = screenSegmentStandard2.AddInterpretter(TextInput<ManageModSubject>.Quick(_focus,
+            var textInput = workshopSegment.AddInterpretter(TextInput<ManageModSubject>.Quick(_focus,
                 M.m(delegate(ManageModSubject I) { return I.Upload.ChangeNotes; }),
                 _locFile.Get("Input_DescriptionOfThisChange", "Description of this change:", true), null, delegate(ManageModSubject I, string s)
                 {
@@ -69,8 +69,8 @@ namespace SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Create.SpecificManage
             screenSegmentStandardHorizontal.AddInterpretter(new SubjectiveButton<ManageModSubject>(_focus,
                 M.m(delegate(ManageModSubject I)
                 {
-                    bool flag;
-                    return I.Upload.GetStateInfo(false, out flag);
+                    bool uploadAllowed;
+                    return I.Upload.GetStateInfo(false, out uploadAllowed);
                 }), M.m(new ToolTip(_locFile.Get("Button_UploadChanges_Tip", "The button for uploading your changes", true))), null,
                 delegate(ManageModSubject I) { I.UploadChanges(); }, new string[0]));
             screenSegmentStandardHorizontal.AddInterpretter(SubjectiveButton<ManageModSubject>.Quick(_focus,
