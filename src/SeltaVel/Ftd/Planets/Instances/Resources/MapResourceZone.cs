@@ -93,8 +93,8 @@ namespace SeltaVel.Ftd.Planets.Instances.Resources
 
         public float HowMuchResourceCanITake(float rateFactor, float t)
         {
-            float num = MergedMaterial.Take(MergedMaterial.MyGatherQuantity(rateFactor, t));
-            return num;
+            float amountTaken = MergedMaterial.Take(MergedMaterial.MyGatherQuantity(rateFactor, t));
+            return amountTaken;
         }
 
         public void ApplyGrowth(ITimeStep t)
