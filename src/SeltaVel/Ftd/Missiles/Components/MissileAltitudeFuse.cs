@@ -77,15 +77,15 @@ namespace SeltaVel.Ftd.Missiles.Components
             // These fallbacks of -500 and 1000 are used when no world specification is loaded, for
             // example outside a game.
             float defaultValue = 1000f;
-            float num = -500f;
+            float minimumAltitude = -500f;
             if (WorldSpecification.i != null)
             {
-                num = WorldSpecification.i.BoardLayout.SensibleMinimumAltitude;
+                minimumAltitude = WorldSpecification.i.BoardLayout.SensibleMinimumAltitude;
                 defaultValue = WorldSpecification.i.BoardLayout.SensibleMaximumAltitude;
             }
             // The parameter defaults to the lowest allowed altitude, so by default the fuse can
             // only fire below the sensible minimum.
-            this.parameters.Add(_locFile.Get("Param_MinAlt", "Minimum altitude", true), _locFile.Get("Param_MinAlt_Desc", "Missile will explode if it moves below this altitude. The fuse will not run if the missile has never exceeded this altitude.", true), num, defaultValue, num, 5f, _locFile.Get("Param_MinAlt_Format", "{0} m", true));
+            this.parameters.Add(_locFile.Get("Param_MinAlt", "Minimum altitude", true), _locFile.Get("Param_MinAlt_Desc", "Missile will explode if it moves below this altitude. The fuse will not run if the missile has never exceeded this altitude.", true), minimumAltitude, defaultValue, minimumAltitude, 5f, _locFile.Get("Param_MinAlt_Format", "{0} m", true));
         }
 
         public bool Run()
