@@ -79,10 +79,10 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                 new ToolTip(_locFile.Get("Header_MaterialCapExplanation_Tip", "Learn about how material caps and material replenishment work")));
 
 
-                var standard2 = CreateStandardSegment();
-                standard2.SpaceBelow = 30;
+                var capSegment = CreateStandardSegment();
+                capSegment.SpaceBelow = 30;
 
-                standard2.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_MaterialReplenishment",
+                capSegment.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_MaterialReplenishment",
 
                         "You're playing a campaign with \"material replenishment\" enabled. The will always contains at least {0} " +
                         "materials. This value is called the \"cap\". Spent ammo, burned fuel and sunken ships remove material from the planet. " +
@@ -108,11 +108,11 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                     var wf = mInstanceFaction.Control.TerritorialAssets;
 
 
-                    var standard2 = CreateStandardSegment();
-                    standard2.SpaceBelow = 30;
+                    var deactivationSegment = CreateStandardSegment();
+                    deactivationSegment.SpaceBelow = 30;
 
 
-                    standard2.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_DontTakeThisMoveLightly",
+                    deactivationSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_DontTakeThisMoveLightly",
                             "As your territory size increases you earn the ability to deactivate resource zones and spread 70% " +
                             "of their growth and material replenishment cap to others in your territory. If an enemy captures a deactivated resource zone " +
                             "they will re-activate it again. If you lose too much territory then zones will randomly re-activate until you're back at the limit. <color=magenta>Deactivated zones jettison " +
@@ -121,25 +121,25 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
 
                     // Read once for the static text; the button visibility checks below call it
                     // again so they follow changes without a rebuild.
-                    int num = wf.MergableZonesRemaining();
+                    int zonesRemaining = wf.MergableZonesRemaining();
 
-                    if (num > 0)
+                    if (zonesRemaining > 0)
                     {
-                        standard2.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_TerritoryOwnershipOf%Means",
+                        deactivationSegment.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_TerritoryOwnershipOf%Means",
                             "You have currently got {0} de-activated zones. Your territory ownership of {1}% means you can deactivate <<{2}>> 2.",
-                            wf.MergedZones(), (100*wf.FractionOfMapOwned()).R0(), num))).SetJustify(TextAnchor.MiddleLeft);
+                            wf.MergedZones(), (100*wf.FractionOfMapOwned()).R0(), zonesRemaining))).SetJustify(TextAnchor.MiddleLeft);
                     }
                     else
                     {
-                        standard2.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_DeactivateAdditionalZones",
+                        deactivationSegment.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_DeactivateAdditionalZones",
                             "You have currently got {0} de-activated zones. Your territory ownership of {1}% is not sufficient to deactivate additional zones.",
                             wf.MergedZones(), (100*wf.FractionOfMapOwned()).R0()))).SetJustify(TextAnchor.MiddleLeft);
                     }
 
-                    standard2.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_DeactivateAnotherResourceZone",
+                    deactivationSegment.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_DeactivateAnotherResourceZone",
                         "You are {0} owned board sections away from being able to de-activate another resource zone.", wf.HowManyTilesTillNextZone()))).SetJustify(TextAnchor.MiddleLeft);
 
-                    var but = standard2.AddInterpretter(Button.Quick(_locFile.Get("Button_DeactivateZone", "De-activate zone"),
+                    var but = deactivationSegment.AddInterpretter(Button.Quick(_locFile.Get("Button_DeactivateZone", "De-activate zone"),
                         new ToolTip(_locFile.Get("Button_DeactivateZone_Tip", "De-activate this resource zone. The 75% of it's 'growth' and 'replenishment' will be spread across your other active zones")), 
                         () =>
                         {
@@ -149,7 +149,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                             TriggerScreenRebuild();
                         }));
 
-                    var but2 = standard2.AddInterpretter(Button.Quick(_locFile.Get("Button_ActivateZone", "Activate zone"),
+                    var but2 = deactivationSegment.AddInterpretter(Button.Quick(_locFile.Get("Button_ActivateZone", "Activate zone"),
                        new ToolTip(_locFile.Get("Button_ActivateZone_Tip", "Re-activate this resource zone. It will start to replenish and grow again")), 
                         () =>
                         {
@@ -158,7 +158,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                         }));
 
 
-                    var ss = standard2.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_ManipulateResourceZoneStatus",
+                    var ss = deactivationSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_ManipulateResourceZoneStatus",
                         "<color=red>Capture more territory so you can manipulate resource zone status</color>")));
 
                     // Warning shows only when no more zones can be deactivated and this zone is
