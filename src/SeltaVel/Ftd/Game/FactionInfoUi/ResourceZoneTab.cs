@@ -139,7 +139,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                     deactivationSegment.AddInterpretter(StringDisplay.Quick(_locFile.Format("Display_DeactivateAnotherResourceZone",
                         "You are {0} owned board sections away from being able to de-activate another resource zone.", wf.HowManyTilesTillNextZone()))).SetJustify(TextAnchor.MiddleLeft);
 
-                    var but = deactivationSegment.AddInterpretter(Button.Quick(_locFile.Get("Button_DeactivateZone", "De-activate zone"),
+                    var deactivateButton = deactivationSegment.AddInterpretter(Button.Quick(_locFile.Get("Button_DeactivateZone", "De-activate zone"),
                         new ToolTip(_locFile.Get("Button_DeactivateZone_Tip", "De-activate this resource zone. The 75% of it's 'growth' and 'replenishment' will be spread across your other active zones")), 
                         () =>
                         {
@@ -149,7 +149,7 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                             TriggerScreenRebuild();
                         }));
 
-                    var but2 = deactivationSegment.AddInterpretter(Button.Quick(_locFile.Get("Button_ActivateZone", "Activate zone"),
+                    var activateButton = deactivationSegment.AddInterpretter(Button.Quick(_locFile.Get("Button_ActivateZone", "Activate zone"),
                        new ToolTip(_locFile.Get("Button_ActivateZone_Tip", "Re-activate this resource zone. It will start to replenish and grow again")), 
                         () =>
                         {
@@ -158,19 +158,19 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
                         }));
 
 
-                    var ss = deactivationSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_ManipulateResourceZoneStatus",
+                    var territoryWarning = deactivationSegment.AddInterpretter(StringDisplay.Quick(_locFile.Get("Display_ManipulateResourceZoneStatus",
                         "<color=red>Capture more territory so you can manipulate resource zone status</color>")));
 
                     // Warning shows only when no more zones can be deactivated and this zone is
                     // still active.
-                    ss.SetConditionalDisplayFunction(() => (wf.MergableZonesRemaining() <= 0 && !_focus.ResourceZone.ZoneIsMergedOutOfExistance));
+                    territoryWarning.SetConditionalDisplayFunction(() => (wf.MergableZonesRemaining() <= 0 && !_focus.ResourceZone.ZoneIsMergedOutOfExistance));
                     
                     // Deactivation also needs at least two active zones, so the last active zone
                     // can never be deactivated from here.
-                    but.SetConditionalDisplayFunction(() => (wf.MergableZonesRemaining() > 0 && !_focus.ResourceZone.ZoneIsMergedOutOfExistance && wf.UnmergedZones() > 1));
+                    deactivateButton.SetConditionalDisplayFunction(() => (wf.MergableZonesRemaining() > 0 && !_focus.ResourceZone.ZoneIsMergedOutOfExistance && wf.UnmergedZones() > 1));
                     // Reactivation needs no spare allowance; any deactivated owned zone can be
                     // switched back on.
-                    but2.SetConditionalDisplayFunction(() => _focus.ResourceZone.ZoneIsMergedOutOfExistance);
+                    activateButton.SetConditionalDisplayFunction(() => _focus.ResourceZone.ZoneIsMergedOutOfExistance);
                 }
             }
         }
