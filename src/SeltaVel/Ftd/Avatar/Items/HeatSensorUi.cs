@@ -70,10 +70,10 @@ namespace SeltaVel.Ftd.Avatar.Items
 				}
 				else if (ViewType == DetectionViewType.Equipment)
 				{
-					MainConstruct constructOfInterest2 = GetConstructOfInterest();
-					if (constructOfInterest2 != null)
+					MainConstruct constructOfInterest = GetConstructOfInterest();
+					if (constructOfInterest != null)
 					{
-						foreach (AiDetectionComponent aiDetectionComponent in constructOfInterest2.BlockTypeStorage.DetectionComponents.Blocks)
+						foreach (AiDetectionComponent aiDetectionComponent in constructOfInterest.BlockTypeStorage.DetectionComponents.Blocks)
 						{
 							string errorString = aiDetectionComponent.ErrorString;
 							// A non-empty error string takes priority over the detection count,
@@ -127,12 +127,12 @@ namespace SeltaVel.Ftd.Avatar.Items
 			{
 				return;
 			}
-			Vector3 centreOfMass = from.CentreOfMass;
-			Vector3 centreOfMass2 = to.CentreOfMass;
+			Vector3 fromCentre = from.CentreOfMass;
+			Vector3 toCentre = to.CentreOfMass;
 			// The arrow runs 40% of the way toward the target, so the two arrows between a pair of
 			// opposing constructs do not overlap.
-			Vector3 pos = Vector3.Lerp(centreOfMass, centreOfMass2, 0.4f);
-			VectorLines.i.Current.Arrow(centreOfMass, pos, (from.GetTeam() == GAME_STATE.MyTeam) ? Color.green : Color.red, 2f, false, 2f);
+			Vector3 pos = Vector3.Lerp(fromCentre, toCentre, 0.4f);
+			VectorLines.i.Current.Arrow(fromCentre, pos, (from.GetTeam() == GAME_STATE.MyTeam) ? Color.green : Color.red, 2f, false, 2f);
 			foreach (AIMainframe aimainframe in from.BlockTypeStorage.MainframeStore.Blocks)
 			{
 				// The detection lookup does not depend on the mainframe. The loop only ensures at
@@ -152,14 +152,14 @@ namespace SeltaVel.Ftd.Avatar.Items
 			{
 				return;
 			}
-			Vector3 centreOfMass = from.CentreOfMass;
-			Vector3 centreOfMass2 = to.CentreOfMass;
+			Vector3 fromCentre = from.CentreOfMass;
+			Vector3 toCentre = to.CentreOfMass;
 			// The label uses the same 40% point as the arrow drawn in DrawLine.
-			Vector3 pos = Vector3.Lerp(centreOfMass, centreOfMass2, 0.4f);
-			bool flag;
-			Vector2 v = Get.CamData.CameraTransformer.GameToScreen(pos, out flag, true);
+			Vector3 pos = Vector3.Lerp(fromCentre, toCentre, 0.4f);
+			bool onScreen;
+			Vector2 screenPoint = Get.CamData.CameraTransformer.GameToScreen(pos, out onScreen, true);
 			// Nothing is drawn when the point does not project onto the screen.
-			if (flag)
+			if (onScreen)
 			{
 				GUIContent content = null;
 				if (from.BlockTypeStorage.MainframeStore.Count == 0)
@@ -175,11 +175,11 @@ namespace SeltaVel.Ftd.Avatar.Items
 						Track track = aimainframe.TrackCollection.GetTrack(to);
 						if (track != null)
 						{
-							TargetTrackCollectionsAndDetections track2 = from.Detections.GetTrack(to);
-							if (track2 != null)
+							TargetTrackCollectionsAndDetections detections = from.Detections.GetTrack(to);
+							if (detections != null)
 							{
-								string str = string.Format(_locFile.Get("String_Error", "{0}m error", true), Rounding.R0(track.CurrentTrackPointPoint.PositionError));
-								content = new GUIContent(str);
+								string errorText = string.Format(_locFile.Get("String_Error", "{0}m error", true), Rounding.R0(track.CurrentTrackPointPoint.PositionError));
+								content = new GUIContent(errorText);
 								break;
 							}
 						}
@@ -191,7 +191,7 @@ namespace SeltaVel.Ftd.Avatar.Items
 					Rect rect = GUILayoutUtility.GetRect(content, style);
 					// The label is centred on the projected point by using the measured size of
 					// its content.
-					GUI.Label(new Rect(v.x - rect.width / 2f, v.y - rect.height / 2f, rect.width, rect.height), content, style);
+					GUI.Label(new Rect(screenPoint.x - rect.width / 2f, screenPoint.y - rect.height / 2f, rect.width, rect.height), content, style);
 					return;
 				}
 			}
