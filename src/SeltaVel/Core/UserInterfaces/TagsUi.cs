@@ -29,14 +29,14 @@ namespace SeltaVel.Core.UserInterfaces
 			for (int i = 0; i < this._potentialTags.Count; i++)
 			{
 				GUILayout.FlexibleSpace();
-				bool flag = this._focus.Contains(this._potentialTags[i]);
-				if (GUILayout.Button(this._potentialTags[i], (!flag) ? "button" : "buttongreen", new GUILayoutOption[]
+				bool isTagged = this._focus.Contains(this._potentialTags[i]);
+				if (GUILayout.Button(this._potentialTags[i], (!isTagged) ? "button" : "buttongreen", new GUILayoutOption[]
 				{
 					GUILayout.ExpandHeight(false)
 				}))
 				{
 					GUISoundManager.GetSingleton().PlayBeep();
-					if (flag)
+					if (isTagged)
 					{
 						this._focus.Remove(this._potentialTags[i]);
 					}
