@@ -65,23 +65,23 @@ public class RegisteredInterest : IPathfindingRequest
 		interactLocation = Vector3i.zero;
 
 		var i = 0;
-		var flag = false;
+		var found = false;
 
 		// The first free or dead neighbour in SixDirections order wins.
 		for (i = 0; i < Aux.SixDirections.Length; i++)
 		{
-			var vector3i = localPosition + Aux.SixDirections[i];
-			var blockViaLocalPosition = C.AllBasicsRestricted.GetBlockViaLocalPosition(vector3i);
+			var neighbourPosition = localPosition + Aux.SixDirections[i];
+			var neighbour = C.AllBasicsRestricted.GetBlockViaLocalPosition(neighbourPosition);
 
-			if (!blockViaLocalPosition || !blockViaLocalPosition.IsAlive)
+			if (!neighbour || !neighbour.IsAlive)
 			{
-				interactLocation = vector3i;
-				flag = true;
+				interactLocation = neighbourPosition;
+				found = true;
 				break;
 			}
 		}
 
-		return flag;
+		return found;
 	}
 
 	public void CleanUp()
