@@ -18,8 +18,8 @@ public class GroundHitChecker : IGroundHitChecker
         if (DistanceSinceGroundCheck > NextCheck)
         {
             DistanceSinceGroundCheck = 0f;
-            float num = positionNow.y - StaticTerrainAltitude.AltitudeForGameWorldPositionInMainFrame(positionNow);
-            if (num < 0f)
+            float heightAboveGround = positionNow.y - StaticTerrainAltitude.AltitudeForGameWorldPositionInMainFrame(positionNow);
+            if (heightAboveGround < 0f)
             {
                 result = true;
             }
@@ -27,7 +27,7 @@ public class GroundHitChecker : IGroundHitChecker
             {
                 // Waits half the current height, at least 5, before the next check. E.g. 40 above
                 // ground waits 20, and 6 above waits 5.
-                NextCheck = Mathf.Max(5f, num / 2f);
+                NextCheck = Mathf.Max(5f, heightAboveGround / 2f);
             }
         }
         if (P.Active)
