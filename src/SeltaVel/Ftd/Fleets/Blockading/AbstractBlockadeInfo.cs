@@ -48,13 +48,13 @@ namespace SeltaVel.Ftd.Fleets.Blockading
 			{
 				// True only when the location goes from unblockaded to blockaded, which is what
 				// triggers the notification.
-				bool flag = FleetBlockadedBy != fleet && FleetBlockadedBy == null;
+				bool newlyBlockaded = FleetBlockadedBy != fleet && FleetBlockadedBy == null;
 
 				FleetBlockadedBy = fleet;
 				_blockadeDistance = distance;
 				_blockadedFlag = true;
 
-				return flag;
+				return newlyBlockaded;
 			}
 			FleetBlockadedBy = null;
 			// A distance of -1 marks no blockade.
