@@ -48,10 +48,10 @@ namespace SeltaVel.Ftd.Avatar.HUD
             }
             // The width is twelve buttons: ten slots plus spare room, which the flexible spaces
             // spread between them.
-            int num = 12 * this.KeyButtonDimension;
+            int barWidth = 12 * this.KeyButtonDimension;
             // The bar sits a border's width above the bottom edge, horizontally centred; integer
             // division may shift it by one pixel.
-            return new Rect((float)(Screen.width / 2 - num / 2), (float)(Screen.height - ConsoleStyles.Instance.BorderPixels - this.KeyButtonDimension), (float)num, (float)this.KeyButtonDimension);
+            return new Rect((float)(Screen.width / 2 - barWidth / 2), (float)(Screen.height - ConsoleStyles.Instance.BorderPixels - this.KeyButtonDimension), (float)barWidth, (float)this.KeyButtonDimension);
         }
 
         public void DisplayCharacterItemToolBar()
