@@ -86,8 +86,8 @@ namespace SeltaVel.FromTheDepths.Planets
 		/// </summary>
 		public static float GatherQuantity(float quantity, float maxQuantity, float rateFactor, float t)
 		{
-			float num = Mathf.Sqrt(quantity) * t * rateFactor;
-			return num;
+			float gathered = Mathf.Sqrt(quantity) * t * rateFactor;
+			return gathered;
 		}
 
 		public float MyGatherQuantity(float rateFactor, float t)
