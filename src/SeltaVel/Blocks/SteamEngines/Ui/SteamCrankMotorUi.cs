@@ -35,23 +35,23 @@ namespace SeltaVel.Blocks.SteamEngines.Ui
 			ConsoleWindow consoleWindow = base.NewWindow(0, SteamCrankMotorUi._locFile.Get("WindowTitle", "Transmission motor config", true), WindowSizing.GetSizeCentral(0.35f, 0.25f));
 			// The window has no text prompt because it offers no typed input.
 			consoleWindow.DisplayTextPrompt = false;
-			string text = SteamCrankMotorUi._locFile.Get("Steam_Crank_MotorUI_MaxRpmText", "Maximum RPM for output shaft:", true);
+			string maxRpmLabel = SteamCrankMotorUi._locFile.Get("Steam_Crank_MotorUI_MaxRpmText", "Maximum RPM for output shaft:", true);
 			// MaxRotationHz is per second, so multiplying by 60 gives RPM. For example, 2.5 Hz
 			// shows as 150.
-			SubjectiveDisplay<SteamCrankMotor> subject = new SubjectiveDisplay<SteamCrankMotor>(this._focus, M.m<SteamCrankMotor>((SteamCrankMotor I) => string.Format("<<{0}>>", Rounding.R1(I.Node.MaxRotationHz * 60f))), null);
-			string text2 = SteamCrankMotorUi._locFile.Get("Steam_Crank_MotorUI_MaxPowerText", "Maximum kinetic energy/s to output shaft:", true);
+			SubjectiveDisplay<SteamCrankMotor> maxRpmDisplay = new SubjectiveDisplay<SteamCrankMotor>(this._focus, M.m<SteamCrankMotor>((SteamCrankMotor I) => string.Format("<<{0}>>", Rounding.R1(I.Node.MaxRotationHz * 60f))), null);
+			string maxPowerLabel = SteamCrankMotorUi._locFile.Get("Steam_Crank_MotorUI_MaxPowerText", "Maximum kinetic energy/s to output shaft:", true);
 			// Shows the usable output: PowerLimit scaled by the motor efficiency constant. For
 			// example, a limit of 100 with an efficiency of 0.8 shows 80. Changing the limit
 			// slider changes this figure.
-			SubjectiveDisplay<SteamCrankMotor> subject2 = new SubjectiveDisplay<SteamCrankMotor>(this._focus, M.m<SteamCrankMotor>((SteamCrankMotor I) => string.Format("<<{0}>>", Rounding.R1(I.Data.PowerLimit * SteamConstants.CrankMotorEfficiency))), null);
+			SubjectiveDisplay<SteamCrankMotor> maxPowerDisplay = new SubjectiveDisplay<SteamCrankMotor>(this._focus, M.m<SteamCrankMotor>((SteamCrankMotor I) => string.Format("<<{0}>>", Rounding.R1(I.Data.PowerLimit * SteamConstants.CrankMotorEfficiency))), null);
 			// Four columns match the four cells each AddDataRow adds. Two rows hold the two data
 			// rows.
 			ScreenSegmentTable screenSegmentTable = consoleWindow.Screen.CreateTableSegment(4, 2);
 			screenSegmentTable.SqueezeTable = true;
 			screenSegmentTable.SpaceAbove = 30f;
 			screenSegmentTable.SpaceBelow = 10f;
-			this.AddDataRow(screenSegmentTable, text, subject);
-			this.AddDataRow(screenSegmentTable, text2, subject2);
+			this.AddDataRow(screenSegmentTable, maxRpmLabel, maxRpmDisplay);
+			this.AddDataRow(screenSegmentTable, maxPowerLabel, maxPowerDisplay);
 			ScreenSegmentStandard screenSegmentStandard = consoleWindow.Screen.CreateStandardSegment(InsertPosition.NewLineEnd);
 			// The ratio slider is built from the data object and the property name "RpmRatio", so
 			// renaming that property breaks this line.
