@@ -11,10 +11,10 @@ namespace SeltaVel.Blocks.BreadBoards.Ai
 		/// </summary>
 		public virtual void SetAiAndConstruct(AiNode ai, MainConstruct construct)
 		{
-			bool flag = ai != null;
+			bool hasAi = ai != null;
 			base.SetConstruct(construct);
 			this._ai = ai;
-			if (flag)
+			if (hasAi)
 			{
 				this.OnAiSet();
 			}
