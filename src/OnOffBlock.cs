@@ -48,9 +48,9 @@ public class OnOffBlock : Block
 	{
 		base.SetExtraInfo(v);
 		v.FindDelimiterAndSpoolToIt();
-		int num = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot();
+		int elementCount = v.ElementsToDelimiterIfThereIsOneOrEndOfArrayIfNot();
 		// If nothing follows the delimiter, the stored fraction is left unchanged.
-		if (num >= 1)
+		if (elementCount >= 1)
 		{
 			OnOffData.Fraction.Us = v.GetNextFloat();
 		}
