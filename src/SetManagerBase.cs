@@ -42,10 +42,10 @@ public abstract class SetManagerBase<TNode, TFeeler, TConnectedTypeInfo> : IDest
 	{
 		bool found;
 		// Nothing is hooked up when the guid does not name a known item group.
-		var item = ((AssetHolder) Configured.i).ItemGroups.Find(guid, out found);
+		var itemGroup = ((AssetHolder) Configured.i).ItemGroups.Find(guid, out found);
 		if (found)
 		{
-			HookUpRefreshFunctionToAChangeListener(item.ComponentId.RuntimeId, timeDelay);
+			HookUpRefreshFunctionToAChangeListener(itemGroup.ComponentId.RuntimeId, timeDelay);
 		}
 	}
 
