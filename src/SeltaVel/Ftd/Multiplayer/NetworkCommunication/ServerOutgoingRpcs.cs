@@ -200,14 +200,14 @@ namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
 		{
 			// The Guid is split into four ints with Conversions.GuidToInts and sent as separate
 			// arguments, in array order; the client must rebuild it in the same order.
-			int[] array = Conversions.GuidToInts(itemGuid);
-			n.RPC("Client_PlaceConstructable", RPCMode.Others, array[0], array[1], array[2], array[3], worldPos, worldRot, team, CNVID, fleetId.FactionId.Id, fleetId.ObjectId.Id, forceId.Id, sender);
+			int[] guidParts = Conversions.GuidToInts(itemGuid);
+			n.RPC("Client_PlaceConstructable", RPCMode.Others, guidParts[0], guidParts[1], guidParts[2], guidParts[3], worldPos, worldRot, team, CNVID, fleetId.FactionId.Id, fleetId.ObjectId.Id, forceId.Id, sender);
 		}
 
 		public static void PlaceSubConstructableOnConstructable(NetworkView n, NetworkViewID CNVID, Guid itemGuid, Vector3 localPos, Quaternion localRotation, NetworkViewID NVID, int colorIndex, NetworkPlayer playerOnNewSC)
 		{
-			int[] array = Conversions.GuidToInts(itemGuid);
-			n.RPC("Client_PlaceSubConstructableOnConstructable", RPCMode.Others, CNVID, array[0], array[1], array[2], array[3], localPos, localRotation, NVID, colorIndex, playerOnNewSC);
+			int[] guidParts = Conversions.GuidToInts(itemGuid);
+			n.RPC("Client_PlaceSubConstructableOnConstructable", RPCMode.Others, CNVID, guidParts[0], guidParts[1], guidParts[2], guidParts[3], localPos, localRotation, NVID, colorIndex, playerOnNewSC);
 		}
 
 		public static void SetWeather(NetworkView n, string weatherId)
@@ -222,8 +222,8 @@ namespace SeltaVel.Ftd.Multiplayer.NetworkCommunication
 
 		public static void PlaceBlockOnConstructable(NetworkView n, NetworkViewID CNVID, Guid itemNumber, Vector3 localPos, Quaternion localRotation, int colorIndex, bool isPlacedAsAPrefab)
 		{
-			int[] array = Conversions.GuidToInts(itemNumber);
-			n.RPC("Client_PlaceBlockOnConstructable", RPCMode.Others, CNVID, array[0], array[1], array[2], array[3], localPos, localRotation, colorIndex, isPlacedAsAPrefab);
+			int[] guidParts = Conversions.GuidToInts(itemNumber);
+			n.RPC("Client_PlaceBlockOnConstructable", RPCMode.Others, CNVID, guidParts[0], guidParts[1], guidParts[2], guidParts[3], localPos, localRotation, colorIndex, isPlacedAsAPrefab);
 		}
 
 		public static void PaintBlock(NetworkView n, NetworkViewID CNVID, Vector3 LP, int index)
