@@ -185,22 +185,22 @@ namespace SeltaVel.Ftd.Modes.Changing
 		{
 			BlueprintFile file;
 			float up;
-			Vector3 vector;
+			Vector3 framePosition;
 			// Which built-in vessel is spawned depends on whether the "spawnconsole" feature is
 			// locked; each has its own height offset.
 			if (Constants.FeatureRelease.IsLocked("spawnconsole"))
 			{
 				file = GameFolders.GetBuiltInBlueprintFolder().GetFile("Neter/Player/raft.blueprint", false);
-				vector = new Vector3(-100f, 0f, -200f);
+				framePosition = new Vector3(-100f, 0f, -200f);
 				up = 20f;
 			}
 			else
 			{
 				file = GameFolders.GetBuiltInBlueprintFolder().GetFile("Guides/Examples/Spawn-O-Fortress.blueprint", false);
-				vector = new Vector3(-100f, 10f, -200f);
+				framePosition = new Vector3(-100f, 10f, -200f);
 				up = 1f;
 			}
-			Vector3d position = PlanetList.MainFrame.FramePositionToUniversalPosition(vector);
+			Vector3d position = PlanetList.MainFrame.FramePositionToUniversalPosition(framePosition);
 			MainConstruct mainConstruct = new BlueprintInitialisation().Run(new BlueprintPositioning(StaticTerrainAltitude.MoveUniversalPositionAtLeastXUnitsAboveTerrain(position, up), Quaternion.identity), new Blueprint2Construct(file.Load(true), SpawnInstructions.IgnoreDamage | SpawnInstructions.Creative)
 			{
 				AssignNameToForce = true
