@@ -81,8 +81,8 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Ai
 				base.Snippets.Add(buildInstructionSnippet);
 				buildInstructor.AddTrack(new VoiceOverTrack("R_VoiceOvers/AiUpgrade/clip3", "R_VoiceOvers/AiUpgrade/Label Track3"), 0);
 			}
-		    var tutorialSnippet = base.AddInfo(AiUpgradeTutorials._locFile.Get("Info_BuildCompleted", "The building is complete! Our boat can now drive and shoot autonomously.", true), new VoiceOver(voiceOverTrack, "Building is complete"));
-		    tutorialSnippet.OnStart = () =>
+		    var buildCompletedSnippet = base.AddInfo(AiUpgradeTutorials._locFile.Get("Info_BuildCompleted", "The building is complete! Our boat can now drive and shoot autonomously.", true), new VoiceOver(voiceOverTrack, "Building is complete"));
+		    buildCompletedSnippet.OnStart = () =>
 		    {
 		        // Only the first AI node is read, so this assumes the spawned base vehicle always
 		        // has at least one AI node; with none, indexing throws when this snippet starts.
@@ -90,13 +90,13 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Ai
 		        aiNode.Master.Pack.ExternalMessage(MessageType.B, 500f);
 		    };
 		    base.AddInfo(AiUpgradeTutorials._locFile.Get("Info_OhNo", "Oh no.. what's that I smell?", true), new VoiceOver(voiceOverTrack, "Ohh No!"));
-			TutorialSnippet tutorialSnippet2 = base.AddInfo(AiUpgradeTutorials._locFile.Get("Info_Pirates", "Cripes! The Deep Water Guard are back!", true), new VoiceOver(voiceOverTrack, "Cripes!"));
+			TutorialSnippet piratesSnippet = base.AddInfo(AiUpgradeTutorials._locFile.Get("Info_Pirates", "Cripes! The Deep Water Guard are back!", true), new VoiceOver(voiceOverTrack, "Cripes!"));
 
 			// The enemy is only spawned when the pirates snippet starts, long after this method
 			// returns, so the kill snippet gets this wrapper now and reads the construct from it
 			// later.
 			ConstructWrap nessieWrap = new ConstructWrap();
-			tutorialSnippet2.OnStart = delegate
+			piratesSnippet.OnStart = delegate
 			{
 				// The spawn point is 800 units along x and 100 up, rotated -90 degrees about y, so
 				// the enemy starts well away from the player's boat. It is spawned into the
@@ -106,8 +106,8 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Ai
 			};
 			base.AddInfo(AiUpgradeTutorials._locFile.Get("Info_GoodThing", "Good thing we got our AI integrated! Sit back and hope for the best!", true), new VoiceOver(voiceOverTrack, "Good thing"));
 
-			var tutorialSnippet3 = base.AddInfo(AiUpgradeTutorials._locFile.Get("Info_ReleaseControl", "... but wait! We need to relinquish control of the weapons so that we are sure that the AI will control them all. Ensure that 'AI' in the bottom left is selected. This is highlighted on the HUD now, and is the bottom left of the screen.", true), new VoiceOver(voiceOverTrack, "Ensure AI is selected"));
-		    tutorialSnippet3.OnStart = delegate
+			var releaseControlInfo = base.AddInfo(AiUpgradeTutorials._locFile.Get("Info_ReleaseControl", "... but wait! We need to relinquish control of the weapons so that we are sure that the AI will control them all. Ensure that 'AI' in the bottom left is selected. This is highlighted on the HUD now, and is the bottom left of the screen.", true), new VoiceOver(voiceOverTrack, "Ensure AI is selected"));
+		    releaseControlInfo.OnStart = delegate
 		    {
 		        // Setting the profile option before selecting slot 0 makes the AI slot available
 		        // to choose. The HUD flag then points the player at that slot.
@@ -117,22 +117,22 @@ namespace SeltaVel.Ftd.LearningMaterial.Tutorials.Ai
 		    };
             // The step completes only when the weapon slot reads -1, which this code treats as the
             // AI option being selected.
-            TutorialSnippet tutorialSnippet4 = base.AddStep(AiUpgradeTutorials._locFile.Format("Snippet_ReleaseControl", "Relinquish control of nearby weapons. Use <<mouse wheel>> or <<{0}>> and <<{1}>> to select \"AI\"", new object[]
+            TutorialSnippet releaseControlStep = base.AddStep(AiUpgradeTutorials._locFile.Format("Snippet_ReleaseControl", "Relinquish control of nearby weapons. Use <<mouse wheel>> or <<{0}>> and <<{1}>> to select \"AI\"", new object[]
 			{
 				base.KeyDesc(KeyInputsFtd.WeaponSlotNext),
 				base.KeyDesc(KeyInputsFtd.WeaponSlotPrevious)
 			}), AiUpgradeTutorials._locFile.Get("Snippet_ReleaseControl_Completed", "Well done, you are no longer in control of nearby weapons.", true), () => PlayerInterface.Get_I_world_cControl().GetWeaponSlot() == -1);
 			// Clears the HUD highlight set when the release-control snippet started, so it does
 			// not stay visible during the fight.
-			tutorialSnippet4.OnFinish = delegate()
+			releaseControlStep.OnFinish = delegate()
 			{
 				TutorialSettings.Flag.None();
 			};
-			tutorialSnippet4.VoiceOver = new VoiceOver(voiceOverTrack, "Relinquish Control");
+			releaseControlStep.VoiceOver = new VoiceOver(voiceOverTrack, "Relinquish Control");
 			// The enemy counts as beaten once its centre of mass drops below y = 0, so sinking it
 			// is enough and it need not be destroyed block by block.
-			TutorialSnippet tutorialSnippet5 = base.MakeSnippetForKillingConstruct(AiUpgradeTutorials._locFile.Get("Snippet_KillNessie", "Kill the <<Nessie>>!", true), AiUpgradeTutorials._locFile.Get("Snippet_KillNessie_Completed", "Well done!", true), nessieWrap, 0.8f, (MainConstruct c) => c.CentreOfMass.y < 0f);
-			tutorialSnippet5.VoiceOver = new VoiceOver(voiceOverTrack, "Kill Nessie");
+			TutorialSnippet killNessieStep = base.MakeSnippetForKillingConstruct(AiUpgradeTutorials._locFile.Get("Snippet_KillNessie", "Kill the <<Nessie>>!", true), AiUpgradeTutorials._locFile.Get("Snippet_KillNessie_Completed", "Well done!", true), nessieWrap, 0.8f, (MainConstruct c) => c.CentreOfMass.y < 0f);
+			killNessieStep.VoiceOver = new VoiceOver(voiceOverTrack, "Kill Nessie");
 			base.AddInfo(AiUpgradeTutorials._locFile.Get("Info_Completed", "Well done! This tutorial is complete! In the next tutorial we will learn how to command and control our AI.", true), new VoiceOver(voiceOverTrack, "Tutorial Complete"));
 		}
 
