@@ -433,29 +433,29 @@ public class Force : IResourceBarUiInstructions, IBattleForce, ICommonForce, IHa
     public static Force DuplicateForce(Force fReference, ObjectId newId)
     {
         //just create the construct part and associate the blueprint
-        Force f2 = new Force(fReference.GetConstructableType());
-        f2.Id = newId;
+        Force duplicate = new Force(fReference.GetConstructableType());
+        duplicate.Id = newId;
 
-        Blueprint bp1 = fReference.Source.GetBlueprint();
-        Blueprint bp2 = JsonConvert.DeserializeObject<Blueprint>(JsonConvert.SerializeObject(bp1, Formatting.None, JsonConverters.Converters), JsonConverters.Converters);
+        Blueprint sourceBlueprint = fReference.Source.GetBlueprint();
+        Blueprint blueprintCopy = JsonConvert.DeserializeObject<Blueprint>(JsonConvert.SerializeObject(sourceBlueprint, Formatting.None, JsonConverters.Converters), JsonConverters.Converters);
 
         // The copy is assigned as a non-pristine blueprint so the later dead marking can alter it.
-        f2.AssignBlueprint(bp2, false);
+        duplicate.AssignBlueprint(blueprintCopy, false);
 
         //Only force blueprints need amending for construct purposes
-        ZenlelixAmmender.DuplicateForce(fReference.ZENLELIX, f2.ZENLELIX);
+        ZenlelixAmmender.DuplicateForce(fReference.ZENLELIX, duplicate.ZENLELIX);
 
         //Make the new name, same as the old name. Should it ever fail, we need to change the name. Rather than create an error message. Why not just change the name where otherwise we'd throw an error message or append c or somesuch.
-        f2.Data.Name = fReference.Name;
+        duplicate.Data.Name = fReference.Name;
 
         // Spawn order is copied so the duplicate spawns in the same battle slot.
-        f2.BattleSpawnOrder = fReference.BattleSpawnOrder;
+        duplicate.BattleSpawnOrder = fReference.BattleSpawnOrder;
         // SetTeam runs last, after the force is a dead blueprint, so any capture handling in it
         // sees the final source.
-        f2.MakeDeadBlueprint();
+        duplicate.MakeDeadBlueprint();
 
-        f2.SetTeam(fReference.FactionId, false);
-        return f2;
+        duplicate.SetTeam(fReference.FactionId, false);
+        return duplicate;
     }
 
     /// <summary>
