@@ -137,8 +137,8 @@ namespace SeltaVel.Blocks.BreadBoards.Ai
 		protected override void OnAiSet()
 		{
 			base.OnAiSet();
-			System.Collections.Generic.List<DropDownMenuAltItem<uint>> list = new System.Collections.Generic.List<DropDownMenuAltItem<uint>>();
-			list.Add(new DropDownMenuAltItem<uint>
+			System.Collections.Generic.List<DropDownMenuAltItem<uint>> options = new System.Collections.Generic.List<DropDownMenuAltItem<uint>>();
+			options.Add(new DropDownMenuAltItem<uint>
 			{
 				Name = _locFile.Get("DropDown_None", "None", true),
 				ToolTip = _locFile.Get("DropDown_None_Tip", "Unselect all manoeuvres, this will typically result in the vehicle returning to formation in the fleet", true),
@@ -150,7 +150,7 @@ namespace SeltaVel.Blocks.BreadBoards.Ai
 			where t.RoutineType == AiRoutineType.SHIP_MANOUEVRE
 			select t)
 			{
-				list.Add(new DropDownMenuAltItem<uint>
+				options.Add(new DropDownMenuAltItem<uint>
 				{
 					Name = aiBaseAbstract.OurId.Name,
 					ObjectForAction = aiBaseAbstract.UniqueId,
@@ -160,7 +160,7 @@ namespace SeltaVel.Blocks.BreadBoards.Ai
 					})
 				});
 			}
-			this._ddm.SetItems(list.ToArray());
+			this._ddm.SetItems(options.ToArray());
 		}
 
 		public override void PopulateSegment(CircuitComponentEditorSegment segment, CircuitBoardDisplay displayer)
