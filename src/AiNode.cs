@@ -296,8 +296,7 @@ public class AiNode : GovernedNode<AIMainframe>
 
     public MovementType GetMovementMode()
     {
-        var movementMode = Master.MovementType;
-        return movementMode;
+        return Master.MovementType;
     }
 
     /// <summary>
@@ -325,8 +324,7 @@ public class AiNode : GovernedNode<AIMainframe>
 
     public FiringType GetFiringMode()
     {
-        var firingMode = Master.FiringType;
-        return firingMode;
+        return Master.FiringType;
     }
 
     public void SyncThis(Guid typeId)
