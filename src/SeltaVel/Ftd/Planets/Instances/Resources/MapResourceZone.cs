@@ -93,8 +93,7 @@ namespace SeltaVel.Ftd.Planets.Instances.Resources
 
         public float HowMuchResourceCanITake(float rateFactor, float t)
         {
-            float amountTaken = MergedMaterial.Take(MergedMaterial.MyGatherQuantity(rateFactor, t));
-            return amountTaken;
+            return MergedMaterial.Take(MergedMaterial.MyGatherQuantity(rateFactor, t));
         }
 
         public void ApplyGrowth(ITimeStep t)
