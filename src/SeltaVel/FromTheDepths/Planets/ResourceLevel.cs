@@ -86,8 +86,7 @@ namespace SeltaVel.FromTheDepths.Planets
 		/// </summary>
 		public static float GatherQuantity(float quantity, float maxQuantity, float rateFactor, float t)
 		{
-			float gathered = Mathf.Sqrt(quantity) * t * rateFactor;
-			return gathered;
+			return Mathf.Sqrt(quantity) * t * rateFactor;
 		}
 
 		public float MyGatherQuantity(float rateFactor, float t)
