@@ -39,7 +39,7 @@ public class ShellModuleParamStub : PrototypeSystem
                 {
                     P2.Us = 2.5f;
                     // P1 is cast to int, so a stored 3.7 picks colour index 3.
-                    P1.Us = ShellModuleParams.EncodeColor(AdvPooledProjectile.GetFlareColor((int)(float)(float)P1));
+                    P1.Us = ShellModuleParams.EncodeColor(AdvPooledProjectile.GetFlareColor((int)(float)P1));
                 }
             }
         }
