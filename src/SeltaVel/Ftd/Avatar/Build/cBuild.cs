@@ -3031,9 +3031,9 @@ namespace SeltaVel.Ftd.Avatar.Build
         /// </summary>
         public Quaternion CalculateRotation(Vector3 dir1, Vector3 dir2)
         {
-            float angle = Mathf.Atan2(dir1.x, dir1.z) * Mathf.Rad2Deg;
-            float angle2 = Mathf.Atan2(dir2.x, dir2.z) * Mathf.Rad2Deg;
-            float deltaAngle = Mathf.DeltaAngle(angle, angle2);
+            float firstYaw = Mathf.Atan2(dir1.x, dir1.z) * Mathf.Rad2Deg;
+            float secondYaw = Mathf.Atan2(dir2.x, dir2.z) * Mathf.Rad2Deg;
+            float deltaAngle = Mathf.DeltaAngle(firstYaw, secondYaw);
             deltaAngle = Mathf.Round(deltaAngle / 90) * 90;
             return Quaternion.Euler(0, -deltaAngle, 0);
         }
