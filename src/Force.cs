@@ -2008,19 +2008,19 @@ public class Force : IResourceBarUiInstructions, IBattleForce, ICommonForce, IHa
         var ret = GetGamePositionOfForce();
         var box = GetBoundingBox(false);
 
-        var v1 = box.GlobalFrontCentreLeft;
-        var v2 = box.GlobalFrontCentreRight;
-        var v3 = box.GlobalBackCentreLeft;
-        var v4 = box.GlobalBackCentreRight;
+        var frontLeft = box.GlobalFrontCentreLeft;
+        var frontRight = box.GlobalFrontCentreRight;
+        var backLeft = box.GlobalBackCentreLeft;
+        var backRight = box.GlobalBackCentreRight;
 
-        ret.z = Mathf.Min(ret.z, v1.z);
-        ret.z = Mathf.Min(ret.z, v2.z);
-        ret.z = Mathf.Min(ret.z, v3.z);
-        ret.z = Mathf.Min(ret.z, v4.z);
-        ret.x = Mathf.Min(ret.x, v1.x);
-        ret.x = Mathf.Min(ret.x, v2.x);
-        ret.x = Mathf.Min(ret.x, v3.x);
-        ret.x = Mathf.Min(ret.x, v4.x);
+        ret.z = Mathf.Min(ret.z, frontLeft.z);
+        ret.z = Mathf.Min(ret.z, frontRight.z);
+        ret.z = Mathf.Min(ret.z, backLeft.z);
+        ret.z = Mathf.Min(ret.z, backRight.z);
+        ret.x = Mathf.Min(ret.x, frontLeft.x);
+        ret.x = Mathf.Min(ret.x, frontRight.x);
+        ret.x = Mathf.Min(ret.x, backLeft.x);
+        ret.x = Mathf.Min(ret.x, backRight.x);
         return ret;
     }
 
