@@ -2358,11 +2358,11 @@ namespace SeltaVel.Ftd.Avatar.Build
                         // In simple mode the mirror is taken from the hit block's cell. In complex
                         // mode it comes from the marker.
                         Vector3i mirroredLocalPos = (Vector3i)buildMarker.mirror.GetMirroredLocalPos((Vector3)BPlacingOn.LocalPosition);
-                        Block b = C.AllBasicsRestricted.GetBlockViaLocalPosition(mirroredLocalPos);
+                        Block mirroredBlock = C.AllBasicsRestricted.GetBlockViaLocalPosition(mirroredLocalPos);
         
-                        if (b != null)
+                        if (mirroredBlock != null)
                         {
-                            paintSuccessful = SetBlockColor(b, _colorIndex);
+                            paintSuccessful = SetBlockColor(mirroredBlock, _colorIndex);
                         }
                     }
                 }
@@ -2639,8 +2639,8 @@ namespace SeltaVel.Ftd.Avatar.Build
 
             
             //Stop the build camera moving too close to our creation
-            Vector3 a = (Vectors.UpperLimitOnDistance(buildMarker.transform.position - CameraManager.GetSingleton().TransformToMove.position, 500f));
-            CameraManager.GetSingleton().TransformToMove.position = buildMarker.transform.position - a;
+            Vector3 cameraOffset = (Vectors.UpperLimitOnDistance(buildMarker.transform.position - CameraManager.GetSingleton().TransformToMove.position, 500f));
+            CameraManager.GetSingleton().TransformToMove.position = buildMarker.transform.position - cameraOffset;
 
             SetMarkerStyleAndColorAndUpdateHUD();
             
@@ -3285,14 +3285,14 @@ namespace SeltaVel.Ftd.Avatar.Build
         /// </summary>
         public Vector3 RoundVector(Vector3 vectWorld, bool disallowVertical)
         {
-            Vector3 vector = C.myTransform.InverseTransformDirection(vectWorld);
+            Vector3 direction = C.myTransform.InverseTransformDirection(vectWorld);
             if (disallowVertical)
             {
-                vector.y = 0f;
-                vector.Normalize();
+                direction.y = 0f;
+                direction.Normalize();
             }
-            vector = C.myTransform.TransformDirection(vector);
-            return RoundVector(vector);
+            direction = C.myTransform.TransformDirection(direction);
+            return RoundVector(direction);
         }
     
         /// <summary>
@@ -3302,11 +3302,11 @@ namespace SeltaVel.Ftd.Avatar.Build
         /// </summary>
         public Vector3 RoundVector(Vector3 vectWorld)
         {
-            Vector3 vector = C.myTransform.InverseTransformDirection(vectWorld);
+            Vector3 localDirection = C.myTransform.InverseTransformDirection(vectWorld);
             float deadZ = 0.8f;
-            if (Mathf.Abs(vector.x) >= Mathf.Abs(vector.y) * deadZ && Mathf.Abs(vector.x) >= Mathf.Abs(vector.z))
+            if (Mathf.Abs(localDirection.x) >= Mathf.Abs(localDirection.y) * deadZ && Mathf.Abs(localDirection.x) >= Mathf.Abs(localDirection.z))
             {
-                if (vector.x < 0f)
+                if (localDirection.x < 0f)
                 {
                     return Vector3.left;
                 }
@@ -3315,9 +3315,9 @@ namespace SeltaVel.Ftd.Avatar.Build
                     return Vector3.right;
                 }
             }
-            else if (Mathf.Abs(vector.y) * deadZ >= Mathf.Abs(vector.x) && Mathf.Abs(vector.y) * deadZ >= Mathf.Abs(vector.z))
+            else if (Mathf.Abs(localDirection.y) * deadZ >= Mathf.Abs(localDirection.x) && Mathf.Abs(localDirection.y) * deadZ >= Mathf.Abs(localDirection.z))
             {
-                if (vector.y < 0f)
+                if (localDirection.y < 0f)
                 {
                     return Vector3.down;
                 }
@@ -3326,9 +3326,9 @@ namespace SeltaVel.Ftd.Avatar.Build
                     return Vector3.up;
                 }
             }
-            else if (Mathf.Abs(vector.z) >= Mathf.Abs(vector.x) && Mathf.Abs(vector.z) >= Mathf.Abs(vector.y) * deadZ)
+            else if (Mathf.Abs(localDirection.z) >= Mathf.Abs(localDirection.x) && Mathf.Abs(localDirection.z) >= Mathf.Abs(localDirection.y) * deadZ)
             {
-                if (vector.z < 0f)
+                if (localDirection.z < 0f)
                 {
                     return Vector3.back;
                 }
