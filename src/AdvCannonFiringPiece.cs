@@ -459,10 +459,10 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
         Vector3 direction = WSR.GetDirectionNotFromAimPoint();
         Vector3 localForward = Vector3.forward;
         Vector3 localAim = GlobalDirectionToLocalDirection(direction);
-        float x = Angles.SignedAngleInPlane(localForward, localAim, Vector3.up);
-        float y = -Angles.SignedAngleInPlane(localForward, localAim, Vector3.right);
+        float azimuth = Angles.SignedAngleInPlane(localForward, localAim, Vector3.up);
+        float elevation = -Angles.SignedAngleInPlane(localForward, localAim, Vector3.right);
 
-        if (x < BarrelSystem.MaxAziPositiveTraverse && x > -BarrelSystem.MaxAziNegativeTraverse && y < BarrelSystem.MaxElePositiveTraverse && y > -BarrelSystem.MaxEleNegativeTraverse)
+        if (azimuth < BarrelSystem.MaxAziPositiveTraverse && azimuth > -BarrelSystem.MaxAziNegativeTraverse && elevation < BarrelSystem.MaxElePositiveTraverse && elevation > -BarrelSystem.MaxEleNegativeTraverse)
         {
             canAim = true;
             this.direction = direction;
