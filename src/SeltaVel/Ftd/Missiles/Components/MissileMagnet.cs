@@ -89,10 +89,10 @@ namespace SeltaVel.Ftd.Missiles.Components
             this._forcePerSecond = MissileConstants.BaseMagnetForce * this.Size.EfficiencyModifier;
             // Default range scales with the square root of size, so four times the scale gives
             // twice the range.
-            float a = MissileConstants.BaseMagnetRange * Mathf.Sqrt(this.Size.Scale);
+            float defaultRange = MissileConstants.BaseMagnetRange * Mathf.Sqrt(this.Size.Scale);
             // Range runs from 5 to 100 m in 0.5 m steps, so it is never zero and the falloff
             // division below is defined.
-            this.parameters.Add(_locFile.Get("Param_MagnetRange", "Magnet range", true), _locFile.Get("Param_MagnetRange_Desc", "Magnet will be attracted to targets within this range", true), 5f, 100f, a, 0.5f, _locFile.Get("Param_MagnetRange_Format", "{0}m", true));
+            this.parameters.Add(_locFile.Get("Param_MagnetRange", "Magnet range", true), _locFile.Get("Param_MagnetRange_Desc", "Magnet will be attracted to targets within this range", true), 5f, 100f, defaultRange, 0.5f, _locFile.Get("Param_MagnetRange_Format", "{0}m", true));
             this.parameters.Add(_locFile.Get("Param_StartTime", "Start time", true), _locFile.Get("Param_StartTime_Desc", "Magnet will activate after this much time has passed", true), 3f, 30f, 10f, 0.1f, _locFile.Get("Param_StartTime_Format", "{0}s", true));
         }
 
