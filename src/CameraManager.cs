@@ -177,12 +177,12 @@ public class CameraManager : ThreadedGameObject, ICamParticles
     public void FixedUpdate()
     {
         Constants.Get.CamData.UpdateData(foregroundCamera, GlobalPosition);
-        var v = _velocity.Measure();
+        var measuredVelocity = _velocity.Measure();
         // Readings of 400 or more are dropped, so the last accepted velocity stays. Position is
         // always updated.
-        if (v.magnitude < 400f)
+        if (measuredVelocity.magnitude < 400f)
         {
-            SpecialSound.VelocityOfListener = v;
+            SpecialSound.VelocityOfListener = measuredVelocity;
         }
         SpecialSound.PositionOfListener = transform.position;
     }
