@@ -209,8 +209,8 @@ public abstract class SteamCrankPiston : SteamCrankRotatingComponent
 	protected void CheckPort(IAllBasicsRestricted basics, Vector3i offset, bool isInput)
 	{
 		// Port offsets are in the piston's local frame and are rotated into construct coordinates.
-		Vector3i v = this.LocalPosition + this.LocalRotation * offset;
-		Block block = basics.ElementStorage.ReadAlive(v);
+		Vector3i portPosition = this.LocalPosition + this.LocalRotation * offset;
+		Block block = basics.ElementStorage.ReadAlive(portPosition);
 		if (block == null)
 		{
 			// Only the first empty output port changes venting, and only while it is still
