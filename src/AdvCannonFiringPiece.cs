@@ -726,9 +726,9 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
             {
                 if (shellModel.Fusing.HasTimedFuse())
                 {
-                    float val = Targetter.FuseTimeQuote.Variable + Targetter.OffsetTime;
+                    float fuseTime = Targetter.FuseTimeQuote.Variable + Targetter.OffsetTime;
                     adv._pState.Fusing.UseTimeDelay = true;
-                    adv._pState.Fusing.TimeDelay = val;
+                    adv._pState.Fusing.TimeDelay = fuseTime;
                 }
             }
             if(Targetter.LowAltitudeQuote != null && Targetter.LowAltitudeQuote.IsValid)
@@ -736,9 +736,9 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
                 if (shellModel.Fusing.HasAltitudeFuse())
                 {
                     adv._pState.Fusing.UseHighAltitude = false;
-                    float val = Targetter.LowAltitudeQuote.Variable;
+                    float quotedAltitude = Targetter.LowAltitudeQuote.Variable;
                     adv._pState.Fusing.UseLowAltitude = true;
-                    adv._pState.Fusing.LowAltitude = val - Targetter.OffsetAltitude;
+                    adv._pState.Fusing.LowAltitude = quotedAltitude - Targetter.OffsetAltitude;
                 }
             }
             if (Targetter.HighAltitudeQuote != null && Targetter.HighAltitudeQuote.IsValid)
@@ -746,9 +746,9 @@ public class AdvCannonFiringPiece : ConstructableWeapon, IGoverningBlock<AdvCann
                 if (shellModel.Fusing.HasAltitudeFuse())
                 {
                     adv._pState.Fusing.UseLowAltitude = false;
-                    float val = Targetter.HighAltitudeQuote.Variable;
+                    float quotedAltitude = Targetter.HighAltitudeQuote.Variable;
                     adv._pState.Fusing.UseHighAltitude = true;
-                    adv._pState.Fusing.HighAltitude = val + Targetter.OffsetAltitude;
+                    adv._pState.Fusing.HighAltitude = quotedAltitude + Targetter.OffsetAltitude;
                 }
             }
         }
