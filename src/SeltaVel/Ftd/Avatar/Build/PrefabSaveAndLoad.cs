@@ -224,9 +224,9 @@ namespace SeltaVel.Ftd.Avatar.Build
                 Directory.CreateDirectory(Constants.Get.ProfilePaths.PrefabDir().ToString());
             }
 
-            foreach (var str in defaultPrefabFiles)
+            foreach (var defaultPrefabFile in defaultPrefabFiles)
             {
-                var path = str;
+                var path = defaultPrefabFile;
                 string nodirectoryPath = Constants.Get.ProfilePaths.PrefabDir().Append(Path.GetFileName(path)).ToString();
 
                 if (!File.Exists(nodirectoryPath))
