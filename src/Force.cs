@@ -754,8 +754,8 @@ public class Force : IResourceBarUiInstructions, IBattleForce, ICommonForce, IHa
     /// </summary>
     public Quaternion GetGameRotationOfForceYOnly()
     {
-        var x = GetGameRotationOfForce();
-        return Quaternion.Euler(0, x.eulerAngles.y, 0);
+        var rotation = GetGameRotationOfForce();
+        return Quaternion.Euler(0, rotation.eulerAngles.y, 0);
     }
 
     public bool IsFlagship
