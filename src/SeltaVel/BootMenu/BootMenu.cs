@@ -215,12 +215,12 @@ namespace SeltaVel.BootMenu
 
             _bugsScroll = scrollPanel.Find("Viewport/Content/BugsScroll/Viewport/Content").GetComponent<RectTransform>();
 
-            foreach (var v in Merch)
+            foreach (var merchItem in Merch)
             {
                 var prefab = SpawnUiPrefab(_storeScroll);
-                prefab.Image = v.Sprite;
-                prefab.RelativeSize(v.RelativeSize);
-                prefab.SetUrl(v.Url, true);
+                prefab.Image = merchItem.Sprite;
+                prefab.RelativeSize(merchItem.RelativeSize);
+                prefab.SetUrl(merchItem.Url, true);
             }
 
             //read the logs, if we are coming from the splash screen
@@ -360,39 +360,39 @@ namespace SeltaVel.BootMenu
 
                 bool activeBugsReport = false;
 
-                foreach (var v in fd.BugList)
+                foreach (var reportedBug in fd.BugList)
                 {
-                    if (v.State == ItemState.Normal)
+                    if (reportedBug.State == ItemState.Normal)
                     {
                         activeBugsReport = true;
                         
                         var bug = SpawnUiPrefab(_bugsScroll);
 
-                        bug.Title(_locFile.Get("String_BugWarning", "<i>Bug warning: </i>") + v.Title);
+                        bug.Title(_locFile.Get("String_BugWarning", "<i>Bug warning: </i>") + reportedBug.Title);
                         // Descriptions are cut to 92 characters with an ellipsis. The full text
                         // goes into the reader view.
-                        bug.Description(Strings.ShortenString(v.Description, 92, "..."));
+                        bug.Description(Strings.ShortenString(reportedBug.Description, 92, "..."));
                         bug.RelativeSize(1.5f);
                         bug.Image = DefaultBugIcon;
 
                         var store = new DataStore();
-                        store.AddHeader1(v.Title);
-                        store.AddParagraph(v.Description);
-                        if (!string.IsNullOrEmpty(v.ToolTip))
+                        store.AddHeader1(reportedBug.Title);
+                        store.AddParagraph(reportedBug.Description);
+                        if (!string.IsNullOrEmpty(reportedBug.ToolTip))
                         {
-                            store.AddParagraph(v.ToolTip);
+                            store.AddParagraph(reportedBug.ToolTip);
                         }
 
-                        if (v.HasUrl)
+                        if (reportedBug.HasUrl)
                         {
-                            store.AddLink(v.UrlLink, _locFile.Get("String_ExternalLink", "External link"));
+                            store.AddLink(reportedBug.UrlLink, _locFile.Get("String_ExternalLink", "External link"));
                         }
-                        if (v.IsFixedYet)
+                        if (reportedBug.IsFixedYet)
                         {
                             store.AddParagraph(_locFile.Format(
                                 "String_BugIsFixed",
                                 "<b>Bug is fixed for release v{0}</b> <i>(you are on v{1})</i>",
-                                v.VersionFixed.ToString(),
+                                reportedBug.VersionFixed.ToString(),
                                 Constants.Get.Game.GetAsVObject()));
                         }
 
