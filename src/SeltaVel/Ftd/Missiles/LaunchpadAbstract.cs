@@ -177,8 +177,8 @@ namespace SeltaVel.Ftd.Missiles
 					// position.
 					hatchZ = _hatch.item.SizeInfo.SizePos.z + 1;
 				}
-				var z = gantry.item.SizeInfo.SizePos.z + hatchZ + extraMargin;
-				point = gantry.LocalPointToGlobalPoint(new Vector3(0.0f, 0.0f, z));
+				var fireZ = gantry.item.SizeInfo.SizePos.z + hatchZ + extraMargin;
+				point = gantry.LocalPointToGlobalPoint(new Vector3(0.0f, 0.0f, fireZ));
 				return true;
 			}
 			else
@@ -589,18 +589,18 @@ namespace SeltaVel.Ftd.Missiles
 			tail[index] = int.MaxValue;
 			for (int i = 0; i < count; i++)
 			{
-				int z = feeler.gantries[i].LocalPosition[index];
-				nose[index] = Math.Max(nose[index], z);
-				tail[index] = Math.Min(tail[index], z);
+				int gantryCoordinate = feeler.gantries[i].LocalPosition[index];
+				nose[index] = Math.Max(nose[index], gantryCoordinate);
+				tail[index] = Math.Min(tail[index], gantryCoordinate);
 			}
 
 			// When forward points along the negative axis, the highest coordinate is the tail, so
 			// nose and tail are swapped.
 			if (LocalForward[index] < 0)
 			{
-				Vector3i v = nose;
+				Vector3i swap = nose;
 				nose = tail;
-				tail = v;
+				tail = swap;
 			}
 			// The half-block offsets move the positions from block centres out to the outer faces
 			// of the end gantries.
