@@ -695,12 +695,12 @@ namespace SeltaVel.Ftd.Avatar.Build
             else
             {
                 // Passed by ref to the crosshair selection, which may narrow it.
-                float z = 3000f;
+                float minimumRange = 3000f;
                 Force force = ForceManager.Instance.SelectForceUsingCrossHair(
                     f => f.FactionId == GAME_STATE.MyTeam && 
                               f.State == enumForceState.InPlay && 
                               !BattleOrchestrator.Battling, 
-                    ref z);
+                    ref minimumRange);
                 
                 if (force != null)
                 {
@@ -1748,20 +1748,20 @@ namespace SeltaVel.Ftd.Avatar.Build
                 if (c.Main.ChunkControlsRestricted.GetSpecialView() == SpecialBuildView.Mimics)
                 {
                     float radius = 0.15f;
-                    IVectorLineWrapper v = VectorLines.i.Current;
+                    IVectorLineWrapper lines = VectorLines.i.Current;
                     Vector3 normal = (Quaternion.Euler(0f, Time.time * 360 % 360, 0f) * Vector3.forward);
 
                     foreach (Mimic mimic in c.Main.BlockTypeStorage.MimicStore.Blocks)
                     {
                         if (mimic.GetConstructableOrSubConstructable() == c)
                         {
-                            v.Circle(mimic.GameWorldPosition, radius, Color.yellow, normal, 2f, 4);
+                            lines.Circle(mimic.GameWorldPosition, radius, Color.yellow, normal, 2f, 4);
                         }
                     }
 
                     foreach (Decoration dec in c.Decorations.DecorationList)
                     {
-                        v.Circle(c.SafeLocalToGlobal((Vector3)dec.TetherPoint.Us), radius, Color.cyan, normal, 2f, 4);
+                        lines.Circle(c.SafeLocalToGlobal((Vector3)dec.TetherPoint.Us), radius, Color.cyan, normal, 2f, 4);
                     }
                 }
             }
@@ -3196,11 +3196,11 @@ namespace SeltaVel.Ftd.Avatar.Build
         /// </summary>
         public void StabiliseOtherDimension(Vector3 dir)
         {
-            float x = 0.3f;
+            float snapFraction = 0.3f;
     
             Vector3 newPositionOfBlockMarker = buildMarker.transform.localPosition;
             Vector3 positionRoundedOff = newPositionOfBlockMarker.Round();
-            Vector3 preaverer = Vector3.Lerp(newPositionOfBlockMarker, positionRoundedOff, x);
+            Vector3 preaverer = Vector3.Lerp(newPositionOfBlockMarker, positionRoundedOff, snapFraction);
     
             // Example: with the marker at y 2.4 and moving along x, y becomes 2.4 + (2 - 2.4) *
             // 0.3 = 2.28.
@@ -3865,10 +3865,10 @@ namespace SeltaVel.Ftd.Avatar.Build
             int MY = sY-1;
             int MZ = sZ-1;
 
-            Vector3i a1 = LP + (mX * localRight) + (0 * localUp) + (0 * localForward);
-            Vector3i a2 = LP + (MX * localRight) + (MY * localUp) + (MZ * localForward);
+            Vector3i firstCorner = LP + (mX * localRight) + (0 * localUp) + (0 * localForward);
+            Vector3i oppositeCorner = LP + (MX * localRight) + (MY * localUp) + (MZ * localForward);
             
-            return new KeyValuePair<Vector3i, Vector3i>(Vector3i.Min(a1, a2), Vector3i.Max(a1, a2));
+            return new KeyValuePair<Vector3i, Vector3i>(Vector3i.Min(firstCorner, oppositeCorner), Vector3i.Max(firstCorner, oppositeCorner));
         }
 
         public IEnumerable<KeyValuePair<Vector3i, Vector3i>> GetPrefabCapturePositions()
