@@ -78,7 +78,7 @@ namespace SeltaVel.Blocks.DedicatedHelicopter.Ui
 				while (enumerator.MoveNext())
 				{
 					int minutes = enumerator.Current;
-					segmentTable.AddInterpretter(StringDisplay.Quick(string.Format("{0}", (object) minutes)));
+					segmentTable.AddInterpretter(StringDisplay.Quick(string.Format("{0}", minutes)));
 				}
 			}
 			segmentTable.AddInterpretter(StringDisplay.Quick(StatsTab._locFile.Get("Header_OverTimeStatistics_ThrustPerMaterial", "Thrust/material")));
@@ -91,7 +91,7 @@ namespace SeltaVel.Blocks.DedicatedHelicopter.Ui
 					// fuel burned over the interval. Example: MaxPower 600 gives PowerCost 120 and
 					// Mat1Min 60, so for 10 minutes the extra is 120 + 600.
 					float totalCost = stats.Cost + stats.PowerCost + (float) minutes * stats.Mat1Min;
-					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R2(stats.MaxThrust / totalCost)) + ">>"));
+					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", Rounding.R2(stats.MaxThrust / totalCost)) + ">>"));
 				}
 			}
 			segmentTable.AddInterpretter(StringDisplay.Quick(StatsTab._locFile.Get("Header_OverTimeStatistics_ThrustPerVolume", "Thrust/volume")));
@@ -103,7 +103,7 @@ namespace SeltaVel.Blocks.DedicatedHelicopter.Ui
 					// Volume grows with fuel storage: the minutes are multiplied by the per-minute
 					// storage volume, added to the block volume and the engine volume.
 					float totalVolume = stats.Volume + stats.PowerVolume + (float) minutes * stats.Vol1Min;
-					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R1(stats.MaxThrust / totalVolume)) + ">>"));
+					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", Rounding.R1(stats.MaxThrust / totalVolume)) + ">>"));
 				}
 			}
 			segmentTable.AddInterpretter(StringDisplay.Quick(StatsTab._locFile.Get("Header_OverTimeStatistics_Materials", "Material cost")));
@@ -113,7 +113,7 @@ namespace SeltaVel.Blocks.DedicatedHelicopter.Ui
 				{
 					int minutes = enumerator.Current;
 					float totalCost = stats.Cost + stats.PowerCost + (float) minutes * stats.Mat1Min;
-					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R0(totalCost)) + ">>"));
+					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", Rounding.R0(totalCost)) + ">>"));
 				}
 			}
 			segmentTable.AddInterpretter(StringDisplay.Quick(StatsTab._locFile.Get("Header_OverTimeStatistics_Volume", "Volume")));
@@ -123,7 +123,7 @@ namespace SeltaVel.Blocks.DedicatedHelicopter.Ui
 				{
 					int minutes = enumerator.Current;
 					float totalVolume = stats.Volume + stats.PowerVolume + (float) minutes * stats.Vol1Min;
-					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", (object) Rounding.R1(totalVolume)) + ">>"));
+					segmentTable.AddInterpretter(StringDisplay.Quick("<<" + string.Format("{0}", Rounding.R1(totalVolume)) + ">>"));
 				}
 			}
 		}
@@ -136,9 +136,9 @@ namespace SeltaVel.Blocks.DedicatedHelicopter.Ui
 			// will describe a different engine than the one used in the figures.
 			segmentStandard.AddInterpretter(StringDisplay.Quick(StatsTab._locFile.Format("Display_EngineInfo", "Over time stats use an engine with <<{0}>> power/material, <<{1}>> power/volume\nand <<{2}>> power/material up-front cost", new object[3]
 			{
-				(object) 600f,
-				(object) 50f,
-				(object) 5f
+				600f,
+				50f,
+				5f
 			})));
 			this.CreateSpace(20);
 		}
