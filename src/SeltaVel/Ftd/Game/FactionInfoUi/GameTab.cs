@@ -89,18 +89,18 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi {
       if (!InstanceSpecification.i.Header.IsAnyCampaign) {
         table.AddInterpretter (SubjectiveDisplay<PersistentSetupWrapper>.Quick (persistentInfoWithSpec,
           M.m<PersistentSetupWrapper> (I => _locFile.Format ("Display_ResourceScoreFactor",
-            "Resource score factor: {0}", (object) I.GetResourceScoreFactor ())),
+            "Resource score factor: {0}", I.GetResourceScoreFactor ())),
           _locFile.Get ("Display_ResourceScoreFactor_Tip", "Score multiplier based on resource spend and allowance")));
         table.AddInterpretter (SubjectiveDisplay<PersistentSetupWrapper>.Quick (persistentInfoWithSpec,
           M.m<PersistentSetupWrapper> (I =>
             _locFile.Format ("Display_TotalScore", "<b>Total score: {0}</b>",
-              (object) I.GetScoreAfterFactoring ())),
+              I.GetScoreAfterFactoring ())),
           _locFile.Get ("Display_TotalScore_Tip", "Score based on time and resource spend")));
       } else {
         table.AddInterpretter (SubjectiveDisplay<PersistentSetupWrapper>.Quick (persistentInfoWithSpec,
           M.m<PersistentSetupWrapper> (I =>
             _locFile.Format ("Display_TotalScore", "<b>Total score: {0}</b>",
-              (object) I.GetScoreAfterFactoring ())),
+              I.GetScoreAfterFactoring ())),
           _locFile.Get ("Display_TotalScore_Tip2", "Score based on time")));
       }
       // Offered only when disconnected from the network, so early spawning stays a local action
