@@ -146,33 +146,33 @@ namespace SeltaVel.Ftd.Constructs
             if (!localPositions.Any())
                 return false;
 
-            // The smallest clearance between a block centre and the terrain (despite its name).
+            // The smallest clearance between a block centre and the terrain.
             // This can be negative when a block is buried.
-            var greatestDifference = float.PositiveInfinity;
+            var smallestDifference = float.PositiveInfinity;
 
             foreach (var localPositionOfBlock in localPositions)
             {
                 var blockPosition = Transforms.LocalToGlobal(localPositionOfBlock, position, rotation);
-                var landHeight = blockPosition.y;
-                var blockHeight = land.GetHeight(localPositionOfBlock);
-                var differenceInHeight = landHeight - blockHeight;
+                var blockHeight = blockPosition.y;
+                var landHeight = land.GetHeight(localPositionOfBlock);
+                var differenceInHeight = blockHeight - landHeight;
 
-                if (differenceInHeight < greatestDifference)
+                if (differenceInHeight < smallestDifference)
                 {
-                    greatestDifference = differenceInHeight;
+                    smallestDifference = differenceInHeight;
                 }
             }
 
             // Constructs already floating higher than the extra height are left where they are
             // rather than lowered.
-            if (downwardsOnly && greatestDifference > extraHeight)
+            if (downwardsOnly && smallestDifference > extraHeight)
             {
                 return true;
             }
 
             // For example, with a clearance of -3 and an extra height of 2, the construct rises
             // 5.5, so the lowest block sits 2.5 above the ground.
-            position.y -= greatestDifference;
+            position.y -= smallestDifference;
             position.y += 0.5f + extraHeight;
             return true;
         }
