@@ -81,11 +81,11 @@ public class ScreenshotTaker
         }
         // The format contains colons, which are not allowed in Windows file names, so they are
         // swapped for spaces below.
-        string bob = DateTime.Now.ToString(ScreenshotDateFormatCode);
-        bob = bob.Replace(":"," ");
+        string fileName = DateTime.Now.ToString(ScreenshotDateFormatCode);
+        fileName = fileName.Replace(":"," ");
         // Despite the name this holds only the file name, not a directory; the full path is the
         // screenshot directory plus this.
-        lastScreenshotDirectory = bob + ".jpg";
+        lastScreenshotDirectory = fileName + ".jpg";
         // Unity writes a PNG first; the JPG at this path only appears a few frames later, once
         // Convert has run.
         PerformCapture(pathToSaveTo + lastScreenshotDirectory);
