@@ -65,8 +65,7 @@ namespace SeltaVel.Ftd.Game.PositionAdjustment
 
 			for (int i = 0; i < maxIterationsInOut; i++)
 			{
-				// Despite its name, true means this spot is rejected and another must be tried.
-				bool successful = false;
+				bool rejected = false;
 
 				// Water depth takes precedence, so when both flags are set the land height check
 				// never runs.
@@ -76,7 +75,7 @@ namespace SeltaVel.Ftd.Game.PositionAdjustment
 					// Terrain above minus the required depth means the water here is too shallow.
 					if (terrainHeight > -WaterDepthRequired)
 					{
-						successful = true;
+						rejected = true;
 					}
 				}
 				else if (_flags.HasAFlagNoGarbage(AdjustFor.LandHeight))
@@ -84,19 +83,19 @@ namespace SeltaVel.Ftd.Game.PositionAdjustment
 					float terrainHeight = GetTerrainAltitude(universalPosition);
 					if (terrainHeight < LandHeightRequired)
 					{
-						successful = true;
+						rejected = true;
 					}
 				}
 				foreach (var avoidable in GetThingsToAvoid())
 				{
 					if (CheckIntersection(universalPosition, universalRotation, avoidable, marginSize))
 					{
-						successful = true;
+						rejected = true;
 						break;
 					}
 				}
 
-				if (!successful)
+				if (!rejected)
 				{
 					// this was successful first go. Set array sizes for later
 					if (i == 0)
