@@ -176,10 +176,9 @@ namespace SeltaVel.Ftd.Modes.Campaign.Council
             PartialDiplomacyOption partialOption = new PartialDiplomacyOption();
             partialOption.Clear();
             partialOption.AddAlly(playerTeam);
-            // Despite the name, each team in previousWars is added as an enemy.
-            foreach (Team previousAlly in previousWars)
+            foreach (Team previousEnemy in previousWars)
             {
-                partialOption.AddEnemy(previousAlly);
+                partialOption.AddEnemy(previousEnemy);
             }
             partialOption.GroupIndex = 0;
 
