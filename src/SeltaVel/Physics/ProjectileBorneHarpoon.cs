@@ -131,21 +131,20 @@ namespace SeltaVel.Physics
         {
             int count = _waypoints.Count;
             var harpoonVector = CurrentPosition - CableConnection.GameWorldPosition;
-            // Despite the names, these are plain distances, not squared ones.
-            float harpoonSqrDistance = harpoonVector.magnitude;
+            float harpoonDistance = harpoonVector.magnitude;
             Vector3 harpoonNormVector = harpoonVector.normalized;
 
             for (int i = 0; i < count; i++)
             {
                 var thisWayVector = _waypoints[i].Position - CableConnection.GameWorldPosition;
-                float thisWaySqrDistance = thisWayVector.magnitude;
+                float thisWayDistance = thisWayVector.magnitude;
                 // A waypoint sitting exactly on the cable end gives NaN here. The dot check then
                 // fails, so it takes the collapse branch.
-                var thisWayNormVector = thisWayVector / thisWaySqrDistance;
+                var thisWayNormVector = thisWayVector / thisWayDistance;
                 float dot = Vector3.Dot(thisWayNormVector, harpoonNormVector);
 
                 //remove waypoints if they're greater than the harpoon distance
-                if (thisWaySqrDistance > harpoonSqrDistance)
+                if (thisWayDistance > harpoonDistance)
                 {
                     // Stepping back keeps the index on the element that shifted into this slot.
                     _waypoints.RemoveAt(i);
@@ -163,7 +162,7 @@ namespace SeltaVel.Physics
                         // Projects the waypoint onto the straight line to the harpoon. This branch
                         // runs at most once per waypoint, because DisappearLerp is no longer 0
                         // afterwards.
-                        Vector3 newPosVector = CableConnection.GameWorldPosition + harpoonNormVector * dot * thisWaySqrDistance;
+                        Vector3 newPosVector = CableConnection.GameWorldPosition + harpoonNormVector * dot * thisWayDistance;
                         _waypoints[i].Position = Vector3.Lerp(_waypoints[i].Position, newPosVector, lerpDelta);
                         _waypoints[i].DisappearLerp += lerpDelta;
                     }
