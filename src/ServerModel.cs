@@ -35,11 +35,11 @@ public class ServerModel : MonoBehaviour
 
         // Move our position a step closer to the target.
         var distance = hitPoint - transform.position;
-        // Despite its name, this holds the plain length. Each step moves at most 0.2 units, and a
+        // Each step moves at most 0.2 units, and a
         // length of 0 would make dir NaN.
-        var sqrMagnitude = distance.magnitude;
-        var dir = distance / sqrMagnitude;
-        if (sqrMagnitude > 0.2f) { transform.position = transform.position + (dir * 0.2f); }
+        var length = distance.magnitude;
+        var dir = distance / length;
+        if (length > 0.2f) { transform.position = transform.position + (dir * 0.2f); }
         transform.rotation = Quaternion.LookRotation(dir, Vector3.up);
 
         // Sends updates at random times to simulate lag
