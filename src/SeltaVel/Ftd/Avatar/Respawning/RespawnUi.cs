@@ -48,14 +48,13 @@ namespace SeltaVel.Ftd.Avatar.Respawning
 			window.DisplayTextPrompt = false;
 			window.DisplayCloseButton = false;
 			window.DisplayStoreForLaterButton = false;
-			// Despite its name this flag also covers single-player missions and multiplayer maps;
-			// it decides whether the game tab is shown.
-			bool isAnyCampaign = InstanceSpecification.i.Header.IsSinglePlayerMission || InstanceSpecification.i.Header.IsMultiplayerMap || InstanceSpecification.i.Header.IsAnyCampaign;
+			// Campaigns, single-player missions and multiplayer maps show the game tab.
+			bool showGameTab = InstanceSpecification.i.Header.IsSinglePlayerMission || InstanceSpecification.i.Header.IsMultiplayerMap || InstanceSpecification.i.Header.IsAnyCampaign;
 
 			window.SetMultipleTabs(
 				new SpawnPointTab(window, _focus),
 				new SpectateTab(window, _focus),
-				isAnyCampaign ? new GameTab(window, InstanceSpecification.i) : null
+				showGameTab ? new GameTab(window, InstanceSpecification.i) : null
 			);
 
 			return window;
