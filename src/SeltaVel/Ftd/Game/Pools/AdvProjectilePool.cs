@@ -53,9 +53,9 @@ namespace SeltaVel.Ftd.Game.Pools
 			MaterialDefinition materialDefinition = Configured.i.Materials.Find("advcannon mat", out flag);
 			if (flag)
 			{
-				for (int num = 0; num < base.PoolSize; num++)
+				for (int poolIndex = 0; poolIndex < base.PoolSize; poolIndex++)
 				{
-					MeshRenderer meshRenderer = PoolArray[num].GetComponent<MeshRenderer>();
+					MeshRenderer meshRenderer = PoolArray[poolIndex].GetComponent<MeshRenderer>();
 					meshRenderer.sharedMaterial = materialDefinition.Material;
 				}
 			}
@@ -74,7 +74,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			{
 				return;
 			}
-			float num = (Profiling.P.Active ? AbstractModule<ProjectileProfiler>.Instance.AllFixed.Start() : 0f);
+			float profileStart = (Profiling.P.Active ? AbstractModule<ProjectileProfiler>.Instance.AllFixed.Start() : 0f);
 			for (int i = 0; i < base.PoolSize; i++)
 			{
 				if (PoolArray[i].IsActive)
@@ -84,7 +84,7 @@ namespace SeltaVel.Ftd.Game.Pools
 			}
 			if (Profiling.P.Active)
 			{
-				AbstractModule<ProjectileProfiler>.Instance.AllFixed.Finish(num);
+				AbstractModule<ProjectileProfiler>.Instance.AllFixed.Finish(profileStart);
 			}
 		}
 
@@ -104,14 +104,14 @@ namespace SeltaVel.Ftd.Game.Pools
 		{
 			if (shellModel != null)
 			{
-				int num = 0;
-				int num2 = 0;
+				int tries = 0;
+				int slotIndex = 0;
 				// Cycles through candidate slots until one is inactive or the cycling stops; in
 				// the second case the last slot tried is reused even if it is still live.
-				while (Indexor.CycleInactiveIndex(ref num, ref num2) && PoolArray[num2].IsActive)
+				while (Indexor.CycleInactiveIndex(ref tries, ref slotIndex) && PoolArray[slotIndex].IsActive)
 				{
 				}
-				AdvPooledProjectile advPooledProjectile = PoolArray[num2];
+				AdvPooledProjectile advPooledProjectile = PoolArray[slotIndex];
 				advPooledProjectile.ActivateHere(p, v, shellModel);
 				// In qualification runs every shell is handed to the test manager so its damage
 				// can be tracked.
@@ -125,7 +125,7 @@ namespace SeltaVel.Ftd.Game.Pools
 					// v and shellModel are captured when the RPC is queued.
 					Coms.AddRpc(new RpcRequest(delegate (NetworkView n)
 					{
-						ServerOutgoingRpcs.FireApsPool(n, p, v, shellModel.PartsAndMesh.ModelId.Id, shellModel.Diameter, num2, CNVID);
+						ServerOutgoingRpcs.FireApsPool(n, p, v, shellModel.PartsAndMesh.ModelId.Id, shellModel.Diameter, slotIndex, CNVID);
 					}));
 				}
 				return advPooledProjectile;
