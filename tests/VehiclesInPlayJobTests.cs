@@ -127,6 +127,7 @@ namespace Tests
 			Assert.Equal(1, grid.GetBlocks(0, 0, 0, ref found));
 		}
 
+		[Fact]
 		public void ExplosionCellSearch_EndsForAnAxisAlignedRayThroughLiveBlocks()
 		{
 			// Two live blocks one behind the other; tracing straight along z from the first must reach the empty cell after
@@ -139,6 +140,7 @@ namespace Tests
 			Assert.Equal(new Vector3i(0, 0, 2), search.Result);
 		}
 
+		[Fact]
 		public void WeaponDamageLogger_ReplacingAnotherWeaponsLayer_KeepsTheControllersLayerAbove()
 		{
 			// A weapon fires under a local weapon controller whose chain already holds another weapon's layer: the new
@@ -152,6 +154,7 @@ namespace Tests
 			Assert.Equal(5f, controllerAmmo);
 		}
 
+		[Fact]
 		public void AltitudeFuse_FiresAtItsOwnMinimumAltitudeParameter()
 		{
 			// The altitude fuse adds one parameter, its minimum altitude; outside a world it starts at -500 m.
