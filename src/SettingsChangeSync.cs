@@ -115,7 +115,7 @@ public class SettingsChangeSync
 
   public static void _SyncCustomCodeModuleState(string miscDataAsString)
   {
-    MiscDataSerialisation dataToSyncWithClient = SeltaVel.Core.JsonPlus.Helper.ConvertJsonText<MiscDataSerialisation>(miscDataAsString, Newtonsoft.Json.TypeNameHandling.Auto);
+    MiscDataSerialisation dataToSyncWithClient = SeltaVel.Core.JsonPlus.Helper.ConvertJsonText<MiscDataSerialisation>(miscDataAsString, Newtonsoft.Json.TypeNameHandling.None);
     if (!dataToSyncWithClient.IsEmpty && SettingsChangeSync.GetLobbyOrCurrentInstance.CustomCodeObject == null)
       SeltaVel.Core.Logger.AdvLogger.LogError("Custom code sync was not empty but no custom code object exists on client");
     SettingsChangeSync.GetLobbyOrCurrentInstance.CustomCodeObject?.SyncSettings(dataToSyncWithClient);
