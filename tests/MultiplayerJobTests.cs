@@ -1,6 +1,9 @@
 using System.Linq;
 using System.Reflection;
+using SeltaVel.Boot;
+using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.Logger;
+using SeltaVel.Ftd.Multiplayer.Synch;
 using SeltaVel.Ui.Consoles;
 using Xunit;
 
@@ -82,6 +85,20 @@ namespace Tests
 			Assert.DoesNotContain("NullReferenceException", run.Output);
 		}
 
+		/// <summary>A fleet deletion the server orders removes the fleet on the client, as a force deletion removes the force.</summary>
+		[Fact]
+		public void Client_FleetDeletedByTheServerIsRemoved()
+		{
+			GameRun run = GameRun.Script(Frames, Host(2).Concat(new[]
+			{
+				Ui.Click("Map Select"), Ui.Click("Neter multiplayer"), Ui.Click("Strategy"), Ui.Click("New Spawn Point"), Ui.Click("Start Game!"),
+				Ui.NotSee("Starting in"), Ui.Frames(20), Ui.Event("GameMenuDesired"), Ui.Click("Load vehicle"), Ui.Step("TreePick", "Label", "Built In"),
+				Ui.Step("TreePick", "Label", "Custom Battle"), Ui.Step("TreePick", "Label", "Gunboat"), Ui.Click("Load (will take a moment) Gunboat"),
+				Ui.Step("DeleteFleetAsTheServerOrders"), GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
 		[Fact]
 		public void Join_WrongPasswordThenAHostThatIsNotThere_ThenAGameHostedWithoutAPassword()
 		{
@@ -100,6 +117,23 @@ namespace Tests
 				GameRun.Step("CloseGame")
 			}).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
+		}
+	}
+
+	/// <summary>Plays the client's part (its RPC handler) of a deletion the server orders for the first fleet, and checks the fleet is gone.</summary>
+	public class DeleteFleetAsTheServerOrders : AbstractBootInstruction
+	{
+		int _frames;
+
+		public override InstructionState Run()
+		{
+			Fleet fleet = FleetManager.Instance.fleets.FirstOrDefault();
+			if (fleet == null)
+			{
+				return ++_frames < Ui.DefaultFrames ? InstructionState.InProgress : StepFailure.Fail("no fleet to delete");
+			}
+			new FleetDeletion_Client().EnsureFleetDeleted(fleet.Id);
+			return FleetManager.Instance.GetFleetByID(fleet.Id) == null ? InstructionState.Done : StepFailure.Fail("fleet " + fleet.Id + " is kept after the server deleted it");
 		}
 	}
 

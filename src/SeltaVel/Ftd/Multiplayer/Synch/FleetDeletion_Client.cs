@@ -9,7 +9,7 @@ namespace SeltaVel.Ftd.Multiplayer.Synch
 		private HashSet<int> _fleetsDestroyed = new HashSet<int>();
 
 		/// <summary>
-		/// Records fleet deletion requests from the server. Repeats and unknown fleets are logged.
+		/// Applies fleet deletions ordered by the server. Repeats and unknown fleets are logged.
 		/// </summary>
 		public void EnsureFleetDeleted(FactionObjectId objectId)
 	    {
@@ -26,6 +26,10 @@ namespace SeltaVel.Ftd.Multiplayer.Synch
 			if (fleet == null)
 		    {
 				AdvLogger.LogEvent($"Server requested we delete fleet {objectId} but there is no no fleet to delete", LogOptions.Destruction);
+			}
+			else
+			{
+				FleetManager.Instance.RemoveFleet(fleet);
 			}
 	    }
     }
