@@ -150,15 +150,9 @@ public class ShellModelMasterList
         List<ShellModule> allParts = new List<ShellModule>();
         allParts = ar.Select(t => ShellModuleDictionary.Instance.GetModule((ShellModuleType) t)).ToList();
         ShellModelPartsAndMesh newModel = new ShellModelPartsAndMesh(allParts, customiserId);
-        // The host's id replaces the locally generated one so later lookups by id match across
-        // machines.
+        // The constructor has registered the model; the host's id replaces the locally generated
+        // one so later lookups by id match across machines.
         newModel.ModelId = modelId;
-
-        
-        lock (LOCK)
-        {
-            Shells.Add(newModel);
-        }
     }
 
     public ShellModelPartsAndMesh GetShellModel(ObjectId id)
