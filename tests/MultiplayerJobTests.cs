@@ -1,7 +1,9 @@
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
+using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Ftd.Multiplayer.Synch;
 using SeltaVel.Ui.Consoles;
@@ -97,6 +99,20 @@ namespace Tests
 				Ui.Step("DeleteFleetAsTheServerOrders"), GameRun.Step("CloseGame")
 			}).ToArray());
 			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>A shell design the host sends (its part types, as the host writes them) is listed once on the client.</summary>
+		[Fact]
+		public void Client_ShellDesignFromTheHostIsListedOnce()
+		{
+			MemoryStream parts = new MemoryStream();
+			BinaryWriter writer = new BinaryWriter(parts);
+			writer.Write(2);
+			writer.Write((int)ShellModuleType.HeWarhead);
+			writer.Write((int)ShellModuleType.PropellantCasing);
+			ObjectId modelId = new ObjectId(true);
+			ShellModelMasterList.Instance.ReceiveShell(parts.ToArray(), modelId, 0);
+			Assert.Single(ShellModelMasterList.Instance.Shells, t => t.ModelId == modelId);
 		}
 
 		[Fact]
