@@ -48,6 +48,8 @@ public class ACBsProcessing : MainConstructModule, IAcbProcessing
     public void AddBlock(Block theBlockToAdd, bool isCheckAcb = true)
     {
         // Only queued here; the work happens on the next fixed update, and the flag is not used.
+        // A removal queued earlier is dropped, so a block removed and added back stays in the lists.
+        _blocksToRemoveTemp.Remove(theBlockToAdd);
         _blocksToAddTemp.Add(theBlockToAdd);
     }
 
@@ -132,7 +134,8 @@ public class ACBsProcessing : MainConstructModule, IAcbProcessing
     {
         if (P.Active) AbstractModule<AcbProfiler>.Instance.AcbProcessing.Start();
         List<ControlBlock> controls = _construct.iBlockTypeStorage.AcbStore.Blocks;
-        // Adds are handled before removes, so a block queued both ways ends up removed.
+        // Adds are handled before removes, so a block added and then removed ends up removed; one
+        // removed and then added had its removal dropped when the add was queued.
         foreach (var block in _blocksToAddTemp)
         {
             AddBlockInternal(block);
