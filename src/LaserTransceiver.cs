@@ -735,21 +735,21 @@ public class MissileWarner : Block
     private ChangeEffect Changed(ChangeType type)
     {
         // The first change computes line of sight. After that, an obstructed view is rechecked
-        // only when connections are added, and a clear one only when connections are lost.
+        // only when connections are lost, and a clear one only when connections are added.
         if (viewObstructed == null)
         {
             viewObstructed = !GetConstructableOrSubConstructable().AllBasicsRestricted.Helper_ClearLineOfSightOutOfVehicle(LocalPosition, LocalForward, false);
         }
         else if (viewObstructed == true)
         {
-            if ((type & ChangeType.AddConnection) == ChangeType.AddConnection)
+            if ((type & ChangeType.LoseConnection) == ChangeType.LoseConnection)
             {
                 viewObstructed = !GetConstructableOrSubConstructable().AllBasicsRestricted.Helper_ClearLineOfSightOutOfVehicle(LocalPosition, LocalForward, false);
             }
         }
         else if (viewObstructed == false)
         {
-            if ((type & ChangeType.LoseConnection) == ChangeType.LoseConnection)
+            if ((type & ChangeType.AddConnection) == ChangeType.AddConnection)
             {
                 viewObstructed = !GetConstructableOrSubConstructable().AllBasicsRestricted.Helper_ClearLineOfSightOutOfVehicle(LocalPosition, LocalForward, false);
             }
