@@ -217,9 +217,7 @@ namespace SeltaVel.FromTheDepths.Game.UserInterfaces.InteractiveOverlay
             if (C.iBlockTypeStorage.ShieldProjectorStore.Count > 0)
             {
                 var shields = other.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_Shields", "Shields", true) });
-                // Both shield entries set the same mode and use the same highlight test, so they
-                // always show the same state.
-                shields.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_Shields_Off", "Off", true), Action = () => C.InteractionRestricted.SetShieldsMode(enumShieldType.multipurpose), IsHighlighted = () => C.iBlockTypeStorage.ShieldProjectorStore.Blocks.Count(t => t.ShieldData.Type != enumShieldType.multipurpose) == 0 });
+                shields.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_Shields_Off", "Off", true), Action = () => C.InteractionRestricted.SetShieldsMode(enumShieldType.none), IsHighlighted = () => C.iBlockTypeStorage.ShieldProjectorStore.Blocks.Count(t => t.ShieldData.Type != enumShieldType.none) == 0 });
                 shields.AddSubNode(new OverlayNode() { Description = _locFile.Get("Node_Shields_Reflect", "Reflect", true), Action = () => C.InteractionRestricted.SetShieldsMode(enumShieldType.multipurpose), IsHighlighted = () => C.iBlockTypeStorage.ShieldProjectorStore.Blocks.Count(t => t.ShieldData.Type != enumShieldType.multipurpose) == 0 });
             }
 
