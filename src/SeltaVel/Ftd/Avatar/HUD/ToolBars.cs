@@ -125,9 +125,10 @@ namespace SeltaVel.Ftd.Avatar.HUD
                         this.Elements[i].ButtonText = string.Concat(module.ToolbarItems[i].DisplayName);
                     }
                     this.Elements[i].SetSelected(module.SelectedSlot == i);
-                    // Block slots are drawn without a click handler here; selection comes from the
-                    // key presses set on each element.
-                    this.Elements[i].DisplayButton();
+                    if (this.Elements[i].DisplayButton() == InputType.MouseClick)
+                    {
+                        cB.ItemSelectionKeyPressed(i);
+                    }
                 }
                 else
                 {
