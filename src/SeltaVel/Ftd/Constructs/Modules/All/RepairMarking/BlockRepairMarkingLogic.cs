@@ -75,7 +75,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.RepairMarking
 			}
 			else
 			{
-				if (elementStorage.AnyNeighbourAlive(B, true))
+				if (elementStorage.AnyNeighbourAlive(localPosition, spawnedLocalRotation * B.LocalRotation, B.item, true))
 				{
 					return true;
 				}
