@@ -49,7 +49,7 @@ namespace SeltaVel.Ftd.Constructs.Modules.All.Decorations
             table.SpaceAbove = 30;
             table.SpaceBelow = 30;
             table.BackgroundStyleWhereApplicable = ConsoleStyles.Instance.Styles.Segments.OptionalSegmentDarkBackgroundWithHeader.Style;
-            table.eTableOrder = ScreenSegmentTable.TableOrder.RightToLeft;
+            table.eTableOrder = ScreenSegmentTable.TableOrder.RightThenDown;
 
             table.NameWhereApplicable = _locFile.Get("Table_ShiftTetherPoint", "Shift tether point");
 
