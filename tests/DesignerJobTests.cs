@@ -15,6 +15,7 @@ using SeltaVel.Core.Types;
 using SeltaVel.Modding;
 using SeltaVel.Modding.Containers;
 using SeltaVel.Modding.Types;
+using SeltaVel.PlayerProfiles;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.Avatar.Build;
 using SeltaVel.Ftd.Avatar.Build.Marker;
@@ -246,6 +247,21 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// The block toolbar in build mode: with a battery in its second slot, a click on that slot (its icon's tip "tt1")
+		/// makes the battery what the build tool places.
+		/// </summary>
+		[Fact]
+		public void Designer_BlockToolbarSlotClickPicksItsBlockToBuildWith()
+		{
+			GameRun run = GameRun.Script(Frames, OpenTheDesigner.Concat(new[]
+			{
+				Ui.Step("PutInBuildToolbar", "Slot", 1, "Item", "Battery"), Ui.GuiClick("tt1"), Ui.Step("SeeBuildingWith", "Label", "Battery"),
+				GameRun.Step("CloseGame")
+			}).ToArray());
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>
 		/// Undo after a redo whose mirror copy could not be placed (its cell taken meanwhile): a material storage placed at
 		/// 0,1,0 with its mirror at 2,1,0, undone, a battery put at 2,1,0, redone (the mirror cell is taken) and undone
 		/// again removes only the storage; the battery stays.
@@ -419,6 +435,36 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no material " + (Full ? "at its capacity" : "empty") + " on " + Name + ": " + _material?.Quantity + " of " + _material?.Maximum;
+		}
+	}
+
+	/// <summary>Puts the named item into a slot of the build toolbar, as the inventory's toolbar buttons do.</summary>
+	public class PutInBuildToolbar : AbstractBootInstruction
+	{
+		public int Slot { get; set; }
+		public string Item { get; set; } = "";
+
+		public override InstructionState Run()
+		{
+			ItemDefinition item = Configured.i.Get<ModificationComponentContainerItem>().Components.First(i => i.ComponentId.Name == Item);
+			MBuildToolbar_Ftd toolbar = ProfileManager.Instance.GetModule<MBuildToolbar_Ftd>();
+			toolbar.ToolbarItems[Slot] = item;
+			toolbar.ToolbarKeys[Slot] = item.ComponentId.Guid;
+			return InstructionState.Done;
+		}
+	}
+
+	/// <summary>Waits until the build tool builds with the item of the label.</summary>
+	public class SeeBuildingWith : UiStep
+	{
+		protected override bool Try()
+		{
+			return cBuild.GetSingleton().BuildingWith.Item?.ComponentId.Name == Label;
+		}
+
+		protected override string Describe()
+		{
+			return "the build tool is not building with " + Label + " but " + cBuild.GetSingleton().BuildingWith.Item?.ComponentId.Name;
 		}
 	}
 
