@@ -136,6 +136,26 @@ namespace Tests
 		}
 
 		/// <summary>
+		/// New campaign: the player's fleet given a route of two orders (1 and 2 km south) on the map, saved and loaded:
+		/// the loaded fleet has both orders and moves on along them.
+		/// </summary>
+		[Fact]
+		public void NewCampaign_FleetRouteSavedAndLoadedKeepsEveryOrder()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			{
+				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
+				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
+				Ui.Key("M"), Ui.Step("MapFleetOrder", "Orders", 2), Ui.Key("M"), Ui.Step("MapShown", "Shown", false),
+				Ui.Event("GameMenuDesired"), Ui.Click("Save campaign"), SaveSlot.Step(1, "Route"), Ui.Click("Ok"),
+				Ui.Click("Campaign"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
+				Ui.Click("Singleplayer"), Ui.Click("Load Campaign"), Ui.Click("1 : Route"),
+				Ui.Step("FleetCarriesOnToItsOrder", "Orders", 2), GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>
 		/// New campaign: the player's fleet ordered on the map (M) to follow the Enemy's fleet; the world state the
 		/// campaign save writes for it holds that order as a fleet order naming the Enemy's fleet, not as a fixed point.
 		/// </summary>
@@ -329,10 +349,12 @@ namespace Tests
 	/// <summary>
 	/// Once the strategic map is shown (its key, M) with a fleet of each faction and every resource zone (what it draws),
 	/// gives the player's fleet the move order a click on the map gives (StrategicAndTacticalActions FleetMoveOrder) 1 km
-	/// south of it, and waits until the fleet has moved 15 m.
+	/// south of it (and, for more Orders, the shift-click orders 1 km further south each), and waits until the fleet has
+	/// moved 15 m.
 	/// </summary>
 	public class MapFleetOrder : AbstractBootInstruction
 	{
+		public int Orders { get; set; } = 1;
 		public int MaxFrames { get; set; } = 2 * Ui.DefaultFrames;
 		int _frames;
 		Fleet _fleet;
@@ -346,7 +368,11 @@ namespace Tests
 			{
 				_fleet = fleets.First(f => f.FactionId == GAME_STATE.MyTeam);
 				_from = _fleet.UniversalPosition;
-				AIWaypointControl.Instance.IssueFleetMoveOrder(_fleet, _from + new Vector3d(0, 0, -1000), Quaternion.identity, enumFleetOrderIssueType.single, enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity, 1);
+				for (int i = 0; i < Orders; i++)
+				{
+					AIWaypointControl.Instance.IssueFleetMoveOrder(_fleet, _from + new Vector3d(0, 0, -1000 * (i + 1)), Quaternion.identity, i == 0 ? enumFleetOrderIssueType.single : enumFleetOrderIssueType.additional,
+						enumPathfindingRequestPriority.FlushAndRun, float.PositiveInfinity, i + 1);
+				}
 			}
 			else if (_fleet != null && (_fleet.UniversalPosition - _from).magnitude >= 15)
 			{
@@ -507,15 +533,17 @@ namespace Tests
 	}
 
 	/// <summary>
-	/// Once the loaded campaign's fleets are up: the player's fleet has an order at least 100 m away (the one saved),
-	/// and has moved 15 m nearer to it.
+	/// Once the loaded campaign's fleets are up: the player's fleet has the saved number of orders (Orders), the last
+	/// at least 100 m away, and has moved 15 m nearer to it.
 	/// </summary>
 	public class FleetCarriesOnToItsOrder : AbstractBootInstruction
 	{
+		public int Orders { get; set; } = 1;
 		public int MaxFrames { get; set; } = 2 * Ui.DefaultFrames;
 		int _frames;
 		Fleet _fleet;
 		double _distance;
+		int _orders;
 
 		public override InstructionState Run()
 		{
@@ -523,8 +551,9 @@ namespace Tests
 			{
 				_fleet = FleetManager.Instance.fleets.FirstOrDefault(f => f.FactionId == GAME_STATE.MyTeam && f.ForceCount > 0);
 				_distance = _fleet == null ? 0 : (_fleet.Get_I_fleetOrders().GetOrderUniversalPosition() - _fleet.UniversalPosition).magnitude;
+				_orders = _fleet == null ? 0 : _fleet.Get_I_fleetOrders().GetNumberOfOrders();
 			}
-			else if (_distance >= 100 && _distance - (_fleet.Get_I_fleetOrders().GetOrderUniversalPosition() - _fleet.UniversalPosition).magnitude >= 15)
+			else if (_orders == Orders && _distance >= 100 && _distance - (_fleet.Get_I_fleetOrders().GetOrderUniversalPosition() - _fleet.UniversalPosition).magnitude >= 15)
 			{
 				AdvLogger.LogInfo("UI driver: " + _fleet.Name + " carries on to its order at " + _fleet.Get_I_fleetOrders().GetOrderUniversalPosition() + ", now at " + _fleet.UniversalPosition, LogOptions.ConsoleText);
 				return InstructionState.Done;
@@ -534,7 +563,7 @@ namespace Tests
 				return InstructionState.InProgress;
 			}
 			AdvLogger.LogError("UI driver: the loaded fleet " + _fleet?.Name + " at " + _fleet?.UniversalPosition + " has the order " + _fleet?.Get_I_fleetOrders().GetOrderUniversalPosition()
-				+ " (" + _fleet?.Get_I_fleetOrders().GetNumberOfOrders() + " orders, " + _distance + " m away when loaded)", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
+				+ " (" + _fleet?.Get_I_fleetOrders().GetNumberOfOrders() + " orders, " + _orders + " and " + _distance + " m away when loaded)", LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
 		}
 	}

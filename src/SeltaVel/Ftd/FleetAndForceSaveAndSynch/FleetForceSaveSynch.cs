@@ -75,9 +75,9 @@ namespace SeltaVel.Ftd.FleetAndForceSaveAndSynch
 						// below joins the queue.
 						var priority = enumPathfindingRequestPriority.FlushAndRun;
 						// The first saved order replaces the whole route and each later one
-						// replaces only the final entry, so the saved sequence is rebuilt in
-						// order. Reordering the list changes the route.
-						var orderType = i == 0 ? enumFleetOrderIssueType.overwriteAll : enumFleetOrderIssueType.overwriteFinal;
+						// is added on the end, so the saved sequence is rebuilt in order.
+						// Reordering the list changes the route.
+						var orderType = i == 0 ? enumFleetOrderIssueType.overwriteAll : enumFleetOrderIssueType.additional;
 						if (wsfo.OrderReferenceType == enumFleetIdealPositionReferenceType.point)
 						{
 							fleet.Get_I_fleetOrders().IssueMoveOrder(wsfo.OrderPosition, wsfo.OrderRotation, orderType, priority, wsfo.SpeedLimit);
