@@ -8,10 +8,12 @@ using Newtonsoft.Json.Linq;
 using SeltaVel.Boot;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
+using SeltaVel.Core.Id;
 using SeltaVel.Core.Logger;
 using SeltaVel.Core.Types;
 using SeltaVel.Ftd.Avatar;
 using SeltaVel.Ftd.FleetAndForceSaveAndSynch;
+using SeltaVel.Ftd.Game.FactionInfoUi;
 using SeltaVel.Ftd.BasicResources.Resources.Distribution;
 using SeltaVel.FromTheDepths.Game;
 using SeltaVel.FromTheDepths.Game.Battle;
@@ -111,6 +113,21 @@ namespace Tests
 				Ui.Key("M"), Ui.Step("MapFleetOrder"), Ui.Escape(),
 				Ui.Event("GameMenuDesired"), Ui.Click("Shortcuts"), Ui.Click("Mission Objectives"), Ui.Click("Score/Victory/Failure/Etc"),
 				Ui.See("Sink the enemy fleet"), Ui.See("Keep your raft afloat"), GameRun.Step("CloseGame")
+			}));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>
+		/// New campaign: the information window opened on a faction that is not in the campaign builds, its world tab shown.
+		/// </summary>
+		[Fact]
+		public void NewCampaign_InformationOnAFactionNotInPlayOpens()
+		{
+			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
+			{
+				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
+				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
+				Ui.Step("InformationOnAFactionNotInPlay"), Ui.See("World economy"), GameRun.Step("CloseGame")
 			}));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
@@ -386,6 +403,18 @@ namespace Tests
 			AdvLogger.LogError("UI driver: fleets " + string.Join(", ", fleets.Select(f => f.Name + (f.Visible ? " shown" : " hidden") + " at " + f.UniversalPosition)) + "; zones "
 				+ string.Join(", ", InstanceSpecification.i.ResourceZones.Zones.Select(z => z.Name + (z.Visible && z.WorthDisplaying() ? " shown" : " hidden"))), LogOptions.ConsoleText | LogOptions.ImmediateWrite);
 			return InstructionState.FailedAndAbortSequence;
+		}
+	}
+
+	/// <summary>Opens the information window on a new faction given an id but not added to the planet or the campaign.</summary>
+	public class InformationOnAFactionNotInPlay : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			FactionSpecificationFaction faction = new FactionSpecificationFaction { Name = "Outsiders" };
+			faction.InsertIntoWorldSpecification(new ObjectId(true));
+			new ForceFleetFactionInfoUi(new ForceFleetFaction(faction)).ActivateGui();
+			return InstructionState.Done;
 		}
 	}
 

@@ -224,11 +224,15 @@ namespace SeltaVel.Ftd.Game.FactionInfoUi
         }
 
         /// <summary>
-        /// Requires FactionInstance to be set; the faction instance, faction spec and zone
-        /// constructors call this even if the lookup returned null.
+        /// The faction instance, faction spec and zone constructors call this even if the lookup
+        /// returned null; without a FactionInstance the totals stay zero.
         /// </summary>
         public void CalcCostsForFactionTab()
         {
+            if (this.FactionInstance == null)
+            {
+                return;
+            }
             InstanceSpecification instance = InstanceSpecification.i;
             // Cap is (starting balance + plus/minus) x multiplier; e.g. (10000 + 2000) x 1.5 =
             // 18000.
