@@ -5,10 +5,15 @@ using System.Linq;
 using System.Reflection;
 using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
+using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Logger;
 using Newtonsoft.Json.Linq;
+using SeltaVel.FromTheDepths.Planets.Map;
+using SeltaVel.FromTheDepths.Planets.Map.Editors;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Factions;
+using SeltaVel.Ftd.Planets.Factions.Designs;
+using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
 using SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Interpretters;
@@ -111,6 +116,18 @@ namespace Tests
 				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"), Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
 				Ui.GuiClick("Instance"), Ui.GuiClick("Faction"), Ui.GuiClick("Enemy"), Ui.GuiClick("Add a new spawn point"),
 				Ui.GuiType("New Spawn Point", "Dock {north"), Ui.GuiClick("Dock {north"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>The instance editor's Fleet tab with the fleets' designs given a maximum altitude of 500 m, as an
+		/// aircraft's: their forces are drawn with the elevated marker.</summary>
+		[Fact]
+		public void PlanetEditor_FleetTabMarksAFlyingDesignsForcesElevated()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"), Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
+				Ui.GuiClick("Instance"), Ui.GuiClick("Fleet"), Ui.Step("FlyingForcesMarked"),
 				GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
@@ -312,6 +329,38 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "no GUI control \"" + Label + "\" drawn as chosen (chosen: " + string.Join(" | ", UnityEngine.GUI.DrawnOn) + ")";
+		}
+	}
+
+	/// <summary>Gives the designs of the planet's fleets a maximum altitude of 500 m and waits until the instance editor's
+	/// fleet tab draws force markers, every one elevated.</summary>
+	public class FlyingForcesMarked : UiStep
+	{
+		protected override bool Try()
+		{
+			foreach (WorldStateForce force in FactionSpecifications.i.Factions.SelectMany(f => f.InstanceFleets.Fleets).SelectMany(f => f.Forces))
+			{
+				WorldSpecificationFactionDesign design = WorldSpecificationFactionDesigns.GetDesignOfFaction(force.DesignId);
+				if (design != null)
+				{
+					design.ZENLELIX.MaxAltitude = 500f;
+				}
+			}
+			string[] markers = Markers();
+			return markers.Length > 0 && markers.All(m => m == "Force Elevated" || m == "Force FlagshipAndElevated");
+		}
+
+		static string[] Markers()
+		{
+			object editor = typeof(WorldMap).GetField("_mapEditor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(WorldMap.Instance);
+			SymbolDrawer symbols = (SymbolDrawer)typeof(MapInstanceEditor_FactionFleets).GetField("_symbol", BindingFlags.NonPublic | BindingFlags.Instance)
+				.GetValue(((MapEditor)editor)._instanceEditor._factionFleets);
+			return symbols.Symbols.Select(r => r.Kind).Where(k => k.StartsWith("Force ")).ToArray();
+		}
+
+		protected override string Describe()
+		{
+			return "force markers drawn " + string.Join(", ", Markers()) + ", not all elevated,";
 		}
 	}
 

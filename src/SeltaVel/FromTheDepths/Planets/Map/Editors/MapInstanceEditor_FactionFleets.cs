@@ -1825,24 +1825,24 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
                 return;
 
 
-            var markerType = ForceMarkerType.Surface;
+            var markerType = ForceMarkerType.NoExtraInformation;
 
-            // Designs whose MaxAltitude is above 30 get the submarine marker. Flagships then get
+            // Designs whose MaxAltitude is above 30 get the elevated marker. Flagships then get
             // the flagship variant of whichever marker applies.
             if (des.ZENLELIX.MaxAltitude > 30)
             {
-                markerType = ForceMarkerType.Submarine;
+                markerType = ForceMarkerType.Elevated;
             }
 
             if (f.IsFlagship)
             {
-                if (markerType == ForceMarkerType.Surface)
+                if (markerType == ForceMarkerType.NoExtraInformation)
                 {
-                    markerType = ForceMarkerType.Flagship;
+                    markerType = ForceMarkerType.IndicatesFlagship;
                 }
-                else if (markerType == ForceMarkerType.Submarine)
+                else if (markerType == ForceMarkerType.Elevated)
                 {
-                    markerType = ForceMarkerType.FlagshipSub;
+                    markerType = ForceMarkerType.FlagshipAndElevated;
                 }
             }
 
