@@ -128,6 +128,14 @@ namespace Tests
 		}
 
 		[Fact]
+		public void OldControlSet_KeepsARequestInTheFortressMode()
+		{
+			Depreciated.ControlSet controls = new Depreciated.ControlSet();
+			controls.MakeRequest(Depreciated.ControlModes.fortress, Depreciated.ControlType.Up, 0.5f);
+			Assert.Equal(0.5f, controls.GetInput(Depreciated.ControlModes.fortress, Depreciated.ControlType.Up));
+		}
+
+		[Fact]
 		public void ExplosionCellSearch_EndsForAnAxisAlignedRayThroughLiveBlocks()
 		{
 			// Two live blocks one behind the other; tracing straight along z from the first must reach the empty cell after

@@ -6,10 +6,10 @@ namespace Depreciated
 	public class ControlSet
 	{
 		/// <summary>
-		/// Rows are control modes (3) and columns are control types (9). Column 8 allows -1..1 and
+		/// Rows are control modes (5) and columns are control types (9). Column 8 allows -1..1 and
 		/// the rest 0..1.
 		/// </summary>
-		private float[,] inputs = new float[3, 9];
+		private float[,] inputs = new float[5, 9];
 
 		private float[] drives = new float[5];
 
@@ -27,7 +27,7 @@ namespace Depreciated
 		{
 			// Replaced rather than cleared, so an array taken earlier from GetInputs keeps its old
 			// values.
-			inputs = new float[3, 9];
+			inputs = new float[5, 9];
 		}
 
 		/// <summary>
@@ -83,7 +83,7 @@ namespace Depreciated
 		}
 
 		/// <summary>
-		/// Max and Min scan across all three modes for one control type.
+		/// Max and Min scan across the water, land and air modes for one control type.
 		/// </summary>
 		public float Max(ControlType Type)
 		{
