@@ -17,6 +17,10 @@ using SeltaVel.Ftd.DamageModels;
 using SeltaVel.Ftd.Missiles;
 using SeltaVel.Ftd.Missiles.Components;
 using SeltaVel.Ftd.Missiles.Ui;
+using SeltaVel.Modding;
+using SeltaVel.Modding.Containers;
+using SeltaVel.Modding.StructuralGeneration;
+using SeltaVel.Modding.Types;
 using SeltaVel.Ui.CustomBattleMode;
 using UnityEngine;
 using Xunit;
@@ -133,6 +137,16 @@ namespace Tests
 			Depreciated.ControlSet controls = new Depreciated.ControlSet();
 			controls.MakeRequest(Depreciated.ControlModes.fortress, Depreciated.ControlType.Up, 0.5f);
 			Assert.Equal(0.5f, controls.GetInput(Depreciated.ControlModes.fortress, Depreciated.ControlType.Up));
+		}
+
+		[Fact]
+		public void StructuralDuplicates_NewBeamsTakeTheHealthScalingOfTheirLength()
+		{
+			// The shapes' generation into an empty mod makes each material's 4m beam anew; its health scaling is that of
+			// its four cells (1.2), not of the new duplicator's missing size.
+			GameRun run = GameRun.Script(600, Ui.Step("GenerateNewBeams"), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("4m beams scaled 1.2", run.Output);
 		}
 
 		[Fact]
@@ -288,6 +302,25 @@ namespace Tests
 				_flying[missile] = (missile.Position, near < 0 && _vanguard.AABB.Contains(missile.Position, 30f) ? blocks : near);
 			}
 			return ++_frames < 4000 ? InstructionState.InProgress : StepFailure.Fail("no missile exploded on the Vanguard");
+		}
+	}
+
+	/// <summary>
+	/// Generates every shape of the structural materials into a new, empty mod (none made before, so each is made anew)
+	/// and prints the health scaling of the 4m beams made.
+	/// </summary>
+	public class GenerateNewBeams : AbstractBootInstruction
+	{
+		public override InstructionState Run()
+		{
+			// The game's own mods hold no duplicators, so the configured cache of them is an empty list.
+			Configured.i.Get<ModificationComponentContainerItemDuplcateAndChange>().CachedComponents ??= new List<ItemDuplicateAndChangeDefinition>();
+			Modification mod = new Modification(Directory.CreateTempSubdirectory("mod").FullName + "/");
+			new GenerateStructuralDuplicates(mod).GenerateEverything(true);
+			List<float> scalings = mod.Get<ModificationComponentContainerItemDuplcateAndChange>().Components
+				.Where(d => d.DragSettings.Geometry == BlockGeometry.square1X3).Select(d => d.HealthScaling).Distinct().ToList();
+			AdvLogger.LogInfo("4m beams scaled " + string.Join(", ", scalings), LogOptions.ConsoleText);
+			return InstructionState.Done;
 		}
 	}
 

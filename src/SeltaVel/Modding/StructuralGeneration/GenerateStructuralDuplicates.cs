@@ -878,34 +878,6 @@ namespace SeltaVel.Modding.StructuralGeneration
                 d.InventoryTabOrVariantId.ClearReference();
             }
 
-            // Health scaling depends only on the largest extent of the duplicator's current size,
-            // which is read before SizeInfo is replaced below, so it comes from the size the
-            // duplicator had on entry, not from the preset applied afterwards. Example: a 1x1x3
-            // size gives a maximum of 3 and a scaling of 1.15. A largest extent of zero, or above
-            // five, throws and stops the whole run.
-            switch (Vectors.Max(d.SizeInfo.Dimensions))
-            {
-                case 0:
-                    throw new ArithmeticException("Did not expect a size of " + d.SizeInfo.Dimensions);
-                case 1:
-                    d.HealthScaling = 1.0f;
-                    break;
-                case 2:
-                    d.HealthScaling = 1.1f;
-                    break;
-                case 3:
-                    d.HealthScaling = 1.15f;
-                    break;
-                case 4:
-                    d.HealthScaling = 1.2f;
-                    break;
-                case 5:
-                    d.HealthScaling = 1.25f;
-                    break;
-                default:
-                    throw new ArithmeticException($"Did not expect a size of {d.SizeInfo.Dimensions} for {d.DisplayName}");
-            }
-
             d.change_DragSettings = true;
             d.change_SizeInfo = true;
             d.DragSettings = new ItemDefinitionDrag();
@@ -939,6 +911,32 @@ namespace SeltaVel.Modding.StructuralGeneration
             // SizeNeg.
             d.SizeInfo.VolumeFactor = Rounding.R2(volumeFactor / d.SizeInfo.ArrayPositionsUsed);
             d.CostWeightHealthScaling = Rounding.R2(volumeFactor);
+
+            // Health scaling depends only on the largest extent of the preset size applied above.
+            // Example: a 1x1x3 size gives a maximum of 3 and a scaling of 1.15. A largest extent
+            // of zero, or above five, throws and stops the whole run.
+            switch (Vectors.Max(d.SizeInfo.Dimensions))
+            {
+                case 0:
+                    throw new ArithmeticException("Did not expect a size of " + d.SizeInfo.Dimensions);
+                case 1:
+                    d.HealthScaling = 1.0f;
+                    break;
+                case 2:
+                    d.HealthScaling = 1.1f;
+                    break;
+                case 3:
+                    d.HealthScaling = 1.15f;
+                    break;
+                case 4:
+                    d.HealthScaling = 1.2f;
+                    break;
+                case 5:
+                    d.HealthScaling = 1.25f;
+                    break;
+                default:
+                    throw new ArithmeticException($"Did not expect a size of {d.SizeInfo.Dimensions} for {d.DisplayName}");
+            }
 
             // Removing the placeholder leaves only the shape part for the inventory label.
             // Example: "{0} beam (2m)" becomes "beam (2m)", which is then shown as "Beam (2m)".
