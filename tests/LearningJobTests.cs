@@ -138,6 +138,15 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		[Fact]
+		public void BuildYourBoat_ItsBuildingStepDoesNotPassBeforeTheBoatIsBuilt()
+		{
+			GameRun run = GameRun.Script(Frames, Ui.Click("Learn to play"), Ui.Click("Basics"), Ui.Step("ClickCard", "Label", "Build your boat"),
+				Ui.Step("AssessUnbuiltBuildingStep", "MaxFrames", 4000), GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+			Assert.Contains("Tutorial: the unbuilt building step passes: False", run.Output);
+		}
+
 		[Theory]
 		[InlineData("Basics", "Build your boat")]
 		[InlineData("Essentials", "Automate your boat")]
@@ -444,6 +453,25 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "building steps not done: " + TutorialViewer.i?.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted)?.Text;
+		}
+	}
+
+	/// <summary>Once the running tutorial is on its building step, with nothing built yet, prints whether assessing it says it passes.</summary>
+	public class AssessUnbuiltBuildingStep : UiStep
+	{
+		protected override bool Try()
+		{
+			if (!(TutorialViewer.i?.Framework.Snippets.FirstOrDefault(s => !s.IsCompleted) is BuildInstructionSnippet step))
+			{
+				return false;
+			}
+			AdvLogger.LogInfo("Tutorial: the unbuilt building step passes: " + step.AssessCompletion(), LogOptions.ConsoleText);
+			return true;
+		}
+
+		protected override string Describe()
+		{
+			return "no tutorial on its building step";
 		}
 	}
 

@@ -105,8 +105,7 @@ namespace SeltaVel.Ftd.LearningMaterial.BuildingInstructions
 
             _instructor.Draw();
 
-            // Returning true is not completion; callers read IsCompleted for that.
-            return true;
+            return false;
         }
 
         public Vector3i? MarkerPosition { get; set; } = null;
