@@ -307,9 +307,6 @@ public static class GameStarterCode {
     }));
     TerrainJobHandler terrainJobHandler = TerrainJobHandler.Instance;
     TaskThreadPool backgroundSetupThreadPool = new TaskThreadPool(backgroundSetupTask, false);
-    // Recalculated on the main thread while backgroundSetupTask may still be adding the creator and modifiers,
-    // so the result can be computed before they are in place.
-    ConfigurableConstantsNow.Instance.RecalculateTheFinalSetOfAttributes();
     CustomExplosion.CreateExplosionsPool();
     PathfindingGridManager.Instance.AltitudeFinder = (IAltitudeFinder) new AltFinderFtd();
     PointSeaSurfaceAdjustingData.Checker.AltitudeFinder = (IAltitudeFinder) new AltFinderFtd();
@@ -369,6 +366,8 @@ public static class GameStarterCode {
     BootProfiler.Next("Complete some more stuff");
     // Joins backgroundSetupTask before the origin-moved event and the UI definitions are built.
     backgroundSetupThreadPool.Complete();
+    // Recalculated once backgroundSetupTask has added the creator and modifiers.
+    ConfigurableConstantsNow.Instance.RecalculateTheFinalSetOfAttributes();
     BootProfiler.Next("origin moved");
     // Fired on a fresh GameEvents instance; the event handlers are assumed to be shared, not per
     // instance.
