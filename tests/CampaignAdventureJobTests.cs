@@ -133,8 +133,9 @@ namespace Tests
 		}
 
 		/// <summary>
-		/// New campaign: the player's fleet ordered 1 km south on the map (opened and closed with M), saved from the
-		/// in-game menu, back to the main menu and loaded: the loaded fleet still has its order and moves to it.
+		/// New campaign: the player's fleet given a route of two orders (1 and 2 km south) on the map (opened and closed
+		/// with M), saved from the in-game menu, back to the main menu and loaded: the loaded fleet still has both orders
+		/// and moves on along them.
 		/// </summary>
 		[Fact]
 		public void NewCampaign_FleetOrderedSavedAndLoadedCarriesOnToItsOrder()
@@ -143,30 +144,10 @@ namespace Tests
 			{
 				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
 				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
-				Ui.Key("M"), Ui.Step("MapFleetOrder"), Ui.Key("M"), Ui.Step("MapShown", "Shown", false),
+				Ui.Key("M"), Ui.Step("MapFleetOrder", "Orders", 2), Ui.Key("M"), Ui.Step("MapShown", "Shown", false),
 				Ui.Event("GameMenuDesired"), Ui.Click("Save campaign"), SaveSlot.Step(1, "Ordered"), Ui.Click("Ok"),
 				Ui.Click("Campaign"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
 				Ui.Click("Singleplayer"), Ui.Click("Load Campaign"), Ui.Click("1 : Ordered"),
-				Ui.Step("FleetCarriesOnToItsOrder"), GameRun.Step("CloseGame")
-			}));
-			Assert.True(run.ExitCode == 0, run.Output);
-		}
-
-		/// <summary>
-		/// New campaign: the player's fleet given a route of two orders (1 and 2 km south) on the map, saved and loaded:
-		/// the loaded fleet has both orders and moves on along them.
-		/// </summary>
-		[Fact]
-		public void NewCampaign_FleetRouteSavedAndLoadedKeepsEveryOrder()
-		{
-			GameRun run = GameRun.Script(Frames, Steps(NewProfile, new[]
-			{
-				Ui.Click("Singleplayer"), Ui.Click("New Campaign"), Ui.Click("take me to the Campaign"),
-				Ui.Click("Launch Neter campaign"), Ui.Click("Medium"), Ui.Click("Begin a new campaign"),
-				Ui.Key("M"), Ui.Step("MapFleetOrder", "Orders", 2), Ui.Key("M"), Ui.Step("MapShown", "Shown", false),
-				Ui.Event("GameMenuDesired"), Ui.Click("Save campaign"), SaveSlot.Step(1, "Route"), Ui.Click("Ok"),
-				Ui.Click("Campaign"), Ui.Click("Main menu"), Ui.Click("Proceed to main menu"),
-				Ui.Click("Singleplayer"), Ui.Click("Load Campaign"), Ui.Click("1 : Route"),
 				Ui.Step("FleetCarriesOnToItsOrder", "Orders", 2), GameRun.Step("CloseGame")
 			}));
 			Assert.True(run.ExitCode == 0, run.Output);
