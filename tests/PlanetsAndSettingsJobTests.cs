@@ -13,6 +13,7 @@ using SeltaVel.FromTheDepths.Planets.Map.Editors;
 using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Designs;
+using SeltaVel.Ftd.Planets.Instances;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
 using SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection;
 using SeltaVel.Ui.Consoles;
@@ -121,13 +122,17 @@ namespace Tests
 		}
 
 		/// <summary>The instance editor's Fleet tab with the fleets' designs given a maximum altitude of 500 m, as an
-		/// aircraft's: their forces are drawn with the elevated marker.</summary>
+		/// aircraft's: their forces are drawn with the elevated marker. A reference frame set there with a click on the
+		/// map, then removed, stays removed through the next click on the map.</summary>
 		[Fact]
-		public void PlanetEditor_FleetTabMarksAFlyingDesignsForcesElevated()
+		public void PlanetEditor_FleetTabMarksAFlyingDesignsForcesElevated_AndRemovesTheReferenceFrame()
 		{
 			GameRun run = GameRun.Script(Frames,
 				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"), Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
 				Ui.GuiClick("Instance"), Ui.GuiClick("Fleet"), Ui.Step("FlyingForcesMarked"),
+				Ui.Mouse(960, 540), Ui.GuiClick("Set Reference Frame"), Ui.Key("Mouse0"), Ui.Step("HasReferenceFrame", "Label", "True"),
+				Ui.GuiClick("Remove Reference Frame"), Ui.Step("HasReferenceFrame", "Label", "False"), Ui.Key("Mouse0"), Ui.Frames(5),
+				Ui.Step("HasReferenceFrame", "Label", "False", "MaxFrames", 1),
 				GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
@@ -361,6 +366,25 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "force markers drawn " + string.Join(", ", Markers()) + ", not all elevated,";
+		}
+	}
+
+	/// <summary>Waits until the planet's instance has a reference frame ("True") or has none ("False").</summary>
+	public class HasReferenceFrame : UiStep
+	{
+		protected override bool Try()
+		{
+			return Shown() == Label;
+		}
+
+		static string Shown()
+		{
+			return InstanceSpecification.i.Header.CommonSettings.HasReferenceFrame.ToString();
+		}
+
+		protected override string Describe()
+		{
+			return "the instance's having a reference frame is " + Shown() + ", not " + Label + ",";
 		}
 	}
 

@@ -658,7 +658,7 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
                             "Removing the reference frame may be desirable if you have a campaign that large parts of the game world."),
                         200)))
                     {
-                        _movingReferenceFrame = true;
+                        _movingReferenceFrame = false;
                         _movingObjects = false;
 
                         // This is the value written when the reference frame is removed. Nothing
