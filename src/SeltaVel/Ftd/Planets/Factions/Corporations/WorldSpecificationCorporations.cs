@@ -38,16 +38,16 @@ namespace SeltaVel.Ftd.Planets.Factions.Corporations
 		}
 
 	    /// <summary>
-	    /// Name and Description are shared with the copy, not cloned, so editing the copy's strings
-	    /// also changes this one.
+	    /// Name, Description and Id are cloned, so editing or removing the copy leaves this one as it
+	    /// was.
 	    /// </summary>
 	    public WorldSpecificationFactionCorporation DeepCopy()
 	    {
 	        return new WorldSpecificationFactionCorporation
 	        {
-	            Name = Name,
-				Description = Description,
-				Id = Id
+	            Name = new LocalStringScraped(Name),
+				Description = new LocalStringScraped(Description),
+				Id = Id?.DeepCopy()
 	        };
 	    }
 	}
