@@ -7,6 +7,9 @@ using SeltaVel.Boot.Instructions;
 using SeltaVel.Core.FilesAndFolders;
 using SeltaVel.Core.Drawing;
 using SeltaVel.Core.Logger;
+using SeltaVel.Core.Types;
+using SeltaVel.Core.UniverseRepresentation;
+using SeltaVel.Core.UniverseRepresentation.Positioning.Frames.Points;
 using Newtonsoft.Json.Linq;
 using SeltaVel.FromTheDepths.Planets.Map;
 using SeltaVel.FromTheDepths.Planets.Map.Editors;
@@ -14,12 +17,14 @@ using SeltaVel.Ftd.Planets;
 using SeltaVel.Ftd.Planets.Factions;
 using SeltaVel.Ftd.Planets.Factions.Designs;
 using SeltaVel.Ftd.Planets.Instances;
+using SeltaVel.Ftd.Planets.Instances.Factions.Fleets;
 using SeltaVel.Ftd.Planets.Instances.Factions.Fleets.Forces;
 using SeltaVel.Ftd.Steam.UIs.ModsAndPlanets.Consume.Selection;
 using SeltaVel.Ui.Consoles;
 using SeltaVel.Ui.Consoles.Interpretters;
 using SeltaVel.Ui.Displayer;
 using SeltaVel.Ui.Special.PopUps;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -133,6 +138,19 @@ namespace Tests
 				Ui.Mouse(960, 540), Ui.GuiClick("Set Reference Frame"), Ui.Key("Mouse0"), Ui.Step("HasReferenceFrame", "Label", "True"),
 				Ui.GuiClick("Remove Reference Frame"), Ui.Step("HasReferenceFrame", "Label", "False"), Ui.Key("Mouse0"), Ui.Frames(5),
 				Ui.Step("HasReferenceFrame", "Label", "False", "MaxFrames", 1),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
+		/// <summary>A new order of a fleet in the instance editor's Fleet tab, given by a right click on the map north of the
+		/// fleet while the main frame sits east of the universe's origin: the order faces north, away from the fleet.</summary>
+		[Fact]
+		public void PlanetEditor_OrderGivenWithTheMainFrameMovedFacesAwayFromTheFleet()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"), Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
+				Ui.GuiClick("Instance"), Ui.GuiClick("Fleet"), Ui.GuiClick("Enemy"), Ui.GuiClick("Enemy fleet"), Ui.GuiClick("Add a new order"),
+				Ui.Step("MouseNorthOfTheFleet"), Ui.Key("Mouse1"), Ui.Step("MouseNorthOfTheFleet", "Check", true),
 				GameRun.Step("CloseGame"));
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
@@ -385,6 +403,40 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "the instance's having a reference frame is " + Shown() + ", not " + Label + ",";
+		}
+	}
+
+	/// <summary>
+	/// Moves the main frame 3000 m east of the universe's origin and puts the mouse on the map 500 m north of the instance
+	/// editor's selected fleet; or (Check) waits until the fleet's selected order faces north.
+	/// </summary>
+	public class MouseNorthOfTheFleet : UiStep
+	{
+		public bool Check { get; set; }
+
+		protected override bool Try()
+		{
+			WorldStateFleetOrder order = (WorldStateFleetOrder)Field("_selectedOrder");
+			if (Check)
+			{
+				return Mathf.Abs(Mathf.DeltaAngle(order.OrderRotation.eulerAngles.y, 0f)) < 1f;
+			}
+			PlanetList.MainFrame.MoveFrame(new UniversalTransform(new Vector3d(3000, 0, 0), Quaternion.identity));
+			Vector3 north = PlanetList.MainFrame.UniversalPositionToFramePosition(((WorldStateFleet)Field("__selectedFleet")).Position) + new Vector3(0, 0, 500);
+			Vector3 screen = CameraManager.GetSingleton().foregroundCamera.WorldToScreenPoint(MapToWorld.GameToGameOnMap(north));
+			Input.SetMousePosition(new Vector3(screen.x, screen.y, 0));
+			return true;
+		}
+
+		static object Field(string name)
+		{
+			object editor = typeof(WorldMap).GetField("_mapEditor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(WorldMap.Instance);
+			return typeof(MapInstanceEditor_FactionFleets).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(((MapEditor)editor)._instanceEditor._factionFleets);
+		}
+
+		protected override string Describe()
+		{
+			return "the order faces " + ((WorldStateFleetOrder)Field("_selectedOrder")).OrderRotation.eulerAngles.y + " degrees, not north,";
 		}
 	}
 

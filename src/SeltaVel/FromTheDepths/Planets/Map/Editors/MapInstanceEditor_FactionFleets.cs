@@ -1895,8 +1895,8 @@ namespace SeltaVel.FromTheDepths.Planets.Map.Editors
                         minAlt = Mathf.Min(minAlt, des.ZENLELIX.MaxAltitude);
                 }
 
-                var f = _orderDrawer.CheckForOrder(new MapReferenceFrame(), minAlt, _selectedFleet.Position.ToSingle(),
-                    false);
+                var f = _orderDrawer.CheckForOrder(new MapReferenceFrame(), minAlt,
+                    PlanetList.MainFrame.UniversalPositionToFramePosition(_selectedFleet.Position), false);
                 if (f != null)
                 {
                     _selectedOrder.OrderPosition = f.UniversePosition;
