@@ -155,6 +155,26 @@ namespace Tests
 			Assert.True(run.ExitCode == 0, run.Output);
 		}
 
+		/// <summary>The shipped campaign instance given a description paragraph and duplicated in the instance editor's Select
+		/// tab, the copy's paragraph given another header there, its first full condition another one-liner in the Victory
+		/// tab and its first resource zone another name in the Resource tab: the original keeps its header, one-liner and
+		/// zone name.</summary>
+		[Fact]
+		public void PlanetEditor_EditsADuplicatedInstance_LeavingTheOriginalAsItWas()
+		{
+			GameRun run = GameRun.Script(Frames,
+				Ui.Click("Content"), Ui.Step("UiClickTip", "Label", "create planets"), Ui.See("Unique Identifier Changed"), Ui.Click("Ok"),
+				// The empty summary is the first empty box, the new paragraph's header the next.
+				Ui.GuiClick("Instance"), Ui.GuiClick("Select"), Ui.GuiClick("Add an extra description paragraph"),
+				Ui.GuiType("", "A short campaign"), Ui.GuiType("", "Orders"),
+				Ui.GuiClick("Duplicate the selected"), Ui.GuiType("Orders", "Copied orders"),
+				Ui.GuiClick("Victory"), Ui.GuiClick("Sink the enemy fleet"), Ui.GuiType("Sink the enemy fleet", "Sink the copied fleet"),
+				Ui.GuiClick("Resource"), Ui.GuiClick("Home waters"), Ui.GuiType("Home waters", "Copied waters"),
+				Ui.Step("ExpectInstanceTexts", "Label", "Sink the enemy fleet / Orders / Home waters, Sink the copied fleet / Copied orders / Copied waters"),
+				GameRun.Step("CloseGame"));
+			Assert.True(run.ExitCode == 0, run.Output);
+		}
+
 		/// <summary>A planet whose world file cannot be read, loaded from the main menu's planet browser: the load says it
 		/// failed.</summary>
 		[Fact]
@@ -437,6 +457,29 @@ namespace Tests
 		protected override string Describe()
 		{
 			return "the order faces " + ((WorldStateFleetOrder)Field("_selectedOrder")).OrderRotation.eulerAngles.y + " degrees, not north,";
+		}
+	}
+
+	/// <summary>Waits until the planet's instances of the selected one's type show these texts, in order (", " between
+	/// instances): each one's first full condition's one-liner, first description paragraph's header and first resource
+	/// zone's name (" / " between).</summary>
+	public class ExpectInstanceTexts : UiStep
+	{
+		protected override bool Try()
+		{
+			return Shown() == Label;
+		}
+
+		static string Shown()
+		{
+			return string.Join(", ", Planet.i.GetInstancesByType(InstanceSpecification.i.Header.Type).Instances.Select(i =>
+				i.VictoryConditions.FullConditions.FirstOrDefault()?.Header.OneLiner + " / " + i.Header.DescriptionParagraphs.FirstOrDefault()?.Header
+				+ " / " + i.ResourceZones.Zones.FirstOrDefault()?.Name));
+		}
+
+		protected override string Describe()
+		{
+			return "the instances' texts are " + Shown() + ", not " + Label + ",";
 		}
 	}
 

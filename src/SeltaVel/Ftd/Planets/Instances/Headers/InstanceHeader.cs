@@ -141,7 +141,7 @@ namespace SeltaVel.Ftd.Planets.Instances.Headers
 				Guid = Guid,
 				Name = new LocalStringScraped(Name.ScrapableEnglish),
 				Summary = new LocalStringScraped(Summary.ScrapableEnglish),
-				DescriptionParagraphs = new List<HeaderAndParagraph>(DescriptionParagraphs),
+				DescriptionParagraphs = DescriptionParagraphs.ConvertAll(p => new HeaderAndParagraph { Header = new LocalStringScraped(p.Header.ScrapableEnglish), Paragraph = new LocalStringScraped(p.Paragraph.ScrapableEnglish) }),
 				Type = Type,
 				Status = Status,
 				CommonSettings = CommonSettings.DeepCopy(),

@@ -117,8 +117,8 @@ namespace SeltaVel.Ftd.Planets.Instances.Resources
                                                   {
                                                       WorldPosition =
                                                           WorldPosition,
-                                                      Name = Name,
-                                                      Description = Description,
+                                                      Name = new LocalStringScraped(Name),
+                                                      Description = new LocalStringScraped(Description),
                                                       Radius = Radius,
                                                       Id = Id,
                                                       ReplenishmentFactor = ReplenishmentFactor,

@@ -24,9 +24,9 @@ namespace SeltaVel.Ftd.Planets.Instances.VictoryConditions
             {
                     PassFail = PassFail,
                     FactionAffected = FactionAffected,
-                    OneLiner = OneLiner,
-                    Summary = Summary,
-                    PassFailDescription = PassFailDescription
+                    OneLiner = new LocalStringScraped(OneLiner),
+                    Summary = new LocalStringScraped(Summary),
+                    PassFailDescription = new LocalStringScraped(PassFailDescription)
             };
         }
 
